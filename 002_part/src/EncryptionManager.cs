@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class EncryptionManager {
+	private static string m_passcode = "PASSCODE_PLACEHOLDER"; 
+	public static byte[] Decrypte(byte[] data) {
+		byte[] s = new byte[data.Length];
+		for (int i = 0; i < data.Length; ++i) {
+			s[i] = data[i];
+		}
+		PackXor(s, s.Length);
+		return s;
+	}
+
+	public static void PackXor(byte[] data, int length) {
+		int j = 0;
+		for(int i = 0; i < length; ++i)
+		{
+			if (j >= m_passcode.Length) {
+				j = 0;
+			}
+			data[i] ^= (byte) m_passcode[j++];
+		}
+	}
+}
