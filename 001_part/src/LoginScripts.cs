@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Vectrosity;
 using UnityEngine;
-using UnityEngine.UI;
 using Debug = UnityEngine.Debug;
 
 public class LoginScripts : Manager

@@ -1,0 +1,130 @@
+// The Player: does the Unity player's part for the game on the engine stand-in. It starts a scene with
+// the scripts that scene holds, runs frames on the simulated clock, prints what the code logs, and
+// reads typed commands: click NAME, wait SECONDS, type N TEXT, show, quit.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public class Player
+{
+	// For each scene that the code loads, the scripts it starts, as "object: script".
+	static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
+	{
+		{ "opening", new[] { "OpeningAnimationManager: OpeningAnimationManager" } },
+		{ "start", new[] { "StartManager: StartManager" } },
+		{ "LoginScene", new[] { "Waiting: WaitingController", "LoginScripts: LoginScripts" } },
+		{ "login", new[] { "Waiting: WaitingController", "ResourceStart: ResourceStart", "LoginManager: LoginManager" } },
+		{ "ExperienceScene", new[] { "Waiting: WaitingController", "ExperienceScripts: ExperienceScripts" } },
+		{ "loading", new[] { "LoadingManager: LoadingManager" } },
+		{ "basicgamescene", new[] { "Manager: MetaManager" } },
+		{ "course", new string[0] },
+		{ "company", new string[0] },
+	};
+
+	public readonly List<string> Output = new List<string>();
+
+	public Player(int seed)
+	{
+		Engine.Reset();
+		Engine.LoadShapes(Path.Combine(AppContext.BaseDirectory, "prefabs.json"));
+		Engine.SceneLoader = StartScripts;
+		Engine.Log = Print;
+		UnityEngine.Random.InitState(seed);
+	}
+
+	public void Print(string line) { Output.Add(line); Console.WriteLine(line); }
+
+	public void Start(string scene)
+	{
+		Engine.StartScene(scene);
+		Engine.Frame();
+	}
+
+	static void StartScripts(string scene)
+	{
+		if (!Scenes.TryGetValue(scene, out string[] scripts)) { Debug.LogError("The scene " + scene + " is not in the Player's scene table."); return; }
+		Assembly game = typeof(GameController).Assembly;
+		foreach (string entry in scripts)
+		{
+			string[] parts = entry.Split(':');
+			GameObject go = GameObject.Find(parts[0].Trim()) ?? Engine.ScenePlaceholder(parts[0].Trim());
+			Type type = game.GetType(parts[1].Trim());
+			go.SetActive(false);
+			Component script = go.AddComponent(type);
+			// Inspector fields: the scene's prefabs are blank placeholders.
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+				if (f.FieldType == typeof(GameObject) && f.GetValue(script) == null) f.SetValue(script, Engine.Placeholder(f.Name));
+			go.SetActive(true);
+		}
+	}
+
+	/// <summary>Runs one command; false once the game has quit or on "quit".</summary>
+	public bool Execute(string command)
+	{
+		string[] words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return true;
+		switch (words[0])
+		{
+		case "click":
+			string name = command.Trim().Substring(6).Trim();
+			GameObject target = Find(name);
+			if (target == null) { Print("[Player] nothing to click named " + name); break; }
+			Engine.Click(target);
+			while (Engine.MouseBusy && !Engine.QuitRequested) Engine.Frame();
+			break;
+		case "wait":
+			Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+			break;
+		case "type":
+			GUI.Type(int.Parse(words[1]), words.Length > 2 ? words[2] : "");
+			Engine.Frame();
+			break;
+		case "show":
+			foreach (GameObject root in Engine.Roots()) Show(root.transform, "");
+			for (int i = 0; i < GUI.Fields.Count; i++) Print("[field " + (i + 1) + "] " + GUI.Fields[i]);
+			break;
+		case "quit":
+			return false;
+		default:
+			Print("[Player] commands: click NAME, wait SECONDS, type N TEXT, show, quit");
+			break;
+		}
+		return !Engine.QuitRequested;
+	}
+
+	/// <summary>The first active object that a click reaches, by name or by the end of its path ("Parent/Child").</summary>
+	public static GameObject Find(string name)
+	{
+		string[] path = name.Split('/');
+		foreach (GameObject go in Engine.SceneObjects())
+		{
+			if (!Engine.Clickable(go)) continue;
+			Transform t = go.transform;
+			int i = path.Length - 1;
+			while (i >= 0 && t != null && t.name == path[i]) { i--; t = t.parent; }
+			if (i < 0) return go;
+		}
+		return null;
+	}
+
+	void Show(Transform t, string path)
+	{
+		if (!t.gameObject.activeSelf) return;
+		path += t.name;
+		TextMesh text = t.gameObject.GetComponents<TextMesh>().FirstOrDefault();
+		Print(text != null && text.text != "" ? path + " \"" + text.text.Replace("\n", "\\n") + "\"" : path);
+		foreach (Transform child in t) Show(child, path + "/");
+	}
+
+	public static void Main(string[] args)
+	{
+		int i = Array.IndexOf(args, "--scene");
+		Player player = new Player(1);
+		player.Start(i >= 0 && i + 1 < args.Length ? args[i + 1] : "opening");
+		string line;
+		while ((line = Console.ReadLine()) != null && player.Execute(line)) { }
+	}
+}

@@ -1,0 +1,576 @@
+// Stand-in for the engine's player loop: frames on a simulated clock, scripts' messages, coroutines,
+// Invoke, Destroy, scene loading, clicks, 2D motion and the blank placeholders that stand for the art.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+	public static class Engine
+	{
+		static readonly List<GameObject> s_objects = new List<GameObject>();
+		static readonly List<(Object obj, float time)> s_destroy = new List<(Object, float)>();
+		static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
+		static readonly List<Invocation> s_invokes = new List<Invocation>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> s_methods = new Dictionary<(Type, string, int), MethodInfo>();
+		static readonly HashSet<string> s_grownNames = new HashSet<string>();
+		static readonly Queue<(GameObject target, string message)> s_mouse = new Queue<(GameObject, string)>();
+		static readonly HashSet<(Collider2D, Collider2D)> s_contacts = new HashSet<(Collider2D, Collider2D)>();
+		static Dictionary<string, JsonElement> s_shapes = new Dictionary<string, JsonElement>();
+		static string s_pendingScene;
+		static float s_fixedTime;
+
+		class Invocation { public MonoBehaviour target; public string method; public float time; public float repeat; }
+
+		/// <summary>Where Debug.Log, print and exceptions go; the console unless the host sets it.</summary>
+		public static Action<string> Log = Console.WriteLine;
+		/// <summary>Called at a scene load to start the scene's scripts (the host's scene table).</summary>
+		public static Action<string> SceneLoader = name => { };
+		public static string CurrentScene { get; private set; }
+		public static int FrameCount { get; private set; }
+		public static bool QuitRequested { get; internal set; }
+		public static readonly List<string> OpenedUrls = new List<string>();
+		internal static float Time;
+
+		/// <summary>Reads the shapes of placeholder prefabs (components and children that the art would carry).</summary>
+		public static void LoadShapes(string file)
+		{
+			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
+				s_shapes = doc.RootElement.EnumerateObject().ToDictionary(p => p.Name, p => p.Value.Clone());
+		}
+
+		/// <summary>Destroys every object and forgets all state, as a fresh start of the player.</summary>
+		public static void Reset()
+		{
+			foreach (GameObject go in s_objects.ToList()) if (go.transform.m_parent == null) DestroyNow(go);
+			s_objects.Clear(); s_destroy.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_mouse.Clear(); s_contacts.Clear();
+			s_grownNames.Clear(); OpenedUrls.Clear(); Input.Reset(); GUI.Reset(); PlayerPrefs.DeleteAll();
+			s_pendingScene = null; CurrentScene = null; QuitRequested = false; Time = 0f; s_fixedTime = 0f; FrameCount = 0;
+			UnityEngine.Time.fixedDeltaTime = 1f / 60f;
+		}
+
+		public static void LoadScene(string name) { s_pendingScene = name; }
+
+		/// <summary>Loads the first scene at once, without waiting for a frame's end.</summary>
+		public static void StartScene(string name) { s_pendingScene = name; SwitchScene(); }
+
+		public static IEnumerable<GameObject> SceneObjects() { return s_objects.Where(go => !go.m_destroyed).ToList(); }
+		public static IEnumerable<GameObject> Roots() { return SceneObjects().Where(go => go.transform.m_parent == null); }
+
+		// ---- frames ----
+
+		public static void Run(float seconds)
+		{
+			int frames = Math.Max(1, (int)Math.Round(seconds * 60f));
+			for (int i = 0; i < frames && !QuitRequested; i++) Frame();
+		}
+
+		public static void Frame()
+		{
+			FrameCount++;
+			Time += UnityEngine.Time.deltaTime;
+			WWW.WaitForRequests();
+			StartPending();
+			while (s_fixedTime + UnityEngine.Time.fixedDeltaTime <= Time + 1e-5f)
+			{
+				s_fixedTime += UnityEngine.Time.fixedDeltaTime;
+				UnityEngine.Time.s_inFixed = true;
+				ForEachScript(mb => mb.m_started, "FixedUpdate");
+				Physics2D();
+				UnityEngine.Time.s_inFixed = false;
+				ResumeCoroutines(true);
+			}
+			Input.BeginFrame();
+			if (s_mouse.Count > 0) { var (target, message) = s_mouse.Dequeue(); Input.Apply(message, target); SendMouse(target, message); }
+			ForEachScript(mb => mb.m_started, "Update");
+			RunInvokes();
+			ResumeCoroutines(false);
+			ForEachScript(mb => mb.m_started, "LateUpdate");
+			GUI.BeginFrame();
+			ForEachScript(mb => mb.m_started, "OnGUI");
+			EndFrame();
+		}
+
+		static void StartPending()
+		{
+			foreach (MonoBehaviour mb in Scripts())
+				if (!mb.m_started && mb.m_awoken && mb.enabled && !mb.m_destroyed && mb.gameObject.activeInHierarchy)
+				{
+					mb.m_started = true;
+					Call(mb, "Start");
+				}
+		}
+
+		static List<MonoBehaviour> Scripts()
+		{
+			List<MonoBehaviour> list = new List<MonoBehaviour>();
+			foreach (GameObject go in s_objects)
+				if (!go.m_destroyed && go.activeInHierarchy)
+					foreach (Component c in go.m_components)
+						if (c is MonoBehaviour mb && mb.enabled && !mb.m_destroyed) list.Add(mb);
+			return list;
+		}
+
+		static void ForEachScript(Func<MonoBehaviour, bool> when, string message)
+		{
+			foreach (MonoBehaviour mb in Scripts())
+				if (when(mb) && !mb.m_destroyed && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, message);
+		}
+
+		static void EndFrame()
+		{
+			foreach (var d in s_destroy.ToList())
+				if (d.time <= Time + 1e-5f) { s_destroy.Remove(d); DestroyNow(d.obj); }
+			s_objects.RemoveAll(go => go.m_destroyed);
+			if (s_pendingScene != null) SwitchScene();
+		}
+
+		static void SwitchScene()
+		{
+			string name = s_pendingScene;
+			s_pendingScene = null;
+			foreach (GameObject go in Roots().ToList()) if (!go.m_keep) DestroyNow(go);
+			s_objects.RemoveAll(go => go.m_destroyed);
+			s_grownNames.Clear();
+			s_contacts.Clear();
+			CurrentScene = name;
+			Log("[scene] " + name);
+			SceneLoader(name);
+		}
+
+		// ---- objects ----
+
+		internal static void Register(GameObject go) { s_objects.Add(go); }
+
+		internal static void Attach(GameObject go, Component c)
+		{
+			c.m_gameObject = go;
+			go.m_components.Add(c);
+			if (c is TextMesh && go.GetComponent<MeshRenderer>() == null) Attach(go, new MeshRenderer());
+			if (c is MonoBehaviour mb && go.activeInHierarchy) Awake(mb);
+		}
+
+		static void Awake(MonoBehaviour mb)
+		{
+			if (mb.m_awoken) return;
+			mb.m_awoken = true;
+			Call(mb, "Awake");
+			if (mb.enabled && !mb.m_destroyed && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable");
+		}
+
+		internal static void ActiveChanged(GameObject go, bool nowActive)
+		{
+			foreach (GameObject g in Subtree(go).ToList())
+			{
+				if (g != go && !g.m_activeSelf) continue;
+				foreach (MonoBehaviour mb in g.m_components.OfType<MonoBehaviour>().ToList())
+				{
+					if (nowActive)
+					{
+						if (!mb.m_awoken) Awake(mb);
+						else if (mb.enabled) Call(mb, "OnEnable");
+					}
+					else
+					{
+						if (mb.enabled && mb.m_awoken) Call(mb, "OnDisable");
+						mb.StopAllCoroutines();
+					}
+				}
+			}
+		}
+
+		static IEnumerable<GameObject> Subtree(GameObject go)
+		{
+			yield return go;
+			foreach (Transform t in go.transform.m_children.ToList())
+				foreach (GameObject g in Subtree(t.gameObject)) yield return g;
+		}
+
+		internal static void Destroy(Object obj, float t)
+		{
+			if (Object.IsNull(obj)) return;
+			if (obj is Transform) { Debug.LogError("Destroying the transform component is not permitted."); return; }
+			s_destroy.Add((obj, Time + t));
+		}
+
+		static void DestroyNow(Object obj)
+		{
+			if (obj.m_destroyed) return;
+			if (obj is GameObject go)
+			{
+				bool active = go.activeInHierarchy;
+				foreach (Transform child in go.transform.m_children.ToList()) DestroyNow(child.gameObject);
+				foreach (Component c in go.m_components.ToList()) DestroyComponent(c, active);
+				if (go.transform.m_parent != null) go.transform.m_parent.m_children.Remove(go.transform);
+				go.m_destroyed = true;
+			}
+			else if (obj is Component c)
+			{
+				DestroyComponent(c, c.gameObject.activeInHierarchy);
+				c.gameObject.m_components.Remove(c);
+			}
+			else obj.m_destroyed = true;
+		}
+
+		static void DestroyComponent(Component c, bool active)
+		{
+			if (c is MonoBehaviour mb)
+			{
+				if (active && mb.enabled && mb.m_awoken) Call(mb, "OnDisable");
+				if (mb.m_awoken) Call(mb, "OnDestroy");
+				mb.StopAllCoroutines();
+				CancelInvokes(mb);
+			}
+			c.m_destroyed = true;
+		}
+
+		internal static GameObject Find(string name)
+		{
+			string[] path = name.Trim('/').Split('/');
+			foreach (GameObject go in s_objects)
+				if (!go.m_destroyed && go.activeInHierarchy && Matches(go.transform, path, name.StartsWith("/"))) return go;
+			// A missing scene object is a blank placeholder of that name, made once per scene.
+			if (!s_grownNames.Add(name)) return null;
+			Transform parent = null;
+			foreach (string part in path)
+			{
+				GameObject made = new GameObject(part) { m_placeholder = true };
+				made.transform.SetParent(parent);
+				parent = made.transform;
+			}
+			return parent.gameObject;
+		}
+
+		static bool Matches(Transform t, string[] path, bool fromRoot)
+		{
+			for (int i = path.Length - 1; i >= 0; i--, t = t.m_parent)
+				if (t == null || t.name != path[i]) return false;
+			return !fromRoot || t == null;
+		}
+
+		internal static Type FindType(string name)
+		{
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
+				if (t != null) return t;
+			}
+			return null;
+		}
+
+		// ---- placeholders ----
+
+		/// <summary>A blank prefab of that name, with the components and children that its shape names.</summary>
+		public static GameObject Placeholder(string name)
+		{
+			GameObject go = new GameObject(name, true) { m_placeholder = true };
+			if (s_shapes.TryGetValue(name, out JsonElement shape)) Shape(go, shape);
+			return go;
+		}
+
+		/// <summary>A blank object of the scene: the art of the scene that is not written.</summary>
+		public static GameObject ScenePlaceholder(string name) { return new GameObject(name) { m_placeholder = true }; }
+
+		static void Shape(GameObject go, JsonElement shape)
+		{
+			if (shape.TryGetProperty("active", out JsonElement active)) go.m_activeSelf = active.GetBoolean();
+			if (shape.TryGetProperty("components", out JsonElement comps))
+				foreach (JsonElement c in comps.EnumerateArray())
+				{
+					Component added = go.AddComponent(FindType(c.GetString()));
+					if (added is BoxCollider2D box && shape.TryGetProperty("size", out JsonElement size))
+						box.size = new Vector2(size[0].GetSingle(), size[1].GetSingle());
+				}
+			if (shape.TryGetProperty("children", out JsonElement children))
+			{
+				if (children.ValueKind == JsonValueKind.Array)
+					foreach (JsonElement c in children.EnumerateArray()) GrowChild(go.transform, c.GetString());
+				else
+					foreach (JsonProperty c in children.EnumerateObject()) Shape(GrowChild(go.transform, c.Name).gameObject, c.Value);
+			}
+		}
+
+		internal static Transform GrowChild(Transform parent, string name)
+		{
+			GameObject child = new GameObject(name, parent.gameObject.m_asset) { m_placeholder = true };
+			child.transform.m_parent = parent;
+			parent.m_children.Add(child.transform);
+			return child.transform;
+		}
+
+		internal static Component GrowComponent(GameObject go, Type type)
+		{
+			if (type == typeof(Renderer)) type = typeof(SpriteRenderer);
+			else if (type == typeof(Collider2D)) type = typeof(BoxCollider2D);
+			else if (type == typeof(Collider)) type = typeof(MeshCollider);
+			else if (type == typeof(AudioBehaviour)) type = typeof(AudioSource);
+			if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type == typeof(Behaviour) || type == typeof(MonoBehaviour) || type == typeof(Component)) return null;
+			if (!go.m_grown.Add(type)) return null;
+			Component c = go.AddComponent(type);
+			if (c is SpriteRenderer sr) sr.sprite = new Sprite { name = go.name };
+			return c;
+		}
+
+		// ---- Instantiate ----
+
+		internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldSpace)
+		{
+			if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
+			if (source == null) return CloneAsset(original);
+			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+			GameObject copy = CloneTree(source, map);
+			copy.name = source.name + "(Clone)";
+			Transform t = copy.transform;
+			if (position.HasValue) { t.m_localPosition = position.Value; t.m_localRotation = rotation.Value; }
+			if (parent != null)
+			{
+				if (position.HasValue || worldSpace) { Vector3 p = t.m_localPosition; Quaternion r = t.m_localRotation; t.m_parent = parent; parent.m_children.Add(t); t.position = p; t.rotation = r; }
+				else { t.m_parent = parent; parent.m_children.Add(t); }
+			}
+			foreach (var pair in map)
+				if (pair.Value is MonoBehaviour mb) Remap(mb, map);
+			foreach (GameObject g in Subtree(copy).ToList())
+				if (g.activeInHierarchy)
+					foreach (MonoBehaviour mb in g.m_components.OfType<MonoBehaviour>().ToList()) Awake(mb);
+			return original is Component ? map[original] : copy;
+		}
+
+		static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
+		{
+			GameObject copy = new GameObject(source.name) { m_placeholder = source.m_placeholder, m_activeSelf = source.m_activeSelf, layer = source.layer, tag = source.tag, m_grown = new HashSet<Type>(source.m_grown) };
+			map[source] = copy;
+			map[source.transform] = copy.transform;
+			Transform t = copy.transform, s = source.transform;
+			t.m_localPosition = s.m_localPosition; t.m_localRotation = s.m_localRotation; t.m_localScale = s.m_localScale;
+			foreach (Component c in source.m_components)
+				if (!(c is Transform) && !c.m_destroyed)
+				{
+					Component cc = c.CloneFor(copy);
+					copy.m_components.Add(cc);
+					map[c] = cc;
+				}
+			foreach (Transform child in s.m_children.Where(ch => !ch.m_destroyed))
+			{
+				GameObject cg = CloneTree(child.gameObject, map);
+				cg.transform.m_parent = t;
+				t.m_children.Add(cg.transform);
+			}
+			return copy;
+		}
+
+		static void Remap(MonoBehaviour mb, Dictionary<Object, Object> map)
+		{
+			for (Type type = mb.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (f.GetValue(mb) is Object o && map.TryGetValue(o, out Object mapped)) f.SetValue(mb, mapped);
+		}
+
+		static Object CloneAsset(Object original)
+		{
+			MethodInfo clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+			Object copy = (Object)clone.Invoke(original, null);
+			copy.name = original.name + "(Clone)";
+			return copy;
+		}
+
+		// ---- messages ----
+
+		internal static MethodInfo FindMethod(Type type, string name, int args)
+		{
+			if (s_methods.TryGetValue((type, name, args), out MethodInfo found)) return found;
+			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				MethodInfo[] ms = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(m => m.Name == name).ToArray();
+				found = ms.FirstOrDefault(m => m.GetParameters().Length == args) ?? ms.FirstOrDefault(m => m.GetParameters().Length == 0);
+				if (found != null) break;
+			}
+			return s_methods[(type, name, args)] = found;
+		}
+
+		/// <summary>Calls a message on a script; an exception goes to the log and the loop goes on.</summary>
+		internal static bool Call(MonoBehaviour mb, string name, object arg = null, bool withArg = false)
+		{
+			MethodInfo m = FindMethod(mb.GetType(), name, withArg ? 1 : 0);
+			if (m == null) return false;
+			object result = Guard(() => m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { arg } : null));
+			if (result is IEnumerator routine) StartCoroutine(mb, routine);
+			return true;
+		}
+
+		static object Guard(Func<object> action)
+		{
+			try { return action(); }
+			catch (TargetInvocationException e) { LogException(e.InnerException); }
+			catch (Exception e) { LogException(e); }
+			return null;
+		}
+
+		internal static void LogException(Exception e)
+		{
+			Log(e.GetType().Name + ": " + e.Message + "\n" + string.Join("\n", (e.StackTrace ?? "").Split('\n').Take(4)));
+		}
+
+		/// <summary>SendMessage without the need of a receiver; with no value the method is called without one.</summary>
+		internal static void Message(GameObject go, string name, object value)
+		{
+			foreach (MonoBehaviour mb in go.m_components.OfType<MonoBehaviour>().ToList())
+				if (!mb.m_destroyed) Call(mb, name, value, value != null);
+		}
+
+		internal static void SendMessage(GameObject go, string name, object value)
+		{
+			bool any = false;
+			foreach (MonoBehaviour mb in go.m_components.OfType<MonoBehaviour>().ToList())
+				if (!mb.m_destroyed && Call(mb, name, value, true)) any = true;
+			if (!any) Debug.LogError("SendMessage " + name + " has no receiver!");
+		}
+
+		// ---- coroutines and Invoke ----
+
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+		{
+			Coroutine co = new Coroutine { m_owner = owner };
+			co.m_stack.Push(routine);
+			owner.m_coroutines.Add(co);
+			Step(co);
+			if (!co.m_done) s_coroutines.Add(co);
+			return co;
+		}
+
+		// Runs a coroutine to its next wait.
+		static void Step(Coroutine co)
+		{
+			while (co.m_stack.Count > 0)
+			{
+				IEnumerator top = co.m_stack.Peek();
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e) { LogException(e); more = false; co.m_stack.Clear(); }
+				if (co.m_done) return;
+				if (!more) { co.m_stack.Pop(); continue; }
+				object wait = top.Current;
+				if (wait is IEnumerator nested && !(wait is CustomYieldInstruction)) { co.m_stack.Push(nested); continue; }
+				if (wait is WaitForSeconds w) co.m_resumeTime = Time + w.m_seconds;
+				co.m_wait = wait;
+				return;
+			}
+			co.m_done = true;
+			co.m_owner.m_coroutines.Remove(co);
+		}
+
+		static void ResumeCoroutines(bool fixedStep)
+		{
+			foreach (Coroutine co in s_coroutines.ToList())
+			{
+				if (co.m_done || co.m_owner.m_destroyed) { co.m_done = true; continue; }
+				object wait = co.m_wait;
+				bool ready;
+				if (wait is WaitForFixedUpdate) ready = fixedStep;
+				else if (fixedStep) ready = false;
+				else if (wait is WaitForSeconds) ready = Time >= co.m_resumeTime - 1e-5f;
+				else if (wait is CustomYieldInstruction cy) ready = !cy.keepWaiting;
+				else if (wait is Coroutine inner) ready = inner.m_done;
+				else ready = true;
+				if (ready) Step(co);
+			}
+			s_coroutines.RemoveAll(co => co.m_done);
+		}
+
+		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
+		{
+			s_invokes.Add(new Invocation { target = mb, method = method, time = Time + time, repeat = repeat });
+		}
+
+		internal static void CancelInvokes(MonoBehaviour mb) { s_invokes.RemoveAll(i => i.target == (object)mb); }
+
+		static void RunInvokes()
+		{
+			foreach (Invocation inv in s_invokes.ToList())
+			{
+				if (inv.target.m_destroyed) { s_invokes.Remove(inv); continue; }
+				if (inv.time > Time + 1e-5f) continue;
+				if (inv.repeat > 0f) inv.time += inv.repeat; else s_invokes.Remove(inv);
+				if (!Call(inv.target, inv.method)) Debug.LogError("Trying to Invoke method: " + inv.target.GetType().Name + "." + inv.method + " couldn't be called.");
+			}
+		}
+
+		// ---- input ----
+
+		/// <summary>A click as a pointer gives it: enter, down, up and exit over four frames.</summary>
+		public static void Click(GameObject target)
+		{
+			foreach (string m in new[] { "OnMouseEnter", "OnMouseDown", "OnMouseUp", "OnMouseExit" }) s_mouse.Enqueue((target, m));
+		}
+		public static bool MouseBusy { get { return s_mouse.Count > 0; } }
+
+		/// <summary>Whether a pointer over the object reaches it: active, with an enabled collider, or a placeholder with none.</summary>
+		public static bool Clickable(GameObject go)
+		{
+			if (Object.IsNull(go) || !go.activeInHierarchy) return false;
+			List<Component> colliders = go.m_components.Where(c => (c is Collider2D || c is Collider) && !c.m_destroyed).ToList();
+			if (colliders.Count == 0) return go.m_placeholder;
+			return colliders.Any(c => c is Behaviour b ? b.enabled : ((Collider)c).enabled);
+		}
+
+		static void SendMouse(GameObject target, string message)
+		{
+			if (Object.IsNull(target) || !target.activeInHierarchy) return;
+			// A placeholder carries the script that the clickable objects of the prefabs carry.
+			if (target.m_placeholder) target.GetComponent(FindType("OnMouseAction") ?? typeof(Component));
+			foreach (MonoBehaviour mb in target.m_components.OfType<MonoBehaviour>().ToList())
+				if (!mb.m_destroyed && mb.enabled) Call(mb, message);
+		}
+
+		// ---- 2D motion ----
+
+		static void Physics2D()
+		{
+			float dt = UnityEngine.Time.fixedDeltaTime;
+			List<Collider2D> colliders = new List<Collider2D>();
+			foreach (GameObject go in s_objects)
+				if (!go.m_destroyed && go.activeInHierarchy)
+					foreach (Component c in go.m_components)
+						if (c is Collider2D col && col.enabled && !c.m_destroyed) colliders.Add(col);
+			foreach (Rigidbody2D rb in s_objects.Where(go => !go.m_destroyed && go.activeInHierarchy).SelectMany(go => go.m_components.OfType<Rigidbody2D>()).ToList())
+			{
+				if (rb.m_destroyed || rb.gameObject.m_destroyed) continue;
+				Vector3 before = rb.transform.position;
+				rb.transform.position = before + (Vector3)(rb.velocity * dt);
+				foreach (Collider2D mine in colliders.Where(c => c.gameObject == rb.gameObject))
+					foreach (Collider2D other in colliders)
+					{
+						if (other.gameObject == rb.gameObject || other.m_destroyed || rb.m_destroyed) continue;
+						bool touching = Overlap(mine.Bounds(), other.Bounds());
+						var key = (mine, other);
+						if (!touching) { s_contacts.Remove(key); continue; }
+						if (!s_contacts.Add(key)) continue;
+						bool trigger = mine.isTrigger || other.isTrigger;
+						if (!trigger && other.gameObject.GetComponents<Rigidbody2D>().Length == 0)
+						{
+							rb.transform.position = before;
+							rb.velocity = Vector2.zero;
+						}
+						if (trigger) { SendTo(other.gameObject, "OnTriggerEnter2D", mine); SendTo(rb.gameObject, "OnTriggerEnter2D", other); }
+						else { SendTo(other.gameObject, "OnCollisionEnter2D", new Collision2D(mine)); SendTo(rb.gameObject, "OnCollisionEnter2D", new Collision2D(other)); }
+					}
+			}
+		}
+
+		static bool Overlap(Bounds a, Bounds b)
+		{
+			return Mathf.Abs(a.center.x - b.center.x) < a.extents.x + b.extents.x && Mathf.Abs(a.center.y - b.center.y) < a.extents.y + b.extents.y;
+		}
+
+		static void SendTo(GameObject go, string message, object arg)
+		{
+			if (go.m_destroyed) return;
+			foreach (MonoBehaviour mb in go.m_components.OfType<MonoBehaviour>().ToList())
+				if (!mb.m_destroyed && mb.enabled) Call(mb, message, arg, true);
+		}
+	}
+}

@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// One run of the game as a user has it: the Player on the engine stand-in, with the game-server
+// stand-in on this machine (or none, on a closed port).
+public sealed class Session : IDisposable
+{
+	public readonly Player Player;
+	public readonly GameServer.GameServer Server;
+
+	public Session(bool withServer = true, string platform = null)
+	{
+		Environment.SetEnvironmentVariable("PLATFORM", platform);
+		Environment.SetEnvironmentVariable("INTERNET_REACHABILITY", null);
+		int port = 9;   // discard: nothing listens there
+		if (withServer)
+		{
+			Server = new GameServer.GameServer(Path.Combine(AppContext.BaseDirectory, "data.json"));
+			Server.Start(0);
+			port = Server.Port;
+		}
+		Environment.SetEnvironmentVariable("WWW_HOSTS", "api.mathquest.example=127.0.0.1:" + port + ",www.mathquest.example=127.0.0.1:" + port);
+		Player = new Player(1);
+	}
+
+	public void Run(params string[] commands) { foreach (string c in commands) Player.Execute(c); }
+
+	public static GameObject Active(string name) { return Engine.SceneObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy); }
+
+	public bool Logged(string text) { return Player.Output.Any(line => line.Contains(text)); }
+
+	public void NoExceptions() { Assert.DoesNotContain(Player.Output, line => line.Contains("Exception")); }
+
+	public void Dispose() { Server?.Stop(); }
+}
