@@ -29,7 +29,7 @@ public class Player
 	public Player(int seed)
 	{
 		Engine.Reset();
-		Engine.LoadShapes(Path.Combine(AppContext.BaseDirectory, "prefabs.json"));
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "prefabs"), "*.json")) Engine.LoadShapes(file);
 		Engine.SceneLoader = StartScripts;
 		Engine.Log = Print;
 		UnityEngine.Random.InitState(seed);

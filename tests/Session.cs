@@ -30,6 +30,25 @@ public sealed class Session : IDisposable
 
 	public void Run(params string[] commands) { foreach (string c in commands) Player.Execute(c); }
 
+	/// <summary>Logs in on the user name and password screen and waits for the unit selection.</summary>
+	public void Login(string user = "xiaoming", string password = "ming123")
+	{
+		Player.Start("login");
+		Run("type 1 " + user, "type 2 " + password, "click Login", "wait 2");
+		Assert.NotNull(Engine.SceneObjects().FirstOrDefault(go => go.GetComponents<UnitSelectionManager>().Length > 0));
+	}
+
+	/// <summary>Goes from any screen of the logged-in user to a level of a section, the way the screens do.</summary>
+	public T OpenLesson<T>(int unit, int section, int level = 1) where T : SectionManager { return (T)OpenLesson(unit, section, level); }
+	public SectionManager OpenLesson(int unit, int section, int level = 1)
+	{
+		GameController.Instance.LoadUnit(unit);
+		Run("wait 0.1");
+		GameController.Instance.LoadSection(section);
+		Run("wait 0.1", "click Level" + level, "wait 1");
+		return Engine.SceneObjects().SelectMany(go => go.GetComponents<SectionManager>()).FirstOrDefault();
+	}
+
 	public static GameObject Active(string name) { return Engine.SceneObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy); }
 
 	public bool Logged(string text) { return Player.Output.Any(line => line.Contains(text)); }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using NorteRix;
 
 public class AASFBasicFactsManager : SectionManager {
 	private float m_TextOffset = 0.065f;

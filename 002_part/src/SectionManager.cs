@@ -147,6 +147,9 @@ public abstract class SectionManager : Manager {
 	protected float p_cameraWindowsSizeWidth = 0f;
 
 	protected float p_cameraWindowsSizeHeight = 0f;
+
+	// The top edge of the status bar, in world units: the status bar sits at the top of the view.
+	protected float p_statusBarTop = 0f;
 	#endregion
 
 	#region Abstract Common Actions
@@ -329,6 +332,7 @@ public abstract class SectionManager : Manager {
 
 		p_cameraWindowsSizeWidth = windowRight - windowLeft;
 		p_cameraWindowsSizeHeight = windowTop - windowBottom;
+		p_statusBarTop = windowTop;
 	}
 
 	/// <summary>
@@ -672,7 +676,7 @@ public abstract class SectionManager : Manager {
 		p_player.GetComponent<Rigidbody2D> ().velocity = new Vector2 (5.5f, 0f);
 	}
 
-	protected void UpdatePlayerOnFailure () {
+	protected virtual void UpdatePlayerOnFailure () {
 		// Player gets to the middle and toward left(right) beacon model
 		p_beaconMiddle.SetActive (true);
 		p_playerAnimator.SetInteger ("walkstatus", 1);

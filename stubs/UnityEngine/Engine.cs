@@ -40,7 +40,7 @@ namespace UnityEngine
 		public static void LoadShapes(string file)
 		{
 			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
-				s_shapes = doc.RootElement.EnumerateObject().ToDictionary(p => p.Name, p => p.Value.Clone());
+				foreach (JsonProperty p in doc.RootElement.EnumerateObject()) s_shapes[p.Name] = p.Value.Clone();
 		}
 
 		/// <summary>Destroys every object and forgets all state, as a fresh start of the player.</summary>
