@@ -242,6 +242,7 @@ namespace UnityEngine
 				made.transform.SetParent(parent);
 				parent = made.transform;
 			}
+			if (s_shapes.TryGetValue(name, out JsonElement shape)) Shape(parent.gameObject, shape);
 			return parent.gameObject;
 		}
 
