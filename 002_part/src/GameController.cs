@@ -190,8 +190,9 @@ public class GameController : MonoBehaviour
 											}
 									}
 								}
+						} else {
+								nextSceneManagerName = "LevelSelectionManager";
 						}
-						nextSceneManagerName = "LevelSelectionManager";
 				} else {
 						// play back
 						nextSceneManagerName = "LevelSelectionManager";

@@ -451,7 +451,7 @@ namespace UnityEngine
 				IEnumerator top = co.m_stack.Peek();
 				bool more;
 				try { more = top.MoveNext(); }
-				catch (Exception e) { LogException(e); more = false; co.m_stack.Clear(); }
+				catch (Exception e) { LogException(e); co.m_stack.Clear(); break; }
 				if (co.m_done) return;
 				if (!more) { co.m_stack.Pop(); continue; }
 				object wait = top.Current;
@@ -540,8 +540,7 @@ namespace UnityEngine
 			foreach (Rigidbody2D rb in s_objects.Where(go => !go.m_destroyed && go.activeInHierarchy).SelectMany(go => go.m_components.OfType<Rigidbody2D>()).ToList())
 			{
 				if (rb.m_destroyed || rb.gameObject.m_destroyed) continue;
-				Vector3 before = rb.transform.position;
-				rb.transform.position = before + (Vector3)(rb.velocity * dt);
+				rb.transform.position += (Vector3)(rb.velocity * dt);
 				foreach (Collider2D mine in colliders.Where(c => c.gameObject == rb.gameObject))
 					foreach (Collider2D other in colliders)
 					{
@@ -551,11 +550,6 @@ namespace UnityEngine
 						if (!touching) { s_contacts.Remove(key); continue; }
 						if (!s_contacts.Add(key)) continue;
 						bool trigger = mine.isTrigger || other.isTrigger;
-						if (!trigger && other.gameObject.GetComponents<Rigidbody2D>().Length == 0)
-						{
-							rb.transform.position = before;
-							rb.velocity = Vector2.zero;
-						}
 						if (trigger) { SendTo(other.gameObject, "OnTriggerEnter2D", mine); SendTo(rb.gameObject, "OnTriggerEnter2D", other); }
 						else { SendTo(other.gameObject, "OnCollisionEnter2D", new Collision2D(mine)); SendTo(rb.gameObject, "OnCollisionEnter2D", new Collision2D(other)); }
 					}
