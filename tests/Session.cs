@@ -26,6 +26,9 @@ public sealed class Session : IDisposable
 		}
 		Environment.SetEnvironmentVariable("WWW_HOSTS", "api.mathquest.example=127.0.0.1:" + port + ",www.mathquest.example=127.0.0.1:" + port);
 		Player = new Player(1);
+		// A fresh start of the game: its static flags too.
+		ExperienceScripts.m_isExp = false;
+		ExperienceScripts.m_expericence = false;
 	}
 
 	public void Run(params string[] commands) { foreach (string c in commands) Player.Execute(c); }
