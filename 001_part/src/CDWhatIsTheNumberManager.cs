@@ -1,5 +1,4 @@
 using UnityEngine;
-using NORTERIX;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Mathlib;
 using Vectrosity;
 
 public class CMRateObjectsManager : SectionManager

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMATH;
  /// <summary>
  /// Runs the analog-clock exercise. Each question is answered with two clicks on the clock face:
  /// the first sets the hour hand, the second sets the minute hand. The answer is then checked and

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using DORDEREN;
 
 // manager class for COT game section 1
 public class COTTimeOnALineManager : SectionManager

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using NORTERIX;
 
 public class CalculateTheDateManager : SectionManager {
 

@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using VelbeVik.Common;
-using KIMATHLibrary;
-using KIMATHLibrary.NumberLineMath;
 
 /// <summary>
 /// Complementary fraction manager.

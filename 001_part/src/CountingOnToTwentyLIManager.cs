@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Vectrosity;
-using KIMATH;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMATH;
 
 /// <summary>
 /// Counting-on exercise: eight upper bottles count up from a start number, the last four are gaps

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Vectrosity;
-using KIMATHLibrary;
     
 /// <summary>
 /// Runs one addition puzzle. Two addend groups and a sum group are built; one group is the child's

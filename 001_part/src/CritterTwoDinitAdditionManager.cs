@@ -1,5 +1,4 @@
 using UnityEngine;
-using KSA;
 using System.Collections;
 using System.Collections.Generic;
 using Vectrosity;

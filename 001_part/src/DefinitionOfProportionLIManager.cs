@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
-using KimathLib;
 using System.Collections.Generic;
 using System;
 using Vectrosity;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Vectrosity;
 using System.Collections.Generic;
-using KIMATH;
 
 public class DivisionAlgorithmLIManager : SectionManager {
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using Vectrosity;
-using KIMATH;
 
 /// <summary>
 /// Runs one exercise of m_maxTest rounds. Learners build an expression from on-screen items, items

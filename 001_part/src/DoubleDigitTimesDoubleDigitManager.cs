@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using KMNetWorkJsonClass;
-using KIMATHLibrary;
-using KMJsonTypes;
 
 public class DoubleDigitTimesDoubleDigitManager : SectionManager
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using Vectrosity;
-using VALNOLOR;
 
 /// <summary>
 /// This script manages Section 1 logic execution.

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Vectrosity;
-using KIMEDUMATH;
 
 /// <summary>
 /// Runs the inverse-proportion exercise. Level 0 has the pupil drop four points on the grid. Higher
