@@ -279,6 +279,7 @@ namespace UnityEngine
 		{
 			if (shape.TryGetProperty("active", out JsonElement active)) go.m_activeSelf = active.GetBoolean();
 			if (shape.TryGetProperty("sealed", out JsonElement closed)) go.m_sealed = closed.GetBoolean();
+			if (shape.TryGetProperty("text", out JsonElement text)) ((TextMesh)go.GetComponent(typeof(TextMesh))).text = text.GetString();
 			if (shape.TryGetProperty("components", out JsonElement comps))
 				foreach (JsonElement c in comps.EnumerateArray())
 				{
