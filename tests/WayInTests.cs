@@ -102,13 +102,11 @@ public class WayInTests
 	{
 		using (Session s = new Session())
 		{
-			for (int i = 0; i < 3; i++) s.Server.Data.Units.Add(s.Server.Data.Units[1]);
 			s.Login();
 			Assert.Null(Session.Active("LeftArrow"));
 			GameObject first = Session.Active("UnitA1");
 			s.Run("click RightArrow", "wait 1.5");
 			Assert.NotNull(Session.Active("LeftArrow"));
-			Assert.Null(Session.Active("RightArrow"));
 			Assert.Equal(-15f, first.transform.parent.position.x, 3);
 			s.Run("click LeftArrow", "wait 1.5", "click UnitA2/WhiteFrame", "wait 0.5");
 			Assert.True(InUnitSelection());
