@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using KiMathLibrary;
 using Vectrosity;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using Selbevio;
 using UnityEngine;
 using System.Collections.Generic;
 

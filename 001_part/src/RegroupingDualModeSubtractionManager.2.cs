@@ -1,4 +1,3 @@
-using KIMATH;
 using UnityEngine;
 using Vectrosity;
 
@@ -7,7 +6,7 @@ using Vectrosity;
 /// level 1 and above adds hundreds, and level 1 swaps printed digits for input boxes and regrouping
 /// buttons.
 /// </summary>
-public class RegroupingDualModeSubtractionManager : SectionManager
+public partial class RegroupingDualModeSubtractionManager : SectionManager
 {
     protected override void BuildSectionUI()
     {

@@ -1,13 +1,11 @@
 using UnityEngine;
-using AlneTor;
-using AlneTor.Tablet;
 
 /// <summary>
 /// Drives one subtraction lesson in which each column (ones, tens, hundreds) is answered in turn.
 /// m_clickNum counts the columns already answered, 0 to 3, and picks which column the tip bubble
 /// sits over and which judge runs next.
 /// </summary>
-public class RegroupingDualModeSubtractionManager : SectionManager {
+public partial class RegroupingDualModeSubtractionManager : SectionManager {
 
     protected override void MouseActions(GameObject sender, string eventString) {
         // All input is ignored while a borrow animation runs. Otherwise a second click could start

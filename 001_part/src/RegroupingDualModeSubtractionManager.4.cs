@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using KIMATH;
 using UnityEngine;
 
 public partial class RegroupingDualModeSubtractionManager : SectionManager

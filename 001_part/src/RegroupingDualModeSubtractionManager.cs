@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using KICustom;
 using Vectrosity;
 
 public partial class RegroupingDualModeSubtractionManager : SectionManager {

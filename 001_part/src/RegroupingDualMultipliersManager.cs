@@ -6,8 +6,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections;
 using System.Collections.Generic;
-using KIMa.THlibs;
-using KIMa.GameLib;
 using Vectrosity;
 
 /// <summary>

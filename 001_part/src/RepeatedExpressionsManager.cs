@@ -3,7 +3,6 @@ using Vectrosity;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using KidsModule;
 
 public class RepeatedExpressionsManager : SectionManager
 {

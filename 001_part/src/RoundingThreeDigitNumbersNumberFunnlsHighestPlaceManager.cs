@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using NORTERIX;
 
 public class RoundingThreeDigitNumbersNumberFunnlsHighestPlaceManager : SectionManager
 {

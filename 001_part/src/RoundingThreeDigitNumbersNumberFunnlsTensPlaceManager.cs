@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Kimath;
 
 public class RoundingThreeDigitNumbersNumberFunnlsTensPlaceManager : SectionManager
 {

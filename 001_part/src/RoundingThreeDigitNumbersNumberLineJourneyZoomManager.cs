@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;					// Required to use Arrays and other Collections
 using System.Collections.Generic; // Requred to use Lists and Dictionaries
-using KIMNSLibrary;								// Required to use KimC functions
 
 public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionManager {
 	private GameObject m_walkingPath;									// 小女孩行走的路

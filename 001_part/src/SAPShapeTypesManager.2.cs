@@ -1,5 +1,4 @@
 using UnityEngine;
-using KIMATHLibrary;
 using Vectrosity;
 
 public partial class SAPShapeTypesManager : SectionManager {

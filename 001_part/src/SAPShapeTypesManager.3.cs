@@ -1,5 +1,4 @@
 using UnityEngine;
-using Datastructure;
 using System;
 
 public partial class SAPShapeTypesManager : SectionManager

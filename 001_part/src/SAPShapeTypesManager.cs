@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
-using KIMATHLibrary;
 using Vectrosity;
 
 public partial class SAPShapeTypesManager : SectionManager
@@ -55,19 +53,6 @@ public partial class SAPShapeTypesManager : SectionManager
 
 	private string[] m_triName ;
 
-	/// <summary>
-	/// Three vertex coordinates of the current triangle, x1,y1 through x3,y3.
-	/// </summary>
-	struct m_triStruct
-	{
-		public float x1;
-		public float y1;
-		public float x2;
-		public float y2;
-		public float x3;
-		public float y3;
-	}
-	
 	m_triStruct m_tri = new m_triStruct();
 
 	

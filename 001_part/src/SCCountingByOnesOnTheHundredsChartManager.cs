@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMSchoolFramework;
-using KIMUtils;
 
 public class SCCountingByOnesOnTheHundredsChartManager : SectionManager 
 {

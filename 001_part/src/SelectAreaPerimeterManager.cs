@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using KIMath;
 
 /// <summary>
 /// Drives one area/perimeter exercise. A random rectangle of squares is shown, and the learner

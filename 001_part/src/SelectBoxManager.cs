@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using CyreVik.KIMath;
 using System.Collections.Generic;
 using System;
 using Vectrosity;

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMATHLibrary;
-using KIMATHLibrary.GameController;
-using KIUREHLibrary;
 using Vectrosity;
 
 public class SelectTheCorrespondingRanageManager : SectionManager 

@@ -41,6 +41,7 @@ public class SelectTheDirectionManager : SectionManager
 
 		BuildSectionUI();
 	}
+    enum BackgroundType { }
     BackgroundType m_backgorundType;
 
     GameObject m_BK;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Vectrosity;
-using KIMATH;
 
 /// <summary>
 /// There should be one game object in your scene with this script attached.

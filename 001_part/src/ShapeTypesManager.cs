@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using ECM2D.Platform2DShooterDemo;
-using KIMATHLibrary;
 using Vectrosity;
 using System.Collections.Generic;
 

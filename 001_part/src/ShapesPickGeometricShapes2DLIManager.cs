@@ -1387,3 +1387,8 @@ public class ShapesPickGeometricShapes2DLIManager : SectionManager
         BuildSectionUI();
     }
 }
+
+public class ShapeEnum
+{
+    public enum type { Angle, Side }
+}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using ElasType = ShapeEnum.type;
 
 
 public class ShapesPickGeometricShapes2DManager : SectionManager

@@ -1,4 +1,3 @@
-using KiMaTH;
 using System;
 using UnityEngine;
 using Vectrosity;

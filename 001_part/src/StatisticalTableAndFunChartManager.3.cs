@@ -1,10 +1,7 @@
-using VALNOLOR_METHOD_SEQ_CORE;
-using VALNOLOR_METHOD_SEQ_ERROR_ANALYSIS;
-using VALNOLOR_METHOD_SEQ_HISTORY;
 using UnityEngine;
 
 //次のクラス、SectionStatisticalTableAndFunChart1_1 SectionStatisticalTableAndFunChart1_2 SectionStatisticalTableAndFunChart1_3 SectionStatisticalTableAndFunChart1_4 SectionStatisticalTableAndFunChart2_1 SectionStatisticalTableAndFunChart2_2 SectionStatisticalTableAndFunChart3_1 SectionStatisticalTableAndFunChart3_2の共通の動き
-public class StatisticalTableAndFunChartManager : SectionManager
+public partial class StatisticalTableAndFunChartManager : SectionManager
 {
     /// <summary>
     /// Routes every hover and click on this screen: four category buttons, plus four lists of

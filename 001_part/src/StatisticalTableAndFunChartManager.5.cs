@@ -2,11 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using KIMFrame;
-using KIMUI;
-using KIMMath;
-using KIMTool;
-using KIMView.KIMSVG;
 using Vectrosity;
 
 public partial class StatisticalTableAndFunChartManager : SectionManager {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using KIMATHLibrary.Operations;
 using Vectrosity;
 
 public partial class StatisticalTableAndFunChartManager : SectionManager

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Vectrosity;
-using KIMATH_Tools;
 
 public partial class StatisticalTableAndFunChartManager : SectionManager 
 {

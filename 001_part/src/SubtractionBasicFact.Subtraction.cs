@@ -3,8 +3,6 @@ using System;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
-using KVectrosity;
-using KIMATH.KIPOS;
 
 public class SubtractionBasicFactSubtractionManager: SectionManager
 {

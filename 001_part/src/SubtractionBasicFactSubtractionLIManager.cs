@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KeyboardInput;
 
 public class SubtractionBasicFactSubtractionLIManager : SectionManager
 {
@@ -50,6 +49,7 @@ public class SubtractionBasicFactSubtractionLIManager : SectionManager
     bool m_duringAnimation = false;//动画期间是否允许操作
     bool m_IsRefurbish = false;//是否开启刷新
     bool m_IsError = false;//是否出错
+    enum ArithmeticsType { Subtraction, Addition }//0-减法，1-加法
     enum ArrangeType
     {
         OneRowRandomNumHorizontal,//一行 不定 x

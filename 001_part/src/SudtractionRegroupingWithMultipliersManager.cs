@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Vectrosity;
-using UnityEngine.UI;
 public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 	GameObject m_walkingPath;
 	GameObject m_hundred;
