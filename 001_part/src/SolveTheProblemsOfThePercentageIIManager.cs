@@ -93,7 +93,7 @@ public class SolveTheProblemsOfThePercentageIIManager : SectionManager
                 int c = Random.Range(10, 100);
                 int a = list[Random.Range(0, list.Count)];
                 list.Remove(a);
-                int f = Random.Range(1, 4) * 10 + Random.Range(1, 10);
+                int f = Random.Range(1, 4) * 10 + Random.Range(2, 10);
                 int d = Random.Range(10, f);
                 while (d % 10 == 0)
                 {

@@ -264,7 +264,7 @@ namespace UnityEngine
 
 		// ---- placeholders ----
 
-		/// <summary>A blank prefab of that name, with the components and children that its shape names.</summary>
+		/// <summary>A blank prefab of that name, with the components, children and local positions that its shape names.</summary>
 		public static GameObject Placeholder(string name)
 		{
 			GameObject go = new GameObject(name, true) { m_placeholder = true };
@@ -278,6 +278,7 @@ namespace UnityEngine
 		static void Shape(GameObject go, JsonElement shape)
 		{
 			if (shape.TryGetProperty("active", out JsonElement active)) go.m_activeSelf = active.GetBoolean();
+			if (shape.TryGetProperty("position", out JsonElement pos)) go.transform.m_localPosition = new Vector3(pos[0].GetSingle(), pos[1].GetSingle(), 0f);
 			if (shape.TryGetProperty("components", out JsonElement comps))
 				foreach (JsonElement c in comps.EnumerateArray())
 				{
@@ -312,6 +313,7 @@ namespace UnityEngine
 			if (!go.m_grown.Add(type)) return null;
 			Component c = go.AddComponent(type);
 			if (c is SpriteRenderer sr) sr.sprite = new Sprite { name = go.name };
+			if (c is TextMesh tm) tm.font = new Font { name = go.name };
 			return c;
 		}
 
