@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using KIMATHLibrary;
 
 /// <summary>
 /// Runs one triangle lesson section. A target triangle is shown, the player picks its type, redraws

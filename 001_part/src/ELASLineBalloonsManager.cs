@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using KIMTH;
 using Vectrosity;
 
 public class ELASLineBalloonsManager : SectionManager {

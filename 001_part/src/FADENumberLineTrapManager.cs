@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Vectrosity;
-using QuasaTix;
 using System.Collections;
 /// <summary>
 /// Section where the learner aims a cannon at a number line from -7.5 to 7.5 (15 units, 0 at the

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using KAI;
 using UnityEngine;
 
 /// <summary>

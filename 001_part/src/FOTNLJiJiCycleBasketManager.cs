@@ -1,4 +1,3 @@
-using KIMATHLibrary;
 using UnityEngine;
 using System;
 using System.Collections;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMCollection;
 
 /// <summary>
 /// Lesson manager for placing a mixed number on a number line. Levels 0 to 2 give the spacing, and

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using KIMATH;
 
 /**
  * @brief セクションの機能を自前で実装するマネージャのテンプレート

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using KIMATH;
 
 using System.Collections;
 using System.Collections.Generic;

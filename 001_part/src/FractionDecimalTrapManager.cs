@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Vectrosity;
-using KIMATH;
 
 /// <summary>
 /// Stage manager: the learner aims a cannon at a number line spanning x = -7.5 to 7.5, and the shot

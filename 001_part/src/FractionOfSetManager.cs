@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Vectrosity;
-using Common.Globalization;
-using Common.ResourceManagement;
 
 public class FractionOfSetManager : SectionManager
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using KIMATHLibrary;
 
 // This class manages the game's logic
 public class FractionRobotManager : SectionManager 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using LanvaNo.KIMATH;
 using System.Collections.Generic;
 using Vectrosity;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using Kimath;
 
 public class GDTTimeOfDayEarthManager : SectionManager
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMUnityPluginsManager;
 
 /// <summary>
 /// Runs one round of six questions, built from one equation per question. The first term of the

@@ -1,5 +1,3 @@
-using INFO.Utilities;
-using MathLibrary;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMATH;
 
 /// <summary>
 /// Drives the toll-bridge exercise. Levels 0 and 1 use one robot at the gate, while levels 2 and 3
