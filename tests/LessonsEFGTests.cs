@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class LessonsEFGTests
+{
+	static T Field<T>(object lesson, string name) { return (T)lesson.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(lesson); }
+
+	static SectionManager Open<T>(Session s) where T : SectionManager
+	{
+		for (int u = 0; u < s.Server.Data.Units.Count; u++)
+			for (int i = 0; i < s.Server.Data.Units[u].Sections.Count; i++)
+				if (s.Server.Data.Units[u].Sections[i].Name == typeof(T).Name) return s.OpenLesson<T>(u, i);
+		return null;
+	}
+
+	static string Progress() { return Session.Active("ProgressDigit").GetComponent<TextMesh>().text; }
+
+	// Each car waits for its missing wheels; picking the round shapes (GG1, GG2, GG3) for every car
+	// passes all five tests.
+	[Fact]
+	public void FindCirclePassesWithTheRoundShapes()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			SectionManager lesson = Open<FindCircleManager>(s);
+			List<int> wheels = Field<List<int>>(lesson, "m_listwheelCount");
+			for (int test = 0; test < 5; test++)
+			{
+				Assert.Equal((test * 20).ToString(), Progress());
+				for (int w = 1; w <= wheels[test]; w++) s.Run("click GG" + w);
+				s.Run("wait 12");
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	// Picking the wrong sign twice crosses out both lives and ends the level unpassed.
+	[Fact]
+	public void LargeNumberComparisonFailsWithTheWrongSignTwice()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			SectionManager lesson = Open<GOACWNLargeNumberComparisonManager>(s);
+			int left = Field<int[]>(lesson, "m_LNum")[0], right = Field<int[]>(lesson, "m_RNum")[0];
+			string wrong = left > right ? "Parent/xiaoyu" : "Parent/dayu";
+			s.Run("click " + wrong, "wait 12");
+			Assert.Null(Session.Active("Life1"));
+			Assert.NotNull(Session.Active("Life2"));
+			Assert.Equal("0", Progress());
+			s.Run("click " + wrong, "wait 12");
+			Assert.False(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(0f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+}
