@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using ResolutionWizardry;
 using Vectrosity;
-using InitErrorInfo;
-using KIMatx;
 
 /// <summary>
 /// Runs one section of seven length questions. Each question places a gap under a bridge, lets the

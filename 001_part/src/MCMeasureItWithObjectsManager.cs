@@ -5,7 +5,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Vectrosity;
-using KIMTool;
 using System.Reflection;
 
 public class MCMeasureItWithObjectsManager : SectionManager {

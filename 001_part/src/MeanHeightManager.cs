@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ExtensionMethods;
-using ZalriVan.UI;
 
 public class MeanHeightManager : SectionManager {
     // 父对象

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Reflection;
 using System.Collections.Generic;
 using Vectrosity;
-using KMath;
 
 /// <summary>
 /// Lesson screen where the pupil lays two rulers end to end under an object and picks the missing

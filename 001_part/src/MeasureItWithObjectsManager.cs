@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using System.Collections;
 using System.Reflection;
-using Assets.Script;
 using Vectrosity;
 
 

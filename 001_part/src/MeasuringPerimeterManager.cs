@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UnityEngine.UI;
 using System.Reflection;
 using Vectrosity;
-using KSA;
 
 public class MeasuringPerimeterManager : SectionManager {
 	private GameObject m_buttonName;

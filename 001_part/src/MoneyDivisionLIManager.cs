@@ -1,10 +1,8 @@
 using UnityEngine;
-using KIMATHTools;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using Vectrosity;
-using KIMATHLibrary;
 
 public class MoneyDivisionLIManager : SectionManager {
 

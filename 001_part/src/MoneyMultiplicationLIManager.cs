@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using KIMATH.Numbers;
-using KIMATH.MathTools;
 using Vectrosity;
 
 public class MoneyMultiplicationLIManager : SectionManager

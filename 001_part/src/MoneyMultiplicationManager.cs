@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using KIMATH;
 using System.Collections.Generic;
 using Vectrosity;
 
@@ -261,7 +260,7 @@ public class MoneyMultiplicationManager : SectionManager
                 }
                 MouseEnter(sender);
                 m_confirmedResult = sender;             
-                ChangeiOSConfirmButton(isShow: true);
+                ChangeiOSConfirmButton(isEnable: true);
             }
 
             if (eventString == "down") { m_confirmedResult = sender; }
@@ -272,7 +271,7 @@ public class MoneyMultiplicationManager : SectionManager
         {
             m_duringAnimation = true;
             MouseDown(m_confirmedResult);
-            ChangeiOSConfirmButton(isShow: false);                 
+            ChangeiOSConfirmButton(isEnable: false);                 
         }
     }
     
@@ -872,7 +871,7 @@ public class MoneyMultiplicationManager : SectionManager
         {
             MouseExit(m_confirmedResult);
         }
-        ChangeiOSConfirmButton(isShow: false);
+        ChangeiOSConfirmButton(isEnable: false);
 
         m_currentTestIsCorrect = false;
         NewTest();

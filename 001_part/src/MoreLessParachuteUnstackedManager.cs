@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIHMATHLIBRARY;
 	/// <summary>
 	/// This class runs one five-round section in which the chosen right-hand count must be equal
 	/// to, less than or more than the left stack.

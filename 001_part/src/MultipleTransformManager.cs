@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using SmartLocalization;
 
 /// <summary>
 /// Runs one puzzle round: a start figure travels past two machines (levels 0 and 1) or three

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using KIMA;
-using KIMA.KimaChallenge;
 using Vectrosity;
 
 public class NPAMPartnersManager : SectionManager {

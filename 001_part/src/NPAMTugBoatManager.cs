@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GALMEZO;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using KIMATH;
 using Vectrosity;
 
 public class NegativeNumberSaidMethodManager : SectionManager

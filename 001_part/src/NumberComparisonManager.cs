@@ -1,5 +1,4 @@
 using UnityEngine;
-using KIMATHLibrary;
 using System.Collections.Generic;
 
 public class NumberComparisonManager : SectionManager 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMTAIL;
 using Vectrosity;
 
 public class NumberLineDivisionManager : SectionManager

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMEnums;
-using KIMDictionaries;
-using KIMManagers;
 
 public class NumberObjectsManager : SectionManager {
 	private GameObject m_buttonName;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using KIMATHLibrary;
 
 /// <summary>
 /// Drives both calendar levels. Level 0 asks for the day counts of months, and level 1 asks for the

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GALNEREL.Kassets;
 using Vectrosity;
 using System;
 public class NumberPettersEvenOrOddManager : SectionManager

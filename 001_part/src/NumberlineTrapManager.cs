@@ -3,8 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Vectrosity;
-using VectorExtension;
-using KIParameters;
 
 public class NumberlineTrapManager : SectionManager {
 

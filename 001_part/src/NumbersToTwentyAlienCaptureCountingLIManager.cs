@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using KIMath;
 
 public class NumbersToTwentyAlienCaptureCountingLIManager : SectionManager {
 	// Current state of the manager and game
