@@ -76,7 +76,8 @@ namespace UnityEngine
 	}
 	public class TextMesh : Component
 	{
-		public string text { get; set; } = "";
+		string m_text = "";
+		public string text { get { return m_text; } set { m_text = value ?? ""; } }   // null is kept as an empty text, as the engine does
 		public Color color { get; set; } = Color.white;
 		public Font font { get; set; }
 		public FontStyle fontStyle { get; set; }

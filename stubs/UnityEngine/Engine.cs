@@ -264,11 +264,16 @@ namespace UnityEngine
 
 		// ---- placeholders ----
 
-		/// <summary>A blank prefab of that name, with the components and children that its shape names.</summary>
+		/// <summary>
+		/// A blank prefab of that name, with the components and children that its shape names. A shape
+		/// keyed "Script/Name" is the one of a script in the scene: lessons load assets of one name that
+		/// differ from lesson to lesson.
+		/// </summary>
 		public static GameObject Placeholder(string name)
 		{
 			GameObject go = new GameObject(name, true) { m_placeholder = true };
-			if (s_shapes.TryGetValue(name, out JsonElement shape)) Shape(go, shape);
+			JsonElement shape = default;
+			if (Scripts().Any(mb => s_shapes.TryGetValue(mb.GetType().Name + "/" + name, out shape)) || s_shapes.TryGetValue(name, out shape)) Shape(go, shape);
 			return go;
 		}
 
@@ -278,6 +283,9 @@ namespace UnityEngine
 		static void Shape(GameObject go, JsonElement shape)
 		{
 			if (shape.TryGetProperty("active", out JsonElement active)) go.m_activeSelf = active.GetBoolean();
+			if (shape.TryGetProperty("sealed", out JsonElement closed)) go.m_sealed = closed.GetBoolean();
+			if (shape.TryGetProperty("text", out JsonElement text)) go.AddComponent<TextMesh>().text = text.GetString();
+			if (shape.TryGetProperty("position", out JsonElement pos)) go.transform.m_localPosition = new Vector3(pos[0].GetSingle(), pos[1].GetSingle(), 0f);
 			if (shape.TryGetProperty("components", out JsonElement comps))
 				foreach (JsonElement c in comps.EnumerateArray())
 				{
@@ -342,7 +350,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
 		{
-			GameObject copy = new GameObject(source.name) { m_placeholder = source.m_placeholder, m_activeSelf = source.m_activeSelf, layer = source.layer, tag = source.tag, m_grown = new HashSet<Type>(source.m_grown) };
+			GameObject copy = new GameObject(source.name) { m_placeholder = source.m_placeholder, m_sealed = source.m_sealed, m_activeSelf = source.m_activeSelf, layer = source.layer, tag = source.tag, m_grown = new HashSet<Type>(source.m_grown) };
 			map[source] = copy;
 			map[source.transform] = copy.transform;
 			Transform t = copy.transform, s = source.transform;
