@@ -265,11 +265,16 @@ namespace UnityEngine
 
 		// ---- placeholders ----
 
-		/// <summary>A blank prefab of that name, with the components, children and local positions that its shape names.</summary>
+		/// <summary>
+		/// A blank prefab of that name, with the components, children and local positions that its shape names. A shape
+		/// keyed "Script/Name" is the one of a script in the scene: lessons load assets of one name that
+		/// differ from lesson to lesson.
+		/// </summary>
 		public static GameObject Placeholder(string name)
 		{
 			GameObject go = new GameObject(name, true) { m_placeholder = true };
-			if (s_shapes.TryGetValue(name, out JsonElement shape)) Shape(go, shape);
+			JsonElement shape = default;
+			if (Scripts().Any(mb => s_shapes.TryGetValue(mb.GetType().Name + "/" + name, out shape)) || s_shapes.TryGetValue(name, out shape)) Shape(go, shape);
 			return go;
 		}
 
