@@ -1,4 +1,3 @@
-using KIMATHLibrary;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DRARATRA;
 
 /// <summary>
 /// Runs one session of m_maxTest questions. Each question shows a spoken time as Chinese text. The

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using KIMATHLibrary;
 
 /// <summary>
 /// Runs a seven-round percentage-reading game. Each round builds four platforms, four answer cards

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using KIMUnityTools;
 
 //-----寒假版本文件(6)
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMATH_Utility;
 using Vectrosity;
 
 public class TimeOnALineManager : SectionManager

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KMath;
 public class TollBridgeManager : SectionManager
 {
 	private GameObject m_1FenCoin;

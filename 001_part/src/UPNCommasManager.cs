@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;  
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
-using KMath;
 
 public class UPNCommasManager : SectionManager
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using KIMATH;
 
 /// <summary>
 /// One round of five fish-counting questions; each question's numbers are drawn once in

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using KIMATH;
 using System.Collections.Generic;
 using Vectrosity;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using KMath;
 using System.Collections;
 using System.Collections.Generic;
 

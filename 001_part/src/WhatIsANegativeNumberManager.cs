@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Vectrosity;
-using KIMATH;
 
 public class WhatIsANegativeNumberManager : SectionManager
 {
