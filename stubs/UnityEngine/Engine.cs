@@ -272,12 +272,20 @@ namespace UnityEngine
 			return go;
 		}
 
+		/// <summary>The type of an asset loaded without one: a prefab unless its shape names another ("type": "Sprite").</summary>
+		internal static Type AssetType(string name)
+		{
+			return s_shapes.TryGetValue(name, out JsonElement shape) && shape.TryGetProperty("type", out JsonElement type) ? FindType(type.GetString()) : typeof(GameObject);
+		}
+
 		/// <summary>A blank object of the scene: the art of the scene that is not written.</summary>
 		public static GameObject ScenePlaceholder(string name) { return new GameObject(name) { m_placeholder = true }; }
 
 		static void Shape(GameObject go, JsonElement shape)
 		{
 			if (shape.TryGetProperty("active", out JsonElement active)) go.m_activeSelf = active.GetBoolean();
+			if (shape.TryGetProperty("text", out JsonElement text)) go.GetComponent<TextMesh>().text = text.GetString();
+			if (shape.TryGetProperty("position", out JsonElement p)) go.transform.m_localPosition = new Vector3(p[0].GetSingle(), p[1].GetSingle(), p.GetArrayLength() > 2 ? p[2].GetSingle() : 0f);
 			if (shape.TryGetProperty("components", out JsonElement comps))
 				foreach (JsonElement c in comps.EnumerateArray())
 				{

@@ -101,7 +101,7 @@ namespace UnityEngine
 		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return new AssetBundleCreateRequest(new AssetBundle()); }
 
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
-		public Object LoadAsset(string name) { return LoadAsset(name, typeof(GameObject)); }
+		public Object LoadAsset(string name) { return LoadAsset(name, Engine.AssetType(name)); }
 		public Object LoadAsset(string name, Type type)
 		{
 			if (m_destroyed) return null;
