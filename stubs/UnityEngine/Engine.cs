@@ -458,7 +458,7 @@ namespace UnityEngine
 				IEnumerator top = co.m_stack.Peek();
 				bool more;
 				try { more = top.MoveNext(); }
-				catch (Exception e) { LogException(e); more = false; co.m_stack.Clear(); }
+				catch (Exception e) { LogException(e); co.m_stack.Clear(); break; }
 				if (co.m_done) return;
 				if (!more) { co.m_stack.Pop(); continue; }
 				object wait = top.Current;
