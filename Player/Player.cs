@@ -29,7 +29,7 @@ public class Player
 	public Player(int seed)
 	{
 		Engine.Reset();
-		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "prefabs"), "*.json")) Engine.LoadShapes(file);
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "prefabs"), "*.json").OrderBy(f => f)) Engine.LoadShapes(file);
 		Engine.SceneLoader = StartScripts;
 		Engine.Log = Print;
 		UnityEngine.Random.InitState(seed);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -23,7 +24,12 @@ public class CatalogueTests
 					string name = s.Server.Data.Units[u].Sections[i].Name;
 					if (!only.IsMatch(name)) continue;
 					int from = s.Player.Output.Count;
-					SectionManager lesson = s.OpenLesson(u, i);
+					SectionManager lesson = null;
+					int unit = u, section = i;
+					// A lesson that never gives the frame back would hang the run: it fails it instead.
+					Thread run = new Thread(() => lesson = s.OpenLesson(unit, section)) { IsBackground = true };
+					run.Start();
+					Assert.True(run.Join(TimeSpan.FromSeconds(60)), name + ": hangs");
 					string error = s.Player.Output.Skip(from).FirstOrDefault(line => line.Contains("Exception"));
 					if (lesson == null || lesson.GetType().Name != name) failures.Add(name + ": did not start");
 					else if (error != null) failures.Add(name + ": " + error);

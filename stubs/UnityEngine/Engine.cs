@@ -278,6 +278,12 @@ namespace UnityEngine
 			return go;
 		}
 
+		/// <summary>The type of an asset loaded without one: a prefab unless its shape names another ("type": "Sprite").</summary>
+		internal static Type AssetType(string name)
+		{
+			return s_shapes.TryGetValue(name, out JsonElement shape) && shape.TryGetProperty("type", out JsonElement type) ? FindType(type.GetString()) : typeof(GameObject);
+		}
+
 		/// <summary>A blank object of the scene: the art of the scene that is not written.</summary>
 		public static GameObject ScenePlaceholder(string name) { return new GameObject(name) { m_placeholder = true }; }
 
