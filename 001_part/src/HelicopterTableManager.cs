@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using Vectrosity;
-using KIMath;
 
 using Random = UnityEngine.Random;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using AlbeRen;
 
 /*
 *类型0边的个数-看一边的长短

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using KIMATH;
-using UnityEngine.UI;
 
 public class IPFHundredsPitManager : SectionManager
 {

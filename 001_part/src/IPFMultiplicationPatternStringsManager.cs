@@ -1,11 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using NORTERIXLibrary.System;
 using System.Collections.Generic;
-using NORTERIXLibrary.Math;
-using NORTERIXLibrary.Setting;
 using Vectrosity;
-using NORTERIXLibrary.NetWork;
 
 /// <summary>
 /// Ipf multiplication pattern strings(幾何展開).

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KiMath;
 using Vectrosity;
 
 public class IntroToBuilding2Manager : SectionManager

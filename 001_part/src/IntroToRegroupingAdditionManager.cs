@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using KIMath;
 
 /// <summary>
 /// Runs one carrying-addition lesson of m_maxTest rounds. The child answers one column at a time:

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Vectrosity;
-using Kimath;
 
 /// <summary>
 /// Runs one lesson of seven subtraction problems. The top number's ones, tens and hundreds are

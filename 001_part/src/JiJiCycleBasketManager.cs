@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using KMNewFractionLibrary;
 
 /// <summary>
 /// Section manager for the ladder game. Each round it builds a number line, a stack of whole or

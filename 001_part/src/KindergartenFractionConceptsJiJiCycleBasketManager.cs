@@ -1,4 +1,3 @@
-using KIMTools;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMTools;
-using KIMView;
 
 #pragma warning disable 0219
 
