@@ -244,6 +244,7 @@ public class IOHelicopterTableManager : SectionManager{
                 }
                 m_indexNum[i] = new int[4];
                 m_hideNum[i] = new int[1];
+                m_hideNumL[i] = new int[0];
                 for (int n = 0; n < 4; ++n) {
                     if (n < 3) {
                         m_indexNum[i][n] = n + 1;
