@@ -64,6 +64,7 @@ namespace UnityEngine
 		internal Transform m_transform;
 		internal bool m_activeSelf = true;
 		internal bool m_placeholder;   // a blank stand-in for art: grows children and components when asked for them
+		internal bool m_sealed;        // a placeholder whose shape names all its children: it grows no others
 		internal bool m_asset;         // a prefab: not in the scene
 		internal bool m_keep;          // DontDestroyOnLoad
 		internal HashSet<Type> m_grown = new HashSet<Type>();   // components a placeholder has grown, once each
@@ -264,7 +265,7 @@ namespace UnityEngine
 			foreach (string part in n.Split('/'))
 			{
 				Transform next = t.m_children.FirstOrDefault(c => c.name == part && !c.m_destroyed);
-				if (next == null && t.gameObject.m_placeholder) next = Engine.GrowChild(t, part);
+				if (next == null && t.gameObject.m_placeholder && !t.gameObject.m_sealed) next = Engine.GrowChild(t, part);
 				if (next == null) return null;
 				t = next;
 			}
@@ -273,7 +274,7 @@ namespace UnityEngine
 		public Transform FindChild(string n) { return Find(n); }
 		public Transform GetChild(int index)
 		{
-			while (gameObject.m_placeholder && index >= m_children.Count && index >= 0) Engine.GrowChild(this, m_children.Count.ToString());
+			while (gameObject.m_placeholder && !gameObject.m_sealed && index >= m_children.Count && index >= 0) Engine.GrowChild(this, m_children.Count.ToString());
 			if (index < 0 || index >= m_children.Count) throw new UnityException("Transform child out of bounds");
 			return m_children[index];
 		}

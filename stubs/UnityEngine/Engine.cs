@@ -278,6 +278,7 @@ namespace UnityEngine
 		static void Shape(GameObject go, JsonElement shape)
 		{
 			if (shape.TryGetProperty("active", out JsonElement active)) go.m_activeSelf = active.GetBoolean();
+			if (shape.TryGetProperty("sealed", out JsonElement closed)) go.m_sealed = closed.GetBoolean();
 			if (shape.TryGetProperty("components", out JsonElement comps))
 				foreach (JsonElement c in comps.EnumerateArray())
 				{
@@ -342,7 +343,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
 		{
-			GameObject copy = new GameObject(source.name) { m_placeholder = source.m_placeholder, m_activeSelf = source.m_activeSelf, layer = source.layer, tag = source.tag, m_grown = new HashSet<Type>(source.m_grown) };
+			GameObject copy = new GameObject(source.name) { m_placeholder = source.m_placeholder, m_sealed = source.m_sealed, m_activeSelf = source.m_activeSelf, layer = source.layer, tag = source.tag, m_grown = new HashSet<Type>(source.m_grown) };
 			map[source] = copy;
 			map[source.transform] = copy.transform;
 			Transform t = copy.transform, s = source.transform;
