@@ -242,6 +242,7 @@ namespace UnityEngine
 				made.transform.SetParent(parent);
 				parent = made.transform;
 			}
+			if (s_shapes.TryGetValue(name, out JsonElement shape)) Shape(parent.gameObject, shape);
 			return parent.gameObject;
 		}
 
@@ -264,11 +265,16 @@ namespace UnityEngine
 
 		// ---- placeholders ----
 
-		/// <summary>A blank prefab of that name, with the components and children that its shape names.</summary>
+		/// <summary>
+		/// A blank prefab of that name, with the components, children and local positions that its shape names. A shape
+		/// keyed "Script/Name" is the one of a script in the scene: lessons load assets of one name that
+		/// differ from lesson to lesson.
+		/// </summary>
 		public static GameObject Placeholder(string name)
 		{
 			GameObject go = new GameObject(name, true) { m_placeholder = true };
-			if (s_shapes.TryGetValue(name, out JsonElement shape)) Shape(go, shape);
+			JsonElement shape = default;
+			if (Scripts().Any(mb => s_shapes.TryGetValue(mb.GetType().Name + "/" + name, out shape)) || s_shapes.TryGetValue(name, out shape)) Shape(go, shape);
 			return go;
 		}
 
@@ -279,6 +285,9 @@ namespace UnityEngine
 		{
 			if (shape.TryGetProperty("active", out JsonElement active)) go.m_activeSelf = active.GetBoolean();
 			if (shape.TryGetProperty("sealed", out JsonElement closed)) go.m_sealed = closed.GetBoolean();
+			if (shape.TryGetProperty("text", out JsonElement text)) go.GetComponent<TextMesh>().text = text.GetString();
+			if (shape.TryGetProperty("position", out JsonElement p)) go.transform.m_localPosition = new Vector3(p[0].GetSingle(), p[1].GetSingle(), p.GetArrayLength() > 2 ? p[2].GetSingle() : 0f);
+			if (shape.TryGetProperty("color", out JsonElement col)) go.GetComponent<SpriteRenderer>().color = new Color(col[0].GetSingle(), col[1].GetSingle(), col[2].GetSingle(), col.GetArrayLength() > 3 ? col[3].GetSingle() : 1f);
 			if (shape.TryGetProperty("components", out JsonElement comps))
 				foreach (JsonElement c in comps.EnumerateArray())
 				{
@@ -313,6 +322,7 @@ namespace UnityEngine
 			if (!go.m_grown.Add(type)) return null;
 			Component c = go.AddComponent(type);
 			if (c is SpriteRenderer sr) sr.sprite = new Sprite { name = go.name };
+			if (c is TextMesh tm) tm.font = new Font { name = go.name };
 			return c;
 		}
 
@@ -451,7 +461,7 @@ namespace UnityEngine
 				IEnumerator top = co.m_stack.Peek();
 				bool more;
 				try { more = top.MoveNext(); }
-				catch (Exception e) { LogException(e); more = false; co.m_stack.Clear(); }
+				catch (Exception e) { LogException(e); co.m_stack.Clear(); break; }
 				if (co.m_done) return;
 				if (!more) { co.m_stack.Pop(); continue; }
 				object wait = top.Current;
@@ -540,8 +550,7 @@ namespace UnityEngine
 			foreach (Rigidbody2D rb in s_objects.Where(go => !go.m_destroyed && go.activeInHierarchy).SelectMany(go => go.m_components.OfType<Rigidbody2D>()).ToList())
 			{
 				if (rb.m_destroyed || rb.gameObject.m_destroyed) continue;
-				Vector3 before = rb.transform.position;
-				rb.transform.position = before + (Vector3)(rb.velocity * dt);
+				rb.transform.position += (Vector3)(rb.velocity * dt);
 				foreach (Collider2D mine in colliders.Where(c => c.gameObject == rb.gameObject))
 					foreach (Collider2D other in colliders)
 					{
@@ -551,11 +560,6 @@ namespace UnityEngine
 						if (!touching) { s_contacts.Remove(key); continue; }
 						if (!s_contacts.Add(key)) continue;
 						bool trigger = mine.isTrigger || other.isTrigger;
-						if (!trigger && other.gameObject.GetComponents<Rigidbody2D>().Length == 0)
-						{
-							rb.transform.position = before;
-							rb.velocity = Vector2.zero;
-						}
 						if (trigger) { SendTo(other.gameObject, "OnTriggerEnter2D", mine); SendTo(rb.gameObject, "OnTriggerEnter2D", other); }
 						else { SendTo(other.gameObject, "OnCollisionEnter2D", new Collision2D(mine)); SendTo(rb.gameObject, "OnCollisionEnter2D", new Collision2D(other)); }
 					}
