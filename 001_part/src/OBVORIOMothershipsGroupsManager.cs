@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KnowledgeIsMagicalTechnology;
 
 /// <summary>
 /// Runs the tens-tube counting section: each question shows loose balls, or full tens tubes plus

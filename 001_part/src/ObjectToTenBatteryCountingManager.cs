@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KittenMath;//kitten数学知识库的包
 
 public class ObjectToTenBatteryCountingManager : SectionManager
 {

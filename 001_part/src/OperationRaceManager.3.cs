@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using KIMTHLibraryCSharp;
 using System.Collections.Generic;
 using Vectrosity;
-using Symbols;
 
 //--------------------------------------------------------------
 public partial class OperationRaceManager : SectionManager

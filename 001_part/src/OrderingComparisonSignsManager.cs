@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Vectrosity;
-using KIMTNumberLine;
 using System;
 
 public class OrderingComparisonSignsManager : SectionManager {

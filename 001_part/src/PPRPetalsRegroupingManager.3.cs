@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using KIMath;
 
 public partial class PPRPetalsRegroupingManager : SectionManager  
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using EVLADOR;
 using System;
  
 public partial class PPRPetalsRegroupingManager : SectionManager

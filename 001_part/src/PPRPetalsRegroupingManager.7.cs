@@ -2,9 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections;
 using System.Collections.Generic;
-using JalreTro.ConfigurationData;
-using KIMATH;
-using LevelManagement;
 
 public partial class PPRPetalsRegroupingManager : SectionManager
 {

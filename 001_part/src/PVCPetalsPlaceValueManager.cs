@@ -252,7 +252,7 @@ public class PVCPetalsPlaceValueManager : SectionManager
 
 	protected override void BuildSectionUI()
 	{
-		ChangeiOSConfirmButton(btnInput: false);
+		ChangeiOSConfirmButton(isEnable: false);
 		m_petalParent = new GameObject("Parent");
 		// The fixed parent and the objects under it are created only on the first build. Later
 		// rounds reuse them and only reset their state below.
@@ -456,7 +456,7 @@ public class PVCPetalsPlaceValueManager : SectionManager
 			}
 			if (ResourceManager.Instance.isTablet)
 			{
-				ChangeiOSConfirmButton(btnInput: false);
+				ChangeiOSConfirmButton(isEnable: false);
 			}
 			m_clickNum--;
 			int count = m_hundredArray.Count;
@@ -584,7 +584,7 @@ public class PVCPetalsPlaceValueManager : SectionManager
 				// The selection is cleared so the confirm button is not re-enabled for an already
 				// committed column.
 				m_clickObj1 = null;
-				ChangeiOSConfirmButton(btnInput: false);
+				ChangeiOSConfirmButton(isEnable: false);
 			}
 			m_clickNum--;
 			int count2 = m_tenArray.Count;
@@ -707,7 +707,7 @@ public class PVCPetalsPlaceValueManager : SectionManager
 			if (ResourceManager.Instance.isTablet)
 			{
 				m_clickObj2 = null;
-				ChangeiOSConfirmButton(btnInput: false);
+				ChangeiOSConfirmButton(isEnable: false);
 			}
 			m_clickNum--;
 			int count3 = m_oneArray.Count;
@@ -748,7 +748,7 @@ public class PVCPetalsPlaceValueManager : SectionManager
 		// selected.
 		if (ResourceManager.Instance.isTablet && (bool)m_clickObj1 && (bool)m_clickObj2)
 		{
-			ChangeiOSConfirmButton(btnInput: true);
+			ChangeiOSConfirmButton(isEnable: true);
 		}
 	}
 

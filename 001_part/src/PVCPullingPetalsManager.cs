@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KMHelpers;
-using KMMultipleChoice;
 
 
 public class PVCPullingPetalsManager : SectionManager

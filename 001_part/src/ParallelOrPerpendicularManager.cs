@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Vectrosity;
-using KIMATH;
 public class ParallelOrPerpendicularManager : SectionManager
 {
     GameObject fullLineGo1, fullLineGo2, fullLineGo3, fullLineGo4;

@@ -1,4 +1,3 @@
-using KIMATHLibrary;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMATH;
 
 /// <summary>
 /// Manager class for section 2: How many seats are empty? What's the sum?

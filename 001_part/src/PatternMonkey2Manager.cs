@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using KIMSchoolTTFLibrary;
 
 /// <summary>
 /// Pattern monkey v2 manager.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using KIMATHLibrary;
 using UnityEngine;
 using Vectrosity;
 using System;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Vectrosity;
-using KIMATHLibrary;
-using kix;
 
 public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager
 {

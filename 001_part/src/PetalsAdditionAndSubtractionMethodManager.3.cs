@@ -1,8 +1,5 @@
 using UnityEngine;
-using KMModule;
 using Vectrosity;
-using KMXMLFileLibrary;
-using KMComponentsLibrary;
 
 public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager {
     /// <summary>

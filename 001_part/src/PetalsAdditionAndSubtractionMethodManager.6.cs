@@ -1,4 +1,3 @@
-using NORTERIXLibrary;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using KIMATHLibrary;
 
 public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
 {

@@ -1,9 +1,5 @@
 using UnityEngine;
-using UnityEngine.UI;
-using TouchScript.Gestures.TransformGestures;
 using Vectrosity;
-using LeanTween = TargetAndroid.LeanTween;
-using KIMATH;
 
 public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
 {

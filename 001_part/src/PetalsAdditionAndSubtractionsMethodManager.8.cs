@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using KIMATH;
 using Vectrosity;
 
 public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
 using System.Linq;
-using KMath;
 using System;
 
 public class PetalsRegroupingManager : SectionManager

@@ -1,9 +1,7 @@
 using UnityEngine;
 
 
-using KIMATH;
 
-using ResourceID;
 using Vectrosity;
 
 public partial class PieChartFillDataManager : SectionManager {

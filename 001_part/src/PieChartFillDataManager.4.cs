@@ -19,8 +19,6 @@ public partial class PieChartFillDataManager : SectionManager
 
     #region variables
 
-    //存放临时的物体列表
-    private List<GameObject> m_tempList;
 
     #endregion variables
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using KIMATHLibrary;
 using Vectrosity;
 
 public partial class PieChartFillDataManager : SectionManager

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMFractionLib;
 using Vectrosity;
 public class ProportionMoreOrLessManager : SectionManager {
 	private int m_maxTest = 7;
