@@ -134,7 +134,7 @@ public partial class OperationRaceManager : SectionManager
 	/// </summary>
 	protected override void BuildSectionUI()
 	{
-		p_player.transform.position = new Vector2(-8.62f, -2.88f);
+		p_player.transform.position = new Vector2(-8.62f, -4.9f);
 		m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
 		m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;

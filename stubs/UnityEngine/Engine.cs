@@ -278,6 +278,12 @@ namespace UnityEngine
 		static void Shape(GameObject go, JsonElement shape)
 		{
 			if (shape.TryGetProperty("active", out JsonElement active)) go.m_activeSelf = active.GetBoolean();
+			if (shape.TryGetProperty("position", out JsonElement position)) go.transform.m_localPosition = new Vector3(position[0].GetSingle(), position[1].GetSingle(), 0f);
+			if (shape.TryGetProperty("color", out JsonElement color))
+				((SpriteRenderer)go.GetComponent(typeof(SpriteRenderer))).color = new Color(color[0].GetSingle(), color[1].GetSingle(), color[2].GetSingle());
+			if (shape.TryGetProperty("sprite", out JsonElement sprite))
+				((SpriteRenderer)go.GetComponent(typeof(SpriteRenderer))).sprite.m_size = new Vector2(sprite[0].GetSingle(), sprite[1].GetSingle());
+			if (shape.TryGetProperty("text", out JsonElement text)) ((TextMesh)go.GetComponent(typeof(TextMesh))).text = text.GetString();
 			if (shape.TryGetProperty("components", out JsonElement comps))
 				foreach (JsonElement c in comps.EnumerateArray())
 				{
