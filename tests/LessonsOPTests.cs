@@ -1,0 +1,65 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Lessons O and P played through their own clicks, as a learner plays them.
+public class LessonsOPTests
+{
+	static SectionManager Open(Session s, string lesson)
+	{
+		for (int u = 0; u < s.Server.Data.Units.Count; u++)
+			for (int i = 0; i < s.Server.Data.Units[u].Sections.Count; i++)
+				if (s.Server.Data.Units[u].Sections[i].Name == lesson) return s.OpenLesson(u, i);
+		return null;
+	}
+
+	static T Field<T>(object lesson, string name)
+	{
+		return (T)lesson.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(lesson);
+	}
+
+	static string Progress() { return Session.Active("ProgressDigit").GetComponent<TextMesh>().text; }
+
+	[Fact]
+	public void OperationRacePassesWhenEachSumIsWorkedLeftToRight()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			OperationRaceManager lesson = (OperationRaceManager)Open(s, "OperationRaceManager");
+			Assert.NotNull(lesson);
+			// Level 1 asks for + and -: the left operator (pick target "a") goes first, then "b".
+			string[] progress = { "14", "29", "43", "57", "71", "86" };
+			foreach (string digit in progress)
+			{
+				s.Run("click a", "wait 2", "click b", "wait 10");
+				Assert.Equal(digit, Progress());
+			}
+			s.Run("click a", "wait 2", "click b", "wait 10");
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void OrderingComparisonSignsFailsAfterTwoWrongSigns()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			SectionManager lesson = Open(s, "OrderingComparisonSignsManager");
+			Assert.NotNull(lesson);
+			int left = Field<int[]>(lesson, "LNum")[0], right = Field<int[]>(lesson, "RNum")[0];
+			string wrong = left == right ? "dayu" : "dengyu";
+			s.Run("click " + wrong, "wait 8");
+			Assert.Null(Session.Active("Life1"));
+			Assert.NotNull(Session.Active("Life2"));
+			Assert.Equal("0", Progress());
+			s.Run("click " + wrong, "wait 8");
+			Assert.False(GameController.Instance.currentLevelSuccess);
+			Assert.True(GameController.Instance.currentLevelPercentage < 1f);
+			s.NoExceptions();
+		}
+	}
+}
