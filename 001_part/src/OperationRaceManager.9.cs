@@ -5,7 +5,7 @@ using Vectrosity;
 
 public partial class OperationRaceManager : SectionManager
 {
-	// The sum shown at the bottom: numbers and operators, and one pick target over each operator
+	// Templates made at (100,100) for each test; NewTest destroys them
 	private GameObject m_bj;
 	private GameObject m_tree;
 	private GameObject m_point;
@@ -37,6 +37,8 @@ public partial class OperationRaceManager : SectionManager
 	private List<int> m_listtopicgraph = new List<int>();
 	private List<int> m_listtopiccount = new List<int>();
 
+	// The sum: its numbers, its operators (the red copies show a wrong pick) and the pick target
+	// over each operator; m_listTextH holds the rows worked out above it
 	private List<GameObject> m_listText = new List<GameObject>();
 	private List<GameObject> m_listTextH = new List<GameObject>();
 	private List<GameObject> m_listSymbolGraph1 = new List<GameObject>();
@@ -134,6 +136,7 @@ public partial class OperationRaceManager : SectionManager
 	/// </summary>
 	protected override void BuildSectionUI()
 	{
+		// The player waits under the sum, left of where Failing puts the middle beacon
 		p_player.transform.position = new Vector2(-8.62f, -4.9f);
 		m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
