@@ -294,6 +294,7 @@ namespace UnityEngine
 			if (shape.TryGetProperty("text", out JsonElement text)) go.GetComponent<TextMesh>().text = text.GetString();
 			if (shape.TryGetProperty("position", out JsonElement p)) go.transform.m_localPosition = new Vector3(p[0].GetSingle(), p[1].GetSingle(), p.GetArrayLength() > 2 ? p[2].GetSingle() : 0f);
 			if (shape.TryGetProperty("color", out JsonElement col)) go.GetComponent<SpriteRenderer>().color = new Color(col[0].GetSingle(), col[1].GetSingle(), col[2].GetSingle(), col.GetArrayLength() > 3 ? col[3].GetSingle() : 1f);
+			if (shape.TryGetProperty("sprite", out JsonElement sprite)) go.GetComponent<SpriteRenderer>().sprite.m_size = new Vector2(sprite[0].GetSingle(), sprite[1].GetSingle());
 			if (shape.TryGetProperty("components", out JsonElement comps))
 				foreach (JsonElement c in comps.EnumerateArray())
 				{
