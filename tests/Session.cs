@@ -15,7 +15,7 @@ public sealed class Session : IDisposable
 
 	public Session(bool withServer = true, string platform = null)
 	{
-		Environment.SetEnvironmentVariable("PLATFORM", platform);
+		Environment.SetEnvironmentVariable("APP_PLATFORM", platform);
 		Environment.SetEnvironmentVariable("INTERNET_REACHABILITY", null);
 		int port = 9;   // discard: nothing listens there
 		if (withServer)

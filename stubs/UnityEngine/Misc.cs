@@ -8,10 +8,10 @@ namespace UnityEngine
 {
 	public static class Application
 	{
-		/// <summary>The machine's own platform; the setting PLATFORM (e.g. WindowsPlayer) stands for another device.</summary>
+		/// <summary>The machine's own platform; the setting APP_PLATFORM (e.g. WindowsPlayer) stands for another device.</summary>
 		public static RuntimePlatform platform
 		{
-			get { return Enum.TryParse(Environment.GetEnvironmentVariable("PLATFORM"), out RuntimePlatform p) ? p : RuntimePlatform.LinuxPlayer; }
+			get { return Enum.TryParse(Environment.GetEnvironmentVariable("APP_PLATFORM"), out RuntimePlatform p) ? p : RuntimePlatform.LinuxPlayer; }
 		}
 		/// <summary>The setting INTERNET_REACHABILITY=NotReachable takes the device off the network.</summary>
 		public static NetworkReachability internetReachability
