@@ -1,8 +1,6 @@
 using UnityEngine;
-using ClockStone;
 using System.Collections.Generic;
 using Vectrosity;
-using KIMATH;
 using System.Reflection;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Vectrosity;
-using KIMATHLibrary;
 
 /// <summary>
 /// Runs one toddler addition round: a left group plus a right group equals a sum group, with the

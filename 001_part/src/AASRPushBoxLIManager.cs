@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMATH;
 
 /// <summary>
 /// Runs one round of five fish puzzles. Each puzzle is a subtraction, where the learner catches

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMATH;
 
 /// <summary>
 /// Section manager for one repeated-addition/multiplication round set. Level 0 has the player pick

@@ -1,4 +1,3 @@
-using KIMATH;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using KIMATH;
 using System.Collections;
 using System.Collections.Generic;
 using Vectrosity;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using KIMATHLibrary;
 using System.Collections.Generic;
 using Vectrosity;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMATHLibrary;
 using Vectrosity;
 
 public class AlienCaptureWithTensManager : SectionManager

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using FENVOTECGames;
-using FENVOTECLibrary;
 using System.Collections.Generic;
 using Vectrosity;
 //n边形内角和

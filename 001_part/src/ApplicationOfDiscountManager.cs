@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KIMTH;
 using Vectrosity;
-using UnityEngine.UI;
 
 public class ApplicationOfDiscountManager : SectionManager {
 

@@ -1,7 +1,5 @@
-using KIMATH;
 using UnityEngine;
 using System.Collections;
-using SkyMiner;
 using System.Linq;
 using System.Collections.Generic;
 using Vectrosity;

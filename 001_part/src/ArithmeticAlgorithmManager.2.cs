@@ -1,4 +1,3 @@
-using KIMMATH;
 using UnityEngine;
 using Vectrosity;
 

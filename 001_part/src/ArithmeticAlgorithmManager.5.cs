@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Vectrosity;
 using System.Linq;
-using KIMATHLibrary;
 
 public partial class ArithmeticAlgorithmManager : SectionManager
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Vectrosity;
-using KIMATHLibrary;
 using System.Collections;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 public partial class ArithmeticAlgorithmManager : SectionManager {
 
-    private int m_maxTest;
     /// <summary>
     /// Animates a borrow in column subtraction. b is the column that lends, a is the column that
     /// receives the ten, and c and d are the next two lending columns, used only when b shows 0 and

@@ -261,10 +261,10 @@ public class AttributeTransformManager : SectionManager
 
         _finishGo = Instantiate(_StartOrFinishPrefab);
         _finishGo.name = "Finish";
-        int randomNum = UnityEngine.Random.Range(0, 4);
+        int randomOption = UnityEngine.Random.Range(0, 4);
         // _optionList holds the options in the order Color, Shape, Big, Small. Any index therefore
         // maps to one named branch below.
-        GameObject firstOption = _optionList[randomNum];
+        GameObject firstOption = _optionList[randomOption];
         Vector3 startGoScale = _startGo.transform.localScale;
         if(firstOption.name == "Color")
           {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Kimath;
 
 /// <summary>
 /// Runs one bar-graph exercise of m_maxTest rounds. Each round is either a two-bar layout (level 0,

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using KIMATH;
 
 public class BatteryCountingManager : SectionManager
 
@@ -552,4 +551,11 @@ public class BatteryCountingManager : SectionManager
 
 
 
+}
+
+/// <summary>
+/// The component BuildSectionUI adds to each frog. Nothing calls or reads it, so it adds no behaviour.
+/// </summary>
+public class MoveHeye : MonoBehaviour
+{
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using BravoVia;
 
 public partial class BuildingBlocksTo1000Manager: SectionManager
 {
