@@ -264,7 +264,7 @@ namespace UnityEngine
 
 		// ---- placeholders ----
 
-		/// <summary>A blank prefab of that name, with the components and children that its shape names.</summary>
+		/// <summary>A blank prefab of that name, with the components, children, position, text and sprite colour that its shape names.</summary>
 		public static GameObject Placeholder(string name)
 		{
 			GameObject go = new GameObject(name, true) { m_placeholder = true };
@@ -285,6 +285,9 @@ namespace UnityEngine
 					if (added is BoxCollider2D box && shape.TryGetProperty("size", out JsonElement size))
 						box.size = new Vector2(size[0].GetSingle(), size[1].GetSingle());
 				}
+			if (shape.TryGetProperty("text", out JsonElement text)) go.GetComponent<TextMesh>().text = text.GetString();
+			if (shape.TryGetProperty("position", out JsonElement pos)) go.transform.localPosition = new Vector3(pos[0].GetSingle(), pos[1].GetSingle(), 0f);
+			if (shape.TryGetProperty("color", out JsonElement color)) go.GetComponent<SpriteRenderer>().color = new Color(color[0].GetSingle(), color[1].GetSingle(), color[2].GetSingle(), color[3].GetSingle());
 			if (shape.TryGetProperty("children", out JsonElement children))
 			{
 				if (children.ValueKind == JsonValueKind.Array)
