@@ -1,0 +1,74 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class LessonsABTests
+{
+	static T Field<T>(object lesson, string name)
+	{
+		return (T)lesson.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(lesson);
+	}
+
+	static SectionManager Open(Session s, string lesson)
+	{
+		for (int u = 0; u < s.Server.Data.Units.Count; u++)
+			for (int i = 0; i < s.Server.Data.Units[u].Sections.Count; i++)
+				if (s.Server.Data.Units[u].Sections[i].Name == lesson) return s.OpenLesson(u, i);
+		return null;
+	}
+
+	static string Progress() { return Session.Active("ProgressDigit").GetComponent<TextMesh>().text; }
+
+	// Seven carts: the learner picks the tile of the missing part (total minus the part shown) each time.
+	[Fact]
+	public void MissingAddendPassesWithEveryAnswerRight()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			AASRMissingAddendManager lesson = (AASRMissingAddendManager)Open(s, "AASRMissingAddendManager");
+			for (int test = 0; test < 7; test++)
+			{
+				int answer = Field<int[]>(lesson, "m_sumNum")[test] - Field<int[]>(lesson, "m_Num")[test];
+				Assert.Equal(test, Field<int>(lesson, "m_currentTest"));
+				s.Run("click TopWood/" + answer, "wait 3");
+				Assert.Equal(Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), Progress());
+				Assert.NotNull(Session.Active("Life1"));
+				s.Run("wait 4");
+			}
+			Assert.Equal("LevelFinishManager", GameController.Instance.sceneManagerName);
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	// The colour pattern: the learner twice picks a colour other than the one that continues it.
+	[Fact]
+	public void PatternMonkeyFailsWithTwoWrongColours()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			SectionManager lesson = Open(s, "AdvancedPatternsPatternMonkeyManager");
+			for (int wrong = 1; wrong <= 2; wrong++)
+			{
+				Color right = Field<List<Color>[]>(lesson, "m_randomColor")[0][2];
+				GameObject choices = Session.Active("ChoiceBoder");
+				GameObject pick = null;
+				foreach (Transform child in choices.transform)
+					if (child.GetComponent<SpriteRenderer>().color != right) pick = child.gameObject;
+				s.Run("click ChoiceBoder/" + pick.name, "wait 9");
+				Assert.Null(Session.Active("Life1"));
+				Assert.Equal(wrong == 1, Session.Active("Life2") != null);
+				Assert.Equal("0", Progress());
+				s.Run("wait 8");
+			}
+			Assert.Equal("LevelFinishManager", GameController.Instance.sceneManagerName);
+			Assert.False(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(0f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+}
