@@ -266,9 +266,9 @@ namespace UnityEngine
 		// ---- placeholders ----
 
 		/// <summary>
-		/// A blank prefab of that name, with the components, children and local positions that its shape names. A shape
-		/// keyed "Script/Name" is the one of a script in the scene: lessons load assets of one name that
-		/// differ from lesson to lesson.
+		/// A blank prefab of that name, with what its shape names: components, children, position, text,
+		/// sprite colour and size. A shape keyed "Script/Name" is the one of a script in the scene:
+		/// lessons load assets of one name that differ from lesson to lesson.
 		/// </summary>
 		public static GameObject Placeholder(string name)
 		{
