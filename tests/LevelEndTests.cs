@@ -74,6 +74,24 @@ public class LevelEndTests
 	}
 
 	[Fact]
+	public void APassOfflineIsNotSaved()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			s.OpenLesson(0, 0);
+			for (int i = 0; i < 6; i++) Answer(s, true);
+			System.Environment.SetEnvironmentVariable("INTERNET_REACHABILITY", "NotReachable");
+			PlayToTheEnd(s);
+			Assert.NotNull(Session.Active("Pass"));
+			Assert.Equal("网络异常", Text("Message"));
+			s.Run("click Continue", "wait 0.5");
+			Assert.NotNull(Session.Active("LevelsBoard"));
+			Assert.Equal(new[] { 0, 0 }, new[] { s.Server.Data.Users[0].Gold, s.Server.Data.Users[0].ActiveLevel });
+		}
+	}
+
+	[Fact]
 	public void FailingTwiceCrossesOutBothLivesAndShowsFail()
 	{
 		using (Session s = new Session())

@@ -66,13 +66,16 @@ public class WayInTests
 			s.Player.Start("LoginScene");
 			EnterPictureCode(s, "13900000002");
 			Assert.NotNull(Session.Active("PromptText"));
-			s.Run("click confirmbind", "click getverifycode", "wait 0.5");
+			// The error text goes when the 60 s before the next code are over.
+			s.Run("click confirmbind", "click getverifycode", "wait 0.5", "click submitverifycode");
+			Assert.NotNull(Session.Active("errortext"));
+			s.Run("wait 61", "click getverifycode", "type 1 12a", "click submitverifycode");
+			Assert.NotNull(Session.Active("errortext"));
+			s.Run("wait 61", "click getverifycode", "wait 0.5");
 			string code = s.Server.Data.Users[1].SmsCode;
-			Assert.NotNull(code);
-			s.Run("click submitverifycode");
+			s.Run("type 1 " + (code == "111111" ? "222222" : "111111"), "click submitverifycode", "wait 0.5");
 			Assert.NotNull(Session.Active("errortext"));
-			s.Run("type 1 12a", "click submitverifycode");
-			Assert.NotNull(Session.Active("errortext"));
+			Assert.Equal("another-device", s.Server.Data.Users[1].Device);
 			s.Run("type 1 " + code, "click submitverifycode", "wait 8");
 			Assert.Equal(SystemInfo.deviceUniqueIdentifier, s.Server.Data.Users[1].Device);
 			Assert.True(InUnitSelection());
@@ -94,6 +97,24 @@ public class WayInTests
 			s.Player.Start("login");
 			s.Run("type 1 xiaoming", "type 2 ming123", "click Login", "wait 3");
 			Assert.True(InUnitSelection());
+		}
+	}
+
+	[Fact]
+	public void RegistrationShowsWhatIsWrong()
+	{
+		using (Session s = new Session())
+		{
+			s.Player.Start("login");
+			s.Run("click GoToRegister", "type 1 xiaogang", "type 2 abc", "type 3 abd", "type 4 gang@example.com", "type 5 REG-1001", "click Register", "wait 0.1");
+			Assert.Equal("密码不一致", Session.Active("Error").GetComponent<TextMesh>().text);
+			s.Run("type 2 abc", "type 3 abc", "type 4 gang", "click Register", "wait 0.1");
+			Assert.Equal("邮箱格式不正确", Session.Active("Error").GetComponent<TextMesh>().text);
+			s.Run("type 4 gang@example.com", "type 5 NO-CODE", "click Register", "wait 1");
+			Assert.Equal("注册码无效", Session.Active("Error").GetComponent<TextMesh>().text);
+			s.Run("type 1 xiaoming", "type 5 REG-1001", "click Register", "wait 1");
+			Assert.Equal("用户名已经被占用", Session.Active("Error").GetComponent<TextMesh>().text);
+			Assert.Equal(3, s.Server.Data.Users.Count);
 		}
 	}
 
