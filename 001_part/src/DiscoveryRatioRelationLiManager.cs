@@ -148,6 +148,7 @@ using System.Collections;
 				// choose from.
 				do
 		        {
+				nums = 0;
 				m_Num [i] [0] = Random.Range (2, 10);
 				m_Num1 [i] [0] = Random.Range (2, 10);
 				for (int j = 1; j <= m_Num [i] [0] * m_Num1 [i] [0]; j++) {

@@ -325,6 +325,7 @@
 					// values, so a round with more than 80 tens is not kept.
 					if(m_tempTenNum>80){
 						i--;
+						continue;
 					}
 				} else if (m_currentLevel == 3) {
 					int Controlint = Random.Range (0, 10);
