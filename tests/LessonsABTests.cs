@@ -1,25 +1,10 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 public class LessonsABTests
 {
-	static T Field<T>(object lesson, string name)
-	{
-		return (T)lesson.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(lesson);
-	}
-
-	static SectionManager Open(Session s, string lesson)
-	{
-		for (int u = 0; u < s.Server.Data.Units.Count; u++)
-			for (int i = 0; i < s.Server.Data.Units[u].Sections.Count; i++)
-				if (s.Server.Data.Units[u].Sections[i].Name == lesson) return s.OpenLesson(u, i);
-		return null;
-	}
-
-	static string Progress() { return Session.Active("ProgressDigit").GetComponent<TextMesh>().text; }
-
 	// Seven carts: the learner picks the tile of the missing part (total minus the part shown) each time.
 	[Fact]
 	public void MissingAddendPassesWithEveryAnswerRight()
@@ -27,7 +12,7 @@ public class LessonsABTests
 		using (Session s = new Session())
 		{
 			s.Login();
-			AASRMissingAddendManager lesson = (AASRMissingAddendManager)Open(s, "AASRMissingAddendManager");
+			AASRMissingAddendManager lesson = s.OpenLesson<AASRMissingAddendManager>();
 			for (int test = 0; test < 7; test++)
 			{
 				int answer = Field<int[]>(lesson, "m_sumNum")[test] - Field<int[]>(lesson, "m_Num")[test];
@@ -51,7 +36,7 @@ public class LessonsABTests
 		using (Session s = new Session())
 		{
 			s.Login();
-			SectionManager lesson = Open(s, "AdvancedPatternsPatternMonkeyManager");
+			SectionManager lesson = s.OpenLesson<AdvancedPatternsPatternMonkeyManager>();
 			for (int wrong = 1; wrong <= 2; wrong++)
 			{
 				Color right = Field<List<Color>[]>(lesson, "m_randomColor")[0][2];

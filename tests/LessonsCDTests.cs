@@ -1,26 +1,14 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 public class LessonsCDTests
 {
-	// Opens a lesson of the catalogue by its class name, through the unit and section it sits in.
-	static T Open<T>(Session s) where T : SectionManager
-	{
-		int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Any(x => x.Name == typeof(T).Name));
-		int section = s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == typeof(T).Name);
-		return s.OpenLesson<T>(unit, section);
-	}
-
-	static object Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o); }
-
-	static string Progress() { return Session.Active("ProgressDigit").GetComponent<TextMesh>().text; }
-
 	// The two numbers of the current test, as the buttons under "Parent" are named.
 	static int[] Numbers(ComparingNumbersLeastMostManager lesson)
 	{
-		return ((int[][])Field(lesson, "m_Num"))[(int)Field(lesson, "m_currentTest")];
+		return Field<int[][]>(lesson, "m_Num")[Field<int>(lesson, "m_currentTest")];
 	}
 
 	[Fact]
@@ -29,7 +17,7 @@ public class LessonsCDTests
 		using (Session s = new Session())
 		{
 			s.Login();
-			ComparingNumbersLeastMostManager lesson = Open<ComparingNumbersLeastMostManager>(s);
+			ComparingNumbersLeastMostManager lesson = s.OpenLesson<ComparingNumbersLeastMostManager>();
 			Assert.Equal("0", Progress());
 			// Level 1 climbs the ladder on the right: the larger number is the right pick.
 			for (int test = 1; test <= 7; test++)
@@ -51,7 +39,7 @@ public class LessonsCDTests
 		using (Session s = new Session())
 		{
 			s.Login();
-			ComparingNumbersLeastMostManager lesson = Open<ComparingNumbersLeastMostManager>(s);
+			ComparingNumbersLeastMostManager lesson = s.OpenLesson<ComparingNumbersLeastMostManager>();
 			int[] first = Numbers(lesson);
 			s.Run("click Parent/" + first.Min(), "wait 12");
 			// The first life is crossed out and the same test comes back.

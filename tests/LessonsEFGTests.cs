@@ -1,22 +1,10 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 public class LessonsEFGTests
 {
-	static T Field<T>(object lesson, string name) { return (T)lesson.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(lesson); }
-
-	static SectionManager Open<T>(Session s) where T : SectionManager
-	{
-		for (int u = 0; u < s.Server.Data.Units.Count; u++)
-			for (int i = 0; i < s.Server.Data.Units[u].Sections.Count; i++)
-				if (s.Server.Data.Units[u].Sections[i].Name == typeof(T).Name) return s.OpenLesson<T>(u, i);
-		return null;
-	}
-
-	static string Progress() { return Session.Active("ProgressDigit").GetComponent<TextMesh>().text; }
-
 	// Each car waits for its missing wheels; picking the round shapes (GG1, GG2, GG3) for every car
 	// passes all five tests.
 	[Fact]
@@ -25,7 +13,7 @@ public class LessonsEFGTests
 		using (Session s = new Session())
 		{
 			s.Login();
-			SectionManager lesson = Open<FindCircleManager>(s);
+			SectionManager lesson = s.OpenLesson<FindCircleManager>();
 			List<int> wheels = Field<List<int>>(lesson, "m_listwheelCount");
 			for (int test = 0; test < 5; test++)
 			{
@@ -46,7 +34,7 @@ public class LessonsEFGTests
 		using (Session s = new Session())
 		{
 			s.Login();
-			SectionManager lesson = Open<GOACWNLargeNumberComparisonManager>(s);
+			SectionManager lesson = s.OpenLesson<GOACWNLargeNumberComparisonManager>();
 			int left = Field<int[]>(lesson, "m_LNum")[0], right = Field<int[]>(lesson, "m_RNum")[0];
 			string wrong = left > right ? "Parent/xiaoyu" : "Parent/dayu";
 			s.Run("click " + wrong, "wait 12");

@@ -1,22 +1,9 @@
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 public class LessonsMNTests
 {
-	// Opens a lesson of the catalogue by its class name, through the unit and section it sits in.
-	static T Open<T>(Session s) where T : SectionManager
-	{
-		int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Any(x => x.Name == typeof(T).Name));
-		int section = s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == typeof(T).Name);
-		return s.OpenLesson<T>(unit, section);
-	}
-
-	static object Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o); }
-
-	static string Progress() { return Session.Active("ProgressDigit").GetComponent<TextMesh>().text; }
-
 	// The sign button that compares the left number with the right one, as the lesson names it.
 	static string Sign(int left, int right, string more, string less, string equal) { return left > right ? more : left < right ? less : equal; }
 
@@ -26,12 +13,12 @@ public class LessonsMNTests
 		using (Session s = new Session())
 		{
 			s.Login();
-			NumberComparisonManager lesson = Open<NumberComparisonManager>(s);
+			NumberComparisonManager lesson = s.OpenLesson<NumberComparisonManager>();
 			Assert.Equal("0", Progress());
 			for (int test = 1; test <= 7; test++)
 			{
-				int i = (int)Field(lesson, "m_currentTest");
-				int left = ((int[])Field(lesson, "m_LNum"))[i], right = ((int[])Field(lesson, "m_RNum"))[i];
+				int i = Field<int>(lesson, "m_currentTest");
+				int left = Field<int[]>(lesson, "m_LNum")[i], right = Field<int[]>(lesson, "m_RNum")[i];
 				s.Run("click Parent/" + Sign(left, right, "dayu", "xiaoyu", "dengyu"), "wait 9");
 				Assert.Equal(Mathf.RoundToInt(test * 100f / 7f).ToString(), Progress());
 				s.Run("wait 5");
@@ -49,8 +36,8 @@ public class LessonsMNTests
 		using (Session s = new Session())
 		{
 			s.Login();
-			NumberThanTheSizeManager lesson = Open<NumberThanTheSizeManager>(s);
-			int[] first = ((int[][])Field(lesson, "m_Num"))[0];
+			NumberThanTheSizeManager lesson = s.OpenLesson<NumberThanTheSizeManager>();
+			int[] first = Field<int[][]>(lesson, "m_Num")[0];
 			// "Less than" is wrong for a larger left number, "more than" otherwise.
 			string wrong = first[0] > first[1] ? "XiaoYu" : "DaYu";
 			s.Run("click Parent/" + wrong, "wait 12");

@@ -1,32 +1,17 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 // Lessons O and P played through their own clicks, as a learner plays them.
 public class LessonsOPTests
 {
-	static SectionManager Open(Session s, string lesson)
-	{
-		for (int u = 0; u < s.Server.Data.Units.Count; u++)
-			for (int i = 0; i < s.Server.Data.Units[u].Sections.Count; i++)
-				if (s.Server.Data.Units[u].Sections[i].Name == lesson) return s.OpenLesson(u, i);
-		return null;
-	}
-
-	static T Field<T>(object lesson, string name)
-	{
-		return (T)lesson.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(lesson);
-	}
-
-	static string Progress() { return Session.Active("ProgressDigit").GetComponent<TextMesh>().text; }
-
 	[Fact]
 	public void OperationRacePassesWhenEachSumIsWorkedLeftToRight()
 	{
 		using (Session s = new Session())
 		{
 			s.Login();
-			OperationRaceManager lesson = (OperationRaceManager)Open(s, "OperationRaceManager");
+			OperationRaceManager lesson = s.OpenLesson<OperationRaceManager>();
 			Assert.NotNull(lesson);
 			// Level 1 asks for + and -: the left operator (pick target "a") goes first, then "b".
 			string[] progress = { "14", "29", "43", "57", "71", "86" };
@@ -48,7 +33,7 @@ public class LessonsOPTests
 		using (Session s = new Session())
 		{
 			s.Login();
-			SectionManager lesson = Open(s, "OrderingComparisonSignsManager");
+			SectionManager lesson = s.OpenLesson<OrderingComparisonSignsManager>();
 			Assert.NotNull(lesson);
 			int left = Field<int[]>(lesson, "LNum")[0], right = Field<int[]>(lesson, "RNum")[0];
 			string wrong = left == right ? "dayu" : "dengyu";

@@ -1,15 +1,11 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 // Lessons R and S played through their own clicks, as a learner would.
 public class LessonsRSTests
 {
-	static object Field(object lesson, string name) { return lesson.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(lesson); }
-
-	static string Progress() { return Session.Active("ProgressDigit").GetComponent<TextMesh>().text; }
-
 	static int Unit(Session s, string name) { return s.Server.Data.Units.FindIndex(u => u.Name == name); }
 
 	/// <summary>Lets the game run until the condition holds, at most the given seconds.</summary>
@@ -25,7 +21,7 @@ public class LessonsRSTests
 		{
 			s.Login();
 			var lesson = s.OpenLesson<SCCountingByOnesOnTheHundredsChartManager>(Unit(s, "UnitS6"), 0);
-			List<int> topics = (List<int>)Field(lesson, "m_listtopic");
+			List<int> topics = Field<List<int>>(lesson, "m_listtopic");
 			Assert.Equal("0", Progress());
 			for (int test = 0; test < 6; test++)
 			{
@@ -49,9 +45,9 @@ public class LessonsRSTests
 		{
 			s.Login();
 			var lesson = s.OpenLesson<SubtractionPushBoxSubtractionManager>(Unit(s, "UnitS8"), 2);
-			int[] left = (int[])Field(lesson, "leftNumArr"), right = (int[])Field(lesson, "rightNumArr");
+			int[] left = Field<int[]>(lesson, "leftNumArr"), right = Field<int[]>(lesson, "rightNumArr");
 			// Each fish button is named by its number; any number but left - right is wrong.
-			System.Func<string> wrong = () => { int t = (int)Field(lesson, "m_currentTest"); return (left[t] - right[t] == 5 ? 6 : 5).ToString(); };
+			System.Func<string> wrong = () => { int t = Field<int>(lesson, "m_currentTest"); return (left[t] - right[t] == 5 ? 6 : 5).ToString(); };
 			s.Run("click FishButton/" + wrong(), "wait 15");
 			// The first life is crossed out (it spins away) and the second stays.
 			Assert.Null(Session.Active("Life1"));

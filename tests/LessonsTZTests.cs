@@ -1,31 +1,10 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 // Lessons T to Z played through their own screens: every answer right to a pass, two wrong to a fail.
 public class LessonsTZTests
 {
-	static T Field<T>(object lesson, string name)
-	{
-		return (T)lesson.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(lesson);
-	}
-
-	static T Open<T>(Session s) where T : SectionManager
-	{
-		int unit = -1, index = -1;
-		lock (s.Server.Data)
-			for (int u = 0; u < s.Server.Data.Units.Count && index < 0; u++)
-			{
-				unit = u;
-				index = s.Server.Data.Units[u].Sections.FindIndex(section => section.Name == typeof(T).Name);
-			}
-		T lesson = s.OpenLesson<T>(unit, index);
-		s.Run("wait 1");   // the screen comes in
-		return lesson;
-	}
-
-	static string Progress() { return Session.Active("ProgressDigit").GetComponent<TextMesh>().text; }
-
 	// A life is crossed out when its ImageRotate starts spinning it away.
 	static ImageRotate Life(string name) { return Session.Active(name).GetComponent<ImageRotate>(); }
 	static bool Crossed(ImageRotate life) { return Field<bool>(life, "m_enabled"); }
@@ -36,7 +15,8 @@ public class LessonsTZTests
 		using (Session s = new Session())
 		{
 			s.Login();
-			ThePercentageSaidMethodManager lesson = Open<ThePercentageSaidMethodManager>(s);
+			ThePercentageSaidMethodManager lesson = s.OpenLesson<ThePercentageSaidMethodManager>();
+			s.Run("wait 1");   // the screen comes in
 			ImageRotate life1 = Life("Life1"), life2 = Life("Life2");
 			for (int test = 0; test < 7; test++)
 			{
@@ -59,7 +39,8 @@ public class LessonsTZTests
 		using (Session s = new Session())
 		{
 			s.Login();
-			Open<TakeTheOppositeSideManager>(s);
+			s.OpenLesson<TakeTheOppositeSideManager>();
+			s.Run("wait 1");   // the screen comes in
 			ImageRotate life1 = Life("Life1"), life2 = Life("Life2");
 			// Choice 0 always holds the right length; choice 1 is one less.
 			s.Run("click Choice/1", "wait 7");

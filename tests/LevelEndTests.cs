@@ -1,24 +1,22 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 // A level's end, the badge, and the lesson's status bar and gold shop, on AASFBasicFactsManager: each
 // test there asks for the sum of two numbers, picked among the slots PritGroup/1 .. PritGroup/20.
 public class LevelEndTests
 {
-	static object Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o); }
-
 	static AASFBasicFactsManager Lesson() { return Engine.SceneObjects().SelectMany(go => go.GetComponents<AASFBasicFactsManager>()).FirstOrDefault(); }
 
 	// Answers the test on screen and waits until the player has walked to a beacon.
 	static void Answer(Session s, bool right)
 	{
 		AASFBasicFactsManager lesson = Lesson();
-		int sum = ((List<GameObject>)Field(lesson, "m_SumTargetIst")).Count;
+		int sum = Field<List<GameObject>>(lesson, "m_SumTargetIst").Count;
 		s.Run("click PritGroup/" + (right ? sum : sum + 1));
-		for (int i = 0; i < 60 && lesson && (bool)Field(lesson, "m_duringAnimation"); i++) s.Run("wait 0.5");
+		for (int i = 0; i < 60 && lesson && Field<bool>(lesson, "m_duringAnimation"); i++) s.Run("wait 0.5");
 	}
 
 	static void PlayToTheEnd(Session s)
@@ -122,10 +120,10 @@ public class LevelEndTests
 			SectionManager lesson = s.OpenLesson(0, 0);
 			s.Run("click Info", "wait 1");
 			Assert.Equal(new Vector3(0, 0, -1), Session.Active("InfoInterfaceBlue(Clone)").transform.position);
-			Assert.True((bool)Field(lesson, "p_paused"));
+			Assert.True(Field<bool>(lesson, "p_paused"));
 			s.Run("click close", "wait 1");
 			Assert.Equal(8f, Session.Active("InfoInterfaceBlue(Clone)").transform.position.y);
-			Assert.False((bool)Field(lesson, "p_paused"));
+			Assert.False(Field<bool>(lesson, "p_paused"));
 
 			GameObject slots = Session.Active("PritGroup");
 			s.Run("click Redo", "wait 0.5");

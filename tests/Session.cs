@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -51,6 +52,19 @@ public sealed class Session : IDisposable
 		Run("wait 0.1", "click Level" + level, "wait 1");
 		return Engine.SceneObjects().SelectMany(go => go.GetComponents<SectionManager>()).FirstOrDefault();
 	}
+
+	/// <summary>Opens level 1 of a lesson by its class, through the unit and section of the catalogue that hold it.</summary>
+	public T OpenLesson<T>() where T : SectionManager
+	{
+		int unit = Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == typeof(T).Name));
+		return OpenLesson<T>(unit, Server.Data.Units[unit].Sections.FindIndex(x => x.Name == typeof(T).Name));
+	}
+
+	/// <summary>A field of a script, as the lesson keeps it.</summary>
+	public static T Field<T>(object script, string name) { return (T)script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script); }
+
+	/// <summary>The lesson's progress on the status bar, or null when none is shown.</summary>
+	public static string Progress() { GameObject digit = Active("ProgressDigit"); return digit == null ? null : digit.GetComponent<TextMesh>().text; }
 
 	public static GameObject Active(string name) { return Engine.SceneObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy); }
 
