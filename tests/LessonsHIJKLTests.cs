@@ -1,17 +1,9 @@
-using System;
 using UnityEngine;
 using Xunit;
 using static Session;
 
 public class LessonsHIJKLTests
 {
-	// Lets the game run until the condition holds (at most a minute of game time).
-	static void Until(Session s, Func<bool> done)
-	{
-		for (int i = 0; i < 120 && !done(); i++) s.Run("wait 0.5");
-		Assert.True(done());
-	}
-
 	[Fact]
 	public void LargeNumberComparisonPassesWithTheRightSignEachTime()
 	{
@@ -27,9 +19,9 @@ public class LessonsHIJKLTests
 				// The sign buttons are named as their signs: greater, less and equal.
 				s.Run("click Parent/" + (left > right ? "dayu" : left < right ? "xiaoyu" : "dengyu"));
 				string expected = Mathf.RoundToInt(test * 100f / 7f).ToString();
-				Until(s, () => Progress() == expected || lesson == null);
+				Assert.True(s.Until(() => Progress() == expected || lesson == null, 60f));
 				// The lesson compares place by place, then the player walks off and the next pair comes.
-				Until(s, () => lesson == null || !Field<bool>(lesson, "m_duringAnimation"));
+				Assert.True(s.Until(() => lesson == null || !Field<bool>(lesson, "m_duringAnimation"), 60f));
 			}
 			Assert.True(lesson == null);
 			Assert.True(GameController.Instance.currentLevelSuccess);
@@ -49,16 +41,16 @@ public class LessonsHIJKLTests
 			int[] first = Field<int[][]>(lesson, "m_Num")[0];
 			string wrong = "click Parent/" + (first[0] == 1 ? 2 : 1);
 			// The scene slides in before the buttons take clicks.
-			Until(s, () => !Field<bool>(lesson, "m_duringAnimation"));
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 60f));
 			s.Run(wrong);
-			Until(s, () => Session.Active("Life1") == null && !Field<bool>(lesson, "m_duringAnimation"));
+			Assert.True(s.Until(() => Session.Active("Life1") == null && !Field<bool>(lesson, "m_duringAnimation"), 60f));
 			// The first life is crossed out and the same test comes back.
 			Assert.NotNull(Session.Active("Life2"));
 			Assert.Equal("0", Progress());
 			Assert.Equal(0, Field<int>(lesson, "m_currentTest"));
 			Assert.Equal(first, Field<int[][]>(lesson, "m_Num")[0]);
 			s.Run(wrong);
-			Until(s, () => lesson == null);
+			Assert.True(s.Until(() => lesson == null, 60f));
 			Assert.False(GameController.Instance.currentLevelSuccess);
 			Assert.Equal(0f, GameController.Instance.currentLevelPercentage);
 			s.NoExceptions();

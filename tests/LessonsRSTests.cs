@@ -8,12 +8,6 @@ public class LessonsRSTests
 {
 	static int Unit(Session s, string name) { return s.Server.Data.Units.FindIndex(u => u.Name == name); }
 
-	/// <summary>Lets the game run until the condition holds, at most the given seconds.</summary>
-	static void Until(Session s, System.Func<bool> condition, float seconds)
-	{
-		for (float t = 0f; t < seconds && !condition(); t += 0.25f) s.Run("wait 0.25");
-	}
-
 	[Fact]
 	public void CountingOnTheHundredsChartToTheEndPasses()
 	{
@@ -28,7 +22,7 @@ public class LessonsRSTests
 				// The cell named CC<n> holds the number n; the right one is the sum of the two shown.
 				string progress = Mathf.RoundToInt((test + 1) * 100f / 6f).ToString();
 				s.Run("click CC" + (topics[test * 2] + topics[test * 2 + 1]));
-				Until(s, () => Progress() == progress, 12f);
+				s.Until(() => Progress() == progress, 12f);
 				Assert.Equal(progress, Progress());
 				s.Run("wait 6");
 			}
@@ -54,7 +48,7 @@ public class LessonsRSTests
 			Assert.NotNull(Session.Active("Life2"));
 			Assert.Equal("0", Progress());
 			s.Run("click FishButton/" + wrong());
-			Until(s, () => Session.Active("Life2") == null, 10f);
+			s.Until(() => Session.Active("Life2") == null, 10f);
 			Assert.Null(Session.Active("Life2"));
 			s.Run("wait 10");
 			// The player has walked to a side beacon and the lesson has ended below full marks.

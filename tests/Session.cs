@@ -39,7 +39,16 @@ public sealed class Session : IDisposable
 	{
 		Player.Start("login");
 		Run("type 1 " + user, "type 2 " + password, "click Login", "wait 2");
-		Assert.NotNull(Engine.SceneObjects().FirstOrDefault(go => go.GetComponents<UnitSelectionManager>().Length > 0));
+		Assert.True(InUnitSelection());
+	}
+
+	public static bool InUnitSelection() { return Engine.SceneObjects().Any(go => go.GetComponents<UnitSelectionManager>().Length > 0); }
+
+	/// <summary>Lets the game run until the condition holds, at most the given seconds of game time; whether it holds.</summary>
+	public bool Until(Func<bool> condition, float seconds)
+	{
+		for (float t = 0f; t < seconds && !condition(); t += 0.25f) Run("wait 0.25");
+		return condition();
 	}
 
 	/// <summary>Goes from any screen of the logged-in user to a level of a section, the way the screens do.</summary>

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 // The way in: version check, picture code login, device binding, user name login and registration,
 // unit, section and level selection, and the free experience.
@@ -18,8 +19,6 @@ public class WayInTests
 		}
 		s.Run("wait 12");
 	}
-
-	static bool InUnitSelection() { return Engine.SceneObjects().Any(go => go.GetComponents<UnitSelectionManager>().Length > 0); }
 
 	[Fact]
 	public void PlayChecksTheServersVersion()
