@@ -101,11 +101,7 @@ public class Player
 		string[] path = name.Split('/');
 		foreach (GameObject go in Engine.SceneObjects())
 		{
-			if (!Engine.Clickable(go)) continue;
-			Transform t = go.transform;
-			int i = path.Length - 1;
-			while (i >= 0 && t != null && t.name == path[i]) { i--; t = t.parent; }
-			if (i < 0) return go;
+			if (Engine.Clickable(go) && Engine.Matches(go.transform, path, false)) return go;
 		}
 		return null;
 	}

@@ -56,17 +56,15 @@ namespace UnityEngine
 	}
 	public class MeshRenderer : Renderer
 	{
-		internal override Vector3 LocalSize()
+		internal override Vector3 LocalSize() { return VertexBounds().size; }
+		internal override Vector3 LocalCenter() { return VertexBounds().center; }
+		// The box around the mesh's vertices, in the object's own space.
+		Bounds VertexBounds()
 		{
 			Vector3[] v = gameObject.GetComponents<MeshFilter>().FirstOrDefault()?.m_mesh?.vertices;
-			if (v == null || v.Length == 0) return Vector3.zero;
-			return new Vector3(v.Max(p => p.x) - v.Min(p => p.x), v.Max(p => p.y) - v.Min(p => p.y), v.Max(p => p.z) - v.Min(p => p.z));
-		}
-		internal override Vector3 LocalCenter()
-		{
-			Vector3[] v = gameObject.GetComponents<MeshFilter>().FirstOrDefault()?.m_mesh?.vertices;
-			if (v == null || v.Length == 0) return Vector3.zero;
-			return new Vector3(v.Max(p => p.x) + v.Min(p => p.x), v.Max(p => p.y) + v.Min(p => p.y), v.Max(p => p.z) + v.Min(p => p.z)) * 0.5f;
+			if (v == null || v.Length == 0) return new Bounds();
+			Vector3 lo = new Vector3(v.Min(p => p.x), v.Min(p => p.y), v.Min(p => p.z)), hi = new Vector3(v.Max(p => p.x), v.Max(p => p.y), v.Max(p => p.z));
+			return new Bounds((lo + hi) * 0.5f, hi - lo);
 		}
 	}
 	public class MeshFilter : Component

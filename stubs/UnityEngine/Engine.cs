@@ -246,7 +246,8 @@ namespace UnityEngine
 			return parent.gameObject;
 		}
 
-		static bool Matches(Transform t, string[] path, bool fromRoot)
+		/// <summary>Whether the object's path ends with the given names (or is the whole of them, from the root).</summary>
+		public static bool Matches(Transform t, string[] path, bool fromRoot)
 		{
 			for (int i = path.Length - 1; i >= 0; i--, t = t.m_parent)
 				if (t == null || t.name != path[i]) return false;
