@@ -34,12 +34,14 @@ public class LevelEndTests
 		{
 			// Four units of one section each (a badge every unit); the first unit has a second section.
 			var data = s.Server.Data;
-			GameServer.Unit first = data.Units[0];
-			first.Sections = new List<GameServer.Section> { first.Sections[0], first.Sections[0] };
-			first.Sections[0] = new GameServer.Section { Name = "AASFBasicFactsManager", Title = "基本加法", Info = "算出两个数的和。", Number = 2 };
-			data.Units = new List<GameServer.Unit> { first, data.Units[1], data.Units[1], data.Units[1] };
-			data.Units[1] = new GameServer.Unit { Name = "UnitA2", Title = "加法", Sections = new List<GameServer.Section> { first.Sections[1] } };
-			first.Sections[1] = new GameServer.Section { Name = "AASFBasicFactsManager", Title = "基本加法", Info = "算出两个数的和。", Number = 1 };
+			GameServer.Unit first = data.Units[0], second = data.Units[1];
+			GameServer.Section catalogued = first.Sections[0];
+			first.Sections = new List<GameServer.Section>
+			{
+				new GameServer.Section { Name = "AASFBasicFactsManager", Title = "基本加法", Info = "算出两个数的和。", Number = 2 },
+				new GameServer.Section { Name = "AASFBasicFactsManager", Title = "基本加法", Info = "算出两个数的和。", Number = 1 }
+			};
+			data.Units = new List<GameServer.Unit> { first, new GameServer.Unit { Name = "UnitA2", Title = "加法", Sections = new List<GameServer.Section> { catalogued } }, second, second };
 			s.Login();
 			s.OpenLesson(0, 0);
 			Answer(s, true);
@@ -142,8 +144,6 @@ public class LevelEndTests
 		{
 			GameServer.User boy = s.Server.Data.Users[0];
 			boy.Gold = 24; boy.RedGem = 6; boy.BlueGem = 5;
-			// The backpack's badge counts quarters of the grade's units: it needs four units at least.
-			for (int i = 0; i < 2; i++) s.Server.Data.Units.Add(s.Server.Data.Units[1]);
 			s.Login();
 			s.OpenLesson(0, 0);
 			s.Run("click Gold", "wait 0.5");
