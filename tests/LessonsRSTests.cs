@@ -58,4 +58,36 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void RegroupingDualModeTensAndHundredsFlowersPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			var lesson = s.OpenLesson<RegroupingDualModeManager>();
+			int[] topOne = Field<int[]>(lesson, "m_addendOne"), topTen = Field<int[]>(lesson, "m_addendTen"), topHundred = Field<int[]>(lesson, "m_addendHundred");
+			int[] bottomOne = Field<int[]>(lesson, "m_augendOne");
+			for (int test = 0; test < 7; test++)
+			{
+				// Level 1 first has the two numbers typed, digit by digit (the bottom one has no tens or hundreds).
+				foreach (int digit in new[] { topOne[test], topTen[test], topHundred[test], bottomOne[test], 0, 0 })
+					s.Run("click ButtonBoxUp/" + digit, "wait 1");
+				// Then each column, ones first: a ten is broken when the ones fall short, the flowers
+				// left are picked (or Zero) and their number is typed.
+				bool borrow = topOne[test] < bottomOne[test];
+				if (borrow) s.Run("click TenToOneBorrowBg", "wait 3");
+				int[] left = { topOne[test] + (borrow ? 10 : 0) - bottomOne[test], topTen[test] - (borrow ? 1 : 0), topHundred[test] };
+				string[] columns = { "SubOne(Clone)", "SubTen(Clone)", "SubHundred(Clone)" };
+				for (int column = 0; column < 3; column++)
+					s.Run("click " + columns[column] + (left[column] == 0 ? "/Zero" : "/Flower/" + left[column]), "wait 4", "click ButtonBoxDown/" + left[column], "wait 4");
+				string progress = Mathf.RoundToInt((test + 1) * 100f / 7f).ToString();
+				Assert.True(s.Until(() => Progress() == progress, 15f), "test " + test + ": " + Progress());
+				s.Run("wait 2");
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
