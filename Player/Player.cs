@@ -83,7 +83,8 @@ public class Player
 			Engine.Frame();
 			break;
 		case "show":
-			foreach (GameObject root in Engine.Roots()) Show(root.transform, "");
+			Dictionary<string, int> seen = new Dictionary<string, int>();
+			foreach (GameObject root in Engine.Roots()) Show(root.transform, "", seen);
 			for (int i = 0; i < GUI.Fields.Count; i++) Print("[field " + (i + 1) + "] " + GUI.Fields[i]);
 			break;
 		case "quit":
@@ -95,9 +96,17 @@ public class Player
 		return !Engine.QuitRequested;
 	}
 
-	/// <summary>The first active object that a click reaches, by name or by the end of its path ("Parent/Child").</summary>
+	/// <summary>The first active object that a click reaches, by name or by the end of its path ("Parent/Child");
+	/// "Path#N" reaches the N-th object that `show` lists under that path.</summary>
 	public static GameObject Find(string name)
 	{
+		int hash = name.LastIndexOf('#'), n;
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n))
+		{
+			string[] nth = name.Substring(0, hash).Split('/');
+			GameObject go = Engine.Roots().SelectMany(root => Listed(root.transform)).Where(t => Engine.Matches(t, nth, false)).Skip(n - 1).Select(t => t.gameObject).FirstOrDefault();
+			return Engine.Clickable(go) ? go : null;
+		}
 		string[] path = name.Split('/');
 		foreach (GameObject go in Engine.SceneObjects())
 		{
@@ -106,19 +115,32 @@ public class Player
 		return null;
 	}
 
-	void Show(Transform t, string path)
+	/// <summary>The active objects of a tree, in the order `show` lists them.</summary>
+	static IEnumerable<Transform> Listed(Transform t)
+	{
+		if (!t.gameObject.activeSelf) yield break;
+		yield return t;
+		foreach (Transform child in t)
+			foreach (Transform d in Listed(child)) yield return d;
+	}
+
+	void Show(Transform t, string path, Dictionary<string, int> seen)
 	{
 		if (!t.gameObject.activeSelf) return;
 		path += t.name;
+		// An object whose path an earlier one has is listed as "path#N", the N-th of that path.
+		seen[path] = seen.TryGetValue(path, out int count) ? count + 1 : 1;
+		string listed = seen[path] > 1 ? path + "#" + seen[path] : path;
 		TextMesh text = t.gameObject.GetComponents<TextMesh>().FirstOrDefault();
-		Print(text != null && text.text != "" ? path + " \"" + text.text.Replace("\n", "\\n") + "\"" : path);
-		foreach (Transform child in t) Show(child, path + "/");
+		Print(text != null && text.text != "" ? listed + " \"" + text.text.Replace("\n", "\\n") + "\"" : listed);
+		foreach (Transform child in t) Show(child, path + "/", seen);
 	}
 
 	public static void Main(string[] args)
 	{
 		int i = Array.IndexOf(args, "--scene");
-		Player player = new Player(1);
+		// The engine seeds its random numbers anew at each start.
+		Player player = new Player(Environment.TickCount);
 		player.Start(i >= 0 && i + 1 < args.Length ? args[i + 1] : "opening");
 		string line;
 		while ((line = Console.ReadLine()) != null && player.Execute(line)) { }

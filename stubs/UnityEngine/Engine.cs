@@ -292,6 +292,8 @@ namespace UnityEngine
 		{
 			if (shape.TryGetProperty("active", out JsonElement active)) go.m_activeSelf = active.GetBoolean();
 			if (shape.TryGetProperty("sealed", out JsonElement closed)) go.m_sealed = closed.GetBoolean();
+			// An object of the art without a collider: it grows none and takes no click.
+			if (shape.TryGetProperty("clickable", out JsonElement click) && !click.GetBoolean()) { go.m_grown.Add(typeof(BoxCollider2D)); go.m_grown.Add(typeof(MeshCollider)); }
 			if (shape.TryGetProperty("text", out JsonElement text)) go.GetComponent<TextMesh>().text = text.GetString();
 			if (shape.TryGetProperty("position", out JsonElement p)) go.transform.m_localPosition = new Vector3(p[0].GetSingle(), p[1].GetSingle(), p.GetArrayLength() > 2 ? p[2].GetSingle() : 0f);
 			if (shape.TryGetProperty("color", out JsonElement col)) go.GetComponent<SpriteRenderer>().color = new Color(col[0].GetSingle(), col[1].GetSingle(), col[2].GetSingle(), col.GetArrayLength() > 3 ? col[3].GetSingle() : 1f);
@@ -527,12 +529,12 @@ namespace UnityEngine
 		}
 		public static bool MouseBusy { get { return s_mouse.Count > 0; } }
 
-		/// <summary>Whether a pointer over the object reaches it: active, with an enabled collider, or a placeholder with none.</summary>
+		/// <summary>Whether a pointer over the object reaches it: active, with an enabled collider, or a placeholder with none that could grow one.</summary>
 		public static bool Clickable(GameObject go)
 		{
 			if (Object.IsNull(go) || !go.activeInHierarchy) return false;
 			List<Component> colliders = go.m_components.Where(c => (c is Collider2D || c is Collider) && !c.m_destroyed).ToList();
-			if (colliders.Count == 0) return go.m_placeholder;
+			if (colliders.Count == 0) return go.m_placeholder && !go.m_grown.Contains(typeof(BoxCollider2D));
 			return colliders.Any(c => c is Behaviour b ? b.enabled : ((Collider)c).enabled);
 		}
 
