@@ -64,7 +64,7 @@ public class Player
 	/// <summary>Runs one command; false once the game has quit or on "quit".</summary>
 	public bool Execute(string command)
 	{
-		string[] words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+		string[] words = command.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return true;
 		switch (words[0])
 		{

@@ -158,6 +158,9 @@ public class WayInTests
 		{
 			s.Login();
 			s.Run("click UnitA1/WhiteFrame", "wait 0.5", "click Stair0/PushButton", "wait 0.5");
+			// The locked box of the level after the active one takes no click.
+			s.Run("click Level2", "wait 0.5");
+			Assert.True(s.Logged("nothing to click named Level2"));
 			System.Environment.SetEnvironmentVariable("INTERNET_REACHABILITY", "NotReachable");
 			s.Run("click Level1", "wait 0.5");
 			Assert.Equal("网络异常", Session.Active("text").GetComponent<TextMesh>().text);

@@ -307,7 +307,7 @@ namespace GameServer
 			{
 				return Json(new { code = 0 });
 			}
-			user.SmsCode = Random.Shared.Next(100000, 1000000).ToString();
+			user.SmsCode = new Random().Next(100000, 1000000).ToString();
 			Console.WriteLine("bindsms: code for " + user.Name + " is " + user.SmsCode);
 			return Json(new { code = 1 });
 		}

@@ -47,7 +47,7 @@ namespace UnityEngine
 		static string Rewrite(string url)
 		{
 			string hosts = Environment.GetEnvironmentVariable("WWW_HOSTS") ?? "";
-			foreach (string pair in hosts.Split(',', StringSplitOptions.RemoveEmptyEntries))
+			foreach (string pair in hosts.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 			{
 				string[] kv = pair.Split('=');
 				if (kv.Length == 2 && Uri.TryCreate(url, UriKind.Absolute, out Uri uri) && uri.Host == kv[0].Trim())
