@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Session;
@@ -84,6 +85,34 @@ public class LessonsRSTests
 				string progress = Mathf.RoundToInt((test + 1) * 100f / 7f).ToString();
 				Assert.True(s.Until(() => Progress() == progress, 15f), "test " + test + ": " + Progress());
 				s.Run("wait 2");
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void StatisticalTableRowsAndTheirButtonsPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			var lesson = s.OpenLesson<StatisticalTableAndFunChartManager>();
+			int[][] counts = { Field<int[]>(lesson, "m_umbrellaNum"), Field<int[]>(lesson, "m_leafNum"), Field<int[]>(lesson, "m_waterNum"), Field<int[]>(lesson, "m_butterflyNum") };
+			for (int test = 0; test < 7; test++)
+			{
+				// Under Bg, each of the four rows holds picks named 0 to 9 and the row buttons are named 0 to 3:
+				// the row with n things takes its pick n - 1 (the k-th object of that path), an empty row its button (the last one).
+				for (int row = 0; row < 4; row++)
+					if (counts[row][test] > 0) s.Run("click Bg/" + (counts[row][test] - 1) + (row == 0 ? "" : "#" + (row + 1)), "wait 3");
+				int cleared = 0;
+				for (int row = 0; row < 4; row++)
+					if (counts[row][test] == 0) s.Run("click Bg/" + row + "#" + (5 - cleared++), "wait 3");
+				string progress = Mathf.RoundToInt((test + 1) * 100f / 7f).ToString();
+				Assert.True(s.Until(() => Progress() == progress || GameController.Instance.currentLevelSuccess, 20f), "test " + test + ": " + Progress());
+				// The next round is on once its table is built: four rows and the buttons each have an object Bg/0.
+				s.Until(() => Engine.SceneObjects().Count(go => go.activeInHierarchy && go.name == "0" && go.transform.parent != null && go.transform.parent.name == "Bg") == 5, 15f);
 			}
 			Assert.True(GameController.Instance.currentLevelSuccess);
 			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
