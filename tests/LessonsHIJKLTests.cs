@@ -56,4 +56,33 @@ public class LessonsHIJKLTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void LongDivisionPassesWithEveryQuotientDigitZeroIncluded()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			LongDivisionManager lesson = s.OpenLesson<LongDivisionManager>();
+			for (int test = 1; test <= 5; test++)
+			{
+				int current = Field<int>(lesson, "m_currentTest");
+				int divisor = Field<int[]>(lesson, "leftNumArr")[current], dividend = Field<int[]>(lesson, "rightNumArr")[current];
+				int quotient = dividend / divisor;
+				// One pick per column of the dividend, from its first digit on: the quotient's digit there, 0 too.
+				string[] columns = { "Hundreds", "Tens", "Ones" };
+				for (int column = dividend >= 100 ? 0 : dividend >= 10 ? 1 : 2; column < 3; column++)
+				{
+					string button = columns[column] + "/" + quotient / (int)Mathf.Pow(10, 2 - column) % 10;
+					Assert.True(s.Until(() => Player.Find(button) != null, 60f), button);
+					s.Run("click " + button);
+				}
+				string expected = Mathf.RoundToInt(test * 100f / 5f).ToString();
+				Assert.True(s.Until(() => Progress() == expected || lesson == null, 90f));
+			}
+			Assert.True(s.Until(() => lesson == null, 60f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
