@@ -1,6 +1,6 @@
 // The Player: does the Unity player's part for the game on the engine stand-in. It starts a scene with
 // the scripts that scene holds, runs frames on the simulated clock, prints what the code logs, and
-// reads typed commands: click NAME, wait SECONDS, type N TEXT, show, quit.
+// reads typed commands: click NAME, drag NAME ONTO, wait SECONDS, type N TEXT, show, quit.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -75,6 +75,12 @@ public class Player
 			Engine.Click(target);
 			while (Engine.MouseBusy && !Engine.QuitRequested) Engine.Frame();
 			break;
+		case "drag":
+			GameObject from = words.Length > 2 ? Find(words[1]) : null, onto = words.Length > 2 ? Listed(words[2]) : null;
+			if (from == null || onto == null) { Print("[Player] nothing to drag from " + (words.Length > 1 ? words[1] : "") + " onto " + (words.Length > 2 ? words[2] : "")); break; }
+			Engine.Drag(from, onto);
+			while (Engine.MouseBusy && !Engine.QuitRequested) Engine.Frame();
+			break;
 		case "wait":
 			Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
 			break;
@@ -90,7 +96,7 @@ public class Player
 		case "quit":
 			return false;
 		default:
-			Print("[Player] commands: click NAME, wait SECONDS, type N TEXT, show, quit");
+			Print("[Player] commands: click NAME, drag NAME ONTO, wait SECONDS, type N TEXT, show, quit");
 			break;
 		}
 		return !Engine.QuitRequested;
@@ -100,11 +106,10 @@ public class Player
 	/// "Path#N" reaches the N-th object that `show` lists under that path.</summary>
 	public static GameObject Find(string name)
 	{
-		int hash = name.LastIndexOf('#'), n;
-		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n))
+		int hash = name.LastIndexOf('#');
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out _))
 		{
-			string[] nth = name.Substring(0, hash).Split('/');
-			GameObject go = Engine.Roots().SelectMany(root => Listed(root.transform)).Where(t => Engine.Matches(t, nth, false)).Skip(n - 1).Select(t => t.gameObject).FirstOrDefault();
+			GameObject go = Listed(name);
 			return Engine.Clickable(go) ? go : null;
 		}
 		string[] path = name.Split('/');
@@ -113,6 +118,16 @@ public class Player
 			if (Engine.Clickable(go) && Engine.Matches(go.transform, path, false)) return go;
 		}
 		return null;
+	}
+
+	/// <summary>The active object that `show` lists under a path ("Path#N": the N-th of them).</summary>
+	static GameObject Listed(string name)
+	{
+		int hash = name.LastIndexOf('#'), n = 1;
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
+		else n = 1;
+		string[] path = name.Split('/');
+		return Engine.Roots().SelectMany(root => Listed(root.transform)).Where(t => Engine.Matches(t, path, false)).Skip(n - 1).Select(t => t.gameObject).FirstOrDefault();
 	}
 
 	/// <summary>The active objects of a tree, in the order `show` lists them.</summary>

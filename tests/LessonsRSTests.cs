@@ -119,4 +119,22 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void BatteriesDraggedIntoTheirBoxesPassATest()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			var lesson = s.OpenLesson<SortSortingBatteriesManager>();
+			// Each battery bears the name of its box; `show` lists the box first, then its batteries as name#2, name#3, ...
+			List<GameObject> batteries = Field<List<GameObject>>(lesson, "m_moveObj").ToList();
+			foreach (string name in batteries.Select(b => b.name).Distinct().ToList())
+				for (int k = 2; k <= batteries.Count(b => b.name == name) + 1; k++)
+					s.Run("drag Parent/" + name + "#" + k + " Parent/" + name, "wait 1.5");
+			s.Until(() => Progress() == "14", 10f);
+			Assert.Equal("14", Progress());
+			s.NoExceptions();
+		}
+	}
 }

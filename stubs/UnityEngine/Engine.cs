@@ -85,7 +85,7 @@ namespace UnityEngine
 				ResumeCoroutines(true);
 			}
 			Input.BeginFrame();
-			if (s_mouse.Count > 0) { var (target, message) = s_mouse.Dequeue(); Input.Apply(message, target); SendMouse(target, message); }
+			if (s_mouse.Count > 0) { var (target, message) = s_mouse.Dequeue(); Input.Apply(message, target); if (message != "OnMouseDrag") SendMouse(target, message); }
 			ForEachScript(mb => mb.m_started, "Update");
 			RunInvokes();
 			ResumeCoroutines(false);
@@ -526,6 +526,15 @@ namespace UnityEngine
 		public static void Click(GameObject target)
 		{
 			foreach (string m in new[] { "OnMouseEnter", "OnMouseDown", "OnMouseUp", "OnMouseExit" }) s_mouse.Enqueue((target, m));
+		}
+		/// <summary>A drag as a pointer gives it: pressed on one object, carried over frames onto another and released there.</summary>
+		public static void Drag(GameObject from, GameObject onto)
+		{
+			s_mouse.Enqueue((from, "OnMouseEnter"));
+			s_mouse.Enqueue((from, "OnMouseDown"));
+			for (int i = 0; i < 10; i++) s_mouse.Enqueue((onto, "OnMouseDrag"));
+			s_mouse.Enqueue((from, "OnMouseUp"));
+			s_mouse.Enqueue((from, "OnMouseExit"));
 		}
 		public static bool MouseBusy { get { return s_mouse.Count > 0; } }
 

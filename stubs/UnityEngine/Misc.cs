@@ -58,7 +58,8 @@ namespace UnityEngine
 		internal static void BeginFrame() { s_down = s_up = false; }
 		internal static void Apply(string message, GameObject target)
 		{
-			if (!Object.IsNull(target) && target.activeInHierarchy) { Vector3 p = Camera.main.WorldToScreenPoint(target.transform.position); mousePosition = new Vector3(p.x, p.y, 0f); }
+			// The pointer goes to the object it enters, presses or is carried onto, and is released where it is.
+			if (message != "OnMouseUp" && message != "OnMouseExit" && !Object.IsNull(target) && target.activeInHierarchy) { Vector3 p = Camera.main.WorldToScreenPoint(target.transform.position); mousePosition = new Vector3(p.x, p.y, 0f); }
 			if (message == "OnMouseDown") s_down = s_held = true;
 			if (message == "OnMouseUp") { s_up = true; s_held = false; }
 		}
