@@ -56,4 +56,27 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// Tens and ones: the learner types each count on the on-screen keyboard, two digits (a leading 0 below ten).
+	[Fact]
+	public void AlienCaptureUnitsPassesWithTheCountTyped()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			AlienCaptureUnitsManager lesson = s.OpenLesson<AlienCaptureUnitsManager>();
+			int tests = Field<int[]>(lesson, "numArr").Length;
+			for (int test = 0; test < tests; test++)
+			{
+				string answer = Field<int[]>(lesson, "numArr")[test].ToString("00");
+				s.Run("click Keyboard(Clone)/" + answer[0], "click Keyboard(Clone)/" + answer[1]);
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(100f * (test + 1) / tests).ToString(), 15f));
+				Assert.NotNull(Session.Active("Life1"));
+				Assert.True(s.Until(() => test + 1 == tests || Field<int>(lesson, "m_currentTest") == test + 1 && Player.Find("Keyboard(Clone)/1") != null, 15f));
+			}
+			Assert.True(s.Until(() => GameController.Instance.sceneManagerName == "LevelFinishManager", 10f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
