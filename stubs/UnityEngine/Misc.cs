@@ -48,19 +48,28 @@ namespace UnityEngine
 	public static class Input
 	{
 		static bool s_held, s_down, s_up;
+		static GameObject s_lastPressed;
+		static float s_lastPress;
+		/// <summary>The presses in a row on one object, each within the double-click time of the one before.</summary>
+		internal static int ClickCount { get; private set; } = 1;
 		public static Vector3 mousePosition { get; private set; }
 		public static bool GetMouseButton(int button) { return button == 0 && s_held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_up; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 
-		internal static void Reset() { s_held = s_down = s_up = false; mousePosition = Vector3.zero; }
+		internal static void Reset() { s_held = s_down = s_up = false; mousePosition = Vector3.zero; s_lastPressed = null; ClickCount = 1; }
 		internal static void BeginFrame() { s_down = s_up = false; }
 		internal static void Apply(string message, GameObject target)
 		{
 			// The pointer goes to the object it enters, presses or is carried onto, and is released where it is.
 			if (message != "OnMouseUp" && message != "OnMouseExit" && !Object.IsNull(target) && target.activeInHierarchy) { Vector3 p = Camera.main.WorldToScreenPoint(target.transform.position); mousePosition = new Vector3(p.x, p.y, 0f); }
-			if (message == "OnMouseDown") s_down = s_held = true;
+			if (message == "OnMouseDown")
+			{
+				ClickCount = target == s_lastPressed && Time.time - s_lastPress < 0.5f ? ClickCount + 1 : 1;
+				s_lastPressed = target; s_lastPress = Time.time;
+				s_down = s_held = true;
+			}
 			if (message == "OnMouseUp") { s_up = true; s_held = false; }
 		}
 	}
@@ -115,7 +124,7 @@ namespace UnityEngine
 			Event.current = new Event
 			{
 				type = Input.GetMouseButtonDown(0) ? EventType.MouseDown : Input.GetMouseButton(0) ? EventType.MouseDrag : EventType.MouseMove,
-				mousePosition = new Vector2(m.x, Screen.height - m.y), clickCount = 1
+				mousePosition = new Vector2(m.x, Screen.height - m.y), clickCount = Input.GetMouseButtonDown(0) ? Input.ClickCount : 1
 			};
 		}
 	}
