@@ -53,4 +53,26 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void MakeItLinearPassesWithTheMissingColumnBuiltToItsHeight()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			MakeItLinearManager lesson = s.OpenLesson<MakeItLinearManager>();
+			for (int test = 1; test <= 7; test++)
+			{
+				int i = Field<int>(lesson, "m_currentTest");
+				// The lanterns of the hidden column are named by their index: the n-th is named n - 1.
+				foreach (int column in Field<int[][]>(lesson, "m_hide")[i])
+					s.Run("click Parent/" + (Field<int[][]>(lesson, "m_Num")[i][column] - 1));
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(test * 100f / 7f).ToString(), 20));
+				s.Run("wait 5");
+			}
+			Assert.True(lesson == null);
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
