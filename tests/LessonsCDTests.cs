@@ -54,4 +54,25 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void DetermineTheWeightPassesWithTheSignOfEachBalance()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			DetermineTheWeightOfTheObjectManager lesson = s.OpenLesson<DetermineTheWeightOfTheObjectManager>();
+			// Level 1 has five balances: the button of the balance's sign (">", "<" or "=") is the right pick.
+			for (int test = 1; test <= 5; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 10f));
+				s.Run("click " + Field<GameObject>(lesson, "rightSymbolGo").GetComponent<TextMesh>().text);
+				Assert.True(s.Until(() => Progress() == (test * 20).ToString(), 10f));
+			}
+			Assert.True(s.Until(() => lesson == null, 20f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
