@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using static Session;
@@ -52,6 +54,28 @@ public class LessonsTZTests
 			s.Run("wait 8");
 			Assert.False(GameController.Instance.currentLevelSuccess);
 			Assert.Equal(0f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void VerticalMultiplicationLevel3OpensWhereTheTilesLeaveNoRoom()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "VerticalMultiplicationManager"));
+			int section = s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "VerticalMultiplicationManager");
+			// From this draw on, the tile scatter of a test places tiles that leave no room for the tenth.
+			UnityEngine.Random.InitState(1739);
+			Task<VerticalMultiplicationManager> open = Task.Run(() => s.OpenLesson<VerticalMultiplicationManager>(unit, section, 3));
+			Assert.True(open.Wait(TimeSpan.FromSeconds(30)), "the level hangs while it opens");
+			// Every test still scatters its ten tiles at least 1.5 apart.
+			foreach (Vector3[] tiles in Field<Vector3[][]>(open.Result, "m_buttonPos"))
+				for (int j = 0; j < 10; j++)
+					for (int k = 0; k < j; k++)
+						Assert.True(Vector3.Distance(tiles[j], tiles[k]) >= 1.5f);
+			Assert.NotNull(Active("0"));
 			s.NoExceptions();
 		}
 	}

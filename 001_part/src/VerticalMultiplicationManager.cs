@@ -184,7 +184,7 @@ public class VerticalMultiplicationManager : SectionManager
         for (int i = 0; i < m_maxTest; i++)
         {
             m_buttonPos[i] = new Vector3[10];
-            for (int j = 0; j < 10; j++)
+            for (int j = 0, draws = 0; j < 10; j++)
             {
                 // Tiles are scattered over x -7.2..-2.2 and y -4..2. A position closer than 1.5 to
                 // an earlier tile is drawn again through j--.
@@ -192,6 +192,9 @@ public class VerticalMultiplicationManager : SectionManager
                 for (int k = 0; k < j; k++)
                     if (Vector3.Distance(m_buttonPos[i][j], m_buttonPos[i][k]) < 1.5f)
                         j--;
+                // Tiles that leave no room for the next one are all drawn again.
+                if (++draws % 1000 == 0)
+                    j = -1;
             }
         }
 
