@@ -137,4 +137,29 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void SupplementaryFormulaEmptySlotFilledByADragPasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			var lesson = s.OpenLesson<SupplementaryFormulaManager>();
+			List<int>[] filled = Field<List<int>[]>(lesson, "m_randomPos");
+			// Level 1 fills two of the slots Left (the pears' number), Middle (×) and Right (the boxes' count);
+			// the third takes its piece: Choice/Num/0 the pears' number, Choice/Sign/2 the ×, Choice/Num/1 the count.
+			string[] slots = { "Left", "Middle", "Right" }, pieces = { "Choice/Num/0", "Choice/Sign/2", "Choice/Num/1" };
+			for (int test = 0; test < 7; test++)
+			{
+				int empty = Enumerable.Range(0, 3).First(k => !filled[test].Contains(k));
+				s.Run("drag " + pieces[empty] + " Expression/" + slots[empty], "wait 0.5", "click Sure");
+				string progress = Mathf.RoundToInt((test + 1) * 100f / 7f).ToString();
+				Assert.True(s.Until(() => Progress() == progress || GameController.Instance.currentLevelSuccess, 15f), "test " + test + ": " + Progress());
+				s.Until(() => Session.Active("Sure") != null, 10f);
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
