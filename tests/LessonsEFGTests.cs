@@ -47,4 +47,22 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Each test asks for a fraction of a set of ice blocks; picking the block that closes the share
+	// (the numerator times the blocks in each part) for every test passes the level.
+	[Fact]
+	public void FractionOfSetPassesWithTheShareOfTheBlocks()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			SectionManager lesson = s.OpenLesson<FractionOfSetManager>();
+			List<int> up = Field<List<int>>(lesson, "m_listmolecule");
+			List<int> blocks = Field<List<int>>(lesson, "m_listdecominator"), parts = Field<List<int>>(lesson, "m_listdecominator1");
+			for (int test = 0; test < up.Count; test++) s.Run("click Ie" + up[test] * (blocks[test] / parts[test]), "wait 12");
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
