@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using static Session;
@@ -44,6 +47,27 @@ public class LessonsOPTests
 			s.Run("click " + wrong, "wait 8");
 			Assert.False(GameController.Instance.currentLevelSuccess);
 			Assert.True(GameController.Instance.currentLevelPercentage < 1f);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void PetalsRegroupingLevel2OpensWhenATargetHasOneHundredAndNoTens()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "PetalsRegroupingManager"));
+			GameController.Instance.LoadUnit(unit);
+			s.Run("wait 0.1");
+			GameController.Instance.LoadSection(s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "PetalsRegroupingManager"));
+			s.Run("wait 0.1");
+			// From this seed level 2 draws 1 hundred and 0 tens (a 10X target) for its sixth test.
+			UnityEngine.Random.InitState(29);
+			Assert.True(Task.Run(() => s.Run("click Level2", "wait 1")).Wait(TimeSpan.FromSeconds(10)), "level 2 froze while it opened");
+			PetalsRegroupingManager lesson = Engine.SceneObjects().SelectMany(go => go.GetComponents<PetalsRegroupingManager>()).FirstOrDefault();
+			Assert.NotNull(lesson);
+			Assert.Equal(1, GameController.Instance.currentLevel);
 			s.NoExceptions();
 		}
 	}

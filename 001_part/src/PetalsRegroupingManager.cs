@@ -132,7 +132,8 @@ public class PetalsRegroupingManager : SectionManager
                 m_tempSaveHundredTest[i] = UnityEngine.Random.Range(1, 10);
                 m_tempSaveTenTest[i] = UnityEngine.Random.Range(0, 10);
                 m_tempSaveOneTest[i] = UnityEngine.Random.Range(0, 10);
-                while (m_tempSaveOneTest[i] == 0 && m_tempSaveTenTest[i] == 0)
+                // 1 hundred and no tens (10X) is drawn again too: the layout below (a hundred or more, and something to regroup) has none for it.
+                while (m_tempSaveTenTest[i] == 0 && (m_tempSaveOneTest[i] == 0 || m_tempSaveHundredTest[i] == 1))
                 {
                     m_tempSaveTenTest[i] = UnityEngine.Random.Range(0, 10);
                     m_tempSaveOneTest[i] = UnityEngine.Random.Range(0, 10);
