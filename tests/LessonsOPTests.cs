@@ -71,4 +71,25 @@ public class LessonsOPTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void FindThePrimesPassesWhenEachPrimeIsClicked()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			PFFindThePrimesManager lesson = s.OpenLesson<PFFindThePrimesManager>();
+			Assert.NotNull(lesson);
+			// Each test shows numbered buttons under "Parent"; a pressed one loses its click handler.
+			for (int k = 0; k < 60 && !GameController.Instance.currentLevelSuccess && Progress() != "100"; k++)
+			{
+				GameObject prime = Engine.SceneObjects().FirstOrDefault(go => go.activeInHierarchy && go.transform.parent != null && go.transform.parent.name == "Parent"
+					&& go.GetComponent<OnMouseAction>() != null && int.TryParse(go.name, out int n) && n > 1 && Enumerable.Range(2, n - 2).All(d => n % d != 0));
+				s.Run(prime == null ? "wait 1" : "click Parent/" + prime.name, "wait 3");
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 10), "progress " + Progress());
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
