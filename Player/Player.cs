@@ -1,6 +1,6 @@
 // The Player: does the Unity player's part for the game on the engine stand-in. It starts a scene with
 // the scripts that scene holds, runs frames on the simulated clock, prints what the code logs, and
-// reads typed commands: click NAME, wait SECONDS, type N TEXT, show, quit.
+// reads typed commands: click NAME, drag NAME ONTO, wait SECONDS, type N TEXT, show, quit.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,7 +64,7 @@ public class Player
 	/// <summary>Runs one command; false once the game has quit or on "quit".</summary>
 	public bool Execute(string command)
 	{
-		string[] words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+		string[] words = command.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return true;
 		switch (words[0])
 		{
@@ -75,6 +75,12 @@ public class Player
 			Engine.Click(target);
 			while (Engine.MouseBusy && !Engine.QuitRequested) Engine.Frame();
 			break;
+		case "drag":
+			GameObject from = words.Length > 2 ? Find(words[1]) : null, onto = words.Length > 2 ? Listed(words[2]) : null;
+			if (from == null || onto == null) { Print("[Player] nothing to drag from " + (words.Length > 1 ? words[1] : "") + " onto " + (words.Length > 2 ? words[2] : "")); break; }
+			Engine.Drag(from, onto);
+			while (Engine.MouseBusy && !Engine.QuitRequested) Engine.Frame();
+			break;
 		case "wait":
 			Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
 			break;
@@ -83,21 +89,29 @@ public class Player
 			Engine.Frame();
 			break;
 		case "show":
-			foreach (GameObject root in Engine.Roots()) Show(root.transform, "");
+			Dictionary<string, int> seen = new Dictionary<string, int>();
+			foreach (GameObject root in Engine.Roots()) Show(root.transform, "", seen);
 			for (int i = 0; i < GUI.Fields.Count; i++) Print("[field " + (i + 1) + "] " + GUI.Fields[i]);
 			break;
 		case "quit":
 			return false;
 		default:
-			Print("[Player] commands: click NAME, wait SECONDS, type N TEXT, show, quit");
+			Print("[Player] commands: click NAME, drag NAME ONTO, wait SECONDS, type N TEXT, show, quit");
 			break;
 		}
 		return !Engine.QuitRequested;
 	}
 
-	/// <summary>The first active object that a click reaches, by name or by the end of its path ("Parent/Child").</summary>
+	/// <summary>The first active object that a click reaches, by name or by the end of its path ("Parent/Child");
+	/// "Path#N" reaches the N-th object that `show` lists under that path.</summary>
 	public static GameObject Find(string name)
 	{
+		int hash = name.LastIndexOf('#');
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out _))
+		{
+			GameObject go = Listed(name);
+			return Engine.Clickable(go) ? go : null;
+		}
 		string[] path = name.Split('/');
 		foreach (GameObject go in Engine.SceneObjects())
 		{
@@ -106,19 +120,42 @@ public class Player
 		return null;
 	}
 
-	void Show(Transform t, string path)
+	/// <summary>The active object that `show` lists under a path ("Path#N": the N-th of them).</summary>
+	static GameObject Listed(string name)
+	{
+		int hash = name.LastIndexOf('#'), n = 1;
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
+		else n = 1;
+		string[] path = name.Split('/');
+		return Engine.Roots().SelectMany(root => Listed(root.transform)).Where(t => Engine.Matches(t, path, false)).Skip(n - 1).Select(t => t.gameObject).FirstOrDefault();
+	}
+
+	/// <summary>The active objects of a tree, in the order `show` lists them.</summary>
+	static IEnumerable<Transform> Listed(Transform t)
+	{
+		if (!t.gameObject.activeSelf) yield break;
+		yield return t;
+		foreach (Transform child in t)
+			foreach (Transform d in Listed(child)) yield return d;
+	}
+
+	void Show(Transform t, string path, Dictionary<string, int> seen)
 	{
 		if (!t.gameObject.activeSelf) return;
 		path += t.name;
+		// An object whose path an earlier one has is listed as "path#N", the N-th of that path.
+		seen[path] = seen.TryGetValue(path, out int count) ? count + 1 : 1;
+		string listed = seen[path] > 1 ? path + "#" + seen[path] : path;
 		TextMesh text = t.gameObject.GetComponents<TextMesh>().FirstOrDefault();
-		Print(text != null && text.text != "" ? path + " \"" + text.text.Replace("\n", "\\n") + "\"" : path);
-		foreach (Transform child in t) Show(child, path + "/");
+		Print(text != null && text.text != "" ? listed + " \"" + text.text.Replace("\n", "\\n") + "\"" : listed);
+		foreach (Transform child in t) Show(child, path + "/", seen);
 	}
 
 	public static void Main(string[] args)
 	{
 		int i = Array.IndexOf(args, "--scene");
-		Player player = new Player(1);
+		// The engine seeds its random numbers anew at each start.
+		Player player = new Player(Environment.TickCount);
 		player.Start(i >= 0 && i + 1 < args.Length ? args[i + 1] : "opening");
 		string line;
 		while ((line = Console.ReadLine()) != null && player.Execute(line)) { }

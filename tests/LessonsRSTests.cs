@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Session;
@@ -55,6 +56,84 @@ public class LessonsRSTests
 			Assert.Equal("LevelFinishManager", GameController.Instance.sceneManagerName);
 			Assert.False(GameController.Instance.currentLevelSuccess);
 			Assert.Equal(0f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void RegroupingDualModeTensAndHundredsFlowersPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			var lesson = s.OpenLesson<RegroupingDualModeManager>();
+			int[] topOne = Field<int[]>(lesson, "m_addendOne"), topTen = Field<int[]>(lesson, "m_addendTen"), topHundred = Field<int[]>(lesson, "m_addendHundred");
+			int[] bottomOne = Field<int[]>(lesson, "m_augendOne");
+			for (int test = 0; test < 7; test++)
+			{
+				// Level 1 first has the two numbers typed, digit by digit (the bottom one has no tens or hundreds).
+				foreach (int digit in new[] { topOne[test], topTen[test], topHundred[test], bottomOne[test], 0, 0 })
+					s.Run("click ButtonBoxUp/" + digit, "wait 1");
+				// Then each column, ones first: a ten is broken when the ones fall short, the flowers
+				// left are picked (or Zero) and their number is typed.
+				bool borrow = topOne[test] < bottomOne[test];
+				if (borrow) s.Run("click TenToOneBorrowBg", "wait 3");
+				int[] left = { topOne[test] + (borrow ? 10 : 0) - bottomOne[test], topTen[test] - (borrow ? 1 : 0), topHundred[test] };
+				string[] columns = { "SubOne(Clone)", "SubTen(Clone)", "SubHundred(Clone)" };
+				for (int column = 0; column < 3; column++)
+					s.Run("click " + columns[column] + (left[column] == 0 ? "/Zero" : "/Flower/" + left[column]), "wait 4", "click ButtonBoxDown/" + left[column], "wait 4");
+				string progress = Mathf.RoundToInt((test + 1) * 100f / 7f).ToString();
+				Assert.True(s.Until(() => Progress() == progress, 15f), "test " + test + ": " + Progress());
+				s.Run("wait 2");
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void StatisticalTableRowsAndTheirButtonsPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			var lesson = s.OpenLesson<StatisticalTableAndFunChartManager>();
+			int[][] counts = { Field<int[]>(lesson, "m_umbrellaNum"), Field<int[]>(lesson, "m_leafNum"), Field<int[]>(lesson, "m_waterNum"), Field<int[]>(lesson, "m_butterflyNum") };
+			for (int test = 0; test < 7; test++)
+			{
+				// Under Bg, each of the four rows holds picks named 0 to 9 and the row buttons are named 0 to 3:
+				// the row with n things takes its pick n - 1 (the k-th object of that path), an empty row its button (the last one).
+				for (int row = 0; row < 4; row++)
+					if (counts[row][test] > 0) s.Run("click Bg/" + (counts[row][test] - 1) + (row == 0 ? "" : "#" + (row + 1)), "wait 3");
+				int cleared = 0;
+				for (int row = 0; row < 4; row++)
+					if (counts[row][test] == 0) s.Run("click Bg/" + row + "#" + (5 - cleared++), "wait 3");
+				string progress = Mathf.RoundToInt((test + 1) * 100f / 7f).ToString();
+				Assert.True(s.Until(() => Progress() == progress || GameController.Instance.currentLevelSuccess, 20f), "test " + test + ": " + Progress());
+				// The next round is on once its table is built: four rows and the buttons each have an object Bg/0.
+				s.Until(() => Engine.SceneObjects().Count(go => go.activeInHierarchy && go.name == "0" && go.transform.parent != null && go.transform.parent.name == "Bg") == 5, 15f);
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void BatteriesDraggedIntoTheirBoxesPassATest()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			var lesson = s.OpenLesson<SortSortingBatteriesManager>();
+			// Each battery bears the name of its box; `show` lists the box first, then its batteries as name#2, name#3, ...
+			List<GameObject> batteries = Field<List<GameObject>>(lesson, "m_moveObj").ToList();
+			foreach (string name in batteries.Select(b => b.name).Distinct().ToList())
+				for (int k = 2; k <= batteries.Count(b => b.name == name) + 1; k++)
+					s.Run("drag Parent/" + name + "#" + k + " Parent/" + name, "wait 1.5");
+			s.Until(() => Progress() == "14", 10f);
+			Assert.Equal("14", Progress());
 			s.NoExceptions();
 		}
 	}
