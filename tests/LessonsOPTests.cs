@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using static Session;
@@ -44,6 +47,48 @@ public class LessonsOPTests
 			s.Run("click " + wrong, "wait 8");
 			Assert.False(GameController.Instance.currentLevelSuccess);
 			Assert.True(GameController.Instance.currentLevelPercentage < 1f);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void PetalsRegroupingLevel2OpensWhenATargetHasOneHundredAndNoTens()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "PetalsRegroupingManager"));
+			GameController.Instance.LoadUnit(unit);
+			s.Run("wait 0.1");
+			GameController.Instance.LoadSection(s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "PetalsRegroupingManager"));
+			s.Run("wait 0.1");
+			// From this seed level 2 draws 1 hundred and 0 tens (a 10X target) for its sixth test.
+			UnityEngine.Random.InitState(29);
+			Assert.True(Task.Run(() => s.Run("click Level2", "wait 1")).Wait(TimeSpan.FromSeconds(10)), "level 2 froze while it opened");
+			PetalsRegroupingManager lesson = Engine.SceneObjects().SelectMany(go => go.GetComponents<PetalsRegroupingManager>()).FirstOrDefault();
+			Assert.NotNull(lesson);
+			Assert.Equal(1, GameController.Instance.currentLevel);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void FindThePrimesPassesWhenEachPrimeIsClicked()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			PFFindThePrimesManager lesson = s.OpenLesson<PFFindThePrimesManager>();
+			Assert.NotNull(lesson);
+			// Each test shows numbered buttons under "Parent"; a pressed one loses its click handler.
+			for (int k = 0; k < 60 && !GameController.Instance.currentLevelSuccess && Progress() != "100"; k++)
+			{
+				GameObject prime = Engine.SceneObjects().FirstOrDefault(go => go.activeInHierarchy && go.transform.parent != null && go.transform.parent.name == "Parent"
+					&& go.GetComponent<OnMouseAction>() != null && int.TryParse(go.name, out int n) && n > 1 && Enumerable.Range(2, n - 2).All(d => n % d != 0));
+				s.Run(prime == null ? "wait 1" : "click Parent/" + prime.name, "wait 3");
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 10), "progress " + Progress());
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
 			s.NoExceptions();
 		}
 	}
