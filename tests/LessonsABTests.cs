@@ -79,4 +79,26 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// Decimal addition on a number line of tenths: the learner drags the bomb (by the click area) onto the hundredth tick of the sum, six times.
+	[Fact]
+	public void BombDraggedOntoTheSumPassesALevel()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			AdditionOnNLManager lesson = s.OpenLesson<AdditionOnNLManager>();
+			for (int test = 0; test < 6; test++)
+			{
+				int tenths = Field<List<int>>(lesson, "m_listsecond")[test], hundredths = Field<List<int>>(lesson, "m_listthird")[test];
+				s.Run("drag click section5_pole(Clone)(Clone)/tick" + hundredths + (tenths > 0 ? "#" + (tenths + 1) : ""));
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(100f * (test + 1) / 6f).ToString(), 10f));
+				Assert.NotNull(Session.Active("Life1"));
+				Assert.True(s.Until(() => test == 5 || !Field<bool>(lesson, "m_duringAnimation") && !Field<bool>(lesson, "p_blocked"), 10f));
+			}
+			Assert.True(s.Until(() => GameController.Instance.sceneManagerName == "LevelFinishManager", 10f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
