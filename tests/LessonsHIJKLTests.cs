@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using static Session;
@@ -82,6 +83,30 @@ public class LessonsHIJKLTests
 			}
 			Assert.True(s.Until(() => lesson == null, 60f));
 			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void KKBuildPartsPassesWithEachPartDraggedOntoItsPlace()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			KKBuildPartsManager lesson = s.OpenLesson<KKBuildPartsManager>();
+			// The rabbit of the player's gender; the plane brings the part asked for, named "RR" and its place's number.
+			string rabbit = ResourceManager.Instance.p_isMale ? "rabbit1(Clone)" : "rabbit(Clone)";
+			for (int test = 1; test <= 6; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 60f));
+				int part = Field<List<int>>(lesson, "m_listRabbitBodyNumber")[Field<int>(lesson, "m_currentTest")];
+				s.Run("drag RR" + part + " " + rabbit + "/" + part);
+				string expected = Mathf.RoundToInt(test * 100f / 6f).ToString();
+				Assert.True(s.Until(() => Progress() == expected || lesson == null, 60f));
+			}
+			Assert.True(s.Until(() => lesson == null, 60f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
 			s.NoExceptions();
 		}
 	}
