@@ -75,4 +75,27 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void MoreOrLessPassesWithThePointerReleasedAtTheRightHeight()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			MoreOrLessManager lesson = s.OpenLesson<MoreOrLessManager>();
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 30));
+				int i = Field<int>(lesson, "m_currentTest");
+				int[] left = Field<int[][]>(lesson, "m_Num")[i], right = Field<int[][]>(lesson, "m_Num1")[i];
+				// The spring is let go at the numerator's height (above the middle: more), the denominator's (below: less) or the whole part's (the middle: equal).
+				string height = left[0] == right[0] && left[1] == right[1] ? "3" : (float)left[1] / left[0] < (float)right[1] / right[0] ? "1" : "2";
+				s.Run("drag Parent/Section6_Gray(Clone) Parent/Section6_Text(Clone)/" + height);
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(test * 100f / 7f).ToString(), 30));
+			}
+			Assert.True(s.Until(() => lesson == null, 20));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
