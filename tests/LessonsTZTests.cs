@@ -79,4 +79,21 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void WeightCardsDraggedOntoTheirUnitsPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			s.OpenLesson<WeightUnitOfKnowledgeManager>();
+			// Level 1 has one card on the left; right card 0 bears its weight. The check's circle is small
+			// enough (shape) that the texts need no scaling up.
+			Task play = Task.Run(() => { for (int test = 0; test < 5; test++) s.Run("drag Parent/LeftSelect/0 Parent/RightSelect/0", "wait 8"); });
+			Assert.True(play.Wait(TimeSpan.FromSeconds(60)), "the check hangs");
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
