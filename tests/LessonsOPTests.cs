@@ -92,4 +92,29 @@ public class LessonsOPTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void PositionMatchShapePassesWhenEachPieceIsDraggedOntoItsOutline()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			PositionMatchShapeManager lesson = s.OpenLesson<PositionMatchShapeManager>();
+			Assert.NotNull(lesson);
+			// Piece "123_N" fills outline "123_4N"; an outline takes a piece only while its order is above 1.
+			string[] progress = { "20", "40", "60", "80" };
+			foreach (string digit in progress)
+			{
+				foreach (string piece in lesson.m_listRabbitForwad.Select(go => go.name).ToList())
+					s.Run("drag " + piece + " 123_4" + piece.Substring(4, 1) + "(Clone)", "wait 0.5");
+				Assert.True(s.Until(() => Progress() == digit, 10f), "progress " + Progress());
+				s.Until(() => lesson.m_listRabbitForwad.Count > 0, 10f);
+			}
+			foreach (string piece in lesson.m_listRabbitForwad.Select(go => go.name).ToList())
+				s.Run("drag " + piece + " 123_4" + piece.Substring(4, 1) + "(Clone)", "wait 0.5");
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 10f), "progress " + Progress());
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
