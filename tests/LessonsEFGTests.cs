@@ -65,4 +65,32 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// The bomb follows the pointer along the line of poles while the click area is held; carried onto
+	// the pole nearest the sum (poles step by 1 on even tests, by 0.1 on odd ones), it holds the answer
+	// within half the bomb's width and the test passes; carried onto a far pole, it costs a life.
+	[Fact]
+	public void EstimateAdditionBombDraggedOntoTheNearestPolePasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			SectionManager lesson = s.OpenLesson<EstimateAdditionAndSubtractionNumberLineManager>();
+			List<int> first = Field<List<int>>(lesson, "m_listfirst"), second = Field<List<int>>(lesson, "m_listsecond");
+			List<int> third = Field<List<int>>(lesson, "m_listthird"), rank = Field<List<int>>(lesson, "m_listrank");
+			s.Run("drag click section2_pole(Clone)(Clone)#11");
+			s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 10f);
+			Assert.Null(Session.Active("Life1"));
+			for (int test = 0; test < 6; test++)
+			{
+				float sum = test % 2 == 0 ? first[test] + (float)second[test] / rank[0] : ((float)second[test] / rank[0] + (float)third[test] / rank[1]) * 10;
+				int pole = Mathf.RoundToInt(sum);
+				s.Run("drag click section2_pole(Clone)(Clone)" + (pole > 0 ? "#" + (pole + 1) : ""));
+				s.Until(() => !Field<bool>(lesson, "m_duringAnimation") || GameController.Instance.currentLevelSuccess, 10f);
+				if (test < 5) Assert.Equal(Mathf.RoundToInt((test + 1) * 100f / 6f).ToString(), Progress());
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
