@@ -75,4 +75,20 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void CompositeShapePiecesDraggedOntoTheOutlinePassATest()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			CSCompositeShapesManager lesson = s.OpenLesson<CSCompositeShapesManager>();
+			// The outline is "N(Clone)"; its pieces N_1, N_2 lie above it: each dropped onto the outline (its sprite size is the drop area).
+			GameObject tip = Field<GameObject>(lesson, "m_tipRect");
+			foreach (string piece in tip.transform.Cast<Transform>().Select(t => t.name).ToList())
+				s.Run("drag Parent/" + piece + " Parent/" + tip.name, "wait 2");
+			Assert.True(s.Until(() => Progress() == "14", 10f));
+			s.NoExceptions();
+		}
+	}
 }
