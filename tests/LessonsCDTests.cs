@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -85,6 +86,12 @@ public class LessonsCDTests
 			CSCompositeShapesManager lesson = s.OpenLesson<CSCompositeShapesManager>();
 			// The outline is "N(Clone)"; its pieces N_1, N_2 lie above it: each dropped onto the outline (its sprite size is the drop area).
 			GameObject tip = Field<GameObject>(lesson, "m_tipRect");
+			// A piece of another outline is wrong: the sealed outline has no child of its name.
+			string other = Field<List<GameObject>>(lesson, "m_buttonRect").Select(b => b.name).First(n => !tip.transform.Find(n));
+			s.Run("drag Parent/" + other + " Parent/" + tip.name, "wait 1");
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 15f));
+			Assert.Null(Session.Active("Life1"));
+			tip = Field<GameObject>(lesson, "m_tipRect");
 			foreach (string piece in tip.transform.Cast<Transform>().Select(t => t.name).ToList())
 				s.Run("drag Parent/" + piece + " Parent/" + tip.name, "wait 2");
 			Assert.True(s.Until(() => Progress() == "14", 10f));
