@@ -106,8 +106,7 @@ public class Player
 	/// "Path#N" reaches the N-th object that `show` lists under that path.</summary>
 	public static GameObject Find(string name)
 	{
-		int hash = name.LastIndexOf('#');
-		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out _))
+		if (Nth(name) > 0)
 		{
 			GameObject go = Listed(name);
 			return Engine.Clickable(go) ? go : null;
@@ -123,11 +122,16 @@ public class Player
 	/// <summary>The active object that `show` lists under a path ("Path#N": the N-th of them).</summary>
 	static GameObject Listed(string name)
 	{
-		int hash = name.LastIndexOf('#'), n = 1;
-		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
-		else n = 1;
-		string[] path = name.Split('/');
-		return Engine.Roots().SelectMany(root => Listed(root.transform)).Where(t => Engine.Matches(t, path, false)).Skip(n - 1).Select(t => t.gameObject).FirstOrDefault();
+		int n = Nth(name);
+		string[] path = (n > 0 ? name.Substring(0, name.LastIndexOf('#')) : name).Split('/');
+		return Engine.Roots().SelectMany(root => Listed(root.transform)).Where(t => Engine.Matches(t, path, false)).Skip(Math.Max(n, 1) - 1).Select(t => t.gameObject).FirstOrDefault();
+	}
+
+	/// <summary>The N of a path written "Path#N", or 0 for a plain path.</summary>
+	static int Nth(string name)
+	{
+		int hash = name.LastIndexOf('#');
+		return hash > 0 && int.TryParse(name.Substring(hash + 1), out int n) && n > 0 ? n : 0;
 	}
 
 	/// <summary>The active objects of a tree, in the order `show` lists them.</summary>
