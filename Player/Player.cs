@@ -1,8 +1,10 @@
 // The Player: does the Unity player's part for the game on the engine stand-in. It starts a scene with
 // the scripts that scene holds, runs frames on the simulated clock, prints what the code logs, and
-// reads typed commands: click NAME, drag NAME ONTO, wait SECONDS, type N TEXT, show, quit.
+// reads typed commands: click NAME, drag NAME ONTO, wait SECONDS, type N TEXT, show, quit. A NAME@X,Y
+// (or ONTO written @X,Y) puts the pointer at the world point X,Y, where `show` gives each object's.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -70,15 +72,17 @@ public class Player
 		{
 		case "click":
 			string name = command.Trim().Substring(6).Trim();
-			GameObject target = Find(name);
+			GameObject target = Find(Point(name, out Vector3? at));
 			if (target == null) { Print("[Player] nothing to click named " + name); break; }
-			Engine.Click(target);
+			Engine.Click(target, at);
 			while (Engine.MouseBusy && !Engine.QuitRequested) Engine.Frame();
 			break;
 		case "drag":
-			GameObject from = words.Length > 2 ? Find(words[1]) : null, onto = words.Length > 2 ? Listed(words[2]) : null;
-			if (from == null || onto == null) { Print("[Player] nothing to drag from " + (words.Length > 1 ? words[1] : "") + " onto " + (words.Length > 2 ? words[2] : "")); break; }
-			Engine.Drag(from, onto);
+			Vector3? point = null;
+			string ontoName = words.Length > 2 ? Point(words[2], out point) : "";
+			GameObject from = words.Length > 2 ? Find(words[1]) : null, onto = ontoName != "" ? Listed(ontoName) : null;
+			if (from == null || onto == null && point == null) { Print("[Player] nothing to drag from " + (words.Length > 1 ? words[1] : "") + " onto " + (words.Length > 2 ? words[2] : "")); break; }
+			Engine.Drag(from, onto, point);
 			while (Engine.MouseBusy && !Engine.QuitRequested) Engine.Frame();
 			break;
 		case "wait":
@@ -96,7 +100,7 @@ public class Player
 		case "quit":
 			return false;
 		default:
-			Print("[Player] commands: click NAME, drag NAME ONTO, wait SECONDS, type N TEXT, show, quit");
+			Print("[Player] commands: click NAME, drag NAME ONTO, wait SECONDS, type N TEXT, show, quit (NAME@X,Y or ONTO @X,Y: at a world point)");
 			break;
 		}
 		return !Engine.QuitRequested;
@@ -127,6 +131,17 @@ public class Player
 		return Engine.Roots().SelectMany(root => Listed(root.transform)).Where(t => Engine.Matches(t, path, false)).Skip(Math.Max(n, 1) - 1).Select(t => t.gameObject).FirstOrDefault();
 	}
 
+	/// <summary>A name without its "@X,Y", and that world point (none when the name has none or it doesn't read).</summary>
+	static string Point(string name, out Vector3? point)
+	{
+		point = null;
+		int at = name.LastIndexOf('@');
+		if (at < 0) return name;
+		string[] xy = name.Substring(at + 1).Split(',');
+		if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x) && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y)) point = new Vector3(x, y, 0f);
+		return name.Substring(0, at);
+	}
+
 	/// <summary>The N of a path written "Path#N", or 0 for a plain path.</summary>
 	static int Nth(string name)
 	{
@@ -151,6 +166,7 @@ public class Player
 		seen[path] = seen.TryGetValue(path, out int count) ? count + 1 : 1;
 		string listed = seen[path] > 1 ? path + "#" + seen[path] : path;
 		TextMesh text = t.gameObject.GetComponents<TextMesh>().FirstOrDefault();
+		listed += " @" + t.position.x.ToString("0.##", CultureInfo.InvariantCulture) + "," + t.position.y.ToString("0.##", CultureInfo.InvariantCulture);
 		Print(text != null && text.text != "" ? listed + " \"" + text.text.Replace("\n", "\\n") + "\"" : listed);
 		foreach (Transform child in t) Show(child, path + "/", seen);
 	}

@@ -18,7 +18,9 @@ namespace UnityEngine
 		static readonly List<Invocation> s_invokes = new List<Invocation>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> s_methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static readonly HashSet<string> s_grownNames = new HashSet<string>();
-		static readonly Queue<(GameObject target, string message)> s_mouse = new Queue<(GameObject, string)>();
+		static readonly Queue<(GameObject target, string message, Vector3? point)> s_mouse = new Queue<(GameObject, string, Vector3?)>();
+		// The object pressed, and the one a drag carried the pointer over once the pressed one let it through.
+		static GameObject s_pressed, s_hovered;
 		static readonly HashSet<(Collider2D, Collider2D)> s_contacts = new HashSet<(Collider2D, Collider2D)>();
 		static Dictionary<string, JsonElement> s_shapes = new Dictionary<string, JsonElement>();
 		static string s_pendingScene;
@@ -47,7 +49,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in s_objects.ToList()) if (go.transform.m_parent == null) DestroyNow(go);
-			s_objects.Clear(); s_destroy.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_mouse.Clear(); s_contacts.Clear();
+			s_objects.Clear(); s_destroy.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_mouse.Clear(); s_contacts.Clear(); s_pressed = s_hovered = null;
 			s_grownNames.Clear(); OpenedUrls.Clear(); Input.Reset(); GUI.Reset(); PlayerPrefs.DeleteAll();
 			s_pendingScene = null; CurrentScene = null; QuitRequested = false; Time = 0f; s_fixedTime = 0f; FrameCount = 0;
 			UnityEngine.Time.fixedDeltaTime = 1f / 60f;
@@ -85,7 +87,7 @@ namespace UnityEngine
 				ResumeCoroutines(true);
 			}
 			Input.BeginFrame();
-			if (s_mouse.Count > 0) { var (target, message) = s_mouse.Dequeue(); Input.Apply(message, target); if (message != "OnMouseDrag") SendMouse(target, message); }
+			if (s_mouse.Count > 0) { var (target, message, point) = s_mouse.Dequeue(); Input.Apply(message, target, point); Pointer(target, message); }
 			ForEachScript(mb => mb.m_started, "Update");
 			RunInvokes();
 			ResumeCoroutines(false);
@@ -522,19 +524,35 @@ namespace UnityEngine
 
 		// ---- input ----
 
-		/// <summary>A click as a pointer gives it: enter, down, up and exit over four frames.</summary>
-		public static void Click(GameObject target)
+		/// <summary>A click as a pointer gives it: enter, down, up and exit over four frames (the pointer at a world point when one is given).</summary>
+		public static void Click(GameObject target, Vector3? point = null)
 		{
-			foreach (string m in new[] { "OnMouseEnter", "OnMouseDown", "OnMouseUp", "OnMouseExit" }) s_mouse.Enqueue((target, m));
+			Leave();
+			foreach (string m in new[] { "OnMouseEnter", "OnMouseDown", "OnMouseUp", "OnMouseExit" }) s_mouse.Enqueue((target, m, point));
 		}
-		/// <summary>A drag as a pointer gives it: pressed on one object, carried over frames onto another and released there.</summary>
-		public static void Drag(GameObject from, GameObject onto)
+		/// <summary>A drag as a pointer gives it: pressed on one object, carried over frames onto another (or a world point) and released there.</summary>
+		public static void Drag(GameObject from, GameObject onto, Vector3? point = null)
 		{
-			s_mouse.Enqueue((from, "OnMouseEnter"));
-			s_mouse.Enqueue((from, "OnMouseDown"));
-			for (int i = 0; i < 10; i++) s_mouse.Enqueue((onto, "OnMouseDrag"));
-			s_mouse.Enqueue((from, "OnMouseUp"));
-			s_mouse.Enqueue((from, "OnMouseExit"));
+			Leave();
+			s_mouse.Enqueue((from, "OnMouseEnter", null));
+			s_mouse.Enqueue((from, "OnMouseDown", null));
+			for (int i = 0; i < 10; i++) s_mouse.Enqueue((onto, "OnMouseDrag", point));
+			s_mouse.Enqueue((from, "OnMouseUp", null));
+			s_mouse.Enqueue((from, "OnMouseExit", null));
+		}
+		/// <summary>The pointer leaves the object a drag left it over.</summary>
+		static void Leave()
+		{
+			if (s_hovered != null) s_mouse.Enqueue((s_hovered, "OnMouseExit", null));
+			s_hovered = null;
+		}
+		/// <summary>Sends a pointer's message. While a drag carries the pointer, an object under it is entered
+		/// only once the pressed one lets the pointer through (its collider turned off), as a raycast would.</summary>
+		static void Pointer(GameObject target, string message)
+		{
+			if (message == "OnMouseDown") s_pressed = target;
+			if (message != "OnMouseDrag") SendMouse(target, message);
+			else if (target != null && target != s_hovered && target != s_pressed && !Clickable(s_pressed) && Clickable(target)) { s_hovered = target; SendMouse(target, "OnMouseEnter"); }
 		}
 		public static bool MouseBusy { get { return s_mouse.Count > 0; } }
 

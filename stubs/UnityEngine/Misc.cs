@@ -60,10 +60,10 @@ namespace UnityEngine
 
 		internal static void Reset() { s_held = s_down = s_up = false; mousePosition = Vector3.zero; s_lastPressed = null; ClickCount = 1; }
 		internal static void BeginFrame() { s_down = s_up = false; }
-		internal static void Apply(string message, GameObject target)
+		internal static void Apply(string message, GameObject target, Vector3? point)
 		{
-			// The pointer goes to the object it enters, presses or is carried onto, and is released where it is.
-			if (message != "OnMouseUp" && message != "OnMouseExit" && !Object.IsNull(target) && target.activeInHierarchy) { Vector3 p = Camera.main.WorldToScreenPoint(target.transform.position); mousePosition = new Vector3(p.x, p.y, 0f); }
+			// The pointer goes to the object (or the world point) it enters, presses or is carried onto, and is released where it is.
+			if (message != "OnMouseUp" && message != "OnMouseExit" && (point.HasValue || !Object.IsNull(target) && target.activeInHierarchy)) { Vector3 p = Camera.main.WorldToScreenPoint(point ?? target.transform.position); mousePosition = new Vector3(p.x, p.y, 0f); }
 			if (message == "OnMouseDown")
 			{
 				ClickCount = target == s_lastPressed && Time.time - s_lastPress < 0.5f ? ClickCount + 1 : 1;
