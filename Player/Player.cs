@@ -115,20 +115,22 @@ public class Player
 			GameObject go = Listed(name);
 			return Engine.Clickable(go) ? go : null;
 		}
-		string[] path = name.Split('/');
 		foreach (GameObject go in Engine.SceneObjects())
 		{
-			if (Engine.Clickable(go) && Engine.Matches(go.transform, path, false)) return go;
+			if (Engine.Clickable(go) && Named(go.transform, name)) return go;
 		}
 		return null;
 	}
+
+	/// <summary>Whether the object stands at the end of the path, or bears the whole of it as its name ("1/6").</summary>
+	static bool Named(Transform t, string path) { return Engine.Matches(t, path.Split('/'), false) || t.name == path; }
 
 	/// <summary>The active object that `show` lists under a path ("Path#N": the N-th of them).</summary>
 	static GameObject Listed(string name)
 	{
 		int n = Nth(name);
-		string[] path = (n > 0 ? name.Substring(0, name.LastIndexOf('#')) : name).Split('/');
-		return Engine.Roots().SelectMany(root => Listed(root.transform)).Where(t => Engine.Matches(t, path, false)).Skip(Math.Max(n, 1) - 1).Select(t => t.gameObject).FirstOrDefault();
+		string path = n > 0 ? name.Substring(0, name.LastIndexOf('#')) : name;
+		return Engine.Roots().SelectMany(root => Listed(root.transform)).Where(t => Named(t, path)).Skip(Math.Max(n, 1) - 1).Select(t => t.gameObject).FirstOrDefault();
 	}
 
 	/// <summary>A name without its "@X,Y", and that world point (none when the name has none or it doesn't read).</summary>
