@@ -235,8 +235,9 @@ namespace UnityEngine
 			string[] path = name.Trim('/').Split('/');
 			foreach (GameObject go in s_objects)
 				if (!go.m_destroyed && go.activeInHierarchy && Matches(go.transform, path, name.StartsWith("/"))) return go;
-			// A missing scene object is a blank placeholder of that name, made once per scene.
-			if (!s_grownNames.Add(name)) return null;
+			// A missing scene object is a blank placeholder of that name, made once per scene; the line
+			// library's canvas is not: the library makes it with the first line, and the code asks for it to learn whether one is drawn.
+			if (name == "VectorCanvas" || !s_grownNames.Add(name)) return null;
 			Transform parent = null;
 			foreach (string part in path)
 			{
