@@ -101,4 +101,43 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// The perimeter on a ruler: the learner carries the ball to the point of the sum of the sides (0.5 a unit from -6.25), then double clicks the shape, seven times.
+	[Fact]
+	public void PerimeterBallCarriedToTheSumPassesALevel()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			AAPPerimeterSelectManager lesson = s.OpenLesson<AAPPerimeterSelectManager>();
+			for (int test = 0; test < 7; test++)
+			{
+				float x = -6.25f + Field<float>(lesson, "m_perimeterNum") * 0.5f;
+				s.Run("drag MeasureBall @" + x.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",-3.5", "wait 0.5", "click Region@0,1", "click Region@0,1");
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 20f));
+				Assert.NotNull(Session.Active("Life1"));
+				Assert.True(s.Until(() => test == 6 || Field<int>(lesson, "m_currentTest") == test + 1 && Session.Active("MeasureBall") != null, 20f));
+			}
+			Assert.True(s.Until(() => GameController.Instance.sceneManagerName == "LevelFinishManager", 10f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+		}
+	}
+
+	// A part pressed while the next plane still flies in and released once it has landed is not judged; the part then dragged onto its place passes the round.
+	[Fact]
+	public void PartReleasedAfterThePlaneLandsLeavesTheRoundPlayable()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			BuildPartsManager lesson = s.OpenLesson<BuildPartsManager>();
+			List<int> parts = Field<List<int>>(lesson, "m_listRabbitBodyNumber");
+			string rabbit = Field<bool>(lesson, "m_rbcolor") ? "rabbit1(Clone)/" : "rabbit(Clone)/";
+			s.Run("wait 1", "drag RR" + parts[0] + " " + rabbit + parts[0], "wait 2.1", "drag RR" + parts[1] + " " + rabbit + parts[1], "wait 1");
+			s.Run("drag RR" + parts[1] + " " + rabbit + parts[1]);
+			Assert.True(s.Until(() => Progress() != "0", 10f));
+			Assert.NotNull(Session.Active("Life1"));
+			s.NoExceptions();
+		}
+	}
 }

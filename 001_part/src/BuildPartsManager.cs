@@ -702,6 +702,7 @@ public class BuildPartsManager : SectionManager
 					{
 						m_duringAnimation = true;
 						m_enter = false;
+						m_enter1 = false;
 						m_obj.GetComponent<BoxCollider2D>().enabled = false;
 						ComparePosition();
 						if(m_isPass)
