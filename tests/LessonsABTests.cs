@@ -140,4 +140,23 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// Area by picking squares: the learner picks as many squares as the shape's area, and the next round is built though no line was drawn in the first.
+	[Fact]
+	public void AreaSelectPassesTwoRoundsOfSquaresPicked()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			AreaSelectManager lesson = s.OpenLesson<AreaSelectManager>();
+			for (int test = 0; test < 2; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation") && !Field<bool>(lesson, "p_blocked"), 20f));
+				s.Run("click AreaSelectTargetGroup/" + Field<int>(lesson, "m_AreaNum"));
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 20f));
+				Assert.NotNull(Session.Active("Life1"));
+			}
+			s.NoExceptions();
+		}
+	}
 }
