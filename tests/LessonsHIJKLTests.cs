@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 using static Session;
@@ -102,6 +103,56 @@ public class LessonsHIJKLTests
 				int part = Field<List<int>>(lesson, "m_listRabbitBodyNumber")[Field<int>(lesson, "m_currentTest")];
 				s.Run("drag RR" + part + " " + rabbit + "/" + part);
 				string expected = Mathf.RoundToInt(test * 100f / 6f).ToString();
+				Assert.True(s.Until(() => Progress() == expected || lesson == null, 60f));
+			}
+			Assert.True(s.Until(() => lesson == null, 60f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void HowToPlayEstimateOnNumberLinePassesWithTheLogDraggedUnderTheEndOfTheWalk()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			HowToPlayEstimateOnNumberLineManager lesson = s.OpenLesson<HowToPlayEstimateOnNumberLineManager>();
+			for (int test = 1; test <= 6; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 60f));
+				// The player walks to 1.8 past the last plank, where no object stands, and lands on the log if it lies there.
+				List<GameObject> planks = Field<List<GameObject>>(lesson, "m_listGreen");
+				float x = planks[planks.Count - 1].transform.position.x + 1.8f;
+				s.Run("drag tree(Clone) @" + x.ToString(CultureInfo.InvariantCulture) + ",-4.15");
+				string expected = Mathf.RoundToInt(test * 100f / 6f).ToString();
+				Assert.True(s.Until(() => Progress() == expected || lesson == null, 60f));
+			}
+			Assert.True(s.Until(() => lesson == null, 60f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void FractionTrapPassesWithEachShotAimedAtItsFraction()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			FractionTrapManager lesson = s.OpenLesson<FractionTrapManager>();
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 60f));
+				int current = Field<int>(lesson, "m_currentTest");
+				// Level 1's line runs from 0 at x -7.5 to 2 at x 7.5. A press aims the cannon at the pointer; the barrel fires.
+				float x = -7.5f + 7.5f * Field<int[]>(lesson, "upNum")[current] / Field<int[]>(lesson, "downNum")[current];
+				// Straight up (x 0) the lesson aims at the line's right end (FractionTrapManager.cs:149), so 1 is aimed just beside.
+				if (x == 0f) x = 0.05f;
+				s.Run("click NumberLine(Clone)@" + x.ToString(CultureInfo.InvariantCulture) + ",0", "click Up/GameObject");
+				string expected = Mathf.RoundToInt(test * 100f / 7f).ToString();
 				Assert.True(s.Until(() => Progress() == expected || lesson == null, 60f));
 			}
 			Assert.True(s.Until(() => lesson == null, 60f));
