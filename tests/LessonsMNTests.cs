@@ -98,4 +98,27 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void MNOTNLFractionTrapPassesWithTheCannonAimedAtTheFraction()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			MNOTNLFractionTrapManager lesson = s.OpenLesson<MNOTNLFractionTrapManager>();
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 20));
+				int i = Field<int>(lesson, "m_currentTest");
+				// Level 1's line runs from 0 at x -7.5 to 2 at x 7.5; the pointer held at the fraction aims the cannon there, and the shot is fired where it points.
+				float x = -7.5f + Field<int[]>(lesson, "upNum")[i] * 15f / (Field<int[]>(lesson, "downNum")[i] * 2);
+				string at = "@" + (x == 0f ? 0.01f : x).ToString(System.Globalization.CultureInfo.InvariantCulture) + ",0";
+				s.Run("drag Parent/NumberLine(Clone) " + at, "click Parent/Cannon(Clone)/Up/FullLine" + at);
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(test * 100f / 7f).ToString() || lesson == null, 30));
+			}
+			Assert.True(s.Until(() => lesson == null, 20));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
