@@ -1,6 +1,6 @@
 // The Player: does the Unity player's part for the game on the engine stand-in. It starts a scene with
 // the scripts that scene holds, runs frames on the simulated clock, prints what the code logs, and
-// reads typed commands: click NAME, drag NAME ONTO, wait SECONDS, type N TEXT, show, quit. A NAME@X,Y
+// reads typed commands: click NAME, hover NAME, drag NAME ONTO, wait SECONDS, type N TEXT, show, quit. A NAME@X,Y
 // (or ONTO written @X,Y) puts the pointer at the world point X,Y, where `show` gives each object's.
 using System;
 using System.Collections.Generic;
@@ -77,6 +77,12 @@ public class Player
 			Engine.Click(target, at);
 			while (Engine.MouseBusy && !Engine.QuitRequested) Engine.Frame();
 			break;
+		case "hover":
+			GameObject over = Find(command.Trim().Substring(6).Trim());
+			if (over == null) { Print("[Player] nothing to hover over named " + command.Trim().Substring(6).Trim()); break; }
+			Engine.Hover(over);
+			while (Engine.MouseBusy && !Engine.QuitRequested) Engine.Frame();
+			break;
 		case "drag":
 			Vector3? point = null;
 			string ontoName = words.Length > 2 ? Point(words[2], out point) : "";
@@ -100,7 +106,7 @@ public class Player
 		case "quit":
 			return false;
 		default:
-			Print("[Player] commands: click NAME, drag NAME ONTO, wait SECONDS, type N TEXT, show, quit (NAME@X,Y or ONTO @X,Y: at a world point)");
+			Print("[Player] commands: click NAME, hover NAME, drag NAME ONTO, wait SECONDS, type N TEXT, show, quit (NAME@X,Y or ONTO @X,Y: at a world point)");
 			break;
 		}
 		return !Engine.QuitRequested;
@@ -169,9 +175,18 @@ public class Player
 		string listed = seen[path] > 1 ? path + "#" + seen[path] : path;
 		TextMesh text = t.gameObject.GetComponents<TextMesh>().FirstOrDefault();
 		listed += " @" + t.position.x.ToString("0.##", CultureInfo.InvariantCulture) + "," + t.position.y.ToString("0.##", CultureInfo.InvariantCulture);
+		// A sprite tinted other than white shows its colour, as the eye sees it: #RRGGBB (and AA when not opaque).
+		SpriteRenderer sprite = t.gameObject.GetComponents<SpriteRenderer>().FirstOrDefault();
+		if (sprite != null && sprite.color != Color.white)
+		{
+			Color c = sprite.color;
+			listed += " #" + Hex(c.r) + Hex(c.g) + Hex(c.b) + (c.a < 1f ? Hex(c.a) : "");
+		}
 		Print(text != null && text.text != "" ? listed + " \"" + text.text.Replace("\n", "\\n") + "\"" : listed);
 		foreach (Transform child in t) Show(child, path + "/", seen);
 	}
+
+	static string Hex(float channel) { return Mathf.RoundToInt(channel * 255).ToString("X2"); }
 
 	public static void Main(string[] args)
 	{

@@ -299,6 +299,7 @@ namespace UnityEngine
 			if (shape.TryGetProperty("clickable", out JsonElement click) && !click.GetBoolean()) { go.m_grown.Add(typeof(BoxCollider2D)); go.m_grown.Add(typeof(MeshCollider)); }
 			if (shape.TryGetProperty("text", out JsonElement text)) go.GetComponent<TextMesh>().text = text.GetString();
 			if (shape.TryGetProperty("position", out JsonElement p)) go.transform.m_localPosition = new Vector3(p[0].GetSingle(), p[1].GetSingle(), p.GetArrayLength() > 2 ? p[2].GetSingle() : 0f);
+			if (shape.TryGetProperty("scale", out JsonElement sc)) go.transform.m_localScale = new Vector3(sc[0].GetSingle(), sc[1].GetSingle(), 1f);
 			if (shape.TryGetProperty("color", out JsonElement col)) go.GetComponent<SpriteRenderer>().color = new Color(col[0].GetSingle(), col[1].GetSingle(), col[2].GetSingle(), col.GetArrayLength() > 3 ? col[3].GetSingle() : 1f);
 			if (shape.TryGetProperty("sprite", out JsonElement sprite)) go.GetComponent<SpriteRenderer>().sprite.m_size = new Vector2(sprite[0].GetSingle(), sprite[1].GetSingle());
 			if (shape.TryGetProperty("components", out JsonElement comps))
@@ -531,6 +532,13 @@ namespace UnityEngine
 			Leave();
 			foreach (string m in new[] { "OnMouseEnter", "OnMouseDown", "OnMouseUp", "OnMouseExit" }) s_mouse.Enqueue((target, m, point));
 		}
+		/// <summary>The pointer comes to rest over an object without a press: it is entered, and left at the pointer's next move.</summary>
+		public static void Hover(GameObject target)
+		{
+			Leave();
+			s_mouse.Enqueue((target, "OnMouseEnter", null));
+			s_hovered = target;
+		}
 		/// <summary>A drag as a pointer gives it: pressed on one object, carried over frames onto another (or a world point) and released there.</summary>
 		public static void Drag(GameObject from, GameObject onto, Vector3? point = null)
 		{
@@ -571,8 +579,10 @@ namespace UnityEngine
 			if (Object.IsNull(target) || !target.activeInHierarchy) return;
 			// A placeholder carries the script that the clickable objects of the prefabs carry.
 			if (target.m_placeholder) target.GetComponent(FindType("OnMouseAction") ?? typeof(Component));
+			// As in Unity, the pointer's messages reach a disabled script too (a lesson that turns off a piece's
+			// script on the press still hears its release).
 			foreach (MonoBehaviour mb in target.m_components.OfType<MonoBehaviour>().ToList())
-				if (!mb.m_destroyed && mb.enabled) Call(mb, message);
+				if (!mb.m_destroyed) Call(mb, message);
 		}
 
 		// ---- 2D motion ----
