@@ -117,4 +117,54 @@ public class LessonsOPTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void OrderingNumberLineJourneyPassesWhenTheHundredAndTenAreZoomedOnTheirHalfTicksAndTheOneIsPicked()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			OrderingNumberLineJourneyManager lesson = s.OpenLesson<OrderingNumberLineJourneyManager>();
+			Assert.NotNull(lesson);
+			// A half tick "h.5" zooms into the hundred h, then "t.5" into the ten t; a whole tick picks the one.
+			string[] progress = { "14", "29", "43", "57", "71", "86" };
+			foreach (string digit in progress)
+			{
+				int n = Field<int[]>(lesson, "m_Num")[Field<int>(lesson, "m_currentTest")];
+				s.Run("click lines14(Clone)/" + n / 100 + ".5", "wait 3", "click lines14(Clone)/" + n / 10 % 10 + ".5", "wait 3", "click lines14(Clone)/" + n % 10);
+				Assert.True(s.Until(() => Progress() == digit, 20f), "progress " + Progress());
+				s.Run("wait 8");
+			}
+			int last = Field<int[]>(lesson, "m_Num")[Field<int>(lesson, "m_currentTest")];
+			s.Run("click lines14(Clone)/" + last / 100 + ".5", "wait 3", "click lines14(Clone)/" + last / 10 % 10 + ".5", "wait 3", "click lines14(Clone)/" + last % 10);
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f), "progress " + Progress());
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void OrderedPairsPassesWhenTheBombsCoordinatesAreTypedOnTheKeypad()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			OrderedPairsManager lesson = s.OpenLesson<OrderedPairsManager>();
+			Assert.NotNull(lesson);
+			// Level 1 asks for coordinates 0 to 4, typed x first, then y, on the keys of the keypad.
+			string[] progress = { "17", "33", "50", "67", "83" };
+			foreach (string digit in progress)
+			{
+				Vector2 point = Field<Vector2[]>(lesson, "pointArr")[Field<int>(lesson, "m_currentTest")];
+				s.Run("wait 2", "click OnesKeyboard(Clone)/" + point.x, "wait 0.5", "click OnesKeyboard(Clone)/" + point.y);
+				Assert.True(s.Until(() => Progress() == digit, 20f), "progress " + Progress());
+				s.Run("wait 8");
+			}
+			Vector2 last = Field<Vector2[]>(lesson, "pointArr")[Field<int>(lesson, "m_currentTest")];
+			s.Run("wait 2", "click OnesKeyboard(Clone)/" + last.x, "wait 0.5", "click OnesKeyboard(Clone)/" + last.y);
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f), "progress " + Progress());
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
