@@ -9,6 +9,56 @@ using static Session;
 public class LessonsOPTests
 {
 	[Fact]
+	public void PublicFactorsAndPublicMultiplesPassesWhenEveryMultipleIsPicked()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			PublicFactorsAndPublicMultiplesManager lesson = s.OpenLesson<PublicFactorsAndPublicMultiplesManager>();
+			Assert.NotNull(lesson);
+			// Level 1 asks for the multiples of one number; each pick flies to a Dot slot of the target panel.
+			for (int test = 0; test < 7; test++)
+			{
+				s.Run("wait 3");
+				System.Collections.Generic.List<int> right = Field<System.Collections.Generic.List<int>[]>(lesson, "m_FristRightNumbersIsts")[test];
+				System.Collections.Generic.List<GameObject> buttons = Engine.SceneObjects().Where(b => b.activeInHierarchy && b.transform.parent != null && b.transform.parent.name == "SelectButtonGroup").ToList();
+				foreach (GameObject button in buttons.Where(b => right.Contains(int.Parse(b.transform.Find("Text").GetComponent<TextMesh>().text))).ToList())
+					s.Run("click SelectButtonGroup/" + button.name, "wait 2");
+				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 20f), "progress " + Progress());
+				s.Until(() => test == 6 || buttons.All(b => b == null) && Session.Active("SelectButtonGroup") != null, 20f);
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f), "progress " + Progress());
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void PetalsAdditionPassesWhenEachColumnsSumIsPickedFromItsFlowers()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			PetalsAdditionAndSubtractionManager lesson = s.OpenLesson<PetalsAdditionAndSubtractionManager>();
+			Assert.NotNull(lesson);
+			// Level 1 adds column by column; flower N of One, Ten and Hundred picks N, and Zero picks none.
+			for (int test = 0; test < 7; test++)
+			{
+				foreach (string place in new[] { "One", "Ten", "Hundred" })
+				{
+					int sum = Field<int[]>(lesson, "m_addend" + place)[test] + Field<int[]>(lesson, "m_augend" + place)[test];
+					s.Run("click " + place + "(Clone)/" + (sum == 0 ? "Zero" : "Flower/" + sum), "wait 6");
+				}
+				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 20f), "progress " + Progress());
+				s.Until(() => test == 6 || Field<int>(lesson, "m_currentTest") == test + 1 && Session.Active("Flower") != null, 20f);
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f), "progress " + Progress());
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
 	public void OperationRacePassesWhenEachSumIsWorkedLeftToRight()
 	{
 		using (Session s = new Session())
