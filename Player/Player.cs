@@ -175,6 +175,9 @@ public class Player
 		string listed = seen[path] > 1 ? path + "#" + seen[path] : path;
 		TextMesh text = t.gameObject.GetComponents<TextMesh>().FirstOrDefault();
 		listed += " @" + t.position.x.ToString("0.##", CultureInfo.InvariantCulture) + "," + t.position.y.ToString("0.##", CultureInfo.InvariantCulture);
+		// A turned object (a clock's hand) shows its angle in degrees: rZ.
+		float angle = t.eulerAngles.z;
+		if (Mathf.Abs(angle) > 0.05f) listed += " r" + angle.ToString("0.#", CultureInfo.InvariantCulture);
 		// A sprite tinted other than white shows its colour, as the eye sees it: #RRGGBB (and AA when not opaque).
 		SpriteRenderer sprite = t.gameObject.GetComponents<SpriteRenderer>().FirstOrDefault();
 		if (sprite != null && sprite.color != Color.white)
