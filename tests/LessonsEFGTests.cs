@@ -93,4 +93,56 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1 asks for numbers from -45 to 45 on a line that shows ten of them (0 to 10 at first); the
+	// page's Left and Right turn it by ten, and the collider under the number is the answer.
+	[Fact]
+	public void FindThePositionOnTheNumberLinePassesWithThePageTurnedToEachNumber()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			FindThePositionOnTheNumberLineManager lesson = s.OpenLesson<FindThePositionOnTheNumberLineManager>();
+			for (int test = 1; test <= 7; test++)
+			{
+				GameObject board = Field<GameObject>(lesson, "parentGo");
+				int n = Field<int[]>(lesson, "numArr")[Field<int>(lesson, "m_currentTest")];
+				for (int low = 0; n < low || n > low + 10; low += n < low ? -10 : 10)
+					s.Run("click Page(Clone)/" + (n < low ? "Left" : "Right"), "wait 1.5");
+				s.Run("click Parent/Collider/" + n);
+				string expected = Mathf.RoundToInt(test * 100f / 7f).ToString();
+				Assert.True(s.Until(() => Progress() == expected || lesson == null, 60f));
+				Assert.True(s.Until(() => lesson == null || !ReferenceEquals(Field<GameObject>(lesson, "parentGo"), board), 60f));
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	// The ladder follows the pointer along the line, and a click on the line sets it down. Level 1's
+	// squares (3.03 wide) are laid from Point0 at -6: a click on the background leads the ladder to the
+	// end of the squares, and the line is clicked there.
+	[Fact]
+	public void FOTNLJiJiCycleBasketPassesWithTheLadderLedToTheEndOfTheSquares()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			FOTNLJiJiCycleBasketManager lesson = s.OpenLesson<FOTNLJiJiCycleBasketManager>();
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 60f));
+				float x = -6f + Field<int[]>(lesson, "m_numerNum")[Field<int>(lesson, "m_currentTest")] * 3f / 0.99f;
+				string at = "@" + x.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",-0.35";
+				s.Run("click Background" + at, "wait 3", "click Line" + at);
+				string expected = Mathf.RoundToInt(test * 100f / 7f).ToString();
+				Assert.True(s.Until(() => Progress() == expected || lesson == null, 60f));
+			}
+			Assert.True(s.Until(() => lesson == null, 60f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
