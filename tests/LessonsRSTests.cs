@@ -162,4 +162,62 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void NumberLineJourneyZoomsThroughItsHalfTicksToAPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			var lesson = s.OpenLesson<RWNNumberLineJourneyManager>();
+			int[] numbers = Field<int[]>(lesson, "m_Num");
+			for (int test = 0; test < 7; test++)
+			{
+				// Level 1 starts on the thousands: the half tick "d.5" past a place's digit d zooms into
+				// that block, and on the ones row the whole tick of the ones digit is the number.
+				string digits = numbers[test].ToString();
+				for (int place = 0; place < 3; place++)
+					s.Run("click lines14(Clone)/" + digits[place] + ".5", "wait 3");
+				s.Run("click lines14(Clone)/" + digits[3]);
+				string progress = Mathf.RoundToInt((test + 1) * 100f / 7f).ToString();
+				Assert.True(s.Until(() => Progress() == progress || GameController.Instance.currentLevelSuccess, 20f), "test " + test + ": " + Progress());
+				s.Until(() => Player.Find("lines14(Clone)/0.5") != null, 15f);
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void LongDivisionDigitsPickedPlaceByPlacePass()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			var lesson = s.OpenLesson<ReviewLongDivisionManager>();
+			int[] divisors = Field<int[]>(lesson, "leftNumArr"), dividends = Field<int[]>(lesson, "rightNumArr");
+			string[] places = { "Hundreds", "Tens", "Ones" };
+			for (int test = 0; test < 5; test++)
+			{
+				// From the dividend's first digit, each place takes the button of its quotient digit (0 too),
+				// the carry making it larger than the place's own digit at times.
+				string digits = dividends[test].ToString().PadLeft(3, '0');
+				int carry = 0;
+				for (int place = 3 - dividends[test].ToString().Length; place < 3; place++)
+				{
+					int value = carry * 10 + (digits[place] - '0');
+					string button = places[place] + "/" + value / divisors[test];
+					carry = value % divisors[test];
+					Assert.True(s.Until(() => Player.Find(button) != null, 60f), "test " + test + ": no " + button);
+					s.Run("click " + button);
+				}
+				string progress = Mathf.RoundToInt((test + 1) * 100f / 5f).ToString();
+				Assert.True(s.Until(() => Progress() == progress || GameController.Instance.currentLevelSuccess, 60f), "test " + test + ": " + Progress());
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f));
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
