@@ -662,12 +662,12 @@ public class UPVNumberLineJourneyManager : SectionManager
 				moveText.transform.Find ("hundred").SetParent (m_moveText.transform);
 				moveText.transform.Find ("ten").SetParent (m_moveText.transform);
 				moveText.transform.Find ("one").SetParent (m_moveText.transform);
-				if (moveText.GetComponent<TextMesh> ().text.Length > 1) {
-					for (int i = 0; i < moveText.GetComponent<TextMesh> ().text.Length - 1; i++) {
+				if (moveText.GetComponent<TextMesh> ().text.Length > 2) {
+					for (int i = 0; i < moveText.GetComponent<TextMesh> ().text.Length - 2; i++) {
 						m_labelNum.transform.Find (moveText.name).GetComponent<TextMesh> ().text = "0" + m_labelNum.transform.Find (moveText.name).GetComponent<TextMesh> ().text;
 						m_labelNum.transform.Find (moveText.name).transform.position = new Vector3(m_labelNum.transform.Find (moveText.name).transform.position.x - 0.4f, m_labelNum.transform.Find (moveText.name).transform.position.y, 0);
 					}
-					moveText.transform.position = new Vector3(moveText.transform.position.x - 0.4f * (moveText.GetComponent<TextMesh> ().text.Length - 1), moveText.transform.position.y, 0);
+					moveText.transform.position = new Vector3(moveText.transform.position.x - 0.4f * (moveText.GetComponent<TextMesh> ().text.Length - 2), moveText.transform.position.y, 0);
 				}
 			} else if (m_Num [m_currentTest] > 100) {
 				moveText = Object.Instantiate (m_labelPrefab.transform.Find ("hundred").gameObject) as GameObject;
