@@ -645,7 +645,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 					}
 					moveText.transform.position = new Vector3(moveText.transform.position.x - 0.4f * (moveText.GetComponent<TextMesh> ().text.Length - 1), moveText.transform.position.y, 0);
 				}
-			} else if (m_Num [m_currentTest] > 1000) {
+			} else if (m_Num [m_currentTest] >= 1000) {
 				moveText = Object.Instantiate (m_labelPrefab.transform.Find ("thousand").gameObject) as GameObject;
 				moveText.SetActive (true);
 				moveText.name = "thousand";
@@ -669,7 +669,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 					}
 					moveText.transform.position = new Vector3(moveText.transform.position.x - 0.4f * (moveText.GetComponent<TextMesh> ().text.Length - 2), moveText.transform.position.y, 0);
 				}
-			} else if (m_Num [m_currentTest] > 100) {
+			} else if (m_Num [m_currentTest] >= 100) {
 				moveText = Object.Instantiate (m_labelPrefab.transform.Find ("hundred").gameObject) as GameObject;
 				moveText.SetActive (true);
 				moveText.name = "hundred";
