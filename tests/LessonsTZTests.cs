@@ -7,6 +7,26 @@ using static Session;
 // Lessons T to Z played through their own screens: every answer right to a pass, two wrong to a fail.
 public class LessonsTZTests
 {
+	// The number is found by zooming in on the span of each of its places, then clicking its ones tick.
+	[Fact]
+	public void UPVNumberLineJourneyPassesWithTheSpanOfEachDigit()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			UPVNumberLineJourneyManager lesson = s.OpenLesson<UPVNumberLineJourneyManager>();
+			s.Run("wait 2");
+			for (int test = 0; test < 7; test++)
+			{
+				string digits = Field<int[]>(lesson, "m_Num")[test].ToString();
+				for (int i = 0; i < digits.Length - 1; i++) s.Run("click lines14(Clone)/" + digits[i] + ".5", "wait 3");
+				s.Run("click lines14(Clone)/" + digits[digits.Length - 1], "wait 14");
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
+
 	// A life is crossed out when its ImageRotate starts spinning it away.
 	static ImageRotate Life(string name) { return Session.Active(name).GetComponent<ImageRotate>(); }
 	static bool Crossed(ImageRotate life) { return Field<bool>(life, "m_enabled"); }
