@@ -5,6 +5,28 @@ using static Session;
 
 public class LessonsEFGTests
 {
+	// Each robot takes a piece of the price it shows: the four pieces of that price pass a test.
+	[Fact]
+	public void GMTollBridgeMultipleChoicePassesWithThePiecesOfThePrice()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			s.OpenLesson<GMTollBridgeMultipleChoiceManager>();
+			s.Run("wait 2");
+			for (int test = 0; test < 5; test++)
+			{
+				string price = Active("RR00").transform.Find("text(Clone)").GetComponent<TextMesh>().text;
+				string[] yuanJiao = System.Text.RegularExpressions.Regex.Split(price, "[^0-9]+");   // yuan, jiao
+				string jiao = (int.Parse(yuanJiao[0]) * 10 + int.Parse(yuanJiao[1])).ToString();
+				for (int piece = 0; piece < 4; piece++) s.Run("click " + new string('0', piece) + jiao + "/s", "wait 3");
+				s.Run("wait 10");
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
+
 	// Each car waits for its missing wheels; picking the round shapes (GG1, GG2, GG3) for every car
 	// passes all five tests.
 	[Fact]
