@@ -1,6 +1,6 @@
 // The Player: does the Unity player's part for the game on the engine stand-in. It starts a scene with
 // the scripts that scene holds, runs frames on the simulated clock, prints what the code logs, and
-// reads typed commands: click NAME, hover NAME, drag NAME ONTO, wait SECONDS, type N TEXT, show, quit. A NAME@X,Y
+// reads typed commands: click NAME, hover NAME, hold NAME SECONDS, drag NAME ONTO, wait SECONDS, type N TEXT, show, quit. A NAME@X,Y
 // (or ONTO written @X,Y) puts the pointer at the world point X,Y, where `show` gives each object's.
 using System;
 using System.Collections.Generic;
@@ -83,6 +83,13 @@ public class Player
 			Engine.Hover(over);
 			while (Engine.MouseBusy && !Engine.QuitRequested) Engine.Frame();
 			break;
+		case "hold":
+			// The button is held down on NAME for SECONDS, then released.
+			GameObject held = words.Length > 2 ? Find(words[1]) : null;
+			if (held == null) { Print("[Player] nothing to hold named " + (words.Length > 1 ? words[1] : "")); break; }
+			Engine.Drag(held, held, null, Mathf.RoundToInt(float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) * 60f));
+			while (Engine.MouseBusy && !Engine.QuitRequested) Engine.Frame();
+			break;
 		case "drag":
 			Vector3? point = null;
 			string ontoName = words.Length > 2 ? Point(words[2], out point) : "";
@@ -106,7 +113,7 @@ public class Player
 		case "quit":
 			return false;
 		default:
-			Print("[Player] commands: click NAME, hover NAME, drag NAME ONTO, wait SECONDS, type N TEXT, show, quit (NAME@X,Y or ONTO @X,Y: at a world point)");
+			Print("[Player] commands: click NAME, hover NAME, hold NAME SECONDS, drag NAME ONTO, wait SECONDS, type N TEXT, show, quit (NAME@X,Y or ONTO @X,Y: at a world point)");
 			break;
 		}
 		return !Engine.QuitRequested;

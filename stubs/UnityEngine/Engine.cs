@@ -540,12 +540,12 @@ namespace UnityEngine
 			s_hovered = target;
 		}
 		/// <summary>A drag as a pointer gives it: pressed on one object, carried over frames onto another (or a world point) and released there.</summary>
-		public static void Drag(GameObject from, GameObject onto, Vector3? point = null)
+		public static void Drag(GameObject from, GameObject onto, Vector3? point = null, int frames = 10)
 		{
 			Leave();
 			s_mouse.Enqueue((from, "OnMouseEnter", null));
 			s_mouse.Enqueue((from, "OnMouseDown", null));
-			for (int i = 0; i < 10; i++) s_mouse.Enqueue((onto, "OnMouseDrag", point));
+			for (int i = 0; i < frames; i++) s_mouse.Enqueue((onto, "OnMouseDrag", point));
 			s_mouse.Enqueue((from, "OnMouseUp", null));
 			s_mouse.Enqueue((from, "OnMouseExit", null));
 		}
