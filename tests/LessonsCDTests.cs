@@ -98,4 +98,50 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void DoubleDigitTimesOneDigitPassesWithTheCardOfTheBlankDroppedOnIt()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			DoubleDigitTimesOneDigitManager lesson = s.OpenLesson<DoubleDigitTimesOneDigitManager>();
+			// Level 1 leaves one blank in "a × b = (tens of a + ones of a) × b": the card of its value is dropped on it, then confirmed.
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test - 1 && !Field<bool>(lesson, "m_duringAnimation"), 20f));
+				int a = Field<int[]>(lesson, "m_FristNumbers")[test - 1], b = Field<int[]>(lesson, "m_SecondNumbers")[test - 1];
+				int blank = Field<List<int>[]>(lesson, "m_UnknowIndex")[test - 1][0];
+				string value = new[] { a / 10 * 10, a % 10, b }[blank].ToString();
+				GameObject card = Field<List<GameObject>>(lesson, "m_SelectButtonIst").First(c => c.transform.Find("Text").GetComponent<TextMesh>().text == value);
+				s.Run("drag SelectButtonGroup/" + card.name + " PanelTargetGroup/" + Field<List<GameObject>>(lesson, "m_UnknownTargetIst")[blank].name, "wait 2", "click ConfirmButton");
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(test * 100f / 7f).ToString(), 20f));
+			}
+			Assert.True(s.Until(() => lesson == null, 30f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void CMUnitConversionPassesWithTheTreeDraggedToTheTickOfEachAmount()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			CMUnitConversionManager lesson = s.OpenLesson<CMUnitConversionManager>();
+			// The ticks DD0..DD16 are half units 31/32 apart from -7.75; the tree dropped on the amount's tick lays a bridge that ends there.
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test - 1 && !Field<bool>(lesson, "m_duringAnimation"), 30f));
+				int halves = System.Math.Max(1, Field<List<int>>(lesson, "m_listsymbolNumber")[test - 1]);
+				s.Run("drag tree @" + (-7.75f + 31f / 32f * halves).ToString(System.Globalization.CultureInfo.InvariantCulture) + ",-5.09");
+				// A miss keeps the test where it is; the last hit ends the level at once.
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test, 30f));
+			}
+			Assert.True(s.Until(() => lesson == null, 30f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
