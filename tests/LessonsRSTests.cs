@@ -7,6 +7,51 @@ using static Session;
 // Lessons R and S played through their own clicks, as a learner would.
 public class LessonsRSTests
 {
+	[Fact]
+	public void CoinsSwappedForTheirValueInSmallCoinsPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			var lesson = s.OpenLesson<SwapSortMultipleCoinManager>();
+			for (int test = 0; test < 6; test++)
+			{
+				// Each coin bears its value in the four digits after two letters: the cloud's coin is worth
+				// RR<n> of the row's coins, n its value over a row coin's.
+				string big = Field<List<GameObject>>(lesson, "m_listMoney1")[0].name, small = Field<List<GameObject>>(lesson, "m_listMoney")[0].transform.GetChild(0).name;
+				s.Run("click RR" + int.Parse(big.Substring(2, 4)) / int.Parse(small.Substring(2, 4)));
+				string progress = Mathf.RoundToInt((test + 1) * 100f / 6f).ToString();
+				Assert.True(s.Until(() => Progress() == progress, 30f), "test " + test + ": " + Progress());
+				s.Run("wait 4");
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void SymmetricFiguresCutOnTheirAxisOrThrownAwayPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			var lesson = s.OpenLesson<SymmetricFigureManager>();
+			for (int test = 0; test < 6; test++)
+			{
+				// The figure is the cloud's fourth child, numbered after one letter: past 19 it has no axis and
+				// the cloud itself is thrown away; else the knife along the cloud's turn cuts it.
+				GameObject cloud = Field<List<GameObject>>(lesson, "m_listCloud")[0];
+				int turn = (int)cloud.transform.localEulerAngles.z;
+				s.Run(int.Parse(cloud.transform.GetChild(3).name.Substring(1, 2)) > 19 ? "click C(Clone)" : turn > 88 && turn < 92 ? "click H1" : "click V1");
+				string progress = Mathf.RoundToInt((test + 1) * 100f / 6f).ToString();
+				Assert.True(s.Until(() => Progress() == progress, 30f), "test " + test + ": " + Progress());
+				s.Run("wait 4");
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
+
 	static int Unit(Session s, string name) { return s.Server.Data.Units.FindIndex(u => u.Name == name); }
 
 	[Fact]
