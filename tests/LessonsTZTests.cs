@@ -96,4 +96,41 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void DistributivePropertyBlanksFilledByDraggedCardsPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			ThreeDigitsMultipliedDistributivePropertyManager lesson = s.OpenLesson<ThreeDigitsMultipliedDistributivePropertyManager>();
+			s.Run("wait 2");   // the screen comes in
+			ImageRotate life1 = Life("Life1"), life2 = Life("Life2");
+			for (int test = 0; test < 7; test++)
+			{
+				int a = Field<int[]>(lesson, "m_FristNumbers")[test], b = Field<int[]>(lesson, "m_SecondNumbers")[test];
+				// Form 0 reads A × (tens + units), form 1 (tens + units) × A.
+				int[] parts = Field<int[]>(lesson, "m_FormTypes")[test] == 0 ? new[] { a, b / 10 * 10, b % 10 } : new[] { b / 10 * 10, b % 10, a };
+				// The test's cards are laid out once the walk to it ends.
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && Field<System.Collections.Generic.List<GameObject>>(lesson, "m_SelectButtonIst").TrueForAll(c => c != null && c.activeInHierarchy), 20));
+				var slots = Field<System.Collections.Generic.List<GameObject>>(lesson, "m_UnknownTargetIst");
+				var cards = Field<System.Collections.Generic.List<GameObject>>(lesson, "m_SelectButtonIst");
+				foreach (int k in Field<System.Collections.Generic.List<int>[]>(lesson, "m_UnknowIndex")[test])
+				{
+					int card = cards.FindIndex(c => c.transform.Find("Text").GetComponent<TextMesh>().text == parts[k].ToString());
+					// The blank as show lists it: its name, and the how-many-th of that name among the slots.
+					int n = 1;
+					for (int j = 0; j < k; j++) if (slots[j].activeInHierarchy && slots[j].name == slots[k].name) n++;
+					s.Run("drag SelectButtonGroup/" + card + " PanelTargetGroup/" + slots[k].name + "#" + n, "wait 2");
+				}
+				s.Run("wait 1", "click ConfirmButton", "wait 8");
+				Assert.Equal(Mathf.RoundToInt((test + 1) * 100f / 7f).ToString(), Progress());
+				Assert.False(Crossed(life1) || Crossed(life2));
+			}
+			s.Run("wait 5");
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
