@@ -133,4 +133,28 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void QuadRangleOfLifeWithEveryQuadrilateralPickedPasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			TheQuadRangleOfLifeManager lesson = s.OpenLesson<TheQuadRangleOfLifeManager>();
+			s.Run("wait 2");   // the screen comes in
+			ImageRotate life1 = Life("Life1"), life2 = Life("Life2");
+			int tests = Field<int>(lesson, "m_maxTest");
+			for (int test = 0; test < tests; test++)
+			{
+				// The shapes whose label reads 四边形 are the right ones; all of them are picked.
+				for (int k = 1; k <= Field<int[]>(lesson, "m_RightCounts")[test]; k++) s.Run("click TargetGroup/四边形#" + k, "wait 4");
+				s.Run("wait 6");
+				if (test < tests - 1) Assert.Equal(Mathf.RoundToInt((test + 1) * 100f / tests).ToString(), Progress());   // the last ends the level
+				Assert.False(Crossed(life1) || Crossed(life2));
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
