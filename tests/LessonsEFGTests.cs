@@ -145,4 +145,31 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1's targets are isosceles (base angles 70) or equilateral triangles of base 3. The apex
+	// is clicked over the reference square, whose width the art's scale makes the base; the
+	// equilateral one is sized at the square's end (x 5), then picked again as isosceles (60).
+	[Fact]
+	public void EAShapeTypesPassesWithEachTriangleDrawnOnTheReferenceBase()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			EAShapeTypesManager lesson = s.OpenLesson<EAShapeTypesManager>();
+			for (int test = 1; test <= 7; test++)
+			{
+				if (Active("Equilateral_60_3_0_120_3_2") != null)
+					s.Run("click Equilateral", "wait 1.5", "click BgCollider@5,0", "wait 4", "click Isosceles", "wait 1.5", "click BgCollider@3.5,0.8");
+				else
+					s.Run("click Isosceles", "wait 1.5", "click BgCollider@3.5,2.32");
+				string expected = Mathf.RoundToInt(test * 100f / 7f).ToString();
+				Assert.True(s.Until(() => Progress() == expected || lesson == null, 60f));
+				s.Run("wait 4");
+			}
+			Assert.True(s.Until(() => lesson == null, 60f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
