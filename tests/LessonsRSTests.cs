@@ -265,4 +265,42 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Each piece is picked, carried by holding the arrows to its blank target (the picture's centre; the second
+	// large and small triangle 2 to the right), turned upright by holding Clockwise and confirmed with Sure.
+	[Fact]
+	public void RotationAndTranslationPiecesHeldOntoTheirTargetsPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			s.OpenLesson<RotationAndTranslationManager>();
+			s.Run("wait 2");
+			for (int test = 0; test < 2; test++)
+			{
+				for (int k = 0; k < 7; k++)
+				{
+					Transform piece = GameObject.Find("Parent/AllSprite").transform.GetChild(0);
+					float z = piece.eulerAngles.z > 180 ? piece.eulerAngles.z - 360 : piece.eulerAngles.z, x = piece.position.x - (Mathf.Abs(z) > 90 ? 2 : 0), y = piece.position.y;
+					s.Run("click AllSprite/" + piece.name + "/Sprite", "wait 1.2");
+					if (Mathf.Abs(x) > 0.2f) s.Run(Hold(x > 0 ? "Left" : "Right", Mathf.Abs(x), 0.005f, 0.03f));
+					s.Run(Hold("Down", y, 0.005f, 0.03f));
+					if (Mathf.Abs(z) > 90 && piece.name != "0") s.Run(Hold("Clockwise", Mathf.Abs(z) - 1, 0.1f, 0.6f));
+					s.Run("click Sure", "wait 1.5");
+				}
+				s.Run("wait 6");
+				if (test == 0) Assert.Equal("50", Progress());
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	// Held for the distance: the first 25 frames step slow, the rest fast (RotationAndTranslationManager.changeClickGo).
+	static string Hold(string button, float distance, float slow, float fast)
+	{
+		float frames = distance <= slow * 25 ? Mathf.Round(distance / slow) - 2 : 25 + (distance - slow * 25) / fast - 2;
+		return "hold " + button + " " + (frames / 60f).ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
+	}
 }

@@ -177,4 +177,27 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// a : b = af : bf; the upper right number carried onto the lower left makes a : b·af against 1 : bf, equal ratios.
+	[Fact]
+	public void WhatIsTheBasicNatureOfTheRadioCrossedNumbersPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			s.OpenLesson<WhatIsTheBasicNatureOfTheRadioManager>();
+			s.Run("wait 2");
+			ImageRotate life1 = Life("Life1"), life2 = Life("Life2");
+			for (int test = 0; test < 7; test++)
+			{
+				s.Run("drag Choice/RightUp Choice/LeftDown", "wait 6");
+				if (test < 6) Assert.Equal(Mathf.RoundToInt((test + 1) * 100f / 7f).ToString(), Progress());
+				Assert.False(Crossed(life1) || Crossed(life2));
+			}
+			s.Run("wait 3");
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
