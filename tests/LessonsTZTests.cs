@@ -177,4 +177,29 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Each robot is paid with a piece of its price that stands in the row's four slots; once those
+	// are paid the row slides on to the price's other pieces.
+	[Fact]
+	public void TollBridgeMultipleChoicePassesWithThePiecesOfThePriceInView()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			TollBridgeMultipleChoiceManager lesson = s.OpenLesson<TollBridgeMultipleChoiceManager>();
+			s.Run("wait 2");
+			for (int test = 0; test < 5; test++)
+			{
+				for (int robot = 0; robot < 4; robot++)
+				{
+					GameObject piece = Field<System.Collections.Generic.List<GameObject>>(lesson, "m_listMoney4").Find(p => p.transform.position.y == 2 && Mathf.Abs(p.transform.position.x) < 6.5f);
+					s.Run("click " + piece.name + "/s", "wait 3");
+				}
+				s.Run("wait 10");
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
