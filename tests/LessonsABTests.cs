@@ -159,4 +159,22 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void BirdExpreessionsSecondCountClickedAsSoonAsInputIsTakenPasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			BirdExpreessionsManager lesson = s.OpenLesson<BirdExpreessionsManager>();
+			int a = Field<int>(lesson, "addend"), b = Field<int>(lesson, "augend");
+			bool add = Field<object>(lesson, "AAS").ToString() == "add";
+			s.Run("wait 3", "click BirdRect/" + (a - 1));
+			// The first count moves aside before the second can be counted: input is taken again only then.
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 20f));
+			s.Run("click BirdRect/" + (add ? a + b - 1 : a - b), "wait 3");
+			s.NoExceptions();
+			Assert.True(Field<bool>(lesson, "m_buttonFlag"));
+		}
+	}
 }

@@ -1071,7 +1071,6 @@ public class BirdExpreessionsManager : SectionManager
 				m_currentTestIsCorrect = true ;
 				Finish();				
 			}else{
-				m_duringAnimation = false ;
 				if(NumJ.Count > 1){
 					iTween.MoveBy(addendNum , iTween.Hash("x" , -2.3,"easeType","linear" , "time" , 0.5 ,"oncomplete","goOn1","onCompleteTarget",this.gameObject)) ;
 				}else{
@@ -1146,6 +1145,7 @@ public class BirdExpreessionsManager : SectionManager
 			}else{
 				createString(sunRect , "-" , 0) ;
 			}		
+			m_duringAnimation = false ;
 		}
 		if(clicks == 2){
 			if(m_currentLevel > 0){
