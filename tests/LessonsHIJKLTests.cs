@@ -161,4 +161,38 @@ public class LessonsHIJKLTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void IOHelicopterTablePassesWithEachTwoDigitProductTypedTensThenOnes()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			IOHelicopterTableManager lesson = s.OpenLesson<IOHelicopterTableManager>();
+			for (int test = 1; test <= 4; test++)
+			{
+				string expected = Mathf.RoundToInt(test * 100f / 4f).ToString();
+				int current = Field<int>(lesson, "m_currentTest");
+				while (Progress() != expected)
+				{
+					// A pad opens for each hidden cell in turn: "X" takes one digit, "D" the tens and then the ones.
+					Assert.True(s.Until(() => Progress() == expected || !Field<bool>(lesson, "m_duringAnimation") && Field<int>(lesson, "m_loop") < Field<List<GameObject>>(lesson, "m_inputBox").Count, 300f));
+					if (Progress() == expected) break;
+					s.Run("wait 0.1");
+					int loop = Field<int>(lesson, "m_loop");
+					GameObject cell = Field<List<GameObject>>(lesson, "m_hideObjList")[loop];
+					int row = Field<List<GameObject>>(lesson, cell.name == "L" ? "m_L" : "m_R").IndexOf(cell);
+					int answer = Field<int[][]>(lesson, "m_indexNum")[current][row - 1] * (cell.name == "L" ? 1 : Field<int[]>(lesson, "m_Num")[current]);
+					if (Field<List<GameObject>>(lesson, "m_inputBox")[loop].name == "X") s.Run("click Section2_inputBoxX(Clone)/" + answer);
+					else s.Run("click Section2_inputBoxD(Clone)/" + answer / 10, "click Section2_inputBoxD(Clone)/" + answer % 10);
+					// After the last cell the helicopters count the blocks row by row.
+					Assert.True(s.Until(() => Progress() == expected || !Field<bool>(lesson, "m_duringAnimation") && Field<int>(lesson, "m_loop") != loop, 300f));
+				}
+			}
+			Assert.True(s.Until(() => lesson == null, 60f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
