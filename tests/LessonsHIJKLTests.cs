@@ -195,4 +195,26 @@ public class LessonsHIJKLTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void JiJiCycleSelectWheelLiPassesWithAsManyWheelsAsTheNumerator()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			JiJiCycleSelectWheelLiManager lesson = s.OpenLesson<JiJiCycleSelectWheelLiManager>();
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 60f));
+				// Choice i keeps i + 1 wheels; the player walks to the ladder at the numerator's point on the line.
+				s.Run("click Parent/" + (Field<int[]>(lesson, "m_numerNum")[Field<int>(lesson, "m_currentTest")] - 1));
+				string expected = Mathf.RoundToInt(test * 100f / 7f).ToString();
+				Assert.True(s.Until(() => Progress() == expected || lesson == null, 60f));
+			}
+			Assert.True(s.Until(() => lesson == null, 60f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }
