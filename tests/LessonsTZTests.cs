@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
@@ -222,6 +223,26 @@ public class LessonsTZTests
 			s.Run("wait 3");
 			Assert.True(GameController.Instance.currentLevelSuccess);
 			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	// The right edge is R when m_a is 0 or 2, else L, whichever way the rabbit is turned (0, 90, 180 or 270 degrees).
+	[Fact]
+	public void TreasureHuntWithBoxesPassesWithTheRabbitTurned()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			TreasureHuntWithBoxesManager lesson = s.OpenLesson<TreasureHuntWithBoxesManager>();
+			Assert.Contains(Field<List<float>>(lesson, "m_listRabbitRotate"), angle => angle != 0f);
+			for (int test = 1; test <= 4; test++)
+			{
+				int a = Field<int>(lesson, "m_a");
+				s.Run("wait 2", "click 5(Clone)/" + (a == 0 || a == 2 ? "R" : "L"), "wait 8");
+				if (test < 4) Assert.Equal(Mathf.RoundToInt(test * 100f / 4f).ToString(), Progress());
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f));
 			s.NoExceptions();
 		}
 	}

@@ -615,8 +615,8 @@ public class TreasureHuntWithBoxesManager : SectionManager
 	}
 
 	/// <summary>
-	/// This judges a pick from the rabbit's angle and m_a. The angle divided by 90 must be exactly
-	/// 0, 1, 2 or 3. Any other angle matches no case, and the pick is ignored.
+	/// This judges a pick from the rabbit's angle and m_a. The angle divided by 90, rounded, is
+	/// 0, 1, 2 or 3 (the read-back of a turn by 90 can be a hair off, as 89.99999).
 	/// </summary>
 	void Detection(GameObject obj)
 	{
@@ -629,7 +629,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 			m_rabbit = m_rabbit;
 		}
 		//初始角度为0
-		if(m_rabbit.gameObject.transform.Find("Rabbit6").transform.localEulerAngles.z/90 == 0)
+		if(Mathf.Round(m_rabbit.gameObject.transform.Find("Rabbit6").transform.localEulerAngles.z/90) == 0)
 		{
 			// m_a equal to 0 or 2 means the R edge is correct. Any other m_a means the L edge is
 			// correct.
@@ -792,7 +792,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 				}
 			}
 		}
-		else if(m_rabbit.gameObject.transform.Find("Rabbit6").transform.localEulerAngles.z/90 == 1)
+		else if(Mathf.Round(m_rabbit.gameObject.transform.Find("Rabbit6").transform.localEulerAngles.z/90) == 1)
 		{
 			if(m_a == 0 || m_a == 2)
 			{
@@ -951,7 +951,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 				}
 			}
 		}
-		else if(m_rabbit.gameObject.transform.Find("Rabbit6").transform.localEulerAngles.z/90 == 2)
+		else if(Mathf.Round(m_rabbit.gameObject.transform.Find("Rabbit6").transform.localEulerAngles.z/90) == 2)
 		{
 			if(m_a == 0 || m_a == 2)
 			{
@@ -1104,7 +1104,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 				}
 			}
 		}
-		else if(m_rabbit.gameObject.transform.Find("Rabbit6").transform.localEulerAngles.z/90 == 3)
+		else if(Mathf.Round(m_rabbit.gameObject.transform.Find("Rabbit6").transform.localEulerAngles.z/90) == 3)
 		{
 			if(m_a == 0 || m_a == 2)
 			{
