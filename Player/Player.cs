@@ -78,8 +78,9 @@ public class Player
 			while (Engine.MouseBusy && !Engine.QuitRequested) Engine.Frame();
 			break;
 		case "hover":
-			GameObject over = Find(command.Trim().Substring(6).Trim());
-			if (over == null) { Print("[Player] nothing to hover over named " + command.Trim().Substring(6).Trim()); break; }
+			string overName = command.Trim().Substring(6).Trim();
+			GameObject over = Find(overName);
+			if (over == null) { Print("[Player] nothing to hover over named " + overName); break; }
 			Engine.Hover(over);
 			while (Engine.MouseBusy && !Engine.QuitRequested) Engine.Frame();
 			break;
@@ -87,7 +88,7 @@ public class Player
 			// The button is held down on NAME for SECONDS, then released.
 			GameObject held = words.Length > 2 ? Find(words[1]) : null;
 			if (held == null) { Print("[Player] nothing to hold named " + (words.Length > 1 ? words[1] : "")); break; }
-			Engine.Drag(held, held, null, Mathf.RoundToInt(float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) * 60f));
+			Engine.Drag(held, held, null, Mathf.RoundToInt(float.Parse(words[2], CultureInfo.InvariantCulture) / Time.deltaTime));
 			while (Engine.MouseBusy && !Engine.QuitRequested) Engine.Frame();
 			break;
 		case "drag":
