@@ -138,32 +138,48 @@ public class LessonsRSTests
 	}
 
 	[Fact]
-	public void StatisticalTableRowsAndTheirButtonsPass()
+	public void StatisticalTableRowsAndTheirButtonsPassAfterAWrongTable()
 	{
 		using (Session s = new Session())
 		{
 			s.Login();
 			var lesson = s.OpenLesson<StatisticalTableAndFunChartManager>();
 			int[][] counts = { Field<int[]>(lesson, "m_umbrellaNum"), Field<int[]>(lesson, "m_leafNum"), Field<int[]>(lesson, "m_waterNum"), Field<int[]>(lesson, "m_butterflyNum") };
+			// The first row told one thing too many: the Player walks into BeaconMiddle, stops there, turns back
+			// to BeaconLeft, and the same test's table is built again, once.
+			GameObject table = Field<GameObject>(lesson, "m_bg");
+			AnswerTable(s, counts, 0, 1);
+			Assert.True(s.Until(() => !ReferenceEquals(table, Field<GameObject>(lesson, "m_bg")) && TableBuilt(), 20f));
+			table = Field<GameObject>(lesson, "m_bg");
 			for (int test = 0; test < 7; test++)
 			{
-				// Under Bg, each of the four rows holds picks named 0 to 9 and the row buttons are named 0 to 3:
-				// the row with n things takes its pick n - 1 (the k-th object of that path), an empty row its button (the last one).
-				for (int row = 0; row < 4; row++)
-					if (counts[row][test] > 0) s.Run("click Bg/" + (counts[row][test] - 1) + (row == 0 ? "" : "#" + (row + 1)), "wait 3");
-				int cleared = 0;
-				for (int row = 0; row < 4; row++)
-					if (counts[row][test] == 0) s.Run("click Bg/" + row + "#" + (5 - cleared++), "wait 3");
+				// Each table answered as soon as its rows are back.
+				AnswerTable(s, counts, test, 0);
 				string progress = Mathf.RoundToInt((test + 1) * 100f / 7f).ToString();
 				Assert.True(s.Until(() => Progress() == progress || GameController.Instance.currentLevelSuccess, 20f), "test " + test + ": " + Progress());
-				// The next round is on once its table is built: four rows and the buttons each have an object Bg/0.
-				s.Until(() => Engine.SceneObjects().Count(go => go.activeInHierarchy && go.name == "0" && go.transform.parent != null && go.transform.parent.name == "Bg") == 5, 15f);
+				if (test == 0) Assert.Same(table, Field<GameObject>(lesson, "m_bg"));
+				s.Until(TableBuilt, 15f);
 			}
 			Assert.True(GameController.Instance.currentLevelSuccess);
 			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
 			s.NoExceptions();
 		}
 	}
+
+	// Under Bg, each of the four rows holds picks named 0 to 9 and the row buttons are named 0 to 3: the row with
+	// n things takes its pick n - 1 (the k-th object of that path), an empty row its button (the last one). The
+	// first row is told `extra` things more.
+	static void AnswerTable(Session s, int[][] counts, int test, int extra)
+	{
+		for (int row = 0; row < 4; row++)
+			if (counts[row][test] + (row == 0 ? extra : 0) > 0) s.Run("click Bg/" + (counts[row][test] + (row == 0 ? extra : 0) - 1) + (row == 0 ? "" : "#" + (row + 1)), "wait 3");
+		int cleared = 0;
+		for (int row = 0; row < 4; row++)
+			if (counts[row][test] + (row == 0 ? extra : 0) == 0) s.Run("click Bg/" + row + "#" + (5 - cleared++), "wait 3");
+	}
+
+	// The next round is on once its table is built: four rows and the buttons each have an object Bg/0.
+	static bool TableBuilt() { return Engine.SceneObjects().Count(go => go.activeInHierarchy && go.name == "0" && go.transform.parent != null && go.transform.parent.name == "Bg") == 5; }
 
 	[Fact]
 	public void BatteriesDraggedIntoTheirBoxesPassATest()

@@ -91,6 +91,9 @@ namespace UnityEngine
 	{
 		public Vector2 offset { get; set; }
 		public bool isTrigger { get; set; }
+		// A collider that stops a body that runs into it: the art's layers say which do, and only a shape that
+		// says "solid" tells them here (the beacons); every other collider lets a body through, as before.
+		internal bool m_solid;
 		internal Bounds Bounds()
 		{
 			Vector3 scale = Renderer.Abs(transform.lossyScale);

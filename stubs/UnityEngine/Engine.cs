@@ -308,6 +308,7 @@ namespace UnityEngine
 					Component added = go.AddComponent(FindType(c.GetString()));
 					if (added is BoxCollider2D box && shape.TryGetProperty("size", out JsonElement size))
 						box.size = new Vector2(size[0].GetSingle(), size[1].GetSingle());
+					if (added is Collider2D collider && shape.TryGetProperty("solid", out JsonElement solid)) collider.m_solid = solid.GetBoolean();
 				}
 			if (shape.TryGetProperty("children", out JsonElement children))
 			{
@@ -606,12 +607,32 @@ namespace UnityEngine
 						bool touching = Overlap(mine.Bounds(), other.Bounds());
 						var key = (mine, other);
 						if (!touching) { s_contacts.Remove(key); continue; }
-						if (!s_contacts.Add(key)) continue;
 						bool trigger = mine.isTrigger || other.isTrigger;
+						if (!trigger && other.m_solid) Stop(rb, mine.Bounds(), other.Bounds(), dt);
+						if (!s_contacts.Add(key)) continue;
 						if (trigger) { SendTo(other.gameObject, "OnTriggerEnter2D", mine); SendTo(rb.gameObject, "OnTriggerEnter2D", other); }
 						else { SendTo(other.gameObject, "OnCollisionEnter2D", new Collision2D(mine)); SendTo(rb.gameObject, "OnCollisionEnter2D", new Collision2D(other)); }
 					}
 			}
+		}
+
+		/// <summary>
+		/// A body that runs into a solid collider stops there, as the engine's physics does: it goes back out
+		/// along its motion, leaving the two just touching, and loses its speed into the collider. A body that
+		/// moves away from the collider or along it, or that stood inside it before this step, goes on.
+		/// </summary>
+		static void Stop(Rigidbody2D rb, Bounds mine, Bounds other, float dt)
+		{
+			Vector2 v = rb.velocity;
+			int axis = Mathf.Abs(v.x) >= Mathf.Abs(v.y) ? 0 : 1;
+			Vector2 gap = other.center - mine.center, reach = mine.extents + other.extents;
+			float toward = gap[axis], depth = reach[axis] - Mathf.Abs(toward) - 0.001f;
+			if (v[axis] == 0f || Math.Sign(v[axis]) != Math.Sign(toward) || depth > Mathf.Abs(v[axis]) * dt) return;
+			Vector2 back = Vector2.zero;
+			back[axis] = -Math.Sign(v[axis]) * Math.Max(depth, 0f);
+			rb.transform.position += (Vector3)back;
+			v[axis] = 0f;
+			rb.velocity = v;
 		}
 
 		static bool Overlap(Bounds a, Bounds b)
