@@ -177,4 +177,34 @@ public class LessonsABTests
 			Assert.True(Field<bool>(lesson, "m_buttonFlag"));
 		}
 	}
+
+	// Level 3 of the breaks: a 5 dropped on the board of 4 has no place there and costs a life; the round redone with 2, 3 and 4, then the board of 3 filled, pass the level.
+	[Fact]
+	public void BreaksLevel3TakesOnlyThePiecesOfItsBoard()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			BreaksManager lesson = s.OpenLesson<BreaksManager>(113, 3, 3);
+			GameObject wrongBoard = Field<GameObject>(lesson, "m_tipRect");
+			string board = "@0," + wrongBoard.transform.position.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
+			s.Run("wait 1", "drag Parent/" + (System.Array.IndexOf(Field<int[][]>(lesson, "m_Num")[0], 5) >= 0 ? 5 : 6) + " " + board);
+			Assert.True(s.Until(() => Session.Active("Life1") == null, 10f));
+			for (int test = 0; test < 2; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && Field<GameObject>(lesson, "m_tipRect") != wrongBoard && !Field<bool>(lesson, "m_duringAnimation") && !Field<bool>(lesson, "p_blocked"), 30f));
+				List<int> pieces = new List<int>(Field<int[][]>(lesson, "m_Num")[test]);
+				List<int> small = pieces.FindAll(v => v < 5);
+				foreach (int piece in test == 0 ? new List<int> { 2, 3, 4 } : small.Count == 4 ? small : new List<int> { small[0], 6, small[1] })
+				{
+					s.Run("drag Parent/" + piece + " " + board);
+					s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 5f);
+				}
+			}
+			Assert.True(s.Until(() => GameController.Instance.sceneManagerName == "LevelFinishManager", 20f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
