@@ -144,4 +144,26 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void CMRateObjectsLevel5PassesWithEachSideOfTheRateTypedOnTheKeyboard()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "CMRateObjectsManager"));
+			CMRateObjectsManager lesson = s.OpenLesson<CMRateObjectsManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "CMRateObjectsManager"), 5);
+			// Level 5 shows both counts as numbers: the count of one group of each side ("2/3") is typed on the keys 0-9, upper side first.
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test - 1 && !Field<bool>(lesson, "m_duringAnimation"), 30f));
+				string[] rate = Field<string[]>(lesson, "decimalNum")[test - 1].Split('/');
+				s.Run("click KeyBoard(Clone)/" + rate[0], "click KeyBoard(Clone)/" + rate[1]);
+			}
+			Assert.True(s.Until(() => lesson == null, 60f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
