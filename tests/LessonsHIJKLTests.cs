@@ -217,4 +217,32 @@ public class LessonsHIJKLTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void LearnTheBarGraphLevel3PassesWithEachBarOfBothSeriesPicked()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Name == "UnitL1");
+			LearnTheBarGraphManager lesson = s.OpenLesson<LearnTheBarGraphManager>(unit, 4, 3);
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 60f));
+				int current = Field<int>(lesson, "m_currentTest");
+				List<int> days = Field<List<int>[]>(lesson, "m_randomChoice")[current], days0 = Field<List<int>[]>(lesson, "m_randomChoice0")[current];
+				// Column 2i holds the bar of Day/i, column 2i+1 that of Day0/i; bar j stands for j * 2 + 2.
+				for (int i = 0; i < 8; i++)
+					s.Run("click Right/Choice/" + i + "/" + ((i % 2 == 0 ? days : days0)[i / 2] / 2 - 1), "wait 0.1");
+				s.Run("click Sure");
+				string expected = Mathf.RoundToInt(test * 100f / 7f).ToString();
+				Assert.True(s.Until(() => Progress() == expected || lesson == null, 60f));
+			}
+			Assert.True(s.Until(() => lesson == null, 60f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
+
 }
