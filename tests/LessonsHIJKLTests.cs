@@ -245,4 +245,24 @@ public class LessonsHIJKLTests
 		}
 	}
 
+	[Fact]
+	public void KindergartenFractionConceptsJiJiCycleBasketLevel2PassesFourHalvesDrawnAsTwoWholeBars()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Name == "UnitK1");
+			// From this draw on, the first test is 4 halves, laid out as two whole bars and no half bar.
+			UnityEngine.Random.InitState(3);
+			KindergartenFractionConceptsJiJiCycleBasketManager lesson = s.OpenLesson<KindergartenFractionConceptsJiJiCycleBasketManager>(unit, 1, 2);
+			Assert.Equal(4, Field<int[]>(lesson, "m_numerNum")[0]);
+			Assert.Equal(0, Field<int[]>(lesson, "m_randomNum")[0] % 2);
+			Assert.Equal(2, Field<List<GameObject>>(lesson, "m_squareList").Count);
+			// The ladder follows the pointer along the line; a release on the line sets it at 2, two wholes from Point0 at -4.8.
+			s.Run("drag Ladder @1.6,-1", "wait 1.5", "click Line@1.6,-1");
+			Assert.True(s.Until(() => Progress() == "14", 60f));
+			s.NoExceptions();
+		}
+	}
 }

@@ -455,11 +455,10 @@ public class KindergartenFractionConceptsJiJiCycleBasketManager : SectionManager
         // m_squareList is ordered differently in the two modes.
         if (m_currentLevel != 0 && m_numerNum[m_currentTest] > m_denoNum[m_currentTest] && m_randomNum[m_currentTest] % 2 == 0) {
             //如果点在黄色线段上(跪爬点X轴左右各加上0.5对应的X值是否在黄线范围内)
-            if ((m_line.transform.Find("Point0").position.x + m_numerNum[m_currentTest] % m_denoNum[m_currentTest]
+            if ((m_numerNum[m_currentTest] % m_denoNum[m_currentTest] != 0 && m_line.transform.Find("Point0").position.x + m_numerNum[m_currentTest] % m_denoNum[m_currentTest]
                         * m_squareList[m_numerNum[m_currentTest] / m_denoNum[m_currentTest]].GetComponent<Renderer>().bounds.size.x
                         + m_numerNum[m_currentTest] / m_denoNum[m_currentTest]
                         * m_squareList[0].GetComponent<Renderer>().bounds.size.x > m_mousePos.x - m_ladder.GetComponent<Renderer>().bounds.size.x * 0.5f
-                        && m_numerNum[m_currentTest] % m_denoNum[m_currentTest] != 0
                         && m_line.transform.Find("Point0").position.x + m_numerNum[m_currentTest] % m_denoNum[m_currentTest]
                         * m_squareList[m_numerNum[m_currentTest] / m_denoNum[m_currentTest]].GetComponent<Renderer>().bounds.size.x
                         + m_numerNum[m_currentTest] / m_denoNum[m_currentTest]
@@ -501,10 +500,10 @@ public class KindergartenFractionConceptsJiJiCycleBasketManager : SectionManager
                 yield return new WaitForSeconds(0.85f);
             }
             //如果梯子在黄色线段上(跪爬点X轴左右各加上0.5对应的X值是否在黄线范围内)
-            if ((m_line.transform.Find("Point0").position.x + m_numerNum[m_currentTest] % m_denoNum[m_currentTest]
+            if ((m_numerNum[m_currentTest] % m_denoNum[m_currentTest] != 0 && m_line.transform.Find("Point0").position.x + m_numerNum[m_currentTest] % m_denoNum[m_currentTest]
                         * m_squareList[m_numerNum[m_currentTest] / m_denoNum[m_currentTest]].GetComponent<Renderer>().bounds.size.x
                         + m_numerNum[m_currentTest] / m_denoNum[m_currentTest] * m_squareList[0].GetComponent<Renderer>().bounds.size.x
-                        > m_mousePos.x - m_ladder.GetComponent<Renderer>().bounds.size.x * 0.5f && m_numerNum[m_currentTest] % m_denoNum[m_currentTest] != 0
+                        > m_mousePos.x - m_ladder.GetComponent<Renderer>().bounds.size.x * 0.5f
                         && m_line.transform.Find("Point0").position.x + m_numerNum[m_currentTest] % m_denoNum[m_currentTest]
                         * m_squareList[m_numerNum[m_currentTest] / m_denoNum[m_currentTest]].GetComponent<Renderer>().bounds.size.x
                         + m_numerNum[m_currentTest] / m_denoNum[m_currentTest] * m_squareList[0].GetComponent<Renderer>().bounds.size.x <
@@ -546,7 +545,7 @@ public class KindergartenFractionConceptsJiJiCycleBasketManager : SectionManager
                 // The marker goes 0.5 to the right of the correct end X, which marks the right
                 // place on a wrong answer.
                 p_beaconMiddle.transform.position = new Vector3(m_line.transform.Find("Point0").position.x + m_numerNum[m_currentTest] % m_denoNum[m_currentTest]
-                        * m_squareList[m_numerNum[m_currentTest] / m_denoNum[m_currentTest]].GetComponent<Renderer>().bounds.size.x + m_numerNum[m_currentTest]
+                        * m_squareList[m_squareList.Count - 1].GetComponent<Renderer>().bounds.size.x + m_numerNum[m_currentTest]
                         / m_denoNum[m_currentTest] * m_squareList[0].GetComponent<Renderer>().bounds.size.x + 0.5f, 0, 0);
                 Finish();
             }
