@@ -121,4 +121,27 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void MiceIsandLevel4PassesWithTheMissingNumberTypedOnItsPadAndTheSignChosen()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			MiceIsandManager lesson = s.OpenLesson<MiceIsandManager>(56, 0, 4);
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 30));
+				int i = Field<int>(lesson, "m_currentTest");
+				// The missing number is the car's count of carrots; the car that carries them tells the sign.
+				string sign = ((System.Array)Field<object>(lesson, "m_aAA")).GetValue(i).ToString() == "_add" ? "Add" : "Sub";
+				s.Run("click AddAndSub/ChoiceNum/" + Field<int[]>(lesson, "m_rightNum")[i], "click ChoiceSign/" + sign);
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(test * 100f / 7f).ToString() || lesson == null, 30));
+			}
+			Assert.True(s.Until(() => lesson == null, 20));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
