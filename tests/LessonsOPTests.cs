@@ -217,4 +217,30 @@ public class LessonsOPTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void OrderingNumberLineJourneyLevel2PassesWhenEachNumberIsGlidedToItsThousandAndZoomed()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "OrderingNumberLineJourneyManager"));
+			OrderingNumberLineJourneyManager lesson = s.OpenLesson<OrderingNumberLineJourneyManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "OrderingNumberLineJourneyManager"), 2);
+			Assert.NotNull(lesson);
+			// Level 2's line runs 0 to 1,000; each RightHand glides it a thousand on, five times at most.
+			for (int test = 0; test < 7; test++)
+			{
+				int n = Field<int[]>(lesson, "m_Num")[test];
+				for (int k = 0; k < n / 1000; k++)
+					s.Run("click RightHand", "wait 2");
+				s.Run("click lines14(Clone)/" + n / 100 % 10 + ".5", "wait 3", "click lines14(Clone)/" + n / 10 % 10 + ".5", "wait 3", "click lines14(Clone)/" + n % 10);
+				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 20f), "progress " + Progress() + " at " + n);
+				s.Run("wait 8");
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f), "progress " + Progress());
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }

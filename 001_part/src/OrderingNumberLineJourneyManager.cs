@@ -165,6 +165,11 @@ public class OrderingNumberLineJourneyManager : SectionManager
             {
                 m_Num[i] = Random.Range(100,1000);
             }
+            else if(m_currentLevel == 1)
+            {
+                // Level 1's line starts at 0 and glides at most five times by 1000, up to 6,000.
+                m_Num[i] = Random.Range(1000, 6000);
+            }
             else
             {
                 m_Num[i] = Random.Range(1000, 10000);
