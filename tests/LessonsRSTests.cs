@@ -282,6 +282,31 @@ public class LessonsRSTests
 		}
 	}
 
+	[Fact]
+	public void RotationOfTheFiguresIIPivotsPickedOnLevel2Pass()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<RotationOfTheFiguresIIManager>(Unit(s, "UnitR6"), 1, 2);
+			int[] pivots = Field<int[]>(lesson, "pointNumArr");
+			for (int test = 0; test < 6; test++)
+			{
+				// Above level 1 each corner of the shape (Sprite/<shape>/0 to 3) gets its button a to d; the pivot
+				// about which the small copy was turned is the right one.
+				s.Until(() => !Field<bool>(lesson, "m_duringAnimation") && Player.Find("PointParent/a/Button") != null, 20f);
+				s.Run("click PointParent/" + "abcd"[pivots[test]] + "/Button");
+				string progress = Mathf.RoundToInt((test + 1) * 100f / 6f).ToString();
+				Assert.True(s.Until(() => Progress() == progress || GameController.Instance.currentLevelSuccess, 20f), "test " + test + ": " + Progress());
+				s.Run("wait 4");
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
 	// Each piece is picked, carried by holding the arrows to its blank target (the picture's centre; the second
 	// large and small triangle 2 to the right), turned upright by holding Clockwise and confirmed with Sure.
 	[Fact]
