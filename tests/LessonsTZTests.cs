@@ -246,4 +246,26 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2 (issue 37): the hand hidden behind its "?" tip is named by the button of the same name; the clock's
+	// hands take no click, so a click reaches the button.
+	[Fact]
+	public void TimeToTheMinuteHoursAndMinutesLevel2PassesWithTheHiddenHandsButton()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Name == "UnitT6");
+			var lesson = s.OpenLesson<TimeToTheMinuteHoursAndMinutesManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "TimeToTheMinuteHoursAndMinutesManager"), 2);
+			s.Run("wait 5");   // the hands' tips are shown in turn
+			for (int test = 0; test < 7; test++)
+			{
+				string hand = Field<object>(lesson, "pointer").ToString();
+				s.Run("click Rect/" + (hand == "H" ? "hours" : hand == "M" ? "minutes" : "seconds"), "wait 10");
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 10f));
+			s.NoExceptions();
+		}
+	}
 }
