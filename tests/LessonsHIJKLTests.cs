@@ -217,4 +217,52 @@ public class LessonsHIJKLTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void LearnTheBarGraphLevel3PassesWithEachBarOfBothSeriesPicked()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Name == "UnitL1");
+			LearnTheBarGraphManager lesson = s.OpenLesson<LearnTheBarGraphManager>(unit, 4, 3);
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 60f));
+				int current = Field<int>(lesson, "m_currentTest");
+				List<int> days = Field<List<int>[]>(lesson, "m_randomChoice")[current], days0 = Field<List<int>[]>(lesson, "m_randomChoice0")[current];
+				// Column 2i holds the bar of Day/i, column 2i+1 that of Day0/i; bar j stands for j * 2 + 2.
+				for (int i = 0; i < 8; i++)
+					s.Run("click Right/Choice/" + i + "/" + ((i % 2 == 0 ? days : days0)[i / 2] / 2 - 1), "wait 0.1");
+				s.Run("click Sure");
+				string expected = Mathf.RoundToInt(test * 100f / 7f).ToString();
+				Assert.True(s.Until(() => Progress() == expected || lesson == null, 60f));
+			}
+			Assert.True(s.Until(() => lesson == null, 60f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void KindergartenFractionConceptsJiJiCycleBasketLevel2PassesFourHalvesDrawnAsTwoWholeBars()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Name == "UnitK1");
+			// From this draw on, the first test is 4 halves, laid out as two whole bars and no half bar.
+			UnityEngine.Random.InitState(3);
+			KindergartenFractionConceptsJiJiCycleBasketManager lesson = s.OpenLesson<KindergartenFractionConceptsJiJiCycleBasketManager>(unit, 1, 2);
+			Assert.Equal(4, Field<int[]>(lesson, "m_numerNum")[0]);
+			Assert.Equal(0, Field<int[]>(lesson, "m_randomNum")[0] % 2);
+			Assert.Equal(2, Field<List<GameObject>>(lesson, "m_squareList").Count);
+			// The ladder follows the pointer along the line; a release on the line sets it at 2, two wholes from Point0 at -4.8.
+			s.Run("drag Ladder @1.6,-1", "wait 1.5", "click Line@1.6,-1");
+			Assert.True(s.Until(() => Progress() == "14", 60f));
+			s.NoExceptions();
+		}
+	}
 }
