@@ -166,4 +166,26 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void CompleteBoxFillLevel3PassesWithTheGridsCountTyped()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "CompleteBoxFillManager"));
+			CompleteBoxFillManager lesson = s.OpenLesson<CompleteBoxFillManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "CompleteBoxFillManager"), 3);
+			// The grid has as many columns and rows as its two lines say: their product is typed, tens then ones.
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test - 1 && !Field<bool>(lesson, "m_duringAnimation"), 30f));
+				int count = Field<int[]>(lesson, "m_Num")[test - 1] * Field<int[]>(lesson, "m_Num1")[test - 1];
+				s.Run("click inputButton/" + count / 10, "click inputButton/" + count % 10);
+			}
+			Assert.True(s.Until(() => lesson == null, 60f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }

@@ -167,8 +167,9 @@ public class CompleteBoxFillManager : SectionManager {
             m_lineLeft.transform.Find("line").position.y + m_lineLeft.transform.Find("line").GetComponent<Renderer>().bounds.size.y / 2, 0);
 
         // The test boxes start one column right of the last grid cell and grow downward. Their
-        // names are indices, so picking box k keeps k+1 boxes.
-        for (int i = 0; i < m_Num[m_currentTest] * m_Num1[m_currentTest]; i++) {
+        // names are indices, so picking box k keeps k+1 boxes. Only levels 0 and 1 pick them:
+        // higher levels type the grid's count, and boxes left unfilled would count as errors.
+        for (int i = 0; i < m_Num[m_currentTest] * m_Num1[m_currentTest] && m_currentLevel < 2; i++) {
             m_testRect.Add((GameObject)Instantiate(m_rectPrefab));
             m_testRect[m_testRect.Count - 1].transform.SetParent(m_parent.transform);
             m_testRect[m_testRect.Count - 1].name = i.ToString();
