@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Session;
@@ -191,6 +192,37 @@ public class LessonsEFGTests
 			Assert.True(s.Until(() => lesson == null, 60f));
 			Assert.True(GameController.Instance.currentLevelSuccess);
 			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
+
+	// Above level 1 each cake lies cut with one knife a notch off an equal share; the knife's Left
+	// turns it a notch forward, its Right a notch back. Turning that knife passes every test.
+	[Fact]
+	public void ExploreEqualDivisionLevel2PassesWithTheKnifeTurnedOntoAnEqualShare()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "ExploreEqualDivisionManager"));
+			ExploreEqualDivisionManager lesson = s.OpenLesson<ExploreEqualDivisionManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "ExploreEqualDivisionManager"), 2);
+			List<int[]> cuts = Field<List<int[]>>(lesson, "rotateNumList");
+			for (int test = 0; test < 7; test++)
+			{
+				int[] cut = cuts[test];
+				// The knife and turn after which every piece spans the same number of notches.
+				var pick = Enumerable.Range(0, cut.Length).SelectMany(knife => new[] { 1, -1 }.Select(turn => new { knife, turn })).First(p =>
+				{
+					int[] turned = (int[])cut.Clone();
+					turned[p.knife] += p.turn;
+					return Enumerable.Range(0, cut.Length - 1).All(k => (turned[k + 1] - turned[k]) % (12 / cut.Length) == 0);
+				});
+				s.Run("click " + pick.knife + "/Knife(Clone)/" + (pick.turn > 0 ? "Left" : "Right"));
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt((test + 1) * 100f / 7f).ToString() || lesson == null, 30f));
+				s.Until(() => lesson == null || !Field<bool>(lesson, "m_duringAnimation"), 30f);
+			}
+			Assert.True(s.Until(() => lesson == null, 30f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
 			s.NoExceptions();
 		}
 	}
