@@ -265,4 +265,26 @@ public class LessonsHIJKLTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void LinearTransformTableLevel4OffersTheSubtrahendOnItsButtons()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Name == "UnitL2");
+			// From this draw on, the first test is 5 times 3 and then a subtraction.
+			UnityEngine.Random.InitState(24);
+			LinearTransformTableManager lesson = s.OpenLesson<LinearTransformTableManager>(unit, 6, 4);
+			int[] numbers = Field<int[][]>(lesson, "m_Num")[0];
+			Assert.Equal(new[] { "×", "－" }, Field<string[][]>(lesson, "m_sign")[0]);
+			// The buttons read ×1 to ×5, then －1 to －5, in that order.
+			s.Run("click Parent/×" + (numbers[1] > 1 ? "#" + numbers[1] : ""));
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 60f));
+			s.Run("click Parent/＋" + (numbers[2] > 1 ? "#" + numbers[2] : ""));
+			Assert.True(s.Until(() => Progress() == "14", 60f));
+			s.NoExceptions();
+		}
+	}
 }

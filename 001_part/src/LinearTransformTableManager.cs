@@ -205,7 +205,7 @@ public class LinearTransformTableManager : SectionManager {
 						m_sign[i][1]="－";
 						m_Num[i][0]=UnityEngine.Random.Range(1,6);
 						m_Num[i][1]=UnityEngine.Random.Range(1,6);
-						m_Num[i][2]=UnityEngine.Random.Range(1,m_Num[i][0]*m_Num[i][1]);
+						m_Num[i][2]=UnityEngine.Random.Range(1,Math.Min(m_Num[i][0]*m_Num[i][1],6));
 						m_Num[i][3]=m_Num[i][0]*m_Num[i][1]-m_Num[i][2];
 						break;
 						case 2:
