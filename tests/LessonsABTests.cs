@@ -160,21 +160,25 @@ public class LessonsABTests
 		}
 	}
 
+	// Level 2: each count is clicked as soon as input is taken again (the second once the first has moved aside, the third once the second has), then the sum typed on the pad.
 	[Fact]
-	public void BirdExpreessionsSecondCountClickedAsSoonAsInputIsTakenPasses()
+	public void BirdExpreessionsCountsClickedAsSoonAsInputIsTakenPass()
 	{
 		using (Session s = new Session())
 		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			BirdExpreessionsManager lesson = s.OpenLesson<BirdExpreessionsManager>();
-			int a = Field<int>(lesson, "addend"), b = Field<int>(lesson, "augend");
-			bool add = Field<object>(lesson, "AAS").ToString() == "add";
+			BirdExpreessionsManager lesson = s.OpenLesson<BirdExpreessionsManager>(112, 6, 2);
+			int a = Field<int>(lesson, "addend"), b = Field<int>(lesson, "augend"), c = Field<int>(lesson, "augend1");
 			s.Run("wait 3", "click BirdRect/" + (a - 1));
-			// The first count moves aside before the second can be counted: input is taken again only then.
 			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 20f));
-			s.Run("click BirdRect/" + (add ? a + b - 1 : a - b), "wait 3");
+			s.Run("click BirdRect/" + (a + b - 1));
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 20f));
+			s.Run("click BirdRect/" + (a + b + c - 1));
+			Assert.True(s.Until(() => Field<bool>(lesson, "m_buttonFlag") && !Field<bool>(lesson, "m_duringAnimation"), 20f));
+			s.Run("click ButtonBK/" + (a + b + c));
+			Assert.True(s.Until(() => Progress() == "14", 20f));
 			s.NoExceptions();
-			Assert.True(Field<bool>(lesson, "m_buttonFlag"));
 		}
 	}
 

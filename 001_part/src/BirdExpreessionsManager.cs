@@ -1092,7 +1092,6 @@ public class BirdExpreessionsManager : SectionManager
 				}
 			}
 			if(m_currentLevel > 0){
-				m_duringAnimation = false ;
 				if(NumBJ.Count > 2){
 					iTween.MoveBy(addendNum , iTween.Hash("x" , -2.3 , "easeType" , "linear" , "time" , 0.5)) ;
 					iTween.MoveBy(augendNum , iTween.Hash("x" ,-2.3 , "easeType" , "linear" , "time" , 0.5 , "oncomplete" , "goOn1" , "onCompleteTarget" , this.gameObject)) ;
@@ -1159,6 +1158,7 @@ public class BirdExpreessionsManager : SectionManager
 				}else{
 					createString(sunRect , "-" , 0) ;
 				}
+				m_duringAnimation = false ;
 			}else{
 				sunRect = Instantiate(NumPrefab) ;
 				sunRect.transform.position = new Vector3(2 ,2.8f,0) ;
