@@ -307,6 +307,31 @@ public class LessonsRSTests
 		}
 	}
 
+	[Fact]
+	public void RegroupingWithMultipliersSubtractionBreaksAHundredIntoNoTensOnLevel5()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<RegroupingWithMultiplersSubtractionManager>(Unit(s, "UnitR2"), 5, 5);
+			int[] top = { Field<int[]>(lesson, "m_addendOne")[0], Field<int[]>(lesson, "m_addendTen")[0], Field<int[]>(lesson, "m_addendHundred")[0] };
+			int[] bottom = { Field<int[]>(lesson, "m_augendOne")[0], Field<int[]>(lesson, "m_augendTen")[0], Field<int[]>(lesson, "m_augendHundred")[0] };
+			// Level 5's top number has no tens: a hundred is broken into ten tens, then a ten into ones where they fall short.
+			Assert.Equal(0, top[1]);
+			bool borrow = top[0] < bottom[0];
+			s.Run("wait 2", "click ComposeHundred", "wait 4");
+			if (borrow) s.Run("click ComposeTen", "wait 4");
+			// Then each column, ones first, takes its flowers left (or Zero).
+			int[] left = { top[0] + (borrow ? 10 : 0) - bottom[0], 10 - (borrow ? 1 : 0) - bottom[1], top[2] - 1 - bottom[2] };
+			string[] columns = { "One(Clone)", "Ten(Clone)", "Hundred(Clone)" };
+			for (int column = 0; column < 3; column++)
+				s.Run("click " + columns[column] + (left[column] == 0 ? "/Zero" : "/Flower/" + left[column]), "wait 10");
+			Assert.True(s.Until(() => Progress() == "14", 20f), Progress());
+			s.NoExceptions();
+		}
+	}
+
 	// Each piece is picked, carried by holding the arrows to its blank target (the picture's centre; the second
 	// large and small triangle 2 to the right), turned upright by holding Clockwise and confirmed with Sure.
 	[Fact]

@@ -1438,6 +1438,8 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 		}
 
 		StartCoroutine(ControlRodo());
+		yield return new WaitForSeconds(0.5f);
+		m_duringAnimation = false;
 	}
 
 	/// <summary>
