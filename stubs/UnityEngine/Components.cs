@@ -56,8 +56,9 @@ namespace UnityEngine
 	}
 	public class MeshRenderer : Renderer
 	{
-		internal override Vector3 LocalSize() { return VertexBounds().size; }
-		internal override Vector3 LocalCenter() { return VertexBounds().center; }
+		internal override Vector3 LocalSize() { return Box().size; }
+		internal override Vector3 LocalCenter() { return Box().center; }
+		Bounds Box() { TextMesh text = gameObject.GetComponents<TextMesh>().FirstOrDefault(); return text != null ? text.Box() : VertexBounds(); }
 		// The box around the mesh's vertices, in the object's own space.
 		Bounds VertexBounds()
 		{
@@ -83,6 +84,17 @@ namespace UnityEngine
 		public TextAnchor anchor { get; set; }
 		public float characterSize { get; set; } = 1f;
 		public int fontSize { get; set; }
+		// The box the text takes, in the object's own space, placed by its anchor. The stand-in's fonts have no
+		// glyphs: a line is a tenth of the font size (13 where none is set) times characterSize high, and each
+		// character half a line wide.
+		internal Bounds Box()
+		{
+			if (m_text.Length == 0) return new Bounds();
+			string[] lines = m_text.Split('\n');
+			float line = characterSize * (fontSize > 0 ? fontSize : 13) / 10f, width = lines.Max(l => l.Length) * line / 2f, height = lines.Length * line;
+			int column = (int)anchor % 3, row = (int)anchor / 3;
+			return new Bounds(new Vector3((1 - column) * width / 2f, (row - 1) * height / 2f, 0f), new Vector3(width, height, 0f));
+		}
 	}
 
 	public class Collider : Component { public bool enabled { get; set; } = true; }

@@ -262,7 +262,7 @@ namespace UnityEngine
 		public Transform Find(string n)
 		{
 			Transform t = this;
-			foreach (string part in n.Split('/'))
+			foreach (string part in n.TrimEnd('/').Split('/'))   // a path may end in '/', as "Child/"
 			{
 				Transform next = t.m_children.FirstOrDefault(c => c.name == part && !c.m_destroyed);
 				if (next == null && t.gameObject.m_placeholder && !t.gameObject.m_sealed) next = Engine.GrowChild(t, part);

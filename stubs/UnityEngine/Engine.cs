@@ -619,7 +619,8 @@ namespace UnityEngine
 		/// <summary>
 		/// A body that runs into a solid collider stops there, as the engine's physics does: it goes back out
 		/// along its motion, leaving the two just touching, and loses its speed into the collider. A body that
-		/// moves away from the collider or along it, or that stood inside it before this step, goes on.
+		/// stood inside it before this step is pushed out on its own side. A body that moves away from the
+		/// collider or along it goes on.
 		/// </summary>
 		static void Stop(Rigidbody2D rb, Bounds mine, Bounds other, float dt)
 		{
@@ -627,11 +628,12 @@ namespace UnityEngine
 			int axis = Mathf.Abs(v.x) >= Mathf.Abs(v.y) ? 0 : 1;
 			Vector2 gap = other.center - mine.center, reach = mine.extents + other.extents;
 			float toward = gap[axis], depth = reach[axis] - Mathf.Abs(toward) - 0.001f;
-			if (v[axis] == 0f || Math.Sign(v[axis]) != Math.Sign(toward) || depth > Mathf.Abs(v[axis]) * dt) return;
+			bool inside = depth > Mathf.Abs(v[axis]) * dt;
+			if (!inside && (v[axis] == 0f || Math.Sign(v[axis]) != Math.Sign(toward))) return;
 			Vector2 back = Vector2.zero;
-			back[axis] = -Math.Sign(v[axis]) * Math.Max(depth, 0f);
+			back[axis] = -Math.Sign(toward) * Math.Max(depth, 0f);
 			rb.transform.position += (Vector3)back;
-			v[axis] = 0f;
+			if (Math.Sign(v[axis]) == Math.Sign(toward)) v[axis] = 0f;
 			rb.velocity = v;
 		}
 
