@@ -33,6 +33,34 @@ public class LessonsOPTests
 		}
 	}
 
+	// Level 2: a box that is no factor of the number costs a life and puts the round back; then each factor picked
+	// builds its rectangle, and the last one passes the round.
+	[Fact]
+	public void PFFactorsLevel2WrongBoxCostsALifeAndTheRoundGoesOn()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "PFFactorsManager"));
+			PFFactorsManager lesson = s.OpenLesson<PFFactorsManager>(unit, 0, 2);
+			System.Collections.Generic.List<GameObject> boxes = Field<System.Collections.Generic.List<GameObject>>(lesson, "m_GiftBoxIst");
+			int target = int.Parse(Active("IndicatePanel").transform.Find("Text/Text").GetComponent<TextMesh>().text);
+			Func<GameObject, int> number = b => int.Parse(b.transform.Find("Text").GetComponent<TextMesh>().text);
+			Func<GameObject, string> path = b => "GiftBoxGroup/GiftBox" + (boxes.IndexOf(b) > 0 ? "#" + (boxes.IndexOf(b) + 1) : "");
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 20f));
+			s.Run("click " + path(boxes.First(b => target % number(b) != 0)));
+			Assert.True(s.Until(() => Active("Life1") == null, 30f));
+			foreach (GameObject box in boxes.Where(b => target % number(b) == 0).ToList())
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation") && Active("GiftBoxGroup") != null, 60f));
+				s.Run("click " + path(box));
+			}
+			Assert.True(s.Until(() => Progress() == "25", 60f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
 	[Fact]
 	public void PetalsAdditionPassesWhenEachColumnsSumIsPickedFromItsFlowers()
 	{

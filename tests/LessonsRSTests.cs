@@ -54,6 +54,59 @@ public class LessonsRSTests
 
 	static int Unit(Session s, string name) { return s.Server.Data.Units.FindIndex(u => u.Name == name); }
 
+	// Level 4: each of the three left weights is drawn onto the right card of the same weight in the other units
+	// (the cards of a pair share their name); a pair drawn wrong costs a life, and the test is done again.
+	[Fact]
+	public void GramsAndKilogramsLevel4PassesWhenEachWeightIsDrawnToItsOtherSpelling()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<RecognizeGramsAndKilogramsManager>(Unit(s, "UnitR7"), 2, 4);
+			string At(int card) { Vector3 p = Active("RightSelect").transform.Find(card.ToString()).position; return "@" + p.x + "," + p.y; }
+			s.Run("drag LeftSelect/0 " + At(1), "drag LeftSelect/1 " + At(0), "drag LeftSelect/2 " + At(2));
+			Assert.True(s.Until(() => Active("Life1") == null, 30f));
+			for (int test = 0; test < 4; test++)
+			{
+				Assert.True(s.Until(() => Active("LeftSelect") != null && !Field<bool>(lesson, "m_duringAnimation") && !Field<bool>(lesson, "p_blocked"), 30f), "test " + test);
+				for (int card = 0; card < 3; card++) s.Run("drag LeftSelect/" + card + " " + At(card));
+				Assert.True(s.Until(() => test == 3 ? GameController.Instance.currentLevelSuccess : Progress() == ((test + 1) * 25).ToString(), 40f), "test " + test + ": " + Progress());
+			}
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2: the bar is cut into the least common multiple of the two denominators, typed as two digits, and each
+	// side takes its fraction's share of it; the right answer then merges the bars, unit by common unit.
+	[Fact]
+	public void ReductionRatioLevel2PassesWhenBothFractionsAreTakenOnTheirCommonBar()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<ReductionRatioManager>(Unit(s, "UnitR7"), 1, 2);
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => Active("Keyboard(Clone)") != null, 20f), "test " + test);
+				int[] n = new[] { "Left/Up", "Left/Down", "Right/Up", "Right/Down" }.Select(f => int.Parse(Field<GameObject>(lesson, "parentGo").transform.Find("RatioBg/Fraction/" + f).GetComponent<TextMesh>().text)).ToArray();
+				int bar = n[1];
+				while (bar % n[3] != 0) bar += n[1];
+				s.Run("click Keyboard(Clone)/" + bar / 10, "click Keyboard(Clone)/" + bar % 10, "wait 2");
+				foreach (string side in new[] { "Left", "Right" })
+				{
+					int share = side == "Left" ? n[0] * bar / n[1] : n[2] * bar / n[3];
+					for (int k = 0; k < share / 10; k++) s.Run("click SelectButton(Clone)/" + side + "/10/Add");
+					for (int k = 0; k < share % 10; k++) s.Run("click SelectButton(Clone)/" + side + "/1/Add");
+				}
+				s.Run("click Sure");
+				Assert.True(s.Until(() => test == 6 ? GameController.Instance.currentLevelSuccess : Progress() == Mathf.RoundToInt((test + 1) * 100f / 7f).ToString(), 60f), "test " + test + ": " + Progress());
+			}
+			s.NoExceptions();
+		}
+	}
+
 	[Fact]
 	public void CountingOnTheHundredsChartToTheEndPasses()
 	{
