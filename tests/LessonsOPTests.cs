@@ -243,4 +243,57 @@ public class LessonsOPTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void PetalsRegroupingLevel5PassesWhenTheRegroupedNumberIsTypedOnTheKeypad()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "PetalsRegroupingManager"));
+			UnityEngine.Random.InitState(1);
+			PetalsRegroupingManager lesson = s.OpenLesson<PetalsRegroupingManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "PetalsRegroupingManager"), 5);
+			Assert.NotNull(lesson);
+			// Level 5 hides the target: the petals are regrouped with the arrows, then their number is typed on FigureButton's keypad.
+			int h = Field<int[]>(lesson, "m_saveHundredNum")[0], t = Field<int[]>(lesson, "m_saveTenNum")[0], o = Field<int[]>(lesson, "m_saveOneNum")[0];
+			for (; o >= 100; o -= 100, h++)
+				s.Run("click hundredarrow", "wait 4");
+			for (; o >= 10; o -= 10, t++)
+				s.Run("click onearrow", "wait 3");
+			for (; t >= 10; t -= 10, h++)
+				s.Run("click tenarrow", "wait 3");
+			foreach (char c in (h * 100 + t * 10 + o).ToString())
+				s.Run("click Purple/" + c);
+			s.Run("click Purple/Ok");
+			Assert.True(s.Until(() => Progress() == "14", 20f), "progress " + Progress() + " at " + h + t + o);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void PPRPetalsRegroupingLevel3PassesWhenTheRegroupedNumberIsTypedOnTheKeypad()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "PPRPetalsRegroupingManager"));
+			PPRPetalsRegroupingManager lesson = s.OpenLesson<PPRPetalsRegroupingManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "PPRPetalsRegroupingManager"), 3);
+			Assert.NotNull(lesson);
+			// Level 3 hides the target: the flowers are regrouped, then the number is typed on Section3_FigureButton's keypad.
+			int th = Field<int[]>(lesson, "m_saveThousandNum")[0], h = Field<int[]>(lesson, "m_saveHundredNum")[0], t = Field<int[]>(lesson, "m_saveTenNum")[0], o = Field<int[]>(lesson, "m_saveOneNum")[0];
+			for (; o >= 10; o -= 10, t++)
+				s.Run("click onearrow", "wait 3");
+			for (; t >= 10; t -= 10, h++)
+				s.Run("click tenarrow", "wait 3");
+			for (; h >= 10; h -= 10, th++)
+				s.Run("click thousandarrowfromhundred", "wait 3");
+			foreach (char c in (th * 1000 + h * 100 + t * 10 + o).ToString())
+				s.Run("click Purple/" + c);
+			s.Run("click Purple/Ok");
+			Assert.True(s.Until(() => Progress() == "14", 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }
