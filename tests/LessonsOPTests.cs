@@ -280,7 +280,6 @@ public class LessonsOPTests
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
 			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "PetalsRegroupingManager"));
-			UnityEngine.Random.InitState(1);
 			PetalsRegroupingManager lesson = s.OpenLesson<PetalsRegroupingManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "PetalsRegroupingManager"), 5);
 			Assert.NotNull(lesson);
 			// Level 5 hides the target: the petals are regrouped with the arrows, then their number is typed on FigureButton's keypad.
