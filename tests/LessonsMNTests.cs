@@ -144,4 +144,58 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void NPAMBuildingBlocksLevel2PassesWithTheMissingPartChosenOnItsKeypad()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "NPAMBuildingBlocksManager"));
+			NPAMBuildingBlocksManager lesson = s.OpenLesson<NPAMBuildingBlocksManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "NPAMBuildingBlocksManager"), 2);
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 30));
+				int i = Field<int>(lesson, "m_currentTest");
+				// An even draw gives the brown row and asks the yellow on the bottom keypad, an odd one the other way; the two make ten.
+				bool brown = Field<int[]>(lesson, "m_randomNum")[i] % 2 == 0;
+				int given = brown ? Field<int[]>(lesson, "m_brownNum")[i] : Field<int[]>(lesson, "m_yellowNum")[i];
+				s.Run("click ChoiceNum/" + (brown ? "Bottom" : "Top") + "/Num/" + (10 - given));
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(test * 100f / 7f).ToString() || lesson == null, 30));
+			}
+			Assert.True(s.Until(() => lesson == null, 20));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void NPAMTugBoatLevel2PassesWithEachRowBalancedAtItsOwnSlotOfTheBridge()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "NPAMTugBoatManager"));
+			NPAMTugBoatManager lesson = s.OpenLesson<NPAMTugBoatManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "NPAMTugBoatManager"), 2);
+			// Level 2's first round has three rows; each ties at its own slot of the bridge, so the rows stand at three heights.
+			string[] rows = { "", "1", "2" };
+			System.Collections.Generic.HashSet<float> heights = new System.Collections.Generic.HashSet<float>();
+			foreach (string row in rows)
+			{
+				int left = Field<int[]>(lesson, "m_randomLeftNum" + row)[0], right = Field<int[]>(lesson, "m_randomRightNum" + row)[0];
+				heights.Add(GameObject.Find(left > 0 ? "BoatLeftParent" + row : "BoatRightParent" + row).transform.GetChild(0).position.y);
+				// The farthest boat of the heavier side crosses over until the row is even.
+				for (; left > right; left--, right++)
+					s.Run("click BoatLeftParent" + row + "/" + (left - 1), "wait 1.5");
+				for (; right > left; right--, left++)
+					s.Run("click BoatRightParent" + row + "/" + (right - 1), "wait 1.5");
+			}
+			Assert.Equal(3, heights.Count);
+			s.Run("click Penguin/Button");
+			Assert.True(s.Until(() => Progress() == "14", 20));
+			s.NoExceptions();
+		}
+	}
 }
