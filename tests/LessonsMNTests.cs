@@ -198,4 +198,29 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void NumberFunnelsLevel7PassesWithTheRoundedNumberTypedOnItsKeyboard()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "NumberFunnelsManager"));
+			NumberFunnelsManager lesson = s.OpenLesson<NumberFunnelsManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "NumberFunnelsManager"), 7);
+			for (int test = 1; test <= 5; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation") && Session.Active("TensKeyboard(Clone)") != null, 30));
+				int i = Field<int>(lesson, "m_currentTest");
+				// The number is rounded to the hundred or the thousand that the label above names, and typed digit by digit.
+				int n = (int)Field<float[]>(lesson, "numArr")[i], step = (int)Mathf.Pow(10, Field<int[]>(lesson, "decimalArr")[i] + 3);
+				foreach (char digit in (n / step * step + (n % step * 10 / step >= 5 ? step : 0)).ToString())
+					s.Run("click TensKeyboard(Clone)/" + digit);
+				Assert.True(s.Until(() => Progress() == (test * 20).ToString() || lesson == null, 30));
+			}
+			Assert.True(s.Until(() => lesson == null, 20));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
