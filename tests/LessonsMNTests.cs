@@ -223,4 +223,32 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void NumberOfDaysPerMonthLevel2PassesWithTheLeapFebruaryPickedAndClosesOnTheLeapYearsCircled()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "NumberOfDaysPerMonthManager"));
+			NumberOfDaysPerMonthManager lesson = s.OpenLesson<NumberOfDaysPerMonthManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "NumberOfDaysPerMonthManager"), 2);
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation") && Session.Active("TwoMonth0") != null, 30));
+				// Of four years in a row, one has a February of 29 days.
+				System.Collections.Generic.List<int> years = Field<System.Collections.Generic.List<int>[]>(lesson, "m_randomYear")[Field<int>(lesson, "m_currentTest")];
+				s.Run("click Parent/TwoMonth" + years.FindIndex(y => System.DateTime.IsLeapYear(y)));
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt((test + 1) * 100f / 8f).ToString(), 30));
+			}
+			// The closing list counts down the years from this one and circles the leap years.
+			int leap = System.DateTime.Now.Year;
+			while (!System.DateTime.IsLeapYear(leap))
+				leap--;
+			Assert.True(s.Until(() => Session.Active(leap.ToString()) != null, 20));
+			Assert.True(s.Until(() => lesson == null, 30));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
