@@ -251,4 +251,29 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void NumberLineZoomLevel2PassesWithEachNumberPickedOnARulerWhoseTicksStandInARow()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "NumberLineZoomManager"));
+			NumberLineZoomManager lesson = s.OpenLesson<NumberLineZoomManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "NumberLineZoomManager"), 2);
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "_duringAnimation"), 30));
+				// The ticks 0 to 20 stand left to right, each a step right of the one before.
+				Transform ruler = GameObject.Find("Prefab3_1(Clone)").transform.Find("Parent/NumberRuler");
+				for (int tick = 1; tick <= 20; tick++)
+					Assert.True(ruler.Find(tick.ToString()).position.x > ruler.Find((tick - 1).ToString()).position.x);
+				s.Run("click Prefab3_1(Clone)/Parent/NumberRuler/" + Field<int>(lesson, "_originalNum") + "/Enter");
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(test * 100f / 7f).ToString() || lesson == null, 30));
+			}
+			Assert.True(s.Until(() => lesson == null, 20));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
