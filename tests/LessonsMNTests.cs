@@ -144,4 +144,136 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void NPAMBuildingBlocksLevel2PassesWithTheMissingPartChosenOnItsKeypad()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "NPAMBuildingBlocksManager"));
+			NPAMBuildingBlocksManager lesson = s.OpenLesson<NPAMBuildingBlocksManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "NPAMBuildingBlocksManager"), 2);
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 30));
+				int i = Field<int>(lesson, "m_currentTest");
+				// An even draw gives the brown row and asks the yellow on the bottom keypad, an odd one the other way; the two make ten.
+				bool brown = Field<int[]>(lesson, "m_randomNum")[i] % 2 == 0;
+				int given = brown ? Field<int[]>(lesson, "m_brownNum")[i] : Field<int[]>(lesson, "m_yellowNum")[i];
+				s.Run("click ChoiceNum/" + (brown ? "Bottom" : "Top") + "/Num/" + (10 - given));
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(test * 100f / 7f).ToString() || lesson == null, 30));
+			}
+			Assert.True(s.Until(() => lesson == null, 20));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void NPAMTugBoatLevel2PassesWithEachRowBalancedAtItsOwnSlotOfTheBridge()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "NPAMTugBoatManager"));
+			NPAMTugBoatManager lesson = s.OpenLesson<NPAMTugBoatManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "NPAMTugBoatManager"), 2);
+			// Level 2's first round has three rows; each ties at its own slot of the bridge, so the rows stand at three heights.
+			string[] rows = { "", "1", "2" };
+			System.Collections.Generic.HashSet<float> heights = new System.Collections.Generic.HashSet<float>();
+			foreach (string row in rows)
+			{
+				int left = Field<int[]>(lesson, "m_randomLeftNum" + row)[0], right = Field<int[]>(lesson, "m_randomRightNum" + row)[0];
+				heights.Add(GameObject.Find(left > 0 ? "BoatLeftParent" + row : "BoatRightParent" + row).transform.GetChild(0).position.y);
+				// The farthest boat of the heavier side crosses over until the row is even.
+				for (; left > right; left--, right++)
+					s.Run("click BoatLeftParent" + row + "/" + (left - 1), "wait 1.5");
+				for (; right > left; right--, left++)
+					s.Run("click BoatRightParent" + row + "/" + (right - 1), "wait 1.5");
+			}
+			Assert.Equal(3, heights.Count);
+			s.Run("click Penguin/Button");
+			Assert.True(s.Until(() => Progress() == "14", 20));
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void NumberFunnelsLevel7PassesWithTheRoundedNumberTypedOnItsKeyboard()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "NumberFunnelsManager"));
+			NumberFunnelsManager lesson = s.OpenLesson<NumberFunnelsManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "NumberFunnelsManager"), 7);
+			for (int test = 1; test <= 5; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation") && Session.Active("TensKeyboard(Clone)") != null, 30));
+				int i = Field<int>(lesson, "m_currentTest");
+				// The number is rounded to the hundred or the thousand that the label above names, and typed digit by digit.
+				int n = (int)Field<float[]>(lesson, "numArr")[i], step = (int)Mathf.Pow(10, Field<int[]>(lesson, "decimalArr")[i] + 3);
+				foreach (char digit in (n / step * step + (n % step * 10 / step >= 5 ? step : 0)).ToString())
+					s.Run("click TensKeyboard(Clone)/" + digit);
+				Assert.True(s.Until(() => Progress() == (test * 20).ToString() || lesson == null, 30));
+			}
+			Assert.True(s.Until(() => lesson == null, 20));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void NumberOfDaysPerMonthLevel2PassesWithTheLeapFebruaryPickedAndClosesOnTheLeapYearsCircled()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "NumberOfDaysPerMonthManager"));
+			NumberOfDaysPerMonthManager lesson = s.OpenLesson<NumberOfDaysPerMonthManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "NumberOfDaysPerMonthManager"), 2);
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation") && Session.Active("TwoMonth0") != null, 30));
+				// Of four years in a row, one has a February of 29 days.
+				System.Collections.Generic.List<int> years = Field<System.Collections.Generic.List<int>[]>(lesson, "m_randomYear")[Field<int>(lesson, "m_currentTest")];
+				s.Run("click Parent/TwoMonth" + years.FindIndex(y => System.DateTime.IsLeapYear(y)));
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt((test + 1) * 100f / 8f).ToString(), 30));
+			}
+			// The closing list counts down the years from this one and circles the leap years.
+			int leap = System.DateTime.Now.Year;
+			while (!System.DateTime.IsLeapYear(leap))
+				leap--;
+			Assert.True(s.Until(() => Session.Active(leap.ToString()) != null, 20));
+			Assert.True(s.Until(() => lesson == null, 30));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void NumberLineZoomLevel2PassesWithEachNumberPickedOnARulerWhoseTicksStandInARow()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "NumberLineZoomManager"));
+			NumberLineZoomManager lesson = s.OpenLesson<NumberLineZoomManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "NumberLineZoomManager"), 2);
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "_duringAnimation"), 30));
+				// The ticks 0 to 20 stand left to right, each a step right of the one before.
+				Transform ruler = GameObject.Find("Prefab3_1(Clone)").transform.Find("Parent/NumberRuler");
+				for (int tick = 1; tick <= 20; tick++)
+					Assert.True(ruler.Find(tick.ToString()).position.x > ruler.Find((tick - 1).ToString()).position.x);
+				s.Run("click Prefab3_1(Clone)/Parent/NumberRuler/" + Field<int>(lesson, "_originalNum") + "/Enter");
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(test * 100f / 7f).ToString() || lesson == null, 30));
+			}
+			Assert.True(s.Until(() => lesson == null, 20));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
