@@ -369,4 +369,175 @@ public class LessonsRSTests
 		float frames = distance <= slow * 25 ? Mathf.Round(distance / slow) - 2 : 25 + (distance - slow * 25) / fast - 2;
 		return "hold " + button + " " + (frames / 60f).ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
 	}
+
+	[Fact]
+	public void PickGeometricShapesIILevel3CountsSidesAndCornersOfEveryShapeToAPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<SAPPickGeometricShapesIIManager>(Unit(s, "UnitS1"), 2, 3);
+			// Level 3 draws any of the eight shapes, a triangle or a quadrilateral by its sides or its corners, the
+			// others by their corners; shape i has i + 3 of each, and its button bears that number.
+			for (int test = 0; test < 7; test++)
+				s.Run("click NumberButtonGroup/" + (Field<List<int>[]>(lesson, "m_TargetIndex")[test][0] + 3), "wait 25");
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// A shape is drawn on the consult board by the pointer: carried to the corner first, so the board's far end
+	// follows it, then pressed there to be judged.
+	static void DrawOnConsult(Session s, string choice, float x, float y)
+	{
+		string at = "@" + x.ToString("0.####", System.Globalization.CultureInfo.InvariantCulture) + "," + y.ToString("0.####", System.Globalization.CultureInfo.InvariantCulture);
+		s.Run("click " + choice, "wait 3", "drag Consult/Square/2 " + at, "click BgCollider" + at, "wait 8");
+	}
+
+	// The sample triangle's name gives its left corner; the apex lies that way from the board's left end (2, -1.8),
+	// a drawn base away (the base, 4, less half the corner cap).
+	static void DrawTriangles(Session s, SectionManager lesson, string choices, float side)
+	{
+		for (int test = 0; test < 7; test++)
+		{
+			string name = GameObject.Find("RandomTriangle").transform.Find(Field<int[]>(lesson, "m_randomTriNum")[test].ToString()).GetChild(0).name;
+			float angle = float.Parse(name.Split('_')[1]) * Mathf.Deg2Rad;
+			DrawOnConsult(s, choices + "/" + name.Split('_')[0], 2 + side * Mathf.Cos(angle), -1.8f + side * Mathf.Sin(angle));
+		}
+		Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f), "progress " + Progress());
+		s.NoExceptions();
+	}
+
+	// Only the drawn quadrilateral sample shows; its name is its type, and the board's corner is pulled to its far
+	// corner (a square as a rectangle too where the lesson asks both).
+	static void DrawQuadrilaterals(Session s, SectionManager lesson, bool squareIsRectangle)
+	{
+		for (int test = 0; test < 7; test++)
+		{
+			string name = GameObject.Find("RandomQuadrilateral").transform.Find(Field<int[]>(lesson, "m_randomQuadNum")[test].ToString()).GetChild(0).name.Split('_')[0];
+			if (name == "Square")
+				DrawOnConsult(s, "ChoiceBorder/Square", 5.2f, 0);
+			if (name == "Rectangle" || name == "Square" && squareIsRectangle)
+				DrawOnConsult(s, "ChoiceBorder/Rectangle", name == "Square" ? 5.1f : 6.1f, name == "Square" ? 1.3f : 0.3f);
+			if (name == "Trapezoid")
+				DrawOnConsult(s, "ChoiceBorder/Trapezoid", 6.1255f, 0.1466f);
+		}
+		Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f), "progress " + Progress());
+		s.NoExceptions();
+	}
+
+	[Fact]
+	public void ShapeNamesLevel2QuadrilateralsNamedAndDrawnPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			DrawQuadrilaterals(s, s.OpenLesson<SAPShapeNamesManager>(Unit(s, "UnitS2"), 0, 2), false);
+		}
+	}
+
+	[Fact]
+	public void ShapeNamesLevel3TrianglesNamedByTheirCornersPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			DrawTriangles(s, s.OpenLesson<SAPShapeNamesManager>(Unit(s, "UnitS2"), 0, 3), "ChoiceAngle", 3.9f);
+		}
+	}
+
+	[Fact]
+	public void ShapeNamesLevel4IsoscelesAndEquilateralTrianglesPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<SAPShapeNamesManager>(Unit(s, "UnitS2"), 0, 4);
+			// An equilateral sample is drawn by its side (4, past half a cap), then as isosceles too; an isosceles one
+			// by its base corner, the apex above the base's middle, 2 in.
+			for (int test = 0; test < 7; test++)
+			{
+				string[] name = GameObject.Find("RandomTriangle").transform.Find(Field<int[]>(lesson, "m_randomTriNum")[test].ToString()).GetChild(0).name.Split('_');
+				if (name[0] == "Equilateral")
+					DrawOnConsult(s, "ChoiceIsoEquil/Equilateral", 6.1f, 0);
+				DrawOnConsult(s, "ChoiceIsoEquil/Isosceles", 2, -1.8f + 2 * Mathf.Tan(float.Parse(name[1]) * Mathf.Deg2Rad));
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void ShapeTypesLevel4TrianglesTypedByTheirCornersPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			DrawTriangles(s, s.OpenLesson<SAPShapeTypesManager>(Unit(s, "UnitS2"), 1, 4), "ChoiceAngleIsoOrEquil", 3.5f);
+		}
+	}
+
+	[Fact]
+	public void ShapeTypesIILevel2SquaresAlsoRectanglesAndTrapezoidsDrawnPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			DrawQuadrilaterals(s, s.OpenLesson<ShapeTypesIIManager>(Unit(s, "UnitS2"), 3, 2), true);
+		}
+	}
+
+	[Fact]
+	public void ShapeTypesLILevel2CountsSidesOrCornersOfTriangleToHexagonToAPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<ShapeTypesLIManager>(Unit(s, "UnitS2"), 4, 2);
+			// Shape i (a triangle to a hexagon) has i + 3 sides and corners; its button bears that number.
+			for (int test = 0; test < 7; test++)
+				s.Run("click NumberButtonGroup/" + (Field<List<int>[]>(lesson, "m_TargetIndex")[test][0] + 3), "wait 25");
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void ShapeTypesLIWithRectanglesLevel3CountsSidesAndCornersOfEveryShapeToAPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<ShapeTypesLIWithRectanglesAndQuadrilateralsManager>(Unit(s, "UnitS2"), 5, 3);
+			// As PickGeometricShapesII: shape i has i + 3 sides and corners, and its button bears that number.
+			for (int test = 0; test < 7; test++)
+				s.Run("click NumberButtonGroup/" + (Field<List<int>[]>(lesson, "m_TargetIndex")[test][0] + 3), "wait 25");
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void ShapeTypesLevel2CountsSidesOrCornersOfTriangleToOctagonToAPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<ShapeTypesManager>(Unit(s, "UnitS2"), 6, 2);
+			// Shape i (a triangle to an octagon) has i + 3 sides and corners; its button bears that number.
+			for (int test = 0; test < 7; test++)
+				s.Run("click NumberButtonGroup/" + (Field<List<int>[]>(lesson, "m_TargetIndex")[test][0] + 3), "wait 25");
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }

@@ -9,7 +9,7 @@ public partial class SAPShapeTypesManager : SectionManager
 	/// </summary>
 	protected void MouseDown1(GameObject sender)
 	{
-		if (m_currentLevel == 2)
+		if (m_currentLevel >= 2)
 		{
 			m_randomTriangle.transform.localEulerAngles = new Vector3(0f, 0f, m_tri.m_rotateAngel);
 			// The coloured sprite is hidden and its "White" child is shown, so the white copy is
@@ -383,7 +383,7 @@ public partial class SAPShapeTypesManager : SectionManager
 			// together.
 			m_randomQuadrilateral.transform.SetParent(m_consult.transform);
 		}
-		else if (m_currentLevel == 2)
+		else if (m_currentLevel >= 2)
 		{
 			iTween.MoveTo(m_randomTriangle.transform.Find(m_randomTriNum[m_currentTest].ToString()).Find("White").gameObject, iTween.Hash("x", 2, "y", -1.8f, "time", 0.5f, "EaseType", "linear"));
 			
@@ -432,7 +432,7 @@ public partial class SAPShapeTypesManager : SectionManager
 			// 0.8 s, so the beacon reads the position where the drop ended.
 			iTween.MoveTo(m_randomQuadrilateral.transform.Find(m_randomQuadNum[m_currentTest].ToString()).Find("White").gameObject, iTween.Hash("y", -5.35f, "time", 0.8f, "EaseType", "linear"));
 		}
-		else if (m_currentLevel == 2)
+		else if (m_currentLevel >= 2)
 		{
 			iTween.MoveTo(m_randomTriangle.transform.Find(m_randomTriNum[m_currentTest].ToString()).Find("White").gameObject, iTween.Hash("x", 2, "y", -1.8f, "time", 0.5f, "EaseType", "linear"));
 			
@@ -465,7 +465,7 @@ public partial class SAPShapeTypesManager : SectionManager
 		}
 		else if (m_tri.name != "Obtuse")
 		{
-			if (m_currentLevel == 2)
+			if (m_currentLevel >= 2)
 			{
 				p_beaconMiddle.transform.position = new Vector3(m_randomTriangle.transform.Find(m_randomTriNum[m_currentTest].ToString()).Find("White").position.x + 0.5f, 0f, 0f);
 			}
@@ -476,7 +476,7 @@ public partial class SAPShapeTypesManager : SectionManager
 		}
 		else
 		{
-			if (m_currentLevel == 2)
+			if (m_currentLevel >= 2)
 			{
 				p_beaconMiddle.transform.position = new Vector3(m_randomTriangle.transform.Find(m_randomTriNum[m_currentTest].ToString()).Find("White").position.x + 0.5f - 1.4f, 0f, 0f);
 			}
