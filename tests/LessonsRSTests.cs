@@ -540,4 +540,20 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void HelicopterLevel4ColumnsTypedOnThePadPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<SASPHelicopterManager>(Unit(s, "UnitS4"), 0, 4);
+			// The product over the columns' height is the count of columns to carry, typed on the pad.
+			for (int test = 0; test < 7; test++)
+				s.Run("wait 2", "click Section4_digitButton(Clone)/" + Field<int[][]>(lesson, "m_Num")[test][0], "wait 30");
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }

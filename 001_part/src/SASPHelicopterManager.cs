@@ -202,7 +202,7 @@ public class SASPHelicopterManager : SectionManager {
 		}
 		// Level 2 swaps each pick button for its highlighted "enter" child, all stacked at one
 		// spot. Their count still drives how many columns get carried.
-		if (m_currentLevel == 2) {
+		if (m_currentLevel >= 2) {
 			m_digitButton = Instantiate (m_digitButtonsPrefab)as GameObject;
 			m_digitButton.transform.position = new Vector3(-3.25f,4.5f,0);
 			m_digitButton.transform.SetParent(m_parent.transform);
