@@ -9,6 +9,39 @@ using static Session;
 public class LessonsOPTests
 {
 	[Fact]
+	public void ParallerAndVerticalConceptsLevel5PassesWhenEachPairOfSidesIsPicked()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 200;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "ParallerAndVerticalConceptsManager"));
+			ParallerAndVerticalConceptsManager lesson = s.OpenLesson<ParallerAndVerticalConceptsManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "ParallerAndVerticalConceptsManager"), 5);
+			Assert.NotNull(lesson);
+			// Level 5 asks for parallel sides, then perpendicular ones: equal names are parallel, names 10 apart perpendicular.
+			for (int test = 0; test < 6; test++)
+			{
+				System.Collections.Generic.List<Transform> sides = Field<GameObject>(lesson, "shapeGo").transform.Cast<Transform>().ToList();
+				while (sides.Count > 1)
+				{
+					Transform a = sides[0], b = sides.Skip(1).FirstOrDefault(x => a.name.Split('_').Any(m => x.name.Split('_').Any(n => Math.Abs(int.Parse(m) - int.Parse(n)) == test % 2 * 10)));
+					sides.RemoveAll(x => x == a || x == b);
+					if (b != null)
+						foreach (Transform side in new[] { a, b })
+						{
+							Engine.Click(side.gameObject);
+							s.Run("wait 1.5");
+						}
+				}
+				Assert.True(s.Until(() => test == 5 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 6f).ToString(), 20f), "progress " + Progress());
+				s.Run("wait 4");
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
 	public void PublicFactorsAndPublicMultiplesPassesWhenEveryMultipleIsPicked()
 	{
 		using (Session s = new Session())
