@@ -27,11 +27,7 @@ public class LessonsOPTests
 					Transform a = sides[0], b = sides.Skip(1).FirstOrDefault(x => a.name.Split('_').Any(m => x.name.Split('_').Any(n => Math.Abs(int.Parse(m) - int.Parse(n)) == test % 2 * 10)));
 					sides.RemoveAll(x => x == a || x == b);
 					if (b != null)
-						foreach (Transform side in new[] { a, b })
-						{
-							Engine.Click(side.gameObject);
-							s.Run("wait 1.5");
-						}
+						s.Run("click " + a.parent.name + "/" + a.name, "wait 1.5", "click " + b.parent.name + "/" + b.name, "wait 1.5");
 				}
 				Assert.True(s.Until(() => test == 5 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 6f).ToString(), 20f), "progress " + Progress());
 				s.Run("wait 4");
