@@ -211,4 +211,101 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 6: the learner swaps the rows and the columns until the target's animal and food meet on the blue cell, then presses Sure.
+	[Fact]
+	public void AttributeGridLevel6PassesWithTheRowsAndColumnsSwappedOntoTheBlueCell()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			AttributeGridManager lesson = s.OpenLesson<AttributeGridManager>(111, 3, 6);
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation") && Session.Active("Sure") != null, 20f));
+				string target = Field<int[]>(lesson, "m_choicedAnimal")[test].ToString();
+				int cell = Field<int[]>(lesson, "m_onePosNum")[test];
+				foreach (string swap in new[] { "LeftSwap", "RightSwap" })
+				{
+					List<GameObject> list = Field<List<GameObject>>(lesson, swap == "LeftSwap" ? "m_animalList" : "m_foodList");
+					int want = swap == "LeftSwap" ? cell / 4 : cell % 4;
+					// Once in each round the pair is swapped away and back, so every round takes a swap.
+					for (int at = list.FindIndex(g => g.name == target), step = 0; at != want || step == 0; at = list.FindIndex(g => g.name == target), step++)
+					{
+						int to = step == 0 ? (at == 0 ? 1 : at - 1) : at + System.Math.Sign(want - at);
+						s.Run("click " + swap + "/" + System.Math.Min(at, to), "wait 1");
+						Assert.Equal(to, list.FindIndex(g => g.name == target));
+					}
+				}
+				s.Run("click Sure", "wait 4");
+			}
+			Assert.True(s.Until(() => GameController.Instance.sceneManagerName == "LevelFinishManager", 20f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2: each part's run of pie slices is picked, then its bar; a share such as 2 of 16 is labelled 12.5% on the pie and 12.50% on the bar.
+	[Fact]
+	public void BarChartAndFunChartLevel2TakesAShareWithOneDecimal()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			BarChartAndFunChartManager lesson = s.OpenLesson<BarChartAndFunChartManager>(112, 1, 2);
+			List<int> parts = Field<List<int>[]>(lesson, "m_randomChoice")[0];
+			parts.Clear();
+			parts.AddRange(new[] { 2, 3, 5, 6 });
+			s.Run("click Redo", "wait 1");
+			for (int part = 0; part < 4; part++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 10f));
+				s.Run("click SectorParent/" + Field<List<GameObject>>(lesson, "m_sectorList")[parts[part] - 1].name, "wait 1", "click Coordinate/Shape/" + part);
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == 1 || !Field<bool>(lesson, "m_duringAnimation"), 10f));
+				Assert.NotNull(Session.Active("Life1"));
+			}
+			Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == 1, 10f));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 3: the bars are raised to the counts of the pie's shares (share times the total), then Sure.
+	[Fact]
+	public void BarChartAndFunChartLevel3PassesARoundWithTheBarsRaisedToThePieShares()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			BarChartAndFunChartManager lesson = s.OpenLesson<BarChartAndFunChartManager>(112, 1, 3);
+			List<int> parts = Field<List<int>[]>(lesson, "m_randomChoice")[0];
+			for (int part = 0; part < 4; part++)
+				s.Run("click Coordinate/Square/" + part + "/" + (parts[part] - 1), "wait 1");
+			s.Run("click Sure");
+			Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == 1, 20f));
+			Assert.NotNull(Session.Active("Life1"));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 4: the line chart's points are set at the bar chart's heights, then Sure.
+	[Fact]
+	public void BarChartAndFunChartLevel4PassesARoundWithThePointsAtTheBarHeights()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			BarChartAndFunChartManager lesson = s.OpenLesson<BarChartAndFunChartManager>(112, 1, 4);
+			List<int> parts = Field<List<int>[]>(lesson, "m_randomChoice")[0];
+			for (int part = 0; part < 4; part++)
+				s.Run("click Coordinate0/Square/" + part + "/" + (parts[part] - 1) + "/Point", "wait 1");
+			s.Run("click Sure");
+			Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == 1, 20f));
+			Assert.NotNull(Session.Active("Life1"));
+			s.NoExceptions();
+		}
+	}
 }

@@ -1672,7 +1672,8 @@ public class BarChartAndFunChartManager : SectionManager
         }
 
         //Judge
-        if (m_expression.transform.Find("Answer1").GetComponent<TextMesh>().text == m_showNum.GetComponent<TextMesh>().text)
+        // Compared as numbers: the pie's label drops a last zero (12.5%) that the bar's share keeps (12.50%).
+        if (float.Parse(m_expression.transform.Find("Answer1").GetComponent<TextMesh>().text.TrimEnd('%')) == float.Parse(m_showNum.GetComponent<TextMesh>().text.TrimEnd('%')))
         {
             //Correct result
             iTween.MoveTo(m_expression.transform.Find("Answer1").gameObject, iTween.Hash("position", m_circle.transform.Find("Radius2/Point").position - new Vector3(0.5f, 0f, 0f), "time", 0.5f, "EaseType", "linear"));
