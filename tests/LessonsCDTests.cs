@@ -188,4 +188,23 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2: the learner types each class's count of each fruit into the joint table, 00 where a class's table has no row for that fruit.
+	[Fact]
+	public void DuplexStaticsSortLILevel2PassesWithTheMissingRowTypedAsZero()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			DuplexStaticsSortLIManager lesson = s.OpenLesson<DuplexStaticsSortLIManager>(15, 1, 2);
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 10f));
+			foreach (int[] table in new[] { Field<int[][]>(lesson, "m_Num")[0], Field<int[][]>(lesson, "m_Num1")[0] })
+				foreach (int count in table)
+					s.Run("click Section3_InputBox2(Clone)/input/" + count / 10, "wait 0.5", "click Section3_InputBox2(Clone)/input/" + count % 10, "wait 0.5");
+			Assert.True(s.Until(() => GameController.Instance.sceneManagerName == "LevelFinishManager", 30f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
