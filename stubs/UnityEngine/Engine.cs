@@ -303,6 +303,7 @@ namespace UnityEngine
 			if (shape.TryGetProperty("color", out JsonElement col)) go.GetComponent<SpriteRenderer>().color = new Color(col[0].GetSingle(), col[1].GetSingle(), col[2].GetSingle(), col.GetArrayLength() > 3 ? col[3].GetSingle() : 1f);
 			if (shape.TryGetProperty("sprite", out JsonElement sprite)) go.GetComponent<SpriteRenderer>().sprite.m_size = new Vector2(sprite[0].GetSingle(), sprite[1].GetSingle());
 			if (shape.TryGetProperty("drawn", out JsonElement drawn)) go.GetComponent<SpriteRenderer>().enabled = drawn.GetBoolean();
+			if (shape.TryGetProperty("spriteName", out JsonElement spriteName)) go.GetComponent<SpriteRenderer>().sprite.name = spriteName.GetString();
 			if (shape.TryGetProperty("components", out JsonElement comps))
 				foreach (JsonElement c in comps.EnumerateArray())
 				{
