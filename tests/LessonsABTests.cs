@@ -308,4 +308,24 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2: a subtraction; each column's difference digit is picked on its rod, hundredths first (a zero on the rod's zero).
+	[Fact]
+	public void ArithmeticAlgorithmLevel2PassesATestWithEachColumnsDifferencePicked()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Name == "UnitA10");
+			ArithmeticAlgorithmManager lesson = s.OpenLesson<ArithmeticAlgorithmManager>(unit, 2, 2);
+			int difference = Field<List<int>>(lesson, "m_listmulresult")[0];
+			string[] rods = { "Cent", "Diec", "Indi", "Tenn" };
+			for (int column = 0; column < 4; column++, difference /= 10)
+				s.Run("click " + (difference % 10 == 0 ? "zero0" + column : rods[column] + difference % 10 + "a"), "wait 10");
+			Assert.True(s.Until(() => Progress() == "17", 20f), "progress " + Progress());
+			Assert.NotNull(Session.Active("Life1"));
+			s.NoExceptions();
+		}
+	}
 }
