@@ -318,7 +318,11 @@ public class LessonsABTests
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
 			int unit = s.Server.Data.Units.FindIndex(u => u.Name == "UnitA10");
+			// From this draw on, the first test is 54.40 - 36.20: no hundredths at all, and the ones borrow from the tens.
+			UnityEngine.Random.InitState(127);
 			ArithmeticAlgorithmManager lesson = s.OpenLesson<ArithmeticAlgorithmManager>(unit, 2, 2);
+			Assert.Equal(5440, Field<List<int>>(lesson, "m_listmul1")[0]);
+			Assert.Equal(3620, Field<List<int>>(lesson, "m_listmul2")[0]);
 			int difference = Field<List<int>>(lesson, "m_listmulresult")[0];
 			string[] rods = { "Cent", "Diec", "Indi", "Tenn" };
 			for (int column = 0; column < 4; column++, difference /= 10)

@@ -159,6 +159,12 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 for (int i = 0; i < m_listMoveText.Count; i++)
                     m_listMoveText[i].transform.localScale = new Vector2(0, 0);
 
+                if (m_listTextEquation3[0].GetComponent<TextMesh>().text == string.Empty)
+                {
+                    m_listTextEquation3[0].GetComponent<TextMesh>().text = "0";
+                    m_listTextEquation3[0].transform.localScale = new Vector2(0, 0);
+                }
+
                 if (int.Parse(m_obj2.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[0].GetComponent<TextMesh>().text))
                 {
                     iTween.MoveTo(m_listAnswerText[0].gameObject, iTween.Hash("x", m_listTextEquation3[0].transform.position.x,
