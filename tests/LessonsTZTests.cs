@@ -179,6 +179,29 @@ public class LessonsTZTests
 		}
 	}
 
+	// Level 2's line is nine rulers of six ticks (ruler k from 5k to 5k+5); the tick named after the number is clicked.
+	[Fact]
+	public void UsingTheNumberLineJourneyLevel2PassesWhenEachNumberIsClickedOnItsRuler()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "UsingTheNumberLineNumberLineJourneyManager"));
+			UsingTheNumberLineNumberLineJourneyManager lesson = s.OpenLesson<UsingTheNumberLineNumberLineJourneyManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "UsingTheNumberLineNumberLineJourneyManager"), 2);
+			s.Run("wait 2");
+			for (int test = 0; test < 7; test++)
+			{
+				int n = Field<int[]>(lesson, "numArr")[test];
+				s.Run("click NumberRuler" + n / 5 + "/" + n + "/Enter", "wait 5");
+				if (test < 6) Assert.Equal(Mathf.RoundToInt((test + 1) * 100f / 7f).ToString(), Progress());
+				s.Run("wait 7");
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
+
 	// Each robot is paid with a piece of its price that stands in the row's four slots; once those
 	// are paid the row slides on to the price's other pieces.
 	[Fact]
