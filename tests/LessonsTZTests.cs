@@ -224,6 +224,28 @@ public class LessonsTZTests
 		}
 	}
 
+	// Level 2 drops the cut-out into a hollow of the cylinder; the right hollow shares its sprite.
+	[Fact]
+	public void UnderstandingOfCylinderLevel2PassesWhenTheCutOutFallsInItsHollow()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "UnderstandingOfCylinderManager"));
+			s.OpenLesson<UnderstandingOfCylinderManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "UnderstandingOfCylinderManager"), 2);
+			s.Run("wait 2");
+			for (int test = 0; test < 7; test++)
+			{
+				s.Run("click Cylinder/" + Session.Active("Blue").transform.parent.name, "wait 5");
+				if (test < 6) Assert.Equal(Mathf.RoundToInt((test + 1) * 100f / 7f).ToString(), Progress());
+				s.Run("wait 6");
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
+
 	// Each robot is paid with a piece of its price that stands in the row's four slots; once those
 	// are paid the row slides on to the price's other pieces.
 	[Fact]
