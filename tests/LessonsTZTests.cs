@@ -268,4 +268,125 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	static T OpenLevel<T>(Session s, int level) where T : SectionManager
+	{
+		s.Server.Data.Users[0].ActiveUnit = 99;
+		s.Login();
+		int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == typeof(T).Name));
+		return s.OpenLesson<T>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == typeof(T).Name), level);
+	}
+
+	// Level 2: the three fractions go into Right/Num0-2 of Section3_Expression0 in order; its candidate copy swaps the
+	// two slots whose Bg the art shows.
+	[Fact]
+	public void TheSimpleAlgorithmForFractionalMultiplicationLevel2PassesWithTheFractionsInTheirSlots()
+	{
+		using (Session s = new Session())
+		{
+			var lesson = OpenLevel<TheSimpleAlgorithmForFractionalMultiplicationManager>(s, 2);
+			s.Run("wait 2");
+			for (int test = 0; test < 7; test++)
+			{
+				Transform right = Field<GameObject>(lesson, "m_expressionlv2").transform.Find("Right");
+				List<GameObject> choices = Field<List<GameObject>>(lesson, "m_choiceList");
+				for (int slot = 0; slot < 3; slot++)
+				{
+					Transform num = right.Find("Num" + slot);
+					GameObject choice = choices.Find(c => c.activeSelf && c.transform.Find("Num/0").GetComponent<TextMesh>().text == num.Find("0").GetComponent<TextMesh>().text && c.transform.Find("Num/2").GetComponent<TextMesh>().text == num.Find("2").GetComponent<TextMesh>().text);
+					s.Run("click Choice/" + choice.name, "wait 1.5");
+				}
+				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 15f), "progress " + Progress());
+				s.Run("wait 6");
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 10f));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 4: the slot to fill is the Right/Num of the active layout of Section3_Expression2 whose text is "1"; the
+	// choice "1" fills it.
+	[Fact]
+	public void TheSimpleAlgorithmForFractionalMultiplicationLevel4PassesWithTheOneInItsSlot()
+	{
+		using (Session s = new Session())
+		{
+			OpenLevel<TheSimpleAlgorithmForFractionalMultiplicationManager>(s, 4);
+			s.Run("wait 2");
+			for (int test = 0; test < 7; test++)
+				s.Run("click Choice/2", "wait 8");
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 10f));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2: each subtraction column is answered on its Flower button, the difference of its two digits.
+	[Fact]
+	public void UPVTASPetalsLevel2PassesWithTheDifferenceOfEachColumn()
+	{
+		using (Session s = new Session())
+		{
+			var lesson = OpenLevel<UPVTASPetalsAdditionAndSubtractionWithNumbersManager>(s, 2);
+			s.Run("wait 3");
+			for (int test = 0; test < 7; test++)
+			{
+				int current = Field<int>(lesson, "m_currentTest");
+				foreach (string column in new[] { "One", "Ten", "Hundred" })
+				{
+					int n = Field<int[]>(lesson, "m_addend" + column)[current] - Field<int[]>(lesson, "m_augend" + column)[current];
+					Assert.True(s.Until(() => Active("Sub" + column + "(Clone)").transform.Find("Zero").gameObject.activeSelf, 10f));
+					s.Run("click Sub" + column + "(Clone)/" + (n == 0 ? "Zero" : "Flower/" + n), "wait 2");
+				}
+				Assert.True(s.Until(() => test == 6 || Field<int>(lesson, "m_currentTest") == current + 1, 30f), "test " + test);
+				s.Run("wait 5");
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2: the two numbers are read off the question's outline numerals; the birds up to the first, then up to the sum.
+	[Fact]
+	public void UWTenBirdExpressionsAdditionLevel2PassesWithTheNumbersReadOffTheQuestion()
+	{
+		using (Session s = new Session())
+		{
+			OpenLevel<UWTenBirdExpressionsAdditionManager>(s, 2);
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => Active("FristNumber") != null, 10f));
+				int first = int.Parse(Active("FristNumber").GetComponent<TextMesh>().text);
+				s.Run("click BirdTargetGroup/" + (first - 1));
+				Assert.True(s.Until(() => Active("SecondNumber") != null, 10f));
+				int second = int.Parse(Active("SecondNumber").GetComponent<TextMesh>().text);
+				s.Run("click BirdTargetGroup/" + (first + second - 1));
+				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 30f), "progress " + Progress());
+				s.Run("wait 4");
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 5: a number below 100,000 is found in the first span of the 0 to 1,000,000 line, then digit by digit.
+	[Fact]
+	public void UPVNumberLineJourneyLevel5FindsANumberBelowAHundredThousand()
+	{
+		using (Session s = new Session())
+		{
+			var lesson = OpenLevel<UPVNumberLineJourneyManager>(s, 5);
+			s.Run("wait 2");
+			int[] numbers = Field<int[]>(lesson, "m_Num");
+			numbers[1] = 34920;
+			for (int test = 0; test < 2; test++)
+			{
+				string digits = numbers[test].ToString("000000");
+				for (int i = 0; i < 5; i++) s.Run("click lines14(Clone)/" + digits[i] + ".5", "wait 3");
+				s.Run("click lines14(Clone)/" + digits[5]);
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 20f), "progress " + Progress() + " at " + numbers[test]);
+				s.Run("wait 8");
+			}
+			s.NoExceptions();
+		}
+	}
 }

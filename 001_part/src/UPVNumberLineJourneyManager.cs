@@ -932,6 +932,12 @@ public class UPVNumberLineJourneyManager : SectionManager
 					AddError ("hundredthousand");
 				}
 			}
+		} else if (m_clickNum < 100000) {
+			yield return new WaitForSeconds (0.5f);
+			Destroy (m_moveText);
+			ResetScene (100000);
+		} else {
+			AddError ("tenthousand");
 		}
 	}
 
