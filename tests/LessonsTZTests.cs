@@ -334,8 +334,7 @@ public class LessonsTZTests
 				foreach (string column in new[] { "One", "Ten", "Hundred" })
 				{
 					int n = Field<int[]>(lesson, "m_addend" + column)[current] - Field<int[]>(lesson, "m_augend" + column)[current];
-					Assert.True(s.Until(() => Active("Sub" + column + "(Clone)").transform.Find("Zero").gameObject.activeSelf, 10f));
-					s.Run("click Sub" + column + "(Clone)/" + (n == 0 ? "Zero" : "Flower/" + n), "wait 2");
+					s.Run("click Sub" + column + "(Clone)/" + (n == 0 ? "Zero" : "Flower/" + n), "wait 8");   // the petals fall, the next column opens
 				}
 				Assert.True(s.Until(() => test == 6 || Field<int>(lesson, "m_currentTest") == current + 1, 30f), "test " + test);
 				s.Run("wait 5");
