@@ -410,4 +410,23 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 4: of the two nets of Section1_CorrectOrWrong's layout, the one named "C" rolls into the cylinder.
+	[Fact]
+	public void UnderstandingOfCylinderLevel4PassesWithTheNetNamedC()
+	{
+		using (Session s = new Session())
+		{
+			OpenLevel<UnderstandingOfCylinderManager>(s, 4);
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => Active("C") != null, 10f));
+				s.Run("click ChoiceBorder0/" + Active("C").transform.parent.name);
+				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 30f), "progress " + Progress());
+				s.Run("wait 4");
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f));
+			s.NoExceptions();
+		}
+	}
 }
