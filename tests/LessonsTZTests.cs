@@ -429,4 +429,28 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2: the numbers are read off the outline numerals; the birds up to the first, then back to the difference
+	// (or on to the sum).
+	[Fact]
+	public void UWTenBirdExpressionsSubtractionLevel2PassesWithTheNumbersReadOffTheQuestion()
+	{
+		using (Session s = new Session())
+		{
+			OpenLevel<UWTenBirdExpressionsSubtractionManager>(s, 2);
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => Active("FristNumber") != null, 10f));
+				int first = int.Parse(Active("FristNumber").GetComponent<TextMesh>().text);
+				s.Run("click BirdTargetGroup/" + (first - 1));
+				Assert.True(s.Until(() => Active("SecondNumber") != null, 10f));
+				int second = int.Parse(Active("SecondNumber").GetComponent<TextMesh>().text);
+				s.Run("click BirdTargetGroup/" + (Active("Sub") != null ? first - second : first + second - 1));
+				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 30f), "progress " + Progress());
+				s.Run("wait 4");
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f));
+			s.NoExceptions();
+		}
+	}
 }
