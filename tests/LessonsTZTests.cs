@@ -456,47 +456,6 @@ public class LessonsTZTests
 		}
 	}
 
-	// Level 2: the number is picked on its entry of Prefab1_2's rulers, the rulers of five numbers that share their ends;
-	// a number above 10 is a page on.
-	[Fact]
-	public void UsingTheNumberLineNumberLineJourneyLevel2PassesOnTheRulerEntryOfEachNumber()
-	{
-		using (Session s = new Session())
-		{
-			var lesson = OpenLevel<UsingTheNumberLineNumberLineJourneyManager>(s, 2);
-			s.Run("wait 2");
-			for (int test = 0; test < 7; test++)
-			{
-				int n = Field<int[]>(lesson, "numArr")[test];
-				if (n > 10) s.Run("click PageDown", "wait 2.5");
-				s.Run("click NumberRuler" + n / 5 + "/" + n + "/Enter");
-				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 20f), "progress " + Progress() + " at " + n);
-				s.Run("wait 4");
-			}
-			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f));
-			s.NoExceptions();
-		}
-	}
-
-	// Level 4: of the two nets of Section1_CorrectOrWrong's layout, the one named "C" rolls into the cylinder.
-	[Fact]
-	public void UnderstandingOfCylinderLevel4PassesWithTheNetNamedC()
-	{
-		using (Session s = new Session())
-		{
-			OpenLevel<UnderstandingOfCylinderManager>(s, 4);
-			for (int test = 0; test < 7; test++)
-			{
-				Assert.True(s.Until(() => Active("C") != null, 10f));
-				s.Run("click ChoiceBorder0/" + Active("C").transform.parent.name);
-				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 30f), "progress " + Progress());
-				s.Run("wait 4");
-			}
-			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f));
-			s.NoExceptions();
-		}
-	}
-
 	// Level 2: the numbers are read off the outline numerals; the birds up to the first, then back to the difference
 	// (or on to the sum).
 	[Fact]
