@@ -8,6 +8,89 @@ using static Session;
 // Lessons T to Z played through their own screens: every answer right to a pass, two wrong to a fail.
 public class LessonsTZTests
 {
+	// Level 3 sorts each angle by clicking the button that names its kind, then the angle.
+	[Fact]
+	public void WhichAngleLevel3PassesWhenEachAngleFollowsTheButtonOfItsKind()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "WhichAngleManager"));
+			Assert.NotNull(s.OpenLesson<WhichAngleManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "WhichAngleManager"), 3));
+			string[] kinds = { "锐角", "直角", "钝角", "平角" };
+			Transform board = null;
+			for (int test = 0; test < 7; test++)
+			{
+				Transform last = board;
+				Assert.True(s.Until(() => Active("Section2_lv3(Clone)") != null && Active("Section2_lv3(Clone)").transform != last, 20f));
+				board = Active("Section2_lv3(Clone)").transform;
+				for (int slot = 5; slot <= 7; slot++)
+				{
+					int angle = int.Parse(board.Find(slot.ToString()).GetChild(0).name);
+					string kind = kinds[angle < 90 ? 0 : angle == 90 ? 1 : angle == 180 ? 3 : 2];
+					string button = null;
+					for (int k = 1; k <= 4; k++)
+						if (board.Find(k + "/button/text").GetComponent<TextMesh>().text == kind) button = k.ToString();
+					Assert.NotNull(button);
+					s.Run("click Parent/Section2_lv3(Clone)/" + button + "/button", "wait 1.5", "click Parent/Section2_lv3(Clone)/" + slot + "/" + angle, "wait 2");
+				}
+				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 20f), "progress " + Progress());
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2 lights one region of the diagram; the tile that carries that region's shapes is named after it.
+	[Fact]
+	public void VennSpacePickShapeLevel2PassesWhenTheTileOfTheLitRegionIsClicked()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "VennSpacePickShapeManager"));
+			Assert.NotNull(s.OpenLesson<VennSpacePickShapeManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "VennSpacePickShapeManager"), 2));
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => Active("P_g") != null, 20f));
+				List<Transform> lit = new List<Transform>();
+				foreach (Transform region in Active("Circle").transform)
+					if (region.gameObject.activeSelf) lit.Add(region);
+				s.Run("click Parent/UpBg(Clone)/P_g/" + Assert.Single(lit).name);
+				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 20f), "progress " + Progress());
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2's diagram lights one region; the piece that shows that region's shapes is named after it.
+	[Fact]
+	public void VennSpaceLevel2PassesWhenThePieceOfTheLitRegionIsDraggedOntoIt()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "VennSpaceManager"));
+			Assert.NotNull(s.OpenLesson<VennSpaceManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "VennSpaceManager"), 2));
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => Active("P_g") != null, 20f));
+				List<Transform> lit = new List<Transform>();
+				foreach (Transform region in Active("Circle").transform)
+					if (region.gameObject.activeSelf) lit.Add(region);
+				Transform target = Assert.Single(lit);
+				s.Run("drag Parent/UpBg(Clone)/P_g/" + target.name + " @" + target.position.x + "," + target.position.y);
+				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 20f), "progress " + Progress());
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f));
+			s.NoExceptions();
+		}
+	}
+
 	// The number is found by zooming in on the span of each of its places, then clicking its ones tick.
 	[Fact]
 	public void UPVNumberLineJourneyPassesWithTheSpanOfEachDigit()
