@@ -8,6 +8,30 @@ using static Session;
 // Lessons T to Z played through their own screens: every answer right to a pass, two wrong to a fail.
 public class LessonsTZTests
 {
+	// Level 4 hides the table's last product; a two-digit one is keyed tens first, then ones.
+	[Fact]
+	public void ZPHelicopterTableLevel4PassesWhenEachHiddenProductIsKeyedDigitByDigit()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "ZPHelicopterTableManager"));
+			ZPHelicopterTableManager lesson = s.OpenLesson<ZPHelicopterTableManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "ZPHelicopterTableManager"), 4);
+			for (int test = 0; test < 4; test++)
+			{
+				int product = Field<int[][]>(lesson, "m_indexNum")[test][3] * Field<int[]>(lesson, "m_Num")[test];
+				string keys = product < 10 ? "Parent/Section4_inputBoxX(Clone)/" : "Parent/Section4_inputBoxD(Clone)/";
+				Assert.True(s.Until(() => Active(keys.Split('/')[1]) != null && !Field<bool>(lesson, "m_duringAnimation"), 20f));
+				if (product >= 10) s.Run("click " + keys + product / 10, "wait 0.5");
+				s.Run("click " + keys + product % 10);
+				Assert.True(s.Until(() => test == 3 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 4f).ToString(), 150f), "progress " + Progress() + " at " + product);
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 150f));
+			s.NoExceptions();
+		}
+	}
+
 	// Level 3 sorts each angle by clicking the button that names its kind, then the angle.
 	[Fact]
 	public void WhichAngleLevel3PassesWhenEachAngleFollowsTheButtonOfItsKind()
