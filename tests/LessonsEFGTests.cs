@@ -226,4 +226,50 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Above level 1 the stacks stand preset and the learner types their number on the keypad,
+	// whose keys are named by their digits. Typing each number passes every test.
+	[Fact]
+	public void GreeniesBubbleSelectLevel2PassesWithTheStacksNumberTypedOnTheKeypad()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "GreeniesBubbleSelectManager"));
+			GreeniesBubbleSelectManager lesson = s.OpenLesson<GreeniesBubbleSelectManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "GreeniesBubbleSelectManager"), 2);
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => Active("Keyboard(Clone)") != null, 30f), "no keypad at test " + test);
+				int n = Field<int[]>(lesson, "downArr")[test];
+				s.Run("click Keyboard(Clone)/" + n / 100, "click Keyboard(Clone)/" + n / 10 % 10, "click Keyboard(Clone)/" + n % 10);
+				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 30f), "progress " + Progress() + " at " + n);
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2 asks for a proper fraction: the learner cuts the cake on the plate into the
+	// denominator's slices, then takes the numerator's slices. Doing so passes every test.
+	[Fact]
+	public void GFCMatchFractionLevel2PassesWithTheCakeCutIntoTheFractionsSlices()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "GFCMatchFractionManager"));
+			GFCMatchFractionManager lesson = s.OpenLesson<GFCMatchFractionManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "GFCMatchFractionManager"), 2);
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation"), 30f), "no plate at test " + test);
+				int down = Field<int[]>(lesson, "downNumArr")[test], up = Field<int[]>(lesson, "upNumArr")[test];
+				s.Run("click Parent/Pallet/Cake/" + down, "wait 1", "click Parent/" + down + "/" + up);
+				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 30f), "progress " + Progress());
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }
