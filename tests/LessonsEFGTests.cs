@@ -272,4 +272,35 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3's three robots each take coins for the toll they show; the robot's total is its
+	// third child, after the art's one. Six coins of three kinds, n of each per robot, pass.
+	[Fact]
+	public void GMTollBridgeLevel3PassesWithEachRobotGivenItsToll()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "GMTollBridgeManager"));
+			GMTollBridgeManager lesson = s.OpenLesson<GMTollBridgeManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "GMTollBridgeManager"), 3);
+			for (int test = 0; test < 4; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation") && Active("RR00") != null, 30f), "no robots at test " + test);
+				List<List<GameObject>> rows = new[] { "m_listCoinComment", "m_listCoinComment1", "m_listCoinComment2" }.Select(f => Field<List<GameObject>>(lesson, f)).ToList();
+				int[] toll = System.Text.RegularExpressions.Regex.Split(Active("RR00").transform.Find("text(Clone)").GetComponent<TextMesh>().text, "[^0-9]+").Take(3).Select(int.Parse).ToArray();
+				int n = (toll[0] * 100 + toll[1] * 10 + toll[2]) / rows.Sum(r => int.Parse(r[0].name.Substring(2, 3)));
+				for (int robot = 0; robot < 3; robot++)
+				{
+					foreach (List<GameObject> row in rows)
+						for (int k = robot * n; k < robot * n + n; k++)
+							s.Run("click " + row[k].name + (k == 0 ? "" : "#" + (k + 1)), "wait 2.5");
+					s.Run("click RR0" + robot, "wait 2");
+				}
+				Assert.True(s.Until(() => test == 3 || Progress() == (25 * (test + 1)).ToString(), 30f), "progress " + Progress());
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }
