@@ -303,4 +303,27 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3's clock asks for the hand that shows a question mark; its button below the clock
+	// answers. The hands take no click, so each test passes by its button.
+	[Fact]
+	public void GTTHoursAndMinutesLevel3PassesWithTheButtonOfTheAskedHand()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "GTTHoursAndMinutesManager"));
+			GTTHoursAndMinutesManager lesson = s.OpenLesson<GTTHoursAndMinutesManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "GTTHoursAndMinutesManager"), 3);
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && Field<GameObject>(lesson, "m_secondButton") != null && Field<GameObject>(lesson, "m_secondButton").activeInHierarchy, 30f), "no buttons at test " + test);
+				string hand = new[] { "Hours", "Minutes", "Seconds" }.First(h => Field<GameObject>(lesson, h).transform.Find("tip").gameObject.activeSelf);
+				s.Run("click Rect/" + hand.ToLower());
+				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 30f), "progress " + Progress() + " at " + hand);
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }
