@@ -226,4 +226,104 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Above level 1 the stacks stand preset and the learner types their number on the keypad,
+	// whose keys are named by their digits. Typing each number passes every test.
+	[Fact]
+	public void GreeniesBubbleSelectLevel2PassesWithTheStacksNumberTypedOnTheKeypad()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "GreeniesBubbleSelectManager"));
+			GreeniesBubbleSelectManager lesson = s.OpenLesson<GreeniesBubbleSelectManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "GreeniesBubbleSelectManager"), 2);
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => Active("Keyboard(Clone)") != null, 30f), "no keypad at test " + test);
+				int n = Field<int[]>(lesson, "downArr")[test];
+				s.Run("click Keyboard(Clone)/" + n / 100, "click Keyboard(Clone)/" + n / 10 % 10, "click Keyboard(Clone)/" + n % 10);
+				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 30f), "progress " + Progress() + " at " + n);
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2 asks for a proper fraction: the learner cuts the cake on the plate into the
+	// denominator's slices, then takes the numerator's slices. Doing so passes every test.
+	[Fact]
+	public void GFCMatchFractionLevel2PassesWithTheCakeCutIntoTheFractionsSlices()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "GFCMatchFractionManager"));
+			GFCMatchFractionManager lesson = s.OpenLesson<GFCMatchFractionManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "GFCMatchFractionManager"), 2);
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation"), 30f), "no plate at test " + test);
+				int down = Field<int[]>(lesson, "downNumArr")[test], up = Field<int[]>(lesson, "upNumArr")[test];
+				s.Run("click Parent/Pallet/Cake/" + down, "wait 1", "click Parent/" + down + "/" + up);
+				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 30f), "progress " + Progress());
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 3's three robots each take coins for the toll they show; the robot's total is its
+	// third child, after the art's one. Six coins of three kinds, n of each per robot, pass.
+	[Fact]
+	public void GMTollBridgeLevel3PassesWithEachRobotGivenItsToll()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "GMTollBridgeManager"));
+			GMTollBridgeManager lesson = s.OpenLesson<GMTollBridgeManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "GMTollBridgeManager"), 3);
+			for (int test = 0; test < 4; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation") && Active("RR00") != null, 30f), "no robots at test " + test);
+				List<List<GameObject>> rows = new[] { "m_listCoinComment", "m_listCoinComment1", "m_listCoinComment2" }.Select(f => Field<List<GameObject>>(lesson, f)).ToList();
+				int[] toll = System.Text.RegularExpressions.Regex.Split(Active("RR00").transform.Find("text(Clone)").GetComponent<TextMesh>().text, "[^0-9]+").Take(3).Select(int.Parse).ToArray();
+				int n = (toll[0] * 100 + toll[1] * 10 + toll[2]) / rows.Sum(r => int.Parse(r[0].name.Substring(2, 3)));
+				for (int robot = 0; robot < 3; robot++)
+				{
+					foreach (List<GameObject> row in rows)
+						for (int k = robot * n; k < robot * n + n; k++)
+							s.Run("click " + row[k].name + (k == 0 ? "" : "#" + (k + 1)), "wait 2.5");
+					s.Run("click RR0" + robot, "wait 2");
+				}
+				Assert.True(s.Until(() => test == 3 || Progress() == (25 * (test + 1)).ToString(), 30f), "progress " + Progress());
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 3's clock asks for the hand that shows a question mark; its button below the clock
+	// answers. The hands take no click, so each test passes by its button.
+	[Fact]
+	public void GTTHoursAndMinutesLevel3PassesWithTheButtonOfTheAskedHand()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "GTTHoursAndMinutesManager"));
+			GTTHoursAndMinutesManager lesson = s.OpenLesson<GTTHoursAndMinutesManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "GTTHoursAndMinutesManager"), 3);
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && Field<GameObject>(lesson, "m_secondButton") != null && Field<GameObject>(lesson, "m_secondButton").activeInHierarchy, 30f), "no buttons at test " + test);
+				string hand = new[] { "Hours", "Minutes", "Seconds" }.First(h => Field<GameObject>(lesson, h).transform.Find("tip").gameObject.activeSelf);
+				s.Run("click Rect/" + hand.ToLower());
+				Assert.True(s.Until(() => test == 6 || Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 30f), "progress " + Progress() + " at " + hand);
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }
