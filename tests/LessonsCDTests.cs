@@ -152,8 +152,7 @@ public class LessonsCDTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "CMRateObjectsManager"));
-			CMRateObjectsManager lesson = s.OpenLesson<CMRateObjectsManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "CMRateObjectsManager"), 5);
+			CMRateObjectsManager lesson = s.OpenLesson<CMRateObjectsManager>(level: 5);
 			// Level 5 shows both counts as numbers: the count of one group of each side ("2/3") is typed on the keys 0-9, upper side first.
 			for (int test = 1; test <= 7; test++)
 			{
@@ -174,8 +173,7 @@ public class LessonsCDTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "CompleteBoxFillManager"));
-			CompleteBoxFillManager lesson = s.OpenLesson<CompleteBoxFillManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "CompleteBoxFillManager"), 3);
+			CompleteBoxFillManager lesson = s.OpenLesson<CompleteBoxFillManager>(level: 3);
 			// The grid has as many columns and rows as its two lines say: their product is typed, tens then ones.
 			for (int test = 1; test <= 7; test++)
 			{

@@ -204,8 +204,7 @@ public class LessonsEFGTests
 		using (Session s = new Session())
 		{
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "ExploreEqualDivisionManager"));
-			ExploreEqualDivisionManager lesson = s.OpenLesson<ExploreEqualDivisionManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "ExploreEqualDivisionManager"), 2);
+			ExploreEqualDivisionManager lesson = s.OpenLesson<ExploreEqualDivisionManager>(level: 2);
 			List<int[]> cuts = Field<List<int[]>>(lesson, "rotateNumList");
 			for (int test = 0; test < 7; test++)
 			{
@@ -236,8 +235,7 @@ public class LessonsEFGTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "GreeniesBubbleSelectManager"));
-			GreeniesBubbleSelectManager lesson = s.OpenLesson<GreeniesBubbleSelectManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "GreeniesBubbleSelectManager"), 2);
+			GreeniesBubbleSelectManager lesson = s.OpenLesson<GreeniesBubbleSelectManager>(level: 2);
 			for (int test = 0; test < 7; test++)
 			{
 				Assert.True(s.Until(() => Active("Keyboard(Clone)") != null, 30f), "no keypad at test " + test);
@@ -259,8 +257,7 @@ public class LessonsEFGTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "GFCMatchFractionManager"));
-			GFCMatchFractionManager lesson = s.OpenLesson<GFCMatchFractionManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "GFCMatchFractionManager"), 2);
+			GFCMatchFractionManager lesson = s.OpenLesson<GFCMatchFractionManager>(level: 2);
 			for (int test = 0; test < 7; test++)
 			{
 				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation"), 30f), "no plate at test " + test);
@@ -282,8 +279,7 @@ public class LessonsEFGTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "GMTollBridgeManager"));
-			GMTollBridgeManager lesson = s.OpenLesson<GMTollBridgeManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "GMTollBridgeManager"), 3);
+			GMTollBridgeManager lesson = s.OpenLesson<GMTollBridgeManager>(level: 3);
 			for (int test = 0; test < 4; test++)
 			{
 				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation") && Active("RR00") != null, 30f), "no robots at test " + test);
@@ -313,8 +309,7 @@ public class LessonsEFGTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "GTTHoursAndMinutesManager"));
-			GTTHoursAndMinutesManager lesson = s.OpenLesson<GTTHoursAndMinutesManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "GTTHoursAndMinutesManager"), 3);
+			GTTHoursAndMinutesManager lesson = s.OpenLesson<GTTHoursAndMinutesManager>(level: 3);
 			for (int test = 0; test < 7; test++)
 			{
 				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && Field<GameObject>(lesson, "m_secondButton") != null && Field<GameObject>(lesson, "m_secondButton").activeInHierarchy, 30f), "no buttons at test " + test);

@@ -152,8 +152,7 @@ public class LessonsMNTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "NPAMBuildingBlocksManager"));
-			NPAMBuildingBlocksManager lesson = s.OpenLesson<NPAMBuildingBlocksManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "NPAMBuildingBlocksManager"), 2);
+			NPAMBuildingBlocksManager lesson = s.OpenLesson<NPAMBuildingBlocksManager>(level: 2);
 			for (int test = 1; test <= 7; test++)
 			{
 				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 30));
@@ -177,8 +176,7 @@ public class LessonsMNTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "NPAMTugBoatManager"));
-			NPAMTugBoatManager lesson = s.OpenLesson<NPAMTugBoatManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "NPAMTugBoatManager"), 2);
+			NPAMTugBoatManager lesson = s.OpenLesson<NPAMTugBoatManager>(level: 2);
 			// Level 2's first round has three rows; each ties at its own slot of the bridge, so the rows stand at three heights.
 			string[] rows = { "", "1", "2" };
 			System.Collections.Generic.HashSet<float> heights = new System.Collections.Generic.HashSet<float>();
@@ -206,8 +204,7 @@ public class LessonsMNTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "NumberFunnelsManager"));
-			NumberFunnelsManager lesson = s.OpenLesson<NumberFunnelsManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "NumberFunnelsManager"), 7);
+			NumberFunnelsManager lesson = s.OpenLesson<NumberFunnelsManager>(level: 7);
 			for (int test = 1; test <= 5; test++)
 			{
 				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation") && Session.Active("TensKeyboard(Clone)") != null, 30));
@@ -231,8 +228,7 @@ public class LessonsMNTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "NumberOfDaysPerMonthManager"));
-			NumberOfDaysPerMonthManager lesson = s.OpenLesson<NumberOfDaysPerMonthManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "NumberOfDaysPerMonthManager"), 2);
+			NumberOfDaysPerMonthManager lesson = s.OpenLesson<NumberOfDaysPerMonthManager>(level: 2);
 			for (int test = 0; test < 7; test++)
 			{
 				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation") && Session.Active("TwoMonth0") != null, 30));
@@ -259,8 +255,7 @@ public class LessonsMNTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "NumberLineZoomManager"));
-			NumberLineZoomManager lesson = s.OpenLesson<NumberLineZoomManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "NumberLineZoomManager"), 2);
+			NumberLineZoomManager lesson = s.OpenLesson<NumberLineZoomManager>(level: 2);
 			for (int test = 1; test <= 7; test++)
 			{
 				Assert.True(s.Until(() => !Field<bool>(lesson, "_duringAnimation"), 30));

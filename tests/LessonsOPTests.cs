@@ -15,8 +15,7 @@ public class LessonsOPTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 200;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "ParallerAndVerticalConceptsManager"));
-			ParallerAndVerticalConceptsManager lesson = s.OpenLesson<ParallerAndVerticalConceptsManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "ParallerAndVerticalConceptsManager"), 5);
+			ParallerAndVerticalConceptsManager lesson = s.OpenLesson<ParallerAndVerticalConceptsManager>(level: 5);
 			Assert.NotNull(lesson);
 			// Level 5 asks for parallel sides, then perpendicular ones: equal names are parallel, names 10 apart perpendicular.
 			for (int test = 0; test < 6; test++)
@@ -71,8 +70,7 @@ public class LessonsOPTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "PFFactorsManager"));
-			PFFactorsManager lesson = s.OpenLesson<PFFactorsManager>(unit, 0, 2);
+			PFFactorsManager lesson = s.OpenLesson<PFFactorsManager>(level: 2);
 			System.Collections.Generic.List<GameObject> boxes = Field<System.Collections.Generic.List<GameObject>>(lesson, "m_GiftBoxIst");
 			int target = int.Parse(Active("IndicatePanel").transform.Find("Text/Text").GetComponent<TextMesh>().text);
 			Func<GameObject, int> number = b => int.Parse(b.transform.Find("Text").GetComponent<TextMesh>().text);
@@ -282,8 +280,7 @@ public class LessonsOPTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "OrderingNumberLineJourneyManager"));
-			OrderingNumberLineJourneyManager lesson = s.OpenLesson<OrderingNumberLineJourneyManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "OrderingNumberLineJourneyManager"), 2);
+			OrderingNumberLineJourneyManager lesson = s.OpenLesson<OrderingNumberLineJourneyManager>(level: 2);
 			Assert.NotNull(lesson);
 			// Level 2's line runs 0 to 1,000; each RightHand glides it a thousand on, five times at most.
 			for (int test = 0; test < 7; test++)
@@ -308,8 +305,7 @@ public class LessonsOPTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "PetalsRegroupingManager"));
-			PetalsRegroupingManager lesson = s.OpenLesson<PetalsRegroupingManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "PetalsRegroupingManager"), 5);
+			PetalsRegroupingManager lesson = s.OpenLesson<PetalsRegroupingManager>(level: 5);
 			Assert.NotNull(lesson);
 			// Level 5 hides the target: the petals are regrouped with the arrows, then their number is typed on FigureButton's keypad.
 			int h = Field<int[]>(lesson, "m_saveHundredNum")[0], t = Field<int[]>(lesson, "m_saveTenNum")[0], o = Field<int[]>(lesson, "m_saveOneNum")[0];
@@ -334,8 +330,7 @@ public class LessonsOPTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "PPRPetalsRegroupingManager"));
-			PPRPetalsRegroupingManager lesson = s.OpenLesson<PPRPetalsRegroupingManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "PPRPetalsRegroupingManager"), 3);
+			PPRPetalsRegroupingManager lesson = s.OpenLesson<PPRPetalsRegroupingManager>(level: 3);
 			Assert.NotNull(lesson);
 			// Level 3 hides the target: the flowers are regrouped, then the number is typed on Section3_FigureButton's keypad.
 			int th = Field<int[]>(lesson, "m_saveThousandNum")[0], h = Field<int[]>(lesson, "m_saveHundredNum")[0], t = Field<int[]>(lesson, "m_saveTenNum")[0], o = Field<int[]>(lesson, "m_saveOneNum")[0];

@@ -63,7 +63,7 @@ public class LessonsRSTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			var lesson = s.OpenLesson<RecognizeGramsAndKilogramsManager>(Unit(s, "UnitR7"), 2, 4);
+			var lesson = s.OpenLesson<RecognizeGramsAndKilogramsManager>(level: 4);
 			string At(int card) { Vector3 p = Active("RightSelect").transform.Find(card.ToString()).position; return "@" + p.x + "," + p.y; }
 			s.Run("drag LeftSelect/0 " + At(1), "drag LeftSelect/1 " + At(0), "drag LeftSelect/2 " + At(2));
 			Assert.True(s.Until(() => Active("Life1") == null, 30f));
@@ -86,7 +86,7 @@ public class LessonsRSTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			var lesson = s.OpenLesson<ReductionRatioManager>(Unit(s, "UnitR7"), 1, 2);
+			var lesson = s.OpenLesson<ReductionRatioManager>(level: 2);
 			for (int test = 0; test < 7; test++)
 			{
 				Assert.True(s.Until(() => Active("Keyboard(Clone)") != null, 20f), "test " + test);

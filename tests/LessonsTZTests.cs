@@ -16,8 +16,7 @@ public class LessonsTZTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "ZPHelicopterTableManager"));
-			ZPHelicopterTableManager lesson = s.OpenLesson<ZPHelicopterTableManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "ZPHelicopterTableManager"), 4);
+			ZPHelicopterTableManager lesson = s.OpenLesson<ZPHelicopterTableManager>(level: 4);
 			for (int test = 0; test < 4; test++)
 			{
 				int product = Field<int[][]>(lesson, "m_indexNum")[test][3] * Field<int[]>(lesson, "m_Num")[test];
@@ -40,8 +39,7 @@ public class LessonsTZTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "WhichAngleManager"));
-			Assert.NotNull(s.OpenLesson<WhichAngleManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "WhichAngleManager"), 3));
+			Assert.NotNull(s.OpenLesson<WhichAngleManager>(level: 3));
 			string[] kinds = { "锐角", "直角", "钝角", "平角" };
 			Transform board = null;
 			for (int test = 0; test < 7; test++)
@@ -74,8 +72,7 @@ public class LessonsTZTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "VennSpacePickShapeManager"));
-			Assert.NotNull(s.OpenLesson<VennSpacePickShapeManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "VennSpacePickShapeManager"), 2));
+			Assert.NotNull(s.OpenLesson<VennSpacePickShapeManager>(level: 2));
 			for (int test = 0; test < 7; test++)
 			{
 				Assert.True(s.Until(() => Active("P_g") != null, 20f));
@@ -98,8 +95,7 @@ public class LessonsTZTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "VennSpaceManager"));
-			Assert.NotNull(s.OpenLesson<VennSpaceManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "VennSpaceManager"), 2));
+			Assert.NotNull(s.OpenLesson<VennSpaceManager>(level: 2));
 			for (int test = 0; test < 7; test++)
 			{
 				Assert.True(s.Until(() => Active("P_g") != null, 20f));
@@ -294,8 +290,7 @@ public class LessonsTZTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "UsingTheNumberLineNumberLineJourneyManager"));
-			UsingTheNumberLineNumberLineJourneyManager lesson = s.OpenLesson<UsingTheNumberLineNumberLineJourneyManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "UsingTheNumberLineNumberLineJourneyManager"), 2);
+			UsingTheNumberLineNumberLineJourneyManager lesson = s.OpenLesson<UsingTheNumberLineNumberLineJourneyManager>(level: 2);
 			s.Run("wait 2");
 			for (int test = 0; test < 7; test++)
 			{
@@ -317,8 +312,7 @@ public class LessonsTZTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "UnderstandingOfCylinderManager"));
-			s.OpenLesson<UnderstandingOfCylinderManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "UnderstandingOfCylinderManager"), 4);
+			s.OpenLesson<UnderstandingOfCylinderManager>(level: 4);
 			s.Run("wait 2");
 			for (int test = 0; test < 7; test++)
 			{
@@ -339,8 +333,7 @@ public class LessonsTZTests
 		{
 			s.Server.Data.Users[0].ActiveUnit = 99;
 			s.Login();
-			int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == "UnderstandingOfCylinderManager"));
-			s.OpenLesson<UnderstandingOfCylinderManager>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == "UnderstandingOfCylinderManager"), 2);
+			s.OpenLesson<UnderstandingOfCylinderManager>(level: 2);
 			s.Run("wait 2");
 			for (int test = 0; test < 7; test++)
 			{
@@ -447,8 +440,7 @@ public class LessonsTZTests
 	{
 		s.Server.Data.Users[0].ActiveUnit = 99;
 		s.Login();
-		int unit = s.Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == typeof(T).Name));
-		return s.OpenLesson<T>(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == typeof(T).Name), level);
+		return s.OpenLesson<T>(level);
 	}
 
 	// Level 2: the three fractions go into Right/Num0-2 of Section3_Expression0 in order; its candidate copy swaps the

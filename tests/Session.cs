@@ -62,11 +62,11 @@ public sealed class Session : IDisposable
 		return Engine.SceneObjects().SelectMany(go => go.GetComponents<SectionManager>()).FirstOrDefault();
 	}
 
-	/// <summary>Opens level 1 of a lesson by its class, through the unit and section of the catalogue that hold it.</summary>
-	public T OpenLesson<T>() where T : SectionManager
+	/// <summary>Opens a level of a lesson (level 1 if none is given) by its class, through the unit and section of the catalogue that hold it.</summary>
+	public T OpenLesson<T>(int level = 1) where T : SectionManager
 	{
 		int unit = Server.Data.Units.FindIndex(u => u.Sections.Exists(x => x.Name == typeof(T).Name));
-		return OpenLesson<T>(unit, Server.Data.Units[unit].Sections.FindIndex(x => x.Name == typeof(T).Name));
+		return OpenLesson<T>(unit, Server.Data.Units[unit].Sections.FindIndex(x => x.Name == typeof(T).Name), level);
 	}
 
 	/// <summary>A field of a script, as the lesson keeps it.</summary>
