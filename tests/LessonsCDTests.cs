@@ -205,4 +205,24 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3: the learner sums 16/7 + 10/7 on sevenths, 26 pieces, and walks on to the next test.
+	[Fact]
+	public void CrankPiesAdditionLevel3EndsATestOfTwentySixSevenths()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			CrankPiesAdditionManager lesson = s.OpenLesson<CrankPiesAdditionManager>(level: 3);
+			// The first test's numbers as the level may draw them; Redo builds the test anew from them.
+			foreach (var (name, value) in new[] { ("m_DenominatorNumbers", 7), ("m_SecondDenominatorNumbers", 7), ("FristRandom", 16), ("SecondRandom", 10), ("m_IntegerTextNumbers", 2), ("m_NumeratorNumbers", 2), ("m_SecondIntegerTextNumbers", 1), ("m_SecondNumeratorNumbers", 3) })
+				Field<int[]>(lesson, name)[0] = value;
+			s.Run("click Redo", "wait 2", "click SelectButtonGroup/7", "wait 2", "click SelectTargetGroup/26");
+			Assert.True(s.Until(() => Progress() == "14", 60f));
+			// The next test is built: its denominators are on screen again.
+			Assert.True(s.Until(() => Field<List<GameObject>>(lesson, "m_SelectButtonIst").TrueForAll(b => b.activeInHierarchy), 30f));
+			s.NoExceptions();
+		}
+	}
 }
