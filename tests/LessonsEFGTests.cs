@@ -321,4 +321,23 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2, bubble 1 (a single block): "even" on it costs a life and brings 1 back; right answers then pass.
+	[Fact]
+	public void EvenOrOddLevel2EvenOnTheNumber1CostsALifeAndAsksItAgain()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(14);   // from this seed level 2 draws 1, 9, 5, 8, 2, 5, 7
+			EvenOrOddManager lesson = s.OpenLesson<EvenOrOddManager>(level: 2);
+			s.Run("click parent/even", "wait 11");
+			Assert.Null(Active("Life1"));
+			Assert.Equal("1", Field<GameObject>(lesson, "m_paopao").transform.Find("text").GetComponent<TextMesh>().text);
+			foreach (int n in Field<int[]>(lesson, "m_Num")) s.Run("click parent/" + (n % 2 == 0 ? "even" : "odd"), "wait 11");
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }

@@ -496,13 +496,13 @@ public class EvenOrOddManager : SectionManager
 			// On a right answer, hook 1 takes the second-to-last block and hook 2 the last. On a
 			// wrong answer the two targets swap. The 2.5 offset keeps the hook above the block.
 			iTween.MoveTo(m_gouzi[1].transform.Find ("enter").gameObject,iTween.Hash("x",m_rect[m_rect.Count-(m_currentTestIsCorrect?2:1)].transform.position.x,"y",m_rect[m_rect.Count-(m_currentTestIsCorrect?2:1)].transform.position.y+2.5f,"easeType","linear","time",1));
-			iTween.MoveTo(m_gouzi[2].transform.Find ("enter").gameObject,iTween.Hash("x",m_rect[m_rect.Count-(m_currentTestIsCorrect?1:2)].transform.position.x,"y",m_rect[m_rect.Count-(m_currentTestIsCorrect?1:2)].transform.position.y+2.5f,"easeType","linear","time",1));
+			iTween.MoveTo(m_gouzi[2].transform.Find ("enter").gameObject,iTween.Hash("x",m_rect[Math.Max(0,m_rect.Count-(m_currentTestIsCorrect?1:2))].transform.position.x,"y",m_rect[Math.Max(0,m_rect.Count-(m_currentTestIsCorrect?1:2))].transform.position.y+2.5f,"easeType","linear","time",1));
 			
 			yield return new WaitForSeconds(1.1f);
 			// Reparenting after the 1.1 s wait lets the caught blocks ride back up with the hook's
 			// "enter" piece.
 			m_rect[m_rect.Count-(m_currentTestIsCorrect?2:1)].transform.SetParent (m_gouzi[1].transform.Find ("enter"));
-			m_rect[m_rect.Count-(m_currentTestIsCorrect?1:2)].transform.SetParent (m_gouzi[2].transform.Find ("enter"));
+			m_rect[Math.Max(0,m_rect.Count-(m_currentTestIsCorrect?1:2))].transform.SetParent (m_gouzi[2].transform.Find ("enter"));
 			
 			iTween.MoveTo(m_gouzi[1].transform.Find ("enter").gameObject,iTween.Hash("x",m_gouzi[1].transform.position.x,"y",m_gouzi[1].transform.position.y,"easeType","linear","time",1));
 			iTween.MoveTo(m_gouzi[2].transform.Find ("enter").gameObject,iTween.Hash("x",m_gouzi[2].transform.position.x,"y",m_gouzi[2].transform.position.y,"easeType","linear","time",1));
