@@ -266,6 +266,26 @@ public class LessonsHIJKLTests
 		}
 	}
 
+	// The ladder stands at the point labelled 4: four whole blocks take the player up it, within the beacons.
+	[Fact]
+	public void KindergartenFractionConceptsJiJiCyclePassesFourWholesAtThePointLabelled4()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			// From this draw on, the first test is 4 wholes.
+			UnityEngine.Random.InitState(2);
+			KindergartenFractionConceptsJiJiCycleManager lesson = s.OpenLesson<KindergartenFractionConceptsJiJiCycleManager>();
+			Assert.Equal(4, Field<int[]>(lesson, "m_numerNum")[0]);
+			Transform four = Session.Active("Point4")?.transform;
+			Assert.Equal("4", four?.Find("Num").GetComponent<TextMesh>().text);
+			Assert.InRange(Session.Active("Ladder").transform.position.x, four.position.x - 0.2f, four.position.x + 0.2f);
+			s.Run("click Parent/3");
+			Assert.True(s.Until(() => Progress() == "14", 20f));
+			s.NoExceptions();
+		}
+	}
+
 	[Fact]
 	public void LinearTransformTableLevel4OffersTheSubtrahendOnItsButtons()
 	{
