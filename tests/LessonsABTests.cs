@@ -332,4 +332,29 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// Ten-frame addition: the learner counts the counters shown in each frame and picks the bee of their sum.
+	[Fact]
+	public void TenFrameAdditionFramesShowAsManyCountersAsTheirAddends()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			AASFTenFrameAdditionManager lesson = s.OpenLesson<AASFTenFrameAdditionManager>();
+			List<GameObject> frames = Field<List<GameObject>>(lesson, "m_rectList");
+			int sum = 0;
+			for (int i = 0; i < frames.Count; i++)
+			{
+				int shown = 0;
+				foreach (Transform cell in frames[i].transform)
+					if (cell.Find("enter1").gameObject.activeInHierarchy) shown++;
+				Assert.Equal(Field<int[][]>(lesson, "m_Num")[0][i], shown);
+				sum += shown;
+			}
+			s.Run("click Parent/" + sum, "wait 9");
+			Assert.Equal("14", Progress());
+			Assert.NotNull(Session.Active("Life1"));
+			s.NoExceptions();
+		}
+	}
 }
