@@ -609,4 +609,34 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3 of both flower-sum lessons of unit R1: on seed 6 test 0 is first drawn with hundreds 5 + 4, a sum of
+	// 1000 or more that the hundreds column can't take; it is drawn again, and the sum is played column by column.
+	[Fact]
+	public void RegroupingLevel3FirstSumIsDrawnAgainUnder1000AndItsColumnsPass()
+	{
+		foreach (int section in new[] { 1, 6 })
+			using (Session s = new Session())
+			{
+				s.Server.Data.Users[0].ActiveUnit = 99;
+				s.Login();
+				UnityEngine.Random.InitState(6);
+				SectionManager lesson = s.OpenLesson(Unit(s, "UnitR1"), section, 3);
+				string[] column = { "One", "Ten", "Hundred" }, compose = { "ComposeTen", "ComposeHundred" };
+				int carry = 0, sum = 0;
+				for (int c = 0; c < 3; c++)
+				{
+					// Ten or more in a column: ten are bound into the next column, the rest picked and both digits typed.
+					sum = Field<int[]>(lesson, "m_addend" + column[c])[0] + Field<int[]>(lesson, "m_augend" + column[c])[0] + carry;
+					carry = sum / 10;
+					if (c < 2 && carry > 0) s.Run("click " + compose[c], "wait 2");
+					s.Run("click " + column[c] + "(Clone)/" + (sum % 10 == 0 ? "Zero" : "Flower/" + sum), "wait 3");
+					if (c < 2) s.Run("click ButtonBoxUp/" + carry);
+					s.Run("click ButtonBoxDown/" + sum % 10, "wait 4");
+				}
+				Assert.True(s.Until(() => Progress() == "14", 20f), "section " + section + ": hundreds column " + sum + ", progress " + Progress());
+				Assert.NotNull(Active("Life1"));
+				s.NoExceptions();
+			}
+	}
 }

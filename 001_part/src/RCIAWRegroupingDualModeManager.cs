@@ -240,25 +240,23 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 				m_augendHundred[i] = Random.Range(1, m_tempRandom);
 			}
 
-			if(i > 0)
+			// 舍棄 與之前題目有重複、價位和與價位和大於9或=9數值大於100的題目
+			if(i > 0 && m_augendOne[i] == m_augendOne[i - 1] &&
+			      m_addendOne[i] == m_addendOne[i - 1] &&
+			      m_augendTen[i] == m_augendTen[i - 1] &&
+			      m_addendTen[i] == m_addendTen[i - 1] &&
+			      m_augendHundred[i] == m_augendHundred[i - 1] &&
+			      m_addendHundred[i] == m_addendHundred[i - 1] ||    // 有重複
+			      m_addendHundred[i] + m_augendHundred[i] > 9 || // 價位和大於9
+			      (m_addendHundred[i] + m_augendHundred[i] == 9 && (m_addendTen[i] + m_augendTen[i]) * 10 + m_addendOne[i] + m_augendOne[i] >= 100)) // 價位和等於9，數值大於100
 			{
-				// 舍棄 與之前題目有重複、價位和與價位和大於9或=9數值大於100的題目
-				if(m_augendOne[i] == m_augendOne[i - 1] &&
-				      m_addendOne[i] == m_addendOne[i - 1] &&
-				      m_augendTen[i] == m_augendTen[i - 1] &&
-				      m_addendTen[i] == m_addendTen[i - 1] &&
-				      m_augendHundred[i] == m_augendHundred[i - 1] &&
-				      m_addendHundred[i] == m_addendHundred[i - 1] ||    // 有重複
-				      m_addendHundred[i] + m_augendHundred[i] > 9 || // 價位和大於9
-				      (m_addendHundred[i] + m_augendHundred[i] == 9 && (m_addendTen[i] + m_augendTen[i]) * 10 + m_addendOne[i] + m_augendOne[i] >= 100)) // 價位和等於9，數值大於100
-				{
-					// Stepping i back makes the for loop build this index again. Only the test
-					// just before is checked for a duplicate. Because && binds tighter than ||,
-					// the six equality tests form one clause, and each sum rule alone also rejects
-					// the test. The colour drawn below for a rejected test is overwritten on the
-					// retry.
-					i--;
-				}
+				// Stepping i back makes the for loop build this index again. Only the test
+				// just before is checked for a duplicate. Because && binds tighter than ||,
+				// the six equality tests form one clause, and each sum rule alone also rejects
+				// the test. The colour drawn below for a rejected test is overwritten on the
+				// retry. Test 0 has no test before it, so it is built again at once.
+				i--;
+				if(i < 0) continue;
 			}
 
 			// The range 0 to 4 always hits one of the first five cases. The chosen name must match

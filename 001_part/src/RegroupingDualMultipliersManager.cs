@@ -341,19 +341,17 @@ public class RegroupingDualMultipliersManager : SectionManager {
 			// digits. A hundreds total above 9 always overflows. A total of exactly 9 overflows
 			// only when tens and ones add to 100 or more; for example, 9 hundreds plus (10 tens +
 			// 5 ones = 105) gives 1005.
-			if(i>0)
+			if(i>0 && m_augendOne[i] == m_augendOne[i-1] && m_addendOne[i] == m_addendOne[i-1]
+			   && m_augendTen[i] == m_augendTen[i-1] && m_addendTen[i] == m_addendTen[i-1]
+			   && m_augendHundred[i] == m_augendHundred[i-1] && m_addendHundred[i] == m_addendHundred[i-1]
+			   || m_addendHundred[i] + m_augendHundred[i] > 9
+			   || m_addendHundred[i] + m_augendHundred[i] == 9
+			   && ((m_addendTen[i] + m_augendTen[i]) * 10 + m_addendOne[i] + m_augendOne[i]) >= 100)
 			{
-				if(m_augendOne[i] == m_augendOne[i-1] && m_addendOne[i] == m_addendOne[i-1]
-				   && m_augendTen[i] == m_augendTen[i-1] && m_addendTen[i] == m_addendTen[i-1]
-				   && m_augendHundred[i] == m_augendHundred[i-1] && m_addendHundred[i] == m_addendHundred[i-1]
-				   || m_addendHundred[i] + m_augendHundred[i] > 9
-				   || m_addendHundred[i] + m_augendHundred[i] == 9
-				   && ((m_addendTen[i] + m_augendTen[i]) * 10 + m_addendOne[i] + m_augendOne[i]) >= 100)
-				{
-					// Stepping i back makes the loop draw this slot again instead of keeping the
-					// rejected task.
-					i--;
-				}
+				// Stepping i back makes the loop draw this slot again instead of keeping the
+				// rejected task. Test 0 has no slot before it, so it is drawn again at once.
+				i--;
+				if(i < 0) continue;
 			}
 			// The index passed to Range is 0..4, so the default branch is never reached. The name
 			// chosen selects a same-named child object on each petal, flower and bundle prefab.
