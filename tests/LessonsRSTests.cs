@@ -639,4 +639,24 @@ public class LessonsRSTests
 				s.NoExceptions();
 			}
 	}
+
+	// Level 1: on seed 5 the first ratio is drawn 2:2 and redrawn 2:4, which is kept in lowest terms as 1:2; the board's
+	// simplest ratio, picked on the two rows, passes the test.
+	[Fact]
+	public void ReductionRatioLevel1RedrawnRatioIsInLowestTermsAndItsSimplestRatioPasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(5);
+			var lesson = s.OpenLesson<ReductionRatioManager>(level: 1);
+			int up = Field<List<GameObject>>(lesson, "upGoList").Count, down = Field<List<GameObject>>(lesson, "downGoList").Count, g = up;
+			for (int d = down; d != 0; ) { int r = g % d; g = d; d = r; }
+			s.Run("click Up/" + (up / g - 1), "click Down/" + (down / g - 1));
+			Assert.True(s.Until(() => Progress() == "14", 20f), up + " and " + down + " on the board, progress " + Progress());
+			Assert.NotNull(Active("Life1"));
+			s.NoExceptions();
+		}
+	}
 }

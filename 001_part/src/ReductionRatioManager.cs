@@ -108,17 +108,6 @@ public class ReductionRatioManager : SectionManager {
 				typeUpName[i] = UnityEngine.Random.Range(0, 14);
 				int num_type1 = UnityEngine.Random.Range(1, 6);
 				int num_type2 = UnityEngine.Random.Range(1, 6);
-				// Within 1 to 5, the only unequal pair sharing a factor is 2 and 4. Rewriting it
-				// as 1/2 or 2/1 keeps every ratio in lowest terms, so grouping by typeUpNum is the
-				// only grouping that works.
-				if(num_type1 == 2 && num_type2 == 4) {
-					num_type1 = 1;
-					num_type2 = 2;
-				}else if(num_type1 == 4 && num_type2  ==2) {
-					num_type1 = 2;
-					num_type2 = 1;
-				}
-
 				// Redraws the second term while it equals the first. If it still matches on the
 				// last pass, it is forced to the neighbour value, for example 5 becomes 4. The two
 				// terms therefore always end up different.
@@ -138,6 +127,17 @@ public class ReductionRatioManager : SectionManager {
 					}
 
 
+				}
+
+				// Within 1 to 5, the only unequal pair sharing a factor is 2 and 4. Rewriting it
+				// as 1/2 or 2/1 keeps every ratio in lowest terms, so grouping by typeUpNum is the
+				// only grouping that works.
+				if(num_type1 == 2 && num_type2 == 4) {
+					num_type1 = 1;
+					num_type2 = 2;
+				}else if(num_type1 == 4 && num_type2  ==2) {
+					num_type1 = 2;
+					num_type2 = 1;
 				}
 
 				decimalNum[i] = num_type1.ToString() + "/" + num_type2.ToString();
