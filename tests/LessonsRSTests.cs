@@ -609,4 +609,28 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 4: the four cards of each step read four different expressions, even where a problem draws its two
+	// fractions alike; card 0, the right one, is picked at every step to a pass.
+	[Fact]
+	public void ScoresDivisionApplicationLevel4OffersFourDifferentCardsAtEveryStep()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			// From this draw on, the boys-and-girls problem (test 2) drew 1/2 for both of its fractions.
+			UnityEngine.Random.InitState(34);
+			var lesson = s.OpenLesson<ScoresDivisionApplicationManager>(level: 4);
+			string Card(int i) { return string.Concat(Active("SelectButton").transform.Find(i + "/" + i).GetComponentsInChildren<TextMesh>().Select(t => t.text)); }
+			for (int step = 0; step < 9; step++)
+			{
+				Assert.True(s.Until(() => Active("SelectButton") != null && !Field<bool>(lesson, "m_duringAnimation"), 30f), "step " + step);
+				Assert.Equal(4, Enumerable.Range(0, 4).Select(Card).Distinct().Count());
+				s.Run("click SelectButton/0");
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }

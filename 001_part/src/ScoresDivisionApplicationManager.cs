@@ -113,7 +113,7 @@ public class ScoresDivisionApplicationManager : SectionManager {
                     key = new string[3]; key[1] = b + "/" + a;key[0] = UnityEngine.Random.Range(10, 50).ToString();a = UnityEngine.Random.Range(2, 10); b = UnityEngine.Random.Range(1, a);key[2] = b + "/" + a;
                 }
                 else if (i == 3) {
-                    key = new string[3]; a = UnityEngine.Random.Range(4, 10); int te_b = UnityEngine.Random.Range(1,a-1);key[0] = (UnityEngine.Random.Range(a / 2 +1, a))+ "/" + a;a = UnityEngine.Random.Range(2, 10);b = UnityEngine.Random.Range(1, a);key[1] = b + "/" + a;key[2] = UnityEngine.Random.Range(100, 300).ToString();
+                    key = new string[3]; a = UnityEngine.Random.Range(4, 10); int te_b = UnityEngine.Random.Range(1,a-1);key[0] = (UnityEngine.Random.Range(a / 2 +1, a))+ "/" + a;do { a = UnityEngine.Random.Range(2, 10);b = UnityEngine.Random.Range(1, a);key[1] = b + "/" + a; } while (key[1] == key[0]);key[2] = UnityEngine.Random.Range(100, 300).ToString();
                 }
                 else {
                     key = new string[3]; key[0] = b + "/" + a;a = UnityEngine.Random.Range(2, 10);b = UnityEngine.Random.Range(1, a);key[1] = b + "/" + a;key[2] = UnityEngine.Random.Range(1000, 3000).ToString();
@@ -129,9 +129,9 @@ public class ScoresDivisionApplicationManager : SectionManager {
                     key = new string[3]; key[0] = UnityEngine.Random.Range(100, 300).ToString();key[1] = "1/" + a;int _a = UnityEngine.Random.Range(2, 10);while (_a == a) { _a = UnityEngine.Random.Range(2, 10);  }a = _a;key[2] = "1/" + a;
                 }
                 else if (i == 1) {
-                    key = new string[3];key[0] = UnityEngine.Random.Range(30, 70).ToString();a = UnityEngine.Random.Range(2, 8);b = UnityEngine.Random.Range(1, a);key[1] = b + "/" + a;a = UnityEngine.Random.Range(2, 8);b = UnityEngine.Random.Range(1, a);key[2] = b + "/" + a; }
+                    key = new string[3];key[0] = UnityEngine.Random.Range(30, 70).ToString();a = UnityEngine.Random.Range(2, 8);b = UnityEngine.Random.Range(1, a);key[1] = b + "/" + a;do { a = UnityEngine.Random.Range(2, 8);b = UnityEngine.Random.Range(1, a);key[2] = b + "/" + a; } while (key[2] == key[1]); }
                 else if (i == 2) {
-                    key = new string[3]; key[0] = UnityEngine.Random.Range(1000, 3000).ToString(); key[1] = b + "/" + a;a = UnityEngine.Random.Range(2, 10);b = UnityEngine.Random.Range(1, a);key[2] = b + "/" + a; }
+                    key = new string[3]; key[0] = UnityEngine.Random.Range(1000, 3000).ToString(); key[1] = b + "/" + a;do { a = UnityEngine.Random.Range(2, 10);b = UnityEngine.Random.Range(1, a);key[2] = b + "/" + a; } while (key[2] == key[1]); }
             }
             dataList.Add(key);
             Vector3[] list = new Vector3[4];
