@@ -470,6 +470,37 @@ public class LessonsTZTests
 		}
 	}
 
+	// Level 2: the slots come filled (hidden) with P, Q and S of P × S + Q × S; the check also takes the sum's two
+	// fractions swapped, (Q + P) × S, but (P + S) × Q costs a life.
+	[Fact]
+	public void TheSimpleAlgorithmForFractionalMultiplicationLevel2TakesTheSumsTwoFractionsInEitherOrder()
+	{
+		using (Session s = new Session())
+		{
+			var lesson = OpenLevel<TheSimpleAlgorithmForFractionalMultiplicationManager>(s, 2);
+			s.Run("wait 2");
+			ImageRotate life1 = Life("Life1");
+			void Fill(params int[] slots)
+			{
+				Transform right = Field<GameObject>(lesson, "m_expressionlv2").transform.Find("Right");
+				string Text(Transform t, string digit) { return t.Find(digit).GetComponent<TextMesh>().text; }
+				foreach (string fraction in Array.ConvertAll(slots, slot => Text(right, "Num" + slot + "/0") + "/" + Text(right, "Num" + slot + "/2")))
+				{
+					GameObject choice = Field<List<GameObject>>(lesson, "m_choiceList").Find(c => c.activeSelf && Text(c.transform, "Num/0") + "/" + Text(c.transform, "Num/2") == fraction);
+					s.Run("click Choice/" + choice.name, "wait 1.5");
+				}
+				s.Run("wait 8");
+			}
+			Fill(0, 2, 1);
+			Assert.True(Crossed(life1));
+			Assert.Equal("0", Progress());
+			s.Run("wait 6");
+			Fill(1, 0, 2);
+			Assert.Equal("14", Progress());
+			s.NoExceptions();
+		}
+	}
+
 	// Level 4: the slot to fill is the Right/Num of the active layout of Section3_Expression2 whose text is "1"; the
 	// choice "1" fills it.
 	[Fact]
