@@ -225,4 +225,28 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3: the learner counts the stars each wall shows, orders the four walls bottom-up with the arrows and starts the screw.
+	[Fact]
+	public void CTDNOrderSortLevel3PassesATestWithTheWallsOrderedByTheirShownStars()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			CTDNOrderSortManager lesson = s.OpenLesson<CTDNOrderSortManager>(level: 3);
+			List<GameObject> walls = Field<List<GameObject>>(lesson, "wallList");
+			System.Func<int, int> stars = i => walls[i].transform.Find("Star").Cast<Transform>().Count(star => star.gameObject.activeInHierarchy);
+			for (int pass = 0; pass < 3; pass++)
+				for (int i = 0; i < 3; i++)
+					if (stars(i) > stars(i + 1))
+						s.Run("click " + i + "_" + (i + 1), "wait 1.5");
+			for (int i = 0; i < 4; i++)
+				Assert.Equal(walls[i].name, stars(i).ToString());
+			s.Run("click Screw");
+			Assert.True(s.Until(() => Progress() == "14", 30f));
+			Assert.NotNull(Active("Life1"));
+			s.NoExceptions();
+		}
+	}
 }
