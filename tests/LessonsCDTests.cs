@@ -249,4 +249,34 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3: three cells are hidden; the learner types each from the table's ratio into the one box whose keypad is open, left to right.
+	[Fact]
+	public void DiscoveryRatioRelationLevel3PassesATestWithEachBoxTypedOnTheOneOpenKeypadLeftToRight()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			DiscoveryRatioRelationManager lesson = s.OpenLesson<DiscoveryRatioRelationManager>(level: 3);
+			int[] top = Field<int[][]>(lesson, "m_Num")[0], bottom = Field<int[][]>(lesson, "m_Num1")[0];
+			float left = float.MinValue;
+			for (int box = 0; box < 3; box++)
+			{
+				Transform keypad = Assert.Single(Engine.SceneObjects(), go => go.name == "input" && go.activeInHierarchy).transform;
+				Transform cell = keypad.parent.parent;
+				Assert.True(cell.position.x > left);
+				left = cell.position.x;
+				int column = int.Parse(cell.name.Split('_')[1]);
+				int answer = cell.name.StartsWith("1") ? top[column - 2] : bottom[column - 2];
+				string keys = "click " + cell.name + "/" + keypad.parent.name + "/input/";
+				if (keypad.parent.name == "D")
+					s.Run(keys + answer / 10);
+				s.Run(keys + answer % 10);
+			}
+			Assert.True(s.Until(() => Progress() == "14", 30f));
+			Assert.NotNull(Active("Life1"));
+			s.NoExceptions();
+		}
+	}
 }
