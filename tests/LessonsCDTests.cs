@@ -225,4 +225,58 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3: the learner counts the stars each wall shows, orders the four walls bottom-up with the arrows and starts the screw.
+	[Fact]
+	public void CTDNOrderSortLevel3PassesATestWithTheWallsOrderedByTheirShownStars()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			CTDNOrderSortManager lesson = s.OpenLesson<CTDNOrderSortManager>(level: 3);
+			List<GameObject> walls = Field<List<GameObject>>(lesson, "wallList");
+			System.Func<int, int> stars = i => walls[i].transform.Find("Star").Cast<Transform>().Count(star => star.gameObject.activeInHierarchy);
+			for (int pass = 0; pass < 3; pass++)
+				for (int i = 0; i < 3; i++)
+					if (stars(i) > stars(i + 1))
+						s.Run("click " + i + "_" + (i + 1), "wait 1.5");
+			for (int i = 0; i < 4; i++)
+				Assert.Equal(walls[i].name, stars(i).ToString());
+			s.Run("click Screw");
+			Assert.True(s.Until(() => Progress() == "14", 30f));
+			Assert.NotNull(Active("Life1"));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 3: three cells are hidden; the learner types each from the table's ratio into the one box whose keypad is open, left to right.
+	[Fact]
+	public void DiscoveryRatioRelationLevel3PassesATestWithEachBoxTypedOnTheOneOpenKeypadLeftToRight()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			DiscoveryRatioRelationManager lesson = s.OpenLesson<DiscoveryRatioRelationManager>(level: 3);
+			int[] top = Field<int[][]>(lesson, "m_Num")[0], bottom = Field<int[][]>(lesson, "m_Num1")[0];
+			float left = float.MinValue;
+			for (int box = 0; box < 3; box++)
+			{
+				Transform keypad = Assert.Single(Engine.SceneObjects(), go => go.name == "input" && go.activeInHierarchy).transform;
+				Transform cell = keypad.parent.parent;
+				Assert.True(cell.position.x > left);
+				left = cell.position.x;
+				int column = int.Parse(cell.name.Split('_')[1]);
+				int answer = cell.name.StartsWith("1") ? top[column - 2] : bottom[column - 2];
+				string keys = "click " + cell.name + "/" + keypad.parent.name + "/input/";
+				if (keypad.parent.name == "D")
+					s.Run(keys + answer / 10);
+				s.Run(keys + answer % 10);
+			}
+			Assert.True(s.Until(() => Progress() == "14", 30f));
+			Assert.NotNull(Active("Life1"));
+			s.NoExceptions();
+		}
+	}
 }
