@@ -271,4 +271,31 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void MultipleSlideTransformShowsAsManyWagonsAsTheTrainHoldsAndPassesOnceEachIsFilled()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(6);   // from this seed the trains draw 3, 2 and 3 wagons
+			MultipleSlideTransformManager lesson = s.OpenLesson<MultipleSlideTransformManager>(level: 1);
+			for (int test = 1; test <= 3; test++)
+			{
+				// The train shows its wagons Body0 to Body(count - 1), each to hold a change of its own.
+				int wagons = Field<int>(lesson, "_trainNumber");
+				Assert.NotNull(Session.Active("Body" + (wagons - 1)));
+				Assert.Null(Session.Active("Body" + wagons));
+				// The two scale changes fill two wagons; a colour change after one of them fills a third.
+				s.Run("click SmallChangeBig1", "wait 3.5", "click BigChangeSmall2", "wait 16");
+				if (wagons == 3)
+					s.Run("click SmallChangeBig1", "wait 3.5", "click ColorSelect2", "wait 1.2", "click ColorSelect2/ColorType/Yellow", "click ColorSelect2/ColorType/Blue", "wait 18");
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(test * 100f / 3f).ToString() || lesson == null, 30));
+			}
+			Assert.True(s.Until(() => lesson == null, 20));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }
