@@ -298,4 +298,41 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	// Aims the cannon at the point x of the line and fires from its barrel, as a user presses the line and then the cannon.
+	static void Shoot(Session s, float x) { s.Run("click Parent/NumberLine(Clone)@" + (x == 0f ? 0.01f : x).ToString(System.Globalization.CultureInfo.InvariantCulture) + ",0", "click Parent/Cannon(Clone)/Up/GameObject"); }
+
+	[Fact]
+	public void TrapShotsFiredFromTheCannonEndTheTestsOfMNOTNLFractionTrapLevel3AndNumbeerLineTrapLevel2()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			MNOTNLFractionTrapManager lesson = s.OpenLesson<MNOTNLFractionTrapManager>(level: 3);
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 20));
+				int i = Field<int>(lesson, "m_currentTest"), up = Field<int[]>(lesson, "upNum")[i], down = Field<int[]>(lesson, "downNum")[i];
+				// The ticks are labelled 0 to 10, 1.5 apart: the fraction lies past the tick of its whole part.
+				Transform whole = null;
+				foreach (Transform tick in GameObject.Find("Parent/NumberLine(Clone)").transform)
+					if (tick.Find("Num").GetComponent<TextMesh>().text == (up / down).ToString()) whole = tick;
+				Assert.NotNull(whole);
+				Shoot(s, whole.position.x + 1.5f * (up % down) / down);
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(test * 100f / 7f).ToString() || lesson == null, 30));
+			}
+			Assert.True(s.Until(() => lesson == null, 20));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			// NumbeerLineTrap level 2: three shots at the fractions of a line from 0 to 1 end its first test.
+			NumbeerLineTrapManager trap = s.OpenLesson<NumbeerLineTrapManager>(level: 2);
+			for (int shot = 0; shot < 3; shot++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(trap, "m_duringAnimation"), 20));
+				Shoot(s, -7.5f + 15f * Field<int[]>(trap, "upNum")[shot] / Field<int[]>(trap, "downNum")[shot]);
+			}
+			Assert.True(s.Until(() => Progress() == "17", 30));
+			s.NoExceptions();
+		}
+	}
 }
