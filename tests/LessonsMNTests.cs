@@ -271,4 +271,68 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void MultipleSlideTransformShowsAsManyWagonsAsTheTrainHoldsAndPassesOnceEachIsFilled()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(6);   // from this seed the trains draw 3, 2 and 3 wagons
+			MultipleSlideTransformManager lesson = s.OpenLesson<MultipleSlideTransformManager>(level: 1);
+			for (int test = 1; test <= 3; test++)
+			{
+				// The train shows its wagons Body0 to Body(count - 1), each to hold a change of its own.
+				int wagons = Field<int>(lesson, "_trainNumber");
+				Assert.NotNull(Session.Active("Body" + (wagons - 1)));
+				Assert.Null(Session.Active("Body" + wagons));
+				// The two scale changes fill two wagons; a colour change after one of them fills a third.
+				s.Run("click SmallChangeBig1", "wait 3.5", "click BigChangeSmall2", "wait 16");
+				if (wagons == 3)
+					s.Run("click SmallChangeBig1", "wait 3.5", "click ColorSelect2", "wait 1.2", "click ColorSelect2/ColorType/Yellow", "click ColorSelect2/ColorType/Blue", "wait 18");
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(test * 100f / 3f).ToString() || lesson == null, 30));
+			}
+			Assert.True(s.Until(() => lesson == null, 20));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
+
+	// Aims the cannon at the point x of the line and fires from its barrel, as a user presses the line and then the cannon.
+	static void Shoot(Session s, float x) { s.Run("click Parent/NumberLine(Clone)@" + (x == 0f ? 0.01f : x).ToString(System.Globalization.CultureInfo.InvariantCulture) + ",0", "click Parent/Cannon(Clone)/Up/GameObject"); }
+
+	[Fact]
+	public void TrapShotsFiredFromTheCannonEndTheTestsOfMNOTNLFractionTrapLevel3AndNumbeerLineTrapLevel2()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			MNOTNLFractionTrapManager lesson = s.OpenLesson<MNOTNLFractionTrapManager>(level: 3);
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 20));
+				int i = Field<int>(lesson, "m_currentTest"), up = Field<int[]>(lesson, "upNum")[i], down = Field<int[]>(lesson, "downNum")[i];
+				// The ticks are labelled 0 to 10, 1.5 apart: the fraction lies past the tick of its whole part.
+				Transform whole = null;
+				foreach (Transform tick in GameObject.Find("Parent/NumberLine(Clone)").transform)
+					if (tick.Find("Num").GetComponent<TextMesh>().text == (up / down).ToString()) whole = tick;
+				Assert.NotNull(whole);
+				Shoot(s, whole.position.x + 1.5f * (up % down) / down);
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(test * 100f / 7f).ToString() || lesson == null, 30));
+			}
+			Assert.True(s.Until(() => lesson == null, 20));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			// NumbeerLineTrap level 2: three shots at the fractions of a line from 0 to 1 end its first test.
+			NumbeerLineTrapManager trap = s.OpenLesson<NumbeerLineTrapManager>(level: 2);
+			for (int shot = 0; shot < 3; shot++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(trap, "m_duringAnimation"), 20));
+				Shoot(s, -7.5f + 15f * Field<int[]>(trap, "upNum")[shot] / Field<int[]>(trap, "downNum")[shot]);
+			}
+			Assert.True(s.Until(() => Progress() == "17", 30));
+			s.NoExceptions();
+		}
+	}
 }
