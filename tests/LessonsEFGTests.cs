@@ -340,4 +340,24 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2 (issue 51), a wrong post: the player falls onto BeaconMiddle, the floor 15 wide under the sea, turns
+	// and walks along it into BeaconLeft, one unit to its left, and the same test is built again.
+	[Fact]
+	public void EstimateOnNumberLineLevel2BuildsTheSameTestAgainAfterAWrongPost()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(1);   // from this seed level 2 draws 2 first
+			EstimateOnNumberLineManager lesson = s.OpenLesson<EstimateOnNumberLineManager>(level: 2);
+			int number = Field<int[]>(lesson, "m_objects")[0];
+			s.Run("wait 2", "drag Deadman @5,-5", "click Deadman@5,-5");
+			Assert.True(s.Until(() => Active("Life1") == null && Active("TextMesh(Clone)") != null, 30f), "no new test");
+			Assert.Equal(number.ToString(), Active("TextMesh(Clone)").GetComponent<TextMesh>().text);
+			s.Run("wait 2", "drag Deadman @" + (number - 7) + ",-5", "click Deadman@" + (number - 7) + ",-5");
+			Assert.True(s.Until(() => Progress() == "20", 20f), "progress " + Progress());
+		}
+	}
 }

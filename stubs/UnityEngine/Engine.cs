@@ -620,15 +620,15 @@ namespace UnityEngine
 
 		/// <summary>
 		/// A body that runs into a solid collider stops there, as the engine's physics does: it goes back out
-		/// along its motion, leaving the two just touching, and loses its speed into the collider. A body that
-		/// stood inside it before this step is pushed out on its own side. A body that moves away from the
-		/// collider or along it goes on.
+		/// on the side where the two overlap least, leaving them just touching, and loses its speed into the
+		/// collider. A body that stood inside it before this step is pushed out on its own side. A body that
+		/// moves away from the collider or along it (one that stands on a floor and walks) goes on.
 		/// </summary>
 		static void Stop(Rigidbody2D rb, Bounds mine, Bounds other, float dt)
 		{
 			Vector2 v = rb.velocity;
-			int axis = Mathf.Abs(v.x) >= Mathf.Abs(v.y) ? 0 : 1;
 			Vector2 gap = other.center - mine.center, reach = mine.extents + other.extents;
+			int axis = reach.x - Mathf.Abs(gap.x) <= reach.y - Mathf.Abs(gap.y) ? 0 : 1;
 			float toward = gap[axis], depth = reach[axis] - Mathf.Abs(toward) - 0.001f;
 			bool inside = depth > Mathf.Abs(v[axis]) * dt;
 			if (!inside && (v[axis] == 0f || Math.Sign(v[axis]) != Math.Sign(toward))) return;
