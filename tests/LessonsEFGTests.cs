@@ -340,4 +340,31 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2: after a right test, the next stacks' number typed with one ones too many costs a
+	// life and brings the same stacks back; typing each number then passes.
+	[Fact]
+	public void GreeniesBubbleSelectLevel2AWrongOnesDigitAfterARightTestCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(3);   // from this seed level 2 presets 293, 697, 864, 198, 560, 180, 250
+			GreeniesBubbleSelectManager lesson = s.OpenLesson<GreeniesBubbleSelectManager>(level: 2);
+			int[] down = Field<int[]>(lesson, "downArr");
+			System.Action<int, int> type = (test, n) =>
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && Active("Keyboard(Clone)") != null, 30f), "no keypad at test " + test);
+				s.Run("click Keyboard(Clone)/" + n / 100, "click Keyboard(Clone)/" + n / 10 % 10, "click Keyboard(Clone)/" + n % 10, "wait 15");
+			};
+			type(0, down[0]);
+			type(1, down[1] + 1);
+			Assert.Null(Active("Life1"));
+			Assert.Equal("14", Progress());
+			for (int test = 1; test < 7; test++) type(test, down[test]);
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }

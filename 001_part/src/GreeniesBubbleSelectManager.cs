@@ -974,9 +974,8 @@ public class GreeniesBubbleSelectManager : SectionManager {
 			yield return new WaitForSeconds(0.2f);
 
 			Vector3 v3=onesGo.transform.Find("0").position;
-			// Extra ones fail quietly. The beacon moves and Finish runs, but
-			// m_currentTestIsCorrect is not set here. It keeps its value from earlier in the
-			// round, which is false after a Redo or the start of a round.
+			// Too many or too few ones fail, as a wrong hundreds or tens count does: the flag is
+			// set false, the beacon moves and Finish runs.
 			if(_onesNum>o_num)
 			{
 				for(int i=0;i<ListOne.Count;i++)
@@ -984,6 +983,7 @@ public class GreeniesBubbleSelectManager : SectionManager {
 					iTween.MoveTo(ListOne[i].transform.gameObject,iTween.Hash("y",onesGo.transform.Find(i.ToString()).position.y,"easeType","Linear","time",1));
 					ListOne[i].transform.parent=onesGo.transform;
 				}
+				m_currentTestIsCorrect=false;
 				yield return new WaitForSeconds(1f);
 				p_beaconMiddle.transform.position=new Vector3(v3.x,0f,0f);
 				Finish();
@@ -996,6 +996,7 @@ public class GreeniesBubbleSelectManager : SectionManager {
 					iTween.MoveTo(ListOne[i].transform.gameObject,iTween.Hash("y",onesGo.transform.Find(i.ToString()).position.y,"easeType","Linear","time",1));
 					ListOne[i].transform.parent=onesGo.transform;
 				}
+				m_currentTestIsCorrect=false;
 				yield return new WaitForSeconds(1f);
 				iTween.MoveTo(onesGo,iTween.Hash("y",onesGo.transform.position.y+(o_num-_onesNum)*(onesGo.transform.Find("0/Enter/GameObject").GetComponent<Renderer>().bounds.size.y+0.03f),"easeType","Linear","time",0.5f));
 				yield return new WaitForSeconds(0.5f);
