@@ -367,4 +367,31 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1: each answer column's label is the value that the price counts for its column's
+	// pieces (1元 and 1角), so the pieces that make up the price pass every test.
+	[Fact]
+	public void GMMoneyPlaceValueColumnLabelsAgreeWithThePriceOfTheirPieces()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(5);   // fixes which children give the pieces, their names and labels
+			GMMoneyPlaceValueManager lesson = s.OpenLesson<GMMoneyPlaceValueManager>();
+			for (int test = 0; test < 6; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation"), 30f), "no pieces at test " + test);
+				string[] pieces = { Field<List<GameObject>>(lesson, "m_listCoinComment1")[0].name.Substring(0, 3), Field<List<GameObject>>(lesson, "m_listCoinComment2")[0].name.Substring(0, 3) };
+				string[] labels = new[] { "m_listCoinComment01", "m_listCoinComment02" }.Select(f => Field<List<GameObject>>(lesson, f)[0].transform.GetChild(2).GetComponent<TextMesh>().text).ToArray();
+				int[] value = pieces.Select(int.Parse).ToArray();
+				Assert.Equal(value.Select(v => v / 10 + "元" + v % 10 + "角"), labels);
+				int[] price = System.Text.RegularExpressions.Regex.Split(Field<GameObject>(lesson, "m_text1").GetComponent<TextMesh>().text, "[^0-9]+").Take(2).Select(int.Parse).ToArray();
+				int[] count = { (price[0] * 10 + price[1]) / value[0], (price[0] * 10 + price[1]) % value[0] / value[1] };
+				s.Run("click " + (count[0] == 0 ? "T111" : pieces[0] + (count[0] - 1)), "wait 1", "click " + (count[1] == 0 ? "T112" : pieces[1] + (count[1] - 1)));
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }
