@@ -341,7 +341,7 @@ public class LessonsEFGTests
 		}
 	}
 
-	// Level 2 (issue 51), a wrong post: the player falls onto BeaconMiddle, the floor 15 wide under the sea, turns
+	// Level 2, a wrong post: the player falls onto BeaconMiddle, the floor 15 wide under the sea, turns
 	// and walks along it into BeaconLeft, one unit to its left, and the same test is built again.
 	[Fact]
 	public void EstimateOnNumberLineLevel2BuildsTheSameTestAgainAfterAWrongPost()
@@ -358,6 +358,60 @@ public class LessonsEFGTests
 			Assert.Equal(number.ToString(), Active("TextMesh(Clone)").GetComponent<TextMesh>().text);
 			s.Run("wait 2", "drag Deadman @" + (number - 7) + ",-5", "click Deadman@" + (number - 7) + ",-5");
 			Assert.True(s.Until(() => Progress() == "20", 20f), "progress " + Progress());
+		}
+	}
+
+	// Level 2: after a right test, the next stacks' number typed with one ones too many costs a
+	// life and brings the same stacks back; typing each number then passes.
+	[Fact]
+	public void GreeniesBubbleSelectLevel2AWrongOnesDigitAfterARightTestCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(3);   // from this seed level 2 presets 293, 697, 864, 198, 560, 180, 250
+			GreeniesBubbleSelectManager lesson = s.OpenLesson<GreeniesBubbleSelectManager>(level: 2);
+			int[] down = Field<int[]>(lesson, "downArr");
+			System.Action<int, int> type = (test, n) =>
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && Active("Keyboard(Clone)") != null, 30f), "no keypad at test " + test);
+				s.Run("click Keyboard(Clone)/" + n / 100, "click Keyboard(Clone)/" + n / 10 % 10, "click Keyboard(Clone)/" + n % 10, "wait 15");
+			};
+			type(0, down[0]);
+			type(1, down[1] + 1);
+			Assert.Null(Active("Life1"));
+			Assert.Equal("14", Progress());
+			for (int test = 1; test < 7; test++) type(test, down[test]);
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 1: each answer column's label is the value that the price counts for its column's
+	// pieces (1元 and 1角), so the pieces that make up the price pass every test.
+	[Fact]
+	public void GMMoneyPlaceValueColumnLabelsAgreeWithThePriceOfTheirPieces()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(5);   // fixes which children give the pieces, their names and labels
+			GMMoneyPlaceValueManager lesson = s.OpenLesson<GMMoneyPlaceValueManager>();
+			for (int test = 0; test < 6; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation"), 30f), "no pieces at test " + test);
+				string[] pieces = { Field<List<GameObject>>(lesson, "m_listCoinComment1")[0].name.Substring(0, 3), Field<List<GameObject>>(lesson, "m_listCoinComment2")[0].name.Substring(0, 3) };
+				string[] labels = new[] { "m_listCoinComment01", "m_listCoinComment02" }.Select(f => Field<List<GameObject>>(lesson, f)[0].transform.GetChild(2).GetComponent<TextMesh>().text).ToArray();
+				int[] value = pieces.Select(int.Parse).ToArray();
+				Assert.Equal(value.Select(v => v / 10 + "元" + v % 10 + "角"), labels);
+				int[] price = System.Text.RegularExpressions.Regex.Split(Field<GameObject>(lesson, "m_text1").GetComponent<TextMesh>().text, "[^0-9]+").Take(2).Select(int.Parse).ToArray();
+				int[] count = { (price[0] * 10 + price[1]) / value[0], (price[0] * 10 + price[1]) % value[0] / value[1] };
+				s.Run("click " + (count[0] == 0 ? "T111" : pieces[0] + (count[0] - 1)), "wait 1", "click " + (count[1] == 0 ? "T112" : pieces[1] + (count[1] - 1)));
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), "progress " + Progress());
+			s.NoExceptions();
 		}
 	}
 }
