@@ -246,6 +246,33 @@ public class LessonsABTests
 		}
 	}
 
+	// Level 2: each row's first cell shows its one animal and each cell of the last row its one food; the learner reads the
+	// target's row and column from them, picks its cell, then a wrong cell of the next grid costs a life.
+	[Fact]
+	public void AttributeGridTwoAttributesShowsOneAnimalPerRowAndOneFoodPerColumn()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			AttributeGridTwoAttributesManager lesson = s.OpenLesson<AttributeGridTwoAttributesManager>(level: 2);
+			for (int test = 0; test < 2; test++)
+			{
+				string target = Field<int[]>(lesson, "m_choicedAnimal")[test].ToString();
+				int row = -1, col = -1, animals = 0, foods = 0;
+				foreach (Transform cell in Field<GameObject>(lesson, "m_parent").transform)
+					foreach (Transform shown in cell.Find("Animal")) if (shown.gameObject.activeSelf) { animals++; if (shown.name == target) row = int.Parse(cell.name) / 3; }
+				foreach (Transform cell in Field<GameObject>(lesson, "m_parent").transform)
+					foreach (Transform shown in cell.Find("Food")) if (shown.gameObject.activeSelf) { foods++; if (shown.name == target) col = int.Parse(cell.name) % 3; }
+				Assert.Equal(new[] { 3, 3 }, new[] { animals, foods });
+				s.Run("click Parent/" + (row * 3 + (col + test) % 3), "wait 10");
+				Assert.Equal("14", Progress());
+				Assert.Equal(test == 0, Session.Active("Life1") != null);
+			}
+			s.NoExceptions();
+		}
+	}
+
 	// Level 2: each part's run of pie slices is picked, then its bar; a share such as 2 of 16 is labelled 12.5% on the pie and 12.50% on the bar.
 	[Fact]
 	public void BarChartAndFunChartLevel2TakesAShareWithOneDecimal()
