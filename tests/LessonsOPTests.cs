@@ -347,4 +347,25 @@ public class LessonsOPTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3: a battery of 16 slots is a row of 10 and a row of 6, whose ticks read 10 to 16; the learner reads the
+	// last tick and picks the colour group of that many cells, which passes the round.
+	[Fact]
+	public void BatteryCountingSecondRowTicksReadTenToTheSlotCount()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(2);
+			ObjectToTwentyBatteryCountingManager lesson = s.OpenLesson<ObjectToTwentyBatteryCountingManager>(level: 3);
+			var ticks = Field<System.Collections.Generic.List<GameObject>>(lesson, "m_listtext").Select(t => t.GetComponent<TextMesh>().text).ToList();
+			Assert.Equal("10 11 12 13 14 15 16", string.Join(" ", ticks.Skip(11)));
+			string group = new[] { "YY3", "PP3", "BB3" }.First(g => Engine.SceneObjects().Count(go => go.name.StartsWith(g)) == int.Parse(ticks.Last()));
+			s.Run("click " + group + "1");
+			Assert.True(s.Until(() => Progress() == "17", 30f), "progress " + Progress());
+			Assert.NotNull(Active("Life1"));
+			s.NoExceptions();
+		}
+	}
 }

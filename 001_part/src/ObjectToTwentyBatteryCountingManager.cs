@@ -413,9 +413,9 @@ public class ObjectToTwentyBatteryCountingManager : SectionManager {
 			m_listempty[1].transform.position = new Vector2(-5.4f,2);
 			// Index 11 onward are the second row's ticks. Each takes the x of the tick eleven
 			// places back so the rows line up column by column, and its label becomes its list
-			// index.
+			// index less one, 10 to the cell count.
 			for (int i = 11; i < m_listgan.Count; i++) {
-				m_listtext[i].GetComponent<TextMesh>().text = ""+ i;
+				m_listtext[i].GetComponent<TextMesh>().text = ""+ (i - 1);
 				m_listgan[i].transform.position = new Vector2(m_listgan[i - 11].transform.position.x, m_listgan[i].transform.position.y); 
 			}
 		}else{
