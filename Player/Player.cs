@@ -193,7 +193,11 @@ public class Player
 			Color c = sprite.color;
 			listed += " #" + Hex(c.r) + Hex(c.g) + Hex(c.b) + (c.a < 1f ? Hex(c.a) : "");
 		}
-		Print(text != null && text.text != "" ? listed + " \"" + text.text.Replace("\n", "\\n") + "\"" : listed);
+		// A stretched object (a fraction's block) shows the size it is drawn at, its renderer's world size: sW,H.
+		Renderer drawn = t.gameObject.GetComponents<Renderer>().FirstOrDefault();
+		if (drawn != null && t.lossyScale != Vector3.one) listed += " s" + drawn.bounds.size.x.ToString("0.##", CultureInfo.InvariantCulture) + "," + drawn.bounds.size.y.ToString("0.##", CultureInfo.InvariantCulture);
+		// An object whose renderer is turned off is not drawn: its line is left out, its children are listed.
+		if (drawn == null || drawn.enabled) Print(text != null && text.text != "" ? listed + " \"" + text.text.Replace("\n", "\\n") + "\"" : listed);
 		foreach (Transform child in t) Show(child, path + "/", seen);
 	}
 

@@ -307,4 +307,24 @@ public class LessonsHIJKLTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1 tells the denominator only by the width of the blocks, stretched to 3.2 / deno: `show` prints that width.
+	[Fact]
+	public void JiJiCycleSelectWheelShowsTheWidthOfABlockStretchedToAQuarter()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			// From this draw on, the first test is 2/4: its ladder stands where 1/2 would, two quarters from Point0 at -4.8.
+			UnityEngine.Random.InitState(9);
+			s.OpenLesson<JiJiCycleSelectWheelManager>();
+			s.Run("show");
+			Assert.True(s.Logged("SquareParent/0 @-5.3,4 s0.81,1"));
+			Assert.True(s.Logged("Ladder @-3.18,-0.35"));
+			s.Run("click Parent/1");
+			Assert.True(s.Until(() => Progress() == "14", 60f));
+			s.NoExceptions();
+		}
+	}
 }

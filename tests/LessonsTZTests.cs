@@ -578,4 +578,21 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1 makes both rabbit poses at one spot and turns off the renderer of the one the round doesn't ask for:
+	// `show` lists only the drawn pose, and a rabbit facing forward is answered on the right board.
+	[Fact]
+	public void UprightJiJiShowsOnlyTheRabbitPoseThatIsDrawn()
+	{
+		using (Session s = new Session())
+		{
+			OpenLevel<UprightJiJiManager>(s, 1);
+			s.Run("wait 1", "show");
+			Assert.True(s.Logged("RibbitForward1(Clone) @0.94,-2.8"));
+			Assert.False(s.Logged("RibbitBack1(Clone)"));
+			s.Run("click RightBoard(Clone)");
+			Assert.True(s.Until(() => Progress() == "14", 30f));
+			s.NoExceptions();
+		}
+	}
 }
