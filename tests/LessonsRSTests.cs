@@ -683,4 +683,29 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1 of the three lessons of unit S1 that hide the shape until an answer: the target label reads the count of
+	// sides or angles to pick; two short of it costs a life, and the count read at each test passes.
+	[Fact]
+	public void PickGeometricShapes2DLILevel1TargetLabelReadsTheCountToPick()
+	{
+		foreach (string name in new[] { "SAPPickGeometricShapes2DLIManager", "SDPickGeometricShapes2DLIManager", "ShapesPickGeometricShapes2DLIManager" })
+			using (Session s = new Session())
+			{
+				s.Server.Data.Users[0].ActiveUnit = 99;
+				s.Login();
+				int unit = Unit(s, "UnitS1");
+				SectionManager lesson = s.OpenLesson(unit, s.Server.Data.Units[unit].Sections.FindIndex(x => x.Name == name));
+				int Target() { return int.Parse(Active("TargetText").transform.Find("NumberText").GetComponent<TextMesh>().text); }
+				s.Run("click SelectButtonGroup/" + (Target() - 2));
+				Assert.True(s.Until(() => Active("Life1") == null, 30f), name);
+				for (int test = 0; test < 7; test++)
+				{
+					Assert.True(s.Until(() => Active("TargetText") != null && Active("CurrentTarget") == null && !Field<bool>(lesson, "m_duringAnimation"), 30f), name + " test " + test);
+					s.Run("click SelectButtonGroup/" + Target());
+				}
+				Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), name + ": progress " + Progress());
+				s.NoExceptions();
+			}
+	}
 }
