@@ -335,4 +335,22 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void MultipleSlideTransformTakesAColourCardLeftAfterAScaleCardLeftWithAColourCardRight()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			MultipleSlideTransformManager lesson = s.OpenLesson<MultipleSlideTransformManager>(level: 2);
+			// The shape passes the left machine and turns blue in the right one, then both cards fill a wagon each.
+			s.Run("click SmallChangeBig1", "wait 3.5", "click ColorSelect2", "wait 1.2", "click ColorSelect2/ColorType/Yellow", "click ColorSelect2/ColorType/Blue", "wait 1");
+			Assert.True(s.Until(() => !Field<bool>(lesson, "_duringAnimation"), 30));
+			// The next left card is a colour card: its start and target are picked.
+			s.Run("click ColorSelect1", "wait 1.2", "click ColorSelect1/ColorType/Red", "click ColorSelect1/ColorType/Green", "wait 2.5");
+			Assert.NotNull(Session.Active("ShapeSelect2"));
+			s.NoExceptions();
+		}
+	}
 }
