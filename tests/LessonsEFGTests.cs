@@ -117,7 +117,7 @@ public class LessonsEFGTests
 		}
 	}
 
-	// Level 1 asks for numbers from -45 to 45 on a line that shows ten of them (0 to 10 at first); the
+	// Level 1 asks for numbers from -45 to 45 on a line that shows ten of them (-5 to 5 at first); the
 	// page's Left and Right turn it by ten, and the collider under the number is the answer.
 	[Fact]
 	public void FindThePositionOnTheNumberLinePassesWithThePageTurnedToEachNumber()
@@ -130,7 +130,7 @@ public class LessonsEFGTests
 			{
 				GameObject board = Field<GameObject>(lesson, "parentGo");
 				int n = Field<int[]>(lesson, "numArr")[Field<int>(lesson, "m_currentTest")];
-				for (int low = 0; n < low || n > low + 10; low += n < low ? -10 : 10)
+				for (int low = -5; n < low || n > low + 10; low += n < low ? -10 : 10)
 					s.Run("click Page(Clone)/" + (n < low ? "Left" : "Right"), "wait 1.5");
 				s.Run("click Parent/Collider/" + n);
 				string expected = Mathf.RoundToInt(test * 100f / 7f).ToString();
@@ -411,6 +411,32 @@ public class LessonsEFGTests
 				s.Run("click " + (count[0] == 0 ? "T111" : pieces[0] + (count[0] - 1)), "wait 1", "click " + (count[1] == 0 ? "T112" : pieces[1] + (count[1] - 1)));
 			}
 			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 3 fires the cannon at the target's tick on the line shifted by the target's ten (the
+	// ticks read -5 to 5 before the shift) and leaves the three middle labels: the number under the
+	// bomb, counted from the middle tick 1.5 a step, is the button that passes each test.
+	[Fact]
+	public void FindThePositionOnTheNumberLineLevel3PassesWithTheNumberUnderTheBomb()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			UnityEngine.Random.InitState(1);
+			FindThePositionOnTheNumberLineManager lesson = s.OpenLesson<FindThePositionOnTheNumberLineManager>(level: 3);
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 30f));
+				Transform line = Field<GameObject>(lesson, "numberLineGo").transform;
+				float x = Field<GameObject>(lesson, "bombGo").transform.position.x;
+				int n = int.Parse(line.Find("5/Num").GetComponent<TextMesh>().text) + Mathf.RoundToInt((x - line.Find("5").position.x) / 1.5f);
+				s.Run("click SelectButton/" + n);
+				string expected = Mathf.RoundToInt(test * 100f / 7f).ToString();
+				Assert.True(s.Until(() => Progress() == expected || lesson == null, 60f), "test " + test + " read " + n);
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f));
 			s.NoExceptions();
 		}
 	}
