@@ -414,4 +414,28 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 4: the two numbers after each base are two-digit and end in that base's digit; answering
+	// every bubble as read then passes.
+	[Fact]
+	public void EvenOrOddLevel4TheTwoNumbersAfterEachBaseEndInItsDigit()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(66);   // from this seed level 4 draws 2, 22, 92, 3, 63, 13, 4
+			EvenOrOddManager lesson = s.OpenLesson<EvenOrOddManager>(level: 4);
+			int digit = 0;
+			for (int test = 0; test < 7; test++)
+			{
+				int n = int.Parse(Field<GameObject>(lesson, "m_paopao").transform.Find("text").GetComponent<TextMesh>().text);
+				if (test % 3 == 0) digit = n;
+				else Assert.True(n > 9 && n < 100 && n % 10 == digit, n + " after the base " + digit);
+				s.Run("click parent/" + (n % 2 == 0 ? "even" : "odd"), "wait 11");
+			}
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }

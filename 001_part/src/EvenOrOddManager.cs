@@ -145,8 +145,8 @@ public class EvenOrOddManager : SectionManager
 				}else{
 					// Level 3 uses groups of three. Index 0 is a base of 1 to 6, and indices 3 and
 					// 6 are the base plus 1 and plus 2. The other indices add a random tens digit
-					// to m_Num[i/3], e.g. base 3 gives 3, 53, 83, 4, 24, 64, 5.
-					m_Num[i] = UnityEngine.Random.Range (1,10)*10 +  m_Num[i/3];
+					// to the group's base m_Num[i/3*3], e.g. base 3 gives 3, 53, 83, 4, 24, 64, 5.
+					m_Num[i] = UnityEngine.Random.Range (1,10)*10 +  m_Num[i/3*3];
 				}
 			}else if(m_currentLevel ==4){
 
