@@ -384,4 +384,28 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2's blocks are thirds or quarters, told apart only by their drawn width: `show` prints the line's labels
+	// (0 to 3, a unit of 3.2) and each block's width, so five blocks 1.08 wide are 5/3 and the ladder is led there.
+	[Fact]
+	public void AASFJiJiCycleSelectBasketLevel2PassesFiveThirdsReadFromTheLabelsAndTheBlockWidths()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			// From this draw on, the first test is five blocks of a third.
+			UnityEngine.Random.InitState(3);
+			s.OpenLesson<AASFJiJiCycleSelectBasketManager>(level: 2);
+			s.Run("show");
+			Assert.True(s.Logged("Line/Point0/Num @-4.8,-1 \"0\""));
+			Assert.True(s.Logged("Line/Point1/Num @-1.6,-1 \"1\""));
+			Assert.True(s.Logged("SquareParent/0/Bg @-5.3,4 s1.08,0.8"));
+			Assert.True(s.Logged("SquareParent/4/Bg @-1.6,3 s1.08,0.8"));
+			Assert.False(s.Logged("SquareParent/5/Bg"));
+			// 5/3 of a unit past 0: -4.8 + 5 * 3.2 / 3.
+			s.Run("click Background@0.53,-1", "wait 2", "click Line@0.53,-1");
+			Assert.True(s.Until(() => Progress() == "14", 60f));
+			s.NoExceptions();
+		}
+	}
 }
