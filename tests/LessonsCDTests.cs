@@ -279,4 +279,28 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1: the learner reads the number, clicks the magnifier of its ten (LeftFDJ 0-10, RightFDJ 10-20), then its tick on the zoomed ruler.
+	[Fact]
+	public void CountingTo100NumberLineJourneyZoomLevel1PassesWithTheMagnifierOfTheTenThenTheTick()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			CountingTo100NumberLineJourneyZoomManager lesson = s.OpenLesson<CountingTo100NumberLineJourneyZoomManager>(level: 1);
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "_duringAnimation") && Active("LeftFDJ") != null && Active("RightFDJ") != null, 30));
+				int number = int.Parse(GameObject.Find("Prefab2_1(Clone)/Num").GetComponent<TextMesh>().text);
+				s.Run("click Prefab2_1(Clone)/Parent/NumberRuler/" + (number < 10 ? "LeftFDJ" : "RightFDJ"));
+				Assert.True(s.Until(() => Field<bool>(lesson, "_isScale"), 10));
+				s.Run("click Prefab2_1(Clone)/Parent/NumberRuler/" + number + "/Enter");
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(test * 100f / 7f).ToString() || lesson == null, 30));
+			}
+			Assert.True(s.Until(() => lesson == null, 20));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			s.NoExceptions();
+		}
+	}
 }

@@ -335,4 +335,42 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 5 mixes additions and subtractions: the problem row shows the one sign of its operation, and the typed answer passes each test.
+	[Fact]
+	public void MiceIslandLILevel5ShowsTheOneSignOfEachProblemAndPassesWithTheAnswerTyped()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(1);   // from this seed the level draws additions and subtractions
+			MiceIslandLIManager lesson = s.OpenLesson<MiceIslandLIManager>(level: 5);
+			int subtractions = 0;
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation") && Field<GameObject>(lesson, "ButtonBk") != null, 30));
+				Transform row = Field<GameObject>(lesson, "InputBox").transform;
+				bool subtract = Field<object>(lesson, "AAS").ToString() == "subtract";
+				subtractions += subtract ? 1 : 0;
+				Assert.Equal(subtract, row.Find("-").gameObject.activeSelf);
+				Assert.Equal(!subtract, row.Find("+").gameObject.activeSelf);
+				string blank = Field<object>(lesson, "pos").ToString();
+				int answer = blank == "SumNum" ? Field<int>(lesson, "sum") : blank == "AugendNum" ? Field<int>(lesson, "addend") : Field<int>(lesson, "augend");
+				if (answer >= 10)
+					s.Run("click ButtonBackground(Clone)/" + answer / 10, "wait 0.5", "click ButtonBackground(Clone)/" + answer % 10);
+				else
+					s.Run("click ButtonBackground1(Clone)/" + answer);
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(test * 100f / 7f).ToString() || lesson == null, 60));
+			}
+			Assert.InRange(subtractions, 1, 6);
+			Assert.True(s.Until(() => lesson == null, 30));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			// MiceIslandTwoDigitAddition's problem row shows "+" alone.
+			MiceIslandTwoDigitAdditionManager addition = s.OpenLesson<MiceIslandTwoDigitAdditionManager>(level: 1);
+			Assert.True(s.Until(() => Field<GameObject>(addition, "InputBox") != null, 10));
+			Assert.False(Field<GameObject>(addition, "InputBox").transform.Find("-").gameObject.activeSelf);
+			s.NoExceptions();
+		}
+	}
 }
