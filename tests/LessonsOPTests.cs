@@ -368,4 +368,22 @@ public class LessonsOPTests
 			s.NoExceptions();
 		}
 	}
+
+	// CountNumber writes a - b as the distance of a and b, so the draw must not give a sum whose step takes a larger
+	// number from a smaller one: the row that the first pick writes is true arithmetic.
+	[Fact]
+	public void OperationRaceWritesTheFirstStepAsTrueArithmetic()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			// From this seed the old draw gave 2 - 9 + 1 for the first test, worked out as "2 - 9 = 7".
+			UnityEngine.Random.InitState(2);
+			OperationRaceManager lesson = s.OpenLesson<OperationRaceManager>();
+			s.Run("click a", "wait 2");
+			string[] row = Field<System.Collections.Generic.List<GameObject>>(lesson, "m_listTextH").Select(t => t.GetComponent<TextMesh>().text).ToArray();
+			Assert.Equal(row[1] == "+" ? int.Parse(row[0]) + int.Parse(row[2]) : int.Parse(row[0]) - int.Parse(row[2]), int.Parse(row[4]));
+			s.NoExceptions();
+		}
+	}
 }

@@ -114,19 +114,59 @@ public partial class OperationRaceManager : SectionManager
 				left.Remove(code);
 				m_listtopicgraph.Add(code);
 			}
-			for (int j = 0; j <= symbolCount; j++)
+			// The numbers are drawn again until every order of work the lesson takes works them out
+			do
 			{
-				// The number right of ^ is the power: 2 or 3
-				if (j > 0 && m_listtopicgraph[i * symbolCount + j - 1] == 1)
+				m_listtopiccount.RemoveRange(i * (symbolCount + 1), m_listtopiccount.Count - i * (symbolCount + 1));
+				for (int j = 0; j <= symbolCount; j++)
 				{
-					m_listtopiccount.Add(Random.Range(2, 4));
-				}
-				else
-				{
-					m_listtopiccount.Add(Random.Range(1, 10));
+					// The number right of ^ is the power: 2 or 3
+					if (j > 0 && m_listtopicgraph[i * symbolCount + j - 1] == 1)
+					{
+						m_listtopiccount.Add(Random.Range(2, 4));
+					}
+					else
+					{
+						m_listtopiccount.Add(Random.Range(1, 10));
+					}
 				}
 			}
+			while (!WorksOut(m_listtopiccount.GetRange(i * (symbolCount + 1), symbolCount + 1), m_listtopicgraph.GetRange(i * symbolCount, symbolCount)));
 		}
+	}
+
+	/// <summary>
+	/// Whether each step of the sum, worked in every order the detection coroutines take, is one
+	/// that CountNumber gets right: no larger number taken from a smaller, no division with a
+	/// remainder (a smaller number over a larger leaves one). An operator goes first when its right
+	/// neighbour is no higher (^ over × ÷ over + -) and its left neighbour is lower, or is × before
+	/// ÷ or + before -. No step gives 0 to a division, so none divides by 0.
+	/// </summary>
+	private bool WorksOut(List<int> counts, List<int> graphs)
+	{
+		for (int i = 0; i < graphs.Count; i++)
+		{
+			int a = counts[i], b = counts[i + 1], c = graphs[i];
+			if ((i + 1 < graphs.Count && graphs[i + 1] / 2 < c / 2)
+				|| (i > 0 && graphs[i - 1] / 2 <= c / 2 && !(graphs[i - 1] == 2 && c == 3) && !(graphs[i - 1] == 4 && c == 5)))
+			{
+				continue;
+			}
+			if ((c == 5 && a < b) || (c == 3 && a % b != 0))
+			{
+				return false;
+			}
+			List<int> nextCounts = new List<int>(counts);
+			List<int> nextGraphs = new List<int>(graphs);
+			nextCounts[i] = CountNumber(a, b, c, 0);
+			nextCounts.RemoveAt(i + 1);
+			nextGraphs.RemoveAt(i);
+			if (!WorksOut(nextCounts, nextGraphs))
+			{
+				return false;
+			}
+		}
+		return true;
 	}
 
 	/// <summary>
