@@ -370,20 +370,23 @@ public class LessonsOPTests
 	}
 
 	// CountNumber writes a - b as the distance of a and b, so the draw must not give a sum whose step takes a larger
-	// number from a smaller one: the row that the first pick writes is true arithmetic.
+	// number from a smaller one: the row that the first pick writes is true arithmetic. Level 4's ÷ before × writes
+	// its row from the numbers either side of the ÷.
 	[Fact]
 	public void OperationRaceWritesTheFirstStepAsTrueArithmetic()
 	{
-		using (Session s = new Session())
-		{
-			s.Login();
-			// From this seed the old draw gave 2 - 9 + 1 for the first test, worked out as "2 - 9 = 7".
-			UnityEngine.Random.InitState(2);
-			OperationRaceManager lesson = s.OpenLesson<OperationRaceManager>();
-			s.Run("click a", "wait 2");
-			string[] row = Field<System.Collections.Generic.List<GameObject>>(lesson, "m_listTextH").Select(t => t.GetComponent<TextMesh>().text).ToArray();
-			Assert.Equal(row[1] == "+" ? int.Parse(row[0]) + int.Parse(row[2]) : int.Parse(row[0]) - int.Parse(row[2]), int.Parse(row[4]));
-			s.NoExceptions();
-		}
+		// From seed 2 the old draw gave level 1 2 - 9 + 1, worked out as "2 - 9 = 7"; seed 11 gives level 4 6 ÷ 3 × 5 + 8.
+		foreach (int[] levelAndSeed in new[] { new[] { 1, 2 }, new[] { 4, 11 } })
+			using (Session s = new Session())
+			{
+				s.Login();
+				UnityEngine.Random.InitState(levelAndSeed[1]);
+				OperationRaceManager lesson = s.OpenLesson<OperationRaceManager>(level: levelAndSeed[0]);
+				s.Run("click a", "wait 2");
+				string[] row = Field<System.Collections.Generic.List<GameObject>>(lesson, "m_listTextH").Select(t => t.GetComponent<TextMesh>().text).ToArray();
+				int a = int.Parse(row[0]), b = int.Parse(row[2]), result = int.Parse(row[4]);
+				Assert.True(row[1] == "+" ? a + b == result : row[1] == "-" ? a - b == result : a == b * result, string.Join(" ", row));
+				s.NoExceptions();
+			}
 	}
 }

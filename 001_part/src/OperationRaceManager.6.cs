@@ -34,7 +34,7 @@ public partial class OperationRaceManager : SectionManager {
 					// items are added must not change.
 					StartCoroutine (FactorCountNumber (m_listtopiccount [m_currentTest * 4], new Vector2 (-2.48f, -2.8f), 0));
 					StartCoroutine (FactorCountSymbol (m_listtopicgraph [m_currentTest * 3], new Vector2 (-0.79f, -2.8f), 1));
-					StartCoroutine (FactorCountNumber (m_listtopiccount [m_currentTest * 4], new Vector2 (0.88f, -2.8f), 2));
+					StartCoroutine (FactorCountNumber (m_listtopiccount [m_currentTest * 4 + 1], new Vector2 (0.88f, -2.8f), 2));
 					yield return new WaitForSeconds (0.55f);
 					InitTextNumber ("=", new Vector2 (1.66f, -2.8f));
 					m_listTextH [3].transform.localScale = new Vector2 (1f, 1f);
