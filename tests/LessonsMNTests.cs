@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Session;
@@ -354,7 +355,8 @@ public class LessonsMNTests
 		}
 	}
 
-	// Level 5 mixes additions and subtractions: the problem row shows the one sign of its operation, and the typed answer passes each test.
+	// Level 5 mixes additions and subtractions: the problem row shows the one sign of its operation, reads left to right as
+	// a true sum, and the answer worked out from it passes each test.
 	[Fact]
 	public void MiceIslandLILevel5ShowsTheOneSignOfEachProblemAndPassesWithTheAnswerTyped()
 	{
@@ -373,8 +375,12 @@ public class LessonsMNTests
 				subtractions += subtract ? 1 : 0;
 				Assert.Equal(subtract, row.Find("-").gameObject.activeSelf);
 				Assert.Equal(!subtract, row.Find("+").gameObject.activeSelf);
-				string blank = Field<object>(lesson, "pos").ToString();
-				int answer = blank == "SumNum" ? Field<int>(lesson, "sum") : blank == "AugendNum" ? Field<int>(lesson, "addend") : Field<int>(lesson, "augend");
+				// The row read left to right: each number's digits (named by their values), the blank's box as -1.
+				int[] shown = row.Cast<Transform>().Where(t => t.name.EndsWith("Num") || t.name.StartsWith("InputBox"))
+					.OrderBy(t => t.name.EndsWith("Num") ? t.Cast<Transform>().Min(d => d.position.x) : t.position.x)
+					.Select(t => t.name.EndsWith("Num") ? t.Cast<Transform>().Sum(d => int.Parse(d.name)) : -1).ToArray();
+				int a = shown[0], b = shown[1], c = shown[2];
+				int answer = c < 0 ? (subtract ? a - b : a + b) : b < 0 ? (subtract ? a - c : c - a) : (subtract ? c + b : c - b);
 				if (answer >= 10)
 					s.Run("click ButtonBackground(Clone)/" + answer / 10, "wait 0.5", "click ButtonBackground(Clone)/" + answer % 10);
 				else
