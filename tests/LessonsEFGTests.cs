@@ -464,4 +464,63 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1: the object stands on one pan and its counterpart on the other, and the choices read
+	// ">", "<" and "="; a wrong sign costs a life, and the sign read from the pans passes every test.
+	[Fact]
+	public void EstimateTheWeightOfTheObjectLevel1PassesWithTheSignReadFromThePans()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			EstimateTheWeightOfTheObjectManager lesson = s.OpenLesson<EstimateTheWeightOfTheObjectManager>();
+			string Sign()
+			{
+				Transform left = Field<GameObject>(lesson, "m_object").transform;
+				Transform right = left.Cast<Transform>().First(t => t.gameObject.activeSelf);
+				Assert.NotEqual(left.position.x, right.position.x);
+				// The object's last counterpart weighs as much as it, the others less.
+				return right.name == (left.childCount - 1).ToString() ? "=" : left.position.x < right.position.x ? ">" : "<";
+			}
+			void Answer(string sign) { s.Run("click Choice/" + Field<GameObject>(lesson, "m_choice").transform.Cast<Transform>().First(c => c.Find("Num").GetComponent<TextMesh>().text == sign).name); }
+			Answer(Sign() == "=" ? ">" : "=");
+			Assert.True(s.Until(() => Active("Life1") == null, 30f));
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation"), 30f), "test " + test);
+				Answer(Sign());
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 5: the chart's points stand at heights by their counts; picking them from the highest
+	// costs a life, and picking them from the lowest up passes every test.
+	[Fact]
+	public void GraphSortLevel5PassesPickingThePointsFromTheLowest()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			GraphSortManager lesson = s.OpenLesson<GraphSortManager>(level: 5);
+			string[] Points()
+			{
+				Transform[] points = Field<GameObject>(lesson, "parentGo").transform.Find("Rect").Cast<Transform>().Where(t => char.IsDigit(t.name[0])).OrderBy(t => t.position.y).ToArray();
+				Assert.Equal(3, points.Select(t => t.position.y).Distinct().Count());
+				return points.Select(t => "click Rect/" + t.name).ToArray();
+			}
+			s.Run(Points().Reverse().ToArray());
+			Assert.True(s.Until(() => Active("Life1") == null, 60f));
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation"), 60f), "test " + test);
+				s.Run(Points());
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 60f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }

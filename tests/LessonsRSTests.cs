@@ -708,4 +708,39 @@ public class LessonsRSTests
 				s.NoExceptions();
 			}
 	}
+
+	// Level 2: each candidate arrow points along its path, the path's tiles chained end to start
+	// (1 up, 2 left, 3 right, 4 down); an arrow off the answer row's pattern costs a life, and the
+	// arrow along it passes every test.
+	[Fact]
+	public void SASPPatternDirectionsLevel2PassesWithTheArrowAlongThePattern()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			SASPPatternDirectionsManager lesson = s.OpenLesson<SASPPatternDirectionsManager>(level: 2);
+			Vector2[] step = { new Vector2(0, 1), new Vector2(-1, 0), new Vector2(1, 0), new Vector2(0, -1) };
+			string Arrow(bool along)
+			{
+				string[] row = Field<List<GameObject>>(lesson, "m_clickRectArray").Select(g => g.name).ToArray();
+				int length = new[] { 2, 3, 4 }.First(n => Enumerable.Range(0, row.Length - n).All(i => row[i] == row[i + n]));
+				Vector2 heading = row.Take(length).Aggregate(new Vector2(0, 0), (h, d) => h + step[int.Parse(d) - 1]);
+				float angle = Mathf.Atan2(heading.y, heading.x) * Mathf.Rad2Deg;
+				GameObject[] arrows = new[] { "m_whiteRect1", "m_whiteRect2", "m_whiteRect3", "m_whiteRect4" }.Select(f => Field<GameObject>(lesson, f)).ToArray();
+				GameObject[] fit = arrows.Where(a => System.Math.Abs(((a.transform.Find("1").eulerAngles.z - angle) % 360f + 540f) % 360f - 180f) < 0.5f).ToArray();
+				Assert.Single(fit);
+				return "click Parent/" + (along ? fit[0] : arrows.First(a => a != fit[0])).name + "/1";
+			}
+			s.Run(Arrow(false));
+			Assert.True(s.Until(() => Active("Life1") == null, 30f));
+			for (int test = 0; test < 7; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation"), 30f), "test " + test);
+				s.Run(Arrow(true));
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }
