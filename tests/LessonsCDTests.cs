@@ -303,4 +303,25 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2: the wrong choice that ends in 0 ("7.1" for 7.119, on the tick "7.10") lands on its tick and costs a life;
+	// the same test comes back.
+	[Fact]
+	public void DecimalNumberFunnelsLevel2WrongChoiceEndingIn0CostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(3);   // from this seed the first test rounds 7.119 to hundredths
+			var lesson = s.OpenLesson<DecimalNumberFunnelsManager>(level: 2);
+			Transform buttons = Field<GameObject>(lesson, "numButtonGo").transform;
+			s.Run("click section4_NumButton(Clone)/" + Enumerable.Range(0, 4).First(i => buttons.Find(i + "/Num").GetComponent<TextMesh>().text == "7.1"));
+			Assert.True(s.Until(() => Active("Life1") == null, 30f));
+			Assert.True(s.Until(() => Active("section4_NumButton(Clone)") != null, 30f));
+			Assert.Equal("7.119", Active("section4_Num(Clone)").GetComponent<TextMesh>().text);
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }

@@ -397,4 +397,27 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1: the coins shown make the price times the quantity, 1.2 yuan x 2 as 2.40 (not 2.39); the quantity read
+	// off them passes the test.
+	[Fact]
+	public void MACBuyItemsLevel1CoinsMakeThePriceTimesTheQuantity()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(49);   // from this seed the first test buys 2 items at 1.2 yuan
+			var lesson = s.OpenLesson<MACBuyItemsManager>(level: 1);
+			// Initinterface deals coin 5 for a yuan, 4 for five jiao, 3 for a jiao, 0 and 1 for a fen.
+			int[] fen = { 1, 1, 0, 10, 50, 100 };
+			int shown = Field<System.Collections.Generic.List<GameObject>>(lesson, "m_listallcoin").Sum(c => fen[c.name[0] - '0']);
+			string price = Field<GameObject>(lesson, "m_robot1").transform.GetChild(0).GetComponent<TextMesh>().text;
+			Assert.Equal("1.2\u5143", price);
+			Assert.Equal(240, shown);
+			s.Run("click " + (shown / 120 - 1));
+			Assert.True(s.Until(() => Progress() == "14", 20f));
+			s.NoExceptions();
+		}
+	}
 }

@@ -708,4 +708,44 @@ public class LessonsRSTests
 				s.NoExceptions();
 			}
 	}
+
+	// Level 3: the worked row of the sum paid adds the principal to the interest after tax, with its "+".
+	[Fact]
+	public void SolveTheProblemsOfThePercentageIILevel3WorkedRowAddsThePrincipalWithItsPlus()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<SolveTheProblemsOfThePercentageIIManager>(level: 3);
+			Transform parent = Field<GameObject>(lesson, "parentGo").transform;
+			string Shown(string path) { return parent.Find(path).GetComponent<TextMesh>().text; }
+			string principal = Shown("2(Clone)/0"), years = Shown("2(Clone)/1"), rate = Shown("2(Clone)/2");
+			string Row() { return parent.GetComponentsInChildren<TextMesh>().Select(t => t.text).FirstOrDefault(t => t != null && t.StartsWith("实际金额=")); }
+			s.Run("click SelectButton/Button(Clone)");
+			Assert.True(s.Until(() => Row() != null, 20f));
+			Assert.Equal("实际金额=税后利息+本金=" + principal + "X×" + years + "×(1-" + rate + ")+" + principal, Row());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2: the worked row of the total tax names the two rates that the test drew, as the rows above it do.
+	[Fact]
+	public void SolveTheProblemsOfThePercentageIILevel2WorkedRowNamesTheDrawnRates()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<SolveTheProblemsOfThePercentageIIManager>(level: 2);
+			Transform parent = Field<GameObject>(lesson, "parentGo").transform;
+			string Shown(string path) { return parent.Find(path).GetComponent<TextMesh>().text; }
+			string count = Shown("1(Clone)/0"), share = Shown("1(Clone)/1"), high = Shown("1(Clone)/2"), low = Shown("1(Clone)/3");
+			string Row() { return parent.GetComponentsInChildren<TextMesh>().Select(t => t.text).FirstOrDefault(t => t != null && t.StartsWith("纳税总额=")); }
+			s.Run("click SelectButton/Button(Clone)");
+			Assert.True(s.Until(() => Row() != null, 20f));
+			Assert.Equal("纳税总额=税率为" + high + "的电脑税额+税率为" + low + "的电脑税额=" + count + "×" + share + "×" + high + "+" + count + "×(1-" + share + ")×" + low, Row());
+			s.NoExceptions();
+		}
+	}
 }

@@ -462,9 +462,9 @@ public class DecimalNumberFunnelsManager : SectionManager {
 			GameObject nextButtonGo = null;
 			groundGo.transform.Find ("Dashed").gameObject.SetActive (false);
 			for (int i = 0; i < 7; i++) {
-				// Lower levels find the tick whose label text matches the chosen button, so the
-				// strings must match exactly; if none match, nextButtonGo stays null.
-				if (groundGo.transform.Find ("NumberOfLine/" + i.ToString ()+ "/Num").GetComponent<TextMesh> ().text == clickButtonGo.transform.Find ("Num").GetComponent<TextMesh> ().text) {
+				// Lower levels find the tick whose label matches the chosen button as a number, so
+				// the tick "9.30" matches the button "9.3".
+				if (float.Parse (groundGo.transform.Find ("NumberOfLine/" + i.ToString ()+ "/Num").GetComponent<TextMesh> ().text) == float.Parse (clickButtonGo.transform.Find ("Num").GetComponent<TextMesh> ().text)) {
 					iTween.MoveTo (clickButtonGo.transform.Find ("Num").gameObject, iTween.Hash ("position", groundGo.transform.Find ("NumberOfLine/" + i.ToString ()+ "/Num").position, "easeType", "Linear", "time", 1f));
 					iTween.ScaleTo (clickButtonGo.transform.Find ("Num").gameObject, iTween.Hash ("x", 1, "y", 1, "easeType", "Linear", "time", 1f));
 					groundGo.transform.Find ("Dashed").transform.position = new Vector3 (groundGo.transform.Find ("NumberOfLine/" + i.ToString () + "/Num").position.x, groundGo.transform.Find ("Dashed").transform.position.y, 0);

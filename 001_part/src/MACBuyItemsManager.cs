@@ -401,12 +401,12 @@ public class MACBuyItemsManager : SectionManager
 		
 		//货币行的总数
 		double bb = aaa*m_listCoinNumber[m_currentTest];
-		// The total is split into whole units a, tenths b and hundredths c. For price 1.25 and
-		// quantity 3 the total is 3.75, giving a = 3, b = 7 and c about 5. The casts truncate, so
-		// a value that lands just below a whole number counts one less.
-		int a = (int)bb/1;
-		int b = (int)((bb-a)/0.1);
-		float c = (float)((bb-a-0.1f*b)/0.01);
+		// The total is split in whole fen, rounded, into whole units a, tenths b and hundredths c.
+		// For price 1.25 and quantity 3 the total is 375 fen, giving a = 3, b = 7 and c = 5.
+		int fen = Mathf.RoundToInt((float)(bb*100));
+		int a = fen/100;
+		int b = fen/10%10;
+		float c = fen%10;
 		for (int i=0;i<a;i++)
 		{
 			// Even questions draw coins from the m_coin1 set and odd ones from m_coin2. Indices 5,

@@ -595,7 +595,7 @@ public class SolveTheProblemsOfThePercentageIIManager : SectionManager
                 }
                 else if (i == 2)
                 {
-                    text_go1.GetComponent<TextMesh>().text = "纳税总额=税率为15%的电脑税额+税率为12%的电脑税额=" + s_g;
+                    text_go1.GetComponent<TextMesh>().text = "纳税总额=税率为" + dataArr[2] + "的电脑税额+税率为" + dataArr[3] + "的电脑税额=" + s_g;
                 }
                 else if (i == 3)
                 {
@@ -631,7 +631,7 @@ public class SolveTheProblemsOfThePercentageIIManager : SectionManager
                 }
                 else if (i == 2)
                 {
-                    text_go1.GetComponent<TextMesh>().text = "实际金额=税后利息+本金=" + s_g + dataArr[0];
+                    text_go1.GetComponent<TextMesh>().text = "实际金额=税后利息+本金=" + s_g + "+" + dataArr[0];
                 }
                 else if (i == 3)
                 {
