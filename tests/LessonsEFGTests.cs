@@ -464,4 +464,23 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1, the second test: the lines from the number to each of its two bricks are drawn again
+	// while the bricks spread, since each line keeps its own two points when the first test's is cleared.
+	[Fact]
+	public void EstimateOnNumberLineDrawsTheLinesToTheBricksAgainAtTheSecondTest()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			s.OpenLesson<EstimateOnNumberLineManager>();
+			s.Run("wait 2", "drag Deadman @-6,-5", "click Deadman@-6,-5");
+			Assert.True(s.Until(() => Progress() == "20" && Active("TextMesh(Clone)") != null, 30f), "no second test");
+			Assert.Equal("2", Active("TextMesh(Clone)").GetComponent<TextMesh>().text);
+			s.Run("wait 2", "drag Deadman @-5,-5", "click Deadman@-5,-5", "wait 0.5");
+			Assert.Equal(2, Engine.SceneObjects().Count(go => go.name == "line" && go.activeInHierarchy));
+			Assert.False(s.Logged("ArgumentOutOfRangeException"));
+		}
+	}
 }

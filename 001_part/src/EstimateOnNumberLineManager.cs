@@ -710,7 +710,7 @@ public class EstimateOnNumberLineManager : SectionManager {
         {
             m_linePos[0] = new Vector2(obj.transform.position.x + excursionObjX, obj.transform.position.y + excursionObjY);
             m_linePos[1] = new Vector2(objList[i].transform.position.x + excursionListX, objList[i].transform.position.y + excursionListY);
-            m_line = new VectorLine("line", m_linePos, null, 0.05f, LineType.Discrete, Joins.Weld);
+            m_line = new VectorLine("line", new List<Vector2>(m_linePos), null, 0.05f, LineType.Discrete, Joins.Weld);
             m_line.drawTransform = this.transform;
             m_line.color = new Color32(60, 120, 210, 255);
             m_line.capLength = 0.015f;
