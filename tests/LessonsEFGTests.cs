@@ -539,7 +539,7 @@ public class LessonsEFGTests
 			Assert.Equal("2", Active("TextMesh(Clone)").GetComponent<TextMesh>().text);
 			s.Run("wait 2", "drag Deadman @-5,-5", "click Deadman@-5,-5", "wait 0.5");
 			Assert.Equal(2, Engine.SceneObjects().Count(go => go.name == "line" && go.activeInHierarchy));
-			Assert.False(s.Logged("ArgumentOutOfRangeException"));
+			s.NoExceptions();
 		}
 	}
 }

@@ -295,8 +295,8 @@ namespace UnityEngine
 		{
 			if (shape.TryGetProperty("active", out JsonElement active)) go.m_activeSelf = active.GetBoolean();
 			if (shape.TryGetProperty("sealed", out JsonElement closed)) go.m_sealed = closed.GetBoolean();
-			// An object of the art without a collider: it grows none and takes no click.
-			if (shape.TryGetProperty("clickable", out JsonElement click) && !click.GetBoolean()) { go.m_grown.Add(typeof(BoxCollider2D)); go.m_grown.Add(typeof(MeshCollider)); }
+			// An object of the art without a collider: it grows none, nor the script of the clickable objects, and takes no click.
+			if (shape.TryGetProperty("clickable", out JsonElement click) && !click.GetBoolean()) { go.m_grown.Add(typeof(BoxCollider2D)); go.m_grown.Add(typeof(MeshCollider)); go.m_grown.Add(FindType("OnMouseAction") ?? typeof(Component)); }
 			if (shape.TryGetProperty("text", out JsonElement text)) go.GetComponent<TextMesh>().text = text.GetString();
 			if (shape.TryGetProperty("position", out JsonElement p)) go.transform.m_localPosition = new Vector3(p[0].GetSingle(), p[1].GetSingle(), p.GetArrayLength() > 2 ? p[2].GetSingle() : 0f);
 			if (shape.TryGetProperty("scale", out JsonElement sc)) go.transform.m_localScale = new Vector3(sc[0].GetSingle(), sc[1].GetSingle(), 1f);
