@@ -408,4 +408,33 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3: a third count that takes no bird (a click on the bird where the second count ended) costs a life, and the same test comes back to be counted right.
+	[Fact]
+	public void BirdExpreessionsLevel3ThirdCountThatTakesNoBirdCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			BirdExpreessionsManager lesson = s.OpenLesson<BirdExpreessionsManager>(112, 6, 3);
+			int a = Field<int>(lesson, "addend"), b = Field<int>(lesson, "augend"), c = Field<int>(lesson, "augend1");
+			s.Run("wait 3");
+			foreach (int third in new[] { a - b, a - b - c })
+			{
+				GameObject birds = Field<GameObject>(lesson, "BirdRect");
+				s.Run("click BirdRect/" + (a - 1));
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 20f));
+				s.Run("click BirdRect/" + (a - b));
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 20f));
+				s.Run("click BirdRect/" + third);
+				if (third == a - b)
+					Assert.True(s.Until(() => Session.Active("Life1") == null && Field<GameObject>(lesson, "BirdRect") != birds && !Field<bool>(lesson, "p_blocked"), 30f));
+			}
+			Assert.True(s.Until(() => Field<bool>(lesson, "m_buttonFlag") && !Field<bool>(lesson, "m_duringAnimation"), 20f));
+			s.Run("click ButtonBK/" + (a - b - c));
+			Assert.True(s.Until(() => Progress() == "14", 20f));
+			s.NoExceptions();
+		}
+	}
 }

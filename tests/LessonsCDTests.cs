@@ -303,4 +303,25 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 4: only "= q" shows, the division covered; one option alone divides to q (from seed 105 the first test is 12÷6 = 2, once offered with 18÷9).
+	[Fact]
+	public void DivisionOperationLevel4OffersOneOptionThatDividesToTheShownQuotient()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(105);
+			DivisionOperationManager lesson = s.OpenLesson<DivisionOperationManager>(level: 4);
+			int q = int.Parse(GameObject.Find("TextGroup").transform.GetChild(4).GetComponent<TextMesh>().text);
+			List<string> options = Enumerable.Range(0, 4).Select(i => GameObject.Find("SelectButtonGroup/" + i + "/Text").GetComponent<TextMesh>().text).ToList();
+			string answer = Assert.Single(options, o => int.Parse(o.Split('÷')[0]) == q * int.Parse(o.Split('÷')[1]));
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation") && !Field<bool>(lesson, "p_blocked"), 10f));
+			s.Run("click SelectButtonGroup/" + options.IndexOf(answer));
+			Assert.True(s.Until(() => Progress() == "14", 30f));
+			Assert.NotNull(Active("Life1"));
+			s.NoExceptions();
+		}
+	}
 }

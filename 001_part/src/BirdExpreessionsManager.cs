@@ -1209,7 +1209,7 @@ public class BirdExpreessionsManager : SectionManager
 	}
 	/// <summary>
 	/// On the first count this is an exact match. On later counts of a subtraction B is lowered by
-	/// one first, and the result also counts as true whenever js1 equals js2.
+	/// one first, and the result counts as true only when B equals -A.
 	/// </summary>
 	bool judge(int A , int B ){
 		if(clicks == 1){
@@ -1226,7 +1226,7 @@ public class BirdExpreessionsManager : SectionManager
 			}else{
 				B = B-1 ;
 				// B<A together with |B|==A holds only when B == -A, for example A=3 and B=-3.
-				if(js1 == js2 || (B<A && Mathf.Abs(B)== A)){
+				if(B<A && Mathf.Abs(B)== A){
 					return true ;
 				}
 				return false ;

@@ -449,11 +449,10 @@ public class DivisionOperationManager : SectionManager
                     DividendNum = Random.Range(10, 82);
                     DivisorNum = Random.Range(1, 10);
                     bool Flage1 = false;
-                    // A wrong "dividend÷divisor" option is accepted if its divisor differs, or if
-                    // its dividend differs and its quotient differs too. With target 12÷3
-                    // (quotient 4), 12÷4 is accepted because the divisor differs, while 16÷3 is
-                    // accepted because both dividend and quotient differ.
-                    if (DivisorNum != m_DivisorNumbers[Index] || (DividendNum != m_DividendNumbers[Index] && (float)DividendNum / (float)DivisorNum != (float)m_DividendNumbers[Index] / (float)m_DivisorNumbers[Index]))
+                    // A wrong "dividend÷divisor" option is accepted only if its quotient differs.
+                    // With target 12÷3 (quotient 4), 16÷3 and 12÷4 are accepted, while 36÷9 is
+                    // refused because it also gives 4.
+                    if ((float)DividendNum / (float)DivisorNum != (float)m_DividendNumbers[Index] / (float)m_DivisorNumbers[Index])
                     {
                         for (int i = 0; i < m_SelectButtonTexts[Index].Count; i++)
                         {
