@@ -408,4 +408,39 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2, read as the figures are drawn: a "Small" test's finish figure is drawn smaller than the
+	// start yet drawn (the start's scale less 1), and the change read from the two sizes passes each test.
+	[Fact]
+	public void AttributeTransformLevel2PassesWithTheChangeReadFromTheDrawnSizes()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			// From this draw on, the level holds Small tests.
+			UnityEngine.Random.InitState(1);
+			AttributeTransformManager lesson = s.OpenLesson<AttributeTransformManager>(level: 2);
+			int small = 0;
+			for (int test = 1; test <= 7; test++)
+			{
+				Assert.True(s.Until(() => Active("Big") != null && Active("Small") != null && Active("Original") != null, 30f), "no options at test " + test);
+				float start = Active("Start").GetComponent<Renderer>().bounds.size.y, finish = Active("Finish").GetComponent<Renderer>().bounds.size.y;
+				string pick = finish > start ? "Big" : finish < start ? "Small" : "Original";
+				if (pick == "Small")
+				{
+					small++;
+					Assert.True(finish > 0f, "start " + start + ", finish " + finish);
+				}
+				s.Run("click " + pick);
+				string expected = Mathf.RoundToInt(test * 100f / 7f).ToString();
+				Assert.True(s.Until(() => Progress() == expected || lesson == null, 30f), "test " + test + " read " + pick);
+			}
+			Assert.True(small > 0);
+			Assert.True(s.Until(() => lesson == null, 30f));
+			Assert.True(GameController.Instance.currentLevelSuccess);
+			Assert.Equal(1f, GameController.Instance.currentLevelPercentage);
+			s.NoExceptions();
+		}
+	}
 }

@@ -464,4 +464,23 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2: the line lists its two ends and the lesson's own ticks, a copy of tick 0 at each part of
+	// the test's denominator, and none of the art's tenths 1 to 9, which start off.
+	[Fact]
+	public void FOFractionTrapLevel2LineListsOnlyTheTicksOfTheTestsDenominator()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			FOFractionTrapManager lesson = s.OpenLesson<FOFractionTrapManager>(level: 2);
+			s.Run("wait 1", "show");
+			for (int tick = 1; tick <= 9; tick++)
+				Assert.False(s.Logged("NumberLine(Clone)/" + tick + " @"), "tick " + tick + " is on the line");
+			int parts = Field<int[]>(lesson, "downNum")[0];
+			Assert.Equal(parts - 1, s.Player.Output.Count(line => line.Contains("NumberLine(Clone)/0(Clone)") && !line.Contains("0(Clone)/Num")));
+			s.NoExceptions();
+		}
+	}
 }

@@ -397,4 +397,58 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1 of both missing-tick lessons: the line's ends read 0 and 10, and the number read off the
+	// line from them is the key, or the aim, that passes the first test.
+	[Fact]
+	public void MissingTickMarksLevel1LinesEndsRead0And10AndTheNumberReadFromThemPasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			MissingTickMarksBubbleSelectManager bubbles = s.OpenLesson<MissingTickMarksBubbleSelectManager>();
+			Transform line = Field<GameObject>(bubbles, "numberLineGo").transform;
+			Assert.Equal(new[] { "0", "10" }, new[] { line.Find("0/Num").GetComponent<TextMesh>().text, line.Find("10/Num").GetComponent<TextMesh>().text });
+			// A unit of the line is a tenth of the way between its ends; the mark stands its number of units past 0.
+			float unit = (line.Find("10").position.x - line.Find("0").position.x) / 10f;
+			int n = Mathf.RoundToInt((Field<GameObject>(bubbles, "bombGo").transform.position.x - line.Find("0").position.x) / unit);
+			s.Run("click OnesKeyboard(Clone)/" + n);
+			Assert.True(s.Until(() => Progress() == "14", 30f), "read " + n);
+			MissingTickMarksManager cannon = s.OpenLesson<MissingTickMarksManager>();
+			line = Field<GameObject>(cannon, "numberLineGo").transform;
+			Assert.Equal(new[] { "0", "10" }, new[] { line.Find("0/Num").GetComponent<TextMesh>().text, line.Find("10/Num").GetComponent<TextMesh>().text });
+			float x = line.Find("0").position.x + int.Parse(Field<GameObject>(cannon, "numGo").GetComponent<TextMesh>().text) * unit;
+			// Straight up (x 0) the lesson aims at the line's right end, so 5 is aimed just beside.
+			if (x == 0f) x = 0.05f;
+			s.Run("click NumberLine(Clone)@" + x.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",0", "click Up/GameObject");
+			Assert.True(s.Until(() => Progress() == "14", 30f), "aimed at " + x);
+			s.NoExceptions();
+		}
+	}
+
+	// Levels 1 and 2 of the zoom: the magnifier of the number's tens (LeftFDJ below 10, RightFDJ from 10)
+	// takes a click and zooms the ruler, and the number's tick on it passes the test.
+	[Fact]
+	public void NumberLineZoomMagnifierOfTheTensZoomsTheRulerAndTheNumbersTickPasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			// From this draw on, the first numbers of levels 1 and 2 are below 20, so a magnifier holds their tens.
+			UnityEngine.Random.InitState(1);
+			for (int level = 1; level <= 2; level++)
+			{
+				NumberLineZoomManager lesson = s.OpenLesson<NumberLineZoomManager>(level: level);
+				int number = Field<int>(lesson, "_originalNum");
+				Assert.True(number < 20, "number " + number);
+				s.Run("click " + (number < 10 ? "LeftFDJ" : "RightFDJ"));
+				Assert.True(s.Until(() => Field<bool>(lesson, "_isScale"), 10f), "no zoom for " + number);
+				s.Run("click Prefab3_1(Clone)/Parent/NumberRuler/" + number + "/Enter");
+				Assert.True(s.Until(() => Progress() == "14", 30f), "level " + level + ", number " + number);
+			}
+			s.NoExceptions();
+		}
+	}
 }

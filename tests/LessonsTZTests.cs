@@ -626,4 +626,35 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3: the equation row stands within the screen (x -8 to 8, where a dragged card is carried),
+	// and its three blanks filled by drags pass the test.
+	[Fact]
+	public void DistributivePropertyLevel3RowFitsTheScreenAndItsBlanksFilledByDragsPass()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			ThreeDigitsMultipliedDistributivePropertyManager lesson = s.OpenLesson<ThreeDigitsMultipliedDistributivePropertyManager>(level: 3);
+			s.Run("wait 2");   // the screen comes in
+			foreach (GameObject item in Field<List<GameObject>>(lesson, "m_EquationArrangeIst"))
+			{
+				Bounds drawn = item.GetComponent<Renderer>().bounds;
+				Assert.True(drawn.min.x > -8f && drawn.max.x < 8f, item.name + " from " + drawn.min.x + " to " + drawn.max.x);
+			}
+			int a = Field<int[]>(lesson, "m_FristNumbers")[0], b = Field<int[]>(lesson, "m_SecondNumbers")[0];
+			int[] parts = Field<int[]>(lesson, "m_FormTypes")[0] == 0 ? new[] { a, b / 10 * 10, b % 10 } : new[] { b / 10 * 10, b % 10, a };
+			List<GameObject> slots = Field<List<GameObject>>(lesson, "m_UnknownTargetIst"), cards = Field<List<GameObject>>(lesson, "m_SelectButtonIst");
+			for (int k = 0; k < 3; k++)
+			{
+				int card = cards.FindIndex(c => c.transform.Find("Text").GetComponent<TextMesh>().text == parts[k].ToString());
+				int n = 1;
+				for (int j = 0; j < k; j++) if (slots[j].name == slots[k].name) n++;
+				s.Run("drag SelectButtonGroup/" + card + " PanelTargetGroup/" + slots[k].name + "#" + n, "wait 2");
+			}
+			s.Run("wait 1", "click ConfirmButton", "wait 8");
+			Assert.Equal("14", Progress());
+			s.NoExceptions();
+		}
+	}
 }
