@@ -464,4 +464,25 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2, a miss whose road passes the second dot far off to its right (turned r8.6 about the first
+	// dot): the walker meets BeaconMiddle, turned across the road at the missed dot, and turns back; a
+	// life is lost and the same dots come back.
+	[Fact]
+	public void ELASLineCaptureLevel2AMissPastTheDotOnItsFarSideCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(1);
+			s.OpenLesson<ELASLineCaptureManager>(level: 2);
+			Vector3 first = Active("cir1").transform.position;
+			s.Run("drag arro @0," + first.y, "wait 1", "drag road @-0.4," + (first.y + 2.63f));
+			Assert.Equal(8.6f, Active("road").transform.eulerAngles.z, 1);
+			Assert.True(s.Until(() => Active("Life1") == null && Active("arro").transform.position.x == 0f, 20f), "walker at " + Active("play").transform.position.x + "," + Active("play").transform.position.y);
+			Assert.Equal(first, Active("cir1").transform.position);
+			s.NoExceptions();
+		}
+	}
 }

@@ -708,4 +708,27 @@ public class LessonsRSTests
 				s.NoExceptions();
 			}
 	}
+
+	// Level 2: a divisor that divides the number but gives another quotient ("12 ÷ ? = 3" with 2) costs a
+	// life and brings the same test back; the divisor that gives the shown quotient then passes it.
+	[Fact]
+	public void SelectBoxLILevel2AWrongDivisorThatDividesTheNumberCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(4);   // from this seed level 2 opens with 12 ÷ ? = 3
+			SelectBoxLIManager lesson = s.OpenLesson<SelectBoxLIManager>(level: 2);
+			string Shown(string part) { return Active("Expression").transform.Find(part).GetComponent<TextMesh>().text; }
+			Assert.NotNull(Active("DivSign"));
+			Assert.Equal(new[] { "12", "3" }, new[] { Shown("MultD"), Shown("Answer") });
+			s.Run("click ChoiceBorder/ChoiceBorder/Num/2");
+			Assert.True(s.Until(() => Active("Life1") == null && !Field<bool>(lesson, "m_controlRodo"), 20f), "progress " + Progress());
+			Assert.Equal(new[] { "12", "3" }, new[] { Shown("MultD"), Shown("Answer") });
+			s.Run("click ChoiceBorder/ChoiceBorder/Num/4");
+			Assert.True(s.Until(() => Progress() == "14", 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }

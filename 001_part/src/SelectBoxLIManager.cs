@@ -420,9 +420,9 @@ public class SelectBoxLIManager : SectionManager
                 }
                 else
                 {
-                    // Derives the divisor from the shown quotient. For example, 12 with a shown
-                    // answer of 4 gives 3. DivAimation then regroups the squares by it.
-                    m_diviendNum[m_currentTest] = m_divisorNum[m_currentTest] / m_anwserDivNum[m_currentTest];
+                    // The divisor is the picked number. For example, 12 with 3 picked gives groups of 4,
+                    // and DivAimation checks them against the shown answer.
+                    m_diviendNum[m_currentTest] = num;
                     StartCoroutine(DivAimation(m_anwserDivNum[m_currentTest] - 1));
                 }
             }    

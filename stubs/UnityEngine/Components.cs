@@ -106,12 +106,14 @@ namespace UnityEngine
 		// A collider that stops a body that runs into it: the art's layers say which do, and only a shape that
 		// says "solid" tells them here (the beacons); every other collider lets a body through, as before.
 		internal bool m_solid;
-		internal Bounds Bounds()
+		// The box in the world: its centre, the directions of its sides and its half sides. A turned object's box
+		// is turned with it (its world rotation), as the engine's; an unturned one's sides run along x and y.
+		internal (Vector2 center, Vector2 right, Vector2 up, Vector2 half) Box()
 		{
-			Vector3 scale = Renderer.Abs(transform.lossyScale);
-			Vector3 size = Vector3.Scale(LocalSize(), scale);
-			Vector3 center = transform.position + Vector3.Scale((Vector3)(LocalCenter() + offset), transform.lossyScale);
-			return new Bounds(center, size);
+			Quaternion turn = transform.rotation;
+			Vector3 half = Vector3.Scale(LocalSize(), Renderer.Abs(transform.lossyScale)) * 0.5f;
+			Vector3 center = transform.position + turn * Vector3.Scale((Vector3)(LocalCenter() + offset), transform.lossyScale);
+			return (center, turn * Vector3.right, turn * new Vector3(0f, 1f, 0f), half);
 		}
 		internal virtual Vector2 LocalSize() { return Vector2.one; }
 		internal virtual Vector2 LocalCenter() { return Vector2.zero; }

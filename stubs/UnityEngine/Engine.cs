@@ -606,11 +606,11 @@ namespace UnityEngine
 					foreach (Collider2D other in colliders)
 					{
 						if (other.gameObject == rb.gameObject || other.m_destroyed || rb.m_destroyed) continue;
-						bool touching = Overlap(mine.Bounds(), other.Bounds());
+						var meet = Overlap(mine, other);
 						var key = (mine, other);
-						if (!touching) { s_contacts.Remove(key); continue; }
+						if (meet.depth <= 0f) { s_contacts.Remove(key); continue; }
 						bool trigger = mine.isTrigger || other.isTrigger;
-						if (!trigger && other.m_solid) Stop(rb, mine.Bounds(), other.Bounds(), dt);
+						if (!trigger && other.m_solid) Stop(rb, meet, dt);
 						if (!s_contacts.Add(key)) continue;
 						if (trigger) { SendTo(other.gameObject, "OnTriggerEnter2D", mine); SendTo(rb.gameObject, "OnTriggerEnter2D", other); }
 						else { SendTo(other.gameObject, "OnCollisionEnter2D", new Collision2D(mine)); SendTo(rb.gameObject, "OnCollisionEnter2D", new Collision2D(other)); }
@@ -624,25 +624,35 @@ namespace UnityEngine
 		/// collider. A body that stood inside it before this step is pushed out on its own side. A body that
 		/// moves away from the collider or along it (one that stands on a floor and walks) goes on.
 		/// </summary>
-		static void Stop(Rigidbody2D rb, Bounds mine, Bounds other, float dt)
+		static void Stop(Rigidbody2D rb, (Vector2 axis, float depth, float toward) meet, float dt)
 		{
 			Vector2 v = rb.velocity;
-			Vector2 gap = other.center - mine.center, reach = mine.extents + other.extents;
-			int axis = reach.x - Mathf.Abs(gap.x) <= reach.y - Mathf.Abs(gap.y) ? 0 : 1;
-			float toward = gap[axis], depth = reach[axis] - Mathf.Abs(toward) - 0.001f;
-			bool inside = depth > Mathf.Abs(v[axis]) * dt;
-			if (!inside && (v[axis] == 0f || Math.Sign(v[axis]) != Math.Sign(toward))) return;
-			Vector2 back = Vector2.zero;
-			back[axis] = -Math.Sign(toward) * Math.Max(depth, 0f);
-			rb.transform.position += (Vector3)back;
-			if (Math.Sign(v[axis]) == Math.Sign(toward)) v[axis] = 0f;
+			float along = Dot(v, meet.axis), depth = meet.depth - 0.001f;
+			bool inside = depth > Mathf.Abs(along) * dt;
+			if (!inside && (along == 0f || Math.Sign(along) != Math.Sign(meet.toward))) return;
+			rb.transform.position += (Vector3)(meet.axis * (-Math.Sign(meet.toward) * Math.Max(depth, 0f)));
+			if (Math.Sign(along) == Math.Sign(meet.toward)) v -= meet.axis * along;
 			rb.velocity = v;
 		}
 
-		static bool Overlap(Bounds a, Bounds b)
+		/// <summary>
+		/// How two colliders' boxes meet, by the separating-axis test along the sides of both, each box turned with
+		/// its object (unturned ones along x and y): the side along which they overlap least, how deep (0 or less
+		/// where they do not meet), and how far the other's centre lies from mine along it.
+		/// </summary>
+		static (Vector2 axis, float depth, float toward) Overlap(Collider2D mine, Collider2D other)
 		{
-			return Mathf.Abs(a.center.x - b.center.x) < a.extents.x + b.extents.x && Mathf.Abs(a.center.y - b.center.y) < a.extents.y + b.extents.y;
+			var a = mine.Box(); var b = other.Box();
+			(Vector2 axis, float depth, float toward) least = (Vector2.zero, float.PositiveInfinity, 0f);
+			foreach (Vector2 n in new[] { a.right, a.up, b.right, b.up })
+			{
+				float toward = Dot(b.center - a.center, n);
+				float depth = a.half.x * Mathf.Abs(Dot(a.right, n)) + a.half.y * Mathf.Abs(Dot(a.up, n)) + (b.half.x * Mathf.Abs(Dot(b.right, n)) + b.half.y * Mathf.Abs(Dot(b.up, n))) - Mathf.Abs(toward);
+				if (depth < least.depth) least = (n, depth, toward);
+			}
+			return least;
 		}
+		static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
 
 		static void SendTo(GameObject go, string message, object arg)
 		{
