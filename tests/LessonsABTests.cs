@@ -408,4 +408,41 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1 asks one label, Random/0 (central angle), /1 (arc) or /2 (sector), and turns on only that one: `show`
+	// lists it alone, and the shape it names answers the test.
+	[Fact]
+	public void AboutSectorLevel1ShowsOnlyTheAskedLabel()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			s.OpenLesson<AboutSectorManager>();
+			s.Run("wait 3", "show");
+			List<string> labels = s.Player.Output.FindAll(line => line.StartsWith("Random/"));
+			Assert.Single(labels);
+			s.Run("click " + new[] { "CenterAngle", "Bow", "Sector" }[labels[0][7] - '0'], "wait 8");
+			Assert.True(s.Until(() => Progress() == "14", 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// The sum's two numbers are copies of the outline numerals: `show` prints their texts, and the birds up to the
+	// first, then up to the sum, pass the test.
+	[Fact]
+	public void BirdExpressionsAdditionLevel1PassesWithTheNumbersReadFromShow()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			s.OpenLesson<BirdExpressionsAdditionManager>();
+			int Shown(string path) { string line = s.Player.Output.FindLast(l => l.StartsWith("OperatorGroup/" + path + " @")); Assert.Contains("\"", line); return int.Parse(line.Split('"')[1]); }
+			s.Run("wait 2", "show");
+			int first = Shown("FristNumber");
+			s.Run("click BirdTargetGroup/" + (first - 1), "wait 6", "show");
+			s.Run("click BirdTargetGroup/" + (first + Shown("SecondNumber") - 1));
+			Assert.True(s.Until(() => Progress() == "14", 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }

@@ -708,4 +708,32 @@ public class LessonsRSTests
 				s.NoExceptions();
 			}
 	}
+
+	// Level 1: a/b ÷ c/d = ?/b, and the right card reads "a ÷ c/d", the others "a × c/d", "a × d/c" and "a ÷ d/c":
+	// the card that `show` gives the sign ÷ over the divisor as it stands passes the test.
+	[Fact]
+	public void ScoresDivisionOperationLevel1PassesWithTheCardReadByItsSign()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			UnityEngine.Random.InitState(1);   // from this seed the first divisor is a fraction
+			s.OpenLesson<ScoresDivisionOperationManager>();
+			s.Run("wait 3", "show");
+			string top = s.Player.Output.Find(l => l.StartsWith("Parent/Section2_SZ(Clone)/text1#2 @")).Split('"')[1];
+			string card = null;
+			foreach (string line in s.Player.Output.FindAll(l => l.StartsWith("Parent/") && l.EndsWith("\"÷\"")))
+			{
+				// Parent/<card>/<card>/text2#k: the card's numerator is its line/textU#k, its button <card>/button#k.
+				string[] path = line.Substring(0, line.IndexOf(' ')).Split('/');
+				string k = path.Length == 4 && path[1] == path[2] ? path[3].Substring("text2".Length) : null;
+				if (k != null && s.Player.Output.Exists(l => l.StartsWith(string.Join("/", path[0], path[1], path[2], "line", "textU" + k + " @")) && l.EndsWith("\"" + top + "\"")))
+					card = path[0] + "/" + path[1] + "/button" + k;
+			}
+			Assert.NotNull(card);
+			s.Run("click " + card);
+			Assert.True(s.Until(() => Progress() == "14", 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }
