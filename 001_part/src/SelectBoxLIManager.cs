@@ -423,7 +423,7 @@ public class SelectBoxLIManager : SectionManager
                     // The divisor is the picked number. For example, 12 with 3 picked gives groups of 4,
                     // and DivAimation checks them against the shown answer; a pick above the number
                     // regroups the squares as the number itself would (groups of one), judged wrong too.
-                    m_diviendNum[m_currentTest] = Mathf.Min(num, m_divisorNum[m_currentTest]);
+                    m_diviendNum[m_currentTest] = System.Math.Min(num, m_divisorNum[m_currentTest]);
                     StartCoroutine(DivAimation(m_anwserDivNum[m_currentTest] - 1));
                 }
             }    
