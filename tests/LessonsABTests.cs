@@ -408,4 +408,28 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1: the part rides its landed plane (the seat 0.5 below it at 4.8,2), and only the two outlines asked are drawn,
+	// each where its part goes, so the parts dragged onto the outlines `show` gives pass the round.
+	[Fact]
+	public void BuildPartsLevel1ShowsThePartOnItsPlaneAndOnlyTheAskedOutlines()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			// From this draw on, the first round asks for parts 6 and 3.
+			UnityEngine.Random.InitState(2);
+			BuildPartsManager lesson = s.OpenLesson<BuildPartsManager>();
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 10f));
+			int from = s.Player.Output.Count;
+			s.Run("show");
+			Assert.True(s.Logged("plane(Clone)(Clone)/RR6 @4.8,1.5"));
+			Assert.Equal(new[] { "whiterabbit1(Clone)/3 @-3.5,-0.34", "whiterabbit1(Clone)/6 @-4.5,-1.34" },
+				s.Player.Output.GetRange(from, s.Player.Output.Count - from).FindAll(line => line.StartsWith("whiterabbit1(Clone)/")));
+			s.Run("drag RR6 @-4.5,-1.34", "wait 3", "drag RR3 @-3.5,-0.34");
+			Assert.True(s.Until(() => Progress() == "17", 10f));
+			Assert.NotNull(Session.Active("Life1"));
+			s.NoExceptions();
+		}
+	}
 }

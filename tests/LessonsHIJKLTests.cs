@@ -327,4 +327,26 @@ public class LessonsHIJKLTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 4's ones test: the code writes no target for ones, so `show` reads the shape's "=" and "10" beside the given 3, and 7 makes ten.
+	[Fact]
+	public void IntroToBuilding2Level4OnesTestShowsTheEqualsSignAndTheTargetTen()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			// From this draw on, the first test is a ones test with 3 given.
+			UnityEngine.Random.InitState(3);
+			IntroToBuilding2Manager lesson = s.OpenLesson<IntroToBuilding2Manager>(level: 4);
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 10f));
+			s.Run("show");
+			Assert.True(s.Logged("AddNum/Num @-3,0 \"3\""));
+			Assert.True(s.Logged("AddNum/Equal @-2,0 \"=\""));
+			Assert.True(s.Logged("AddNum/Last @-1,0 \"10\""));
+			s.Run("click ChoiceNum/Bottom/Num/7");
+			Assert.True(s.Until(() => Progress() == "14", 30f));
+			s.NoExceptions();
+		}
+	}
 }

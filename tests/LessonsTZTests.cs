@@ -626,4 +626,27 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1's picture is made of balls whose own renderer is off: `show` prints each ball's drawn child at its place,
+	// five of one kind in a row beside a block of the other three wide and two high, so 5 + (3 × 2) is bracketed.
+	[Fact]
+	public void WhichParenthesesLevel1ShowsTheBallsOfThePictureByPlace()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			// From this draw on, the first test is 5 + 3 × 2 with the product first.
+			UnityEngine.Random.InitState(2);
+			s.OpenLesson<WhichParenthesesManager>();
+			s.Run("show");
+			Assert.True(s.Logged("Qiu/Section5_qiu1(Clone)/qiu @1.5,2.5"));
+			Assert.True(s.Logged("Qiu/Section5_qiu1(Clone)/qiu#5 @3.9,2.5"));
+			Assert.True(s.Logged("Qiu/Section5_qiu(Clone)/qiu @4.5,2.5"));
+			Assert.True(s.Logged("Qiu/Section5_qiu(Clone)/qiu#6 @5.7,1.9"));
+			s.Run("click Section5_button(Clone)/R", "wait 1", "click Section5_button(Clone)/ok");
+			Assert.True(s.Until(() => Progress() == "14", 30f));
+			s.NoExceptions();
+		}
+	}
 }
