@@ -451,7 +451,7 @@ public class LessonsMNTests
 	}
 
 	// Levels 1 and 2 of the zoom: the magnifier of the number's tens (LeftFDJ below 10, RightFDJ from 10)
-	// takes a click and zooms the ruler, and the number's tick on it passes the test.
+	// takes a click and zooms the ruler with that ten's ticks on the screen, and the number's tick passes the test.
 	[Fact]
 	public void NumberLineZoomMagnifierOfTheTensZoomsTheRulerAndTheNumbersTickPasses()
 	{
@@ -468,6 +468,9 @@ public class LessonsMNTests
 				Assert.True(number < 20, "number " + number);
 				s.Run("click " + (number < 10 ? "LeftFDJ" : "RightFDJ"));
 				Assert.True(s.Until(() => Field<bool>(lesson, "_isScale"), 10f), "no zoom for " + number);
+				Transform ruler = Field<GameObject>(lesson, "_bgAndGo").transform.Find("Parent/NumberRuler");
+				for (int tick = number / 10 * 10; tick <= number / 10 * 10 + 10; tick++)
+					Assert.True(Mathf.Abs(ruler.Find(tick.ToString()).position.x) <= 8f, "tick " + tick + " at " + ruler.Find(tick.ToString()).position.x);
 				s.Run("click Prefab3_1(Clone)/Parent/NumberRuler/" + number + "/Enter");
 				Assert.True(s.Until(() => Progress() == "14", 30f), "level " + level + ", number " + number);
 			}
