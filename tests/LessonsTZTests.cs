@@ -657,4 +657,27 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// A miss: the penguin turns over and falls onto the left beacon laid below the scene; it costs a life,
+	// the same round comes back, and balanced it passes.
+	[Fact]
+	public void TugBoatMissFallsOntoTheBeaconCostsALifeAndTheSameRoundComesBack()
+	{
+		using (Session s = new Session())
+		{
+			TugBoatManager lesson = OpenLevel<TugBoatManager>(s, 1);
+			int left = Field<int[]>(lesson, "m_randomLeftNum")[0], right = Field<int[]>(lesson, "m_randomRightNum")[0];
+			GameObject penguin = Field<GameObject>(lesson, "m_penguin");
+			s.Run("click Penguin/Button");
+			Assert.True(s.Until(() => Field<GameObject>(lesson, "m_penguin") != penguin, 10f));
+			Assert.Null(Active("Life1"));
+			for (; left > right; left--, right++)
+				s.Run("click BoatLeftParent/" + (left - 1), "wait 1.5");
+			for (; right > left; right--, left++)
+				s.Run("click BoatRightParent/" + (right - 1), "wait 1.5");
+			s.Run("click Penguin/Button");
+			Assert.True(s.Until(() => Progress() == "14", 20f));
+			s.NoExceptions();
+		}
+	}
 }
