@@ -807,6 +807,27 @@ public class LessonsRSTests
 		}
 	}
 
+	// Level 2: a pick above the number ("4 ÷ ? = 2" with 9) regroups the squares as the number itself
+	// would, costs a life and brings the same test back, where it divided by a zero group size.
+	[Fact]
+	public void SelectBoxLILevel2APickAboveTheNumberCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(12);   // from this seed level 2 opens with 4 ÷ ? = 2
+			SelectBoxLIManager lesson = s.OpenLesson<SelectBoxLIManager>(level: 2);
+			string Shown(string part) { return Active("Expression").transform.Find(part).GetComponent<TextMesh>().text; }
+			Assert.Equal(new[] { "4", "2" }, new[] { Shown("MultD"), Shown("Answer") });
+			s.Run("click ChoiceBorder/ChoiceBorder/Num/9");
+			Assert.True(s.Until(() => Active("Life1") == null && !Field<bool>(lesson, "m_controlRodo"), 20f), "progress " + Progress());
+			s.Run("click ChoiceBorder/ChoiceBorder/Num/2");
+			Assert.True(s.Until(() => Progress() == "14", 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
 	// Level 1: a/b ÷ c/d = ?/b, and the right card reads "a ÷ c/d", the others "a × c/d", "a × d/c" and "a ÷ d/c":
 	// the card that `show` gives the sign ÷ over the divisor as it stands passes the test.
 	[Fact]
