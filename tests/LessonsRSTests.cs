@@ -855,4 +855,24 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1: the worked row of the selling price multiplies the marked price A×(1+a%) by the discount.
+	[Fact]
+	public void SolveTheProblemsOfThePercentageIILevel1WorkedRowKeepsTheDiscount()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<SolveTheProblemsOfThePercentageIIManager>(level: 1);
+			Transform parent = Field<GameObject>(lesson, "parentGo").transform;
+			string Shown(string path) { return parent.Find(path).GetComponent<TextMesh>().text; }
+			string markup = Shown("0(Clone)/0"), discount = Shown("0(Clone)/1");
+			string Row() { return parent.GetComponentsInChildren<TextMesh>().Select(t => t.text).FirstOrDefault(t => t != null && t.StartsWith("售价=定价×")); }
+			s.Run("click SelectButton/Button(Clone)");
+			Assert.True(s.Until(() => Row() != null, 20f));
+			Assert.Equal("售价=定价×" + discount + "=A×(1+" + markup + ")×" + discount, Row());
+			s.NoExceptions();
+		}
+	}
 }

@@ -555,7 +555,7 @@ public class SolveTheProblemsOfThePercentageIIManager : SectionManager
                 }
                 else if (i == 1)
                 {
-                    text_go1.GetComponent<TextMesh>().text = "售价=定价×" + dataArr[1] + "=" + s_g;
+                    text_go1.GetComponent<TextMesh>().text = "售价=定价×" + dataArr[1] + "=" + s_g + "×" + dataArr[1];
                 }
                 else if (i == 2)
                 {
