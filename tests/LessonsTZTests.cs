@@ -703,4 +703,22 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3 (issue 77): a top decimal carried onto the other top decimal leaves their product there, as on levels 1-2.
+	[Fact]
+	public void WhatIsTheBasicNatureOfTheRadioLILevel3TopOntoTopShowsTheProduct()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			UnityEngine.Random.InitState(77);
+			var lesson = s.OpenLesson<WhatIsTheBasicNatureOfTheRadioLIManager>(level: 3);
+			s.Run("wait 2");
+			Transform choice = Field<GameObject>(lesson, "m_expression").transform.Find("Choice");
+			decimal left = decimal.Parse(choice.Find("LeftUp/Num").GetComponent<TextMesh>().text), right = decimal.Parse(choice.Find("RightUp/Num").GetComponent<TextMesh>().text);
+			s.Run("drag Choice/LeftUp Choice/RightUp", "wait 3");
+			Assert.Equal((left * right).ToString("0.###"), choice.Find("RightUp/Num").GetComponent<TextMesh>().text);
+			s.NoExceptions();
+		}
+	}
 }

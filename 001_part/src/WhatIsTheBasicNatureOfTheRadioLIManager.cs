@@ -522,6 +522,10 @@ public class WhatIsTheBasicNatureOfTheRadioLIManager : SectionManager
 					(m_leftUpNum0[m_currentTest] * m_temp0).ToString() + "/" 
 						+ m_leftDownNum[m_currentTest].ToString();
 			}
+			else
+			{
+				m_expression.transform.Find("Choice").GetChild(m_choiceNum).Find("Num").GetComponent<TextMesh>().text = (m_temp * m_temp0).ToString();
+			}
 		}
 
 		// Input is opened again only after the new value is written, so a second move cannot read
