@@ -533,4 +533,28 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 5 shows the target sum as lit 45-degree sectors on the two discs (the art's sectors start undrawn):
+	// `show` lists target/45 of them, and the shape of that sum passes the test.
+	[Fact]
+	public void AngleSumsLevel5ShowsTheTargetAsLitSectors()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 114;
+			s.Login();
+			UnityEngine.Random.InitState(1);
+			s.OpenLesson<AngleSumsManager>(level: 5);
+			int from = s.Player.Output.Count;
+			s.Run("wait 3", "show");
+			List<string> shown = s.Player.Output.GetRange(from, s.Player.Output.Count - from);
+			int lit = shown.FindAll(line => line.StartsWith("section7_circle(Clone)(Clone)/")).Count;
+			string sum = shown.Find(line => char.IsDigit(line[0]) && line.Contains("/" + lit * 45 + " @"));
+			Assert.NotNull(sum);
+			string shape = shown.Find(line => line.StartsWith(sum.Substring(0, sum.LastIndexOf('/')) + "/GG"));
+			s.Run("click " + shape.Split(' ')[0]);
+			Assert.True(s.Until(() => Progress() == "17", 20f), lit + " sectors lit");
+			s.NoExceptions();
+		}
+	}
 }
