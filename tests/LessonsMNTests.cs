@@ -477,4 +477,25 @@ public class LessonsMNTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 5 of MultiplyingWithParentheses: the parts of each sum stand left to right in the order of the
+	// expression (multiplier, "(", addend, "+", augend, ")"), as the equation's children are laid out.
+	[Fact]
+	public void MultiplyingWithParenthesesPartsStandInTheOrderOfTheExpression()
+	{
+		string[] order = { "MultiplierText", "BracketLeftText", "AddendText", "AddendTarget", "PlusSignText", "AugendText", "AugendTarget", "BracketRightText" };
+		using (Session s = new Session())
+		{
+			s.Login();
+			UnityEngine.Random.InitState(1);
+			s.OpenLesson<MultiplyingWithParenthesesManager>(level: 5);
+			s.Run("wait 3");
+			foreach (string name in new[] { "Equation_A", "Equation_B" })
+			{
+				Transform[] parts = order.Select(n => Active(name).transform.Find(n)).Where(t => t.gameObject.activeSelf).ToArray();
+				Assert.Equal(parts.Select(t => t.name), parts.OrderBy(t => t.position.x).Select(t => t.name));
+			}
+			s.NoExceptions();
+		}
+	}
 }
