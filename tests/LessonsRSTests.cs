@@ -855,4 +855,21 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 4: a pentagon or a hexagon is asked by its corners only (its shape has no side type, as m_SideLong holds four
+	// side lengths a row); its number passes the test, where a side-mode hexagon threw in ShowRelativelyTargetSide.
+	[Fact]
+	public void ShapeNamesLevel4HexagonPassesWithItsNumber()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(4);   // from this seed level 4 opens with a hexagon
+			ShapeNamesManager lesson = s.OpenLesson<ShapeNamesManager>(Unit(s, "UnitS2"), 2, 4);
+			s.Run("wait 3", "click NumberButtonGroup/" + (Field<List<int>[]>(lesson, "m_TargetIndex")[0][0] + 3));
+			Assert.True(s.Until(() => Progress() == "14", 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }

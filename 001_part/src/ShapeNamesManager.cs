@@ -354,7 +354,8 @@ public class ShapeNamesManager : SectionManager {
 			if (m_currentLevel == 0) {
 				// At level 0 the type index starts at 1, so type 0 is never picked and every test
 				// there is in side mode. At level 1 the type is always 0, so every test is in
-				// corner mode. At other levels the value stays 0, which also means corner mode.
+				// corner mode. At levels 2 and 3 any of the group's types is drawn: side mode only in
+				// groups 0 and 1, the only ones with a second type.
 				m_TargetTypeIndex [i] = Random.Range (1, m_ELASTargetObjectIst [m_TargetIndex [i] [0]].Count);
 			} else if (m_currentLevel == 1) {
 				m_TargetTypeIndex [i] = Random.Range (0, 1);
@@ -993,8 +994,8 @@ public class ShapeNamesManager : SectionManager {
 	private void ShowRelativelyTargetSide(){
 		int StatePath = 0;
 		// Group 0 reads the three-length rows of m_SideLong, and every other group reads the
-		// four-length rows. Only side mode reaches this, so level 0 with groups 0 and 1 is where
-		// it is used.
+		// four-length rows. Only side mode reaches this, so groups 0 and 1 at levels 0, 2 and 3 are
+		// where it is used.
 		if (m_TargetIndex [m_currentTest] [0] == 0) {
 			StatePath = 0;
 		} else {
