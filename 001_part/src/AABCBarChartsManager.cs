@@ -688,6 +688,12 @@ public class AABCBarChartsManager : SectionManager
 		m_choiceNumList.Clear ();
 
 		m_index = 0;
+		m_iosClick = null;
+
+		if (ResourceManager.Instance.isTablet)
+		{
+			ChangeiOSConfirmButton (false);
+		}
 		
 		BuildSectionUI ();
 		
