@@ -1897,7 +1897,7 @@ public class AAPPerimeterSelectManager : SectionManager
     {
         // This is evaluated on every GUI event. m_CurrentOperateTypes is set only for ruler
         // questions, so digit questions never react to double clicks.
-        if (m_LevelTypes[m_currentTest] == 0 && m_CurrentOperateTypes == 1)
+        if (m_currentTest < m_LevelTypes.Length && m_LevelTypes[m_currentTest] == 0 && m_CurrentOperateTypes == 1)
         {
             Vector3 mousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
             Vector3 worldPos = Camera.main.ScreenToWorldPoint(mousePos);
