@@ -840,7 +840,7 @@ public class AARSelectAreaPerimeterManager : SectionManager
 				));
 			}
 			yield return new WaitForSeconds(0.7f);
-			if (m_listCubeB.Count < 15 && m_cubeDown > 15)
+			if (m_listCubeB.Count <= 15 && m_cubeDown > 15)
 			{
 				p_beaconMiddle.transform.position = new Vector2(-5.38f, 0);
 			}
