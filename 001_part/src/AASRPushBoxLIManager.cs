@@ -546,20 +546,20 @@ public class AASRPushBoxLIManager : SectionManager {
 				m_currentTestIsCorrect = false;
 				// Too many nets leave slots near the end without fish. The blinking starts at slot
 				// left minus s_num plus 1, the first slot no fish reached.
-				for(int i = left_num-s_num+1; i<=right_num; i++) {
+				for(int i = left_num-s_num+1; i<=left_num-right_num; i++) {
 					buttonGo.transform.Find(i.ToString() + "/Enter").GetComponent<SpriteRenderer>().color = new Vector4(1, 0.02745098f, 0.1411765f, 1);
 					buttonGo.transform.Find(i.ToString() + "/Enter").gameObject.SetActive(true);
 				}
 				yield return new WaitForSeconds(0.2f);
-				for(int i = left_num-s_num+1; i<=right_num; i++) {
+				for(int i = left_num-s_num+1; i<=left_num-right_num; i++) {
 					buttonGo.transform.Find(i.ToString() + "/Enter").gameObject.SetActive(false);
 				}
 				yield return new WaitForSeconds(0.2f);
-				for(int i = left_num-s_num+1; i<=right_num; i++) {
+				for(int i = left_num-s_num+1; i<=left_num-right_num; i++) {
 					buttonGo.transform.Find(i.ToString() + "/Enter").gameObject.SetActive(true);
 				}
 				yield return new WaitForSeconds(0.2f);
-				for(int i = left_num-s_num+1; i<=right_num; i++) {
+				for(int i = left_num-s_num+1; i<=left_num-right_num; i++) {
 					buttonGo.transform.Find(i.ToString() + "/Enter").gameObject.SetActive(false);
 				}
 				yield return new WaitForSeconds(0.2f);
