@@ -1011,6 +1011,9 @@ public class AlienCaptureBubbleSelectManager : SectionManager {
 					Vector3 mostLeft_p = Vector3.zero;
 					if (tens_RightList.Count > n_m) {
 						mostLeft_p = tens_RightList [n_m].transform.position;
+					} else if (tens_RightList.Count * 10 < right_num) {
+						mostLeft_p = allBallGo.transform.Find ((tens_RightList.Count * 10 + 1).ToString ()).position;
+						isLarge = false;
 					}
 					for (int i = tens_RightList.Count * 10 + 1; i <= right_num; i++) {
 						if (mostLeft_p.x > allBallGo.transform.Find (i.ToString ()).position.x) {
