@@ -359,7 +359,7 @@ public class AlienCaptureUnitsManager : SectionManager {
 	private void iOSMouseActions(GameObject sender, string eventString)
 	{
 		//--------1级---------
-		if (sender.transform.parent == allBallGo.transform || sender.transform.parent == keyboardGo.transform || sender.transform.parent == whiteBgGo.transform) {
+		if (sender.transform.parent == allBallGo.transform || sender.transform.parent == keyboardGo.transform || (whiteBgGo != null && sender.transform.parent == whiteBgGo.transform)) {
 			if (eventString == "down") {
 				MouseEnter(sender);
 			}
@@ -502,7 +502,7 @@ public class AlienCaptureUnitsManager : SectionManager {
 			sender.transform.Find("Enter").gameObject.SetActive(true);
 			sender.GetComponent<BoxCollider2D>().enabled = false;
 			//1级是点击右边部分的十组件，串回一堆1
-		}else if(sender.transform.parent == whiteBgGo.transform){
+		}else if(whiteBgGo != null && sender.transform.parent == whiteBgGo.transform){
 			StartCoroutine(OneChangeToTen(sender));
 		}
 	}
@@ -515,7 +515,7 @@ public class AlienCaptureUnitsManager : SectionManager {
 			if (sender.name == "Back") {
 				sender.transform.Find ("Pic").GetComponent<SpriteRenderer> ().color = Vector4.one;
 			}
-		} else if (sender.transform.parent == whiteBgGo.transform) {
+		} else if (whiteBgGo != null && sender.transform.parent == whiteBgGo.transform) {
 			sender.transform.Find ("Enter").gameObject.SetActive (false);
 		}
 	}
@@ -528,7 +528,7 @@ public class AlienCaptureUnitsManager : SectionManager {
 			if (sender.name == "Back") {
 				sender.transform.Find ("Pic").GetComponent<SpriteRenderer> ().color = new Vector4(0,105f/255,184f/255,255f/255);
 			}
-		} else if (sender.transform.parent == whiteBgGo.transform) {
+		} else if (whiteBgGo != null && sender.transform.parent == whiteBgGo.transform) {
 			sender.transform.Find ("Enter").gameObject.SetActive (true);
 		}
 	}
