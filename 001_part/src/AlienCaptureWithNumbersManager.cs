@@ -147,11 +147,14 @@ public class AlienCaptureWithNumbersManager : SectionManager
 			// the order they fly into the tubes.
 			go.name = (i + 1).ToString();
 			ballList.Add(go);
-			
-			// Balls stay hidden until the chosen number has been linked to them in the animation.
-			go.SetActive(false);
 		}
 		RandomTarget(ballList, new Vector2(-5f , 7f), new Vector2(-5f, -1.5f));
+		
+		// Balls stay hidden until the chosen number has been linked to them in the animation.
+		foreach(GameObject ball in ballList)
+		{
+			ball.SetActive(false);
+		}
 		
 		GameObject numGo = (GameObject)Instantiate(Section_Prefab.transform.Find("NumButton/Num").gameObject);
 		numGo.transform.parent = parentGo.transform;
