@@ -3014,6 +3014,7 @@ public class AreaOrPerimeterManager : SectionManager {
         m_IsLessLine = true;
         m_IsLine = false;
         m_IsAllowDoubleClick = false;
+        m_CurrentOperateTypes = 0;
         m_ISNUMBERBUTTON = false;
         m_BACKSPACE = false;
         m_ISPREIMTER = false;
