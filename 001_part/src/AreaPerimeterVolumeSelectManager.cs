@@ -3561,6 +3561,7 @@ public class AreaPerimeterVolumeSelectManager : SectionManager
         m_IsLessLine = true;
         m_IsLine = false;
         m_IsAllowDoubleClick = false;
+        m_CurrentOperateTypes = 0;
       
         m_ISNUMBERBUTTON = false;
         m_BACKSPACE = false;
