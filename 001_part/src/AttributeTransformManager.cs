@@ -606,8 +606,8 @@ public class AttributeTransformManager : SectionManager
 
   private void shapeOptionSpriteAndTag()
   {
-    //Random.Range(0, 3)-->從三個option選擇
-    int randomNum = UnityEngine.Random.Range(0, 3);
+    //Random.Range(0, 4)-->從四個option選擇
+    int randomNum = UnityEngine.Random.Range(0, 4);
     GameObject go = _optionList[randomNum];
     go.transform.Find("LeftOption").GetComponent<SpriteRenderer>().sprite = p_assetBundle.LoadAsset<Sprite>(_leftOption);
     go.transform.Find("RightOption").GetComponent<SpriteRenderer>().sprite = p_assetBundle.LoadAsset<Sprite>(_rightOption);
