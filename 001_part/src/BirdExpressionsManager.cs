@@ -221,7 +221,7 @@ public class BirdExpressionsManager : SectionManager {
                     // preview always covers a prefix of the wire.
                     for (int i = 0; i <= coverNum; i++)
                     {
-                        Transform temp = GameObject.Find(i.ToString()).GetComponent<Transform>();
+                        Transform temp = BirdArray[i].transform;
                         // Tablets have no hover, so a tap acts as "enter": the previous preview
                         // from that bird onward is undone, the new one is shown, and the confirm
                         // button then commits it.
@@ -231,7 +231,7 @@ public class BirdExpressionsManager : SectionManager {
                             {
                                 for (int j = i; j <= int.Parse(m_iosObj.name); j++)
                                 {
-                                    Transform temp1 = GameObject.Find(j.ToString()).GetComponent<Transform>();
+                                    Transform temp1 = BirdArray[j].transform;
                                     MouseExit(temp1, m_iosObj, j);
                                 }
                             }
@@ -647,9 +647,13 @@ public class BirdExpressionsManager : SectionManager {
             }
             if (m_currentTest % 2 != 0)
             {
-                if (m_currentLevel == 4 || m_currentLevel == 5)
+                if (m_currentLevel == 4)
                 {
                     AAS = AddAndSubtract.subtract;
+                }
+                if (m_currentLevel == 5)
+                {
+                    AAS = AddAndSubtract.add;
                 }
             }
         }
