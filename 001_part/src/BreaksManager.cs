@@ -389,7 +389,7 @@ public class BreaksManager : SectionManager {
 						if(m_clickNum > 1){
 							// (n+1)/2 pairs values as 1-2, 3-4 and 5-6. The second block must fall
 							// in the same pair as the first.
-							if((int.Parse(m_OneName) + 1)/2 == (int.Parse(m_clickRect.name) + 1)/2){
+							if((int.Parse(m_OneName) + 1)/2 == (int.Parse(m_clickRect.name) + 1)/2 && m_currentTestIsCorrect){
 								m_currentTestIsCorrect = true;
 							}
 							else{
