@@ -752,9 +752,8 @@ public partial class BuildingBlocksTo1000Manager : SectionManager {
                             if (m_yellowThousandSquareList.Count > 0)
                             {
                                 // With ten or more plates, the reference is the yellow plate at
-                                // index (plates - 9). This differs from the (plates - 10) used in
-                                // the exact-ten branch.
-                                m_brownSquareList[m_brownSquareList.Count - 1 - i].transform.Find("BrownSquare/2").GetComponent<SpriteRenderer>().sortingOrder = m_yellowThousandSquareList[m_yellowThousandSquareList.Count + m_brownThousandSquareList.Count - 9].GetComponent<SpriteRenderer>().sortingOrder - 1 - i;
+                                // index (plates - 10), the same as in the exact-ten branch.
+                                m_brownSquareList[m_brownSquareList.Count - 1 - i].transform.Find("BrownSquare/2").GetComponent<SpriteRenderer>().sortingOrder = m_yellowThousandSquareList[m_yellowThousandSquareList.Count + m_brownThousandSquareList.Count - 10].GetComponent<SpriteRenderer>().sortingOrder - 1 - i;
 
                             }
                             else
@@ -916,7 +915,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager {
                     // brown square 0 again.
                     for (int i = 0; i < 10- (m_yellowSquareList.Count + m_brownSquareList.Count); i++)
                     {
-                        if (m_yellowSquareList.Count > 0 && m_yellowSquareList.Count < i)
+                        if (m_yellowSquareList.Count > 0 && i < m_yellowSquareList.Count)
                         {
                             m_errorList[i].GetComponent<SpriteRenderer>().sortingOrder = m_yellowSquareList[i].GetComponent<SpriteRenderer>().sortingOrder - 1 - i; ;
                         }
