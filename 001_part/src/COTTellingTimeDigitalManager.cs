@@ -294,7 +294,7 @@ public class COTTellingTimeDigitalManager : SectionManager
 			float relativeTemp = Vector3.Distance(m_line.transform.position, sender.transform.position); 
 			// Stretches the line from the chosen hour to the hovered minute. The length is divided
 			// by the prefab's width so that a scale of 1 equals the sprite's own size.
-			m_line.transform.localScale = new Vector3(Mathf.Abs(relativeTemp) / m_linePrefab.GetComponent<Renderer>().bounds.size.x, 1, 1);
+			m_line.transform.localScale = new Vector3(Mathf.Abs(relativeTemp) / m_linePrefab.GetComponent<SpriteRenderer>().sprite.bounds.size.x, 1, 1);
 		}
 	}
 	

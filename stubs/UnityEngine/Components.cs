@@ -12,6 +12,7 @@ namespace UnityEngine
 	{
 		internal Vector2 m_size = Vector2.one;   // a blank sprite of one world unit
 		public Texture2D texture { get; } = new Texture2D();
+		public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(m_size.x, m_size.y, 0f)); } }
 	}
 	public class Material : Object
 	{
