@@ -223,6 +223,10 @@ public class CTDNComparisonSignsManager : SectionManager
     }
     void MouseDown(GameObject sender)
     {
+        if (sender.name != "dayu" && sender.name != "xiaoyu" && sender.name != "dengyu")
+        {
+            return;
+        }
         // Set here and cleared only in NewTest, so every input is ignored until the next question
         // is built.
         m_duringAnimation = true;
