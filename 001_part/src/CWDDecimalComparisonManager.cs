@@ -243,7 +243,7 @@ public class CWDDecimalComparisonManager : SectionManager // 소수 인수 비�
 		m_LText.transform.SetParent(m_parent.transform);
 
 		int num = 1;
-		for(int i = 0; i < m_LNum[m_currentTest].ToString().Length; i++)
+		for(int i = 0; i < Mathf.Max(m_LNum[m_currentTest].ToString().Length, 4); i++)
 		{			
 			if(i == 0)
 				num = 1;
@@ -260,7 +260,7 @@ public class CWDDecimalComparisonManager : SectionManager // 소수 인수 비�
 		m_RText = Instantiate (m_textPrefab);
 		m_RText.transform.position = new Vector3(3.54f, 3.5f, 0);
 		m_RText.transform.SetParent(m_parent.transform);
-		for(int i = 0; i < m_RNum[m_currentTest].ToString().Length; i++)
+		for(int i = 0; i < Mathf.Max(m_RNum[m_currentTest].ToString().Length, 4); i++)
 		{			
 			if(i == 0)
 				num = 1;
