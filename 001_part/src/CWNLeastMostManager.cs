@@ -593,10 +593,10 @@ public class CWNLeastMostManager : SectionManager
     {
         if (T >= 1000)  //超過千位數
         {
-            // Only one comma is inserted, after the thousands: 123456 becomes "123,456", and 5
+            // A comma is inserted before each group of three digits: 123456 becomes "123,456", and 5
             // becomes "5" with no padding. The three lower digits are always written out, so 7005
             // becomes "7,005", which StringToInt can split back at the comma.
-            return (T / 1000).ToString() + "," + (T % 1000 / 100).ToString() + (T % 100 / 10).ToString() + (T % 10).ToString();
+            return IntToString(T / 1000) + "," + (T % 1000 / 100).ToString() + (T % 100 / 10).ToString() + (T % 10).ToString();
         }
         return (T).ToString();
     }
