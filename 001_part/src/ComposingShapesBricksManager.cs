@@ -237,9 +237,9 @@ public class ComposingShapesBricksManager : SectionManager
 			m_inputLine[i].transform.position = lineGO.transform.position;
 			m_inputLine[i].transform.SetParent(m_parent.transform);
 			m_inputLine[i].SetActive(true);
-			if(m_currentLevel > 1)
+			if(m_currentLevel > 0)
 			{
-				// From level 2 up the lines are drawn twice as long, which matches the 2.68 return
+				// From level 1 up the lines are drawn twice as long, which matches the 2.68 return
 				// offset and the scale of 2 restored in ContinueClick.
 				m_inputLine[i].transform.localScale = new Vector3(1,2,1);
 			}
