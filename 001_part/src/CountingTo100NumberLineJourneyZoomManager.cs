@@ -1123,6 +1123,7 @@ public class CountingTo100NumberLineJourneyZoomManager : SectionManager
 		_reset = true;
 		_currentTestIsCorrect = false;
 		NewTest();
+		_reset = false;
 	}
 	
 	void ResetGame()
