@@ -1915,9 +1915,9 @@ public class CrankPiesSubtractionLIManager : SectionManager
         {
             TempPos = new Vector3(m_SecondTargetGoalDot.transform.position.x, m_SecondTargetGoalDot.transform.position.y + m_targetBorderY / 2, 0);
         }
-        // The mark frame uses the minuend's denominator while the pointer dots use the
-        // subtrahend's. With the halved denominator at level 2 the two counts differ.
-        InitSelectButton(ref m_SecondSelectTarget, m_DenominatorNumbers[m_currentTest], TempPos);
+        // The mark frame and the pointer dots both use the subtrahend's denominator, which is
+        // halved at level 2.
+        InitSelectButton(ref m_SecondSelectTarget, m_SecondDenominatorNumbers[m_currentTest], TempPos);
         m_SecondSelectTarget.transform.parent = m_TargetGroup.transform;
         for (int i = 0; i < m_SecondSelectTarget.transform.Find("MarkSide").childCount; i++)
         {
