@@ -436,7 +436,7 @@ public class CreatingJumpsManager : SectionManager
 			{
 				if(m_currentLevel==1)
 				{
-					if(sum+2>20)
+					if(js+4>20)
 					{
 						js=16;
 					}	
