@@ -949,7 +949,7 @@ public class CritterAdditionManager : SectionManager {
             {
                 {
                     iTween.MoveTo(LNumRectArray[i], iTween.Hash("x", LNumRectArray[0].transform.position.x + i * (LNumRectArray[0].transform.Find("Error").GetComponent<Renderer>().bounds.size.x + 0.1f), "y", -4.75f, "easeType", "linear", "speed", 8f));
-                    if (i == LNumRectArray.Count - 1)
+                    if (i == LNumRectArray.Count - 1 && RNumRectArray.Count == 0)
                     {
                         iTween.MoveTo(LNumRectArray[i], iTween.Hash("x", LNumRectArray[0].transform.position.x + i * (LNumRectArray[0].transform.Find("Error").GetComponent<Renderer>().bounds.size.x + 0.1f), "y", -4.75f, "easeType", "linear", "speed", 8f, "oncomplete", "Finish", "onCompleteTarget", this.gameObject));
                     }
@@ -961,7 +961,11 @@ public class CritterAdditionManager : SectionManager {
                     // Surplus right markers line up after the left ones, using the left list's
                     // first marker as origin and offsetting by the left count. This needs at least
                     // one surplus left marker.
-                    iTween.MoveTo(RNumRectArray[i], iTween.Hash("x", LNumRectArray[0].transform.position.x + (LNumRectArray.Count + i) * (LNumRectArray[0].transform.Find("Error").GetComponent<Renderer>().bounds.size.x + 0.1f), "y", -4.75f, "easeType", "linear", "speed", 8f, "oncomplete", "Finish", "onCompleteTarget", this.gameObject));
+                    iTween.MoveTo(RNumRectArray[i], iTween.Hash("x", LNumRectArray[0].transform.position.x + (LNumRectArray.Count + i) * (LNumRectArray[0].transform.Find("Error").GetComponent<Renderer>().bounds.size.x + 0.1f), "y", -4.75f, "easeType", "linear", "speed", 8f));
+                    if (i == RNumRectArray.Count - 1)
+                    {
+                        iTween.MoveTo(RNumRectArray[i], iTween.Hash("x", LNumRectArray[0].transform.position.x + (LNumRectArray.Count + i) * (LNumRectArray[0].transform.Find("Error").GetComponent<Renderer>().bounds.size.x + 0.1f), "y", -4.75f, "easeType", "linear", "speed", 8f, "oncomplete", "Finish", "onCompleteTarget", this.gameObject));
+                    }
                 }
 
             }
