@@ -600,7 +600,7 @@ public class DPVExpandedFormManager : SectionManager {
 				list1.Add (list [i].gameObject);
 			}
 		} else {
-			for (int i = list.Count - 3; i < list.Count; i++) {
+			for (int i = Mathf.Max (0, list.Count - 3); i < list.Count; i++) {
 				list1.Add (list [i].gameObject);
 			}
 			for (int i = 0; i < list.Count - 3; i++) {
