@@ -136,7 +136,7 @@ public class DecimalGreeniesManager:SectionManager
 		numGo = GameObject.Instantiate(Section1_Prefab.transform.Find("Num").gameObject) as GameObject;
 		// The number is split on '.' so the whole part and the fraction can be shown as two
 		// separate texts, for example "47" and "  .35".
-		string[] temp = numArr[m_currentTest].ToString().Split('.');
+		string[] temp = numArr[m_currentTest].ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
 
 		numGo.transform.Find("LeftNum").GetComponent<TextMesh>().text = temp[0];
 		numGo.transform.Find("RightNum").GetComponent<TextMesh>().text = "  ."+temp[1];
