@@ -385,12 +385,12 @@ public class DecimalNumberRoundManager : SectionManager
         int curNum = (int)(m_Num[m_currentTest] * (int)Mathf.Pow(10, m_currentTest % 3)) % 10;
         // The mark one step right of the digit counts as correct when the number lies within about
         // half a step below it, so for 3.478 in test 1 the mark 3.5 (name "5") is accepted. The
-        // 0.51 gives a little slack against float error.
-        if (curNum == int.Parse(sender.name) - 1 && (float.Parse(sender.transform.Find("text").GetComponent<TextMesh>().text) - m_Num[m_currentTest]) <= 0.51f * Mathf.Pow(10, (0 - (m_currentTest % 3))))
+        // 0.5005 and 0.4995 give a little slack against float error.
+        if (curNum == int.Parse(sender.name) - 1 && (float.Parse(sender.transform.Find("text").GetComponent<TextMesh>().text) - m_Num[m_currentTest]) <= 0.5005f * Mathf.Pow(10, (0 - (m_currentTest % 3))))
         {
             m_currentTestIsCorrect = true;
         }
-        else if (curNum == int.Parse(sender.name) && (m_Num[m_currentTest] - float.Parse(sender.transform.Find("text").GetComponent<TextMesh>().text)) < 0.49f * Mathf.Pow(10, (0 - (m_currentTest % 3))))
+        else if (curNum == int.Parse(sender.name) && (m_Num[m_currentTest] - float.Parse(sender.transform.Find("text").GetComponent<TextMesh>().text)) < 0.4995f * Mathf.Pow(10, (0 - (m_currentTest % 3))))
         {
             m_currentTestIsCorrect = true;
         }
