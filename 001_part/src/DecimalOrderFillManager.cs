@@ -744,7 +744,13 @@ public class DecimalOrderFillManager : SectionManager {
                 }
             }
             else {
-                m_duringAnimation = false;
+                if (m_clickNum == 4) {
+                    m_duringAnimation = true;
+                    iTween.MoveTo(gameObject, iTween.Hash("time", 0.5, "oncomplete", "Finish", "onCompleteTarget", gameObject));
+                }
+                else {
+                    m_duringAnimation = false;
+                }
             }
         }
     }
