@@ -569,7 +569,7 @@ public class DefinitionOfProportionLIManager : SectionManager
         TempNumbers = new Vector4();
         bool IsCurrent = false;
         // Only the first two components of the reduced Vector4 are kept by the implicit Vector2
-        // conversion, so wrong fraction options are compared on their first fraction only.
+        // conversion; wrong fraction options are compared by the quotient of their two fractions.
         Vector2 TempMid = MostSimplify(Num);
         IsCurrent = true;
         while (IsCurrent)
@@ -579,7 +579,7 @@ public class DefinitionOfProportionLIManager : SectionManager
 
             if (TempNumbers.x != Num.x || TempNumbers.y != Num.y || TempNumbers.z != Num.z  || TempNumbers.w != Num.w)
             {
-                if (TempSelectNum != TempMid)
+                if (TempNumbers.x * TempNumbers.w * Num.y * Num.z != TempNumbers.y * TempNumbers.z * Num.x * Num.w)
                 {
                     IsCurrent = false;
                 }
