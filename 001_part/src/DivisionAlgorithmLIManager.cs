@@ -61,8 +61,8 @@ public class DivisionAlgorithmLIManager : SectionManager {
 
 	void Update () {
 		// Connecting lines are redrawn every frame while the counters tween, so they follow moving
-		// targets. Redrawing stops once an animation holds the flag.
-		if (isDraw && !m_duringAnimation) {
+		// targets. Redrawing stops once the draw flag is cleared.
+		if (isDraw) {
 			drawBundleLines(leftLineList, _go);
 		}
 	}
@@ -867,7 +867,7 @@ public class DivisionAlgorithmLIManager : SectionManager {
 	}
 
 	private IEnumerator DestroyLines() {
-		// Sets the animation flag so Update stops redrawing while the lines are being removed.
+		// Sets the animation flag so input stays blocked while the lines are being removed.
 		m_duringAnimation = true;
 		yield return new WaitForSeconds(0.5f);
 		draw = false;
