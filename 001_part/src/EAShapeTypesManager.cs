@@ -2268,7 +2268,6 @@ public class EAShapeTypesManager : SectionManager
             m_posY0 = m_posX / Mathf.Sin(m_middleAngle * Mathf.PI / 180) * Mathf.Sin(m_leftAngle * Mathf.PI / 180);
 
             m_gvPosx = m_posX0;
-            m_gvPosy = m_posY;
 
             m_leftScaleX = m_posY / m_leftWidth; ;
             m_rightScaleX = m_posY0 / m_rightWidth;
