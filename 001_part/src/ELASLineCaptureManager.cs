@@ -157,7 +157,7 @@ public class ELASLineCaptureManager : SectionManager
                     instartlugon = new Vector3(-7.1f, instartlugon.y, instartlugon.z);
                 }
                 // While the pointer is outside the clamp box, the road keeps its last rotation.
-                // m_empty still takes the clamped point, and Submit uses that point.
+                // m_empty keeps the last point the road was aimed at, and Submit uses that point.
                 if (m_move == false)
                 {
                     float vex = instartlugon.x - m_road.transform.position.x;
@@ -168,10 +168,10 @@ public class ELASLineCaptureManager : SectionManager
                     // which reads back as a localEulerAngles.z of 315.
                     float rad = Mathf.Atan2(vex, vey);
                     m_road.transform.rotation = Quaternion.Euler(0, 0, -rad * 180 / Mathf.PI);
+                    // m_empty is the second point of the line that Submit and ErrorEffect test dots
+                    // against. Until the road is dragged it stays at zero.
+                    m_empty = instartlugon;
                 }
-                // m_empty is the second point of the line that Submit and ErrorEffect test dots
-                // against. Until the road is dragged it stays at zero.
-                m_empty = instartlugon;
             }
 
         }
@@ -380,8 +380,8 @@ public class ELASLineCaptureManager : SectionManager
         m_roadwidth1 = m_road.transform.GetChild(0).GetComponent<SpriteRenderer>().bounds.size.x;
 
         m_circle.transform.position = new Vector2(0, m_listcircle1PosY[m_currentTest]);
-        // The second dot is taken from the grid by test index.
-        m_circle1.transform.position = m_listcircle2[m_currentTest];
+        // The second dot is taken from the grid by the index drawn for this test.
+        m_circle1.transform.position = m_listcircle2[m_listcirclenumber[m_currentTest]];
         if (m_currentLevel == 0 || m_currentLevel == 1)
         {
             if (m_listcircle1PosY[m_currentTest] < 0)
@@ -642,8 +642,8 @@ public class ELASLineCaptureManager : SectionManager
     {
         m_duringAnimation = true;
         m_linedixXY = m_circle.transform.position;
-        // Each dot is tested against the line from the road's pivot through the last clamped
-        // pointer point, not the road sprite itself. Child 2 of a dot stays enabled only when that
+        // Each dot is tested against the line from the road's pivot through the last point the
+        // road was aimed at, not the road sprite itself. Child 2 of a dot stays enabled only when that
         // dot is missed, and the verdict below and ErrorEffect read that flag later.
         StraightDis(m_road.transform.position, m_empty);
         // A dot counts as on the road when its perpendicular distance is at most half the width of
