@@ -406,19 +406,19 @@ public class EqualAreasManager : SectionManager
 				// Each quarter piece is split at the crossing point into two triangles, and their
 				// areas are summed.
 				if (i == 0) {
-					area1 = (hight / 2 - _vertices [3].y) * (Vector3.Distance (_vertices [0], _vertices [1]) / 2f);
-					area2 = (width / 2 + _vertices [3].x) * (Vector3.Distance (_vertices [1], _vertices [2]) / 2f);
+					area1 = (0.5f - _vertices [3].y) * (Vector3.Distance (_vertices [0], _vertices [1]) / 2f);
+					area2 = (0.5f + _vertices [3].x) * (Vector3.Distance (_vertices [1], _vertices [2]) / 2f);
 				} else if (i == 1) {
-					area1 = (width / 2 + _vertices [3].x) * (Vector3.Distance (_vertices [0], _vertices [1]) / 2f);
-					area2 = (hight / 2 + _vertices [3].y) * (Vector3.Distance (_vertices [1], _vertices [2]) / 2f);
+					area1 = (0.5f + _vertices [3].x) * (Vector3.Distance (_vertices [0], _vertices [1]) / 2f);
+					area2 = (0.5f + _vertices [3].y) * (Vector3.Distance (_vertices [1], _vertices [2]) / 2f);
 				} else if (i == 2) {
-					area1 = (hight / 2 + _vertices [3].y) * (Vector3.Distance (_vertices [0], _vertices [1]) / 2f);
-					area2 = (width / 2 - _vertices [3].x) * (Vector3.Distance (_vertices [1], _vertices [2]) / 2f);
+					area1 = (0.5f + _vertices [3].y) * (Vector3.Distance (_vertices [0], _vertices [1]) / 2f);
+					area2 = (0.5f - _vertices [3].x) * (Vector3.Distance (_vertices [1], _vertices [2]) / 2f);
 				} else {
-					area1 = (width / 2 - _vertices [3].x) * (Vector3.Distance (_vertices [0], _vertices [1]) / 2f);
-					area2 = (hight / 2 - _vertices [3].y) * (Vector3.Distance (_vertices [1], _vertices [2]) / 2f);
+					area1 = (0.5f - _vertices [3].x) * (Vector3.Distance (_vertices [0], _vertices [1]) / 2f);
+					area2 = (0.5f - _vertices [3].y) * (Vector3.Distance (_vertices [1], _vertices [2]) / 2f);
 				}
-				areaList.Add (area1 + area2);
+				areaList.Add ((area1 + area2) * width * hight);
 			}
 			yield return new WaitForSeconds (0.5f);
 			sender.SetActive (false);
