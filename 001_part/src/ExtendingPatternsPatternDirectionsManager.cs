@@ -20,6 +20,7 @@ public class ExtendingPatternsPatternDirectionsManager : SectionManager
 
 	private int m_currentTest;
 	private bool m_currentTestIsCorrect;
+	private bool m_currentTestRedone;
 
 	private bool m_duringAnimation;
 	private int m_currentLevel;
@@ -505,6 +506,7 @@ public class ExtendingPatternsPatternDirectionsManager : SectionManager
 		// A redone test counts as a failure whenever it is finished.
 		m_currentTestIsCorrect = false;
 		NewTest ();
+		m_currentTestRedone = true;
 	}
 
 	private void UpdatePlayerOnFailure ()
@@ -515,7 +517,9 @@ public class ExtendingPatternsPatternDirectionsManager : SectionManager
 	private void Finish ()
 	{
 		p_player.SetActive (true);
-		if (m_currentTestIsCorrect) {
+		bool redone = m_currentTestRedone;
+		m_currentTestRedone = false;
+		if (m_currentTestIsCorrect && !redone) {
 			++m_currentTest;
 			// Progress is the fraction of tests passed. For example, after the third success it is
 			// 3 / 7, about 0.43.
