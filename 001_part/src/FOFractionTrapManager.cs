@@ -120,7 +120,7 @@ public class FOFractionTrapManager : SectionManager {
 					downNumList.Add (j);
 				}
 				for (int j = 0; j < 3; j++) {
-					int index = Random.Range (0, downNumList.Count-j);
+					int index = Random.Range (0, downNumList.Count);
 					downNum [i * go_Num + j] = randDenDown;
 
 					upNum [i * go_Num + j] = downNumList [index];
@@ -263,6 +263,7 @@ public class FOFractionTrapManager : SectionManager {
 			// room.
 			frontNumGo = Instantiate ( Section4_Prefab.transform.Find ("Decimal").gameObject ) as GameObject;
 			frontNumGo.GetComponent<TextMesh>().text = frontNum [ m_currentTest*go_Num].ToString();
+			frontNumGo.transform.parent = parentGo.transform;
 			frontNumGo.transform.position = new Vector3 ( numGo.transform.position.x-0.5f, numGo.transform.position.y, 0.0f );
 			
 			numGo.transform.position = new Vector3( numGo.transform.position.x+0.5f, numGo.transform.position.y, 0.0f );
