@@ -97,7 +97,7 @@ public class FicksManager : SectionManager {
 			for(int i=4;i<6;i++){
 				m_listnumber.Add(i);//4 5
 			}
-			randomnumber=UnityEngine.Random.Range(0,m_listnumber.Count-1);
+			randomnumber=UnityEngine.Random.Range(0,m_listnumber.Count);
 			print(m_listnumber.Count);
 			print(m_listnumber[randomnumber]);
 			m_listtopicnumber.Add(m_listnumber[randomnumber]);
@@ -108,8 +108,8 @@ public class FicksManager : SectionManager {
 			}
 			do
 			{
-				randomnumber=UnityEngine.Random.Range(0,m_listnumber.Count-1);
-				randomnumber2=UnityEngine.Random.Range(0,m_listnumber.Count-1);
+				randomnumber=UnityEngine.Random.Range(0,m_listnumber.Count);
+				randomnumber2=UnityEngine.Random.Range(0,m_listnumber.Count);
 			}
 			while(randomnumber==randomnumber2);
 			
