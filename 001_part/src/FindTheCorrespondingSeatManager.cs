@@ -1329,7 +1329,14 @@ public class FindTheCorrespondingSeatManager : SectionManager
 
         for (int i = 0; i < m_RightEffect.transform.childCount; i++)
         {
-            iTween.ScaleFrom(m_RightEffect.transform.GetChild(i).gameObject, iTween.Hash("scale", Vector3.zero, "time", 0.5, "delay", 0.5, "easetype", iTween.EaseType.easeOutExpo, "oncomplete", "HideTargetPanelStar", "oncompletetarget", this.gameObject));
+            if (i == 0)
+            {
+                iTween.ScaleFrom(m_RightEffect.transform.GetChild(i).gameObject, iTween.Hash("scale", Vector3.zero, "time", 0.5, "delay", 0.5, "easetype", iTween.EaseType.easeOutExpo, "oncomplete", "HideTargetPanelStar", "oncompletetarget", this.gameObject));
+            }
+            else
+            {
+                iTween.ScaleFrom(m_RightEffect.transform.GetChild(i).gameObject, iTween.Hash("scale", Vector3.zero, "time", 0.5, "delay", 0.5, "easetype", iTween.EaseType.easeOutExpo));
+            }
         }
     }
     void HideTargetPanelStar()
