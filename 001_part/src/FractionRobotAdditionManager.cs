@@ -479,9 +479,8 @@ public class FractionRobotAdditionManager : SectionManager
                     // Slices on the second circle use j - m_SepNum, so their names and angles go
                     // on from the first circle's numbering. For thirds, j=0 is named "360".
                     m_drawCircle.name = (-(360 / m_SepNum) * (j - m_SepNum)).ToString();
-                    // This texture comes from the current m_redCircle instance, not the red
-                    // prefab, unlike the first circle's slices.
-                    m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_redCircle.GetComponent<SpriteRenderer>().sprite.texture;
+                    // This texture comes from the red prefab, like the first circle's slices.
+                    m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_redCirclePrefab.GetComponent<SpriteRenderer>().sprite.texture;
                     m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
                     m_drawCircle.GetComponent<MeshRenderer>().material.renderQueue = 1000001;
                     m_drawCircle.GetComponent<Renderer>().sortingOrder = 4;
@@ -619,7 +618,7 @@ public class FractionRobotAdditionManager : SectionManager
                     m_circleMesh = new CircleMesh();
                     m_drawCircle = Object.Instantiate(m_drawCirclePrefab) as GameObject;
                     m_drawCircle.name = (-(360 / m_SepNum) * (j - m_SepNum)).ToString();
-                    m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_yellowCircle.GetComponent<SpriteRenderer>().sprite.texture;
+                    m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_yellowCirclePrefab.GetComponent<SpriteRenderer>().sprite.texture;
                     m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
                     m_drawCircle.GetComponent<MeshRenderer>().material.renderQueue = 1000001;
                     m_drawCircle.GetComponent<Renderer>().sortingOrder = 4;
