@@ -1281,24 +1281,24 @@ public class FractionRobotManager : SectionManager
 				m_redList[i].GetComponent<Renderer>().sortingOrder = 4;
 			}
 			yield return new WaitForSeconds(0.3f);
-			// Slots from m_redList.Count up to the answer are flashed: hidden and shown twice at
+			// Slots from red plus yellow up to the answer are flashed: hidden and shown twice at
 			// 0.3 s. The flashing white slots are the ones the pieces could not fill.
-			for (int i = m_redList.Count; i < (temp + 1); i++)
+			for (int i = m_redList.Count + m_yellowList.Count; i < (temp + 1); i++)
 			{
 				m_whiteList[i].SetActive(false);
 			}
 			yield return new WaitForSeconds(0.3f);
-			for (int i = m_redList.Count; i < (temp + 1); i++)
+			for (int i = m_redList.Count + m_yellowList.Count; i < (temp + 1); i++)
 			{
 				m_whiteList[i].SetActive(true);
 			}
 			yield return new WaitForSeconds(0.3f);
-			for (int i = m_redList.Count; i < (temp + 1); i++)
+			for (int i = m_redList.Count + m_yellowList.Count; i < (temp + 1); i++)
 			{
 				m_whiteList[i].SetActive(false);
 			}
 			yield return new WaitForSeconds(0.3f);
-			for (int i = m_redList.Count; i < (temp + 1); i++)
+			for (int i = m_redList.Count + m_yellowList.Count; i < (temp + 1); i++)
 			{
 				m_whiteList[i].SetActive(true);
 			}
