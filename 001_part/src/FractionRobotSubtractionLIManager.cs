@@ -402,7 +402,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 						if (m_randomRedNum [i] > 6 && m_randomRedNum [i] < 13) {
 							m_circleNum [i] = 2;
 							m_yellowCircleNum [i] = 1;
-							m_randomYellowNum [i] = Random.Range (1, 4)*3;
+							m_randomYellowNum [i] = Random.Range (1, 3)*3;
 						} else if (m_randomRedNum [i] > 12) {
 							m_circleNum [i] = 3;
 							if (m_randomNum [i] % 2 == 0) {
