@@ -1338,7 +1338,7 @@ public class FractionsRobotManager :  SectionManager
                 for (int i = 0; i < m_yellowList.Count; i++)
                 {
                     iTween.MoveTo(m_yellowList[i], iTween.Hash("position", m_whiteList[i].transform.position, "time", 0.8f, "EaseType", "linear"));
-                    iTween.RotateTo(m_yellowList[m_yellowList.Count - 1 - i], iTween.Hash("z", int.Parse(m_whiteList[i].name) - int.Parse(m_yellowList[m_yellowList.Count - 1 - i].name), "time", 0.8f, "EaseType", "linear"));
+                    iTween.RotateTo(m_yellowList[i], iTween.Hash("z", int.Parse(m_whiteList[i].name) - int.Parse(m_yellowList[i].name), "time", 0.8f, "EaseType", "linear"));
                     m_yellowList[i].transform.SetParent(m_parent.transform);
                     m_allList.Add(m_yellowList[i]);
                 }
