@@ -137,9 +137,9 @@ public class GMMoneyPlaceValueManager : SectionManager
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;
+		InitAllfont();
 		BuildSectionUI();
 
-		InitAllfont();
 	}
 	
 	private void Update()
@@ -378,11 +378,11 @@ public class GMMoneyPlaceValueManager : SectionManager
 			// single digit because the input code reads it back with Substring(3,1) as the chosen
 			// count minus one.
 			GameObject m_coin3 = Instantiate(m_list10[m_listCoinNumber1[m_currentTest]].gameObject);
-			m_coin3.name = m_list10[m_listCoinNumber2[m_currentTest]].name.ToString() + i;
+			m_coin3.name = m_list10[m_listCoinNumber1[m_currentTest]].name.ToString() + i;
 			m_listCoinComment1.Add(m_coin3);
 			
 			GameObject m_coin31 = Instantiate(m_list1[m_listCoinNumber[m_currentTest]].gameObject);
-			m_coin31.name = m_list1[m_listCoinNumber2[m_currentTest]].name.ToString() + i;
+			m_coin31.name = m_list1[m_listCoinNumber[m_currentTest]].name.ToString() + i;
 			m_listCoinComment2.Add(m_coin31);
 			
 			GameObject m_coin32 = Instantiate(m_list010[m_listCoinNumber1[m_currentTest]].gameObject);
