@@ -894,8 +894,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 				// away.
 				if (m_composeOneArray.Count >= 10)
 				{
-					StartCoroutine(PetalCombining(m_oneButton));
-					yield return new WaitForSeconds(0.5f);
+					yield return StartCoroutine(PetalCombining(m_oneButton));
 				}
 			}
 			yield return new WaitForSeconds(0.5f);
