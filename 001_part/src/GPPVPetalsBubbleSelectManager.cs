@@ -232,7 +232,7 @@ public class GPPVPetalsBubbleSelectManager : SectionManager
 			
 			m_randomPetal[i] = tp;
 			//We can't have the same numbers back-to-back in the same group.
-			if (tp == 0 || (i > 0 && m_randomPetal[i-1] == m_randomPetal[i]) || tp/1000 + (tp%1000)/100 + (tp%100)/10 + tp%10 > 28)
+			if (tp == 0 || (i > 0 && m_randomPetal[i-1] == m_randomPetal[i]) || tp/1000 + (tp%1000)/100 + (tp%100)/10 + tp%10 > 27)
 			{
 				i--;
 			}
