@@ -395,6 +395,7 @@ public class GrowingPatternsCountingOnManager : SectionManager
               && Mathf.Abs(moveGo.transform.position.y - right_p.y) <= moveGo.transform.GetComponent<SpriteRenderer>().bounds.size.y)
         {
             moveGo.transform.position = right_p;
+            original_p = right_p;
 
 			sender.transform.Find("Enter").gameObject.SetActive(false);
             // clickNum advances before the animation starts, so StartAnimation compares against
