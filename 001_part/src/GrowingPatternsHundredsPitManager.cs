@@ -14,6 +14,7 @@ public class GrowingPatternsHundredsPitManager : SectionManager
 
     bool m_currentTestIsCorrect;
     bool m_duringAnimation;
+    bool m_redoUsed;
 
     int m_currentLevel;
 
@@ -545,6 +546,7 @@ public class GrowingPatternsHundredsPitManager : SectionManager
         }
         // Redo counts as a failed attempt for this test.
         m_currentTestIsCorrect = false;
+        m_redoUsed = true;
 
         NewTest();
     }
@@ -685,7 +687,9 @@ public class GrowingPatternsHundredsPitManager : SectionManager
 
     IEnumerator ToFinish()
     {
-        if (m_currentTestIsCorrect)
+        bool passed = m_currentTestIsCorrect && !m_redoUsed;
+        m_redoUsed = false;
+        if (passed)
         {
             // The test counter only advances on success, so a failed test is asked again. The
             // progress is the share of tests passed, for example 3 passed of 7 gives about 0.43.
