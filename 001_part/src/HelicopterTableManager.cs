@@ -555,8 +555,8 @@ public class HelicopterTableManager : SectionManager
 	{
 		// A redo marks the test as failed, so the helicopter pass goes straight to the count and
 		// check.
-		m_currentTestIsCorrect = false;
 		NewTest ();
+		m_currentTestIsCorrect = false;
 	}
 	
 	void Finish ()
@@ -809,7 +809,7 @@ public class HelicopterTableManager : SectionManager
 			int maxNum = 10/m_Num[m_currentTest] * m_Num[m_currentTest];
 			// Integer division picks the column the next group would fall into, each column being
 			// 1.5 units apart.
-			float PosX = m_hideRect[0].transform.position.x + 1.5f * ((m_helicopterNum + 1) * m_Num[m_currentTest]/maxNum);
+			float PosX = ExtraRectBase().x + 1.5f * ((m_helicopterNum + 1) * m_Num[m_currentTest]/maxNum);
 			iTween.MoveTo(m_button[m_button.Count - 1], iTween.Hash("x", PosX, "easeType", "linear", "time", 0.5f, "oncomplete", "MoveButtonToRectDY", "onCompleteTarget", gameObject));
 		}
 	}
@@ -824,9 +824,19 @@ public class HelicopterTableManager : SectionManager
 			int maxNum = 10/m_Num[m_currentTest] * m_Num[m_currentTest];
 			// Stacks the extra group at the row given by the running total modulo the column
 			// height, one block height below it so its top aligns.
-			float PosY = m_hideRect[0].transform.position.y + m_rectSizeY * ((m_helicopterNum + 1) * m_Num[m_currentTest] % maxNum) - m_rectSizeY;
+			float PosY = ExtraRectBase().y + m_rectSizeY * ((m_helicopterNum + 1) * m_Num[m_currentTest] % maxNum) - m_rectSizeY;
 			iTween.MoveTo(m_rectR[0], iTween.Hash("y", PosY, "easeType", "linear", "time", 0.5f, "oncomplete", "RemoveButton", "onCompleteTarget", gameObject));
 		}
+	}
+	
+	// Position of the first target block, or where it would have been placed by SetRect when
+	// there are no target blocks.
+	private Vector3 ExtraRectBase(){
+		if(m_hideRect.Count > 0){
+			return m_hideRect[0].transform.position;
+		}
+		Vector3 p = m_R[m_loop].transform.Find("text").position;
+		return new Vector3(p.x + 3f, Mathf.Clamp(p.y, -4f, 2.5f), 0f);
 	}
 	
 	void RemoveButton(){
