@@ -1204,6 +1204,7 @@ public class HowManyMoreManager : SectionManager {
 	private void EndMoveInvoke_Left(GameObject temp) {
 		//托盘变化
 		temp.transform.parent = m_Basket_Left.transform.Find("Parent");
+		Destroy(temp.GetComponent<OnMouseAction>());
 		m_BasketIst_Left.Add(temp);
 		// Re-seats every tray stone on its slot, because the slot a stone occupies is its list
 		// index.
@@ -1223,6 +1224,7 @@ public class HowManyMoreManager : SectionManager {
     {
         //托盘变化
         temp.transform.parent = m_Basket_Right.transform.Find("Parent");
+        Destroy(temp.GetComponent<OnMouseAction>());
         m_BasketIst_Right.Add(temp);
         for (int i = 0; i < m_BasketIst_Right.Count; i++)
         {
