@@ -505,11 +505,12 @@ public class HowManyPetalsManager : SectionManager
 				Destroy (m_composeOnePetalArray [0]);
 				m_composeOnePetalArray.Remove (m_composeOnePetalArray [0]);
 			}
-			// The check starts at the highest place the child typed: a hundreds digit starts at
-			// "Hundred", otherwise a tens digit starts at "Ten".
-			if (m_figureButton.transform.Find ("Text").Find ("TextHundred").GetComponent<TextMesh> ().text != string.Empty) {
+			// The check starts at the highest place that the child typed or that holds bundles:
+			// a hundreds digit or branch starts at "Hundred", otherwise a tens digit or flower
+			// starts at "Ten".
+			if (m_figureButton.transform.Find ("Text").Find ("TextHundred").GetComponent<TextMesh> ().text != string.Empty || m_composeHundredArray.Count > 0) {
 				m_status = "Hundred";
-			} else if (m_figureButton.transform.Find ("Text").Find ("TextTen").GetComponent<TextMesh> ().text != string.Empty) {
+			} else if (m_figureButton.transform.Find ("Text").Find ("TextTen").GetComponent<TextMesh> ().text != string.Empty || m_composeTenArray.Count > 0) {
 				m_status = "Ten";
 			} else {
 				m_status = "One";
