@@ -385,7 +385,7 @@ public class HowToPlayFillHalfCirclesManager : SectionManager
 		    }
 		
 		    //鼠标点击
-		    if(eventString == "down")
+		    if(eventString == "down" && (a == "1" || a == "0"))
 		    {
 		        // On desktop the clicked object itself is the choice.
 		        m_obj2 = sender;
@@ -429,8 +429,11 @@ public class HowToPlayFillHalfCirclesManager : SectionManager
 			    m_black.GetComponent<SpriteRenderer>().enabled = false;
 			    m_text.GetComponent<MeshRenderer>().enabled = false;
 			
-			    // m_obj2 must already be set by an earlier "enter" event.
-			    m_obj2.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
+			    // m_obj2 is set by an earlier "enter" event and may be missing before one.
+			    if(m_obj2 != null)
+			    {
+			        m_obj2.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
+			    }
 			
 			    for(int i = 0; i < m_listblueC.Count; i++)
 			    {
