@@ -1172,7 +1172,8 @@ public class IntroToBuilding2Manager : SectionManager
             {
                 for (int i = 0; i < m_errorList.Count; i++)
                 {
-                    m_errorList[i].GetComponent<PolygonCollider2D>().enabled = false;
+                    if (m_errorList[i].GetComponent<PolygonCollider2D>() != null)
+                        m_errorList[i].GetComponent<PolygonCollider2D>().enabled = false;
                 }
             }
 
