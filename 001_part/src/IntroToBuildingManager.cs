@@ -619,6 +619,7 @@ public class IntroToBuildingManager : SectionManager
 		Destroy (m_zeroButton);
 		Destroy (m_choiceNum);
 		Destroy (m_addNum);
+		Destroy (m_tempNum);
 		Destroy (m_rightBalloon);
 
 		m_brownList.Clear ();
