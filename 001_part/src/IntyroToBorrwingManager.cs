@@ -2155,6 +2155,10 @@ public class IntyroToBorrwingManager : SectionManager
 				m_augendTenArray[i].transform.Find("RedMesh").Find("RedBalloon").gameObject.SetActive(true);
 				m_augendTenArray[i].transform.Find("RedMesh").Find("RedBalloon").GetComponent<SpriteRenderer>().sortingOrder =
 					m_augendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().sortingOrder + 1 + i;
+				if(i >= m_clickFlowerArray.Count)
+				{
+					continue;
+				}
 				if(i < 5)
 				{
 					iTween.ScaleTo (m_addendTenArray[i].transform.Find(m_color[m_currentTest]).Find(m_color[m_currentTest]).gameObject, iTween.Hash
