@@ -94,8 +94,8 @@ public class KKBuildPartsManager : SectionManager
     }
     /// <summary>
     /// Snaps the dragged part to any rabbit child within ±0.25 in x and ±0.2 in y of it, setting
-    /// m_isPass and counting the drop in m_click. If several children fall inside the box, each one
-    /// increments m_click and the part ends on the last one matched.
+    /// m_isPass and counting the drop in m_click. If several children fall inside the box, the drop
+    /// is still counted once and the part ends on the last one matched.
     /// </summary>
     void ComparePosition()
     {
@@ -119,8 +119,11 @@ public class KKBuildPartsManager : SectionManager
                     {
                         if (m_obj.transform.position.y > m_rabbit.transform.GetChild(i).transform.position.y - 0.2f)
                         {
+                            if (!m_isPass)
+                            {
+                                m_click++;
+                            }
                             m_isPass = true;
-                            m_click++;
                             m_obj.transform.position = m_rabbit.transform.GetChild(i).transform.position;
                         }
                     }
