@@ -1085,10 +1085,10 @@ public class LOSIceCavesManager : SectionManager
                         iTween.ScaleTo(m_listCloud[a].transform.GetChild(3).GetChild(0).gameObject, iTween.Hash("x", 0, "y", 0, "time", 0.5f, "easetype", iTween.EaseType.linear));
                         iTween.ScaleTo(m_listCloud[a].transform.GetChild(3).GetChild(1).gameObject, iTween.Hash("x", 0, "y", 0, "time", 0.5f, "easetype", iTween.EaseType.linear));
                         yield return new WaitForSeconds(0.2f);
-                        // Clears the lock early, while the second pair of halves is still
+                        // Keeps the lock set while the second pair of halves is still
                         // shrinking. The clouds are only moved away afterwards, so Update cannot
                         // see the row as cleared before that happens.
-                        m_duringAnimation = false;
+                        m_duringAnimation = true;
                         iTween.ScaleTo(m_listCloud[a + 1].transform.GetChild(3).GetChild(0).gameObject, iTween.Hash("x", 0, "y", 0, "time", 0.5f, "easetype", iTween.EaseType.linear));
                         iTween.ScaleTo(m_listCloud[a + 1].transform.GetChild(3).GetChild(1).gameObject, iTween.Hash("x", 0, "y", 0, "time", 0.5f, "easetype", iTween.EaseType.linear));
                         yield return new WaitForSeconds(0.5f);
