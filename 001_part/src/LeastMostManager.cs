@@ -145,7 +145,7 @@ public class LeastMostManager : SectionManager
 			Lines = (GameObject)GameObject.Instantiate(linesPrefab);
 		}
 		Lines.transform.position = new Vector3(0.0f, -4.5f, 0.0f);
-		for (int i = 0; i < 26; i++) {
+		for (int i = 25; i >= 0; i--) {
 			if(m_currentLevel == 0){
 				// The 26 level-0 ticks are labelled from the start of the first card's block of
 				// 25. For example, 37 gives ticks 25..50.
