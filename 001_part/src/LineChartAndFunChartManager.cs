@@ -1183,7 +1183,7 @@ public class LineChartAndFunChartManager : SectionManager
         for (int i = 0; i < m_monthList.Count; i++)
         {
             // Removing during a forward loop is fine here because only one index matches.
-            if (i == temp)
+            if (m_monthList[i] == m_sender)
             {
                 m_monthList.Remove(m_monthList[i]);
             }
