@@ -381,11 +381,14 @@ public class LongDivisionLIManager : SectionManager{
 
 
 		// go_xyw is a copy of the next dividend digit, brought down beside the remainder. After
-		// the last digit (click_Num 3) it looks up RightNum/4.
+		// the last digit (click_Num 3) there is no next digit to bring down.
+		if(click_Num<3)
+		{
 		go_xyw =Instantiate(smallMapGo.transform.Find("RightNum/"+(click_Num+1).ToString()).gameObject);
 		go_xyw.transform.GetComponent<TextMesh>().color=new Vector4(0,0,0,1);
 		go_xyw.transform.position=new Vector3(smallMapGo.transform.Find("RightNum/"+(click_Num+1).ToString()).position.x,go_c.transform.position.y,0);
 		go_xyw.transform.parent=smallMapGo.transform.Find("RightNum/"+(click_Num+1).ToString());
+		}
 
 
 
