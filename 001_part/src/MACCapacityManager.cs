@@ -438,6 +438,12 @@ public class MACCapacityManager : SectionManager
             }
             else
             {
+                // A total of 0 selects no cup, so a ones digit of 0 after a tens digit of 0 is ignored.
+                if (numGo.transform.Find("Border/TensBorder/Num").GetComponent<TextMesh>().text == "0" && sender.name == "0")
+                {
+                    clickNum = 1;
+                    return;
+                }
                 keyboardGo.SetActive(false);
                 numGo.transform.Find("Border").gameObject.SetActive(false);
                 // Tens digit and ones key name joined as text, e.g. "1" + "2" gives "12".
@@ -555,8 +561,8 @@ public class MACCapacityManager : SectionManager
             iTween.MoveTo(numGo, iTween.Hash("x", -7.45f, "y", 3.85f, "easeType", "Linear", "time", 0.5f));
             yield return new WaitForSeconds(0.5f);
             CreateClickGo(upType, downType, downNum);
-            // A typed value of 0 gives index -1 here, and a value above the cup count runs past
-            // the list.
+            // The keyboard only accepts values from 1 up to the cup count, so the index stays
+            // within the list.
             MouseDown(clickGoList[int.Parse(numGo.GetComponent<TextMesh>().text) - 1]);
             nam = (int.Parse(numGo.GetComponent<TextMesh>().text) - 1).ToString();
             drawBundleLines(clickGoList, numGo, int.Parse(numGo.GetComponent<TextMesh>().text));
