@@ -197,9 +197,9 @@ public class MCMeasureItWithObjectsManager : SectionManager {
 			}
 			if(m_targetGroup != null){
 				// Keeps the group on screen: its width in world units equals the object count, so
-				// the centre is clamped between -8 and 8, widened by half the width and narrowed
+				// the centre is clamped between -8 and 8, narrowed by half the width and widened
 				// by one. With 6 objects the range is -6 to 6.
-				m_targetGroup.transform.position = new Vector3(Mathf.Clamp(m_targetGroup.transform.position.x, -8f - m_objects[m_currentTest] / 2f + 1f , 8f + m_objects[m_currentTest] / 2f - 1f), m_targetGroup.transform.position.y, 0f);
+				m_targetGroup.transform.position = new Vector3(Mathf.Clamp(m_targetGroup.transform.position.x, -8f + m_objects[m_currentTest] / 2f - 1f , 8f - m_objects[m_currentTest] / 2f + 1f), m_targetGroup.transform.position.y, 0f);
 			}
 		}
 	}
@@ -1069,6 +1069,9 @@ public class MCMeasureItWithObjectsManager : SectionManager {
 						if (m_Distance < m_targetBorderX / 2f + 0.1f && m_Distance >= m_targetBorderX / 2f - 0.1f) {
 							m_prompt.SetActive(false);
 							m_targetParent.SetActive (false);
+							if ( m_Slither != null ){
+								Destroy ( m_Slither );
+							}
 							// The short delay lets the hidden parent settle before the
 							// second-stage UI is built.
 							Invoke("BuildSectionUI" , 0.1f);
