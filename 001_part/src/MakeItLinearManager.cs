@@ -426,8 +426,8 @@ public class MakeItLinearManager : SectionManager {
 	void RedoCurrentTest()
 	{
 		// A redo counts the current test as failed.
-		m_currentTestIsCorrect = false;
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 	void Finish()
 	{
@@ -514,10 +514,6 @@ public class MakeItLinearManager : SectionManager {
 			yield return new WaitForSeconds(1);
 			// The beacon goes to the left edge of the first wrong column, offset by 0.5.
 			p_beaconMiddle.transform.position = new Vector3(m_error[0].transform.position.x-(m_error[0].GetComponent<Renderer>().bounds.size.x/2)+0.5f, 0, 0);
-		}
-		else
-		{
-			m_currentTestIsCorrect = true;
 		}
 		Finish();
 	}
