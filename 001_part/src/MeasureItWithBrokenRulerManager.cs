@@ -1072,9 +1072,11 @@ public class MeasureItWithBrokenRulerManager : SectionManager
         m_buttonName.transform.Find("Rim").gameObject.SetActive(false);
         m_buttonName.transform.Find("Button").GetComponent<SpriteRenderer>().color = new Color(0.8f, 0.8f, 0.8f, 1.0f);
         ClickAndStartAI();
-        // Checking runs after 0.5 s, and always after ClickAndStartAI has stored the chosen
-        // numbers.
-        Invoke("ErrorReceipt", 0.5f);
+        // Checking runs after 0.5 s, once ClickAndStartAI has stored all the chosen numbers.
+        if (m_currentLevel != 2 || m_IsAccomplish)
+        {
+            Invoke("ErrorReceipt", 0.5f);
+        }
     }
     //文字的显示
     void ShowEqualResultText()
