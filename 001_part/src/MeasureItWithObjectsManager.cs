@@ -1334,7 +1334,7 @@ public class MeasureItWithObjectsManager : SectionManager
                         {
                             if (IsTween)
                             {
-                                iTween.MoveTo(Ist[i], iTween.Hash("x", base.transform.position.x - distanceLeft,
+                                iTween.MoveTo(Ist[i], iTween.Hash("x", Ist[i].transform.position.x - distanceLeft,
                                 "easeType", iTween.EaseType.linear, "time", ExecuteTime));
                             }
                             else
@@ -1351,7 +1351,7 @@ public class MeasureItWithObjectsManager : SectionManager
                         {
                             if (IsTween)
                             {
-                                iTween.MoveTo(Ist[i], iTween.Hash("x", base.transform.position.x + distanceRight,
+                                iTween.MoveTo(Ist[i], iTween.Hash("x", Ist[i].transform.position.x + distanceRight,
                                 "easeType", iTween.EaseType.linear, "time", ExecuteTime));
                             }
                             else
@@ -2021,7 +2021,7 @@ public class MeasureItWithObjectsManager : SectionManager
 
         ProducePiece();
         
-        if (m_currentLevel == 4)
+        if (m_currentLevel == 3)
         {
             for (int i = 0; i < m_produceObjIst.Count; i++)
             {
