@@ -1483,6 +1483,7 @@ public class MeasureItWithRulersManager : SectionManager
                     m_duringAnimation = true;
                     m_IsMDoubleClick = true;
                     CompareTarget();
+                    m_duringAnimation = m_IsEnterRange;
                 }
 
             }
