@@ -544,6 +544,9 @@ public class MeasureWeightWithObjectsManager : SectionManager {
 	private IEnumerator MyAnimation(){
 		// Fading takes 0.5 s, and the 0.6 s wait lets it finish before the move starts.
 		iTween.ColorTo(m_call.transform.Find("0/Right/Num").gameObject, iTween.Hash("a", 1, "time", 0.5f));
+		for(int i = 0; i < m_numList.Count; i++){
+			iTween.ColorTo(m_numList[i], iTween.Hash("a", 1, "time", 0.5f));
+		}
 		
 		yield return new WaitForSeconds(0.6f);
 		
