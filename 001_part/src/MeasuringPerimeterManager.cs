@@ -1516,6 +1516,7 @@ public class MeasuringPerimeterManager : SectionManager {
 		m_IsMDoubleClick = false;
 		m_IsLessLine = true;
 		m_IsLine = false;
+		m_IsAdd = false;
 		m_IsAllowDoubleClick = false;
 
 		m_ISNUMBERBUTTON = false;
