@@ -1263,7 +1263,7 @@ public class MiceIsandManager : SectionManager
       }
       else if (m_click == 2)
       {
-        m_duringAnimation = true;
+        m_duringAnimation = false;
         m_click = 0;
         for (int i = 0; i < 10; ++i)
         {
@@ -1817,7 +1817,7 @@ public class MiceIsandManager : SectionManager
               // indices 12 and 11 go to car slots 0 and 1.
               if (m_leftCarrotList.Count - 10 >= m_temp1 + 1)
               {
-                for (int i = m_leftCarrotList.Count - 1; i >= m_temp1 + 10; i--)
+                for (int i = m_leftCarrotList.Count - 1; i >= m_leftCarrotList.Count - (m_temp1 + 1); i--)
                 {
                   iTween.MoveTo(m_leftCarrotList[i],iTween.Hash("position", m_rightCarrotList1[m_leftCarrotList.Count - 1 - i].transform.position,
                                                                 "time", 1.0f, "easeType", "linear"));
