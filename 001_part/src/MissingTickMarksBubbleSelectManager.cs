@@ -450,6 +450,11 @@ public class MissingTickMarksBubbleSelectManager : SectionManager {
 			numGo.transform.parent = parentGo.transform;
 			KeyboardGo.transform.Find("Arrow").position = new Vector3(numGo.transform.Find("Tens").position.x, KeyboardGo.transform.Find("Arrow").position.y, 0f);
 			KeyboardGo.transform.Find("Chinese").GetComponent<TextMesh>().text = "十位";
+			for (int i = 3; i <= 9; i++) {
+				KeyboardGo.transform.Find(i.ToString()).GetComponent<BoxCollider2D>().enabled = false;
+				KeyboardGo.transform.Find(i.ToString()).GetComponent<SpriteRenderer>().color = new Vector4(1f, 1f, 1f, 0.5f);
+				KeyboardGo.transform.Find(i.ToString()+"/Num").GetComponent<TextMesh>().color = new Vector4(0f, 0f, 0f, 0.5f);
+			}
 		}
 		// Takes one shot off the counter shown on the cannon. At 0 after a miss, the test counts
 		// as failed.
