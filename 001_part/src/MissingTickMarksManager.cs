@@ -14,6 +14,7 @@ public class MissingTickMarksManager : SectionManager {
 	private int clickNum = 0;
 	private Vector3 p_bomb = Vector3.zero;
 	private float[] numArr;
+	private float[] m_initialNumArr;
 	private string[] typeArr;
 	private int m_maxTest = 7;
 	private int m_currentTest;
@@ -79,6 +80,7 @@ public class MissingTickMarksManager : SectionManager {
 				}
 			}
 		}
+		m_initialNumArr = (float[])numArr.Clone();
 	}
 	
 	private void InitAllfont() {
@@ -512,6 +514,7 @@ public class MissingTickMarksManager : SectionManager {
 		// The old borders were children of parentGo and are destroyed with it, so a fresh list
 		// starts the new task.
 		borderList = new List<GameObject>();
+		numArr [m_currentTest] = m_initialNumArr [m_currentTest];
 		BuildSectionUI();
 	}
 
