@@ -563,7 +563,7 @@ public class MoneyMultiplicationLIManager : SectionManager
                 // Indices ending in 5 are the bundle targets. They are kept and given the next
                 // column's unit sprite, and the other nine coins of each ten are destroyed.
                 if ((i + 5) % 10 == 0)
-                    go.transform.Find(i.ToString()).GetComponent<SpriteRenderer>().sprite = spGo.transform.Find((clickNum + 1).ToString() + "/1").GetComponent<SpriteRenderer>().sprite;
+                    go.transform.Find(i.ToString()).GetComponent<SpriteRenderer>().sprite = spGo.transform.Find((num + 1).ToString() + "/1").GetComponent<SpriteRenderer>().sprite;
                 else
                     GameObject.Destroy(go.transform.Find(i.ToString()).gameObject);
             }
