@@ -356,10 +356,10 @@ public class MoneyPlaceValueManager : SectionManager
             obj.name = m_list100[m_listCoinNumber2[m_currentTest]].name.ToString()+i;
             m_listCoinComment.Add(obj);
             GameObject obj1 = (GameObject)Object.Instantiate(m_list10[m_listCoinNumber1[m_currentTest]].gameObject);
-            obj1.name = m_list10[m_listCoinNumber2[m_currentTest]].name.ToString() + i;
+            obj1.name = m_list10[m_listCoinNumber1[m_currentTest]].name.ToString() + i;
             m_listCoinComment1.Add(obj1);
             GameObject obj2 = (GameObject)Object.Instantiate(m_list1[m_listCoinNumber[m_currentTest]].gameObject);
-            obj2.name = m_list1[m_listCoinNumber2[m_currentTest]].name.ToString() + i;
+            obj2.name = m_list1[m_listCoinNumber[m_currentTest]].name.ToString() + i;
             m_listCoinComment2.Add(obj2);
 
             GameObject Text = (GameObject)Object.Instantiate(m_list0100[m_listCoinNumber2[m_currentTest]].gameObject);
