@@ -585,7 +585,7 @@ public class MoreOrLessManager : SectionManager
                 // On desktop a single press commits the answer immediately.
                 if (eventString == "down")
                 {
-                    m_duringAnimation = false;
+                    m_duringAnimation = true;
                     for (int i = 0; i < m_button.Length; i++)
                     {
                         if (sender == m_button[i])
