@@ -1037,6 +1037,12 @@ public class MultipcationFactsManager : SectionManager {
         Destroy(m_oneParent1);
         Destroy(m_blackBoard);
 
+        foreach (GameObject square in m_blueSquareList) {
+            Destroy(square);
+        }
+        foreach (GameObject square in m_greenSquareList) {
+            Destroy(square);
+        }
         m_blueSquareList.Clear();
         m_greenSquareList.Clear();
         m_oneChoiceList.Clear();
