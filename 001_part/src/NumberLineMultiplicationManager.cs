@@ -351,7 +351,7 @@ public class NumberLineMultiplicationManager : SectionManager
 				{
 					m_listYellow[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
 					m_listYellow[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
-					if (m_currentLevel == 2 || m_click1 == 2)
+					if (m_currentLevel == 2 && m_click1 == 2)
 					{
 						m_listYellow[i].transform.GetChild(2).GetComponent<TextMesh>().text = "+" + m_listmultiplier2[m_currentTest] + "";
 					}
@@ -536,7 +536,7 @@ public class NumberLineMultiplicationManager : SectionManager
 					{
 						m_listYellow[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
 						m_listYellow[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
-						if (m_currentLevel == 2 || m_click1 == 2)
+						if (m_currentLevel == 2 && m_click1 == 2)
 						{
 							m_listYellow[i].transform.GetChild(2).GetComponent<TextMesh>().text = "+" + m_listmultiplier2[m_currentTest] + "";
 						}
@@ -932,6 +932,7 @@ public class NumberLineMultiplicationManager : SectionManager
 				}
 				m_listLight[0].transform.GetChild(2).GetComponent<TextMesh>().text = "0";
 				m_listLight[0].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
+				m_listLight[0].GetComponent<BoxCollider2D>().enabled = false;
 				for (int i = 0; i < m_listYellow.Count; i++)
 				{
 					m_listYellow[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
