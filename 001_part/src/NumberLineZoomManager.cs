@@ -446,10 +446,11 @@ public class NumberLineZoomManager : SectionManager {
 		iTween.MoveTo(this._numberGo2, iTween.Hash("x", 0.28f, "y", 3, "time", 0.5f));
 		yield return new WaitForSeconds(0.5f);
 		
-			// The tens digit shown over the chosen magnifier is checked against the target first;
-			// only a match lets the zoom start, and the ones digit is checked later by a tick
-			// click.
-			if (this._numberGo1.transform.Find("Num").GetComponent<TextMesh>().text == (this._originalNum / 10).ToString()) {
+			// The tens digit shown over the chosen magnifier is checked against the target first
+			// (20 belongs to the right half); only a match lets the zoom start, and the ones digit
+			// is checked later by a tick click.
+			if (this._numberGo1.transform.Find("Num").GetComponent<TextMesh>().text == (this._originalNum == 20 ? 1 : this._originalNum / 10).ToString()) {
+				this._numberGo1.transform.Find("Num").GetComponent<TextMesh>().text = (this._originalNum / 10).ToString();
 				this._numberGo2.transform.Find("Num").GetComponent<TextMesh>().color = new Vector4(0, 155.0f/255.0f, 1, 0.3f);
 				iTween.MoveTo(this._numberGo1, iTween.Hash("y", 4.39f, "easeType","linear", "time", 0.5f));
 				yield return new WaitForSeconds(0.5f);
