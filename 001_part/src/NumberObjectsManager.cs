@@ -1338,8 +1338,8 @@ public class NumberObjectsManager : SectionManager {
 		
 		m_IsButtonClick = false;
 		
-		// This flag is set true here and cleared on the tablet "exit" event.
-		m_IsSelectButtonClick = true;
+		// This flag is cleared here and set on the tablet "down" event.
+		m_IsSelectButtonClick = false;
 		
 		BuildSectionUI();
 	}
