@@ -620,7 +620,8 @@ public class NumberPettersEvenOrOddManager : SectionManager
             // last. When it is wrong, the two are swapped. Each hook stops 2.5 units above its
             // block.
             iTween.MoveTo(m_gouzi[1].transform.Find("enter").gameObject, iTween.Hash("x", m_rect[m_rect.Count - (m_currentTestIsCorrect ? 2 : 1)].transform.position.x, "y", m_rect[m_rect.Count - (m_currentTestIsCorrect ? 2 : 1)].transform.position.y + 2.5f, "easeType", "linear", "time", 1));
-            iTween.MoveTo(m_gouzi[2].transform.Find("enter").gameObject, iTween.Hash("x", m_rect[m_rect.Count - (m_currentTestIsCorrect ? 1 : 2)].transform.position.x, "y", m_rect[m_rect.Count - (m_currentTestIsCorrect ? 1 : 2)].transform.position.y + 2.5f, "easeType", "linear", "time", 1));
+            if (m_rect.Count > 1)
+                iTween.MoveTo(m_gouzi[2].transform.Find("enter").gameObject, iTween.Hash("x", m_rect[m_rect.Count - (m_currentTestIsCorrect ? 1 : 2)].transform.position.x, "y", m_rect[m_rect.Count - (m_currentTestIsCorrect ? 1 : 2)].transform.position.y + 2.5f, "easeType", "linear", "time", 1));
 
             // The wait of 1.1 s is longer than the 1 s tween, so the hook has reached the block
             // before the block is reparented.
@@ -628,7 +629,8 @@ public class NumberPettersEvenOrOddManager : SectionManager
             // The block is reparented to the moving "enter" child, so it rises with the hook on
             // the way back.
             m_rect[m_rect.Count - (m_currentTestIsCorrect ? 2 : 1)].transform.SetParent(m_gouzi[1].transform.Find("enter"));
-            m_rect[m_rect.Count - (m_currentTestIsCorrect ? 1 : 2)].transform.SetParent(m_gouzi[2].transform.Find("enter"));
+            if (m_rect.Count > 1)
+                m_rect[m_rect.Count - (m_currentTestIsCorrect ? 1 : 2)].transform.SetParent(m_gouzi[2].transform.Find("enter"));
 
             iTween.MoveTo(m_gouzi[1].transform.Find("enter").gameObject, iTween.Hash("x", m_gouzi[1].transform.position.x, "y", m_gouzi[1].transform.position.y, "easeType", "linear", "time", 1));
             iTween.MoveTo(m_gouzi[2].transform.Find("enter").gameObject, iTween.Hash("x", m_gouzi[2].transform.position.x, "y", m_gouzi[2].transform.position.y, "easeType", "linear", "time", 1));
