@@ -884,7 +884,7 @@ public class OBVORIOMothershipsGroupsManager : SectionManager {
           yield return new WaitForSeconds(0.5f);
 
           bool isLarge = true;
-          Vector3 mostLeft_p = Vector3.zero;
+          Vector3 mostLeft_p = new Vector3(8,0,0);
           if(tens_RightList.Count > need_money){
             mostLeft_p = tens_RightList[need_money].transform.position;
           }
