@@ -294,7 +294,7 @@ public class ObjectToTenFruitCountingManager : SectionManager
 		p_player.gameObject.SetActive (false);
 
 		// This puts the player's feet on the ground, sunk 0.1 into it so there is no visible gap.
-		p_player.transform.position = new Vector3 (-8f, m_Ground.transform.position.y + p_player.GetComponent<Renderer>().bounds.extents.y - 0.1f, 0f);
+		p_player.transform.position = new Vector3 (-8f, m_Ground.GetComponent<SpriteRenderer>().bounds.max.y + p_player.GetComponent<Renderer>().bounds.extents.y - 0.1f, 0f);
 		p_player.GetComponent<SpriteRenderer>().sortingOrder = 20;
 	}
 
