@@ -300,7 +300,7 @@ public partial class OperationRaceManager : SectionManager
             }
             // A filled third slot while the first or second is empty is a placement error. In that
             // case the cloud is shown, and Failing is called after one second.
-            if (s01 != -10 && s02 != -10 && s03 == -10)
+            if (s01 != -10 && s03 == -10)
             {
                 CloudPosition(0, 2);
                 yield return new WaitForSeconds(1.0f);
