@@ -268,7 +268,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
         // and other levels at hundreds. The digit children are reparented to m_labelNum so that
         // Find("hundred") and the other digits work directly on it, and the judge methods depend
         // on that.
-        if(m_Num[m_currentTest] > 1000)
+        if(m_Num[m_currentTest] >= 1000)
         {
             if(m_currentLevel == 4)
             {
@@ -296,7 +296,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
             allLabel.transform.Find("ten").SetParent(m_labelNum.transform);
             allLabel.transform.Find("one").SetParent(m_labelNum.transform);
         }
-        else if (m_Num[m_currentTest] > 100)
+        else if (m_Num[m_currentTest] >= 100)
         {
             m_state = "100";
             
@@ -588,7 +588,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
 
             m_moveText = new GameObject("MoveText");  
 
-            if(m_Num[m_currentTest] > 1000)
+            if(m_Num[m_currentTest] >= 1000)
             {
                 GameObject allLabel = (GameObject)Instantiate(m_labelPrefab.transform.Find("thousand").gameObject);
                 allLabel.SetActive(true);
@@ -608,7 +608,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
                 allLabel.transform.Find("ten").SetParent(m_moveText.transform);
                 allLabel.transform.Find("one").SetParent(m_moveText.transform);
             }
-            else if (m_Num[m_currentTest] > 100)
+            else if (m_Num[m_currentTest] >= 100)
             {
                 GameObject allLabel = (GameObject)Instantiate(m_labelPrefab.transform.Find("hundred").gameObject);
                 allLabel.SetActive(true);
@@ -698,6 +698,10 @@ public class OrderingNumberLineJourneyManager : SectionManager
     {
         Destroy(m_parent);
         Destroy(m_labelNum);
+        if(m_glideControl)
+        {
+            Destroy(m_glideControl);
+        }
         if(m_errorText)
         {
             Destroy(m_errorText);
@@ -712,8 +716,8 @@ public class OrderingNumberLineJourneyManager : SectionManager
     private void RedoCurrentTest()
     {
         //Lose 
-        m_currentTestIsCorrect = false;
         NewTest();
+        m_currentTestIsCorrect = false;
     }
     private void UpdatePlayerOnFailure()
     {
