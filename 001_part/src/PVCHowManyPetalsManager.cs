@@ -733,14 +733,13 @@ public class PVCHowManyPetalsManager : SectionManager
                 m_composeOnePetalArray.Remove(m_composeOnePetalArray[0]);
             }
 
-            // The check starts at the highest digit the child entered. The Ok handler has already
-            // written "0" into empty places that have groups, so a group count with no typed digit
-            // is still compared.
-            if (m_figureButton.transform.Find("Text").Find("TextHundred").GetComponent<TextMesh>().text != string.Empty)
+            // The check starts at the highest place the child entered or that holds groups, so a
+            // group count with no typed digit is still compared.
+            if ((m_composeHundredArray.Count > 0) || (m_figureButton.transform.Find("Text").Find("TextHundred").GetComponent<TextMesh>().text != string.Empty))
             {
                 m_status = "Hundred";
             }
-            else if (m_figureButton.transform.Find("Text").Find("TextTen").GetComponent<TextMesh>().text != string.Empty)
+            else if ((m_composeTenArray.Count > 0) || (m_figureButton.transform.Find("Text").Find("TextTen").GetComponent<TextMesh>().text != string.Empty))
             {
                 m_status = "Ten";
             }
