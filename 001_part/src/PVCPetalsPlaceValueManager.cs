@@ -178,11 +178,11 @@ public class PVCPetalsPlaceValueManager : SectionManager
 			// Level 1 turns each number into either a tens digit alone or a whole multiple of ten.
 			if (m_currentLevel == 1)
 			{
-				// 1 becomes 11 so that taking the tens digit gives 1 instead of 0. For example, 11
-				// / 10 = 1.
-				if (m_randomPetal[i] == 1)
+				// A value below 10 gets 10 added so that taking the tens digit gives 1 instead of 0.
+				// For example, 11 / 10 = 1.
+				if (m_randomPetal[i] < 10)
 				{
-					m_randomPetal[i] = 11;
+					m_randomPetal[i] += 10;
 				}
 				switch (Random.Range(0, 2))
 				{
