@@ -526,8 +526,8 @@ public class PartnersManager : SectionManager
 		}
 
 		// Only the number tiles sit two levels under m_parent, so this check picks out tile
-		// clicks. A sender with no parent would throw here.
-		if (sender.transform.parent.parent == m_parent.transform)
+		// clicks. A sender with no parent is passed over.
+		if (sender.transform.parent != null && sender.transform.parent.parent == m_parent.transform)
 		{
 			if (eventString == "enter" && !ResourceManager.Instance.isTablet)
 			{
