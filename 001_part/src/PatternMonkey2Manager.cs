@@ -355,7 +355,7 @@ public class PatternMonkey2Manager : SectionManager {
                             m_topCircle.transform.parent = m_parent.transform;
                             // The top row is parented under m_parent and spaced the same way as
                             // the bottom row, so circle i sits right above bottom circle i.
-                            m_topCircle.transform.localPosition = new Vector3(i * (m_topCircle.GetComponent<Renderer>().bounds.size.x + 0.5f), 3.0f, 0.0f);
+                            m_topCircle.transform.localPosition = new Vector3(i * (m_bottomList[i].GetComponent<Renderer>().bounds.size.x + 0.5f), 3.0f, 0.0f);
                             m_topList.Add(m_topCircle);
                         }
                         StartCoroutine(MyAnimation());
