@@ -40,6 +40,7 @@ public class PatternMonkeyIntroManager : SectionManager
 	bool m_controlRedo;
 	List<Color>[] m_randomColor0;
 	List<int>[] m_randomColor;
+	static Vector3? s_circleRowPos;
 	
 	void Start()
 	{
@@ -102,6 +103,7 @@ public class PatternMonkeyIntroManager : SectionManager
 		m_randomColor = new List<int>[m_maxTest];
 		m_randomColor0 = new List<Color>[m_maxTest];
 		int m_random = 0; int m_temp = 0;
+		if(s_circleRowPos == null) s_circleRowPos = m_bgBorderPrefab.transform.Find("Circle").localPosition;
 
 		if(m_currentLevel < 2) {
 			m_temp = 2;
@@ -109,11 +111,13 @@ public class PatternMonkeyIntroManager : SectionManager
 			// session inherits the change. At levels 0 and 1 the target row uses only circles 0 to
 			// 7, so circle "8" is hidden. MyAnimation relies on that when it takes childCount - 1.
 			m_bgBorderPrefab.transform.Find("Circle").Find("8").gameObject.SetActive(false);
+			m_bgBorderPrefab.transform.Find("Circle").localPosition = s_circleRowPos.Value;
 		}
 		else {
 			m_temp = 3;
 			// At level 2 all nine target circles are used, so the whole row is shifted left on the
 			// prefab.
+			m_bgBorderPrefab.transform.Find("Circle").Find("8").gameObject.SetActive(true);
 			m_bgBorderPrefab.transform.Find("Circle").localPosition = new Vector3(-5.04f, 0, 0);
 		}
 
