@@ -420,6 +420,7 @@ public class PatternWalkwayManager : SectionManager {
 	void RedoCurrentTest() {
 		m_currentTestIsCorrect = false;
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 	
 	void Finish() {
@@ -780,10 +781,13 @@ public class PatternWalkwayManager : SectionManager {
 		iTween.MoveTo(m_rocket, iTween.Hash("y", 10f, 
 		                                    "easeType", "linear", "time", 1f));
 
-		m_currentTest ++;
+		// A redone test is not counted; Finish reports it as a failure and the same test comes back.
+		if (m_currentTestIsCorrect) {
+			m_currentTest ++;
 
-		float percentage = (float)m_currentTest/(float)m_maxTest;
-		UpdateStatusBarOnSuccess(percentage);
+			float percentage = (float)m_currentTest/(float)m_maxTest;
+			UpdateStatusBarOnSuccess(percentage);
+		}
 		yield return new WaitForSeconds(1.05f);
 		Finish();
 	}
