@@ -667,9 +667,9 @@ public class PerceptionOfTimeLIManager : SectionManager {
         if (m_time1Hour)
         {
 
-            // eulerAngles returns z normalised to 0–360, so both hands are compared in that range.
+            // eulerAngles returns z normalised to 0–360, so hands are compared by the shortest angle between them.
             // Any gap over one degree marks the round as wrong.
-            if (Mathf.Abs(m_time1Hour.transform.eulerAngles.z - m_time2Hour.transform.eulerAngles.z) > 1)
+            if (Mathf.Abs(Mathf.DeltaAngle(m_time1Hour.transform.eulerAngles.z, m_time2Hour.transform.eulerAngles.z)) > 1)
             {
                 m_currentTestIsCorrect = false;
                 // MindX ends up holding the last mismatched hand, checked in the order hour,
@@ -687,7 +687,7 @@ public class PerceptionOfTimeLIManager : SectionManager {
 
         if (m_time1Minute)
         {
-            if (Mathf.Abs(m_time1Minute.transform.eulerAngles.z - m_time2Minute.transform.eulerAngles.z) > 1)
+            if (Mathf.Abs(Mathf.DeltaAngle(m_time1Minute.transform.eulerAngles.z, m_time2Minute.transform.eulerAngles.z)) > 1)
             {
                 m_currentTestIsCorrect = false;
                 MindX = m_time1Minute.transform.position.x - 0.5f;
@@ -702,7 +702,7 @@ public class PerceptionOfTimeLIManager : SectionManager {
 
         if (m_time1Second)
         {
-            if (Mathf.Abs(m_time1Second.transform.eulerAngles.z - m_time2Second.transform.eulerAngles.z) > 1)
+            if (Mathf.Abs(Mathf.DeltaAngle(m_time1Second.transform.eulerAngles.z, m_time2Second.transform.eulerAngles.z)) > 1)
             {
                 m_currentTestIsCorrect = false;
                 MindX = m_time1Second.transform.position.x - 0.5f;
