@@ -549,7 +549,7 @@ public class PerceptionOfTimeManager : SectionManager
 			// Unity keeps eulerAngles.z in 0..360. Both hands go through the same -30 or -6 degree
 			// steps, so equal times give angles within 1 degree of each other. The 1 degree
 			// tolerance absorbs float drift from the tweens.
-			if(Mathf.Abs (m_time1Hour.transform.eulerAngles.z -m_time2Hour.transform.eulerAngles.z)>1)
+			if(Mathf.Abs (Mathf.DeltaAngle(m_time1Hour.transform.eulerAngles.z,m_time2Hour.transform.eulerAngles.z))>1)
 			{
 				m_currentTestIsCorrect=false;
 				// A wrong hand drops and turns flat. The beacon is placed at the clock's x to mark
@@ -563,7 +563,7 @@ public class PerceptionOfTimeManager : SectionManager
 		}
 		if(m_time1Minute)
 		{
-			if(Mathf.Abs (m_time1Minute.transform.eulerAngles.z -m_time2Minute.transform.eulerAngles.z)>1)
+			if(Mathf.Abs (Mathf.DeltaAngle(m_time1Minute.transform.eulerAngles.z,m_time2Minute.transform.eulerAngles.z))>1)
 			{
 				m_currentTestIsCorrect=false;
 				MindX=m_time1Minute.transform.position.x-0.5f;
