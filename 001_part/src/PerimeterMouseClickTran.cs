@@ -111,14 +111,13 @@ public class PerimeterMouseClickTran : MonoBehaviour {
 				{
 					targetWorldSpace.y = mousePos.y;
 				
-					// The two-argument Vector3 sets z to 0, so a single-axis drag also moves the
-					// object onto z = 0.
-					obj.position = new Vector3(obj.position.x,  targetWorldSpace.y);
+					// The object's own z is kept, so a single-axis drag stays on its plane.
+					obj.position = new Vector3(obj.position.x,  targetWorldSpace.y, obj.position.z);
 				}
 				else{
 					targetWorldSpace.y = mousePos.y + Offset.y;
 				
-					obj.position = new Vector3(obj.position.x,  targetWorldSpace.y);
+					obj.position = new Vector3(obj.position.x,  targetWorldSpace.y, obj.position.z);
 				}
 			}
 			else if(X  && mousePos.y < mMax && mousePos.y > mMin)
@@ -127,12 +126,12 @@ public class PerimeterMouseClickTran : MonoBehaviour {
 				{
 					targetWorldSpace.x = mousePos.x;
 				
-					obj.position = new Vector3(targetWorldSpace.x, obj.position.y);
+					obj.position = new Vector3(targetWorldSpace.x, obj.position.y, obj.position.z);
 				}
 				else{
 					targetWorldSpace.x = mousePos.x + Offset.x;
 				
-					obj.position = new Vector3(targetWorldSpace.x, obj.position.y);
+					obj.position = new Vector3(targetWorldSpace.x, obj.position.y, obj.position.z);
 				}
 			}
 			
