@@ -202,10 +202,9 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
                             // hundred-flower, and the scale is 0.15 instead of a fixed angle.
                             iTween.MoveTo(m_moveFlowerArray[i], iTween.Hash("x", m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("pos" + (i + 1)).position.x, "y", m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("pos" + (i + 1)).position.y, "easeType", "linear", "time", 0.5f));
                             iTween.ScaleTo(m_moveFlowerArray[i], iTween.Hash("x", 0.15f, "y", 0.15f, "easeType", "linear", "time", 0.5f));
-                            // The rotation is read from m_clickFlowerArray[i] even in the ring
-                            // branch, so at least i + 1 clicked flowers must exist here or the
-                            // index goes out of range.
-                            iTween.RotateTo(m_moveFlowerArray[i], iTween.Hash("z", 90 - m_clickFlowerArray[i].transform.localEulerAngles.z, "easeType", "linear", "time", 0.5f));
+                            // The angle is taken from clicked flower i when it exists, otherwise
+                            // the clone keeps its current angle.
+                            iTween.RotateTo(m_moveFlowerArray[i], iTween.Hash("z", i < m_clickFlowerArray.Count ? 90 - m_clickFlowerArray[i].transform.localEulerAngles.z : m_moveFlowerArray[i].transform.eulerAngles.z, "easeType", "linear", "time", 0.5f));
                         }
                         else if (m_addendHundredArray.Count - m_addendHundred[m_currentTest] == 1) {
                             iTween.MoveTo(m_moveFlowerArray[i], iTween.Hash("x", m_clickFlowerArray[i - 10].transform.position.x, "y", m_clickFlowerArray[i - 10].transform.position.y, "easeType", "linear", "time", 0.5f));
@@ -243,9 +242,9 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
                             else if (i >= m_clickFlowerArray.Count && i < m_moveFlowerArray.Count) {
                                 iTween.MoveTo(m_moveFlowerArray[i], iTween.Hash("x", m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("pos" + (i + 1)).position.x, "y", m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("pos" + (i + 1)).position.y, "easeType", "linear", "time", 0.5f));
                                 iTween.ScaleTo(m_moveFlowerArray[i], iTween.Hash("x", 0.15f, "y", 0.15f, "easeType", "linear", "time", 0.5f));
-                                // The rotation target reads m_clickFlowerArray[i] while i >=
-                                // m_clickFlowerArray.Count in this branch.
-                                iTween.RotateTo(m_moveFlowerArray[i], iTween.Hash("z", 90 - m_clickFlowerArray[i].transform.localEulerAngles.z, "easeType", "linear", "time", 0.5f));
+                                // No clicked flower exists for i in this branch, so the clone
+                                // keeps its current angle.
+                                iTween.RotateTo(m_moveFlowerArray[i], iTween.Hash("z", m_moveFlowerArray[i].transform.eulerAngles.z, "easeType", "linear", "time", 0.5f));
                                 m_errorFlowerArray.Add(m_moveFlowerArray[i]);
                             }
                             else if (i < m_clickFlowerArray.Count) {
@@ -257,9 +256,9 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
                                 if (i < 10) {
                                     iTween.MoveTo(m_moveFlowerArray[i], iTween.Hash("x", m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("pos" + (i + 1)).position.x, "y", m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("pos" + (i + 1)).position.y, "easeType", "linear", "time", 0.5f));
                                     iTween.ScaleTo(m_moveFlowerArray[i], iTween.Hash("x", 0.15f, "y", 0.15f, "easeType", "linear", "time", 0.5f));
-                                    // This ring branch also indexes m_clickFlowerArray[i] for the
-                                    // rotation, so it needs more than i clicked flowers.
-                                    iTween.RotateTo(m_moveFlowerArray[i], iTween.Hash("z", 90 - m_clickFlowerArray[i].transform.localEulerAngles.z, "easeType", "linear", "time", 0.5f));
+                                    // The angle is taken from clicked flower i when it exists,
+                                    // otherwise the clone keeps its current angle.
+                                    iTween.RotateTo(m_moveFlowerArray[i], iTween.Hash("z", i < m_clickFlowerArray.Count ? 90 - m_clickFlowerArray[i].transform.localEulerAngles.z : m_moveFlowerArray[i].transform.eulerAngles.z, "easeType", "linear", "time", 0.5f));
                                 }
                                 else {
                                     iTween.MoveTo(m_moveFlowerArray[i], iTween.Hash("x", m_clickFlowerArray[i - 10].transform.position.x, "y", m_clickFlowerArray[i - 10].transform.position.y, "easeType", "linear", "time", 0.5f));
