@@ -273,9 +273,9 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
                             // 0.15 is the size of a ten-piece sitting on a hundred-bar, while ones
                             // use 0.35.
                             iTween.ScaleTo(m_moveFlowerArray[i], iTween.Hash("x", 0.15f, "y", 0.15f, "easeType", "linear", "time", 0.5f));
-                            // The angle is taken from placed petal i, so this relies on at least i
-                            // + 1 placed petals existing.
-                            iTween.RotateTo(m_moveFlowerArray[i], iTween.Hash("z", 90 - m_clickFlowerArray[i].transform.localEulerAngles.z, "easeType", "linear", "time", 0.5f));
+                            // The angle is taken from placed petal i when it exists, otherwise the
+                            // clone keeps its current angle.
+                            iTween.RotateTo(m_moveFlowerArray[i], iTween.Hash("z", i < m_clickFlowerArray.Count ? 90 - m_clickFlowerArray[i].transform.localEulerAngles.z : m_moveFlowerArray[i].transform.eulerAngles.z, "easeType", "linear", "time", 0.5f));
                         }
                         else if (m_addendHundredArray.Count - m_addendHundred[m_currentTest] == 1)
                         {
@@ -333,7 +333,7 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
                                 //移動花片
                                 iTween.MoveTo(m_moveFlowerArray[i], iTween.Hash("x", m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("pos" + (i + 1).ToString()).position.x, "y", m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("pos" + (i + 1).ToString()).position.y, "easeType", "linear", "time", 0.5f));
                                 iTween.ScaleTo(m_moveFlowerArray[i], iTween.Hash("x", 0.15f, "y", 0.15f, "easeType", "linear", "time", 0.5f));
-                                iTween.RotateTo(m_moveFlowerArray[i], iTween.Hash("z", 90 - m_clickFlowerArray[i].transform.localEulerAngles.z, "easeType", "linear", "time", 0.5f));
+                                iTween.RotateTo(m_moveFlowerArray[i], iTween.Hash("z", m_moveFlowerArray[i].transform.eulerAngles.z, "easeType", "linear", "time", 0.5f));
                                 m_errorFlowerArray.Add(m_moveFlowerArray[i]);
                             }
                             else if (i < m_clickFlowerArray.Count)
@@ -348,7 +348,7 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
                                 //移動花片
                                 iTween.MoveTo(m_moveFlowerArray[i], iTween.Hash("x", m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("pos" + (i + 1).ToString()).position.x, "y", m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("pos" + (i + 1).ToString()).position.y, "easeType", "linear", "time", 0.5f));
                                 iTween.ScaleTo(m_moveFlowerArray[i], iTween.Hash("x", 0.15f, "y", 0.15f, "easeType", "linear", "time", 0.5f));
-                                iTween.RotateTo(m_moveFlowerArray[i], iTween.Hash("z", 90 - m_clickFlowerArray[i].transform.localEulerAngles.z, "easeType", "linear", "time", 0.5f));
+                                iTween.RotateTo(m_moveFlowerArray[i], iTween.Hash("z", i < m_clickFlowerArray.Count ? 90 - m_clickFlowerArray[i].transform.localEulerAngles.z : m_moveFlowerArray[i].transform.eulerAngles.z, "easeType", "linear", "time", 0.5f));
                             }
                             else
                             {
