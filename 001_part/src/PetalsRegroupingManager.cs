@@ -1973,13 +1973,13 @@ public class PetalsRegroupingManager : SectionManager
                     "time", 0.5f, "easeType", "linear"));
                 iTween.ScaleTo(m_onePetalList[m_onePetalList.Count - 1 - i],
                     iTween.Hash("x",
-                    m_hundredFlowersList[m_hundredFlowersList.Count - 1].transform.Find("Colour").Find("Flower" + (i / 10).ToString()).Find((i % 10).ToString()).localScale.x
-                        * m_hundredFlowersList[m_hundredFlowersList.Count - 1].transform.localScale.x
-                        * m_hundredFlowersList[m_hundredFlowersList.Count - 1].transform.Find("Colour").Find("Flower" + (i / 10).ToString()).localScale.x,
+                    m_hundredPetals.transform.Find("Colour").Find("Flower" + (i / 10).ToString()).Find((i % 10).ToString()).localScale.x
+                        * m_hundredPetals.transform.localScale.x
+                        * m_hundredPetals.transform.Find("Colour").Find("Flower" + (i / 10).ToString()).localScale.x,
                     "y",
-                    m_hundredFlowersList[m_hundredFlowersList.Count - 1].transform.Find("Colour").Find("Flower" + (i / 10).ToString()).Find((i % 10).ToString()).localScale.y
-                        * m_hundredFlowersList[m_hundredFlowersList.Count - 1].transform.localScale.y
-                        * m_hundredFlowersList[m_hundredFlowersList.Count - 1].transform.Find("Colour").Find("Flower" + (i / 10).ToString()).localScale.y,
+                    m_hundredPetals.transform.Find("Colour").Find("Flower" + (i / 10).ToString()).Find((i % 10).ToString()).localScale.y
+                        * m_hundredPetals.transform.localScale.y
+                        * m_hundredPetals.transform.Find("Colour").Find("Flower" + (i / 10).ToString()).localScale.y,
                     "time", 0.5f, "easeType", "linear"));
                 yield return new WaitForSeconds(0.01f);
             }
