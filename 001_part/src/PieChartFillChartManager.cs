@@ -1466,7 +1466,7 @@ public class PieChartFillChartManager : SectionManager {
             m_circleList.Remove(m_circleList[0]);
         }
 
-        for (int i = 0; i < m_umbrellaList.Count; i++)
+        for (int i = 0; m_currentLevel < 2 && i < m_umbrellaList.Count; i++)
         {
             // Pictures of a kind already used have no collider or handler left, hence the null
             // checks.
@@ -1479,7 +1479,7 @@ public class PieChartFillChartManager : SectionManager {
                 m_umbrellaList[i].GetComponent<OnMouseAction>().enabled = true;
             }
         }
-        for (int i = 0; i < m_waterList.Count; i++)
+        for (int i = 0; m_currentLevel < 2 && i < m_waterList.Count; i++)
         {
             if (m_waterList[i].GetComponent<BoxCollider2D>() != null)
             {
@@ -1490,7 +1490,7 @@ public class PieChartFillChartManager : SectionManager {
                 m_waterList[i].GetComponent<OnMouseAction>().enabled = true;
             }
         }
-        for (int i = 0; i < m_leafList.Count; i++)
+        for (int i = 0; m_currentLevel < 2 && i < m_leafList.Count; i++)
         {
             if (m_leafList[i].GetComponent<BoxCollider2D>() != null)
             {
@@ -1501,7 +1501,7 @@ public class PieChartFillChartManager : SectionManager {
                 m_leafList[i].GetComponent<OnMouseAction>().enabled = true;
             }
         }
-        for (int i = 0; i < m_butterflyList.Count; i++)
+        for (int i = 0; m_currentLevel < 2 && i < m_butterflyList.Count; i++)
         {
             if (m_butterflyList[i].GetComponent<BoxCollider2D>() != null)
             {
