@@ -97,9 +97,8 @@ public partial class PieChartFillDataManager : SectionManager
                 m_numList.Add(m_showNum);
                 m_choiceObj = GameObject.Instantiate(m_choiceObjPrefab.transform.Find("2").gameObject);
                 m_choiceObj.transform.position = m_hideLine.transform.Find("Radius3").Find("Point0").position;
-                // The picture is parented to slice i, not the group's first slice; for umbrellas
-                // these are the same slice, but in later groups i is 0, so the picture goes under
-                // slice 0.
+                // The picture is parented to the group's first slice; for umbrellas that is
+                // slice i.
                 m_choiceObj.transform.parent = m_circleList[i].transform;
 
                 // A group of a single slice out of more than nine is too narrow for a full-size
@@ -158,7 +157,7 @@ public partial class PieChartFillDataManager : SectionManager
                 m_numList.Add(m_showNum);
                 m_choiceObj = GameObject.Instantiate(m_choiceObjPrefab.transform.Find("1").gameObject);
                 m_choiceObj.transform.position = m_hideLine.transform.Find("Radius3").Find("Point0").position;
-                m_choiceObj.transform.parent = m_circleList[i].transform;
+                m_choiceObj.transform.parent = m_circleList[i + m_umbrellaNum[m_currentTest]].transform;
 
                 if (m_leafNum[m_currentTest] == 1 && m_sum[m_currentTest] > 9)
                 {
@@ -210,7 +209,7 @@ public partial class PieChartFillDataManager : SectionManager
                 m_numList.Add(m_showNum);
                 m_choiceObj = GameObject.Instantiate(m_choiceObjPrefab.transform.Find("3").gameObject);
                 m_choiceObj.transform.position = m_hideLine.transform.Find("Radius3").Find("Point0").position;
-                m_choiceObj.transform.parent = m_circleList[i].transform;
+                m_choiceObj.transform.parent = m_circleList[i + m_umbrellaNum[m_currentTest] + m_leafNum[m_currentTest]].transform;
                 if (m_waterNum[m_currentTest] == 1 && m_sum[m_currentTest] > 9)
                 {
                     m_choiceObj.transform.localScale = new Vector3(0.6f, 0.6f, 1);
@@ -259,7 +258,7 @@ public partial class PieChartFillDataManager : SectionManager
                 m_numList.Add(m_showNum);
                 m_choiceObj = GameObject.Instantiate(m_choiceObjPrefab.transform.Find("0").gameObject);
                 m_choiceObj.transform.position = m_hideLine.transform.Find("Radius3").Find("Point0").position;
-                m_choiceObj.transform.parent = m_circleList[i].transform;
+                m_choiceObj.transform.parent = m_circleList[i + m_umbrellaNum[m_currentTest] + m_waterNum[m_currentTest] + m_leafNum[m_currentTest]].transform;
                 if (m_butterflyNum[m_currentTest] == 1 && m_sum[m_currentTest] > 9)
                 {
                     m_choiceObj.transform.localScale = new Vector3(0.6f, 0.6f, 1);
