@@ -1092,9 +1092,12 @@ public partial class PieChartFillDataManager : SectionManager
                 }
             }
             m_currentTestIsCorrect = false;
-            // The middle marker stands 1.3 units left of the leftmost error. The wrong branch does
-            // not check that m_errorList is empty, and an empty list makes index 0 throw.
-            p_beaconMiddle.transform.position = new Vector3(m_errorList[0].transform.position.x - 1.3f, 0, 0);
+            // The middle marker stands 1.3 units left of the leftmost error. With no fallen slice
+            // the marker stays where it is.
+            if (m_errorList.Count > 0)
+            {
+                p_beaconMiddle.transform.position = new Vector3(m_errorList[0].transform.position.x - 1.3f, 0, 0);
+            }
             p_beaconLeft.transform.position = new Vector3(-6.5f, -0.8f, 0);
             p_player.transform.position = new Vector3(-4.5f, -3.68f, 0);
 
