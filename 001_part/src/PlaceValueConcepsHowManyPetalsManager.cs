@@ -693,6 +693,13 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
                 m_composeOnePetalArray.Remove(m_composeOnePetalArray[0]);
             }
 
+            if (m_composeThousandArray.Count > 0 && m_figureButton.transform.Find("Text").Find("TextThousand").GetComponent<TextMesh>().text == string.Empty)
+                m_figureButton.transform.Find("Text").Find("TextThousand").GetComponent<TextMesh>().text = "0,";
+            if (m_composeHundredArray.Count > 0 && m_figureButton.transform.Find("Text").Find("TextHundred").GetComponent<TextMesh>().text == string.Empty)
+                m_figureButton.transform.Find("Text").Find("TextHundred").GetComponent<TextMesh>().text = "0";
+            if (m_composeTenArray.Count > 0 && m_figureButton.transform.Find("Text").Find("TextTen").GetComponent<TextMesh>().text == string.Empty)
+                m_figureButton.transform.Find("Text").Find("TextTen").GetComponent<TextMesh>().text = "0";
+
             // The check starts at the highest place the learner typed in. A typed thousands digit
             // means the check begins at Thousand.
             if (m_figureButton.transform.Find("Text").Find("TextThousand").GetComponent<TextMesh>().text != string.Empty)
@@ -839,6 +846,10 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
                     m_petalScale.Remove(m_petalScale[0]);
                 }
                 m_composeHundredArray[m_composeHundredArray.Count - 1].SetActive(true);
+                if (m_composeHundredArray.Count >= 10)
+                {
+                    yield return StartCoroutine(PetalCombining(m_hundredButton));
+                }
             }
 
             // The result is the tens digit of what is left, for example 47 % 100 / 10 = 4.
@@ -914,8 +925,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
                 m_petalScale.Remove(m_petalScale[0]);
                 if (m_composeOneArray.Count >= 10)
                 {
-                    StartCoroutine(PetalCombining(m_oneButton));
-                    yield return new WaitForSeconds(0.5f);
+                    yield return StartCoroutine(PetalCombining(m_oneButton));
                 }
             }
             yield return new WaitForSeconds(0.5f);
