@@ -160,11 +160,11 @@ public class PlaceValueConcepsPetalsBubbleSelectManager : SectionManager
             }
             m_randomPetal[i] = sum;
             // Rejected draws are repeated by stepping i back. A draw is rejected when it is zero,
-            // when it equals the previous number, or when its digit sum is above 28. The digit sum
+            // when it equals the previous number, or when its digit sum is above 27. The digit sum
             // is the number of objects placed. For example, 2999 gives 2+9+9+9 = 29 and is
             // redrawn.
             if ((sum == 0) || ((i > 0) && m_randomPetal[i - 1] == m_randomPetal[i] ||
-                (sum / 1000 + (sum % 1000) / 100 + (sum % 100 / 10) + sum % 10) > 28))
+                (sum / 1000 + (sum % 1000) / 100 + (sum % 100 / 10) + sum % 10) > 27))
             {
                 i--;
             }
