@@ -763,7 +763,10 @@ public class PlaceValueIntroToBuildingManager : SectionManager {
 			}
 			if (m_currentLevel == 2 || (m_currentLevel == 3 && m_randomNum [m_currentTest] % 3 == 2)) {
 				for (int i = 0; i < m_errorList.Count; i++) {
-					m_errorList [i].GetComponent<PolygonCollider2D> ().enabled = false;
+					PolygonCollider2D errorCollider = m_errorList [i].GetComponent<PolygonCollider2D> ();
+					if (errorCollider != null) {
+						errorCollider.enabled = false;
+					}
 				}
 			}
 			yield return new WaitForSeconds (0.3f);
