@@ -280,9 +280,13 @@ public partial class PlaceValuePetalsRegroupingManager : SectionManager
             // This is the preview branch for fewer than ten petals. The preview flower is placed
             // where the next real flower would go, so the child sees where it belongs.
             m_tenPetals = Instantiate(m_tenPetalsPrefab);
-            // This branch reads m_tenFlowerList[0], so it expects at least one flower to already
-            // exist.
-            if (m_tenFlowerList.Count <= 10)
+            // With no flower yet, the preview takes the fixed starting place. Otherwise the
+            // placement reads m_tenFlowerList[0].
+            if (m_tenFlowerList.Count == 0)
+            {
+                m_tenPetals.transform.position = new Vector3(2.5f, 2.9f + 0.3f, 0);
+            }
+            else if (m_tenFlowerList.Count <= 10)
             {
 
                 if (m_tenFlowerList[0].transform.localScale.x == 0.3f)
