@@ -490,7 +490,7 @@ public class PlaceValueRiverManager : SectionManager
 			}
 		}
 		//Mouse Up Actions
-		if (eventString == "up" && m_enter1) {
+		if (eventString == "up" && m_enter1 && (sub == "C1" || sub == "C2")) {
 			m_duringAnimation = true;
 			m_enter = true;
 			//避免迭代器執行時間外發生 (點擊)
