@@ -577,8 +577,9 @@ public class PrimeFactorizationBubbleLIManager : SectionManager {
 						temp2 = temp3;
 						temp3 = m_temp;
 						//依照正確的順序存放在陣列中
-						m_posList.Add (m_expression.transform.Find ("Bottom3").gameObject);
+						m_posList[1] = m_expression.transform.Find ("Bottom3").gameObject;
 						m_posList.Add (m_expression.transform.Find ("Bottom1").gameObject);
+						m_posList.Add (m_expression.transform.Find ("Bottom2").gameObject);
 						m_posList.Add (m_expression.transform.Find ("Bottom4").gameObject);
 
 					} else if (int.Parse (m_expression.transform.Find ("Middle2").GetComponent<TextMesh> ().text) * temp4 == int.Parse (m_expression.transform.Find ("Middle0").GetComponent<TextMesh> ().text)) {//若第一個數字與第二個數字相乘再乘上第五個數字會等於選的數字中前兩個數字相乘則為正確順序
