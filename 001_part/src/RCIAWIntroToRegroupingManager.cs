@@ -825,6 +825,7 @@ public class RCIAWIntroToRegroupingManager : SectionManager
 				
 				m_controlRodo = true;
 
+				m_duringAnimation = true;
 				// The column's answer buttons are hidden, since nothing was picked.
 				if(m_clickNum == 1)
 				{
