@@ -1287,23 +1287,23 @@ public class FractionRobotAdditionManager : SectionManager
             yield return new WaitForSeconds(0.3f);
 
             // All pieces cover white slices 0..red+yellow-1. The loop flashes the white slices
-            // from index m_redList.Count up to temp twice (0.3 s each step) to mark the choice.
-            for (int i = m_redList.Count; i < (temp + 1); i++)
+            // from index red+yellow up to temp twice (0.3 s each step), the slots left unfilled.
+            for (int i = m_redList.Count + m_yellowList.Count; i < (temp + 1); i++)
             {
                 m_whiteList[i].SetActive(false);
             }
             yield return new WaitForSeconds(0.3f);
-            for (int i = m_redList.Count; i < (temp + 1); i++)
+            for (int i = m_redList.Count + m_yellowList.Count; i < (temp + 1); i++)
             {
                 m_whiteList[i].SetActive(true);
             }
             yield return new WaitForSeconds(0.3f);
-            for (int i = m_redList.Count; i < (temp + 1); i++)
+            for (int i = m_redList.Count + m_yellowList.Count; i < (temp + 1); i++)
             {
                 m_whiteList[i].SetActive(false);
             }
             yield return new WaitForSeconds(0.3f);
-            for (int i = m_redList.Count; i < (temp + 1); i++)
+            for (int i = m_redList.Count + m_yellowList.Count; i < (temp + 1); i++)
             {
                 m_whiteList[i].SetActive(true);
             }
