@@ -345,4 +345,23 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// Rounding 3.492 to units: the mark "3" is right (the number lies less than half a step above
+	// it) and takes the first test; the mark "4" is more than half a step away.
+	[Fact]
+	public void DecimalNumberRoundPassesWhenANumberEndingInPoint49IsRoundedDown()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(384);   // from this seed the first number is 3.492
+			s.OpenLesson<DecimalNumberRoundManager>();
+			Assert.Equal("3.492", Active("section2_label(Clone)").GetComponent<TextMesh>().text);
+			s.Run("click section2_RoundOffLine(Clone)/3");
+			Assert.True(s.Until(() => Progress() == "17", 30f));
+			Assert.NotNull(Active("Life1"));
+			s.NoExceptions();
+		}
+	}
 }
