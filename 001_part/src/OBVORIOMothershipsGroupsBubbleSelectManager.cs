@@ -797,7 +797,7 @@ public class OBVORIOMothershipsGroupsBubbleSelectManager : SectionManager
 					}
 					yield return new WaitForSeconds (0.5f);
 					bool isLarge = true;
-					Vector3 mostLeft_p = Vector3.zero;
+					Vector3 mostLeft_p = new Vector3(8,0,0);
 					if(tens_RightList.Count > n_m){
 						mostLeft_p = tens_RightList[n_m].transform.position;
 					}
