@@ -282,7 +282,7 @@ public class CountingOnALineFruitCountingManager : SectionManager
         p_player.gameObject.SetActive(false);
         // The player is placed on the ground at the left and hidden. Finish shows it when the
         // round ends.
-        p_player.transform.position = new Vector3(-8, m_Ground.transform.position.y + p_player.GetComponent<Renderer>().bounds.extents.y - 0.1f, 0);
+        p_player.transform.position = new Vector3(-8, m_Ground.GetComponent<SpriteRenderer>().bounds.max.y + p_player.GetComponent<Renderer>().bounds.extents.y - 0.1f, 0);
         p_player.GetComponent<SpriteRenderer>().sortingOrder = 20;
     }
 
