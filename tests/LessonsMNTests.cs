@@ -146,6 +146,43 @@ public class LessonsMNTests
 		}
 	}
 
+	// A number picked on level 4's pad is taken back by a second click on its input field, and the pad takes a pick again.
+	[Fact]
+	public void MiceIsandLevel4NumberTakenBackOnItsInputFieldCanBePickedAgain()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			MiceIsandManager lesson = s.OpenLesson<MiceIsandManager>(56, 0, 4);
+			int right = Field<int[]>(lesson, "m_rightNum")[0];
+			string sign = ((System.Array)Field<object>(lesson, "m_aAA")).GetValue(0).ToString() == "_add" ? "Add" : "Sub";
+			s.Run("click AddAndSub/ChoiceNum/" + (right % 9 + 1), "wait 0.5", "click AddAndSub/ChoiceNum/inputBK", "wait 0.5");
+			s.Run("click AddAndSub/ChoiceNum/" + right, "click ChoiceSign/" + sign);
+			Assert.True(s.Until(() => Progress() == "14", 30));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 3's second pass swaps the factors and opens the line again; its start stop is no pick of zero jumps.
+	[Fact]
+	public void NumberLineMultiplicationLevel3SecondPassTakesNoPickOnTheStartStop()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			NumberLineMultiplicationManager lesson = s.OpenLesson<NumberLineMultiplicationManager>(level: 3);
+			int first = Field<System.Collections.Generic.List<int>>(lesson, "m_listmultiplier1")[0], second = Field<System.Collections.Generic.List<int>>(lesson, "m_listmultiplier2")[0];
+			s.Run("click light/LL" + second);
+			Assert.True(s.Until(() => Field<int>(lesson, "m_click1") == 1 && !Field<bool>(lesson, "m_duringAnimation"), 30));
+			s.Run("click light/LL0", "wait 0.5", "click light/LL" + first);
+			// Six tests: the first passed shows 17.
+			Assert.True(s.Until(() => Progress() == "17", 30));
+			s.NoExceptions();
+		}
+	}
+
 	[Fact]
 	public void NPAMBuildingBlocksLevel2PassesWithTheMissingPartChosenOnItsKeypad()
 	{
