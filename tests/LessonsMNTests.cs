@@ -78,6 +78,23 @@ public class LessonsMNTests
 	}
 
 	[Fact]
+	public void MACCapacityLevel5TakesTheAnswerAfterTensAndOnesZero()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			MACCapacityManager lesson = s.OpenLesson<MACCapacityManager>(level: 5);
+			// 0 then 0 names no cup; Back and the answer typed after it are still taken.
+			s.Run("click Keyboard(Clone)/0", "wait 0.5", "click Keyboard(Clone)/0", "wait 3", "click Keyboard(Clone)/Back", "wait 0.5");
+			string[] type = Field<string[]>(lesson, "TypeName")[0].Split('/');
+			int cups = int.Parse(type[1]) / int.Parse(type[0]) * Field<int[]>(lesson, "Num")[0];
+			s.Run("click Keyboard(Clone)/" + cups / 10, "wait 0.5", "click Keyboard(Clone)/" + cups % 10);
+			Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(100f / Field<int>(lesson, "m_maxTest")).ToString(), 60));
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
 	public void MoreOrLessPassesWithThePointerReleasedAtTheRightHeight()
 	{
 		using (Session s = new Session())
