@@ -2978,6 +2978,7 @@ public class AAPAreaSelectManager : SectionManager
         m_IsMDoubleClick = false;
         m_IsLessLine = true;
         m_IsLine = false;
+        m_IsAdd = false;
         m_IsAllowDoubleClick = false;
         m_ISNUMBERBUTTON = false;
         m_BACKSPACE = false;
