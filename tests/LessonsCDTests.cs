@@ -364,4 +364,24 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2: the learner picks all twenty right critters, more than the sum; the wrong answer costs one life and the same test comes back.
+	[Fact]
+	public void CritterAdditionLevel2TooManyRightCrittersCostOneLife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			CritterAdditionManager lesson = s.OpenLesson<CritterAdditionManager>(level: 2);
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 10f));
+			s.Run("click RNumRect/19");
+			Assert.True(s.Until(() => Active("Life1") == null, 30f));
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation") || lesson == null, 30f));
+			Assert.NotNull(lesson);
+			Assert.NotNull(Active("Life2"));
+			Assert.NotNull(GameObject.Find("RNumRect/19"));
+			s.NoExceptions();
+		}
+	}
 }
