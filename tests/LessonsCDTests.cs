@@ -384,4 +384,20 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1: a press on a left ball is no answer; the sign pressed next is judged.
+	[Fact]
+	public void CTDNComparisonSignsLevel1BallPressThenRightSignPassesATest()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			CTDNComparisonSignsManager lesson = s.OpenLesson<CTDNComparisonSignsManager>(level: 1);
+			int l = Field<int[]>(lesson, "LNum")[0], r = Field<int[]>(lesson, "RNum")[0];
+			s.Run("click Lrect/Qiu(Clone)", "wait 1", "click " + (l > r ? "dayu" : l < r ? "xiaoyu" : "dengyu"));
+			Assert.True(s.Until(() => Progress() == "14", 30f));
+			s.NoExceptions();
+		}
+	}
 }
