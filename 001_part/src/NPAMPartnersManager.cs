@@ -395,7 +395,7 @@ public class NPAMPartnersManager : SectionManager {
 		 * wird Quadrat bei Pink, sonst bei Gelb gewechselt.. 
 		 * Wird empfohlen im Fall 'sender.transform.parent.parent' zu benutzen wegen Redo Button  
 		 */
-		if(sender.transform.parent.parent == m_parent.transform){
+		if(sender.transform.parent != null && sender.transform.parent.parent == m_parent.transform){
 			if(eventString == "enter") {
 				if(!ResourceManager.Instance.isTablet)
 				{
