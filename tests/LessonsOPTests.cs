@@ -389,4 +389,27 @@ public class LessonsOPTests
 				s.NoExceptions();
 			}
 	}
+
+	// A target of exactly 1,000 gets the thousands label that the judges read, as any other four-digit target.
+	[Fact]
+	public void OrderingNumberLineJourneyLevel2PassesATargetOfExactlyOneThousand()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			OrderingNumberLineJourneyManager lesson = s.OpenLesson<OrderingNumberLineJourneyManager>(level: 2);
+			int[] numbers = Field<int[]>(lesson, "m_Num");
+			numbers[1] = 1000;
+			for (int test = 0; test < 2; test++)
+			{
+				for (int k = 0; k < numbers[test] / 1000; k++)
+					s.Run("click RightHand", "wait 2");
+				s.Run("click lines14(Clone)/" + numbers[test] / 100 % 10 + ".5", "wait 3", "click lines14(Clone)/" + numbers[test] / 10 % 10 + ".5", "wait 3", "click lines14(Clone)/" + numbers[test] % 10);
+				Assert.True(s.Until(() => Progress() == (test == 0 ? "14" : "29"), 20f), "progress " + Progress() + " at " + numbers[test]);
+				s.Run("wait 8");
+			}
+			s.NoExceptions();
+		}
+	}
 }
