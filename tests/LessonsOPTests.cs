@@ -412,4 +412,21 @@ public class LessonsOPTests
 			s.NoExceptions();
 		}
 	}
+
+	// 57 petals with no group made: the tens are bundled after Ok and compared too, so a typed 7 is wrong and costs a life.
+	[Fact]
+	public void PVCHowManyPetalsFailsWhenOnlyTheOnesDigitIsTyped()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			PVCHowManyPetalsManager lesson = s.OpenLesson<PVCHowManyPetalsManager>(level: 2);
+			Field<int[]>(lesson, "m_randomPetal")[0] = 57;
+			s.Run("click Redo", "wait 2", "click Purple/7", "click Purple/Ok");
+			Assert.True(s.Until(() => Active("Life1") == null, 30f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
