@@ -3586,7 +3586,7 @@ public class AreaPerimeterVolumeSelectManager : SectionManager
     /// </summary>
     void OnGUI()
     {
-        if (m_LevelTypes[m_currentTest] == 0 && (m_CurrentOperateTypes == 1))
+        if (m_currentTest < m_LevelTypes.Length && m_LevelTypes[m_currentTest] == 0 && (m_CurrentOperateTypes == 1))
         {
             Vector3 mousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
             Vector3 mouse = Camera.main.ScreenToWorldPoint(mousePos);
