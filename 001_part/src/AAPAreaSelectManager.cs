@@ -161,7 +161,7 @@ public class AAPAreaSelectManager : SectionManager
         // skipped once a double-click has been accepted, and on tablets, which confirm with a
         // button instead. OnGUI runs several times per frame, and m_IsAllowDoubleClick is what
         // stops a second trigger.
-        if (m_LevelTypes[m_currentTest] == 0 && m_CurrentOperateTypes == 1)
+        if (m_currentTest < m_LevelTypes.Length && m_LevelTypes[m_currentTest] == 0 && m_CurrentOperateTypes == 1)
         {
             Vector3 MousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
             Vector3 ConvertScreen = Camera.main.ScreenToWorldPoint(MousePos);
