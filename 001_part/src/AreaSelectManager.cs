@@ -3114,7 +3114,7 @@ public class AreaSelectManager : SectionManager
     void OnGUI()
     {
         // A double-click confirms only in ruler-based perimeter tests.
-        if (m_LevelTypes[m_currentTest] == 0 && m_CurrentOperateTypes == 1)
+        if (m_currentTest < m_LevelTypes.Length && m_LevelTypes[m_currentTest] == 0 && m_CurrentOperateTypes == 1)
         {
             Vector3 mousePos = new Vector3(Input.mousePosition.x,Input.mousePosition.y,0);
             Vector3 newTargetPos = Camera.main.ScreenToWorldPoint(mousePos);//获得鼠标坐标值
