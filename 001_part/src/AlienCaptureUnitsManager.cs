@@ -1039,6 +1039,9 @@ public class AlienCaptureUnitsManager : SectionManager {
 					Vector3 mostLeft_p = Vector3.zero;
 					if (tens_RightList.Count > n_m) {
 						mostLeft_p = tens_RightList [n_m].transform.position;
+					} else if (tens_RightList.Count * 10 < right_num) {
+						mostLeft_p = allBallGo.transform.Find ((tens_RightList.Count * 10 + 1).ToString ()).position;
+						isLarge = false;
 					}
 					// The player aims for whichever is further left: the first extra tube or a
 					// loose ball. isLarge records whether that is a tube, which changes the
