@@ -966,11 +966,15 @@ public class AlienCaptureWithTensManager : SectionManager
 
                     bool isLarge = true;
                     Vector3 mostLeft_p = Vector3.zero;
-                    // With no spare groups this stays at the origin, so only loose balls to the
-                    // left of x = 0 can replace it.
+                    // With no spare groups this starts at the first loose ball.
                     if (tens_RightList.Count > move_num)
                     {
                         mostLeft_p = tens_RightList[move_num].transform.position;
+                    }
+                    else if (tens_RightList.Count * 10 < right_num)
+                    {
+                        mostLeft_p = allBallGo.transform.Find((tens_RightList.Count * 10 + 1) + "").position;
+                        isLarge = false;
                     }
                     for (int i = tens_RightList.Count * 10 + 1; i <= right_num; i++)
                     {
