@@ -80,6 +80,20 @@ public class LessonsABTests
 		}
 	}
 
+	// Level 1 of tens and ones (no tens panel yet): the pointer passing over a ball or tube on the floor is taken without an error.
+	[Fact]
+	public void AlienCaptureUnitsLevel1TakesThePointerOverTheFloor()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			AlienCaptureUnitsManager lesson = s.OpenLesson<AlienCaptureUnitsManager>();
+			string ball = Field<GameObject>(lesson, "allBallGo").transform.GetChild(0).name;
+			s.Run("wait 1", "hover AllBall/" + ball, "wait 0.5", "hover Keyboard(Clone)/1", "wait 0.5");
+			s.NoExceptions();
+		}
+	}
+
 	// Decimal addition on a number line of tenths: the learner drags the bomb (by the click area) onto the hundredth tick of the sum, six times.
 	[Fact]
 	public void BombDraggedOntoTheSumPassesALevel()
