@@ -137,6 +137,26 @@ public class LessonsABTests
 		}
 	}
 
+	// The perimeter level played to its end (as above): the GUI events after the last answer raise no index error.
+	[Fact]
+	public void PerimeterLevelPlayedToItsEndRaisesNoIndexError()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			AAPPerimeterSelectManager lesson = s.OpenLesson<AAPPerimeterSelectManager>();
+			for (int test = 0; test < 7; test++)
+			{
+				float x = -6.25f + Field<float>(lesson, "m_perimeterNum") * 0.5f;
+				s.Run("drag MeasureBall @" + x.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",-3.5", "wait 0.5", "click Region@0,1", "click Region@0,1");
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 20f));
+				Assert.True(s.Until(() => test == 6 || Field<int>(lesson, "m_currentTest") == test + 1 && Session.Active("MeasureBall") != null, 20f));
+			}
+			Assert.True(s.Until(() => GameController.Instance.sceneManagerName == "LevelFinishManager", 10f));
+			Assert.DoesNotContain(s.Player.Output, line => line.Contains("IndexOutOfRangeException"));
+		}
+	}
+
 	// A part pressed while the next plane still flies in and released once it has landed is not judged; the part then dragged onto its place passes the round.
 	[Fact]
 	public void PartReleasedAfterThePlaneLandsLeavesTheRoundPlayable()
