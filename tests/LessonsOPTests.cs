@@ -429,4 +429,30 @@ public class LessonsOPTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void PlaceValueConcepsHowManyPetalsFailsWhenOnlyTheOnesDigitIsTyped()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 200;
+			s.Login();
+			PlaceValueConcepsHowManyPetalsManager lesson = s.OpenLesson<PlaceValueConcepsHowManyPetalsManager>();
+			Assert.NotNull(lesson);
+			// Level 1 counts 1 to 99 petals; a count with tens is answered by its ones digit alone, with nothing bundled.
+			int[] counts = Field<int[]>(lesson, "m_randomPetal");
+			int round = Array.FindIndex(counts, n => n >= 10 && n % 10 != 0);
+			for (int test = 0; test <= round; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation") && Active("Ok") != null, 60f));
+				string typed = test < round ? counts[test].ToString() : (counts[test] % 10).ToString();
+				foreach (char digit in typed)
+					s.Run("click Purple/" + digit);
+				s.Run("click Purple/Ok");
+			}
+			Assert.True(s.Until(() => Active("Life1") == null, 60f), "progress " + Progress());
+			Assert.Equal(round, Field<int>(lesson, "m_currentTest"));
+			s.NoExceptions();
+		}
+	}
 }
