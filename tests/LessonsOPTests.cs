@@ -455,4 +455,34 @@ public class LessonsOPTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void PieChartFillDataFailsWhenEveryKindIsKeptShort()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 200;
+			s.Login();
+			PieChartFillDataManager lesson = s.OpenLesson<PieChartFillDataManager>();
+			Assert.NotNull(lesson);
+			// Level 1 keeps N pictures of a kind by clicking its N-th picture, or none by the kind's button.
+			string[] kinds = { "Umbrella", "Leaf", "Water", "Butterfly" };
+			Func<GameObject, string> path = go => "Bg/" + go.name + "#" + (Engine.SceneObjects().Where(o => o.activeInHierarchy && o.name == go.name && o.transform.parent == go.transform.parent).ToList().IndexOf(go) + 1);
+			Func<string, int, int> count = (kind, test) => Field<int[]>(lesson, "m_" + kind.ToLower() + "Num")[test];
+			int round = Enumerable.Range(0, 7).First(t => kinds.Any(k => count(k, t) > 1));
+			for (int test = 0; test <= round; test++)
+			{
+				for (int kind = 0; kind < 4; kind++)
+				{
+					// Rounds before are answered right; this one keeps one picture of the first kind that has more, and none of the others.
+					int keep = test < round ? count(kinds[kind], test) : count(kinds[kind], test) > 1 && kinds.Take(kind).All(k => count(k, test) < 2) ? 1 : 0;
+					Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation") && Active("Bg") != null, 60f));
+					s.Run("click " + path(keep == 0 ? Field<System.Collections.Generic.List<GameObject>>(lesson, "m_buttonList")[kind] : Field<System.Collections.Generic.List<GameObject>>(lesson, "m_" + kinds[kind].ToLower() + "List")[keep - 1]), "wait 1");
+				}
+			}
+			Assert.True(s.Until(() => Active("Life1") == null, 60f), "progress " + Progress());
+			Assert.Equal(round, Field<int>(lesson, "m_currentTest"));
+			s.NoExceptions();
+		}
+	}
 }
