@@ -702,8 +702,21 @@ public class GPPVHowManyPetalsManager : SectionManager
 				Destroy(m_composeOnePetalArray[0]);
 				m_composeOnePetalArray.Remove(m_composeOnePetalArray[0]);
 			}
-			// The first place to check is the highest field the child filled in. The Ok step has
-			// already written "0" into empty fields for places that hold groups.
+			// Groups made by the auto-grouping after Ok also get "0" in their empty fields.
+			if (m_composeThousandArray.Count > 0 && m_figureButton.transform.Find("Text").Find("TextThousand").GetComponent<TextMesh>().text == string.Empty)
+			{
+				m_figureButton.transform.Find("Text").Find("TextThousand").GetComponent<TextMesh>().text = "0, ";
+			}
+			if (m_composeHundredArray.Count > 0 && m_figureButton.transform.Find("Text").Find("TextHundred").GetComponent<TextMesh>().text == string.Empty)
+			{
+				m_figureButton.transform.Find("Text").Find("TextHundred").GetComponent<TextMesh>().text = "0";
+			}
+			if (m_composeTenArray.Count > 0 && m_figureButton.transform.Find("Text").Find("TextTen").GetComponent<TextMesh>().text == string.Empty)
+			{
+				m_figureButton.transform.Find("Text").Find("TextTen").GetComponent<TextMesh>().text = "0";
+			}
+			// The first place to check is the highest field the child filled in, or that holds
+			// groups.
 			if (m_figureButton.transform.Find("Text").Find("TextThousand").GetComponent<TextMesh>().text != string.Empty)
 			{
 				m_status = "Thousand";
