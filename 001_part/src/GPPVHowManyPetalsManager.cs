@@ -839,6 +839,10 @@ public class GPPVHowManyPetalsManager : SectionManager
 					m_petalScale.Remove(m_petalScale[0]);
 				}
 				m_composeHundredArray[m_composeHundredArray.Count - 1].SetActive(true);
+				if (m_composeHundredArray.Count >= 10)
+				{
+					yield return StartCoroutine(PetalCombining(m_hundredButton));
+				}
 			}
 			
 			int loop_3 = m_petalObject.Count % 100 / 10;
