@@ -329,9 +329,9 @@ public class TellingTimeManager : SectionManager {
             m_line.transform.rotation = Quaternion.Euler(0f, 0f, rot_z);
 
             float distance = Vector3.Distance(m_line.transform.position, sender.transform.position);
-            // The X scale is the distance divided by the prefab's width, so the line's length
+            // The X scale is the distance divided by the line sprite's width, so the line's length
             // matches the gap exactly.
-            m_line.transform.localScale = new Vector3(Mathf.Abs(distance) / m_linePrefab.GetComponent<Renderer>().bounds.size.x, 1, 1);
+            m_line.transform.localScale = new Vector3(Mathf.Abs(distance) / m_linePrefab.GetComponent<SpriteRenderer>().sprite.bounds.size.x, 1, 1);
         }
     }
 
