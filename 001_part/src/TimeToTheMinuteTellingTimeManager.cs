@@ -301,7 +301,7 @@ public class TimeToTheMinuteTellingTimeManager : SectionManager {
             float rot_z = Mathf.Atan2(point.y, point.x) * Mathf.Rad2Deg;
             m_line.transform.rotation = Quaternion.Euler(0f, 0f, rot_z);
             float lineDistance = Vector3.Distance(m_line.transform.position, sender.transform.position);
-            m_line.transform.localScale = new Vector3(Mathf.Abs(lineDistance) / m_linePrefab.GetComponent<Renderer>().bounds.size.x, 1, 1);
+            m_line.transform.localScale = new Vector3(Mathf.Abs(lineDistance) / m_linePrefab.GetComponent<SpriteRenderer>().sprite.bounds.size.x, 1, 1);
         }
         
     }
