@@ -349,4 +349,25 @@ public class LessonsHIJKLTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2 counts 10 to 98 petals. With nothing grouped by hand, typing only the ones digit
+	// leaves the tens to the grouping after Ok; the tens are still checked, so it costs a life.
+	[Fact]
+	public void HowManyPetalsFailsWhenOnlyTheOnesDigitIsTyped()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(6);
+			HowManyPetalsManager lesson = s.OpenLesson<HowManyPetalsManager>(level: 2);
+			int count = Field<int[]>(lesson, "m_randomPetal")[0];
+			Assert.True(count % 10 != 0, "count " + count);
+			s.Run("click FigureButton(Clone)/Purple/" + count % 10, "click FigureButton(Clone)/Purple/Ok");
+			Assert.True(s.Until(() => Active("Life1") == null || Progress() != "0", 60f));
+			Assert.Null(Active("Life1"));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
