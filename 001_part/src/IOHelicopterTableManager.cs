@@ -617,8 +617,8 @@ public class IOHelicopterTableManager : SectionManager{
     private void RedoCurrentTest() {
         // A redo marks the test wrong for good. MoveButtonToRectX then skips the helicopters and
         // goes straight to the count check.
-        m_currentTestIsCorrect = false;
         NewTest();
+        m_currentTestIsCorrect = false;
     }
         
     private void Finish() {
