@@ -625,8 +625,8 @@ public class SASPHelicopterTableManager : SectionManager
     {
         // A redo marks the test as wrong, so MoveButtonToRectX skips the deliveries and checks
         // with whatever has been delivered.
-        m_currentTestIsCorrect = false;
 		NewTest();
+        m_currentTestIsCorrect = false;
     }
 
     void Finish()
