@@ -735,9 +735,9 @@ public class ZPHelicopterTableManager : SectionManager {
 	{
 		// After a redo the table can no longer count as correct, and MoveButtonToRectX then skips
 		// the helicopter run.
-		m_currentTestIsCorrect = false;
-		
 		NewTest();
+		
+		m_currentTestIsCorrect = false;
 	}
 	
 	void Finish()
