@@ -370,4 +370,23 @@ public class LessonsHIJKLTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1's first test hides one product of the 2 times table (2, 4 or 6) behind the one-digit
+	// pad; 0 keyed there gives no target blocks, and the helicopters still deliver theirs and the
+	// count fails the test.
+	[Fact]
+	public void HelicopterTableZeroKeyedForAOneDigitProductFailsTheTest()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			HelicopterTableManager lesson = s.OpenLesson<HelicopterTableManager>();
+			Assert.True(s.Until(() => Active("Section3_inputBoxX(Clone)") != null && !Field<bool>(lesson, "m_duringAnimation"), 20f));
+			s.Run("click Parent/Section3_inputBoxX(Clone)/0");
+			Assert.True(s.Until(() => Active("Life1") == null, 90f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
