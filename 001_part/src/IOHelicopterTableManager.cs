@@ -857,7 +857,7 @@ public class IOHelicopterTableManager : SectionManager{
             iTween.MoveTo(m_button[m_button.Count - 1], iTween.Hash("x", m_hideRect[m_helicopterNum * m_Num[m_currentTest] + m_Num[m_currentTest] - 1].transform.position.x, "easeType", "linear", "time", 0.5f, "oncomplete", "MoveButtonToRectDY", "onCompleteTarget", gameObject));
         } else {
             int maxNum = 10 / m_Num[m_currentTest] * m_Num[m_currentTest];
-            float PosX = m_hideRect[0].transform.position.x + 1.5f * ((m_helicopterNum + 1) * m_Num[m_currentTest] / maxNum);
+            float PosX = ExtraRectBase().x + 1.5f * ((m_helicopterNum + 1) * m_Num[m_currentTest] / maxNum);
             iTween.MoveTo(m_button[m_button.Count - 1], iTween.Hash("x", PosX, "easeType", "linear", "time", 0.5f, "oncomplete", "MoveButtonToRectDY", "onCompleteTarget", gameObject));
         }
     }
@@ -871,9 +871,19 @@ public class IOHelicopterTableManager : SectionManager{
             // This is the fallback row when the group's target block does not exist: the group
             // count times m_Num, taken mod maxNum, minus one row. It uses the same column wrap as
             // the ghost layout in SetRect.
-            float PosY = m_hideRect[0].transform.position.y + m_rectSizeY * ((m_helicopterNum + 1) * m_Num[m_currentTest] % maxNum) - m_rectSizeY;
+            float PosY = ExtraRectBase().y + m_rectSizeY * ((m_helicopterNum + 1) * m_Num[m_currentTest] % maxNum) - m_rectSizeY;
             iTween.MoveTo(m_rectR[0], iTween.Hash("y", PosY, "easeType", "linear", "time", 0.5f, "oncomplete", "RemoveButton", "onCompleteTarget", gameObject));
         }
+    }
+
+    // Position of the first target block, or where SetRect would have placed it when there are
+    // no target blocks.
+    private Vector3 ExtraRectBase() {
+        if (m_hideRect.Count > 0) {
+            return m_hideRect[0].transform.position;
+        }
+        Vector3 p = m_R[m_loop].transform.Find("text").position;
+        return new Vector3(p.x + 3f, Mathf.Clamp(p.y, -4f, 2.5f), 0f);
     }
 
     private void RemoveButton() {
