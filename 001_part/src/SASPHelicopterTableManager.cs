@@ -966,7 +966,7 @@ public class SASPHelicopterTableManager : SectionManager
 		{
 			int maxNum = 10 / m_Num[m_currentTest] * m_Num[m_currentTest];
 
-			float PosX = m_hideRect[0].transform.position.x + 1.5f * (m_helicopterNum * m_Num[m_currentTest]/maxNum);
+			float PosX = ExtraRectBase().x + 1.5f * (m_helicopterNum * m_Num[m_currentTest]/maxNum);
 			iTween.MoveTo(m_button[m_button.Count - 1], iTween.Hash("x", PosX, "easeType", "linear", "time", 0.5f, "oncomplete", "MoveButtonToRectDY", "onCompleteTarget", gameObject));
 		}
 	}
@@ -988,12 +988,24 @@ public class SASPHelicopterTableManager : SectionManager
 			// (m_helicopterNum 3): 9 % 9 = 0, plus 3, so the top sits at row 2 of the new column.
 			int Remain = m_helicopterNum * m_Num[m_currentTest] % maxNum;
 			Remain += m_Num[m_currentTest];
-			float PosY = m_hideRect[0].transform.position.y + m_rectSizeY * Remain - m_rectSizeY;
+			float PosY = ExtraRectBase().y + m_rectSizeY * Remain - m_rectSizeY;
 		
 			iTween.MoveTo(m_rectR[0], iTween.Hash("y", PosY, "easeType", "linear", "time", 0.5f, "oncomplete", "RemoveButton", "onCompleteTarget", gameObject));
 		}			
 	}
 
+	// Position of the first target block, or where SetRect would have placed it when there are
+	// no target blocks.
+	private Vector3 ExtraRectBase()
+	{
+		if(m_hideRect.Count > 0)
+		{
+			return m_hideRect[0].transform.position;
+		}
+		Vector3 p = m_R[m_loop].transform.Find("text").position;
+		return new Vector3(p.x + 3f, Mathf.Clamp(p.y, -4f, 2.5f), 0f);
+	}
+	
 	void RemoveButton()
 	{
 		m_RemoveRect.Add(m_rectR[0]);
