@@ -1097,7 +1097,7 @@ public class ZPHelicopterTableManager : SectionManager {
 			
 			// This is the column for the last block of this group,
 			// (helicopterNum+1)*groupSize/maxNum, spaced 1.5 units from the first slot.
-			float PosX = m_hideRect[0].transform.position.x + 1.5f*((m_helicopterNum + 1)*m_Num[m_currentTest]/maxNum);
+			float PosX = ExtraRectBase().x + 1.5f*((m_helicopterNum + 1)*m_Num[m_currentTest]/maxNum);
 			
 			iTween.MoveTo(m_button[m_button.Count - 1], iTween.Hash("x", PosX, "easeType", "linear", "time", 0.5f, "oncomplete", "MoveButtonToRectDY", "onCompleteTarget", this.gameObject));
 		}
@@ -1119,10 +1119,22 @@ public class ZPHelicopterTableManager : SectionManager {
 			
 			// This is the row of the group's top block inside its column. It counts from the first
 			// slot and steps back one block height.
-			float PosY = m_hideRect[0].transform.position.y + m_rectSizeY*((m_helicopterNum + 1)*m_Num[m_currentTest]%maxNum) - m_rectSizeY;
+			float PosY = ExtraRectBase().y + m_rectSizeY*((m_helicopterNum + 1)*m_Num[m_currentTest]%maxNum) - m_rectSizeY;
 			
 			iTween.MoveTo(m_rectR[0], iTween.Hash("y", PosY, "easeType", "linear", "time", 0.5f, "oncomplete", "RemoveButton", "onCompleteTarget", this.gameObject));	
 		}
+	}
+	
+	// Position of the first target block, or where SetRect would have placed it when there are
+	// no target blocks.
+	private Vector3 ExtraRectBase()
+	{
+		if(m_hideRect.Count > 0)
+		{
+			return m_hideRect[0].transform.position;
+		}
+		Vector3 p = m_R[m_loop].transform.Find("text").position;
+		return new Vector3(p.x + 3f, Mathf.Clamp(p.y, -4f, 2.5f), 0f);
 	}
 	
 	void RemoveButton()
