@@ -196,8 +196,11 @@ public class BuildPartsManager : SectionManager
 							
 							if(m_obj.transform.position.y>m_rabbit.transform.GetChild(i).transform.position.y-0.2f)
 							{
+								if(!m_isPass)
+								{
+									m_click++;
+								}
 								m_isPass = true;
-								m_click++;
 								m_obj.transform.position = m_rabbit.transform.GetChild(i).transform.position;
 							}
 						}		
