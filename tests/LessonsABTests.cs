@@ -80,6 +80,20 @@ public class LessonsABTests
 		}
 	}
 
+	// Level 1 of tens and ones (no tens panel yet): the pointer passing over a ball or tube on the floor is taken without an error.
+	[Fact]
+	public void AlienCaptureUnitsLevel1TakesThePointerOverTheFloor()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			AlienCaptureUnitsManager lesson = s.OpenLesson<AlienCaptureUnitsManager>();
+			string ball = Field<GameObject>(lesson, "allBallGo").transform.GetChild(0).name;
+			s.Run("wait 1", "hover AllBall/" + ball, "wait 0.5", "hover Keyboard(Clone)/1", "wait 0.5");
+			s.NoExceptions();
+		}
+	}
+
 	// Decimal addition on a number line of tenths: the learner drags the bomb (by the click area) onto the hundredth tick of the sum, six times.
 	[Fact]
 	public void BombDraggedOntoTheSumPassesALevel()
@@ -120,6 +134,26 @@ public class LessonsABTests
 			}
 			Assert.True(s.Until(() => GameController.Instance.sceneManagerName == "LevelFinishManager", 10f));
 			Assert.True(GameController.Instance.currentLevelSuccess);
+		}
+	}
+
+	// The perimeter level played to its end (as above): the GUI events after the last answer raise no index error.
+	[Fact]
+	public void PerimeterLevelPlayedToItsEndRaisesNoIndexError()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			AAPPerimeterSelectManager lesson = s.OpenLesson<AAPPerimeterSelectManager>();
+			for (int test = 0; test < 7; test++)
+			{
+				float x = -6.25f + Field<float>(lesson, "m_perimeterNum") * 0.5f;
+				s.Run("drag MeasureBall @" + x.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",-3.5", "wait 0.5", "click Region@0,1", "click Region@0,1");
+				Assert.True(s.Until(() => Progress() == Mathf.RoundToInt(100f * (test + 1) / 7f).ToString(), 20f));
+				Assert.True(s.Until(() => test == 6 || Field<int>(lesson, "m_currentTest") == test + 1 && Session.Active("MeasureBall") != null, 20f));
+			}
+			Assert.True(s.Until(() => GameController.Instance.sceneManagerName == "LevelFinishManager", 10f));
+			Assert.DoesNotContain(s.Player.Output, line => line.Contains("IndexOutOfRangeException"));
 		}
 	}
 

@@ -345,4 +345,59 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// Rounding 3.492 to units: the mark "3" is right (the number lies less than half a step above
+	// it) and takes the first test; the mark "4" is more than half a step away.
+	[Fact]
+	public void DecimalNumberRoundPassesWhenANumberEndingInPoint49IsRoundedDown()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(384);   // from this seed the first number is 3.492
+			s.OpenLesson<DecimalNumberRoundManager>();
+			Assert.Equal("3.492", Active("section2_label(Clone)").GetComponent<TextMesh>().text);
+			s.Run("click section2_RoundOffLine(Clone)/3");
+			Assert.True(s.Until(() => Progress() == "17", 30f));
+			Assert.NotNull(Active("Life1"));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2: the learner picks all twenty right critters, more than the sum; the wrong answer costs one life and the same test comes back.
+	[Fact]
+	public void CritterAdditionLevel2TooManyRightCrittersCostOneLife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			CritterAdditionManager lesson = s.OpenLesson<CritterAdditionManager>(level: 2);
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 10f));
+			s.Run("click RNumRect/19");
+			Assert.True(s.Until(() => Active("Life1") == null, 30f));
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation") || lesson == null, 30f));
+			Assert.NotNull(lesson);
+			Assert.NotNull(Active("Life2"));
+			Assert.NotNull(GameObject.Find("RNumRect/19"));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 1: a press on a left ball is no answer; the sign pressed next is judged.
+	[Fact]
+	public void CTDNComparisonSignsLevel1BallPressThenRightSignPassesATest()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			CTDNComparisonSignsManager lesson = s.OpenLesson<CTDNComparisonSignsManager>(level: 1);
+			int l = Field<int[]>(lesson, "LNum")[0], r = Field<int[]>(lesson, "RNum")[0];
+			s.Run("click Lrect/Qiu(Clone)", "wait 1", "click " + (l > r ? "dayu" : l < r ? "xiaoyu" : "dengyu"));
+			Assert.True(s.Until(() => Progress() == "14", 30f));
+			s.NoExceptions();
+		}
+	}
 }

@@ -389,4 +389,100 @@ public class LessonsOPTests
 				s.NoExceptions();
 			}
 	}
+
+	// A target of exactly 1,000 gets the thousands label that the judges read, as any other four-digit target.
+	[Fact]
+	public void OrderingNumberLineJourneyLevel2PassesATargetOfExactlyOneThousand()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			OrderingNumberLineJourneyManager lesson = s.OpenLesson<OrderingNumberLineJourneyManager>(level: 2);
+			int[] numbers = Field<int[]>(lesson, "m_Num");
+			numbers[1] = 1000;
+			for (int test = 0; test < 2; test++)
+			{
+				for (int k = 0; k < numbers[test] / 1000; k++)
+					s.Run("click RightHand", "wait 2");
+				s.Run("click lines14(Clone)/" + numbers[test] / 100 % 10 + ".5", "wait 3", "click lines14(Clone)/" + numbers[test] / 10 % 10 + ".5", "wait 3", "click lines14(Clone)/" + numbers[test] % 10);
+				Assert.True(s.Until(() => Progress() == (test == 0 ? "14" : "29"), 20f), "progress " + Progress() + " at " + numbers[test]);
+				s.Run("wait 8");
+			}
+			s.NoExceptions();
+		}
+	}
+
+	// 57 petals with no group made: the tens are bundled after Ok and compared too, so a typed 7 is wrong and costs a life.
+	[Fact]
+	public void PVCHowManyPetalsFailsWhenOnlyTheOnesDigitIsTyped()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			PVCHowManyPetalsManager lesson = s.OpenLesson<PVCHowManyPetalsManager>(level: 2);
+			Field<int[]>(lesson, "m_randomPetal")[0] = 57;
+			s.Run("click Redo", "wait 2", "click Purple/7", "click Purple/Ok");
+			Assert.True(s.Until(() => Active("Life1") == null, 30f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void PlaceValueConcepsHowManyPetalsFailsWhenOnlyTheOnesDigitIsTyped()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 200;
+			s.Login();
+			PlaceValueConcepsHowManyPetalsManager lesson = s.OpenLesson<PlaceValueConcepsHowManyPetalsManager>();
+			Assert.NotNull(lesson);
+			// Level 1 counts 1 to 99 petals; a count with tens is answered by its ones digit alone, with nothing bundled.
+			int[] counts = Field<int[]>(lesson, "m_randomPetal");
+			int round = Array.FindIndex(counts, n => n >= 10 && n % 10 != 0);
+			for (int test = 0; test <= round; test++)
+			{
+				Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation") && Active("Ok") != null, 60f));
+				string typed = test < round ? counts[test].ToString() : (counts[test] % 10).ToString();
+				foreach (char digit in typed)
+					s.Run("click Purple/" + digit);
+				s.Run("click Purple/Ok");
+			}
+			Assert.True(s.Until(() => Active("Life1") == null, 60f), "progress " + Progress());
+			Assert.Equal(round, Field<int>(lesson, "m_currentTest"));
+			s.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void PieChartFillDataFailsWhenEveryKindIsKeptShort()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 200;
+			s.Login();
+			PieChartFillDataManager lesson = s.OpenLesson<PieChartFillDataManager>();
+			Assert.NotNull(lesson);
+			// Level 1 keeps N pictures of a kind by clicking its N-th picture, or none by the kind's button.
+			string[] kinds = { "Umbrella", "Leaf", "Water", "Butterfly" };
+			Func<GameObject, string> path = go => "Bg/" + go.name + "#" + (Engine.SceneObjects().Where(o => o.activeInHierarchy && o.name == go.name && o.transform.parent == go.transform.parent).ToList().IndexOf(go) + 1);
+			Func<string, int, int> count = (kind, test) => Field<int[]>(lesson, "m_" + kind.ToLower() + "Num")[test];
+			int round = Enumerable.Range(0, 7).First(t => kinds.Any(k => count(k, t) > 1));
+			for (int test = 0; test <= round; test++)
+			{
+				for (int kind = 0; kind < 4; kind++)
+				{
+					// Rounds before are answered right; this one keeps one picture of the first kind that has more, and none of the others.
+					int keep = test < round ? count(kinds[kind], test) : count(kinds[kind], test) > 1 && kinds.Take(kind).All(k => count(k, test) < 2) ? 1 : 0;
+					Assert.True(s.Until(() => Field<int>(lesson, "m_currentTest") == test && !Field<bool>(lesson, "m_duringAnimation") && Active("Bg") != null, 60f));
+					s.Run("click " + path(keep == 0 ? Field<System.Collections.Generic.List<GameObject>>(lesson, "m_buttonList")[kind] : Field<System.Collections.Generic.List<GameObject>>(lesson, "m_" + kinds[kind].ToLower() + "List")[keep - 1]), "wait 1");
+				}
+			}
+			Assert.True(s.Until(() => Active("Life1") == null, 60f), "progress " + Progress());
+			Assert.Equal(round, Field<int>(lesson, "m_currentTest"));
+			s.NoExceptions();
+		}
+	}
 }

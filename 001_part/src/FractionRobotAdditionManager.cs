@@ -479,9 +479,8 @@ public class FractionRobotAdditionManager : SectionManager
                     // Slices on the second circle use j - m_SepNum, so their names and angles go
                     // on from the first circle's numbering. For thirds, j=0 is named "360".
                     m_drawCircle.name = (-(360 / m_SepNum) * (j - m_SepNum)).ToString();
-                    // This texture comes from the current m_redCircle instance, not the red
-                    // prefab, unlike the first circle's slices.
-                    m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_redCircle.GetComponent<SpriteRenderer>().sprite.texture;
+                    // This texture comes from the red prefab, like the first circle's slices.
+                    m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_redCirclePrefab.GetComponent<SpriteRenderer>().sprite.texture;
                     m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
                     m_drawCircle.GetComponent<MeshRenderer>().material.renderQueue = 1000001;
                     m_drawCircle.GetComponent<Renderer>().sortingOrder = 4;
@@ -619,7 +618,7 @@ public class FractionRobotAdditionManager : SectionManager
                     m_circleMesh = new CircleMesh();
                     m_drawCircle = Object.Instantiate(m_drawCirclePrefab) as GameObject;
                     m_drawCircle.name = (-(360 / m_SepNum) * (j - m_SepNum)).ToString();
-                    m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_yellowCircle.GetComponent<SpriteRenderer>().sprite.texture;
+                    m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_yellowCirclePrefab.GetComponent<SpriteRenderer>().sprite.texture;
                     m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
                     m_drawCircle.GetComponent<MeshRenderer>().material.renderQueue = 1000001;
                     m_drawCircle.GetComponent<Renderer>().sortingOrder = 4;
@@ -1288,23 +1287,23 @@ public class FractionRobotAdditionManager : SectionManager
             yield return new WaitForSeconds(0.3f);
 
             // All pieces cover white slices 0..red+yellow-1. The loop flashes the white slices
-            // from index m_redList.Count up to temp twice (0.3 s each step) to mark the choice.
-            for (int i = m_redList.Count; i < (temp + 1); i++)
+            // from index red+yellow up to temp twice (0.3 s each step), the slots left unfilled.
+            for (int i = m_redList.Count + m_yellowList.Count; i < (temp + 1); i++)
             {
                 m_whiteList[i].SetActive(false);
             }
             yield return new WaitForSeconds(0.3f);
-            for (int i = m_redList.Count; i < (temp + 1); i++)
+            for (int i = m_redList.Count + m_yellowList.Count; i < (temp + 1); i++)
             {
                 m_whiteList[i].SetActive(true);
             }
             yield return new WaitForSeconds(0.3f);
-            for (int i = m_redList.Count; i < (temp + 1); i++)
+            for (int i = m_redList.Count + m_yellowList.Count; i < (temp + 1); i++)
             {
                 m_whiteList[i].SetActive(false);
             }
             yield return new WaitForSeconds(0.3f);
-            for (int i = m_redList.Count; i < (temp + 1); i++)
+            for (int i = m_redList.Count + m_yellowList.Count; i < (temp + 1); i++)
             {
                 m_whiteList[i].SetActive(true);
             }
