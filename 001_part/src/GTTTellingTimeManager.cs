@@ -288,14 +288,11 @@ public class GTTTellingTimeManager : SectionManager {
             Vector3 dir = sender.transform.position - m_line.transform.position;
             dir.Normalize();
             float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
-            m_line.transform.rotation = Quaternion.identity;
-            m_line.transform.localScale = Vector3.one;
-            float linewidth = m_line.GetComponent<Renderer>().bounds.size.x;
             m_line.transform.rotation = Quaternion.Euler(0f, 0f, angle);
             float linedis = Vector3.Distance(m_line.transform.position, sender.transform.position);
-            // The line's x scale is the wanted length divided by the line's unscaled width, so the sprite
+            // The line's x scale is the wanted length divided by the line sprite's width, so the sprite
             // spans exactly from hour to minute button.
-            m_line.transform.localScale = new Vector3(Mathf.Abs(linedis) / linewidth, 1f, 1f);
+            m_line.transform.localScale = new Vector3(Mathf.Abs(linedis) / m_linePrefab.GetComponent<SpriteRenderer>().sprite.bounds.size.x, 1f, 1f);
         }
     }
     void MouseExit(GameObject sender)
