@@ -892,4 +892,23 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2: 641 + 73 with a hundred built from the 11 tens and then 2 tens picked (1 is left) costs a life,
+	// where judging the tens threw on the picked tens past the ten that went into the hundred.
+	[Fact]
+	public void RCIAWRegroupingWithMultiplesLevel2TooManyTensPickedBesideAHundredCostALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(1);   // from this seed level 2 opens with 641 + 73
+			var lesson = s.OpenLesson<RCIAWRegroupingWithMultiplesManager>(Unit(s, "UnitR1"), 3, 2);
+			Assert.Equal(new[] { 4, 7 }, new[] { Field<int[]>(lesson, "m_addendTen")[0], Field<int[]>(lesson, "m_augendTen")[0] });
+			s.Run("wait 2", "click One(Clone)/Flower/4", "wait 10", "click ComposeHundred", "wait 4", "click Ten(Clone)/Flower/12");
+			Assert.True(s.Until(() => Active("Life1") == null && !Field<bool>(lesson, "m_duringAnimation"), 25f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
