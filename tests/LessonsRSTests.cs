@@ -930,4 +930,23 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2: 118 - 37 with the tens taken as Zero and no hundred broken (3 tens under 1) costs a life,
+	// where judging the tens threw past the end of the picked flowers and the locks stayed set.
+	[Fact]
+	public void RCISWRegroupingDualModeLevel2TensTakenWithoutBreakingAHundredCostALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(3);   // from this seed level 2 opens with 118 - 37
+			var lesson = s.OpenLesson<RCISWRegroupingDualModeManager>(Unit(s, "UnitR2"), 1, 2);
+			Assert.Equal(new[] { 1, 3 }, new[] { Field<int[]>(lesson, "m_addendTen")[0], Field<int[]>(lesson, "m_augendTen")[0] });
+			s.Run("wait 2", "click SubOne(Clone)/Flower/1", "wait 4", "click ButtonBoxDown/1", "wait 4", "click SubTen(Clone)/Zero");
+			Assert.True(s.Until(() => Active("Life1") == null && !Field<bool>(lesson, "m_duringAnimation"), 25f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }

@@ -2267,24 +2267,11 @@ public class RCISWRegroupingDualModeManager : SectionManager
 			{
 				m_augendTenArray[i].transform.Find("RedMesh").transform.Find("RedBalloon").gameObject.SetActive(true);
 				m_augendTenArray[i].transform.Find("RedMesh").transform.Find("RedBalloon").GetComponent<SpriteRenderer>().sortingOrder = m_augendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().sortingOrder + i + 1;
-				if( i < 5)
-				{	
-					iTween.ScaleTo(m_addendTenArray[i].transform.Find(m_color[m_currentTest]).Find(m_color[m_currentTest]).gameObject
-				               ,iTween.Hash("scale",new Vector3(m_clickFlowerArray[i].transform.localScale.x + 0.38f
-					                                            ,m_clickFlowerArray[i].transform.localScale.y + 0.38f
-					                                            ,m_clickFlowerArray[i].transform.localScale.z)
-					                            ,"time",0.5f
-					                            ,"easeType","linear"));
-				}
-				else
-				{
-					iTween.ScaleTo(m_addendTenArray[i].transform.Find(m_color[m_currentTest]).Find(m_color[m_currentTest]).gameObject
-				               ,iTween.Hash("scale",new Vector3(m_clickFlowerArray[i].transform.localScale.x + 0.38f
-					                                            ,m_clickFlowerArray[i].transform.localScale.y - 0.38f
-					                                            ,m_clickFlowerArray[i].transform.localScale.z)
-					                            ,"time",0.5f
-					                            ,"easeType","linear"));
-				}
+				iTween.ScaleTo(m_augendTenArray[i].transform.Find("RedMesh").transform.Find("RedBalloon").gameObject
+				               ,iTween.Hash("x",2.5f
+				                            ,"y",2.5f
+				                            ,"time",0.5f
+				                            ,"easeType","linear"));
 			}
 			yield return new WaitForSeconds(0.5f);
 			for(int i = 0;i < m_augendTenArray.Count - m_tempNum;i++)
