@@ -1725,6 +1725,8 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 				{
 					m_augendTenArray[i].transform.Find("RedMesh").Find("RedBalloon").gameObject.SetActive(true);
 					m_augendTenArray[i].transform.Find("RedMesh").Find("RedBalloon").GetComponent<SpriteRenderer>().sortingOrder = m_augendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().sortingOrder + i + 1;
+					if (i >= m_clickFlowerArray.Count)
+						continue;
 					if (i < 5)
 					{
 						iTween.ScaleTo(m_addendTenArray[i].transform.Find(m_color[m_currentTest]).Find(m_color[m_currentTest]).gameObject, iTween.Hash("scale", m_clickFlowerArray[i].transform.localScale + new Vector3(0.38f, 0.38f, 0), "time", 0.5f, "easeType", "linear"));
