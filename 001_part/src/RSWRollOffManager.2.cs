@@ -765,7 +765,7 @@ public partial class RSWRollOffManager : SectionManager
                 else if (m_listObjDown[2].name == "GC1")
                 {
                     iTween.RotateTo(m_listObjDown[1].gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "time", 0.5f, "easetype", iTween.EaseType.linear));
-                    iTween.MoveTo(m_listObjDown[1].gameObject, iTween.Hash("x", m_listcar[0].transform.GetChild(1).transform.position.x, "y", m_listcar[0].transform.GetChild(1).transform.position.y, "time", 0.8f, "easetype", iTween.EaseType.linear));
+                    iTween.MoveTo(m_listObjDown[1].gameObject, iTween.Hash("x", m_listcar[0].transform.GetChild(3).transform.position.x, "y", m_listcar[0].transform.GetChild(3).transform.position.y, "time", 0.8f, "easetype", iTween.EaseType.linear));
                     yield return new WaitForSeconds(0.1f);
                     iTween.RotateTo(m_listObjDown[2].gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "time", 0.5f, "easetype", iTween.EaseType.linear));
                     iTween.MoveTo(m_listObjDown[2].gameObject, iTween.Hash("x", m_listcar[1].transform.GetChild(3).transform.position.x, "y", m_listcar[1].transform.GetChild(3).transform.position.y, "time", 0.8f, "easetype", iTween.EaseType.linear));
@@ -1477,7 +1477,7 @@ public partial class RSWRollOffManager : SectionManager
                     yield return new WaitForSeconds(2.7f);
 
                     m_listObjDown[2].GetComponent<SpriteRenderer>().enabled = false;
-                    m_listcar[0].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
+                    m_listcar[0].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                     m_listcar[0].transform.GetChild(4).GetComponent<SpriteRenderer>().enabled = true;
 
                     StartCoroutine(Fail(0, 2));
