@@ -968,4 +968,24 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 4 (issue 83): while the picked button's number flies to its tick, a click on the line is not judged as well.
+	[Fact]
+	public void NumberFunnelsLevel4TickClickedWhileTheButtonLandsIsNotJudgedTwice()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<RWNNumberFunnelsManager>(level: 4);
+			int n = Field<int[]>(lesson, "numArr")[3], rounded = (n + 5000) / 10000 * 10000;
+			Transform buttons = Field<GameObject>(lesson, "numButtonGo").transform;
+			int k = 0;
+			while (buttons.Find(k + "/Num").GetComponent<TextMesh>().text != rounded / 1000 + ",000") k++;
+			s.Run("click section4_NumButton(Clone)/" + k, "wait 6", "click section4_Ground(Clone)/NumberOfLine/0", "wait 12");
+			Assert.Equal("25", Progress());
+			Assert.NotNull(Active("Life2"));
+			s.NoExceptions();
+		}
+	}
 }

@@ -534,7 +534,7 @@ public class RWNNumberFunnelsManager : SectionManager
         redSquareGo = GameObject.Instantiate(RedSquarePrefab) as GameObject;
         redSquareGo.transform.position = new Vector3(tempDownNum.transform.position.x, tempAns.transform.Find((positionNum + 1).ToString()).position.y+ 0.06f, 0);
         groundGo.transform.Find("Dashed").gameObject.SetActive(true);
-        m_duringAnimation = false;
+        m_duringAnimation = m_currentLevel > 2;
         if (m_currentLevel > 2) // level 4
         {
             GameObject sender = null;
@@ -782,7 +782,7 @@ public class RWNNumberFunnelsManager : SectionManager
 
     }
     /// <summary>
-    /// Destroys the per-round objects before rebuilding. numButtonGo and tempAns copies are not
+    /// Destroys the per-round objects before rebuilding. tempAns copies are not
     /// destroyed here.
     /// </summary>
     protected override void NewTest()
@@ -791,6 +791,7 @@ public class RWNNumberFunnelsManager : SectionManager
         Destroy(redSquareGo);
         Destroy(upTextGo);
         Destroy(numGo);
+        Destroy(numButtonGo);
 
         BuildSectionUI();
     }
