@@ -988,4 +988,20 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1 (issue 83): the target 1000 is picked like any other four-digit number, its flying label split by place.
+	[Fact]
+	public void NumberLineJourneyThousandZoomedToItsOnesPasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			UnityEngine.Random.InitState(7749);   // from this seed level 1 opens with 1000
+			var lesson = s.OpenLesson<RWNNumberLineJourneyManager>();
+			Assert.Equal(1000, Field<int[]>(lesson, "m_Num")[0]);
+			s.Run("click lines14(Clone)/1.5", "wait 3", "click lines14(Clone)/0.5", "wait 3", "click lines14(Clone)/0.5", "wait 3", "click lines14(Clone)/0");
+			Assert.True(s.Until(() => Progress() == "14", 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }

@@ -528,7 +528,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 			
 			// Tick names are "0".."10" or "N.5". The name is cut to an int, so a half tick reads
 			// the number of the whole tick just left of it.
-			m_clickNum = StringToInt(m_lines.transform.Find(((int)(float.Parse(sender.name))).ToString()).Find("Num").GetComponent<TextMesh>().text);
+			m_clickNum = StringToInt(m_lines.transform.Find(((int)(float.Parse(sender.name, System.Globalization.CultureInfo.InvariantCulture))).ToString()).Find("Num").GetComponent<TextMesh>().text);
 			// A name longer than two characters is a half tick ("N.5"). A whole-tick name of up to
 			// two characters forces the ones state, so the next check compares every digit down to
 			// the ones.
@@ -620,7 +620,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 					tempLabel.transform.position = new Vector3(tempLabel.transform.position.x - 0.4f * (tempLabel.GetComponent<TextMesh>().text.Length - 1), tempLabel.transform.position.y, 0);
 				}
 			}
-			else if(m_Num[m_currentTest] > 1000)
+			else if(m_Num[m_currentTest] >= 1000)
 			{
 				tempLabel = (GameObject)GameObject.Instantiate(m_labelPrefab.transform.Find("thousand").gameObject);
 				tempLabel.SetActive(true);
@@ -705,7 +705,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 			// The flying label starts on the picked tick's number and grows to full size as it
 			// flies to the target's x at y 3.5, so the digits meet the target label. JudgeNum runs
 			// when it arrives.
-			m_moveText.transform.position = m_lines.transform.Find(((int)(float.Parse(sender.name))).ToString()).Find("Num").position;
+			m_moveText.transform.position = m_lines.transform.Find(((int)(float.Parse(sender.name, System.Globalization.CultureInfo.InvariantCulture))).ToString()).Find("Num").position;
 			if(m_Num[m_currentTest] >= 1000)
 			{
 				m_moveText.transform.localScale = new Vector3(0.4f, 0.4f, 1f);
@@ -773,13 +773,13 @@ public class RWNNumberLineJourneyManager : SectionManager
 	}
 
 	/// <summary>
-	/// Redo counts as a failure before the board is rebuilt, so a test restarted this way does not
+	/// Redo counts as a failure once the board is rebuilt, so a test restarted this way does not
 	/// advance progress.
 	/// </summary>
 	private void RedoCurrentTest()
 	{
-		m_currentTestIsCorrect = false;
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 
 	private void UpdatePlayerOnFailure()
