@@ -1004,4 +1004,22 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 4: after a pair is drawn, a click on the next left card without a drag draws nothing; the pairs drawn after
+	// it pass the test, where the click was paired with the right card already taken and cost a life.
+	[Fact]
+	public void GramsAndKilogramsLevel4ClickWithoutADragAfterAPairPairsNothing()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			s.OpenLesson<RecognizeGramsAndKilogramsManager>(level: 4);
+			string At(int card) { Vector3 p = Active("RightSelect").transform.Find(card.ToString()).position; return "@" + p.x + "," + p.y; }
+			s.Run("drag LeftSelect/0 " + At(0), "click LeftSelect/1", "drag LeftSelect/1 " + At(1), "drag LeftSelect/2 " + At(2));
+			Assert.True(s.Until(() => Progress() == "25", 40f), "progress " + Progress());
+			Assert.NotNull(Active("Life1"));
+			s.NoExceptions();
+		}
+	}
 }

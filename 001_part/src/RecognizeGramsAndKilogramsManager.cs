@@ -388,6 +388,7 @@ public class RecognizeGramsAndKilogramsManager : SectionManager
 				curSelectGo.transform.Find ("Bg").GetComponent<SpriteRenderer> ().color = new Vector4 (1, 0.83137256f, 0.76078431372f, 1);
 				// A right card taken by a pair can no longer be a snap target.
 				selectGoList.Remove (curSelectGo);
+				_isRightConnect = false;
 				if (clickNum == typeNum) {
 					StartCoroutine (StartAnimation (sender));
 				} 
