@@ -1022,4 +1022,23 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2: 118 - 37 with the tens taken as Zero and no hundred broken (3 tens under 1) costs a life and
+	// brings the next round, where judging the tens threw past the end of the picked flowers.
+	[Fact]
+	public void RegroupingDualModeLevel2TensTakenWithoutBreakingAHundredCostALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(3);   // from this seed level 2 opens with 118 - 37
+			var lesson = s.OpenLesson<RegroupingDualModeManager>(level: 2);
+			Assert.Equal(new[] { 1, 3 }, new[] { Field<int[]>(lesson, "m_addendTen")[0], Field<int[]>(lesson, "m_augendTen")[0] });
+			s.Run("click SubOne(Clone)/Flower/1", "wait 4", "click ButtonBoxDown/1", "wait 4", "click SubTen(Clone)/Zero");
+			Assert.True(s.Until(() => Active("Life1") == null && !Field<bool>(lesson, "m_controlRodo"), 20f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
