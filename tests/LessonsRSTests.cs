@@ -1041,4 +1041,23 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3: 118 - 37 with the tens taken as Zero and no hundred broken (3 tens under 1) costs a life,
+	// where judging the tens threw past the end of the picked flowers and the board stayed locked.
+	[Fact]
+	public void RegroupingWithMultipliersSubtractionLevel3TensTakenWithoutBreakingAHundredCostALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(3);   // from this seed level 3 opens with 118 - 37
+			var lesson = s.OpenLesson<RegroupingWithMultiplersSubtractionManager>(Unit(s, "UnitR2"), 5, 3);
+			Assert.Equal(new[] { 1, 3 }, new[] { Field<int[]>(lesson, "m_addendTen")[0], Field<int[]>(lesson, "m_augendTen")[0] });
+			s.Run("wait 2", "click One(Clone)/Flower/1", "wait 10", "click Ten(Clone)/Zero");
+			Assert.True(s.Until(() => Active("Life1") == null && !Field<bool>(lesson, "m_duringAnimation"), 25f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
