@@ -1060,4 +1060,21 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3 seeds the corner cell of its first step three times (SetScene10); a press on it unmarks it wholly,
+	// so the step drawn without it fails.
+	[Fact]
+	public void RobotPatternsLevel3StepFailsWithItsSeededCornerCellUnmarked()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			s.OpenLesson<RobotPatternsManager>(Unit(s, "UnitR6"), 4, 3);
+			ImageRotate life1 = Active("Life1").GetComponent<ImageRotate>();
+			s.Run("click Parent/100", "click Parent/130", "click Parent/133", "click Parent/103", "click Section3_button(Clone)", "wait 6");
+			Assert.True(Field<bool>(life1, "m_enabled"));
+			s.NoExceptions();
+		}
+	}
 }

@@ -284,14 +284,14 @@ public class RobotPatternsManager : SectionManager
         if (sender != m_go)
         {
             bool isInArray = false; 
-            // The loop keeps going after a removal, but the list never holds the same cell twice,
-            // because cells are only added when they are not already present.
+            // The loop keeps going after a removal and steps back one index, so every copy of a
+            // cell that a level setup seeded more than once is removed.
             for (int i = 0; i < m_clickObjArray.Count; i++ )
             {
                 if (sender == m_clickObjArray[i])
                 {
                     isInArray = true; 
-                    m_clickObjArray.Remove(m_clickObjArray[i]); 
+                    m_clickObjArray.RemoveAt(i--); 
                 }
             }
             if (isInArray)
