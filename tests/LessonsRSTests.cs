@@ -1077,4 +1077,30 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Piece 3 turned a little clockwise past its upright target (to about 358 degrees) is still within 5 degrees of it.
+	[Fact]
+	public void RotationAndTranslationPiece3TurnedJustPastUprightPasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			s.OpenLesson<RotationAndTranslationManager>();
+			s.Run("wait 2");
+			for (int k = 0; k < 7; k++)
+			{
+				Transform piece = GameObject.Find("Parent/AllSprite").transform.GetChild(0);
+				float z = piece.eulerAngles.z > 180 ? piece.eulerAngles.z - 360 : piece.eulerAngles.z, x = piece.position.x - (Mathf.Abs(z) > 90 ? 2 : 0), y = piece.position.y;
+				s.Run("click AllSprite/" + piece.name + "/Sprite", "wait 1.2");
+				if (Mathf.Abs(x) > 0.2f) s.Run(Hold(x > 0 ? "Left" : "Right", Mathf.Abs(x), 0.005f, 0.03f));
+				s.Run(Hold("Down", y, 0.005f, 0.03f));
+				if (Mathf.Abs(z) > 90 && piece.name != "0") s.Run(Hold("Clockwise", Mathf.Abs(z) - 1, 0.1f, 0.6f));
+				if (piece.name == "3") s.Run(Hold("Clockwise", 2, 0.1f, 0.6f));
+				s.Run("click Sure", "wait 1.5");
+			}
+			s.Run("wait 6");
+			Assert.Equal("50", Progress());
+			s.NoExceptions();
+		}
+	}
 }

@@ -461,9 +461,9 @@ public class RotationAndTranslationManager : SectionManager
 						else if (m_clickGo.name == "3")
 						{
 							// Piece "3" compares angles modulo 90, so any quarter turn of the
-							// target counts. The piece's angle modulo 90 must lie between
-							// target%90+5-10 and target%90+5, which is a 10-degree window.
-							if (childGo.eulerAngles.z % 90 + acceptError_angle <= (m_clickGo.transform.eulerAngles.z + acceptError_angle * 2) % 90 && childGo.eulerAngles.z % 90 + acceptError_angle >= m_clickGo.transform.eulerAngles.z % 90)
+							// target counts. The piece's angle must lie within 5 degrees of the
+							// target's modulo 90, also across the wrap at 0 (358 matches 0).
+							if (Mathf.Repeat(m_clickGo.transform.eulerAngles.z - childGo.eulerAngles.z + acceptError_angle, 90) <= acceptError_angle * 2)
 							{
 								angleIsTrue = true;
 							}
@@ -527,7 +527,7 @@ public class RotationAndTranslationManager : SectionManager
 					}
 					else if (m_clickGo.name == "3")
 					{
-						if (childGo.eulerAngles.z % 90 + acceptError_angle <= (m_clickGo.transform.eulerAngles.z + acceptError_angle * 2) % 90 && childGo.eulerAngles.z % 90 + acceptError_angle >= m_clickGo.transform.eulerAngles.z % 90)
+						if (Mathf.Repeat(m_clickGo.transform.eulerAngles.z - childGo.eulerAngles.z + acceptError_angle, 90) <= acceptError_angle * 2)
 						{
 							angleIsTrue = true;
 						}
