@@ -1103,4 +1103,30 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2: the shape turned the other way from its target (to 3 degrees short of minus the target's angle) is wrong
+	// and costs a life.
+	// Shapes 5, 6 and 8 look alike after a half or quarter turn; those are turned to their target first.
+	[Fact]
+	public void RotationOfTheFiguresShapeTurnedTheOtherWayFails()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<RotationOfTheFiguresManager>(Unit(s, "UnitR6"), 2, 2);
+			int[] shapes = Field<int[]>(lesson, "shapeArr"), angles = Field<int[]>(lesson, "numArr");
+			ImageRotate life1 = Active("Life1").GetComponent<ImageRotate>();
+			for (int test = 0; test < 4; test++)
+			{
+				bool symmetric = shapes[test] == 5 || shapes[test] == 6 || shapes[test] == 8;
+				// Anitclockwise raises the angle a degree a frame, Clockwise lowers it.
+				string button = (angles[test] > 0) == symmetric ? "Anitclockwise" : "Clockwise";
+				s.Run("wait 2", "hold RotateButton/" + button + " " + ((Mathf.Abs(angles[test]) - 4) / 60f).ToString("F3", System.Globalization.CultureInfo.InvariantCulture), "click RotateButton/Sure", "wait 8");
+				if (!symmetric) break;
+			}
+			Assert.True(Field<bool>(life1, "m_enabled"));
+			s.NoExceptions();
+		}
+	}
 }

@@ -320,10 +320,10 @@ public class RotationOfTheFiguresManager : SectionManager
             float arrowMistakeAngle = 10;
             if (n_shape != 5 && n_shape != 6 && n_shape != 8)
             {
-                // Shapes other than 5, 6 and 8 only match after a full turn. The sum test also
-                // accepts a mirrored angle: with a target of 30 and a shape at 330, |30 - 330| %
-                // 360 is 300, but |30 + 330| % 360 is 0, so it passes.
-                if (Mathf.Abs(t_z - r_z) % 360 < arrowMistakeAngle || Mathf.Abs(t_z + r_z) % 360 < arrowMistakeAngle)
+                // Shapes other than 5, 6 and 8 only match after a full turn. A remainder near 360
+                // counts as well as one near 0: with a target of 5 and a shape at 355, |5 - 355| %
+                // 360 is 350, so it passes.
+                if (Mathf.Abs(t_z - r_z) % 360 < arrowMistakeAngle || Mathf.Abs(t_z - r_z) % 360 > 360 - arrowMistakeAngle)
                 {
                     m_currentTestIsCorrect = true;
                 }
@@ -337,7 +337,7 @@ public class RotationOfTheFiguresManager : SectionManager
                 // Shapes 5 and 8 repeat every half turn, so the gap is taken mod 180. A remainder
                 // near 180 counts as well as one near 0, because 175 and 5 are both within 10 of a
                 // match.
-                if (Mathf.Abs(t_z - r_z) % 180 < arrowMistakeAngle || Mathf.Abs(t_z + r_z) % 180 < arrowMistakeAngle || Mathf.Abs(t_z - r_z) % 180 > 180 - arrowMistakeAngle || Mathf.Abs(t_z + r_z) % 180 > 180 - arrowMistakeAngle)
+                if (Mathf.Abs(t_z - r_z) % 180 < arrowMistakeAngle || Mathf.Abs(t_z - r_z) % 180 > 180 - arrowMistakeAngle)
                 {
                     m_currentTestIsCorrect = true;
                 }
@@ -350,7 +350,7 @@ public class RotationOfTheFiguresManager : SectionManager
             {
                 // Shape 6 repeats every quarter turn. With a target of 0 and a shape at 95, 95 %
                 // 90 is 5, so it is accepted.
-                if (Mathf.Abs(t_z - r_z) % 90 < arrowMistakeAngle || Mathf.Abs(t_z + r_z) % 90 < arrowMistakeAngle || Mathf.Abs(t_z - r_z) % 90 > 90 - arrowMistakeAngle || Mathf.Abs(t_z + r_z) % 90 > 90 - arrowMistakeAngle)
+                if (Mathf.Abs(t_z - r_z) % 90 < arrowMistakeAngle || Mathf.Abs(t_z - r_z) % 90 > 90 - arrowMistakeAngle)
                 {
                     m_currentTestIsCorrect = true;
                 }
