@@ -1129,4 +1129,24 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 4 (issue 83): a number from 995 to 999 rounds to 1000 on the tens line as well, whose tick 10 reads "1,000".
+	[Fact]
+	public void RoundOffLevel4NumberRoundedUpToAThousandOnTheTensLinePasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(12);   // from this seed level 4 opens with 995, rounded to hundreds and then to tens
+			var lesson = s.OpenLesson<RoundOffManager>(level: 4);
+			Assert.Equal(995, Field<int[]>(lesson, "m_Num")[1]);
+			s.Run("click section5_RoundOffLine(Clone)/10");
+			Assert.True(s.Until(() => Progress() == "20", 30f), "progress " + Progress());
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 30f));
+			s.Run("click section5_RoundOffLine(Clone)/10");
+			Assert.True(s.Until(() => Progress() == "40", 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }

@@ -254,7 +254,7 @@ public class RoundOffManager : SectionManager {
 			// comparing the chosen mark's label text, not its index.
 			if(m_Num[m_currentTest] % 10 >= 5)
 			{
-				if(((m_Num[m_currentTest] / 10 + 1) * 10).ToString() == sender.transform.Find("text").GetComponent<TextMesh>().text){
+				if(((m_Num[m_currentTest] / 10 + 1) * 10).ToString() == sender.transform.Find("text").GetComponent<TextMesh>().text.Replace(",", "")){
 					m_currentTestIsCorrect = true;
 				}else{
 					m_currentTestIsCorrect = false;
