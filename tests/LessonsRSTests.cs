@@ -1149,4 +1149,21 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 5 (issue 83): 100 rounded to tens is typed in all three boxes of its hundreds keypad, as any other three-digit number.
+	[Fact]
+	public void RoundingTensPlaceFunnelsLevel5HundredTypedInThreeBoxesPasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(146);   // from this seed level 5 opens with 100
+			var lesson = s.OpenLesson<RoundingThreeDigitNumbersNumberFunnlsTensPlaceManager>(level: 5);
+			Assert.Equal(100f, Field<float[]>(lesson, "numArr")[0]);
+			s.Run("click TensKeyboard(Clone)/1", "click TensKeyboard(Clone)/0", "click TensKeyboard(Clone)/0");
+			Assert.True(s.Until(() => Progress() == "17", 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }

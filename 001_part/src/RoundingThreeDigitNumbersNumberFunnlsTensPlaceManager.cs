@@ -447,7 +447,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsTensPlaceManager : SectionMana
 					// 3+decimalArr boxes are filled: two for a two-digit tens answer, three for a
 					// hundreds answer. Filling the last box hides the keypad and starts the
 					// animation.
-					if(numArr[m_currentTest]>100&&decimalArr[m_currentTest]==-2){
+					if(numArr[m_currentTest]>=100&&decimalArr[m_currentTest]==-2){
 						if(clickNum<=3+decimalArr[m_currentTest]){
 							clickNum++;
 
@@ -495,7 +495,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsTensPlaceManager : SectionMana
 
 						k_numGo.transform.Find(clickNum.ToString()+"/White").gameObject.SetActive(true);
 						keyboardGo.transform.position=new Vector3(k_numGo.transform.Find(clickNum.ToString()).position.x,keyboardGo.transform.position.y,0);
-						if(numArr[m_currentTest]>100&&decimalArr[m_currentTest]==-2){
+						if(numArr[m_currentTest]>=100&&decimalArr[m_currentTest]==-2){
 							keyboardGo.transform.Find("Chinese").GetComponent<TextMesh>().text=((k_Chinese)(2-clickNum)).ToString();
 						}
 						else{
