@@ -1166,4 +1166,21 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2 (issue 83): the target 100 is a three-digit number, found from its hundreds down to its ones.
+	[Fact]
+	public void RoundingNumberLineJourneyZoomLevel2HundredZoomedToItsOnesPasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(146);   // from this seed level 2 opens with 100
+			var lesson = s.OpenLesson<RoundingThreeDigitNumbersNumberLineJourneyZoomManager>(level: 2);
+			Assert.Equal(100, Field<int[]>(lesson, "m_Num")[0]);
+			s.Run("click lines14(Clone)/1.5", "wait 3", "click lines14(Clone)/0.5", "wait 3", "click lines14(Clone)/0");
+			Assert.True(s.Until(() => Progress() == "17", 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
 }

@@ -215,8 +215,8 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 		m_labelNum = new GameObject("labelNum");
 		
 		// Values from InitGameVariables are at most 999, so this branch and its "1000" state are
-		// not reached with the ranges generated here; m_Num values 100 and exactly 1000 fall to
-		// the next branches.
+		// not reached with the ranges generated here; an m_Num of exactly 1000 falls to the next
+		// branch.
 		if(m_Num[m_currentTest] > 1000) {
 			// 创造千位数label
 			if(m_currentLevel == 4) {
@@ -237,7 +237,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 			tempThousand.transform.Find("hundred").SetParent(m_labelNum.transform);
 			tempThousand.transform.Find("ten").SetParent(m_labelNum.transform);
 			tempThousand.transform.Find("one").SetParent(m_labelNum.transform);
-		} else if(m_Num[m_currentTest] > 100) {
+		} else if(m_Num[m_currentTest] >= 100) {
 			m_state = "100";
 			
 			// 创造百位数label
@@ -526,7 +526,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 				tempThousand.transform.Find("hundred").SetParent(m_moveText.transform);
 				tempThousand.transform.Find("ten").SetParent(m_moveText.transform);
 				tempThousand.transform.Find("one").SetParent(m_moveText.transform);
-			} else if(m_Num[m_currentTest] > 100) {
+			} else if(m_Num[m_currentTest] >= 100) {
 				GameObject tempHundred = GameObject.Instantiate(m_labelPrefab.transform.Find("hundred").gameObject) as GameObject;
 				tempHundred.SetActive(true);
 				tempHundred.name = "hundred";
@@ -637,6 +637,9 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 		Destroy(m_labelNum);
 		if(m_errorText) {
 			Destroy(m_errorText);
+		}
+		if(m_glideControl) {
+			Destroy(m_glideControl);
 		}
 		m_duringAnimation = false;
 
