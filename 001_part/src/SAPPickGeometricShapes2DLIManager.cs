@@ -1212,6 +1212,10 @@ public class SAPPickGeometricShapes2DLIManager : SectionManager {
 			Destroy (m_ELASTargetObject);
 		}
 		
+		if (m_TargetText != null) {
+			Destroy (m_TargetText);
+		}
+		
 		if (m_SelectTargetGroup != null) {
 			Destroy (m_SelectTargetGroup);
 		}
