@@ -1183,4 +1183,25 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1: a choice short of the sum, a fifth past the first number's two wholes, shows the dividing line at the
+	// chosen mark on the bar that the merge puts there, the second number's whole, where it marked the first number's
+	// fraction bar, which the merge puts after all the wholes.
+	[Fact]
+	public void ScaleFractionAdditionLevel1AShortChoiceIsMarkedOnTheBarUnderIt()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(3);   // from this seed level 1 opens with 2 3/5 plus a number with one whole, in fifths
+			var lesson = s.OpenLesson<ScaleFractionAdditionAndSubtractionManager>();
+			int mark = Field<int[]>(lesson, "m_IntegerTextNumbers")[0] * Field<int[]>(lesson, "m_DenominatorNumbers")[0] + 1;
+			s.Run("wait 3", "click SmallMark/" + mark);
+			Transform line = Field<List<GameObject>>(lesson, "m_SecondTargetIst")[0].transform.Find("Side").GetChild(1);
+			Assert.True(s.Until(() => line.gameObject.activeSelf, 15f));
+			Assert.Equal(Active("SmallMark").transform.Find(mark.ToString()).position.x, line.position.x, 2);
+			s.NoExceptions();
+		}
+	}
 }

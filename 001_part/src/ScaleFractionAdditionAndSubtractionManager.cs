@@ -1865,7 +1865,8 @@ public class ScaleFractionAdditionAndSubtractionManager : SectionManager {
             // inside that bar is shown as a marker.
             if (TempNumber > 0)
             {
-                m_TargetGroup.transform.GetChild(TempNumber).Find("Side").GetChild(TempIndex).gameObject.SetActive(true);
+                Transform TempBar = m_LevelTypes[m_currentTest] == 0 ? m_AllTargetIst[TempNumber].transform : m_TargetGroup.transform.GetChild(TempNumber);
+                TempBar.Find("Side").GetChild(TempIndex).gameObject.SetActive(true);
             }
             for (int i = m_CurrentNumber; i < m_AllTargetUVIst.Count; i++)
             {
