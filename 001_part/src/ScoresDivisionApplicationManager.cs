@@ -1230,7 +1230,7 @@ public class ScoresDivisionApplicationManager : SectionManager {
                 else if (m_currentTest == 1)
                 {//一批货物x吨,第一天运走@,第二天运走第一天的@,还剩@吨。
                     helpStr = "第一天运走@x吨→→第二天运走@×@x吨→→剩下x-(@x+@×@x)吨→→所以";
-                    needStrArr = new string[] { dataArr[1], dataArr[2], dataArr[1], dataArr[1], dataArr[2], dataArr[1] };
+                    needStrArr = new string[] { dataArr[0], dataArr[1], dataArr[0], dataArr[0], dataArr[1], dataArr[0] };
                 }
                 else if (m_currentTest == 2)
                 {//美术组有@人,美术组人数是音乐组人数的@,音乐组人数是数学组人数的@,数学组有x人。
