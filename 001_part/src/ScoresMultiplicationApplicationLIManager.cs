@@ -1008,7 +1008,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 						needStr = "A管1小时注水量=→→@,总注水量→→=水池容积=@,A管注水@小时注→→满,所以A管1小时的注水量是";
 						needStrArr = new string[]{"总注水量/A管注满所需的时间", dataArr [2], dataArr [0]};
 					} else if (i == 1) {
-						needStr = "B管1小时抽水量=→→@,总抽水量→→=水池容积=@,A管抽水@小时抽→→完,所以A管1小时的抽水量是";
+						needStr = "B管1小时抽水量=→→@,总抽水量→→=水池容积=@,B管抽水@小时抽→→完,所以B管1小时的抽水量是";
 						needStrArr = new string[]{"总抽水量/B管抽完所需的时间", dataArr [2], dataArr [1]};
 					}
 					sca_y = 2f;
@@ -1025,7 +1025,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 						needStr = "A、B管同时开启注满的时间=→→@,总注水量→→=水池容积=@,A、B管同时开启→→1小时注水量为@-@,所以A、→→B同时开启注满的时间为";
 						// The first value fills the formula at the start of the sentence. The
 						// other three are the volume and the two pipe rates.
-						needStrArr = new string[]{"总距离/两车1小时跑的距离", dataArr [0], dataArr [2] + "/" + dataArr [0], dataArr [2] + "/" + dataArr [1]};
+						needStrArr = new string[]{"总注水量/A、B管1小时注水量", dataArr [2], dataArr [2] + "/" + dataArr [0], dataArr [2] + "/" + dataArr [1]};
 					}
 					sca_y = 2.6f;
 					sca_x = 2f;
