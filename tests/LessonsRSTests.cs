@@ -1204,4 +1204,25 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1: the first test passes with its three right cards; the next one checked with only one of its right
+	// cards is incomplete and costs a life, where the flag left true by the first test passed it.
+	[Fact]
+	public void ScoresMultiplicationApplicationLevel1AnIncompleteChoiceCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<ScoresMultiplicationApplicationManager>();
+			s.Run("wait 2", "click SelectButton/0", "wait 1.5", "click SelectButton/1", "wait 1.5", "click SelectButton/2", "wait 1.5", "click SureButton(Clone)");
+			Assert.True(s.Until(() => Progress() == "33", 40f), "progress " + Progress());
+			GameObject first = Field<GameObject>(lesson, "parentGo");
+			Assert.True(s.Until(() => Field<GameObject>(lesson, "parentGo") != first && !Field<bool>(lesson, "m_duringAnimation"), 40f));
+			s.Run("wait 1", "click SelectButton/0", "wait 1.5", "click SureButton(Clone)");
+			Assert.True(s.Until(() => Active("Life1") == null, 40f), "progress " + Progress());
+			Assert.Equal("33", Progress());
+			s.NoExceptions();
+		}
+	}
 }

@@ -1378,8 +1378,8 @@ public class ScoresMultiplicationApplicationManager : SectionManager
                 m_currentTestIsCorrect = true;
                 Finish();
             }else{
-                // In this path m_currentTestIsCorrect is left as it was, so Finish reports success
-                // only if it was set to true before.
+                // In this path the answer is incomplete, so Finish reports failure.
+                m_currentTestIsCorrect = false;
                 p_beaconMiddle.transform.position = new Vector3(-1, 0, 0);
                 Finish();
             }
