@@ -357,7 +357,7 @@ public class SelectCoordinatesManager : SectionManager {
 			if (eventString == "down") {
 				// On desktop a click counts as a hover then a commit, so the dot is placed before
 				// MouseDown reads it.
-				MouseExit(sender);
+				MouseEnter(sender);
 				
 				MouseDown(sender);
 			}
