@@ -1225,4 +1225,23 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2 on a device set to German, where a comma is the decimal separator: the trapezoid's sides read from
+	// its name ("..._1.5_2.2_120") keep their point, so the drawn squares, rectangles and trapezoids pass.
+	[Fact]
+	public void ShapeTypesIILevel2PassesOnADeviceWithACommaDecimalSeparator()
+	{
+		System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+		System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			using (Session s = new Session())
+			{
+				s.Server.Data.Users[0].ActiveUnit = 99;
+				s.Login();
+				DrawQuadrilaterals(s, s.OpenLesson<ShapeTypesIIManager>(Unit(s, "UnitS2"), 3, 2), true);
+			}
+		}
+		finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+	}
 }

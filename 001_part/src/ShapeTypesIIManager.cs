@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class ShapeTypesIIManager : SectionManager {
 	private GameObject m_choiceBorder;
@@ -395,16 +396,16 @@ public class ShapeTypesIIManager : SectionManager {
 		m_randomQuadrilateral.transform.Find(m_randomQuadNum[m_currentTest].ToString()).gameObject.SetActive(true);
 		// The chosen shape's first child encodes its data in its name, split on '_'. The fields
 		// are: kind, left angle, bottom length, rotation, then left length. Trapezoids add top
-		// length, right length and angle. float.Parse throws on a malformed field and follows the
-		// current culture's decimal separator.
+		// length, right length and angle. float.Parse throws on a malformed field and always
+		// reads a point as the decimal separator.
 		string m_tempStr = m_randomQuadrilateral.transform.Find(m_randomQuadNum[m_currentTest].ToString()).GetChild(0).name;
 		string[] m_splitStr = m_tempStr.Split(new char[]{'_'});
 		
 		m_tri.name = m_splitStr[0];
 		
-		m_tri.m_leftAngle = float.Parse(m_splitStr[1]);
-		m_tri.m_bottomLength = float.Parse(m_splitStr[2]);
-		m_tri.m_rotateAngel = float.Parse(m_splitStr[3]);
+		m_tri.m_leftAngle = float.Parse(m_splitStr[1], CultureInfo.InvariantCulture);
+		m_tri.m_bottomLength = float.Parse(m_splitStr[2], CultureInfo.InvariantCulture);
+		m_tri.m_rotateAngel = float.Parse(m_splitStr[3], CultureInfo.InvariantCulture);
 		
 		// m_clickIndex is how many correct classifications come before the round finishes. A
 		// square at a higher level needs two; a rectangle needs one; a trapezoid needs none beyond
@@ -420,21 +421,21 @@ public class ShapeTypesIIManager : SectionManager {
 				m_clickIndex = 2;
 			}
 		
-		    m_tri.m_leftLength = float.Parse(m_splitStr[4]);
+		    m_tri.m_leftLength = float.Parse(m_splitStr[4], CultureInfo.InvariantCulture);
 		}
 		if(m_tri.name == "Rectangle")
 		{
 			m_clickIndex = 1;
 		
-			m_tri.m_leftLength = float.Parse(m_splitStr[4]);
+			m_tri.m_leftLength = float.Parse(m_splitStr[4], CultureInfo.InvariantCulture);
 		}
 		if(m_tri.name == "Trapezoid")
 		{
-			m_tri.m_leftLength = float.Parse(m_splitStr[4]);
-			m_tri.m_topLength = float.Parse(m_splitStr[5]);
-			m_tri.m_rightLength = float.Parse(m_splitStr[6]);
+			m_tri.m_leftLength = float.Parse(m_splitStr[4], CultureInfo.InvariantCulture);
+			m_tri.m_topLength = float.Parse(m_splitStr[5], CultureInfo.InvariantCulture);
+			m_tri.m_rightLength = float.Parse(m_splitStr[6], CultureInfo.InvariantCulture);
 			
-			m_tri.m_angle = float.Parse(m_splitStr[7]);
+			m_tri.m_angle = float.Parse(m_splitStr[7], CultureInfo.InvariantCulture);
 		}
 	}	
 	
