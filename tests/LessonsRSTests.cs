@@ -1244,4 +1244,38 @@ public class LessonsRSTests
 		}
 		finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
 	}
+
+	// Level 2: of the four triangles of each test only one looks right isosceles, and it passes; on seed 2 the
+	// isosceles decoy of test 2 was drawn with its apex about half the base over it, an apex corner of 86 degrees.
+	[Fact]
+	public void SpecialTriangleLevel2ShowsOneRightIsoscelesTriangleAtEachTest()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(2);
+			var lesson = s.OpenLesson<SpecialTriangleManager>(level: 2);
+			for (int test = 0; test < 5; test++)
+			{
+				Assert.True(s.Until(() => Active("SelectButton") != null && !Field<bool>(lesson, "m_duringAnimation"), 30f), "test " + test);
+				s.Run("click SelectButton/" + Assert.Single(RightIsosceles()), "wait 8");
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// The buttons whose triangle looks right isosceles: two equal corners (within half a degree) and a right one
+	// (within 5 degrees).
+	static int[] RightIsosceles()
+	{
+		Transform buttons = Active("SelectButton").transform;
+		return Enumerable.Range(0, 4).Where(i =>
+		{
+			float left = buttons.Find(i + "/Triangle/Left").eulerAngles.z, right = buttons.Find(i + "/Triangle/Right").eulerAngles.z;
+			float[] corners = new[] { left, 180 - right, right - left }.OrderBy(a => a).ToArray();
+			return (corners[1] - corners[0] < 0.5f || corners[2] - corners[1] < 0.5f) && Mathf.Abs(corners[2] - 90) < 5;
+		}).ToArray();
+	}
 }

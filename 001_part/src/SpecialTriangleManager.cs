@@ -162,7 +162,7 @@ public class SpecialTriangleManager : SectionManager {
                                         // half the base. At exactly half the base, the apex angle
                                         // is 90°, which would make this decoy right isosceles as
                                         // well.
-                                        while (Mathf.Abs(yy - width * scaleArr[k] / 2) <= 0.3f)
+                                        while (Mathf.Abs(yy - 1 - width * scaleArr[k] / 2) <= 0.3f)
                                             yy = Random.Range(2f, 3.2f);
                                         arr[k] = new Vector3(0, yy);
                                     }
