@@ -1278,4 +1278,33 @@ public class LessonsRSTests
 			return (corners[1] - corners[0] < 0.5f || corners[2] - corners[1] < 0.5f) && Mathf.Abs(corners[2] - 90) < 5;
 		}).ToArray();
 	}
+
+	// Every row of the table told one thing too few: no slice is left over, so the error list stays empty; the table
+	// fails (a life is crossed out) and is built again, where placing the middle beacon threw and stalled the round.
+	[Fact]
+	public void StatisticalTableEveryRowTooFewFailsAndIsBuiltAgain()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			var lesson = s.OpenLesson<StatisticalTableAndFunChartManager>();
+			int[][] counts = { Field<int[]>(lesson, "m_umbrellaNum"), Field<int[]>(lesson, "m_leafNum"), Field<int[]>(lesson, "m_waterNum"), Field<int[]>(lesson, "m_butterflyNum") };
+			int test = 0;
+			for (; counts.All(c => c[test] < 2); test++)
+			{
+				AnswerTable(s, counts, test, 0);
+				string progress = Mathf.RoundToInt((test + 1) * 100f / 7f).ToString();
+				Assert.True(s.Until(() => Progress() == progress, 20f));
+				s.Until(TableBuilt, 15f);
+			}
+			for (int row = 0; row < 4; row++)
+				if (counts[row][test] > 1) s.Run("click Bg/" + (counts[row][test] - 2) + (row == 0 ? "" : "#" + (row + 1)), "wait 3");
+			int cleared = 0;
+			for (int row = 0; row < 4; row++)
+				if (counts[row][test] <= 1) s.Run("click Bg/" + row + "#" + (5 - cleared++), "wait 3");
+			Assert.True(s.Until(() => Active("Life1") == null, 20f));
+			Assert.True(s.Until(TableBuilt, 20f));
+			s.NoExceptions();
+		}
+	}
 }

@@ -1218,9 +1218,12 @@ public partial class StatisticalTableAndFunChartManager : SectionManager {
             }
             // The flag is set before Finish(), which can read it.
             m_currentTestIsCorrect = false;
-            // The middle beacon is placed 1.3 units left of the leftmost wrong slice. This needs
-            // at least one entry in m_errorList, or the index throws.
-            p_beaconMiddle.transform.position = new Vector3(m_errorList[0].transform.position.x-1.3f, 0f,0f);
+            // The middle beacon is placed 1.3 units left of the leftmost wrong slice, when
+            // m_errorList holds at least one entry.
+            if (m_errorList.Count > 0)
+            {
+                p_beaconMiddle.transform.position = new Vector3(m_errorList[0].transform.position.x-1.3f, 0f,0f);
+            }
             p_beaconLeft.transform.position = new Vector3(-6.5f, -0.8f, 0f);
             p_player.transform.position = new Vector3(-4.5f, -3.68f, 0f);
             Finish();
