@@ -1307,4 +1307,23 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3: 418 - 126 with the tens taken as Zero and no hundred broken (2 tens under 1) costs a life,
+	// where judging the tens threw past the end of the picked flowers and the exercise hung.
+	[Fact]
+	public void SubtractionRegroupingWithMultipliersLevel3TensTakenWithoutBreakingAHundredCostALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(7);   // from this seed level 3 opens with 418 - 126
+			var lesson = s.OpenLesson<SudtractionRegroupingWithMultipliersManager>(Unit(s, "UnitS8"), 3, 3);
+			Assert.Equal(new[] { 1, 2 }, new[] { Field<int[]>(lesson, "m_addendTen")[0], Field<int[]>(lesson, "m_augendTen")[0] });
+			s.Run("wait 2", "click SubOne(Clone)/Flower/2", "wait 10", "click SubTen(Clone)/Zero");
+			Assert.True(s.Until(() => Active("Life1") == null && !Field<bool>(lesson, "m_duringAnimation"), 25f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
