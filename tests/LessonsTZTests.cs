@@ -721,4 +721,24 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2 (issue 83): "N 点少十五分" is a quarter to N, so hands set at N:45 are an hour late: the test fails and
+	// costs a life.
+	[Fact]
+	public void TellingTimeWithWordsLevel2QuarterToSetAtTheSpokenHourFails()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(1);
+			var lesson = s.OpenLesson<TellingTimeWithWordsManager>(level: 2);
+			Assert.Equal("till", ((Array)Field<object>(lesson, "pointer")).GetValue(0).ToString());
+			int hour = Field<int[]>(lesson, "hour")[0];
+			s.Run("click Colliderboxs(Clone)/" + (hour % 12 + 1), "wait 0.5", "click Colliderboxs(Clone)/10");
+			Assert.True(s.Until(() => Active("Life1") == null, 10f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }

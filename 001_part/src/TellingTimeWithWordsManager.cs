@@ -409,7 +409,7 @@ public class TellingTimeWithWordsManager : SectionManager
 			// The colliders are removed so that no third click can be made.
 			Destroy(Colliderboxs);
 			
-			if(clicksNum1== hour[m_currentTest] && clicksNum2 == minute[m_currentTest])
+			if(pointer[m_currentTest] != Pointer.till && clicksNum1== hour[m_currentTest] && clicksNum2 == minute[m_currentTest])
 			{
 				m_currentTestIsCorrect = true;
 			}
