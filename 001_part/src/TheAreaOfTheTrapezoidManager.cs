@@ -1639,6 +1639,18 @@ public class TheAreaOfTheTrapezoidManager : SectionManager
         float x = (d - b) / (a - c);
         // y
         float y = (a * x + b + c * x + d) / 2;
+
+        // 竖直线没有斜率，交点的x取竖直线的x，y由另一条线的方程求得
+        if (Mathf.Approximately(one_Po.x, two_Po.x))
+        {
+            x = one_Po.x;
+            y = c * x + d;
+        }
+        else if (Mathf.Approximately(three_Po.x, four_Po.x))
+        {
+            x = three_Po.x;
+            y = a * x + b;
+        }
         
         Vector3 intersectPoint = new Vector3(x, y, 0);
 
