@@ -328,10 +328,9 @@ public class TheAreaOfTheTriangleManager : SectionManager
 				// by their order. Example: a=6, h=4 gives 12, 24, 8 and 6.
 				if(i == 0)
 				{
-					// "F0" rounds to a whole number, so an odd product shows a rounded area. For
-					// example 5*3/2 = 7.5 is shown as "8", and a wrong option can come out equal
-					// to the right one.
-					m_choice.transform.Find(i.ToString() + "/Expression/Answer").GetComponent<TextMesh>().text	= ((float.Parse(m_num0) * float.Parse(m_num1))/2).ToString("F0");
+					// "0.#" keeps a half, so an odd product shows its exact area. For example
+					// 5*3/2 = 7.5 is shown as "7.5".
+					m_choice.transform.Find(i.ToString() + "/Expression/Answer").GetComponent<TextMesh>().text	= ((float.Parse(m_num0) * float.Parse(m_num1))/2).ToString("0.#");
 				}
 				else if(i == 1)
 				{
@@ -780,11 +779,10 @@ public class TheAreaOfTheTriangleManager : SectionManager
 		
 		yield return new WaitForSeconds(0.81f);
 		
-		// int.Parse works here because every Answer was written with "F0" and so contains no
-		// decimal point.
-		int m_answer0					= int.Parse(m_choiceList[m_para].transform.Find("Expression/Answer").GetComponent<TextMesh>().text);
+		// float.Parse is used because the correct Answer may hold a decimal point.
+		float m_answer0					= float.Parse(m_choiceList[m_para].transform.Find("Expression/Answer").GetComponent<TextMesh>().text);
 		
-		int m_answer1					= int.Parse(m_expression.transform.Find("Answer").GetComponent<TextMesh>().text);
+		float m_answer1					= float.Parse(m_expression.transform.Find("Answer").GetComponent<TextMesh>().text);
 		
 		if(m_answer0 == m_answer1)
 		{
