@@ -1435,6 +1435,9 @@ public class ThePlottingScaleThreeRelationshipsManager : SectionManager
 		m_IsClickButton = null;
 		m_CurrentRightTimes = 0;
 		m_IsDrag = false;
+		m_CurrentDragState = false;
+		m_IsEndDrag = false;
+		m_CurrentFillButton = null;
 		
 		BuildSectionUI();
 	}
