@@ -741,4 +741,18 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Issue 83: a second digit pressed before the first one is shown is ignored, so the answer is not committed with a
+	// units digit never keyed: the digit pad stays open.
+	[Fact]
+	public void TheThermometerSecondDigitPressedAtOnceDoesNotCommitTheAnswer()
+	{
+		using (Session s = new Session())
+		{
+			OpenLevel<TheThermometerManager>(s, 1);
+			s.Run("wait 2", "click SignButtonManager/Plus", "wait 2", "click ButtonManager/1", "click ButtonManager/2", "wait 3");
+			Assert.NotNull(Active("SelectButton"));
+			s.NoExceptions();
+		}
+	}
 }

@@ -1058,7 +1058,7 @@ public class TheThermometerManager : SectionManager
                         }
                         ProduceSignText();
                     }
-                    if (m_buttonName.transform.parent.name == "ButtonManager" && m_ClickState)
+                    if (m_buttonName.transform.parent.name == "ButtonManager" && m_ClickState && !IsInvoking("ButtonClick"))
                     {
                         m_buttonName.transform.Find("Rim").gameObject.SetActive(true);
                         if (m_IsStartOneNum)

@@ -182,6 +182,7 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Engine.CancelInvokes(this); }
+		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 		public static void print(object message) { Debug.Log(message); }
 
 		internal override Component CloneFor(GameObject owner)

@@ -515,6 +515,7 @@ namespace UnityEngine
 		}
 
 		internal static void CancelInvokes(MonoBehaviour mb) { s_invokes.RemoveAll(i => i.target == (object)mb); }
+		internal static bool IsInvoking(MonoBehaviour mb, string method) { return s_invokes.Exists(i => i.target == (object)mb && i.method == method); }
 
 		static void RunInvokes()
 		{
