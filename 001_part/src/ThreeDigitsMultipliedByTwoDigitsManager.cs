@@ -752,10 +752,9 @@ public class ThreeDigitsMultipliedByTwoDigitsManager : SectionManager
                 SiZi2.GetComponent<TextMesh>().text = string.Empty;
 
                 string Num = (m_Num[m_currentTest] * m_Num1[m_currentTest]).ToString();
-                // Takes the row prefix from the first remaining typed digit, which is the
-                // final-product row "2" because earlier rows were cleared. This needs at least one
-                // digit in that row to have been typed rather than pre-filled.
-                string Test = m_moveTexts[0].transform.parent.gameObject.name.Split('_')[0];
+                // The final product is always row "2" of the three-row layout, even when every
+                // cell of that row was pre-filled rather than typed.
+                string Test = "2";
                 GameObject[] Text = new GameObject[Num.Length];
                 for (int i = 0; i < Num.Length; i++)
                 {
@@ -804,6 +803,7 @@ public class ThreeDigitsMultipliedByTwoDigitsManager : SectionManager
                 {
                     for (int i = 0; i < m_moveTexts.Count; i++)
                     {
+                        m_moveTexts[i].transform.parent.Find("text").gameObject.SetActive(true);
                         m_moveTexts[i].GetComponent<TextMesh>().color = Color.red;
                         iTween.MoveTo(m_moveTexts[i], iTween.Hash("y", -4.6f, "easeType", "linear", "time", 1f));
                     }
@@ -812,6 +812,7 @@ public class ThreeDigitsMultipliedByTwoDigitsManager : SectionManager
                 {
                     for (int i = 0; i < m_moveTexts.Count; i++)
                     {
+                        m_moveTexts[i].transform.parent.Find("text").gameObject.SetActive(true);
                         Destroy(m_moveTexts[i]);
                     }
                     m_moveTexts.Clear();
