@@ -755,4 +755,21 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3: the top right fraction carried onto the bottom right one leaves 1 on top, and the bottom left one carried
+	// onto it makes 1x a/b there; the check fails that test, where it ran past the end of the three pieces and hung.
+	[Fact]
+	public void ToSolveTheProportionLevel3OneTimesAFractionIsCheckedAsWrong()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			s.OpenLesson<ToSolveTheProportionManager>(level: 3);
+			ImageRotate life1 = Life("Life1");
+			s.Run("drag Expression/Choice/RightUp Expression/Choice/RightDown", "wait 2.5", "drag Expression/Choice/LeftDown Expression/Choice/RightUp", "wait 2.5", "click BuildBg/Button");
+			Assert.True(s.Until(() => Crossed(life1), 20f));
+			s.NoExceptions();
+		}
+	}
 }

@@ -560,7 +560,8 @@ public class ToSolveTheProportionManager : SectionManager
 			
 			// A lone "X", with no '/' or 'x', gives a single token and is skipped, so its product
 			// stays 1. Any other expression alternates numerator and denominator, so tokens are
-			// read in pairs i and i+1. For example, "3/4x2/5" gives 3/4*2/5 = 0.3.
+			// read in pairs i and i+1. For example, "3/4x2/5" gives 3/4*2/5 = 0.3. A built side
+			// such as "1x3/4" leaves a last token without a partner; it is read over 1.
 			if (m_split0.Length != 1){
 				for (int i = 0;i < m_split0.Length;i = i+2){
 					if (m_split0[i] == "X"){
@@ -569,7 +570,7 @@ public class ToSolveTheProportionManager : SectionManager
 						break;
 					}
 					
-					m_one = m_one*float.Parse(m_split0[i])/float.Parse(m_split0[i+1]);
+					m_one = m_one*float.Parse(m_split0[i])/(i+1 < m_split0.Length ? float.Parse(m_split0[i+1]) : 1f);
 				}
 			}
 			
@@ -581,7 +582,7 @@ public class ToSolveTheProportionManager : SectionManager
 						break;
 					}
 					
-					m_two = m_two*float.Parse(m_split1[i])/float.Parse(m_split1[i+1]);
+					m_two = m_two*float.Parse(m_split1[i])/(i+1 < m_split1.Length ? float.Parse(m_split1[i+1]) : 1f);
 				}
 			}
 			
