@@ -772,4 +772,20 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// A wrong edge costs one life, though the pointer then passes over the box during the flash.
+	[Fact]
+	public void TreasureHuntWithBoxesWrongEdgeCostsOneLife()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			s.OpenLesson<TreasureHuntWithBoxesManager>();
+			ImageRotate life1 = Life("Life1"), life2 = Life("Life2");
+			s.Run("wait 2", "click 5(Clone)/T", "hover box2(Clone)", "wait 10");
+			Assert.True(Crossed(life1));
+			Assert.False(Crossed(life2));
+			s.NoExceptions();
+		}
+	}
 }

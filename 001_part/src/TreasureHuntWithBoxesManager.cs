@@ -262,9 +262,9 @@ public class TreasureHuntWithBoxesManager : SectionManager
 		m_boxBoard.GetComponent<SpriteRenderer>().enabled = false;
 		m_bjd4t = Instantiate(m_bjd4tPrefabs,new Vector2(-6.53f,0), Quaternion.Euler(0, 0, 0)) as GameObject;
 		// With integer arguments Random.Range excludes the upper bound. With four directions, m_a
-		// is therefore 0, 1 or 2. In Detection, 0 and 2 make R the right edge, and any other value
+		// is therefore 0, 1, 2 or 3. In Detection, 0 and 2 make R the right edge, and any other value
 		// makes L the right edge.
-		m_a = Random.Range(0,m_listDirection.Count - 1);
+		m_a = Random.Range(0,m_listDirection.Count);
 		// Only the chosen direction sign is moved on screen at (-6.53,0), which is also where
 		// bjd4t sits. The other signs stay at (100,100).
 		m_listDirection[m_a].transform.position = new Vector2(-6.53f,0);
@@ -451,10 +451,11 @@ public class TreasureHuntWithBoxesManager : SectionManager
 				}
 			}
 			StartAnimation();
-			// This runs on any mouse event after a wrong pick, including events on other objects.
-			// It is not limited to the press itself.
+			// This runs on the press that makes a wrong pick. Input is then locked, so the failure
+			// flash starts only once.
 			if(m_errorCount == 1)
 			{
+				m_duringAnimation = true;
 				StartCoroutine (FailPicture());
 			}
 
