@@ -788,4 +788,22 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2 (issue 83): the two rows never start with equal totals, so the penguin tapped before any boat moves
+	// fails the round.
+	[Fact]
+	public void TugBoatLevel2PenguinTappedAtOnceFails()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(1);
+			s.OpenLesson<TugBoatManager>(level: 2);
+			s.Run("click Penguin/Button");
+			Assert.True(s.Until(() => Active("Life1") == null, 10f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }

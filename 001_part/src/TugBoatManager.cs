@@ -189,8 +189,9 @@ public class TugBoatManager : SectionManager {
                 }
 
                 // Each row is unbalanced on its own. The check in MouseActions, however, compares
-                // the totals of both rows.
-                while(m_randomLeftNum1[i] == m_randomRightNum1[i]){
+                // the totals of both rows, so the totals must not match either.
+                while(m_randomLeftNum1[i] == m_randomRightNum1[i]
+                    || m_randomLeftNum[i] + m_randomLeftNum1[i] == m_randomRightNum[i] + m_randomRightNum1[i]){
                     m_randomRightNum1[i] = Random.Range(0, m_randomSumNum1[i] + 1);
                     m_randomLeftNum1[i] = m_randomSumNum1[i] - m_randomRightNum1[i];
                 }
