@@ -367,6 +367,22 @@ public class TugBoatWithPicturesManager : SectionManager {
 		}
 		for (int i = 0; i < PieceIst.Count; i++) {
 			bool IsTrue = true;
+			bool CanFit = false;
+			for (int r = 0; r < m_RankMax; r++) {
+				if (m_TempRankNum[r] + PieceIst[i] <= m_Restrict_TargetNumMax) {
+					CanFit = true;
+				}
+			}
+			// No row can hold this tile, so the whole layout is drawn again from the first tile.
+			if (!CanFit) {
+				for (int r = 0; r < m_RankMax; r++) {
+					m_TempRankNum[r] = 0;
+				}
+				InitNumIst.Clear ();
+				AboutNumIst.Clear ();
+				i = -1;
+				continue;
+			}
 			while (IsTrue) {
 				m_RankNum = UnityEngine.Random.Range(0,m_RankMax);
 				// For example, a row already holding 3 accepts a 2 but rejects a 3.
