@@ -195,7 +195,7 @@ public class UPNCommasManager : SectionManager
             {
                 // This picks out digit i. For 4521 and i = 1, 4521 % 100 = 21 and 21 / 10 = 2
                 // gives "white2".
-                blackboardGo.transform.Find("Num/" + i.ToString()).GetComponent<SpriteRenderer>().sprite = AllSpritePrefab.transform.Find("white" + (int)(numArr[m_currentTest] % Mathf.Pow(10, (i + 1)) / (int)Mathf.Pow(10, i))).GetComponent<SpriteRenderer>().sprite;
+                blackboardGo.transform.Find("Num/" + i.ToString()).GetComponent<SpriteRenderer>().sprite = AllSpritePrefab.transform.Find("white" + (int)(numArr[m_currentTest] % (long)Mathf.Pow(10, (i + 1)) / (int)Mathf.Pow(10, i))).GetComponent<SpriteRenderer>().sprite;
             }
         }
 
