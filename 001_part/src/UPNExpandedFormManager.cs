@@ -501,7 +501,7 @@ public class UPNExpandedFormManager : SectionManager
 	void Disorganize(List<GameObject> list,List<GameObject> list1)
 	{
 		// Even tests put even-index terms first, then odd ones. Odd tests rotate the last three
-		// terms to the front, which needs at least three terms.
+		// terms to the front, or all terms when there are fewer than three.
 		if(m_currentTest %2 == 0)
 		{
 			for(int i =0;i<list.Count;i = i+2)
@@ -516,7 +516,7 @@ public class UPNExpandedFormManager : SectionManager
 		}
 		else
 		{
-			for(int i =list.Count-3;i<list.Count;i = i+1)
+			for(int i =Mathf.Max(0,list.Count-3);i<list.Count;i = i+1)
 			{
 				list1.Add(list[i].gameObject);
 			}
