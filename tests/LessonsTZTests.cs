@@ -806,4 +806,22 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2 (issue 83): a page turned in one test is not carried into the next, which starts on the first page again.
+	[Fact]
+	public void UsingTheNumberLineJourneyLevel2NextTestStartsOnTheFirstPage()
+	{
+		using (Session s = new Session())
+		{
+			var lesson = OpenLevel<UsingTheNumberLineNumberLineJourneyManager>(s, 2);
+			s.Run("wait 2", "click PageDown", "wait 2");
+			int n = Field<int[]>(lesson, "numArr")[0];
+			s.Run("click NumberRuler" + n / 5 + "/" + n + "/Enter", "wait 5");
+			Assert.Equal("14", Progress());
+			s.Run("wait 7");
+			Assert.Equal(0f, Field<GameObject>(lesson, "_bgAndGo").transform.Find("Parent").localPosition.x);
+			Assert.Null(Active("PageUp"));
+			s.NoExceptions();
+		}
+	}
 }

@@ -109,6 +109,7 @@ public class UsingTheNumberLineNumberLineJourneyManager : SectionManager
 		p_player.transform.localPosition = new Vector3 (-8.85f, -7.8f, 0);
 		_duringAnimation = false;
 		_originalPage = 0;
+		_currectPage = 0;
 
 		if (_currentLevel == 0) {
 			_bgAndGo = Instantiate (Prefab1_1) as GameObject;
