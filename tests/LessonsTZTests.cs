@@ -824,4 +824,28 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3: once the two tens rows are typed they merge into one row, the tens times the whole other number; where
+	// that row has a digit more than the tens times its tens (40 × 28 = 1120 against 800), its new leading digit shows,
+	// where its text stayed off.
+	[Fact]
+	public void VerticalMultiplicationLevel3TheMergedTensRowShowsItsNewLeadingDigit()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(32);   // from this seed level 3 opens with 49 × 28
+			var lesson = s.OpenLesson<VerticalMultiplicationManager>(level: 3);
+			int a = Field<int[]>(lesson, "m_Num")[0], b = Field<int[]>(lesson, "m_Num1")[0];
+			s.Run("wait 3");
+			foreach (int row in new[] { a % 10 * (b % 10), a % 10 * (b / 10 * 10), a / 10 * 10 * (b % 10), a / 10 * 10 * (b / 10 * 10) })
+				foreach (char digit in row.ToString()) s.Run("click button/" + digit, "wait 2.2");
+			string merged = (a / 10 * 10 * b).ToString();
+			Transform lead = Field<GameObject>(lesson, "m_kuang").transform.Find("3_" + (merged.Length - 1) + "/text");
+			Assert.True(s.Until(() => lead.GetComponent<TextMesh>().text == merged.Substring(0, 1), 10f));
+			Assert.True(lead.gameObject.activeInHierarchy);
+			s.NoExceptions();
+		}
+	}
 }

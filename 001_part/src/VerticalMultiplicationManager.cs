@@ -732,6 +732,7 @@ public class VerticalMultiplicationManager : SectionManager
                                 m_kuang.transform.Find("3_" + i).gameObject.SetActive(true);
                                 m_kuang.transform.Find("3_" + i).transform.Find("enter").gameObject.SetActive(false);
                                 m_kuang.transform.Find("3_" + i).GetComponent<SpriteRenderer>().enabled = false;
+                                m_kuang.transform.Find("3_" + i).transform.Find("text").gameObject.SetActive(true);
                                 m_kuang.transform.Find("3_" + i).Find("text").GetComponent<TextMesh>().text = _temp[_temp.Length - i - 1].ToString();
                             }
                             m_kuang.transform.Find("3_" + i).position = new Vector3(m_kuang.transform.Find("3_" + i).position.x, m_kuang.transform.Find("3_" + i).position.y + _SizeY);
