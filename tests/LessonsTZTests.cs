@@ -848,4 +848,21 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2: after a pair is drawn, a click on the next left card without a drag draws nothing; the pair drawn after it
+	// passes the test, where the click was paired with the right card already taken and cost a life.
+	[Fact]
+	public void WeightUnitOfKnowledgeLevel2ClickWithoutADragAfterAPairPairsNothing()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			s.OpenLesson<WeightUnitOfKnowledgeManager>(level: 2);
+			s.Run("drag Parent/LeftSelect/0 Parent/RightSelect/0", "click Parent/LeftSelect/1", "drag Parent/LeftSelect/1 Parent/RightSelect/1");
+			Assert.True(s.Until(() => Progress() == "20", 30f), "progress " + Progress());
+			Assert.False(Crossed(Life("Life1")));
+			s.NoExceptions();
+		}
+	}
 }

@@ -373,6 +373,7 @@ public class WeightUnitOfKnowledgeManager : SectionManager {
 		line.transform.position = new Vector3(_moveGo.transform.position.x + line.GetComponent<Renderer>().bounds.size.x / 2, _moveGo.transform.position.y, 0);
 		// The line starts with zero length and grows in Update.
 		_moveGo.transform.localScale = new Vector3(0, 1, 1);
+		_isRightConnect = false;
 		_isDown = true;
 	}
 
