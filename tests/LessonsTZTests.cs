@@ -865,4 +865,22 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3: a : b/c = af : bf/c; the top left number carried onto the top right one makes 1 : b/c against a·af : bf/c,
+	// unequal ratios, and costs a life, where both bottoms were read as 0 and the drag passed.
+	[Fact]
+	public void WhatIsTheBasicNatureOfTheRadioLevel3TopOntoTopCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			s.OpenLesson<WhatIsTheBasicNatureOfTheRadioManager>(level: 3);
+			ImageRotate life1 = Life("Life1");
+			s.Run("wait 2", "drag Choice/LeftUp Choice/RightUp");
+			Assert.True(s.Until(() => Crossed(life1), 20f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }

@@ -422,6 +422,11 @@ public class WhatIsTheBasicNatureOfTheRadioManager : SectionManager {
 				m_leftDown = m_leftUpNum0[m_currentTest] * 1f / m_leftDownNum[m_currentTest];
 				m_rightDown = 1;
 			}
+			else
+			{
+				m_leftDown = m_choiceNum == 1 ? m_temp * m_temp0 : m_leftUpNum0[m_currentTest] * 1f / m_leftDownNum[m_currentTest];
+				m_rightDown = m_choiceNum == 3 ? m_temp * m_temp0 : m_rightUpNum0[m_currentTest] * 1f / m_rightDownNum[m_currentTest];
+			}
 		}
 		
 		// On level 2 the product text is rewritten so it stays a fraction. The stored numerators
