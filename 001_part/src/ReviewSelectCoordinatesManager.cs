@@ -367,7 +367,7 @@ public class ReviewSelectCoordinatesManager : SectionManager {
 
 			// With a mouse, a click is judged straight away.
 			if (eventString == "down") {
-				MouseExit (sender);
+				MouseEnter (sender);
 				MouseDown (sender);
 			}
 		}
