@@ -656,9 +656,9 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 	/// 重新进行当前的游戏
 	/// </summary>
 	private void RedoCurrentTest() {
-		// Redo counts the current question as wrong before it is rebuilt.
-		m_currentTestIsCorrect = false;
+		// Redo counts the current question as wrong once it is rebuilt.
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 	
 	/// <summary>
