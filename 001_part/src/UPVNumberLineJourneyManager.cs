@@ -764,9 +764,8 @@ public class UPVNumberLineJourneyManager : SectionManager
 	void RedoCurrentTest()
 	{
 		// this test was not completed without showing the player how to do it
-		m_currentTestIsCorrect = false;
-		
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 	
 	void UpdatePlayerOnFailure()
