@@ -494,7 +494,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 			}
 			
 			// 获取点击的数值
-			m_clickNum = StringToInt(m_lines.transform.Find(((int)float.Parse(sender.name)).ToString()).Find("Num").GetComponent<TextMesh>().text);
+			m_clickNum = StringToInt(m_lines.transform.Find(((int)float.Parse(sender.name, System.Globalization.CultureInfo.InvariantCulture)).ToString()).Find("Num").GetComponent<TextMesh>().text);
 			
 			// 如果字符串长度超过2，则是在中间滑动过来的，即非标准线段，对于非标准线段，按个位数来处理
 			if(sender.name.Length > 2) {
@@ -564,7 +564,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 				tempTen.transform.SetParent(m_moveText.transform);
 				tempTen.transform.Find("one").SetParent(m_moveText.transform);
 			}
-			m_moveText.transform.position = m_lines.transform.Find(((int)float.Parse(sender.name)).ToString()).Find("Num").position;
+			m_moveText.transform.position = m_lines.transform.Find(((int)float.Parse(sender.name, System.Globalization.CultureInfo.InvariantCulture)).ToString()).Find("Num").position;
 			
 			// 如果将一二三位数的label同时进行比较，会造成视线的误导
 			if(m_Num[m_currentTest] >= 1000) {
