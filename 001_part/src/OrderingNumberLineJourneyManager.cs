@@ -570,7 +570,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
 
             // The tick's value is read back from its label, not computed. Sender names like "3.5"
             // are truncated to the integer tick "3" before the lookup.
-            m_clickNum = StringToInt( m_lines.transform.Find(((int)float.Parse(sender.name)).ToString()).Find("Num").GetComponent<TextMesh>().text );          
+            m_clickNum = StringToInt( m_lines.transform.Find(((int)float.Parse(sender.name, System.Globalization.CultureInfo.InvariantCulture)).ToString()).Find("Num").GetComponent<TextMesh>().text );          
 
             // A name longer than two characters is a half-tick such as "3.5". Any other name, "0"
             // to "10", switches to ones-level judging.
@@ -642,7 +642,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
             }
             
            
-            m_moveText.transform.position = m_lines.transform.Find(((int)float.Parse(sender.name)).ToString()).Find("Num").position;     
+            m_moveText.transform.position = m_lines.transform.Find(((int)float.Parse(sender.name, System.Globalization.CultureInfo.InvariantCulture)).ToString()).Find("Num").position;     
             // Starts smaller to match the tick label size, then scales to full size while flying
             // to the target at y 3.5.
             if(m_Num[m_currentTest] >= 1000)
