@@ -573,7 +573,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 			// A tick's name is its index, or the index plus ".5" for half-steps. The name is cut
 			// to an int, so the value of the whole tick to its left is read, for example "3.5"
 			// reads tick 3.
-			m_clickNum = StringToInt (m_lines.transform.Find ((((int)float.Parse (sender.name)).ToString ())).Find ("Num").GetComponent<TextMesh> ().text);
+			m_clickNum = StringToInt (m_lines.transform.Find ((((int)float.Parse (sender.name, System.Globalization.CultureInfo.InvariantCulture)).ToString ())).Find ("Num").GetComponent<TextMesh> ().text);
 			
 			// A half-step tick (name longer than two characters) keeps the current place value. A
 			// whole tick moves the judge straight to the ones, so every digit is checked.
@@ -710,7 +710,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 					moveText.transform.position = new Vector3(moveText.transform.position.x - 0.4f * (moveText.GetComponent<TextMesh> ().text.Length - 1), moveText.transform.position.y, 0);
 				}
 			}
-			m_moveText.transform.position = m_lines.transform.Find ((((int)float.Parse (sender.name)).ToString ())).Find ("Num").position;
+			m_moveText.transform.position = m_lines.transform.Find ((((int)float.Parse (sender.name, System.Globalization.CultureInfo.InvariantCulture)).ToString ())).Find ("Num").position;
 			if (m_Num [m_currentTest] >= 1000) {
 				m_moveText.transform.localScale = new Vector3 (0.4f, 0.4f, 1f);
 			} else {
