@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class ShapeTypesWithQuadrilateralsManager : SectionManager {
 
@@ -452,21 +453,21 @@ public class ShapeTypesWithQuadrilateralsManager : SectionManager {
 		
 		m_tri.name = m_splitStr[0];
 		
-		m_tri.m_leftAngle = float.Parse(m_splitStr[1]);
-		m_tri.m_bottomLength = float.Parse(m_splitStr[2]);
-		m_tri.m_rotateAngel = float.Parse(m_splitStr[3]);
+		m_tri.m_leftAngle = float.Parse(m_splitStr[1], CultureInfo.InvariantCulture);
+		m_tri.m_bottomLength = float.Parse(m_splitStr[2], CultureInfo.InvariantCulture);
+		m_tri.m_rotateAngel = float.Parse(m_splitStr[3], CultureInfo.InvariantCulture);
 		
 		// m_clickIndex is how many choices a correct drawing can use before the round finishes. A
 		// Square target allows 3, and Rectangle and Rhombus targets allow 1. Trapezoid and other
 		// names keep the 0 set in NewTest.
 		if (m_tri.name == "Square") {
 			m_clickIndex = 3;
-			m_tri.m_leftLength = float.Parse(m_splitStr[4]);
+			m_tri.m_leftLength = float.Parse(m_splitStr[4], CultureInfo.InvariantCulture);
 		}
 		
 		if (m_tri.name == "Rectangle") {
 			m_clickIndex = 1;
-			m_tri.m_leftLength = float.Parse(m_splitStr[4]);
+			m_tri.m_leftLength = float.Parse(m_splitStr[4], CultureInfo.InvariantCulture);
 		}
 		
 		if (m_tri.name == "Rhombus") {
@@ -477,10 +478,10 @@ public class ShapeTypesWithQuadrilateralsManager : SectionManager {
 		}
 		
 		if (m_tri.name == "Trapezoid") {
-			m_tri.m_leftLength = float.Parse(m_splitStr[4]);
-			m_tri.m_topLength = float.Parse(m_splitStr[5]);
-			m_tri.m_rightLength = float.Parse(m_splitStr[6]);
-			m_tri.m_angle = float.Parse(m_splitStr[7]);
+			m_tri.m_leftLength = float.Parse(m_splitStr[4], CultureInfo.InvariantCulture);
+			m_tri.m_topLength = float.Parse(m_splitStr[5], CultureInfo.InvariantCulture);
+			m_tri.m_rightLength = float.Parse(m_splitStr[6], CultureInfo.InvariantCulture);
+			m_tri.m_angle = float.Parse(m_splitStr[7], CultureInfo.InvariantCulture);
 		}
 		
 	}
