@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public partial class SAPShapeTypesManager : SectionManager
 {
@@ -104,19 +105,19 @@ public partial class SAPShapeTypesManager : SectionManager
 			string tmp_TriName = m_randomQuadrilateral.transform.Find(m_randomQuadNum[m_currentTest].ToString()).GetChild(0).name;
 			string[] tmp_temp = tmp_TriName.Split (new char[]{ '_' });
 			m_tri.name = tmp_temp [0];
-			m_tri.m_leftAngle = float.Parse (tmp_temp [1]);
-			m_tri.m_bottomLength = float.Parse (tmp_temp [2]);
-			m_tri.m_rotateAngel = float.Parse (tmp_temp [3]);
+			m_tri.m_leftAngle = float.Parse (tmp_temp [1], CultureInfo.InvariantCulture);
+			m_tri.m_bottomLength = float.Parse (tmp_temp [2], CultureInfo.InvariantCulture);
+			m_tri.m_rotateAngel = float.Parse (tmp_temp [3], CultureInfo.InvariantCulture);
 			// Square and rectangle read leftLength from field 4; rhombus reuses bottomLength
 			// because all its sides are equal. Square sets m_clickIndex to 4, rectangle and
 			// rhombus to 2, while trapezoid and parallelogram leave it unchanged from earlier.
 			if (m_tri.name == "Square") {
 				m_clickIndex = 4;
-				m_tri.m_leftLength = float.Parse (tmp_temp [4]);
+				m_tri.m_leftLength = float.Parse (tmp_temp [4], CultureInfo.InvariantCulture);
 			}
 			if (m_tri.name == "Rectangle") {
 				m_clickIndex = 2;
-				m_tri.m_leftLength = float.Parse (tmp_temp [4]);
+				m_tri.m_leftLength = float.Parse (tmp_temp [4], CultureInfo.InvariantCulture);
 			}
 			if (m_tri.name == "Rhombus") {
 				m_clickIndex = 2;
@@ -125,13 +126,13 @@ public partial class SAPShapeTypesManager : SectionManager
 			// Trapezoid names carry eight fields: leftLength, topLength, rightLength and a second
 			// angle after the shared four.
 			if (m_tri.name == "Trapezoid") {
-				m_tri.m_leftLength = float.Parse (tmp_temp [4]);
-				m_tri.m_topLength = float.Parse (tmp_temp [5]);
-				m_tri.m_rightLength = float.Parse (tmp_temp [6]);
-				m_tri.m_angle = float.Parse (tmp_temp [7]);
+				m_tri.m_leftLength = float.Parse (tmp_temp [4], CultureInfo.InvariantCulture);
+				m_tri.m_topLength = float.Parse (tmp_temp [5], CultureInfo.InvariantCulture);
+				m_tri.m_rightLength = float.Parse (tmp_temp [6], CultureInfo.InvariantCulture);
+				m_tri.m_angle = float.Parse (tmp_temp [7], CultureInfo.InvariantCulture);
 			}
 			if (m_tri.name == "Parallelogram") {
-				m_tri.m_leftLength = float.Parse (tmp_temp [4]);
+				m_tri.m_leftLength = float.Parse (tmp_temp [4], CultureInfo.InvariantCulture);
 			}
 			//不为平行四边形的图形
 			m_otherQuad = Instantiate (m_otherQuadPrefab) as GameObject;
@@ -152,12 +153,12 @@ public partial class SAPShapeTypesManager : SectionManager
 			string tmp_TriName = m_randomTriangle.transform.Find(m_randomTriNum[m_currentTest].ToString()).GetChild(0).name;
 			string[] tmp_temp = tmp_TriName.Split (new char[]{ '_' });
 			m_tri.name = tmp_temp [0];
-			m_tri.m_leftAngle = float.Parse (tmp_temp [1]);
-			m_tri.m_bottomLength = float.Parse (tmp_temp [2]);
-			m_tri.m_rotateAngel = float.Parse (tmp_temp [3]);
-			m_tri.m_angle = float.Parse (tmp_temp [4]);
+			m_tri.m_leftAngle = float.Parse (tmp_temp [1], CultureInfo.InvariantCulture);
+			m_tri.m_bottomLength = float.Parse (tmp_temp [2], CultureInfo.InvariantCulture);
+			m_tri.m_rotateAngel = float.Parse (tmp_temp [3], CultureInfo.InvariantCulture);
+			m_tri.m_angle = float.Parse (tmp_temp [4], CultureInfo.InvariantCulture);
 			m_tri.m_clickIndex = int.Parse (tmp_temp [5]);
-			m_tri.m_leftLength = float.Parse (tmp_temp [6]);
+			m_tri.m_leftLength = float.Parse (tmp_temp [6], CultureInfo.InvariantCulture);
 		}
     }
 }
