@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Main.
@@ -913,9 +914,9 @@ public class SAPShapeNamesManager : SectionManager
             string[] nameSplit = strName.Split('_');
             //正方形、矩形、梯形等规则
             m_tri.name = nameSplit[0];
-            m_tri.m_leftAngle = float.Parse(nameSplit[1]);
-            m_tri.m_bottomLength = float.Parse(nameSplit[2]);
-            m_tri.m_rotateAngel = float.Parse(nameSplit[3]);
+            m_tri.m_leftAngle = float.Parse(nameSplit[1], CultureInfo.InvariantCulture);
+            m_tri.m_bottomLength = float.Parse(nameSplit[2], CultureInfo.InvariantCulture);
+            m_tri.m_rotateAngel = float.Parse(nameSplit[3], CultureInfo.InvariantCulture);
             //四角形的选择
             //正方形
             if (m_tri.name == "Square") 
@@ -926,12 +927,12 @@ public class SAPShapeNamesManager : SectionManager
                 m_choiceBorder.transform.Find("Square").position = new Vector3(-2.5f, 4.5f, 0);
                 m_choiceBorder.transform.Find("Trapezoid").position = new Vector3(0, 4.5f, 0);
                 m_choiceBorder.transform.Find("Otherquadrilateral").position = new Vector3(2.5f, 4.5f, 0);
-                m_tri.m_leftLength = float.Parse(nameSplit[4]);
+                m_tri.m_leftLength = float.Parse(nameSplit[4], CultureInfo.InvariantCulture);
             }
             //矩形
             if (m_tri.name == "Rectangle") 
             {
-                m_tri.m_leftLength = float.Parse(nameSplit[4]);
+                m_tri.m_leftLength = float.Parse(nameSplit[4], CultureInfo.InvariantCulture);
                 m_choiceBorder.transform.Find("Parallelogram").gameObject.SetActive(false);
                 m_choiceBorder.transform.Find("Square").position = new Vector3(-5, 4.5f, 0);
                 m_choiceBorder.transform.Find("Rectangle").position = new Vector3(-2.5f, 4.5f, 0);
@@ -947,15 +948,15 @@ public class SAPShapeNamesManager : SectionManager
             //梯形
             if (m_tri.name == "Trapezoid") 
             {
-                m_tri.m_leftLength = float.Parse(nameSplit[4]);
-                m_tri.m_topLength = float.Parse(nameSplit[5]);
-                m_tri.m_rightLength = float.Parse(nameSplit[6]);
-                m_tri.m_angle = float.Parse(nameSplit[7]);
+                m_tri.m_leftLength = float.Parse(nameSplit[4], CultureInfo.InvariantCulture);
+                m_tri.m_topLength = float.Parse(nameSplit[5], CultureInfo.InvariantCulture);
+                m_tri.m_rightLength = float.Parse(nameSplit[6], CultureInfo.InvariantCulture);
+                m_tri.m_angle = float.Parse(nameSplit[7], CultureInfo.InvariantCulture);
             }
             //平行四边形
             if (m_tri.name == "Parallelogram") 
             {
-                m_tri.m_leftLength = float.Parse(nameSplit[4]);
+                m_tri.m_leftLength = float.Parse(nameSplit[4], CultureInfo.InvariantCulture);
             }
             //其他图形
             m_otherQuad = Instantiate(m_otherQuadPrefab) as GameObject;
@@ -981,10 +982,10 @@ public class SAPShapeNamesManager : SectionManager
                 string tempStr = m_randomTriangle.transform.Find(m_randomTriNum[m_currentTest].ToString()).GetChild(0).name;
                 string[] splitStr = tempStr.Split('_');
                 m_tri.name = splitStr[0];
-                m_tri.m_leftAngle = float.Parse(splitStr[1]);
-                m_tri.m_bottomLength = float.Parse(splitStr[2]);
-                m_tri.m_rotateAngel = float.Parse(splitStr[3]);
-                m_tri.m_angle = float.Parse(splitStr[4]);
+                m_tri.m_leftAngle = float.Parse(splitStr[1], CultureInfo.InvariantCulture);
+                m_tri.m_bottomLength = float.Parse(splitStr[2], CultureInfo.InvariantCulture);
+                m_tri.m_rotateAngel = float.Parse(splitStr[3], CultureInfo.InvariantCulture);
+                m_tri.m_angle = float.Parse(splitStr[4], CultureInfo.InvariantCulture);
             }
             else
             {
@@ -995,13 +996,13 @@ public class SAPShapeNamesManager : SectionManager
                 string tempStr = m_randomIsoOrEquilTriangle.transform.Find(m_randomTriNum[m_currentTest].ToString()).GetChild(0).name;
                 string[] splitStr = tempStr.Split('_');
                 m_tri.name = splitStr[0];
-                m_tri.m_leftAngle = float.Parse(splitStr[1]);
-                m_tri.m_bottomLength = float.Parse(splitStr[2]);
-                m_tri.m_rotateAngel = float.Parse(splitStr[3]);
-                m_tri.m_angle = float.Parse(splitStr[4]);
+                m_tri.m_leftAngle = float.Parse(splitStr[1], CultureInfo.InvariantCulture);
+                m_tri.m_bottomLength = float.Parse(splitStr[2], CultureInfo.InvariantCulture);
+                m_tri.m_rotateAngel = float.Parse(splitStr[3], CultureInfo.InvariantCulture);
+                m_tri.m_angle = float.Parse(splitStr[4], CultureInfo.InvariantCulture);
                 // Isosceles/equilateral names also carry the left side length in field 5. Level 2
                 // names carry only five fields.
-                m_tri.m_leftLength = float.Parse(splitStr[5]);
+                m_tri.m_leftLength = float.Parse(splitStr[5], CultureInfo.InvariantCulture);
             }
         }//Not Random Quadrilateral
     }//BuildSectionUI
