@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 
 using System.Collections.Generic;
+using System.Globalization;
 
 using UnityEngine;
 
@@ -780,12 +781,12 @@ public class EAShapeTypesManager : SectionManager
             string[] m_splitStr = m_tempStr.Split('_');
 
             m_tri.name = m_splitStr[0];
-            m_tri.m_leftAngle = float.Parse(m_splitStr[1]);
-            m_tri.m_bottomLength = float.Parse(m_splitStr[2]);
-            m_tri.m_rotateAngel = float.Parse(m_splitStr[3]);
-            m_tri.m_angle = float.Parse(m_splitStr[4]);
+            m_tri.m_leftAngle = float.Parse(m_splitStr[1], CultureInfo.InvariantCulture);
+            m_tri.m_bottomLength = float.Parse(m_splitStr[2], CultureInfo.InvariantCulture);
+            m_tri.m_rotateAngel = float.Parse(m_splitStr[3], CultureInfo.InvariantCulture);
+            m_tri.m_angle = float.Parse(m_splitStr[4], CultureInfo.InvariantCulture);
             // In the level 0 set, field 5 is the side length and field 6 is the pick count.
-            m_tri.m_leftLength = float.Parse(m_splitStr[5]);
+            m_tri.m_leftLength = float.Parse(m_splitStr[5], CultureInfo.InvariantCulture);
             m_tri.m_clickIndex = int.Parse(m_splitStr[6]);
 
             // Both names then point to the same object, so later code can use m_randomTriangle for
@@ -805,13 +806,13 @@ public class EAShapeTypesManager : SectionManager
             string[] m_splitStr = m_tempStr.Split('_');
 
             m_tri.name = m_splitStr[0];
-            m_tri.m_leftAngle = float.Parse(m_splitStr[1]);
-            m_tri.m_bottomLength = float.Parse(m_splitStr[2]);
-            m_tri.m_rotateAngel = float.Parse(m_splitStr[3]);
-            m_tri.m_angle = float.Parse(m_splitStr[4]);
+            m_tri.m_leftAngle = float.Parse(m_splitStr[1], CultureInfo.InvariantCulture);
+            m_tri.m_bottomLength = float.Parse(m_splitStr[2], CultureInfo.InvariantCulture);
+            m_tri.m_rotateAngel = float.Parse(m_splitStr[3], CultureInfo.InvariantCulture);
+            m_tri.m_angle = float.Parse(m_splitStr[4], CultureInfo.InvariantCulture);
             // In the general set, the two fields are swapped: field 6 is the side length and field
             // 5 is the pick count.
-            m_tri.m_leftLength = float.Parse(m_splitStr[6]);
+            m_tri.m_leftLength = float.Parse(m_splitStr[6], CultureInfo.InvariantCulture);
 
             if (m_currentLevel == 1)
             {
@@ -1634,7 +1635,7 @@ public class EAShapeTypesManager : SectionManager
 
                         m_tri.m_rotateAngel = float.Parse(m_splitStr[3]);
                         m_tri.m_angle = float.Parse(m_splitStr[4]);
-                        m_tri.m_leftLength = float.Parse(m_splitStr[5]);
+                        m_tri.m_leftLength = float.Parse(m_splitStr[5], CultureInfo.InvariantCulture);
                         m_tri.m_clickIndex = int.Parse(m_splitStr[6]);
 
                         // Both names then point to the new level 0 target.
