@@ -883,4 +883,19 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Issue 83: a redo books the test as failed, so the redone test answered right still costs a life and no progress.
+	[Fact]
+	public void TellingTimeRedoneTestAnsweredRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			TellingTimeManager lesson = OpenLevel<TellingTimeManager>(s, 1);
+			int hour = Field<int[]>(lesson, "hour")[0];
+			s.Run("click Redo", "wait 1", "click parent/" + hour, "wait 0.5", "click parent/0");
+			Assert.True(s.Until(() => Active("Life1") == null, 10f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }

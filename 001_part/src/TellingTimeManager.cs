@@ -430,10 +430,10 @@ public class TellingTimeManager : SectionManager {
     private void RedoCurrentTest()
     {
         // Reset answer-checking variables and regenerate test
-        m_currentTestIsCorrect = false;
-        // Marks the test as failed before rebuilding it, so that Finish treats a redone test as
-        // not correct.
+        // Marks the test as failed after rebuilding it (BuildSectionUI resets the flag), so that
+        // Finish treats a redone test as not correct.
         NewTest();
+        m_currentTestIsCorrect = false;
     }
 
     private void Finish()
