@@ -384,8 +384,8 @@ public class GTTTellingTimeManager : SectionManager {
     void RedoCurrentTest() {
         // Redo marks the question as failed, so it is rebuilt with the same time and is not
         // counted as passed.
-        m_currentTestIsCorrect = false;
         NewTest();
+        m_currentTestIsCorrect = false;
     }
 
     void Finish() {
