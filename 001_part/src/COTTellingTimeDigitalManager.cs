@@ -391,9 +391,9 @@ public class COTTellingTimeDigitalManager : SectionManager
 	
 	void RedoCurrentTest()
 	{
-		m_currentTestIsCorrect = false;
 		
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 	
 	void Finish()
