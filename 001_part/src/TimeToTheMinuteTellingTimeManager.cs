@@ -400,8 +400,8 @@ public class TimeToTheMinuteTellingTimeManager : SectionManager {
     private void RedoCurrentTest()
     {
         // Asking to redo counts the current test as failed even if no hand was placed.
-        m_currentTestIsCorrect = false;
         NewTest();
+        m_currentTestIsCorrect = false;
     }
 
     private void Finish()
