@@ -2053,7 +2053,7 @@ public class AAPAreaSelectManager : SectionManager
                     if (m_buttonName.transform.parent.name == "VolumeSelectTargetGroup"){}
                     break;
                 case "down":
-                    if (m_buttonName.transform.parent.name == "ButtonManager")
+                    if (m_buttonName.transform.parent.name == "ButtonManager" && !IsInvoking("ButtonClick"))
                     {
                         m_buttonName.transform.Find("Click").gameObject.SetActive(true);
                         if (m_IsStartOneNum)
