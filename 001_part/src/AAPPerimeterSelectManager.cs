@@ -1221,7 +1221,7 @@ public class AAPPerimeterSelectManager : SectionManager
                     }
                     break;
                 case "down":
-                    if (m_buttonName.transform.parent.name == "ButtonManager")
+                    if (m_buttonName.transform.parent.name == "ButtonManager" && !IsInvoking("ButtonClick"))
                     {
                         // On desktop the press counts at "down", with no release check.
                         m_buttonName.transform.Find("Click").gameObject.SetActive(true);
