@@ -2016,7 +2016,7 @@ public class AreaOrPerimeterManager : SectionManager {
 				}
 				case "down":
 				{
-					if (m_buttonName.transform.parent.name == "ButtonManager")
+					if (m_buttonName.transform.parent.name == "ButtonManager" && !IsInvoking("ButtonClick"))
 					{
 						m_buttonName.transform.Find("Click").gameObject.SetActive(true);
 						if (m_IsStartOneNum)
