@@ -2398,7 +2398,7 @@ public class AreaPerimeterVolumeSelectManager : SectionManager
                     }
                 case "down":
                     {
-                        if (m_buttonName.transform.parent.name == "ButtonManager")
+                        if (m_buttonName.transform.parent.name == "ButtonManager" && !IsInvoking("ButtonClick"))
                         {
 
                             m_buttonName.transform.Find("Click").gameObject.SetActive(true);
