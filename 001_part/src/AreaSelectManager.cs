@@ -2072,7 +2072,7 @@ public class AreaSelectManager : SectionManager
                     }
                     break;
                 case "down":
-                    if (m_buttonName.transform.parent.name == "ButtonManager")
+                    if (m_buttonName.transform.parent.name == "ButtonManager" && !IsInvoking("ButtonClick"))
                     {
                         m_buttonName.transform.Find("Click").gameObject.SetActive(true);
                         if (m_IsStartOneNum)
