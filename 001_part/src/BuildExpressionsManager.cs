@@ -1353,7 +1353,7 @@ public class BuildExpressionsManager : SectionManager {
 				
 				// The select buttons only react once the select panel is shown, which
 				// ShowSelectButtonAfter signals.
-				if(m_buttonName.transform.parent.name == "ButtonManager" && m_IsSelectButton) {//敲别人
+				if(m_buttonName.transform.parent.name == "ButtonManager" && m_IsSelectButton && !IsInvoking("ButtonClick")) {//敲别人
 					m_buttonName.transform.Find("Click").gameObject.SetActive(true);
 					//显示选择按钮
 					if(m_InitialResult[m_currentTest] >= 10){
