@@ -1712,7 +1712,7 @@ public class DivisionConcetsBuildExpressionsManager : SectionManager
                         ClickDivision();
                     }
 
-                    if (m_buttonName.transform.parent.name == "ButtonManager" && m_IsSelectButton)
+                    if (m_buttonName.transform.parent.name == "ButtonManager" && m_IsSelectButton && !IsInvoking("ButtonClick"))
                     {
                         m_buttonName.transform.Find("Click").gameObject.SetActive(true);
                         if (m_InitialResult[m_currentTest] >= 10)
