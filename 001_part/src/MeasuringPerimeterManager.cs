@@ -1001,7 +1001,7 @@ public class MeasuringPerimeterManager : SectionManager {
 					}
 					break;
 				case "down":
-					if(m_buttonName.transform.parent.name == "ButtonManager") {
+					if(m_buttonName.transform.parent.name == "ButtonManager" && !IsInvoking("ButtonClick")) {
 						m_buttonName.transform.Find("Click").gameObject.SetActive(true);
 						if(m_IsStartOneNum == true) {
 							m_duringAnimation = true;
