@@ -1719,7 +1719,7 @@ public class MultiplicationAndDivisionRelationshipsBuildExpressionsManager : Sec
                     }
 
                     //选择按钮数值
-                    if (m_buttonName.transform.parent.name == "ButtonManager" && m_IsSelectButton == true)
+                    if (m_buttonName.transform.parent.name == "ButtonManager" && m_IsSelectButton == true && !IsInvoking("ButtonClick"))
                     {
                         m_buttonName.transform.Find("Click").gameObject.SetActive(true);
                         if (m_InitialResult[m_currentTest] >= 10)
