@@ -1195,7 +1195,7 @@ public class PerimeterSelectManager : SectionManager
 					}
 					break;
 				case "down":
-					if (m_buttonName.transform.parent.name == "ButtonManager")
+					if (m_buttonName.transform.parent.name == "ButtonManager" && !IsInvoking("ButtonClick"))
 					{
 						m_buttonName.transform.Find("Click").gameObject.SetActive(true);
 						if (m_IsStartOneNum)
