@@ -892,4 +892,438 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2: 641 + 73 with a hundred built from the 11 tens and then 2 tens picked (1 is left) costs a life,
+	// where judging the tens threw on the picked tens past the ten that went into the hundred.
+	[Fact]
+	public void RCIAWRegroupingWithMultiplesLevel2TooManyTensPickedBesideAHundredCostALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(1);   // from this seed level 2 opens with 641 + 73
+			var lesson = s.OpenLesson<RCIAWRegroupingWithMultiplesManager>(Unit(s, "UnitR1"), 3, 2);
+			Assert.Equal(new[] { 4, 7 }, new[] { Field<int[]>(lesson, "m_addendTen")[0], Field<int[]>(lesson, "m_augendTen")[0] });
+			s.Run("wait 2", "click One(Clone)/Flower/4", "wait 10", "click ComposeHundred", "wait 4", "click Ten(Clone)/Flower/12");
+			Assert.True(s.Until(() => Active("Life1") == null && !Field<bool>(lesson, "m_duringAnimation"), 25f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 4: 418 - 126 with the tens taken as Zero and no hundred broken (2 tens under 1) costs a life,
+	// where judging the tens threw past the end of the picked flowers and the round never finished.
+	[Fact]
+	public void RCISWIntroToBorrowingLevel4TensTakenWithoutBreakingAHundredCostALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(7);   // from this seed level 4 opens with 418 - 126
+			var lesson = s.OpenLesson<RCISWIntroToBorrowingManager>(Unit(s, "UnitR2"), 0, 4);
+			Assert.Equal(new[] { 1, 2 }, new[] { Field<int[]>(lesson, "m_addendTen")[0], Field<int[]>(lesson, "m_augendTen")[0] });
+			s.Run("wait 2", "click SubOne(Clone)/Flower/2", "wait 10", "click SubTen(Clone)/Zero");
+			Assert.True(s.Until(() => Active("Life1") == null && !Field<bool>(lesson, "m_duringAnimation"), 25f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2: 118 - 37 with the tens taken as Zero and no hundred broken (3 tens under 1) costs a life,
+	// where judging the tens threw past the end of the picked flowers and the locks stayed set.
+	[Fact]
+	public void RCISWRegroupingDualModeLevel2TensTakenWithoutBreakingAHundredCostALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(3);   // from this seed level 2 opens with 118 - 37
+			var lesson = s.OpenLesson<RCISWRegroupingDualModeManager>(Unit(s, "UnitR2"), 1, 2);
+			Assert.Equal(new[] { 1, 3 }, new[] { Field<int[]>(lesson, "m_addendTen")[0], Field<int[]>(lesson, "m_augendTen")[0] });
+			s.Run("wait 2", "click SubOne(Clone)/Flower/1", "wait 4", "click ButtonBoxDown/1", "wait 4", "click SubTen(Clone)/Zero");
+			Assert.True(s.Until(() => Active("Life1") == null && !Field<bool>(lesson, "m_duringAnimation"), 25f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 3: 418 - 126 with the tens taken as Zero and no hundred broken (2 tens under 1) costs a life,
+	// where judging the tens threw past the end of the picked flowers and all input stayed ignored.
+	[Fact]
+	public void RCISWRegroupingWithMultipliersLevel3TensTakenWithoutBreakingAHundredCostALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(7);   // from this seed level 3 opens with 418 - 126
+			var lesson = s.OpenLesson<RCISWRegroupingWithMultipliersManager>(Unit(s, "UnitR2"), 3, 3);
+			Assert.Equal(new[] { 1, 2 }, new[] { Field<int[]>(lesson, "m_addendTen")[0], Field<int[]>(lesson, "m_augendTen")[0] });
+			s.Run("wait 2", "click SubOne(Clone)/Flower/2", "wait 10", "click SubTen(Clone)/Zero");
+			Assert.True(s.Until(() => Active("Life1") == null && !Field<bool>(lesson, "m_duringAnimation"), 25f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 4 (issue 83): while the picked button's number flies to its tick, a click on the line is not judged as well.
+	[Fact]
+	public void NumberFunnelsLevel4TickClickedWhileTheButtonLandsIsNotJudgedTwice()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<RWNNumberFunnelsManager>(level: 4);
+			int n = Field<int[]>(lesson, "numArr")[3], rounded = (n + 5000) / 10000 * 10000;
+			Transform buttons = Field<GameObject>(lesson, "numButtonGo").transform;
+			int k = 0;
+			while (buttons.Find(k + "/Num").GetComponent<TextMesh>().text != rounded / 1000 + ",000") k++;
+			s.Run("click section4_NumButton(Clone)/" + k, "wait 6", "click section4_Ground(Clone)/NumberOfLine/0", "wait 12");
+			Assert.Equal("25", Progress());
+			Assert.NotNull(Active("Life2"));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 1 (issue 83): the target 1000 is picked like any other four-digit number, its flying label split by place.
+	[Fact]
+	public void NumberLineJourneyThousandZoomedToItsOnesPasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			UnityEngine.Random.InitState(7749);   // from this seed level 1 opens with 1000
+			var lesson = s.OpenLesson<RWNNumberLineJourneyManager>();
+			Assert.Equal(1000, Field<int[]>(lesson, "m_Num")[0]);
+			s.Run("click lines14(Clone)/1.5", "wait 3", "click lines14(Clone)/0.5", "wait 3", "click lines14(Clone)/0.5", "wait 3", "click lines14(Clone)/0");
+			Assert.True(s.Until(() => Progress() == "14", 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 4: after a pair is drawn, a click on the next left card without a drag draws nothing; the pairs drawn after
+	// it pass the test, where the click was paired with the right card already taken and cost a life.
+	[Fact]
+	public void GramsAndKilogramsLevel4ClickWithoutADragAfterAPairPairsNothing()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			s.OpenLesson<RecognizeGramsAndKilogramsManager>(level: 4);
+			string At(int card) { Vector3 p = Active("RightSelect").transform.Find(card.ToString()).position; return "@" + p.x + "," + p.y; }
+			s.Run("drag LeftSelect/0 " + At(0), "click LeftSelect/1", "drag LeftSelect/1 " + At(1), "drag LeftSelect/2 " + At(2));
+			Assert.True(s.Until(() => Progress() == "25", 40f), "progress " + Progress());
+			Assert.NotNull(Active("Life1"));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2: 118 - 37 with the tens taken as Zero and no hundred broken (3 tens under 1) costs a life and
+	// brings the next round, where judging the tens threw past the end of the picked flowers.
+	[Fact]
+	public void RegroupingDualModeLevel2TensTakenWithoutBreakingAHundredCostALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(3);   // from this seed level 2 opens with 118 - 37
+			var lesson = s.OpenLesson<RegroupingDualModeManager>(level: 2);
+			Assert.Equal(new[] { 1, 3 }, new[] { Field<int[]>(lesson, "m_addendTen")[0], Field<int[]>(lesson, "m_augendTen")[0] });
+			s.Run("click SubOne(Clone)/Flower/1", "wait 4", "click ButtonBoxDown/1", "wait 4", "click SubTen(Clone)/Zero");
+			Assert.True(s.Until(() => Active("Life1") == null && !Field<bool>(lesson, "m_controlRodo"), 20f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 3: 118 - 37 with the tens taken as Zero and no hundred broken (3 tens under 1) costs a life,
+	// where judging the tens threw past the end of the picked flowers and the board stayed locked.
+	[Fact]
+	public void RegroupingWithMultipliersSubtractionLevel3TensTakenWithoutBreakingAHundredCostALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(3);   // from this seed level 3 opens with 118 - 37
+			var lesson = s.OpenLesson<RegroupingWithMultiplersSubtractionManager>(Unit(s, "UnitR2"), 5, 3);
+			Assert.Equal(new[] { 1, 3 }, new[] { Field<int[]>(lesson, "m_addendTen")[0], Field<int[]>(lesson, "m_augendTen")[0] });
+			s.Run("wait 2", "click One(Clone)/Flower/1", "wait 10", "click Ten(Clone)/Zero");
+			Assert.True(s.Until(() => Active("Life1") == null && !Field<bool>(lesson, "m_duringAnimation"), 25f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 3 seeds the corner cell of its first step three times (SetScene10); a press on it unmarks it wholly,
+	// so the step drawn without it fails.
+	[Fact]
+	public void RobotPatternsLevel3StepFailsWithItsSeededCornerCellUnmarked()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			s.OpenLesson<RobotPatternsManager>(Unit(s, "UnitR6"), 4, 3);
+			ImageRotate life1 = Active("Life1").GetComponent<ImageRotate>();
+			s.Run("click Parent/100", "click Parent/130", "click Parent/133", "click Parent/103", "click Section3_button(Clone)", "wait 6");
+			Assert.True(Field<bool>(life1, "m_enabled"));
+			s.NoExceptions();
+		}
+	}
+
+	// Piece 3 turned a little clockwise past its upright target (to about 358 degrees) is still within 5 degrees of it.
+	[Fact]
+	public void RotationAndTranslationPiece3TurnedJustPastUprightPasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			s.OpenLesson<RotationAndTranslationManager>();
+			s.Run("wait 2");
+			for (int k = 0; k < 7; k++)
+			{
+				Transform piece = GameObject.Find("Parent/AllSprite").transform.GetChild(0);
+				float z = piece.eulerAngles.z > 180 ? piece.eulerAngles.z - 360 : piece.eulerAngles.z, x = piece.position.x - (Mathf.Abs(z) > 90 ? 2 : 0), y = piece.position.y;
+				s.Run("click AllSprite/" + piece.name + "/Sprite", "wait 1.2");
+				if (Mathf.Abs(x) > 0.2f) s.Run(Hold(x > 0 ? "Left" : "Right", Mathf.Abs(x), 0.005f, 0.03f));
+				s.Run(Hold("Down", y, 0.005f, 0.03f));
+				if (Mathf.Abs(z) > 90 && piece.name != "0") s.Run(Hold("Clockwise", Mathf.Abs(z) - 1, 0.1f, 0.6f));
+				if (piece.name == "3") s.Run(Hold("Clockwise", 2, 0.1f, 0.6f));
+				s.Run("click Sure", "wait 1.5");
+			}
+			s.Run("wait 6");
+			Assert.Equal("50", Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2: the shape turned the other way from its target (to 3 degrees short of minus the target's angle) is wrong
+	// and costs a life.
+	// Shapes 5, 6 and 8 look alike after a half or quarter turn; those are turned to their target first.
+	[Fact]
+	public void RotationOfTheFiguresShapeTurnedTheOtherWayFails()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<RotationOfTheFiguresManager>(Unit(s, "UnitR6"), 2, 2);
+			int[] shapes = Field<int[]>(lesson, "shapeArr"), angles = Field<int[]>(lesson, "numArr");
+			ImageRotate life1 = Active("Life1").GetComponent<ImageRotate>();
+			for (int test = 0; test < 4; test++)
+			{
+				bool symmetric = shapes[test] == 5 || shapes[test] == 6 || shapes[test] == 8;
+				// Anitclockwise raises the angle a degree a frame, Clockwise lowers it.
+				string button = (angles[test] > 0) == symmetric ? "Anitclockwise" : "Clockwise";
+				s.Run("wait 2", "hold RotateButton/" + button + " " + ((Mathf.Abs(angles[test]) - 4) / 60f).ToString("F3", System.Globalization.CultureInfo.InvariantCulture), "click RotateButton/Sure", "wait 8");
+				if (!symmetric) break;
+			}
+			Assert.True(Field<bool>(life1, "m_enabled"));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 4 (issue 83): a number from 995 to 999 rounds to 1000 on the tens line as well, whose tick 10 reads "1,000".
+	[Fact]
+	public void RoundOffLevel4NumberRoundedUpToAThousandOnTheTensLinePasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(12);   // from this seed level 4 opens with 995, rounded to hundreds and then to tens
+			var lesson = s.OpenLesson<RoundOffManager>(level: 4);
+			Assert.Equal(995, Field<int[]>(lesson, "m_Num")[1]);
+			s.Run("click section5_RoundOffLine(Clone)/10");
+			Assert.True(s.Until(() => Progress() == "20", 30f), "progress " + Progress());
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 30f));
+			s.Run("click section5_RoundOffLine(Clone)/10");
+			Assert.True(s.Until(() => Progress() == "40", 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 5 (issue 83): 100 rounded to tens is typed in all three boxes of its hundreds keypad, as any other three-digit number.
+	[Fact]
+	public void RoundingTensPlaceFunnelsLevel5HundredTypedInThreeBoxesPasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(146);   // from this seed level 5 opens with 100
+			var lesson = s.OpenLesson<RoundingThreeDigitNumbersNumberFunnlsTensPlaceManager>(level: 5);
+			Assert.Equal(100f, Field<float[]>(lesson, "numArr")[0]);
+			s.Run("click TensKeyboard(Clone)/1", "click TensKeyboard(Clone)/0", "click TensKeyboard(Clone)/0");
+			Assert.True(s.Until(() => Progress() == "17", 30f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2 (issue 83): the target 100 is a three-digit number, found from its hundreds down to its ones.
+	[Fact]
+	public void RoundingNumberLineJourneyZoomLevel2HundredZoomedToItsOnesPasses()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(146);   // from this seed level 2 opens with 100
+			var lesson = s.OpenLesson<RoundingThreeDigitNumbersNumberLineJourneyZoomManager>(level: 2);
+			Assert.Equal(100, Field<int[]>(lesson, "m_Num")[0]);
+			s.Run("click lines14(Clone)/1.5", "wait 3", "click lines14(Clone)/0.5", "wait 3", "click lines14(Clone)/0");
+			Assert.True(s.Until(() => Progress() == "17", 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 1: a choice short of the sum, a fifth past the first number's two wholes, shows the dividing line at the
+	// chosen mark on the bar that the merge puts there, the second number's whole, where it marked the first number's
+	// fraction bar, which the merge puts after all the wholes.
+	[Fact]
+	public void ScaleFractionAdditionLevel1AShortChoiceIsMarkedOnTheBarUnderIt()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(3);   // from this seed level 1 opens with 2 3/5 plus a number with one whole, in fifths
+			var lesson = s.OpenLesson<ScaleFractionAdditionAndSubtractionManager>();
+			int mark = Field<int[]>(lesson, "m_IntegerTextNumbers")[0] * Field<int[]>(lesson, "m_DenominatorNumbers")[0] + 1;
+			s.Run("wait 3", "click SmallMark/" + mark);
+			Transform line = Field<List<GameObject>>(lesson, "m_SecondTargetIst")[0].transform.Find("Side").GetChild(1);
+			Assert.True(s.Until(() => line.gameObject.activeSelf, 15f));
+			Assert.Equal(Active("SmallMark").transform.Find(mark.ToString()).position.x, line.position.x, 2);
+			s.NoExceptions();
+		}
+	}
+
+	// Level 1: the first test passes with its three right cards; the next one checked with only one of its right
+	// cards is incomplete and costs a life, where the flag left true by the first test passed it.
+	[Fact]
+	public void ScoresMultiplicationApplicationLevel1AnIncompleteChoiceCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<ScoresMultiplicationApplicationManager>();
+			s.Run("wait 2", "click SelectButton/0", "wait 1.5", "click SelectButton/1", "wait 1.5", "click SelectButton/2", "wait 1.5", "click SureButton(Clone)");
+			Assert.True(s.Until(() => Progress() == "33", 40f), "progress " + Progress());
+			GameObject first = Field<GameObject>(lesson, "parentGo");
+			Assert.True(s.Until(() => Field<GameObject>(lesson, "parentGo") != first && !Field<bool>(lesson, "m_duringAnimation"), 40f));
+			s.Run("wait 1", "click SelectButton/0", "wait 1.5", "click SureButton(Clone)");
+			Assert.True(s.Until(() => Active("Life1") == null, 40f), "progress " + Progress());
+			Assert.Equal("33", Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2 on a device set to German, where a comma is the decimal separator: the trapezoid's sides read from
+	// its name ("..._1.5_2.2_120") keep their point, so the drawn squares, rectangles and trapezoids pass.
+	[Fact]
+	public void ShapeTypesIILevel2PassesOnADeviceWithACommaDecimalSeparator()
+	{
+		System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+		System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			using (Session s = new Session())
+			{
+				s.Server.Data.Users[0].ActiveUnit = 99;
+				s.Login();
+				DrawQuadrilaterals(s, s.OpenLesson<ShapeTypesIIManager>(Unit(s, "UnitS2"), 3, 2), true);
+			}
+		}
+		finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+	}
+
+	// Level 2: of the four triangles of each test only one looks right isosceles, and it passes; on seed 2 the
+	// isosceles decoy of test 2 was drawn with its apex about half the base over it, an apex corner of 86 degrees.
+	[Fact]
+	public void SpecialTriangleLevel2ShowsOneRightIsoscelesTriangleAtEachTest()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(2);
+			var lesson = s.OpenLesson<SpecialTriangleManager>(level: 2);
+			for (int test = 0; test < 5; test++)
+			{
+				Assert.True(s.Until(() => Active("SelectButton") != null && !Field<bool>(lesson, "m_duringAnimation"), 30f), "test " + test);
+				s.Run("click SelectButton/" + Assert.Single(RightIsosceles()), "wait 8");
+			}
+			Assert.True(s.Until(() => GameController.Instance.currentLevelSuccess, 20f), "progress " + Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// The buttons whose triangle looks right isosceles: two equal corners (within half a degree) and a right one
+	// (within 5 degrees).
+	static int[] RightIsosceles()
+	{
+		Transform buttons = Active("SelectButton").transform;
+		return Enumerable.Range(0, 4).Where(i =>
+		{
+			float left = buttons.Find(i + "/Triangle/Left").eulerAngles.z, right = buttons.Find(i + "/Triangle/Right").eulerAngles.z;
+			float[] corners = new[] { left, 180 - right, right - left }.OrderBy(a => a).ToArray();
+			return (corners[1] - corners[0] < 0.5f || corners[2] - corners[1] < 0.5f) && Mathf.Abs(corners[2] - 90) < 5;
+		}).ToArray();
+	}
+
+	// Every row of the table told one thing too few: no slice is left over, so the error list stays empty; the table
+	// fails (a life is crossed out) and is built again, where placing the middle beacon threw and stalled the round.
+	[Fact]
+	public void StatisticalTableEveryRowTooFewFailsAndIsBuiltAgain()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			var lesson = s.OpenLesson<StatisticalTableAndFunChartManager>();
+			int[][] counts = { Field<int[]>(lesson, "m_umbrellaNum"), Field<int[]>(lesson, "m_leafNum"), Field<int[]>(lesson, "m_waterNum"), Field<int[]>(lesson, "m_butterflyNum") };
+			int test = 0;
+			for (; counts.All(c => c[test] < 2); test++)
+			{
+				AnswerTable(s, counts, test, 0);
+				string progress = Mathf.RoundToInt((test + 1) * 100f / 7f).ToString();
+				Assert.True(s.Until(() => Progress() == progress, 20f));
+				s.Until(TableBuilt, 15f);
+			}
+			for (int row = 0; row < 4; row++)
+				if (counts[row][test] > 1) s.Run("click Bg/" + (counts[row][test] - 2) + (row == 0 ? "" : "#" + (row + 1)), "wait 3");
+			int cleared = 0;
+			for (int row = 0; row < 4; row++)
+				if (counts[row][test] <= 1) s.Run("click Bg/" + row + "#" + (5 - cleared++), "wait 3");
+			Assert.True(s.Until(() => Active("Life1") == null, 20f));
+			Assert.True(s.Until(TableBuilt, 20f));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 3: 418 - 126 with the tens taken as Zero and no hundred broken (2 tens under 1) costs a life,
+	// where judging the tens threw past the end of the picked flowers and the exercise hung.
+	[Fact]
+	public void SubtractionRegroupingWithMultipliersLevel3TensTakenWithoutBreakingAHundredCostALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(7);   // from this seed level 3 opens with 418 - 126
+			var lesson = s.OpenLesson<SudtractionRegroupingWithMultipliersManager>(Unit(s, "UnitS8"), 3, 3);
+			Assert.Equal(new[] { 1, 2 }, new[] { Field<int[]>(lesson, "m_addendTen")[0], Field<int[]>(lesson, "m_augendTen")[0] });
+			s.Run("wait 2", "click SubOne(Clone)/Flower/2", "wait 10", "click SubTen(Clone)/Zero");
+			Assert.True(s.Until(() => Active("Life1") == null && !Field<bool>(lesson, "m_duringAnimation"), 25f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }

@@ -721,4 +721,181 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2 (issue 83): "N 点少十五分" is a quarter to N, so hands set at N:45 are an hour late: the test fails and
+	// costs a life.
+	[Fact]
+	public void TellingTimeWithWordsLevel2QuarterToSetAtTheSpokenHourFails()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(1);
+			var lesson = s.OpenLesson<TellingTimeWithWordsManager>(level: 2);
+			Assert.Equal("till", ((Array)Field<object>(lesson, "pointer")).GetValue(0).ToString());
+			int hour = Field<int[]>(lesson, "hour")[0];
+			s.Run("click Colliderboxs(Clone)/" + (hour % 12 + 1), "wait 0.5", "click Colliderboxs(Clone)/10");
+			Assert.True(s.Until(() => Active("Life1") == null, 10f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Issue 83: a second digit pressed before the first one is shown is ignored, so the answer is not committed with a
+	// units digit never keyed: the digit pad stays open.
+	[Fact]
+	public void TheThermometerSecondDigitPressedAtOnceDoesNotCommitTheAnswer()
+	{
+		using (Session s = new Session())
+		{
+			OpenLevel<TheThermometerManager>(s, 1);
+			s.Run("wait 2", "click SignButtonManager/Plus", "wait 2", "click ButtonManager/1", "click ButtonManager/2", "wait 3");
+			Assert.NotNull(Active("SelectButton"));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 3: the top right fraction carried onto the bottom right one leaves 1 on top, and the bottom left one carried
+	// onto it makes 1x a/b there; the check fails that test, where it ran past the end of the three pieces and hung.
+	[Fact]
+	public void ToSolveTheProportionLevel3OneTimesAFractionIsCheckedAsWrong()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			s.OpenLesson<ToSolveTheProportionManager>(level: 3);
+			ImageRotate life1 = Life("Life1");
+			s.Run("drag Expression/Choice/RightUp Expression/Choice/RightDown", "wait 2.5", "drag Expression/Choice/LeftDown Expression/Choice/RightUp", "wait 2.5", "click BuildBg/Button");
+			Assert.True(s.Until(() => Crossed(life1), 20f));
+			s.NoExceptions();
+		}
+	}
+
+	// A wrong edge costs one life, though the pointer then passes over the box during the flash.
+	[Fact]
+	public void TreasureHuntWithBoxesWrongEdgeCostsOneLife()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			s.OpenLesson<TreasureHuntWithBoxesManager>();
+			ImageRotate life1 = Life("Life1"), life2 = Life("Life2");
+			s.Run("wait 2", "click 5(Clone)/T", "hover box2(Clone)", "wait 10");
+			Assert.True(Crossed(life1));
+			Assert.False(Crossed(life2));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2 (issue 83): the two rows never start with equal totals, so the penguin tapped before any boat moves
+	// fails the round.
+	[Fact]
+	public void TugBoatLevel2PenguinTappedAtOnceFails()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(1);
+			s.OpenLesson<TugBoatManager>(level: 2);
+			s.Run("click Penguin/Button");
+			Assert.True(s.Until(() => Active("Life1") == null, 10f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2 (issue 83): a page turned in one test is not carried into the next, which starts on the first page again.
+	[Fact]
+	public void UsingTheNumberLineJourneyLevel2NextTestStartsOnTheFirstPage()
+	{
+		using (Session s = new Session())
+		{
+			var lesson = OpenLevel<UsingTheNumberLineNumberLineJourneyManager>(s, 2);
+			s.Run("wait 2", "click PageDown", "wait 2");
+			int n = Field<int[]>(lesson, "numArr")[0];
+			s.Run("click NumberRuler" + n / 5 + "/" + n + "/Enter", "wait 5");
+			Assert.Equal("14", Progress());
+			s.Run("wait 7");
+			Assert.Equal(0f, Field<GameObject>(lesson, "_bgAndGo").transform.Find("Parent").localPosition.x);
+			Assert.Null(Active("PageUp"));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 3: once the two tens rows are typed they merge into one row, the tens times the whole other number; where
+	// that row has a digit more than the tens times its tens (40 × 28 = 1120 against 800), its new leading digit shows,
+	// where its text stayed off.
+	[Fact]
+	public void VerticalMultiplicationLevel3TheMergedTensRowShowsItsNewLeadingDigit()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(32);   // from this seed level 3 opens with 49 × 28
+			var lesson = s.OpenLesson<VerticalMultiplicationManager>(level: 3);
+			int a = Field<int[]>(lesson, "m_Num")[0], b = Field<int[]>(lesson, "m_Num1")[0];
+			s.Run("wait 3");
+			foreach (int row in new[] { a % 10 * (b % 10), a % 10 * (b / 10 * 10), a / 10 * 10 * (b % 10), a / 10 * 10 * (b / 10 * 10) })
+				foreach (char digit in row.ToString()) s.Run("click button/" + digit, "wait 2.2");
+			string merged = (a / 10 * 10 * b).ToString();
+			Transform lead = Field<GameObject>(lesson, "m_kuang").transform.Find("3_" + (merged.Length - 1) + "/text");
+			Assert.True(s.Until(() => lead.GetComponent<TextMesh>().text == merged.Substring(0, 1), 10f));
+			Assert.True(lead.gameObject.activeInHierarchy);
+			s.NoExceptions();
+		}
+	}
+
+	// Level 2: after a pair is drawn, a click on the next left card without a drag draws nothing; the pair drawn after it
+	// passes the test, where the click was paired with the right card already taken and cost a life.
+	[Fact]
+	public void WeightUnitOfKnowledgeLevel2ClickWithoutADragAfterAPairPairsNothing()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			s.OpenLesson<WeightUnitOfKnowledgeManager>(level: 2);
+			s.Run("drag Parent/LeftSelect/0 Parent/RightSelect/0", "click Parent/LeftSelect/1", "drag Parent/LeftSelect/1 Parent/RightSelect/1");
+			Assert.True(s.Until(() => Progress() == "20", 30f), "progress " + Progress());
+			Assert.False(Crossed(Life("Life1")));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 3: a : b/c = af : bf/c; the top left number carried onto the top right one makes 1 : b/c against a·af : bf/c,
+	// unequal ratios, and costs a life, where both bottoms were read as 0 and the drag passed.
+	[Fact]
+	public void WhatIsTheBasicNatureOfTheRadioLevel3TopOntoTopCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			s.OpenLesson<WhatIsTheBasicNatureOfTheRadioManager>(level: 3);
+			ImageRotate life1 = Life("Life1");
+			s.Run("wait 2", "drag Choice/LeftUp Choice/RightUp");
+			Assert.True(s.Until(() => Crossed(life1), 20f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
+
+	// Issue 83: a redo books the test as failed, so the redone test answered right still costs a life and no progress.
+	[Fact]
+	public void TellingTimeRedoneTestAnsweredRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			TellingTimeManager lesson = OpenLevel<TellingTimeManager>(s, 1);
+			int hour = Field<int[]>(lesson, "hour")[0];
+			s.Run("click Redo", "wait 1", "click parent/" + hour, "wait 0.5", "click parent/0");
+			Assert.True(s.Until(() => Active("Life1") == null, 10f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }

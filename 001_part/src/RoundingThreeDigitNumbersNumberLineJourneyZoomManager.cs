@@ -215,8 +215,8 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 		m_labelNum = new GameObject("labelNum");
 		
 		// Values from InitGameVariables are at most 999, so this branch and its "1000" state are
-		// not reached with the ranges generated here; m_Num values 100 and exactly 1000 fall to
-		// the next branches.
+		// not reached with the ranges generated here; an m_Num of exactly 1000 falls to the next
+		// branch.
 		if(m_Num[m_currentTest] > 1000) {
 			// 创造千位数label
 			if(m_currentLevel == 4) {
@@ -237,7 +237,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 			tempThousand.transform.Find("hundred").SetParent(m_labelNum.transform);
 			tempThousand.transform.Find("ten").SetParent(m_labelNum.transform);
 			tempThousand.transform.Find("one").SetParent(m_labelNum.transform);
-		} else if(m_Num[m_currentTest] > 100) {
+		} else if(m_Num[m_currentTest] >= 100) {
 			m_state = "100";
 			
 			// 创造百位数label
@@ -494,7 +494,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 			}
 			
 			// 获取点击的数值
-			m_clickNum = StringToInt(m_lines.transform.Find(((int)float.Parse(sender.name)).ToString()).Find("Num").GetComponent<TextMesh>().text);
+			m_clickNum = StringToInt(m_lines.transform.Find(((int)float.Parse(sender.name, System.Globalization.CultureInfo.InvariantCulture)).ToString()).Find("Num").GetComponent<TextMesh>().text);
 			
 			// 如果字符串长度超过2，则是在中间滑动过来的，即非标准线段，对于非标准线段，按个位数来处理
 			if(sender.name.Length > 2) {
@@ -526,7 +526,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 				tempThousand.transform.Find("hundred").SetParent(m_moveText.transform);
 				tempThousand.transform.Find("ten").SetParent(m_moveText.transform);
 				tempThousand.transform.Find("one").SetParent(m_moveText.transform);
-			} else if(m_Num[m_currentTest] > 100) {
+			} else if(m_Num[m_currentTest] >= 100) {
 				GameObject tempHundred = GameObject.Instantiate(m_labelPrefab.transform.Find("hundred").gameObject) as GameObject;
 				tempHundred.SetActive(true);
 				tempHundred.name = "hundred";
@@ -564,7 +564,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 				tempTen.transform.SetParent(m_moveText.transform);
 				tempTen.transform.Find("one").SetParent(m_moveText.transform);
 			}
-			m_moveText.transform.position = m_lines.transform.Find(((int)float.Parse(sender.name)).ToString()).Find("Num").position;
+			m_moveText.transform.position = m_lines.transform.Find(((int)float.Parse(sender.name, System.Globalization.CultureInfo.InvariantCulture)).ToString()).Find("Num").position;
 			
 			// 如果将一二三位数的label同时进行比较，会造成视线的误导
 			if(m_Num[m_currentTest] >= 1000) {
@@ -638,6 +638,9 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 		if(m_errorText) {
 			Destroy(m_errorText);
 		}
+		if(m_glideControl) {
+			Destroy(m_glideControl);
+		}
 		m_duringAnimation = false;
 
 		BuildSectionUI ();
@@ -653,9 +656,9 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 	/// 重新进行当前的游戏
 	/// </summary>
 	private void RedoCurrentTest() {
-		// Redo counts the current question as wrong before it is rebuilt.
-		m_currentTestIsCorrect = false;
+		// Redo counts the current question as wrong once it is rebuilt.
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 	
 	/// <summary>
