@@ -418,7 +418,6 @@ public class PatternWalkwayManager : SectionManager {
 	/// A redo marks the test as failed, which Finish then reports, and rebuilds the same test.
 	/// </summary>
 	void RedoCurrentTest() {
-		m_currentTestIsCorrect = false;
 		NewTest();
 		m_currentTestIsCorrect = false;
 	}

@@ -1811,12 +1811,14 @@ public class RCISWIntroToBorrowingManager : SectionManager
                     // In this branch, scaling goes by index into m_addendTenArray and
                     // m_clickFlowerArray, which are read at the same i as the paired lower
                     // flowers while that many flowers were picked.
-                    if (i < m_clickFlowerArray.Count && i < 5)
+                    if (i >= m_clickFlowerArray.Count)
+                        continue;
+                    if (i < 5)
                     {
                         iTween.ScaleTo(m_addendTenArray[i].transform.Find(m_color[m_currentTest]).Find(m_color[m_currentTest]).gameObject, iTween.Hash("scale", m_clickFlowerArray[i].transform.localScale + new Vector3(0.38f, 0.38f, 0),
                         "time", 0.5f, "easeType", "linear"));
                     }
-                    else if (i < m_clickFlowerArray.Count)
+                    else
                     {
                         iTween.ScaleTo(m_addendTenArray[i].transform.Find(m_color[m_currentTest]).Find(m_color[m_currentTest]).gameObject, iTween.Hash("scale", m_clickFlowerArray[i].transform.localScale + new Vector3(0.38f, -0.38f, 0),
                         "time", 0.5f, "easeType", "linear"));

@@ -1302,8 +1302,9 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 			for (int i = 0; i < m_augendTenArray.Count  - m_tempNum; i++){
 				m_augendTenArray [i].transform.Find ("RedMesh").Find ("RedBalloon").gameObject.SetActive (true);
 				m_augendTenArray [i].transform.Find ("RedMesh").Find ("RedBalloon").GetComponent<SpriteRenderer>().sortingOrder = m_augendTenArray [i].transform.Find (m_color[m_currentTest]).GetComponent<SpriteRenderer> ().sortingOrder + i + 1;
-				if (i >= m_clickFlowerArray.Count) {
-				} else if (i < 5) {
+				if (i >= m_clickFlowerArray.Count)
+					continue;
+				if (i < 5) {
 					iTween.ScaleTo (m_addendTenArray [i].transform.Find (m_color[m_currentTest]).Find (m_color[m_currentTest]).gameObject, iTween.Hash ("scale", m_clickFlowerArray [i].transform.localScale + new Vector3 (0.38f, 0.38f, 0f), "time", 0.5f, "easeType", "linear"));
 				} else {
 					iTween.ScaleTo (m_addendTenArray [i].transform.Find (m_color[m_currentTest]).Find (m_color[m_currentTest]).gameObject, iTween.Hash ("scale", m_clickFlowerArray [i].transform.localScale + new Vector3 (0.38f, -0.38f, 0f), "time", 0.5f, "easeType", "linear"));
