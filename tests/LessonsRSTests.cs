@@ -969,7 +969,7 @@ public class LessonsRSTests
 		}
 	}
 
-	// Level 4 (issue 83): while the picked button's number flies to its tick, a click on the line is not judged as well.
+	// Level 4: while the picked button's number flies to its tick, a click on the line is not judged as well.
 	[Fact]
 	public void NumberFunnelsLevel4TickClickedWhileTheButtonLandsIsNotJudgedTwice()
 	{
@@ -989,7 +989,7 @@ public class LessonsRSTests
 		}
 	}
 
-	// Level 1 (issue 83): the target 1000 is picked like any other four-digit number, its flying label split by place.
+	// Level 1: the target 1000 is picked like any other four-digit number, its flying label split by place.
 	[Fact]
 	public void NumberLineJourneyThousandZoomedToItsOnesPasses()
 	{
@@ -1130,7 +1130,7 @@ public class LessonsRSTests
 		}
 	}
 
-	// Level 4 (issue 83): a number from 995 to 999 rounds to 1000 on the tens line as well, whose tick 10 reads "1,000".
+	// Level 4: a number from 995 to 999 rounds to 1000 on the tens line as well, whose tick 10 reads "1,000".
 	[Fact]
 	public void RoundOffLevel4NumberRoundedUpToAThousandOnTheTensLinePasses()
 	{
@@ -1150,7 +1150,7 @@ public class LessonsRSTests
 		}
 	}
 
-	// Level 5 (issue 83): 100 rounded to tens is typed in all three boxes of its hundreds keypad, as any other three-digit number.
+	// Level 5: 100 rounded to tens is typed in all three boxes of its hundreds keypad, as any other three-digit number.
 	[Fact]
 	public void RoundingTensPlaceFunnelsLevel5HundredTypedInThreeBoxesPasses()
 	{
@@ -1167,7 +1167,7 @@ public class LessonsRSTests
 		}
 	}
 
-	// Level 2 (issue 83): the target 100 is a three-digit number, found from its hundreds down to its ones.
+	// Level 2: the target 100 is a three-digit number, found from its hundreds down to its ones.
 	[Fact]
 	public void RoundingNumberLineJourneyZoomLevel2HundredZoomedToItsOnesPasses()
 	{

@@ -414,7 +414,7 @@ public class LessonsTZTests
 		}
 	}
 
-	// Level 2 (issue 37): the hand hidden behind its "?" tip is named by the button of the same name; the clock's
+	// Level 2: the hand hidden behind its "?" tip is named by the button of the same name; the clock's
 	// hands take no click, so a click reaches the button.
 	[Fact]
 	public void TimeToTheMinuteHoursAndMinutesLevel2PassesWithTheHiddenHandsButton()
@@ -704,7 +704,7 @@ public class LessonsTZTests
 		}
 	}
 
-	// Level 3 (issue 77): a top decimal carried onto the other top decimal leaves their product there, as on levels 1-2.
+	// Level 3: a top decimal carried onto the other top decimal leaves their product there, as on levels 1-2.
 	[Fact]
 	public void WhatIsTheBasicNatureOfTheRadioLILevel3TopOntoTopShowsTheProduct()
 	{
@@ -722,7 +722,7 @@ public class LessonsTZTests
 		}
 	}
 
-	// Level 2 (issue 83): "N 点少十五分" is a quarter to N, so hands set at N:45 are an hour late: the test fails and
+	// Level 2: "N 点少十五分" is a quarter to N, so hands set at N:45 are an hour late: the test fails and
 	// costs a life.
 	[Fact]
 	public void TellingTimeWithWordsLevel2QuarterToSetAtTheSpokenHourFails()
@@ -742,7 +742,7 @@ public class LessonsTZTests
 		}
 	}
 
-	// Issue 83: a second digit pressed before the first one is shown is ignored, so the answer is not committed with a
+	// A second digit pressed before the first one is shown is ignored, so the answer is not committed with a
 	// units digit never keyed: the digit pad stays open.
 	[Fact]
 	public void TheThermometerSecondDigitPressedAtOnceDoesNotCommitTheAnswer()
@@ -789,7 +789,7 @@ public class LessonsTZTests
 		}
 	}
 
-	// Level 2 (issue 83): the two rows never start with equal totals, so the penguin tapped before any boat moves
+	// Level 2: the two rows never start with equal totals, so the penguin tapped before any boat moves
 	// fails the round.
 	[Fact]
 	public void TugBoatLevel2PenguinTappedAtOnceFails()
@@ -807,7 +807,7 @@ public class LessonsTZTests
 		}
 	}
 
-	// Level 2 (issue 83): a page turned in one test is not carried into the next, which starts on the first page again.
+	// Level 2: a page turned in one test is not carried into the next, which starts on the first page again.
 	[Fact]
 	public void UsingTheNumberLineJourneyLevel2NextTestStartsOnTheFirstPage()
 	{
@@ -884,7 +884,7 @@ public class LessonsTZTests
 		}
 	}
 
-	// Issue 83: a redo books the test as failed, so the redone test answered right still costs a life and no progress.
+	// A redo books the test as failed, so the redone test answered right still costs a life and no progress.
 	[Fact]
 	public void TellingTimeRedoneTestAnsweredRightCostsALife()
 	{
