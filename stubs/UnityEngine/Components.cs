@@ -165,7 +165,7 @@ namespace UnityEngine
 		public void Play(string stateName, int layer) { m_state = stateName; }
 		public void SetInteger(string name, int value) { m_ints[name] = value; }
 		public void SetTrigger(string name) { m_state = name; }
-		internal override Component CloneFor(GameObject owner) { Animator a = new Animator { m_gameObject = owner, m_state = m_state }; return a; }
+		internal override Component CloneFor(GameObject owner) { return new Animator { m_gameObject = owner, m_state = m_state }; }
 	}
 	public class AudioBehaviour : Behaviour { }
 	public class AudioSource : AudioBehaviour { public AudioClip clip { get; set; } public void Play() { } }
