@@ -105,7 +105,7 @@ namespace UnityEngine
 		public Vector2 offset { get; set; }
 		public bool isTrigger { get; set; }
 		// A collider that stops a body that runs into it: the art's layers say which do, and only a shape that
-		// says "solid" tells them here (the beacons); every other collider lets a body through, as before.
+		// says "solid" tells them here (the beacons); every other collider lets a body through.
 		internal bool m_solid;
 		// The box in the world: its centre, the directions of its sides and its half sides. A turned object's box
 		// is turned with it (its world rotation), as the engine's; an unturned one's sides run along x and y.
