@@ -285,14 +285,14 @@ public class SolveEquationManager : SectionManager
             {
                 // Unity's integer Random.Range excludes its upper bound, so the first factor is 2
                 // to 8 and the second factor below is 2 to 9.
-                m_FristNumbers[i] = (int)Random.Range(2, 9);
+                m_FristNumbers[i] = Random.Range(2, 9);
                 Number1 = true;
                 // Redraws the second factor until the product is below the level's maximum. With a
                 // maximum of 20 and a first factor of 8, only a second factor of 2 passes, giving
                 // 16.
                 while (Number1)
                 {
-                    TempSecondNumber = (int)Random.Range(2, 10);
+                    TempSecondNumber = Random.Range(2, 10);
                     if (m_FristNumbers[i] * TempSecondNumber < m_MaxNumbers[i])
                     {
                         m_SecondNumbers[i] = TempSecondNumber;
@@ -318,11 +318,11 @@ public class SolveEquationManager : SectionManager
             {
                 if (m_EquationLeftNumberCount[i] == 3)
                 {
-                    m_FristNumbers[i] = (int)Random.Range(1, 10);
+                    m_FristNumbers[i] = Random.Range(1, 10);
                     Number1 = true;
                     while (Number1)
                     {
-                        TempSecondNumber = (int)Random.Range(1, 10);
+                        TempSecondNumber = Random.Range(1, 10);
                         // The limit here is one less than the maximum so that a third addend of at
                         // least 1 can still fit under the maximum in the next loop. With a maximum
                         // of 15, the first two numbers sum to at most 13.
@@ -335,7 +335,7 @@ public class SolveEquationManager : SectionManager
                     Number2 = true;
                     while (Number2)
                     {
-                        TempThirdNumber = (int)Random.Range(1, 10);
+                        TempThirdNumber = Random.Range(1, 10);
                         // The full three-term sum stays strictly below the maximum. With 6 and 7
                         // at a maximum of 15, only a third number of 1 passes.
                         if (m_FristNumbers[i] + m_SecondNumbers[i] + TempThirdNumber < m_MaxNumbers[i])
@@ -347,11 +347,11 @@ public class SolveEquationManager : SectionManager
                 }
                 else
                 {
-                    m_FristNumbers[i] = (int)Random.Range(1, 10);
+                    m_FristNumbers[i] = Random.Range(1, 10);
                     Number1 = true;
                     while (Number1)
                     {
-                        TempSecondNumber = (int)Random.Range(1, 10);
+                        TempSecondNumber = Random.Range(1, 10);
                         if (m_FristNumbers[i] + TempSecondNumber < m_MaxNumbers[i])
                         {
                             m_SecondNumbers[i] = TempSecondNumber;
