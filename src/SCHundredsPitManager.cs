@@ -262,7 +262,7 @@ public class SCHundredsPitManager : SectionManager {
 		m_line.transform.Find("line").localScale = new Vector3(f,1,1);
 		float m_xx = (m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x) /2 + m_kuang.transform.Find("down").position.x;
 		float m_yy = (m_kuang.transform.Find("L").GetComponent<Renderer>().bounds.size.y) + m_kuang.transform.Find("down").position.y;
-		m_line.transform.position = new Vector3(m_xx,(float)m_yy,0);
+		m_line.transform.position = new Vector3(m_xx,m_yy,0);
 		m_line.transform.Find("L").localPosition = new Vector3((float)-m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x / 2,0,0);
 		m_line.transform.Find("R").localPosition = new Vector3((float)m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x / 2,0,0);
 		m_line.transform.Find("text").GetComponent<TextMesh>().text = m_Num[m_currentTest][0].ToString();
@@ -583,7 +583,7 @@ public class SCHundredsPitManager : SectionManager {
 		m_line.transform.Find("line").localScale = new Vector3(f,1,1);
 		float m_xx = (m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x) /2 + m_kuang.transform.Find("down").position.x;
 		float m_yy = (m_kuang.transform.Find("L").GetComponent<Renderer>().bounds.size.y) + m_kuang.transform.Find("down").position.y;
-		m_line.transform.position = new Vector3(m_xx,(float)m_yy,0);
+		m_line.transform.position = new Vector3(m_xx,m_yy,0);
 		m_line.transform.Find("L").localPosition = new Vector3((float)-m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x / 2,0,0);
 		m_line.transform.Find("R").localPosition = new Vector3((float)m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x / 2,0,0);
 		m_line.transform.Find("text").GetComponent<TextMesh>().text = m_Num[m_currentTest][1].ToString();
