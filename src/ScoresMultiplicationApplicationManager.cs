@@ -1171,7 +1171,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
         // Only single-row text is centred: the content is shifted right by half the unused row
         // width. For example, with a row of 12 and text 8 wide, the shift is 2.
         if(_rowIndex == 1){
-            float y_Value = (rowLength - (float)length_one)/2;
+            float y_Value = (rowLength - length_one)/2;
             foreach(Transform child in parent_Go.transform){
                 child.transform.localPosition = new Vector3(child.transform.localPosition.x + y_Value, child.transform.localPosition.y, 0);
             }
