@@ -149,7 +149,7 @@ public class RobotPatternsManager : SectionManager
             }
 
             //-----设置新对象的属性
-            rect.transform.position = new Vector3(-7.55f + ((int)(i /10)) * 0.9f, -4.35f + i % 10 * 0.9f, 0f); 
+            rect.transform.position = new Vector3(-7.55f + (i /10) * 0.9f, -4.35f + i % 10 * 0.9f, 0f); 
             rect.name = i.ToString();
             rect.transform.parent = m_parent.transform;
             rect.AddComponent<OnMouseAction>();
