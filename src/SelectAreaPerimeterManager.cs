@@ -55,11 +55,11 @@ public class SelectAreaPerimeterManager : SectionManager
 	private GameObject m_wirePrefabs;
 	private GameObject m_numberPrefabs;
 	private GameObject m_bdPrefabs;
-	private int m_a;
-	private int m_a1;
-	private int m_b;
-	private int m_b1;
-	private int m_c;
+	private int m_cubeCountX;
+	private int m_previousCubeCountX;
+	private int m_cubeCountY;
+	private int m_previousCubeCountY;
+	private int m_cubeCount;
 
 	// Use this for initialization
 	void Start ()
@@ -105,29 +105,29 @@ public class SelectAreaPerimeterManager : SectionManager
 
 	}
 	/// <summary>
-	/// Draws one pair, with m_a in 1..4 and m_b in 1..7 (the upper bound of Random.Range for ints
+	/// Draws one pair, with m_cubeCountX in 1..4 and m_cubeCountY in 1..7 (the upper bound of Random.Range for ints
 	/// is exclusive). Each value differs from the value drawn just before it.
 	/// </summary>
 	private void InitCubeCount()
 	{
 		do {
 			do {
-				m_a = Random.Range (1, 5);
-			} while(m_a == m_a1);
+				m_cubeCountX = Random.Range (1, 5);
+			} while(m_cubeCountX == m_previousCubeCountX);
 			// This is updated even when the product is rejected below, so the no-repeat rule
 			// compares against the last draw, not the last kept pair.
-			m_a1 = m_a;
+			m_previousCubeCountX = m_cubeCountX;
 			
 			do {
-				m_b = Random.Range (1, 8);
-			} while(m_b == m_b1);
-			m_b1 =m_b;
+				m_cubeCountY = Random.Range (1, 8);
+			} while(m_cubeCountY == m_previousCubeCountY);
+			m_previousCubeCountY =m_cubeCountY;
 			
-			m_c = m_a*m_b;
+			m_cubeCount = m_cubeCountX*m_cubeCountY;
 			
-		} while(m_c>20&&m_c%4!=0);
-		m_listcubecountX.Add (m_a);
-		m_listcubecountY.Add (m_b);
+		} while(m_cubeCount>20&&m_cubeCount%4!=0);
+		m_listcubecountX.Add (m_cubeCountX);
+		m_listcubecountY.Add (m_cubeCountY);
 	}
 	/// <summary>
 	/// The layout depends only on the product c, not on x and y. The displayed sides can differ
