@@ -18,7 +18,7 @@ public class SCCountingByTensOnTheHundredsChartManager : SectionManager
 		List<int> m_listtopic = new List<int>();  //存放数字
 		
 	int m_maxTest = 6;  //关卡数
-		int m_a,m_a1,m_b,m_b1,m_d,m_d1,m_c,m_c1;
+		int m_level0Tens,m_lastLevel0Tens,m_level1Tens,m_lastLevel1Tens,m_level3Tens,m_lastLevel3Tens,m_level2Tens,m_lastLevel2Tens;
 	
 		int m_currentTest;  //当前关卡
 		bool m_currentTestIsCorrect;
@@ -78,15 +78,15 @@ public class SCCountingByTensOnTheHundredsChartManager : SectionManager
 								// Random.Range with ints excludes the upper bound, so level 0
 								// draws 1 to 9 tens; the loop only prevents the same value twice
 								// in a row, not repeats across the whole round.
-								m_a = Random.Range (1, 10);
+								m_level0Tens = Random.Range (1, 10);
 	
 						
-						} while(m_a == m_a1);
+						} while(m_level0Tens == m_lastLevel0Tens);
 
-						m_a1 = m_a;
+						m_lastLevel0Tens = m_level0Tens;
 						// Each test stores two entries: the first addend and the ten added to it,
 						// so test n reads indices n*2 and n*2 + 1.
-						m_listtopic.Add (m_a1 * 10);
+						m_listtopic.Add (m_lastLevel0Tens * 10);
 						m_listtopic.Add (10);
 	
 				}
@@ -94,37 +94,37 @@ public class SCCountingByTensOnTheHundredsChartManager : SectionManager
 			do {
 				// Upper bounds shrink as the level adds more tens (9, 8, 7, 6 exclusive) so the
 				// running total never passes 100 on the chart.
-				m_b = Random.Range (1, 9);
+				m_level1Tens = Random.Range (1, 9);
 				
 				
-			} while(m_b == m_b1);
+			} while(m_level1Tens == m_lastLevel1Tens);
 			
-			m_b1 = m_b;
-			m_listtopic.Add (m_b1 * 10);
+			m_lastLevel1Tens = m_level1Tens;
+			m_listtopic.Add (m_lastLevel1Tens * 10);
 			m_listtopic.Add (10);
 			
 		}
 		if (m_currentLevel == 2) {
 			do {
-				m_c = Random.Range (1, 8);
+				m_level2Tens = Random.Range (1, 8);
 				
 				
-			} while(m_c == m_c1);
+			} while(m_level2Tens == m_lastLevel2Tens);
 			
-			m_c1 = m_c;
-			m_listtopic.Add (m_c1 * 10);
+			m_lastLevel2Tens = m_level2Tens;
+			m_listtopic.Add (m_lastLevel2Tens * 10);
 			m_listtopic.Add (10);
 			
 		}
 		if (m_currentLevel == 3) {
 			do {
-				m_d = Random.Range (1, 7);
+				m_level3Tens = Random.Range (1, 7);
 				
 				
-			} while(m_d == m_d1);
+			} while(m_level3Tens == m_lastLevel3Tens);
 			
-			m_d1 = m_d;
-			m_listtopic.Add (m_d1 * 10);
+			m_lastLevel3Tens = m_level3Tens;
+			m_listtopic.Add (m_lastLevel3Tens * 10);
 			m_listtopic.Add (10);
 			
 		}
