@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// A single level of the boxes treasure hunt. The rabbit and its frame ("5(Clone)", with child
 /// edges L, R, T and D) are turned by 90 degrees per test. The child picks the edge that leads
-/// toward the box, and the choice is judged from the rabbit's angle together with m_a.
+/// toward the box, and the choice is judged from the rabbit's angle together with m_directionIndex.
 /// </summary>
 public class TreasureHuntWithBoxesManager : SectionManager 
 {
@@ -68,7 +68,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 	/// this test, and 1 means a wrong edge was picked. Every branch that reads it compares against
 	/// exactly these two values, so any other value is treated as neither state.
 	/// </summary>
-	int m_a,/*记录所属的方向 通过随机数*/m_errorCount = 100;
+	int m_directionIndex,/*记录所属的方向 通过随机数*/m_errorCount = 100;
 	bool m_isRunOnce = false;
 	float m_x = 0,m_y = 0;
 	Quaternion m_rbqu = Quaternion.Euler(0, 0, 0);
@@ -218,7 +218,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 		m_stoneRoad2 = Instantiate(m_stoneRoad2Prefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0)) as GameObject;
 		
 		// The four direction prefabs are created off screen and added to m_listDirection in the
-		// order RightDown, RightTop, LeftTop, LeftDown. m_a indexes into this order.
+		// order RightDown, RightTop, LeftTop, LeftDown. m_directionIndex indexes into this order.
 		m_rightDown = Instantiate(m_rightDownPrefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0)) as GameObject;
 		m_listDirection.Add(m_rightDown);
 		m_rightTop = Instantiate(m_rightTopPrefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0)) as GameObject;
@@ -261,13 +261,13 @@ public class TreasureHuntWithBoxesManager : SectionManager
 		// The board object exists but its sprite is hidden.
 		m_boxBoard.GetComponent<SpriteRenderer>().enabled = false;
 		m_bjd4t = Instantiate(m_bjd4tPrefabs,new Vector2(-6.53f,0), Quaternion.Euler(0, 0, 0)) as GameObject;
-		// With integer arguments Random.Range excludes the upper bound. With four directions, m_a
+		// With integer arguments Random.Range excludes the upper bound. With four directions, m_directionIndex
 		// is therefore 0, 1, 2 or 3. In Detection, 0 and 2 make R the right edge, and any other value
 		// makes L the right edge.
-		m_a = Random.Range(0,m_listDirection.Count);
+		m_directionIndex = Random.Range(0,m_listDirection.Count);
 		// Only the chosen direction sign is moved on screen at (-6.53,0), which is also where
 		// bjd4t sits. The other signs stay at (100,100).
-		m_listDirection[m_a].transform.position = new Vector2(-6.53f,0);
+		m_listDirection[m_directionIndex].transform.position = new Vector2(-6.53f,0);
 	}
 
 	void InitPermanentGraph(GameObject obj,GameObject objPrefabs,Vector2 vec,Quaternion qua)
@@ -406,7 +406,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 		if(p_blocked)
 			return;
 
-		// Redo rebuilds the current test at the same angle and with a new random m_a.
+		// Redo rebuilds the current test at the same angle and with a new random m_directionIndex.
 		if(sender == p_redo && eventString == "down")
 		{
 			RedoCurrentTest();
@@ -616,7 +616,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 	}
 
 	/// <summary>
-	/// This judges a pick from the rabbit's angle and m_a. The angle divided by 90, rounded, is
+	/// This judges a pick from the rabbit's angle and m_directionIndex. The angle divided by 90, rounded, is
 	/// 0, 1, 2 or 3 (the read-back of a turn by 90 can be a hair off, as 89.99999).
 	/// </summary>
 	void Detection(GameObject obj)
@@ -632,9 +632,9 @@ public class TreasureHuntWithBoxesManager : SectionManager
 		//初始角度为0
 		if(Mathf.Round(m_rabbit.gameObject.transform.Find("Rabbit6").transform.localEulerAngles.z/90) == 0)
 		{
-			// m_a equal to 0 or 2 means the R edge is correct. Any other m_a means the L edge is
+			// m_directionIndex equal to 0 or 2 means the R edge is correct. Any other m_directionIndex means the L edge is
 			// correct.
-			if(m_a == 0 || m_a == 2)//右边
+			if(m_directionIndex == 0 || m_directionIndex == 2)//右边
 			{
 				if(obj.name == "R")
 				{
@@ -795,7 +795,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 		}
 		else if(Mathf.Round(m_rabbit.gameObject.transform.Find("Rabbit6").transform.localEulerAngles.z/90) == 1)
 		{
-			if(m_a == 0 || m_a == 2)
+			if(m_directionIndex == 0 || m_directionIndex == 2)
 			{
 				if(obj.name == "R")
 				{
@@ -954,7 +954,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 		}
 		else if(Mathf.Round(m_rabbit.gameObject.transform.Find("Rabbit6").transform.localEulerAngles.z/90) == 2)
 		{
-			if(m_a == 0 || m_a == 2)
+			if(m_directionIndex == 0 || m_directionIndex == 2)
 			{
 				if(obj.name == "R")
 				{
@@ -1107,7 +1107,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 		}
 		else if(Mathf.Round(m_rabbit.gameObject.transform.Find("Rabbit6").transform.localEulerAngles.z/90) == 3)
 		{
-			if(m_a == 0 || m_a == 2)
+			if(m_directionIndex == 0 || m_directionIndex == 2)
 			{
 				if(obj.name == "R")
 				{

@@ -394,7 +394,7 @@ public class LessonsTZTests
 		}
 	}
 
-	// The right edge is R when m_a is 0 or 2, else L, whichever way the rabbit is turned (0, 90, 180 or 270 degrees).
+	// The right edge is R when m_directionIndex is 0 or 2, else L, whichever way the rabbit is turned (0, 90, 180 or 270 degrees).
 	[Fact]
 	public void TreasureHuntWithBoxesPassesWithTheRabbitTurned()
 	{
@@ -405,7 +405,7 @@ public class LessonsTZTests
 			Assert.Contains(Field<List<float>>(lesson, "m_listRabbitRotate"), angle => angle != 0f);
 			for (int test = 1; test <= 4; test++)
 			{
-				int a = Field<int>(lesson, "m_a");
+				int a = Field<int>(lesson, "m_directionIndex");
 				s.Run("wait 2", "click 5(Clone)/" + (a == 0 || a == 2 ? "R" : "L"), "wait 8");
 				if (test < 4) Assert.Equal(Mathf.RoundToInt(test * 100f / 4f).ToString(), Progress());
 			}
