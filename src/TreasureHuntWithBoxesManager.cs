@@ -78,7 +78,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 	/// This is the sorting order that StoneBoxRabbit gives to the road and box on a tablet commit.
 	/// Detection sets it to 3, which lifts them above the box's starting order of -2.
 	/// </summary>
-	int m_aaaa = 0;
+	int m_roadAndBoxSortingOrder = 0;
 	Vector3 m_vec3st = new Vector3(0, 0, 0);
 	Vector3 m_vec3box = new Vector3(0, 0, 0);
 	Vector2 m_vec2st = new Vector2(0, 0);
@@ -349,7 +349,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 				{
 					// The stored poses must be applied before the walk starts, so the road and box
 					// are in place while the rabbit moves.
-					StoneBoxRabbit(m_rbqu,m_stqu,m_box2qu,m_vec3st,m_vec3box,m_vec2st,m_vec2box,m_aaaa);
+					StoneBoxRabbit(m_rbqu,m_stqu,m_box2qu,m_vec3st,m_vec3box,m_vec2st,m_vec2box,m_roadAndBoxSortingOrder);
 					RabbitMove(m_x,m_y);
 				}
 				else if(m_errorCount == 1)
@@ -532,7 +532,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 		m_rbqu = Quaternion.Euler(0, 0, 0);
 		m_box2qu = Quaternion.Euler(0, 0, 0);
 		m_stqu = Quaternion.Euler(0, 0, 0);
-		m_aaaa = 0;
+		m_roadAndBoxSortingOrder = 0;
 		m_vec3st = new Vector3(0, 0, 0);
 		m_vec3box = new Vector3(0, 0, 0);
 		m_vec2st = new Vector2(0, 0);
@@ -594,7 +594,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 	/// This applies the pose that Detection stored for a tablet commit. The rabbit's turn, the road
 	/// and the box are set together. The road and box share one sorting order.
 	/// </summary>
-	void StoneBoxRabbit(Quaternion rbqu,Quaternion stqu,Quaternion box2qu,Vector3 vec3st,Vector3 vec3box,Vector2 vec2st,Vector2 vec2box,int aaaa)
+	void StoneBoxRabbit(Quaternion rbqu,Quaternion stqu,Quaternion box2qu,Vector3 vec3st,Vector3 vec3box,Vector2 vec2st,Vector2 vec2box,int sortingOrder)
 	{
 		if(ResourceManager.Instance.p_isMale)
 		{
@@ -607,10 +607,10 @@ public class TreasureHuntWithBoxesManager : SectionManager
 		m_rabbit.gameObject.transform.Find("Rabbit6").transform.rotation = rbqu;
 		m_stoneRoad2.transform.rotation = stqu;
 		m_stoneRoad2.transform.localScale = vec3st;
-		m_stoneRoad2.GetComponent<SpriteRenderer>().sortingOrder = aaaa;
+		m_stoneRoad2.GetComponent<SpriteRenderer>().sortingOrder = sortingOrder;
 		m_stoneRoad2.transform.position = vec2st;
 		m_box2.transform.rotation = box2qu;
-		m_box2.GetComponent<SpriteRenderer>().sortingOrder = aaaa;
+		m_box2.GetComponent<SpriteRenderer>().sortingOrder = sortingOrder;
 		m_box2.transform.localScale = vec3box;
 		m_box2.transform.position = vec2box;
 	}
@@ -671,7 +671,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 						m_vec3box = new Vector3(1.135f,1,1);
 						m_vec2st = new Vector2(7.34f,0);
 						m_vec2box = new Vector2(3.77f,0);
-						m_aaaa = 3;
+						m_roadAndBoxSortingOrder = 3;
 						m_x = obj.transform.localPosition.x + 10;
 						m_y = 0;
 					}
@@ -745,7 +745,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 						m_rbqu = Quaternion.Euler(0,0,m_listRabbitRotate[m_currentTest] + 90);
 						m_box2qu = Quaternion.Euler(0,0,0);
 						m_stqu = Quaternion.Euler(0,0,0);
-						m_aaaa = 3;
+						m_roadAndBoxSortingOrder = 3;
 						m_vec3st = new Vector3(1.82f,1,1);
 						m_vec3box = new Vector3(1.135f,1,1);
 						m_vec2st = new Vector2(-5.34f,0);
@@ -830,7 +830,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 						m_vec3box = new Vector3(1,1,1);
 						m_vec2st = new Vector2(1,5);
 						m_vec2box = new Vector2(1,2.47f);
-						m_aaaa = 3;
+						m_roadAndBoxSortingOrder = 3;
 						m_x = 1;
 						m_y = obj.transform.localPosition.y + 15;
 					}
@@ -904,7 +904,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 						m_rbqu = Quaternion.Euler(0,0,m_listRabbitRotate[m_currentTest] + 90);
 						m_box2qu = Quaternion.Euler(0,0,90);
 						m_stqu = Quaternion.Euler(0,0,90);
-						m_aaaa = 3;
+						m_roadAndBoxSortingOrder = 3;
 						m_vec3st = new Vector3(1,1,1);
 						m_vec3box = new Vector3(1,1,1);
 						m_vec2st = new Vector2(1,-5);
@@ -986,7 +986,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 						m_vec3box = new Vector3(1.135f,1,1);
 						m_vec2st = new Vector2(-5.34f,0);
 						m_vec2box = new Vector2(-1.77f,0);
-						m_aaaa = 3;
+						m_roadAndBoxSortingOrder = 3;
 						m_x = obj.transform.localPosition.x - 10;
 						m_y = 0;
 					}
@@ -1057,7 +1057,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 						m_rbqu = Quaternion.Euler(0,0,m_listRabbitRotate[m_currentTest] + 90);
 						m_box2qu = Quaternion.Euler(0,0,0);
 						m_stqu = Quaternion.Euler(0,0,0);
-						m_aaaa = 3;
+						m_roadAndBoxSortingOrder = 3;
 						m_vec3st = new Vector3(1.82f,1,1);
 						m_vec3box = new Vector3(1.135f,1,1);
 						m_vec2st = new Vector2(7.34f,0);
@@ -1140,7 +1140,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 						m_vec3box = new Vector3(1,1,1);
 						m_vec2st = new Vector2(1,-5);
 						m_vec2box = new Vector2(1,-2.47f);
-						m_aaaa = 3;
+						m_roadAndBoxSortingOrder = 3;
 						m_x = 1;
 						m_y = obj.transform.localPosition.y - 10;
 					}
@@ -1212,7 +1212,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 						m_rbqu = Quaternion.Euler(0,0,m_listRabbitRotate[m_currentTest] + 90);
 						m_box2qu = Quaternion.Euler(0,0,90);
 						m_stqu = Quaternion.Euler(0,0,90);
-						m_aaaa = 3;
+						m_roadAndBoxSortingOrder = 3;
 						m_vec3st = new Vector3(1,1,1);
 						m_vec3box = new Vector3(1,1,1);
 						m_vec2st = new Vector2(1,5);
