@@ -49,11 +49,11 @@ public class TollBridgeManager : SectionManager
 
 	#region button ui可能用的到
 
-	private int m_a=100;
-	private int m_b=100;
-	private int m_c=100;
-	private int m_d=100;
-	private int m_e=100;
+	private int m_coinIndex0=100;
+	private int m_coinIndex1=100;
+	private int m_multiplier=100;
+	private int m_lastMultiplier=100;
+	private int m_coinIndex2=100;
 	private int m_f=100;
 	private int m_ddd=100;
 
@@ -61,8 +61,8 @@ public class TollBridgeManager : SectionManager
 
 
 	//用于进行比较的一个随机数
-	private int m_aa=100;
-	private int m_bb=100;
+	private int m_shopIndex=100;
+	private int m_lastShopIndex=100;
 	private int m_ss=0,m_ss1=0,m_ss2=0;
 	//用于记录每次移动的每个机器人所增加的金额
 	private int m_sss=0,m_sss1=0,m_sss2=0;
@@ -220,59 +220,59 @@ public class TollBridgeManager : SectionManager
 				// Picks three distinct indices. Level 0 draws from the 3 coin types in m_listCoin,
 				// level 1 from 8 notes in m_listPaper.
 				do{
-					m_a = Random.Range(0, 3);
-					m_e = Random.Range(0, 3);
-					m_b = Random.Range(0, 3);
-				}while(m_a==m_b||m_a==m_e||m_b==m_e);
+					m_coinIndex0 = Random.Range(0, 3);
+					m_coinIndex2 = Random.Range(0, 3);
+					m_coinIndex1 = Random.Range(0, 3);
+				}while(m_coinIndex0==m_coinIndex1||m_coinIndex0==m_coinIndex2||m_coinIndex1==m_coinIndex2);
 				
-				m_listCoinNumber.Add(m_a);
-				m_listCoinNumber1.Add(m_b);
-				m_listCoinNumber2.Add(m_e);
+				m_listCoinNumber.Add(m_coinIndex0);
+				m_listCoinNumber1.Add(m_coinIndex1);
+				m_listCoinNumber2.Add(m_coinIndex2);
 			}
 			else if(m_currentLevel==1)
 			{
 				do{
 					//共计8个商品的价格，分别为8个不同的商品记录其商品价格的list号码
-					m_a = Random.Range(0, 8);
-					m_e = Random.Range(0, 8);
-					m_b = Random.Range(0, 8);
-				}while(m_a==m_b||m_a==m_e||m_b==m_e);
-				m_listCoinNumber.Add(m_a);
-				m_listCoinNumber1.Add(m_b);
-				m_listCoinNumber2.Add(m_e);
+					m_coinIndex0 = Random.Range(0, 8);
+					m_coinIndex2 = Random.Range(0, 8);
+					m_coinIndex1 = Random.Range(0, 8);
+				}while(m_coinIndex0==m_coinIndex1||m_coinIndex0==m_coinIndex2||m_coinIndex1==m_coinIndex2);
+				m_listCoinNumber.Add(m_coinIndex0);
+				m_listCoinNumber1.Add(m_coinIndex1);
+				m_listCoinNumber2.Add(m_coinIndex2);
 			}
 			else
 			{
 				// Mixed levels take one coin (0 to 2) and two distinct notes (0 to 7). The coin
 				// index is not compared with the note indices because they point into different
 				// lists.
-				m_a = Random.Range(0, 3);
-				m_listCoinNumber.Add(m_a);
+				m_coinIndex0 = Random.Range(0, 3);
+				m_listCoinNumber.Add(m_coinIndex0);
 				do{
-					m_b = Random.Range(0, 8);
-					m_e = Random.Range(0, 8);
-				}while(m_b==m_e);
-				m_listCoinNumber1.Add(m_b);
-				m_listCoinNumber2.Add(m_e);
+					m_coinIndex1 = Random.Range(0, 8);
+					m_coinIndex2 = Random.Range(0, 8);
+				}while(m_coinIndex1==m_coinIndex2);
+				m_listCoinNumber1.Add(m_coinIndex1);
+				m_listCoinNumber2.Add(m_coinIndex2);
 			}
 
 			//为每个题目计算倍数，并记录下来
 			do
 			{
-				m_c = Random.Range(3, 11);
-			}while(m_c == m_d);
+				m_multiplier = Random.Range(3, 11);
+			}while(m_multiplier == m_lastMultiplier);
 			
 			
-			m_d = m_c;
-			m_listNumber.Add(m_d);
+			m_lastMultiplier = m_multiplier;
+			m_listNumber.Add(m_lastMultiplier);
 
 			//为每个题目的商店商品记录他的随机数
 			do
 			{
-				m_aa = Random.Range(0, 31);
-			}while(m_bb == m_aa);
-			m_bb = m_aa;
-			m_listShopNumber.Add(m_bb);
+				m_shopIndex = Random.Range(0, 31);
+			}while(m_lastShopIndex == m_shopIndex);
+			m_lastShopIndex = m_shopIndex;
+			m_listShopNumber.Add(m_lastShopIndex);
 
 		}
 	}
@@ -1061,15 +1061,15 @@ void iOSMouseActions(GameObject sender, string eventString)
 		m_duringAnimation = false;
 		
 		m_click = 0;
-		m_a=100;
-		m_b=100;
-		m_c=100;
-		m_d=100;
-		m_e=100;
+		m_coinIndex0=100;
+		m_coinIndex1=100;
+		m_multiplier=100;
+		m_lastMultiplier=100;
+		m_coinIndex2=100;
 		m_f=100;
 		m_ddd=100;
-		m_aa=100;
-		m_bb=100;
+		m_shopIndex=100;
+		m_lastShopIndex=100;
 		
 		
 		
