@@ -70,7 +70,7 @@ public class TollBridgeManager : SectionManager
 	private int m_ssss=0,m_ssss1=0,m_ssss2=0;
 	private int m_rbNumber=0,m_rbNumber1=0,m_rbNumber2=0;
 	//记录列表长度的int值
-	private int m_c1=0,m_c2=0,m_c3=0;
+	private int m_firstRemainingPiece1=0,m_firstRemainingPiece2=0,m_firstRemainingPiece3=0;
 	private int m_listLength=0,m_listLength1=0,m_listLength2=0;
 	//记录字符串用于输出金额
 	private string m_strText,m_strText1,m_strText2,m_strText3;
@@ -666,23 +666,23 @@ void iOSMouseActions(GameObject sender, string eventString)
 				// the same denomination, the first matching branch wins.
 				if (m_obj.name.Substring(0, 5) == m_listCoinComment[m_listCoinComment.Count-1].name.Substring(0, 5))
 				{
-					// Highlights from the first piece not yet handed over (m_c1) up to the hovered
+					// Highlights from the first piece not yet handed over (m_firstRemainingPiece1) up to the hovered
 					// one, so picking always takes a prefix of what remains.
-					for (int ii = m_c1; ii <=int.Parse( m_obj.name.Substring(16, 1));ii++)
+					for (int ii = m_firstRemainingPiece1; ii <=int.Parse( m_obj.name.Substring(16, 1));ii++)
 					{
 						m_listCoinComment[ii].transform.Find("2").GetComponent<SpriteRenderer>().enabled=true;
 					}
 				}
 				else if (m_obj.name.Substring(0, 5) == m_listCoinComment1[m_listCoinComment1.Count-1].name.Substring(0, 5))
 				{
-					for (int ii = m_c2; ii <=int.Parse( m_obj.name.Substring(16, 1));ii++)
+					for (int ii = m_firstRemainingPiece2; ii <=int.Parse( m_obj.name.Substring(16, 1));ii++)
 					{
 						m_listCoinComment1[ii].transform.Find("2").GetComponent<SpriteRenderer>().enabled=true;
 					}
 				}
 				else if (m_obj.name.Substring(0, 5) == m_listCoinComment2[m_listCoinComment2.Count-1].name.Substring(0, 5))
 				{
-					for (int ii = m_c3; ii <=int.Parse( m_obj.name.Substring(16, 1));ii++)
+					for (int ii = m_firstRemainingPiece3; ii <=int.Parse( m_obj.name.Substring(16, 1));ii++)
 					{
 						m_listCoinComment2[ii].transform.Find("2").GetComponent<SpriteRenderer>().enabled=true;
 					}
@@ -817,37 +817,37 @@ void iOSMouseActions(GameObject sender, string eventString)
 					m_obj = sender;
 					
 					ss = m_obj.name.Substring(16, 1);
-					// Only the first Count minus m_c pieces are cleared here. This range differs
+					// Only the first Count minus m_firstRemainingPiece1 pieces are cleared here. This range differs
 					// from the one the highlight loop below sets.
-					for (int ii = 0; ii < m_listCoinComment.Count -m_c1 ; ii++)
+					for (int ii = 0; ii < m_listCoinComment.Count -m_firstRemainingPiece1 ; ii++)
 					{
 						m_listCoinComment[ii].transform.Find("2").GetComponent<SpriteRenderer>().enabled=false;
 					}
-					for (int ii = 0; ii < m_listCoinComment1.Count-m_c2 ; ii++)
+					for (int ii = 0; ii < m_listCoinComment1.Count-m_firstRemainingPiece2 ; ii++)
 					{
 						m_listCoinComment1[ii].transform.Find("2").GetComponent<SpriteRenderer>().enabled=false;
 					}
-					for (int ii = 0; ii < m_listCoinComment2.Count-m_c3 ; ii++)
+					for (int ii = 0; ii < m_listCoinComment2.Count-m_firstRemainingPiece3 ; ii++)
 					{
 						m_listCoinComment2[ii].transform.Find("2").GetComponent<SpriteRenderer>().enabled=false;
 					}
 					if (m_obj.name.Substring(0, 5) == m_listCoinComment[m_listCoinComment.Count-1].name.Substring(0, 5))
 					{
-						for (int ii = m_c1; ii <=int.Parse( m_obj.name.Substring(16, 1));ii++)
+						for (int ii = m_firstRemainingPiece1; ii <=int.Parse( m_obj.name.Substring(16, 1));ii++)
 						{
 							m_listCoinComment[ii].transform.Find("2").GetComponent<SpriteRenderer>().enabled=true;
 						}
 					}
 					else if (m_obj.name.Substring(0, 5) == m_listCoinComment1[m_listCoinComment1.Count-1].name.Substring(0, 5))
 					{
-						for (int ii = m_c2; ii <=int.Parse( m_obj.name.Substring(16, 1));ii++)
+						for (int ii = m_firstRemainingPiece2; ii <=int.Parse( m_obj.name.Substring(16, 1));ii++)
 						{
 							m_listCoinComment1[ii].transform.Find("2").GetComponent<SpriteRenderer>().enabled=true;
 						}
 					}
 					else if (m_obj.name.Substring(0, 5) == m_listCoinComment2[m_listCoinComment2.Count-1].name.Substring(0, 5))
 					{
-						for (int ii = m_c3; ii <=int.Parse( m_obj.name.Substring(16, 1));ii++)
+						for (int ii = m_firstRemainingPiece3; ii <=int.Parse( m_obj.name.Substring(16, 1));ii++)
 						{
 							m_listCoinComment2[ii].transform.Find("2").GetComponent<SpriteRenderer>().enabled=true;
 						}
@@ -958,9 +958,9 @@ void iOSMouseActions(GameObject sender, string eventString)
 				m_listCoinComment[ii].transform.Find("2").GetComponent<SpriteRenderer>().enabled=false;
 				m_listM1.Add(m_listCoinComment[ii].gameObject);
 			}
-			// m_c1 marks the first piece still available in this row. Highlighting starts there on
+			// m_firstRemainingPiece1 marks the first piece still available in this row. Highlighting starts there on
 			// later hovers.
-			m_c1 = s2 + 1;
+			m_firstRemainingPiece1 = s2 + 1;
 		}
 		else if(m_obj2.name.Substring(0, 5) == m_listCoinComment1[m_listCoinComment1.Count-1].name.Substring(0, 5))
 		{
@@ -971,7 +971,7 @@ void iOSMouseActions(GameObject sender, string eventString)
 				m_listCoinComment1[ii].transform.Find("2").GetComponent<SpriteRenderer>().enabled=false;
 				m_listM2.Add(m_listCoinComment1[ii].gameObject);
 			}
-			m_c2 = s2 + 1;
+			m_firstRemainingPiece2 = s2 + 1;
 		}
 		else if(m_obj2.name.Substring(0, 5) == m_listCoinComment2[m_listCoinComment2.Count-1].name.Substring(0, 5))
 		{
@@ -982,7 +982,7 @@ void iOSMouseActions(GameObject sender, string eventString)
 				m_listCoinComment2[ii].transform.Find("2").GetComponent<SpriteRenderer>().enabled=false;
 				m_listM3.Add(m_listCoinComment2[ii].gameObject);
 			}
-			m_c3 = s2 + 1;
+			m_firstRemainingPiece3 = s2 + 1;
 		}
 	}
 	#endregion m
@@ -1079,7 +1079,7 @@ void iOSMouseActions(GameObject sender, string eventString)
 		m_ssss=0;m_ssss1=0;m_ssss2=0;
 		m_rbNumber=0;m_rbNumber1=0;m_rbNumber2=0;
 		
-		m_c1=0;m_c2=0;m_c3=0;
+		m_firstRemainingPiece1=0;m_firstRemainingPiece2=0;m_firstRemainingPiece3=0;
 		m_listLength=0;m_listLength1=0;m_listLength2=0;
 		
 		m_strText=null;
