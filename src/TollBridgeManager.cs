@@ -1310,7 +1310,7 @@ void iOSMouseActions(GameObject sender, string eventString)
 			// m_listM1 holds every piece from index 0 up to the clicked one, so earlier handovers
 			// are subtracted. Example: on the first pick, 4 pieces of 10 jiao add 40. If pieces 0
 			// to 6 are picked next, with m_listLength at 4, they add 10*(7-4) = 30.
-			m_ss=int.Parse(m_listM1[0].name.Substring(5,4))*(int.Parse(m_listM1.Count.ToString())-m_listLength);
+			m_ss=int.Parse(m_listM1[0].name.Substring(5,4))*(m_listM1.Count-m_listLength);
 		}
 		else
 		{
@@ -1319,7 +1319,7 @@ void iOSMouseActions(GameObject sender, string eventString)
 		
 		if(m_listM2.Count>0)
 		{
-			m_ss1=int.Parse(m_listM2[0].name.Substring(5,4))*(int.Parse(m_listM2.Count.ToString())-m_listLength1);
+			m_ss1=int.Parse(m_listM2[0].name.Substring(5,4))*(m_listM2.Count-m_listLength1);
 		}
 		else
 		{
@@ -1328,7 +1328,7 @@ void iOSMouseActions(GameObject sender, string eventString)
 		
 		if(m_listM3.Count>0)
 		{
-			m_ss2=int.Parse(m_listM3[0].name.Substring(5,4))*(int.Parse(m_listM3.Count.ToString())-m_listLength2);
+			m_ss2=int.Parse(m_listM3[0].name.Substring(5,4))*(m_listM3.Count-m_listLength2);
 		}
 		else
 		{
@@ -1350,19 +1350,19 @@ void iOSMouseActions(GameObject sender, string eventString)
 		// given to robot 1.
 		if(m_listM1.Count>0)
 		{
-			m_listLength=int.Parse(m_listM1.Count.ToString());
+			m_listLength=m_listM1.Count;
 		}
 		// m_listM1 is cleared after each handover. FbCP refills it from index 0, which is why the
 		// subtraction above is needed.
 		m_listM1.Clear();
 		if(m_listM2.Count>0)
 		{
-			m_listLength1=int.Parse(m_listM2.Count.ToString());
+			m_listLength1=m_listM2.Count;
 		}
 		m_listM2.Clear();
 		if(m_listM3.Count>0)
 		{
-			m_listLength2=int.Parse(m_listM3.Count.ToString());
+			m_listLength2=m_listM3.Count;
 		}
 		m_listM3.Clear();
 	}
@@ -1544,7 +1544,7 @@ void iOSMouseActions(GameObject sender, string eventString)
 	{
 		if(m_listM1.Count>0)
 		{
-			m_sss=int.Parse(m_listM1[0].name.Substring(5,4))*(int.Parse(m_listM1.Count.ToString())-m_listLength);
+			m_sss=int.Parse(m_listM1[0].name.Substring(5,4))*(m_listM1.Count-m_listLength);
 		}
 		else
 		{
@@ -1552,7 +1552,7 @@ void iOSMouseActions(GameObject sender, string eventString)
 		}
 		if(m_listM2.Count>0)
 		{
-			m_sss1=int.Parse(m_listM2[0].name.Substring(5,4))*(int.Parse(m_listM2.Count.ToString())-m_listLength1);
+			m_sss1=int.Parse(m_listM2[0].name.Substring(5,4))*(m_listM2.Count-m_listLength1);
 		}
 		else
 		{
@@ -1560,7 +1560,7 @@ void iOSMouseActions(GameObject sender, string eventString)
 		}
 		if(m_listM3.Count>0)
 		{
-			m_sss2=int.Parse(m_listM3[0].name.Substring(5,4))*(int.Parse(m_listM3.Count.ToString())-m_listLength2);
+			m_sss2=int.Parse(m_listM3[0].name.Substring(5,4))*(m_listM3.Count-m_listLength2);
 		}
 		else
 		{
@@ -1577,17 +1577,17 @@ void iOSMouseActions(GameObject sender, string eventString)
 		m_strText2=(s/10).ToString() + "元" + xx1.ToString() + "角";
 		if(m_listM1.Count>0)
 		{
-			m_listLength=int.Parse(m_listM1.Count.ToString());
+			m_listLength=m_listM1.Count;
 		}
 		m_listM1.Clear();
 		if(m_listM2.Count>0)
 		{
-			m_listLength1=int.Parse(m_listM2.Count.ToString());
+			m_listLength1=m_listM2.Count;
 		}
 		m_listM2.Clear();
 		if(m_listM3.Count>0)
 		{
-			m_listLength2=int.Parse(m_listM3.Count.ToString());
+			m_listLength2=m_listM3.Count;
 		}
 		m_listM3.Clear();
 	}
@@ -1759,7 +1759,7 @@ void iOSMouseActions(GameObject sender, string eventString)
 	{
 		if(m_listM1.Count>0)
 		{
-			m_ssss=int.Parse(m_listM1[0].name.Substring(5,4))*(int.Parse(m_listM1.Count.ToString())-m_listLength);
+			m_ssss=int.Parse(m_listM1[0].name.Substring(5,4))*(m_listM1.Count-m_listLength);
 		}
 		else
 		{
@@ -1767,7 +1767,7 @@ void iOSMouseActions(GameObject sender, string eventString)
 		}
 		if(m_listM2.Count>0)
 		{
-			m_ssss1=int.Parse(m_listM2[0].name.Substring(5,4))*(int.Parse(m_listM2.Count.ToString())-m_listLength1);
+			m_ssss1=int.Parse(m_listM2[0].name.Substring(5,4))*(m_listM2.Count-m_listLength1);
 		}
 		else
 		{
@@ -1775,7 +1775,7 @@ void iOSMouseActions(GameObject sender, string eventString)
 		}
 		if(m_listM3.Count>0)
 		{
-			m_ssss2=int.Parse(m_listM3[0].name.Substring(5,4))*(int.Parse(m_listM3.Count.ToString())-m_listLength2);
+			m_ssss2=int.Parse(m_listM3[0].name.Substring(5,4))*(m_listM3.Count-m_listLength2);
 		}
 		else
 		{
@@ -1792,17 +1792,17 @@ void iOSMouseActions(GameObject sender, string eventString)
 		m_strText3=(s/10).ToString() + "元" + xx1.ToString() + "角";
 		if(m_listM1.Count>0)
 		{
-			m_listLength=int.Parse(m_listM1.Count.ToString());
+			m_listLength=m_listM1.Count;
 		}
 		m_listM1.Clear();
 		if(m_listM2.Count>0)
 		{
-			m_listLength1=int.Parse(m_listM2.Count.ToString());
+			m_listLength1=m_listM2.Count;
 		}
 		m_listM2.Clear();
 		if(m_listM3.Count>0)
 		{
-			m_listLength2=int.Parse(m_listM3.Count.ToString());
+			m_listLength2=m_listM3.Count;
 		}
 		m_listM3.Clear();
 	}
