@@ -45,7 +45,7 @@ public class RollingEquationsManager : SectionManager
     /// Holds the correct value minus one, which is the child index of the arc that shows that
     /// value. ShowArrangeArcLine sets it and passes it to ArrangeArcLine.
     /// </summary>
-    int temp;                                   //temp  用于计数，方便调用数组
+    int m_correctArcIndex;                      //用于计数，方便调用数组
     List<GameObject> m_allArcLine = new List<GameObject>();           //放弧线的列表
     List<int> m_allArcLineText = new List<int>();              //放text的列表
 
@@ -302,7 +302,6 @@ public class RollingEquationsManager : SectionManager
             // are always at least four candidates, so this loop always ends.
             while (m_btnTexts[i].Count < m_buttonMax)
             {
-                // This local string shadows the int field named temp.
                 string temp = Random.Range(2, m_sums[i] + 1).ToString();
 
                 if (m_btnTexts[i].Count == 0)
@@ -1066,22 +1065,22 @@ public class RollingEquationsManager : SectionManager
         if (m_randomPositions[m_currentTest] == 0)
         {
             m_currentTestIsCorrect = m_selectedNum == m_sums[m_currentTest];
-            temp = m_sums[m_currentTest] - 1;
+            m_correctArcIndex = m_sums[m_currentTest] - 1;
         }
         else if (m_randomPositions[m_currentTest] == 1)
         {
             m_currentTestIsCorrect = m_selectedNum == m_addendFirsts[m_currentTest];
-            temp = m_addendFirsts[m_currentTest] - 1;
+            m_correctArcIndex = m_addendFirsts[m_currentTest] - 1;
         }
         else if (m_randomPositions[m_currentTest] == 2)
         {
             m_currentTestIsCorrect = m_selectedNum == m_addendSeconds[m_currentTest];
-            temp = m_addendSeconds[m_currentTest] - 1;
+            m_correctArcIndex = m_addendSeconds[m_currentTest] - 1;
         }
         else if (m_randomPositions[m_currentTest] == 3)
         {
             m_currentTestIsCorrect = m_selectedNum == m_addendThirds[m_currentTest];
-            temp = m_addendThirds[m_currentTest] - 1;
+            m_correctArcIndex = m_addendThirds[m_currentTest] - 1;
         }
 
         // Turns on every arc in the group, including any that were hidden, then hides the
@@ -1101,7 +1100,7 @@ public class RollingEquationsManager : SectionManager
         m_beReplacedArcLine.SetActive(true);  //变成了其中的间的颜色，需求不一致
         // Uses the correct value minus one, so arcs after a hidden addend start where the real
         // value ends.
-        ArrangeArcLine(temp);
+        ArrangeArcLine(m_correctArcIndex);
         ArrangeText();
     }
 
