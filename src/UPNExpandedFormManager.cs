@@ -85,12 +85,12 @@ public class UPNExpandedFormManager : SectionManager
 	int m_countcorrect5 = 100;
 	int m_countcorrect6 = 100;
 	int m_currentLevel;
-	int m_a0;
-	int m_a1;
-	int m_a2;
-	int m_a3;
-	int m_a4;
-	int m_a5;
+	int m_thousandNumber;
+	int m_lastThousandNumber;
+	int m_tenThousandNumber;
+	int m_lastTenThousandNumber;
+	int m_lakhNumber;
+	int m_lastLakhNumber;
 	int m_click0;
 	int m_click1;
 	int m_click2;
@@ -181,24 +181,24 @@ public class UPNExpandedFormManager : SectionManager
 				do {
 					// The upper bound of Random.Range for int is exclusive, so this always gives
 					// exactly four digits.
-					m_a0 = Random.Range (1000, 10000);
+					m_thousandNumber = Random.Range (1000, 10000);
 					
-				} while(m_a0 == m_a1);
+				} while(m_thousandNumber == m_lastThousandNumber);
 
-				m_a1 = m_a0;
-				m_listthousandnumber.Add (m_a1);
+				m_lastThousandNumber = m_thousandNumber;
+				m_listthousandnumber.Add (m_lastThousandNumber);
 			} else if (m_currentLevel == 1) {
 				do {
-					m_a2 = Random.Range (10000, 100000);
-				} while(m_a2 == m_a3);
-				m_a3 = m_a2;
-				m_listtenthousandnumber.Add (m_a3);
+					m_tenThousandNumber = Random.Range (10000, 100000);
+				} while(m_tenThousandNumber == m_lastTenThousandNumber);
+				m_lastTenThousandNumber = m_tenThousandNumber;
+				m_listtenthousandnumber.Add (m_lastTenThousandNumber);
 			} else if (m_currentLevel ==2||m_currentLevel ==3) {
 				do {
-					m_a4 = Random.Range (100000, 1000000);
-				} while(m_a4 == m_a5);
-				m_a5 = m_a4;
-				m_listlakhnumber.Add (m_a5);
+					m_lakhNumber = Random.Range (100000, 1000000);
+				} while(m_lakhNumber == m_lastLakhNumber);
+				m_lastLakhNumber = m_lakhNumber;
+				m_listlakhnumber.Add (m_lastLakhNumber);
 
 			}
 		}	
