@@ -612,18 +612,18 @@ public class TollBridgeManager : SectionManager
 		// Names are parsed by fixed position: characters 5 to 8 hold the face value in jiao. For
 		// "C001元0010" that gives 10, and for "C005角0005" it gives 5. Renaming a coin prefab
 		// instance shifts these positions and breaks every amount.
-		int ss1=int.Parse(obj.name.Substring(5,4))+int.Parse(obj1.name.Substring(5,4))+int.Parse(obj2.name.Substring(5,4));
+		int coinSumInJiao=int.Parse(obj.name.Substring(5,4))+int.Parse(obj1.name.Substring(5,4))+int.Parse(obj2.name.Substring(5,4));
 		// Integer division: m_listNumber holds 3 to 10, so m_listNumber/3 is 1, 2 or 3. Example:
 		// coins worth 5, 1 and 10 jiao sum to 16, and a multiplier of 7 gives 16*(7/3) = 16*2 = 32
 		// jiao.
-		int sss1=ss1*(m_listNumber[m_currentTest]/3);
+		int priceInJiao=coinSumInJiao*(m_listNumber[m_currentTest]/3);
 		// Splits a total in jiao into yuan and jiao. For example, 32 gives 3 for yuan and 2 for
 		// jiao, shown as "3元2角". Robots only ever compare these display strings, so the format
 		// must match the one built in the ChangeCoin variants.
-		int ssss1=sss1/10;
-		int sssss1=sss1-10*ssss1;
+		int yuan=priceInJiao/10;
+		int jiao=priceInJiao-10*yuan;
 		
-		m_strText=ssss1.ToString()+"元"+sssss1.ToString()+"角";
+		m_strText=yuan.ToString()+"元"+jiao.ToString()+"角";
 	}
 
 	
