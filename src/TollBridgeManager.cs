@@ -1340,8 +1340,7 @@ void iOSMouseActions(GameObject sender, string eventString)
 		// accumulates rather than replacing the last one.
 		int s=m_ss+m_ss1+m_ss2+m_rbNumber;
 		m_rbNumber=s;
-		string s1=(s/10).ToString();
-		int xx=int.Parse(s1);
+		int xx=s/10;
 		int xx1=s-10*xx;
 		m_strText1=(s/10).ToString() + "元" + xx1.ToString() + "角";
 
@@ -1571,8 +1570,7 @@ void iOSMouseActions(GameObject sender, string eventString)
 		
 		int s=m_sss+m_sss1+m_sss2+m_rbNumber1;
 		m_rbNumber1=s;
-		string s1=(s/10).ToString();
-		int xx=int.Parse(s1);
+		int xx=s/10;
 		int xx1=s-10*xx;
 		m_strText2=(s/10).ToString() + "元" + xx1.ToString() + "角";
 		if(m_listM1.Count>0)
@@ -1786,8 +1784,7 @@ void iOSMouseActions(GameObject sender, string eventString)
 		
 		int s=m_ssss+m_ssss1+m_ssss2+m_rbNumber2;
 		m_rbNumber2=s;
-		string s1=(s/10).ToString();
-		int xx=int.Parse(s1);
+		int xx=s/10;
 		int xx1=s-10*xx;
 		m_strText3=(s/10).ToString() + "元" + xx1.ToString() + "角";
 		if(m_listM1.Count>0)
