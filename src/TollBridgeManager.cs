@@ -1340,9 +1340,9 @@ void iOSMouseActions(GameObject sender, string eventString)
 		// accumulates rather than replacing the last one.
 		int s=m_ss+m_ss1+m_ss2+m_rbNumber;
 		m_rbNumber=s;
-		int xx=s/10;
-		int xx1=s-10*xx;
-		m_strText1=(s/10).ToString() + "元" + xx1.ToString() + "角";
+		int yuan=s/10;
+		int jiao=s-10*yuan;
+		m_strText1=(s/10).ToString() + "元" + jiao.ToString() + "角";
 
 		// m_listLength records the end of what has been handed over. The same counters are shared
 		// by all three ChangeCoin variants, so robot 2 only counts pieces beyond those already
@@ -1570,9 +1570,9 @@ void iOSMouseActions(GameObject sender, string eventString)
 		
 		int s=m_sss+m_sss1+m_sss2+m_rbNumber1;
 		m_rbNumber1=s;
-		int xx=s/10;
-		int xx1=s-10*xx;
-		m_strText2=(s/10).ToString() + "元" + xx1.ToString() + "角";
+		int yuan=s/10;
+		int jiao=s-10*yuan;
+		m_strText2=(s/10).ToString() + "元" + jiao.ToString() + "角";
 		if(m_listM1.Count>0)
 		{
 			m_listLength=m_listM1.Count;
@@ -1784,9 +1784,9 @@ void iOSMouseActions(GameObject sender, string eventString)
 		
 		int s=m_ssss+m_ssss1+m_ssss2+m_rbNumber2;
 		m_rbNumber2=s;
-		int xx=s/10;
-		int xx1=s-10*xx;
-		m_strText3=(s/10).ToString() + "元" + xx1.ToString() + "角";
+		int yuan=s/10;
+		int jiao=s-10*yuan;
+		m_strText3=(s/10).ToString() + "元" + jiao.ToString() + "角";
 		if(m_listM1.Count>0)
 		{
 			m_listLength=m_listM1.Count;
