@@ -845,19 +845,16 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 				h++;
 				getXNum = 0;
 				text_xx = text_X;
-				float aaa1 = text_Y;
-				text_H = aaa1 - textGo.GetComponent<Renderer> ().bounds.size.y * (h - 1);
+				text_H = text_Y - textGo.GetComponent<Renderer> ().bounds.size.y * (h - 1);
 				if (desText == "→") {
 					textGo.SetActive (false);
 					continue;
 				}
 			}
 			textGo.transform.position = new Vector3 (text_xx + textGo.GetComponent<Renderer> ().bounds.size.x / 2, text_H, 0);
-			float aaa12 = text_xx;
-			text_xx = aaa12 + (textGo.GetComponent<Renderer> ().bounds.size.x + disdance);
+			text_xx = text_xx + (textGo.GetComponent<Renderer> ().bounds.size.x + disdance);
 			textGo.transform.parent = parent_Go.transform;
-			float aaa2 = getXNum;
-			getXNum = aaa2 + textGo.GetComponent<Renderer> ().bounds.size.x;
+			getXNum = getXNum + textGo.GetComponent<Renderer> ().bounds.size.x;
 		}
 		
 		//文字是单行居中
@@ -912,17 +909,14 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 				strLength = buttonTextGo.transform.Find ("Line").GetComponent<Renderer> ().bounds.size.x;
 			} else {
 				foreach (Transform trans1 in buttonTextGo.transform) {
-					float aaa0 = strLength;
-					strLength = aaa0 + trans1.GetComponent<Renderer> ().bounds.size.x;
+					strLength = strLength + trans1.GetComponent<Renderer> ().bounds.size.x;
 				}
 			}
-			float aaa1 = strLength;
 			// New x scale for the line, making its width equal to the card text width. Left and
 			// Right each move inward by half the difference, so the sentence closes up around the
 			// answer.
-			float aaa2 = aaa1 / s_TextGo.transform.Find ("Line").GetComponent<Renderer> ().bounds.size.x;
-			float aaa3 = aaa2 * s_TextGo.transform.Find ("Line").localScale.x;
-			float s_x = aaa3;
+			float aaa2 = strLength / s_TextGo.transform.Find ("Line").GetComponent<Renderer> ().bounds.size.x;
+			float s_x = aaa2 * s_TextGo.transform.Find ("Line").localScale.x;
 			float move_x = (s_TextGo.transform.Find ("Line").GetComponent<Renderer> ().bounds.size.x - strLength) / 2;
 			iTween.ScaleTo (s_TextGo.transform.Find ("Line").gameObject, iTween.Hash ("x", s_x, "easeType", "Linear", "time", 0.5f));
 			float aaa4 = s_TextGo.transform.Find ("Left").position.x + move_x;
@@ -932,8 +926,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 			
 			yield return new WaitForSeconds (0.5f);
 			s_TextGo.transform.Find ("Line").gameObject.SetActive (false);
-			float aaa6 = s_TextGo.transform.position.y;
-			iTween.MoveTo (buttonTextGo, iTween.Hash ("y", aaa6, "easeType", "Linear", "time", 0.2f));
+			iTween.MoveTo (buttonTextGo, iTween.Hash ("y", s_TextGo.transform.position.y, "easeType", "Linear", "time", 0.2f));
 			
 			yield return new WaitForSeconds (0.5f);
 			
@@ -1032,13 +1025,10 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 				}
 			}
 			rightTextGo.transform.Find ("Bg").localScale = new Vector3 (sca_x, sca_y, 0f);
-			float aaa7 = rightTextGo.transform.position.x;
 			// Puts the background's top-right corner at the panel origin.
-			float aaa8 = aaa7 - rightTextGo.transform.Find ("Bg").GetComponent<Renderer> ().bounds.size.x / 2;
-			float aaa9 = rightTextGo.transform.position.y;
-			rightTextGo.transform.Find ("Bg").position = new Vector3 (aaa8, aaa9 - rightTextGo.transform.Find ("Bg").GetComponent<Renderer> ().bounds.size.y / 2, 0f);
-			float aaa10 = rightTextGo.transform.position.x;
-			float aaa11 = aaa10 - rightTextGo.transform.Find ("Bg").GetComponent<Renderer> ().bounds.size.x / 2;
+			float aaa8 = rightTextGo.transform.position.x - rightTextGo.transform.Find ("Bg").GetComponent<Renderer> ().bounds.size.x / 2;
+			rightTextGo.transform.Find ("Bg").position = new Vector3 (aaa8, rightTextGo.transform.position.y - rightTextGo.transform.Find ("Bg").GetComponent<Renderer> ().bounds.size.y / 2, 0f);
+			float aaa11 = rightTextGo.transform.position.x - rightTextGo.transform.Find ("Bg").GetComponent<Renderer> ().bounds.size.x / 2;
 			float aaa12 = rightTextGo.transform.position.y - 0.5f;
 			TextAlign (Section_Prefab.transform.Find ("Font").GetComponent<TextMesh> ().font, 100, new Vector4 (0.14509805f, 0f, 0f, 1f), 0.04f, "Middle", new Vector3 (aaa11, aaa12, 0), rightTextGo.transform.Find ("Bg").GetComponent<SpriteRenderer> ().bounds.size.x - 0.8f, 0f, needStr, needStrArr, rightTextGo);
 			
@@ -1048,8 +1038,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 				length_1 = gg1.transform.Find ("Line").GetComponent<Renderer> ().bounds.size.x;
 			} else {
 				foreach (Transform trans1 in gg1.transform) {
-					float aaa0 = length_1;
-					length_1 = aaa0 + trans1.GetComponent<Renderer> ().bounds.size.x;
+					length_1 = length_1 + trans1.GetComponent<Renderer> ().bounds.size.x;
 				}
 			}
 			// Places the hidden correct card 0.3 units to the right of the sentence end.
@@ -1185,8 +1174,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 					length_2 = selectTextGo.transform.Find (i.ToString ()).GetChild (3).Find ("Line").GetComponent<Renderer> ().bounds.size.x;
 				} else {
 					foreach (Transform trans1 in selectTextGo.transform.Find(i.ToString ()).GetChild (3)) {
-						float aaa0 = length_2;
-						length_2 = aaa0 + trans1.GetComponent<Renderer> ().bounds.size.x;
+						length_2 = length_2 + trans1.GetComponent<Renderer> ().bounds.size.x;
 					}
 				}
 				// The beacon goes to the left edge of the failed answer.
@@ -1386,8 +1374,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 				TextAlign (Section_Prefab.transform.Find ("Font").GetComponent<TextMesh> ().font, 100, new Vector4 (0.14509805f, 0f, 0f, 1f), c_size, "Middle", downGo.transform.position, go.transform.GetComponent<SpriteRenderer> ().bounds.size.x, 0f, selectStr, needStrArr, downGo);
 				float string_length = 0f;
 				foreach (Transform trans1 in downGo.transform) {
-					float aaa0 = string_length;
-					string_length = aaa0 + trans1.GetComponent<Renderer> ().bounds.size.x;
+					string_length = string_length + trans1.GetComponent<Renderer> ().bounds.size.x;
 				}
 				// Stretches the card's fraction bar to the denominator width plus 0.1.
 				lineGo.transform.localScale = new Vector3 (string_length / lineGo.GetComponent<SpriteRenderer> ().bounds.size.x * lineGo.transform.localScale.x + 0.1f, 0.5f, 0f);
