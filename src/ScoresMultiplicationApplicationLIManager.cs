@@ -915,14 +915,14 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 			// New x scale for the line, making its width equal to the card text width. Left and
 			// Right each move inward by half the difference, so the sentence closes up around the
 			// answer.
-			float aaa2 = strLength / s_TextGo.transform.Find ("Line").GetComponent<Renderer> ().bounds.size.x;
-			float s_x = aaa2 * s_TextGo.transform.Find ("Line").localScale.x;
+			float widthRatio = strLength / s_TextGo.transform.Find ("Line").GetComponent<Renderer> ().bounds.size.x;
+			float s_x = widthRatio * s_TextGo.transform.Find ("Line").localScale.x;
 			float move_x = (s_TextGo.transform.Find ("Line").GetComponent<Renderer> ().bounds.size.x - strLength) / 2;
 			iTween.ScaleTo (s_TextGo.transform.Find ("Line").gameObject, iTween.Hash ("x", s_x, "easeType", "Linear", "time", 0.5f));
-			float aaa4 = s_TextGo.transform.Find ("Left").position.x + move_x;
-			iTween.MoveTo (s_TextGo.transform.Find ("Left").gameObject, iTween.Hash ("x", aaa4, "easeType", "Linear", "time", 0.5f));
-			float aaa5 = s_TextGo.transform.Find ("Right").position.x - move_x;
-			iTween.MoveTo (s_TextGo.transform.Find ("Right").gameObject, iTween.Hash ("x", aaa5, "easeType", "Linear", "time", 0.5f));
+			float leftX = s_TextGo.transform.Find ("Left").position.x + move_x;
+			iTween.MoveTo (s_TextGo.transform.Find ("Left").gameObject, iTween.Hash ("x", leftX, "easeType", "Linear", "time", 0.5f));
+			float rightX = s_TextGo.transform.Find ("Right").position.x - move_x;
+			iTween.MoveTo (s_TextGo.transform.Find ("Right").gameObject, iTween.Hash ("x", rightX, "easeType", "Linear", "time", 0.5f));
 			
 			yield return new WaitForSeconds (0.5f);
 			s_TextGo.transform.Find ("Line").gameObject.SetActive (false);
@@ -1026,11 +1026,11 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 			}
 			rightTextGo.transform.Find ("Bg").localScale = new Vector3 (sca_x, sca_y, 0f);
 			// Puts the background's top-right corner at the panel origin.
-			float aaa8 = rightTextGo.transform.position.x - rightTextGo.transform.Find ("Bg").GetComponent<Renderer> ().bounds.size.x / 2;
-			rightTextGo.transform.Find ("Bg").position = new Vector3 (aaa8, rightTextGo.transform.position.y - rightTextGo.transform.Find ("Bg").GetComponent<Renderer> ().bounds.size.y / 2, 0f);
-			float aaa11 = rightTextGo.transform.position.x - rightTextGo.transform.Find ("Bg").GetComponent<Renderer> ().bounds.size.x / 2;
-			float aaa12 = rightTextGo.transform.position.y - 0.5f;
-			TextAlign (Section_Prefab.transform.Find ("Font").GetComponent<TextMesh> ().font, 100, new Vector4 (0.14509805f, 0f, 0f, 1f), 0.04f, "Middle", new Vector3 (aaa11, aaa12, 0), rightTextGo.transform.Find ("Bg").GetComponent<SpriteRenderer> ().bounds.size.x - 0.8f, 0f, needStr, needStrArr, rightTextGo);
+			float bgX = rightTextGo.transform.position.x - rightTextGo.transform.Find ("Bg").GetComponent<Renderer> ().bounds.size.x / 2;
+			rightTextGo.transform.Find ("Bg").position = new Vector3 (bgX, rightTextGo.transform.position.y - rightTextGo.transform.Find ("Bg").GetComponent<Renderer> ().bounds.size.y / 2, 0f);
+			float textX = rightTextGo.transform.position.x - rightTextGo.transform.Find ("Bg").GetComponent<Renderer> ().bounds.size.x / 2;
+			float textY = rightTextGo.transform.position.y - 0.5f;
+			TextAlign (Section_Prefab.transform.Find ("Font").GetComponent<TextMesh> ().font, 100, new Vector4 (0.14509805f, 0f, 0f, 1f), 0.04f, "Middle", new Vector3 (textX, textY, 0), rightTextGo.transform.Find ("Bg").GetComponent<SpriteRenderer> ().bounds.size.x - 0.8f, 0f, needStr, needStrArr, rightTextGo);
 			
 			GameObject gg1 = rightGoList [i];
 			float length_1 = 0f;
@@ -1042,14 +1042,14 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 				}
 			}
 			// Places the hidden correct card 0.3 units to the right of the sentence end.
-			float aaa13 = rightTextGo.transform.Find ("Finish").position.x + 0.3f + length_1 / 2;
-			gg1.transform.position = new Vector3 (aaa13, rightTextGo.transform.Find ("Finish").position.y, 0);
+			float cardX = rightTextGo.transform.Find ("Finish").position.x + 0.3f + length_1 / 2;
+			gg1.transform.position = new Vector3 (cardX, rightTextGo.transform.Find ("Finish").position.y, 0);
 			gg1.SetActive (true);
 			gg1.transform.parent = rightTextGo.transform;
 			// Starts the panel one background width to the right, then eases it back to x=8, so it
 			// slides in.
-			float aaa14 = rightTextGo.transform.position.x + rightTextGo.transform.Find ("Bg").GetComponent<Renderer> ().bounds.size.x;
-			rightTextGo.transform.position = new Vector3 (aaa14, rightTextGo.transform.position.y, 0);		
+			float panelStartX = rightTextGo.transform.position.x + rightTextGo.transform.Find ("Bg").GetComponent<Renderer> ().bounds.size.x;
+			rightTextGo.transform.position = new Vector3 (panelStartX, rightTextGo.transform.position.y, 0);		
 			iTween.MoveTo (rightTextGo, iTween.Hash ("x", 8, "easeType", iTween.EaseType.easeOutBack, "time", 0.5f));
 			
 			yield return new WaitForSeconds (2f);
