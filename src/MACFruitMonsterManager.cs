@@ -16,11 +16,11 @@ public class MACFruitMonsterManager : SectionManager {
 	private GameObject m_cube;
 	private GameObject m_text;
 	//Determine the number of fruit and box
-	private int m_a;
-	private int m_a2;
-	private int m_b;
-	private int m_b2;
-	private int m_c;
+	private int m_fruitsPerContainer;
+	private int m_lastFruitsPerContainer;
+	private int m_containerCount;
+	private int m_lastContainerCount;
+	private int m_fruitKind;
 	//Each fruit long
 	private float m_fruitlength;
 	private float m_fruitlength2;
@@ -105,27 +105,27 @@ public class MACFruitMonsterManager : SectionManager {
 		//random fruit, box Quantity
 		for (int j = 0; j < m_maxTest; j++) {
 			// Random.Range with int bounds excludes the upper bound, so this yields 1..7. The
-			// first draw only differs from m_a2, which starts at 0, which never matches.
+			// first draw only differs from m_lastFruitsPerContainer, which starts at 0, which never matches.
 			do {
-				m_a = Random.Range (1, 8);
-			} while (m_a2 == m_a);
-			m_a2 = m_a;
-			m_listfruittpoicnumber.Add (m_a);
+				m_fruitsPerContainer = Random.Range (1, 8);
+			} while (m_lastFruitsPerContainer == m_fruitsPerContainer);
+			m_lastFruitsPerContainer = m_fruitsPerContainer;
+			m_listfruittpoicnumber.Add (m_fruitsPerContainer);
 			do {
 				// Yields 1..4, which matches the four container objects made per round. A larger
 				// value would index past m_listCube.
-				m_b = Random.Range (1, 5);
-			} while (m_b2 == m_b);
-			m_b2 = m_b;
-			m_listfruittpoicnumber.Add (m_b);
-			m_listcubenumber.Add (m_b);
+				m_containerCount = Random.Range (1, 5);
+			} while (m_lastContainerCount == m_containerCount);
+			m_lastContainerCount = m_containerCount;
+			m_listfruittpoicnumber.Add (m_containerCount);
+			m_listcubenumber.Add (m_containerCount);
 			// The expected answer. Six rounds are drawn up front, so redoing a round reuses the
 			// same numbers.
-			m_listreult.Add (m_a * m_b);
+			m_listreult.Add (m_fruitsPerContainer * m_containerCount);
 			// Yields 0..5. The fruit prefab needs at least six children.
-			m_c = Random.Range (0, 6);
+			m_fruitKind = Random.Range (0, 6);
 			//Category of random fruit,
-			m_listnumber.Add (m_c);
+			m_listnumber.Add (m_fruitKind);
 		}
 	}
 	
