@@ -18,8 +18,8 @@ public class ObjectToTenBatteryCountingManager : SectionManager
     private GameObject m_obj2;
     private bool m_enter;
     private float m_cellW; //宽度
-    private int m_a;
-    private int m_b;
+    private int m_cellCount;
+    private int m_lastCellCount;
 
     private int m_comNumber;
 
@@ -100,16 +100,16 @@ public class ObjectToTenBatteryCountingManager : SectionManager
         for (int i = 0; i < m_maxTest; i++)
         {
             // Levels 0 and 1 use a single target per test, from 1 to 10 inclusive. The loop
-            // redraws until it differs from m_b, the previous test's target, so no two tests in a
+            // redraws until it differs from m_lastCellCount, the previous test's target, so no two tests in a
             // row share a count.
             if (m_currentLevel == 0 || m_currentLevel == 1)
             {
                 do
                 {
-                    m_a = Random.Range(1, 11);
-                } while (m_b == m_a);
-                m_b = m_a;
-                m_listcellcount.Add(m_a);
+                    m_cellCount = Random.Range(1, 11);
+                } while (m_lastCellCount == m_cellCount);
+                m_lastCellCount = m_cellCount;
+                m_listcellcount.Add(m_cellCount);
             }
             // Levels 2 and 3 store three values per test. m_listcellcount gets the target, and
             // m_listcellanswer/m_listanswernumber each grow by three, so test t uses indices
@@ -1303,8 +1303,8 @@ public class ObjectToTenBatteryCountingManager : SectionManager
         // m_cellW is cleared and then recomputed inside BuildSectionUI from the fresh m_cell
         // instance.
         m_cellW = 0;
-        m_a = 0;
-        m_b = 0;
+        m_cellCount = 0;
+        m_lastCellCount = 0;
         m_click = 0;
         // Input is enabled again only after the teardown and before the new layout is built.
         m_duringAnimation = false;
