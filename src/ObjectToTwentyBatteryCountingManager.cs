@@ -40,8 +40,8 @@ public class ObjectToTwentyBatteryCountingManager : SectionManager {
 	List<int> m_listanswernumber = new List<int>();
 	
 	float m_cellW = 0;
-	int m_a = 0;
-	int m_b = 0;
+	int m_cellCount = 0;
+	int m_lastCellCount = 0;
 	int m_comNumber = 0;
 	int m_click = 0;
 	
@@ -101,10 +101,10 @@ public class ObjectToTwentyBatteryCountingManager : SectionManager {
 				// the value equals the last one keeps two tests in a row from asking for the same
 				// count.
 				do {
-					m_a =  UnityEngine.Random.Range(1, 21);
-				} while(m_b == m_a);
-				m_b = m_a;
-				m_listcellcount.Add(m_a);	
+					m_cellCount =  UnityEngine.Random.Range(1, 21);
+				} while(m_lastCellCount == m_cellCount);
+				m_lastCellCount = m_cellCount;
+				m_listcellcount.Add(m_cellCount);	
 			}
 			if(m_currentLevel == 2 || m_currentLevel == 3){
 				InitAnswer();
@@ -1155,8 +1155,8 @@ public class ObjectToTwentyBatteryCountingManager : SectionManager {
 		Destroy(m_text);
 		m_enter = false;
 		m_cellW = 0;
-		m_a = 0;
-		m_b = 0;
+		m_cellCount = 0;
+		m_lastCellCount = 0;
 		// Level 0 counts taps from zero again.
 		m_click = 0;
 		m_duringAnimation = false;
