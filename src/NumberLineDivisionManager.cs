@@ -62,9 +62,9 @@ public class NumberLineDivisionManager : SectionManager
     GameObject m_treecarPrefabs;
     GameObject m_boxPrefabs;
 
-    int m_a;
-    int m_b;
-    int m_c;
+    int m_firstFactor;
+    int m_secondFactor;
+    int m_product;
     int m_d;
     int m_numberReult;
     float m_flashlightlength;
@@ -137,24 +137,24 @@ public class NumberLineDivisionManager : SectionManager
         {
             // Random.Range with ints excludes the upper bound, so the first factor is 1..9 and the
             // second 2..9. For example, 3 and 4 give the product 12.
-            m_a = UnityEngine.Random.Range(1, 10);
-            m_listmultiplier1.Add(m_a);
-            m_b = UnityEngine.Random.Range(2, 10);
-            m_listmultiplier2.Add(m_b);
-            m_c = m_a * m_b;
-            m_listmultresult.Add(m_c);
+            m_firstFactor = UnityEngine.Random.Range(1, 10);
+            m_listmultiplier1.Add(m_firstFactor);
+            m_secondFactor = UnityEngine.Random.Range(2, 10);
+            m_listmultiplier2.Add(m_secondFactor);
+            m_product = m_firstFactor * m_secondFactor;
+            m_listmultresult.Add(m_product);
 
             // A division question reuses the multiplication triple: dividend = product, divisor =
             // first factor, quotient = second factor. So 12 ÷ 3 = 4, and the division always comes
             // out whole.
-            m_listdividend.Add(m_c);
-            m_listdivisior.Add(m_a);
-            m_listdivireult.Add(m_b);
+            m_listdividend.Add(m_product);
+            m_listdivisior.Add(m_firstFactor);
+            m_listdivireult.Add(m_secondFactor);
 
             // This is the index of the light shown first in a multiplication test, 0..9. It must
             // stay below the 11 lights built in InitInterface.
-            int m_d = UnityEngine.Random.Range(0, 10);
-            m_listlightposX.Add(m_d);
+            int lightIndex = UnityEngine.Random.Range(0, 10);
+            m_listlightposX.Add(lightIndex);
         }
 
 
