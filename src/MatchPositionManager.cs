@@ -60,7 +60,7 @@ public class MatchPositionManager : SectionManager
 	private int m_cubeT;
 	private int m_cubeM;
 	private int m_cubeL;
-	private int m_i;
+	private int m_stuckFrames;
 	private bool m_shield;
 	private bool m_isLadderLeft = true;
 	private bool m_isPass;
@@ -85,18 +85,18 @@ public class MatchPositionManager : SectionManager
 		if (p_blocked == false) {
 
 			if (m_duringAnimation) {
-				// m_i counts frames while a move is animating and the player is still above the
+				// m_stuckFrames counts frames while a move is animating and the player is still above the
 				// bottom floor. After 180 such frames the round is treated as stuck and failed.
 				if (p_player.transform.position.y > -4.08f) {
-					m_i++;
+					m_stuckFrames++;
 				}
 				// The count is clamped so the equality test below fires even if a frame pushed it
 				// past 180.
-				if(m_i >= 180)
+				if(m_stuckFrames >= 180)
 				{
-					m_i = 180;
+					m_stuckFrames = 180;
 				}
-				if (m_i == 180) {
+				if (m_stuckFrames == 180) {
 					PassTrouble ();
 				}
 			}
@@ -477,7 +477,7 @@ public class MatchPositionManager : SectionManager
 
 		// Once the stuck counter has reached 180, the failure sequence owns the round and all
 		// input is ignored.
-		if (m_i >= 180) {
+		if (m_stuckFrames >= 180) {
 			return;
 		}
 
@@ -617,7 +617,7 @@ public class MatchPositionManager : SectionManager
 		DesstroyList (m_listColorCubeM);
 		DesstroyList (m_listColorCubeL);
 
-		m_i = 0;
+		m_stuckFrames = 0;
 		m_shield = false;
 		m_enter = false;
 		m_passenter = false;
@@ -957,20 +957,20 @@ public class MatchPositionManager : SectionManager
 	/// </summary>
 	private void VokeClick(){
 		m_duringAnimation = false;
-		m_i = 0;
+		m_stuckFrames = 0;
 	}
 
 	private void VokeClick1(){
 		m_shield = false;
 		m_duringAnimation = false;
-		m_i = 0;
+		m_stuckFrames = 0;
 		p_playerAnimator.SetInteger ("walkstatus", 2);
 	}
 
 	private void VokeClick2(){
 		m_shield = false;
 		m_duringAnimation = false;
-		m_i = 0;
+		m_stuckFrames = 0;
 		p_playerAnimator.SetInteger ("walkstatus", 19);
 	}
 
@@ -981,16 +981,16 @@ public class MatchPositionManager : SectionManager
 	private void VokeClick3(){
 		m_shield = false;
 		m_duringAnimation = false;
-		m_i = 0;
+		m_stuckFrames = 0;
 		p_playerAnimator.SetInteger ("walkstatus", 15);
 	}
 
 	private void PassTrouble(){
-		if(m_i == 180)
+		if(m_stuckFrames == 180)
 		{
 			// Setting -1 before anything else means PassTrouble's "== 180" test fails on the next
 			// frame, so flashPlay and fail are scheduled once rather than every frame.
-			m_i = -1;
+			m_stuckFrames = -1;
 			StartCoroutine (flashPlay ());
 			// fail runs 1 s after the flash starts.
 			Invoke ("fail", 1f);
