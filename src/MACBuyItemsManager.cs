@@ -70,8 +70,8 @@ public class MACBuyItemsManager : SectionManager
 	/// Start at 100 so the first draw in InitGameVariables, which lies in 0..15, never matches it
 	/// and is never redrawn.
 	/// </summary>
-	private int m_aa=100;                 //存贮随机数
-	private int m_bb=100;
+	private int m_shopItemIndex=100;                 //存贮随机数
+	private int m_lastShopItemIndex=100;
 	
 	private string m_strText;
 	private int m_click=0;
@@ -197,10 +197,10 @@ public class MACBuyItemsManager : SectionManager
 			do{
 				// Index 0..15 into the shop's children, so the shop prefab needs at least 16
 				// children. Consecutive questions never pick the same item.
-				m_aa=UnityEngine.Random.Range (0,16);
-				} while (m_bb==m_aa);                              			
-			m_bb=m_aa;
-			m_listShopNumber.Add(m_bb);	
+				m_shopItemIndex=UnityEngine.Random.Range (0,16);
+				} while (m_lastShopItemIndex==m_shopItemIndex);                              			
+			m_lastShopItemIndex=m_shopItemIndex;
+			m_listShopNumber.Add(m_lastShopItemIndex);	
 		}
 	}
 	
@@ -923,8 +923,8 @@ public class MACBuyItemsManager : SectionManager
 		m_moving = false;
 		m_duringAnimation = false;
 		m_click = 0;
-		m_aa = 100;                                 
-		m_bb = 100;
+		m_shopItemIndex = 100;                                 
+		m_lastShopItemIndex = 100;
 		m_strText = null;
 		m_click = 0;
 		// The rebuild reads m_currentTest, so the index has to be advanced by Finish before the
