@@ -754,7 +754,7 @@ public class MACCapacityManager : SectionManager
                     clickGoList[a].transform.Find("Up").gameObject.SetActive(true);
                     clickGoList[a].transform.Find("Fill").position = clickGoList[a].transform.Find("DownRect").position;
                     clickGoList[a].transform.Find("Fill/GameObject").GetComponent<SpriteRenderer>().color = new Vector4(0.48235294117647f, 0.7921568627451f, 0.98039215686275f, 1);
-                    iTween.ScaleTo(clickGoList[a].transform.Find("Fill").gameObject, iTween.Hash("y", 1f, "easeType", "Linear", "time", (int)1));
+                    iTween.ScaleTo(clickGoList[a].transform.Find("Fill").gameObject, iTween.Hash("y", 1f, "easeType", "Linear", "time", 1));
 
                     downGoList[i].transform.Find("Fill").position = downGoList[i].transform.Find("UpRect").position;
                     downGoList[i].transform.Find("Up").gameObject.SetActive(true);
@@ -766,7 +766,7 @@ public class MACCapacityManager : SectionManager
                     downGoList[i].transform.Find("Fill/GameObject").GetComponent<SpriteRenderer>().color = Vector4.one;
                     // Each pour lowers the container fill by another 1/r: for r = 2, -0.5 then
                     // -1.0.
-                    iTween.ScaleTo(downGoList[i].transform.Find("Fill").gameObject, iTween.Hash("y", -1f / (downType / upType) + j * (-1f / (downType / upType)), "easeType", "Linear", "time", (int)1));
+                    iTween.ScaleTo(downGoList[i].transform.Find("Fill").gameObject, iTween.Hash("y", -1f / (downType / upType) + j * (-1f / (downType / upType)), "easeType", "Linear", "time", 1));
                     yield return new WaitForSeconds(1.2f);
                     upNum = a;
                     finish = true;
@@ -792,7 +792,7 @@ public class MACCapacityManager : SectionManager
         // The filled cups line up along the bottom, one cup width apart, as the result.
         for (int i = 0; i <= upNum; i++)
         {
-            iTween.MoveTo(clickGoList[i], iTween.Hash("x", -4.9 + (i + 0.5f) * (clickGoList[0].transform.GetComponent<Renderer>().bounds.size.x), "y", -5.2 + clickGoList[0].transform.GetComponent<Renderer>().bounds.size.y / 2, "easeType", "Linear", "time", (int)1));
+            iTween.MoveTo(clickGoList[i], iTween.Hash("x", -4.9 + (i + 0.5f) * (clickGoList[0].transform.GetComponent<Renderer>().bounds.size.x), "y", -5.2 + clickGoList[0].transform.GetComponent<Renderer>().bounds.size.y / 2, "easeType", "Linear", "time", 1));
             clickGoList[i].transform.Find("Up").gameObject.SetActive(false);
             clickGoList[i].transform.Find("Down").gameObject.SetActive(false);
             clickGoList[i].transform.Find("Fill").gameObject.SetActive(false);
