@@ -216,17 +216,17 @@ public class MCSwapSortManager : SectionManager {
 		// with a single Destroy.
 		parentGo = new GameObject("Parent");
 
-		GameObject go = GameObject.Instantiate((Section_Prefab.transform.Find("BarBg") as Transform).gameObject) as GameObject;
+		GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject) as GameObject;
 		go.transform.parent = parentGo.transform;
 
-		holeGo = GameObject.Instantiate((Section_Prefab.transform.Find("Hole") as Transform).gameObject) as GameObject;
+		holeGo = GameObject.Instantiate(Section_Prefab.transform.Find("Hole").gameObject) as GameObject;
 		holeGo.transform.parent = parentGo.transform;
 		
 		int[] wallNum= numList[m_currentTest];
 		
 		for(int i=0;i<wallNum.Length;i++)
 		{
-			GameObject _wall = GameObject.Instantiate((Section_Prefab.transform.Find("Wall") as Transform).gameObject) as GameObject;
+			GameObject _wall = GameObject.Instantiate(Section_Prefab.transform.Find("Wall").gameObject) as GameObject;
 			// The name carries the block's value. StartAnimation sorts the blocks and measures
 			// growth by parsing this name, so it must stay a plain integer.
 			_wall.name = wallNum[i].ToString();
@@ -235,7 +235,7 @@ public class MCSwapSortManager : SectionManager {
 			// shown, where N is the block's value.
 			for(int j=1;j<=wallNum[i];j++)
 			{
-				(_wall.transform.Find("Star/"+j.ToString()) as Transform).gameObject.SetActive(true);
+				_wall.transform.Find("Star/"+j.ToString()).gameObject.SetActive(true);
 			}
 			
 			float x =0.0f;
@@ -258,12 +258,12 @@ public class MCSwapSortManager : SectionManager {
 
 		
 		//screw
-		GameObject _screw = GameObject.Instantiate((Section_Prefab.transform.Find("Screw") as Transform).gameObject) as GameObject;
+		GameObject _screw = GameObject.Instantiate(Section_Prefab.transform.Find("Screw").gameObject) as GameObject;
 		_screw.name = "Screw";
 		_screw.transform.parent = parentGo.transform;
 		
-		(_screw.transform.Find("Head") as Transform).GetComponent<SpriteRenderer>().color = new Vector4(1f,1f,1f,0.5f);
-		(_screw.transform.Find("Foot") as Transform).GetComponent<SpriteRenderer>().color = new Vector4(1f,1f,1f,0.5f);
+		_screw.transform.Find("Head").GetComponent<SpriteRenderer>().color = new Vector4(1f,1f,1f,0.5f);
+		_screw.transform.Find("Foot").GetComponent<SpriteRenderer>().color = new Vector4(1f,1f,1f,0.5f);
 		
 		_screw.AddComponent<BoxCollider2D>();
 		_screw.AddComponent<OnMouseAction>();
@@ -282,7 +282,7 @@ public class MCSwapSortManager : SectionManager {
 		isUp.Add(true);
 		
 		//Arrow
-		GameObject _Arrow = GameObject.Instantiate((Section_Prefab.transform.Find("Arrow") as Transform).gameObject) as GameObject;
+		GameObject _Arrow = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject) as GameObject;
 		// Each arrow sits halfway between two neighbouring blocks. Its name "a_b" gives the
 		// wallList indices that MoveAnimation swaps. Easy rounds get two arrows and hard rounds
 		// get three.
@@ -290,14 +290,14 @@ public class MCSwapSortManager : SectionManager {
 		_Arrow.transform.parent = parentGo.transform;
 		_Arrow.name = "0_1";
 		
-		GameObject _Arrow1 = GameObject.Instantiate((Section_Prefab.transform.Find("Arrow") as Transform).gameObject) as GameObject;
+		GameObject _Arrow1 = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject) as GameObject;
 		_Arrow1.transform.position = new Vector3(4.7f,(wallList[1].transform.position.y+wallList[2].transform.position.y)/2f,0);
 		_Arrow1.transform.parent = parentGo.transform;
 		_Arrow1.name = "1_2";
 		
 		if(m_currentLevel > 1)
 		{
-			GameObject _Arrow2 = GameObject.Instantiate((Section_Prefab.transform.Find("Arrow") as Transform).gameObject) as GameObject;
+			GameObject _Arrow2 = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject) as GameObject;
 			_Arrow2.transform.position = new Vector3(4.7f,(wallList[2].transform.position.y+wallList[3].transform.position.y)/2f,0);
 			_Arrow2.transform.parent = parentGo.transform;
 			_Arrow2.name = "2_3";
@@ -392,12 +392,12 @@ public class MCSwapSortManager : SectionManager {
     {
 		if(sender.name != "Screw")
 		{
-			(sender.transform.Find("Enter") as Transform).gameObject.SetActive(false);
+			sender.transform.Find("Enter").gameObject.SetActive(false);
 		}
 		else
 		{
-			(sender.transform.Find("Head") as Transform).GetComponent<SpriteRenderer>().color = new Vector4(1f,1f,1f,0.5f);
-			(sender.transform.Find("Foot") as Transform).GetComponent<SpriteRenderer>().color = new Vector4(1f,1f,1f,0.5f);
+			sender.transform.Find("Head").GetComponent<SpriteRenderer>().color = new Vector4(1f,1f,1f,0.5f);
+			sender.transform.Find("Foot").GetComponent<SpriteRenderer>().color = new Vector4(1f,1f,1f,0.5f);
 		}
 	}
 
@@ -406,12 +406,12 @@ public class MCSwapSortManager : SectionManager {
         m_isDown = sender;
 		if(sender.name != "Screw")
 		{
-			(sender.transform.Find("Enter") as Transform).gameObject.SetActive(true);
+			sender.transform.Find("Enter").gameObject.SetActive(true);
 		}
 		else
 		{
-			(sender.transform.Find("Head") as Transform).GetComponent<SpriteRenderer>().color = Vector4.one;
-			(sender.transform.Find("Foot") as Transform).GetComponent<SpriteRenderer>().color = Vector4.one;
+			sender.transform.Find("Head").GetComponent<SpriteRenderer>().color = Vector4.one;
+			sender.transform.Find("Foot").GetComponent<SpriteRenderer>().color = Vector4.one;
 		}
     }
     
@@ -462,8 +462,8 @@ public class MCSwapSortManager : SectionManager {
 		
 		if(m_currentLevel == 0 || m_currentLevel == 1)
 		{
-			(parentGo.transform.Find("0_1") as Transform).gameObject.SetActive(false);
-			(parentGo.transform.Find("1_2") as Transform).gameObject.SetActive(false);
+			parentGo.transform.Find("0_1").gameObject.SetActive(false);
+			parentGo.transform.Find("1_2").gameObject.SetActive(false);
 
 			// s_b is a copy of the blocks sorted by value, while wallList keeps the player's
 			// order. The nested swap loop leaves s_b ascending.
@@ -507,9 +507,9 @@ public class MCSwapSortManager : SectionManager {
 		}
 		else
 		{
-			(parentGo.transform.Find("0_1") as Transform).gameObject.SetActive(false);
-			(parentGo.transform.Find("1_2") as Transform).gameObject.SetActive(false);
-			(parentGo.transform.Find("2_3") as Transform).gameObject.SetActive(false);
+			parentGo.transform.Find("0_1").gameObject.SetActive(false);
+			parentGo.transform.Find("1_2").gameObject.SetActive(false);
+			parentGo.transform.Find("2_3").gameObject.SetActive(false);
 
 			s_b = new List<GameObject>();
 			for(int i=0;i<wallList.Count;i++)
@@ -545,7 +545,7 @@ public class MCSwapSortManager : SectionManager {
 			}
 		}
 		
-		(moveGo.transform.Find("Happy") as Transform).gameObject.SetActive(true);
+		moveGo.transform.Find("Happy").gameObject.SetActive(true);
 		
 		int allNum = 0;
 		
@@ -569,7 +569,7 @@ public class MCSwapSortManager : SectionManager {
 					moveGo.transform.position = new Vector3(moveGo.transform.position.x,o_y,0);
 					
 					// y puts the figure's centre half its height above the block's centre.
-					float y = wallList[i].transform.position.y+(moveGo.transform.GetComponent<SpriteRenderer>() as SpriteRenderer).bounds.size.y/2f;
+					float y = wallList[i].transform.position.y+moveGo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2f;
 					float x;
 					float distance;
 					float x0;
@@ -602,13 +602,13 @@ public class MCSwapSortManager : SectionManager {
 					// runs.
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/1") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/6") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/1").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/6").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/5") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/10") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/5").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/10").gameObject.SetActive(false);
 					}
 					
 					// Each hop lasts 0.5 s but the wait is only 0.2 s, so the stars vanish
@@ -619,13 +619,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/2") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/7") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/2").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/7").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/4") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/9") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/4").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/9").gameObject.SetActive(false);
 					}
 					
 					yield return new WaitForSeconds(0.31f);
@@ -635,13 +635,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/3") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/8") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/3").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/8").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/3") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/8") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/3").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/8").gameObject.SetActive(false);
 					}
 					
 					yield return new WaitForSeconds(0.31f);
@@ -650,13 +650,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/4") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/9") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/4").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/9").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/2") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/7") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/2").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/7").gameObject.SetActive(false);
 					}
 					
 					yield return new WaitForSeconds(0.31f);
@@ -665,13 +665,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/5") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/10") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/5").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/10").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/1") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/6") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/1").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/6").gameObject.SetActive(false);
 					}
 					
 					yield return new WaitForSeconds(0.31f);
@@ -691,7 +691,7 @@ public class MCSwapSortManager : SectionManager {
 					// to it. Scaling the pivot therefore grows the figure upward from where it
 					// stands instead of around its centre.
 					GameObject go = new GameObject("p");
-					go.transform.position = new Vector3(moveGo.transform.position.x,moveGo.transform.position.y-(moveGo.transform.GetComponent<SpriteRenderer>() as SpriteRenderer).bounds.size.y/2f,0);
+					go.transform.position = new Vector3(moveGo.transform.position.x,moveGo.transform.position.y-moveGo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2f,0);
 					go.transform.localScale = moveGo.transform.localScale;
 					moveGo.transform.parent = go.transform;
 					
@@ -716,7 +716,7 @@ public class MCSwapSortManager : SectionManager {
 					GameObject.Destroy(go);
 				}
 				// y1 places the figure's feet on the ground line at -4.62.
-				float y1 = -4.62f+(moveGo.transform.GetComponent<SpriteRenderer>() as SpriteRenderer).bounds.size.y/2f;
+				float y1 = -4.62f+moveGo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2f;
 				float x1= 0;
 				
 				if(_isRight)
@@ -754,7 +754,7 @@ public class MCSwapSortManager : SectionManager {
 				
 				// The final move lowers the figure until its top is just below the ground line, so
 				// it looks as if it drops into the hole.
-				y1 = -4.62f-(moveGo.transform.GetComponent<SpriteRenderer>() as SpriteRenderer).bounds.size.y/2f;
+				y1 = -4.62f-moveGo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2f;
 				iTween.MoveTo(moveGo,iTween.Hash("y",y1+0.02f,"easeType","Linear","time",0.5f));
 				yield return new WaitForSeconds(0.5f);
 				
@@ -769,7 +769,7 @@ public class MCSwapSortManager : SectionManager {
 				
 					moveGo.transform.position = new Vector3(moveGo.transform.position.x,o_y,0);
 					
-					float y = wallList[i].transform.position.y+(moveGo.transform.GetComponent<SpriteRenderer>() as SpriteRenderer).bounds.size.y/2f;
+					float y = wallList[i].transform.position.y+moveGo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2f;
 					float x;
 					float distance;
 					float x1;
@@ -794,13 +794,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/1") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/6") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/1").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/6").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/5") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/10") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/5").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/10").gameObject.SetActive(false);
 					}
 					
 					iTween.MoveTo(moveGo,iTween.Hash("x",x+distance/4f,"y",moveGo.transform.position.y+0.5f,"easeType","Linear","time",0.5f));
@@ -808,13 +808,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/2") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/7") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/2").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/7").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/4") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/9") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/4").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/9").gameObject.SetActive(false);
 					}
 					
 					yield return new WaitForSeconds(0.31f);
@@ -824,13 +824,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/3") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/8") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/3").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/8").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/3") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/8") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/3").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/8").gameObject.SetActive(false);
 					}
 					
 					yield return new WaitForSeconds(0.31f);
@@ -839,13 +839,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/4") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/9") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/4").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/9").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/2") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/7") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/2").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/7").gameObject.SetActive(false);
 					}
 					
 					yield return new WaitForSeconds(0.31f);
@@ -854,13 +854,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/5") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/10") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/5").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/10").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/1") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/6") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/1").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/6").gameObject.SetActive(false);
 					}
 					
 					yield return new WaitForSeconds(0.31f);
@@ -878,7 +878,7 @@ public class MCSwapSortManager : SectionManager {
 					
 					
 					GameObject go = new GameObject("p");
-					go.transform.position = new Vector3(moveGo.transform.position.x,moveGo.transform.position.y-(moveGo.transform.GetComponent<SpriteRenderer>() as SpriteRenderer).bounds.size.y/2f,0);
+					go.transform.position = new Vector3(moveGo.transform.position.x,moveGo.transform.position.y-moveGo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2f,0);
 					go.transform.localScale = moveGo.transform.localScale;
 					moveGo.transform.parent = go.transform;
 					
@@ -902,8 +902,8 @@ public class MCSwapSortManager : SectionManager {
 				iTween.MoveTo(moveGo,iTween.Hash("x",0,"y",moveGo.transform.position.y+1f,"easeType","Linear","time",0.5f));
 				yield return new WaitForSeconds(0.5f);
 
-				(moveGo.transform.Find("Happy") as Transform).gameObject.SetActive(false);
-				(moveGo.transform.Find("Sad") as Transform).gameObject.SetActive(true);
+				moveGo.transform.Find("Happy").gameObject.SetActive(false);
+				moveGo.transform.Find("Sad").gameObject.SetActive(true);
 				yield return new WaitForSeconds(0.5f);
 				
 				iTween.MoveTo(moveGo,iTween.Hash("y",-7,"easeType","Linear","time",0.8f));
@@ -948,8 +948,8 @@ public class MCSwapSortManager : SectionManager {
 					yield return new WaitForSeconds(0.52f);
 				}
 				
-				(moveGo.transform.Find("Happy") as Transform).gameObject.SetActive(false);
-				(moveGo.transform.Find("Sad") as Transform).gameObject.SetActive(true);
+				moveGo.transform.Find("Happy").gameObject.SetActive(false);
+				moveGo.transform.Find("Sad").gameObject.SetActive(true);
 				yield return new WaitForSeconds(0.5f);
 				
 				iTween.MoveTo(moveGo,iTween.Hash("y",-7,"easeType","Linear","time",0.5f));
@@ -975,7 +975,7 @@ public class MCSwapSortManager : SectionManager {
 				
 					moveGo.transform.position = new Vector3(moveGo.transform.position.x,o_y,0);
 					
-					float y = wallList[i].transform.position.y+(moveGo.transform.GetComponent<SpriteRenderer>() as SpriteRenderer).bounds.size.y/2f;
+					float y = wallList[i].transform.position.y+moveGo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2f;
 					float x;
 					float distance;
 					float x0;
@@ -1002,13 +1002,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/1") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/6") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/1").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/6").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/5") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/10") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/5").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/10").gameObject.SetActive(false);
 					}
 					
 					iTween.MoveTo(moveGo,iTween.Hash("x",x+distance/4f,"y",moveGo.transform.position.y+0.5f,"easeType","Linear","time",0.5f));
@@ -1016,13 +1016,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/2") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/7") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/2").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/7").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/4") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/9") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/4").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/9").gameObject.SetActive(false);
 					}
 					
 					yield return new WaitForSeconds(0.31f);
@@ -1032,13 +1032,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/3") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/8") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/3").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/8").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/3") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/8") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/3").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/8").gameObject.SetActive(false);
 					}
 					
 					yield return new WaitForSeconds(0.31f);
@@ -1047,13 +1047,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/4") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/9") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/4").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/9").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/2") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/7") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/2").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/7").gameObject.SetActive(false);
 					}
 					
 					yield return new WaitForSeconds(0.31f);
@@ -1062,13 +1062,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/5") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/10") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/5").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/10").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/1") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/6") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/1").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/6").gameObject.SetActive(false);
 					}
 					
 					yield return new WaitForSeconds(0.31f);
@@ -1086,7 +1086,7 @@ public class MCSwapSortManager : SectionManager {
 					
 					
 					GameObject go = new GameObject("p");
-					go.transform.position = new Vector3(moveGo.transform.position.x,moveGo.transform.position.y-(moveGo.transform.GetComponent<SpriteRenderer>() as SpriteRenderer).bounds.size.y/2f,0);
+					go.transform.position = new Vector3(moveGo.transform.position.x,moveGo.transform.position.y-moveGo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2f,0);
 					go.transform.localScale = moveGo.transform.localScale;
 					moveGo.transform.parent = go.transform;
 					
@@ -1106,7 +1106,7 @@ public class MCSwapSortManager : SectionManager {
 					GameObject.Destroy(go);
 				}
 				
-				float y1 = -4.62f+(moveGo.transform.GetComponent<SpriteRenderer>() as SpriteRenderer).bounds.size.y/2f;
+				float y1 = -4.62f+moveGo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2f;
 				float x1= 0;
 				
 				if(_isRight)
@@ -1140,7 +1140,7 @@ public class MCSwapSortManager : SectionManager {
 					yield return new WaitForSeconds(0.52f);
 				}
 				
-				y1 = -4.62f-(moveGo.transform.GetComponent<SpriteRenderer>() as SpriteRenderer).bounds.size.y/2f;
+				y1 = -4.62f-moveGo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2f;
 				iTween.MoveTo(moveGo,iTween.Hash("y",y1+0.02f,"easeType","Linear","time",0.5f));
 				yield return new WaitForSeconds(0.5f);
 				
@@ -1158,7 +1158,7 @@ public class MCSwapSortManager : SectionManager {
 				
 					moveGo.transform.position = new Vector3(moveGo.transform.position.x,o_y,0);
 					
-					float y = wallList[i].transform.position.y+(moveGo.transform.GetComponent<SpriteRenderer>() as SpriteRenderer).bounds.size.y/2f;
+					float y = wallList[i].transform.position.y+moveGo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2f;
 					float x;
 					float distance;
 					float x1;
@@ -1183,13 +1183,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/1") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/6") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/1").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/6").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/5") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/10") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/5").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/10").gameObject.SetActive(false);
 					}
 					
 					iTween.MoveTo(moveGo,iTween.Hash("x",x+distance/4f,"y",moveGo.transform.position.y+0.5f,"easeType","Linear","time",0.5f));
@@ -1197,13 +1197,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/2") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/7") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/2").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/7").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/4") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/9") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/4").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/9").gameObject.SetActive(false);
 					}
 					
 					yield return new WaitForSeconds(0.31f);
@@ -1213,13 +1213,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/3") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/8") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/3").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/8").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/3") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/8") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/3").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/8").gameObject.SetActive(false);
 					}
 					
 					yield return new WaitForSeconds(0.31f);
@@ -1228,13 +1228,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/4") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/9") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/4").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/9").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/2") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/7") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/2").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/7").gameObject.SetActive(false);
 					}
 					
 					yield return new WaitForSeconds(0.31f);
@@ -1243,13 +1243,13 @@ public class MCSwapSortManager : SectionManager {
 					
 					if(_isRight)
 					{
-						(wallList[i].transform.Find("Star/5") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/10") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/5").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/10").gameObject.SetActive(false);
 					}
 					else
 					{
-						(wallList[i].transform.Find("Star/1") as Transform).gameObject.SetActive(false);
-						(wallList[i].transform.Find("Star/6") as Transform).gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/1").gameObject.SetActive(false);
+						wallList[i].transform.Find("Star/6").gameObject.SetActive(false);
 					}
 					
 					yield return new WaitForSeconds(0.31f);
@@ -1267,7 +1267,7 @@ public class MCSwapSortManager : SectionManager {
 					
 					
 					GameObject go = new GameObject("p");
-					go.transform.position = new Vector3(moveGo.transform.position.x,moveGo.transform.position.y-(moveGo.transform.GetComponent<SpriteRenderer>() as SpriteRenderer).bounds.size.y/2f,0);
+					go.transform.position = new Vector3(moveGo.transform.position.x,moveGo.transform.position.y-moveGo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2f,0);
 					go.transform.localScale = moveGo.transform.localScale;
 					moveGo.transform.parent = go.transform;
 					
@@ -1296,7 +1296,7 @@ public class MCSwapSortManager : SectionManager {
 					
 						moveGo.transform.position = new Vector3(moveGo.transform.position.x,o_y,0);
 						
-						float y = wallList[i].transform.position.y+(moveGo.transform.GetComponent<SpriteRenderer>() as SpriteRenderer).bounds.size.y/2f;
+						float y = wallList[i].transform.position.y+moveGo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2f;
 						float x;
 						float distance;
 						float x1;
@@ -1321,13 +1321,13 @@ public class MCSwapSortManager : SectionManager {
 						
 						if(_isRight)
 						{
-							(wallList[i].transform.Find("Star/1") as Transform).gameObject.SetActive(false);
-							(wallList[i].transform.Find("Star/6") as Transform).gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/1").gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/6").gameObject.SetActive(false);
 						}
 						else
 						{
-							(wallList[i].transform.Find("Star/5") as Transform).gameObject.SetActive(false);
-							(wallList[i].transform.Find("Star/10") as Transform).gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/5").gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/10").gameObject.SetActive(false);
 						}
 						
 						iTween.MoveTo(moveGo,iTween.Hash("x",x+distance/4f,"y",moveGo.transform.position.y+0.5f,"easeType","Linear","time",0.5f));
@@ -1335,13 +1335,13 @@ public class MCSwapSortManager : SectionManager {
 						
 						if(_isRight)
 						{
-							(wallList[i].transform.Find("Star/2") as Transform).gameObject.SetActive(false);
-							(wallList[i].transform.Find("Star/7") as Transform).gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/2").gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/7").gameObject.SetActive(false);
 						}
 						else
 						{
-							(wallList[i].transform.Find("Star/4") as Transform).gameObject.SetActive(false);
-							(wallList[i].transform.Find("Star/9") as Transform).gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/4").gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/9").gameObject.SetActive(false);
 						}
 						
 						yield return new WaitForSeconds(0.31f);
@@ -1351,13 +1351,13 @@ public class MCSwapSortManager : SectionManager {
 						
 						if(_isRight)
 						{
-							(wallList[i].transform.Find("Star/3") as Transform).gameObject.SetActive(false);
-							(wallList[i].transform.Find("Star/8") as Transform).gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/3").gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/8").gameObject.SetActive(false);
 						}
 						else
 						{
-							(wallList[i].transform.Find("Star/3") as Transform).gameObject.SetActive(false);
-							(wallList[i].transform.Find("Star/8") as Transform).gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/3").gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/8").gameObject.SetActive(false);
 						}
 						
 						yield return new WaitForSeconds(0.31f);
@@ -1366,13 +1366,13 @@ public class MCSwapSortManager : SectionManager {
 						
 						if(_isRight)
 						{
-							(wallList[i].transform.Find("Star/4") as Transform).gameObject.SetActive(false);
-							(wallList[i].transform.Find("Star/9") as Transform).gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/4").gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/9").gameObject.SetActive(false);
 						}
 						else
 						{
-							(wallList[i].transform.Find("Star/2") as Transform).gameObject.SetActive(false);
-							(wallList[i].transform.Find("Star/7") as Transform).gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/2").gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/7").gameObject.SetActive(false);
 						}
 						
 						yield return new WaitForSeconds(0.31f);
@@ -1381,13 +1381,13 @@ public class MCSwapSortManager : SectionManager {
 						
 						if(_isRight)
 						{
-							(wallList[i].transform.Find("Star/5") as Transform).gameObject.SetActive(false);
-							(wallList[i].transform.Find("Star/10") as Transform).gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/5").gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/10").gameObject.SetActive(false);
 						}
 						else
 						{
-							(wallList[i].transform.Find("Star/1") as Transform).gameObject.SetActive(false);
-							(wallList[i].transform.Find("Star/6") as Transform).gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/1").gameObject.SetActive(false);
+							wallList[i].transform.Find("Star/6").gameObject.SetActive(false);
 						}
 						
 						yield return new WaitForSeconds(0.31f);
@@ -1405,7 +1405,7 @@ public class MCSwapSortManager : SectionManager {
 						
 						
 						GameObject go = new GameObject("p");
-						go.transform.position = new Vector3(moveGo.transform.position.x,moveGo.transform.position.y-(moveGo.transform.GetComponent<SpriteRenderer>() as SpriteRenderer).bounds.size.y/2f,0);
+						go.transform.position = new Vector3(moveGo.transform.position.x,moveGo.transform.position.y-moveGo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2f,0);
 						go.transform.localScale = moveGo.transform.localScale;
 						moveGo.transform.parent = go.transform;
 						
@@ -1438,14 +1438,14 @@ public class MCSwapSortManager : SectionManager {
 					
 					yield return new WaitForSeconds(0.5f);
 					
-					float y1 = -4.62f+(moveGo.transform.GetComponent<SpriteRenderer>() as SpriteRenderer).bounds.size.y/2f;
+					float y1 = -4.62f+moveGo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2f;
 					iTween.MoveTo(moveGo,iTween.Hash("y",y1,"easeType","Linear","time",0.5f));
 					yield return new WaitForSeconds(0.55f);
 					iTween.MoveTo(moveGo,iTween.Hash("x",holeGo.transform.position.x,"y",y1+0.5f,"easeType","Linear","time",0.5f));
 					yield return new WaitForSeconds(0.52f);
 
-					(moveGo.transform.Find("Happy") as Transform).gameObject.SetActive(false);
-					(moveGo.transform.Find("Sad") as Transform).gameObject.SetActive(true);
+					moveGo.transform.Find("Happy").gameObject.SetActive(false);
+					moveGo.transform.Find("Sad").gameObject.SetActive(true);
 					yield return new WaitForSeconds(0.5f);
 					
 					iTween.MoveTo(moveGo,iTween.Hash("y",-7,"easeType","Linear","time",0.8f));
@@ -1460,8 +1460,8 @@ public class MCSwapSortManager : SectionManager {
 					iTween.MoveTo(moveGo,iTween.Hash("x",0,"y",moveGo.transform.position.y+1f,"easeType","Linear","time",0.5f));
 					yield return new WaitForSeconds(0.5f);
 
-					(moveGo.transform.Find("Happy") as Transform).gameObject.SetActive(false);
-					(moveGo.transform.Find("Sad") as Transform).gameObject.SetActive(true);
+					moveGo.transform.Find("Happy").gameObject.SetActive(false);
+					moveGo.transform.Find("Sad").gameObject.SetActive(true);
 					yield return new WaitForSeconds(0.5f);
 					
 					iTween.MoveTo(moveGo,iTween.Hash("y",-7,"easeType","Linear","time",0.8f));
@@ -1503,8 +1503,8 @@ public class MCSwapSortManager : SectionManager {
 					yield return new WaitForSeconds(0.52f);
 				}
 				
-				(moveGo.transform.Find("Happy") as Transform).gameObject.SetActive(false);
-				(moveGo.transform.Find("Sad") as Transform).gameObject.SetActive(true);
+				moveGo.transform.Find("Happy").gameObject.SetActive(false);
+				moveGo.transform.Find("Sad").gameObject.SetActive(true);
 				yield return new WaitForSeconds(0.5f);
 				
 				iTween.MoveTo(moveGo,iTween.Hash("y",-7,"easeType","Linear","time",0.5f));
