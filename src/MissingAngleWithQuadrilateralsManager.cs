@@ -331,11 +331,11 @@ public class MissingAngleWithQuadrilateralsManager : SectionManager
 			// c, so the triangle on A is isosceles with base angles g. Law of sines: e = c·sin A /
 			// sin g. Example: A = 90 gives g = 45 and e = 6·1/0.707 ≈ 8.49.
 			float g = (180f - A) / 2f;
-			float e = c / Mathf.Sin ((float)g * Mathf.Deg2Rad) * Mathf.Sin ((float)A * Mathf.Deg2Rad);
+			float e = c / Mathf.Sin (g * Mathf.Deg2Rad) * Mathf.Sin (A * Mathf.Deg2Rad);
 			// Law of sines in the triangle across the diagonal, whose angles are B - g, D - g and
 			// C. The side lengths come out opposite those angles.
-			b = e / Mathf.Sin ((float)C * Mathf.Deg2Rad) * Mathf.Sin ((float)(D - g) * Mathf.Deg2Rad);
-			a = e / Mathf.Sin ((float)C * Mathf.Deg2Rad) * Mathf.Sin ((float)(B - g) * Mathf.Deg2Rad);
+			b = e / Mathf.Sin (C * Mathf.Deg2Rad) * Mathf.Sin ((D - g) * Mathf.Deg2Rad);
+			a = e / Mathf.Sin (C * Mathf.Deg2Rad) * Mathf.Sin ((B - g) * Mathf.Deg2Rad);
 			// Abs keeps the line scales positive if a sine comes out negative.
 			b = Mathf.Abs (b);
 			a = Mathf.Abs (a);
@@ -346,8 +346,8 @@ public class MissingAngleWithQuadrilateralsManager : SectionManager
 		{
 			m_text.GetComponent<TextMesh>().text = "找到第三个角形成一个三边形";
 			// Law of sines with c opposite C: each side is c·sin(angle) / sin C.
-			b = c / Mathf.Sin ((float)C * Mathf.Deg2Rad) * Mathf.Sin ((float)A * Mathf.Deg2Rad);
-			a = c / Mathf.Sin ((float)C * Mathf.Deg2Rad) * Mathf.Sin ((float)B * Mathf.Deg2Rad);
+			b = c / Mathf.Sin (C * Mathf.Deg2Rad) * Mathf.Sin (A * Mathf.Deg2Rad);
+			a = c / Mathf.Sin (C * Mathf.Deg2Rad) * Mathf.Sin (B * Mathf.Deg2Rad);
 			b = Mathf.Abs (b);
 			a = Mathf.Abs (a);
 			Triangle (A, B, C, b, a, c);
@@ -416,8 +416,8 @@ public class MissingAngleWithQuadrilateralsManager : SectionManager
 
 
 					c -= 0.5f;
-					a = c / Mathf.Sin ((float)C * Mathf.Deg2Rad) * Mathf.Sin ((float)A * Mathf.Deg2Rad);
-					b = c / Mathf.Sin ((float)C * Mathf.Deg2Rad) * Mathf.Sin ((float)B * Mathf.Deg2Rad);
+					a = c / Mathf.Sin (C * Mathf.Deg2Rad) * Mathf.Sin (A * Mathf.Deg2Rad);
+					b = c / Mathf.Sin (C * Mathf.Deg2Rad) * Mathf.Sin (B * Mathf.Deg2Rad);
 				}while(m_rect.transform.Find ("C").position.y > 2);
 			}while(m_rect.transform.Find ("C").position.x < -7);
 		}while(m_rect.transform.Find ("C").position.x > 7);
@@ -515,9 +515,9 @@ public class MissingAngleWithQuadrilateralsManager : SectionManager
 
 					c -= 0.5f;
 					tempF = (180f - A) / 2f;
-					tempE = c / Mathf.Sin ((float)tempF * Mathf.Deg2Rad) * Mathf.Sin ((float)A * Mathf.Deg2Rad);
-					a = tempE / Mathf.Sin ((float)C * Mathf.Deg2Rad) * Mathf.Sin ((float)(D - tempF)  * Mathf.Deg2Rad);
-					b = tempE / Mathf.Sin ((float)C * Mathf.Deg2Rad) * Mathf.Sin ((float)(B - tempF) * Mathf.Deg2Rad);
+					tempE = c / Mathf.Sin (tempF * Mathf.Deg2Rad) * Mathf.Sin (A * Mathf.Deg2Rad);
+					a = tempE / Mathf.Sin (C * Mathf.Deg2Rad) * Mathf.Sin ((D - tempF)  * Mathf.Deg2Rad);
+					b = tempE / Mathf.Sin (C * Mathf.Deg2Rad) * Mathf.Sin ((B - tempF) * Mathf.Deg2Rad);
 					d = c;
 					}while(m_rect.transform.Find ("C").position.y > 2);
 				}while(m_rect.transform.Find ("C").position.x > 7);
