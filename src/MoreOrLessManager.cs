@@ -335,7 +335,7 @@ public class MoreOrLessManager : SectionManager
         m_LNum = Instantiate(m_TextPrefab);
         m_LNum.transform.Find("1").GetComponent<TextMesh>().text = "" + m_Num[m_currentTest][0];
         m_LNum.transform.Find("2").GetComponent<TextMesh>().text = "" + m_Num[m_currentTest][1] % m_Num[m_currentTest][0];
-        int temp = (int)m_Num[m_currentTest][1] / m_Num[m_currentTest][0];
+        int temp = m_Num[m_currentTest][1] / m_Num[m_currentTest][0];
         // An exact multiple is shown with a full last part instead of a zero remainder. For 6/3
         // this gives whole 1 and "3/3". For 3/3 it gives whole 0, so the label reads just 3/3.
         if (m_Num[m_currentTest][1] % m_Num[m_currentTest][0] == 0)
@@ -355,7 +355,7 @@ public class MoreOrLessManager : SectionManager
         m_RNum = Instantiate(m_TextPrefab);
         m_RNum.transform.Find("1").GetComponent<TextMesh>().text = "" + m_Num1[m_currentTest][0];
         m_RNum.transform.Find("2").GetComponent<TextMesh>().text = "" + m_Num1[m_currentTest][1] % m_Num1[m_currentTest][0];
-        temp = (int)m_Num1[m_currentTest][1] / m_Num1[m_currentTest][0];
+        temp = m_Num1[m_currentTest][1] / m_Num1[m_currentTest][0];
         if (m_Num1[m_currentTest][1] % m_Num1[m_currentTest][0] == 0)
         {
             m_RNum.transform.Find("2").GetComponent<TextMesh>().text = "" + m_Num1[m_currentTest][0];
