@@ -99,7 +99,7 @@ public class MultipleTransformManager : SectionManager
 	/// <summary>
 	/// Number of correct rounds that fills the progress bar.
 	/// </summary>
-	private int _maxTest = (int)7;
+	private int _maxTest = 7;
 	private string _startSpriteName;
 	private Vector3 _startPosition;
 	private Vector3 _startScale;
