@@ -280,10 +280,10 @@ public class MultiplesManager : SectionManager
                 m_FactorNumbers[i] = m_FactorSort[i];
                 // Random.Range with ints excludes the top, so this picks from 2 to one less than
                 // the number of candidate factors.
-                m_RightTimes[i] = (int)UnityEngine.Random.Range(2, m_TempFactorIst[i].Count);
+                m_RightTimes[i] = UnityEngine.Random.Range(2, m_TempFactorIst[i].Count);
                 // The number of wrong choices is capped, so right plus wrong answers come to at
                 // most 9 boxes.
-                m_ErrorTimes[i] = (int)UnityEngine.Random.Range(3, 9 - m_RightTimes[i] + 1);
+                m_ErrorTimes[i] = UnityEngine.Random.Range(3, 9 - m_RightTimes[i] + 1);
                 m_RightNumIstbers[i] = new List<int>();
                 InitFactorRightNumbers(m_RightNumIstbers[i], m_TempFactorIst[i], m_RightTimes[i]);
                 m_ErrorNumbers[i] = new List<int>();
