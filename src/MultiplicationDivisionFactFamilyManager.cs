@@ -174,13 +174,13 @@ public class MultiplicationDivisionFactFamilyManager : SectionManager
 					// in positions 0–2, and the two signs take positions 3 and 4 in random order.
 					// Example: if 2 is picked first, the next pick is from {0,1} and the last
 					// takes the lowest value left.
-					int t = (int)UnityEngine.Random.Range(0, Temp.Count - 2);
+					int t = UnityEngine.Random.Range(0, Temp.Count - 2);
 					m_Num[i][k] = Temp[t];
 					Temp.Remove(Temp[t]);
 				}
 				else
 				{
-					int l = (int)UnityEngine.Random.Range(0, Temp.Count);
+					int l = UnityEngine.Random.Range(0, Temp.Count);
 					m_Num[i][k] = Temp[l];
 					Temp.Remove(Temp[l]);
 				}
