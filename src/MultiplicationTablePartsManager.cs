@@ -168,8 +168,8 @@ public class MultiplicationTablePartsManager : SectionManager {
 		m_tablePrefabs = p_assetBundle.LoadAsset <GameObject>("section6_table") ;
 		m_closebuiltPrefabs = p_assetBundle.LoadAsset <GameObject>("section6_closebuilt");	
 		m_cubePrefabs = p_assetBundle.LoadAsset <GameObject>("section6_cube");	
-		m_bombPrefabs = p_assetBundle.LoadAsset <GameObject>("section6_bomb") as GameObject;	
-		m_emptyPrefabs = p_assetBundle.LoadAsset <GameObject>("section6_empty") as GameObject;
+		m_bombPrefabs = p_assetBundle.LoadAsset <GameObject>("section6_bomb");	
+		m_emptyPrefabs = p_assetBundle.LoadAsset <GameObject>("section6_empty");
 		m_textPrefabs = p_assetBundle.LoadAsset <GameObject>("section6_text");	
 		m_flagPrefabs = p_assetBundle.LoadAsset <GameObject>("section6_flag");	
 	}
