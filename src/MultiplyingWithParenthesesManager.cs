@@ -1215,7 +1215,7 @@ public class MultiplyingWithParenthesesManager : SectionManager
 		{
 			for(int i = 1 ; i <Ist.Count ; i++)
 			{
-				if(i == (int)(i/SeveralGroup)*SeveralGroup && i>1)
+				if(i == (i/SeveralGroup)*SeveralGroup && i>1)
 				{
 					Ist[i].transform.position = Ist[i-1].transform.position + (GroupObjdistanceX+ObjdistanceX) * new Vector3(1,0,0);
 				}else 
