@@ -287,8 +287,8 @@ public class NumberFunnelsManager : SectionManager {
             // The 0 key is disabled and dimmed while the first digit is being typed, so an answer
             // cannot start with zero.
             keyboardGo.transform.Find("0").GetComponent<BoxCollider2D>().enabled = false;
-            keyboardGo.transform.Find("0").GetComponent<SpriteRenderer>().color = (Vector4)new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-            keyboardGo.transform.Find("0/Num").GetComponent<TextMesh>().color = (Vector4)new Vector4(0, 0, 0, 0.5f);
+            keyboardGo.transform.Find("0").GetComponent<SpriteRenderer>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+            keyboardGo.transform.Find("0/Num").GetComponent<TextMesh>().color = new Vector4(0, 0, 0, 0.5f);
         }
     }
     /// <summary>
@@ -415,7 +415,7 @@ public class NumberFunnelsManager : SectionManager {
         }
         else if (numButtonGo) {
             if (sender.transform.parent == numButtonGo.transform) {
-                sender.transform.GetComponent<SpriteRenderer>().color = (Vector4)new Vector4(1, 1, 1, 1);
+                sender.transform.GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, 1);
                 clickButtonGo = sender;
                 // The chosen button stays visible with its sprite hidden, while the other buttons
                 // are deactivated.
@@ -437,8 +437,8 @@ public class NumberFunnelsManager : SectionManager {
                 if (sender.name != "Back") {
                     // Once a digit has been typed, zero becomes a valid key again.
                     keyboardGo.transform.Find("0").GetComponent<BoxCollider2D>().enabled = true;
-                    keyboardGo.transform.Find("0").GetComponent<SpriteRenderer>().color = (Vector4)Vector4.one;
-                    keyboardGo.transform.Find("0/Num").GetComponent<TextMesh>().color = (Vector4)new Vector4(0, 0, 0, 1);
+                    keyboardGo.transform.Find("0").GetComponent<SpriteRenderer>().color = Vector4.one;
+                    keyboardGo.transform.Find("0/Num").GetComponent<TextMesh>().color = new Vector4(0, 0, 0, 1);
                     k_numGo.transform.Find(clickNum.ToString() + "/White").gameObject.SetActive(false);
                     k_numGo.transform.Find(clickNum.ToString() + "/Num").GetComponent<TextMesh>().text = sender.name;
                     if (clickNum == 0) {
@@ -475,8 +475,8 @@ public class NumberFunnelsManager : SectionManager {
                         // Returning to the first box disables the 0 key again, as at the start.
                         if (clickNum == 0) {
                             keyboardGo.transform.Find("0").GetComponent<BoxCollider2D>().enabled = false;
-                            keyboardGo.transform.Find("0").GetComponent<SpriteRenderer>().color = (Vector4)new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
-                            keyboardGo.transform.Find("0/Num").GetComponent<TextMesh>().color = (Vector4)new Vector4(0, 0, 0, 0.5f);
+                            keyboardGo.transform.Find("0").GetComponent<SpriteRenderer>().color = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+                            keyboardGo.transform.Find("0/Num").GetComponent<TextMesh>().color = new Vector4(0, 0, 0, 0.5f);
                         }
                     }
                     sender.transform.Find("Enter").gameObject.SetActive(false);
@@ -493,7 +493,7 @@ public class NumberFunnelsManager : SectionManager {
         m_obj = null;
         if (numButtonGo) {
             if (sender.transform.parent == numButtonGo.transform) {
-                sender.transform.GetComponent<SpriteRenderer>().color = (Vector4)new Vector4(1, 1, 1, 148 / 255f);
+                sender.transform.GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, 148 / 255f);
             }
         }
         else if (keyboardGo) {
@@ -525,7 +525,7 @@ public class NumberFunnelsManager : SectionManager {
         }
         else if (numButtonGo) {
             if (sender.transform.parent == numButtonGo.transform) {
-                sender.transform.GetComponent<SpriteRenderer>().color = (Vector4)new Vector4(1, 1, 1, 1);
+                sender.transform.GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, 1);
             }
         }
         else if (keyboardGo) {
@@ -586,7 +586,7 @@ public class NumberFunnelsManager : SectionManager {
         numberOfLineGo.transform.position = groundGo.transform.Find("NumberOfLine").position;
         for (int i = 0; i < 7; i++) {
             numberOfLineGo.transform.Find(i.ToString() + "/BlueSquare").gameObject.SetActive(false);
-            numberOfLineGo.transform.Find(i.ToString() + "/Num").GetComponent<TextMesh>().color = (Vector4)new Vector4(0, 92 / 255f, 143 / 255f, 1);
+            numberOfLineGo.transform.Find(i.ToString() + "/Num").GetComponent<TextMesh>().color = new Vector4(0, 92 / 255f, 143 / 255f, 1);
             numberOfLineGo.transform.Find(i.ToString()).GetComponent<BoxCollider2D>().enabled = false;
         }
         iTween.MoveTo(numberOfLineGo, iTween.Hash("y", 0, "easeType", "Linear", "time", 1));
@@ -855,7 +855,7 @@ public class NumberFunnelsManager : SectionManager {
         else {
             GameObject moveNumGo = (GameObject)Instantiate(upTextGo.transform.Find("Num").gameObject);
             moveNumGo.transform.position = upTextGo.transform.Find("Num").position;
-            moveNumGo.transform.GetComponent<TextMesh>().color = (Vector4)new Vector4(0, 92 / 255f, 143 / 255f, 1);
+            moveNumGo.transform.GetComponent<TextMesh>().color = new Vector4(0, 92 / 255f, 143 / 255f, 1);
 
             iTween.ScaleTo(moveNumGo, iTween.Hash("x", 1.3f, "y", 1.3f, "easeType", "Linear", "time", 0.2f));
             yield return new WaitForSeconds(0.2f);
