@@ -180,7 +180,7 @@ public class NumberlineTrapManager : SectionManager {
     void iOSMove()
     {
    
-        Vector3 mouseP = (Vector3)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector3 mouseP = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         float mX = mouseP.x;
         float mY = mouseP.y;
 
