@@ -148,7 +148,7 @@ public class NumbersToTenNumberBallonCountManager : SectionManager
 				k_parentGo.transform.parent = parentGo.transform;
                 // Buttons are placed from the hidden knife row's y, so that row must exist before
                 // this loop.
-                int[] currentNumArr = (int[])numList[m_currentTest];
+                int[] currentNumArr = numList[m_currentTest];
                 for (int i = 0; i < 3; i++) {
 					GameObject choiceButtonGo = Instantiate(Section_Prefab.transform.Find("KnifeButton").gameObject) as GameObject;
 					choiceButtonGo.transform.position = new Vector3(-4 + i * 4, knifeButtonGo.transform.position.y, 0);
