@@ -276,7 +276,7 @@ public class OBVORIOAlienCaptureManager : SectionManager
 		
 		for (int i = 0; i < Ist.Count; i++)
 		{
-			Ist[i].transform.position = new Vector3((float)Arr_x[i], (float)Arr_y[i], 0);
+			Ist[i].transform.position = new Vector3(Arr_x[i], Arr_y[i], 0);
 		}
 	}
 	void iOSMouseActions(GameObject sender , string eventString)
