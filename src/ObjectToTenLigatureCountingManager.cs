@@ -439,7 +439,7 @@ public class ObjectToTenLigatureCountingManager : SectionManager {
 		// Integer half: the second loop takes the remainder. For example, 7 objects give 3 to one
 		// row and 4 to the other. With IsBool false the first 3 go up; with IsBool true they go
 		// down.
-		targetNumHalf = (int)(Size / 2);
+		targetNumHalf = Size / 2;
 		if (IsBool == false) {
 			for (int i = 0; i < targetNumHalf; i++) {
 				m_fixProduceTwoRowUpIst.Add(Ist[i]);
