@@ -386,7 +386,7 @@ public class OrderSortSameDigitsManager : SectionManager {
         clickNum++;
         // The screw click launches the run, and any other click is treated as an arrow. Arrows
         // must therefore keep their "a_b" names.
-        if (((GameObject)sender).name == "Screw")
+        if (sender.name == "Screw")
         {
             StartCoroutine(StartAnimation(sender));
         }
@@ -398,7 +398,7 @@ public class OrderSortSameDigitsManager : SectionManager {
 
     private void MouseExit(GameObject sender)
     {
-        if (((GameObject)sender).name != "Screw")
+        if (sender.name != "Screw")
         {
             sender.transform.Find("Enter").gameObject.SetActive(false);
         }
@@ -412,7 +412,7 @@ public class OrderSortSameDigitsManager : SectionManager {
     private void MouseEnter(GameObject sender)
     {
         m_isDown = sender;
-        if (((GameObject)sender).name != "Screw")
+        if (sender.name != "Screw")
         {
             sender.transform.Find("Enter").gameObject.SetActive(true);
         }
@@ -432,7 +432,7 @@ public class OrderSortSameDigitsManager : SectionManager {
     {
         MouseExit(sender);
         m_duringAnimation = true;
-        string[] nameArr = ((GameObject)sender).name.Split('_');
+        string[] nameArr = sender.name.Split('_');
         int n1 = int.Parse(nameArr[0]);
         Vector3 p1 = wallList[n1].transform.position;
 
