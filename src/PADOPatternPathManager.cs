@@ -419,7 +419,7 @@ public class PADOPatternPathManager : SectionManager {
         // direction, a path from here stays within rows and columns 0..8.
         m_play.transform.position = (m_parent.transform.Find( "45").position);
 
-        m_path.Add((GameObject)m_parent.transform.Find("45").gameObject);
+        m_path.Add(m_parent.transform.Find("45").gameObject);
 
         for (int i = 0; i < 6; i++)
         {
@@ -430,19 +430,19 @@ public class PADOPatternPathManager : SectionManager {
 
             if (m_Num[m_currentTest][i] == 1)
             {
-                m_path.Add((GameObject)m_parent.transform.Find((ii+1).ToString()).gameObject);
+                m_path.Add(m_parent.transform.Find((ii+1).ToString()).gameObject);
             }
             else if ( m_Num[m_currentTest][i] == 2)
             {
-                m_path.Add((GameObject)m_parent.transform.Find((ii-10).ToString()).gameObject);
+                m_path.Add(m_parent.transform.Find((ii-10).ToString()).gameObject);
             }
             else if ( m_Num[m_currentTest][i] == 3)
             {
-                m_path.Add((GameObject)m_parent.transform.Find((ii+10).ToString()).gameObject);
+                m_path.Add(m_parent.transform.Find((ii+10).ToString()).gameObject);
             }
             else
             {
-                m_path.Add((GameObject)m_parent.transform.Find((ii-1).ToString()).gameObject);
+                m_path.Add(m_parent.transform.Find((ii-1).ToString()).gameObject);
             }
         }
 
@@ -502,51 +502,51 @@ public class PADOPatternPathManager : SectionManager {
             int mm = int.Parse(voc[i].name);
             if (m_Num1[m_currentTest][i] == 1)
             {
-                voa.Add((GameObject)m_parent.transform.Find((ii+1).ToString()).gameObject);
+                voa.Add(m_parent.transform.Find((ii+1).ToString()).gameObject);
             }
             else if ( m_Num1[m_currentTest][i] == 2)
             {
-                voa.Add((GameObject)m_parent.transform.Find((ii-10).ToString()).gameObject);
+                voa.Add(m_parent.transform.Find((ii-10).ToString()).gameObject);
             }
             else if ( m_Num1[m_currentTest][i] == 3)
             {
-                voa.Add((GameObject)m_parent.transform.Find((ii+10).ToString()).gameObject);
+                voa.Add(m_parent.transform.Find((ii+10).ToString()).gameObject);
             }
             else
             {
-                voa.Add((GameObject)m_parent.transform.Find((ii-1).ToString()).gameObject);
+                voa.Add(m_parent.transform.Find((ii-1).ToString()).gameObject);
             }
             if (m_Num2[m_currentTest][i] == 1)
             {
-                vob.Add((GameObject)m_parent.transform.Find((kk+1).ToString()).gameObject);
+                vob.Add(m_parent.transform.Find((kk+1).ToString()).gameObject);
             }
             else if ( m_Num2[m_currentTest][i] == 2)
             {
-                vob.Add((GameObject)m_parent.transform.Find((kk-10).ToString()).gameObject);
+                vob.Add(m_parent.transform.Find((kk-10).ToString()).gameObject);
             }
             else if ( m_Num2[m_currentTest][i] == 3)
             {
-                vob.Add((GameObject)m_parent.transform.Find((kk+10).ToString()).gameObject);
+                vob.Add(m_parent.transform.Find((kk+10).ToString()).gameObject);
             }
             else
             {
-                vob.Add((GameObject)m_parent.transform.Find((kk-1).ToString()).gameObject);
+                vob.Add(m_parent.transform.Find((kk-1).ToString()).gameObject);
             }
             if (m_Num3[m_currentTest][i] == 1)
             {
-                voc.Add((GameObject)m_parent.transform.Find((mm+1).ToString()).gameObject);
+                voc.Add(m_parent.transform.Find((mm+1).ToString()).gameObject);
             }
             else if ( m_Num3[m_currentTest][i] == 2)
             {
-                voc.Add((GameObject)m_parent.transform.Find((mm-10).ToString()).gameObject);
+                voc.Add(m_parent.transform.Find((mm-10).ToString()).gameObject);
             }
             else if ( m_Num3[m_currentTest][i] == 3)
             {
-                voc.Add((GameObject)m_parent.transform.Find((mm+10).ToString()).gameObject);
+                voc.Add(m_parent.transform.Find((mm+10).ToString()).gameObject);
             }
             else
             {
-                voc.Add((GameObject)m_parent.transform.Find((mm-1).ToString()).gameObject);
+                voc.Add(m_parent.transform.Find((mm-1).ToString()).gameObject);
             }
         }
         SetLine(m_Num1[m_currentTest], voa);
