@@ -2111,7 +2111,7 @@ public class PVCHowManyPetalsManager : SectionManager
         if (m_status == "One" && m_composeOneArray.Count > 0)
         {
             pX = 0;
-            pY = (float) m_composeOneArray[0].transform.Find("White").GetComponent<Renderer>().bounds.size.y / 2;
+            pY = m_composeOneArray[0].transform.Find("White").GetComponent<Renderer>().bounds.size.y / 2;
         }
         
         for (int i=0; i<tempStart.Count; i++)
