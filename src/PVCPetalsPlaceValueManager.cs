@@ -137,7 +137,7 @@ public class PVCPetalsPlaceValueManager : SectionManager
 	{
 		// While lines are animating, they are rebuilt every frame so they follow the moving end
 		// objects.
-		if (m_isDrawLine && !(bool)p_blocked)
+		if (m_isDrawLine && !p_blocked)
 		{
 			drawBundleLines(m_lineStartPos, m_lineEndPos);
 		}
