@@ -211,7 +211,7 @@ public class PartnersManager : SectionManager
 					{
 						// i1 runs over 0..target inclusive, and i2 = target - i1, so every pair
 						// sums to the target. For a target of 5, i1 = 2 gives the pair (2, 3).
-						i1 = Random.Range(0, (int)(m_randomNum[j] + 1));
+						i1 = Random.Range(0, m_randomNum[j] + 1);
 						i2 = m_randomNum[j] - i1;
 
 						// A pair is redrawn only when both values are already in the list. A pair
@@ -219,7 +219,7 @@ public class PartnersManager : SectionManager
 						// can repeat.
 						while (m_tempList.Contains(i1) && m_tempList.Contains(i2))
 						{
-							i1 = Random.Range(0, (int)(m_randomNum[j] + 1));
+							i1 = Random.Range(0, m_randomNum[j] + 1);
 							i2 = m_randomNum[j] - i1;
 						}
 
@@ -238,12 +238,12 @@ public class PartnersManager : SectionManager
 
 					for (int m = 0; m < 2; m++)
 					{
-						i1 = Random.Range(0, (int)(m_randomNum[j] + 1));
+						i1 = Random.Range(0, m_randomNum[j] + 1);
 						i2 = m_randomNum[j] - i1;
 
 						while (m_tempList.Contains(i1) && m_tempList.Contains(i2))
 						{
-							i1 = Random.Range(0, (int)(m_randomNum[j] + 1));
+							i1 = Random.Range(0, m_randomNum[j] + 1);
 							i2 = m_randomNum[j] - i1;
 						}
 
@@ -270,12 +270,12 @@ public class PartnersManager : SectionManager
 
 					for (int m = 0; m < 2; m++)
 					{
-						i1 = Random.Range(0, (int)(m_randomNum[j] + 1));
+						i1 = Random.Range(0, m_randomNum[j] + 1);
 						i2 = m_randomNum[j] - i1;
 
 						while (m_tempList.Contains(i1) && m_tempList.Contains(i2))
 						{
-							i1 = Random.Range(0, (int)(m_randomNum[j] + 1));
+							i1 = Random.Range(0, m_randomNum[j] + 1);
 							i2 = m_randomNum[j] - i1;
 						}
 
@@ -295,12 +295,12 @@ public class PartnersManager : SectionManager
 
 					for (int m = 0; m < 4; m++)
 					{
-						i1 = Random.Range(0, (int)(m_randomNum[j] + 1));
+						i1 = Random.Range(0, m_randomNum[j] + 1);
 						i2 = m_randomNum[j] - i1;
 
 						while (m_tempList.Contains(i1) && m_tempList.Contains(i2))
 						{
-							i1 = Random.Range(0, (int)(m_randomNum[j] + 1));
+							i1 = Random.Range(0, m_randomNum[j] + 1);
 							i2 = m_randomNum[j] - i1;
 						}
 
@@ -322,12 +322,12 @@ public class PartnersManager : SectionManager
 
 				for (int m = 0; m < 5; m++)
 				{
-					i1 = Random.Range(0, (int)(m_randomNum[j] + 1));
+					i1 = Random.Range(0, m_randomNum[j] + 1);
 					i2 = m_randomNum[j] - i1;
 
 					while (m_tempList.Contains(i1) && m_tempList.Contains(i2))
 					{
-						i1 = Random.Range(0, (int)(m_randomNum[j] + 1));
+						i1 = Random.Range(0, m_randomNum[j] + 1);
 						i2 = m_randomNum[j] - i1;
 					}
 
