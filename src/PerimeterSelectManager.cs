@@ -1584,7 +1584,7 @@ public class PerimeterSelectManager : SectionManager
             {
                 m_currentTestIsCorrect = false;
                 iTween.ScaleTo(m_blueLine, iTween.Hash("x", (CurrentLenght - m_perimeterNum) * 0.5f, "time", (m_targetSecondFigureTextNum / m_perimeterNum) * m_drawLineTime, "easeType", iTween.EaseType.easeInOutSine));
-                Invoke("GreaterThan", (float)(m_targetSecondFigureTextNum / m_perimeterNum) * m_drawLineTime + 0.5f);
+                Invoke("GreaterThan", (m_targetSecondFigureTextNum / m_perimeterNum) * m_drawLineTime + 0.5f);
             }
             else
             {
