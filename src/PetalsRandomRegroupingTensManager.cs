@@ -724,7 +724,7 @@ public class PetalsRandomRegroupingTensManager : SectionManager
         {
             m_currentTest++;
             // Progress is the share of tests passed. For example, 3 of 7 gives about 0.43.
-            float percentage = (float)((float)(m_currentTest)/(float)m_maxTest);
+            float percentage = (float)(m_currentTest)/(float)m_maxTest;
             UpdatePlayerOnSuccess();
             UpdateStatusBarOnSuccess(percentage);
         }
