@@ -105,14 +105,14 @@ public class PieChartFillChartManager : SectionManager {
         // asset in the bundle breaks this load. The later code also expects fixed child names
         // inside these prefabs, such as "0" to "3", "Num", "Bg", "Radius0", "Radius1", "Radius2",
         // "Point", "Point0" and "Line".
-        m_BGPrefab = (Sprite)p_assetBundle.LoadAsset<Sprite>("Bg_section3");
-        m_circlePrefab = (GameObject)p_assetBundle.LoadAsset<GameObject>("Section3_Circle");
-        m_drawCirclePrefab = (GameObject)p_assetBundle.LoadAsset<GameObject>("Section3_NullDrawCircle");
-        m_bgPrefab = (GameObject)p_assetBundle.LoadAsset<GameObject>("Section3_Bg");
-        m_choiceObjPrefab = (GameObject)p_assetBundle.LoadAsset<GameObject>("Section3_ChoiceObject");
-        m_showNumPrefab = (GameObject)p_assetBundle.LoadAsset<GameObject>("Section3_ShowNum");
-        m_hideCirclePrefab = (GameObject)p_assetBundle.LoadAsset<GameObject>("Section3_HideCircle");
-        m_numberPrefab = (GameObject)p_assetBundle.LoadAsset<GameObject>("Section3_Num");
+        m_BGPrefab = p_assetBundle.LoadAsset<Sprite>("Bg_section3");
+        m_circlePrefab = p_assetBundle.LoadAsset<GameObject>("Section3_Circle");
+        m_drawCirclePrefab = p_assetBundle.LoadAsset<GameObject>("Section3_NullDrawCircle");
+        m_bgPrefab = p_assetBundle.LoadAsset<GameObject>("Section3_Bg");
+        m_choiceObjPrefab = p_assetBundle.LoadAsset<GameObject>("Section3_ChoiceObject");
+        m_showNumPrefab = p_assetBundle.LoadAsset<GameObject>("Section3_ShowNum");
+        m_hideCirclePrefab = p_assetBundle.LoadAsset<GameObject>("Section3_HideCircle");
+        m_numberPrefab = p_assetBundle.LoadAsset<GameObject>("Section3_Num");
 	}
 
     protected void LoadFont()
@@ -2600,7 +2600,7 @@ public class PieChartFillChartManager : SectionManager {
         // the current order makes this happen once per canvas.
         if (GameObject.Find("VectorCanvas") && GameObject.Find("VectorCanvas").GetComponent<Canvas>().sortingOrder < 15)
         {
-            GameObject tempFind = GameObject.Find("VectorCanvas") as GameObject;
+            GameObject tempFind = GameObject.Find("VectorCanvas");
             tempFind.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
             tempFind.GetComponent<Canvas>().sortingOrder = 15;
         }
