@@ -61,7 +61,7 @@ public class PlaceValueCloudsManager : SectionManager
                 {
                     // Each of the 4 digits is 1..9, so the sum has no zero digit; the later * 100
                     // gives e.g. 5,823 -> 582,300, so digit slots 0 and 1 are always zero here.
-                    numArr[i] += (int)Mathf.Pow(10, j) * (int)UnityEngine.Random.Range(1, 10);
+                    numArr[i] += (int)Mathf.Pow(10, j) * UnityEngine.Random.Range(1, 10);
                 }
                 numArr[i] *= 100;
                 // Range's int upper bound is exclusive, so the asked place is 2..5, matching the
@@ -74,7 +74,7 @@ public class PlaceValueCloudsManager : SectionManager
                 // int.
                 for (int j = 0; j < 7; j++)
                 {
-                    numArr[i] += (int)Mathf.Pow(10, j) * (int)UnityEngine.Random.Range(1, 10);
+                    numArr[i] += (int)Mathf.Pow(10, j) * UnityEngine.Random.Range(1, 10);
                 }
                 // Any of the seven slots 0..6 can be asked in these levels.
                 placeArr[i] = UnityEngine.Random.Range(0, 7);
