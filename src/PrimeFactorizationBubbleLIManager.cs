@@ -925,7 +925,7 @@ public class PrimeFactorizationBubbleLIManager : SectionManager {
 			yield return new WaitForSeconds (0.81f);
 			iTween.MoveTo (m_tempObject, iTween.Hash ("position",  m_posList[0].transform.Find("Num").Find (temp0.ToString ()).position, "time", 0.5f, "EaseType", "linear"));
 			yield return new WaitForSeconds (0.51f);
-			((GameObject)m_posList[0]).GetComponent<SpriteRenderer>().enabled = false;
+			m_posList[0].GetComponent<SpriteRenderer>().enabled = false;
 			m_posList[0].transform.Find ("Bg").gameObject.SetActive (true);
 			m_tempObject.GetComponent<TextMesh> ().color = Color.green;
 			m_tempObject.transform.SetParent (m_expression.transform.Find ("Bottom0"));
@@ -944,7 +944,7 @@ public class PrimeFactorizationBubbleLIManager : SectionManager {
 			yield return new WaitForSeconds (0.81f);
 			iTween.MoveTo (m_tempObject , iTween.Hash ("position", m_posList[1].transform.Find("Num").Find (temp1.ToString ()).position, "time", 0.5f, "EaseType", "linear"));
 			yield return new WaitForSeconds (0.51f);
-			((GameObject)m_posList[1]).GetComponent<SpriteRenderer>().enabled = false;
+			m_posList[1].GetComponent<SpriteRenderer>().enabled = false;
 			m_posList[1].transform.Find ("Bg").gameObject.SetActive (true);
 			m_tempObject.GetComponent<TextMesh> ().color = Color.green;
 			m_tempObject.transform.SetParent (m_expression.transform.Find ("Bottom1"));
@@ -963,7 +963,7 @@ public class PrimeFactorizationBubbleLIManager : SectionManager {
 				yield return new WaitForSeconds (0.81f);
 				iTween.MoveTo (m_tempObject , iTween.Hash ("position", m_posList[2].transform.Find("Num").Find(temp2.ToString ()).position, "time", 0.5f, "EaseType", "linear"));
 				yield return new WaitForSeconds (0.51f);
-				((GameObject)m_posList[2]).GetComponent<SpriteRenderer>().enabled = false;
+				m_posList[2].GetComponent<SpriteRenderer>().enabled = false;
 				m_posList[2].transform.Find ("Bg").gameObject.SetActive (true);
 				m_tempObject.GetComponent<TextMesh> ().color = Color.green;
 				m_tempObject.transform.SetParent (m_expression.transform.Find ("Middle1"));
@@ -973,7 +973,7 @@ public class PrimeFactorizationBubbleLIManager : SectionManager {
 				yield return new WaitForSeconds (0.81f);
 				iTween.MoveTo (m_tempObject , iTween.Hash ("position", m_posList[2].transform.Find("Num").Find(temp2.ToString ()).position, "time", 0.5f, "EaseType", "linear"));
 				yield return new WaitForSeconds (0.51f);				
-				((GameObject)m_posList[2]).GetComponent<SpriteRenderer>().enabled = false;
+				m_posList[2].GetComponent<SpriteRenderer>().enabled = false;
 				m_posList[2].transform.Find ("Bg").gameObject.SetActive (true);
 				m_tempObject.GetComponent<TextMesh> ().color = Color.green;
 				m_tempObject.transform.SetParent (m_posList[2].transform);
@@ -991,7 +991,7 @@ public class PrimeFactorizationBubbleLIManager : SectionManager {
 				yield return new WaitForSeconds (0.81f);
 				iTween.MoveTo (m_tempObject , iTween.Hash ("position", m_posList[3].transform.Find("Num").Find(temp3.ToString ()).position, "time", 0.5f, "EaseType", "linear"));
 				yield return new WaitForSeconds (0.51f);
-				((GameObject)m_posList[3]).GetComponent<SpriteRenderer>().enabled = false;
+				m_posList[3].GetComponent<SpriteRenderer>().enabled = false;
 				m_posList[3].transform.Find ("Bg").gameObject.SetActive (true);
 				m_tempObject.GetComponent<TextMesh> ().color = Color.green;
 				m_tempObject.transform.SetParent (m_posList[3].transform);
@@ -1010,7 +1010,7 @@ public class PrimeFactorizationBubbleLIManager : SectionManager {
 					yield return new WaitForSeconds (0.81f);
 					iTween.MoveTo (m_tempObject , iTween.Hash ("position", m_posList[4].transform.Find("Num").Find(temp4.ToString ()).position, "time", 0.5f, "EaseType", "linear"));
 					yield return new WaitForSeconds (0.51f);
-					((GameObject)m_posList[4]).GetComponent<SpriteRenderer>().enabled = false;
+					m_posList[4].GetComponent<SpriteRenderer>().enabled = false;
 					m_posList[4].transform.Find ("Bg").gameObject.SetActive (true);
 					m_tempObject.GetComponent<TextMesh> ().color = Color.green;
 					m_tempObject.transform.SetParent (m_posList[4].transform);
