@@ -341,7 +341,7 @@ public class ProportionMoreOrLessManager : SectionManager {
 			linePoints[0] = new Vector2 (go.transform.position.x, go.transform.position.y - 0.4f);
 			linePoints[1] = new Vector2 (array[i].transform.position.x, array[i].transform.position.y);
 			line = new VectorLine ("Line", linePoints, null, 0.05f);
-			line.SetColor(new Vector4 ((float)(47.0f / 255.0f), (float)(227.0f / 255.0f), (float)(1.0f), 1.0f));
+			line.SetColor(new Vector4 (47.0f / 255.0f, 227.0f / 255.0f, 1.0f, 1.0f));
 			line.Draw ();
 			ListLines.Add (line);
 		}
@@ -424,7 +424,7 @@ public class ProportionMoreOrLessManager : SectionManager {
 				// The shield's height fraction is numerator / denominator, so 3/5 scales it to 0.6
 				// of the full bar.
 				go.transform.localScale = new Vector3 (1f, float.Parse (StageGo.transform.Find (type + "/Left").GetComponent<TextMesh> ().text) / float.Parse (StageGo.transform.Find (type + "/Right").GetComponent<TextMesh> ().text), 1f);
-				go.transform.Find ("0").GetComponent<SpriteRenderer> ().color = new Vector4 ((float)(230.0f / 255.0f), (float)(245.0f / 255.0f), (float)(184.0f / 255.0f), 1f);
+				go.transform.Find ("0").GetComponent<SpriteRenderer> ().color = new Vector4 (230.0f / 255.0f, 245.0f / 255.0f, 184.0f / 255.0f, 1f);
 			}
 			
 			GameObject compareLineGo = GameObject.Instantiate (MiddleGo.transform.Find ("Up").gameObject) as GameObject;
@@ -552,7 +552,7 @@ public class ProportionMoreOrLessManager : SectionManager {
 				go.transform.parent = parentGo.transform;
 				go.transform.position = MiddleGo.transform.Find (type).position;
 				go.transform.localScale = new Vector3 (1f, float.Parse (StageGo.transform.Find (type + "/Left").GetComponent<TextMesh> ().text) / float.Parse (StageGo.transform.Find (type + "/Right").GetComponent<TextMesh> ().text), 1f);
-				go.transform.Find ("0").GetComponent<SpriteRenderer> ().color = new Vector4 ((float)(230.0f / 255.0f), (float)(245.0f / 255.0f), (float)(184.0f / 255.0f), 1f);
+				go.transform.Find ("0").GetComponent<SpriteRenderer> ().color = new Vector4 (230.0f / 255.0f, 245.0f / 255.0f, 184.0f / 255.0f, 1f);
 				// A hidden "Compare" marker at the shield's top edge. The dashed line and the
 				// wrong-answer bar take their heights from it.
 				GameObject go1 = GameObject.Instantiate (MiddleGo.transform.Find ("Up").gameObject) as GameObject;
