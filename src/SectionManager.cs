@@ -214,16 +214,16 @@ public abstract class SectionManager : Manager {
 		statusBar.name = "StatusBar";
 		p_statusBar = statusBar;
 		p_returnToLevels = statusBar.transform.Find ("ReturnToLevels").gameObject;
-		p_redo = (GameObject)statusBar.transform.Find ("Redo").gameObject;
-		p_info = (GameObject)statusBar.transform.Find ("Info").gameObject;
-		p_life1 = (GameObject)statusBar.transform.Find ("Life1").gameObject;
-		p_life2 = (GameObject)statusBar.transform.Find ("Life2").gameObject;
-		p_gold= (GameObject)statusBar.transform.Find ("Gold").gameObject;
-		p_progressBar = (GameObject)statusBar.transform.Find ("ProgressBar").gameObject;
-		p_progressPoint = (GameObject)p_progressBar.transform.Find ("ProgressPoint").gameObject;
-		p_progressDigit = (GameObject)p_progressPoint.transform.Find ("ProgressDigit").gameObject;
+		p_redo = statusBar.transform.Find ("Redo").gameObject;
+		p_info = statusBar.transform.Find ("Info").gameObject;
+		p_life1 = statusBar.transform.Find ("Life1").gameObject;
+		p_life2 = statusBar.transform.Find ("Life2").gameObject;
+		p_gold= statusBar.transform.Find ("Gold").gameObject;
+		p_progressBar = statusBar.transform.Find ("ProgressBar").gameObject;
+		p_progressPoint = p_progressBar.transform.Find ("ProgressPoint").gameObject;
+		p_progressDigit = p_progressPoint.transform.Find ("ProgressDigit").gameObject;
 		p_progressDigit.GetComponent<TextMesh> ().text = "0";
-		p_levelIndicators = (GameObject)statusBar.transform.Find ("LevelIndicator").gameObject;
+		p_levelIndicators = statusBar.transform.Find ("LevelIndicator").gameObject;
 
 		if (ResourceManager.Instance.p_isMale) {
 			p_iOSConfirmButton = Instantiate (ResourceManager.Instance.blueiOSConfirmButtonPrefab);
@@ -237,28 +237,28 @@ public abstract class SectionManager : Manager {
 		// Create a menu for gold
 		p_goldInteface = Instantiate (ResourceManager.Instance.bluewhiteboardPrefab);
 		p_goldInteface.SetActive (false);
-		p_shopbutton = (GameObject)p_goldInteface.transform.FindChild ("shopbutton").gameObject;
-		p_backpackbutton = (GameObject)p_goldInteface.transform.FindChild ("backpackbutton").gameObject;
-		p_shopmenu = (GameObject)p_goldInteface.transform.FindChild ("shopmenu").gameObject;
-		p_backpackmenu = (GameObject)p_goldInteface.transform.FindChild ("backpackmenu").gameObject;
-		p_return = (GameObject)p_goldInteface.transform.FindChild ("return").gameObject;
-		p_changered = (GameObject)p_goldInteface.transform.FindChild ("shopmenu").FindChild ("redgem").FindChild ("changebutton").gameObject;
-		p_changeblue = (GameObject)p_goldInteface.transform.FindChild ("shopmenu").FindChild ("bluegem").FindChild ("changebutton").gameObject;
-		p_changediamond = (GameObject)p_goldInteface.transform.FindChild ("shopmenu").FindChild ("diamond").FindChild ("changebutton").gameObject;
+		p_shopbutton = p_goldInteface.transform.FindChild ("shopbutton").gameObject;
+		p_backpackbutton = p_goldInteface.transform.FindChild ("backpackbutton").gameObject;
+		p_shopmenu = p_goldInteface.transform.FindChild ("shopmenu").gameObject;
+		p_backpackmenu = p_goldInteface.transform.FindChild ("backpackmenu").gameObject;
+		p_return = p_goldInteface.transform.FindChild ("return").gameObject;
+		p_changered = p_goldInteface.transform.FindChild ("shopmenu").FindChild ("redgem").FindChild ("changebutton").gameObject;
+		p_changeblue = p_goldInteface.transform.FindChild ("shopmenu").FindChild ("bluegem").FindChild ("changebutton").gameObject;
+		p_changediamond = p_goldInteface.transform.FindChild ("shopmenu").FindChild ("diamond").FindChild ("changebutton").gameObject;
 		p_goldInteface.transform.position = new Vector3 (0, 0, -1);
-		p_shopgoldtext = (GameObject)p_shopmenu.transform.FindChild ("gold").FindChild ("goldtext").FindChild ("text").gameObject;
-		p_shopredtext = (GameObject)p_shopmenu.transform.FindChild ("redgem").FindChild ("redtext").gameObject;
-		p_shopbluetext = (GameObject)p_shopmenu.transform.FindChild ("bluegem").FindChild ("bluetext").gameObject;
-		p_shopdiamondtext = (GameObject)p_shopmenu.transform.FindChild ("diamond").FindChild ("diamondtext").gameObject;
-		p_backpackgoldtext = (GameObject)p_backpackmenu.transform.FindChild ("gold").FindChild ("goldtext").FindChild ("text").gameObject;
-		p_backpackredtext = (GameObject)p_backpackmenu.transform.FindChild ("redgem").FindChild ("redgemtext").FindChild ("text").gameObject;
-		p_backpackbluetext = (GameObject)p_backpackmenu.transform.FindChild ("bluegem").FindChild ("bluegemtext").FindChild ("text").gameObject;
-		p_backpackdiamondtext = (GameObject)p_backpackmenu.transform.FindChild ("diamond").FindChild ("diamondtext").FindChild ("text").gameObject;
+		p_shopgoldtext = p_shopmenu.transform.FindChild ("gold").FindChild ("goldtext").FindChild ("text").gameObject;
+		p_shopredtext = p_shopmenu.transform.FindChild ("redgem").FindChild ("redtext").gameObject;
+		p_shopbluetext = p_shopmenu.transform.FindChild ("bluegem").FindChild ("bluetext").gameObject;
+		p_shopdiamondtext = p_shopmenu.transform.FindChild ("diamond").FindChild ("diamondtext").gameObject;
+		p_backpackgoldtext = p_backpackmenu.transform.FindChild ("gold").FindChild ("goldtext").FindChild ("text").gameObject;
+		p_backpackredtext = p_backpackmenu.transform.FindChild ("redgem").FindChild ("redgemtext").FindChild ("text").gameObject;
+		p_backpackbluetext = p_backpackmenu.transform.FindChild ("bluegem").FindChild ("bluegemtext").FindChild ("text").gameObject;
+		p_backpackdiamondtext = p_backpackmenu.transform.FindChild ("diamond").FindChild ("diamondtext").FindChild ("text").gameObject;
 
 		if (ResourceManager.Instance.p_isMale) {
-			p_backpackbadge = (GameObject)p_backpackmenu.transform.FindChild ("badge").FindChild ("BlueBadge").gameObject;
+			p_backpackbadge = p_backpackmenu.transform.FindChild ("badge").FindChild ("BlueBadge").gameObject;
 		} else {
-			p_backpackbadge = (GameObject)p_backpackmenu.transform.FindChild ("badge").FindChild ("PinkBadge").gameObject;
+			p_backpackbadge = p_backpackmenu.transform.FindChild ("badge").FindChild ("PinkBadge").gameObject;
 		}
 
 		p_mask = Instantiate (ResourceManager.Instance.blackboardPrefab);
