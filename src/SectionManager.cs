@@ -321,14 +321,14 @@ public abstract class SectionManager : Manager {
 
 		// Viewport (1,1), projected at the camera's distance from the z = 0 plane, gives the
 		// top-right corner of the visible area in world units.
-		Vector3 broweserMainCameraSizeVector = Camera.main.ViewportToWorldPoint (new Vector3 (1.0f, 1.0f, Mathf.Abs (Camera.main.transform.position.z)));
+		Vector3 topRight = Camera.main.ViewportToWorldPoint (new Vector3 (1.0f, 1.0f, Mathf.Abs (Camera.main.transform.position.z)));
 		// The left and bottom edges mirror the right and top edges around the camera position.
 		// This holds only for a camera that is not rotated. With the camera at x = 0 and a right
 		// edge of 8, the left edge is -8 and the width is 16.
-		windowLeft = Camera.main.transform.position.x - (broweserMainCameraSizeVector.x - Camera.main.transform.position.x);
-		windowRight = broweserMainCameraSizeVector.x;
-		windowTop = broweserMainCameraSizeVector.y;
-		windowBottom = Camera.main.transform.position.y - (broweserMainCameraSizeVector.y - Camera.main.transform.position.y);
+		windowLeft = Camera.main.transform.position.x - (topRight.x - Camera.main.transform.position.x);
+		windowRight = topRight.x;
+		windowTop = topRight.y;
+		windowBottom = Camera.main.transform.position.y - (topRight.y - Camera.main.transform.position.y);
 
 		p_cameraWindowsSizeWidth = windowRight - windowLeft;
 		p_cameraWindowsSizeHeight = windowTop - windowBottom;
