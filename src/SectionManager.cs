@@ -286,24 +286,24 @@ public abstract class SectionManager : Manager {
 		}
 			
 		// Display section info text
-		string tempInfo=ResourceManager.Instance.allUnits[ResourceManager.Instance.grade][GameController.Instance.currentUnit].sections[GameController.Instance.currentSection].sectionInfo;
-		if(tempInfo==null)
-			p_infoText.GetComponent<TextMesh>().text=tempInfo;
-		else if(tempInfo.Length>=12){
+		string sectionInfo=ResourceManager.Instance.allUnits[ResourceManager.Instance.grade][GameController.Instance.currentUnit].sections[GameController.Instance.currentSection].sectionInfo;
+		if(sectionInfo==null)
+			p_infoText.GetComponent<TextMesh>().text=sectionInfo;
+		else if(sectionInfo.Length>=12){
 			// The loop wraps the text into lines of 12 characters. The condition reads the length
 			// again after each insert, so newlines keep being added as the string grows. Each
 			// insert shifts the text right by one, so a step of 13 leaves 12 original characters
 			// between breaks. For a 24-character text, newlines go in at 0 and 13, which gives two
 			// lines of 12.
-			for(int j=0;j<tempInfo.Length;j+=13){
-				tempInfo=tempInfo.Insert(j,"\n");
+			for(int j=0;j<sectionInfo.Length;j+=13){
+				sectionInfo=sectionInfo.Insert(j,"\n");
 			}
 			// The first pass always inserts at index 0, so the leading newline is dropped here to
 			// keep the first line from being blank.
-			tempInfo=tempInfo.Remove(0,1);
-			p_infoText.GetComponent<TextMesh>().text=tempInfo;
+			sectionInfo=sectionInfo.Remove(0,1);
+			p_infoText.GetComponent<TextMesh>().text=sectionInfo;
 		}else
-			p_infoText.GetComponent<TextMesh>().text=tempInfo;
+			p_infoText.GetComponent<TextMesh>().text=sectionInfo;
 
 		// Created asset bundle
 		p_assetBundle = ResourceManager.Instance.unitAssetBundles [ ResourceManager.Instance.grade ] [ GameController.Instance.currentUnit ];
