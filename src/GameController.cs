@@ -114,7 +114,7 @@ public class GameController : MonoBehaviour
 		public bool isAddGold = false;
 		[HideInInspector]
 		public int badgeShowNum=0;
-		int xcount = 0;
+		int unitsPerBadgePiece = 0;
 		public void FinishGame (float percentage)
 		{
 				currentLevelSuccess = (percentage == 1.0f);
@@ -177,9 +177,9 @@ public class GameController : MonoBehaviour
 									if (activeSection == totalSectionNumber) {
 											//current unit finish
 											//check whether the unit need badge
-											xcount = ResourceManager.Instance.allUnits [ResourceManager.Instance.grade].Count / 4;
-											if ((activeUnit + 1) / xcount >= 1 && ((activeUnit + 1) % xcount == 0 && (activeUnit + 1) / xcount != 4 || activeUnit + 1 == ResourceManager.Instance.allUnits [ResourceManager.Instance.grade].Count)) {
-												badgeShowNum = (activeUnit+1)/xcount;
+											unitsPerBadgePiece = ResourceManager.Instance.allUnits [ResourceManager.Instance.grade].Count / 4;
+											if ((activeUnit + 1) / unitsPerBadgePiece >= 1 && ((activeUnit + 1) % unitsPerBadgePiece == 0 && (activeUnit + 1) / unitsPerBadgePiece != 4 || activeUnit + 1 == ResourceManager.Instance.allUnits [ResourceManager.Instance.grade].Count)) {
+												badgeShowNum = (activeUnit+1)/unitsPerBadgePiece;
 												activeSection = 0;
 												activeUnit++;
 												nextSceneManagerName = "BadgeManager";
