@@ -843,20 +843,20 @@ public abstract class SectionManager : Manager {
 		// UPdata the badge data
 		p_backpackbadge.SetActive(true) ;
 		p_backpackbadge.transform.GetChild (ResourceManager.Instance.grade).gameObject.SetActive (true);
-		// calculate now grade level number 
-		int nowGradeUnits=ResourceManager.Instance.allUnits [ResourceManager.Instance.grade].Count / 4;
+		// units per badge piece, a quarter of the grade's units
+		int unitsPerBadgePiece=ResourceManager.Instance.allUnits [ResourceManager.Instance.grade].Count / 4;
 		//  foreach unit has its own badge image
 
 		// if this unit is in one grade second part,has done more than half of the studies,
 		// next part will show. 
-		if (GameController.Instance.activeUnit / nowGradeUnits >= 1 && GameController.Instance.activeUnit / nowGradeUnits < 4) {
+		if (GameController.Instance.activeUnit / unitsPerBadgePiece >= 1 && GameController.Instance.activeUnit / unitsPerBadgePiece < 4) {
 			// first display activeUnit first 
-			for (int i=0; i< GameController.Instance.activeUnit / nowGradeUnits; i++) {
+			for (int i=0; i< GameController.Instance.activeUnit / unitsPerBadgePiece; i++) {
 				p_backpackbadge.transform.GetChild (ResourceManager.Instance.grade).GetChild (i).gameObject.SetActive (true);
 			}
 			// update state 
-			if (GameController.Instance.activeUnit / nowGradeUnits < 4) {
-				for (int j=GameController.Instance.activeUnit / nowGradeUnits; j<4; j++) {
+			if (GameController.Instance.activeUnit / unitsPerBadgePiece < 4) {
+				for (int j=GameController.Instance.activeUnit / unitsPerBadgePiece; j<4; j++) {
 					p_backpackbadge.transform.GetChild (ResourceManager.Instance.grade).GetChild (j).gameObject.SetActive (false);
 				}
 			}
@@ -864,7 +864,7 @@ public abstract class SectionManager : Manager {
 		}
 		// Reaching four parts shows all four pieces only when every unit of the grade has been
 		// passed. Otherwise the last piece stays hidden.
-		if(GameController.Instance.activeUnit/nowGradeUnits>=4){
+		if(GameController.Instance.activeUnit/unitsPerBadgePiece>=4){
 			if (GameController.Instance.activeUnit >= ResourceManager.Instance.allUnits [ResourceManager.Instance.grade].Count) {
 				for (int k=0; k<4; k++) {
 					p_backpackbadge.transform.GetChild (ResourceManager.Instance.grade).GetChild (k).gameObject.SetActive (true);
