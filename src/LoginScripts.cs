@@ -181,11 +181,11 @@ public class LoginScripts : Manager
     }
 
     //移动云朵
-    void MoveCloud(GameObject m_cloud)
+    void MoveCloud(GameObject cloud)
     {
         // The y position is kept, so each cloud stays on its own height band.
-        m_cloud.transform.position = new Vector3(-9.0f,m_cloud.transform.position.y,1);
-        iTween.MoveTo(m_cloud,iTween.Hash("x",9f,"speed",0.05f,"easeType",iTween.EaseType.linear,"onComplete","MoveCloud","onCompleteTarget",this.gameObject,"onCompleteParams",m_cloud));
+        cloud.transform.position = new Vector3(-9.0f,cloud.transform.position.y,1);
+        iTween.MoveTo(cloud,iTween.Hash("x",9f,"speed",0.05f,"easeType",iTween.EaseType.linear,"onComplete","MoveCloud","onCompleteTarget",this.gameObject,"onCompleteParams",cloud));
     }
 
     void CreateParachute()
