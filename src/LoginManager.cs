@@ -62,11 +62,11 @@ public class LoginManager : Manager {
 	void OnGUI() {
 		// All field positions and sizes scale with screen height so layout holds at any
 		// resolution.
-		float x = Screen.height / 12.0f;
+		float gridSize = Screen.height / 12.0f;
 		float originX = Screen.width / 2.0f;
 		float originY = Screen.height / 2.0f;
-		float x2 = 3.0f * x;
-		float y2 = 0.4f * x;
+		float fieldWidth = 3.0f * gridSize;
+		float fieldHeight = 0.4f * gridSize;
 
 		GUI.skin.textField.alignment = TextAnchor.MiddleLeft;
 		GUI.skin.textField.fontSize = Mathf.RoundToInt(Screen.height / 60.0f);
@@ -92,13 +92,13 @@ public class LoginManager : Manager {
 				m_loginErrorType = 0;
 			}
 
-			float loginX = -1.75f * x + originX;
-			float loginY = originY - 1.30f * x;
-			m_loginUsername = GUI.TextField(new Rect(loginX, loginY, x2, y2), m_loginUsername, 15);
+			float loginX = -1.75f * gridSize + originX;
+			float loginY = originY - 1.30f * gridSize;
+			m_loginUsername = GUI.TextField(new Rect(loginX, loginY, fieldWidth, fieldHeight), m_loginUsername, 15);
 
-			loginY = originY - 0.6f * x;
+			loginY = originY - 0.6f * gridSize;
 			// 15 is the maximum input length; the e-mail field below allows 30.
-			m_loginPassword = GUI.PasswordField(new Rect(loginX, loginY, x2, y2), m_loginPassword, "*"[0], 15);
+			m_loginPassword = GUI.PasswordField(new Rect(loginX, loginY, fieldWidth, fieldHeight), m_loginPassword, "*"[0], 15);
 		} else {
 			switch (m_registerErrorType) {
 			case 1:
@@ -124,21 +124,21 @@ public class LoginManager : Manager {
 				m_registerErrorType = 0;
 			}
 
-			float registerX = -1.0f * x + originX;
-			float registerY = originY - 2.35f * x;
-			m_registerUsername = GUI.TextField(new Rect(registerX, registerY, x2, y2), m_registerUsername, 15);
+			float registerX = -1.0f * gridSize + originX;
+			float registerY = originY - 2.35f * gridSize;
+			m_registerUsername = GUI.TextField(new Rect(registerX, registerY, fieldWidth, fieldHeight), m_registerUsername, 15);
 
-			registerY = originY - 1.75f * x;
-			m_registerPassword = GUI.PasswordField(new Rect(registerX, registerY, x2, y2), m_registerPassword, "*"[0], 15);
+			registerY = originY - 1.75f * gridSize;
+			m_registerPassword = GUI.PasswordField(new Rect(registerX, registerY, fieldWidth, fieldHeight), m_registerPassword, "*"[0], 15);
 
-			registerY = originY - 1.15f * x;
-			m_registerPasswordRepeat = GUI.PasswordField(new Rect(registerX, registerY, x2, y2), m_registerPasswordRepeat, "*"[0], 15);
+			registerY = originY - 1.15f * gridSize;
+			m_registerPasswordRepeat = GUI.PasswordField(new Rect(registerX, registerY, fieldWidth, fieldHeight), m_registerPasswordRepeat, "*"[0], 15);
 
-			registerY = originY - 0.55f * x;
-			m_registerEmail = GUI.TextField(new Rect(registerX, registerY, x2, y2), m_registerEmail, 30);
+			registerY = originY - 0.55f * gridSize;
+			m_registerEmail = GUI.TextField(new Rect(registerX, registerY, fieldWidth, fieldHeight), m_registerEmail, 30);
 
-			registerY = originY + 0.05f * x;
-			m_registerCode = GUI.TextField(new Rect(registerX, registerY, x2, y2), m_registerCode, 15);
+			registerY = originY + 0.05f * gridSize;
+			m_registerCode = GUI.TextField(new Rect(registerX, registerY, fieldWidth, fieldHeight), m_registerCode, 15);
 		}
 	}
 
