@@ -1026,8 +1026,7 @@ public class ResourceManager : MonoBehaviour
 			gradeSprites = new List<Sprite>();
 			for (int i = 0; i < 7; i ++)
 			{
-				Sprite grade = assetBundle.LoadAsset<Sprite>("grade" + i);
-				gradeSprites.Add(grade);
+				gradeSprites.Add(assetBundle.LoadAsset<Sprite>("grade" + i));
 			}
 			
 			// Sections Page
@@ -1042,8 +1041,7 @@ public class ResourceManager : MonoBehaviour
 			stepsSprites = new List<Sprite>();
 			for (int i = 0; i < 7; i ++)
 			{
-				Sprite step = assetBundle.LoadAsset<Sprite>("step" + (i + 1));
-				stepsSprites.Add(step);
+				stepsSprites.Add(assetBundle.LoadAsset<Sprite>("step" + (i + 1)));
 			}
 			flowerBackgroundPrefab = assetBundle.LoadAsset<GameObject>("FlowerBackground");
 			background_bgPrefab = assetBundle.LoadAsset<GameObject>("Background_bg");
@@ -1059,8 +1057,7 @@ public class ResourceManager : MonoBehaviour
 			levelRightCoverPrefab = assetBundle.LoadAsset<GameObject>("LevelRightCover");
 			for (int i = 0; i < 7; i ++)
 			{
-				Sprite number = assetBundle.LoadAsset<Sprite>("number" + (i + 1));
-				numberSprites.Add(number);
+				numberSprites.Add(assetBundle.LoadAsset<Sprite>("number" + (i + 1)));
 			}
 			levelFinishPrefab = assetBundle.LoadAsset<GameObject>("LevelFinishNew");
 			passPrefab = assetBundle.LoadAsset<GameObject>("Pass");
