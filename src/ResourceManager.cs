@@ -1183,17 +1183,14 @@ public class ResourceManager : MonoBehaviour
 				{
 					string unitName = allUnits[grade][unitIndex].unitName.ToLower();
 					int sectionCount = allUnits[grade][unitIndex].sections.Count;
-					Sprite unitIcon = assetBundle.LoadAsset<Sprite>(unitName);
-					allUnits[grade][unitIndex].unitIcon = unitIcon;
+					allUnits[grade][unitIndex].unitIcon = assetBundle.LoadAsset<Sprite>(unitName);
 					
-					Sprite unitIcon_wood = assetBundle.LoadAsset<Sprite>(unitName + "_wood");
-					allUnits[grade][unitIndex].unitIcon_wood = unitIcon_wood;
+					allUnits[grade][unitIndex].unitIcon_wood = assetBundle.LoadAsset<Sprite>(unitName + "_wood");
 					
 					for (int sectionIndex = 0; sectionIndex < sectionCount; sectionIndex ++)
 					{
 						string sectionManagerName = allUnits[grade][unitIndex].sections[sectionIndex].sectionManagerName;
-						Sprite sectionIcon = assetBundle.LoadAsset<Sprite>(sectionManagerName);
-						allUnits[grade][unitIndex].sections[sectionIndex].sectionIcon = sectionIcon;
+						allUnits[grade][unitIndex].sections[sectionIndex].sectionIcon = assetBundle.LoadAsset<Sprite>(sectionManagerName);
 					}
 				}
 			
