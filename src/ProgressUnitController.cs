@@ -9,15 +9,15 @@ public class ProgressUnitController : MonoBehaviour
 		Mesh m = GetComponent<MeshFilter> ().mesh;
 		m.Clear ();
 	
-		float r1 = 2.0f;
-		float r2 = 1.0f;
+		float outerRadius = 2.0f;
+		float innerRadius = 1.0f;
 		float ang = 5f * Mathf.Deg2Rad;
 
 		Vector3[] vertices = new Vector3[4] {
-			new Vector3 (r1, 0, 0),
-			new Vector3 (r1 * Mathf.Cos (ang), r1 * Mathf.Sin (ang), 0),
-			new Vector3 (r2 * Mathf.Cos (ang), r2 * Mathf.Sin (ang), 0),
-			new Vector3 (r2, 0, 0)
+			new Vector3 (outerRadius, 0, 0),
+			new Vector3 (outerRadius * Mathf.Cos (ang), outerRadius * Mathf.Sin (ang), 0),
+			new Vector3 (innerRadius * Mathf.Cos (ang), innerRadius * Mathf.Sin (ang), 0),
+			new Vector3 (innerRadius, 0, 0)
 		};
 
 		int[] tris = new int[6] {
@@ -32,12 +32,12 @@ public class ProgressUnitController : MonoBehaviour
 			new Vector2(0,1)
 		};
 
-		byte a = 0xff;
+		byte alpha = 0xff;
 		Color32[] colors = new Color32[4] {
-			new Color32 (0xff, 0x00, 0x00, a),
-			new Color32 (0xff, 0x00, 0x00, a),
-			new Color32 (0xff, 0x00, 0x00, a),
-			new Color32 (0xff, 0x00, 0x00, a)
+			new Color32 (0xff, 0x00, 0x00, alpha),
+			new Color32 (0xff, 0x00, 0x00, alpha),
+			new Color32 (0xff, 0x00, 0x00, alpha),
+			new Color32 (0xff, 0x00, 0x00, alpha)
 		};
 		m.vertices = vertices;
 		m.triangles = tris;
