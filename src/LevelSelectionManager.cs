@@ -384,10 +384,10 @@ public class LevelSelectionManager : Manager {
 
 	/// <summary>
 	/// Adds or removes the mouse components on level boxes; arrows stay hidden at the first or last
-	/// page regardless of isTrue.
+	/// page regardless of isEnabled.
 	/// </summary>
-	void ChangeStatus(bool isTrue) {
-		if(isTrue) {
+	void ChangeStatus(bool isEnabled) {
+		if(isEnabled) {
 			for (int i = 0; i < m_levelBoxes.Count; ++i) {
 				if (!m_levelBoxes[i].GetComponent<OnMouseAction>()) {
 					m_levelBoxes[i].AddComponent<OnMouseAction>();
@@ -403,17 +403,17 @@ public class LevelSelectionManager : Manager {
 			}
 		}
 
-		m_returnToSections.SetActive(isTrue);
+		m_returnToSections.SetActive(isEnabled);
 		if (m_viewIndex <= 0) {
 			m_leftLevel.SetActive(false);
 		} else {
-			m_leftLevel.SetActive(isTrue);
+			m_leftLevel.SetActive(isEnabled);
 		}
 		
 		if (m_viewIndex >= m_maxViewIndex) {
 			m_rightLevel.SetActive(false);
 		} else {
-			m_rightLevel.SetActive(isTrue);
+			m_rightLevel.SetActive(isEnabled);
 		}
 	}
 }
