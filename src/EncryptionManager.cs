@@ -3,12 +3,12 @@ using UnityEngine;
 public class EncryptionManager {
 	private static string m_passcode = "PASSCODE_PLACEHOLDER"; 
 	public static byte[] Decrypte(byte[] data) {
-		byte[] s = new byte[data.Length];
+		byte[] decrypted = new byte[data.Length];
 		for (int i = 0; i < data.Length; ++i) {
-			s[i] = data[i];
+			decrypted[i] = data[i];
 		}
-		PackXor(s, s.Length);
-		return s;
+		PackXor(decrypted, decrypted.Length);
+		return decrypted;
 	}
 
 	public static void PackXor(byte[] data, int length) {
