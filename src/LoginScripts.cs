@@ -347,14 +347,14 @@ public class LoginScripts : Manager
     }
 
     //密码图片创建,接收窗户编号，和窗户对象
-    void CreatePassWord(int i,GameObject window)
+    void CreatePassWord(int carriage,GameObject window)
     {
-        int a = Random.Range(0, m_passWordList[i].Count);
-        m_passWord = Instantiate(m_passWordList[i][a], window.transform.position, Quaternion.identity) as GameObject;
+        int pictureIndex = Random.Range(0, m_passWordList[carriage].Count);
+        m_passWord = Instantiate(m_passWordList[carriage][pictureIndex], window.transform.position, Quaternion.identity) as GameObject;
         // The clone takes the prefab's name without the "(Clone)" suffix. That name is the text
         // that makes up the password.
-        m_passWord.name = m_passWordList[i][a].gameObject.name;
-        m_passWordList[i].RemoveAt(a);
+        m_passWord.name = m_passWordList[carriage][pictureIndex].gameObject.name;
+        m_passWordList[carriage].RemoveAt(pictureIndex);
 
         m_passWord.transform.SetParent(window.transform);
     }
