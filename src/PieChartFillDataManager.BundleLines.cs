@@ -31,10 +31,10 @@ public partial class PieChartFillDataManager : SectionManager
         // the canvas setup.
         if (GameObject.Find("VectorCanvas") && GameObject.Find("VectorCanvas").GetComponent<Canvas>().sortingOrder < 15)
         {
-            GameObject temp1;
-            temp1 = GameObject.Find("VectorCanvas");
-            temp1.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
-            temp1.GetComponent<Canvas>().sortingOrder = 15;
+            GameObject vectorCanvas;
+            vectorCanvas = GameObject.Find("VectorCanvas");
+            vectorCanvas.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+            vectorCanvas.GetComponent<Canvas>().sortingOrder = 15;
         }
     }
 }

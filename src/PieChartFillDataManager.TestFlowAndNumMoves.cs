@@ -241,31 +241,31 @@ public partial class PieChartFillDataManager : SectionManager
             // These fixed coordinates move the player and the left beacon for the summing step.
             p_player.transform.position = new Vector3(-4.7f, -3.68f, 0);
             p_beaconLeft.transform.position = new Vector3(-10, 0, 0);
-            int temp = 0;
+            int shownTotal = 0;
             if (m_umbrellaNum[m_currentTest] != 0)
             {
                 // The shown total includes every row at or below the first non-zero starting
-                // count. If umbrellaNum, leafNum and waterNum are all zero, temp stays 0 and is
+                // count. If umbrellaNum, leafNum and waterNum are all zero, shownTotal stays 0 and is
                 // compared to m_sum as it is.
-                temp = m_butterflyList.Count + m_waterList.Count + m_leafList.Count + m_umbrellaNum[m_currentTest];
+                shownTotal = m_butterflyList.Count + m_waterList.Count + m_leafList.Count + m_umbrellaNum[m_currentTest];
             }
             else if (m_leafNum[m_currentTest] != 0)
             {
-                temp = m_butterflyList.Count + m_waterList.Count + m_leafNum[m_currentTest];
+                shownTotal = m_butterflyList.Count + m_waterList.Count + m_leafNum[m_currentTest];
             }
             else if (m_waterNum[m_currentTest] != 0)
             {
-                temp = m_butterflyList.Count + m_waterNum[m_currentTest];
+                shownTotal = m_butterflyList.Count + m_waterNum[m_currentTest];
             }
             // A correct total starts flying the row numbers down, beginning at m_moveIndex. Any
             // other total is written into Sum/Num and shaken away.
-            if (temp == m_sum[m_currentTest])
+            if (shownTotal == m_sum[m_currentTest])
             {
                 StartCoroutine(MoveNum(m_moveIndex));
             }
             else
             {
-                m_parent.transform.Find("Sum/Num").GetComponent<TextMesh>().text = temp.ToString();
+                m_parent.transform.Find("Sum/Num").GetComponent<TextMesh>().text = shownTotal.ToString();
                 yield return new WaitForSeconds(0.5f);
                 // Moves the wrong total to 0.5 left of Num1 and scales it to 1. It then swings to
                 // 0.25 left and back to 0.5 left, turns red and drops to y = -5. Each wait is
@@ -413,36 +413,36 @@ public partial class PieChartFillDataManager : SectionManager
     /// copies of the row's object on top of it. m_moveIndex is advanced first, so the next call
     /// handles the following row.
     /// </summary>
-    private IEnumerator MoveNum(int temp)
+    private IEnumerator MoveNum(int rowIndex)
     {
         m_moveIndex++;
         //生成数字
         m_number = Instantiate(m_numberPrefab);
         //选择物体下方被选中物体的类别数字
-        m_number.GetComponent<TextMesh>().text = m_choiceList[temp].transform.Find("Num").GetComponent<TextMesh>().text;
-        m_number.transform.position = m_choiceList[temp].transform.Find("Num").position;
+        m_number.GetComponent<TextMesh>().text = m_choiceList[rowIndex].transform.Find("Num").GetComponent<TextMesh>().text;
+        m_number.transform.position = m_choiceList[rowIndex].transform.Find("Num").position;
         //被选中物体的类别数量消失
-        m_choiceList[temp].transform.Find("Num").GetComponent<TextMesh>().text = string.Empty;
+        m_choiceList[rowIndex].transform.Find("Num").GetComponent<TextMesh>().text = string.Empty;
         //数字下落
         iTween.MoveTo(m_number, iTween.Hash("x", -6f, "y", 4.2f, "time", 0.5f, "EaseType", "linear"));
         yield return new WaitForSeconds(0.5f);
         //物体上边
-        iTween.MoveTo(m_choiceList[temp], iTween.Hash("y", 3f, "time", 0.5f, "EaseType", "linear"));
+        iTween.MoveTo(m_choiceList[rowIndex], iTween.Hash("y", 3f, "time", 0.5f, "EaseType", "linear"));
         yield return new WaitForSeconds(0.55f);
         GameObject m_tempObj = null;
         // The number of copies comes from the label text, which CreateNumMove set to the tapped
         // count.
         for (int i = 0; i < int.Parse(m_number.GetComponent<TextMesh>().text); i++)
         {
-            m_tempObj = Instantiate(m_choiceList[temp]);
+            m_tempObj = Instantiate(m_choiceList[rowIndex]);
             m_tempObj.name = i.ToString();
             m_tempObj.transform.SetParent(m_parent.transform);
-            m_tempObj.transform.position = m_choiceList[temp].transform.position;
+            m_tempObj.transform.position = m_choiceList[rowIndex].transform.position;
             m_tempList.Add(m_tempObj);
         }
 
         //隐藏列表c
-        m_choiceList[temp].SetActive(false);
+        m_choiceList[rowIndex].SetActive(false);
         // Every copy gets the flying number as its end point, so the start and end lists stay the
         // same length while the lines are drawn.
         m_isDrawLine = true;
@@ -484,7 +484,7 @@ public partial class PieChartFillDataManager : SectionManager
         m_lineStartPos.Clear();
         m_lineEndPos.Clear();
         //进行物体的判定，做对应的事情
-        if (m_choiceList[temp].name == "3")
+        if (m_choiceList[rowIndex].name == "3")
         {
             // The row's list now holds the spread copies instead of the tap targets. m_tempList is
             // emptied for the next row.
@@ -502,7 +502,7 @@ public partial class PieChartFillDataManager : SectionManager
                 StartCoroutine(ButterAnimation());
             }
         }
-        else if (m_choiceList[temp].name == "1")
+        else if (m_choiceList[rowIndex].name == "1")
         {
             m_leafList.Clear();
             for (int i = 0; i < m_tempList.Count; i++)
@@ -517,7 +517,7 @@ public partial class PieChartFillDataManager : SectionManager
                 StartCoroutine(LeafAnimation());
             }
         }
-        else if (m_choiceList[temp].name == "0")
+        else if (m_choiceList[rowIndex].name == "0")
         {
             m_umbrellaList.Clear();
             for (int i = 0; i < m_tempList.Count; i++)
@@ -533,7 +533,7 @@ public partial class PieChartFillDataManager : SectionManager
                 StartCoroutine(UmbrellaAnimation());
             }
         }
-        else if (m_choiceList[temp].name == "2")
+        else if (m_choiceList[rowIndex].name == "2")
         {
             m_waterList.Clear();
             for (int i = 0; i < m_tempList.Count; i++)
