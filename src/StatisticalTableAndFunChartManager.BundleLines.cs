@@ -30,9 +30,9 @@ public partial class StatisticalTableAndFunChartManager : SectionManager
         {
             if (GameObject.Find("VectorCanvas").GetComponent<Canvas>().sortingOrder < 15)
             {
-                GameObject gameObject = GameObject.Find("VectorCanvas");
-                gameObject.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
-                gameObject.GetComponent<Canvas>().sortingOrder = 15;
+                GameObject vectorCanvas = GameObject.Find("VectorCanvas");
+                vectorCanvas.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+                vectorCanvas.GetComponent<Canvas>().sortingOrder = 15;
             }
         }
     }

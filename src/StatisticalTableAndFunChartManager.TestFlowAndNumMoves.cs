@@ -189,38 +189,38 @@ public partial class StatisticalTableAndFunChartManager : SectionManager
         {
             // Last category placed: the tally total is computed from the counted lists plus the
             // preset count of the first nonzero row, checked in the order umbrella, leaf, water.
-            // If all three preset counts are zero, temp stays 0.
+            // If all three preset counts are zero, shownTotal stays 0.
             p_player.transform.position = new Vector3(-4.7f, -3.68f, 0);
             p_beaconLeft.transform.position = new Vector3(-10, 0, 0);
 
-            int temp = 0;
+            int shownTotal = 0;
 
             // Each branch adds only the lists for categories below the preset row, so the row
             // given as data is counted once and the child's earlier counts are not added twice.
             if (m_umbrellaNum[m_currentTest] != 0)
             {
-                temp = m_butterflyList.Count + m_waterList.Count + m_leafList.Count + m_umbrellaNum[m_currentTest];
+                shownTotal = m_butterflyList.Count + m_waterList.Count + m_leafList.Count + m_umbrellaNum[m_currentTest];
             }
             //leaf
             else if (m_leafNum[m_currentTest] != 0)
             {
-                temp = m_butterflyList.Count + m_waterList.Count + m_leafNum[m_currentTest];
+                shownTotal = m_butterflyList.Count + m_waterList.Count + m_leafNum[m_currentTest];
             }
             //water
             else if (m_waterNum[m_currentTest] != 0)
             {
-                temp = m_butterflyList.Count + m_waterNum[m_currentTest];
+                shownTotal = m_butterflyList.Count + m_waterNum[m_currentTest];
             }
 
             // A matching total hands off to MoveNum starting at m_moveIndex; a wrong total shows
             // the child's sum, nudges it beside the first number and drops it off screen in red.
-            if (temp == m_sum[m_currentTest])
+            if (shownTotal == m_sum[m_currentTest])
             {
                 StartCoroutine(MoveNum(m_moveIndex));
             }
             else
             {
-                m_parent.transform.Find("Sum/Num").GetComponent<TextMesh>().text = temp.ToString();
+                m_parent.transform.Find("Sum/Num").GetComponent<TextMesh>().text = shownTotal.ToString();
                 yield return new WaitForSeconds(0.5f);
                 // m_numList must hold at least one entry with a child named "Num1"; the sum is
                 // moved to 0.5 units left of it.
@@ -346,36 +346,36 @@ public partial class StatisticalTableAndFunChartManager : SectionManager
         }
     }
 
-    private IEnumerator MoveNum(int temp)
+    private IEnumerator MoveNum(int rowIndex)
     {
         // Advanced first, so each chained call handles the next entry in m_choiceList.
         m_moveIndex++;
 
         m_number = Instantiate(m_numberPrefab);
-        m_number.GetComponent<TextMesh>().text = m_choiceList[temp].transform.Find("Num").GetComponent<TextMesh>().text;
-        m_number.transform.position = m_choiceList[temp].transform.Find("Num").position;
+        m_number.GetComponent<TextMesh>().text = m_choiceList[rowIndex].transform.Find("Num").GetComponent<TextMesh>().text;
+        m_number.transform.position = m_choiceList[rowIndex].transform.Find("Num").position;
         // The text is read into m_number before it is cleared; the loop below parses m_number's
         // text to know how many copies to make, and fails if that text is not an integer.
-        m_choiceList[temp].transform.Find("Num").GetComponent<TextMesh>().text = string.Empty;
+        m_choiceList[rowIndex].transform.Find("Num").GetComponent<TextMesh>().text = string.Empty;
         iTween.MoveTo(m_number, iTween.Hash("x", -6.0f, "y", 4.2f, "time", 0.5f, "EaseType", "linear"));
 
         yield return new WaitForSeconds(0.5f);
 
-        iTween.MoveTo(m_choiceList[temp], iTween.Hash("y", 3.0f, "time", 0.5f, "EaseType", "linear"));
+        iTween.MoveTo(m_choiceList[rowIndex], iTween.Hash("y", 3.0f, "time", 0.5f, "EaseType", "linear"));
 
         yield return new WaitForSeconds(0.55f);
 
         GameObject m_tempObj = null;
         for(int i = 0; i < int.Parse(m_number.GetComponent<TextMesh>().text); i++)
         {
-            m_tempObj = Instantiate(m_choiceList[temp]);
+            m_tempObj = Instantiate(m_choiceList[rowIndex]);
             m_tempObj.name = i.ToString();
             m_tempObj.transform.SetParent(m_parent.transform);
-            m_tempObj.transform.position = m_choiceList[temp].transform.position;
+            m_tempObj.transform.position = m_choiceList[rowIndex].transform.position;
             m_tempList.Add(m_tempObj);
         }
 
-        m_choiceList[temp].SetActive(false);
+        m_choiceList[rowIndex].SetActive(false);
 
         // One line per copy: each start object is paired with the same end object, m_number, so
         // both lists stay the same length while m_isDrawLine is set.
@@ -422,7 +422,7 @@ public partial class StatisticalTableAndFunChartManager : SectionManager
 
         // The copies replace the category's list, so later counts and animations act on the spread
         // copies rather than the grid slots. Item animations run only above level 0.
-        if (m_choiceList[temp].name == "3")
+        if (m_choiceList[rowIndex].name == "3")
         {
             m_butterflyList.Clear();
             for (int i = 0; i < m_tempList.Count; i++)
@@ -437,7 +437,7 @@ public partial class StatisticalTableAndFunChartManager : SectionManager
             }
         }
         //leaf
-        else if (m_choiceList[temp].name == "1")
+        else if (m_choiceList[rowIndex].name == "1")
         {
             m_leafList.Clear();
             for (int i = 0; i < m_tempList.Count; i++)
@@ -451,7 +451,7 @@ public partial class StatisticalTableAndFunChartManager : SectionManager
                 StartCoroutine(LeafAnimation());
             }
         }
-        else if (m_choiceList[temp].name == "0")
+        else if (m_choiceList[rowIndex].name == "0")
         {
             m_umbrellaList.Clear();
             for (int i = 0; i < m_tempList.Count; i++)
@@ -466,7 +466,7 @@ public partial class StatisticalTableAndFunChartManager : SectionManager
             }
         }
         //water
-        else if (m_choiceList[temp].name == "2")
+        else if (m_choiceList[rowIndex].name == "2")
         {
             m_waterList.Clear();
             for (int i = 0; i < m_tempList.Count; i++)
