@@ -307,11 +307,11 @@ public partial class SAPShapeTypesManager : SectionManager {
 
 				x1FillOff = x1FillOff - 0.5f*m_quadrilateralPrefab.transform.Find("Left").Find("0").GetComponent<Renderer>().bounds.size.y;
 				
-				float lmp = m_consult.transform.Find("Square").Find("1").GetComponent<Renderer>().bounds.size.x;
+				float baseLength = m_consult.transform.Find("Square").Find("1").GetComponent<Renderer>().bounds.size.x;
 				// Top length = base − the horizontal run of the left side + the horizontal run of
 				// the right side. This way the top edge joins both slanted ends. For example, a
 				// base of 5, a left run of 1 and a right run of -1 give 3.
-				float topFillOff = lmp - 0.5f*m_quadrilateralPrefab.transform.Find("Bottom").Find("0").GetComponent<Renderer>().bounds.size.x-x*cosAngle+x1FillOff*cosAngle1;
+				float topFillOff = baseLength - 0.5f*m_quadrilateralPrefab.transform.Find("Bottom").Find("0").GetComponent<Renderer>().bounds.size.x-x*cosAngle+x1FillOff*cosAngle1;
 				
 				posx = topFillOff;
 				posy = x1FillOff;
@@ -365,9 +365,9 @@ public partial class SAPShapeTypesManager : SectionManager {
 				
 				// The parallelogram base has a fixed length. The slant length and angle follow the
 				// pointer.
-				float i = m_quadrilateralPrefab.transform.Find("Left").Find("1").GetComponent<Renderer>().bounds.size.y;
+				float slantUnitLength = m_quadrilateralPrefab.transform.Find("Left").Find("1").GetComponent<Renderer>().bounds.size.y;
 				b = l = r = unitLenth;
-				t = r = i;
+				t = r = slantUnitLength;
 				
 				float lengthDis = dot.y - m_quadrilateral.transform.Find("Left").position.y;
 				angle = Mathf.Atan (lengthDis/ (dot.x - m_quadrilateral.transform.Find("Left").position.x))* Mathf.Rad2Deg;
@@ -407,7 +407,7 @@ public partial class SAPShapeTypesManager : SectionManager {
 				// They are applied crosswise below, so Left and Right get the slant and Bottom and
 				// Top get the base.
 				l = posx/unitLenth;
-				t = x/i;
+				t = x/slantUnitLength;
 				r = l;
 				b = t;
 				
