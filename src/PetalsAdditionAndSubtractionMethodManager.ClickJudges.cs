@@ -18,7 +18,7 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
                 m_addendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
                 // m_moveFlowerArray is assumed empty on entry. The index i written by Add is then
                 // read back as m_moveFlowerArray[i] on the next line.
-                m_moveFlowerArray.Add(Instantiate(m_addendOneArray[i]) as GameObject);
+                m_moveFlowerArray.Add(Instantiate(m_addendOneArray[i]));
                 m_addendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.4f);
                 m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
             }
@@ -26,7 +26,7 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
             // - 1 and not through i.
             for (int i = 0; i < m_augendOneArray.Count; i++) {
                 m_augendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
-                m_moveFlowerArray.Add(Instantiate(m_augendOneArray[i]) as GameObject);
+                m_moveFlowerArray.Add(Instantiate(m_augendOneArray[i]));
                 m_augendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.4f);
                 m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.SetParent(m_removeParent.transform);
             }
@@ -180,13 +180,13 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
         if (m_currentLevel == 0 || m_currentLevel == 2) {
             for (int i = 0; i < m_addendTenArray.Count; i++) {
                 m_addendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
-                m_moveFlowerArray.Add(Instantiate(m_addendTenArray[i]) as GameObject);
+                m_moveFlowerArray.Add(Instantiate(m_addendTenArray[i]));
                 m_addendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.4f);
                 m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
             }
             for (int i = 0; i < m_augendTenArray.Count; i++) {
                 m_augendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
-                m_moveFlowerArray.Add(Instantiate(m_augendTenArray[i]) as GameObject);
+                m_moveFlowerArray.Add(Instantiate(m_augendTenArray[i]));
                 m_augendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.4f);
                 m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.SetParent(m_removeParent.transform);
             }
@@ -321,13 +321,13 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
         if (m_currentLevel == 0 || m_currentLevel == 2) {
             for (int i = 0; i < m_addendHundredArray.Count; i++) {
                 m_addendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
-                m_moveFlowerArray.Add(Instantiate(m_addendHundredArray[i]) as GameObject);
+                m_moveFlowerArray.Add(Instantiate(m_addendHundredArray[i]));
                 m_addendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.4f);
                 m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
             }
             for (int i = 0; i < m_augendHundredArray.Count; i++) {
                 m_augendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
-                m_moveFlowerArray.Add(Instantiate(m_augendHundredArray[i]) as GameObject);
+                m_moveFlowerArray.Add(Instantiate(m_augendHundredArray[i]));
                 m_augendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.4f);
                 m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.SetParent(m_removeParent.transform);
             }

@@ -245,7 +245,7 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
 												m_composeHundred.SetActive (true);
 												((BoxCollider2D)m_composeTen.GetComponent (typeof(BoxCollider2D))).enabled = false;
 												((BoxCollider2D)m_composeHundred.GetComponent (typeof(BoxCollider2D))).enabled = false;
-												m_flowerIsZero = (GameObject)Instantiate (m_flowerIsZeroPrefab);
+												m_flowerIsZero = Instantiate (m_flowerIsZeroPrefab);
 												// The prefab sits 0.5 below twice the height of the
 												// tens TransparentUp. Its child starts 0.5 right and
 												// 0.5 up from that spot and slides back onto it over
@@ -274,7 +274,7 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
 										} else {
 												m_composeHundred.SetActive (true);
 												((BoxCollider2D)m_composeHundred.GetComponent (typeof(BoxCollider2D))).enabled = false;
-												m_hundredFlowerIsZero = (GameObject)Instantiate (m_hundredFlowerIsZeroPrefab);
+												m_hundredFlowerIsZero = Instantiate (m_hundredFlowerIsZeroPrefab);
 							m_hundredFlowerIsZero.transform.position =  new Vector3 (m_hundred.transform.Find ("TransparentUp").position.x, m_hundred.transform.Find ("TransparentUp").position.y * 2, 0);
 							// The hundred version starts its child 0.5 right and 0.5 above twice
 							// the height of the hundreds TransparentUp, then slides onto that
@@ -323,7 +323,7 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
 												m_composeHundred.SetActive (true);
 												((BoxCollider2D)m_composeTen.GetComponent (typeof(BoxCollider2D))).enabled = false;
 												((BoxCollider2D)m_composeHundred.GetComponent (typeof(BoxCollider2D))).enabled = false;
-												m_flowerIsZero = (GameObject)Instantiate (m_flowerIsZeroPrefab);
+												m_flowerIsZero = Instantiate (m_flowerIsZeroPrefab);
 												m_flowerIsZero.transform.position = new Vector3 (m_ten.transform.Find ("TransparentUp").position.x, m_ten.transform.Find ("TransparentUp").position.y * 2 - 0.5f, 0);
 												m_flowerIsZero.transform.Find ("FlowerIsZero").position = new Vector3 (m_ten.transform.Find ("TransparentUp").position.x + 0.5f, m_ten.transform.Find ("TransparentUp").position.y * 2, 0);
 												iTween.MoveTo (m_flowerIsZero.transform.Find ("FlowerIsZero").gameObject, iTween.Hash ("x", m_ten.transform.Find ("TransparentUp").position.x, "y", m_ten.transform.Find ("TransparentUp").position.y * 2 - 0.5f, "easeType", "linear", "time", 0.5f, "oncomplete", "TenFlowerIsZero", "onCompleteTarget", this.gameObject));
@@ -346,7 +346,7 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
 										} else {
 												m_composeHundred.SetActive (true);
 												((BoxCollider2D)m_composeHundred.GetComponent (typeof(BoxCollider2D))).enabled = false;
-												m_hundredFlowerIsZero = (GameObject)Instantiate (m_hundredFlowerIsZeroPrefab);
+												m_hundredFlowerIsZero = Instantiate (m_hundredFlowerIsZeroPrefab);
 						m_hundredFlowerIsZero.transform.position = new Vector3 (m_hundred.transform.Find ("TransparentUp").position.x, m_hundred.transform.Find ("TransparentUp").position.y * 2, 0);
 						m_hundredFlowerIsZero.transform.Find ("HundredFlowerIsZero").position = new Vector3 (m_hundred.transform.Find ("TransparentUp").position.x + 0.5f, m_hundred.transform.Find ("TransparentUp").position.y * 2 + 0.5f, 0);
 												iTween.MoveTo (m_hundredFlowerIsZero.transform.Find ("HundredFlowerIsZero").gameObject, iTween.Hash ("x", m_hundred.transform.Find ("TransparentUp").position.x, "y", m_hundred.transform.Find ("TransparentUp").position.y * 2, "easeType", "linear", "time", 0.5f, "oncomplete", "HundredFlowerIsZero", "onCompleteTarget", this.gameObject));

@@ -204,7 +204,7 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager
 			// here.
 			for(int i = 0;i < 10;i++)
 			{
-				GameObject tempObj = Instantiate(m_petalPrefab) as GameObject;
+				GameObject tempObj = Instantiate(m_petalPrefab);
 				
 				tempObj.transform.position = m_addendTenArray[m_addendTenArray.Count - 1].transform.Find("Pos" + (i + 1).ToString()).position;
 				tempObj.transform.eulerAngles = m_addendTenArray[m_addendTenArray.Count - 1].transform.Find("Pos" + (i + 1).ToString()).eulerAngles;
@@ -248,7 +248,7 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager
 		{
 			for(int i = 0;i < 10;i++)
 			{
-				GameObject tempObj = Instantiate(m_flowerPrefab) as GameObject;
+				GameObject tempObj = Instantiate(m_flowerPrefab);
 				
 				tempObj.transform.position = m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("Pos" + (i + 1).ToString()).position;
 				tempObj.transform.eulerAngles = m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("Pos" + (i + 1).ToString()).eulerAngles;
