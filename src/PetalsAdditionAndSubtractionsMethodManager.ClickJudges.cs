@@ -18,7 +18,7 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
 
                 // The clone is what animates. The original stays in place, hidden and tinted, so
                 // the pupil still sees a faint copy of where the petal came from.
-                m_moveFlowerArray.Add(Instantiate(m_addendOneArray[i]) as GameObject);
+                m_moveFlowerArray.Add(Instantiate(m_addendOneArray[i]));
 
                 m_addendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 
@@ -31,7 +31,7 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
             {
                 m_augendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
 
-                m_moveFlowerArray.Add(Instantiate(m_augendOneArray[i]) as GameObject);
+                m_moveFlowerArray.Add(Instantiate(m_augendOneArray[i]));
 
                 m_augendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 
@@ -237,7 +237,7 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
             {
                 m_addendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
 
-                m_moveFlowerArray.Add(Instantiate(m_addendTenArray[i]) as GameObject);
+                m_moveFlowerArray.Add(Instantiate(m_addendTenArray[i]));
 
                 m_addendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 
@@ -248,7 +248,7 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
             {
                 m_augendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
 
-                m_moveFlowerArray.Add(Instantiate(m_augendTenArray[i]) as GameObject);
+                m_moveFlowerArray.Add(Instantiate(m_augendTenArray[i]));
 
                 m_augendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 
@@ -433,7 +433,7 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
             {
                 m_addendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
 
-                m_moveFlowerArray.Add(Instantiate(m_addendHundredArray[i]) as GameObject);
+                m_moveFlowerArray.Add(Instantiate(m_addendHundredArray[i]));
 
                 m_addendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 
@@ -444,7 +444,7 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
             {
                 m_augendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
 
-                m_moveFlowerArray.Add(Instantiate(m_augendHundredArray[i]) as GameObject);
+                m_moveFlowerArray.Add(Instantiate(m_augendHundredArray[i]));
 
                 m_augendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 

@@ -52,7 +52,7 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
 	{
 		m_currentTestIsCorrect = false;
 		List<GameObject> tempArray = new List<GameObject> { };
-		m_sumNum = Instantiate (m_whiteBox.transform.Find ("SumOneNum").gameObject) as GameObject;
+		m_sumNum = Instantiate (m_whiteBox.transform.Find ("SumOneNum").gameObject);
 		m_sumNum.name = "SumNum";
 		m_sumNum.GetComponent<TextMesh> ().text = m_clickFlowerArray.Count.ToString ();
 		m_sumNum.GetComponent<TextMesh> ().color = Color.blue;
@@ -116,7 +116,7 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
 	{
 		m_currentTestIsCorrect = false;
 		List<GameObject> tempArray = new List<GameObject> { };
-		m_sumNum = Instantiate (m_whiteBox.transform.Find ("SumOneNum").gameObject) as GameObject;
+		m_sumNum = Instantiate (m_whiteBox.transform.Find ("SumOneNum").gameObject);
 		m_sumNum.name = "SumNum";
 		m_sumNum.GetComponent<TextMesh> ().color = Color.blue;
 		m_sumNum.transform.localScale = new Vector3 (1, 1, 1);

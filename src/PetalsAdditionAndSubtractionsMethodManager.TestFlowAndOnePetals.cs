@@ -198,7 +198,7 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
 				
 				for (int i = 0; i < 10; i++) {
 						
-						GameObject petal = Instantiate (m_petalPrefab) as GameObject;
+						GameObject petal = Instantiate (m_petalPrefab);
 						petal.transform.position = m_addendTenArray [m_addendTenArray.Count - 1].transform.Find ("Pos" + (i + 1).ToString ()).position;
 						petal.transform.eulerAngles = m_addendTenArray [m_addendTenArray.Count - 1].transform.Find ("Pos" + (i + 1).ToString ()).eulerAngles;
 						petal.transform.localScale = m_addendTenArray [m_addendTenArray.Count - 1].transform.Find ("Pos" + (i + 1).ToString ()).localScale;
@@ -236,7 +236,7 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
 				
 
 				for (int i = 0; i < 10; i++) {
-					GameObject flower = Instantiate (m_flowerPrefab) as GameObject;
+					GameObject flower = Instantiate (m_flowerPrefab);
 					flower.transform.position = m_addendHundredArray [m_addendHundredArray.Count - 1].transform.Find ("Pos" + (i + 1).ToString ()).position;
 					flower.transform.eulerAngles = m_addendHundredArray [m_addendHundredArray.Count - 1].transform.Find ("Pos" + (i + 1).ToString ()).eulerAngles;
 					flower.transform.localScale = m_addendHundredArray [m_addendHundredArray.Count - 1].transform.Find ("Pos" + (i + 1).ToString ()).localScale;

@@ -190,7 +190,7 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
 	/// </summary>
 	protected override void InitGameVariables ()
 	{
-		m_bgForMenu = Instantiate (m_bgForMenuPrefab) as GameObject;
+		m_bgForMenu = Instantiate (m_bgForMenuPrefab);
 		m_currentLevel = GameController.Instance.currentLevel;
 		// All arrays share m_maxTest as their length because one index picks one sum across every
 		// column.
