@@ -92,7 +92,7 @@ public partial class PieChartFillDataManager : SectionManager
 
         for (int i = 0; i < m_umbrellaList.Count; i++)
         {
-            m_hideLine = Instantiate(m_circlePrefab) as GameObject;
+            m_hideLine = Instantiate(m_circlePrefab);
             m_hideLine.name = "HideLine";
             m_hideLine.GetComponent<SpriteRenderer>().enabled = false;
             m_hideLine.transform.Find("Radius0").gameObject.SetActive(false);
@@ -109,7 +109,7 @@ public partial class PieChartFillDataManager : SectionManager
         }
         for (int i = 0; i < m_waterList.Count; i++)
         {
-            m_hideLine = Instantiate(m_circlePrefab) as GameObject;
+            m_hideLine = Instantiate(m_circlePrefab);
             m_hideLine.name = "HideLine";
             m_hideLine.GetComponent<SpriteRenderer>().enabled = false;
             m_hideLine.transform.Find("Radius0").gameObject.SetActive(false);
@@ -125,7 +125,7 @@ public partial class PieChartFillDataManager : SectionManager
         }
         for (int i = 0; i < m_leafList.Count; i++)
         {
-            m_hideLine = Instantiate(m_circlePrefab) as GameObject;
+            m_hideLine = Instantiate(m_circlePrefab);
             m_hideLine.name = "HideLine";
             m_hideLine.GetComponent<SpriteRenderer>().enabled = false;
             m_hideLine.transform.Find("Radius0").gameObject.SetActive(false);
@@ -141,7 +141,7 @@ public partial class PieChartFillDataManager : SectionManager
         }
         for (int i = 0; i < m_butterflyList.Count; i++)
         {
-            m_hideLine = Instantiate(m_circlePrefab) as GameObject;
+            m_hideLine = Instantiate(m_circlePrefab);
             m_hideLine.name = "HideLine";
             m_hideLine.GetComponent<SpriteRenderer>().enabled = false;
             m_hideLine.transform.Find("Radius0").gameObject.SetActive(false);
@@ -160,7 +160,7 @@ public partial class PieChartFillDataManager : SectionManager
         {
             m_circleMesh = new CircleMesh();
 
-            m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+            m_drawCircle = Instantiate(m_drawCirclePrefab);
             // The name is -(360/Sum)*i. For Sum = 8 and i = 2 it is "-90".
             m_drawCircle.name = (-(360f / Sum) * i).ToString();
             m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_circlePrefab.GetComponent<SpriteRenderer>().sprite.texture;
@@ -176,7 +176,7 @@ public partial class PieChartFillDataManager : SectionManager
             m_drawCircle.transform.SetParent(m_circle.transform);
             m_hideCircleList.Add(m_drawCircle);
 
-            m_hideCircle = Instantiate(m_hideCirclePrefab) as GameObject;
+            m_hideCircle = Instantiate(m_hideCirclePrefab);
             m_hideCircle.name = ("Line");
             m_hideCircle.GetComponent<SpriteRenderer>().enabled = false;
             m_hideCircle.transform.Find("Radius0").localEulerAngles = new Vector3(0, 0, -i * (360f / Sum) + 90);
