@@ -18,7 +18,7 @@ public partial class PlaceValuePetalsRegroupingManager : SectionManager {
         if(m_tenFlowerList.Count >= 10){
             // Instantiated before the slot math, but the slot uses m_hundredFlowersList.Count
             // before the Add, so the new flower takes index Count.
-            m_hundredPetals = (GameObject)Instantiate(m_hundredPetalsPrefab);
+            m_hundredPetals = Instantiate(m_hundredPetalsPrefab);
 
             // The first hundred-flower gets a fixed spot. Every later one is placed from the first
             // one's renderer bounds, so m_hundredFlowersList[0] must stay alive and keep its
@@ -162,7 +162,7 @@ public partial class PlaceValuePetalsRegroupingManager : SectionManager {
             m_greenGround.transform.Find("Hundred").GetComponent<TextMesh>().text = m_hundredFlowersList.Count.ToString();
         }else{
             //create a new flower on the position
-            m_hundredPetals = (GameObject)Instantiate(m_hundredPetalsPrefab);
+            m_hundredPetals = Instantiate(m_hundredPetalsPrefab);
 
             // Same placement as the success branch, so the trial flower appears where a real one
             // would go. It is never added to m_hundredFlowersList.
@@ -291,7 +291,7 @@ public partial class PlaceValuePetalsRegroupingManager : SectionManager {
     IEnumerator HundredToThousand(){
         
         if(m_hundredFlowersList.Count >= 10){
-            m_thousandPetals = (GameObject)Instantiate(m_thousandPetalsPrefab);
+            m_thousandPetals = Instantiate(m_thousandPetalsPrefab);
             // The scale is set before the bounds are read below, so spacing uses the scaled size.
             m_thousandPetals.transform.localScale = new Vector3(0.45f,0.45f,0f);
 
@@ -357,7 +357,7 @@ public partial class PlaceValuePetalsRegroupingManager : SectionManager {
             m_greenGround.transform.Find("Thousand").GetComponent<TextMesh>().text = m_thousandFlowersList.Count.ToString();
         }else{
             //create a new flower on the position
-            m_thousandPetals = (GameObject)Instantiate(m_thousandPetalsPrefab);
+            m_thousandPetals = Instantiate(m_thousandPetalsPrefab);
             m_thousandPetals.transform.localScale = new Vector3(0.45f,0.45f,0f);
 
             if(m_thousandFlowersList.Count!=0){

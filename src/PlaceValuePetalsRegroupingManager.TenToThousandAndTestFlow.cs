@@ -16,7 +16,7 @@ public partial class PlaceValuePetalsRegroupingManager : SectionManager
         // shortfall animation in the else branch.
         if (m_tenFlowerList.Count >= 100)
         {
-            m_thousandPetals = (GameObject)Instantiate(m_thousandPetalsPrefab);
+            m_thousandPetals = Instantiate(m_thousandPetalsPrefab);
 					m_thousandPetals.transform.localScale = new Vector3 (0.45f, 0.45f, 0f);
             if (m_thousandFlowersList.Count != 0)
             {
@@ -105,7 +105,7 @@ public partial class PlaceValuePetalsRegroupingManager : SectionManager
         }
         else
         {
-            m_thousandPetals = (GameObject)Instantiate(m_thousandPetalsPrefab);
+            m_thousandPetals = Instantiate(m_thousandPetalsPrefab);
 					m_thousandPetals.transform.localScale = new Vector3 (0.45f, 0.45f, 0f);
             if (m_thousandFlowersList.Count != 0)
             {
