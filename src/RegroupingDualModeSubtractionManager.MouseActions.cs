@@ -160,7 +160,7 @@ public partial class RegroupingDualModeSubtractionManager : SectionManager {
                         m_composeHundred.SetActive(true);
                         m_composeTen.GetComponent<BoxCollider2D>().enabled = false;
                         m_composeHundred.GetComponent<BoxCollider2D>().enabled = false;
-                        m_flowerIsZero = Instantiate(m_flowerIsZeroPrefab) as GameObject;
+                        m_flowerIsZero = Instantiate(m_flowerIsZeroPrefab);
                         m_flowerIsZero.transform.position = new Vector3(m_ten.transform.Find("TransparentUp").position.x, m_ten.transform.Find("TransparentUp").position.y * 2 - 0.5f, 0);
                         m_flowerIsZero.transform.Find("FlowerIsZero").position = new Vector3((m_ten.transform.Find("TransparentUp").position.x + 0.5f), m_ten.transform.Find("TransparentUp").position.y * 2, 0);
                         iTween.MoveTo(m_flowerIsZero.transform.Find("FlowerIsZero").gameObject, iTween.Hash("x", m_ten.transform.Find("TransparentUp").position.x, "y", m_ten.transform.Find("TransparentUp").position.y * 2 - 0.5f, "easeType", "linear", "time", 0.5f, "oncomplete", "TenFlowerIsZero", "onCompleteTarget", gameObject));
@@ -183,7 +183,7 @@ public partial class RegroupingDualModeSubtractionManager : SectionManager {
                     } else {
                         m_composeHundred.SetActive(true);
                         m_composeHundred.GetComponent<BoxCollider2D>().enabled = false;
-                        m_hundredFlowerIsZero = Instantiate(m_hundredFlowerIsZeroPrefab) as GameObject;
+                        m_hundredFlowerIsZero = Instantiate(m_hundredFlowerIsZeroPrefab);
                         m_hundredFlowerIsZero.transform.position = new Vector3(m_hundred.transform.Find("TransparentUp").position.x, m_hundred.transform.Find("TransparentUp").position.y * 2, 0);
                         m_hundredFlowerIsZero.transform.Find("HundredFlowerIsZero").position = new Vector3((m_hundred.transform.Find("TransparentUp").position.x + 0.5f), m_hundred.transform.Find("TransparentUp").position.y * 2 + 0.5f, 0);
                         iTween.MoveTo(m_hundredFlowerIsZero.transform.Find("HundredFlowerIsZero").gameObject, iTween.Hash("x", m_hundred.transform.Find("TransparentUp").position.x, "y", m_hundred.transform.Find("TransparentUp").position.y * 2, "easeType", "linear", "time", 0.5f, "oncomplete", "HundredFlowerIsZero", "onCompleteTarget", gameObject));
