@@ -70,20 +70,20 @@ public partial class SAPShapeTypesManager : SectionManager
 		GameObject.Find("Background").transform.GetComponent<SpriteRenderer> ().sprite = m_BGPrefab;
 		p_player.transform.position = new Vector3 (-9, -4.1f, 0);
 		if (m_currentLevel < 2) {
-			m_choiceBorder = Instantiate (m_choiceBorderPrefab) as GameObject;
+			m_choiceBorder = Instantiate (m_choiceBorderPrefab);
 			m_choiceBorder.name = "ChoiceBorder";
 		} else {
-			m_choiceAngleIsoOrEquil = Instantiate (m_choiceAngleIsoOrEquilPrefab) as GameObject;
+			m_choiceAngleIsoOrEquil = Instantiate (m_choiceAngleIsoOrEquilPrefab);
 			m_choiceAngleIsoOrEquil.name = "ChoiceAngleIsoOrEquil";
 		}
-		m_bgCollider = Instantiate (m_bgColliderPrefab) as GameObject;
+		m_bgCollider = Instantiate (m_bgColliderPrefab);
 		m_bgCollider.name = "BgCollider";
 		m_bgCollider.SetActive (false);
 
-		m_consult = Instantiate (m_consultPrefab) as GameObject;
+		m_consult = Instantiate (m_consultPrefab);
 		m_consult.name = "Consult";
 		if (m_currentLevel < 2) {
-			m_quadrilateral = Instantiate (m_quadrilateralPrefab) as GameObject;
+			m_quadrilateral = Instantiate (m_quadrilateralPrefab);
 			m_quadrilateral.name = "Quadrilateral";
 			m_quadrilateral.transform.position = m_consult.transform.position + new Vector3 (0, 0.2f, 0);
 			// Parenting the reference shape under Consult before hiding it means it shows and
@@ -91,7 +91,7 @@ public partial class SAPShapeTypesManager : SectionManager
 			m_quadrilateral.transform.SetParent (m_consult.transform);
 			m_consult.SetActive (false);
 			//随机出示的四边形
-			m_randomQuadrilateral = Instantiate (m_randomQuadrilateralPrefab) as GameObject;
+			m_randomQuadrilateral = Instantiate (m_randomQuadrilateralPrefab);
 			m_randomQuadrilateral.name = "RandomQuadrilateral";
 			m_randomQuadrilateral.transform.position = new Vector3 (-3, 0, 0);
 			// Slots are children named by their index ("0", "1", ...); Find returns null and this
@@ -135,16 +135,16 @@ public partial class SAPShapeTypesManager : SectionManager
 				m_tri.m_leftLength = float.Parse (tmp_temp [4], CultureInfo.InvariantCulture);
 			}
 			//不为平行四边形的图形
-			m_otherQuad = Instantiate (m_otherQuadPrefab) as GameObject;
+			m_otherQuad = Instantiate (m_otherQuadPrefab);
 			m_otherQuad.name = "OtherQuad";
 		} else {
-			m_triangle = Instantiate (m_trianglePrefab) as GameObject;
+			m_triangle = Instantiate (m_trianglePrefab);
 			m_triangle.name = "Triangle";
 			m_triangle.transform.position = m_consult.transform.position + new Vector3 (0, 0.2f, 0);
 			m_triangle.transform.SetParent (m_consult.transform);
 			m_consult.SetActive (false);
 			//随机出示的三角形
-			m_randomTriangle = Instantiate (m_randomTrianglePrefab) as GameObject;
+			m_randomTriangle = Instantiate (m_randomTrianglePrefab);
 			m_randomTriangle.name = "RandomTriangle";
 			m_randomTriangle.transform.Find(m_randomTriNum[m_currentTest].ToString()).gameObject.SetActive(true);
 			m_randomTriangle.transform.position = new Vector3 (-4, -1, 0);
