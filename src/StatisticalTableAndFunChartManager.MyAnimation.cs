@@ -98,7 +98,7 @@ public partial class StatisticalTableAndFunChartManager : SectionManager {
         // Radius2=67.5. Radius3 is -3*22.5+90=22.5, the middle of the first three slices.
         for (int i = 0; i < m_umbrellaList.Count; i++)
         {
-            m_hideLine = Instantiate(m_circlePrefab) as GameObject;
+            m_hideLine = Instantiate(m_circlePrefab);
             m_hideLine.name = "HideLine";
             // The sprite and both edge lines are hidden because only the Radius2 and Radius3
             // angles are used from this object.
@@ -119,7 +119,7 @@ public partial class StatisticalTableAndFunChartManager : SectionManager {
         // umbrellas and Sum=8, water i=0 gets Radius0 = -3*45+90 = -45.
         for (int i = 0; i < m_waterList.Count; i++)
         {
-            m_hideLine = Instantiate(m_circlePrefab) as GameObject;
+            m_hideLine = Instantiate(m_circlePrefab);
             m_hideLine.name = "HideLine";
             m_hideLine.GetComponent<SpriteRenderer>().enabled = false;
             m_hideLine.transform.Find("Radius0").gameObject.SetActive(false);
@@ -139,7 +139,7 @@ public partial class StatisticalTableAndFunChartManager : SectionManager {
         // guide build order, not the order of m_sumList.
         for (int i = 0; i < m_leafList.Count; i++)
         {
-            m_hideLine = Instantiate(m_circlePrefab) as GameObject;
+            m_hideLine = Instantiate(m_circlePrefab);
             m_hideLine.name = "HideLine";
             m_hideLine.GetComponent<SpriteRenderer>().enabled = false;
 
@@ -157,7 +157,7 @@ public partial class StatisticalTableAndFunChartManager : SectionManager {
         // The butterfly guides start after all the other three kinds.
         for (int i = 0; i < m_butterflyList.Count; i++)
         {
-            m_hideLine = Instantiate(m_circlePrefab) as GameObject;
+            m_hideLine = Instantiate(m_circlePrefab);
             m_hideLine.name = "HideLine";
             m_hideLine.GetComponent<SpriteRenderer>().enabled = false;
 
@@ -178,7 +178,7 @@ public partial class StatisticalTableAndFunChartManager : SectionManager {
         for (int i = 0; i < Sum; i++)
         {
             m_circleMesh=new CircleMesh();
-            m_drawCircle=Instantiate(m_drawCirclePrefab) as GameObject;
+            m_drawCircle=Instantiate(m_drawCirclePrefab);
             // The name stores the wedge's start angle as text. Later steps parse it back with
             // float.Parse to rotate a wrong slice to its upright pose. Example: with Sum=8 and i=2
             // the name is "-90", and the slice is later rotated to z = 90+90 = 180. ToString and
@@ -201,7 +201,7 @@ public partial class StatisticalTableAndFunChartManager : SectionManager {
             // The "Line" child carries the slice's own edges (Radius0 and Radius1) and middle
             // (Radius2). The pass path hides edges inside a group so that the group reads as one
             // wedge.
-            m_hideCircle = Instantiate(m_hideCirclePrefab) as GameObject;
+            m_hideCircle = Instantiate(m_hideCirclePrefab);
             m_hideCircle.name = "Line";
             m_hideCircle.GetComponent<SpriteRenderer>().enabled = false;
             m_hideCircle.transform.Find("Radius0").localEulerAngles = new Vector3(0f, 0f, -i * (360f / Sum) + 90f);
