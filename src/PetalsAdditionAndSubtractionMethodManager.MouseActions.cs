@@ -102,13 +102,13 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
 								// After a compose button has been used, flowers 1 to 10 stand for
 								// the regrouped ten, so the preview to clear starts at 11. For
 								// example, if m_clickObj is "14", only flowers 11 to 14 are reset.
-								int tempInt = 1;
+								int beginNum = 1;
 								if (m_clickComposeButton) {
-									tempInt = 11;
+									beginNum = 11;
 								}
 								// m_clickObj.name must parse as an integer, because flower objects
 								// are named "1" to "20".
-								for (int i = tempInt; i <= int.Parse (m_clickObj.name); i++) {
+								for (int i = beginNum; i <= int.Parse (m_clickObj.name); i++) {
 										if (m_clickNum == 0) {
 											m_clickObj.transform.parent.Find (i.ToString ()).Find (m_color [m_currentTest]).gameObject.SetActive (false);
 										} else if (m_clickNum == 1) {
@@ -397,13 +397,13 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
 				// The flower-count branch accepts only senders named "1" to "20". Anything else
 				// returns here, except a tablet confirm press, which skips this check.
 				if (!ResourceManager.Instance.isTablet || sender != p_iOSConfirmButton) {
-						int tempInt = 0;
+						int senderIsFlower = 0;
 						for (int i = 1; i <= 20; i++) {
 								if (i.ToString () == sender.name) {
-										tempInt = 1;
+										senderIsFlower = 1;
 								}
 						}
-						if (tempInt == 0) {
+						if (senderIsFlower == 0) {
 								return;
 						}
 						// The tip is placed here for every flower event. m_clickNum values above 2
@@ -426,9 +426,9 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
 				if (m_currentLevel == 0 || m_currentLevel == 2) {
 						if ((eventString == "enter" && (!ResourceManager.Instance.isTablet || sender != p_iOSConfirmButton)) || 
 								(eventString == "down" && ResourceManager.Instance.isTablet && sender != p_iOSConfirmButton)) {
-								int tempInt = 1;
+								int beginNum = 1;
 								if (m_clickComposeButton) {
-										tempInt = 11;
+										beginNum = 11;
 								}
 				// Before a new preview is drawn, the earlier one on m_clickObj is cleared.
 				// m_clickObj is only assigned on tablet, so on desktop this relies on "exit"
@@ -438,7 +438,7 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
 						m_clickObj.transform.Find ("Enter").gameObject.SetActive (false);
 						m_tips.transform.Find ("Text").gameObject.GetComponent<TextMesh> ().text = "0";
 					}else{
-										for (int i = tempInt; i <= int.Parse (m_clickObj.name); i++) {
+										for (int i = beginNum; i <= int.Parse (m_clickObj.name); i++) {
 												if (m_clickNum == 0) {
 														sender.transform.parent.Find (i.ToString ()).Find (m_color [m_currentTest]).gameObject.SetActive (false);
 												} else if (m_clickNum == 1) {
@@ -463,11 +463,11 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
 										}
 					}
 				}
-										// The preview colours flowers from tempInt up to the
+										// The preview colours flowers from beginNum up to the
 										// sender's number. In the tens column, any number above 10
 										// hides the first ten flowers behind FlowerBg, which is
 										// drawn as one ten-block.
-										for (int i = tempInt; i <= int.Parse (sender.name); i++) {
+										for (int i = beginNum; i <= int.Parse (sender.name); i++) {
 												if (m_clickNum == 0) {
 														sender.transform.parent.Find (i.ToString ()).Find (m_color [m_currentTest]).gameObject.SetActive (true);
 												} else if (m_clickNum == 1) {
@@ -513,12 +513,12 @@ public partial class PetalsAdditionAndSubtractionMethodManager : SectionManager 
 									}
 				}
 						if (eventString == "exit" && ResourceManager.Instance.isTablet == false) {
-								int tempInt = 1;
+								int beginNum = 1;
 								if (m_clickComposeButton) {
-										tempInt = 11;
+										beginNum = 11;
 								}
 
-								for (int i = tempInt; i <= int.Parse (sender.name); i++) {
+								for (int i = beginNum; i <= int.Parse (sender.name); i++) {
 										if (m_clickNum == 0) {
 												sender.transform.parent.Find (i.ToString ()).Find (m_color [m_currentTest]).gameObject.SetActive (false);
 										} else if (m_clickNum == 1) {
