@@ -130,14 +130,14 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
                     {
                         // "Zero" carries no number in its name, so it counts as 0 flowers and the
                         // undo loop does nothing for it.
-                        int tempVal = 0;
+                        int endNum = 0;
                         if (m_clickObj.name == "Zero")
                         {
-                            tempVal = 0;
+                            endNum = 0;
                         }
                         else
                         {
-                            tempVal = int.Parse(m_clickObj.name);
+                            endNum = int.Parse(m_clickObj.name);
                         }
                         // After a regroup, counters 1 to 10 stand for the carried group. Only
                         // counters from 11 up belong to the current choice, so the undo starts
@@ -147,7 +147,7 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
                         {
                             beginNum = 11;
                         }
-                        for (int i = beginNum; i <= tempVal; i++)
+                        for (int i = beginNum; i <= endNum; i++)
                         {
                             // m_clickNum selects the column being answered: 0 is ones, 1 is tens,
                             // and anything higher is hundreds. Ones and tens use a coloured child
@@ -342,21 +342,21 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
                 {
                     if (m_clickObj)
                     {
-                        int tempVal = 0;
+                        int endNum = 0;
                         if (m_clickObj.name == "Zero")
                         {
-                            tempVal = 0;
+                            endNum = 0;
                         }
                         else
                         {
-                            tempVal = int.Parse(m_clickObj.name);
+                            endNum = int.Parse(m_clickObj.name);
                         }
                         int beginNum = 1;
                         if (m_clickComposeButton)
                         {
                             beginNum = 11;
                         }
-                        for (int i = beginNum; i <= tempVal; i++)
+                        for (int i = beginNum; i <= endNum; i++)
                         {
                             if (m_clickNum == 0)
                             {
@@ -548,16 +548,16 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
                         }
                         if (m_clickObj)
                         {
-                            int tempVal = 0;
+                            int endNum = 0;
                             if (m_clickObj.name == "Zero")
                             {
-                                tempVal = 0;
+                                endNum = 0;
                             }
                             else
                             {
-                                tempVal = int.Parse(m_clickObj.name);
+                                endNum = int.Parse(m_clickObj.name);
                             }
-                            for (int i = beginNum; i <= tempVal; i++)
+                            for (int i = beginNum; i <= endNum; i++)
                             {
                                 if (m_clickNum == 0)
                                 {
@@ -706,16 +706,16 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
                         }
                         if (m_clickObj)
                         {
-                            int tempVal = 0;
+                            int endNum = 0;
                             if (m_clickObj.name == "Zero")
                             {
-                                tempVal = 0;
+                                endNum = 0;
                             }
                             else
                             {
-                                tempVal = int.Parse(m_clickObj.name);
+                                endNum = int.Parse(m_clickObj.name);
                             }
-                            for (int i = beginNum; i <= tempVal; i++)
+                            for (int i = beginNum; i <= endNum; i++)
                             {
                                 if (m_clickNum == 0)
                                 {
@@ -913,16 +913,16 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
                     {
                         if (m_clickObj)
                         {
-                            int tempVal = 0;
+                            int endNum = 0;
                             if (m_clickObj.name == "Zero")
                             {
-                                tempVal = 0;
+                                endNum = 0;
                             }
                             else
                             {
-                                tempVal = int.Parse(m_clickObj.name);
+                                endNum = int.Parse(m_clickObj.name);
                             }
-                            for (int i = 1; i <= tempVal; i++)
+                            for (int i = 1; i <= endNum; i++)
                             {
                                 // Here the overlay path covers the ones and tens columns together.
                                 // The tens bundle background is never used on these levels.
@@ -1014,16 +1014,16 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
                     {
                         if (m_clickObj)
                         {
-                            int tempVal = 0;
+                            int endNum = 0;
                             if (m_clickObj.name == "Zero")
                             {
-                                tempVal = 0;
+                                endNum = 0;
                             }
                             else
                             {
-                                tempVal = int.Parse(m_clickObj.name);
+                                endNum = int.Parse(m_clickObj.name);
                             }
-                            for (int i = 1; i <= tempVal; i++)
+                            for (int i = 1; i <= endNum; i++)
                             {
                                 if (m_clickNum < 2)
                                 {
