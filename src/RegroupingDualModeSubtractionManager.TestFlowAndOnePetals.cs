@@ -450,10 +450,10 @@ public partial class RegroupingDualModeSubtractionManager : SectionManager
             }
             else if ((m_addendOneArray.Count - m_augendOneArray.Count) > m_clickFlowerArray.Count)
             {
-                // tempNum is how many remaining pieces the player did not click. With 7 remaining
+                // unclickedCount is how many remaining pieces the player did not click. With 7 remaining
                 // and 5 clicks, pieces 0 to 4 fly to the clicks and pieces 5 and 6 become errors.
-                int tempNum = (m_addendOneArray.Count - m_augendOneArray.Count) - m_clickFlowerArray.Count;
-                for (int i = 0; i < (m_addendOneArray.Count - m_augendOneArray.Count) - tempNum; i++)
+                int unclickedCount = (m_addendOneArray.Count - m_augendOneArray.Count) - m_clickFlowerArray.Count;
+                for (int i = 0; i < (m_addendOneArray.Count - m_augendOneArray.Count) - unclickedCount; i++)
                 {
                     m_addendOneArray[i].transform.Find(m_color[m_currentTest]).Find(m_color[m_currentTest]).gameObject.SetActive(true);
                     iTween.MoveTo(m_addendOneArray[i].transform.Find(m_color[m_currentTest]).Find(m_color[m_currentTest]).gameObject, iTween.Hash("x", m_clickFlowerArray[i].transform.position.x, "y", m_clickFlowerArray[i].transform.position.y, "time", 0.5f, "easeType", "linear"));
@@ -464,7 +464,7 @@ public partial class RegroupingDualModeSubtractionManager : SectionManager
                 }
 
                 //將多的位置用錯誤的花收了
-                for (int i = (m_addendOneArray.Count - m_augendOneArray.Count) - tempNum; i < m_addendOneArray.Count - m_augendOneArray.Count; i++)
+                for (int i = (m_addendOneArray.Count - m_augendOneArray.Count) - unclickedCount; i < m_addendOneArray.Count - m_augendOneArray.Count; i++)
                 {
                     m_errorFlowerArray.Add(m_addendOneArray[i]);
                 }
@@ -495,21 +495,21 @@ public partial class RegroupingDualModeSubtractionManager : SectionManager
         else
         {
             // Here more pieces are subtracted than exist. With 7 augend and 4 addend pieces,
-            // tempNum is 3, only augend 0 to 3 pair with addend pieces and float away, and augend
+            // extraAugendCount is 3, only augend 0 to 3 pair with addend pieces and float away, and augend
             // 4 to 6 become errors.
-            int tempNum = m_augendOneArray.Count - m_addendOneArray.Count;
+            int extraAugendCount = m_augendOneArray.Count - m_addendOneArray.Count;
             yield return new WaitForSeconds(0.2f);
 
             // Here the pairing starts at addend index 0 rather than at the end, because every
             // addend piece is consumed.
-            for (int i = 0; i < m_augendOneArray.Count - tempNum; i++)
+            for (int i = 0; i < m_augendOneArray.Count - extraAugendCount; i++)
             {
                 iTween.MoveTo(m_augendOneArray[i].transform.Find("RedMesh").gameObject, iTween.Hash("x", m_addendOneArray[i].transform.Find("RedMesh").position.x, "y", m_addendOneArray[i].transform.Find("RedMesh").position.y, "easeType", "linear", "time", 0.5f));
             }
 
             yield return new WaitForSeconds(0.5f);
 
-            for (int i = 0; i < m_augendOneArray.Count - tempNum; i++)
+            for (int i = 0; i < m_augendOneArray.Count - extraAugendCount; i++)
             {
                 m_augendOneArray[i].transform.Find("RedMesh").Find("RedBalloon").gameObject.SetActive(true);
                 m_augendOneArray[i].transform.Find("RedMesh").Find("RedBalloon").GetComponent<SpriteRenderer>().sortingOrder = m_augendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().sortingOrder + (i + 1);
@@ -519,7 +519,7 @@ public partial class RegroupingDualModeSubtractionManager : SectionManager
 
             yield return new WaitForSeconds(0.5f);
 
-            for (int i = 0; i < m_augendOneArray.Count - tempNum; i++)
+            for (int i = 0; i < m_augendOneArray.Count - extraAugendCount; i++)
             {
                 iTween.MoveTo(m_augendOneArray[i].transform.Find("RedMesh").gameObject, iTween.Hash("y", m_augendOneArray[i].transform.Find("RedMesh").position.y + 4, "time", 0.5f, "easeType", "linear"));
                 iTween.ColorTo(m_addendOneArray[i], iTween.Hash("a", 0.4f, "time", 0.1f, "easeType", "linear"));
@@ -527,13 +527,13 @@ public partial class RegroupingDualModeSubtractionManager : SectionManager
 
             yield return new WaitForSeconds(0.5f);
 
-            for (int i = 0; i < m_augendOneArray.Count - tempNum; i++)
+            for (int i = 0; i < m_augendOneArray.Count - extraAugendCount; i++)
             {
                 m_augendOneArray[i].transform.Find("RedMesh").gameObject.SetActive(false);
             }
 
             //算合和被算合的數用一花模擬來判斷 若有被算合的花多於算合的花 則會吐出來
-            for (int i = m_augendOneArray.Count - tempNum; i < m_augendOneArray.Count; i++)
+            for (int i = m_augendOneArray.Count - extraAugendCount; i < m_augendOneArray.Count; i++)
             {
                 m_errorFlowerArray.Add(m_augendOneArray[i]);
             }
