@@ -386,8 +386,8 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
 						// The player clicked too few. The unmatched remaining petals become the
 						// errors. For example, with 7 remaining and 5 clicked, indices 5 and 6 are
 						// errors.
-						int tempNum = m_addendOneArray.Count - m_augendOneArray.Count - m_clickFlowerArray.Count;
-						for (int i = 0; i < m_addendOneArray.Count - m_augendOneArray.Count - tempNum; i++) {
+						int unclickedCount = m_addendOneArray.Count - m_augendOneArray.Count - m_clickFlowerArray.Count;
+						for (int i = 0; i < m_addendOneArray.Count - m_augendOneArray.Count - unclickedCount; i++) {
 						
 							
 							m_addendOneArray [i].transform.Find (m_color [m_currentTest]).Find (m_color [m_currentTest]).gameObject.SetActive (true);
@@ -403,7 +403,7 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
 	
 						}
 
-						for (int i = m_addendOneArray.Count - m_augendOneArray.Count - tempNum; i < m_addendOneArray.Count - m_augendOneArray.Count; i++) {
+						for (int i = m_addendOneArray.Count - m_augendOneArray.Count - unclickedCount; i < m_addendOneArray.Count - m_augendOneArray.Count; i++) {
 							m_errorFlowerArray.Add (m_addendOneArray [i]);
 						}
 					
@@ -438,28 +438,28 @@ public partial class PetalsAdditionAndSubtractionsMethodManager : SectionManager
 						// The subtrahend is larger than the minuend. Only the first addendCount
 						// petals are paired and removed, and the unmatched subtrahend petals are
 						// recorded as errors.
-						int tempNum = m_augendOneArray.Count - m_addendOneArray.Count;
+						int extraAugendCount = m_augendOneArray.Count - m_addendOneArray.Count;
 						yield return new WaitForSeconds (0.2f);
-						for (int i = 0; i < m_augendOneArray.Count - tempNum; i++) {
+						for (int i = 0; i < m_augendOneArray.Count - extraAugendCount; i++) {
 							iTween.MoveTo (m_augendOneArray [i].transform.Find ("RedMesh").gameObject, iTween.Hash ("x", m_addendOneArray [i].transform.Find ("RedMesh").position.x,
 							                                                                                        "y", m_addendOneArray [i].transform.Find ("RedMesh").position.y,"easeType", "linear", "time", 0.5f));
 						}
 						yield return new WaitForSeconds (0.5f);
-						for (int i = 0; i <m_augendOneArray.Count -tempNum; i++){
+						for (int i = 0; i <m_augendOneArray.Count -extraAugendCount; i++){
 							m_augendOneArray [i].transform.Find ("RedMesh").Find ("RedBalloon").gameObject.SetActive (true);
 							m_augendOneArray [i].transform.Find ("RedMesh").Find ("RedBalloon").GetComponent<SpriteRenderer> ().sortingOrder = m_augendOneArray [i].transform.Find (m_color [m_currentTest]).GetComponent<SpriteRenderer> ().sortingOrder + (i + 1);
 							iTween.ScaleTo (m_augendOneArray [i].transform.Find ("RedMesh").Find ("RedBalloon").gameObject, iTween.Hash ("x",2,"y",2,"time", 0.5f, "easeType", "linear"));
 						}
 						yield return new WaitForSeconds (0.5f);
-						for (int i = 0; i <m_augendOneArray.Count -tempNum; i++){
+						for (int i = 0; i <m_augendOneArray.Count -extraAugendCount; i++){
 							iTween.MoveTo (m_augendOneArray [i].transform.Find ("RedMesh").gameObject, iTween.Hash ("y", m_augendOneArray [i].transform.Find ("RedMesh").position.y + 4, "time", 0.5f, "easeType", "linear"));
 							iTween.ColorTo (m_addendOneArray [i], iTween.Hash ("a", 0.5f, "time", 0.1f, "easeType", "linear"));
 						}
 						yield return new WaitForSeconds (0.5f);
-						for (int i = 0; i <m_augendOneArray.Count -tempNum; i++){
+						for (int i = 0; i <m_augendOneArray.Count -extraAugendCount; i++){
 							m_augendOneArray [i].transform.Find ("RedMesh").gameObject.SetActive (false);
 						}
-						for (int i = m_augendOneArray.Count -tempNum; i < m_augendOneArray.Count; i++) {
+						for (int i = m_augendOneArray.Count -extraAugendCount; i < m_augendOneArray.Count; i++) {
 							m_errorFlowerArray.Add (m_augendOneArray [i]);
 						}
 
