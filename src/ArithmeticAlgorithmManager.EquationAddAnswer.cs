@@ -40,7 +40,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
             // makes int.Parse throw.
             for (int i = 0; i < int.Parse(list1[a].GetComponent<TextMesh>().text); i++)
             {
-                GameObject bd = (GameObject)Instantiate(bead);
+                GameObject bd = Instantiate(bead);
                 list2.Add(bd);
             }
             // Stacks every bead in list2 upward from half a unit above the moved digit, one

@@ -40,7 +40,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 // "0" takes the branch below and makes none.
                 for (int i = 0; i < int.Parse(m_list1[3].GetComponent<TextMesh>().text); i++)
                 {
-                    GameObject prefab = (GameObject)Instantiate(m_bead.transform.GetChild(2).gameObject);
+                    GameObject prefab = Instantiate(m_bead.transform.GetChild(2).gameObject);
                     m_listBeadIndiviual1.Add(prefab);
                 }
 
@@ -69,7 +69,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 yield return new WaitForSeconds(0.85f);
                 for (int i = 0; i < int.Parse(m_listTextEquation1[3].GetComponent<TextMesh>().text); i++)
                 {
-                    GameObject prefab = (GameObject)Instantiate(m_bead.transform.GetChild(2).gameObject);
+                    GameObject prefab = Instantiate(m_bead.transform.GetChild(2).gameObject);
                     m_listBeadIndiviual1.Add(prefab);
                 }
 
@@ -306,7 +306,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 for (int i = 0; i < int.Parse(m_list1[4].GetComponent<TextMesh>().text); i++)
                 {
                     // Child 3 of m_bead is used for tens beads, where the ones step uses child 2.
-                    GameObject prefab = (GameObject)Instantiate(m_bead.transform.GetChild(3).gameObject);
+                    GameObject prefab = Instantiate(m_bead.transform.GetChild(3).gameObject);
                     m_listBeadTen1.Add(prefab);
                 }
 
@@ -331,7 +331,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 yield return new WaitForSeconds(0.85f);
                 for (int i = 0; i < int.Parse(m_listTextEquation1[4].GetComponent<TextMesh>().text); i++)
                 {
-                    GameObject prefab = (GameObject)Instantiate(m_bead.transform.GetChild(3).gameObject);
+                    GameObject prefab = Instantiate(m_bead.transform.GetChild(3).gameObject);
                     m_listBeadTen1.Add(prefab);
                 }
 

@@ -68,7 +68,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 						if (this.m_listBeadHundredthCenti[i].GetComponent<BoxCollider2D>().enabled) {
 							this.m_listBeadHundredthCenti [i].transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
 							this.m_listBeadHundredthCenti [i].transform.GetChild (3).GetComponent<SpriteRenderer> ().enabled = false;
-							this.m_listBeadHundredthCenti [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+							this.m_listBeadHundredthCenti [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 					}
 					// The count is parsed from character 4 of the name and lights beads 0..count-1
@@ -86,7 +86,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 						if (this.m_listBeadTenthDiec[i].GetComponent<BoxCollider2D>().enabled) {
 							this.m_listBeadTenthDiec [i].transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
 							this.m_listBeadTenthDiec [i].transform.GetChild (3).GetComponent<SpriteRenderer> ().enabled = false;
-							this.m_listBeadTenthDiec [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+							this.m_listBeadTenthDiec [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 					}
 					for (int i = 0; i < int.Parse(this.m_obj.name.Substring(4, 1)); i++) {
@@ -101,7 +101,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 						if (this.m_listBeadIndiviual[i].GetComponent<BoxCollider2D>().enabled) {
 							this.m_listBeadIndiviual [i].transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
 							this.m_listBeadIndiviual [i].transform.GetChild (3).GetComponent<SpriteRenderer> ().enabled = false;
-							this.m_listBeadIndiviual [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+							this.m_listBeadIndiviual [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 					}
 					for (int i = 0; i < int.Parse(this.m_obj.name.Substring(4, 1)); i++) {
@@ -116,7 +116,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 						if (this.m_listBeadTen[i].GetComponent<BoxCollider2D>().enabled) {
 							this.m_listBeadTen [i].transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
 							this.m_listBeadTen [i].transform.GetChild (3).GetComponent<SpriteRenderer> ().enabled = false;
-							this.m_listBeadTen [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+							this.m_listBeadTen [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 					}
 					for (int i = 0; i < int.Parse(this.m_obj.name.Substring(4, 1)); i++) {
@@ -135,22 +135,22 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 						if (this.m_listBeadHundredthCenti[i].GetComponent<BoxCollider2D>().enabled) {
 							this.m_listBeadHundredthCenti [i].transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
 							this.m_listBeadHundredthCenti [i].transform.GetChild (3).GetComponent<SpriteRenderer> ().enabled = false;
-							this.m_listBeadHundredthCenti [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+							this.m_listBeadHundredthCenti [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 						if (this.m_listBeadTenthDiec[i].GetComponent<BoxCollider2D>().enabled) {
 							this.m_listBeadTenthDiec [i].transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
 							this.m_listBeadTenthDiec [i].transform.GetChild (3).GetComponent<SpriteRenderer> ().enabled = false;
-							this.m_listBeadTenthDiec [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+							this.m_listBeadTenthDiec [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 						if (this.m_listBeadIndiviual[i].GetComponent<BoxCollider2D>().enabled) {
 							this.m_listBeadIndiviual [i].transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
 							this.m_listBeadIndiviual [i].transform.GetChild (3).GetComponent<SpriteRenderer> ().enabled = false;
-							this.m_listBeadIndiviual [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+							this.m_listBeadIndiviual [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 						if (this.m_listBeadTen[i].GetComponent<BoxCollider2D>().enabled) {
 							this.m_listBeadTen [i].transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
 							this.m_listBeadTen [i].transform.GetChild (3).GetComponent<SpriteRenderer> ().enabled = false;
-							this.m_listBeadTen [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+							this.m_listBeadTen [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 					}
 					this.m_obj.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
@@ -180,7 +180,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 							this.m_listBeadHundredthCenti[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 							this.m_listBeadHundredthCenti[i].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
 							this.m_listBeadHundredthCenti[i].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
-							this.m_listBeadHundredthCenti[i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+							this.m_listBeadHundredthCenti[i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 						// When beads are chosen, the column's zero button goes back to idle.
 						// Choosing zero instead hides every bead of that column.
@@ -191,12 +191,12 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 						this.m_listZero[0].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 						this.m_listZero[0].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
 						this.m_listZero[0].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
-						this.m_listZero[0].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = (string)null;
+						this.m_listZero[0].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = null;
 						for (int i = 0; i < this.m_listBeadHundredthCenti.Count; i++) {
 							this.m_listBeadHundredthCenti[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 							this.m_listBeadHundredthCenti[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
 							this.m_listBeadHundredthCenti[i].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
-							this.m_listBeadHundredthCenti[i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+							this.m_listBeadHundredthCenti[i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 					}
 					// Columns unlock strictly in order: hundredths (0), tenths (1), units (2),
@@ -225,21 +225,21 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 							this.m_listBeadTenthDiec[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 							this.m_listBeadTenthDiec[i].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
 							this.m_listBeadTenthDiec[i].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
-							this.m_listBeadTenthDiec[i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+							this.m_listBeadTenthDiec[i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 						this.m_listZero[1].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 						this.m_listZero[1].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
-						this.m_listZero[1].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = (string)null;
+						this.m_listZero[1].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = null;
 					} else if (name2 == "zero" && this.m_obj2.name.Substring(4, 1) == "0") {
 						this.m_listZero[1].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 						this.m_listZero[1].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
 						this.m_listZero[1].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
-						this.m_listZero[1].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = (string)null;
+						this.m_listZero[1].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = null;
 						for (int i = 0; i < this.m_listBeadTenthDiec.Count; i++) {
 							this.m_listBeadTenthDiec[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 							this.m_listBeadTenthDiec[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
 							this.m_listBeadTenthDiec[i].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
-							this.m_listBeadTenthDiec[i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+							this.m_listBeadTenthDiec[i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 					}
 					for (int i = 0; i < this.m_listBeadTenthDiec.Count; i++) {
@@ -264,21 +264,21 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 							this.m_listBeadIndiviual[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 							this.m_listBeadIndiviual[i].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
 							this.m_listBeadIndiviual[i].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
-							this.m_listBeadIndiviual[i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+							this.m_listBeadIndiviual[i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 						this.m_listZero[2].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 						this.m_listZero[2].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
-						this.m_listZero[2].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = (string)null;
+						this.m_listZero[2].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = null;
 					} else if (name2 == "zero" && this.m_obj2.name.Substring(4, 1) == "0") {
 						this.m_listZero[2].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 						this.m_listZero[2].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
 						this.m_listZero[2].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
-						this.m_listZero[2].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = (string)null;
+						this.m_listZero[2].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = null;
 						for (int i = 0; i < this.m_listBeadIndiviual.Count; i++) {
 							this.m_listBeadIndiviual[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 							this.m_listBeadIndiviual[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
 							this.m_listBeadIndiviual[i].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
-							this.m_listBeadIndiviual[i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+							this.m_listBeadIndiviual[i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 					}
 					for (int i = 0; i < this.m_listBeadIndiviual.Count; i++) {
@@ -300,21 +300,21 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 							this.m_listBeadTen[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 							this.m_listBeadTen[i].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
 							this.m_listBeadTen[i].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
-							this.m_listBeadTen[i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+							this.m_listBeadTen[i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 						this.m_listZero[3].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 						this.m_listZero[3].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
-						this.m_listZero[3].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = (string)null;
+						this.m_listZero[3].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = null;
 					} else if (name2 == "zero" && this.m_obj2.name.Substring(4, 1) == "0") {
 						this.m_listZero[3].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 						this.m_listZero[3].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
 						this.m_listZero[3].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
-						this.m_listZero[3].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = (string)null;
+						this.m_listZero[3].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = null;
 						for (int i = 0; i < this.m_listBeadIndiviual.Count; i++) {
 							this.m_listBeadTen[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 							this.m_listBeadTen[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
 							this.m_listBeadTen[i].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
-							this.m_listBeadTen[i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+							this.m_listBeadTen[i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 					}
 					// Tens is the last column, so no collider is enabled after it. Input only
@@ -337,22 +337,22 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 					if (this.m_listBeadHundredthCenti[i].GetComponent<BoxCollider2D>().enabled) {
 						this.m_listBeadHundredthCenti [i].transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
 						this.m_listBeadHundredthCenti [i].transform.GetChild (3).GetComponent<SpriteRenderer> ().enabled = false;
-						this.m_listBeadHundredthCenti [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+						this.m_listBeadHundredthCenti [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 					}
 					if (this.m_listBeadTenthDiec[i].GetComponent<BoxCollider2D>().enabled) {
 						this.m_listBeadTenthDiec [i].transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
 						this.m_listBeadTenthDiec [i].transform.GetChild (3).GetComponent<SpriteRenderer> ().enabled = false;
-						this.m_listBeadTenthDiec [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+						this.m_listBeadTenthDiec [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 					}
 					if (this.m_listBeadIndiviual[i].GetComponent<BoxCollider2D>().enabled) {
 						this.m_listBeadIndiviual [i].transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
 						this.m_listBeadIndiviual [i].transform.GetChild (3).GetComponent<SpriteRenderer> ().enabled = false;
-						this.m_listBeadIndiviual [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+						this.m_listBeadIndiviual [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 					}
 					if (this.m_listBeadTen[i].GetComponent<BoxCollider2D>().enabled) {
 						this.m_listBeadTen [i].transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
 						this.m_listBeadTen [i].transform.GetChild (3).GetComponent<SpriteRenderer> ().enabled = false;
-						this.m_listBeadTen [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = (string)null;
+						this.m_listBeadTen [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 					}
 				}
 				for (int i = 0; i < this.m_listZero.Count; i++) {
