@@ -82,7 +82,7 @@ public partial class OperationRaceManager : SectionManager
 					int zi = int.Parse(m_listTextH[m_listTextH.Count - 1].GetComponent<TextMesh>().text);
 					// A copy of the last result becomes the operand of the next row, and the
 					// original stays where it is.
-					GameObject t0 = (GameObject)Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject);
+					GameObject t0 = Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject);
 					t0.name = "1111";
 					m_listTextH.Add(t0);
 					iTween.MoveTo(t0, iTween.Hash("x", -2.48f, "y", -2f, "time", 0.5f,"easetype",iTween.EaseType.linear));
@@ -118,7 +118,7 @@ public partial class OperationRaceManager : SectionManager
 				m_direction.transform.position = new Vector2(-3,-1.5f);
 				m_duringAnimation = true;
 				int zi = int.Parse(m_listTextH[m_listTextH.Count - 1].GetComponent<TextMesh>().text);
-				GameObject t0 = (GameObject)Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject);
+				GameObject t0 = Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject);
 				t0.name = "1111";
 				m_listTextH.Add(t0);
 				iTween.MoveTo(t0, iTween.Hash("x", 0.88f, "y", -1.2f, "time", 0.5f,"easetype",iTween.EaseType.linear));
@@ -145,7 +145,7 @@ public partial class OperationRaceManager : SectionManager
 				// Indices 13 and 14 are taken as the operand and the result of the third row, so
 				// the slot order above must not change.
 				m_listTextH[13].transform.localScale = new Vector2(1, 1);
-				GameObject test = (GameObject)Instantiate(m_text);
+				GameObject test = Instantiate(m_text);
 				test.name = "222";
 				test.GetComponent<TextMesh>().text = "=";
 				// The "=" and the copied final result (x 6.97, scale 2.5) are put beside the
@@ -153,7 +153,7 @@ public partial class OperationRaceManager : SectionManager
 				test.transform.position = new Vector2(5.65f, -3.39f);
 				yield return new WaitForSeconds(0.5f);
 
-				GameObject obj1 = (GameObject)Instantiate(m_listTextH[14].gameObject);
+				GameObject obj1 = Instantiate(m_listTextH[14].gameObject);
 				iTween.MoveTo(obj1, iTween.Hash("x", 6.97f, "y",-3.39f, "time", 0.5f,"easetype",iTween.EaseType.linear));
 				iTween.ScaleTo(obj1, iTween.Hash("x", 2.5f, "y", 2.5f, "time", 0.45f, "easetype", iTween.EaseType.linear));
 				m_listTextH.Add(obj1);
@@ -207,7 +207,7 @@ public partial class OperationRaceManager : SectionManager
 					m_duringAnimation = true;
 					m_bl4 = true;
 					int zi = int.Parse(m_listTextH[m_listTextH.Count - 1].GetComponent<TextMesh>().text);
-					GameObject t0 = (GameObject)Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject);
+					GameObject t0 = Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject);
 					t0.name = "1111";
 					m_listTextH.Add(t0);
 					// The carried result goes to the right operand (x 0.88), and count 1 with
@@ -242,7 +242,7 @@ public partial class OperationRaceManager : SectionManager
 				m_duringAnimation = true;
 				m_direction.transform.position = new Vector2(-3,-1.5f);
 				int zi = int.Parse(m_listTextH[m_listTextH.Count - 1].GetComponent<TextMesh>().text);
-				GameObject t0 = (GameObject)Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject);
+				GameObject t0 = Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject);
 				t0.name = "1111";
 				m_listTextH.Add(t0);
 				// The carried result becomes the right operand, and count 0 is placed on the left.
@@ -267,13 +267,13 @@ public partial class OperationRaceManager : SectionManager
 				yield return new WaitForSeconds(0.6f);
 				m_listTextH[m_listTextH.Count - 1].transform.localScale = new Vector2(1, 1);
 				m_listTextH[13].transform.localScale = new Vector2(1, 1);
-				GameObject test = (GameObject)Instantiate(m_text);
+				GameObject test = Instantiate(m_text);
 				test.name = "222";
 				test.GetComponent<TextMesh>().text = "=";
 				test.transform.position = new Vector2(5.65f, -3.39f);
 				yield return new WaitForSeconds(0.5f);
 
-				GameObject obj1 = (GameObject)Instantiate(m_listTextH[14].gameObject);
+				GameObject obj1 = Instantiate(m_listTextH[14].gameObject);
 				iTween.MoveTo(obj1, iTween.Hash("x", 6.97f, "y",-3.39f, "time", 0.5f,"easetype",iTween.EaseType.linear));
 				iTween.ScaleTo(obj1, iTween.Hash("x", 2.5f, "y", 2.5f, "time", 0.45f, "easetype", iTween.EaseType.linear));
 				m_listTextH.Add(obj1);
@@ -343,7 +343,7 @@ public partial class OperationRaceManager : SectionManager
 					m_direction.transform.position = new Vector2(-3,-2.30f);
 					m_bl6 = true;
 					int zi = int.Parse(m_listTextH[m_listTextH.Count - 1].GetComponent<TextMesh>().text);
-					GameObject t0 = (GameObject)Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject);
+					GameObject t0 = Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject);
 					t0.name = "1111";
 					m_listTextH.Add(t0);
 					// Here the carried result goes to the right (x 0.88), with count 0 and symbol
@@ -378,7 +378,7 @@ public partial class OperationRaceManager : SectionManager
 				m_direction.transform.position = new Vector2(-3,-1.5f);
 				m_duringAnimation = true;
 				int zi = int.Parse(m_listTextH[m_listTextH.Count - 1].GetComponent<TextMesh>().text);
-				GameObject t0 = (GameObject)Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject);
+				GameObject t0 = Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject);
 				t0.name = "1111";
 				m_listTextH.Add(t0);
 				// The carried result goes to the left operand, because the last operator works to
@@ -404,13 +404,13 @@ public partial class OperationRaceManager : SectionManager
 				yield return new WaitForSeconds(0.6f);
 				m_listTextH[m_listTextH.Count - 1].transform.localScale = new Vector2(1, 1);
 				m_listTextH[13].transform.localScale = new Vector2(1, 1);
-				GameObject test = (GameObject)Instantiate(m_text);
+				GameObject test = Instantiate(m_text);
 				test.name = "222";
 				test.GetComponent<TextMesh>().text = "=";
 				test.transform.position = new Vector2(5.65f, -3.39f);
 				yield return new WaitForSeconds(0.5f);
 
-				GameObject obj1 = (GameObject)Instantiate(m_listTextH[14].gameObject);
+				GameObject obj1 = Instantiate(m_listTextH[14].gameObject);
 				iTween.MoveTo(obj1, iTween.Hash("x", 6.97f, "y",-3.39f, "time", 0.5f,"easetype",iTween.EaseType.linear));
 				iTween.ScaleTo(obj1, iTween.Hash("x", 2.5f, "y", 2.5f, "time", 0.45f, "easetype", iTween.EaseType.linear));
 				m_listTextH.Add(obj1);
