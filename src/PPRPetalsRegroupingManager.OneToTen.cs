@@ -12,7 +12,7 @@ public partial class PPRPetalsRegroupingManager : SectionManager
 		// slots blink and the petals either return or the partial flower is sent on.
 		if(m_onePetalList.Count >= 10){
 			//create "flower"
-			m_tenPetals = (GameObject)Instantiate(m_tenPetalsPrefab);
+			m_tenPetals = Instantiate(m_tenPetalsPrefab);
 			if(m_tenFlowerList.Count == 0){
 				m_tenPetals.transform.localScale = new Vector3(0.4f,0.4f,0);
 			}else{
@@ -230,7 +230,7 @@ public partial class PPRPetalsRegroupingManager : SectionManager
 			m_duringAnimation = false;
 		}else{
 			//create "flower"
-			m_tenPetals = (GameObject)Instantiate(m_tenPetalsPrefab);
+			m_tenPetals = Instantiate(m_tenPetalsPrefab);
 			if(m_tenFlowerList.Count == 0){
 				m_tenPetals.transform.localScale = new Vector3(0.4f,0.4f,0);
 			}else{
