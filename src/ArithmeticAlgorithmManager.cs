@@ -65,18 +65,18 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 	private float m_pillerlength;//每个柱子的长度
 	private float m_beadlength;//每个珠子的长度
 	//加法使用的生成变量
-	private int m_a ;
-	private int m_a1 ;
+	private int m_firstAddend ;
+	private int m_lastFirstAddend ;
 	private float m_a2 ;
-	private int m_b ;
-	private int m_b1 ;
+	private int m_secondAddend ;
+	private int m_lastSecondAddend ;
 	private float m_b2 ;
 	//减法使用的生成变量，第二个必定小于第一个
-	private int m_c ;
-	private int m_c1 ;
+	private int m_minuend ;
+	private int m_lastMinuend ;
 	private float m_c2 ;
-	private int m_d ;
-	private int m_d1 ;
+	private int m_subtrahend ;
+	private int m_lastSubtrahend ;
 	private float m_d2 ;
 	private List<int> m_listadd1 = new List<int>();
 	private List<int> m_listadd2 = new List<int>();
@@ -166,37 +166,37 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 			// Values are hundredths, so 1..9899 spans 0.01 to 98.99. The loop only rejects a
 			// repeat of the previous problem's value in the same slot, which still allows repeats
 			// across the round.
-			m_a = Random.Range (1, 9900);
-				} while(m_a1==m_a);
-				m_a1 = m_a;
-				m_listadd1.Add(m_a1);
+			m_firstAddend = Random.Range (1, 9900);
+				} while(m_lastFirstAddend==m_firstAddend);
+				m_lastFirstAddend = m_firstAddend;
+				m_listadd1.Add(m_lastFirstAddend);
 
 				do {
-					// The upper bound is exclusive, so a + b is at most 9998. That keeps the sum,
-					// 99.98 at most, within the two integer places the columns can show.
-					m_b = Random.Range (1 , 9999-m_a);
-				} while(m_b1==m_b);
-				m_b1 = m_b;
-				m_listadd2.Add(m_b1);
-				m_listaddsum.Add(m_a1+m_b1);
+					// The upper bound is exclusive, so the two addends sum to at most 9998. That keeps
+					// the sum, 99.98 at most, within the two integer places the columns can show.
+					m_secondAddend = Random.Range (1 , 9999-m_firstAddend);
+				} while(m_lastSecondAddend==m_secondAddend);
+				m_lastSecondAddend = m_secondAddend;
+				m_listadd2.Add(m_lastSecondAddend);
+				m_listaddsum.Add(m_lastFirstAddend+m_lastSecondAddend);
 
 
 				do {
 					// The minuend ranges from 0.99 to 99.98. Because it is at least 99, the next
 					// range always leaves room for a smaller subtrahend.
-					m_c =Random.Range(99,9999);
-				} while(m_c1==m_c);
-				m_c1 = m_c;
-				m_listmul1.Add(m_c1);
+					m_minuend =Random.Range(99,9999);
+				} while(m_lastMinuend==m_minuend);
+				m_lastMinuend = m_minuend;
+				m_listmul1.Add(m_lastMinuend);
 
 				do {
-					// The exclusive upper bound keeps d below c, so the difference is at least
-					// 0.01 and never negative.
-					m_d = Random.Range(1,m_c);
-				} while(m_d1==m_d);
-				m_d1=m_d;
-				m_listmul2.Add(m_d1);
-				m_listmulresult.Add(m_c1-m_d1);
+					// The exclusive upper bound keeps the subtrahend below the minuend, so the
+					// difference is at least 0.01 and never negative.
+					m_subtrahend = Random.Range(1,m_minuend);
+				} while(m_lastSubtrahend==m_subtrahend);
+				m_lastSubtrahend=m_subtrahend;
+				m_listmul2.Add(m_lastSubtrahend);
+				m_listmulresult.Add(m_lastMinuend-m_lastSubtrahend);
 
 
 			}
