@@ -94,7 +94,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
     /// <summary>
     /// Checks the rightmost column: lays the beads of both digits side by side, carries ten if
     /// needed, and compares the learner's digit with the bead count. The learner's digit is read as
-    /// the single character at index 4 of m_obj2's name, so that name must be at least five
+    /// the single character at index 4 of m_pickedObj's name, so that name must be at least five
     /// characters long.
     /// </summary>
     IEnumerator EquationAddAnswer()
@@ -159,7 +159,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 // m_listBeadHundredthCenti[8] is read here, so that list must hold at least nine
                 // slots.
                 GameObject number = Instantiate(m_text, new Vector2(m_listBeadHundredthCenti[0].transform.position.x, m_listBeadHundredthCenti[8].transform.position.y + 0.5f), Quaternion.identity) as GameObject;
-                number.GetComponent<TextMesh>().text = m_obj2.name.Substring(4, 1);
+                number.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
                 number.GetComponent<TextMesh>().fontSize = 100;
                 m_listAnswerText.Add(number);
                 number.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
@@ -176,7 +176,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 {
                     m_listMoveText[i].transform.localScale = new Vector2(0f, 0f);
                 }
-                if (m_obj2.name.Substring(4, 1) == "0")
+                if (m_pickedObj.name.Substring(4, 1) == "0")
                 {
                     iTween.MoveTo(number, iTween.Hash(
                 "x", m_listTextEquation3[0].transform.position.x,
@@ -231,7 +231,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 }
                 yield return new WaitForSeconds(0.51f);
                 GameObject number = Instantiate(m_text, new Vector2(m_listBeadHundredthCenti[0].transform.position.x, m_listBeadHundredthCenti[m_listBeadHundredthCenti.Count - 1].transform.position.y + 1f), Quaternion.identity) as GameObject;
-                number.GetComponent<TextMesh>().text = m_obj2.name.Substring(4, 1);
+                number.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
                 number.GetComponent<TextMesh>().fontSize = 100;
                 number.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
                 m_listAnswerText.Add(number);
@@ -248,7 +248,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 }
                 // The learner's digit plus the ten that were carried must equal the total bead
                 // count, so 15 beads only accept "5".
-                if (int.Parse(m_obj2.name.Substring(4, 1)) + 10 == m_listCurrBead.Count)
+                if (int.Parse(m_pickedObj.name.Substring(4, 1)) + 10 == m_listCurrBead.Count)
                 {
                     iTween.MoveTo(number, iTween.Hash(
                 "x", m_listTextEquation3[0].transform.position.x,
@@ -295,7 +295,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
             // slots.
             GameObject number = Instantiate(m_text, new Vector2(m_listBeadHundredthCenti[0].transform.position.x, m_listBeadHundredthCenti[8].transform.position.y + 0.5f), Quaternion.identity) as GameObject;
             m_listAnswerText.Add(number);
-            number.GetComponent<TextMesh>().text = m_obj2.name.Substring(4, 1);
+            number.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
             number.GetComponent<TextMesh>().fontSize = 100;
             number.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
             iTween.MoveTo(number, iTween.Hash(
@@ -309,7 +309,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
             {
                 m_listMoveText[i].transform.localScale = new Vector2(0f, 0f);
             }
-            if (m_obj2.name.Substring(4, 1) == "0")
+            if (m_pickedObj.name.Substring(4, 1) == "0")
             {
                 iTween.MoveTo(number, iTween.Hash(
             "x", m_listTextEquation3[0].transform.position.x,
@@ -361,7 +361,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
             }
             yield return new WaitForSeconds(0.51f);
             GameObject number = Instantiate(m_text, new Vector2(m_listBeadHundredthCenti[0].transform.position.x, m_listBeadHundredthCenti[m_listBeadHundredthCenti.Count - 1].transform.position.y + 1f), Quaternion.identity) as GameObject;
-            number.GetComponent<TextMesh>().text = m_obj2.name.Substring(4, 1);
+            number.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
             number.GetComponent<TextMesh>().fontSize = 100;
             number.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
             m_listAnswerText.Add(number);
@@ -378,7 +378,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
             }
             // With no carry, the learner's digit must equal the bead count exactly. int.Parse
             // throws if that character is not a digit.
-            if (int.Parse(m_obj2.name.Substring(4, 1)) == m_listCurrBead.Count)
+            if (int.Parse(m_pickedObj.name.Substring(4, 1)) == m_listCurrBead.Count)
             {
                 iTween.MoveTo(number, iTween.Hash(
             "x", m_listTextEquation3[0].transform.position.x,

@@ -8,7 +8,7 @@ using System.Linq;
 public partial class ArithmeticAlgorithmManager : SectionManager
 {
 	/// <summary>
-	/// Checks the learner's ones-column answer digit, taken from m_obj2's name at index 4, against
+	/// Checks the learner's ones-column answer digit, taken from m_pickedObj's name at index 4, against
 	/// the bead count in m_listCurrBead. A correct digit settles into m_listTextEquation3[1]; a
 	/// wrong one turns red, drops and Failing() runs.
 	/// </summary>
@@ -31,7 +31,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 				                             Quaternion.identity) as GameObject;
 				// Only one character is read, so the answer is always a single digit. A name
 				// shorter than five characters throws here.
-				obj.GetComponent<TextMesh>().text = m_obj2.name.Substring(4 , 1);
+				obj.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4 , 1);
 				obj.GetComponent<TextMesh>().fontSize = 100;
 				m_listAnswerText.Add(obj);
 				obj.GetComponent<TextMesh>().color = new Color32(47 , 47 , 47 , 255);
@@ -45,7 +45,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 				}
 				// A string comparison is used here because no bead count needs parsing when the
 				// expected digit is zero.
-				if (m_obj2.name.Substring(4 , 1) == "0")
+				if (m_pickedObj.name.Substring(4 , 1) == "0")
 				{
 					iTween.MoveTo(obj, iTween.Hash("x", m_listTextEquation3[1].transform.position.x,"y", m_listTextEquation3[1].transform.position.y ,"time",0.5f ,"easetype",iTween.EaseType.easeOutExpo));
 					yield return new WaitForSeconds(0.55f);
@@ -93,7 +93,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 				GameObject obj = Instantiate(m_text, 
 				                             new Vector2(m_listBeadTenthDiec[0].transform.position.x, m_listBeadTenthDiec[m_listBeadTenthDiec.Count - 1].transform.position.y + 1.0f), 
 				                             Quaternion.identity) as GameObject;
-				obj.GetComponent<TextMesh>().text = m_obj2.name.Substring(4 , 1);
+				obj.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4 , 1);
 				obj.GetComponent<TextMesh>().fontSize = 100;
 				obj.GetComponent<TextMesh>().color = new Color32(47 , 47 , 47 , 255);
 				m_listAnswerText.Add(obj);
@@ -105,7 +105,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 				}
 				// Count minus ten is the expected digit, e.g. 14 beads need the answer 4.
 				// int.Parse throws if the character is not a digit.
-				if (int.Parse(m_obj2.name.Substring(4 , 1)) + 10 == m_listCurrBead.Count)
+				if (int.Parse(m_pickedObj.name.Substring(4 , 1)) + 10 == m_listCurrBead.Count)
 				{
 					iTween.MoveTo(obj, iTween.Hash("x", m_listTextEquation3[1].transform.position.x,"y", m_listTextEquation3[1].transform.position.y ,"time",0.5f ,"easetype",iTween.EaseType.easeOutExpo));
 					yield return new WaitForSeconds(0.55f);
@@ -138,7 +138,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 			GameObject obj = Instantiate(m_text, 
 			                             new Vector2(m_listBeadTenthDiec[0].transform.position.x, m_listBeadTenthDiec[8].transform.position.y + 0.5f), 
 			                             Quaternion.identity) as GameObject;
-			obj.GetComponent<TextMesh>().text = m_obj2.name.Substring(4 , 1);
+			obj.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4 , 1);
 			obj.GetComponent<TextMesh>().fontSize = 100;
 			m_listAnswerText.Add(obj);
 			obj.GetComponent<TextMesh>().color = new Color32(47 , 47 , 47 , 255);
@@ -148,7 +148,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 			{
 				m_listMoveText[i].transform.localScale = new Vector2(0 , 0);
 			}
-			if (m_obj2.name.Substring(4 , 1) == "0")
+			if (m_pickedObj.name.Substring(4 , 1) == "0")
 			{
 				iTween.MoveTo(obj, iTween.Hash("x", m_listTextEquation3[1].transform.position.x,"y", m_listTextEquation3[1].transform.position.y ,"time",0.5f ,"easetype",iTween.EaseType.easeOutExpo));
 				yield return new WaitForSeconds(0.55f);
@@ -188,7 +188,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 			GameObject obj = Instantiate(m_text, 
 			                             new Vector2(m_listBeadTenthDiec[0].transform.position.x, m_listBeadTenthDiec[m_listBeadTenthDiec.Count - 1].transform.position.y + 1.0f), 
 			                             Quaternion.identity) as GameObject;
-			obj.GetComponent<TextMesh>().text = m_obj2.name.Substring(4 , 1);
+			obj.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4 , 1);
 			obj.GetComponent<TextMesh>().fontSize = 100;
 			obj.GetComponent<TextMesh>().color = new Color32(47 , 47 , 47 , 255);
 			m_listAnswerText.Add(obj);
@@ -198,7 +198,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 			{
 				m_listMoveText[i].transform.localScale = new Vector2(0 , 0);
 			}
-			if (int.Parse(m_obj2.name.Substring(4 , 1)) == m_listCurrBead.Count)
+			if (int.Parse(m_pickedObj.name.Substring(4 , 1)) == m_listCurrBead.Count)
 			{
 				iTween.MoveTo(obj, iTween.Hash("x", m_listTextEquation3[1].transform.position.x,"y", m_listTextEquation3[1].transform.position.y ,"time",0.5f ,"easetype",iTween.EaseType.easeOutExpo));
 				yield return new WaitForSeconds(0.55f);

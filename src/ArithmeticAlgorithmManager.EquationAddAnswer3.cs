@@ -25,9 +25,9 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 			{
 				// Indexing [8] requires m_listBeadIndiviual to hold at least nine slots.
 				GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadIndiviual[0].transform.position.x, m_listBeadIndiviual[8].transform.position.y + 0.5f), Quaternion.identity) as GameObject;
-				// The learner's digit is the fifth character of m_obj2's name, so that name must
+				// The learner's digit is the fifth character of m_pickedObj's name, so that name must
 				// be at least five characters long.
-				m_changeText.GetComponent<TextMesh>().text = m_obj2.name.Substring(4, 1);
+				m_changeText.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
 				m_changeText.GetComponent<TextMesh>().fontSize = 100;
 				// The new text is appended to m_listAnswerText. The failure branches later read it
 				// back by position: index 2 for tens, index 3 for hundreds.
@@ -44,7 +44,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 					// destroyed, so m_listMoveText keeps its entries.
 					m_listMoveText[i].transform.localScale = new Vector2(0, 0);
 				}
-				if (m_obj2.name.Substring(4, 1) == "0")
+				if (m_pickedObj.name.Substring(4, 1) == "0")
 				{
 					iTween.MoveTo(m_changeText, iTween.Hash("x", m_listTextEquation3[3].transform.position.x, "y", m_listTextEquation3[3].transform.position.y,
 					                                        "time", 0.5f, "easetype", iTween.EaseType.easeInBounce)); // replacement text to number
@@ -93,7 +93,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 				GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadIndiviual[0].transform.position.x, 
 				                                                          m_listBeadIndiviual[m_listBeadIndiviual.Count-1].transform.position.y + 1), 
 				                                                          Quaternion.identity) as GameObject;
-				m_changeText.GetComponent<TextMesh>().text = m_obj2.name.Substring(4, 1);
+				m_changeText.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
 				m_changeText.GetComponent<TextMesh>().fontSize = 100;
 				m_changeText.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
 				m_listAnswerText.Add(m_changeText);
@@ -106,7 +106,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 				}
 				// int.Parse throws if the fifth character is not a digit. The extra 10 accounts
 				// for the carried group: 14 beads match digit 4.
-				if (int.Parse(m_obj2.name.Substring(4, 1)) + 10 == m_listCurrBead.Count)
+				if (int.Parse(m_pickedObj.name.Substring(4, 1)) + 10 == m_listCurrBead.Count)
 				{
 					iTween.MoveTo(m_changeText, iTween.Hash("x", m_listTextEquation3[3].transform.position.x, "y", m_listTextEquation3[3].transform.position.y,
 					                                        "time", 0.5f, "easetype", iTween.EaseType.easeInBounce)); // replacement text to number
@@ -138,7 +138,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 		else if (m_listCurrBead.Count == 0)
 		{
 			GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadIndiviual[0].transform.position.x, m_listBeadIndiviual[8].transform.position.y + 0.5f), Quaternion.identity) as GameObject;
-			m_changeText.GetComponent<TextMesh>().text = m_obj2.name.Substring(4, 1);
+			m_changeText.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
 			m_changeText.GetComponent<TextMesh>().fontSize = 100;
 			m_listAnswerText.Add(m_changeText);
 			m_changeText.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
@@ -149,7 +149,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 			{
 				m_listMoveText[i].transform.localScale = new Vector2(0, 0);
 			}
-			if (m_obj2.name.Substring(4, 1) == "0")
+			if (m_pickedObj.name.Substring(4, 1) == "0")
 			{
 				iTween.MoveTo(m_changeText, iTween.Hash("x", m_listTextEquation3[3].transform.position.x, "y", m_listTextEquation3[3].transform.position.y,
 				                                        "time", 0.5f, "easetype", iTween.EaseType.easeInBounce)); // replacement text to number
@@ -186,7 +186,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 			}
 			yield return new WaitForSeconds(0.51f); 
 			GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadIndiviual[0].transform.position.x, m_listBeadIndiviual[m_listBeadIndiviual.Count-1].transform.position.y + 1), Quaternion.identity) as GameObject;
-			m_changeText.GetComponent<TextMesh>().text = m_obj2.name.Substring(4, 1);
+			m_changeText.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
 			m_changeText.GetComponent<TextMesh>().fontSize = 100;
 			m_changeText.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
 			m_listAnswerText.Add(m_changeText);
@@ -199,7 +199,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 			}
 			// int.Parse throws on a non-digit. Here the digit is compared directly with Count,
 			// with no carry offset.
-			if (int.Parse(m_obj2.name.Substring(4, 1)) == m_listCurrBead.Count)
+			if (int.Parse(m_pickedObj.name.Substring(4, 1)) == m_listCurrBead.Count)
 			{
 				iTween.MoveTo(m_changeText, iTween.Hash("x", m_listTextEquation3[3].transform.position.x, "y", m_listTextEquation3[3].transform.position.y,
 				                                        "time", 0.5f, "easetype", iTween.EaseType.easeInBounce)); // replacement text to number
@@ -313,7 +313,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 		{
 			// Indexing [8] requires m_listBeadTen to hold at least nine slots.
 			GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadTen[0].transform.position.x, m_listBeadTen[8].transform.position.y + 0.5f), Quaternion.identity) as GameObject;
-			m_changeText.GetComponent<TextMesh>().text = m_obj2.name.Substring(4, 1);
+			m_changeText.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
 			m_changeText.GetComponent<TextMesh>().fontSize = 100;
 			m_listAnswerText.Add(m_changeText);
             m_changeText.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
@@ -324,7 +324,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 			{
 				m_listMoveText[i].transform.localScale = new Vector2(0, 0);
 			}
-			if (m_obj2.name.Substring(4, 1) == "0")
+			if (m_pickedObj.name.Substring(4, 1) == "0")
 			{
 				iTween.MoveTo(m_changeText, iTween.Hash("x", m_listTextEquation3[4].transform.position.x, "y", m_listTextEquation3[4].transform.position.y,
 				                                        "time", 0.5f, "easetype", iTween.EaseType.easeInBounce)); // replacement text to number
@@ -363,7 +363,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 			}
 			yield return new WaitForSeconds(0.51f); 
 			GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadTen[0].transform.position.x, m_listBeadTen[m_listBeadTen.Count-1].transform.position.y + 1), Quaternion.identity) as GameObject;
-			m_changeText.GetComponent<TextMesh>().text = m_obj2.name.Substring(4, 1);
+			m_changeText.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
 			m_changeText.GetComponent<TextMesh>().fontSize = 100;
 			m_changeText.GetComponent<TextMesh>().color =  new Color32(47, 47, 47, 255);
 			m_listAnswerText.Add(m_changeText);
@@ -376,7 +376,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 			}
 			// int.Parse throws on a non-digit. A carry bead is already in m_listCurrBead, so the
 			// count compares directly with no offset.
-			if (int.Parse(m_obj2.name.Substring(4, 1)) == m_listCurrBead.Count)
+			if (int.Parse(m_pickedObj.name.Substring(4, 1)) == m_listCurrBead.Count)
 			{
 				iTween.MoveTo(m_changeText, iTween.Hash("x", m_listTextEquation3[4].transform.position.x, "y", m_listTextEquation3[4].transform.position.y,
 				                                        "time", 0.55f, "easetype", iTween.EaseType.easeInBounce)); // replacement text to number

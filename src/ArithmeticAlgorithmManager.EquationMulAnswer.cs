@@ -52,10 +52,10 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 m_listTextEquation3[0].transform.localScale = new Vector2(0, 0);
             }
 
-            // The picked answer is read from the fifth character of m_obj2's name. That name must
+            // The picked answer is read from the fifth character of m_pickedObj's name. That name must
             // be at least five characters long and have a digit there, or Substring or int.Parse
             // throws.
-            if (int.Parse(m_obj2.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[0].GetComponent<TextMesh>().text))
+            if (int.Parse(m_pickedObj.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[0].GetComponent<TextMesh>().text))
             {
                 iTween.MoveTo(m_listAnswerText[0].gameObject, iTween.Hash("x", m_listTextEquation3[0].transform.position.x,
                     "y", m_listTextEquation3[0].transform.position.y, "time", 0.5f, "easetype", iTween.EaseType.linear));
@@ -121,7 +121,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                     m_listTextEquation3[0].transform.localScale = new Vector2(0, 0);
                 }
 
-                if (int.Parse(m_obj2.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[0].GetComponent<TextMesh>().text))
+                if (int.Parse(m_pickedObj.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[0].GetComponent<TextMesh>().text))
                 {
                     iTween.MoveTo(m_listAnswerText[0].gameObject, iTween.Hash("x", m_listTextEquation3[0].transform.position.x,
                         "y", m_listTextEquation3[0].transform.position.y, "time", 0.5f, "easetype", iTween.EaseType.linear));
@@ -165,7 +165,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                     m_listTextEquation3[0].transform.localScale = new Vector2(0, 0);
                 }
 
-                if (int.Parse(m_obj2.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[0].GetComponent<TextMesh>().text))
+                if (int.Parse(m_pickedObj.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[0].GetComponent<TextMesh>().text))
                 {
                     iTween.MoveTo(m_listAnswerText[0].gameObject, iTween.Hash("x", m_listTextEquation3[0].transform.position.x,
                         "y", m_listTextEquation3[0].transform.position.y, "time", 0.5f, "easetype", iTween.EaseType.linear));
@@ -308,7 +308,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 m_listTextEquation3[1].transform.localScale = new Vector2(0, 0);
             }
 
-            if (int.Parse(m_obj2.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[1].GetComponent<TextMesh>().text))
+            if (int.Parse(m_pickedObj.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[1].GetComponent<TextMesh>().text))
             {
                 iTween.MoveTo(m_listAnswerText[1].gameObject, iTween.Hash("x", m_listTextEquation3[1].transform.position.x,
                     "y", m_listTextEquation3[1].transform.position.y, "time", 0.5f, "easetype", iTween.EaseType.linear));
@@ -365,7 +365,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 }
 
 
-                if (int.Parse(m_obj2.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[1].GetComponent<TextMesh>().text))
+                if (int.Parse(m_pickedObj.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[1].GetComponent<TextMesh>().text))
                 {
                     iTween.MoveTo(m_listAnswerText[1].gameObject, iTween.Hash("x", m_listTextEquation3[1].transform.position.x,
                         "y", m_listTextEquation3[1].transform.position.y, "time", 0.5f, "easetype", iTween.EaseType.linear));
@@ -411,7 +411,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 }
 
 
-                if (int.Parse(m_obj2.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[1].GetComponent<TextMesh>().text))
+                if (int.Parse(m_pickedObj.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[1].GetComponent<TextMesh>().text))
                 {
                     iTween.MoveTo(m_listAnswerText[1].gameObject, iTween.Hash("x", m_listTextEquation3[1].transform.position.x,
                         "y", m_listTextEquation3[1].transform.position.y, "time", 0.5f, "easetype", iTween.EaseType.linear));

@@ -121,10 +121,10 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 m_listTextEquation3[3].transform.localScale = new Vector2(0f, 0f);
             }
           
-            // The learner's choice is read from the fifth character of m_obj2's name, so that name
+            // The learner's choice is read from the fifth character of m_pickedObj's name, so that name
             // must hold a digit at index 4, or int.Parse throws and the coroutine stops before any
             // feedback is shown.
-            if (int.Parse(m_obj2.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[3].GetComponent<TextMesh>().text))
+            if (int.Parse(m_pickedObj.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[3].GetComponent<TextMesh>().text))
             {
                 iTween.MoveTo(m_listAnswerText[2].gameObject, iTween.Hash("x", m_listTextEquation3[3].transform.position.x, "y", m_listTextEquation3[3].transform.position.y, "time", 0.5f, "easetype", iTween.EaseType.linear));
                 yield return new WaitForSeconds(0.55f);
@@ -190,9 +190,9 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                     m_listTextEquation3[3].transform.localScale = new Vector2(0f, 0f);
                 }
 
-                // Same check as the borrowing branch: the digit at index 4 of m_obj2's name
+                // Same check as the borrowing branch: the digit at index 4 of m_pickedObj's name
                 // against the result cell in column 3.
-                if (int.Parse(m_obj2.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[3].GetComponent<TextMesh>().text))
+                if (int.Parse(m_pickedObj.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[3].GetComponent<TextMesh>().text))
                 {
                     iTween.MoveTo(m_listAnswerText[2].gameObject, iTween.Hash("x", m_listTextEquation3[3].transform.position.x, "y", m_listTextEquation3[3].transform.position.y, "time", 0.5f, "easetype", iTween.EaseType.linear));
                     yield return new WaitForSeconds(0.55f);
@@ -241,7 +241,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 }
 
                 // Same check again, for the case where the second number gave no beads to merge.
-                if (int.Parse(m_obj2.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[3].GetComponent<TextMesh>().text))
+                if (int.Parse(m_pickedObj.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[3].GetComponent<TextMesh>().text))
                 {
                     iTween.MoveTo(m_listAnswerText[2].gameObject, iTween.Hash("x", m_listTextEquation3[3].transform.position.x, "y", m_listTextEquation3[3].transform.position.y, "time", 0.5f, "easetype", iTween.EaseType.linear));
                     yield return new WaitForSeconds(0.55f);
@@ -381,7 +381,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 
             // The tens step compares against column 4 and moves answer text 3, one step further
             // than the ones step, which uses column 3 and answer text 2.
-            if (int.Parse(m_obj2.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[4].GetComponent<TextMesh>().text))
+            if (int.Parse(m_pickedObj.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[4].GetComponent<TextMesh>().text))
             {
                 iTween.MoveTo(m_listAnswerText[3].gameObject, iTween.Hash("x", m_listTextEquation3[4].transform.position.x, "y", m_listTextEquation3[4].transform.position.y, "time", 0.5f, "easetype", iTween.EaseType.linear));
                 yield return new WaitForSeconds(0.55f);
@@ -439,7 +439,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 m_listTextEquation3[4].transform.localScale = new Vector2(0f, 0f);
             }
 
-            if (int.Parse(m_obj2.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[4].GetComponent<TextMesh>().text))
+            if (int.Parse(m_pickedObj.name.Substring(4, 1)) == int.Parse(m_listTextEquation3[4].GetComponent<TextMesh>().text))
             {
                 iTween.MoveTo(m_listAnswerText[3].gameObject, iTween.Hash("x", m_listTextEquation3[4].transform.position.x, "y", m_listTextEquation3[4].transform.position.y, "time", 0.5f, "easetype", iTween.EaseType.linear));
                 yield return new WaitForSeconds(0.55f);
@@ -507,10 +507,10 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 
             GameObject obj = Instantiate(m_text, new Vector2(list1[0].transform.position.x, list1[list1.Count - 1].transform.position.y + 1), Quaternion.identity) as GameObject;
 
-            // The text placed here is the learner's digit from m_obj2's name, not a computed
+            // The text placed here is the learner's digit from m_pickedObj's name, not a computed
             // result, and it is added to m_listAnswerText after the entries the answer steps use
             // by index.
-            obj.GetComponent<TextMesh>().text = m_obj2.name.Substring(4, 1);
+            obj.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
 
             obj.GetComponent<TextMesh>().fontSize = 100;
             obj.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
@@ -542,7 +542,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 
             GameObject obj = Instantiate(m_text, new Vector2(list1[0].transform.position.x, list1[list1.Count - 1].transform.position.y + 1), Quaternion.identity) as GameObject;
 
-            obj.GetComponent<TextMesh>().text = m_obj2.name.Substring(4, 1);
+            obj.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
 
             obj.GetComponent<TextMesh>().fontSize = 100;
             obj.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);

@@ -13,7 +13,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 		// The confirm button never becomes the selection, so confirming always acts on the last
 		// previewed bead group or zero button.
 		if( sender != p_iOSConfirmButton ){
-			m_obj = sender;
+			m_hoveredObj = sender;
 		}
 
 		if( sender != p_iOSConfirmButton ){
@@ -41,7 +41,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 				// label reads 3.
 				if( check == "Cent" ){
 					ChangeiOSConfirmButton( true );
-					m_obj = sender;
+					m_hoveredObj = sender;
 
 					// Loops over m_listBeadTen.Count while indexing another list, so every bead
 					// list is assumed to be at least that long.
@@ -57,17 +57,17 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 					// The digit parsed here also sets how many list entries are read, so it must
 					// not exceed the list length. A non-digit character at index 4 makes int.Parse
 					// throw.
-					for( int i = 0; i < int.Parse( m_obj.name.Substring( 4, 1 ) ); i++ ){
+					for( int i = 0; i < int.Parse( m_hoveredObj.name.Substring( 4, 1 ) ); i++ ){
 						m_listBeadHundredthCenti[ i ].transform.GetChild( 0 ).GetComponent< SpriteRenderer >().enabled = true;
 					}
 
-					m_obj.transform.GetChild( 3 ).GetComponent< SpriteRenderer >().enabled = true;
-					m_obj.transform.GetChild( 3 ).GetChild( 0 ).GetComponent< TextMesh >().text = m_obj.name.Substring( 4, 1 );
+					m_hoveredObj.transform.GetChild( 3 ).GetComponent< SpriteRenderer >().enabled = true;
+					m_hoveredObj.transform.GetChild( 3 ).GetChild( 0 ).GetComponent< TextMesh >().text = m_hoveredObj.name.Substring( 4, 1 );
 				}
 
 				if( check == "Diec" ){
 					ChangeiOSConfirmButton( true );
-					m_obj = sender;
+					m_hoveredObj = sender;
 
 					for( int i = 0; i < m_listBeadTen.Count; i++ ){
 						if( m_listBeadTenthDiec[ i ].GetComponent< BoxCollider2D >().enabled ){
@@ -78,17 +78,17 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 						}
 					}
 
-					for( int i = 0; i < int.Parse( m_obj.name.Substring( 4, 1 ) ); i++ ){
+					for( int i = 0; i < int.Parse( m_hoveredObj.name.Substring( 4, 1 ) ); i++ ){
 						m_listBeadTenthDiec[ i ].transform.GetChild( 0 ).GetComponent< SpriteRenderer >().enabled = true;
 					}
 
-					m_obj.transform.GetChild( 3 ).GetComponent< SpriteRenderer >().enabled = true;
-					m_obj.transform.GetChild( 3 ).GetChild( 0 ).GetComponent< TextMesh >().text = m_obj.name.Substring( 4, 1 );
+					m_hoveredObj.transform.GetChild( 3 ).GetComponent< SpriteRenderer >().enabled = true;
+					m_hoveredObj.transform.GetChild( 3 ).GetChild( 0 ).GetComponent< TextMesh >().text = m_hoveredObj.name.Substring( 4, 1 );
 				}
 
 				if( check == "Indi" ){
 					ChangeiOSConfirmButton( true );
-					m_obj = sender;
+					m_hoveredObj = sender;
 
 					for( int i = 0; i < m_listBeadTen.Count; i++ ){
 						if( m_listBeadIndiviual[ i ].GetComponent< BoxCollider2D >().enabled ){
@@ -99,17 +99,17 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 						}
 					}
 
-					for( int i = 0; i < int.Parse( m_obj.name.Substring( 4, 1 ) ); i++ ){
+					for( int i = 0; i < int.Parse( m_hoveredObj.name.Substring( 4, 1 ) ); i++ ){
 						m_listBeadIndiviual[ i ].transform.GetChild( 0 ).GetComponent< SpriteRenderer >().enabled = true;
 					}
 
-					m_obj.transform.GetChild( 3 ).GetComponent< SpriteRenderer >().enabled = true;
-					m_obj.transform.GetChild( 3 ).GetChild( 0 ).GetComponent< TextMesh >().text = m_obj.name.Substring( 4, 1 );
+					m_hoveredObj.transform.GetChild( 3 ).GetComponent< SpriteRenderer >().enabled = true;
+					m_hoveredObj.transform.GetChild( 3 ).GetChild( 0 ).GetComponent< TextMesh >().text = m_hoveredObj.name.Substring( 4, 1 );
 				}
 
 				if( check == "Tenn" ){
 					ChangeiOSConfirmButton( true );
-					m_obj = sender;
+					m_hoveredObj = sender;
 
 					for( int i = 0; i < m_listBeadTen.Count; i++ ){
 						if( m_listBeadTen[ i ].GetComponent< BoxCollider2D >().enabled ){
@@ -120,19 +120,19 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 						}
 					}
 
-					for( int i = 0; i < int.Parse( m_obj.name.Substring( 4, 1 ) ); i++ ){
+					for( int i = 0; i < int.Parse( m_hoveredObj.name.Substring( 4, 1 ) ); i++ ){
 						m_listBeadTen[ i ].transform.GetChild( 0 ).GetComponent< SpriteRenderer >().enabled = true;
 					}
 
-					m_obj.transform.GetChild( 3 ).GetComponent< SpriteRenderer >().enabled = true;
-					m_obj.transform.GetChild( 3 ).GetChild( 0 ).GetComponent< TextMesh >().text = m_obj.name.Substring( 4, 1 );
+					m_hoveredObj.transform.GetChild( 3 ).GetComponent< SpriteRenderer >().enabled = true;
+					m_hoveredObj.transform.GetChild( 3 ).GetChild( 0 ).GetComponent< TextMesh >().text = m_hoveredObj.name.Substring( 4, 1 );
 				}
 
 				// A zero preview clears every active bead preview in all four columns, so a zero
 				// and a bead count are never shown together.
 				if( check == "zero" ){
 					ChangeiOSConfirmButton( true );
-					m_obj = sender;
+					m_hoveredObj = sender;
 
 					for( int i = 0; i < m_listBeadTen.Count; i++ ){
 						if( m_listBeadHundredthCenti[ i ].GetComponent< BoxCollider2D >().enabled ){
@@ -166,22 +166,22 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 
 					// Child 1 is the zero preview sprite; a confirmed zero swaps child 0 off and
 					// child 2 on instead.
-					m_obj.transform.GetChild( 1 ).GetComponent< SpriteRenderer >().enabled = true;
+					m_hoveredObj.transform.GetChild( 1 ).GetComponent< SpriteRenderer >().enabled = true;
 
-					m_obj.transform.GetChild( 3 ).GetComponent< SpriteRenderer >().enabled = true;
-					m_obj.transform.GetChild( 3 ).GetChild( 0 ).GetComponent< TextMesh >().text = m_obj.name.Substring( 4, 1 );
+					m_hoveredObj.transform.GetChild( 3 ).GetComponent< SpriteRenderer >().enabled = true;
+					m_hoveredObj.transform.GetChild( 3 ).GetChild( 0 ).GetComponent< TextMesh >().text = m_hoveredObj.name.Substring( 4, 1 );
 				}
 
-				// m_obj2 keeps the choice that confirm will commit. If confirm is pressed before
-				// any "enter", m_obj2 is still unset and reading its name fails.
-				m_obj2 = m_obj;
+				// m_pickedObj keeps the choice that confirm will commit. If confirm is pressed before
+				// any "enter", m_pickedObj is still unset and reading its name fails.
+				m_pickedObj = m_hoveredObj;
 			}
 		}
 
 		if( sender == p_iOSConfirmButton ){
 			// Only "down" on the confirm button commits; other confirm events fall through with no
 			// effect.
-			string check = m_obj2.name.Substring( 0, 4 );
+			string check = m_pickedObj.name.Substring( 0, 4 );
 			if( eventString == "down" ){
 				m_click++;
 				// m_click and m_duringAnimation are set before the column is known, so they change
@@ -191,7 +191,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 				// The zero button's column comes from the character at index 5, where 0 to 3 match
 				// Cent, Diec, Indi and Tenn. For "zero02", this branch does not run, and the third
 				// one does.
-				if( check == "Cent" || ( check == "zero" && m_obj2.name.Substring( 5, 1 ) == "0" ) ){
+				if( check == "Cent" || ( check == "zero" && m_pickedObj.name.Substring( 5, 1 ) == "0" ) ){
 					ChangeiOSConfirmButton( false );
 
 					// Greys the equation digit for this place value. Text index 0 goes with the
@@ -199,7 +199,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 					m_listTextEquation3[ 0 ].GetComponent< TextMesh >().color = new Color32( 141, 141, 141, 255 );
 
 					if( check == "Cent" ){
-						for( int i = 0; i < int.Parse( m_obj2.name.Substring( 4, 1 ) ); i++ ){
+						for( int i = 0; i < int.Parse( m_pickedObj.name.Substring( 4, 1 ) ); i++ ){
 							m_listBeadHundredthCenti[ i ].transform.GetChild( 0 ).GetComponent< SpriteRenderer >().enabled = false;
 							m_listBeadHundredthCenti[ i ].transform.GetChild( 2 ).GetComponent< SpriteRenderer >().enabled = true;
 
@@ -212,7 +212,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 
 						m_listZero[ 0 ].transform.GetChild( 3 ).GetComponent< SpriteRenderer >().enabled = false;
 						m_listZero[ 0 ].transform.GetChild( 3 ).GetChild( 0 ).GetComponent< TextMesh >().text = null;
-					}else if( check == "zero" && m_obj2.name.Substring( 4, 1 ) == "0" ){
+					}else if( check == "zero" && m_pickedObj.name.Substring( 4, 1 ) == "0" ){
 						m_listZero[ 0 ].transform.GetChild( 0 ).GetComponent< SpriteRenderer >().enabled = false;
 						m_listZero[ 0 ].transform.GetChild( 2 ).GetComponent< SpriteRenderer >().enabled = true;
 
@@ -249,13 +249,13 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 						StartCoroutine( EquationMulAnswer() );
 				}
 
-				if( check == "Diec" || ( check == "zero" && m_obj2.name.Substring( 5, 1 ) == "1" ) ){
+				if( check == "Diec" || ( check == "zero" && m_pickedObj.name.Substring( 5, 1 ) == "1" ) ){
 					ChangeiOSConfirmButton( false );
 
 					m_listTextEquation3[ 1 ].GetComponent< TextMesh >().color = new Color32( 141, 141, 141, 255 );
 
 					if( check == "Diec" ){
-						for( int i = 0; i < int.Parse( m_obj2.name.Substring( 4, 1 ) ); i++ ){
+						for( int i = 0; i < int.Parse( m_pickedObj.name.Substring( 4, 1 ) ); i++ ){
 							m_listBeadTenthDiec[ i ].transform.GetChild( 0 ).GetComponent< SpriteRenderer >().enabled = false;
 							m_listBeadTenthDiec[ i ].transform.GetChild( 2 ).GetComponent< SpriteRenderer >().enabled = true;
 
@@ -267,7 +267,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 
 						m_listZero[ 1 ].transform.GetChild( 3 ).GetComponent< SpriteRenderer >().enabled = false;
 						m_listZero[ 1 ].transform.GetChild( 3 ).GetChild( 0 ).GetComponent< TextMesh >().text = null;
-					}else if( check == "zero" && m_obj2.name.Substring( 4, 1 ) == "0" ){
+					}else if( check == "zero" && m_pickedObj.name.Substring( 4, 1 ) == "0" ){
 						m_listZero[ 1 ].transform.GetChild( 0 ).GetComponent< SpriteRenderer >().enabled = false;
 						m_listZero[ 1 ].transform.GetChild( 2 ).GetComponent< SpriteRenderer >().enabled = true;
 
@@ -297,7 +297,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 						StartCoroutine( EquationMulAnswer1() );
 				}
 
-				if( check == "Indi" || ( check == "zero" && m_obj2.name.Substring( 5, 1 ) == "2" ) ){
+				if( check == "Indi" || ( check == "zero" && m_pickedObj.name.Substring( 5, 1 ) == "2" ) ){
 					ChangeiOSConfirmButton( false );
 
 					// This column also resets text index 2 to dark before greying index 3, so text
@@ -306,7 +306,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 					m_listTextEquation3[ 3 ].GetComponent< TextMesh >().color = new Color32( 141, 141, 141, 255 );
 
 					if( check == "Indi" ){
-						for( int i = 0; i < int.Parse( m_obj2.name.Substring( 4, 1 ) ); i++ ){
+						for( int i = 0; i < int.Parse( m_pickedObj.name.Substring( 4, 1 ) ); i++ ){
 							m_listBeadIndiviual[ i ].transform.GetChild( 0 ).GetComponent< SpriteRenderer >().enabled = false;
 							m_listBeadIndiviual[ i ].transform.GetChild( 2 ).GetComponent< SpriteRenderer >().enabled = true;
 
@@ -318,7 +318,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 
 						m_listZero[ 2 ].transform.GetChild( 3 ).GetComponent< SpriteRenderer >().enabled = false;
 						m_listZero[ 2 ].transform.GetChild( 3 ).GetChild( 0 ).GetComponent< TextMesh >().text = null;
-					}else if( check == "zero" && m_obj2.name.Substring( 4, 1 ) == "0" ){
+					}else if( check == "zero" && m_pickedObj.name.Substring( 4, 1 ) == "0" ){
 						m_listZero[ 2 ].transform.GetChild( 0 ).GetComponent< SpriteRenderer >().enabled = false;
 						m_listZero[ 2 ].transform.GetChild( 2 ).GetComponent< SpriteRenderer >().enabled = true;
 
@@ -350,13 +350,13 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 
 				// Tenn is the last column: its colliders are disabled and nothing further is
 				// enabled. Confirming here ends the bead input for this equation.
-				if( check == "Tenn" || ( check == "zero" && m_obj2.name.Substring( 5, 1 ) == "3" ) ){
+				if( check == "Tenn" || ( check == "zero" && m_pickedObj.name.Substring( 5, 1 ) == "3" ) ){
 					ChangeiOSConfirmButton( false );
 
 					m_listTextEquation3[ 4 ].GetComponent< TextMesh >().color = new Color32( 141, 141, 141, 255 );
 
 					if( check == "Tenn" ){
-						for( int i = 0; i < int.Parse( m_obj2.name.Substring( 4, 1 ) ); i++ ){
+						for( int i = 0; i < int.Parse( m_pickedObj.name.Substring( 4, 1 ) ); i++ ){
 							m_listBeadTen[ i ].transform.GetChild( 0 ).GetComponent< SpriteRenderer >().enabled = false;
 							m_listBeadTen[ i ].transform.GetChild( 2 ).GetComponent< SpriteRenderer >().enabled = true;
 
@@ -368,7 +368,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 
 						m_listZero[ 3 ].transform.GetChild( 3 ).GetComponent< SpriteRenderer >().enabled = false;
 						m_listZero[ 3 ].transform.GetChild( 3 ).GetChild( 0 ).GetComponent< TextMesh >().text = null;
-					}else if( check == "zero" && m_obj2.name.Substring( 4, 1 ) == "0" ){
+					}else if( check == "zero" && m_pickedObj.name.Substring( 4, 1 ) == "0" ){
 						m_listZero[ 3 ].transform.GetChild( 0 ).GetComponent< SpriteRenderer >().enabled = false;
 						m_listZero[ 3 ].transform.GetChild( 2 ).GetComponent< SpriteRenderer >().enabled = true;
 

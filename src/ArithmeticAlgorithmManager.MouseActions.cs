@@ -58,7 +58,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 					}
 				}
 				if (name2 == "Cent") {
-					this.m_obj = sender;
+					this.m_hoveredObj = sender;
 					// The loop bound comes from m_listBeadTen.Count while the index goes into
 					// another list. Every bead list is expected to have the same length.
 					for (int i = 0; i < this.m_listBeadTen.Count; i++) {
@@ -74,14 +74,14 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 					// The count is parsed from character 4 of the name and lights beads 0..count-1
 					// of the column. The column list must therefore hold at least as many beads as
 					// the largest digit used in a name.
-					for (int i = 0; i < int.Parse(this.m_obj.name.Substring(4, 1)); i++) {
+					for (int i = 0; i < int.Parse(this.m_hoveredObj.name.Substring(4, 1)); i++) {
 						this.m_listBeadHundredthCenti[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 					}
-					this.m_obj.transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = true;
-					this.m_obj.transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = this.m_obj.name.Substring(4, 1);
+					this.m_hoveredObj.transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = true;
+					this.m_hoveredObj.transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = this.m_hoveredObj.name.Substring(4, 1);
 				}
 				if (name2 == "Diec") {
-					this.m_obj = sender;
+					this.m_hoveredObj = sender;
 					for (int i = 0; i < this.m_listBeadTen.Count; i++) {
 						if (this.m_listBeadTenthDiec[i].GetComponent<BoxCollider2D>().enabled) {
 							this.m_listBeadTenthDiec [i].transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
@@ -89,14 +89,14 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 							this.m_listBeadTenthDiec [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 					}
-					for (int i = 0; i < int.Parse(this.m_obj.name.Substring(4, 1)); i++) {
+					for (int i = 0; i < int.Parse(this.m_hoveredObj.name.Substring(4, 1)); i++) {
 						this.m_listBeadTenthDiec[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 					}
-					this.m_obj.transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = true;
-					this.m_obj.transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = this.m_obj.name.Substring(4, 1);
+					this.m_hoveredObj.transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = true;
+					this.m_hoveredObj.transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = this.m_hoveredObj.name.Substring(4, 1);
 				}
 				if (name2 == "Indi") {
-					this.m_obj = sender;
+					this.m_hoveredObj = sender;
 					for (int i = 0; i < this.m_listBeadTen.Count; i++) {
 						if (this.m_listBeadIndiviual[i].GetComponent<BoxCollider2D>().enabled) {
 							this.m_listBeadIndiviual [i].transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
@@ -104,14 +104,14 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 							this.m_listBeadIndiviual [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 					}
-					for (int i = 0; i < int.Parse(this.m_obj.name.Substring(4, 1)); i++) {
+					for (int i = 0; i < int.Parse(this.m_hoveredObj.name.Substring(4, 1)); i++) {
 						this.m_listBeadIndiviual[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 					}
-					this.m_obj.transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = true;
-					this.m_obj.transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = this.m_obj.name.Substring(4, 1);
+					this.m_hoveredObj.transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = true;
+					this.m_hoveredObj.transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = this.m_hoveredObj.name.Substring(4, 1);
 				}
 				if (name2 == "Tenn") {
-					this.m_obj = sender;
+					this.m_hoveredObj = sender;
 					for (int i = 0; i < this.m_listBeadTen.Count; i++) {
 						if (this.m_listBeadTen[i].GetComponent<BoxCollider2D>().enabled) {
 							this.m_listBeadTen [i].transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
@@ -119,18 +119,18 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 							this.m_listBeadTen [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 					}
-					for (int i = 0; i < int.Parse(this.m_obj.name.Substring(4, 1)); i++) {
+					for (int i = 0; i < int.Parse(this.m_hoveredObj.name.Substring(4, 1)); i++) {
 						// Previewed beads use child 0. A later click swaps them to child 2 for the
 						// same count.
 						this.m_listBeadTen[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 					}
-					this.m_obj.transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = true;
-					this.m_obj.transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = this.m_obj.name.Substring(4, 1);
+					this.m_hoveredObj.transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = true;
+					this.m_hoveredObj.transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = this.m_hoveredObj.name.Substring(4, 1);
 				}
 				// A zero preview clears the previews in all four columns, not just its own, before
 				// turning on its highlight (child 1).
 				if (name2 == "zero") {
-					this.m_obj = sender;
+					this.m_hoveredObj = sender;
 					for (int i = 0; i < this.m_listBeadTen.Count; i++) {
 						if (this.m_listBeadHundredthCenti[i].GetComponent<BoxCollider2D>().enabled) {
 							this.m_listBeadHundredthCenti [i].transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
@@ -153,13 +153,13 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 							this.m_listBeadTen [i].transform.GetChild (3).GetChild (0).GetComponent<TextMesh> ().text = null;
 						}
 					}
-					this.m_obj.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
-					this.m_obj.transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = true;
-					this.m_obj.transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = this.m_obj.name.Substring(4, 1);
+					this.m_hoveredObj.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
+					this.m_hoveredObj.transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = true;
+					this.m_hoveredObj.transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = this.m_hoveredObj.name.Substring(4, 1);
 				}
-				// The hovered object is copied so that m_obj2 always refers to the last previewed
+				// The hovered object is copied so that m_pickedObj always refers to the last previewed
 				// item until a click replaces it.
-				this.m_obj2 = this.m_obj;
+				this.m_pickedObj = this.m_hoveredObj;
 			}
 			if (eventString == "down") {
 				// Counts confirmed answers. It is incremented before any column check, so every
@@ -168,15 +168,15 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 				this.m_duringAnimation = true;
 				// On click, the sender itself is used rather than the last hovered object. This
 				// means a click without a prior hover still confirms the right item.
-				this.m_obj2 = sender;
+				this.m_pickedObj = sender;
 				// Confirming column 0 happens either through a hundredth bead or through the zero
 				// button whose sixth character is "0". The matching blocks for columns 1-3 use
 				// "1", "2" and "3".
-				if (name2 == "Cent" || (name2 == "zero" && this.m_obj2.name.Substring (5, 1) == "0")) {
+				if (name2 == "Cent" || (name2 == "zero" && this.m_pickedObj.name.Substring (5, 1) == "0")) {
 					// The grey colour marks this column's step in the equation text as answered.
 					this.m_listTextEquation3[0].GetComponent<TextMesh> ().color = new Color32 ((byte)141, (byte)141, (byte)141, byte.MaxValue);
 					if (name2 == "Cent") {
-						for (int i = 0; i < int.Parse(this.m_obj2.name.Substring(4, 1)); i++) {
+						for (int i = 0; i < int.Parse(this.m_pickedObj.name.Substring(4, 1)); i++) {
 							this.m_listBeadHundredthCenti[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 							this.m_listBeadHundredthCenti[i].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
 							this.m_listBeadHundredthCenti[i].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
@@ -187,7 +187,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 						this.m_listZero[0].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 						this.m_listZero[0].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
 						this.m_listZero[0].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = null;
-					} else if (name2 == "zero" && this.m_obj2.name.Substring(4, 1) == "0") {
+					} else if (name2 == "zero" && this.m_pickedObj.name.Substring(4, 1) == "0") {
 						this.m_listZero[0].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 						this.m_listZero[0].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
 						this.m_listZero[0].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
@@ -218,10 +218,10 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 						StartCoroutine(this.EquationMulAnswer());
 					}
 				}
-				if (name2 == "Diec" || (name2 == "zero" && this.m_obj2.name.Substring (5, 1) == "1")) {
+				if (name2 == "Diec" || (name2 == "zero" && this.m_pickedObj.name.Substring (5, 1) == "1")) {
 					this.m_listTextEquation3[1].GetComponent<TextMesh> ().color = new Color32 ((byte)141, (byte)141, (byte)141, byte.MaxValue);
 					if (name2 == "Diec") {
-						for (int i = 0; i < int.Parse(this.m_obj2.name.Substring(4, 1)); i++) {
+						for (int i = 0; i < int.Parse(this.m_pickedObj.name.Substring(4, 1)); i++) {
 							this.m_listBeadTenthDiec[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 							this.m_listBeadTenthDiec[i].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
 							this.m_listBeadTenthDiec[i].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
@@ -230,7 +230,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 						this.m_listZero[1].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 						this.m_listZero[1].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
 						this.m_listZero[1].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = null;
-					} else if (name2 == "zero" && this.m_obj2.name.Substring(4, 1) == "0") {
+					} else if (name2 == "zero" && this.m_pickedObj.name.Substring(4, 1) == "0") {
 						this.m_listZero[1].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 						this.m_listZero[1].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
 						this.m_listZero[1].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
@@ -254,13 +254,13 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 						StartCoroutine(this.EquationMulAnswer1());
 					}
 				}
-				if (name2 == "Indi" || (name2 == "zero" && this.m_obj2.name.Substring (5, 1) == "2")) {
+				if (name2 == "Indi" || (name2 == "zero" && this.m_pickedObj.name.Substring (5, 1) == "2")) {
 					// Confirming units darkens text element 2 and greys element 3, unlike the
 					// single grey step used for the other columns.
 					this.m_listTextEquation3[2].GetComponent<TextMesh> ().color = new Color32 ((byte)35, (byte)35, (byte)35, byte.MaxValue);
 					this.m_listTextEquation3[3].GetComponent<TextMesh> ().color = new Color32 ((byte)141, (byte)141, (byte)141, byte.MaxValue);
 					if (name2 == "Indi") {
-						for (int i = 0; i < int.Parse(this.m_obj2.name.Substring(4, 1)); i++) {
+						for (int i = 0; i < int.Parse(this.m_pickedObj.name.Substring(4, 1)); i++) {
 							this.m_listBeadIndiviual[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 							this.m_listBeadIndiviual[i].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
 							this.m_listBeadIndiviual[i].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
@@ -269,7 +269,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 						this.m_listZero[2].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 						this.m_listZero[2].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
 						this.m_listZero[2].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = null;
-					} else if (name2 == "zero" && this.m_obj2.name.Substring(4, 1) == "0") {
+					} else if (name2 == "zero" && this.m_pickedObj.name.Substring(4, 1) == "0") {
 						this.m_listZero[2].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 						this.m_listZero[2].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
 						this.m_listZero[2].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
@@ -293,10 +293,10 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 						StartCoroutine(this.EquationMulAnswer2());
 					}
 				}
-				if (name2 == "Tenn" || (name2 == "zero" && this.m_obj2.name.Substring (5, 1) == "3")) {
+				if (name2 == "Tenn" || (name2 == "zero" && this.m_pickedObj.name.Substring (5, 1) == "3")) {
 					this.m_listTextEquation3[4].GetComponent<TextMesh> ().color = new Color32 ((byte)141, (byte)141, (byte)141, byte.MaxValue);
 					if (name2 == "Tenn") {
-						for (int i = 0; i < int.Parse(this.m_obj2.name.Substring(4, 1)); i++) {
+						for (int i = 0; i < int.Parse(this.m_pickedObj.name.Substring(4, 1)); i++) {
 							this.m_listBeadTen[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 							this.m_listBeadTen[i].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
 							this.m_listBeadTen[i].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
@@ -305,7 +305,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 						this.m_listZero[3].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 						this.m_listZero[3].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
 						this.m_listZero[3].transform.GetChild(3).GetChild(0).GetComponent<TextMesh>().text = null;
-					} else if (name2 == "zero" && this.m_obj2.name.Substring(4, 1) == "0") {
+					} else if (name2 == "zero" && this.m_pickedObj.name.Substring(4, 1) == "0") {
 						this.m_listZero[3].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 						this.m_listZero[3].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
 						this.m_listZero[3].transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;

@@ -18,8 +18,8 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 	private GameObject m_equationsymbol;
 	private GameObject m_beadborder;
 	private GameObject m_delate;
-	private GameObject m_obj;
-	private GameObject m_obj2;
+	private GameObject m_hoveredObj;
+	private GameObject m_pickedObj;
 	//放所有的橡皮擦
 	private List<GameObject> m_listdelate = new List<GameObject> (); 
 	//放所有的0的墨迹
