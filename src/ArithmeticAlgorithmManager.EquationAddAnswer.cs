@@ -414,7 +414,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 
     /// <summary>
     /// Checks the second column. It clears last column's beads, merges the two digits, and then
-    /// adds a carry bead if m_list1[0] shows "1".
+    /// adds a carry bead if m_listRegroupText[0] shows "1".
     /// </summary>
     IEnumerator EquationAddAnswer1()
     {
@@ -459,12 +459,12 @@ public partial class ArithmeticAlgorithmManager : SectionManager
         {
             m_listCurrBead.Add(m_listBeadTenthDiec2[i].gameObject);
         }
-        // A "1" in m_list1[0] is the carry from the rightmost column. It is shown as a third
+        // A "1" in m_listRegroupText[0] is the carry from the rightmost column. It is shown as a third
         // addend at x = 5, with a second "+" at x = 4.
-        if (m_list1[0].GetComponent<TextMesh>().text == "1")
+        if (m_listRegroupText[0].GetComponent<TextMesh>().text == "1")
         {
             //進位
-            GameObject number = Instantiate(m_text, m_list1[0].transform.position, Quaternion.identity) as GameObject;
+            GameObject number = Instantiate(m_text, m_listRegroupText[0].transform.position, Quaternion.identity) as GameObject;
             number.GetComponent<TextMesh>().text = "1";
             number.GetComponent<TextMesh>().fontSize = 100;
             number.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);

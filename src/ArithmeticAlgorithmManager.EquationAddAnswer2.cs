@@ -263,11 +263,11 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 		{
 			m_listCurrBead.Add(m_listBeadIndiviual2[j].gameObject);
 		}
-		// A "1" in m_list1[1] is the carry from the ones column. It flies over as text and becomes
+		// A "1" in m_listRegroupText[1] is the carry from the ones column. It flies over as text and becomes
 		// an extra bead on top of the stack.
-		if (m_list1[1].GetComponent<TextMesh>().text == "1")
+		if (m_listRegroupText[1].GetComponent<TextMesh>().text == "1")
 		{
-			GameObject obj1 = Instantiate(m_text , m_list1[1].transform.position , Quaternion.identity) as GameObject;
+			GameObject obj1 = Instantiate(m_text , m_listRegroupText[1].transform.position , Quaternion.identity) as GameObject;
 			obj1.GetComponent<TextMesh>().text = "1";
 			obj1.GetComponent<TextMesh>().fontSize = 100;
 			obj1.GetComponent<TextMesh>().color = new Color32(47 , 47 , 47 , 255);

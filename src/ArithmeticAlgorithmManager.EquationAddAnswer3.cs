@@ -267,11 +267,11 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 		{
 			m_listCurrBead.Add(m_listBeadTen2[i]);
 		}
-		// A "1" in m_list1[2] marks a carry from the tens column. The carry digit moves down and
+		// A "1" in m_listRegroupText[2] marks a carry from the tens column. The carry digit moves down and
 		// becomes one extra bead on top of the stack.
-		if (m_list1[2].GetComponent<TextMesh>().text == "1")
+		if (m_listRegroupText[2].GetComponent<TextMesh>().text == "1")
 		{
-			GameObject m_textClone1 = Instantiate(m_text, m_list1[2].transform.position, Quaternion.identity) as GameObject;
+			GameObject m_textClone1 = Instantiate(m_text, m_listRegroupText[2].transform.position, Quaternion.identity) as GameObject;
 			m_textClone1.GetComponent<TextMesh>().text = "1";
 			m_textClone1.GetComponent<TextMesh>().fontSize = 100;
 			m_textClone1.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);

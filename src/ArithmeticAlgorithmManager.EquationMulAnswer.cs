@@ -219,17 +219,17 @@ public partial class ArithmeticAlgorithmManager : SectionManager
             m_listTextEquation1[1].GetComponent<TextMesh>().text = "0";
         }
 
-        // When the digit's first child sprite is shown, the count comes from m_list1[1] instead of
+        // When the digit's first child sprite is shown, the count comes from m_listRegroupText[1] instead of
         // the equation text.
         if (m_listTextEquation1[1].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled)
         {
-            if (m_list1[1].GetComponent<TextMesh>().text != "0")
+            if (m_listRegroupText[1].GetComponent<TextMesh>().text != "0")
             {
-                text.GetComponent<TextMesh>().text = m_list1[1].GetComponent<TextMesh>().text;
+                text.GetComponent<TextMesh>().text = m_listRegroupText[1].GetComponent<TextMesh>().text;
                 iTween.MoveTo(text, iTween.Hash("x", 1, "y", -4.5f, "time", 0.8f, "easetype", iTween.EaseType.linear));
                 yield return new WaitForSeconds(0.85f);
 
-                for (int i = 0; i < int.Parse(m_list1[1].GetComponent<TextMesh>().text); i++)
+                for (int i = 0; i < int.Parse(m_listRegroupText[1].GetComponent<TextMesh>().text); i++)
                 {
                     var g = GameObject.Instantiate(m_bead.transform.GetChild(1).gameObject) as GameObject;
                     m_listBeadTenthDiec1.Add(g);

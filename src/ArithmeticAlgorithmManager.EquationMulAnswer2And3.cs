@@ -28,17 +28,17 @@ public partial class ArithmeticAlgorithmManager : SectionManager
         }
 
         // When the child sprite of the equation cell is enabled, the digit shown comes from
-        // m_list1 rather than from the equation text itself.
+        // m_listRegroupText rather than from the equation text itself.
         if (m_listTextEquation1[3].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled)
         {
-            if (m_list1[3].GetComponent<TextMesh>().text != "0")
+            if (m_listRegroupText[3].GetComponent<TextMesh>().text != "0")
             {
-                obj.GetComponent<TextMesh>().text = m_list1[3].GetComponent<TextMesh>().text;
+                obj.GetComponent<TextMesh>().text = m_listRegroupText[3].GetComponent<TextMesh>().text;
                 iTween.MoveTo(obj, iTween.Hash("x", 1,"y", -4.5f, "time", 0.8f, "easetype", iTween.EaseType.linear));
                 yield return new WaitForSeconds(0.85f);
                 // One ones bead is made for each unit of the digit, so "4" gives four beads and
                 // "0" takes the branch below and makes none.
-                for (int i = 0; i < int.Parse(m_list1[3].GetComponent<TextMesh>().text); i++)
+                for (int i = 0; i < int.Parse(m_listRegroupText[3].GetComponent<TextMesh>().text); i++)
                 {
                     GameObject prefab = Instantiate(m_bead.transform.GetChild(2).gameObject);
                     m_listBeadIndiviual1.Add(prefab);
@@ -298,12 +298,12 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 
         if (m_listTextEquation1[4].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled)
         {
-            if (m_list1[4].GetComponent<TextMesh>().text != "0")
+            if (m_listRegroupText[4].GetComponent<TextMesh>().text != "0")
             {
-                obj.GetComponent<TextMesh>().text = m_list1[4].GetComponent<TextMesh>().text;
+                obj.GetComponent<TextMesh>().text = m_listRegroupText[4].GetComponent<TextMesh>().text;
                 iTween.MoveTo(obj, iTween.Hash("x", 1, "y", -4.5f, "time", 0.8f, "easetype", iTween.EaseType.linear));
                 yield return new WaitForSeconds(0.85f);
-                for (int i = 0; i < int.Parse(m_list1[4].GetComponent<TextMesh>().text); i++)
+                for (int i = 0; i < int.Parse(m_listRegroupText[4].GetComponent<TextMesh>().text); i++)
                 {
                     // Child 3 of m_bead is used for tens beads, where the ones step uses child 2.
                     GameObject prefab = Instantiate(m_bead.transform.GetChild(3).gameObject);

@@ -24,47 +24,47 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
         m_listMoveText.Add(loantext);
         //个位减1借10
         if (int.Parse(m_listTextEquation1[b].GetComponent<TextMesh>().text) > 0) 
-            m_list1[b].GetComponent<TextMesh>().text = (int.Parse(m_listTextEquation1[b].GetComponent<TextMesh>().text) - 1)+"";
+            m_listRegroupText[b].GetComponent<TextMesh>().text = (int.Parse(m_listTextEquation1[b].GetComponent<TextMesh>().text) - 1)+"";
         else
         {
-            m_list1[b].GetComponent<TextMesh>().text = "9";
+            m_listRegroupText[b].GetComponent<TextMesh>().text = "9";
             m_listdelate[c].GetComponent<SpriteRenderer>().enabled = true;
             //判断十位有没有数
             if (b1)
             {
                 if (int.Parse(m_listTextEquation1[c].GetComponent<TextMesh>().text) > 0)
                 {
-                    m_list1[c].GetComponent<TextMesh>().text = (int.Parse(m_listTextEquation1[c].GetComponent<TextMesh>().text) - 1) + "";
-                    m_list1[c].transform.position = new Vector2(m_listTextEquation1[c].transform.position.x, m_listTextEquation1[c].transform.position.y + 0.7f); 
-                    m_list1[c].GetComponent<TextMesh>().fontSize = 80;
-                    m_list1[c].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
-                    m_list1[c].transform.localScale = new Vector2(1, 1);
+                    m_listRegroupText[c].GetComponent<TextMesh>().text = (int.Parse(m_listTextEquation1[c].GetComponent<TextMesh>().text) - 1) + "";
+                    m_listRegroupText[c].transform.position = new Vector2(m_listTextEquation1[c].transform.position.x, m_listTextEquation1[c].transform.position.y + 0.7f); 
+                    m_listRegroupText[c].GetComponent<TextMesh>().fontSize = 80;
+                    m_listRegroupText[c].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
+                    m_listRegroupText[c].transform.localScale = new Vector2(1, 1);
                 }
                 else
                 {
-                    m_list1[c].GetComponent<TextMesh>().text = "9";
+                    m_listRegroupText[c].GetComponent<TextMesh>().text = "9";
                     m_listdelate[d].GetComponent<SpriteRenderer>().enabled = true;
-                    m_list1[c].transform.position = new Vector2(m_listTextEquation1[c].transform.position.x, m_listTextEquation1[c].transform.position.y + 0.7f); 
-                    m_list1[c].GetComponent<TextMesh>().fontSize = 80;
-                    m_list1[c].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
-                    m_list1[c].transform.localScale = new Vector2(1, 1);
+                    m_listRegroupText[c].transform.position = new Vector2(m_listTextEquation1[c].transform.position.x, m_listTextEquation1[c].transform.position.y + 0.7f); 
+                    m_listRegroupText[c].GetComponent<TextMesh>().fontSize = 80;
+                    m_listRegroupText[c].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
+                    m_listRegroupText[c].transform.localScale = new Vector2(1, 1);
                     if (b2)
                     {
                         if (int.Parse(m_listTextEquation1[d].GetComponent<TextMesh>().text) > 0)
                         {
-                            m_list1[d].GetComponent<TextMesh>().text = (int.Parse(m_listTextEquation1[d].GetComponent<TextMesh>().text) - 1) + "";
-                            m_list1[d].transform.position = new Vector2(m_listTextEquation1[d].transform.position.x, m_listTextEquation1[d].transform.position.y + 0.7f); ;
-                            m_list1[d].GetComponent<TextMesh>().fontSize = 80;
-                            m_list1[d].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
-                            m_list1[d].transform.localScale = new Vector2(1, 1);
+                            m_listRegroupText[d].GetComponent<TextMesh>().text = (int.Parse(m_listTextEquation1[d].GetComponent<TextMesh>().text) - 1) + "";
+                            m_listRegroupText[d].transform.position = new Vector2(m_listTextEquation1[d].transform.position.x, m_listTextEquation1[d].transform.position.y + 0.7f); ;
+                            m_listRegroupText[d].GetComponent<TextMesh>().fontSize = 80;
+                            m_listRegroupText[d].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
+                            m_listRegroupText[d].transform.localScale = new Vector2(1, 1);
                         }
                         else
                         {
-                            m_list1[d].GetComponent<TextMesh>().text = "9";
-                            m_list1[d].transform.position = new Vector2(m_listTextEquation1[d].transform.position.x, m_listTextEquation1[d].transform.position.y + 0.7f); ;
-                            m_list1[d].GetComponent<TextMesh>().fontSize = 80;
-                            m_list1[d].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
-                            m_list1[d].transform.localScale = new Vector2(1, 1);
+                            m_listRegroupText[d].GetComponent<TextMesh>().text = "9";
+                            m_listRegroupText[d].transform.position = new Vector2(m_listTextEquation1[d].transform.position.x, m_listTextEquation1[d].transform.position.y + 0.7f); ;
+                            m_listRegroupText[d].GetComponent<TextMesh>().fontSize = 80;
+                            m_listRegroupText[d].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
+                            m_listRegroupText[d].transform.localScale = new Vector2(1, 1);
                         }
                     }
                 }
@@ -73,10 +73,10 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 
         // The lending column's new digit is always placed 0.7 above its original digit, whether it
         // was decreased or wrapped to 9.
-        m_list1[b].transform.position = new Vector2(m_listTextEquation1[b].transform.position.x, m_listTextEquation1[b].transform.position.y + 0.7f); 
-        m_list1[b].GetComponent<TextMesh>().fontSize = 80;
-        m_list1[b].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
-        m_list1[b].transform.localScale = new Vector2(1, 1);
+        m_listRegroupText[b].transform.position = new Vector2(m_listTextEquation1[b].transform.position.x, m_listTextEquation1[b].transform.position.y + 0.7f); 
+        m_listRegroupText[b].GetComponent<TextMesh>().fontSize = 80;
+        m_listRegroupText[b].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
+        m_listRegroupText[b].transform.localScale = new Vector2(1, 1);
         
         GameObject staybead = Instantiate(bead, new Vector2(m_listTextEquation1[b].transform.position.x, m_listTextEquation1[b].transform.position.y + 0.1f), Quaternion.identity) as GameObject;
         staybead.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
@@ -161,7 +161,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
     }
     /// <summary>
     /// Animates a carry. The last ten entries of m_listCurrBead merge into one bead that flies to
-    /// column a, and m_list1[b] then shows the carried "1". Needs at least ten current beads.
+    /// column a, and m_listRegroupText[b] then shows the carried "1". Needs at least ten current beads.
     /// </summary>
     private IEnumerator CarryMove(GameObject bead, int a, int b)
     {
@@ -179,15 +179,15 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
         yield return new WaitForSeconds(0.1f);
         iTween.MoveTo(newbead1, iTween.Hash("x", m_listTextEquation1[a].transform.position.x, "y", m_listTextEquation1[a].transform.position.y + 0.1f, "time", 0.8f, "easetype", iTween.EaseType.linear));
         yield return new WaitForSeconds(0.8f);
-        m_list1[b].transform.position = new Vector2(newbead1.transform.position.x, newbead1.transform.position.y + 0.7f);
-        m_list1[b].GetComponent<TextMesh>().text = "1";
-        m_list1[b].GetComponent<TextMesh>().fontSize = 80;
-        m_list1[b].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
+        m_listRegroupText[b].transform.position = new Vector2(newbead1.transform.position.x, newbead1.transform.position.y + 0.7f);
+        m_listRegroupText[b].GetComponent<TextMesh>().text = "1";
+        m_listRegroupText[b].GetComponent<TextMesh>().fontSize = 80;
+        m_listRegroupText[b].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
         // The carried digit starts at zero scale and grows while the merged bead shrinks, so the
         // bead seems to turn into the digit.
-        m_list1[b].transform.localScale = new Vector2(0f, 0f);
+        m_listRegroupText[b].transform.localScale = new Vector2(0f, 0f);
         iTween.ScaleTo(newbead1, iTween.Hash("x", 0, "y", 0,"time",0.3f,"easetype",iTween.EaseType.linear));
-        iTween.ScaleTo(m_list1[b], iTween.Hash("x", 1, "y", 1, "time", 0.3f, "easetype", iTween.EaseType.linear));
+        iTween.ScaleTo(m_listRegroupText[b], iTween.Hash("x", 1, "y", 1, "time", 0.3f, "easetype", iTween.EaseType.linear));
         yield return new WaitForSeconds(0.31f);
         Destroy(newbead1);
 
@@ -263,7 +263,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
     {
         DesstroyList(m_listdelate);
         DesstroyList(m_listZero);
-        DesstroyList(m_list1);
+        DesstroyList(m_listRegroupText);
         DesstroyList(m_listText);
         DesstroyList(m_listAnswerText);
         DesstroyList(m_listMoveText);

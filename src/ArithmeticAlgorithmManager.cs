@@ -25,7 +25,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 	//放所有的0的墨迹
 	private List<GameObject> m_listZero = new List<GameObject> (); 
 	//放墨迹上的数字
-	private List<GameObject> m_list1 = new List<GameObject> (); 
+	private List<GameObject> m_listRegroupText = new List<GameObject> (); 
 	//放墨迹上的数字
 	private List<GameObject> m_listText = new List<GameObject> (); 
 	//放答案墨迹上的数字
@@ -226,7 +226,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 			for (int i = 0; i < 10; i++) {
 				GameObject text=Instantiate (m_text);
 		
-				m_list1.Add (text);
+				m_listRegroupText.Add (text);
 			}
 
 			//调整4根柱子坐标
