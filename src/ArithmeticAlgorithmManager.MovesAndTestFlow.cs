@@ -5,66 +5,67 @@ using System.Collections.Generic;
 public partial class ArithmeticAlgorithmManager : SectionManager {
 
     /// <summary>
-    /// Animates a borrow in column subtraction. b is the column that lends, a is the column that
-    /// receives the ten, and c and d are the next two lending columns, used only when b shows 0 and
-    /// the flags b1 and b2 say that those columns hold a digit.
+    /// Animates a borrow in column subtraction. lendSlot is the column that lends, receiveSlot is
+    /// the column that receives the ten, and secondLendSlot and thirdLendSlot are the next two
+    /// lending columns, used only when lendSlot shows 0 and the flags hasSecondLender and
+    /// hasThirdLender say that those columns hold a digit.
     /// </summary>
-    private IEnumerator LoanMove(int b, List<GameObject> list, GameObject bead, GameObject bead1,int a,int c,int d,bool b1,bool b2)
+    private IEnumerator LoanMove(int lendSlot, List<GameObject> receiveColumnBeads, GameObject lendBead, GameObject receiveBead,int receiveSlot,int secondLendSlot,int thirdLendSlot,bool hasSecondLender,bool hasThirdLender)
     {
         
         // Beads left over from an earlier borrow are cleared first, so m_listloan holds only the
         // ten beads made by this call.
         DesstroyList(m_listloan);
-        m_listdelate[b].GetComponent<SpriteRenderer>().enabled = true;
-        GameObject loantext = Instantiate(m_text, new Vector2(m_listTextEquation1[a].transform.position.x - 0.3f, m_listTextEquation1[a].transform.position.y + 0.1f), Quaternion.identity) as GameObject;
+        m_listdelate[lendSlot].GetComponent<SpriteRenderer>().enabled = true;
+        GameObject loantext = Instantiate(m_text, new Vector2(m_listTextEquation1[receiveSlot].transform.position.x - 0.3f, m_listTextEquation1[receiveSlot].transform.position.y + 0.1f), Quaternion.identity) as GameObject;
         TextMesh textloan = loantext.GetComponent<TextMesh>();
         textloan.text = "1";
         textloan.color = Color.blue;
         textloan.fontSize = 60;
         m_listMoveText.Add(loantext);
         //个位减1借10
-        if (int.Parse(m_listTextEquation1[b].GetComponent<TextMesh>().text) > 0) 
-            m_listRegroupText[b].GetComponent<TextMesh>().text = (int.Parse(m_listTextEquation1[b].GetComponent<TextMesh>().text) - 1)+"";
+        if (int.Parse(m_listTextEquation1[lendSlot].GetComponent<TextMesh>().text) > 0) 
+            m_listRegroupText[lendSlot].GetComponent<TextMesh>().text = (int.Parse(m_listTextEquation1[lendSlot].GetComponent<TextMesh>().text) - 1)+"";
         else
         {
-            m_listRegroupText[b].GetComponent<TextMesh>().text = "9";
-            m_listdelate[c].GetComponent<SpriteRenderer>().enabled = true;
+            m_listRegroupText[lendSlot].GetComponent<TextMesh>().text = "9";
+            m_listdelate[secondLendSlot].GetComponent<SpriteRenderer>().enabled = true;
             //判断十位有没有数
-            if (b1)
+            if (hasSecondLender)
             {
-                if (int.Parse(m_listTextEquation1[c].GetComponent<TextMesh>().text) > 0)
+                if (int.Parse(m_listTextEquation1[secondLendSlot].GetComponent<TextMesh>().text) > 0)
                 {
-                    m_listRegroupText[c].GetComponent<TextMesh>().text = (int.Parse(m_listTextEquation1[c].GetComponent<TextMesh>().text) - 1) + "";
-                    m_listRegroupText[c].transform.position = new Vector2(m_listTextEquation1[c].transform.position.x, m_listTextEquation1[c].transform.position.y + 0.7f); 
-                    m_listRegroupText[c].GetComponent<TextMesh>().fontSize = 80;
-                    m_listRegroupText[c].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
-                    m_listRegroupText[c].transform.localScale = new Vector2(1, 1);
+                    m_listRegroupText[secondLendSlot].GetComponent<TextMesh>().text = (int.Parse(m_listTextEquation1[secondLendSlot].GetComponent<TextMesh>().text) - 1) + "";
+                    m_listRegroupText[secondLendSlot].transform.position = new Vector2(m_listTextEquation1[secondLendSlot].transform.position.x, m_listTextEquation1[secondLendSlot].transform.position.y + 0.7f); 
+                    m_listRegroupText[secondLendSlot].GetComponent<TextMesh>().fontSize = 80;
+                    m_listRegroupText[secondLendSlot].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
+                    m_listRegroupText[secondLendSlot].transform.localScale = new Vector2(1, 1);
                 }
                 else
                 {
-                    m_listRegroupText[c].GetComponent<TextMesh>().text = "9";
-                    m_listdelate[d].GetComponent<SpriteRenderer>().enabled = true;
-                    m_listRegroupText[c].transform.position = new Vector2(m_listTextEquation1[c].transform.position.x, m_listTextEquation1[c].transform.position.y + 0.7f); 
-                    m_listRegroupText[c].GetComponent<TextMesh>().fontSize = 80;
-                    m_listRegroupText[c].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
-                    m_listRegroupText[c].transform.localScale = new Vector2(1, 1);
-                    if (b2)
+                    m_listRegroupText[secondLendSlot].GetComponent<TextMesh>().text = "9";
+                    m_listdelate[thirdLendSlot].GetComponent<SpriteRenderer>().enabled = true;
+                    m_listRegroupText[secondLendSlot].transform.position = new Vector2(m_listTextEquation1[secondLendSlot].transform.position.x, m_listTextEquation1[secondLendSlot].transform.position.y + 0.7f); 
+                    m_listRegroupText[secondLendSlot].GetComponent<TextMesh>().fontSize = 80;
+                    m_listRegroupText[secondLendSlot].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
+                    m_listRegroupText[secondLendSlot].transform.localScale = new Vector2(1, 1);
+                    if (hasThirdLender)
                     {
-                        if (int.Parse(m_listTextEquation1[d].GetComponent<TextMesh>().text) > 0)
+                        if (int.Parse(m_listTextEquation1[thirdLendSlot].GetComponent<TextMesh>().text) > 0)
                         {
-                            m_listRegroupText[d].GetComponent<TextMesh>().text = (int.Parse(m_listTextEquation1[d].GetComponent<TextMesh>().text) - 1) + "";
-                            m_listRegroupText[d].transform.position = new Vector2(m_listTextEquation1[d].transform.position.x, m_listTextEquation1[d].transform.position.y + 0.7f); ;
-                            m_listRegroupText[d].GetComponent<TextMesh>().fontSize = 80;
-                            m_listRegroupText[d].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
-                            m_listRegroupText[d].transform.localScale = new Vector2(1, 1);
+                            m_listRegroupText[thirdLendSlot].GetComponent<TextMesh>().text = (int.Parse(m_listTextEquation1[thirdLendSlot].GetComponent<TextMesh>().text) - 1) + "";
+                            m_listRegroupText[thirdLendSlot].transform.position = new Vector2(m_listTextEquation1[thirdLendSlot].transform.position.x, m_listTextEquation1[thirdLendSlot].transform.position.y + 0.7f); ;
+                            m_listRegroupText[thirdLendSlot].GetComponent<TextMesh>().fontSize = 80;
+                            m_listRegroupText[thirdLendSlot].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
+                            m_listRegroupText[thirdLendSlot].transform.localScale = new Vector2(1, 1);
                         }
                         else
                         {
-                            m_listRegroupText[d].GetComponent<TextMesh>().text = "9";
-                            m_listRegroupText[d].transform.position = new Vector2(m_listTextEquation1[d].transform.position.x, m_listTextEquation1[d].transform.position.y + 0.7f); ;
-                            m_listRegroupText[d].GetComponent<TextMesh>().fontSize = 80;
-                            m_listRegroupText[d].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
-                            m_listRegroupText[d].transform.localScale = new Vector2(1, 1);
+                            m_listRegroupText[thirdLendSlot].GetComponent<TextMesh>().text = "9";
+                            m_listRegroupText[thirdLendSlot].transform.position = new Vector2(m_listTextEquation1[thirdLendSlot].transform.position.x, m_listTextEquation1[thirdLendSlot].transform.position.y + 0.7f); ;
+                            m_listRegroupText[thirdLendSlot].GetComponent<TextMesh>().fontSize = 80;
+                            m_listRegroupText[thirdLendSlot].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
+                            m_listRegroupText[thirdLendSlot].transform.localScale = new Vector2(1, 1);
                         }
                     }
                 }
@@ -73,19 +74,20 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 
         // The lending column's new digit is always placed 0.7 above its original digit, whether it
         // was decreased or wrapped to 9.
-        m_listRegroupText[b].transform.position = new Vector2(m_listTextEquation1[b].transform.position.x, m_listTextEquation1[b].transform.position.y + 0.7f); 
-        m_listRegroupText[b].GetComponent<TextMesh>().fontSize = 80;
-        m_listRegroupText[b].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
-        m_listRegroupText[b].transform.localScale = new Vector2(1, 1);
+        m_listRegroupText[lendSlot].transform.position = new Vector2(m_listTextEquation1[lendSlot].transform.position.x, m_listTextEquation1[lendSlot].transform.position.y + 0.7f); 
+        m_listRegroupText[lendSlot].GetComponent<TextMesh>().fontSize = 80;
+        m_listRegroupText[lendSlot].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
+        m_listRegroupText[lendSlot].transform.localScale = new Vector2(1, 1);
         
-        GameObject staybead = Instantiate(bead, new Vector2(m_listTextEquation1[b].transform.position.x, m_listTextEquation1[b].transform.position.y + 0.1f), Quaternion.identity) as GameObject;
+        GameObject staybead = Instantiate(lendBead, new Vector2(m_listTextEquation1[lendSlot].transform.position.x, m_listTextEquation1[lendSlot].transform.position.y + 0.1f), Quaternion.identity) as GameObject;
         staybead.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
-        // The bead is stacked on top of the existing column in list, or placed at the floor (y =
-        // -4) plus half a bead height when the column is empty, so adjacent beads touch.
-        if (list.Count == 0)
+        // The bead is stacked on top of the existing column in receiveColumnBeads, or placed at
+        // the floor (y = -4) plus half a bead height when the column is empty, so adjacent beads
+        // touch.
+        if (receiveColumnBeads.Count == 0)
             iTween.MoveTo(staybead, iTween.Hash("x", 1, "y", -4 + m_beadlength / 2, "time", 0.8f, "easetype", iTween.EaseType.linear));
         else
-            iTween.MoveTo(staybead, iTween.Hash("x", 1, "y", list[list.Count - 1].transform.position.y + m_beadlength, "time", 0.8f, "easetype", iTween.EaseType.linear));
+            iTween.MoveTo(staybead, iTween.Hash("x", 1, "y", receiveColumnBeads[receiveColumnBeads.Count - 1].transform.position.y + m_beadlength, "time", 0.8f, "easetype", iTween.EaseType.linear));
         // The wait is slightly longer than the 0.8 s tween, so the bead has arrived before its
         // position is copied.
         yield return new WaitForSeconds(0.85f);
@@ -94,7 +96,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
             // below.
             for (int i = 0; i < 10; i++)
             {
-                GameObject newbead1 = Instantiate(bead1, staybead.transform.position, Quaternion.identity) as GameObject;
+                GameObject newbead1 = Instantiate(receiveBead, staybead.transform.position, Quaternion.identity) as GameObject;
                 newbead1.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                 m_listloan.Add(newbead1);
             }
@@ -117,9 +119,9 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
             yield return new WaitForSeconds(0.51f);
             // Old beads are added before the borrowed ones, so the last ten entries of
             // m_listCurrBead are the loan beads. CarryMove relies on that tail.
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < receiveColumnBeads.Count; i++)
             {
-                m_listCurrBead.Add(list[i].gameObject);
+                m_listCurrBead.Add(receiveColumnBeads[i].gameObject);
             }
             for (int i = 0; i < m_listloan.Count; i++)
             {
@@ -161,9 +163,10 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
     }
     /// <summary>
     /// Animates a carry. The last ten entries of m_listCurrBead merge into one bead that flies to
-    /// column a, and m_listRegroupText[b] then shows the carried "1". Needs at least ten current beads.
+    /// column targetSlot, and m_listRegroupText[carrySlot] then shows the carried "1". Needs at
+    /// least ten current beads.
     /// </summary>
-    private IEnumerator CarryMove(GameObject bead, int a, int b)
+    private IEnumerator CarryMove(GameObject bead, int targetSlot, int carrySlot)
     {
         
         for (int i = m_listCurrBead.Count-1; i > m_listCurrBead.Count - 11; i--)
@@ -177,17 +180,17 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
         for (int i = m_listCurrBead.Count - 1; i > m_listCurrBead.Count - 11; i--)
             m_listCurrBead[i].transform.localScale = new Vector2(0f, 0f);
         yield return new WaitForSeconds(0.1f);
-        iTween.MoveTo(newbead1, iTween.Hash("x", m_listTextEquation1[a].transform.position.x, "y", m_listTextEquation1[a].transform.position.y + 0.1f, "time", 0.8f, "easetype", iTween.EaseType.linear));
+        iTween.MoveTo(newbead1, iTween.Hash("x", m_listTextEquation1[targetSlot].transform.position.x, "y", m_listTextEquation1[targetSlot].transform.position.y + 0.1f, "time", 0.8f, "easetype", iTween.EaseType.linear));
         yield return new WaitForSeconds(0.8f);
-        m_listRegroupText[b].transform.position = new Vector2(newbead1.transform.position.x, newbead1.transform.position.y + 0.7f);
-        m_listRegroupText[b].GetComponent<TextMesh>().text = "1";
-        m_listRegroupText[b].GetComponent<TextMesh>().fontSize = 80;
-        m_listRegroupText[b].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
+        m_listRegroupText[carrySlot].transform.position = new Vector2(newbead1.transform.position.x, newbead1.transform.position.y + 0.7f);
+        m_listRegroupText[carrySlot].GetComponent<TextMesh>().text = "1";
+        m_listRegroupText[carrySlot].GetComponent<TextMesh>().fontSize = 80;
+        m_listRegroupText[carrySlot].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
         // The carried digit starts at zero scale and grows while the merged bead shrinks, so the
         // bead seems to turn into the digit.
-        m_listRegroupText[b].transform.localScale = new Vector2(0f, 0f);
+        m_listRegroupText[carrySlot].transform.localScale = new Vector2(0f, 0f);
         iTween.ScaleTo(newbead1, iTween.Hash("x", 0, "y", 0,"time",0.3f,"easetype",iTween.EaseType.linear));
-        iTween.ScaleTo(m_listRegroupText[b], iTween.Hash("x", 1, "y", 1, "time", 0.3f, "easetype", iTween.EaseType.linear));
+        iTween.ScaleTo(m_listRegroupText[carrySlot], iTween.Hash("x", 1, "y", 1, "time", 0.3f, "easetype", iTween.EaseType.linear));
         yield return new WaitForSeconds(0.31f);
         Destroy(newbead1);
 
