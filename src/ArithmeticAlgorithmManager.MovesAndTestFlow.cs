@@ -200,7 +200,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
     /// Disables every bead collider after an answer so no further taps are taken. This assumes the
     /// four bead lists have the same length.
     /// </summary>
-    private void TurnOnbox()
+    private void TurnOffColliders()
     {
         for (int i = 0; i < m_listBeadHundredthCenti.Count; i++)
         {
@@ -218,7 +218,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
     protected void PassTrouble()
     {
         m_duringAnimation = true;
-        TurnOnbox();
+        TurnOffColliders();
         m_currentTestIsCorrect = true;
         Finish();
 
@@ -228,7 +228,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
     protected void Failing()
     {
         m_duringAnimation = true;
-        TurnOnbox();
+        TurnOffColliders();
         // m_click picks the equation digit to mark with the beacon. Cases 3 and 4 use indices 3
         // and 4, which skips index 2. Any other value leaves the beacon where it is.
         switch (m_click)
