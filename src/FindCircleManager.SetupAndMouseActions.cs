@@ -17,8 +17,8 @@ public partial class FindCircleManager : SectionManager
     private List<int> m_listwheelCount = new List<int>();
     // Every shape of the current test, the round ones (GG) and the others (GC).
     private List<GameObject> m_listGraph = new List<GameObject>();
-    private List<GameObject> m_listGraph1 = new List<GameObject>();
-    private List<GameObject> m_listGraph2 = new List<GameObject>();
+    private List<GameObject> m_listRoundGraph = new List<GameObject>();
+    private List<GameObject> m_listOtherGraph = new List<GameObject>();
 
     private int m_currentTest;
     private int m_maxTest = 5;
@@ -118,19 +118,19 @@ public partial class FindCircleManager : SectionManager
         }
 
         // One round shape per missing wheel, and two other shapes.
-        InitPermanentGraph(m_GG1Prefab, "GG1", m_listGraph1);
+        InitPermanentGraph(m_GG1Prefab, "GG1", m_listRoundGraph);
         if (m_listwheelCount[m_currentTest] >= 2)
         {
-            InitPermanentGraph(m_GG2Prefab, "GG2", m_listGraph1);
+            InitPermanentGraph(m_GG2Prefab, "GG2", m_listRoundGraph);
         }
         if (m_listwheelCount[m_currentTest] >= 3)
         {
-            InitPermanentGraph(m_GG3Prefab, "GG3", m_listGraph1);
+            InitPermanentGraph(m_GG3Prefab, "GG3", m_listRoundGraph);
         }
-        InitPermanentGraph(m_GC1Prefab, "GC1", m_listGraph2);
-        InitPermanentGraph(m_GC2Prefab, "GC2", m_listGraph2);
-        m_listGraph.AddRange(m_listGraph1);
-        m_listGraph.AddRange(m_listGraph2);
+        InitPermanentGraph(m_GC1Prefab, "GC1", m_listOtherGraph);
+        InitPermanentGraph(m_GC2Prefab, "GC2", m_listOtherGraph);
+        m_listGraph.AddRange(m_listRoundGraph);
+        m_listGraph.AddRange(m_listOtherGraph);
 
         // The shapes lie in a row above the cars, in random places and turned at random.
         List<float> places = new List<float>();
@@ -172,7 +172,7 @@ public partial class FindCircleManager : SectionManager
         {
             m_listObjDown.Add(sender);
             m_click++;
-            if (m_listGraph1.Contains(sender))
+            if (m_listRoundGraph.Contains(sender))
             {
                 m_clicle++;
             }

@@ -94,8 +94,8 @@ public partial class FindCircleManager : SectionManager {
     {
         // The previous test's objects are removed before BuildSectionUI builds the new ones.
         DesstroyList(m_listGraph);
-        DesstroyList(m_listGraph2);
-        DesstroyList(m_listGraph1);
+        DesstroyList(m_listOtherGraph);
+        DesstroyList(m_listRoundGraph);
         DesstroyList(m_listcar);
         DesstroyList(m_listObjDown);
 
