@@ -10,29 +10,29 @@ using System.Collections;
 public partial class FindCircleManager : SectionManager {
 
     //車のイメージダウン処理
-    private IEnumerator Fail(int a, int b)
+    private IEnumerator Fail(int carIndex, int partIndex)
     {
 
-        // Child 4 is always shown in dark grey and child b is the part flashed; both are enabled
-        // first so the colour changes are visible even if TurnOffEmpty hid child b.
-        m_listcar[a].transform.GetChild(4).GetComponent<SpriteRenderer>().enabled = true;
-        m_listcar[a].transform.GetChild(b).GetComponent<SpriteRenderer>().enabled = true;
-        m_listcar[a].transform.GetChild(4).GetComponent<SpriteRenderer>().color = new Color32 (42, 42, 42, 255);
-        m_listcar[a].transform.GetChild(b).GetComponent<SpriteRenderer>().color = Color.red;
+        // Child 4 is always shown in dark grey and child partIndex is the part flashed; both are
+        // enabled first so the colour changes are visible even if TurnOffEmpty hid that child.
+        m_listcar[carIndex].transform.GetChild(4).GetComponent<SpriteRenderer>().enabled = true;
+        m_listcar[carIndex].transform.GetChild(partIndex).GetComponent<SpriteRenderer>().enabled = true;
+        m_listcar[carIndex].transform.GetChild(4).GetComponent<SpriteRenderer>().color = new Color32 (42, 42, 42, 255);
+        m_listcar[carIndex].transform.GetChild(partIndex).GetComponent<SpriteRenderer>().color = Color.red;
 
 
         // The blink alternates red and white every 0.15 s, about 0.6 s in all, and always ends on
         // red so the wrong part stays marked.
         yield return new WaitForSeconds(0.15f);
-        m_listcar[a].transform.GetChild(b).GetComponent<SpriteRenderer>().color = Color.white;
+        m_listcar[carIndex].transform.GetChild(partIndex).GetComponent<SpriteRenderer>().color = Color.white;
         yield return new WaitForSeconds(0.15f);
 
-        m_listcar[a].transform.GetChild(b).GetComponent<SpriteRenderer>().color = Color.red;
+        m_listcar[carIndex].transform.GetChild(partIndex).GetComponent<SpriteRenderer>().color = Color.red;
         yield return new WaitForSeconds(0.15f);
-        m_listcar[a].transform.GetChild(b).GetComponent<SpriteRenderer>().color = Color.white;
+        m_listcar[carIndex].transform.GetChild(partIndex).GetComponent<SpriteRenderer>().color = Color.white;
         yield return new WaitForSeconds(0.15f);
 
-        m_listcar[a].transform.GetChild(b).GetComponent<SpriteRenderer>().color = Color.red;
+        m_listcar[carIndex].transform.GetChild(partIndex).GetComponent<SpriteRenderer>().color = Color.red;
 
             
     }
