@@ -15,8 +15,8 @@ public partial class OperationRaceManager : SectionManager
 	private GameObject m_cloud;
 	private GameObject m_direction;
 
-	private GameObject m_obj;
-	private GameObject m_obj2;
+	private GameObject m_targetObj;
+	private GameObject m_pressedObj;
 	private bool m_down;
 
 	private int m_currentTest;

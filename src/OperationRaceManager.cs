@@ -11,14 +11,14 @@ public partial class OperationRaceManager : SectionManager {
 	}
 
     /// <summary>
-    /// Tablet path. m_obj follows any sender except the confirm button, so that button does not
+    /// Tablet path. m_targetObj follows any sender except the confirm button, so that button does not
     /// replace the current target.
     /// </summary>
     void iOSMouseActions( GameObject sender, string eventString ) {
         // Keep track of which gameObject this manager should respond to
         if (sender != p_iOSConfirmButton ) { 
 			
-            m_obj = sender;
+            m_targetObj = sender;
         }
 
 		string name1 = sender.name;
@@ -30,27 +30,27 @@ public partial class OperationRaceManager : SectionManager {
 			if (eventString == "down") 
             {
 
-                m_obj = sender;
+                m_targetObj = sender;
 
-				MouseDown (m_obj);
+				MouseDown (m_targetObj);
 
-                // m_obj2 keeps the object that was pressed, so that "up" releases that object even
+                // m_pressedObj keeps the object that was pressed, so that "up" releases that object even
                 // when it fires over a different one.
-                m_obj2 = m_obj;
+                m_pressedObj = m_targetObj;
 			}
 			
 			if (eventString == "up") 
             {  
 
-                MouseUp (m_obj2);
+                MouseUp (m_pressedObj);
 				
 				m_duringAnimation = false;
 			}
 			
-			// Leaving the pressed object clears m_obj2. A later "up" then calls MouseUp with null.
-			if (eventString == "exit" && sender == m_obj2) 
+			// Leaving the pressed object clears m_pressedObj. A later "up" then calls MouseUp with null.
+			if (eventString == "exit" && sender == m_pressedObj) 
             {
-				m_obj2 = null; 
+				m_pressedObj = null; 
 			}
 		}
     }
@@ -89,17 +89,17 @@ public partial class OperationRaceManager : SectionManager {
 			{
 				if (eventString == "down") 
                 {
-					m_obj = sender;
+					m_targetObj = sender;
 					
-					MouseDown  ( m_obj );
+					MouseDown  ( m_targetObj );
 					
-                    m_obj2 = m_obj;
+                    m_pressedObj = m_targetObj;
 				}
 			
 				if (eventString == "up") 
                 {  
 
-					MouseUp( m_obj2 );
+					MouseUp( m_pressedObj );
 					
 					m_duringAnimation = false;
 				}
@@ -145,8 +145,8 @@ public partial class OperationRaceManager : SectionManager {
 
 
 
-		// m_obj is passed here, not the argument; on tablet the two can differ after an exit.
-		MouseUpReturn(m_obj);
+		// m_targetObj is passed here, not the argument; on tablet the two can differ after an exit.
+		MouseUpReturn(m_targetObj);
 
 		for (int n = 0; n < m_listGraph.Count; n ++)
 		{
