@@ -115,7 +115,7 @@ public partial class OperationRaceManager : SectionManager
         obj.GetComponent<TextMesh>().text = str;
         m_listTextH.Add(obj);
     }
-    void InitTextNumber1(int a, Vector2 vec2)
+    void InitTextNumber1(int operatorCode, Vector2 vec2)
     {
         string str = string.Empty;
 
@@ -124,7 +124,7 @@ public partial class OperationRaceManager : SectionManager
         obj.transform.position = vec2;
         obj.GetComponent<TextMesh>().fontSize = 60;
         // An unknown code leaves the text empty.
-        switch (a)
+        switch (operatorCode)
         {
             case 1:
                 str = "^";
@@ -150,49 +150,49 @@ public partial class OperationRaceManager : SectionManager
     }
     /// <summary>
     /// Operator codes match InitTextNumber1: 1 power, 2 multiply, 3 divide, 4 add, 5 subtract. For
-    /// an unknown code, s is returned unchanged.
+    /// an unknown code, result is returned unchanged.
     /// </summary>
-    int CountNumber(int a,int b,int c ,int s)
+    int CountNumber(int left,int right,int operatorCode ,int result)
     {
-        switch (c)
+        switch (operatorCode)
         {
             case 1:
-                // The power is built by repeated multiplication, so 2 and 3 give 8, and any b of
-                // zero or less gives 1.
+                // The power is built by repeated multiplication, so 2 and 3 give 8, and any right
+                // of zero or less gives 1.
                 int num = 1;
-                for (int i = 0; i < b;i++ )
+                for (int i = 0; i < right;i++ )
                 {
-                    num = num * a;
+                    num = num * left;
                 }
-                s = num;
+                result = num;
                 break;
             case 2:
-                s = a * b;
+                result = left * right;
                 break;
             case 3:
                 // Division always puts the larger value over the smaller and truncates, so 3 and 7
                 // give 2. A zero on the smaller side throws DivideByZeroException.
-                if (a >= b)
+                if (left >= right)
                 {
-                    s = a / b;
+                    result = left / right;
                 }
-                else if (a < b)
+                else if (left < right)
                 {
-                    s = b / a;
+                    result = right / left;
                 }
                 break;
             case 4:
-                s = a + b;
+                result = left + right;
                 break;
             case 5:
-                s = a - b;
+                result = left - right;
                 // Subtraction is reported as a distance, so 3 - 7 gives 4.
-                s = Mathf.Abs(s);
+                result = Mathf.Abs(result);
                 break;
             default:
                 break;
         }
-        return s;
+        return result;
     }
 
     void PassTrouble()
