@@ -145,7 +145,7 @@ public partial class OperationRaceManager : SectionManager
                 break;
         }
         
-        obj.GetComponent<TextMesh>().text = str.ToString();
+        obj.GetComponent<TextMesh>().text = str;
         m_listTextH.Add(obj);
     }
     /// <summary>
