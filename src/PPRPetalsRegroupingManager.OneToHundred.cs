@@ -597,9 +597,9 @@ public partial class PPRPetalsRegroupingManager : SectionManager {
                 iTween.MoveTo(m_hundredPetals, iTween.Hash("y", -5.25f, "time", 1f, "easeType", "linear"));
                 yield return new WaitForSeconds(1f);
 
-                // m_bool marks the round as finished, which stops the tail below from handing
+                // m_testEnded marks the round as finished, which stops the tail below from handing
                 // control back.
-                m_bool = true;
+                m_testEnded = true;
                 m_currentTestIsCorrect = false;
                 // The beacon follows the flower's x with a 0.15 offset; y and z are set to 0.
                 p_beaconMiddle.transform.position = new Vector3(m_hundredPetals.transform.position.x + 0.15f, 0f, 0f);
@@ -613,7 +613,7 @@ public partial class PPRPetalsRegroupingManager : SectionManager {
         yield return new WaitForSeconds(0.5f);
         if ((m_currentLevel == 1 && m_tempIndex < m_arrowList.Count) || m_currentLevel != 1)
         {
-            if (!m_bool)
+            if (!m_testEnded)
             {
                 m_controlRodo = false;
                 m_duringAnimation = false;

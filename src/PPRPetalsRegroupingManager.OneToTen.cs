@@ -374,9 +374,9 @@ public partial class PPRPetalsRegroupingManager : SectionManager
 						                                  	  "time",1f,
 						                                  	  "easeType","linear"));
 						yield return new WaitForSeconds(1f);
-						// Setting m_bool to true stops the flag reset at the end, because this
+						// Setting m_testEnded to true stops the flag reset at the end, because this
 						// path ends the step through Finish.
-						m_bool = true;
+						m_testEnded = true;
 						m_currentTestIsCorrect = false;
 						// The beacon is placed 0.15 to the right of where the flower came to rest.
 						p_beaconMiddle.transform.position = new Vector3(m_tenPetals.transform.position.x+0.15f,0,0);
@@ -387,7 +387,7 @@ public partial class PPRPetalsRegroupingManager : SectionManager
 		// && binds tighter than ||, so this reads: level 1 with m_tempIndex still below the arrow
 		// count, or any level other than 1.
 		if(m_currentLevel == 1 && m_tempIndex < m_arrowList.Count || m_currentLevel != 1){
-			if(!m_bool){
+			if(!m_testEnded){
 				m_controlRodo = false;
 				m_duringAnimation = false;
 			}

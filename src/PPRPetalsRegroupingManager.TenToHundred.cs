@@ -549,9 +549,9 @@ public partial class PPRPetalsRegroupingManager : SectionManager
 
 				yield return new WaitForSeconds (1f);
 
-				// m_bool stops the code at the end from handing control back after the round is
+				// m_testEnded stops the code at the end from handing control back after the round is
 				// marked wrong and finished.
-				m_bool = true;
+				m_testEnded = true;
 				m_currentTestIsCorrect = false;
 				// The beacon follows the fallen flower, shifted 0.15 to the right.
 				p_beaconMiddle.transform.position = new Vector3 (m_hundredPetals.transform.position.x + 0.15f, 0f, 0f);
@@ -564,7 +564,7 @@ public partial class PPRPetalsRegroupingManager : SectionManager
 		// Control returns here unless the round was ended. On level 1, this also requires that
 		// arrows remain past m_tempIndex.
 		if (m_currentLevel == 1 && m_tempIndex < m_arrowList.Count || m_currentLevel != 1) {
-			if (!m_bool) {
+			if (!m_testEnded) {
 				m_controlRodo = false;
 				m_duringAnimation = false;
 			}

@@ -154,11 +154,11 @@ public partial class PPRPetalsRegroupingManager : SectionManager {
 			m_thousandFlowersList.Remove (m_thousandFlowersList [m_thousandFlowersList.Count - 1]);
 
 		}
-		// Controls are released only when m_bool is false, and on level 1 only while arrows remain
+		// Controls are released only when m_testEnded is false, and on level 1 only while arrows remain
 		// past m_tempIndex.
 		if ((m_currentLevel == 1 && m_tempIndex < m_arrowList.Count) || m_currentLevel != 1) 
 		{
-			if (!m_bool) 
+			if (!m_testEnded) 
 			{
 				m_controlRodo = false;
 				m_duringAnimation = false;
@@ -384,7 +384,7 @@ public partial class PPRPetalsRegroupingManager : SectionManager {
 
 		if ((m_currentLevel == 1 && m_tempIndex < m_arrowList.Count) || m_currentLevel != 1) 
 		{
-			if (!m_bool) 
+			if (!m_testEnded) 
 			{
 				m_controlRodo = false;
 				m_duringAnimation = false;
@@ -466,7 +466,7 @@ public partial class PPRPetalsRegroupingManager : SectionManager {
 		m_figureClickNum = 0;
 		m_controlArrow = false;
 		m_controlRodo = false;
-		m_bool = false;
+		m_testEnded = false;
 	}
 	
 	private void UpdatePlayerOnFailure()

@@ -50,7 +50,7 @@ public partial class PPRPetalsRegroupingManager : SectionManager {
 	private bool m_controlRodo;
 
 	GameObject m_iosObj;
-	bool m_bool;
+	bool m_testEnded;
 
 	GameObject m_greenGroundPrefab;
 	GameObject m_randomNumPrefab;
