@@ -6,16 +6,16 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
 {
 	/// <summary>
 	/// Rebuilds the three block groups for a fixed number in one pass: keeps only the first
-	/// m_firstPara unit squares, m_secondPara ten bars and m_threePara hundred squares, places
+	/// onesCount unit squares, tensCount ten bars and hundredsCount hundred squares, places
 	/// them, then flies each digit of m_show onto its column before starting the brown blocks.
 	/// </summary>
-	IEnumerator NumBuildSquareAndBar(int m_firstPara, int m_secondPara, int m_threePara)
+	IEnumerator NumBuildSquareAndBar(int onesCount, int tensCount, int hundredsCount)
     {
 		m_addNum.transform.Find ("Equal").gameObject.SetActive (false);
 		m_addNum.transform.Find ("Last").gameObject.SetActive (false);
     	// Each list must hold at least as many items as its count, or indexing throws; the extra
     	// items are dropped from the list here, not destroyed.
-    	for(int i = 0;i < m_firstPara;i++){
+    	for(int i = 0;i < onesCount;i++){
 			m_tempList.Add(m_yellowSquareList[i]);
 		}
 		m_yellowSquareList.Clear();
@@ -23,7 +23,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
 			m_yellowSquareList.Add(m_tempList[i]);
 		}
 		m_tempList.Clear();
-		for(int i = 0;i < m_secondPara;i++){
+		for(int i = 0;i < tensCount;i++){
 			m_tempList.Add(m_yellowBarList[i]);
 		}
         m_yellowBarList.Clear();
@@ -31,7 +31,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
 			m_yellowBarList.Add(m_tempList[i]);
 		}
 		m_tempList.Clear();
-    	for(int i = 0;i < m_threePara;i++){
+    	for(int i = 0;i < hundredsCount;i++){
 			m_tempList.Add(m_yellowThousandSquareList[i]);
 		}
 		m_yellowThousandSquareList.Clear();
@@ -103,8 +103,8 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
 		yield return new WaitForSeconds(0.3f);
 		// When there are no hundreds, the display still flies a "000" label so the animation
 		// sequence stays the same.
-		if(m_threePara != 0){
-			m_show.transform.Find("HundredNum").Find("Hundred").GetComponent<TextMesh>().text = (m_threePara * 100).ToString ();
+		if(hundredsCount != 0){
+			m_show.transform.Find("HundredNum").Find("Hundred").GetComponent<TextMesh>().text = (hundredsCount * 100).ToString ();
 		}
 		else{
 			m_show.transform.Find("HundredNum").Find("Hundred").GetComponent<TextMesh>().text = "000";
@@ -126,7 +126,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
 		for (int i = 0; i < m_yellowThousandSquareList.Count; i++) {
 			m_yellowThousandSquareList [i].SetActive (true);
 		}
-		m_show.transform.Find("TenNum").Find("Ten").GetComponent<TextMesh>().text = (m_secondPara * 10).ToString ();
+		m_show.transform.Find("TenNum").Find("Ten").GetComponent<TextMesh>().text = (tensCount * 10).ToString ();
 		m_show.transform.Find ("TenNum").GetComponent<TextMesh> ().color = new Vector4 (0, 0, 0, 0.5f);
 		iTween.MoveTo(m_show.transform.Find("TenNum").Find("Ten").gameObject,iTween.Hash("y",m_show.transform.Find("TenNum").Find("Ten").position.y + 0.5f,"time",0.5f,"EaseType","linear"));
 		yield return new WaitForSeconds (0.5f);
@@ -138,7 +138,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
 		for (int i = 0; i < m_yellowBarList.Count; i++) {
 			m_yellowBarList [i].SetActive (true);
 		}
-		m_show.transform.Find("OneNum").Find("One").GetComponent<TextMesh>().text = m_firstPara.ToString ();
+		m_show.transform.Find("OneNum").Find("One").GetComponent<TextMesh>().text = onesCount.ToString ();
 		m_show.transform.Find ("OneNum").GetComponent<TextMesh> ().color = new Vector4 (0, 0, 0, 0.5f);
 		iTween.MoveTo(m_show.transform.Find("OneNum").Find("One").gameObject,iTween.Hash("y",m_show.transform.Find("OneNum").Find("One").position.y + 0.5f,"time",0.5f,"EaseType","linear"));
 		yield return new WaitForSeconds (0.5f);
@@ -158,12 +158,12 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
 
 	/// <summary>
 	/// Interactive version for the ones and tens: each digit splits into blocks with guide lines
-	/// drawn from the digit to each block, then MoveYellowBar takes over with threePara.
+	/// drawn from the digit to each block, then MoveYellowBar takes over with hundredsCount.
 	/// </summary>
-	IEnumerator BuildSquareAndBar(int m_firstPara,int m_secondPara,int threePara){
+	IEnumerator BuildSquareAndBar(int onesCount,int tensCount,int hundredsCount){
 		iTween.MoveTo(m_tenAndOne.transform.Find("One").gameObject,iTween.Hash("y",1.6f,"time",0.5f,"EaseType","linear"));
 		yield return new WaitForSeconds (0.51f);
-		for(int i = 0;i < m_firstPara;i++){
+		for(int i = 0;i < onesCount;i++){
 			m_tempList.Add(m_yellowSquareList[i]);
 		}
 		m_yellowSquareList.Clear();
@@ -174,24 +174,24 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
 			m_tempList[i].transform.position = new Vector3(m_tenAndOne.transform.Find("One").position.x,0.6f,0);
 		}
 		m_tempList.Clear();
-		for(int i = 0;i < m_firstPara;i++){
+		for(int i = 0;i < onesCount;i++){
 			// Empty objects mark where the guide lines start. They are destroyed once the lines
 			// stop, so a start and end entry are added for each block.
 			GameObject m_temp = new GameObject(i.ToString());
 			m_temp.transform.position = new Vector3(m_tenAndOne.transform.Find("One").position.x,m_tenAndOne.transform.Find("One").position.y - 0.25f,0);
 			m_lineStartPos.Add(m_temp);
 		}
-		for(int i = 0;i < m_firstPara;i++){
+		for(int i = 0;i < onesCount;i++){
 			m_lineEndPos.Add(m_yellowSquareList[i]);
 		}
 		// Lines are drawn only while this flag is set, for the length of the 0.5 s move; the wait
 		// is slightly longer so the tween finishes first.
 		m_isDrawLine = true;
-		Vector3[] m_movePos = new Vector3[m_firstPara];
-		for(int i = 0;i < m_firstPara;i++){
+		Vector3[] m_movePos = new Vector3[onesCount];
+		for(int i = 0;i < onesCount;i++){
 			 // Spreads the squares evenly around the digit's x. With 3 squares the offsets are -1,
 			 // 0 and +1 times m_squareWidth.
-			 m_movePos[i] = new Vector3(m_tenAndOne.transform.Find("One").position.x + i * m_squareWidth - 0.5f * m_firstPara * m_squareWidth  + 0.5f * m_squareWidth ,0.6f,0);
+			 m_movePos[i] = new Vector3(m_tenAndOne.transform.Find("One").position.x + i * m_squareWidth - 0.5f * onesCount * m_squareWidth  + 0.5f * m_squareWidth ,0.6f,0);
 		}
 		for(int i = 0;i < m_lineEndPos.Count;i++){
 			iTween.MoveTo(m_lineEndPos[i],iTween.Hash("position",m_movePos[i],"time",0.5f,"EaseType","linear"));
@@ -246,7 +246,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
 		}
 		iTween.MoveTo(m_tenAndOne.transform.Find("Ten").gameObject,iTween.Hash("x",-6.5f,"y",3,"time",0.5f,"EaseType","linear"));
 		yield return new WaitForSeconds (0.55f);
-		for (int i = 0; i < m_secondPara; i++) {
+		for (int i = 0; i < tensCount; i++) {
 			m_tempList.Add (m_yellowBarList [i]);
 		}
 		m_yellowBarList.Clear ();
@@ -255,19 +255,19 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
 			m_tempList [i].SetActive (true);
 			m_tempList [i].transform.position = new Vector3 (-4f, m_tenAndOne.transform.Find ("Ten").position.y, 0);
 		}
-		for (int i = 0; i < m_secondPara; i++) {
+		for (int i = 0; i < tensCount; i++) {
 			GameObject m_temp = new GameObject (i.ToString ());
 			m_temp.transform.position = new Vector3 (m_tenAndOne.transform.Find ("Ten").position.x + 0.25f, m_tenAndOne.transform.Find ("Ten").position.y, 0);
 			m_lineStartPos.Add (m_temp);
 		}
-		for (int i = 0; i < m_secondPara; i++) {
+		for (int i = 0; i < tensCount; i++) {
 			m_lineEndPos.Add (m_yellowBarList [i]);
 		}
 		m_isDrawLine = true;
-		Vector3[] m_movePos0 = new Vector3[m_secondPara];
-		for(int i = 0;i < m_secondPara;i++){
+		Vector3[] m_movePos0 = new Vector3[tensCount];
+		for(int i = 0;i < tensCount;i++){
 			// Bars are centred vertically on the "Ten" digit at x = -4, and m_barHeight apart.
-			m_movePos0[i] = new Vector3(-4f,m_tenAndOne.transform.Find ("Ten").position.y + i * m_barHeight - 0.5f * m_secondPara * m_barHeight + 0.5f * m_barHeight,0);
+			m_movePos0[i] = new Vector3(-4f,m_tenAndOne.transform.Find ("Ten").position.y + i * m_barHeight - 0.5f * tensCount * m_barHeight + 0.5f * m_barHeight,0);
 		}
 		for(int i = 0;i < m_lineEndPos.Count;i++){
 			iTween.MoveTo(m_lineEndPos[i],iTween.Hash("position",m_movePos0[i],"time",0.5f,"EaseType","linear"));
@@ -282,7 +282,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
 		m_lineEndPos.Clear();
 		// m_tempList still holds the bars and is not cleared here, because MoveYellowBar reads and
 		// then clears it.
-		StartCoroutine (MoveYellowBar (threePara));
+		StartCoroutine (MoveYellowBar (hundredsCount));
 	}
 
 	/// <summary>
@@ -384,9 +384,9 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
 	/// <summary>
 	/// Expects the ten bars in m_tempList. It stacks them, fits them beside or under the unit
 	/// squares, and then either offers hundred-square choices (levels 0 and 2) or builds more
-	/// hundreds (levels 1 and 3) with m_para.
+	/// hundreds (levels 1 and 3) with hundredsCount.
 	/// </summary>
-	IEnumerator MoveYellowBar(int m_para){
+	IEnumerator MoveYellowBar(int hundredsCount){
 		yield return new WaitForSeconds(0.01f);
 		m_duringAnimation = false;
 		for(int i = 0;i < m_tempList.Count;i++){
@@ -477,7 +477,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
 			m_zeroButton.GetComponent<OnMouseAction>().enabled = true;
 		}
 		else if(m_currentLevel == 1 || m_currentLevel == 3){
-			StartCoroutine(CreateThousandYellowSquare(m_para));
+			StartCoroutine(CreateThousandYellowSquare(hundredsCount));
 		}
 	}
 }

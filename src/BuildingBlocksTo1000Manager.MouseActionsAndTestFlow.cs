@@ -472,17 +472,17 @@ public partial class BuildingBlocksTo1000Manager: SectionManager
 						m_choiceNum.transform.position = m_tenAndOne.transform.Find("Ten").position;
 						m_tenAndOne.transform.Find("One").Find("Bg").gameObject.SetActive(true);
 						m_tenAndOne.transform.Find("One").GetComponent<SpriteRenderer>().enabled = false;
-						// m_para holds the ones digit and m_para1 the tens; the hundreds digit is
-						// passed directly as i. Example: keys 4, 2, 3 build 324.
+						// m_onesDigit holds the ones digit and m_tensDigit the tens; the hundreds
+						// digit is passed directly as i. Example: keys 4, 2, 3 build 324.
 						m_tenAndOne.transform.Find("One").Find("Num").GetComponent<TextMesh>().text = i.ToString();
-						m_para = i;
+						m_onesDigit = i;
 					}else
 					if(m_currentLevel == 4)
 					{
 						m_choiceNum.transform.Find("Top/Point").position = new Vector3(m_show.transform.Find("Ten").position.x, m_choiceNum.transform.Find("Top/Point").position.y, 0);
 						m_show.transform.Find("One").gameObject.SetActive(false);
 						m_show.transform.Find("OneNum").GetComponent<TextMesh>().text = i.ToString();
-						m_para = i;
+						m_onesDigit = i;
 					}
 				}else{
 					if(m_numIndex == 2)
@@ -493,14 +493,14 @@ public partial class BuildingBlocksTo1000Manager: SectionManager
 							m_tenAndOne.transform.Find("Ten").Find("Bg").gameObject.SetActive(true);
 							m_tenAndOne.transform.Find("Ten").GetComponent<SpriteRenderer>().enabled = false;
 							m_tenAndOne.transform.Find("Ten").Find("Num").GetComponent<TextMesh>().text = i.ToString();
-							m_para1 = i;
+							m_tensDigit = i;
 						}else
 						if(m_currentLevel == 4)
 						{
 							m_choiceNum.transform.Find("Top/Point").position = new Vector3(m_show.transform.Find("Hundred").position.x, m_choiceNum.transform.Find("Top/Point").position.y, 0);
 							m_show.transform.Find("Ten").gameObject.SetActive(false);
 							m_show.transform.Find("TenNum").GetComponent<TextMesh>().text = i.ToString();
-							m_para1 = i;
+							m_tensDigit = i;
 						}
 					}else{
 						if(m_numIndex == 3)
@@ -537,14 +537,14 @@ public partial class BuildingBlocksTo1000Manager: SectionManager
 								m_tenAndOne.transform.Find("Hundred").Find("Hundred").gameObject.SetActive(false);
 								m_tenAndOne.transform.Find("Hundred").GetComponent<SpriteRenderer>().enabled = false;
 								m_tenAndOne.transform.Find("Hundred").Find("Num").GetComponent<TextMesh>().text = i.ToString();
-							StartCoroutine(BuildSquareAndBar(m_para, m_para1, i));
+							StartCoroutine(BuildSquareAndBar(m_onesDigit, m_tensDigit, i));
 							}else{
 								if(m_currentLevel == 4)
 								{
 									m_show.transform.Find("Hundred").gameObject.SetActive(false);
 									m_show.transform.Find("HundredNum").GetComponent<TextMesh>().text = i.ToString();
 									m_show.transform.Find("Bg").gameObject.SetActive(false);
-									StartCoroutine(NumBuildSquareAndBar(m_para, m_para1, i));
+									StartCoroutine(NumBuildSquareAndBar(m_onesDigit, m_tensDigit, i));
 								}
 							}
 						}

@@ -6,11 +6,11 @@ using System;
 public partial class BuildingBlocksTo1000Manager : SectionManager
 {
     /// <summary>
-    /// Shows temp yellow hundred-squares coming out of the "Hundred" block of m_tenAndOne, with
-    /// lines drawn while they spread out. Then it chains to MoveThousandYellowSquare. temp must not
-    /// exceed m_yellowThousandSquareList.Count.
+    /// Shows hundredsCount yellow hundred-squares coming out of the "Hundred" block of
+    /// m_tenAndOne, with lines drawn while they spread out. Then it chains to
+    /// MoveThousandYellowSquare. hundredsCount must not exceed m_yellowThousandSquareList.Count.
     /// </summary>
-    IEnumerator CreateThousandYellowSquare(int temp)
+    IEnumerator CreateThousandYellowSquare(int hundredsCount)
     {
         //十个方块隐藏 表示合体的方块
         iTween.MoveTo(m_tenAndOne.transform.Find("Hundred").gameObject, iTween.Hash("y", -0.2f, "time", 0.5f, "EaseType", "linear"));
@@ -18,9 +18,10 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
         // step reads positions.
         yield return new WaitForSeconds(0.51f);
 
-        // Only the first temp squares are kept. They go through m_tempList, the list is cleared
-        // and refilled from it, so any squares past temp drop out of m_yellowThousandSquareList.
-        for (int i = 0; i < temp; i++)
+        // Only the first hundredsCount squares are kept. They go through m_tempList, the list is
+        // cleared and refilled from it, so any squares past hundredsCount drop out of
+        // m_yellowThousandSquareList.
+        for (int i = 0; i < hundredsCount; i++)
         {
             m_tempList.Add(m_yellowThousandSquareList[i]);
         }
@@ -43,7 +44,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
                     , 2.75f, 0);
         }
 
-        for (int i = 0; i < temp; i++)
+        for (int i = 0; i < hundredsCount; i++)
         {
             // These are empty helper objects that serve only as line start points, one per square,
             // named by index. They are destroyed once the spread finishes.
@@ -56,7 +57,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
             m_lineStartPos.Add(m_temp);
         }
 
-        for (int i = 0; i < temp; i++)
+        for (int i = 0; i < hundredsCount; i++)
         {
             m_lineEndPos.Add(m_yellowThousandSquareList[i]);
         }
@@ -64,12 +65,13 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
         // set. It is cleared after the 0.51 s wait, when the tweens have ended.
         m_isDrawLine = true;
 
-        Vector3[] m_movePos0 = new Vector3[temp];
-        for (int i = 0; i < temp; i++)
+        Vector3[] m_movePos0 = new Vector3[hundredsCount];
+        for (int i = 0; i < hundredsCount; i++)
         {
-            // The spread is centred on the stacking x: offset = (i - (temp - 1) / 2) *
-            // m_squareWidth. Example: temp 3 gives offsets -w, 0 and +w. temp 1 gives 0.
-            m_movePos0[i] = new Vector3(m_tenAndOne.transform.Find("Hundred").position.x + 0.5f * m_thousandYellowSquarePrefab.GetComponent<Renderer>().bounds.size.x - 0.5f * m_squareWidth + i * m_squareWidth - 0.5f * temp * m_squareWidth + 0.5f * m_squareWidth,
+            // The spread is centred on the stacking x: offset = (i - (hundredsCount - 1) / 2) *
+            // m_squareWidth. Example: hundredsCount 3 gives offsets -w, 0 and +w. hundredsCount 1
+            // gives 0.
+            m_movePos0[i] = new Vector3(m_tenAndOne.transform.Find("Hundred").position.x + 0.5f * m_thousandYellowSquarePrefab.GetComponent<Renderer>().bounds.size.x - 0.5f * m_squareWidth + i * m_squareWidth - 0.5f * hundredsCount * m_squareWidth + 0.5f * m_squareWidth,
                                         2.75f, 0);
         }
         for (int i = 0; i < m_lineEndPos.Count; i++)

@@ -99,8 +99,8 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
     /// Records how many digits the newly created number has.
     /// </summary>
     private int m_numIndex; //  记录新建的是数字的位数
-    private int m_para;
-    private int m_para1;
+    private int m_onesDigit;
+    private int m_tensDigit;
     private bool m_isDrawLine;
     /// <summary>
     /// m_controlRodo is kept as it stands; its use lies outside this screen's setup.
