@@ -2,27 +2,27 @@ public partial class OperationRaceManager : SectionManager {
     /// <summary>
     /// Coroutine for one step of a three-operator expression: reads which operator sprites are
     /// marked (sortingOrder -10) and either animates the next partial result or marks the wrong
-    /// operators and calls Failing. Only the combinations f==3,g==2 and f==4 with g 2 or 3 are
-    /// handled; any other pair does nothing.
+    /// operators and calls Failing. Only the combinations secondGraph==3,thirdGraph==2 and
+    /// secondGraph==4 with thirdGraph 2 or 3 are handled; any other pair does nothing.
     /// </summary>
     private System.Collections.IEnumerator DetectionSymboEFG() {
         // Operators are stored three per test and operands four per test, so test n uses
         // m_listtopicgraph[3n..3n+2] and m_listtopiccount[4n..4n+3]; with n=2 the operators sit at
         // 6,7,8 and the operands at 8..11.
-        int f = m_listtopicgraph[m_currentTest * 3 + 1];
-        int g = m_listtopicgraph[m_currentTest * 3 + 2];
-        int a = m_listSymbolGraph1[0].GetComponent<UnityEngine.SpriteRenderer>().sortingOrder;
-        int b = m_listSymbolGraph1[1].GetComponent<UnityEngine.SpriteRenderer>().sortingOrder;
-        int c = m_listSymbolGraph1[2].GetComponent<UnityEngine.SpriteRenderer>().sortingOrder;
+        int secondGraph = m_listtopicgraph[m_currentTest * 3 + 1];
+        int thirdGraph = m_listtopicgraph[m_currentTest * 3 + 2];
+        int firstOrder = m_listSymbolGraph1[0].GetComponent<UnityEngine.SpriteRenderer>().sortingOrder;
+        int secondOrder = m_listSymbolGraph1[1].GetComponent<UnityEngine.SpriteRenderer>().sortingOrder;
+        int thirdOrder = m_listSymbolGraph1[2].GetComponent<UnityEngine.SpriteRenderer>().sortingOrder;
         // Accumulator passed into CountNumber and overwritten by its result in each branch that
         // evaluates.
-        int ss = 0;
+        int result = 0;
         // In this combination the middle operator must be worked first, then the last, then the
         // first; any other marked set is a failure.
-        if (g == 2 && f == 3) {
+        if (thirdGraph == 2 && secondGraph == 3) {
             // A sortingOrder of -10 marks an operator already chosen; this state is exactly the
             // middle one chosen.
-            if (b == -10 && c != -10 && a != -10) {
+            if (secondOrder == -10 && thirdOrder != -10 && firstOrder != -10) {
                 // The flag stops a repeated call from replaying this step and adding its text
                 // objects to m_listTextH a second time.
                 if (!m_bl) {
@@ -40,10 +40,10 @@ public partial class OperationRaceManager : SectionManager {
                     // Index 3 is read here as the "=" placed just above, which holds only if slots
                     // 0 to 2 are already filled by the coroutines started before the 0.55 s wait.
                     m_listTextH[3].transform.localScale = new UnityEngine.Vector2(1f, 1f);
-                    ss = CountNumber(m_listtopiccount[m_currentTest * 4 + 1], m_listtopiccount[m_currentTest * 4 + 2], m_listtopicgraph[m_currentTest * 3 + 1], ss);
+                    result = CountNumber(m_listtopiccount[m_currentTest * 4 + 1], m_listtopiccount[m_currentTest * 4 + 2], m_listtopicgraph[m_currentTest * 3 + 1], result);
                     // Concatenating with an empty string turns the int result into the TextMesh
                     // text that the next step parses back with int.Parse.
-                    InitTextNumber(string.Concat(ss, string.Empty), new UnityEngine.Vector2(2.48f, -2.8f));
+                    InitTextNumber(string.Concat(result, string.Empty), new UnityEngine.Vector2(2.48f, -2.8f));
                     yield return new UnityEngine.WaitForSeconds(0.1f);
                     // The newest entry is the result just drawn; it is moved to the height of slot
                     // 0 so it lines up with its row.
@@ -52,7 +52,7 @@ public partial class OperationRaceManager : SectionManager {
                     yield return new UnityEngine.WaitForSeconds(0.5f);
                     m_duringAnimation = false;
                 }
-            } else if (b == -10 && c == -10 && a != -10) {
+            } else if (secondOrder == -10 && thirdOrder == -10 && firstOrder != -10) {
                 if (!m_bl2) {
                     m_direction.transform.position = new UnityEngine.Vector2(-3f, -2.3f);
                     m_duringAnimation = true;
@@ -79,9 +79,9 @@ public partial class OperationRaceManager : SectionManager {
                     yield return new UnityEngine.WaitForSeconds(0.1f);
                     // The earlier result is the left operand and the last operand the right one,
                     // so the order of the arguments matches the order shown on screen.
-                    ss = CountNumber(aa, m_listtopiccount[m_currentTest * 4 + 3], m_listtopicgraph[m_currentTest * 3 + 2], ss);
+                    result = CountNumber(aa, m_listtopiccount[m_currentTest * 4 + 3], m_listtopicgraph[m_currentTest * 3 + 2], result);
                     yield return new UnityEngine.WaitForSeconds(0.1f);
-                    base.StartCoroutine(FactorCountNumber(ss, new UnityEngine.Vector2(2.48f, -2f), 8));
+                    base.StartCoroutine(FactorCountNumber(result, new UnityEngine.Vector2(2.48f, -2f), 8));
                     yield return new UnityEngine.WaitForSeconds(0.1f);
                     // Aligns the new result with slot 5, the first entry of the second row.
                     iTween.MoveTo(m_listTextH[m_listTextH.Count - 1].gameObject, iTween.Hash(new object[]{"y", m_listTextH[5].transform.position.y, "time", 0.2f, "easetype", iTween.EaseType.linear}));
@@ -89,7 +89,7 @@ public partial class OperationRaceManager : SectionManager {
                     yield return new UnityEngine.WaitForSeconds(0.5f);
                     m_duringAnimation = false;
                 }
-            } else if (b == -10 && c == -10 && a == -10) {
+            } else if (secondOrder == -10 && thirdOrder == -10 && firstOrder == -10) {
                 if (!m_bl3) {
                     m_direction.transform.position = new UnityEngine.Vector2(-3f, -1.5f);
                     m_bl3 = true;
@@ -114,9 +114,9 @@ public partial class OperationRaceManager : SectionManager {
                     // many entries the earlier two steps added.
                     iTween.ScaleTo(m_listTextH[9].gameObject, iTween.Hash(new object[]{"x", 1, "y", 1, "time", 0.2f, "easetype", iTween.EaseType.linear}));
                     yield return new UnityEngine.WaitForSeconds(0.1f);
-                    ss = CountNumber(aa, m_listtopiccount[m_currentTest * 4], m_listtopicgraph[m_currentTest * 3], ss);
+                    result = CountNumber(aa, m_listtopiccount[m_currentTest * 4], m_listtopicgraph[m_currentTest * 3], result);
                     yield return new UnityEngine.WaitForSeconds(0.1f);
-                    base.StartCoroutine(FactorCountNumber(ss, new UnityEngine.Vector2(2.48f, -1.2f), 14));
+                    base.StartCoroutine(FactorCountNumber(result, new UnityEngine.Vector2(2.48f, -1.2f), 14));
                     yield return new UnityEngine.WaitForSeconds(0.6f);
                     m_listTextH[m_listTextH.Count - 1].transform.localScale = new UnityEngine.Vector2(1f, 1f);
                     // Slot 13 and the last entry are reset to full size before the final answer is
@@ -142,26 +142,26 @@ public partial class OperationRaceManager : SectionManager {
                     m_duringAnimation = true;
                     PassTrouble();
                 }
-            } else if (a == -10 && b != -10 && c != -10) {
+            } else if (firstOrder == -10 && secondOrder != -10 && thirdOrder != -10) {
                 // The CloudPosition arguments appear to name the operators wrongly ordered, by
                 // index 0 to 2; the 1 s wait lets them show before Failing.
                 CloudPosition(1, 0);
                 yield return new UnityEngine.WaitForSeconds(1f);
                 Failing();
-            } else if (b == -10 && a == -10 && c != -10) {
+            } else if (secondOrder == -10 && firstOrder == -10 && thirdOrder != -10) {
                 CloudPosition(2, 0);
                 yield return new UnityEngine.WaitForSeconds(1f);
                 Failing();
-            } else if (a != -10 && c == -10 && b != -10) {
+            } else if (firstOrder != -10 && thirdOrder == -10 && secondOrder != -10) {
                 CloudPosition(1, 2);
                 yield return new UnityEngine.WaitForSeconds(1f);
                 Failing();
             }
-        } else if (g == 2 || g == 3) {
+        } else if (thirdGraph == 2 || thirdGraph == 3) {
             // Here the last operator must go first, then the first, then the middle, which joins
             // both earlier results.
-            if (f == 4) {
-                if (c == -10 && a != -10 && b != -10) {
+            if (secondGraph == 4) {
+                if (thirdOrder == -10 && firstOrder != -10 && secondOrder != -10) {
                     if (!m_bl4) {
                         m_duringAnimation = true;
                         m_direction.transform.position = new UnityEngine.Vector2(-3f, -3.1f);
@@ -172,15 +172,15 @@ public partial class OperationRaceManager : SectionManager {
                         yield return new UnityEngine.WaitForSeconds(0.55f);
                         InitTextNumber("=", new UnityEngine.Vector2(1.66f, -2.8f));
                         m_listTextH[3].transform.localScale = new UnityEngine.Vector2(1f, 1f);
-                        ss = CountNumber(m_listtopiccount[m_currentTest * 4 + 2], m_listtopiccount[m_currentTest * 4 + 3], m_listtopicgraph[m_currentTest * 3 + 2], ss);
-                        InitTextNumber(string.Concat(ss, string.Empty), new UnityEngine.Vector2(2.48f, -2.8f));
+                        result = CountNumber(m_listtopiccount[m_currentTest * 4 + 2], m_listtopiccount[m_currentTest * 4 + 3], m_listtopicgraph[m_currentTest * 3 + 2], result);
+                        InitTextNumber(string.Concat(result, string.Empty), new UnityEngine.Vector2(2.48f, -2.8f));
                         yield return new UnityEngine.WaitForSeconds(0.1f);
                         iTween.MoveTo(m_listTextH[m_listTextH.Count - 1].gameObject, iTween.Hash(new object[]{"y", m_listTextH[0].transform.position.y, "time", 0.2f, "easetype", iTween.EaseType.linear}));
                         iTween.ScaleTo(m_listTextH[m_listTextH.Count - 1].gameObject, iTween.Hash(new object[]{"x", 1, "y", 1, "time", 0.2f, "easetype", iTween.EaseType.linear}));
                         yield return new UnityEngine.WaitForSeconds(0.5f);
                         m_duringAnimation = false;
                     }
-                } else if (c == -10 && a == -10 && b != -10) {
+                } else if (thirdOrder == -10 && firstOrder == -10 && secondOrder != -10) {
                     if (!m_bl5) {
                         m_duringAnimation = true;
                         m_direction.transform.position = new UnityEngine.Vector2(-3f, -2.3f);
@@ -191,15 +191,15 @@ public partial class OperationRaceManager : SectionManager {
                         yield return new UnityEngine.WaitForSeconds(0.55f);
                         InitTextNumber("=", new UnityEngine.Vector2(1.66f, -2f));
                         m_listTextH[8].transform.localScale = new UnityEngine.Vector2(1f, 1f);
-                        ss = CountNumber(m_listtopiccount[m_currentTest * 4], m_listtopiccount[m_currentTest * 4 + 1], m_listtopicgraph[m_currentTest * 3], ss);
-                        InitTextNumber(string.Concat(ss, string.Empty), new UnityEngine.Vector2(2.48f, -2f));
+                        result = CountNumber(m_listtopiccount[m_currentTest * 4], m_listtopiccount[m_currentTest * 4 + 1], m_listtopicgraph[m_currentTest * 3], result);
+                        InitTextNumber(string.Concat(result, string.Empty), new UnityEngine.Vector2(2.48f, -2f));
                         yield return new UnityEngine.WaitForSeconds(0.1f);
                         iTween.MoveTo(m_listTextH[m_listTextH.Count - 1].gameObject, iTween.Hash(new object[]{"y", m_listTextH[5].transform.position.y, "time", 0.2f, "easetype", iTween.EaseType.linear}));
                         iTween.ScaleTo(m_listTextH[m_listTextH.Count - 1].gameObject, iTween.Hash(new object[]{"x", 1, "y", 1, "time", 0.2f, "easetype", iTween.EaseType.linear}));
                         yield return new UnityEngine.WaitForSeconds(0.5f);
                         m_duringAnimation = false;
                     }
-                } else if (c == -10 && a == -10 && b == -10) {
+                } else if (thirdOrder == -10 && firstOrder == -10 && secondOrder == -10) {
                     m_duringAnimation = true;
                     m_direction.transform.position = new UnityEngine.Vector2(-3f, -1.5f);
                     // Slot 4 is the first row's result and slot 9 the second row's; both are
@@ -224,9 +224,9 @@ public partial class OperationRaceManager : SectionManager {
                     yield return new UnityEngine.WaitForSeconds(0.1f);
                     // The second row's result (aa) is the left operand and the first row's (aa1)
                     // the right one, which matches where they are placed at x -2.48 and 0.88.
-                    ss = CountNumber(aa, aa1, m_listtopicgraph[m_currentTest * 3 + 1], ss);
+                    result = CountNumber(aa, aa1, m_listtopicgraph[m_currentTest * 3 + 1], result);
                     yield return new UnityEngine.WaitForSeconds(0.1f);
-                    base.StartCoroutine(FactorCountNumber(ss, new UnityEngine.Vector2(2.48f, -1.2f), 12));
+                    base.StartCoroutine(FactorCountNumber(result, new UnityEngine.Vector2(2.48f, -1.2f), 12));
                     yield return new UnityEngine.WaitForSeconds(0.6f);
                     UnityEngine.GameObject obj2 = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(m_text);
                     obj2.name = "222";
@@ -249,15 +249,15 @@ public partial class OperationRaceManager : SectionManager {
                     yield return new UnityEngine.WaitForSeconds(0.6f);
                     m_duringAnimation = true;
                     PassTrouble();
-                } else if (c != -10 && a == -10 && b != -10) {
+                } else if (thirdOrder != -10 && firstOrder == -10 && secondOrder != -10) {
                     CloudPosition(2, 0);
                     yield return new UnityEngine.WaitForSeconds(1f);
                     Failing();
-                } else if (c != -10 && b == -10 && a != -10) {
+                } else if (thirdOrder != -10 && secondOrder == -10 && firstOrder != -10) {
                     CloudPosition(2, 1);
                     yield return new UnityEngine.WaitForSeconds(1f);
                     Failing();
-                } else if (c == -10 && b == -10 && a != -10) {
+                } else if (thirdOrder == -10 && secondOrder == -10 && firstOrder != -10) {
                     CloudPosition(0, 1);
                     yield return new UnityEngine.WaitForSeconds(1f);
                     Failing();

@@ -7,24 +7,24 @@ public partial class OperationRaceManager : SectionManager {
 	/********************************************************************问题探测 加减*******************************************************/
 	//左减法右加法 测试
 	IEnumerator DetectionSymboFEG() {
-		int a;
-		int b;
-		int c;
+		int firstOrder;
+		int secondOrder;
+		int thirdOrder;
 		// Each problem takes three entries of m_listtopicgraph and four of m_listtopiccount, so
 		// problem 2 reads graph entries 6, 7 and 8 and count entries 8 to 11.
-		int e = m_listtopicgraph[m_currentTest * 3];
-		int f = m_listtopicgraph[m_currentTest * 3 + 1];
-		int g = m_listtopicgraph[m_currentTest * 3 + 2];
-		// A sorting order of -10 marks a symbol as placed, and a, b and c are tested against it to
-		// tell which steps the learner has already chosen.
-		a = m_listSymbolGraph1[0].GetComponent<SpriteRenderer>().sortingOrder;
-		b = m_listSymbolGraph1[1].GetComponent<SpriteRenderer>().sortingOrder;
-		c = m_listSymbolGraph1[2].GetComponent<SpriteRenderer>().sortingOrder;
-		int ss = 0;
+		int firstGraph = m_listtopicgraph[m_currentTest * 3];
+		int secondGraph = m_listtopicgraph[m_currentTest * 3 + 1];
+		int thirdGraph = m_listtopicgraph[m_currentTest * 3 + 2];
+		// A sorting order of -10 marks a symbol as placed, and firstOrder, secondOrder and
+		// thirdOrder are tested against it to tell which steps the learner has already chosen.
+		firstOrder = m_listSymbolGraph1[0].GetComponent<SpriteRenderer>().sortingOrder;
+		secondOrder = m_listSymbolGraph1[1].GetComponent<SpriteRenderer>().sortingOrder;
+		thirdOrder = m_listSymbolGraph1[2].GetComponent<SpriteRenderer>().sortingOrder;
+		int result = 0;
 
 		// This branch keeps the case the Chinese comment describes: the outer pair of operator
 		// codes decides which side must be worked first.
-		if (g == 2 && e == 3)   //左减右加
+		if (thirdGraph == 2 && firstGraph == 3)   //左减右加
 		{
 
 			// enter5 is set to 50 once the right-hand step has run first, which locks out the
@@ -33,7 +33,7 @@ public partial class OperationRaceManager : SectionManager {
 			{
 				//没有动作
 			}
-			else if (a == -10 && b != -10 && c != -10) {
+			else if (firstOrder == -10 && secondOrder != -10 && thirdOrder != -10) {
 			// m_bl makes this step play only once, because the coroutine runs again on every later
 			// detection while the symbol stays placed.
 			if (m_bl == false) {
@@ -57,10 +57,10 @@ public partial class OperationRaceManager : SectionManager {
 				// row's operands and symbol.
 				m_listTextH[3].transform.localScale = new Vector2(1.0f, 1.0f);
 	
-				// ss starts at 0 and is passed in, so the row result depends only on the two
+				// result starts at 0 and is passed in, so the row result depends only on the two
 				// counts and the operator code.
-				ss = CountNumber(m_listtopiccount[m_currentTest * 4], m_listtopiccount[m_currentTest * 4 + 1], m_listtopicgraph[m_currentTest * 3], ss);
-				InitTextNumber(ss + string.Empty, new Vector2(2.48f, -2.8f));
+				result = CountNumber(m_listtopiccount[m_currentTest * 4], m_listtopiccount[m_currentTest * 4 + 1], m_listtopicgraph[m_currentTest * 3], result);
+				InitTextNumber(result + string.Empty, new Vector2(2.48f, -2.8f));
 				yield return new WaitForSeconds(0.1f);
 				// The newest entry is the result text; it is lifted to the height of index 0 so it
 				// lines up with the first row.
@@ -71,7 +71,7 @@ public partial class OperationRaceManager : SectionManager {
 				m_duringAnimation = false;
 			}
 			}
-			else if (a == -10 && b != -10 && c == -10) {
+			else if (firstOrder == -10 && secondOrder != -10 && thirdOrder == -10) {
 				if (m_bl2 == false) {
 					m_duringAnimation = true;
 					m_direction.transform.position = new Vector2(-3.0f, -2.3f);
@@ -86,15 +86,15 @@ public partial class OperationRaceManager : SectionManager {
 					yield return new WaitForSeconds(0.55f);
 					InitTextNumber("=", new Vector2(1.66f, -2f));
 					m_listTextH [8].transform.localScale = new Vector2 (1.0f, 1.0f);
-					ss = CountNumber (m_listtopiccount [m_currentTest * 4 + 2], m_listtopiccount [m_currentTest * 4 + 3], m_listtopicgraph [m_currentTest * 3 + 2], ss);
-					InitTextNumber (ss+string.Empty, new Vector2 (2.48f, -2f));
+					result = CountNumber (m_listtopiccount [m_currentTest * 4 + 2], m_listtopiccount [m_currentTest * 4 + 3], m_listtopicgraph [m_currentTest * 3 + 2], result);
+					InitTextNumber (result+string.Empty, new Vector2 (2.48f, -2f));
 					yield return new WaitForSeconds (0.1f);
 					iTween.MoveTo (m_listTextH [m_listTextH.Count-1].gameObject, iTween.Hash ("y", m_listTextH [5].transform.position.y, "time", 0.2f, "easetype", iTween.EaseType.linear));
 					iTween.ScaleTo (m_listTextH [m_listTextH.Count-1].gameObject, iTween.Hash ("x", 1, "y", 1, "time", 0.2f, "easetype", iTween.EaseType.linear));
 					yield return new WaitForSeconds (0.5f);
 					m_duringAnimation = false;
 				}
-			} else if (a == -10 && b == -10 && c == -10) {
+			} else if (firstOrder == -10 && secondOrder == -10 && thirdOrder == -10) {
 				m_duringAnimation = true;
 				m_direction.transform.position = new Vector2(-3.0f, -1.5f);
 				// Row results are read back from the TextMesh text at indices 4 and 9. int.Parse
@@ -119,9 +119,9 @@ public partial class OperationRaceManager : SectionManager {
 				yield return new WaitForSeconds (0.1f);
 				// The operands go in as (second-row result, first-row result), so for a
 				// subtraction code the order here decides the sign of the answer.
-				ss = CountNumber (aa, aa1, m_listtopicgraph [m_currentTest * 3 + 1], ss);
+				result = CountNumber (aa, aa1, m_listtopicgraph [m_currentTest * 3 + 1], result);
 				yield return new WaitForSeconds (0.1f);
-				StartCoroutine (FactorCountNumber(ss, new Vector2(2.48f, -1.2f), 12));
+				StartCoroutine (FactorCountNumber(result, new Vector2(2.48f, -1.2f), 12));
 				yield return new WaitForSeconds (0.6f);
 				// A second "=" and an enlarged copy of the final result are placed beside the
 				// original problem to show the finished answer.
@@ -155,7 +155,7 @@ public partial class OperationRaceManager : SectionManager {
 				//没有动作
 			}
 			//右加法
-			else if (a != -10 && b != -10 && c == -10) {
+			else if (firstOrder != -10 && secondOrder != -10 && thirdOrder == -10) {
 			if (m_bl3 == false) {
 				m_direction.transform.position = new Vector2(-3.0f, -3.1f);
 				m_duringAnimation = true;
@@ -169,15 +169,15 @@ public partial class OperationRaceManager : SectionManager {
 				yield return new WaitForSeconds (0.55f);
 				InitTextNumber ("=", new Vector2 (1.66f, -2.8f));
 				m_listTextH [3].transform.localScale = new Vector2 (1.0f, 1.0f);
-				ss = CountNumber (m_listtopiccount [m_currentTest * 4 + 2], m_listtopiccount [m_currentTest * 4 + 3], m_listtopicgraph [m_currentTest * 3 + 2], ss);
-				InitTextNumber (ss + string.Empty, new Vector2 (2.48f, -2.8f));
+				result = CountNumber (m_listtopiccount [m_currentTest * 4 + 2], m_listtopiccount [m_currentTest * 4 + 3], m_listtopicgraph [m_currentTest * 3 + 2], result);
+				InitTextNumber (result + string.Empty, new Vector2 (2.48f, -2.8f));
 				yield return new WaitForSeconds (0.1f);
 				iTween.MoveTo (m_listTextH [m_listTextH.Count - 1].gameObject, iTween.Hash ("y", m_listTextH [0].transform.position.y, "time", 0.2f, "easetype", iTween.EaseType.linear));
 				iTween.ScaleTo (m_listTextH [m_listTextH.Count - 1].gameObject, iTween.Hash ("x", 1, "y", 1, "time", 0.2f, "easetype", iTween.EaseType.linear));
 				yield return new WaitForSeconds (0.5f);
 				m_duringAnimation = false;
 				}
-			} else if (a == -10 && b != -10 && c == -10) {
+			} else if (firstOrder == -10 && secondOrder != -10 && thirdOrder == -10) {
 				if (m_bl4 == false) {
 					m_duringAnimation = true;
 					m_direction.transform.position = new Vector2(-3.0f, -2.3f);
@@ -190,15 +190,15 @@ public partial class OperationRaceManager : SectionManager {
 					yield return new WaitForSeconds (0.55f);
 					InitTextNumber ("=", new Vector2 (1.66f, -2f));
 					m_listTextH [8].transform.localScale = new Vector2 (1.0f, 1.0f);
-					ss = CountNumber(m_listtopiccount[m_currentTest * 4], m_listtopiccount[m_currentTest * 4 + 1], m_listtopicgraph[m_currentTest * 3], ss);
-					InitTextNumber (ss + string.Empty, new Vector2 (2.48f, -2f));
+					result = CountNumber(m_listtopiccount[m_currentTest * 4], m_listtopiccount[m_currentTest * 4 + 1], m_listtopicgraph[m_currentTest * 3], result);
+					InitTextNumber (result + string.Empty, new Vector2 (2.48f, -2f));
 					yield return new WaitForSeconds (0.1f);
 					iTween.MoveTo (m_listTextH [m_listTextH.Count - 1].gameObject, iTween.Hash ("y", m_listTextH [5].transform.position.y, "time", 0.2f, "easetype", iTween.EaseType.linear));
 					iTween.ScaleTo (m_listTextH [m_listTextH.Count - 1].gameObject, iTween.Hash("x", 1, "y", 1, "time", 0.2f, "easetype", iTween.EaseType.linear));
 					yield return new WaitForSeconds (0.5f);
 					m_duringAnimation = false;
 				}
-			} else if (a == -10 && b == -10 && c == -10) {
+			} else if (firstOrder == -10 && secondOrder == -10 && thirdOrder == -10) {
 				m_duringAnimation = true;
 				m_direction.transform.position = new Vector2(-3.0f, -1.5f);
 				int aa1 = int.Parse (m_listTextH [4].GetComponent<TextMesh> ().text);
@@ -221,9 +221,9 @@ public partial class OperationRaceManager : SectionManager {
 				yield return new WaitForSeconds (0.1f);
 				iTween.ScaleTo (m_listTextH [11].gameObject, iTween.Hash ("x", 1, "y", 1, "time", 0.2f, "easetype", iTween.EaseType.linear));
 				yield return new WaitForSeconds (0.1f);
-				ss = CountNumber (aa,aa1, m_listtopicgraph [m_currentTest * 3 + 1], ss);
+				result = CountNumber (aa,aa1, m_listtopicgraph [m_currentTest * 3 + 1], result);
 				yield return new WaitForSeconds (0.1f);
-				StartCoroutine (FactorCountNumber (ss, new Vector2 (2.48f, -1.2f), 12));
+				StartCoroutine (FactorCountNumber (result, new Vector2 (2.48f, -1.2f), 12));
 				yield return new WaitForSeconds (0.6f);
 				GameObject gO2 = Instantiate (m_text);
 				gO2.name = "222";
@@ -246,25 +246,25 @@ public partial class OperationRaceManager : SectionManager {
 	
 			// These patterns have the middle symbol placed before a valid outer step, so a hint
 			// cloud is shown and the attempt fails after one second.
-			if (a != -10 && b == -10 && c != -10) {
+			if (firstOrder != -10 && secondOrder == -10 && thirdOrder != -10) {
 				CloudPosition(0, 1);
 				yield return new WaitForSeconds(1.0f);
 				Failing();
-			} else if (a == -10 && b == -10 && c != -10) {
+			} else if (firstOrder == -10 && secondOrder == -10 && thirdOrder != -10) {
 				CloudPosition(2, 1);
 				yield return new WaitForSeconds(1.0f);
 				Failing();
-			} else if (a != -10 && b == -10 && c == -10) {
+			} else if (firstOrder != -10 && secondOrder == -10 && thirdOrder == -10) {
 				CloudPosition(0, 1);
 				yield return new WaitForSeconds(1.0f);
 				Failing();
 			}
 		}
 //左加右减
-else if (g == 2 && e == 4 || g == 3) {
+else if (thirdGraph == 2 && firstGraph == 4 || thirdGraph == 3) {
 
-			// In this branch the right-hand step (symbol c) is expected first.
-			if (c == -10 && a != -10 && b != -10) {
+			// In this branch the right-hand step (the third symbol) is expected first.
+			if (thirdOrder == -10 && firstOrder != -10 && secondOrder != -10) {
 				if (m_bl5 == false)
 				{
 					m_direction.transform.position = new Vector2(-3.0f, -3.1f);
@@ -278,8 +278,8 @@ else if (g == 2 && e == 4 || g == 3) {
 					yield return new WaitForSeconds(0.55f);
 					InitTextNumber("=", new Vector2(1.66f, -2.8f));
 					m_listTextH[3].transform.localScale = new Vector2(1.0f, 1.0f);
-					ss = CountNumber(m_listtopiccount[m_currentTest * 4 + 2], m_listtopiccount[m_currentTest * 4 + 3], m_listtopicgraph[m_currentTest * 3 + 2], ss);
-					InitTextNumber(ss + string.Empty, new Vector2(2.48f, -2.8f));
+					result = CountNumber(m_listtopiccount[m_currentTest * 4 + 2], m_listtopiccount[m_currentTest * 4 + 3], m_listtopicgraph[m_currentTest * 3 + 2], result);
+					InitTextNumber(result + string.Empty, new Vector2(2.48f, -2.8f));
 					yield return new WaitForSeconds(0.1f);
 					iTween.MoveTo(m_listTextH[m_listTextH.Count - 1].gameObject, iTween.Hash("y", m_listTextH[0].transform.position.y, "time", 0.2f, "easetype", iTween.EaseType.linear));
 					iTween.ScaleTo(m_listTextH[m_listTextH.Count - 1].gameObject, iTween.Hash("x", 1, "y", 1, "time", 0.2f, "easetype", iTween.EaseType.linear));
@@ -288,7 +288,7 @@ else if (g == 2 && e == 4 || g == 3) {
 				}
 			}
 
-			if (c == -10 && a == -10 && b != -10) {
+			if (thirdOrder == -10 && firstOrder == -10 && secondOrder != -10) {
 				if (m_bl6 == false) {
 				m_direction.transform.position = new Vector2(-3.0f, -2.3f);
 				m_duringAnimation = true;
@@ -304,8 +304,8 @@ else if (g == 2 && e == 4 || g == 3) {
 				yield return new WaitForSeconds(0.55f);
 				InitTextNumber("=", new Vector2(1.66f, -2f));
 				m_listTextH[8].transform.localScale = new Vector2(1.0f, 1.0f);
-				ss = CountNumber(m_listtopiccount[m_currentTest * 4], m_listtopiccount[m_currentTest * 4 + 1], m_listtopicgraph[m_currentTest * 3], ss);
-				InitTextNumber(ss + string.Empty, new Vector2(2.48f, -2f));
+				result = CountNumber(m_listtopiccount[m_currentTest * 4], m_listtopiccount[m_currentTest * 4 + 1], m_listtopicgraph[m_currentTest * 3], result);
+				InitTextNumber(result + string.Empty, new Vector2(2.48f, -2f));
 				yield return new WaitForSeconds(0.1f);
 				iTween.MoveTo(m_listTextH[m_listTextH.Count - 1].gameObject, iTween.Hash("y", m_listTextH[5].transform.position.y, "time", 0.2f, "easetype", iTween.EaseType.linear));
 				iTween.ScaleTo(m_listTextH[m_listTextH.Count - 1].gameObject, iTween.Hash("x", 1, "y", 1, "time", 0.2f, "easetype", iTween.EaseType.linear));
@@ -320,7 +320,7 @@ else if (g == 2 && e == 4 || g == 3) {
 				{
 					//没有动作
 				}
-				else if (c == -10 && a == -10 && b == -10) {
+				else if (thirdOrder == -10 && firstOrder == -10 && secondOrder == -10) {
 					m_direction.transform.position = new Vector2(-3.0f, -1.5f);
 					m_duringAnimation = true;
 					int aa1 = int.Parse(m_listTextH[4].GetComponent<TextMesh>().text);
@@ -341,9 +341,9 @@ else if (g == 2 && e == 4 || g == 3) {
 					yield return new WaitForSeconds(0.1f);
 					iTween.ScaleTo(m_listTextH[11].gameObject, iTween.Hash("x", 1, "y", 1, "time", 0.2f, "easetype", iTween.EaseType.linear));
 					yield return new WaitForSeconds(0.1f);
-					ss = CountNumber(aa, aa1, m_listtopicgraph[m_currentTest * 3 + 1], ss);
+					result = CountNumber(aa, aa1, m_listtopicgraph[m_currentTest * 3 + 1], result);
 					yield return new WaitForSeconds(0.1f);
-					StartCoroutine(FactorCountNumber(ss, new Vector2(2.48f, -1.2f), 12));
+					StartCoroutine(FactorCountNumber(result, new Vector2(2.48f, -1.2f), 12));
 					yield return new WaitForSeconds(0.6f);
 					GameObject gO2 = Instantiate(m_text);
 					gO2.name = "222";
@@ -366,7 +366,7 @@ else if (g == 2 && e == 4 || g == 3) {
 
 				// In this path the middle operation is worked next, on top of the first row's
 				// result, instead of as a separate row.
-				if (c == -10 && b == -10 && a != -10) {
+				if (thirdOrder == -10 && secondOrder == -10 && firstOrder != -10) {
 					if (m_bl7 == false)
 					{
 						m_direction.transform.position = new Vector2(-3.0f, -2.3f);
@@ -394,9 +394,9 @@ else if (g == 2 && e == 4 || g == 3) {
 				yield return new WaitForSeconds (0.1f);
 				// The carried result is the left operand and the middle problem count is the right
 				// operand.
-				ss = CountNumber (aa, m_listtopiccount [m_currentTest * 4 + 1], m_listtopicgraph [m_currentTest * 3 + 1], ss);
+				result = CountNumber (aa, m_listtopiccount [m_currentTest * 4 + 1], m_listtopicgraph [m_currentTest * 3 + 1], result);
 				yield return new WaitForSeconds (0.1f);
-				StartCoroutine (FactorCountNumber (ss, new Vector2 (2.48f, -2f), 8));
+				StartCoroutine (FactorCountNumber (result, new Vector2 (2.48f, -2f), 8));
 				yield return new WaitForSeconds (0.1f);
 				iTween.MoveTo (m_listTextH [m_listTextH.Count-1].gameObject, iTween.Hash ("y", m_listTextH [5].transform.position.y, "time", 0.2f, "easetype", iTween.EaseType.linear));
 				iTween.ScaleTo (m_listTextH [m_listTextH.Count-1].gameObject, iTween.Hash ("x", 1, "y", 1, "time", 0.2f, "easetype", iTween.EaseType.linear));
@@ -410,7 +410,7 @@ else if (g == 2 && e == 4 || g == 3) {
 			{
 				//没有动作
 			}
-			else if (c == -10 && b == -10 && a == -10) {
+			else if (thirdOrder == -10 && secondOrder == -10 && firstOrder == -10) {
 				m_direction.transform.position = new Vector2(-3.0f, -1.5f);
 				m_duringAnimation = true;
 				// Here the last entry is the middle row's result, and the remaining left operation
@@ -432,9 +432,9 @@ else if (g == 2 && e == 4 || g == 3) {
 				// from the three-row layout because this path adds a different number of objects.
 				iTween.ScaleTo (m_listTextH [9].gameObject, iTween.Hash ("x", 1, "y", 1, "time", 0.2f, "easetype", iTween.EaseType.linear));
 				yield return new WaitForSeconds (0.1f);
-				ss = CountNumber (aa, m_listtopiccount [m_currentTest * 4], m_listtopicgraph [m_currentTest * 3], ss);
+				result = CountNumber (aa, m_listtopiccount [m_currentTest * 4], m_listtopicgraph [m_currentTest * 3], result);
 				yield return new WaitForSeconds (0.1f);
-				StartCoroutine (FactorCountNumber (ss, new Vector2 (2.48f, -1.2f), 14));
+				StartCoroutine (FactorCountNumber (result, new Vector2 (2.48f, -1.2f), 14));
 				yield return new WaitForSeconds (0.6f);
 				m_listTextH [m_listTextH.Count-1] .transform.localScale = new Vector2 (1.0f, 1.0f);
 				// Index 13 and the newest entry are forced to full scale so the result row is
@@ -460,11 +460,11 @@ else if (g == 2 && e == 4 || g == 3) {
 
 			// These placements skip the required first step, so a hint cloud points at the
 			// expected symbol before the failure.
-			if (c != -10 && a == -10 && b != -10) {
+			if (thirdOrder != -10 && firstOrder == -10 && secondOrder != -10) {
 				CloudPosition(2, 0);
 				yield return new WaitForSeconds(1.0f);
 				Failing();
-			} else if (c != -10 && a != -10 && b == -10) {
+			} else if (thirdOrder != -10 && firstOrder != -10 && secondOrder == -10) {
 				CloudPosition(2, 1);
 			yield return new WaitForSeconds(1.0f);
 			Failing();
