@@ -15,9 +15,9 @@ public partial class OperationRaceManager : SectionManager {
 		// m_listtopicgraph holds three symbol entries per question and m_listtopiccount four
 		// numbers per question. For question 2 the symbols sit at indices 6, 7, 8 and the numbers
 		// at 8, 9, 10, 11.
-		int count1 = m_listtopicgraph [m_currentTest * 3];
-		int count2 = m_listtopicgraph [m_currentTest * 3 + 1];
-		int count3 = m_listtopicgraph [m_currentTest * 3 + 2];
+		int firstGraph = m_listtopicgraph [m_currentTest * 3];
+		int secondGraph = m_listtopicgraph [m_currentTest * 3 + 1];
+		int thirdGraph = m_listtopicgraph [m_currentTest * 3 + 2];
 		
 		int sortOrder1 = m_listSymbolGraph1 [0].GetComponent<SpriteRenderer> ().sortingOrder;
 		int sortOrder2 = m_listSymbolGraph1 [1].GetComponent<SpriteRenderer> ().sortingOrder;
@@ -26,7 +26,7 @@ public partial class OperationRaceManager : SectionManager {
 
         // This block handles questions whose first symbol entry is 2 and third is 3. Either pair
         // of operands may be solved first, so it has two mirrored chains.
-        if (count1 == 2 && count3 == 3)
+        if (firstGraph == 2 && thirdGraph == 3)
 		{
 			// enter5 is set to 50 when the right-hand pair has been solved first. That blocks this
 			// left-first chain, including its final step, so the answer plays out only once
@@ -349,8 +349,8 @@ public partial class OperationRaceManager : SectionManager {
 		}
 		
 		
-		else if(count1 == 2 && count3 == 4
-		        || count1==3 )
+		else if(firstGraph == 2 && thirdGraph == 4
+		        || firstGraph==3 )
 		{
 			if(sortOrder1 == -10 && sortOrder2 != -10 && sortOrder3 != -10)
 			{
