@@ -445,7 +445,7 @@ public class BarChartAndFunChartManager : SectionManager
                     m_circleMesh = new CircleMesh();
                     m_drawSector = Instantiate(m_drawSectorPrefab) as GameObject;
                     m_drawSector.name = "Sector";
-                    m_drawSector.transform.position = (Vector3)m_circle.transform.position;
+                    m_drawSector.transform.position = m_circle.transform.position;
                     m_drawSector.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
 					m_drawSector.GetComponent<MeshRenderer>().material.renderQueue = 1000001;
                     m_drawSector.GetComponent<Renderer>().sortingOrder = 12;
@@ -469,7 +469,7 @@ public class BarChartAndFunChartManager : SectionManager
                     {
                         m_radius = Instantiate(m_radiusPrefab) as GameObject;
                         m_radius.name = j.ToString();
-                        m_radius.transform.position = (Vector3)m_circle.transform.position;
+                        m_radius.transform.position = m_circle.transform.position;
                         m_radius.GetComponent<SpriteRenderer>().sortingOrder = 13;
                         // Of the three radii, 0 is the slice's start edge and 2 is its end edge.
                         // Radius 1 bisects the slice. It stays hidden and is used only to place
@@ -496,7 +496,7 @@ public class BarChartAndFunChartManager : SectionManager
                     m_circleMesh = new CircleMesh();
                     m_outLine = Instantiate(m_drawSectorPrefab) as GameObject;
                     m_outLine.name = "OutLine";
-                    m_outLine.transform.position = (Vector3)m_circle.transform.position;
+                    m_outLine.transform.position = m_circle.transform.position;
                     m_outLine.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
 					m_outLine.GetComponent<MeshRenderer>().material.renderQueue = 1000001;
                     m_outLine.GetComponent<Renderer>().sortingOrder = 13;
@@ -514,8 +514,8 @@ public class BarChartAndFunChartManager : SectionManager
                 {
                     m_object.transform.Find(i.ToString()).GetComponent<SpriteRenderer>().sortingOrder = 13;
                     m_object.transform.Find("Num/" + i.ToString()).GetComponent<SetSortingOrder>().sortingOrder = 13;
-                    m_object.transform.Find(i.ToString()).position = (Vector3)(m_radiusList[i].transform.Find("Point").position);
-                    m_object.transform.Find("Num/" + i.ToString()).position = (Vector3)(m_radiusList[i].transform.Find("Point0").position);
+                    m_object.transform.Find(i.ToString()).position = m_radiusList[i].transform.Find("Point").position;
+                    m_object.transform.Find("Num/" + i.ToString()).position = m_radiusList[i].transform.Find("Point0").position;
 
                     m_object.transform.Find("Num/" + i.ToString()).localScale = new Vector3(0.7f, 0.7f, 1f);
 
@@ -604,7 +604,7 @@ public class BarChartAndFunChartManager : SectionManager
                 m_circleMesh = new CircleMesh();
                 m_drawSector = Instantiate(m_drawSectorPrefab) as GameObject;
                 m_drawSector.name = "Sector";
-                m_drawSector.transform.position = (Vector3)m_circle.transform.position;
+                m_drawSector.transform.position = m_circle.transform.position;
                 m_drawSector.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
 				m_drawSector.GetComponent<MeshRenderer>().material.renderQueue = 1000001;
                 m_drawSector.GetComponent<Renderer>().sortingOrder = 4;
@@ -625,7 +625,7 @@ public class BarChartAndFunChartManager : SectionManager
                 {
                     m_radius = Instantiate(m_radiusPrefab) as GameObject;
                     m_radius.name = j.ToString();
-                    m_radius.transform.position = (Vector3)m_circle.transform.position;
+                    m_radius.transform.position = m_circle.transform.position;
                     if (j == 0)
                     {
                         m_radius.transform.eulerAngles = new Vector3(0f, 0f, 90f - m_tempAngel + m_randomAngel[m_currentTest][i] * 0.01f * 360f);
@@ -650,8 +650,8 @@ public class BarChartAndFunChartManager : SectionManager
             m_object.name = "Object";
             for (int i = 0; i < m_radiusList.Count; ++i)
             {
-                m_object.transform.Find(i.ToString()).position = (Vector3)(m_radiusList[i].transform.Find("Point").position);
-                m_object.transform.Find("Num/" + i.ToString()).position = (Vector3)(m_radiusList[i].transform.Find("Point0").position);
+                m_object.transform.Find(i.ToString()).position = m_radiusList[i].transform.Find("Point").position;
+                m_object.transform.Find("Num/" + i.ToString()).position = m_radiusList[i].transform.Find("Point0").position;
 
                 // The last slice is the one the pupil must find. It gets "?" and its own highlight
                 // colour.
@@ -814,7 +814,7 @@ public class BarChartAndFunChartManager : SectionManager
                     {
                         m_showNum.GetComponent<TextMesh>().text = ((float)(i + 1) / (float)m_sumNum * 100f).ToString("F2") + "%";
                     }
-                    m_showNum.transform.position = (Vector3)m_circle.transform.Find("Radius2/Point").position - new Vector3(0.5f, 0f, 0f);
+                    m_showNum.transform.position = m_circle.transform.Find("Radius2/Point").position - new Vector3(0.5f, 0f, 0f);
                     m_showNum.transform.SetParent(m_sectorParent.transform);
                     m_showNum.GetComponent<TextMesh>().anchor = TextAnchor.MiddleLeft;
 
@@ -873,7 +873,7 @@ public class BarChartAndFunChartManager : SectionManager
                     {
                         m_showNum.GetComponent<TextMesh>().text = ((float)(i + 1) / (float)m_sumNum * 100f).ToString("F2") + "%";
                     }
-                    m_showNum.transform.position = (Vector3)m_circle.transform.Find("Radius2/Point").position - new Vector3(0.5f, 0f, 0f);
+                    m_showNum.transform.position = m_circle.transform.Find("Radius2/Point").position - new Vector3(0.5f, 0f, 0f);
                     m_showNum.transform.SetParent(m_sectorParent.transform);
                     m_showNum.GetComponent<TextMesh>().anchor = TextAnchor.MiddleLeft;
 
@@ -1520,7 +1520,7 @@ public class BarChartAndFunChartManager : SectionManager
         for (int i = 0; i < m_sectorList.Count; ++i)
         {
             // Point1 on each bisector is where its sector slides out to while it is being checked.
-            m_pos[i] = (Vector3)m_radiusList[i].transform.Find("Point1").position;
+            m_pos[i] = m_radiusList[i].transform.Find("Point1").position;
         }
 
         for (int i = 0; i < m_squareList.Count; ++i)
@@ -1645,7 +1645,7 @@ public class BarChartAndFunChartManager : SectionManager
         yield return new WaitForSeconds(0.5f);
 
         m_sender.GetComponent<SpriteRenderer>().sortingOrder = 15;
-        iTween.MoveTo(m_sender, iTween.Hash("position", (Vector3)m_circle.transform.Find("Radius2/Point0").position, "time", 1.5f, "EaseType", "linear"));
+        iTween.MoveTo(m_sender, iTween.Hash("position", m_circle.transform.Find("Radius2/Point0").position, "time", 1.5f, "EaseType", "linear"));
         iTween.ScaleTo(m_sender, iTween.Hash("x", 0.6f, "y", 0.6f, "time", 1.5f, "EaseType", "linear"));
         iTween.MoveTo(m_expression.transform.Find("Answer1").gameObject, iTween.Hash("position", m_circle.transform.Find("Radius2/Point").position - new Vector3(1.8f, 0f, 0f), "time", 1.5f, "EaseType", "linear"));
 
@@ -1772,7 +1772,7 @@ public class BarChartAndFunChartManager : SectionManager
         iTween.MoveTo(m_object.transform.Find("Num/" + (m_radiusList.Count - 1).ToString() + "/Blue").gameObject
             , iTween.Hash("x", 0, "y", -3f, "speed", 5f, "EaseType", "linear"));
         // Waits about as long as the tween takes at 5 units per second, plus a small margin.
-        yield return new WaitForSeconds(Vector3.Distance((Vector3)m_object.transform.Find("Num/" + (m_radiusList.Count - 1).ToString() + "/Blue").position, new Vector3(0f, -3f, 0f)) / 5f + 0.05f);
+        yield return new WaitForSeconds(Vector3.Distance(m_object.transform.Find("Num/" + (m_radiusList.Count - 1).ToString() + "/Blue").position, new Vector3(0f, -3f, 0f)) / 5f + 0.05f);
 
         m_parent = new GameObject("Parent");
 
@@ -1798,7 +1798,7 @@ public class BarChartAndFunChartManager : SectionManager
             m_object.transform.Find("Num/" + i.ToString() + "/Blue").gameObject.SetActive(true);
             iTween.MoveTo(m_object.transform.Find("Num/" + i.ToString() + "/Blue").gameObject, iTween.Hash("x", 2.2f + i * 1.3f
                 , "y", -3f, "speed", 5f, "EaseType", "linear"));
-            yield return new WaitForSeconds(Vector3.Distance((Vector3)m_object.transform.Find("Num/" + i.ToString() + "/Blue")
+            yield return new WaitForSeconds(Vector3.Distance(m_object.transform.Find("Num/" + i.ToString() + "/Blue")
                     .position, new Vector3(2.2f + i * 1.3f, -3f, 0f)) / 5f + 0.05f);
             if (i < m_radiusList.Count - 2)
             {
