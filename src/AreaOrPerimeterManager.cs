@@ -584,8 +584,8 @@ public class AreaOrPerimeterManager : SectionManager {
         m_Ground = (GameObject)Instantiate(m_GroundPrefab);
         m_Ground.name = "PerimeterGround";
         // Places the ground so its bottom edge rests on y = -6.
-        m_Ground.transform.localPosition = new Vector3(0, -6 + ((SpriteRenderer)m_Ground.GetComponent<SpriteRenderer>()).bounds.extents.y, 0);
-        m_Ground.transform.position = new Vector3(0, -6 + ((SpriteRenderer)m_Ground.GetComponent<SpriteRenderer>()).bounds.extents.y, 0);
+        m_Ground.transform.localPosition = new Vector3(0, -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
+        m_Ground.transform.position = new Vector3(0, -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
         m_perimeterFunctionGot = (GameObject)Instantiate(m_perimeterFunctionGotPrefab);
         m_perimeterFunctionGot.name = "PerimeterFunctionGot";
         m_perimeterFunctionGot.transform.position = new Vector3(0, 0, 0);
@@ -629,7 +629,7 @@ public class AreaOrPerimeterManager : SectionManager {
     {
         // During a round the ground is raised by 1.5. The result animations lower it back to the
         // rest height.
-        m_Ground.transform.localPosition = new Vector3(0, -6 + ((SpriteRenderer)m_Ground.GetComponent<SpriteRenderer>()).bounds.extents.y - 1.5f, 0);
+        m_Ground.transform.localPosition = new Vector3(0, -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y - 1.5f, 0);
         InitPlayer();
         InitGroup();
         InitPritAndAllDot();
@@ -2126,7 +2126,7 @@ public class AreaOrPerimeterManager : SectionManager {
             m_SelectTypeText.GetComponent<TextMesh>().color = Color.red;
             // The ground is lowered back to its resting height (bottom edge at y = -6) to show the
             // wrong choice falling.
-            iTween.MoveTo(m_Ground, iTween.Hash("y", -6 + ((SpriteRenderer)m_Ground.GetComponent<SpriteRenderer>()).bounds.extents.y, "time", 0.5f, "delay", 0.5f, "easeType", iTween.EaseType.linear));
+            iTween.MoveTo(m_Ground, iTween.Hash("y", -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, "time", 0.5f, "delay", 0.5f, "easeType", iTween.EaseType.linear));
             iTween.MoveTo(m_SelectTypeText, iTween.Hash("y", m_Ground.transform.position.y + 1.75f, "time", 1, "delay", 1.5f, "easeType", iTween.EaseType.easeInBack, "oncomplete", "InvokeFinish", "oncompletetarget", this.gameObject));
         }
     }
@@ -2411,11 +2411,11 @@ public class AreaOrPerimeterManager : SectionManager {
                 // Surplus squares line up from the monster's x at Offsett spacing, resting on the
                 // ground top using half the square's height. The last one triggers the round
                 // finish.
-                iTween.MoveTo(ErrorIst[i], iTween.Hash("x", m_Monster.transform.position.x + i * Offsett, "y", m_Ground.transform.position.y + ((SpriteRenderer)ErrorIst[i].transform.Find("Enter").GetComponent<SpriteRenderer>()).bounds.extents.y, "time", 1, "delay", 0.5f, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeFinish", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(ErrorIst[i], iTween.Hash("x", m_Monster.transform.position.x + i * Offsett, "y", m_Ground.transform.position.y + ErrorIst[i].transform.Find("Enter").GetComponent<SpriteRenderer>().bounds.extents.y, "time", 1, "delay", 0.5f, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeFinish", "oncompletetarget", this.gameObject));
             }
             else
             {
-                iTween.MoveTo(ErrorIst[i], iTween.Hash("x", m_Monster.transform.position.x + i * Offsett, "y", m_Ground.transform.position.y + ((SpriteRenderer)ErrorIst[i].transform.Find("Enter").GetComponent<SpriteRenderer>()).bounds.extents.y, "time", 1, "delay", 0.5f, "easeType", iTween.EaseType.linear));
+                iTween.MoveTo(ErrorIst[i], iTween.Hash("x", m_Monster.transform.position.x + i * Offsett, "y", m_Ground.transform.position.y + ErrorIst[i].transform.Find("Enter").GetComponent<SpriteRenderer>().bounds.extents.y, "time", 1, "delay", 0.5f, "easeType", iTween.EaseType.linear));
             }
         }
     }
@@ -2636,7 +2636,7 @@ public class AreaOrPerimeterManager : SectionManager {
         m_Monster.GetComponent<SpriteRenderer>().sortingOrder = 50;
         iTween.MoveTo(m_Monster, iTween.Hash("x", 3f, "time", 1, "delay", 1, "easeType", iTween.EaseType.linear));
         iTween.MoveTo(m_Monster, iTween.Hash("y", p_player.transform.position.y, "time", 1, "delay", 2, "easeType", iTween.EaseType.linear));
-        iTween.MoveTo(m_Ground, iTween.Hash("y", -6 + ((SpriteRenderer)m_Ground.GetComponent<SpriteRenderer>()).bounds.extents.y, "time", 0.5f, "delay", 2, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeFinish", "oncompletetarget", this.gameObject));
+        iTween.MoveTo(m_Ground, iTween.Hash("y", -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, "time", 0.5f, "delay", 2, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeFinish", "oncompletetarget", this.gameObject));
     }
 
     //大于
@@ -2653,12 +2653,12 @@ public class AreaOrPerimeterManager : SectionManager {
         }
         m_measureLine.transform.Find("BlueDot").gameObject.SetActive(false);
         iTween.RotateTo(m_measureLine, iTween.Hash("z", 270, "time", 1));
-        iTween.MoveTo(m_Ground, iTween.Hash("y", -6 + ((SpriteRenderer)m_Ground.GetComponent<SpriteRenderer>()).bounds.extents.y, "time", 0.5f, "delay", 2, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeFinish", "oncompletetarget", this.gameObject));
-        if ((Num - m_perimeterNum) / 2 <= m_targetDotIst[0].transform.position.y - (-6 + ((SpriteRenderer)m_Ground.GetComponent<SpriteRenderer>()).bounds.size.y))
+        iTween.MoveTo(m_Ground, iTween.Hash("y", -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, "time", 0.5f, "delay", 2, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeFinish", "oncompletetarget", this.gameObject));
+        if ((Num - m_perimeterNum) / 2 <= m_targetDotIst[0].transform.position.y - (-6 + m_Ground.GetComponent<SpriteRenderer>().bounds.size.y))
         {
             // When the overlong excess fits above the ground, the turned tape is lowered to stand
             // on it.
-            iTween.MoveTo(m_measureLine, iTween.Hash("y", ((SpriteRenderer)m_Ground.GetComponent<SpriteRenderer>()).bounds.max.y + 1.5f - 0.1f + m_blueLine.GetComponent<Renderer>().bounds.size.x, "time", 1, "delay", 2, "easeType", iTween.EaseType.linear));
+            iTween.MoveTo(m_measureLine, iTween.Hash("y", m_Ground.GetComponent<SpriteRenderer>().bounds.max.y + 1.5f - 0.1f + m_blueLine.GetComponent<Renderer>().bounds.size.x, "time", 1, "delay", 2, "easeType", iTween.EaseType.linear));
         }
     }
     //等于
@@ -2721,7 +2721,7 @@ public class AreaOrPerimeterManager : SectionManager {
         {
             m_targetFourthFigureText.GetComponent<TextMesh>().color = new Color(0, 0, 0, 1);
         }
-        iTween.MoveTo(m_Ground, iTween.Hash("y", -6 + ((SpriteRenderer)m_Ground.GetComponent<SpriteRenderer>()).bounds.extents.y, "time", 0.5f, "delay", 2, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeFinish", "oncompletetarget", this.gameObject));
+        iTween.MoveTo(m_Ground, iTween.Hash("y", -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, "time", 0.5f, "delay", 2, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeFinish", "oncompletetarget", this.gameObject));
     }
     //整理正确的数据群
     private void TidyRightTarget()
@@ -2761,7 +2761,7 @@ public class AreaOrPerimeterManager : SectionManager {
     {
         // The start point is the shape's bottom-left corner plus half a square (0.25), so the
         // first dot sits at the centre of the bottom-left cell of a 0.5-unit grid.
-        Vector3 pos = new Vector3(m_measureTarget.transform.position.x - ((SpriteRenderer)m_perimeterTarget.GetComponent<SpriteRenderer>()).bounds.extents.x + 0.25f, m_measureTarget.transform.position.y - ((SpriteRenderer)m_perimeterTarget.GetComponent<SpriteRenderer>()).bounds.extents.y + 0.25f, 0);
+        Vector3 pos = new Vector3(m_measureTarget.transform.position.x - m_perimeterTarget.GetComponent<SpriteRenderer>().bounds.extents.x + 0.25f, m_measureTarget.transform.position.y - m_perimeterTarget.GetComponent<SpriteRenderer>().bounds.extents.y + 0.25f, 0);
         // One dot per unit of area, in rows as long as the first side. For example, 4 × 3 gives 12
         // dots in rows of 4.
         InitTargetDot(m_AreaNum, pos, m_targetFirstFigureTextNum);
@@ -2793,7 +2793,7 @@ public class AreaOrPerimeterManager : SectionManager {
             m_currentTestIsCorrect = false;
             ErrorFlicker(m_SelectTargetErrorIst);
             StartCoroutine(MoveErrorTargetList(m_SelectTargetErrorIst, 0.5f));
-            iTween.MoveTo(m_Ground, iTween.Hash("y", -6 + ((SpriteRenderer)m_Ground.GetComponent<SpriteRenderer>()).bounds.extents.y, "time", 0.5f, "delay", 0, "easeType", iTween.EaseType.linear));
+            iTween.MoveTo(m_Ground, iTween.Hash("y", -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, "time", 0.5f, "delay", 0, "easeType", iTween.EaseType.linear));
         }
         else if (m_buttonNumber < TargetNum)
         {
@@ -2810,7 +2810,7 @@ public class AreaOrPerimeterManager : SectionManager {
             m_Monster.GetComponent<SpriteRenderer>().sortingOrder = 50;
             iTween.MoveBy(m_Monster, iTween.Hash("x", 3.5f, "time", 1, "delay", 1, "easeType", iTween.EaseType.linear));
             iTween.MoveTo(m_Monster, iTween.Hash("y", p_player.transform.position.y, "time", 1, "delay", 2, "easeType", iTween.EaseType.linear));
-            iTween.MoveTo(m_Ground, iTween.Hash("y", -6 + ((SpriteRenderer)m_Ground.GetComponent<SpriteRenderer>()).bounds.extents.y, "time", 0.5f, "delay", 2, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeFinish", "oncompletetarget", this.gameObject));
+            iTween.MoveTo(m_Ground, iTween.Hash("y", -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, "time", 0.5f, "delay", 2, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeFinish", "oncompletetarget", this.gameObject));
         }
         else
         {
@@ -2853,7 +2853,7 @@ public class AreaOrPerimeterManager : SectionManager {
         }
         m_targetFirstFigureText.GetComponent<TextMesh>().color = new Color(0, 0, 0, 1);
         m_targetSecondFigureText.GetComponent<TextMesh>().color = new Color(0, 0, 0, 1);
-        iTween.MoveTo(m_Ground, iTween.Hash("y", -6 + ((SpriteRenderer)m_Ground.GetComponent<SpriteRenderer>()).bounds.extents.y, "time", 0.5f, "delay", 0.5f, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeFinish", "oncompletetarget", this.gameObject));
+        iTween.MoveTo(m_Ground, iTween.Hash("y", -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, "time", 0.5f, "delay", 0.5f, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeFinish", "oncompletetarget", this.gameObject));
     }
     private void ErrorFlicker(List<GameObject> FlickerIst)
     {
