@@ -584,7 +584,7 @@ public class AdditionAndMultiplicationManager : SectionManager
 			yield return new WaitForSeconds (0.1f);
 			for(int i = m_listGRaph1.Count;i<(1+ii)*number;i++)
 			{
-				((SpriteRenderer)m_listGraph [i].GetComponent<SpriteRenderer>()).sortingOrder = 7;
+				m_listGraph [i].GetComponent<SpriteRenderer>().sortingOrder = 7;
 				iTween.MoveTo (m_listGraph[i].gameObject, iTween.Hash ("y", -5.46f, "time", 0.7f, "easetype", iTween.EaseType.linear));
 			}
 			yield return new WaitForSeconds (0.8f);
@@ -636,7 +636,7 @@ public class AdditionAndMultiplicationManager : SectionManager
 			yield return new WaitForSeconds (0.1f);
 			for (int i = (ii+1)*number; i < m_listGRaph1.Count; i++) 
 			{
-				((SpriteRenderer)m_listGRaph1 [i].GetComponent<SpriteRenderer> ()).sortingOrder = 7;
+				m_listGRaph1 [i].GetComponent<SpriteRenderer> ().sortingOrder = 7;
 				iTween.MoveTo (m_listGRaph1 [i].gameObject, iTween.Hash ("y", -5.46f, "time", 0.8f, "easetype", iTween.EaseType.linear));
 			}
 			yield return new WaitForSeconds (0.8f);
