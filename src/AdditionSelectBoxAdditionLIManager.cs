@@ -278,7 +278,7 @@ public class AdditionSelectBoxAdditionLIManager : SectionManager
 		m_SelectBoxAdditionIllumination = Instantiate(m_SelectBoxAdditionIlluminationPrefab) as GameObject;
 		m_SelectBoxAdditionIllumination.name = "Illumination";
 		m_SelectBoxAdditionIllumination.transform.localScale = new Vector3(1f, 1f, 1f);//灯光 放缩比例
-		m_SelectBoxAdditionIllumination.transform.position = new Vector3(0, Y - ((SpriteRenderer)m_SelectBoxAdditionIllumination.GetComponent<SpriteRenderer>()).bounds.extents.y, 0);
+		m_SelectBoxAdditionIllumination.transform.position = new Vector3(0, Y - m_SelectBoxAdditionIllumination.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
 		//抓取功能
 		m_SelectBoxAdditionFunctionGot = Instantiate(m_SelectBoxAdditionFunctionGotPrefab) as GameObject;
