@@ -266,7 +266,7 @@ public class ARBricksManager : SectionManager {
 			sr.sortingOrder = sr.sortingOrder+1;
 			m_clickRect = sender;
 			// Throws if the pressed object has no matching "Line" child under m_parent.
-			m_clickLine = ((Transform)m_parent.transform.Find("Line"+sender.name)).gameObject;
+			m_clickLine = m_parent.transform.Find("Line"+sender.name).gameObject;
 			SpriteRenderer srline = m_clickLine.GetComponent <SpriteRenderer>();
 			srline.sortingOrder = srline.sortingOrder+10;
 			SpriteRenderer srrect = m_clickRect.GetComponent <SpriteRenderer> ();
