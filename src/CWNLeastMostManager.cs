@@ -498,7 +498,7 @@ public class CWNLeastMostManager : SectionManager
         }
         m_moveRectOrder[m_loopNum].transform.Find("Num").GetComponent<TextMesh>().color = Color.black;
         //這次準備要劃線的物件
-        GameObject T = (GameObject)m_moveRectOrder[m_loopNum].transform.Find("draw").gameObject;
+        GameObject T = m_moveRectOrder[m_loopNum].transform.Find("draw").gameObject;
         //顯示
         T.SetActive(true);
         //m_temp為詳細尺規每一格的數值,有1000、10000與100000三種
