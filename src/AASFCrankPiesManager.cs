@@ -195,13 +195,13 @@ public class AASFCrankPiesManager : SectionManager
     {
         float interval = 6;
         m_BackGround = GameObject.Find("Background");
-        m_BackGround.GetComponent<SpriteRenderer>().sprite = (Sprite)(BG.GetComponent<SpriteRenderer>().sprite);
+        m_BackGround.GetComponent<SpriteRenderer>().sprite = BG.GetComponent<SpriteRenderer>().sprite;
         m_BackGround.GetComponent<SpriteRenderer>().sortingOrder = 0;
         if (BG.transform.Find("Top") != null)
         {
             m_BackGroundTop = new GameObject("BackgroundTop");
             m_BackGroundTop.AddComponent<SpriteRenderer>();
-            m_BackGroundTop.GetComponent<SpriteRenderer>().sprite = (Sprite)(BG.transform.Find("Top").GetComponent<SpriteRenderer>().sprite);
+            m_BackGroundTop.GetComponent<SpriteRenderer>().sprite = BG.transform.Find("Top").GetComponent<SpriteRenderer>().sprite;
             m_BackGroundTop.GetComponent<SpriteRenderer>().sortingOrder = 90;
             m_BackGroundTop.transform.parent = m_BackGround.transform;
             m_BackGroundTop.transform.localPosition = new Vector3(0f, interval - m_BackGroundTop.GetComponent<Renderer>().bounds.extents.y, 0f);
