@@ -142,9 +142,9 @@ public class AboutAverageManager : SectionManager{
 			// Integer Random.Range excludes its upper bound. Levels 0-1 get 2..6 numbers, level 2
 			// gets 2..4, and higher levels always get exactly 2.
 			if(m_currentLevel<2){
-				k = (int)(UnityEngine.Random.Range (2,7));
+				k = UnityEngine.Random.Range (2,7);
 			}else if(m_currentLevel==2){
-				k = (int)(UnityEngine.Random.Range (2,5));
+				k = UnityEngine.Random.Range (2,5);
 			}else{
 				k = 2;
 			}
@@ -164,17 +164,17 @@ public class AboutAverageManager : SectionManager{
 				// (11/3+1)*3-11 = 1, the total is 12 and the average is 4. That last number always
 				// lands in 1..k.
 				if(j!=k-1){
-					x_y = (int)(UnityEngine.Random.Range(1,10));
+					x_y = UnityEngine.Random.Range(1,10);
 					sum+=x_y;
 				}else{
-					x_y = (int)((sum/k+1)*k-sum);
+					x_y = (sum/k+1)*k-sum;
 				}
 				}else{
 					// On levels 2 and up the numbers are unrestricted (1..9), so the average can
 					// be a fraction of 1/k.
-					x_y = (int)(UnityEngine.Random.Range (1,10));
+					x_y = UnityEngine.Random.Range (1,10);
 				}
-				int y_e = (int)(UnityEngine.Random.Range (0,use_n.Count));
+				int y_e = UnityEngine.Random.Range (0,use_n.Count);
 				int y = use_n[y_e];
 				// Removing the colour keeps every number in an exercise a distinct colour.
 				use_n.Remove(y);
