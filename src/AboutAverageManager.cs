@@ -614,15 +614,15 @@ public class AboutAverageManager : SectionManager{
 				// the string. For example, step 7 of 2 numbers gives "3.50000", which is cut to
 				// 3.50. "0000" is appended so the cut never runs past the end.
 				string m =  (float.Parse(sender.name)/numList[m_currentTest].Length).ToString()+"0000";
-				int fff = m.LastIndexOf (".");
-				float PPP = float.Parse (m.Substring(0,fff+3));
+				int dotIndex = m.LastIndexOf (".");
+				float average = float.Parse (m.Substring(0,dotIndex+3));
 				// A whole result has no dot. For example, step 6 of 2 gives "30000", LastIndexOf
 				// returns -1, the cut keeps "30", and dividing by 10 gives back 3. The last step
 				// (k*10) really is 10, so it is left alone.
-				if(PPP>=10&&int.Parse(sender.name)!=numList[m_currentTest].Length*10){
-					PPP/=10;
+				if(average>=10&&int.Parse(sender.name)!=numList[m_currentTest].Length*10){
+					average/=10;
 				}
-				arrowGo.transform.Find("Num/Right").GetComponent<TextMesh>().text = PPP.ToString();
+				arrowGo.transform.Find("Num/Right").GetComponent<TextMesh>().text = average.ToString();
 				// The label is moved further right when there are more than two numbers, since
 				// their labels have more decimals.
 				if(numList[m_currentTest].Length==2){
@@ -630,14 +630,14 @@ public class AboutAverageManager : SectionManager{
 				}else{
 					arrowGo.transform.Find("Num/Right").position = new Vector3(sender.transform.position.x+0.48f,arrowGo.transform.Find("Num/Right").position.y,0);
 				}
-				arrowGo.transform.Find("Num/Arrow_B").localScale = new Vector3(0.5F*PPP,1,0);
+				arrowGo.transform.Find("Num/Arrow_B").localScale = new Vector3(0.5F*average,1,0);
 				arrowGo.transform.Find("Num/Arrow_B").position = new Vector3((sender.transform.position.x+sender.transform.parent.position.x)/2,
 				                                                             arrowGo.transform.Find("Num/Arrow_B").position.y,0);
 				arrowGo.transform.Find("Num/Arrow_H").position = new Vector3(arrowGo.transform.Find("Num/Arrow_B").position.x + 
 				                                                             arrowGo.transform.Find ("Num/Arrow_B").GetComponent<SpriteRenderer>().bounds.size.x/2+
 				                                                             arrowGo.transform.Find("Num/Arrow_H").GetComponent<SpriteRenderer>().bounds.size.x/2,
 				                                                             arrowGo.transform.Find("Num/Arrow_H").position.y,0);
-				arrowGo.transform.Find("Change").localScale = new Vector3(PPP*0.1F,1,1);
+				arrowGo.transform.Find("Change").localScale = new Vector3(average*0.1F,1,1);
 			}
 		}else{
 			sender.transform.Find ("Enter").gameObject.SetActive(true);
