@@ -810,22 +810,22 @@ public class AboutAverageManager : SectionManager{
 			float original_y = arrowGo.transform.Find("Change/Up").position.y;
 			
 			// Rows are filled top-down: the first cut goes to row l_num and the last to row 1.
-			int aa = l_num-j+1;
+			int row = l_num-j+1;
 			
 			float time;
 			
 			// Higher rows are further to travel, so they take longer. For example, row 3 takes
 			// 0.6+0.9 = 1.5 s down and the same back up.
-			time = 0.6F+aa*0.3F;
-			// Row aa is reached by stopping on top of row aa-1. Row 1 has no row below it, so it
+			time = 0.6F+row*0.3F;
+			// A row is reached by stopping on top of the row below it. Row 1 has no row below it, so it
 			// uses a fixed depth.
-			if(aa!=1){
-				iTween.MoveTo(arrowGo.transform.Find("Change/Up").gameObject,iTween.Hash("y",frameGo.transform.Find((aa-1).ToString()).position.y+
-				                                                                         frameGo.transform.Find((aa-1).ToString()+"/Sprite").GetComponent<SpriteRenderer>().bounds.size.y/2-
+			if(row!=1){
+				iTween.MoveTo(arrowGo.transform.Find("Change/Up").gameObject,iTween.Hash("y",frameGo.transform.Find((row-1).ToString()).position.y+
+				                                                                         frameGo.transform.Find((row-1).ToString()+"/Sprite").GetComponent<SpriteRenderer>().bounds.size.y/2-
 				                                                                         arrowGo.transform.Find("Change/Up").GetComponent<SpriteRenderer>().bounds.size.y/2-0.03f,
 				                                                                         "easeType","Linear","time",time));
 			}else{
-				iTween.MoveTo(arrowGo.transform.Find("Change/Up").gameObject,iTween.Hash("y",frameGo.transform.Find(aa.ToString()).position.y-0.9f,
+				iTween.MoveTo(arrowGo.transform.Find("Change/Up").gameObject,iTween.Hash("y",frameGo.transform.Find(row.ToString()).position.y-0.9f,
 				                                                                         "easeType","Linear","time",time));
 			}
 			isChange = true;
@@ -835,7 +835,7 @@ public class AboutAverageManager : SectionManager{
 				if(kk<=num_name){
 					// The dropped blocks are moved under the frame row, so they stay there when Up
 					// returns.
-					arrowGo.transform.Find("Change/Up/"+kk.ToString()).parent = frameGo.transform.Find(aa.ToString());
+					arrowGo.transform.Find("Change/Up/"+kk.ToString()).parent = frameGo.transform.Find(row.ToString());
 				}
 			}
 			yield return new WaitForSeconds(0.2f);
@@ -866,19 +866,19 @@ public class AboutAverageManager : SectionManager{
 					GameObject gg = Instantiate(Section_Prefab.transform.Find("Square/0").gameObject) as GameObject;
 					gg.transform.parent = parentGo.transform;
 					changeRedList.Add(gg);
-					int aa = l_num - (i-1)/s_num;
+					int row = l_num - (i-1)/s_num;
 					
-					if(aa>1){
+					if(row>1){
 						gg.transform.position = new Vector3(arrowGo.transform.Find("Change").position.x+(((i-1)%s_num)+0.5f)*
 						                                    gg.transform.GetComponent<SpriteRenderer>().bounds.size.x,
-						                                    frameGo.transform.Find((aa-1).ToString()).position.y+
-						                                    frameGo.transform.Find((aa-1).ToString()+"/Sprite").GetComponent<SpriteRenderer>().bounds.size.y/2+
+						                                    frameGo.transform.Find((row-1).ToString()).position.y+
+						                                    frameGo.transform.Find((row-1).ToString()+"/Sprite").GetComponent<SpriteRenderer>().bounds.size.y/2+
 						                                    gg.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,
 						                                    0);	
 					}else{
 						gg.transform.position = new Vector3(arrowGo.transform.Find("Change").position.x+(((i-1)%s_num)+0.5f)*
 						                                    gg.transform.GetComponent<SpriteRenderer>().bounds.size.x,
-						                                    frameGo.transform.Find((aa).ToString()).position.y- 0.44f,
+						                                    frameGo.transform.Find((row).ToString()).position.y- 0.44f,
 						                                    0);
 					}
 				}
@@ -1059,18 +1059,18 @@ public class AboutAverageManager : SectionManager{
 			
 			float original_y = arrowGo.transform.Find("Change/Up").position.y;
 			
-			int aa = l_num-j+1;
+			int row = l_num-j+1;
 			
 			float time;
 			
-			time = 0.6F+aa*0.3F;
-			if(aa!=1){
-				iTween.MoveTo(arrowGo.transform.Find("Change/Up").gameObject,iTween.Hash("y",frameGo.transform.Find((aa-1).ToString()).position.y+
-				                                                                         frameGo.transform.Find((aa-1).ToString()+"/Sprite").GetComponent<SpriteRenderer>().bounds.size.y/2-
+			time = 0.6F+row*0.3F;
+			if(row!=1){
+				iTween.MoveTo(arrowGo.transform.Find("Change/Up").gameObject,iTween.Hash("y",frameGo.transform.Find((row-1).ToString()).position.y+
+				                                                                         frameGo.transform.Find((row-1).ToString()+"/Sprite").GetComponent<SpriteRenderer>().bounds.size.y/2-
 				                                                                         arrowGo.transform.Find("Change/Up").GetComponent<SpriteRenderer>().bounds.size.y/2-0.03f,
 				                                                                         "easeType","Linear","time",time));
 			}else{
-				iTween.MoveTo(arrowGo.transform.Find("Change/Up").gameObject,iTween.Hash("y",frameGo.transform.Find(aa.ToString()).position.y-0.9f,
+				iTween.MoveTo(arrowGo.transform.Find("Change/Up").gameObject,iTween.Hash("y",frameGo.transform.Find(row.ToString()).position.y-0.9f,
 				                                                                         "easeType","Linear","time",time));
 			}
 			// At or above one whole unit the bending spring from Update is used. Below one unit
@@ -1092,11 +1092,11 @@ public class AboutAverageManager : SectionManager{
 				// 0.044 is the collapsed height. ScaleTo stretches it to the target row, measured
 				// in heights of the spring sprite.
 				gg_s.transform.localScale = new Vector3(0.6F,0.044F,1);
-				if(aa!=1){
-				iTween.ScaleTo(gg_s,iTween.Hash("y",(frameGo.transform.Find((aa-1).ToString()).position.y-gg_s.transform.position.y)/o_y,"easeType","Linear",
+				if(row!=1){
+				iTween.ScaleTo(gg_s,iTween.Hash("y",(frameGo.transform.Find((row-1).ToString()).position.y-gg_s.transform.position.y)/o_y,"easeType","Linear",
 				                                "time",time));
 				}else{
-					iTween.ScaleTo(gg_s,iTween.Hash("y",(frameGo.transform.Find((aa).ToString()).position.y- 0.9f-gg_s.transform.position.y)/o_y,"easeType","Linear",
+					iTween.ScaleTo(gg_s,iTween.Hash("y",(frameGo.transform.Find((row).ToString()).position.y- 0.9f-gg_s.transform.position.y)/o_y,"easeType","Linear",
 					                                "time",time));
 				}
 			}
@@ -1104,7 +1104,7 @@ public class AboutAverageManager : SectionManager{
 			for(int k = 1;k<= s_num;k++){
 				int kk = ((j-1)*s_num+k);
 				if(kk<=num_name){
-					arrowGo.transform.Find("Change/Up/"+kk.ToString()).parent = frameGo.transform.Find(aa.ToString());
+					arrowGo.transform.Find("Change/Up/"+kk.ToString()).parent = frameGo.transform.Find(row.ToString());
 				}
 			}
 			yield return new WaitForSeconds(0.2f);
@@ -1141,19 +1141,19 @@ public class AboutAverageManager : SectionManager{
 					gg.transform.localScale = new Vector3(1F/numList[m_currentTest].Length,1,1);
 					gg.transform.parent = parentGo.transform;
 					changeRedList.Add(gg);
-					int aa = l_num - (i-1)/s_num;
+					int row = l_num - (i-1)/s_num;
 					
-					if(aa>1){
+					if(row>1){
 						gg.transform.position = new Vector3(arrowGo.transform.Find("Change").position.x+(((i-1)%s_num)+0.5f)*
 						                                    gg.transform.GetComponent<SpriteRenderer>().bounds.size.x,
-						                                    frameGo.transform.Find((aa-1).ToString()).position.y+
-						                                    frameGo.transform.Find((aa-1).ToString()+"/Sprite").GetComponent<SpriteRenderer>().bounds.size.y/2+
+						                                    frameGo.transform.Find((row-1).ToString()).position.y+
+						                                    frameGo.transform.Find((row-1).ToString()+"/Sprite").GetComponent<SpriteRenderer>().bounds.size.y/2+
 						                                    gg.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,
 						                                    0);	
 					}else{
 						gg.transform.position = new Vector3(arrowGo.transform.Find("Change").position.x+(((i-1)%s_num)+0.5f)*
 						                                    gg.transform.GetComponent<SpriteRenderer>().bounds.size.x,
-						                                    frameGo.transform.Find((aa).ToString()).position.y- 0.44f,
+						                                    frameGo.transform.Find((row).ToString()).position.y- 0.44f,
 						                                    0);
 					}
 					gg.transform.localScale  = new Vector3(1F/numList[m_currentTest].Length+0.01F,1,1);
