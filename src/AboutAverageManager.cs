@@ -252,12 +252,12 @@ public class AboutAverageManager : SectionManager{
 		frameGo = Instantiate(Section_Prefab.transform.Find("Frame").gameObject) as GameObject;
 		frameGo.transform.parent = parentGo.transform;
 		//为frame创建背景虚线
-		GameObject lll = new GameObject("AlphaLine");
-		lll.transform.parent = frameGo.transform;
+		GameObject alphaLineGo = new GameObject("AlphaLine");
+		alphaLineGo.transform.parent = frameGo.transform;
 		for(int i = 1;i<=9;i++){
 			GameObject ll = Instantiate(Section_Prefab.transform.Find ("AlphaLine").gameObject) as GameObject;
 			ll.transform.position = frameGo.transform.Find(i.ToString()+"/Sprite").position;
-			ll.transform.parent = lll.transform;
+			ll.transform.parent = alphaLineGo.transform;
 			// The frame has nine rows. Rows above the number count are hidden, so row i stands for
 			// the i-th number.
 			if(i>List.Length){
