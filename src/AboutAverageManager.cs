@@ -114,7 +114,7 @@ public class AboutAverageManager : SectionManager{
 				float tan = (arrowGo.transform.Find("Change/Up/Point").position.y - gg.transform.position.y)/(arrowGo.transform.Find("Change/Up/Point").position.x - arrowGo.transform.Find("Change/Down/Point").position.x);
 				// Atan returns radians, and multiplying by 180/pi turns them into the degrees that
 				// eulerAngles expects.
-				gg.transform.Find("L").eulerAngles = new Vector3(0F,0F,Mathf.Atan(tan)*180f/3.14159265f);
+				gg.transform.Find("L").eulerAngles = new Vector3(0F,0F,Mathf.Atan(tan)*180f/Mathf.PI);
 				// The right half is the left half mirrored by a 180 degree turn about Y, so both
 				// meet at the same tilt.
 				gg.transform.Find("R").eulerAngles = new Vector3(0F,180f,gg.transform.Find("L").eulerAngles.z);
