@@ -401,9 +401,9 @@ public class BubbleFractionTrapManager : SectionManager {
 		// barrel to the right of vertical and a positive slope points it to the left. For example,
 		// a slope of -1 gives -45 + 90 = 45 degrees.
 		if(k<0){
-			r_z = Mathf.Atan(k)*180/3.1415927f + 90;
+			r_z = Mathf.Atan(k)*180/Mathf.PI + 90;
 		}else if(k>0){
-			r_z = Mathf.Atan(k)*180/3.1415927f + (-90);
+			r_z = Mathf.Atan(k)*180/Mathf.PI + (-90);
 		}else{
 			r_z = 0;
 		}
