@@ -305,10 +305,10 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
                 // slope of 0 leaves the barrel upright.
                 if (k < 0)
                 {
-                    rotate_z = Mathf.Atan (k) * 180 / 3.1415927f + 90;
+                    rotate_z = Mathf.Atan (k) * 180 / Mathf.PI + 90;
                 } else if (k > 0)
                 {
-                    rotate_z = Mathf.Atan (k) * 180 / 3.1415927f - 90;
+                    rotate_z = Mathf.Atan (k) * 180 / Mathf.PI - 90;
                 }else
                 {
                     rotate_z = 0;
@@ -721,7 +721,7 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
                 Vector3 p_1 = pointOfLine[pointOfLine.Count - 1];
                 Vector3 p_2 = pointOfLine[pointOfLine.Count - 2];
                 float k = (p_1.y - p_2.y) / (p_1.x - p_2.x);
-                float rotate_z = Mathf.Atan (k) * 180 / 3.1415927f;
+                float rotate_z = Mathf.Atan (k) * 180 / Mathf.PI;
                 arrowGo.transform.eulerAngles = new Vector3 (0, 0, rotate_z);
                 drawBundleLines1 (pointOfLine);
             }
