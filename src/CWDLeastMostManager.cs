@@ -411,14 +411,14 @@ public class CWDLeastMostManager : SectionManager
 
 	private void lines(GameObject T)
 	{
-		Vector3 alloatsdta = T.transform.Find ("dot1").position - T.transform.Find ("line1").transform.position;
-		alloatsdta.Normalize ();
+		Vector3 toDot = T.transform.Find ("dot1").position - T.transform.Find ("line1").transform.position;
+		toDot.Normalize ();
 		// Converts radians to degrees so line1 points at dot1.
-		float z = Mathf.Atan2 (alloatsdta.y, alloatsdta.x) * 57.29578F;
+		float z = Mathf.Atan2 (toDot.y, toDot.x) * 57.29578F;
 		T.transform.Find ("line1").transform.rotation = Quaternion.Euler (0, 0, z);
 
-		float bcdf = Vector3.Distance (T.transform.Find ("line1").transform.position, T.transform.Find ("dot1").transform.position);
-		T.transform.Find ("line1").transform.localScale = new Vector3 (Mathf.Abs (bcdf) / 0.92f, 1, 1);
+		float length = Vector3.Distance (T.transform.Find ("line1").transform.position, T.transform.Find ("dot1").transform.position);
+		T.transform.Find ("line1").transform.localScale = new Vector3 (Mathf.Abs (length) / 0.92f, 1, 1);
 		LoopNum ();
 	}
 
