@@ -621,14 +621,14 @@ public class AlienCaptureWithTensManager : SectionManager
 
             // Maps ball index to tube slot 1..10. A remainder of 0 means slot 10, so ball 20 goes
             // to slot 10 and ball 21 to slot 1.
-            int aa = i % 10;
-            if (aa == 0)
+            int slot = i % 10;
+            if (slot == 0)
             {
-                aa = 10;
+                slot = 10;
             }
             // Balls first gather 2.1 above their slot, shrunk to the button's 0.45 scale. After
             // the wait they are parented to the clone and drop 2.1 into the slot.
-            iTween.MoveTo(gg, iTween.Hash("x", sender.transform.position.x, "y", sender.transform.Find("Ball/" + aa).position.y + 2.1f, "easeType", "Linear", "time", 0.5f));
+            iTween.MoveTo(gg, iTween.Hash("x", sender.transform.position.x, "y", sender.transform.Find("Ball/" + slot).position.y + 2.1f, "easeType", "Linear", "time", 0.5f));
             iTween.ScaleTo(gg, iTween.Hash("x", 0.45f, "y", 0.45f, "easeType", "Linear", "time", 0.5f));
         }
 
@@ -640,12 +640,12 @@ public class AlienCaptureWithTensManager : SectionManager
             // Once parented to the 0.45-scaled clone, a local scale of one keeps the size they
             // tweened to.
             gg.transform.localScale = Vector3.one;
-            int aa = i % 10;
-            if (aa == 0)
+            int slot = i % 10;
+            if (slot == 0)
             {
-                aa = 10;
+                slot = 10;
             }
-            iTween.MoveTo(gg, iTween.Hash("y", sender.transform.Find("Ball/" + aa).position.y, "easeType", "Linear", "time", 0.5f));
+            iTween.MoveTo(gg, iTween.Hash("y", sender.transform.Find("Ball/" + slot).position.y, "easeType", "Linear", "time", 0.5f));
         }
         yield return new WaitForSeconds(0.7f);
         if (y_num < (num + 1) * 10)
@@ -811,13 +811,13 @@ public class AlienCaptureWithTensManager : SectionManager
                 GameObject gg = allBallGo.transform.Find(i + "").gameObject;
                 gg.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("Sprite_Ball").GetComponent<SpriteRenderer>().sprite;
                 gg.GetComponent<SpriteRenderer>().sortingOrder += 5;
-                // Ball i goes to tube aa, slot bb. For ball 23 that is tube 3, slot 3, and for
+                // Ball i goes to a tube and a slot in it. For ball 23 that is tube 3, slot 3, and for
                 // ball 30 tube 3, slot 10.
-                int aa = (i - 1) / 10 + 1;
-                int bb = i % 10;
-                if (bb == 0)
+                int tube = (i - 1) / 10 + 1;
+                int slot = i % 10;
+                if (slot == 0)
                 {
-                    bb = 10;
+                    slot = 10;
                 }
                 move_num2++;
                 float time = 0.5f;
@@ -829,24 +829,24 @@ public class AlienCaptureWithTensManager : SectionManager
                     time = 0.2f;
                     spp = 15;
                 }
-                // The extra ball when the pick ends on a full tube. Tube aa does not exist past
-                // the pick, so the ball is set on the full tube aa-1 instead, 0.455 above its top
+                // The extra ball when the pick ends on a full tube. That tube does not exist past
+                // the pick, so the ball is set on the full tube before it instead, 0.455 above its top
                 // slot.
                 if ((s_num % 10 == 0 && s_num < right_num && i == move_num1))
                 {
-                    iTween.MoveTo(gg, iTween.Hash("x", tubeGo.transform.Find((aa - 1) + "/Up").position.x, "y", tubeGo.transform.Find((aa - 1) + "/Up").position.y + 0.3f, "easeType", "Linear", "time", time));
+                    iTween.MoveTo(gg, iTween.Hash("x", tubeGo.transform.Find((tube - 1) + "/Up").position.x, "y", tubeGo.transform.Find((tube - 1) + "/Up").position.y + 0.3f, "easeType", "Linear", "time", time));
                     yield return new WaitForSeconds(time);
-                    gg.transform.position = new Vector3(tubeGo.transform.Find((aa - 1) + "/Up").position.x, tubeGo.transform.Find((aa - 1) + "/Up").position.y + 0.455f, 0);
+                    gg.transform.position = new Vector3(tubeGo.transform.Find((tube - 1) + "/Up").position.x, tubeGo.transform.Find((tube - 1) + "/Up").position.y + 0.455f, 0);
                     gg.GetComponent<SpriteRenderer>().sortingOrder -= 5;
-                    iTween.MoveTo(gg, iTween.Hash("x", tubeGo.transform.Find((aa - 1) + "/Ball/10").position.x, "y", tubeGo.transform.Find((aa - 1) + "/Ball/10").position.y + 0.455f, "easeType", "Linear", "speed", spp));
+                    iTween.MoveTo(gg, iTween.Hash("x", tubeGo.transform.Find((tube - 1) + "/Ball/10").position.x, "y", tubeGo.transform.Find((tube - 1) + "/Ball/10").position.y + 0.455f, "easeType", "Linear", "speed", spp));
                 }
                 else
                 {
-                    iTween.MoveTo(gg, iTween.Hash("x", tubeGo.transform.Find(aa + "/Up").position.x, "y", tubeGo.transform.Find(aa + "/Up").position.y + 0.3f, "easeType", "Linear", "time", time));
+                    iTween.MoveTo(gg, iTween.Hash("x", tubeGo.transform.Find(tube + "/Up").position.x, "y", tubeGo.transform.Find(tube + "/Up").position.y + 0.3f, "easeType", "Linear", "time", time));
                     yield return new WaitForSeconds(time);
-                    gg.transform.position = new Vector3(tubeGo.transform.Find(aa + "/Up").position.x, tubeGo.transform.Find(aa + "/Up").position.y + 0.3f, 0);
+                    gg.transform.position = new Vector3(tubeGo.transform.Find(tube + "/Up").position.x, tubeGo.transform.Find(tube + "/Up").position.y + 0.3f, 0);
                     gg.GetComponent<SpriteRenderer>().sortingOrder -= 5;
-                    iTween.MoveTo(gg, iTween.Hash("position", tubeGo.transform.Find(aa + "/Ball/" + bb).position, "easeType", "Linear", "speed", spp));
+                    iTween.MoveTo(gg, iTween.Hash("position", tubeGo.transform.Find(tube + "/Ball/" + slot).position, "easeType", "Linear", "speed", spp));
                 }
             }
             yield return new WaitForSeconds(1.0f);
@@ -869,13 +869,13 @@ public class AlienCaptureWithTensManager : SectionManager
                     }
                     for (int i = move_num1 + 1; i <= s_num; i++)
                     {
-                        int aa = (i - 1) / 10 + 1;
-                        int bb = i % 10;
-                        if (bb == 0)
+                        int tube = (i - 1) / 10 + 1;
+                        int slot = i % 10;
+                        if (slot == 0)
                         {
-                            bb = 10;
+                            slot = 10;
                         }
-                        tubeGo.transform.Find(aa + "/Ball/" + bb + "/False").gameObject.SetActive(appearFalse);
+                        tubeGo.transform.Find(tube + "/Ball/" + slot + "/False").gameObject.SetActive(appearFalse);
                     }
                     yield return new WaitForSeconds(0.2f);
                 }
@@ -1056,7 +1056,7 @@ public class AlienCaptureWithTensManager : SectionManager
             yield return new WaitForSeconds(0.7f);
 
             // The pick has at least as many whole tens as the answer, so the loose balls are
-            // dropped into tube aa, the tube that follows the tens.
+            // dropped into the tube that follows the tens.
             if (right_num / 10 <= s_num / 10)
             {
                 if (right_num <= s_num)
@@ -1075,27 +1075,27 @@ public class AlienCaptureWithTensManager : SectionManager
                     GameObject gg = allBallGo.transform.Find(i + "").gameObject;
                     gg.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("Sprite_Ball").GetComponent<SpriteRenderer>().sprite;
                     gg.GetComponent<SpriteRenderer>().sortingOrder += 5;
-                    int aa = (right_num - 1) / 10 + 1;
-                    int bb = i % 10;
-                    if (bb == 0)
+                    int tube = (right_num - 1) / 10 + 1;
+                    int slot = i % 10;
+                    if (slot == 0)
                     {
-                        bb = 10;
+                        slot = 10;
                     }
                     if ((s_num % 10 == 0 && s_num < right_num && i == move_num))
                     {
-                        iTween.MoveTo(gg, iTween.Hash("x", tubeGo.transform.Find((aa - 1) + "/Up").position.x, "y", tubeGo.transform.Find((aa - 1) + "/Up").position.y + 0.3f, "easeType", "Linear", "time", 0.5f));
+                        iTween.MoveTo(gg, iTween.Hash("x", tubeGo.transform.Find((tube - 1) + "/Up").position.x, "y", tubeGo.transform.Find((tube - 1) + "/Up").position.y + 0.3f, "easeType", "Linear", "time", 0.5f));
                         yield return new WaitForSeconds(0.5f);
-                        gg.transform.position = new Vector3(tubeGo.transform.Find((aa - 1) + "/Up").position.x, tubeGo.transform.Find((aa - 1) + "/Up").position.y + 0.455f, 0);
+                        gg.transform.position = new Vector3(tubeGo.transform.Find((tube - 1) + "/Up").position.x, tubeGo.transform.Find((tube - 1) + "/Up").position.y + 0.455f, 0);
                         gg.GetComponent<SpriteRenderer>().sortingOrder -= 5;
-                        iTween.MoveTo(gg, iTween.Hash("x", tubeGo.transform.Find((aa - 1) + "/Ball/10").position.x, "y", tubeGo.transform.Find((aa - 1) + "/Ball/10").position.y + 0.455f, "easeType", "Linear", "speed", 5f));
+                        iTween.MoveTo(gg, iTween.Hash("x", tubeGo.transform.Find((tube - 1) + "/Ball/10").position.x, "y", tubeGo.transform.Find((tube - 1) + "/Ball/10").position.y + 0.455f, "easeType", "Linear", "speed", 5f));
                     }
                     else
                     {
-                        iTween.MoveTo(gg, iTween.Hash("x", tubeGo.transform.Find(aa + "/Up").position.x, "y", tubeGo.transform.Find(aa + "/Up").position.y + 0.3f, "easeType", "Linear", "time", 0.5f));
+                        iTween.MoveTo(gg, iTween.Hash("x", tubeGo.transform.Find(tube + "/Up").position.x, "y", tubeGo.transform.Find(tube + "/Up").position.y + 0.3f, "easeType", "Linear", "time", 0.5f));
                         yield return new WaitForSeconds(0.5f);
-                        gg.transform.position = new Vector3(tubeGo.transform.Find(aa + "/Up").position.x, tubeGo.transform.Find(aa + "/Up").position.y + 0.3f, 0);
+                        gg.transform.position = new Vector3(tubeGo.transform.Find(tube + "/Up").position.x, tubeGo.transform.Find(tube + "/Up").position.y + 0.3f, 0);
                         gg.GetComponent<SpriteRenderer>().sortingOrder -= 5;
-                        iTween.MoveTo(gg, iTween.Hash("position", tubeGo.transform.Find(aa + "/Ball/" + bb).position, "easeType", "Linear", "speed", 5f));
+                        iTween.MoveTo(gg, iTween.Hash("position", tubeGo.transform.Find(tube + "/Ball/" + slot).position, "easeType", "Linear", "speed", 5f));
                     }
                 }
                 yield return new WaitForSeconds(1.0f);
@@ -1116,13 +1116,13 @@ public class AlienCaptureWithTensManager : SectionManager
                         }
                         for (int i = right_num + 1; i <= s_num; i++)
                         {
-                            int aa = (i - 1) / 10 + 1;
-                            int bb = i % 10;
-                            if (bb == 0)
+                            int tube = (i - 1) / 10 + 1;
+                            int slot = i % 10;
+                            if (slot == 0)
                             {
-                                bb = 10;
+                                slot = 10;
                             }
-                            tubeGo.transform.Find(aa + "/Ball/" + bb + "/False").gameObject.SetActive(appearFalse);
+                            tubeGo.transform.Find(tube + "/Ball/" + slot + "/False").gameObject.SetActive(appearFalse);
                         }
                         yield return new WaitForSeconds(0.2f);
                     }
