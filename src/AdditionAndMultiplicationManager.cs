@@ -272,8 +272,8 @@ public class AdditionAndMultiplicationManager : SectionManager
     /// </summary>
     void iOSMouseActions(GameObject sender, string eventString)
 	{
-		string abc = sender.name.Substring (0, 2);
-		if ((sender != p_iOSConfirmButton) && m_currentLevel == 0&&(abc == "GG"&&eventString=="enter")) 
+		string namePrefix = sender.name.Substring (0, 2);
+		if ((sender != p_iOSConfirmButton) && m_currentLevel == 0&&(namePrefix == "GG"&&eventString=="enter")) 
 		{
 			ChangeiOSConfirmButton(true);
 			m_obj = sender;
@@ -300,8 +300,8 @@ public class AdditionAndMultiplicationManager : SectionManager
 			if (m_currentLevel == 0) 
 			{
 				// m_obj2 holds the last previewed group, set by the "enter" branch above.
-				abc = m_obj2.name.Substring (0, 2);
-				if (abc == "GG" && eventString == "down") 
+				namePrefix = m_obj2.name.Substring (0, 2);
+				if (namePrefix == "GG" && eventString == "down") 
 				{
 					ChangeiOSConfirmButton(false);
 					m_duringAnimation = true;
@@ -318,7 +318,7 @@ public class AdditionAndMultiplicationManager : SectionManager
 				}
 			}
 		}
-		if (m_currentLevel == 1 && abc == "BB")
+		if (m_currentLevel == 1 && namePrefix == "BB")
 		{
 			if (eventString == "down")
 			{
@@ -407,8 +407,8 @@ public class AdditionAndMultiplicationManager : SectionManager
 		{
 			// Desktop path. Hover previews, a click commits at once, and leaving a group restores
 			// the normal scale.
-			string abc = sender.name.Substring (0, 2);
-			if (m_currentLevel == 0 && abc == "GG") 
+			string namePrefix = sender.name.Substring (0, 2);
+			if (m_currentLevel == 0 && namePrefix == "GG") 
 			{
 				if (eventString == "enter") 
 				{
@@ -447,7 +447,7 @@ public class AdditionAndMultiplicationManager : SectionManager
 					}
 				}
 			}
-			if (m_currentLevel == 1 && abc == "BB") 
+			if (m_currentLevel == 1 && namePrefix == "BB") 
 			{
 				if (eventString == "enter") 
 				{
