@@ -231,8 +231,7 @@ public class BirdExpressionsManager : SectionManager {
                             {
                                 for (int j = i; j <= int.Parse(m_iosObj.name); j++)
                                 {
-                                    Transform temp1 = BirdArray[j].transform;
-                                    MouseExit(temp1, m_iosObj, j);
+                                    MouseExit(BirdArray[j].transform, m_iosObj, j);
                                 }
                             }
                             MouseEnter(temp, sender, i);
