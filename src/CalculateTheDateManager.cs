@@ -1152,8 +1152,7 @@ public class CalculateTheDateManager : SectionManager {
 			ProduceResultTextTwo ();
 		}
 		void ProduceResultTextTwo() {
-			string tempNum =  IntConvertString(m_Calendar_Weeks[m_currentTest],false);
-			InitTargetText (ref m_TextMesh, Vector3.zero, tempNum, m_TextInitialColor, 35);
+			InitTargetText (ref m_TextMesh, Vector3.zero, IntConvertString(m_Calendar_Weeks[m_currentTest],false), m_TextInitialColor, 35);
 			m_TextMesh.transform.position = m_Calendar.transform.Find ("Week").GetChild (m_Calendar_Weeks[m_currentTest]).transform.position;
 			iTween.MoveTo (m_TextMesh, iTween.Hash ("position", m_PanelTextNum3.transform.position + new Vector3 (0f, 0.5f, 0f), "time", 1f, "delay", 0.5f, "easetype", iTween.EaseType.linear, "oncomplete", "JudgeResult", "oncompletetarget", gameObject));
 			// Grows the 35-size weekday label to the panel's size 60 while it moves.
