@@ -110,7 +110,7 @@ public class CWDDecimalOrderFillManager : SectionManager {
 				m_color2 [6] = new Color32 (255, 206, 130, 255);
 				m_color3 [6] = new Color32 (218, 133, 0, 255);
 
-				for (int i = 0; i<7; i++){
+				for (int i = 0; i<m_maxTest; i++){
 						// Even levels use 4 bars per round and odd levels use 5. The same
 						// expression appears throughout and must stay consistent everywhere.
 						m_color [i] = new int[m_currentLevel % 2 == 0 ? 4 : 5];
