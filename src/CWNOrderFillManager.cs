@@ -111,7 +111,7 @@ public class CWNOrderFillManager : SectionManager
         // Draws colour indices 0 to 6 for each round. Random.Range with int arguments excludes its
         // upper bound. When a draw repeats an earlier index in the same row, j is stepped back so
         // that slot is drawn again. Each row therefore ends up with distinct colours.
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < m_maxTest; i++)
         {
             // Row length must match the bar count used everywhere else: 3 on level 2, otherwise 4.
             m_color[i] = new int[m_currentLevel == 2 ? 3 : 4];
