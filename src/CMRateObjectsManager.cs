@@ -429,9 +429,9 @@ public class CMRateObjectsManager : SectionManager
             bl = true;
             while (bl)
             {
-                bool blget = true;
-                bool xblget = true;
-                bool yblget = true;
+                bool fits = true;
+                bool farOnX = true;
+                bool farOnY = true;
                 float x = Random.Range(Pos_x.x, Pos_x.y);
                 float y = Random.Range(Pos_y.x, Pos_y.y);
 
@@ -449,24 +449,24 @@ public class CMRateObjectsManager : SectionManager
                         // objects of different sizes may still overlap slightly.
                         if ((XpointsList[j] + Ist[i].GetComponent<Renderer>().bounds.size.x + 0.2f) >= x && (XpointsList[j] - Ist[i].GetComponent<Renderer>().bounds.size.x - 0.2f) <= x)
                         {
-                            xblget = false;
+                            farOnX = false;
                         }
                         if ((YpointsList[j] + Ist[i].GetComponent<Renderer>().bounds.size.y + 0.2f) >= y && (YpointsList[j] - Ist[i].GetComponent<Renderer>().bounds.size.y - 0.2f) <= y)
                         {
-                            yblget = false;
+                            farOnY = false;
                         }
-                        if (!xblget && !yblget)
+                        if (!farOnX && !farOnY)
                         {
-                            blget = false;
+                            fits = false;
                             break;
                         }
                         // Resets both flags so each earlier point is tested on its own. A point
                         // must be close on both axes at once to count as a collision.
-                        xblget = true;
-                        yblget = true;
+                        farOnX = true;
+                        farOnY = true;
                     }
                 }
-                if (blget)
+                if (fits)
                 {
                     XpointsList[i] = x;
                     YpointsList[i] = y;
