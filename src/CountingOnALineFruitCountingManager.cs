@@ -479,8 +479,8 @@ public class CountingOnALineFruitCountingManager : SectionManager
             while (m_panDuan)
             {
                 m_IsAccord = true;
-                bool Xpd = true;
-                bool Ypd = true;
+                bool farOnX = true;
+                bool farOnY = true;
 
                 m_positionXTemp = Random.Range(-6f, 6f);
                 // The float overload is used here, so Y is drawn from -1 up to 2.85.
@@ -500,15 +500,15 @@ public class CountingOnALineFruitCountingManager : SectionManager
                         // both X and Y at once. Being far enough on either axis is enough.
                         if (!(m_SignItemX[l] + X_Interval < m_positionXTemp || m_SignItemX[l] - X_Interval > m_positionXTemp))
                         {
-                            Xpd = false;
+                            farOnX = false;
                         }
 
                         if (!(m_SignItemY[l] + Y_Interval < m_positionYTemp || m_SignItemY[l] - Y_Interval > m_positionYTemp))
                         {
-                            Ypd = false;
+                            farOnY = false;
                         }
 
-                        if (Xpd == false && Ypd == false)
+                        if (farOnX == false && farOnY == false)
                         {
                             m_IsAccord = false;
                             break;
@@ -516,8 +516,8 @@ public class CountingOnALineFruitCountingManager : SectionManager
                         else
                         {
 
-                            Xpd = true;
-                            Ypd = true;
+                            farOnX = true;
+                            farOnY = true;
                         }
                     }
                 }
