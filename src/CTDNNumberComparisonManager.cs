@@ -191,7 +191,7 @@ public class CTDNNumberComparisonManager : SectionManager
             {
                 // Random a num between 0-2
                 // 0：“大于(>)”的按钮； 1：“小于(<)”的按钮； 2：“等于( = )的按钮。
-                int temp_num = (int)UnityEngine.Random.Range(0, 3);
+                int temp_num = UnityEngine.Random.Range(0, 3);
                 bool isexit = false;
                 for (int i = 0; i < IntTemp.Count; i++)
                 {
