@@ -122,7 +122,7 @@ public class AreaPerimeterWithUnitsManager : SectionManager
 	{
 		// Every question is generated up front, so the area and perimeter lists hold one entry per
 		// question and are read by m_currentTest.
-		m_currentLevel = (int)GameController.Instance.currentLevel;
+		m_currentLevel = GameController.Instance.currentLevel;
 		for (int i = 0; i < m_maxTest; i++) 
 		{
 			InitCubeCount ();
