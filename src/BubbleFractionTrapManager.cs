@@ -206,7 +206,7 @@ public class BubbleFractionTrapManager : SectionManager {
             zero.transform.Find("Num").GetComponent<TextMesh>().text = null;
 			// The cast to int has no effect on the value, because downNum already holds ints and
 			// 15f keeps the division in floating point.
-			zero.transform.position = new Vector3(-7.5f+15f/(int)downNum[m_currentTest]*i,numberLineGo.transform.Find("0").position.y,0f);
+			zero.transform.position = new Vector3(-7.5f+15f/downNum[m_currentTest]*i,numberLineGo.transform.Find("0").position.y,0f);
 			zero.transform.parent=numberLineGo.transform;
             zero.transform.localScale=new Vector3(0.1f, 1, 1);
 
