@@ -655,7 +655,7 @@ public class AlienCaptureBubbleSelectManager : SectionManager {
 			}
 		} else {
 			// Finished tubes are laid out five per row from x 3.3, 0.8 apart; rows are 2.2 apart.
-			float g_x = 3.3f + ((int)(num%5))*0.8f;
+			float g_x = 3.3f + (num%5)*0.8f;
 			float g_y = 1.1f + (num/5)*2.2f;
 			iTween.MoveTo (go, iTween.Hash ("x", g_x, "y", g_y, "easeType", "Linear", "time", 0.5f));
 			yield return new WaitForSeconds (0.5f);
