@@ -514,7 +514,7 @@ public class AASFBasicFactsManager : SectionManager {
 			// True for 5, 10 and 15. The slot before each group gap gets a collider two slots
 			// wide, shifted right, so the gap between groups still registers on the slot before
 			// it.
-			if(i == (int)i/m_ARowNumber*m_ARowNumber && i>1)
+			if(i == i/m_ARowNumber*m_ARowNumber && i>1)
 			{
 				m_SelectTargetIst[i-1].GetComponent<BoxCollider2D>().size = new Vector2(2*m_targetBorderX,m_targetBorderY);
 				m_SelectTargetIst[i-1].GetComponent<BoxCollider2D>().offset = new Vector2(m_targetBorderX/2 + 0.02f, 0);
@@ -554,7 +554,7 @@ public class AASFBasicFactsManager : SectionManager {
 			for (int i = 1;i<Ist.Count;i++){
 				// i > 1 excludes index 0, which is never moved. Index 1 always fails the first
 				// test anyway.
-				if (i == (int)i/SeveralGroup*SeveralGroup && i>1)
+				if (i == i/SeveralGroup*SeveralGroup && i>1)
 					Ist[i].transform.position = Ist[i-1].transform.position + (GroupObjdistanceX + ObjdistanceX) * new Vector3(1,0,0);
 				else
 					Ist[i].transform.position = Ist[i-1].transform.position + ObjdistanceX * new Vector3(1,0,0);
