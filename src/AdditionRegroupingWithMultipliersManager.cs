@@ -2411,9 +2411,9 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
         // the lines draw above the sprites.
         if (GameObject.Find("VectorCanvas") && GameObject.Find("VectorCanvas").GetComponent<Canvas>().sortingOrder < 7)
         {
-            GameObject mTempDF = GameObject.Find("VectorCanvas");
-            mTempDF.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
-            mTempDF.GetComponent<Canvas>().sortingOrder = 7;
+            GameObject vectorCanvas = GameObject.Find("VectorCanvas");
+            vectorCanvas.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+            vectorCanvas.GetComponent<Canvas>().sortingOrder = 7;
         }
     }
 
