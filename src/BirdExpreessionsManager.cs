@@ -93,31 +93,31 @@ public class BirdExpreessionsManager : SectionManager
     //Fonts
     protected void LoadFont()
     {
-        Font f24 = ResourceManager.Instance.defaultChineseFont;
+        Font chineseFont = ResourceManager.Instance.defaultChineseFont;
 
         // The key prefabs are expected to have children named "0" up to the key count, each with a
         // "Num" TextMesh child.
         for (int i = 0; i < 11; i++)
         {
-            ButtonBKPrfab.transform.Find(i.ToString()).Find("Num").GetComponent<TextMesh>().font = f24;
-            ButtonBKPrfab.transform.Find(i.ToString()).Find("Num").GetComponent<MeshRenderer>().material = f24.material;
+            ButtonBKPrfab.transform.Find(i.ToString()).Find("Num").GetComponent<TextMesh>().font = chineseFont;
+            ButtonBKPrfab.transform.Find(i.ToString()).Find("Num").GetComponent<MeshRenderer>().material = chineseFont.material;
         }
-        ButtonBKPrfab.transform.Find("sum").GetComponent<TextMesh>().font = f24;
-        ButtonBKPrfab.transform.Find("sum").GetComponent<MeshRenderer>().material = f24.material;
+        ButtonBKPrfab.transform.Find("sum").GetComponent<TextMesh>().font = chineseFont;
+        ButtonBKPrfab.transform.Find("sum").GetComponent<MeshRenderer>().material = chineseFont.material;
 
         for (int i = 0; i < 20; i++)
         {
-            ButtonBK1Prfab.transform.Find(i.ToString()).Find("Num").GetComponent<TextMesh>().font = f24;
-            ButtonBK1Prfab.transform.Find(i.ToString()).Find("Num").GetComponent<MeshRenderer>().material = f24.material;
+            ButtonBK1Prfab.transform.Find(i.ToString()).Find("Num").GetComponent<TextMesh>().font = chineseFont;
+            ButtonBK1Prfab.transform.Find(i.ToString()).Find("Num").GetComponent<MeshRenderer>().material = chineseFont.material;
         }
-        ButtonBK1Prfab.transform.Find("sum").GetComponent<TextMesh>().font = f24;
-        ButtonBK1Prfab.transform.Find("sum").GetComponent<MeshRenderer>().material = f24.material;
+        ButtonBK1Prfab.transform.Find("sum").GetComponent<TextMesh>().font = chineseFont;
+        ButtonBK1Prfab.transform.Find("sum").GetComponent<MeshRenderer>().material = chineseFont.material;
 
-        NumLabelPrefab.transform.Find("Num").GetComponent<TextMesh>().font = f24;
-        NumLabelPrefab.transform.Find("Num").GetComponent<MeshRenderer>().material = f24.material;
+        NumLabelPrefab.transform.Find("Num").GetComponent<TextMesh>().font = chineseFont;
+        NumLabelPrefab.transform.Find("Num").GetComponent<MeshRenderer>().material = chineseFont.material;
 
-        NumPrefab.GetComponent<TextMesh>().font = f24;
-        NumPrefab.GetComponent<MeshRenderer>().material = f24.material;        
+        NumPrefab.GetComponent<TextMesh>().font = chineseFont;
+        NumPrefab.GetComponent<MeshRenderer>().material = chineseFont.material;        
     }
 
     //game initial 
