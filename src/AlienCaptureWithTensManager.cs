@@ -821,13 +821,13 @@ public class AlienCaptureWithTensManager : SectionManager
                 }
                 move_num2++;
                 float time = 0.5f;
-                float spp = 5f;
+                float speed = 5f;
                 // After the first ten dropped balls, the fall is faster, so long counts do not
                 // take too long.
                 if (move_num2 > 10)
                 {
                     time = 0.2f;
-                    spp = 15;
+                    speed = 15;
                 }
                 // The extra ball when the pick ends on a full tube. That tube does not exist past
                 // the pick, so the ball is set on the full tube before it instead, 0.455 above its top
@@ -838,7 +838,7 @@ public class AlienCaptureWithTensManager : SectionManager
                     yield return new WaitForSeconds(time);
                     gg.transform.position = new Vector3(tubeGo.transform.Find((tube - 1) + "/Up").position.x, tubeGo.transform.Find((tube - 1) + "/Up").position.y + 0.455f, 0);
                     gg.GetComponent<SpriteRenderer>().sortingOrder -= 5;
-                    iTween.MoveTo(gg, iTween.Hash("x", tubeGo.transform.Find((tube - 1) + "/Ball/10").position.x, "y", tubeGo.transform.Find((tube - 1) + "/Ball/10").position.y + 0.455f, "easeType", "Linear", "speed", spp));
+                    iTween.MoveTo(gg, iTween.Hash("x", tubeGo.transform.Find((tube - 1) + "/Ball/10").position.x, "y", tubeGo.transform.Find((tube - 1) + "/Ball/10").position.y + 0.455f, "easeType", "Linear", "speed", speed));
                 }
                 else
                 {
@@ -846,7 +846,7 @@ public class AlienCaptureWithTensManager : SectionManager
                     yield return new WaitForSeconds(time);
                     gg.transform.position = new Vector3(tubeGo.transform.Find(tube + "/Up").position.x, tubeGo.transform.Find(tube + "/Up").position.y + 0.3f, 0);
                     gg.GetComponent<SpriteRenderer>().sortingOrder -= 5;
-                    iTween.MoveTo(gg, iTween.Hash("position", tubeGo.transform.Find(tube + "/Ball/" + slot).position, "easeType", "Linear", "speed", spp));
+                    iTween.MoveTo(gg, iTween.Hash("position", tubeGo.transform.Find(tube + "/Ball/" + slot).position, "easeType", "Linear", "speed", speed));
                 }
             }
             yield return new WaitForSeconds(1.0f);
