@@ -201,7 +201,7 @@ public class AABCBarChartsManager : SectionManager
 		#endregion
 
 		#region CoordinateAxis
-		m_coordinateAxis = GameObject.Instantiate (m_coordinateAxisPrefab) as GameObject;
+		m_coordinateAxis = GameObject.Instantiate (m_coordinateAxisPrefab);
 		m_coordinateAxis.name = "CoordinateAxis";
 		
 		m_coordinateAxis.transform.Find ("Ytext").GetComponent <TextMesh> ().text = "种类";
@@ -210,7 +210,7 @@ public class AABCBarChartsManager : SectionManager
 		#endregion
 
 		#region choiceSquare
-		m_choiceSquare = GameObject.Instantiate (m_choiceSquarePrefab) as GameObject;
+		m_choiceSquare = GameObject.Instantiate (m_choiceSquarePrefab);
 		m_choiceSquare.name = "ChoiceSquare";
 
 		// All 60 squares (six columns of ten) start with input off. Only the columns the player
@@ -277,7 +277,7 @@ public class AABCBarChartsManager : SectionManager
 		#endregion
 
 		#region AnimalAndKind
-		m_AnimalAndKind = GameObject.Instantiate (m_AnimalAndKindPrefab) as GameObject;
+		m_AnimalAndKind = GameObject.Instantiate (m_AnimalAndKindPrefab);
 		m_AnimalAndKind.name = "AnimalAndKind";
 
 		if (m_currentLevel == 0)
@@ -309,7 +309,7 @@ public class AABCBarChartsManager : SectionManager
 
 			for (int i = 0; i < 2; i++)
 			{
-				m_choiceNum = GameObject.Instantiate (m_choiceNumPrefab) as GameObject;
+				m_choiceNum = GameObject.Instantiate (m_choiceNumPrefab);
 				m_choiceNum.name = "ChoiceNum" + i.ToString ();
 				m_choiceNum.transform.position = m_AnimalAndKind.transform.Find ("Num" + m_showCol [m_currentTest][i].ToString ()).position;
 				
@@ -746,7 +746,7 @@ public class AABCBarChartsManager : SectionManager
 	/// </summary>
 	private IEnumerator NumAnimatiom ()
 	{
-		m_num = GameObject.Instantiate (m_numPrefab) as GameObject;
+		m_num = GameObject.Instantiate (m_numPrefab);
 		m_num.name = "Num";
 
 		// Starts at the top of the true bar: the y of square "0" plus count × square height. A
@@ -811,7 +811,7 @@ public class AABCBarChartsManager : SectionManager
 
 			yield return new WaitForSeconds (0.3f);
 
-			m_num = GameObject.Instantiate (m_numPrefab) as GameObject;
+			m_num = GameObject.Instantiate (m_numPrefab);
 			m_num.name = "Num";
 
 			m_num.transform.position = new Vector3 (m_choiceSquare.transform.Find ("Kind" + m_showCol [m_currentTest][1].ToString ()).position.x, m_choiceSquare.transform.Find ("Kind" + m_showCol [m_currentTest][1].ToString ()).Find ("0").position.y +  m_kindNum [m_currentTest][m_showCol [m_currentTest][1]] * m_choiceSquare.transform.Find ("Kind" + m_showCol [m_currentTest][1].ToString ()).Find ("0").Find ("Border").GetComponent <Renderer> ().bounds.size.y, 0);
@@ -921,7 +921,7 @@ public class AABCBarChartsManager : SectionManager
 
 		for (int i = 0; i < temp; i++)
 		{
-			m_square = GameObject.Instantiate(m_squarePrefab) as GameObject;
+			m_square = GameObject.Instantiate(m_squarePrefab);
 			m_square.name = i.ToString ();
 			// Squares are stacked downward from y = 3 at x = -2.25. Index 0 is the top one.
 			m_square.transform.position = new Vector3 (-2.25f, 3 - i * m_square.GetComponent <Renderer> ().bounds.size.y, 0);
@@ -1078,7 +1078,7 @@ public class AABCBarChartsManager : SectionManager
 
 		for (int i = 0; i < temp; i++)
 		{
-			m_square = GameObject.Instantiate(m_squarePrefab) as GameObject;
+			m_square = GameObject.Instantiate(m_squarePrefab);
 			m_square.name = i.ToString ();
 			m_square.transform.position = new Vector3 (-2.25f, 3 - i * m_square.GetComponent <Renderer> ().bounds.size.y, 0);
 		
