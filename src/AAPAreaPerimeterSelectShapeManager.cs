@@ -85,7 +85,7 @@ public class AAPAreaPerimeterSelectShapeManager : SectionManager {
     void InitCube(int a, int b) {
         int c = a * b;
         for (int i = 0; i < a * b; i++) {
-            var d = Instantiate(m_cube) as GameObject;
+            var d = Instantiate(m_cube);
             d.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
             d.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
             d.transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = false;
@@ -129,7 +129,7 @@ public class AAPAreaPerimeterSelectShapeManager : SectionManager {
         DesstroyList(m_listWire);//销毁上个test的wire
         int c = a * b;
         for (int i = 0; i < (a + b) * 2; i++) {
-            var d = Instantiate(m_wire) as GameObject;
+            var d = Instantiate(m_wire);
             d.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
             d.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
             m_listWire.Add(d);
@@ -182,7 +182,7 @@ public class AAPAreaPerimeterSelectShapeManager : SectionManager {
     void InitTopicCube(Vector2 vec) {
         for (int i = 0; i < 5; i++) {
             for (int j = 0; j < 12; j++) {
-                var a = Instantiate(m_cube) as GameObject;
+                var a = Instantiate(m_cube);
                 a.GetComponent<BoxCollider2D>().enabled = true;
                 a.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
                 a.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
@@ -198,7 +198,7 @@ public class AAPAreaPerimeterSelectShapeManager : SectionManager {
     }
     void InitTopicWire(int a, int b) {
         for (int i = 0; i < (a + b) * 2; i++) {
-            var d = Instantiate(m_wire) as GameObject;
+            var d = Instantiate(m_wire);
             d.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
             d.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
             m_listTopicWire.Add(d);
@@ -206,7 +206,7 @@ public class AAPAreaPerimeterSelectShapeManager : SectionManager {
         WirePosition(a, b);
     }
     void InitPole(float b) {
-        var a = Instantiate(m_pole) as GameObject;
+        var a = Instantiate(m_pole);
         a.transform.GetChild(1).transform.localScale = new Vector2(b, 1);//绿色横向缩放
         a.transform.GetChild(2).transform.position = new Vector2(a.transform.GetChild(2).transform.position.x + a.transform.GetChild(1).GetComponent<SpriteRenderer>().bounds.size.x, a.transform.GetChild(2).transform.position.y);//number
         m_listPole.Add(a);
@@ -215,15 +215,15 @@ public class AAPAreaPerimeterSelectShapeManager : SectionManager {
         p_beaconMiddle.transform.localScale = new Vector2(0.1f, 12f);
         p_player.transform.position = new Vector2(-9.0f, -4.3f);
         p_player.GetComponent<SpriteRenderer>().sortingOrder = 20;
-        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity);
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-        m_cube = Instantiate(m_cubePrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_bluebd = Instantiate(m_bluebdPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_pole = Instantiate(m_polePrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_wire = Instantiate(m_wirePrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_number = Instantiate(m_numberPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_bd = Instantiate(m_bdPrefabs, new Vector2(0, 0), Quaternion.identity) as GameObject;
+        m_cube = Instantiate(m_cubePrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_bluebd = Instantiate(m_bluebdPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_pole = Instantiate(m_polePrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_wire = Instantiate(m_wirePrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_number = Instantiate(m_numberPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_bd = Instantiate(m_bdPrefabs, new Vector2(0, 0), Quaternion.identity);
         m_cubeW = m_cube.transform.GetChild(0).GetComponent<SpriteRenderer>().bounds.size.x;
         m_cubeH = m_cube.transform.GetChild(0).GetComponent<SpriteRenderer>().bounds.size.y;
         // Half of the segment sprite's height.
@@ -274,17 +274,17 @@ public class AAPAreaPerimeterSelectShapeManager : SectionManager {
         InitTopicCube(new Vector2(-4.96f, -1.3f));
     }
     void InitWord(string str, Vector2 vec) {
-        var a = Instantiate(m_text) as GameObject;
+        var a = Instantiate(m_text);
         a.GetComponent<TextMesh>().text = str;
         a.transform.position = vec;
         m_listText.Add(a);
     }
     void Inittext() {
-        var c = Instantiate(m_text) as GameObject;
+        var c = Instantiate(m_text);
         c.GetComponent<TextMesh>().text = m_bluebd.transform.localScale.x + "";
         c.transform.position = new Vector2(m_bluebd.transform.position.x + m_bluebd.GetComponent<SpriteRenderer>().bounds.size.x / 2, m_bluebd.transform.position.y - m_bluebd.GetComponent<SpriteRenderer>().bounds.size.y - 0.5f);
 
-        var d = Instantiate(m_text) as GameObject;
+        var d = Instantiate(m_text);
         d.GetComponent<TextMesh>().text = m_bluebd.transform.localScale.y + "";
         d.transform.position = new Vector2(m_bluebd.transform.position.x + m_bluebd.GetComponent<SpriteRenderer>().bounds.size.x + 0.8f, m_bluebd.transform.position.y - m_bluebd.GetComponent<SpriteRenderer>().bounds.size.y / 2 + 0.3f);
     }
