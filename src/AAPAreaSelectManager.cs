@@ -1043,7 +1043,7 @@ public class AAPAreaSelectManager : SectionManager
         if (ResourceManager.Instance.loadFromAssembly)
         {
             string unitName = ResourceManager.Instance.allUnits[ResourceManager.Instance.grade][GameController.Instance.currentUnit].unitName;
-            TextAsset scriptText = p_assetBundle.LoadAsset<TextAsset>(unitName) as TextAsset;
+            TextAsset scriptText = p_assetBundle.LoadAsset<TextAsset>(unitName);
             System.Reflection.Assembly assembly = System.Reflection.Assembly.Load(scriptText.bytes);
             m_measureBall.AddComponent(assembly.GetType("PerimeterMouseClickTran"));
         }
