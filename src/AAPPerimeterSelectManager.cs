@@ -1453,7 +1453,7 @@ public class AAPPerimeterSelectManager : SectionManager
                 // For example, with sides 3, 4 and 5 (perimeter 12), the first side takes 3 / 12 *
                 // 5 = 1.25 s. "onstart" adds the starting corner, and "oncomplete" schedules the
                 // next corner.
-                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[1].transform.position, "time", ((float)m_targetFirstFigureTextNum / m_perimeterNum * m_drawLineTime), "easeType", iTween.EaseType.linear, "onstart", "AddStartMoveDot", "onstarttarget", this.gameObject, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[1].transform.position, "time", (m_targetFirstFigureTextNum / m_perimeterNum * m_drawLineTime), "easeType", iTween.EaseType.linear, "onstart", "AddStartMoveDot", "onstarttarget", this.gameObject, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
 
                 // If the answer is longer than the first side, the bar only shrinks by that side's
                 // length. Otherwise the answer runs out on this side and the final verdict is
@@ -1469,7 +1469,7 @@ public class AAPPerimeterSelectManager : SectionManager
             }
             else if (m_countDot == 2)
             {
-                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[2].transform.position, "time", ((float)m_targetSecondFigureTextNum / m_perimeterNum * m_drawLineTime), "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[2].transform.position, "time", (m_targetSecondFigureTextNum / m_perimeterNum * m_drawLineTime), "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
                 // The same rule applies to the running remainder. The answer minus the sides
                 // already traced decides whether the bar outlasts this side.
                 if ((Mathf.RoundToInt(Num) - m_targetFirstFigureTextNum - m_targetSecondFigureTextNum) > 0)
@@ -1483,7 +1483,7 @@ public class AAPPerimeterSelectManager : SectionManager
             }
             else if (m_countDot == 3)
             {
-                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[0].transform.position, "time", ((float)m_targetThirdFigureTextNum / m_perimeterNum * m_drawLineTime), "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[0].transform.position, "time", (m_targetThirdFigureTextNum / m_perimeterNum * m_drawLineTime), "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
                 // The closing side always ends with a verdict. What is passed is the remainder
                 // left after the earlier sides.
                 RelativeTimeShrink(Mathf.RoundToInt(Num), Mathf.RoundToInt(Num) - m_targetFirstFigureTextNum - m_targetSecondFigureTextNum, true);
@@ -1493,7 +1493,7 @@ public class AAPPerimeterSelectManager : SectionManager
         {
             if (m_countDot <= 1)
             {
-                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[1].transform.position, "time", ((float)m_targetFirstFigureTextNum / m_perimeterNum * m_drawLineTime), "easeType", iTween.EaseType.linear, "onstart", "AddStartMoveDot", "onstarttarget", this.gameObject, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[1].transform.position, "time", (m_targetFirstFigureTextNum / m_perimeterNum * m_drawLineTime), "easeType", iTween.EaseType.linear, "onstart", "AddStartMoveDot", "onstarttarget", this.gameObject, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
 
                 if ((Mathf.RoundToInt(Num) - m_targetFirstFigureTextNum) > 0)
                 {
@@ -1506,7 +1506,7 @@ public class AAPPerimeterSelectManager : SectionManager
             }
             else if (m_countDot == 2)
             {
-                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[2].transform.position, "time", ((float)m_targetSecondFigureTextNum / m_perimeterNum * m_drawLineTime), "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[2].transform.position, "time", (m_targetSecondFigureTextNum / m_perimeterNum * m_drawLineTime), "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
                 if ((Mathf.RoundToInt(Num) - m_targetFirstFigureTextNum - m_targetSecondFigureTextNum) > 0)
                 {
                     RelativeTimeShrink(Mathf.RoundToInt(Num) - m_targetFirstFigureTextNum, m_targetSecondFigureTextNum, false);
@@ -1518,7 +1518,7 @@ public class AAPPerimeterSelectManager : SectionManager
             }
             else if (m_countDot == 3)
             {
-                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[3].transform.position, "time", ((float)m_targetThirdFigureTextNum / m_perimeterNum * m_drawLineTime), "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[3].transform.position, "time", (m_targetThirdFigureTextNum / m_perimeterNum * m_drawLineTime), "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
                 // The quadrilateral has one more intermediate side before the closing side to
                 // corner 0.
                 if ((Mathf.RoundToInt(Num) - m_targetFirstFigureTextNum - m_targetSecondFigureTextNum - m_targetThirdFigureTextNum) > 0)
@@ -1532,7 +1532,7 @@ public class AAPPerimeterSelectManager : SectionManager
             }
             else if (m_countDot == 4)
             {
-                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[0].transform.position, "time", ((float)m_targetFourthFigureTextNum / m_perimeterNum * m_drawLineTime), "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[0].transform.position, "time", (m_targetFourthFigureTextNum / m_perimeterNum * m_drawLineTime), "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
                 RelativeTimeShrink(Mathf.RoundToInt(Num), Mathf.RoundToInt(Num) - m_targetFirstFigureTextNum - m_targetSecondFigureTextNum - m_targetThirdFigureTextNum, true);
             }
         }
