@@ -161,7 +161,7 @@ public class AARSelectAreaPerimeterManager : SectionManager
 		int count = a * b;
 		for (int i = 0; i < a * b; i++)
 		{
-			GameObject cube = Instantiate(m_cube) as GameObject;
+			GameObject cube = Instantiate(m_cube);
 			cube.transform.GetChild(0).GetComponent <SpriteRenderer>().enabled = false;
 			cube.transform.GetChild(1).GetComponent <SpriteRenderer>().enabled = false;
 			cube.transform.GetChild(2).GetComponent <SpriteRenderer>().enabled = false;
@@ -241,7 +241,7 @@ public class AARSelectAreaPerimeterManager : SectionManager
 		// 14 wires.
 		for (int i = 0; i < (a + b) * 2; i++)
 		{
-			GameObject wire = Instantiate(m_wire) as GameObject;
+			GameObject wire = Instantiate(m_wire);
 			wire.transform.GetChild(0).GetComponent <SpriteRenderer>().enabled = true;
 			wire.transform.GetChild(1).GetComponent <SpriteRenderer>().enabled = false;
 			m_listWire.Add(wire);
@@ -317,7 +317,7 @@ public class AARSelectAreaPerimeterManager : SectionManager
 		// prefix-plus-index naming.
 		for (int i = 0; i < 45; i++)
 		{
-			GameObject cube = Instantiate(m_cube) as GameObject;
+			GameObject cube = Instantiate(m_cube);
 			cube.GetComponent <BoxCollider2D>().enabled = true;
 			cube.transform.GetChild(0).GetComponent <SpriteRenderer>().enabled = false;
 			cube.transform.GetChild(1).GetComponent <SpriteRenderer>().enabled = false;
@@ -333,7 +333,7 @@ public class AARSelectAreaPerimeterManager : SectionManager
 	{
 		for (int i = 0; i < 45; i++)
 		{
-			GameObject wire = Instantiate(m_wire) as GameObject;
+			GameObject wire = Instantiate(m_wire);
 			wire.GetComponent <BoxCollider2D>().enabled = true;
 			wire.transform.GetChild(0).GetComponent <SpriteRenderer>().enabled = true;
 			wire.transform.GetChild(1).GetComponent <SpriteRenderer>().enabled = false;
@@ -345,7 +345,7 @@ public class AARSelectAreaPerimeterManager : SectionManager
 	//标杆
 	private void InitPole(float a)
 	{
-		GameObject pole = Instantiate(m_pole) as GameObject;
+		GameObject pole = Instantiate(m_pole);
 		// Stretches the middle child to the side length in units, then shifts the end cap by the
 		// stretched width so it stays at the far end.
 		pole.transform.GetChild(1).transform.localScale = new Vector2(a, 1);
@@ -362,15 +362,15 @@ public class AARSelectAreaPerimeterManager : SectionManager
 		p_player.transform.position = new Vector2(-9f, -4.3f);
 		p_player.GetComponent <SpriteRenderer>().sortingOrder = 20;
 		//实例化面积/周长的prefab
-		m_bj = Instantiate(m_bjPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
+		m_bj = Instantiate(m_bjPrefabs, new Vector2(100f, 100f), Quaternion.identity);
 		GameObject.Find("Background").GetComponent <SpriteRenderer>().sprite = m_bj.GetComponent <SpriteRenderer>().sprite;
-		m_cube = Instantiate(m_cubePrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_bluebd = Instantiate(m_bluebdPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_pole = Instantiate(m_polePrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_text = Instantiate(m_textPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_wire = Instantiate(m_wirePrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_number = Instantiate(m_numberPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_bd = Instantiate(m_bdPrefabs, new Vector2(0f, 0f), Quaternion.identity) as GameObject;
+		m_cube = Instantiate(m_cubePrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_bluebd = Instantiate(m_bluebdPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_pole = Instantiate(m_polePrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_text = Instantiate(m_textPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_wire = Instantiate(m_wirePrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_number = Instantiate(m_numberPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_bd = Instantiate(m_bdPrefabs, new Vector2(0f, 0f), Quaternion.identity);
 		// Unit square size, which sets all the grid spacing below. It must be read after m_cube
 		// exists.
 		m_cubeW = m_cube.transform.GetChild(0).GetComponent <SpriteRenderer>().bounds.size.x;
@@ -420,7 +420,7 @@ public class AARSelectAreaPerimeterManager : SectionManager
 	//设置提示文字的List 和 位置
 	private void InitWord(string str, Vector2 vec)
 	{
-		GameObject word = Instantiate(m_text) as GameObject;
+		GameObject word = Instantiate(m_text);
 		word.GetComponent <TextMesh>().text = str;
 		word.transform.position = vec;
 		m_listText.Add(word);
@@ -429,14 +429,14 @@ public class AARSelectAreaPerimeterManager : SectionManager
 	//设置长宽提示文字的位置 并放到标杆上
 	private void Inittext()
 	{
-		GameObject text1 = Instantiate(m_text) as GameObject;
+		GameObject text1 = Instantiate(m_text);
 		text1.GetComponent <TextMesh>().text = "" + m_bluebd.transform.localScale.x + "";
 		text1.transform.position = new Vector2(m_bluebd.transform.position.x + m_bluebd.GetComponent <SpriteRenderer>().bounds.size.x / 2,m_bluebd.transform.position.y - m_bluebd.GetComponent <SpriteRenderer>().bounds.size.y - 0.5f);
 		// Parenting the labels to the poles means that moving the poles off screen in MouseDown
 		// hides the labels too.
 		text1.transform.parent = m_listPole[0].transform;
 
-		GameObject text2 = Instantiate(m_text) as GameObject;
+		GameObject text2 = Instantiate(m_text);
 		text2.GetComponent <TextMesh>().text = "" + m_bluebd.transform.localScale.y + "";
 		text2.transform.position = new Vector2(m_bluebd.transform.position.x + m_bluebd.GetComponent <SpriteRenderer>().bounds.size.x + 0.8f,m_bluebd.transform.position.y - m_bluebd.GetComponent <SpriteRenderer>().bounds.size.y / 2+0.3f);
 		text2.transform.parent = m_listPole[1].transform;
