@@ -257,12 +257,12 @@ public class AASFBasicFactsManager : SectionManager {
 		// Aligns the status bar's upper edge with the top of the background.
 		p_statusBar.transform.position = new Vector3 (0f, BGHeight - p_statusBar.GetComponent<Renderer> ().bounds.extents.y, 0f);
 		// instantiate in scene
-		m_Illumination = GameObject.Instantiate(m_IlluminationPrefab) as GameObject;
+		m_Illumination = GameObject.Instantiate(m_IlluminationPrefab);
 		m_Illumination.name = "Illumination";
 		m_Illumination.transform.localScale = new Vector3(1,1,1);
 		m_Illumination.transform.position = new Vector3(0f,BGHeight - m_Illumination.GetComponent<SpriteRenderer>().bounds.extents.y,0f);
 		
-		m_FunctionGot = GameObject.Instantiate(m_FunctionGotPrefab) as GameObject;
+		m_FunctionGot = GameObject.Instantiate(m_FunctionGotPrefab);
 		m_FunctionGot.name = "FunctionGot";
 		m_FunctionGot.transform.position = Vector3.zero;
 		
@@ -449,7 +449,7 @@ public class AASFBasicFactsManager : SectionManager {
 	/// </summary>
 	private void InitMachine()
 	{
-		m_Machine = GameObject.Instantiate (m_MachinePrefab) as GameObject;
+		m_Machine = GameObject.Instantiate (m_MachinePrefab);
 		m_Machine.name = "Machine";
 		m_Machine_Wheel = m_Machine.transform.Find("Wheel").gameObject;
 		m_Machine_Conveyor = m_Machine.transform.Find("Conveyor").gameObject;
@@ -458,7 +458,7 @@ public class AASFBasicFactsManager : SectionManager {
 	
 	private void InitErrorDot()
 	{
-		m_ErrorDot = GameObject.Instantiate (m_ErrorDotPrefab) as GameObject;
+		m_ErrorDot = GameObject.Instantiate (m_ErrorDotPrefab);
 		m_ErrorDot.transform.position = Vector3.zero;
 		foreach (Transform child in m_ErrorDot.transform) {
 			child.transform.localPosition = Vector3.zero;
@@ -475,13 +475,13 @@ public class AASFBasicFactsManager : SectionManager {
 	private void InitTarget(GameObject ProduceTarget, int ProduceNum, GameObject ProducePosition, List<GameObject> Ist) {
 		
 		for (int i = 0; i < ProduceNum; i++) {
-			m_InitialTarget = GameObject.Instantiate(ProduceTarget) as GameObject;
+			m_InitialTarget = GameObject.Instantiate(ProduceTarget);
 			m_InitialTarget.name = "CubeTarget";
 			m_InitialTarget.transform.parent = m_TargetGroup.transform;
 			m_InitialTarget.transform.position = ProducePosition.transform.position;
 			Ist.Add(m_InitialTarget);
 			
-			m_Shelf = GameObject.Instantiate(m_ShelfPrefab) as GameObject;
+			m_Shelf = GameObject.Instantiate(m_ShelfPrefab);
 			m_Shelf.transform.parent = m_InitialTarget.transform;
 			m_Shelf.transform.localPosition = new Vector3(0, -0.35f, 0);
 			m_ShelfIst.Add(m_Shelf);
@@ -493,7 +493,7 @@ public class AASFBasicFactsManager : SectionManager {
 	private void InitCutTarget() {
 		
 		for (int i = 0; i < m_MinuendNumbers[m_currentTest]; i++) {
-			m_CutTarget = GameObject.Instantiate(m_CutTargetPrefab) as GameObject;
+			m_CutTarget = GameObject.Instantiate(m_CutTargetPrefab);
 			m_CutTarget.name = "CutTarget";
 			m_CutTarget.transform.parent = m_CutTargetGroup.transform;
 			m_CutTarget.transform.position = m_MinuendGoalDot.transform.position;
@@ -506,7 +506,7 @@ public class AASFBasicFactsManager : SectionManager {
 	{
 		for (int i = 0; i < m_MaxPritNumber; i++) {
 			
-			m_SelectTarget = GameObject.Instantiate(m_SelectTargetPrefab) as GameObject;
+			m_SelectTarget = GameObject.Instantiate(m_SelectTargetPrefab);
 			m_SelectTarget.transform.parent = m_SelectTargetGroup.transform;
 			m_SelectTarget.transform.localPosition = m_SelectTargetGoalDot.transform.position;
 			m_SelectTarget.name = (i+1).ToString();
@@ -529,7 +529,7 @@ public class AASFBasicFactsManager : SectionManager {
 	
 	private void InitPanel()
 	{
-		m_Panel = GameObject.Instantiate(m_PanelPrefab) as GameObject;
+		m_Panel = GameObject.Instantiate(m_PanelPrefab);
 		m_Panel.name = "NumberPanel";
 		m_Panel.transform.position = new Vector3 (m_SelectTargetGoalDot.transform.position.x, m_SelectTargetGoalDot.transform.position.y + m_targetBorderY / 2 + 0.2f, 0);
 		m_Panel.SetActive(false);
@@ -539,7 +539,7 @@ public class AASFBasicFactsManager : SectionManager {
 	
 	private void InitTargetText(ref GameObject TextTarget, Vector3 TextPos, string Content) {
 		
-		TextTarget = GameObject.Instantiate (m_TextMeshPrefab) as GameObject;
+		TextTarget = GameObject.Instantiate (m_TextMeshPrefab);
 		TextTarget.name = "TextTarget";		
 		TextTarget.transform.parent = m_EquationGroup.transform;
 		TextTarget.transform.position = TextPos;
