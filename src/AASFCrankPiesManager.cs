@@ -222,12 +222,12 @@ public class AASFCrankPiesManager : SectionManager
         {
             m_TargetTypeIst.Add(child.gameObject);
         }
-        m_Ground = (GameObject)Instantiate(m_GroundPrefab);
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "GreenGround";
         m_Ground.transform.localScale = new Vector3(1f, 1f, 1f);
         // Places the ground so its bottom edge is at y = -6.
         m_Ground.transform.position = new Vector3(0f, -interval + m_Ground.GetComponent<Renderer>().bounds.extents.y, 0f);
-        m_FunctionGot = (GameObject)Instantiate(m_FunctionGotPrefab);
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
 
@@ -486,7 +486,7 @@ public class AASFCrankPiesManager : SectionManager
     private void InitSelectButton(ref GameObject Obj, int Denominator, Vector3 Pos)
     {
         m_SelectButtonSideIst.Clear();
-        Obj = (GameObject)Instantiate(m_SelectButtonPrefab);
+        Obj = Instantiate(m_SelectButtonPrefab);
         //挂卡数字设置到wiatpoint上
         Obj.transform.position = Pos;
         //挂卡数字命名
@@ -541,7 +541,7 @@ public class AASFCrankPiesManager : SectionManager
 
         // The piece prefab is chosen by index, so the package's children must be ordered by
         // denominator. Index 1 is the whole piece used for integer parts.
-        Obj = (GameObject)Instantiate(m_TargetTypeIst[Denominator]);
+        Obj = Instantiate(m_TargetTypeIst[Denominator]);
         InitTargetSide(Obj);
         //成为子对象，方便统一控制
         Obj.transform.parent = Panent.transform;
@@ -564,7 +564,7 @@ public class AASFCrankPiesManager : SectionManager
     private void InitFraction(ref GameObject Obj, GameObject Panent, Vector3 Pos, int Denominator, int Numerator, int Integer)//分式物体，分式组，相对组坐标，分母，分子，整数
     {
 
-        Obj = (GameObject)Instantiate(m_FractionNumberPrefab);
+        Obj = Instantiate(m_FractionNumberPrefab);
         Obj.name = "FractionText";
         Obj.transform.parent = Panent.transform;
         Obj.transform.localPosition = Pos;
@@ -660,7 +660,7 @@ public class AASFCrankPiesManager : SectionManager
     //目标框初始化
     private void InitTargetFrame()
     {
-        m_TargetFrame = (GameObject)Instantiate(m_TargetFramePrefab);
+        m_TargetFrame = Instantiate(m_TargetFramePrefab);
         m_TargetFrame.name = "TargetFrame";
         m_TargetFrame.transform.position = m_SelectTargetMoveGoalDot.transform.position;
     }
@@ -668,7 +668,7 @@ public class AASFCrankPiesManager : SectionManager
     //地板初始化
     private void InitFloor()
     {
-        m_Floor = (GameObject)Instantiate(m_FloorPrefab);
+        m_Floor = Instantiate(m_FloorPrefab);
         m_Floor.name = "Floor";
         m_Floor.transform.position = Vector3.zero;
         m_FloorLeft = m_Floor.transform.Find("Left").gameObject;
@@ -679,7 +679,7 @@ public class AASFCrankPiesManager : SectionManager
     //符号初始化
     private void InitSignText(ref GameObject TextTarget, Vector3 TextPos, string TextNum)
     {
-        TextTarget = (GameObject)Instantiate(m_TextMeshPrefab);
+        TextTarget = Instantiate(m_TextMeshPrefab);
         TextTarget.name = "TextTarget";
         TextTarget.transform.parent = m_NumberGroup.transform;
         TextTarget.transform.position = TextPos;
@@ -691,7 +691,7 @@ public class AASFCrankPiesManager : SectionManager
     {
         for (int i = 0; i < Numbers; i++)
         {
-            m_TargetPos = (GameObject)Instantiate(m_MovePosPrefab);
+            m_TargetPos = Instantiate(m_MovePosPrefab);
             m_TargetPos.name = "TargetPos";
             //成为子对象，方便统一控制
             m_TargetPos.transform.parent = m_MovePosGroup.transform;
@@ -705,7 +705,7 @@ public class AASFCrankPiesManager : SectionManager
     {
         for (int i = 0; i < Number; i++)
         {
-            m_MovePos = (GameObject)Instantiate(m_MovePosPrefab);
+            m_MovePos = Instantiate(m_MovePosPrefab);
             m_MovePos.name = "MoveDot";
             //成为子对象，方便统一控制
             m_MovePos.transform.parent = m_MovePosGroup.transform;
