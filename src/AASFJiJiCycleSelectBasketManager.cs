@@ -298,7 +298,7 @@ public class AASFJiJiCycleSelectBasketManager : SectionManager
 		GameObject.Find("Background").transform.GetComponent<SpriteRenderer>().sprite = m_BGPrefab;		//背景圖
 
 		//線
-		m_line = Instantiate(m_linePrefab) as GameObject;
+		m_line = Instantiate(m_linePrefab);
 		m_line.name = "Line";
 		// The line's position and the Point x values below set the 3.2-unit scale every block
 		// width is built from.
@@ -318,7 +318,7 @@ public class AASFJiJiCycleSelectBasketManager : SectionManager
 		}
 
 		//黃色方塊
-		m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+		m_yellowSquare = Instantiate(m_yellowSquarePrefab);
 		m_yellowSquare.name = "YellowSquare";
 		// The starting platform the player stands on, one unit wide, placed left of the line.
 		m_yellowSquare.transform.position = new Vector3(-8f, m_line.transform.position.y + m_yellowSquare.GetComponent<Renderer>().bounds.size.y * 0.5f, 0);
@@ -340,7 +340,7 @@ public class AASFJiJiCycleSelectBasketManager : SectionManager
 			for(int i = 0 ; i < m_numerNum[m_currentTest] ; i++)
 			{
 				//選項的外框
-				m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+				m_choiceBorder = Instantiate(m_choiceBorderPrefab);
 				m_choiceBorder.name = i + "";
 				m_choiceBorder.transform.localScale = new Vector3(3.2f/m_choiceBorder.GetComponent<Renderer>().bounds.size.x,1,1);
 				// Column i%3 sits near ticks 0 to 2, shifted 0.5 per column. Row i/3 drops by 1
@@ -356,7 +356,7 @@ public class AASFJiJiCycleSelectBasketManager : SectionManager
 			// red block.
 			for(int i = 0 ; i < m_numerNum[m_currentTest]/m_denoNum[m_currentTest] ; i++)
 			{
-				m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+				m_choiceBorder = Instantiate(m_choiceBorderPrefab);
 				m_choiceBorder.name = i + "";
 				m_choiceBorder.transform.localScale = new Vector3(3.2f/m_choiceBorder.GetComponent<Renderer>().bounds.size.x,1,1);
 				m_choiceBorder.transform.position = new Vector3(m_line.transform.Find("Point" + i % 3).position.x - 0.5f + i % 3 * 0.5f, 4f - i/3 * 1f,0f);
@@ -365,7 +365,7 @@ public class AASFJiJiCycleSelectBasketManager : SectionManager
 			}			
 			for(int i = 0 ; i < 1 ; i++)
 			{
-				m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+				m_choiceBorder = Instantiate(m_choiceBorderPrefab);
 				m_choiceBorder.name = i + "";
 				m_choiceBorder.transform.localScale = new Vector3(3.2f/m_choiceBorder.GetComponent<Renderer>().bounds.size.x,1,1);
 				// The frame index continues after the whole units, so the remainder frame takes
@@ -378,7 +378,7 @@ public class AASFJiJiCycleSelectBasketManager : SectionManager
 			}
 			for(int i = 0 ; i < 1 ; i++)
 			{
-				m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+				m_choiceBorder = Instantiate(m_choiceBorderPrefab);
 				m_choiceBorder.name = i + "";
 				m_choiceBorder.transform.localScale = new Vector3(3.2f/m_choiceBorder.GetComponent<Renderer>().bounds.size.x,1,1);
 				// The red block's frame comes one slot after the remainder frame.
@@ -398,7 +398,7 @@ public class AASFJiJiCycleSelectBasketManager : SectionManager
 			for(int i = 0 ; i < m_choiceborderList.Count ; i ++)
 			{
 				//黃色方塊
-				m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+				m_yellowSquare = Instantiate(m_yellowSquarePrefab);
 				m_yellowSquare.name = i + "";
 				m_yellowSquare.transform.position = m_choiceborderList[i].transform.position;
 				if(m_currentLevel != 2)
@@ -424,7 +424,7 @@ public class AASFJiJiCycleSelectBasketManager : SectionManager
 			// Whole-unit blocks first, so they are indices 0 to whole-1 in m_squareList.
 			for(int i = 0 ; i < m_numerNum[m_currentTest]/m_denoNum[m_currentTest] ; i ++)
 			{
-				m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+				m_yellowSquare = Instantiate(m_yellowSquarePrefab);
 				m_yellowSquare.name = i + "";
 				m_yellowSquare.transform.position = m_choiceborderList[i].transform.position;
 				m_yellowSquare.transform.localScale = new Vector3(3.2f/(m_yellowSquare.GetComponent<Renderer>().bounds.size.x - 0.01f),1,1);
@@ -434,7 +434,7 @@ public class AASFJiJiCycleSelectBasketManager : SectionManager
 
 			for(int i = 0 ; i < 1 ; i ++)
 			{
-				m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+				m_yellowSquare = Instantiate(m_yellowSquarePrefab);
 				m_yellowSquare.name = i + "";
 				m_yellowSquare.transform.position = m_choiceborderList[i + m_numerNum[m_currentTest]/m_denoNum[m_currentTest]].transform.position;
 				// The remainder block width is (numer % deno)/deno of a unit. For 7/4 it is 3/4,
@@ -464,7 +464,7 @@ public class AASFJiJiCycleSelectBasketManager : SectionManager
 		{
 			for(int i = 0 ; i < 1 ; i++)
 			{
-				m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+				m_yellowSquare = Instantiate(m_yellowSquarePrefab);
 				m_yellowSquare.name = i + "";
 				m_yellowSquare.transform.Find("Bg").gameObject.SetActive(false);
 				m_yellowSquare.transform.Find("RedBorder").gameObject.SetActive(true);
@@ -480,7 +480,7 @@ public class AASFJiJiCycleSelectBasketManager : SectionManager
 		}
 
 		//梯屋
-		m_ladder = Instantiate(m_ladderPrefab) as GameObject;
+		m_ladder = Instantiate(m_ladderPrefab);
 		m_ladder.name = "Ladder";
 		// The ladder starts at zero on the line.
 		m_ladder.transform.position = new Vector3(m_line.transform.Find("Point0").position.x,-0.35f,0f);
