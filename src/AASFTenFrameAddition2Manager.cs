@@ -133,10 +133,10 @@ public class AASFTenFrameAddition2Manager : SectionManager
         GameObject temp = null;
         GameObject sign = null;
         for (int i = 0; i < m_Num[m_currentTest].Length; i++) {
-            temp = Instantiate (m_rectPrefab) as GameObject;
+            temp = Instantiate (m_rectPrefab);
             temp.transform.SetParent (m_parent.transform);
             temp.transform.localScale = new Vector3 (scleNumber, scleNumber);
-            sign = Instantiate (m_addPrefab) as GameObject;
+            sign = Instantiate (m_addPrefab);
             sign.GetComponent<SetSortingOrder> ().sortingOrder = 1;
             sign.transform.localScale = new Vector3 (scleNumber, scleNumber);
             sign.transform.SetParent (m_parent.transform);
@@ -164,7 +164,7 @@ public class AASFTenFrameAddition2Manager : SectionManager
             // Above level 1 a number replaces each frame. The frame stays hidden until MoveRect
             // reveals it.
             if (m_currentLevel > 1) {
-                m_textTip.Add (Instantiate (m_addPrefab) as GameObject);
+                m_textTip.Add (Instantiate (m_addPrefab));
                 m_textTip [i].transform.position = temp.transform.position;
                 m_textTip [i].transform.localScale = new Vector3 (scleNumber, scleNumber);
                 m_textTip [i].transform.SetParent (m_parent.transform);
@@ -182,7 +182,7 @@ public class AASFTenFrameAddition2Manager : SectionManager
         // number of bees picked. Ten go in each row, so bee 14 (i=13) sits at x=-5.85+3*1.3=-1.95,
         // y=-4.1.
         for (int i = 0; i < 20; i++) {
-            m_bee.Add (Instantiate (m_beePrefab) as GameObject);
+            m_bee.Add (Instantiate (m_beePrefab));
             m_bee [i].name = (i + 1).ToString ();
             m_bee [i].transform.position = new Vector3 (-5.85f + (i % 10) * 1.3f, -2.8f - (i / 10) * 1.3f);
             m_bee [i].transform.SetParent (m_parent.transform);
