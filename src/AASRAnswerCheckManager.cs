@@ -242,9 +242,9 @@ public class AASRAnswerCheckManager : SectionManager
 	/// </summary>
 	private void InitTopicAdd ()
 	{
-        m_empty2 = Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler (0, 0, 0)) as GameObject;
+        m_empty2 = Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler (0, 0, 0));
 		m_listempty.Add (m_empty2);
-		m_top = Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_top = Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler (0, 0, 0));
 		m_listempty.Add (m_top);
 		m_top.name = "top";
 		
@@ -296,9 +296,9 @@ public class AASRAnswerCheckManager : SectionManager
 	/// </summary>
 	private void InitTopicSub ()
 	{
-        m_empty2 = Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler (0, 0, 0)) as GameObject;
+        m_empty2 = Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler (0, 0, 0));
 		m_listempty.Add (m_empty2);
-		m_top = Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_top = Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler (0, 0, 0));
 		m_listempty.Add (m_top);
 		m_top.name = "top";
 		
@@ -388,16 +388,16 @@ public class AASRAnswerCheckManager : SectionManager
 	private void AnswerAlternative (int a, GameObject obj1, int b, Vector2 vec, int c)
 	{
 
-		GameObject go = Instantiate (m_empty, new Vector2 (vec.x - 1.4f - 0.72f, vec.y + 0.85f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		GameObject go = Instantiate (m_empty, new Vector2 (vec.x - 1.4f - 0.72f, vec.y + 0.85f), Quaternion.Euler (0, 0, 0));
 		m_listempty.Add (go);
 		// The gameobj2 argument is unused here because bl is false.
 		InitNumber (a, go, m_empty2, false);
 
-		GameObject go1 = Instantiate (obj1, new Vector2 (0, 0), Quaternion.Euler (0, 0, 0)) as GameObject;
+		GameObject go1 = Instantiate (obj1, new Vector2 (0, 0), Quaternion.Euler (0, 0, 0));
 		go1.transform.parent = go.transform;
 		InitNumber (b, go, m_empty2, false);
 
-		GameObject goText = Instantiate (m_text, new Vector2 (0, 0), Quaternion.Euler (0, 0, 0)) as GameObject;
+		GameObject goText = Instantiate (m_text, new Vector2 (0, 0), Quaternion.Euler (0, 0, 0));
 
 		goText.GetComponent<MeshRenderer> ().enabled = false;
 
@@ -490,19 +490,19 @@ public class AASRAnswerCheckManager : SectionManager
 
         // Templates are spawned at (100, 100), off-screen, and only copied. Nothing is shown at
         // that spot.
-        m_bj = Instantiate (m_bjPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
+        m_bj = Instantiate (m_bjPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_bj.GetComponent<SpriteRenderer> ().sprite;
-		m_bj_border = Instantiate (m_bj_borderPrefabs, new Vector2 (0, 5.63f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_bj_border = Instantiate (m_bj_borderPrefabs, new Vector2 (0, 5.63f), Quaternion.Euler (0, 0, 0));
 
-		m_text = Instantiate (m_textPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
-		m_hole = Instantiate (m_holePrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
-		m_bigborder = Instantiate (m_bigborderPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
-		m_smallborder = Instantiate (m_smallborderPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
-		m_symbol = Instantiate (m_symbolPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
-		m_emptynumber = Instantiate (m_emptynumberPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
-		m_entitynumber = Instantiate (m_entitynumberPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
-		m_empty = Instantiate (m_emptyPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
-		m_hammer = Instantiate (m_hammerPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_text = Instantiate (m_textPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
+		m_hole = Instantiate (m_holePrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
+		m_bigborder = Instantiate (m_bigborderPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
+		m_smallborder = Instantiate (m_smallborderPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
+		m_symbol = Instantiate (m_symbolPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
+		m_emptynumber = Instantiate (m_emptynumberPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
+		m_entitynumber = Instantiate (m_entitynumberPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
+		m_empty = Instantiate (m_emptyPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
+		m_hammer = Instantiate (m_hammerPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
 
 		InitHole ();
 		// Input stays blocked until MoveOneNumber's animation calls CanClick.
@@ -700,7 +700,7 @@ public class AASRAnswerCheckManager : SectionManager
 		int secondnumber = (a - 100 * firstnumber) / 10;
 		int thirdnumber = a - 100 * firstnumber - 10 * secondnumber;
 		
-		m_answer = Instantiate (m_empty, obj.transform.position, Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_answer = Instantiate (m_empty, obj.transform.position, Quaternion.Euler (0, 0, 0));
 		
 		m_listempty.Add (m_answer);
 		m_answer.name = "answer";
