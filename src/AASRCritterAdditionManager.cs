@@ -113,7 +113,7 @@ public class AASRCritterAdditionManager : SectionManager
 		m_currentTestIsCorrect = true;		
 
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_BKPrefab.GetComponent<SpriteRenderer> ().sprite;
-		GameObject m_BK = Instantiate (m_BK_1) as GameObject;
+		GameObject m_BK = Instantiate (m_BK_1);
 		m_BK.transform.position = new Vector3 (0f,5.6f,0f);
 	}
 	
@@ -160,7 +160,7 @@ public class AASRCritterAdditionManager : SectionManager
 				posIndex = int.Parse (sender.name);
 				for(int i = 0 ; i <= posIndex;i ++)
 				{
-							Transform trans = GameObject.Find (i.ToString ()).GetComponent <Transform> () as Transform;
+							Transform trans = GameObject.Find (i.ToString ()).GetComponent <Transform> ();
 							
 							if(eventString == "enter")
 							{						
@@ -211,7 +211,7 @@ public class AASRCritterAdditionManager : SectionManager
 						// group holding exactly 20 critters named 0..19.
 						for(int i = 0 ; i < 20;i ++)
 						{
-							Transform trans = GameObject.Find (i.ToString ()).GetComponent <Transform> () as Transform;
+							Transform trans = GameObject.Find (i.ToString ()).GetComponent <Transform> ();
 							if(i<= posIndex)
 							{
 								
@@ -555,7 +555,7 @@ public class AASRCritterAdditionManager : SectionManager
 				// make integer in total. An answer of 0 adds none and leaves that one.
 				for(int i = 1 ; i < integer;i ++)
 				{
-					GameObject second = Instantiate( critterPrefab	) as GameObject;
+					GameObject second = Instantiate( critterPrefab	);
 					second.transform.position = new Vector3(4.6f,-4f,0);
 					second.transform.SetParent (sumRect.transform);
 					second.transform.Find ("critter3").gameObject.SetActive (false);
@@ -573,7 +573,7 @@ public class AASRCritterAdditionManager : SectionManager
 				
 				for(int i = 1 ; i < integer;i ++)
 				{
-					GameObject second = Instantiate( critterPrefab	) as GameObject;
+					GameObject second = Instantiate( critterPrefab	);
 					second.transform.position = new Vector3(0f,-4f,0);//创建第二次的位置
 					second.transform.SetParent (RNumRect.transform);
 
@@ -593,7 +593,7 @@ public class AASRCritterAdditionManager : SectionManager
 				
 				for(int i = 1 ; i < integer;i ++)
 				{
-					GameObject second = Instantiate( critterPrefab	) as GameObject;
+					GameObject second = Instantiate( critterPrefab	);
 					second.transform.position = new Vector3(-4.6f,-4f,0);//创建第二次的位置
 					second.transform.SetParent (LNumRect.transform);
 
@@ -697,9 +697,9 @@ public class AASRCritterAdditionManager : SectionManager
 		// Two keypad presses are expected per answer: tens digit first, then units.
 		clicks = 2;
 		//发放器材
-		sundries = Instantiate (sundriesPrefab) as GameObject;
+		sundries = Instantiate (sundriesPrefab);
 		sundries.transform.position = new Vector3 (sundries.transform.position.x - 7.2f, sundries.transform.position.y, 0f);
-		m_blackBoard = Instantiate(m_blackBoardPrefab) as GameObject;
+		m_blackBoard = Instantiate(m_blackBoardPrefab);
 		m_blackBoard.transform.position = new Vector3(0.5f ,-0.3f,0) ;
 		createCritter();
 		
@@ -714,7 +714,7 @@ public class AASRCritterAdditionManager : SectionManager
 		if(LRS != RandomLRS.S)
 		{js = sum;}else{js = 1;}
 		for (int i = 0; i < js; i++) {			
-			GameObject second = Instantiate( critterPrefab	) as GameObject;
+			GameObject second = Instantiate( critterPrefab	);
 			second.transform.position = new Vector3(4.6f,-4f,0);
 			second.transform.SetParent (sumRect.transform);
 				second.transform.Find ("critter3").gameObject.SetActive (false);
@@ -725,7 +725,7 @@ public class AASRCritterAdditionManager : SectionManager
 			sumRectArray.Add (second);
 		}
 		//创建sum对应的数字
-		NumS = Instantiate(NumPrefab	) as GameObject;
+		NumS = Instantiate(NumPrefab	);
 		// The number sits left of the group. It is shifted further left for two digits and further
 		// still for the empty hidden label, which will hold the typed answer.
 		NumS.transform.position = new Vector3( sumRectArray[0].transform.position.x - 1f,	- 4f, 0f);
@@ -751,7 +751,7 @@ public class AASRCritterAdditionManager : SectionManager
 		for(int i = 0 ; i < js ; i++)
 		{
 			
-			GameObject first = Instantiate( critterPrefab	) as GameObject;
+			GameObject first = Instantiate( critterPrefab	);
 			first.transform.position = new Vector3(0f,-4f,0);
 			first.transform.SetParent (RNumRect.transform);
 				first.transform.Find ("critter3").gameObject.SetActive (false);
@@ -762,7 +762,7 @@ public class AASRCritterAdditionManager : SectionManager
 			RNumRectArray.Add (first);
 		}
 		//创建R上方显示的数字
-		NumR = Instantiate(NumPrefab	) as GameObject;
+		NumR = Instantiate(NumPrefab	);
 		NumR.transform.position = new Vector3( RNumRectArray[0].transform.position.x - 1f,	- 4f, 0f);
 		if(LRS != RandomLRS.R)
 		{
@@ -786,7 +786,7 @@ public class AASRCritterAdditionManager : SectionManager
 		{js = LNum;	}else{	js = 1;}
 		for(int i = 0 ; i < js ; i++)
 		{
-			GameObject third = Instantiate( critterPrefab	) as GameObject;
+			GameObject third = Instantiate( critterPrefab	);
 			third.transform.position = new Vector3(-4.6f,-4f,0);
 			third.transform.SetParent (LNumRect.transform);
 				third.transform.Find ("critter2").gameObject.SetActive (false);
@@ -797,7 +797,7 @@ public class AASRCritterAdditionManager : SectionManager
 			LNumRectArray.Add (third);
 		}
 		//创建L左方显示的数字
-		NumL = Instantiate(NumPrefab	) as GameObject;
+		NumL = Instantiate(NumPrefab	);
 		NumL.transform.position = new Vector3( LNumRectArray[0].transform.position.x - 1f,	- 4f, 0f);
 		if(LRS != RandomLRS.L)
 		{
@@ -815,7 +815,7 @@ public class AASRCritterAdditionManager : SectionManager
 		
 		NumL.transform.SetParent (LNumRect.transform);
 		//创建输入框和按键
-		inputBK = Instantiate (inputboxPrefab) as GameObject;
+		inputBK = Instantiate (inputboxPrefab);
 
 		inputBox1 = inputBK.transform.Find("inputbox1").gameObject;
 
@@ -843,7 +843,7 @@ public class AASRCritterAdditionManager : SectionManager
 				break;
 		}
 
-		button = Instantiate (critterButtonPrefab) as GameObject;
+		button = Instantiate (critterButtonPrefab);
 		Tp = button.transform.Find ("bk").Find ("zz").gameObject;
 
 		// On the left side the keypad is shifted right and its pointer moved, so the pad stays
@@ -876,7 +876,7 @@ public class AASRCritterAdditionManager : SectionManager
 		sumRectArray.Clear ();
 		for (int i = 0; i < js; i++) {
 			
-			GameObject first = Instantiate( critterPrefab	) as GameObject;
+			GameObject first = Instantiate( critterPrefab	);
 			// Integer division puts critters 0–9 in one column and 10–19 in the next, one unit to
 			// the right. The remainder stacks them upward 0.75 apart. For example, i = 13 gives x
 			// = 11.8 + 1 − 7.2 = 5.6 and y = −4 + 3·0.75 = −1.75.
@@ -912,7 +912,7 @@ public class AASRCritterAdditionManager : SectionManager
 		RNumRectArray.Clear ();
 		for(int i = 0 ; i < js ; i++)
 		{
-			GameObject first = Instantiate( critterPrefab	) as GameObject;
+			GameObject first = Instantiate( critterPrefab	);
 			first.transform.position = new Vector3(7.2f+i / 10 - 7.2f,-4f + i % 10 * 0.75f,0);
 			first.transform.SetParent (RNumRect.transform);
 			first.transform.Find ("critter3").gameObject.SetActive (false);
@@ -940,7 +940,7 @@ public class AASRCritterAdditionManager : SectionManager
 		LNumRectArray.Clear ();
 		for(int i = 0 ; i < js ; i++)
 		{
-			GameObject first = Instantiate( critterPrefab	) as GameObject;
+			GameObject first = Instantiate( critterPrefab	);
 			first.transform.position = new Vector3(2.6f+i / 10 - 7.2f,-4f + i % 10 * 0.75f,0);
 			first.transform.SetParent (LNumRect.transform);
 			first.transform.Find ("critter2").gameObject.SetActive (false);
