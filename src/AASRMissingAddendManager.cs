@@ -142,13 +142,13 @@ public class AASRMissingAddendManager : SectionManager
 
         p_player.transform.position = new Vector3(p_player.transform.position.x, -3.35f, 0.0f);
 
-        m_topWood = Instantiate(m_topWoodPrefab) as GameObject;
+        m_topWood = Instantiate(m_topWoodPrefab);
         m_topWood.name = "TopWood";
 
-        m_car = Instantiate(m_carPrefab) as GameObject;
+        m_car = Instantiate(m_carPrefab);
         m_car.name = "Car";
 
-        m_holeBg = Instantiate(m_holeBgPrefab) as GameObject;
+        m_holeBg = Instantiate(m_holeBgPrefab);
         m_holeBg.name = "HoleBg";
         // The hole is scaled by the total, so one unit of width stands for one counted unit.
         m_holeBg.transform.Find("Top").localScale = new Vector3(m_sumNum[m_currentTest], 1.0f, 1.0f);
@@ -164,7 +164,7 @@ public class AASRMissingAddendManager : SectionManager
         // total.
         float scale = holeWidth / squareWidth;
 
-        m_pinkSquare = Instantiate(m_pinkSquarePrefab) as GameObject;
+        m_pinkSquare = Instantiate(m_pinkSquarePrefab);
         m_pinkSquare.name = "Pink";
         m_pinkSquare.transform.Find("Middle").localScale = new Vector3(scale, 1.0f, 1.0f);
         m_pinkSquare.transform.position = m_holeBg.transform.Find("Left").position + new Vector3(0.0f, m_pinkSquare.transform.Find("Middle").GetComponent<Renderer>().bounds.size.y * 0.5f, 0.0f);
@@ -177,7 +177,7 @@ public class AASRMissingAddendManager : SectionManager
             //蓝色方块
             scale = holeWidth * m_Num[m_currentTest] / m_sumNum[m_currentTest] / squareWidth;
 
-            m_blueSquare = Instantiate(m_blueSquarePrefab) as GameObject;
+            m_blueSquare = Instantiate(m_blueSquarePrefab);
             m_blueSquare.name = "Blue";
             m_blueSquare.transform.Find("Middle").localScale = new Vector3(scale, 1.0f, 1.0f);
             m_blueSquare.transform.position = m_holeBg.transform.Find("Left").position + new Vector3(0.0f, m_blueSquare.transform.Find("Middle").GetComponent<Renderer>().bounds.size.y * 1.5f, 0.0f);
@@ -190,7 +190,7 @@ public class AASRMissingAddendManager : SectionManager
             //黄色方块
             scale = holeWidth * m_Num[m_currentTest] / m_sumNum[m_currentTest] / squareWidth;
 
-            m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+            m_yellowSquare = Instantiate(m_yellowSquarePrefab);
             m_yellowSquare.name = "Blue";
             m_yellowSquare.transform.Find("Middle").localScale = new Vector3(scale, 1.0f, 1.0f);
             m_yellowSquare.transform.position = m_holeBg.transform.Find("Left").position + new Vector3(holeWidth - m_yellowSquare.transform.Find("Middle").GetComponent<Renderer>().bounds.size.x, m_yellowSquare.transform.Find("Middle").GetComponent<Renderer>().bounds.size.y * 1.5f, 0.0f);
@@ -369,7 +369,7 @@ public class AASRMissingAddendManager : SectionManager
         if (m_randomNum[m_currentTest] % 2 != 0)
         {
             //蓝色方块
-            m_blueSquare = Instantiate(m_blueSquarePrefab) as GameObject;
+            m_blueSquare = Instantiate(m_blueSquarePrefab);
             m_blueSquare.name = "Blue";
             m_blueSquare.transform.Find("Middle").localScale = new Vector3(m_scale, 1.0f, 1.0f);
             m_blueSquare.transform.position = new Vector3(m_holeBg.transform.Find("Left").position.x, m_blueSquare.transform.Find("Middle").GetComponent<Renderer>().bounds.size.y * 0.5f + 0.5f, 0.0f);
@@ -392,7 +392,7 @@ public class AASRMissingAddendManager : SectionManager
         else
         {
             //黄色方块
-            m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+            m_yellowSquare = Instantiate(m_yellowSquarePrefab);
             m_yellowSquare.name = "Blue";
             m_yellowSquare.transform.Find("Middle").localScale = new Vector3(m_scale, 1.0f, 1.0f);
             m_yellowSquare.transform.position = new Vector3(m_holeBg.transform.Find("Left").position.x + m_blueSquare.transform.Find("Middle").GetComponent<Renderer>().bounds.size.x, m_yellowSquare.transform.Find("Middle").GetComponent<Renderer>().bounds.size.y * 0.5f + 0.5f, 0.0f);
@@ -461,7 +461,7 @@ public class AASRMissingAddendManager : SectionManager
             // The shortfall is scaled like any block, e.g. total 8, shown 3, pick 2: width is
             // holeWidth * 3 / 8, so the red block covers the three missing units.
             m_scale = m_holeWidth * (m_sumNum[m_currentTest] - m_Num[m_currentTest] - int.Parse(m_sender.name)) / m_sumNum[m_currentTest] / m_squareWidth;
-            m_redSquare = Instantiate(m_pinkSquarePrefab) as GameObject;
+            m_redSquare = Instantiate(m_pinkSquarePrefab);
             m_redSquare.name = "Error";
             m_redSquare.transform.Find("Middle").GetComponent<SpriteRenderer>().color = Color.red;
             m_redSquare.transform.Find("Middle").localScale = new Vector3(m_scale, 1.0f, 1.0f);
