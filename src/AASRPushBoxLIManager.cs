@@ -151,7 +151,7 @@ public class AASRPushBoxLIManager : SectionManager {
 		move_z = 0.0f; clickNum = 0; moveType = "up"; isMove = false;
 		parentGo = new GameObject("Parent");
 		if(typeArr[m_currentTest]=="subtraction") {
-			borderGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Border").gameObject);
+			borderGo = GameObject.Instantiate(Section_Prefab.transform.Find("Border").gameObject);
 			borderGo.name = "Border";
 			borderGo.transform.parent = parentGo.transform;
 			borderGo.transform.position = new Vector3(-3.0f, 0, 0);
@@ -161,7 +161,7 @@ public class AASRPushBoxLIManager : SectionManager {
 			// column i/3 and row i%3. For example, i=4 gives x = -1.5 - 0.9 = -2.4 and y = 0.9 -
 			// 0.9 = 0.
 			for(int i = 0; i<leftNumArr[m_currentTest]; i++) {
-				GameObject fishGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject fishGo = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				fishGo.transform.GetComponent<SpriteRenderer>().sortingOrder += 1;
 				// Children are named "1", "2" and so on. The mouse handlers and StartAnimation
 				// find them with Find(i.ToString()), so these names must stay 1-based and
@@ -177,7 +177,7 @@ public class AASRPushBoxLIManager : SectionManager {
 			// nets carry a collider and OnMouseAction, so they are the only things that can be
 			// clicked. A net's name is the answer it stands for.
 			for(int i = 0; i<5; i++) {
-				GameObject fishnetGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject);
+				GameObject fishnetGo = GameObject.Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject);
 				fishnetGo.name = (i+1).ToString();
 				fishnetGo.AddComponent<BoxCollider2D>();
 				fishnetGo.AddComponent<OnMouseAction>();
@@ -191,7 +191,7 @@ public class AASRPushBoxLIManager : SectionManager {
 			// or 5.5, and each row steps down by 0.9.
 			float start_x = 5.0f; float width = 2.0f; int length = 2; float mid_x = width/length;
 			for(int i = 0; i<15; i++) {
-				GameObject btnGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject btnGo = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				btnGo.transform.position = new Vector3(start_x-mid_x*(length-1)/2+(i%length)*mid_x, 1.5f-(i/length)*0.9f);
 				btnGo.transform.parent = buttonGo.transform;
 				btnGo.name = (i+1).ToString();
@@ -204,11 +204,11 @@ public class AASRPushBoxLIManager : SectionManager {
 		} else if(typeArr[m_currentTest]=="addition") {
 			borderGo = new GameObject("Border");
 			borderGo.transform.parent = parentGo.transform;
-			GameObject upBorderGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
+			GameObject upBorderGo = GameObject.Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			upBorderGo.name = "Up";
 			upBorderGo.transform.position = new Vector3(0, 1.0f, 0);
 			upBorderGo.transform.parent = borderGo.transform;
-			GameObject downBorderGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
+			GameObject downBorderGo = GameObject.Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			downBorderGo.name = "Down";
 			downBorderGo.transform.position = new Vector3(0, -1.0f, 0);
 			downBorderGo.transform.eulerAngles = new Vector3(180, 0, 0);
@@ -216,7 +216,7 @@ public class AASRPushBoxLIManager : SectionManager {
 			GameObject leftFishGroup = new GameObject("LeftFish");
 			leftFishGroup.transform.parent = parentGo.transform;
 			for(int i = 0; i<leftNumArr[m_currentTest]; i++) {
-				GameObject fishGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject fishGo = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				fishGo.transform.GetComponent<SpriteRenderer>().sortingOrder += 1;
 				fishGo.name = (i+1).ToString();
 				fishGo.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").GetComponent<SpriteRenderer>().sprite;
@@ -228,7 +228,7 @@ public class AASRPushBoxLIManager : SectionManager {
 			// Ten clickable fish on the right. Clicking fish n answers "n". They are flipped 180
 			// degrees on y so they face left.
 			for(int i = 0; i<10; i++) {
-				GameObject fishGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject fishGo = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				fishGo.transform.GetComponent<SpriteRenderer>().sortingOrder += 1;
 				fishGo.name = (i+1).ToString();
 				fishGo.AddComponent<BoxCollider2D>();
@@ -243,7 +243,7 @@ public class AASRPushBoxLIManager : SectionManager {
 			// to 1.88 around 0. The row is i/5, with a step of 0.7.
 			float start_x = 0.0f; float width = 4.7f; int length = 5; float mid_x = width/length;
 			for(int i = 0; i<20; i++) {
-				GameObject btnGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject btnGo = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				btnGo.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").GetComponent<SpriteRenderer>().sprite;
 				btnGo.transform.position = new Vector3(start_x-mid_x*(length-1)/2+(i%length)*mid_x, 1.05f-(i/5)*0.7f);
 				btnGo.transform.parent = buttonGo.transform;
@@ -258,7 +258,7 @@ public class AASRPushBoxLIManager : SectionManager {
 		// The left fish are hidden until an answer is given. Until then, only the number label
 		// stands for them.
 		parentGo.transform.Find("LeftFish").gameObject.SetActive(false);
-		GameObject numGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Num").gameObject);
+		GameObject numGo = GameObject.Instantiate(Section_Prefab.transform.Find("Num").gameObject);
 		numGo.name = "Num";
 		numGo.transform.GetComponent<TextMesh>().text = leftNumArr[m_currentTest].ToString();
 		numGo.transform.parent = parentGo.transform;
