@@ -216,7 +216,7 @@ public class AASRPushBoxManager : SectionManager
         //Subtraction
         if (typeArr[m_currentTest] == "subtraction")
         {
-            borderGo = Instantiate(Section_Prefab.transform.Find("Border").gameObject) as GameObject;
+            borderGo = Instantiate(Section_Prefab.transform.Find("Border").gameObject);
             borderGo.name = "Border";
             borderGo.transform.parent = parentGo.transform;
             borderGo.transform.position = new Vector3(-3f, 0f, 0f);
@@ -224,7 +224,7 @@ public class AASRPushBoxManager : SectionManager
             leftFish.transform.parent = parentGo.transform;
             for (int i = 0; i < leftNumArr[m_currentTest]; i++)
             {
-                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
                 _go.transform.GetComponent<SpriteRenderer>().sortingOrder += 1;
                 _go.name = (i + 1).ToString();
                 _go.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").
@@ -240,7 +240,7 @@ public class AASRPushBoxManager : SectionManager
             // chooses to remove. MouseDown parses that name, so names must stay numeric.
             for (int i = 0; i < 5; i++)
             {
-                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject) as GameObject;
+                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject);
                 _go.name = (i + 1).ToString();
                 _go.AddComponent<BoxCollider2D>();
                 _go.AddComponent<OnMouseAction>();
@@ -260,7 +260,7 @@ public class AASRPushBoxManager : SectionManager
             // for fish that are not netted.
             for (int i = 0; i < 15; i++)
             {
-                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
                 _go.transform.position = new Vector3(_x - _result * (_num - 1) / 2 + (i % _num) * _result, 1.5f - i / _num * 0.9f);
                 _go.transform.parent = buttonGo.transform;
                 _go.name = (i + 1).ToString();
@@ -274,11 +274,11 @@ public class AASRPushBoxManager : SectionManager
         {
             borderGo = new GameObject("Border");
             borderGo.transform.parent = parentGo.transform;
-            GameObject _borderGo1 = Instantiate(Section_Prefab.transform.Find("Border1").gameObject) as GameObject;
+            GameObject _borderGo1 = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
             _borderGo1.name = "Up";
             _borderGo1.transform.position = new Vector3(0, 1f, 0);
             _borderGo1.transform.parent = borderGo.transform;
-            GameObject _borderGo2 = Instantiate(Section_Prefab.transform.Find("Border1").gameObject) as GameObject;
+            GameObject _borderGo2 = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
             _borderGo2.name = "Down";
             _borderGo2.transform.position = new Vector3(0, -1f, 0);
             _borderGo2.transform.eulerAngles = new Vector3(180, 0, 0);
@@ -289,7 +289,7 @@ public class AASRPushBoxManager : SectionManager
             leftFish.transform.parent = parentGo.transform;
             for (int i = 0; i < leftNumArr[m_currentTest]; i++)
             {
-                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
                 _go.transform.GetComponent<SpriteRenderer>().sortingOrder += 1;
                 _go.name = (i + 1).ToString();
                 _go.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").
@@ -303,7 +303,7 @@ public class AASRPushBoxManager : SectionManager
             // are mirrored so they face left.
             for (int i = 0; i < 10; i++)
             {
-                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
                 _go.transform.GetComponent<SpriteRenderer>().sortingOrder += 1;
                 _go.name = (i + 1).ToString();
                 _go.AddComponent<BoxCollider2D>();
@@ -323,7 +323,7 @@ public class AASRPushBoxManager : SectionManager
             // float but gives the same column.
             for (int i = 0; i < 20; i++)
             {
-                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
                 _go.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").
                     GetComponent<SpriteRenderer>().sprite;
                 _go.transform.position = new Vector3(_y - _result * (_num - 1) / 2f + (i % _num) * _result, 1.05f - i / 5 * 0.7f);
@@ -341,11 +341,11 @@ public class AASRPushBoxManager : SectionManager
         {
             borderGo = new GameObject("Border");
             borderGo.transform.parent = parentGo.transform;
-            GameObject _borderGo1 = Instantiate(Section_Prefab.transform.Find("Border1").gameObject) as GameObject;
+            GameObject _borderGo1 = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
             _borderGo1.name = "Up";
             _borderGo1.transform.position = new Vector3(0, 1f, 0);
             _borderGo1.transform.parent = borderGo.transform;
-            GameObject _borderGo2 = Instantiate(Section_Prefab.transform.Find("Border1").gameObject) as GameObject;
+            GameObject _borderGo2 = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
             _borderGo2.name = "Down";
             _borderGo2.transform.position = new Vector3(0, -1f, 0);
             _borderGo2.transform.eulerAngles = new Vector3(180, 0, 0);
@@ -356,7 +356,7 @@ public class AASRPushBoxManager : SectionManager
             // Ten clickable fish. The one the learner clicks sets addNum.
             for (int i = 0; i < 10; i++)
             {
-                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
                 _go.transform.GetComponent<SpriteRenderer>().sortingOrder += 1;
                 _go.name = (i + 1).ToString();
                 _go.transform.position = new Vector3(-6f + i % 3 * 0.9f, 0f - i / 3 * 0.9f, 0f);
@@ -375,7 +375,7 @@ public class AASRPushBoxManager : SectionManager
             // destroyed and replaced by the arriving fish.
             for (int i = 0; i < 20; i++)
             {
-                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
                 _go.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").
                     GetComponent<SpriteRenderer>().sprite;
                 _go.transform.GetComponent<SpriteRenderer>().sortingOrder += 1;
@@ -391,7 +391,7 @@ public class AASRPushBoxManager : SectionManager
             subFish.transform.parent = parentGo.transform;
             for (int i = 0; i < 5; i++)
             {
-                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject) as GameObject;
+                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject);
                 _go.name = (i + 1).ToString();
                 _go.AddComponent<BoxCollider2D>();
                 _go.AddComponent<OnMouseAction>();
@@ -412,7 +412,7 @@ public class AASRPushBoxManager : SectionManager
             // (i − subNum).
             for (int i = 0; i < 20; i++)
             {
-                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+                GameObject _go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
                 _go.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").
                      GetComponent<SpriteRenderer>().sprite;
                 _go.transform.position = new Vector3(_x - _result * (_num - 1) / 2 + (i % _num) * _result, 4.0f - i / _num * 0.9f);
