@@ -120,7 +120,7 @@ public class APPatternWalkwayWithShapesManager : SectionManager {
 		}
 		
 		GameObject.Find ("Background").GetComponent<SpriteRenderer>().sprite = m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
-		GameObject m_BKupDown = Instantiate(m_BKUp) as GameObject;
+		GameObject m_BKupDown = Instantiate(m_BKUp);
 		m_BKupDown.transform.position = new Vector3(0, 5.6f);
 		
 		if (!ResourceManager.Instance.p_isMale) {
@@ -142,7 +142,7 @@ public class APPatternWalkwayWithShapesManager : SectionManager {
 		// children named "<group>-<1-based position>" count toward m_clickNum, the period of the
 		// pattern.
 		foreach (Transform child in m_rectInset.transform.Find(m_rectIndex[m_currentTest].ToString())) {
-			m_buttonArray.Add (Instantiate(child.gameObject) as GameObject);
+			m_buttonArray.Add (Instantiate(child.gameObject));
 			m_buttonArray[m_buttonArray.Count-1].name = child.name;
 			i ++;
 			if (child.name == m_rectIndex[m_currentTest].ToString() + "-" + i.ToString()) {
@@ -175,9 +175,9 @@ public class APPatternWalkwayWithShapesManager : SectionManager {
 			}
 		}
 		
-		m_rocket = Instantiate(m_rocketPrefab) as GameObject;
+		m_rocket = Instantiate(m_rocketPrefab);
 		
-		m_clickRect = Instantiate(m_clickPrefab) as GameObject;
+		m_clickRect = Instantiate(m_clickPrefab);
 		
 		// Tray slots in m_clickPrefab are named "1" to "4". Each slot becomes the clickable child
 		// of the shape placed over it, and the shape is reparented under m_clickRect. Clicks
@@ -191,7 +191,7 @@ public class APPatternWalkwayWithShapesManager : SectionManager {
 			m_buttonArray[m_clickRectIndex[j-1]].transform.SetParent(m_clickRect.transform);
 		}
 		
-		m_inputRect = Instantiate(m_inputPrefab) as GameObject;
+		m_inputRect = Instantiate(m_inputPrefab);
 		// The progress fill starts at zero width. ToFinish scales it to 1.01 to show the rocket
 		// filling up.
 		m_inputRect.transform.Find("1").localScale = new Vector3(0.0f, 1.01f, 1);
@@ -261,7 +261,7 @@ public class APPatternWalkwayWithShapesManager : SectionManager {
 						Parts.GetComponent<SpriteRenderer>().material = m_rocket.GetComponent<SpriteRenderer>().material;
 					}
 					
-					GameObject m_buttonDown = Instantiate(m_clickObj.transform.parent.gameObject) as GameObject;
+					GameObject m_buttonDown = Instantiate(m_clickObj.transform.parent.gameObject);
 					
 					m_buttonDown.name = m_clickObj.transform.parent.name;
 					
@@ -307,7 +307,7 @@ public class APPatternWalkwayWithShapesManager : SectionManager {
 					Parts.GetComponent<SpriteRenderer>().material = m_rocket.GetComponent<SpriteRenderer>().material;
 				}
 				
-				GameObject m_buttonDown = Instantiate(sender.transform.parent.gameObject) as GameObject;
+				GameObject m_buttonDown = Instantiate(sender.transform.parent.gameObject);
 				
 				m_buttonDown.name = sender.transform.parent.name;
 				
@@ -391,7 +391,7 @@ public class APPatternWalkwayWithShapesManager : SectionManager {
 				foreach (Transform child in m_rectInset.transform.Find(m_rectIndex[m_currentTest].ToString())) {
 					j ++;
 					if (child.name == m_rectIndex[m_currentTest].ToString() + "-" + j.ToString()) {
-						m_clickRectArray.Add(Instantiate(child.gameObject) as GameObject);
+						m_clickRectArray.Add(Instantiate(child.gameObject));
 						m_clickRectArray[m_clickRectArray.Count - 1].name = child.name;
 						m_clickRectArray[m_clickRectArray.Count - 1].transform.SetParent(m_rocket.transform);
 						
@@ -408,7 +408,7 @@ public class APPatternWalkwayWithShapesManager : SectionManager {
 							// At level 0 every short shape except in group 6 is doubled. The copy
 							// goes above the line, directly over the first one.
 							if (m_currentLevel == 0 && m_rectIndex[m_currentTest] != 6) {
-								m_clickRectArray.Add(Instantiate(child.gameObject) as GameObject);
+								m_clickRectArray.Add(Instantiate(child.gameObject));
 								m_clickRectArray[m_clickRectArray.Count - 1].name = child.name;
 								m_clickRectArray[m_clickRectArray.Count - 1].transform.SetParent(m_rocket.transform);
 								
@@ -428,7 +428,7 @@ public class APPatternWalkwayWithShapesManager : SectionManager {
 			}
 			for (i = 0;i < m_clickRectArray.Count;i ++) {
 				if (m_setRectNum[m_currentTest] == i) {
-					m_tip = Instantiate(m_tipPrefab) as GameObject;
+					m_tip = Instantiate(m_tipPrefab);
 					m_tip.transform.SetParent(m_rocket.transform);
 					m_tip.transform.position = new Vector3(m_clickRectArray[i].transform.position.x + m_clickRectArray[i].GetComponent<Renderer>().bounds.size.x/2, m_clickRectArray[i].transform.position.y + m_clickRectArray[i].GetComponent<Renderer>().bounds.size.y , 0);
 					// Tips that would land below y = 3 are flipped upside down and pinned at 0.4.
@@ -453,7 +453,7 @@ public class APPatternWalkwayWithShapesManager : SectionManager {
 				foreach (Transform child in m_rectInset.transform.Find(m_rectIndex[m_currentTest].ToString())) {
 					k ++;
 					if (child.name == m_rectIndex[m_currentTest].ToString() + "-" + k.ToString()) {
-						m_hideRectArray.Add(Instantiate(child.gameObject) as GameObject);
+						m_hideRectArray.Add(Instantiate(child.gameObject));
 						m_hideRectArray[m_hideRectArray.Count - 1].name = child.name;
 						m_hideRectArray[m_hideRectArray.Count - 1].transform.SetParent(m_rocket.transform);
 						m_hideRectArray[m_hideRectArray.Count - 1].SetActive(false);
@@ -469,7 +469,7 @@ public class APPatternWalkwayWithShapesManager : SectionManager {
 							}
 							
 							if (m_currentLevel == 2 && m_rectIndex[m_currentTest] != 6 && m_rectIndex[m_currentTest] != 4) {
-								m_hideRectArray.Add(Instantiate(child.gameObject) as GameObject);
+								m_hideRectArray.Add(Instantiate(child.gameObject));
 								m_hideRectArray[m_hideRectArray.Count - 1].name = child.name;
 								m_hideRectArray[m_hideRectArray.Count - 1].transform.SetParent(m_rocket.transform);
 								m_hideRectArray[m_hideRectArray.Count - 1].SetActive(false);
@@ -484,7 +484,7 @@ public class APPatternWalkwayWithShapesManager : SectionManager {
 							}
 							
 							if (m_currentLevel == 3 && m_rectIndex[m_currentTest] != 2 && m_rectIndex[m_currentTest] != 5) {
-								m_hideRectArray.Add(Instantiate(child.gameObject) as GameObject);
+								m_hideRectArray.Add(Instantiate(child.gameObject));
 								m_hideRectArray[m_hideRectArray.Count - 1].name = child.name;
 								m_hideRectArray[m_hideRectArray.Count - 1].transform.SetParent(m_rocket.transform);
 								m_hideRectArray[m_hideRectArray.Count - 1].SetActive(false);
@@ -637,7 +637,7 @@ public class APPatternWalkwayWithShapesManager : SectionManager {
 	private IEnumerator IsetRect() {
 		while (m_clickRectArray[m_clickRectArray.Count-1].transform.position.x < 5f) {
 			for (int j = 0; j < m_clickNum; j++) {
-				m_clickRectArray.Add(Instantiate(m_clickRectArray[j]) as GameObject);
+				m_clickRectArray.Add(Instantiate(m_clickRectArray[j]));
 				m_clickRectArray[m_clickRectArray.Count-1].transform.localScale = new Vector3 (1, 1, 1);
 				m_clickRectArray[m_clickRectArray.Count-1].transform.SetParent(m_rocket.transform);
 				m_clickRectArray[m_clickRectArray.Count-1].transform.position = m_clickRect.transform.Find(m_clickRectArray[j].name).position;
