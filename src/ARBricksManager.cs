@@ -82,12 +82,12 @@ public class ARBricksManager : SectionManager {
 	
 	override protected void LoadAssetBundle ()
 	{
-		m_BK = p_assetBundle.LoadAsset <GameObject> ("Section1_BK") as GameObject;
-		m_BK_Up = p_assetBundle.LoadAsset <GameObject> ("Section1_BKUp") as GameObject;
-		m_BKDownPrefab = p_assetBundle.LoadAsset <GameObject> ("Section1_BKDown") as GameObject;
-		m_UpLinePrefab = p_assetBundle.LoadAsset <GameObject> ("Section1_UpLine") as GameObject;
-		m_Lv1RectPrefab = p_assetBundle.LoadAsset <GameObject> ("Section1_Lv1") as GameObject;
-		m_Lv2RectPrefab = p_assetBundle.LoadAsset <GameObject> ("Section1_Lv2") as GameObject;
+		m_BK = p_assetBundle.LoadAsset <GameObject> ("Section1_BK");
+		m_BK_Up = p_assetBundle.LoadAsset <GameObject> ("Section1_BKUp");
+		m_BKDownPrefab = p_assetBundle.LoadAsset <GameObject> ("Section1_BKDown");
+		m_UpLinePrefab = p_assetBundle.LoadAsset <GameObject> ("Section1_UpLine");
+		m_Lv1RectPrefab = p_assetBundle.LoadAsset <GameObject> ("Section1_Lv1");
+		m_Lv2RectPrefab = p_assetBundle.LoadAsset <GameObject> ("Section1_Lv2");
 	}
 	
 	override protected void InitGameVariables ()
@@ -154,14 +154,14 @@ public class ARBricksManager : SectionManager {
 		m_currentTestIsCorrect = true;
 		GameObject.Find ("Background").GetComponent <SpriteRenderer>().sprite = m_BK.GetComponent <SpriteRenderer>().sprite;
 
-		GameObject temp = Instantiate(m_BK_Up) as GameObject;
+		GameObject temp = Instantiate(m_BK_Up);
 		temp.transform.position = new Vector3(0,5.6f,0);
 
 		//building the test UI
-		m_BKDown = Instantiate(m_BKDownPrefab) as GameObject;
+		m_BKDown = Instantiate(m_BKDownPrefab);
 		m_BKDown.transform.position = new Vector3(0,-5.4f,0);
 
-		m_UpLine = Instantiate (m_UpLinePrefab) as GameObject;
+		m_UpLine = Instantiate (m_UpLinePrefab);
 		m_UpLine.transform.position = new Vector3(0,5,0);
 		foreach (Transform trans in m_UpLine.transform) 
 		{
@@ -181,7 +181,7 @@ public class ARBricksManager : SectionManager {
 		for (int i = 0; i < 6; i++)
 		{
 			GameObject aa = m_UpLine.transform.Find("line"+(i+1).ToString()).gameObject;
-			m_inputLine.Add(Instantiate(aa) as GameObject);
+			m_inputLine.Add(Instantiate(aa));
 			// The line is named "Line" plus the brick's number so MouseActions can find a brick's
 			// own line with Find("Line"+sender.name).
 			m_inputLine[i].name = "Line"+m_Num[m_currentTest][i].ToString();
@@ -196,14 +196,14 @@ public class ARBricksManager : SectionManager {
 			}
 			if(m_currentLevel == 0)
 			{
-				m_inputRect.Add(Instantiate(m_Lv1RectPrefab.transform.Find(m_Num[m_currentTest][i].ToString()).gameObject) as GameObject);
+				m_inputRect.Add(Instantiate(m_Lv1RectPrefab.transform.Find(m_Num[m_currentTest][i].ToString()).gameObject));
 			}
 			else if(m_Num1[m_currentTest] == 11)
 			{
-				m_inputRect.Add(Instantiate(m_Lv2RectPrefab.transform.Find("1_"+m_Num[m_currentTest][i].ToString()).gameObject) as GameObject);
+				m_inputRect.Add(Instantiate(m_Lv2RectPrefab.transform.Find("1_"+m_Num[m_currentTest][i].ToString()).gameObject));
 			}
 			else 
-				m_inputRect.Add(Instantiate(m_Lv2RectPrefab.transform.Find("2_"+m_Num[m_currentTest][i].ToString()).gameObject) as GameObject);
+				m_inputRect.Add(Instantiate(m_Lv2RectPrefab.transform.Find("2_"+m_Num[m_currentTest][i].ToString()).gameObject));
 			m_inputRect[i].name = m_Num[m_currentTest][i].ToString();
 			m_inputRect[i].transform.SetParent(m_parent.transform);
 			// Hangs the brick one brick-height below its line's anchor.
@@ -211,10 +211,10 @@ public class ARBricksManager : SectionManager {
 			m_inputRect[i].GetComponent <SpriteRenderer>().color = m_color[i];
 		}
 		if (m_currentLevel == 0) {
-			m_tipRect = Instantiate(m_Lv1RectPrefab.transform.Find(m_Num1[m_currentTest].ToString()).gameObject) as GameObject;
+			m_tipRect = Instantiate(m_Lv1RectPrefab.transform.Find(m_Num1[m_currentTest].ToString()).gameObject);
 		}
 		else 
-			m_tipRect = Instantiate(m_Lv2RectPrefab.transform.Find(m_Num1[m_currentTest].ToString()).gameObject) as GameObject;
+			m_tipRect = Instantiate(m_Lv2RectPrefab.transform.Find(m_Num1[m_currentTest].ToString()).gameObject);
 		// Integer division strips the repeated digit: 33 gives "3" at level 0, and 11/22 give
 		// "1"/"2" at the harder level, which MouseUp uses to pick the completion count.
 		m_tipRect.name = (m_Num1[m_currentTest]/10).ToString();
