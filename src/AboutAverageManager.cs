@@ -205,7 +205,7 @@ public class AboutAverageManager : SectionManager{
 
 		parentGo = new GameObject("Parent");
 		//创建arrow
-		arrowGo = Instantiate(Section_Prefab.transform.Find("Arrow").gameObject) as GameObject;
+		arrowGo = Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
 
 		clickNum = 0;
 		UnityEngine.Vector2[] List = numList[m_currentTest];
@@ -249,13 +249,13 @@ public class AboutAverageManager : SectionManager{
 			}
 		}
 		//创建frame
-		frameGo = Instantiate(Section_Prefab.transform.Find("Frame").gameObject) as GameObject;
+		frameGo = Instantiate(Section_Prefab.transform.Find("Frame").gameObject);
 		frameGo.transform.parent = parentGo.transform;
 		//为frame创建背景虚线
 		GameObject alphaLineGo = new GameObject("AlphaLine");
 		alphaLineGo.transform.parent = frameGo.transform;
 		for(int i = 1;i<=9;i++){
-			GameObject ll = Instantiate(Section_Prefab.transform.Find ("AlphaLine").gameObject) as GameObject;
+			GameObject ll = Instantiate(Section_Prefab.transform.Find ("AlphaLine").gameObject);
 			ll.transform.position = frameGo.transform.Find(i.ToString()+"/Sprite").position;
 			ll.transform.parent = alphaLineGo.transform;
 			// The frame has nine rows. Rows above the number count are hidden, so row i stands for
@@ -274,7 +274,7 @@ public class AboutAverageManager : SectionManager{
 				Vector2 v_qw = List[i];
 				for(int j =0;j<v_qw.y;j++){
 					num_name++;
-					GameObject f_n = Instantiate(Section_Prefab.transform.Find ("Square/"+v_qw.x.ToString()).gameObject) as GameObject;
+					GameObject f_n = Instantiate(Section_Prefab.transform.Find ("Square/"+v_qw.x.ToString()).gameObject);
 					float x_x;
 					float y_y;
 					// Blocks of number i sit in frame row i+1, one block width apart, starting
@@ -307,7 +307,7 @@ public class AboutAverageManager : SectionManager{
 				// objects.
 				for(int j =0;j<v_qw.y*List.Length;j++){
 					num_name++;
-					GameObject f_n = Instantiate(Section_Prefab.transform.Find ("Square/"+v_qw.x.ToString()).gameObject) as GameObject;
+					GameObject f_n = Instantiate(Section_Prefab.transform.Find ("Square/"+v_qw.x.ToString()).gameObject);
 					f_n.transform.localScale= new Vector3(1F/List.Length,1,1);
 					float x_x;
 					float y_y;
@@ -351,7 +351,7 @@ public class AboutAverageManager : SectionManager{
 			arrowGo.transform.Find ("FullLine").gameObject.SetActive(false);
 			arrowGo.SetActive(false);
 			frameGo.SetActive(false);
-			GameObject QQ = Instantiate(Section_Prefab.transform.Find("Question").gameObject) as GameObject;
+			GameObject QQ = Instantiate(Section_Prefab.transform.Find("Question").gameObject);
 			QQ.transform.parent = parentGo.transform;
 			QQ.name = "Question";
 			QQ.transform.position = new Vector3(0,4,0);
@@ -360,7 +360,7 @@ public class AboutAverageManager : SectionManager{
 			// number.
 			Destroy(QQ.transform.Find("Num").gameObject);
 			for(int j = 0;j<List.Length;j++){
-				GameObject NN = Instantiate(Section_Prefab.transform.Find("Question/Num").gameObject) as GameObject;
+				GameObject NN = Instantiate(Section_Prefab.transform.Find("Question/Num").gameObject);
 				NN.name =j.ToString();
 				// Numbers are laid out one unit apart, with the last one ending 0.3 left of the
 				// question centre.
@@ -376,10 +376,10 @@ public class AboutAverageManager : SectionManager{
             // 3 uses the two-box keyboard for one decimal place.
             if (m_currentLevel == 1)
             {
-                keyboardGo = Instantiate(Section_Prefab.transform.Find("KeyBoard/O_K").gameObject) as GameObject;
+                keyboardGo = Instantiate(Section_Prefab.transform.Find("KeyBoard/O_K").gameObject);
                 keyboardGo.transform.parent = parentGo.transform;
 
-                numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder/O_N").gameObject) as GameObject;
+                numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder/O_N").gameObject);
                 numBorderGo.transform.parent = parentGo.transform;
 
 
@@ -388,10 +388,10 @@ public class AboutAverageManager : SectionManager{
             }
             else
             {
-                keyboardGo = Instantiate(Section_Prefab.transform.Find("KeyBoard/T_K").gameObject) as GameObject;
+                keyboardGo = Instantiate(Section_Prefab.transform.Find("KeyBoard/T_K").gameObject);
                 keyboardGo.transform.parent = parentGo.transform;
 
-                numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder/T_N").gameObject) as GameObject;
+                numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder/T_N").gameObject);
                 numBorderGo.transform.parent = parentGo.transform;
                 numBorderGo.transform.position = new Vector3(0f,1.05f, 0f);
 
@@ -665,7 +665,7 @@ public class AboutAverageManager : SectionManager{
 			frameGo.SetActive(true);
 			int n_a = 1;
 			for(int i = 0;i<l_num;i++){
-				GameObject gg = Instantiate(parentGo.transform.Find("Question/"+i.ToString()).gameObject) as GameObject;
+				GameObject gg = Instantiate(parentGo.transform.Find("Question/"+i.ToString()).gameObject);
 				gg.transform.parent = parentGo.transform;
 				gg.transform.GetComponent<TextMesh>().text = numList[m_currentTest][i].y.ToString()+"  ";
 				gg.transform.position = parentGo.transform.Find("Question/"+i.ToString()).position;
@@ -783,7 +783,7 @@ public class AboutAverageManager : SectionManager{
 			if(j==1){
 				Vector3 m_3;
 				Vector3 m_1;
-				GameObject gg = Instantiate(Section_Prefab.transform.Find("Spring").gameObject) as GameObject;
+				GameObject gg = Instantiate(Section_Prefab.transform.Find("Spring").gameObject);
 				gg.transform.parent = parentGo.transform;
 				gg.name = "Spring";
 				for(int k = 0;k<=4;k++){
@@ -863,7 +863,7 @@ public class AboutAverageManager : SectionManager{
 				// For "Little", red cells fill the gaps up to l_num full rows: s_num*l_num -
 				// num_name of them, placed with the same row and column rule as the real blocks.
 				for(int i = num_name+1;i<=s_num*l_num;i++){
-					GameObject gg = Instantiate(Section_Prefab.transform.Find("Square/0").gameObject) as GameObject;
+					GameObject gg = Instantiate(Section_Prefab.transform.Find("Square/0").gameObject);
 					gg.transform.parent = parentGo.transform;
 					changeRedList.Add(gg);
 					int row = l_num - (i-1)/s_num;
@@ -927,7 +927,7 @@ public class AboutAverageManager : SectionManager{
 			frameGo.SetActive(true);
 			int n_a = 1;
 			for(int i = 0;i<l_num;i++){
-				GameObject gg = Instantiate(parentGo.transform.Find("Question/"+i.ToString()).gameObject) as GameObject;
+				GameObject gg = Instantiate(parentGo.transform.Find("Question/"+i.ToString()).gameObject);
 				gg.transform.parent = parentGo.transform;
 				gg.transform.GetComponent<TextMesh>().text = numList[m_currentTest][i].y.ToString()+"  ";
 				gg.transform.position = parentGo.transform.Find("Question/"+i.ToString()).position;
@@ -1035,7 +1035,7 @@ public class AboutAverageManager : SectionManager{
 			if(j==1){
 				Vector3 m_3;
 				Vector3 m_1;
-				GameObject gg = Instantiate(Section_Prefab.transform.Find("Spring").gameObject) as GameObject;
+				GameObject gg = Instantiate(Section_Prefab.transform.Find("Spring").gameObject);
 				gg.transform.parent = parentGo.transform;
 				gg.name = "Spring";
 				for(int k = 0;k<=4;k++){
@@ -1137,7 +1137,7 @@ public class AboutAverageManager : SectionManager{
 				// Red cells get the same 1/k width as the slices. The 0.01 overlap is added only
 				// after positioning, so it doesn't shift the cell centres.
 				for(int i = num_name+1;i<=s_num*l_num;i++){
-					GameObject gg = Instantiate(Section_Prefab.transform.Find("Square/0").gameObject) as GameObject;
+					GameObject gg = Instantiate(Section_Prefab.transform.Find("Square/0").gameObject);
 					gg.transform.localScale = new Vector3(1F/numList[m_currentTest].Length,1,1);
 					gg.transform.parent = parentGo.transform;
 					changeRedList.Add(gg);
