@@ -134,7 +134,7 @@ public class AboutThePercentageManager : SectionManager
 			// Each card's name is its index in tempnArr. Card "0" shows tempnArr[0], the value on
 			// top, so it is the only correct card. StartAnimation checks sender.name == "0", so
 			// these names must stay index-based.
-			GameObject go = GameObject.Instantiate (Section_Prefab.transform.Find("Button").gameObject) as GameObject;//动态创建物体
+			GameObject go = GameObject.Instantiate (Section_Prefab.transform.Find("Button").gameObject);//动态创建物体
 			go.name = i.ToString();
 			go.transform.parent = selectButtonGo.transform;
 			// This child's name records the notation the card uses. StartAnimation reads it back
@@ -224,7 +224,7 @@ public class AboutThePercentageManager : SectionManager
 			go.transform.position = rendomPos[rid];
 			rendomPos.Remove(rendomPos[rid]);
 		}
-		GameObject bottom_go = GameObject.Instantiate (Section_Prefab.transform.Find("Button/Text").gameObject) as GameObject;
+		GameObject bottom_go = GameObject.Instantiate (Section_Prefab.transform.Find("Button/Text").gameObject);
 		// The top value is written in the notation drawn for this round, from tempnArr[0].
 		if(typeArr[m_currentTest] == "成")
 		{
@@ -473,7 +473,7 @@ public class AboutThePercentageManager : SectionManager
 			}
 		}
 		yield return new WaitForSeconds(0.5f);
-		GameObject equalGo = GameObject.Instantiate (Section_Prefab.transform.Find("Button/Text").gameObject) as GameObject;
+		GameObject equalGo = GameObject.Instantiate (Section_Prefab.transform.Find("Button/Text").gameObject);
 		equalGo.transform.parent = parentGo.transform;
 		equalGo.GetComponent<TextMesh>().text = "=";
 		equalGo.transform.position = new Vector3(-0.12f, 1.14f,0);
@@ -481,7 +481,7 @@ public class AboutThePercentageManager : SectionManager
 		equalGo.transform.eulerAngles = new Vector3(0,0,90);
 		equalGo.GetComponent<TextMesh>().color = new Vector4(31f/255f,120f/255f,231f/255f,1);
 		yield return new WaitForSeconds(0.2f);
-		GameObject bottom_go = GameObject.Instantiate (Section_Prefab.transform.Find("Button/Text").gameObject) as GameObject;
+		GameObject bottom_go = GameObject.Instantiate (Section_Prefab.transform.Find("Button/Text").gameObject);
 		if(type_n == "成")
 		{
 			bottom_go.transform.localScale = new Vector3(2,2);
