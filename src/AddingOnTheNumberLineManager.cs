@@ -136,7 +136,7 @@ public class AddingOnTheNumberLineManager : SectionManager
 		p_player.transform.localScale = new Vector3(0.7f, 0.7f, 1.0f);
 
 		// 产生背景去掉小女孩
-		m_bg = (GameObject)Instantiate(m_bgPrefab);
+		m_bg = Instantiate(m_bgPrefab);
 		m_bg.name = "Bg";
 		for (int i = 0; i < 10; i++)
 		{
@@ -248,7 +248,7 @@ public class AddingOnTheNumberLineManager : SectionManager
 		MoveNumArray.Clear();
 
 		//创建要移动的数字
-		Num = Instantiate(NumLabelPrefab) as GameObject;
+		Num = Instantiate(NumLabelPrefab);
 		Num.transform.position = NumArray[0].transform.position;
 		Num.GetComponent<TextMesh>().text = "+" + addend.ToString();
 		Num.GetComponent<TextMesh>().color = Color.black;
@@ -424,16 +424,16 @@ public class AddingOnTheNumberLineManager : SectionManager
 		//创建数轴物件
 		if (m_currentLevel == 0)
 		{
-			LineSegmentLe = Instantiate(LineSegmentLe1_2Prefab) as GameObject;
+			LineSegmentLe = Instantiate(LineSegmentLe1_2Prefab);
 			LineSegmentLe.transform.position = new Vector3(0, -0.8f, 0);
 			//创建MoveButton
-			MoveButton = Instantiate(MoveButtonDPrefab) as GameObject;
+			MoveButton = Instantiate(MoveButtonDPrefab);
 			MoveButton.transform.position = new Vector3(0, -3.7f, 0);
 			MoveButton.name = "MoveButton";
 			//创建数轴标准数字
 			for (int i = 0; i <= 10; i++)
 			{
-				Num = Instantiate(NumXLabelPrefab) as GameObject;
+				Num = Instantiate(NumXLabelPrefab);
 				Num.transform.position = new Vector3(i * 1.44f-7.2f, -1.4f, 0);
 				Num.name = i.ToString();
 				Num.GetComponent<TextMesh>().text = i.ToString();
@@ -443,16 +443,16 @@ public class AddingOnTheNumberLineManager : SectionManager
 		}
 		if (m_currentLevel == 1)
 		{
-			LineSegmentLe = Instantiate(LineSegmentLe3Prefab) as GameObject;
+			LineSegmentLe = Instantiate(LineSegmentLe3Prefab);
 			LineSegmentLe.transform.position = new Vector3(0, -0.8f, 0);
 			//创建MoveButton
-			MoveButton = Instantiate(MoveButtonXPrefab) as GameObject;
+			MoveButton = Instantiate(MoveButtonXPrefab);
 			MoveButton.transform.position = new Vector3(0, -3.7f, 0);
 			MoveButton.name = "MoveButton";
 			//创建数轴标准数字
 			for (int i = 0; i <= 20; i++)
 			{
-				Num = Instantiate(NumXLabelPrefab) as GameObject;
+				Num = Instantiate(NumXLabelPrefab);
 				Num.transform.position = new Vector3(i * 0.72f-7.2f, -1.4f, 0);
 				Num.name = i.ToString();
 				Num.GetComponent<TextMesh>().text = i.ToString();
@@ -466,7 +466,7 @@ public class AddingOnTheNumberLineManager : SectionManager
 		NumArray.Clear();
 		for (int i = 0; i < number; i++)
 		{
-			Num = Instantiate(NumLabelPrefab) as GameObject;
+			Num = Instantiate(NumLabelPrefab);
 			if (i == 0)
 			{
 				// number is 2, so (number - 1) / 2 is integer division giving 0, and the first
@@ -505,12 +505,12 @@ public class AddingOnTheNumberLineManager : SectionManager
 		{
 			// addend is 1..18, which stays inside Lines10 on level 0 (addend at most 8) and
 			// Lines20 on level 1.
-			line = Instantiate(Lines10[addend - 1]) as GameObject;
+			line = Instantiate(Lines10[addend - 1]);
 			line.transform.position = new Vector3(0.72f+0.72f * (float)(addend-1)-7.2f - 0.03f, 0.03f, 0);
 		}
 		else
 		{
-			line = Instantiate(Lines20[addend - 1]) as GameObject;
+			line = Instantiate(Lines20[addend - 1]);
 			line.transform.position = new Vector3(0.36f+0.36f * (float)(addend-1)-7.2f - 0.03f, 0.03f, 0);
 		}
 		line.transform.SetParent(LinesRect.transform);
@@ -520,7 +520,7 @@ public class AddingOnTheNumberLineManager : SectionManager
 		{
 			
 			//创建加数数字
-			Num = Instantiate(NumLabelPrefab) as GameObject;
+			Num = Instantiate(NumLabelPrefab);
 			Num.transform.position = NumArray[i].transform.position;
 			string str = NumArray[i].GetComponent<TextMesh>().text;
 
@@ -574,11 +574,11 @@ public class AddingOnTheNumberLineManager : SectionManager
 
 			if (m_currentLevel == 0)
 			{
-				line = Instantiate(Lines10[augend  - 1]) as GameObject;
+				line = Instantiate(Lines10[augend  - 1]);
 			}
 			else
 			{
-				line = Instantiate(Lines20[augend  - 1]) as GameObject;
+				line = Instantiate(Lines20[augend  - 1]);
 			}
 
 			if (i == 1)
@@ -627,7 +627,7 @@ public class AddingOnTheNumberLineManager : SectionManager
 		
 		//产生方程
 		yield return new WaitForSeconds(0.5f);
-		equation = Instantiate(equationPrefab) as GameObject;
+		equation = Instantiate(equationPrefab);
 		// The index equals the value because labels 0..10 or 0..20 were added in order. sum is
 		// always below 10 or 20, so it stays in range.
 		equation.transform.position = new Vector3(calibrationNumArray[sum].transform.position.x, -0.4f, 0);
