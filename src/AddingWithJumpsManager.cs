@@ -152,7 +152,7 @@ public class AddingWithJumpsManager : SectionManager {
 	   p_player.transform.position = new Vector3(p_player.transform.position.x, -2.97f, 0);
        p_player.transform.localScale = new Vector3(0.7f,0.7f,1);
 		// Background
-		m_bg = (GameObject)Instantiate(m_bgPrefab);
+		m_bg = Instantiate(m_bgPrefab);
 		m_bg.name = "Bg";
 	
 
@@ -248,7 +248,7 @@ public class AddingWithJumpsManager : SectionManager {
 
 		// Each attempt starts a fresh list of moving labels; lineArray is not cleared here.
 		MoveNumArray.Clear();
-		Num = (GameObject)Instantiate(NumLabelPrefab);
+		Num = Instantiate(NumLabelPrefab);
 		Num.transform.position = NumArray[0].transform.position;
 		Num.GetComponent<TextMesh>().text = "+" + addend.ToString();  
 		Num.GetComponent<TextMesh>().color = Color.black;
@@ -513,17 +513,17 @@ public class AddingWithJumpsManager : SectionManager {
 		if( m_currentLevel == 0 ||  m_currentLevel == 1)
 		{
  
-			LineSegmentLe = (GameObject)Instantiate(LineSegmentLe1_2Prefab);
+			LineSegmentLe = Instantiate(LineSegmentLe1_2Prefab);
 			LineSegmentLe.transform.position = new Vector3(0,-0.8f,0);
 
-			MoveButton = (GameObject)Instantiate(MoveButtonDPrefab);
+			MoveButton = Instantiate(MoveButtonDPrefab);
 			MoveButton.transform.position = new Vector3(0,-3.7f,0);
 			MoveButton.name = "MoveButton";
 		 
 			for(int i=0;i<=10;i++)
 			{
 			 
-				Num = ((GameObject)Instantiate(NumXLabelPrefab));
+				Num = Instantiate(NumXLabelPrefab);
 				// Levels 0 and 1 place 11 marks from 0 to 10 at 1.44 units apart, starting at x =
 				// -7.2; mark 10 lands at 7.2.
 				Num.transform.position = new Vector3(i * 1.44f - 7.2f,-1.4f,0) ;
@@ -542,22 +542,22 @@ public class AddingWithJumpsManager : SectionManager {
 			
 			if(m_currentLevel == 2)
 			{
-				LineSegmentLe = (GameObject)Instantiate(LineSegmentLe3Prefab);	
+				LineSegmentLe = Instantiate(LineSegmentLe3Prefab);	
 			}
 			else
 			{
-				LineSegmentLe = (GameObject)Instantiate(LineSegmentLe4Prefab);	
+				LineSegmentLe = Instantiate(LineSegmentLe4Prefab);	
 			}
 			LineSegmentLe.transform.position = new Vector3(0,-0.8f,0);
 			
-			MoveButton = (GameObject)Instantiate(MoveButtonXPrefab);
+			MoveButton = Instantiate(MoveButtonXPrefab);
 			MoveButton.transform.position = new Vector3(0,-3.7f,0);
 			MoveButton.name = "MoveButton";
 			
 			for(int i=0;i<=20;i++)
 			{
 				
-				Num = ((GameObject)Instantiate(NumXLabelPrefab));
+				Num = Instantiate(NumXLabelPrefab);
 				// Levels 2 and 3 place 21 marks from 0 to 20 at half the spacing, 0.72, covering
 				// the same width from -7.2 to 7.2.
 				Num.transform.position = new Vector3(i * 0.72f - 7.2f,-1.4f,0) ;
@@ -574,7 +574,7 @@ public class AddingWithJumpsManager : SectionManager {
 		for(int i=0;i<number;i++)
 		{
 
-			Num = ((GameObject)Instantiate(NumLabelPrefab));
+			Num = Instantiate(NumLabelPrefab);
 		
 		 
 			  
@@ -641,14 +641,14 @@ public class AddingWithJumpsManager : SectionManager {
 
 			if( m_currentLevel == 0 ||  m_currentLevel == 1)
 			{
-				line = (GameObject)Instantiate(Lines10[addend-1]);
+				line = Instantiate(Lines10[addend-1]);
 			  // A mark lies at k * 1.44 - 7.2, so x = 0.72 * addend - 7.2 is the midpoint between
 			  // 0 and addend; this segment is the opening span up to the start value.
 			  line.transform.position = new Vector3( (0.72f + 0.72f * (addend - 1) - 7.2f),0.03f,0);
 			}
 			else
 			{
-				line = (GameObject)Instantiate(Lines20[addend-1]);
+				line = Instantiate(Lines20[addend-1]);
 			  line.transform.position = new Vector3( (0.36f + 0.36f * (addend - 1) - 7.2f),0.03f,0);
 			}
 
@@ -657,7 +657,7 @@ public class AddingWithJumpsManager : SectionManager {
 		for(int i=1;i<number;i++)
 		{
 			   
-		    Num = ((GameObject)Instantiate(NumLabelPrefab));
+		    Num = Instantiate(NumLabelPrefab);
 			Num.transform.position = NumArray[i].transform.position;
 
 			string s = NumArray[i].GetComponent<TextMesh>().text;
@@ -746,11 +746,11 @@ public class AddingWithJumpsManager : SectionManager {
 
 			if( m_currentLevel == 0 ||  m_currentLevel == 1)
 			{
-				line = (GameObject)Instantiate(Lines10[0]);
+				line = Instantiate(Lines10[0]);
 			}
 			else
 			{
-				line = (GameObject)Instantiate(Lines20[0]);
+				line = Instantiate(Lines20[0]);
 			}
 			if(i==1)
 			{
@@ -828,7 +828,7 @@ public class AddingWithJumpsManager : SectionManager {
 
 
 		yield return new WaitForSeconds(0.5f);
-		equation = (GameObject)Instantiate(equationPrefab);
+		equation = Instantiate(equationPrefab);
 		// calibrationNumArray is indexed by value, so sum must lie inside 0..10 or 0..20, which
 		// the ranges in newPuzzle guarantee.
 		equation.transform.position = new Vector3(calibrationNumArray[sum].transform.position.x , -0.4f,0f);
