@@ -133,7 +133,7 @@ public class AdditionAndMultiplicationManager : SectionManager
 		// / result) times 7.5 gap. The whole row is shifted left by half of 32.5 gap to centre it.
 		// Example: with result=3, i=4 is column 1 of group 1.
 		for (int i = 0; i < 5 * result; i++) {
-			GameObject graph = (GameObject)GameObject.Instantiate (m_graph.transform.GetChild (m_listgraphnumber[m_currentTest]).gameObject);
+			GameObject graph = GameObject.Instantiate (m_graph.transform.GetChild (m_listgraphnumber[m_currentTest]).gameObject);
 			graph.transform.position = new Vector2 (leftup.x-(25*gap+7.5f*gap)/2+i % result * gap + i / result * gap *1.5f *5,
 				leftup.y - 0.5f);
 			// The digit after "GG" is the group index. Input handlers read it back with
@@ -180,7 +180,7 @@ public class AdditionAndMultiplicationManager : SectionManager
 		// of a fixed 5.
 		for(int i=0;i<number*result;i++)	
 		{
-			GameObject graph = (GameObject)GameObject.Instantiate (m_graph.transform.GetChild (m_listgraphnumber[m_currentTest]).gameObject);
+			GameObject graph = GameObject.Instantiate (m_graph.transform.GetChild (m_listgraphnumber[m_currentTest]).gameObject);
 			graph.transform.position = new Vector2 (leftup.x-(number*5*gap+number*1.5f*gap)/2+i % result * gap + i / result * gap *1.5f *5,
 				leftup.y - 0.5f);
 			graph.name = "GG"+ (i / result)+"";
@@ -199,7 +199,7 @@ public class AdditionAndMultiplicationManager : SectionManager
 		// and read the digit from child 0's text.
 		for(int i=0;i<10;i++)
 		{
-			GameObject button = (GameObject)Instantiate(m_button);
+			GameObject button = Instantiate(m_button);
 			button.transform.GetChild(0).GetComponent<TextMesh>().text = i + "";
 			button.transform.position = new Vector2(m_keyboard.transform.position.x-4.01f+0.89111114f*i,m_keyboard.transform.position.y-0.161f);
 			button.transform.parent = m_keyboard.transform;
@@ -234,17 +234,17 @@ public class AdditionAndMultiplicationManager : SectionManager
 		// Prefabs are first instantiated far off-screen at (100,100), and the layout methods then
 		// move the pieces they use into place.
 		p_player.transform.position = new Vector2(-9,-4.2f);
-		m_bj = Instantiate(m_bjPrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
+		m_bj = Instantiate(m_bjPrefabs, new Vector2(100,100), Quaternion.identity);
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-		m_bjbd = Instantiate(m_bjbdPrefabs, new Vector2(0, 5.715f), Quaternion.identity) as GameObject;
-		m_ground = Instantiate(m_groundPrefabs, new Vector2(0, -5.36f), Quaternion.identity) as GameObject;
-		m_elevation = Instantiate(m_elevationPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-		m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-		m_formula = Instantiate(m_formulaPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-		m_table = Instantiate(m_tablePrefabs, new Vector2(0, 3.38f), Quaternion.identity) as GameObject;
-		m_keyboard = Instantiate(m_keyboardPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-		m_button = Instantiate(m_buttonPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-		m_graph = Instantiate(m_graphPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+		m_bjbd = Instantiate(m_bjbdPrefabs, new Vector2(0, 5.715f), Quaternion.identity);
+		m_ground = Instantiate(m_groundPrefabs, new Vector2(0, -5.36f), Quaternion.identity);
+		m_elevation = Instantiate(m_elevationPrefabs, new Vector2(100, 100), Quaternion.identity);
+		m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity);
+		m_formula = Instantiate(m_formulaPrefabs, new Vector2(100, 100), Quaternion.identity);
+		m_table = Instantiate(m_tablePrefabs, new Vector2(0, 3.38f), Quaternion.identity);
+		m_keyboard = Instantiate(m_keyboardPrefabs, new Vector2(100, 100), Quaternion.identity);
+		m_button = Instantiate(m_buttonPrefabs, new Vector2(100, 100), Quaternion.identity);
+		m_graph = Instantiate(m_graphPrefabs, new Vector2(100, 100), Quaternion.identity);
 		if (m_currentLevel == 0) 
 		{
 			// Table children 0 and 4 are hidden in level 0. Child 0 holds the typed factor slots
@@ -527,7 +527,7 @@ public class AdditionAndMultiplicationManager : SectionManager
 		m_listEmpty.Add (empty);
 		for (int i = 0; i < result * number; i++) 
 		{
-			GameObject obj1 = Instantiate (m_graph.transform.GetChild (m_listgraphnumber[m_currentTest]).gameObject) as GameObject;
+			GameObject obj1 = Instantiate (m_graph.transform.GetChild (m_listgraphnumber[m_currentTest]).gameObject);
 			obj1.transform.parent = empty.transform;
 			obj1.transform.localScale = new Vector2 (0, 0);
 			obj1.transform.position = m_elevation.transform.position;
