@@ -194,25 +194,25 @@ public class AdditionOnNLManager : SectionManager {
 			p_beaconLeft.transform.position = new Vector2(-12.0f, 0.0f);
 			p_player.transform.position     = new Vector2(-9.0f, -20.0f);
 			p_beaconMiddle.transform.localScale = new Vector2(0.1f, 12.0f);
-			m_bj                            = Instantiate(m_bjPrefabs, new Vector2(0f,0f),Quaternion.Euler(0f,0f,0f)) as GameObject;
+			m_bj                            = Instantiate(m_bjPrefabs, new Vector2(0f,0f),Quaternion.Euler(0f,0f,0f));
 			// The prefab's sprite is copied onto the scene Background and its own renderer is
 			// hidden, so only one background is drawn.
 			GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_bj.GetComponent<SpriteRenderer> ().sprite;
 			//update the bg 
 			m_bj.GetComponent<SpriteRenderer> ().enabled = false;
-			m_text                          = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.identity) as GameObject;
-			m_arrows                        = Instantiate(m_arrowsPrefabs, new Vector2(100f,100f),Quaternion.identity) as GameObject;
+			m_text                          = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.identity);
+			m_arrows                        = Instantiate(m_arrowsPrefabs, new Vector2(100f,100f),Quaternion.identity);
 			//bomb
-			m_bomb                          = Instantiate(m_bombPrefabs, new Vector2(m_listbombpos[m_currentTest],-1.216f),Quaternion.identity) as GameObject;
+			m_bomb                          = Instantiate(m_bombPrefabs, new Vector2(m_listbombpos[m_currentTest],-1.216f),Quaternion.identity);
 			// Hit tolerance is half the width of the bomb's child 1 plus 0.1. Examine counts a
 			// landing inside bomb.x ± this value as correct.
 			m_bomblength                    = m_bomb.transform.GetChild(1).GetComponent<SpriteRenderer>().bounds.size.x/2+0.1f;
 			m_bomb.name                     = "bomb";
-			m_pole                          = Instantiate(m_polePrefabs, new Vector2(100f,100f),Quaternion.identity) as GameObject;
-			m_ellipse                       = Instantiate(m_ellipsePrefabs, new Vector2(100f,100f),Quaternion.identity) as GameObject;
-			m_symbol                        = Instantiate(m_symbolPrefabs, new Vector2(100f,100f),Quaternion.identity) as GameObject;
-			m_empty                         = Instantiate(m_emptyPrefabs, new Vector2(0f,0f),Quaternion.identity) as GameObject;
-			m_click                         = Instantiate(m_clickPrefabs, new Vector2(0f,0f),Quaternion.identity) as GameObject;
+			m_pole                          = Instantiate(m_polePrefabs, new Vector2(100f,100f),Quaternion.identity);
+			m_ellipse                       = Instantiate(m_ellipsePrefabs, new Vector2(100f,100f),Quaternion.identity);
+			m_symbol                        = Instantiate(m_symbolPrefabs, new Vector2(100f,100f),Quaternion.identity);
+			m_empty                         = Instantiate(m_emptyPrefabs, new Vector2(0f,0f),Quaternion.identity);
+			m_click                         = Instantiate(m_clickPrefabs, new Vector2(0f,0f),Quaternion.identity);
 			m_click.name                    = "click";
 			//pole
 			m_polelength                    = m_pole.transform.GetChild(0).GetComponent<SpriteRenderer>().bounds.size.y/2;
@@ -247,20 +247,20 @@ public class AdditionOnNLManager : SectionManager {
 		/// placed 1.5 apart, starting at x = -4.
 		/// </summary>
 		private void InitTopic3(float a,float b,float c) {
-			GameObject text                 = (GameObject)GameObject.Instantiate(m_text);
+			GameObject text                 = GameObject.Instantiate(m_text);
 			text.transform.parent           = m_empty.transform;
 			text.GetComponent<TextMesh>().text          = a + string.Empty;
 			m_symbol.transform.parent       = m_empty.transform;
 			m_symbol.transform.GetChild(1).GetComponent<MeshRenderer>().enabled = false;
 			m_symbol.transform.GetChild(2).GetComponent<MeshRenderer>().enabled = false;
-			GameObject text1                = (GameObject)GameObject.Instantiate(m_text);
+			GameObject text1                = GameObject.Instantiate(m_text);
 			text1.transform.parent          = m_empty.transform;
 			text1.GetComponent<TextMesh>().text         = b + string.Empty;
-			GameObject symbol               = (GameObject)GameObject.Instantiate(m_symbol);
+			GameObject symbol               = GameObject.Instantiate(m_symbol);
 			symbol.transform.parent         = m_empty.transform;
 			symbol.transform.GetChild(1).GetComponent<MeshRenderer>().enabled   = false;
 			symbol.transform.GetChild(2).GetComponent<MeshRenderer>().enabled   = false;
-			GameObject text2                = (GameObject)GameObject.Instantiate(m_text);
+			GameObject text2                = GameObject.Instantiate(m_text);
 			text2.transform.parent          = m_empty.transform;
 			text2.GetComponent<TextMesh>().text         = c + string.Empty;
 			for (int i = 0; i < m_empty.transform.childCount; i++) {
@@ -273,7 +273,7 @@ public class AdditionOnNLManager : SectionManager {
 		/// visible.
 		/// </summary>
 		private void InitTopic2(float a,bool b,float c) {
-			GameObject text                 = (GameObject)GameObject.Instantiate(m_text);
+			GameObject text                 = GameObject.Instantiate(m_text);
 			text.transform.parent           = m_empty.transform;
 			text.GetComponent<TextMesh>().text          = a + string.Empty;
 			m_symbol.transform.parent       = m_empty.transform;
@@ -284,7 +284,7 @@ public class AdditionOnNLManager : SectionManager {
 				m_symbol.transform.GetChild(0).GetComponent<MeshRenderer>().enabled = false;
 				m_symbol.transform.GetChild(2).GetComponent<MeshRenderer>().enabled = false;
 			}
-			GameObject text1                = (GameObject)GameObject.Instantiate(m_text);
+			GameObject text1                = GameObject.Instantiate(m_text);
 			text1.transform.parent          = m_empty.transform;
 			text1.GetComponent<TextMesh>().text         = c + string.Empty;
 			for (int i = 0; i < m_empty.transform.childCount; i++) {
@@ -294,7 +294,7 @@ public class AdditionOnNLManager : SectionManager {
 		//Initialize the zero on the pole and register the created numbers of the pole
 		private void Initpole(float x) {
 			for (int i = 0; i < 11; i++) {
-				GameObject poles                = (GameObject)GameObject.Instantiate(m_pole);
+				GameObject poles                = GameObject.Instantiate(m_pole);
 				m_listpole.Add(poles);
 			}
 			for (int i = 0; i < m_listpole.Count; i++) {
@@ -476,7 +476,7 @@ public class AdditionOnNLManager : SectionManager {
 				m_listvecfirst.Add (new Vector2(-7f, m_listpole [0].transform.position.y - 0.3f));
 				m_listvecthird.Add (new Vector2(-7f + a / b * 1.4f - 0.1f, m_listpole [0].transform.position.y - 0.15f));
 				m_listvecsecond.Add(new Vector2((m_listvecfirst [0].x + m_listvecthird [0].x) / 2f, m_listpole [0].transform.position.y +1f));
-				GameObject item                	= GameObject.Instantiate(m_arrows) as GameObject;
+				GameObject item                	= GameObject.Instantiate(m_arrows);
 				m_listarrows.Add(item);
 				item.transform.position        	= new Vector2(-7f + a/b*1.4f-0.12f, m_listpole[0].transform.position.y-0.1f);
 				// 57.29578 converts radians to degrees. The arrow is tilted to follow the arc's
@@ -490,7 +490,7 @@ public class AdditionOnNLManager : SectionManager {
 				m_listvecfirst.Add (new Vector2(-7f, m_listpole [0].transform.position.y - 0.3f));
 				m_listvecthird.Add (new Vector2(-7f + a / b * 1.4f - 0f, m_listpole [0].transform.position.y - 0.15f));
 				m_listvecsecond.Add(new Vector2((m_listvecfirst [0].x + m_listvecthird [0].x) / 2f, m_listpole [0].transform.position.y +1f));
-				GameObject item                	= GameObject.Instantiate(m_arrows) as GameObject;
+				GameObject item                	= GameObject.Instantiate(m_arrows);
 				m_listarrows.Add(item);
 				item.transform.position        	= new Vector2(-7f + a/b*1.4f-0f, m_listpole[0].transform.position.y-0.1f);
 				item.transform.rotation        	= Quaternion.Euler(0f,0f,0f);
@@ -521,13 +521,13 @@ public class AdditionOnNLManager : SectionManager {
 				// Arc apexes rise to 1, 1.5 and then 3 above the pole for the three hops, so later
 				// arcs draw above earlier ones.
 				m_listvecsecond.Add(new Vector2((m_listvecfirst [0].x + m_listvecthird [0].x) / 2f, m_listpole [0].transform.position.y +1.5f));
-				GameObject item1               = GameObject.Instantiate(m_arrows) as GameObject;
+				GameObject item1               = GameObject.Instantiate(m_arrows);
 				m_listarrows.Add(item1);
 				item1.transform.position       = new Vector2(-7f + a/b*1.4f + c/b*1.4f-0.012f, m_listpole[0].transform.position.y-0.1f);
 				item1.transform.rotation       = Quaternion.Euler(0f,0f,0f);
 				draw = false;
 				PointAdd ();
-				GameObject gameobj1             = (GameObject)GameObject.Instantiate(m_text);
+				GameObject gameobj1             = GameObject.Instantiate(m_text);
 				gameobj1.transform.position     = m_empty.transform.GetChild(2).transform.position;
 				m_empty.transform.GetChild(2).GetComponent<TextMesh>().color = new Color32 (161, 169, 169, 255);
 				m_listtext.Add(gameobj1);
@@ -545,13 +545,13 @@ public class AdditionOnNLManager : SectionManager {
 				m_listvecfirst.Add (new Vector2(-7f + a/b*1.4f + c/b*1.4f - 0f, m_listpole [0].transform.position.y - 0.3f));
 				m_listvecthird.Add (new Vector2(-7f + a / b * 1.4f + c / b * 1.4f + d / b * 1.4f - 0.001f, m_listpole [0].transform.position.y - 0.2f));
 				m_listvecsecond.Add(new Vector2((m_listvecfirst [0].x + m_listvecthird [0].x) / 2f, m_listpole [0].transform.position.y +3f));
-				GameObject item2           = GameObject.Instantiate(m_arrows) as GameObject;
+				GameObject item2           = GameObject.Instantiate(m_arrows);
 				m_listarrows.Add(item2);
 				item2.transform.position   = new Vector2(-7f + a/b*1.4f + c/b*1.4f + d/b*1.4f-0.012f, m_listpole[0].transform.position.y-0.1f);
 				item2.transform.rotation   = Quaternion.Euler(0f,0f,0f);
 				draw = false;
 				PointAdd ();
-				GameObject gameobj2        = (GameObject)GameObject.Instantiate(m_text);
+				GameObject gameobj2        = GameObject.Instantiate(m_text);
 				gameobj2.transform.position = m_empty.transform.GetChild(4).transform.position;
 				m_empty.transform.GetChild(4).GetComponent<TextMesh>().color = new Color32 (161, 169, 169, 255);
 				m_listtext.Add(gameobj2);
