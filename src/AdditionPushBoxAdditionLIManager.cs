@@ -128,12 +128,12 @@ public class AdditionPushBoxAdditionLIManager : SectionManager {
 		
 		borderGo = new GameObject("Border");
 		borderGo.transform.parent = parentGo.transform;
-		GameObject upBorder = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Border").gameObject);
+		GameObject upBorder = GameObject.Instantiate(Section_Prefab.transform.Find("Border").gameObject);
 		upBorder.name = "Up";
 		upBorder.transform.position = new Vector3(0,1f,0);
 		upBorder.transform.parent = borderGo.transform;
 		
-		GameObject downBorder = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Border").gameObject);
+		GameObject downBorder = GameObject.Instantiate(Section_Prefab.transform.Find("Border").gameObject);
 		downBorder.name = "Down";
 		downBorder.transform.position = new Vector3(0,-1f,0);
 		downBorder.transform.eulerAngles = new Vector3(180,0,0);
@@ -146,7 +146,7 @@ public class AdditionPushBoxAdditionLIManager : SectionManager {
 		// Children are named "1".."n" so that StartAnimation can Find them by index. Fish are laid
 		// out in rows of three at 0.9 spacing: for i = 4, x = -4.2 - 0.9 = -5.1 and y = -0.9.
 		for(int i = 0;i < leftNumArr[m_currentTest];i++) {
-			GameObject redFish = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+			GameObject redFish = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 			redFish.transform.GetComponent<SpriteRenderer>().sortingOrder = redFish.transform.GetComponent<SpriteRenderer>().sortingOrder+1;
 			redFish.name = (i+1).ToString();
 			redFish.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").GetComponent<SpriteRenderer>().sprite;
@@ -156,7 +156,7 @@ public class AdditionPushBoxAdditionLIManager : SectionManager {
 		// The left group stays hidden behind its number until an answer is picked.
 		leftFish.SetActive(false);
 		
-		GameObject numGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Num").gameObject);
+		GameObject numGo = GameObject.Instantiate(Section_Prefab.transform.Find("Num").gameObject);
 		numGo.transform.GetComponent<TextMesh>().text = leftNumArr[m_currentTest].ToString();
 		numGo.transform.parent = parentGo.transform;
 		numGo.name = "Num";
@@ -166,7 +166,7 @@ public class AdditionPushBoxAdditionLIManager : SectionManager {
 		rightFish.transform.parent = parentGo.transform;
 		
 		for(int i = 0;i < rightNumArr[m_currentTest];i++) {
-			GameObject redFish = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+			GameObject redFish = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 			redFish.transform.GetComponent<SpriteRenderer>().sortingOrder = redFish.transform.GetComponent<SpriteRenderer>().sortingOrder+1;
 			redFish.name = (i+1).ToString();
 			redFish.transform.eulerAngles = new Vector3(0,180,0);
@@ -185,7 +185,7 @@ public class AdditionPushBoxAdditionLIManager : SectionManager {
 		// fish 6..10.
 		float oneLenX = lenX/n;
 		for(int i = 0;i < 10;i++) {
-			GameObject fishGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+			GameObject fishGo = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 			fishGo.transform.position = new Vector3(x-oneLenX*(n-1)/2 + i%n*oneLenX,0.6f-i/5*1.2f);
 			fishGo.AddComponent<BoxCollider2D>();
 			fishGo.AddComponent<OnMouseAction>();
