@@ -129,11 +129,11 @@ public class AdditionPushBoxAdditionManager : SectionManager
 		parentGo = new GameObject("Parent");
 		borderGo = new GameObject("Border");
 		borderGo.transform.parent = parentGo.transform;
-		GameObject upGo = Instantiate(Section_Prefab.transform.Find("Border").gameObject) as GameObject;
+		GameObject upGo = Instantiate(Section_Prefab.transform.Find("Border").gameObject);
 		upGo.name = "Up";
 		upGo.transform.position = new Vector3(0f,1f,0f);
 		upGo.transform.parent = borderGo.transform;
-		GameObject downGo = Instantiate(Section_Prefab.transform.Find("Border").gameObject) as GameObject;
+		GameObject downGo = Instantiate(Section_Prefab.transform.Find("Border").gameObject);
 		downGo.name = "Down";
 		downGo.transform.position = new Vector3(0f,-1f,0f);
 		downGo.transform.eulerAngles = new Vector3(180f,0f,0f);
@@ -143,7 +143,7 @@ public class AdditionPushBoxAdditionManager : SectionManager
 		leftGo.transform.parent = parentGo.transform;
 		for(int i = 0; i < leftNumArr[m_currentTest]; i++)
 		{
-			GameObject fishGo = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+			GameObject fishGo = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 			fishGo.transform.GetComponent<SpriteRenderer>().sortingOrder += 1;
 			fishGo.name = (i+1).ToString();
 
@@ -158,7 +158,7 @@ public class AdditionPushBoxAdditionManager : SectionManager
 		rightGo.transform.parent = parentGo.transform;
 		for(int i = 0; i < rightNumArr[m_currentTest]; i++)
 		{
-			GameObject fishGo = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+			GameObject fishGo = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 			fishGo.transform.GetComponent<SpriteRenderer>().sortingOrder += 1;
 			fishGo.name = (i+1).ToString();
 			fishGo.transform.eulerAngles = new Vector3(0,180f,0);
@@ -179,7 +179,7 @@ public class AdditionPushBoxAdditionManager : SectionManager
 		float buttonW_per = buttonW/row;
 		for(int i = 0; i < 10; i++)
 		{
-			GameObject fishGo = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+			GameObject fishGo = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 			// This centres five fish per row, so x runs from -1.88 to +1.88. i/5 is integer
 			// division, so fish 1 to 5 sit at y = 0.6 and fish 6 to 10 at y = -0.6.
 			fishGo.transform.position = new Vector3(distanceX - buttonW_per*(row-1)/2+ (i%row)*buttonW_per, 0.6f - (i/5)*1.2f);
