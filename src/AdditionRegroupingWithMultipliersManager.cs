@@ -166,7 +166,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
         // loaded first. Start calls LoadAssetBundle before this method for that reason.
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bgPrefab;
 
-        m_bgForMenu = (GameObject)Instantiate(m_bgForMenuPrefab);
+        m_bgForMenu = Instantiate(m_bgForMenuPrefab);
 
         m_currentLevel = GameController.Instance.currentLevel;
 
@@ -290,7 +290,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
         // height that MoveErrorObject and ShowFlowerButton raise it from.
         if (!m_walkingPath)
         {
-            m_walkingPath = (GameObject)Instantiate(m_walkingPathPrefab);
+            m_walkingPath = Instantiate(m_walkingPathPrefab);
         }
         else
         {
@@ -299,10 +299,10 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
 
         m_fixedParent = new GameObject("Parent");
 
-        m_hundred = (GameObject)Instantiate(m_hundredPrefab);
-        m_ten = (GameObject)Instantiate(m_tenPrefab);
+        m_hundred = Instantiate(m_hundredPrefab);
+        m_ten = Instantiate(m_tenPrefab);
 
-        m_one = (GameObject)Instantiate(m_onePrefab);
+        m_one = Instantiate(m_onePrefab);
         m_one.transform.Find("Up").gameObject.SetActive(true);
         m_one.transform.Find("Down").gameObject.SetActive(true);
         m_one.transform.Find("Zero").gameObject.SetActive(true);
@@ -329,8 +329,8 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
         m_ten.transform.SetParent(m_fixedParent.transform);
         m_one.transform.SetParent(m_fixedParent.transform);
 
-        m_line = (GameObject)Instantiate(m_linePrefab);
-        m_addSign = (GameObject)Instantiate(m_addPrefab);
+        m_line = Instantiate(m_linePrefab);
+        m_addSign = Instantiate(m_addPrefab);
         // m_posY is halfway between the bottom of the upper area and the top of the lower area of
         // the ones frame. The answer line goes there, and the plus sign goes 1 unit above it.
         float m_posY = m_one.transform.Find("TransparentUp").position.y - m_oY / 2f
@@ -348,11 +348,11 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
         m_line.transform.SetParent(m_fixedParent.transform);
         m_addSign.transform.SetParent(m_fixedParent.transform);
 
-        m_tips = (GameObject)Instantiate(m_tipsPrefab);
+        m_tips = Instantiate(m_tipsPrefab);
         m_tips.transform.SetParent(m_fixedParent.transform);
         m_tips.SetActive(false);
 
-        m_composeTen = (GameObject)Instantiate(m_composeTenPrefab);
+        m_composeTen = Instantiate(m_composeTenPrefab);
         m_composeTen.name = "ComposeTen";
         m_composeTen.AddComponent<BoxCollider2D>();
         m_composeTen.AddComponent<OnMouseAction>();
@@ -362,7 +362,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
             .bounds.size.y / 2 + 0.1f, 0f);
         m_composeTen.transform.SetParent(m_fixedParent.transform);
 
-        m_composeHundred = (GameObject)Instantiate(m_composeHundredPrefab);
+        m_composeHundred = Instantiate(m_composeHundredPrefab);
         m_composeHundred.name = "ComposeHundred";
         m_composeHundred.AddComponent<BoxCollider2D>();
         m_composeHundred.AddComponent<OnMouseAction>();
@@ -373,7 +373,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
         // next one as each place is confirmed.
         m_composeHundred.SetActive(false);
 
-        m_composeThousand = (GameObject)Instantiate(m_composeThousandPrefab);
+        m_composeThousand = Instantiate(m_composeThousandPrefab);
         m_composeThousand.name = "ComposeThousand";
         // The thousand button gets no collider or input here, so a press on it reaches only the
         // empty branch below. ShowFlowerButton still enables its components.
@@ -389,7 +389,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
         // spread them into a grid later.
         for (int i = 0; i < m_addendOne[m_currentTest]; i++)
         {
-            m_temp = (GameObject)Instantiate(m_petalPrefab);
+            m_temp = Instantiate(m_petalPrefab);
             float m_tempY = m_one.transform.Find("TransparentUp").position.y + m_oY / 2 - m_oY / 2f / 2f / 2f - m_temp.GetComponent<Renderer>().bounds.size
                 .y / 2;
             float m_tempX = m_one.transform.Find("TransparentUp").position.x;
@@ -401,7 +401,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
             // label, and later code checks the label reference before using it.
             if (i == 0)
             {
-                m_addendOneNum = (GameObject)Instantiate(m_textPrefab);
+                m_addendOneNum = Instantiate(m_textPrefab);
                 m_addendOneNum.transform.SetParent(m_removeParent.transform);
                 m_addendOneNum.GetComponent<TextMesh>().text = m_addendOne[m_currentTest].ToString();
                 m_addendOneNum.transform.position = new Vector3(m_temp.transform.position.x - m_temp.GetComponent<Renderer>().bounds.size.x * 1.2f + 0.3f, 3.29f, 0f);
@@ -409,7 +409,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
         }
         for (int i = 0; i < m_augendOne[m_currentTest]; i++)
         {
-            m_temp = (GameObject)Instantiate(m_petalPrefab);
+            m_temp = Instantiate(m_petalPrefab);
             float m_tempY = m_one.transform.Find("TransparentUp").position.y - m_oY / 2 / 2f / 2f - m_temp.GetComponent<Renderer>().bounds.size.y / 2;
             float m_tempX = m_one.transform.Find("TransparentUp").position.x;
             m_temp.transform.position = new Vector3(m_tempX, m_tempY, 0f);
@@ -418,7 +418,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
             m_temp.transform.SetParent(m_removeParent.transform);
             if (i == 0)
             {
-                m_augendOneNum = (GameObject)Instantiate(m_textPrefab);
+                m_augendOneNum = Instantiate(m_textPrefab);
                 m_augendOneNum.transform.SetParent(m_removeParent.transform);
                 m_augendOneNum.GetComponent<TextMesh>().text = m_augendOne[m_currentTest].ToString();
                 m_augendOneNum.transform.position = new Vector3(m_temp.transform.position.x
@@ -431,7 +431,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
         m_flowerPrefab.GetComponent<SpriteRenderer>().enabled = true;
         for (int i = 0; i < m_addendTen[m_currentTest]; i++)
         {
-            m_temp = (GameObject)Instantiate(m_flowerPrefab);
+            m_temp = Instantiate(m_flowerPrefab);
             float m_tempY = m_ten.transform.Find("TransparentUp").position.y + m_tY / 2 - (m_tY / 2 / 3 / 2 + 0.15f);
             float m_tempX = m_ten.transform.Find("TransparentUp").position.x;
             m_temp.transform.position = new Vector3(m_tempX, m_tempY, 0f);
@@ -440,7 +440,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
             m_temp.transform.SetParent(m_removeParent.transform);
             if (i == 0)
             {
-                m_addendTenNum = (GameObject)Instantiate(m_textPrefab);
+                m_addendTenNum = Instantiate(m_textPrefab);
                 m_addendTenNum.transform.SetParent(m_removeParent.transform);
                 m_addendTenNum.GetComponent<TextMesh>().text = m_addendTen[m_currentTest].ToString();
                 m_addendTenNum.transform.position = new Vector3(m_temp.transform.position.x - m_temp.GetComponent<Renderer>().bounds.size.x / 1.65f, 3.29f, 0f);
@@ -448,7 +448,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
         }
         for (int i = 0; i < m_augendTen[m_currentTest]; i++)
         {
-            m_temp = (GameObject)Instantiate(m_flowerPrefab);
+            m_temp = Instantiate(m_flowerPrefab);
             float m_tempY = m_ten.transform.Find("TransparentUp").position.y - (m_tY / 2 / 3 / 2 + 0.15f);
             float m_tempX = m_ten.transform.Find("TransparentUp").position.x;
             m_temp.transform.position = new Vector3(m_tempX, m_tempY, 0f);
@@ -457,7 +457,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
             m_temp.transform.SetParent(m_removeParent.transform);
             if (i == 0)
             {
-                m_augendTenNum = (GameObject)Instantiate(m_textPrefab);
+                m_augendTenNum = Instantiate(m_textPrefab);
                 m_augendTenNum.transform.SetParent(m_removeParent.transform);
                 m_augendTenNum.GetComponent<TextMesh>().text = m_augendTen[m_currentTest].ToString();
                 m_augendTenNum.transform.position = new Vector3(m_temp.transform.position.x - m_temp.GetComponent<Renderer>().bounds.size.x / 1.65f, 0.43f, 0f);
@@ -466,7 +466,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
         m_flowerBindPrefab.GetComponent<SpriteRenderer>().enabled = true;
         for (int i = 0; i < m_addendHundred[m_currentTest]; i++)
         {
-            m_temp = (GameObject)Instantiate(m_flowerBindPrefab);
+            m_temp = Instantiate(m_flowerBindPrefab);
             float m_tempY = m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2 - (m_hY / 2 / 3 / 2 + 0.15f);
             float m_tempX = m_hundred.transform.Find("TransparentUp").position.x;
             m_temp.transform.position = new Vector3(m_tempX, m_tempY, 0f);
@@ -475,7 +475,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
             m_temp.transform.SetParent(m_removeParent.transform);
             if (i == 0)
             {
-                m_addendHundredNum = (GameObject)Instantiate(m_textPrefab);
+                m_addendHundredNum = Instantiate(m_textPrefab);
                 m_addendHundredNum.transform.SetParent(m_removeParent.transform);
                 m_addendHundredNum.GetComponent<TextMesh>().text = m_addendHundred[m_currentTest].ToString();
                 m_addendHundredNum.transform.position = new Vector3(m_temp.transform.position.x - m_temp.GetComponent<Renderer>().bounds.size.x / 1.25f, 3.29f, 0f);
@@ -483,7 +483,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
         }
         for (int i = 0; i < m_augendHundred[m_currentTest]; i++)
         {
-            m_temp = (GameObject)Instantiate(m_flowerBindPrefab);
+            m_temp = Instantiate(m_flowerBindPrefab);
             float m_tempY = m_hundred.transform.Find("TransparentUp").position.y - (m_hY / 2 / 3 / 2 + 0.15f);
             float m_tempX = m_hundred.transform.Find("TransparentUp").position.x;
             m_temp.transform.position = new Vector3(m_tempX, m_tempY, 0f);
@@ -492,7 +492,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
             m_temp.transform.SetParent(m_removeParent.transform);
             if (i == 0)
             {
-                m_augendHundredNum = (GameObject)Instantiate(m_textPrefab);
+                m_augendHundredNum = Instantiate(m_textPrefab);
                 m_augendHundredNum.transform.SetParent(m_removeParent.transform);
                 m_augendHundredNum.GetComponent<TextMesh>().text = m_augendHundredNum.GetComponent<TextMesh>().text = m_augendHundred[m_currentTest].ToString();
                 m_augendHundredNum.transform.position = new Vector3(m_temp.transform.position.x - m_temp.GetComponent<Renderer>().bounds.size.x / 1.25f, 0.43f, 0f);
@@ -672,7 +672,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
                     // The new flower is appended to the tens addend list, so Count minus
                     // m_addendTen becomes 1. The judges and the layout code detect the carry this
                     // way.
-                    m_addendTenArray.Add((GameObject)Instantiate(m_flowerPrefab));
+                    m_addendTenArray.Add(Instantiate(m_flowerPrefab));
                     m_addendTenArray[m_addendTenArray.Count - 1].transform.position = m_one.transform.Find("pos").position;
                     m_addendTenArray[m_addendTenArray.Count - 1].transform.localScale = new Vector3(0.45f, 0.45f, 0f);
                     m_addendTenArray[m_addendTenArray.Count - 1].transform.SetParent(m_removeParent.transform);
@@ -699,7 +699,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
 
                     // The same compose scheme applies one place up: ten tens flowers become one
                     // bundle appended to the hundreds addend list.
-                    m_addendHundredArray.Add((GameObject)Instantiate(m_flowerBindPrefab));
+                    m_addendHundredArray.Add(Instantiate(m_flowerBindPrefab));
                     m_addendHundredArray[m_addendHundredArray.Count - 1].transform.position = m_ten.transform.Find("Down").position;
                     m_addendHundredArray[m_addendHundredArray.Count - 1].transform.localScale = new Vector3(0.6f, 0.6f, 0f);
                     m_addendHundredArray[m_addendHundredArray.Count - 1].transform.SetParent(m_removeParent.transform);
@@ -1313,14 +1313,14 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
             m_addendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
             // Copies of the operand petals are made to fly. The originals stay behind, faded to
             // 40% alpha, as a record of the operands.
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_addendOneArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_addendOneArray[i]));
             m_addendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.4f);
             m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
         }
         for (int i = 0; i < m_augendOneArray.Count; i++)
         {
             m_augendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_augendOneArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_augendOneArray[i]));
             m_augendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.4f);
             m_moveFlowerArray[(m_moveFlowerArray.Count - 1)].transform.SetParent(m_removeParent.transform);
         }
@@ -1533,14 +1533,14 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
         for (int i = 0; i < m_addendTenArray.Count; i++)
         {
             m_addendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_addendTenArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_addendTenArray[i]));
             m_addendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.4f);
             m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
         }
         for (int i = 0; i < m_augendTenArray.Count; i++)
         {
             m_augendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_augendTenArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_augendTenArray[i]));
             m_augendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.4f);
             m_moveFlowerArray[(m_moveFlowerArray.Count - 1)].transform.SetParent(m_removeParent.transform);
         }
@@ -1751,14 +1751,14 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
         for (int i = 0; i < m_addendHundredArray.Count; i++)
         {
             m_addendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_addendHundredArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_addendHundredArray[i]));
             m_addendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.4f);
             m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
         }
         for (int i = 0; i < m_augendHundredArray.Count; i++)
         {
             m_augendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_augendHundredArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_augendHundredArray[i]));
             m_augendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.4f);
             m_moveFlowerArray[(m_moveFlowerArray.Count - 1)].transform.SetParent(m_removeParent.transform);
         }
@@ -1970,7 +1970,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
                     iTween.MoveTo(m_addendTenNum, iTween.Hash("x", m_ten.transform.position.x + 0.2f, "y", m_ten.transform.Find("TransparentUp").position.y
                         + m_tY / 2 + 0.5f, "easeType", "linear", "time", 0.5f));
                     yield return new WaitForSeconds(0.5f);
-                    m_OneFlowerToZero = (GameObject)Instantiate(m_OneFlowerToZeroPrefab);
+                    m_OneFlowerToZero = Instantiate(m_OneFlowerToZeroPrefab);
                     m_OneFlowerToZero.transform.position = new Vector3(m_ten.transform.position.x, m_ten.transform.Find("TransparentUp").position.y
                         + m_tY / 2 - 0.5f, 0f);
 
@@ -2035,7 +2035,7 @@ public class AdditionRegroupingWithMultipliersManager : SectionManager
                 iTween.MoveTo(m_addendHundredNum, iTween.Hash("x", m_hundred.transform.position.x + 0.2f, "y", m_hundred.transform.Find("TransparentUp").position.y
                     + m_tY / 2 + 0.5f, "easeType", "linear", "time", 0.5f));
                 yield return new WaitForSeconds(0.5f);
-                m_OneFlowerToZero = (GameObject)Instantiate(m_OneFlowerToZeroPrefab);
+                m_OneFlowerToZero = Instantiate(m_OneFlowerToZeroPrefab);
                 m_OneFlowerToZero.transform.position = new Vector3(m_hundred.transform.position.x, m_hundred.transform.Find("TransparentUp").position.y
                     + m_tY / 2 - 0.5f, 0f);
 
