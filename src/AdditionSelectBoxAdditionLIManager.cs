@@ -275,13 +275,13 @@ public class AdditionSelectBoxAdditionLIManager : SectionManager
 		p_statusBar.transform.position = new Vector3(0, Y - p_statusBar.GetComponent<Renderer>().bounds.extents.y, 0);
 
 		//灯光
-		m_SelectBoxAdditionIllumination = Instantiate(m_SelectBoxAdditionIlluminationPrefab) as GameObject;
+		m_SelectBoxAdditionIllumination = Instantiate(m_SelectBoxAdditionIlluminationPrefab);
 		m_SelectBoxAdditionIllumination.name = "Illumination";
 		m_SelectBoxAdditionIllumination.transform.localScale = new Vector3(1f, 1f, 1f);//灯光 放缩比例
 		m_SelectBoxAdditionIllumination.transform.position = new Vector3(0, Y - m_SelectBoxAdditionIllumination.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
 		//抓取功能
-		m_SelectBoxAdditionFunctionGot = Instantiate(m_SelectBoxAdditionFunctionGotPrefab) as GameObject;
+		m_SelectBoxAdditionFunctionGot = Instantiate(m_SelectBoxAdditionFunctionGotPrefab);
 		m_SelectBoxAdditionFunctionGot.name = "FunctionGot";
 		m_SelectBoxAdditionFunctionGot.transform.position = Vector3.zero;//抓取功能 默认本身作为坐标原点
 
@@ -482,7 +482,7 @@ public class AdditionSelectBoxAdditionLIManager : SectionManager
 	void InitMachine()
 	{
 		//机器
-		m_SelectBoxAdditionMachine = Instantiate(m_SelectBoxAdditionMachinePrefab) as GameObject;
+		m_SelectBoxAdditionMachine = Instantiate(m_SelectBoxAdditionMachinePrefab);
 		m_SelectBoxAdditionMachine.name = "Machine";
 		m_SelectBoxAdditionMachine_Wheel = m_SelectBoxAdditionMachine.transform.Find("Wheel").gameObject;
 		m_SelectBoxAdditionMachine_Conveyor = m_SelectBoxAdditionMachine.transform.Find("Conveyor").gameObject;
@@ -496,13 +496,13 @@ public class AdditionSelectBoxAdditionLIManager : SectionManager
 	{
 		for (int i = 0; i < ProduceNum; i++)
 		{
-			m_SelectBoxAdditionCubeTarget = Instantiate(ProduceTarget) as GameObject;
+			m_SelectBoxAdditionCubeTarget = Instantiate(ProduceTarget);
 			m_SelectBoxAdditionCubeTarget.name = "CubeTarget";
 			m_SelectBoxAdditionCubeTarget.transform.parent = m_SelectBoxAdditionCubeTargetGroup.transform;
 			m_SelectBoxAdditionCubeTarget.transform.position = ProducePosition.transform.position;
 			Ist.Add(m_SelectBoxAdditionCubeTarget);
 			//产生目标块阴影
-			m_SelectBoxAdditionShelf = Instantiate(m_SelectBoxAdditionShelfPrefab) as GameObject;
+			m_SelectBoxAdditionShelf = Instantiate(m_SelectBoxAdditionShelfPrefab);
 			m_SelectBoxAdditionShelf.transform.parent = m_SelectBoxAdditionCubeTarget.transform;
 			m_SelectBoxAdditionShelf.transform.localPosition = new Vector3(0, -0.5f, 0);
 			m_ShelfIst.Add(m_SelectBoxAdditionShelf);
@@ -518,7 +518,7 @@ public class AdditionSelectBoxAdditionLIManager : SectionManager
 	void InitSelectTarget()
 	{
 		//产生取消按钮
-		m_SelectBoxAdditionCancelButton = Instantiate(m_SelectBoxAdditionCancelButtonPrefab) as GameObject;
+		m_SelectBoxAdditionCancelButton = Instantiate(m_SelectBoxAdditionCancelButtonPrefab);
 		m_SelectBoxAdditionCancelButton.transform.parent = m_SelectBoxAdditionSelectTargetGroup.transform;
 		// localPosition works here because the group sits at the origin, so local and world
 		// positions coincide.
@@ -531,7 +531,7 @@ public class AdditionSelectBoxAdditionLIManager : SectionManager
 		m_tempNum = 10;
 		for (int i = 0; i < m_tempNum; i++)
 		{
-			m_SelectBoxAdditionSelectTarget = Instantiate(m_SelectBoxAdditionSelectTargetPrefab) as GameObject;
+			m_SelectBoxAdditionSelectTarget = Instantiate(m_SelectBoxAdditionSelectTargetPrefab);
 			m_SelectBoxAdditionSelectTarget.transform.parent = m_SelectBoxAdditionSelectTargetGroup.transform;
 			m_SelectBoxAdditionSelectTarget.transform.localPosition = m_SelectTargetGoalDot.transform.position;
 			m_SelectBoxAdditionSelectTarget.name = (i + 1).ToString();
@@ -545,7 +545,7 @@ public class AdditionSelectBoxAdditionLIManager : SectionManager
 	void InitPanel()
 	{
 		//产生数字框
-		m_SelectBoxAdditionNumberPanel = Instantiate(m_SelectBoxAdditionNumberPanelPrefab) as GameObject;
+		m_SelectBoxAdditionNumberPanel = Instantiate(m_SelectBoxAdditionNumberPanelPrefab);
 		m_SelectBoxAdditionNumberPanel.name = "NumberPanel";
 		m_SelectBoxAdditionNumberPanel.transform.position = new Vector3(m_SelectTargetGoalDot.transform.position.x, m_SelectTargetGoalDot.transform.position.y + m_targetBorderY / 2f + 0.2f, 0);
 		m_SelectBoxAdditionNumberPanelText = m_SelectBoxAdditionNumberPanel.transform.Find("Text").gameObject;
@@ -555,7 +555,7 @@ public class AdditionSelectBoxAdditionLIManager : SectionManager
 	//Init addt augt text
 	void InitTargetText(ref GameObject TextTarget, Vector3 TextPos, string TextNum)
 	{
-		TextTarget = Instantiate(m_SelectBoxAdditionLITextMeshPrefab) as GameObject;
+		TextTarget = Instantiate(m_SelectBoxAdditionLITextMeshPrefab);
 		TextTarget.name = "TextTarget";
 		TextTarget.transform.position = TextPos;
 
@@ -566,7 +566,7 @@ public class AdditionSelectBoxAdditionLIManager : SectionManager
 	//Init addt augt text
 	void InitTargetText(ref GameObject TextTarget, Vector3 TextPos, int TextNum,ref List<GameObject> TextMoveDotIst)
 	{
-		TextTarget = Instantiate(m_SelectBoxAdditionLITextMeshPrefab) as GameObject;
+		TextTarget = Instantiate(m_SelectBoxAdditionLITextMeshPrefab);
 		TextTarget.name = "TextTarget";
 		TextTarget.transform.position = TextPos;
 
