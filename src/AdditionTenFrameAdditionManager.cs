@@ -189,11 +189,11 @@ public class AdditionTenFrameAdditionManager : SectionManager {
 		GameObject rect=null;
 		GameObject add=null;
 		for (int i=0; i<m_Num[m_currentTest].Length; i++) {
-			rect=GameObject.Instantiate(m_rectPrefab) as GameObject;
+			rect=GameObject.Instantiate(m_rectPrefab);
 			rect.transform.SetParent(m_parent.transform);
 			rect.transform.localScale=new Vector3(scale,scale);
 
-			add=GameObject.Instantiate(m_addPrefab) as GameObject;
+			add=GameObject.Instantiate(m_addPrefab);
 			add.transform.localScale=new Vector3(scale,scale);
 			add.transform.SetParent(m_parent.transform);
 
@@ -221,7 +221,7 @@ public class AdditionTenFrameAdditionManager : SectionManager {
 			// Level 4 shows each addend as a number in place of its frame. MoveRect reveals the
 			// frames before the counters move.
 			if (m_currentLevel==4) {
-				m_textTip.Add(GameObject.Instantiate(m_addPrefab) as GameObject);
+				m_textTip.Add(GameObject.Instantiate(m_addPrefab));
 				m_textTip[i].transform.position=rect.transform.position;
 				m_textTip[i].transform.localScale=new Vector3(scale,scale);
 				m_textTip[i].transform.SetParent(m_parent.transform);
@@ -238,7 +238,7 @@ public class AdditionTenFrameAdditionManager : SectionManager {
 		add.SetActive(false);
 
 		for (int i=0; i<10; i++) {
-			m_bee.Add(GameObject.Instantiate(m_beePrefab) as GameObject);
+			m_bee.Add(GameObject.Instantiate(m_beePrefab));
 			m_bee[i].name=(i+1).ToString();
 			// Ten bees in two rows of five, 1.1 apart horizontally and 1.3 vertically, matching
 			// the collider size.
