@@ -107,7 +107,7 @@ public class AdvancedPatternsPatternMonkeyManager : SectionManager {
 		GameObject.Find ("Background").transform.GetComponent<SpriteRenderer> ().sprite = m_BGPrefab;
 
 		//Instantiate ground.
-		m_ground = (GameObject)Instantiate (m_groundPrefab);
+		m_ground = Instantiate (m_groundPrefab);
 		m_ground.name = "Ground";
 		p_player.transform.position = new Vector3 (p_player.transform.position.x, -3.3f, 0);
 
@@ -117,7 +117,7 @@ public class AdvancedPatternsPatternMonkeyManager : SectionManager {
 		for (int i = 0; i < 9; i++) {
 
 			//Instantiate Bottom Circle.
-			m_bottomCircle = (GameObject)Instantiate (m_circlePrefab);
+			m_bottomCircle = Instantiate (m_circlePrefab);
 			m_bottomCircle.name = i.ToString();
 			// Each circle is spaced one width plus 0.5 apart. With width w, the last circle sits
 			// at 8(w+0.5), and the parent is then shifted by -4(w+0.5) to center the row.
@@ -129,7 +129,7 @@ public class AdvancedPatternsPatternMonkeyManager : SectionManager {
 			m_bottomCircle.GetComponent<SpriteRenderer> ().color = m_randomColor [m_currentTest][i % 3];
 
 			//Instantiate Top Circle.
-			m_topCircle = (GameObject)Instantiate (m_circlePrefab);
+			m_topCircle = Instantiate (m_circlePrefab);
 			m_topCircle.name = i.ToString();
 			m_topCircle.transform.position = new Vector3 (i * (m_topCircle.GetComponent<Renderer> ().bounds.size.x + 0.5f), 3f, 0f);
 			m_topCircle.transform.SetParent (m_parent.transform);
@@ -151,7 +151,7 @@ public class AdvancedPatternsPatternMonkeyManager : SectionManager {
 		m_parent.transform.position = new Vector3 (-(m_bottomList [m_bottomList.Count - 1].transform.position.x - m_bottomList [0].transform.position.x) * 0.5f, 0, 0);
 
 		//Instantiate color for touch objects.
-		m_color = (GameObject)Instantiate (m_colorPrefab);
+		m_color = Instantiate (m_colorPrefab);
 		m_color.name = "ChoiceBoder";
 		m_color.transform.position = new Vector3 (0, 3, 0);
 	}
