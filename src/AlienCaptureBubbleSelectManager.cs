@@ -182,7 +182,7 @@ public class AlienCaptureBubbleSelectManager : SectionManager {
 
 
 		// bar
-		GameObject barBg = (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("BarBg").gameObject);
+		GameObject barBg = GameObject.Instantiate (Section_Prefab.transform.Find ("BarBg").gameObject);
 		if (m_currentLevel == 1) {
 			barBg.transform.GetComponent <SpriteRenderer>().sprite = Section_Prefab.transform.Find ("Sprite_BarBg").GetComponent <SpriteRenderer>().sprite;
 		}
@@ -191,7 +191,7 @@ public class AlienCaptureBubbleSelectManager : SectionManager {
 		barBg.transform.parent = parentGo.transform;
 
 		// Level2 changed: openning together
-		whiteBgGo = (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("WhiteBg").gameObject);
+		whiteBgGo = GameObject.Instantiate (Section_Prefab.transform.Find ("WhiteBg").gameObject);
 		// The white panel is only shown on level 1; on other levels it is built but stays
 		// inactive.
 		whiteBgGo.SetActive (false);
@@ -200,7 +200,7 @@ public class AlienCaptureBubbleSelectManager : SectionManager {
 			whiteBgGo.transform.position = new Vector3 (4.9f, 2.25f, 0.0f);
 			whiteBgGo.transform.parent = parentGo.transform;
 
-			GameObject tubeGo1 = (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("Tube").gameObject);
+			GameObject tubeGo1 = GameObject.Instantiate (Section_Prefab.transform.Find ("Tube").gameObject);
 			tubeGo1.name = "Tens_Button";
 			// The inner balls' colliders are turned off so that a click on this sample tube hits
 			// the tube's own collider and starts OneChangeToTen.
@@ -219,7 +219,7 @@ public class AlienCaptureBubbleSelectManager : SectionManager {
 
 
 		// number
-		numberGo = (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("Number").gameObject);
+		numberGo = GameObject.Instantiate (Section_Prefab.transform.Find ("Number").gameObject);
 		if (m_currentLevel == 1) {
 			numberGo.transform.position = new Vector3 (-2.0f, 2.3f, 0.0f);
 		} else {
@@ -228,7 +228,7 @@ public class AlienCaptureBubbleSelectManager : SectionManager {
 		numberGo.transform.parent = parentGo.transform;
 
 		// Keyboard
-		keyboardGo = (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("Keyboard").gameObject);
+		keyboardGo = GameObject.Instantiate (Section_Prefab.transform.Find ("Keyboard").gameObject);
 		// The keypad sits under the digit slot being typed, 0.1 to its left, and MouseDown moves
 		// it to the next slot.
 		keyboardGo.transform.position = new Vector3 (numberGo.transform.Find ("1").position.x - 0.1f, 1.1f, 0.0f);
@@ -251,7 +251,7 @@ public class AlienCaptureBubbleSelectManager : SectionManager {
 		// later code finds them with Find using these names.
 		if (typeArr[m_currentTest] == "One") {
 			for (int i=0; i<numArr[m_currentTest]; i++) {
-				GameObject ballGo = (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("Ball").gameObject);
+				GameObject ballGo = GameObject.Instantiate (Section_Prefab.transform.Find ("Ball").gameObject);
 				ballGo.transform.parent = allBallGo.transform;
 				ballGo.name = (i + 1).ToString();
 				ballList.Add (ballGo);
@@ -259,7 +259,7 @@ public class AlienCaptureBubbleSelectManager : SectionManager {
 		} else {
 			// Initialize the tubes: there will be n/10.
 			for (int i=0; i<numArr[m_currentTest]/10; i++) {
-				GameObject tubeGo = (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("Tube").gameObject);
+				GameObject tubeGo = GameObject.Instantiate (Section_Prefab.transform.Find ("Tube").gameObject);
 				tubeGo.transform.Find ("TextPic").gameObject.SetActive (true);
 				// Initialize the balls: there will be 10.
 				for (int t=1; t<=10; t++) {
@@ -275,7 +275,7 @@ public class AlienCaptureBubbleSelectManager : SectionManager {
 
 			// Initialize the ones ball.
 			for (int i=0; i<numArr[m_currentTest]%10; i++) {
-				GameObject ballGo = (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("Ball").gameObject);
+				GameObject ballGo = GameObject.Instantiate (Section_Prefab.transform.Find ("Ball").gameObject);
 				ballGo.transform.parent = allBallGo.transform;
 				ballGo.name = (i + 1).ToString();
 				ballList.Add (ballGo);
@@ -576,7 +576,7 @@ public class AlienCaptureBubbleSelectManager : SectionManager {
 		}
 
 		// The copy is what gets filled and kept; the sample tube stays for later bundles.
-		GameObject go = (GameObject)GameObject.Instantiate (sender);
+		GameObject go = GameObject.Instantiate (sender);
 		go.transform.parent = parentGo.transform;
 		go.GetComponent <BoxCollider2D> ().enabled = false;
 		go.transform.position = sender.transform.position;
@@ -758,7 +758,7 @@ public class AlienCaptureBubbleSelectManager : SectionManager {
 		}
 
 		for (int i = 1; i <= h_num; i++) {
-			GameObject gg = (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("Tube").gameObject);
+			GameObject gg = GameObject.Instantiate (Section_Prefab.transform.Find ("Tube").gameObject);
 			// The last tube is cut down to its ones digit: for 47 the fifth tube body is scaled to
 			// 0.7 and its balls 8 to 10 are hidden.
 			if (s_num % 10 != 0 && i == h_num) {
@@ -791,7 +791,7 @@ public class AlienCaptureBubbleSelectManager : SectionManager {
 			iTween.MoveTo (numberGo, iTween.Hash ("y", 4.85f, "easeType", "Linear", "time", 0.5f));
 			yield return new WaitForSeconds (0.7f);
 
-			GameObject tens = (GameObject)GameObject.Instantiate (numberGo.transform.Find ("1/Num").gameObject);
+			GameObject tens = GameObject.Instantiate (numberGo.transform.Find ("1/Num").gameObject);
 			tens.transform.position = numberGo.transform.Find ("1/Num").position;
 			tens.transform.GetComponent <TextMesh>().text = "  " + (s_num/10*10).ToString();
 			tens.transform.GetComponent <TextMesh> ().color = new Vector4 (54.0f / 255.0f, 180.0f / 255.0f, 187.0f / 255.0f, 255.0f / 255.0f);
@@ -803,7 +803,7 @@ public class AlienCaptureBubbleSelectManager : SectionManager {
 				tubeGo.transform.Find (i.ToString ()).gameObject.SetActive (true);
 			}
 
-			GameObject ones = (GameObject)GameObject.Instantiate (numberGo.transform.Find ("2/Num").gameObject);
+			GameObject ones = GameObject.Instantiate (numberGo.transform.Find ("2/Num").gameObject);
 			ones.transform.position = numberGo.transform.Find ("2/Num").position;
 			ones.transform.GetComponent <TextMesh>().text = (s_num%10).ToString ();
 			ones.transform.GetComponent <TextMesh> ().color = new Vector4 (54.0f / 255.0f, 180.0f / 255.0f, 187.0f / 255.0f, 255.0f / 255.0f);
