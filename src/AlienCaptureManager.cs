@@ -136,7 +136,7 @@ public class AlienCaptureManager : SectionManager
 
         #region create bar & tube
         
-        GameObject barGo = GameObject.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject) as GameObject;
+        GameObject barGo = GameObject.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
         barGo.transform.position = new Vector3(0f, 5.625f, 0f);
         barGo.name = "BarBg";
         barGo.transform.parent = parentGo.transform;
@@ -154,13 +154,13 @@ public class AlienCaptureManager : SectionManager
         float interval = (right * 2) / (float)(tubeNum + 1);
         for (int i = 1; i <= tubeNum; i++)
         {
-            GameObject tube = GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject) as GameObject;
+            GameObject tube = GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
             tube.name = i.ToString();
             tube.transform.position = new Vector3(-right + interval * i, 2.2f, 0);
             tube.transform.parent = tubeGo.transform;
         }
 
-        numBorderGo = GameObject.Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject) as GameObject;
+        numBorderGo = GameObject.Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
         numBorderGo.transform.parent = parentGo.transform;
         numBorderGo.SetActive(false);
         #endregion
@@ -172,7 +172,7 @@ public class AlienCaptureManager : SectionManager
 
         for (int i = 0; i < numArr[m_currentTest]; i++)
         {
-            GameObject ball = GameObject.Instantiate(Section_Prefab.transform.Find("Ball").gameObject) as GameObject;
+            GameObject ball = GameObject.Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
             ball.transform.parent = allBallGo.transform;
             ball.name = (i + 1).ToString();
             ballStoreGoArr.Add(ball);
