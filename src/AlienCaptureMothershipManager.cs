@@ -157,14 +157,14 @@ public class AlienCaptureMothershipManager : SectionManager
 				// outlive a redo.
 				parentGo=new GameObject("Parent");
 
-				GameObject whiteBarGo = GameObject.Instantiate (Section_Prefab.transform.Find ("BarBg").gameObject) as GameObject;
+				GameObject whiteBarGo = GameObject.Instantiate (Section_Prefab.transform.Find ("BarBg").gameObject);
 				whiteBarGo.transform.position = new Vector3 (0, 5.625f, 0);
 				whiteBarGo.name = "BarBg";
 				whiteBarGo.transform.parent=parentGo.transform;
 				oneBallOfSquareList=new List<GameObject>();
 
 				//设置数字键盘
-				keyboardGo=GameObject.Instantiate(Section_Prefab.transform.Find("Keyboard").gameObject) as GameObject;
+				keyboardGo=GameObject.Instantiate(Section_Prefab.transform.Find("Keyboard").gameObject);
 				keyboardGo.transform.parent=parentGo.transform;
 
 				//设置一根根铅笔
@@ -175,7 +175,7 @@ public class AlienCaptureMothershipManager : SectionManager
 				if(typeArr[m_currentTest]=="Click"){
 
 						//实例化数字框
-						numberGo=GameObject.Instantiate(Section_Prefab.transform.Find("Number").gameObject) as GameObject;
+						numberGo=GameObject.Instantiate(Section_Prefab.transform.Find("Number").gameObject);
 						numberGo.transform.position=new Vector3(0,0.5f,0);
 						numberGo.transform.parent=parentGo.transform;
 						numberGo.GetComponent<SpriteRenderer>().enabled=false;
@@ -187,7 +187,7 @@ public class AlienCaptureMothershipManager : SectionManager
 						numberGo.transform.Find("2").localPosition=new Vector3(0.75f,0f,0f);
 
 						
-						GameObject tensTube=GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject) as GameObject;
+						GameObject tensTube=GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
 						for(int j=1;j<=10;j++){
 				
 								tensTube.transform.Find("Ball/"+j+"/Enter").gameObject.SetActive(true);
@@ -200,7 +200,7 @@ public class AlienCaptureMothershipManager : SectionManager
 						// with the offsets above.
 						tensTube.transform.localPosition=new Vector3((numberGo.transform.Find("1").localPosition.x+numberGo.transform.Find("2").localPosition.x)/2,1.7f,0f);
 						
-						GameObject oneTube=GameObject.Instantiate(Section_Prefab.transform.Find ("Tube/Ball/1").gameObject)as GameObject;
+						GameObject oneTube=GameObject.Instantiate(Section_Prefab.transform.Find ("Tube/Ball/1").gameObject);
 						oneTube.transform.Find("Enter").gameObject.SetActive(true);
 						oneTube.GetComponent<BoxCollider2D>().enabled=false;
 						oneTube.transform.parent=numberGo.transform;
@@ -220,7 +220,7 @@ public class AlienCaptureMothershipManager : SectionManager
 						int num=2;
 						float distance=half*2/(num+1);
 						for(int i=1;i<=num;i++){
-							GameObject tempTubeGo=GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject) as GameObject;
+							GameObject tempTubeGo=GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
 							// Tubes are named "1" and "2". The hover and answer code parses this
 							// name as the tens index.
 							tempTubeGo.name=i.ToString();
@@ -230,7 +230,7 @@ public class AlienCaptureMothershipManager : SectionManager
 						}
 
 						//实例化NumBorder
-						numBorderGo=GameObject.Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject) as GameObject;
+						numBorderGo=GameObject.Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
 						numBorderGo.transform.parent=parentGo.transform;
 						numBorderGo.SetActive(false);
 				}
@@ -246,7 +246,7 @@ public class AlienCaptureMothershipManager : SectionManager
 				// Balls are named "1".."n" in creation order. Later code finds them by these
 				// names, so the names must stay a dense 1..n sequence.
 				for(int i=0;i<numArr[m_currentTest];i++){
-						GameObject tempBallGo=GameObject.Instantiate(Section_Prefab.transform.Find ("Ball").gameObject) as GameObject;
+						GameObject tempBallGo=GameObject.Instantiate(Section_Prefab.transform.Find ("Ball").gameObject);
 						tempBallGo.transform.parent=allBallGo.transform;
 						tempBallGo.name=(i+1).ToString();
 						
@@ -254,7 +254,7 @@ public class AlienCaptureMothershipManager : SectionManager
 				}
 				RandomTarget(ballIst,new Vector2(-7,7),new Vector2(-6,-1.4f));
 
-				squareOfBallGo=GameObject.Instantiate(Section_Prefab.transform.Find ("SquareOfBall").gameObject)as GameObject;
+				squareOfBallGo=GameObject.Instantiate(Section_Prefab.transform.Find ("SquareOfBall").gameObject);
 				squareOfBallGo.transform.position=new Vector3(6.3f,0.8f,0);
 				squareOfBallGo.transform.parent=parentGo.transform;
 				squareOfBallGo.GetComponent<SpriteRenderer>().enabled=false;
@@ -262,7 +262,7 @@ public class AlienCaptureMothershipManager : SectionManager
 				// The two "Tens_" tubes inside the box receive packed tens. Their own ball
 				// colliders are turned off, so only the tube as a whole takes clicks.
 				for(int i=1;i<=2;i++){
-						GameObject ii=GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject) as GameObject;
+						GameObject ii=GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
 						ii.name="Tens_"+i;
 						for(int j=1;j<=10;j++){
 								ii.transform.Find("Ball/"+j).GetComponent<BoxCollider2D>().enabled=false;
@@ -813,7 +813,7 @@ public class AlienCaptureMothershipManager : SectionManager
 						List<GameObject> t_List=new List<GameObject>();
 						List<Vector3> p_List=new List<Vector3>();
 						for(int i=1;i<=h_num;i++){
-								GameObject gg=GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject) as GameObject;
+								GameObject gg=GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
 								if(i!=h_num){
 										
 										
