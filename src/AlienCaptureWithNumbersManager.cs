@@ -104,7 +104,7 @@ public class AlienCaptureWithNumbersManager : SectionManager
 		parentGo = new GameObject("Parent");
 
 
-		GameObject barGo = (GameObject)Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
+		GameObject barGo = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
 		barGo.transform.position = new Vector3 (0, 5.625f ,0);
 		barGo.name = "BarBg";
 		barGo.transform.parent = parentGo.transform;
@@ -124,7 +124,7 @@ public class AlienCaptureWithNumbersManager : SectionManager
 		float tubeSpace = tubeWidth * 2 / (tubeSum + 1); 
 		for(int i = 1; i <= tubeSum; i ++)
 		{
-			GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
+			GameObject go = Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
 			// Tubes are named "1", "2" so later code can parse the tube index from the name and
 			// find children by path.
 			go.name = i.ToString();
@@ -132,7 +132,7 @@ public class AlienCaptureWithNumbersManager : SectionManager
 			go.transform.parent = tubeGo.transform;
 		}
 		
-		numBorderGo = (GameObject)Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
+		numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
 		numBorderGo.transform.parent = parentGo.transform;
 		numBorderGo.SetActive(false);
 
@@ -141,7 +141,7 @@ public class AlienCaptureWithNumbersManager : SectionManager
 		ballList = new List<GameObject>();
 		for(int i = 0; i < numArr[m_currentTest]; i ++)
 		{
-			GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
+			GameObject go = Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
 			go.transform.parent = allBallGo.transform;
 			// Balls are named 1..n so the animation can look them up by number; the order here is
 			// the order they fly into the tubes.
@@ -156,7 +156,7 @@ public class AlienCaptureWithNumbersManager : SectionManager
 			ball.SetActive(false);
 		}
 		
-		GameObject numGo = (GameObject)Instantiate(Section_Prefab.transform.Find("NumButton/Num").gameObject);
+		GameObject numGo = Instantiate(Section_Prefab.transform.Find("NumButton/Num").gameObject);
 		numGo.transform.parent = parentGo.transform;
 		numGo.name = "Num";
 		numGo.GetComponent<TextMesh>().characterSize = 0.15f;
