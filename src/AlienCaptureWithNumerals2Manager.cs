@@ -79,7 +79,7 @@ public class AlienCaptureWithNumerals2Manager : SectionManager {
 		isMove = true;
 		parentGo = new GameObject("Parent");
 
-        GameObject barBgGo = (GameObject)Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
+        GameObject barBgGo = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
         barBgGo.transform.position = new Vector3(-0f, 5.625f, 0);
         barBgGo.name = "BarBg";
         barBgGo.transform.parent = parentGo.transform;
@@ -95,7 +95,7 @@ public class AlienCaptureWithNumerals2Manager : SectionManager {
         // StartAnimation parses.
         for (int i = 1; i <= 2 * buttonNum; i++)
         {
-            GameObject newButton = (GameObject)Instantiate(Section_Prefab.transform.Find("NumButton").gameObject);
+            GameObject newButton = Instantiate(Section_Prefab.transform.Find("NumButton").gameObject);
             newButton.AddComponent<BoxCollider2D>();
             newButton.AddComponent<OnMouseAction>();
             newButton.transform.Find("Num").GetComponent<TextMesh>().text = (i).ToString();
@@ -114,7 +114,7 @@ public class AlienCaptureWithNumerals2Manager : SectionManager {
 		// One prefilled tube per ten in the answer, named 10, 20 and so on, so later lookups can
 		// find them by (i*10).
 		for (int i = 0; i < numArr[m_currentTest]/10; i++) {
-			GameObject tubeGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
+			GameObject tubeGo = Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
 			tubeGo.transform.Find("TextPic").gameObject.SetActive(true);
 			for(int j = 1;j <= 10;j++) {
 				GameObject ballGo = tubeGo.transform.Find("Ball/"+j.ToString()).gameObject;
@@ -129,7 +129,7 @@ public class AlienCaptureWithNumerals2Manager : SectionManager {
 		// Loose balls are named 1 to 9 and the tubes 10 and up, so RandomTarget tells them apart
 		// by their names.
 		for(int i = 0;i < numArr[m_currentTest]%10;i++) {
-			GameObject ballGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
+			GameObject ballGo = Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
 			ballGo.transform.parent = allBallGo.transform;
 			ballGo.name = (i+1).ToString();
 			ballList.Add(ballGo);
@@ -317,7 +317,7 @@ public class AlienCaptureWithNumerals2Manager : SectionManager {
 		float HdisX = tubeSideHalf*2/(half_num+1);
 		
 		for(int i = 1; i <= half_num; i++) {
-			GameObject gg = (GameObject)Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
+			GameObject gg = Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
 			if (i!=half_num) {
 				
 			}
@@ -350,19 +350,19 @@ public class AlienCaptureWithNumerals2Manager : SectionManager {
 		yield return new WaitForSeconds(0.5f);
 		if (s_num>=10) {
 			
-			GameObject ten_g = (GameObject)Instantiate(sender.transform.Find("Num").gameObject);
+			GameObject ten_g = Instantiate(sender.transform.Find("Num").gameObject);
 			ten_g.transform.position = sender.transform.Find("Num").position;
 			ten_g.transform.parent = parentGo.transform;
 			ten_g.transform.GetComponent<TextMesh>().text = (s_num/10).ToString()+"  ";
 			
-			GameObject one_g = (GameObject)Instantiate(sender.transform.Find("Num").gameObject);
+			GameObject one_g = Instantiate(sender.transform.Find("Num").gameObject);
 			one_g.transform.position = sender.transform.Find("Num").position;
 			one_g.transform.parent = parentGo.transform;
 			one_g.transform.GetComponent<TextMesh>().text = "  "+(s_num%10).ToString();
 			
 			
 			sender.SetActive(false);
-			GameObject tens = (GameObject)Instantiate(sender.transform.Find("Num").gameObject);
+			GameObject tens = Instantiate(sender.transform.Find("Num").gameObject);
 			tens.transform.position = sender.transform.Find("Num").position;
 			tens.transform.GetComponent<TextMesh>().text = ((s_num/10)*10).ToString();
 			tens.transform.GetComponent<TextMesh>().color = new Vector4(0.21176471f,0.7058824f,0.73333335f,1);
@@ -375,7 +375,7 @@ public class AlienCaptureWithNumerals2Manager : SectionManager {
 			for(int i=1;i<=s_num/10;i++) {
 				tubeGo.transform.Find(i.ToString()).gameObject.SetActive(true);
 			}
-			GameObject ones = (GameObject)Instantiate(sender.transform.Find("Num").gameObject);
+			GameObject ones = Instantiate(sender.transform.Find("Num").gameObject);
 			ones.transform.position = sender.transform.Find("Num").position;
 			ones.transform.GetComponent<TextMesh>().text = "  "+(s_num%10).ToString();
 			ones.transform.GetComponent<TextMesh>().color = new Vector4(0.21176471f,0.7058824f,0.73333335f,1);
