@@ -111,7 +111,7 @@ public class AlienCaptureWithNumeralsManager : SectionManager
 
 		parentGo = new GameObject("Parent");
 		
-		GameObject barBg = GameObject.Instantiate((Section_Prefab.transform.Find("BarBg")).gameObject) as GameObject;
+		GameObject barBg = GameObject.Instantiate((Section_Prefab.transform.Find("BarBg")).gameObject);
 		barBg.transform.position = new Vector3(0, 5.625f, 0);
 		barBg.name = "BarBg";
 		barBg.transform.parent = parentGo.transform;
@@ -128,7 +128,7 @@ public class AlienCaptureWithNumeralsManager : SectionManager
 		}
 		for(int i = 1; i <= num; i++)
 		{
-			GameObject gg = GameObject.Instantiate((Section_Prefab.transform.Find("NumButton")).gameObject) as GameObject;
+			GameObject gg = GameObject.Instantiate((Section_Prefab.transform.Find("NumButton")).gameObject);
 			gg.AddComponent<BoxCollider2D>();        // 按键需要BoxCollider2D来检测鼠标的Event Position
 			gg.AddComponent<OnMouseAction>();
 			gg.transform.Find("Num").GetComponent<TextMesh>().text = i.ToString();
@@ -145,7 +145,7 @@ public class AlienCaptureWithNumeralsManager : SectionManager
 		List<GameObject> ballHaveAdded = new List<GameObject>();
 		for (int i = 0; i < numArr[m_currentTest]; i++)
 		{
-			GameObject gg = GameObject.Instantiate((Section_Prefab.transform.Find("Ball")).gameObject) as GameObject;
+			GameObject gg = GameObject.Instantiate((Section_Prefab.transform.Find("Ball")).gameObject);
 			gg.transform.parent = allBallGo.transform;
 			gg.name = (i+1).ToString();
 			ballHaveAdded.Add(gg);
@@ -386,7 +386,7 @@ public class AlienCaptureWithNumeralsManager : SectionManager
 		
 		for (int i = 1; i <= h_num; i ++)
 		{
-			GameObject gg = GameObject.Instantiate((Section_Prefab.transform.Find("Tube")).gameObject) as GameObject;
+			GameObject gg = GameObject.Instantiate((Section_Prefab.transform.Find("Tube")).gameObject);
 
 
 			// 选中H所对应的竖着的进度，修改试管的Body的高度和试管头部的位置
@@ -442,12 +442,12 @@ public class AlienCaptureWithNumeralsManager : SectionManager
 		{
 			// The number is split into a tens part and a ones part, so 14 shows as "1  " and "
 			// 4". The padding keeps each digit in its own column over the original text.
-			GameObject ten_g = Object.Instantiate(sender.transform.Find("Num").gameObject) as GameObject;
+			GameObject ten_g = Object.Instantiate(sender.transform.Find("Num").gameObject);
 			ten_g.transform.position = sender.transform.Find("Num").position;
 			ten_g.transform.parent = parentGo.transform;
 			ten_g.transform.GetComponent<TextMesh>().text = (s_num / 10) + "  ";
 
-			GameObject one_g = Object.Instantiate(sender.transform.Find("Num").gameObject) as GameObject;
+			GameObject one_g = Object.Instantiate(sender.transform.Find("Num").gameObject);
 			one_g.transform.position = sender.transform.Find("Num").position;
 			one_g.transform.parent = parentGo.transform;
 			one_g.transform.GetComponent<TextMesh>().text = "  " + (s_num % 10);
@@ -455,7 +455,7 @@ public class AlienCaptureWithNumeralsManager : SectionManager
 			sender.SetActive(false);
 
 
-			GameObject tens = GameObject.Instantiate(sender.transform.Find("Num").gameObject) as GameObject;
+			GameObject tens = GameObject.Instantiate(sender.transform.Find("Num").gameObject);
 			tens.transform.position = sender.transform.Find("Num").position;
 			tens.transform.GetComponent<TextMesh>().text = (s_num/10 *10).ToString();
 			tens.transform.GetComponent<TextMesh>().color = new Vector4(54f/255f, 180f/255f, 187f/255f, 1);
@@ -471,7 +471,7 @@ public class AlienCaptureWithNumeralsManager : SectionManager
 				tubeGo.transform.Find("" + i).gameObject.SetActive(true);
 			}
 
-			GameObject ones = GameObject.Instantiate(sender.transform.Find("Num").gameObject) as GameObject;
+			GameObject ones = GameObject.Instantiate(sender.transform.Find("Num").gameObject);
 			ones.transform.position = sender.transform.Find("Num").position;
 			ones.transform.GetComponent<TextMesh>().text = "  " + (s_num % 10).ToString();
 			ones.transform.GetComponent<TextMesh>().color = new Vector4(54f/255f, 180f/255f, 187f/255f, 1);
