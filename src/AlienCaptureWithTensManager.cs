@@ -137,7 +137,7 @@ public class AlienCaptureWithTensManager : SectionManager
         isMove = true;
 
         parentGo = new GameObject("Parent");
-        GameObject BarBg = (GameObject)Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
+        GameObject BarBg = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
         // From level 2 on, the bar and the grouping panel move to make room for the extra panel on
         // the right.
         if (m_currentLevel > 1)
@@ -146,13 +146,13 @@ public class AlienCaptureWithTensManager : SectionManager
         }
         BarBg.name = "BarBg";
         BarBg.transform.parent = parentGo.transform;
-        whiteBgGo = (GameObject)Instantiate(Section_Prefab.transform.Find("WhiteBg").gameObject);
+        whiteBgGo = Instantiate(Section_Prefab.transform.Find("WhiteBg").gameObject);
         if (m_currentLevel > 1)
         {
             whiteBgGo.transform.position = new Vector3(4.9f, 2.25f, 0);
             whiteBgGo.transform.parent = parentGo.transform;
 
-            GameObject Tube_l = (GameObject)Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
+            GameObject Tube_l = Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
             Tube_l.name = "Tens_Button";
             // The button tube's own balls do not take clicks, so the whole tube acts as one button
             // through the collider added here.
@@ -196,7 +196,7 @@ public class AlienCaptureWithTensManager : SectionManager
         {
             for (int i = 1; i <= tube_num; i++)
             {
-                GameObject gg = (GameObject)Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
+                GameObject gg = Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
                 gg.name = i.ToString();
                 gg.transform.position = new Vector3(-5 + p_x * i, 2.2f, 0);
                 gg.transform.parent = tubeGo.transform;
@@ -206,14 +206,14 @@ public class AlienCaptureWithTensManager : SectionManager
         {
             for (int i = 1; i <= tube_num; i++)
             {
-                GameObject gg = (GameObject)Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
+                GameObject gg = Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
                 gg.name = i.ToString();
                 gg.transform.position = new Vector3(-tube_width + p_x * i, 2.2f, 0);
                 gg.transform.parent = tubeGo.transform;
             }
         }
 
-        numBorderGo = (GameObject)Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
+        numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
         numBorderGo.transform.parent = parentGo.transform;
         numBorderGo.SetActive(false);
 
@@ -224,7 +224,7 @@ public class AlienCaptureWithTensManager : SectionManager
         {
             for (int i = 0; i < numArr[m_currentTest]; i++)
             {
-                GameObject gg = (GameObject)Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
+                GameObject gg = Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
                 gg.transform.parent = allBallGo.transform;
                 gg.name = (i + 1).ToString();
                 L_List.Add(gg);
@@ -236,7 +236,7 @@ public class AlienCaptureWithTensManager : SectionManager
             // 1..n%10. StartAnimation looks these up by name.
             for (int i = 0; i < numArr[m_currentTest] / 10; i++)
             {
-                GameObject gg = (GameObject)Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
+                GameObject gg = Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
                 gg.transform.Find("TextPic").gameObject.SetActive(true);
                 for (int j = 1; j <= 10; j++)
                 {
@@ -251,7 +251,7 @@ public class AlienCaptureWithTensManager : SectionManager
             }
             for (int i = 0; i < numArr[m_currentTest] % 10; i++)
             {
-                GameObject gg = (GameObject)Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
+                GameObject gg = Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
                 gg.transform.parent = allBallGo.transform;
                 gg.name = (i + 1).ToString();
                 L_List.Add(gg);
@@ -599,7 +599,7 @@ public class AlienCaptureWithTensManager : SectionManager
         }
         // The clone stands in for the new group of ten. Its collider is off so it cannot be
         // clicked again, and the original button stays where it is.
-        GameObject go = (GameObject)Instantiate(sender);
+        GameObject go = Instantiate(sender);
         go.transform.parent = parentGo.transform;
         go.GetComponent<BoxCollider2D>().enabled = false;
         go.transform.position = sender.transform.position;
