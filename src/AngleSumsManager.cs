@@ -202,7 +202,7 @@ public class AngleSumsManager : SectionManager
     /// </summary>
     private void InitGraph1()
     {
-        GameObject obj = GameObject.Instantiate(m_graph.transform.GetChild(m_listgraphnumber[m_currentTest]).gameObject) as GameObject;
+        GameObject obj = GameObject.Instantiate(m_graph.transform.GetChild(m_listgraphnumber[m_currentTest]).gameObject);
         obj.transform.position = new Vector2(0, 2f);
         m_listgraph.Add(obj);
        
@@ -214,7 +214,7 @@ public class AngleSumsManager : SectionManager
     /// </summary>
     private void InitGraph2()
     {
-        GameObject obj1 = GameObject.Instantiate(m_graph.transform.GetChild(m_listgraphnumber1[m_currentTest * 4]).gameObject) as GameObject;
+        GameObject obj1 = GameObject.Instantiate(m_graph.transform.GetChild(m_listgraphnumber1[m_currentTest * 4]).gameObject);
         if (m_listgraphnumber1[m_currentTest * 4] < 4)
         {
             obj1.transform.GetChild(0).GetComponent<PolygonCollider2D>().enabled = true;
@@ -223,7 +223,7 @@ public class AngleSumsManager : SectionManager
         {
             obj1.transform.GetChild(0).GetChild(0).GetComponent<PolygonCollider2D>().enabled = true;
         }
-        GameObject obj2 = GameObject.Instantiate(m_graph.transform.GetChild(m_listgraphnumber1[m_currentTest * 4+1]).gameObject) as GameObject;
+        GameObject obj2 = GameObject.Instantiate(m_graph.transform.GetChild(m_listgraphnumber1[m_currentTest * 4+1]).gameObject);
         if (m_listgraphnumber1[m_currentTest * 4 + 1] < 4)
         {
             obj2.transform.GetChild(0).GetComponent<PolygonCollider2D>().enabled = true;
@@ -232,7 +232,7 @@ public class AngleSumsManager : SectionManager
         {
             obj2.transform.GetChild(0).GetChild(0).GetComponent<PolygonCollider2D>().enabled = true;
         }
-        GameObject obj3 = GameObject.Instantiate(m_graph.transform.GetChild(m_listgraphnumber1[m_currentTest * 4 + 2]).gameObject) as GameObject;
+        GameObject obj3 = GameObject.Instantiate(m_graph.transform.GetChild(m_listgraphnumber1[m_currentTest * 4 + 2]).gameObject);
         if (m_listgraphnumber1[m_currentTest * 4 + 2] < 4)
         {
             obj3.transform.GetChild(0).GetComponent<PolygonCollider2D>().enabled = true;
@@ -241,7 +241,7 @@ public class AngleSumsManager : SectionManager
         {
             obj3.transform.GetChild(0).GetChild(0).GetComponent<PolygonCollider2D>().enabled = true;
         }
-        GameObject obj4 = GameObject.Instantiate(m_graph.transform.GetChild(m_listgraphnumber1[m_currentTest * 4 + 3]).gameObject) as GameObject;
+        GameObject obj4 = GameObject.Instantiate(m_graph.transform.GetChild(m_listgraphnumber1[m_currentTest * 4 + 3]).gameObject);
         if (m_listgraphnumber1[m_currentTest * 4 + 3] < 4)
         {
             obj4.transform.GetChild(0).GetComponent<PolygonCollider2D>().enabled = true;
@@ -277,7 +277,7 @@ public class AngleSumsManager : SectionManager
         float x = 3.1525f;
         for (int i=0;i<5;i++)
         {
-            GameObject obj = GameObject.Instantiate(m_semicircle) as GameObject;
+            GameObject obj = GameObject.Instantiate(m_semicircle);
             obj.name = i + "";
             obj.transform.GetChild(4).name = "SS" + i + "";
             obj.transform.position = new Vector2(-6.22f + i * x, -3.95f);
@@ -401,7 +401,7 @@ public class AngleSumsManager : SectionManager
         float x = 4.305f;
         for(int i=0;i<3;i++)
         {
-            GameObject obj = GameObject.Instantiate(m_circle) as GameObject;
+            GameObject obj = GameObject.Instantiate(m_circle);
             obj.transform.position = new Vector2(-4.22f+i*x, -4.2f);
             m_listcircle.Add(obj);
         }
@@ -441,13 +441,13 @@ public class AngleSumsManager : SectionManager
         // Up to 8 sectors fit on the first disc, and the second disc stays empty.
         if (m < 9)
         {
-            GameObject obj1 = GameObject.Instantiate(m_circle) as GameObject;
+            GameObject obj1 = GameObject.Instantiate(m_circle);
             for (int i = 0; i < m; i++)
             {
                 obj1.transform.GetChild(i).GetComponent<SpriteRenderer>().enabled = true;
             }
             obj1.transform.position = new Vector2(-2.26f, -4.1f);
-            GameObject obj2 = GameObject.Instantiate(m_circle) as GameObject;
+            GameObject obj2 = GameObject.Instantiate(m_circle);
             obj2.transform.position = new Vector2(2.26f, -4.1f);
             
             m_listcircle.Add(obj1);
@@ -456,14 +456,14 @@ public class AngleSumsManager : SectionManager
         }
         else
         {
-            GameObject obj1 = GameObject.Instantiate(m_circle) as GameObject;
+            GameObject obj1 = GameObject.Instantiate(m_circle);
             // Above 8 the first disc is filled and the rest spill onto the second, e.g. 12 lights
             // all 8 and then 4 on disc 1.
             for (int i = 0; i < 8;i++)
             {
                 obj1.transform.GetChild(i).GetComponent<SpriteRenderer>().enabled = true;
             }
-            GameObject obj2 = GameObject.Instantiate(m_circle) as GameObject;
+            GameObject obj2 = GameObject.Instantiate(m_circle);
             for(int i=8;i<m;i++)
             {
                 obj2.transform.GetChild(i-8).GetComponent<SpriteRenderer>().enabled = true;
@@ -483,29 +483,29 @@ public class AngleSumsManager : SectionManager
     protected override void BuildSectionUI()
     {
          p_player.transform.position = new Vector2(-9, -3.65f);
-         m_bj = Instantiate(m_bjPrefabs, new Vector2(0, 0), Quaternion.identity) as GameObject;
+         m_bj = Instantiate(m_bjPrefabs, new Vector2(0, 0), Quaternion.identity);
 
-        m_bjbd = Instantiate(m_bjbdPrefabs, new Vector2(0f, 5.59f), Quaternion.identity) as GameObject;
+        m_bjbd = Instantiate(m_bjbdPrefabs, new Vector2(0f, 5.59f), Quaternion.identity);
 
-        m_pendant = Instantiate(m_pendantPrefabs, new Vector2(0, 0), Quaternion.identity) as GameObject;
+        m_pendant = Instantiate(m_pendantPrefabs, new Vector2(0, 0), Quaternion.identity);
 
-        m_number = Instantiate(m_numberPrefabs, new Vector2(100, 100f), Quaternion.identity) as GameObject;
+        m_number = Instantiate(m_numberPrefabs, new Vector2(100, 100f), Quaternion.identity);
 
-        m_tree = Instantiate(m_treePrefabs, new Vector2(0, -5f), Quaternion.identity) as GameObject;
+        m_tree = Instantiate(m_treePrefabs, new Vector2(0, -5f), Quaternion.identity);
 
-        m_graph = Instantiate(m_graphPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_graph = Instantiate(m_graphPrefabs, new Vector2(100, 100), Quaternion.identity);
 
-        m_angle = Instantiate(m_anglePrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_angle = Instantiate(m_anglePrefabs, new Vector2(100, 100), Quaternion.identity);
 
-        m_semicircle = Instantiate(m_semicirclePrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_semicircle = Instantiate(m_semicirclePrefabs, new Vector2(100, 100), Quaternion.identity);
 
-        m_circle = Instantiate(m_circlePrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_circle = Instantiate(m_circlePrefabs, new Vector2(100, 100), Quaternion.identity);
 
-        m_empty = Instantiate(m_emptyPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_empty = Instantiate(m_emptyPrefabs, new Vector2(100, 100), Quaternion.identity);
 
-        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity);
 
-        m_formula = Instantiate(m_formulaPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_formula = Instantiate(m_formulaPrefabs, new Vector2(100, 100), Quaternion.identity);
 
         // Levels 0-1 answer with half-discs and levels 2-3 with 45-degree sectors; level 4 builds
         // no answer discs here.
