@@ -154,7 +154,7 @@ public class AnswerCheckManager : SectionManager
         GameObject obj1 = Instantiate(m_listnumber[m_listmultiplier1[m_currentTest]].gameObject);
         // The hollow copy of the first multiplier stays where that multiplier sits and marks the
         // gap.
-        m_empty2 = Instantiate(m_empty, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_empty2 = Instantiate(m_empty, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
         GameObject obj3 = Instantiate(m_listemptynumber[m_listmultiplier1[m_currentTest]].gameObject);
         obj3.transform.parent = m_empty2.transform;
         m_empty2.name = "empty2";
@@ -180,7 +180,7 @@ public class AnswerCheckManager : SectionManager
         GameObject obj6 = Instantiate(m_listsymbol[2].gameObject);
         GameObject obj7 = Instantiate(m_listsymbol[4].gameObject);
 
-        m_top = Instantiate(m_empty, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_top = Instantiate(m_empty, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
         m_top.name = "top";
 
         obj1.transform.parent = m_top.transform;
@@ -208,7 +208,7 @@ public class AnswerCheckManager : SectionManager
     {
         // In division the dividend is the gap, so it is both drawn as digits and given a hollow
         // copy.
-        GameObject obj1 = Instantiate(m_empty, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject obj1 = Instantiate(m_empty, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
         int ten = m_listdividend[m_currentTest] / 10;
         int one = m_listdividend[m_currentTest] % 10;
         if (ten > 0)
@@ -225,7 +225,7 @@ public class AnswerCheckManager : SectionManager
             objone.transform.parent = obj1.transform;
         }
 
-        m_empty2 = Instantiate(m_empty, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_empty2 = Instantiate(m_empty, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
         m_empty2.name = "empty2";
         if (ten > 0)
         {
@@ -246,7 +246,7 @@ public class AnswerCheckManager : SectionManager
         GameObject obj6 = Instantiate(m_listsymbol[4].gameObject);
         GameObject obj7 = Instantiate(m_listnumber[m_listdivireult[m_currentTest]].gameObject);
 
-        m_top = Instantiate(m_empty, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_top = Instantiate(m_empty, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
         m_top.name = "top";
 
         obj1.transform.parent = m_top.transform;
@@ -318,7 +318,7 @@ public class AnswerCheckManager : SectionManager
     /// </summary>
     private void AnswerAlternative(int a, GameObject obj1, int b, Vector2 vec, int c)
     {
-        GameObject obj = Instantiate(m_empty, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject obj = Instantiate(m_empty, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
         int ten = a / 10;
         int one = a % 10;
         if (ten > 0)
@@ -331,13 +331,13 @@ public class AnswerCheckManager : SectionManager
         }
         else
         {
-            GameObject objone = Instantiate(m_listnumber[one].gameObject, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
+            GameObject objone = Instantiate(m_listnumber[one].gameObject, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
             objone.transform.parent = obj.transform;
         }
 
-        GameObject obj2 = Instantiate(obj1, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
-        GameObject obj3 = Instantiate(m_listnumber[b].gameObject, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
-        GameObject obj4 = Instantiate(m_text, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject obj2 = Instantiate(obj1, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
+        GameObject obj3 = Instantiate(m_listnumber[b].gameObject, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
+        GameObject obj4 = Instantiate(m_text, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
         obj4.GetComponent<MeshRenderer>().enabled = false;
         // The symbol is compared with the template by reference, so only the division symbol
         // produces a quotient. For example, 12 ÷ 3 writes "4".
@@ -350,7 +350,7 @@ public class AnswerCheckManager : SectionManager
             obj4.GetComponent<TextMesh>().text = (float)a * (float)b + string.Empty;
         }
 
-        GameObject obj5 = Instantiate(m_empty, new Vector2(vec.x - 1.4f, vec.y + 0.85f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject obj5 = Instantiate(m_empty, new Vector2(vec.x - 1.4f, vec.y + 0.85f), Quaternion.Euler(0, 0, 0));
         obj5.name = "obj2";
         obj.transform.parent = obj5.transform;
         obj2.transform.parent = obj5.transform;
@@ -458,21 +458,21 @@ public class AnswerCheckManager : SectionManager
         p_player.transform.position = new Vector2(-9, -3.8f);
 
         // Templates are created at (100, 100), off screen, and are only cloned from.
-        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
 
-        m_bj_border = Instantiate(m_bj_borderPrefabs, new Vector2(0, 5.63f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_bj_border = Instantiate(m_bj_borderPrefabs, new Vector2(0, 5.63f), Quaternion.Euler(0, 0, 0));
 
         
-        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_hole = Instantiate(m_holePrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_bigborder = Instantiate(m_bigborderPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_smallborder = Instantiate(m_smallborderPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_symbol = Instantiate(m_symbolPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_emptynumber = Instantiate(m_emptynumberPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_entitynumber = Instantiate(m_entitynumberPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_empty = Instantiate(m_emptyPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_hammer = Instantiate(m_hammerPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_hole = Instantiate(m_holePrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_bigborder = Instantiate(m_bigborderPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_smallborder = Instantiate(m_smallborderPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_symbol = Instantiate(m_symbolPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_emptynumber = Instantiate(m_emptynumberPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_entitynumber = Instantiate(m_entitynumberPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_empty = Instantiate(m_emptyPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_hammer = Instantiate(m_hammerPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
         InitHole();
         Extract(m_emptynumber, m_listemptynumber);
         Extract(m_entitynumber, m_listnumber);
@@ -674,7 +674,7 @@ public class AnswerCheckManager : SectionManager
         int b = (answerNum - 100 * a) / 10;
         int c = answerNum - 100 * a - 10 * b;
 
-        m_answer = Instantiate(m_empty, obj.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_answer = Instantiate(m_empty, obj.transform.position, Quaternion.Euler(0, 0, 0));
         m_answer.name = "answer";
 
         GameObject objthree = Instantiate(m_listnumber[c].gameObject);
