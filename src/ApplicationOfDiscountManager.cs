@@ -127,22 +127,22 @@ public class ApplicationOfDiscountManager : SectionManager {
 		parentGo = new GameObject("Parent");
 		clickNum = 0;
 
-		picGo = Instantiate(Section2_Prefab.transform.Find("Sprite/"+ picArr[m_currentTest].ToString()).gameObject) as GameObject;
+		picGo = Instantiate(Section2_Prefab.transform.Find("Sprite/"+ picArr[m_currentTest].ToString()).gameObject);
 		picGo.transform.parent = parentGo.transform;
 		picGo.transform.position = new Vector3(0f,0.9f,0f);
 		GameObject go ;
 		if(typeArr[m_currentTest] == "Price"){
-			go = Instantiate(Section2_Prefab.transform.Find("Border/DiscountBorder").gameObject) as GameObject;
+			go = Instantiate(Section2_Prefab.transform.Find("Border/DiscountBorder").gameObject);
 			go.transform.parent = picGo.transform;
 			go.name = "Discount";
 			go.transform.Find("Num").GetComponent<TextMesh>().text = discountArr[m_currentTest].ToString();
 			go.transform.localPosition = new Vector3(2.1f,0.1f,0f);
 		}else{
-			go = Instantiate(Section2_Prefab.transform.Find("DiscountBg").gameObject) as GameObject;
+			go = Instantiate(Section2_Prefab.transform.Find("DiscountBg").gameObject);
 			go.transform.parent = picGo.transform;
 			go.transform.localPosition = new Vector3(2.8f,0f,0);
 			go.name = "Discount";
-			numGo = Instantiate(Section2_Prefab.transform.Find("Border/NumBorder/0").gameObject) as GameObject;
+			numGo = Instantiate(Section2_Prefab.transform.Find("Border/NumBorder/0").gameObject);
 			numGo.name = "0";
 			numGo.transform.parent = go.transform;
 			numGo.transform.localPosition = new Vector3(-0.45f,0f,0f);
@@ -150,7 +150,7 @@ public class ApplicationOfDiscountManager : SectionManager {
 			picGo.transform.position = new Vector3(-1.4f,picGo.transform.position.y,0f);
 		}
 
-		go = Instantiate(Section2_Prefab.transform.Find("PriceText").gameObject) as GameObject;
+		go = Instantiate(Section2_Prefab.transform.Find("PriceText").gameObject);
 		go.transform.position = new Vector3(-3.05f,-3.44f,0);
 		go.transform.parent = parentGo.transform;
 		go.name = "O_Price";
@@ -161,7 +161,7 @@ public class ApplicationOfDiscountManager : SectionManager {
 			go.transform.Find("Price/Yuan").localPosition = new Vector3(0.4f,0f,0f);
 		}
 
-		go = Instantiate(Section2_Prefab.transform.Find("PriceText").gameObject) as GameObject;
+		go = Instantiate(Section2_Prefab.transform.Find("PriceText").gameObject);
 		go.transform.position = new Vector3(1.3f,-3.44f,0);
 		go.transform.parent = parentGo.transform;
 		go.GetComponent<TextMesh>().text = "现价:";
@@ -177,7 +177,7 @@ public class ApplicationOfDiscountManager : SectionManager {
 			go.transform.Find("Price").GetComponent<MeshRenderer>().enabled = false;
 			go.transform.Find("Price/Yuan").localPosition = new Vector3(1.75f,0f,0f);
 
-			numGo = Instantiate(Section2_Prefab.transform.Find("Border/NumBorder").gameObject) as GameObject;
+			numGo = Instantiate(Section2_Prefab.transform.Find("Border/NumBorder").gameObject);
 			numGo.transform.position = new Vector3(2.66f,go.transform.position.y,0f);
 			numGo.transform.parent = parentGo.transform;
 
@@ -189,7 +189,7 @@ public class ApplicationOfDiscountManager : SectionManager {
 			}
 		}
 
-		keyboardGo = Instantiate(Section2_Prefab.transform.Find("Keyboard").gameObject) as GameObject;
+		keyboardGo = Instantiate(Section2_Prefab.transform.Find("Keyboard").gameObject);
 		keyboardGo.transform.parent = parentGo.transform;
 
 		// The keyboard sits under the first empty box. In a "Price" round numGo holds boxes "0"
@@ -375,7 +375,7 @@ public class ApplicationOfDiscountManager : SectionManager {
 			iTween.MoveTo(picGo,iTween.Hash("x",-2.8f,"easeType","Linear","time",0.5f));
 
 			yield return new WaitForSeconds(0.5f);
-			GameObject equationGo = Instantiate(Section2_Prefab.transform.Find("Equation").gameObject) as GameObject;
+			GameObject equationGo = Instantiate(Section2_Prefab.transform.Find("Equation").gameObject);
 			equationGo.transform.parent = parentGo.transform;
 			equationGo.transform.position = new Vector3(2f,2f,0f);
 
@@ -390,12 +390,12 @@ public class ApplicationOfDiscountManager : SectionManager {
 
 			yield return new WaitForSeconds(0.3f);
 
-			GameObject equationGo1 = Instantiate(equationGo.transform.Find("Equal").gameObject) as GameObject;
+			GameObject equationGo1 = Instantiate(equationGo.transform.Find("Equal").gameObject);
 			equationGo1.transform.position = new Vector3(equationGo.transform.Find("Equal").position.x, equationGo.transform.Find("Equal").position.y-0.4f,0);
 			equationGo1.transform.parent = parentGo.transform;
 
 			yield return new WaitForSeconds(0.3f);
-			GameObject o_go = Instantiate(parentGo.transform.Find("O_Price/Price").gameObject) as GameObject;
+			GameObject o_go = Instantiate(parentGo.transform.Find("O_Price/Price").gameObject);
 			o_go.transform.Find("Yuan").gameObject.SetActive(false);
 			o_go.transform.position = parentGo.transform.Find("O_Price/Price").position;
 			o_go.transform.parent = equationGo1.transform;
@@ -406,13 +406,13 @@ public class ApplicationOfDiscountManager : SectionManager {
 			o_go.GetComponent<TextMesh>().anchor = TextAnchor.MiddleCenter;
 
 			yield return new WaitForSeconds(0.3f);
-			GameObject m_go = Instantiate(equationGo.transform.Find("Multiply").gameObject) as GameObject;
+			GameObject m_go = Instantiate(equationGo.transform.Find("Multiply").gameObject);
 			m_go.transform.position = equationGo.transform.Find("Multiply").position;
 			m_go.transform.parent = equationGo1.transform;
 			iTween.MoveTo(m_go,iTween.Hash("y",equationGo.transform.Find("Multiply").position.y-0.4f,"easeType","Linear","time",0.3f));
 
 			yield return new WaitForSeconds(0.5f);
-			GameObject d_go = Instantiate(picGo.transform.Find("Discount/Num").gameObject) as GameObject;
+			GameObject d_go = Instantiate(picGo.transform.Find("Discount/Num").gameObject);
 			d_go.transform.parent = equationGo1.transform;
 			d_go.GetComponent<TextMesh>().color = new Vector4(0f/255,188f/255,197f/255,1f);
 			// The discount digit becomes a percentage for display. 4 becomes "40%".
@@ -422,12 +422,12 @@ public class ApplicationOfDiscountManager : SectionManager {
 			iTween.ScaleTo(d_go,iTween.Hash("x",0.8f,"y",0.8f,"easeType","Linear","time",0.5f));
 
 			yield return new WaitForSeconds(0.8f);
-			GameObject equationGo2 = Instantiate(equationGo.transform.Find("Equal").gameObject) as GameObject;
+			GameObject equationGo2 = Instantiate(equationGo.transform.Find("Equal").gameObject);
 			equationGo2.transform.position = new Vector3(equationGo.transform.Find("Equal").position.x, equationGo.transform.Find("Equal").position.y-0.8f,0);
 			equationGo2.transform.parent = parentGo.transform;
 
 			yield return new WaitForSeconds(0.3f);
-			GameObject resultGo = Instantiate(parentGo.transform.Find("C_Price/Price").gameObject) as GameObject;
+			GameObject resultGo = Instantiate(parentGo.transform.Find("C_Price/Price").gameObject);
 			// The result text uses the same formula and ToString as the hidden C_Price text. This
 			// keeps the string comparison below exact for a correct answer.
 			resultGo.GetComponent<TextMesh>().text = ((priceArr[m_currentTest] * discountArr[m_currentTest])/10).ToString();
@@ -444,7 +444,7 @@ public class ApplicationOfDiscountManager : SectionManager {
 			}
 			yield return new WaitForSeconds(0.3f);
 			// A faded copy stays in the equation while the result flies up to the answer.
-			GameObject r_go = Instantiate(resultGo) as GameObject;
+			GameObject r_go = Instantiate(resultGo);
 			r_go.transform.position = resultGo.transform.position;
 			r_go.transform.parent = equationGo2.transform;
 			r_go.GetComponent<TextMesh>().color = new Vector4(0f/255,188f/255,197f/255,0.6f);
@@ -463,7 +463,7 @@ public class ApplicationOfDiscountManager : SectionManager {
 				parentGo.transform.Find("C_Price/Price").gameObject.SetActive(false);
 				resultGo.transform.parent = parentGo.transform.Find("C_Price");
 
-				GameObject groundGo = Instantiate(Section2_Prefab.transform.Find("Ground").gameObject) as GameObject;
+				GameObject groundGo = Instantiate(Section2_Prefab.transform.Find("Ground").gameObject);
 				groundGo.transform.parent = parentGo.transform;
 				groundGo.transform.position = new Vector3(0,-6.26f,0);
 				iTween.MoveTo(groundGo,iTween.Hash("y",-5.74f,"easeType","Linear","time",0.5f));
@@ -492,7 +492,7 @@ public class ApplicationOfDiscountManager : SectionManager {
 				}
 				iTween.MoveTo(resultGo,iTween.Hash("position",c_po,"easeType","Linear","time",0.3f));
 				iTween.MoveTo(parentGo.transform.Find("C_Price/Price").gameObject,iTween.Hash("y",-5.6f,"easeType","Linear","time",0.5f));
-				GameObject groundGo = Instantiate(Section2_Prefab.transform.Find("Ground").gameObject) as GameObject;
+				GameObject groundGo = Instantiate(Section2_Prefab.transform.Find("Ground").gameObject);
 				groundGo.transform.parent = parentGo.transform;
 				groundGo.transform.position = new Vector3(0,-6.26f,0);
 				iTween.MoveTo(groundGo,iTween.Hash("y",-5.74f,"easeType","Linear","time",0.5f));
@@ -510,7 +510,7 @@ public class ApplicationOfDiscountManager : SectionManager {
 			iTween.MoveTo(picGo,iTween.Hash("x",-2.8f,"easeType","Linear","time",0.5f));
 
 			yield return new WaitForSeconds(0.5f);
-			GameObject equationGo = Instantiate(Section2_Prefab.transform.Find("Equation").gameObject) as GameObject;
+			GameObject equationGo = Instantiate(Section2_Prefab.transform.Find("Equation").gameObject);
 			equationGo.transform.parent = parentGo.transform;
 			equationGo.transform.position = new Vector3(2f,2f,0f);
 			// This reuses the multiply equation prefab and relabels it as discount = sale price ÷
@@ -530,12 +530,12 @@ public class ApplicationOfDiscountManager : SectionManager {
 			}
 			
 			yield return new WaitForSeconds(0.3f);
-			GameObject equationGo1 = Instantiate(equationGo.transform.Find("Equal").gameObject) as GameObject;
+			GameObject equationGo1 = Instantiate(equationGo.transform.Find("Equal").gameObject);
 			equationGo1.transform.position = new Vector3(equationGo.transform.Find("Equal").position.x, equationGo.transform.Find("Equal").position.y-0.4f,0);
 			equationGo1.transform.parent = parentGo.transform;
 			
 			yield return new WaitForSeconds(0.3f);
-			GameObject o_go = Instantiate(parentGo.transform.Find("C_Price/Price").gameObject) as GameObject;
+			GameObject o_go = Instantiate(parentGo.transform.Find("C_Price/Price").gameObject);
 			o_go.transform.Find("Yuan").gameObject.SetActive(false);
 			o_go.transform.position = parentGo.transform.Find("C_Price/Price").position;
 			o_go.transform.parent = equationGo1.transform;
@@ -546,13 +546,13 @@ public class ApplicationOfDiscountManager : SectionManager {
 			o_go.GetComponent<TextMesh>().anchor = TextAnchor.MiddleCenter;
 			
 			yield return new WaitForSeconds(0.3f);
-			GameObject m_go = Instantiate(equationGo.transform.Find("Multiply").gameObject) as GameObject;
+			GameObject m_go = Instantiate(equationGo.transform.Find("Multiply").gameObject);
 			m_go.transform.position = equationGo.transform.Find("Multiply").position;
 			m_go.transform.parent = equationGo1.transform;
 			iTween.MoveTo(m_go,iTween.Hash("y",equationGo.transform.Find("Multiply").position.y-0.4f,"easeType","Linear","time",0.3f));
 			
 			yield return new WaitForSeconds(0.5f);
-			GameObject d_go = Instantiate(parentGo.transform.Find("O_Price/Price").gameObject) as GameObject;
+			GameObject d_go = Instantiate(parentGo.transform.Find("O_Price/Price").gameObject);
 			d_go.transform.Find("Yuan").gameObject.SetActive(false);
 			d_go.transform.position = parentGo.transform.Find("O_Price/Price").position;
 			d_go.transform.parent = equationGo1.transform;
@@ -563,12 +563,12 @@ public class ApplicationOfDiscountManager : SectionManager {
 			d_go.GetComponent<TextMesh>().anchor = TextAnchor.MiddleCenter;
 			
 			yield return new WaitForSeconds(0.3f);
-			GameObject equationGo2 = Instantiate(equationGo.transform.Find("Equal").gameObject) as GameObject;
+			GameObject equationGo2 = Instantiate(equationGo.transform.Find("Equal").gameObject);
 			equationGo2.transform.position = new Vector3(equationGo.transform.Find("Equal").position.x, equationGo.transform.Find("Equal").position.y-0.8f,0);
 			equationGo2.transform.parent = parentGo.transform;
 			
 			yield return new WaitForSeconds(0.3f);
-			GameObject decimalGo = Instantiate(o_go) as GameObject;
+			GameObject decimalGo = Instantiate(o_go);
 			// The discount digit is shown as a decimal and then as a percentage. 4 gives "0.4" and
 			// "40%".
 			decimalGo.GetComponent<TextMesh>().text = "0."+discountArr[m_currentTest].ToString();
@@ -576,23 +576,23 @@ public class ApplicationOfDiscountManager : SectionManager {
 			decimalGo.transform.parent = equationGo2.transform;
 			
 			yield return new WaitForSeconds(0.3f);
-			GameObject equationGo3 = Instantiate(equationGo.transform.Find("Equal").gameObject) as GameObject;
+			GameObject equationGo3 = Instantiate(equationGo.transform.Find("Equal").gameObject);
 			equationGo3.transform.position = new Vector3(equationGo.transform.Find("Equal").position.x, equationGo.transform.Find("Equal").position.y-1.2f,0);
 			equationGo3.transform.parent = parentGo.transform;
 			
 			yield return new WaitForSeconds(0.3f);
-			GameObject decimalGo1 = Instantiate(o_go) as GameObject;
+			GameObject decimalGo1 = Instantiate(o_go);
 			decimalGo1.GetComponent<TextMesh>().text = discountArr[m_currentTest].ToString()+"0%";
 			decimalGo1.transform.position = new Vector3(o_go.transform.position.x +0.08f,o_go.transform.position.y-0.8f,0f);
 			decimalGo1.transform.parent = equationGo3.transform;
 			
 			yield return new WaitForSeconds(0.3f);
-			GameObject equationGo4 = Instantiate(equationGo.transform.Find("Equal").gameObject) as GameObject;
+			GameObject equationGo4 = Instantiate(equationGo.transform.Find("Equal").gameObject);
 			equationGo4.transform.position = new Vector3(equationGo.transform.Find("Equal").position.x, equationGo.transform.Find("Equal").position.y-1.6f,0);
 			equationGo4.transform.parent = parentGo.transform;
 			
 			yield return new WaitForSeconds(0.3f);
-			GameObject resultGo = Instantiate(discountGo) as GameObject;
+			GameObject resultGo = Instantiate(discountGo);
 			resultGo.GetComponent<TextMesh>().text = discountArr[m_currentTest].ToString();
 			resultGo.GetComponent<TextMesh>().color = new Vector4(158f/255,118f/255,73f/255,1f);
 			resultGo.transform.Find("Chinese").GetComponent<TextMesh>().color = new Vector4(158f/255,118f/255,73f/255,1f);
@@ -601,7 +601,7 @@ public class ApplicationOfDiscountManager : SectionManager {
 			resultGo.transform.position = new Vector3(o_go.transform.position.x -0.2f,equationGo4.transform.position.y,0);
 
 			yield return new WaitForSeconds(0.3f);
-			GameObject r_go = Instantiate(resultGo) as GameObject;
+			GameObject r_go = Instantiate(resultGo);
 			r_go.transform.position = resultGo.transform.position;
 			r_go.transform.parent = equationGo4.transform;
 			r_go.GetComponent<TextMesh>().color = new Vector4(158f/255,118f/255,73f/255,0.6f);
@@ -621,7 +621,7 @@ public class ApplicationOfDiscountManager : SectionManager {
 				iTween.MoveTo(resultGo,iTween.Hash("position",discountGo.transform.position,"easeType","Linear","time",0.5f));
 				yield return new WaitForSeconds(0.7f);
 				discountGo.SetActive(false);
-				GameObject groundGo = Instantiate(Section2_Prefab.transform.Find("Ground").gameObject) as GameObject;
+				GameObject groundGo = Instantiate(Section2_Prefab.transform.Find("Ground").gameObject);
 				groundGo.transform.parent = parentGo.transform;
 				groundGo.transform.position = new Vector3(0,-6.26f,0);
 				iTween.MoveTo(groundGo,iTween.Hash("y",-5.74f,"easeType","Linear","time",0.5f));
@@ -648,7 +648,7 @@ public class ApplicationOfDiscountManager : SectionManager {
 				}
 				iTween.MoveTo(resultGo,iTween.Hash("position",c_po,"easeType","Linear","time",0.2f));
 				iTween.MoveTo(discountGo,iTween.Hash("y",-5.6f,"easeType","Linear","time",0.7f));
-				GameObject groundGo = Instantiate(Section2_Prefab.transform.Find("Ground").gameObject) as GameObject;
+				GameObject groundGo = Instantiate(Section2_Prefab.transform.Find("Ground").gameObject);
 				groundGo.transform.parent = parentGo.transform;
 				groundGo.transform.position = new Vector3(0,-6.26f,0);
 				iTween.MoveTo(groundGo,iTween.Hash("y",-5.74f,"easeType","Linear","time",0.5f));
