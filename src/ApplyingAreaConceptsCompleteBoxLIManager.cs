@@ -131,7 +131,7 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
     private void InitCube(int a, int b) {
         int minNum = a * b;
         for (int i = 0; i < a * b; i++) {
-            GameObject m_obj = (GameObject)Instantiate(this.m_cube);
+            GameObject m_obj = Instantiate(this.m_cube);
             m_obj.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
             m_obj.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
             m_obj.transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = false;
@@ -165,7 +165,7 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
         // A rectangle with sides a and b needs (a + b) * 2 unit-length wire pieces, one per cell
         // edge on its outline.
         for (int i = 0; i < (a + b) * 2; i++) {
-            GameObject _obj = (GameObject)Instantiate(this.m_wire);
+            GameObject _obj = Instantiate(this.m_wire);
             _obj.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
             _obj.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
             m_listWire.Add(_obj);
@@ -224,7 +224,7 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
         // MouseEnter, MouseDown and MoveCube all index it that way.
         for (int i = 0; i < 7; i++) {
             for (int j = 0; j < 7; j++) {
-                GameObject m_objCube = (GameObject)Instantiate(this.m_cube);
+                GameObject m_objCube = Instantiate(this.m_cube);
                 m_objCube.GetComponent<BoxCollider2D>().enabled = true;
                 m_objCube.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
                 m_objCube.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
@@ -246,7 +246,7 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
     /// <param name="b">宽</param>
     private void InitTopicWire(int a, int b) {
         for (int i = 0; i < (a + b) * 2; i++) {
-            GameObject _obj = (GameObject)Instantiate(this.m_wire);
+            GameObject _obj = Instantiate(this.m_wire);
             _obj.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
             _obj.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
             m_listTopicWire.Add(_obj);
@@ -255,7 +255,7 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
     }
 
     private void InitPole(float a) {
-        GameObject _obj = (GameObject)Instantiate(this.m_pole);
+        GameObject _obj = Instantiate(this.m_pole);
         _obj.transform.GetChild(1).transform.localScale = new Vector2(a, 1);
         _obj.transform.GetChild(2).transform.position = new Vector2(_obj.transform.GetChild(2).transform.position.x + _obj.transform.GetChild(1).GetComponent<SpriteRenderer>().bounds.size.x, _obj.transform.GetChild(2).transform.position.y);
         m_listPole.Add(_obj);
@@ -267,17 +267,17 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
         p_player.transform.position = new Vector2(-9f, -4.3f);
         p_player.GetComponent<SpriteRenderer>().sortingOrder = 20;
         // Templates are made off screen at (100, 100) and cloned from there.
-        m_bj = (GameObject)Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity);
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-        m_cube = (GameObject)Instantiate(m_cubePrefabs, new Vector2(100, 100), Quaternion.identity);
-        m_bluebd = (GameObject)Instantiate(m_bluebdPrefabs, new Vector2(100, 100), Quaternion.identity);
-        m_pole = (GameObject)Instantiate(m_polePrefabs, new Vector2(100, 100), Quaternion.identity);
-        m_text = (GameObject)Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity);
-        m_wire = (GameObject)Instantiate(m_wirePrefabs, new Vector2(100, 100), Quaternion.identity);
-        m_number = (GameObject)Instantiate(m_numberPrefabs, new Vector2(100, 100), Quaternion.identity);
-        m_meter = (GameObject)Instantiate(m_meterPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_cube = Instantiate(m_cubePrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_bluebd = Instantiate(m_bluebdPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_pole = Instantiate(m_polePrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_wire = Instantiate(m_wirePrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_number = Instantiate(m_numberPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_meter = Instantiate(m_meterPrefabs, new Vector2(100, 100), Quaternion.identity);
 
-        m_bd = (GameObject)Instantiate(m_bdPrefabs, new Vector2(0, 0), Quaternion.identity);
+        m_bd = Instantiate(m_bdPrefabs, new Vector2(0, 0), Quaternion.identity);
         m_bd.transform.GetChild(0).transform.position = new Vector2(0, -1.4f);
         m_bd.transform.GetChild(1).transform.position = new Vector2(0, -5.5f);
         m_bd.transform.GetChild(2).transform.position = new Vector2(0, 3.18f);
@@ -300,7 +300,7 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
 
         //单位换算 
         for (int i = 1; i < m_listText.Count; i += 2) {
-            GameObject m_meter1 = (GameObject)Instantiate(m_meter);
+            GameObject m_meter1 = Instantiate(m_meter);
             if (m_listText[i].GetComponent<TextMesh>().text.Length == 1) {
                 m_meter1.transform.position = new Vector2(m_listText[i].transform.position.x + 0.62f - 0.16f, m_listText[i].transform.position.y - 0.16f);
             } else if (m_listText[i].GetComponent<TextMesh>().text.Length == 2) {
@@ -325,7 +325,7 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
 
         InitPole(1);
         m_listPole[0].transform.position = new Vector2(6.93f, 1.16f);
-        GameObject _obj = (GameObject)Instantiate(m_text);
+        GameObject _obj = Instantiate(m_text);
         _obj.GetComponent<TextMesh>().text = "m";
         _obj.transform.position = new Vector2(7.35f, 1.22f);
         _obj.transform.parent = m_listPole[0].transform;
@@ -337,19 +337,19 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
     /// <param name="str">文字内容</param>
     /// <param name="vec">预制件位置</param>
     private void InitWord(string str, Vector2 vec) {
-        GameObject _obj = (GameObject)Instantiate(m_text);
+        GameObject _obj = Instantiate(m_text);
         _obj.GetComponent<TextMesh>().text = str;
         _obj.transform.position = vec;
         m_listText.Add(_obj);
     }
 
     private void Inittext() {
-        GameObject _obj = (GameObject)Instantiate(m_text);
+        GameObject _obj = Instantiate(m_text);
         _obj.GetComponent<TextMesh>().text = m_bluebd.transform.localScale.x + "";
         _obj.transform.position = new Vector2(m_bluebd.transform.position.x + m_bluebd.GetComponent<SpriteRenderer>().bounds.size.x / 2,
                                                      m_bluebd.transform.position.y - m_bluebd.GetComponent<SpriteRenderer>().bounds.size.y - 0.5f);
 
-        GameObject _obj1 = (GameObject)Instantiate(m_text);
+        GameObject _obj1 = Instantiate(m_text);
         _obj1.GetComponent<TextMesh>().text = m_bluebd.transform.localScale.y + "";
         _obj1.transform.position = new Vector2(m_bluebd.transform.position.x + m_bluebd.GetComponent<SpriteRenderer>().bounds.size.x + 0.8f,
                                                      m_bluebd.transform.position.y - m_bluebd.GetComponent<SpriteRenderer>().bounds.size.y / 2 + 0.3f);
@@ -551,11 +551,11 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
 
 
         yield return new WaitForSeconds(0.2f);
-        GameObject _obj = (GameObject)Instantiate(m_text);
+        GameObject _obj = Instantiate(m_text);
         _obj.GetComponent<TextMesh>().text = a + "";
         _obj.transform.position = new Vector2(m_listvecStop[0].x + 0.5f, m_listvecStop[0].y + 0.3f);
         //添加单位  文字的子物体
-        GameObject _obj1 = (GameObject)Instantiate(m_meter);
+        GameObject _obj1 = Instantiate(m_meter);
         if (a < 10) {
             _obj1.transform.position = new Vector2(_obj.transform.position.x + 0.62f - 0.16f, _obj.transform.position.y - 0.16f);
         } else {
@@ -565,11 +565,11 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
 
         m_listText1.Add(_obj);
 
-        GameObject _obj2 = (GameObject)Instantiate(m_text);
+        GameObject _obj2 = Instantiate(m_text);
         _obj2.GetComponent<TextMesh>().text = b + "";
         _obj2.transform.position = new Vector2(m_listvecStop[m_listvecStop.Count - 1].x, m_listvecStop[m_listvecStop.Count - 1].y - 0.5f);
         //添加单位  文字的子物体
-        GameObject _obj3 = (GameObject)Instantiate(m_meter);
+        GameObject _obj3 = Instantiate(m_meter);
         if (b < 10) {
             _obj3.transform.position = new Vector2(_obj2.transform.position.x + 0.62f - 0.16f, _obj2.transform.position.y - 0.16f);
         } else {
@@ -595,20 +595,20 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
         iTween.MoveTo(_obj2, iTween.Hash("x", -1.08f, "y", -5.15f, "time", 0.7f, "easetype", iTween.EaseType.linear));
 
         yield return new WaitForSeconds(0.95f);
-        GameObject _obj4 = (GameObject)Instantiate(m_text);
+        GameObject _obj4 = Instantiate(m_text);
         _obj4.GetComponent<TextMesh>().text = "×";
         _obj4.transform.position = new Vector2(-2.165f, -5.15f);
         yield return new WaitForSeconds(0.1f);
-        GameObject _obj5 = (GameObject)Instantiate(m_text);
+        GameObject _obj5 = Instantiate(m_text);
         _obj5.GetComponent<TextMesh>().text = "=";
         _obj5.transform.position = new Vector2(-0.035f, -5.15f);
 
 
-        GameObject _obj6 = (GameObject)Instantiate(m_text);
+        GameObject _obj6 = Instantiate(m_text);
         _obj6.GetComponent<TextMesh>().text = (a * b) + "";
         _obj6.transform.position = new Vector2(1.01f, -5.15f);
         //添加单位  文字的子物体
-        GameObject _obj7 = (GameObject)Instantiate(m_meter);
+        GameObject _obj7 = Instantiate(m_meter);
         _obj7.transform.GetChild(0).GetComponent<TextMesh>().text = 2 + "";
         if (a * b < 10) {
             _obj7.transform.position = new Vector2(_obj6.transform.position.x + 0.62f - 0.16f, _obj6.transform.position.y - 0.16f);
@@ -734,11 +734,11 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
         drawBundleLines();
 
         yield return new WaitForSeconds(0.2f);
-        GameObject _obj = (GameObject)Instantiate(m_text);
+        GameObject _obj = Instantiate(m_text);
         _obj.GetComponent<TextMesh>().text = a + "";
         _obj.transform.position = new Vector2(m_listvecStop[0].x - 0.8f, m_listvecStop[0].y + 0.2f);
         //添加单位  文字的子物体
-        GameObject _obj1 = (GameObject)Instantiate(m_meter);
+        GameObject _obj1 = Instantiate(m_meter);
         if (a < 10) {
             _obj1.transform.position = new Vector2(_obj.transform.position.x + 0.62f - 0.16f, _obj.transform.position.y - 0.16f);
         } else {
@@ -747,11 +747,11 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
         _obj1.transform.parent = _obj.transform;
         m_listText1.Add(_obj);
 
-        GameObject _obj2 = (GameObject)Instantiate(m_text);
+        GameObject _obj2 = Instantiate(m_text);
         _obj2.GetComponent<TextMesh>().text = b + "";
         _obj2.transform.position = new Vector2(m_listvecStop[a].x, m_listvecStop[a].y - 0.3f);
         //添加单位  文字的子物体
-        GameObject _obj3 = (GameObject)Instantiate(m_meter);
+        GameObject _obj3 = Instantiate(m_meter);
         if (b < 10) {
             _obj3.transform.position = new Vector2(_obj2.transform.position.x + 0.62f - 0.16f, _obj2.transform.position.y - 0.16f);
         } else {
@@ -759,11 +759,11 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
         }
         _obj3.transform.parent = _obj2.transform;
 
-        GameObject _obj4 = (GameObject)Instantiate(m_text);
+        GameObject _obj4 = Instantiate(m_text);
         _obj4.GetComponent<TextMesh>().text = a + "";
         _obj4.transform.position = new Vector2(m_listvecStop[m_listvecStop.Count / 2].x + 0.5f, m_listvecStop[m_listvecStop.Count / 2].y + 0.2f);
         //添加单位  文字的子物体
-        GameObject _obj5 = (GameObject)Instantiate(m_meter);
+        GameObject _obj5 = Instantiate(m_meter);
         if (a < 10) {
             _obj5.transform.position = new Vector2(_obj4.transform.position.x + 0.62f - 0.16f, _obj4.transform.position.y - 0.16f);
         } else {
@@ -771,11 +771,11 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
         }
         _obj5.transform.parent = _obj4.transform;
 
-        GameObject _obj6 = (GameObject)Instantiate(m_text);
+        GameObject _obj6 = Instantiate(m_text);
         _obj6.GetComponent<TextMesh>().text = b + "";
         _obj6.transform.position = new Vector2(m_listvecStop[m_listvecStop.Count - 1].x, m_listvecStop[m_listvecStop.Count - 1].y + 0.7f);
         //添加单位  文字的子物体
-        GameObject _obj7 = (GameObject)Instantiate(m_meter);
+        GameObject _obj7 = Instantiate(m_meter);
         if (b < 10) {
             _obj7.transform.position = new Vector2(_obj6.transform.position.x + 0.62f - 0.16f, _obj6.transform.position.y - 0.16f);
         } else {
@@ -802,29 +802,29 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
 
         yield return new WaitForSeconds(0.95f);
 
-        GameObject _obj8 = (GameObject)Instantiate(m_text);
+        GameObject _obj8 = Instantiate(m_text);
         _obj8.GetComponent<TextMesh>().text = "+";
         _obj8.transform.position = new Vector2(-4.355f, -5.15f);
 
-        GameObject _obj9 = (GameObject)Instantiate(m_text);
+        GameObject _obj9 = Instantiate(m_text);
         _obj9.GetComponent<TextMesh>().text = "+";
         _obj9.transform.position = new Vector2(-2.165f, -5.15f);
 
-        GameObject _obj10 = (GameObject)Instantiate(m_text);
+        GameObject _obj10 = Instantiate(m_text);
         _obj10.GetComponent<TextMesh>().text = "+";
         _obj10.transform.position = new Vector2(-0.035f, -5.15f);
 
         yield return new WaitForSeconds(0.1f);
-        GameObject _obj11 = (GameObject)Instantiate(m_text);
+        GameObject _obj11 = Instantiate(m_text);
         _obj11.GetComponent<TextMesh>().text = "=";
         _obj11.transform.position = new Vector2(2.125f, -5.15f);
 
-        GameObject _obj12 = (GameObject)Instantiate(m_text);
+        GameObject _obj12 = Instantiate(m_text);
         // The sum is worked out in the order left + bottom + right + top, that is a + b + a + b.
         _obj12.GetComponent<TextMesh>().text = (2 * (a + b)) + "";
         _obj12.transform.position = new Vector2(3.24f, -5.15f);
         //添加单位  文字的子物体
-        GameObject _obj13 = (GameObject)Instantiate(m_meter);
+        GameObject _obj13 = Instantiate(m_meter);
         if ((a + b) * 2 < 10) {
             _obj13.transform.position = new Vector2(_obj12.transform.position.x + 0.62f - 0.16f, _obj12.transform.position.y - 0.16f);
         } else {
