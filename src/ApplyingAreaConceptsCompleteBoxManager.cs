@@ -137,7 +137,7 @@ public class ApplyingAreaConceptsCompleteBoxManager : SectionManager {
 		GameObject BK_T = GameObject.Instantiate(m_BK_Up);
 		BK_T.transform.position=new Vector3(0.0f,5.6f,0.0f);
 		//右方装饰品
-		GameObject fatherBKs = (GameObject)GameObject.Instantiate(m_BKsPrefab);
+		GameObject fatherBKs = GameObject.Instantiate(m_BKsPrefab);
 	}
 
 	protected override void BuildSectionUI()
