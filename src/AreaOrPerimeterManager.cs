@@ -581,12 +581,12 @@ public class AreaOrPerimeterManager : SectionManager {
             m_SelectButtonTypeIst.Add(innerC.gameObject);
         }
 
-        m_Ground = (GameObject)Instantiate(m_GroundPrefab);
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "PerimeterGround";
         // Places the ground so its bottom edge rests on y = -6.
         m_Ground.transform.localPosition = new Vector3(0, -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
         m_Ground.transform.position = new Vector3(0, -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
-        m_perimeterFunctionGot = (GameObject)Instantiate(m_perimeterFunctionGotPrefab);
+        m_perimeterFunctionGot = Instantiate(m_perimeterFunctionGotPrefab);
         m_perimeterFunctionGot.name = "PerimeterFunctionGot";
         m_perimeterFunctionGot.transform.position = new Vector3(0, 0, 0);
     }
@@ -747,7 +747,7 @@ public class AreaOrPerimeterManager : SectionManager {
     {
         if (m_Monster == null)
         {
-            m_Monster = (GameObject)Instantiate(m_MonsterPrefab);
+            m_Monster = Instantiate(m_MonsterPrefab);
             m_Monster.name = "Monster";
         }
         // The monster hovers over the target shape for the whole round.
@@ -780,7 +780,7 @@ public class AreaOrPerimeterManager : SectionManager {
     //初始化题目文字
     private void InitTopPanel()
     {
-        m_TopPanel = (GameObject)Instantiate(m_TopPanelPrefab);
+        m_TopPanel = Instantiate(m_TopPanelPrefab);
         m_TopPanel.name = "TopPanel";
         m_TopPanel.transform.position = m_TopPanelGoalDot.transform.position;
         m_TopPanel.transform.Find("Text").localPosition = new Vector3(-0.5f, 0, 0);
@@ -811,7 +811,7 @@ public class AreaOrPerimeterManager : SectionManager {
     //初始化填空的公式
     private void InitEquation(Vector3 Pos)
     {
-        m_EquationType = (GameObject)Instantiate(m_EquationTypePrefab);
+        m_EquationType = Instantiate(m_EquationTypePrefab);
         m_EquationType.name = "EquationType";
         m_EquationType.transform.position = Pos;
         switch (m_LevelTypes[m_currentTest])
@@ -912,7 +912,7 @@ public class AreaOrPerimeterManager : SectionManager {
     //初始化填充物
     private void InitFill()
     {
-        m_PerimeterFill = (GameObject)Instantiate(m_PerimeterTenFillPrefab);
+        m_PerimeterFill = Instantiate(m_PerimeterTenFillPrefab);
         m_PerimeterFill.transform.position = m_FillGoalDot.transform.position;
         m_PerimeterFill.name = "Fill";
         m_tenFillLift = m_PerimeterFill.transform.Find("LiftFill").gameObject;
@@ -924,7 +924,7 @@ public class AreaOrPerimeterManager : SectionManager {
     //初始化选择按钮
     private void InitSelectButton()
     {
-        m_PerimeterSelectButton = (GameObject)Instantiate(m_PerimeterTenSelectButtonPrefab);
+        m_PerimeterSelectButton = Instantiate(m_PerimeterTenSelectButtonPrefab);
         m_PerimeterSelectButton.transform.position = m_SelectButtonGoalDot.transform.position;
         m_PerimeterSelectButton.name = "SelectButton";
         m_selectButtonManager = m_PerimeterSelectButton.transform.Find("ButtonManager").gameObject;
@@ -960,7 +960,7 @@ public class AreaOrPerimeterManager : SectionManager {
     //初始化固定尺寸
     private void InitFixRuler()
     {
-        m_fixRuler = (GameObject)Instantiate(m_fixRulerPrefab);
+        m_fixRuler = Instantiate(m_fixRulerPrefab);
         m_fixRuler.transform.position = m_FixRulerGoalDot.transform.position;
         m_fixRuler.name = "FixRuler";
     }
@@ -970,13 +970,13 @@ public class AreaOrPerimeterManager : SectionManager {
     {
         if (m_fixRuler)
         {
-            m_measureFigure = (GameObject)Instantiate(m_TextMeshPrefab);
+            m_measureFigure = Instantiate(m_TextMeshPrefab);
             m_measureFigure.SetActive(false);
             m_measureFigure.transform.parent = m_fixRulerText.transform;
             m_measureFigure.transform.localPosition = Vector3.zero;
             m_measureFigure.GetComponent<TextMesh>().fontSize = 35; 
         }
-        m_targetFirstFigureText = (GameObject)Instantiate(m_TextMeshPrefab);
+        m_targetFirstFigureText = Instantiate(m_TextMeshPrefab);
         m_targetFirstFigureText.SetActive(false);
         m_targetFirstFigureText.name = "FirstFigure";
         m_targetFirstFigureText.GetComponent<TextMesh>().color = new Color(0.22f,0.47f,0.82f,1);
@@ -988,7 +988,7 @@ public class AreaOrPerimeterManager : SectionManager {
         // on any other text.
         m_targetFirstFigureTextNum = System.Convert.ToInt32(m_targetFirstFigureText.GetComponent<TextMesh>().text);
 
-        m_targetSecondFigureText = (GameObject)Instantiate(m_TextMeshPrefab);
+        m_targetSecondFigureText = Instantiate(m_TextMeshPrefab);
         m_targetSecondFigureText.SetActive(false);
         m_targetSecondFigureText.name = "SecondFigure";
         m_targetSecondFigureText.GetComponent<TextMesh>().color = new Color(0.22f, 0.47f, 0.82f, 1);
@@ -998,7 +998,7 @@ public class AreaOrPerimeterManager : SectionManager {
         m_targetSecondFigureText.GetComponent<TextMesh>().text = m_perimeterFigure.transform.Find("SecondFigure").GetComponent<TextMesh>().text;
         m_targetSecondFigureTextNum = System.Convert.ToInt32(m_targetSecondFigureText.GetComponent<TextMesh>().text);
 
-        m_targetThirdFigureText = (GameObject)Instantiate(m_TextMeshPrefab);
+        m_targetThirdFigureText = Instantiate(m_TextMeshPrefab);
         m_targetThirdFigureText.SetActive(false);
         m_targetThirdFigureText.name = "ThirdFigure";
         m_targetThirdFigureText.GetComponent<TextMesh>().color = new Color(0.22f, 0.47f, 0.82f, 1);
@@ -1010,7 +1010,7 @@ public class AreaOrPerimeterManager : SectionManager {
 
         if (m_TargetTypes[m_currentTest] == 4)
         {
-            m_targetFourthFigureText = (GameObject)Instantiate(m_TextMeshPrefab);
+            m_targetFourthFigureText = Instantiate(m_TextMeshPrefab);
             m_targetFourthFigureText.SetActive(false);
             m_targetFourthFigureText.name = "FourthFigure";
             m_targetFourthFigureText.GetComponent<TextMesh>().color = new Color(0.22f, 0.47f, 0.82f, 1);
@@ -1034,7 +1034,7 @@ public class AreaOrPerimeterManager : SectionManager {
     //初始化鼠标移动小球
     private void InitMeasureBall()
     {
-        m_measureBall = (GameObject)Instantiate(m_measureBallPrefab);
+        m_measureBall = Instantiate(m_measureBallPrefab);
         m_measureBall.name = "MeasureBall";
         m_ball = m_measureBall.transform.Find("Ball").gameObject;
 		m_measureBall.transform.position = new Vector3 (m_fixRuler.transform.position.x - 6.25f, m_fixRuler.transform.position.y, m_fixRuler.transform.position.z);
@@ -1058,7 +1058,7 @@ public class AreaOrPerimeterManager : SectionManager {
     //初始化画线
     private void InitLine(Vector3 Pos,float Size)
     {
-        m_measureLine = (GameObject)Instantiate(m_measureLinePrefab);
+        m_measureLine = Instantiate(m_measureLinePrefab);
         m_measureLine.transform.position = Pos;
         m_measureLine.name = "MeasureLine";
         m_blueLine = m_measureLine.transform.Find("BlueLine").gameObject;
@@ -1073,11 +1073,11 @@ public class AreaOrPerimeterManager : SectionManager {
     {
         if (m_TargetTypes[m_currentTest] == 3)
         {
-            m_measureTarget = (GameObject)Instantiate(m_perimeterThreetypeIst[m_Objects[m_currentTest]]);
+            m_measureTarget = Instantiate(m_perimeterThreetypeIst[m_Objects[m_currentTest]]);
         }
         else if (m_TargetTypes[m_currentTest] == 4)
         {
-            m_measureTarget = (GameObject)Instantiate(m_perimeterFourtypeIst[m_Objects[m_currentTest]]);
+            m_measureTarget = Instantiate(m_perimeterFourtypeIst[m_Objects[m_currentTest]]);
         }
         m_measureTarget.transform.position = m_TargetGoalDot.transform.position;
         if (m_TargetTypes[m_currentTest] == 3)
@@ -1112,7 +1112,7 @@ public class AreaOrPerimeterManager : SectionManager {
 
     private void InitAreaMeasureTarget()
     {
-        m_measureTarget = (GameObject)Instantiate(m_AreaQuadrilateralIst[m_Objects[m_currentTest]]);
+        m_measureTarget = Instantiate(m_AreaQuadrilateralIst[m_Objects[m_currentTest]]);
         m_measureTarget.transform.position = m_TargetGoalDot.transform.position;
         m_measureTarget.name = "MeasureTarget";
         m_perimeterTarget = m_measureTarget.transform.Find("Quadrilateral").gameObject;
@@ -1128,7 +1128,7 @@ public class AreaOrPerimeterManager : SectionManager {
     {
         for (int i = 0; i < Int; i++)
         {
-            m_AreaSelectTarget = (GameObject)Instantiate(m_AreaSelectTargetPrefab);
+            m_AreaSelectTarget = Instantiate(m_AreaSelectTargetPrefab);
             m_AreaSelectTarget.name = (i + 1).ToString();
             m_AreaSelectTarget.transform.parent = m_AreaSelectTargetGroup.transform;
             // Setting the group-local position from a world position works because the group sits
@@ -1145,7 +1145,7 @@ public class AreaOrPerimeterManager : SectionManager {
 
     private void InitArea_Of_A_Side_Text()
     {
-        m_targetFirstFigureText = (GameObject)Instantiate(m_TextMeshPrefab);
+        m_targetFirstFigureText = Instantiate(m_TextMeshPrefab);
         m_targetFirstFigureText.SetActive(false);
         m_targetFirstFigureText.name = "FirstFigure";
         m_targetFirstFigureText.GetComponent<TextMesh>().color = new Color(0.22f, 0.47f, 0.82f, 1);
@@ -1155,7 +1155,7 @@ public class AreaOrPerimeterManager : SectionManager {
         m_targetFirstFigureText.GetComponent<TextMesh>().text = m_perimeterFigure.transform.Find("FirstFigure").GetComponent<TextMesh>().text; 
         m_targetFirstFigureTextNum = System.Convert.ToInt32(m_targetFirstFigureText.GetComponent<TextMesh>().text);
 
-        m_targetSecondFigureText = (GameObject)Instantiate(m_TextMeshPrefab);
+        m_targetSecondFigureText = Instantiate(m_TextMeshPrefab);
         m_targetSecondFigureText.SetActive(false);
         m_targetSecondFigureText.name = "SecondFigure";
         m_targetSecondFigureText.GetComponent<TextMesh>().color = new Color(0.22f, 0.47f, 0.82f, 1);
@@ -1171,7 +1171,7 @@ public class AreaOrPerimeterManager : SectionManager {
      
     private void InitVolumeMeasureTarget()
     {
-        m_measureTarget = (GameObject)Instantiate(m_VolumeQuadrilateralIst[m_Objects[m_currentTest]]);
+        m_measureTarget = Instantiate(m_VolumeQuadrilateralIst[m_Objects[m_currentTest]]);
         m_measureTarget.transform.position = m_TargetGoalDot.transform.position;
         m_measureTarget.name = "MeasureTarget";
         m_perimeterTarget = m_measureTarget.transform.Find("Quadrilateral").gameObject;
@@ -1187,7 +1187,7 @@ public class AreaOrPerimeterManager : SectionManager {
     {
         for (int i = 0; i < Int; i++)
         {
-            m_VolumeSelectTarget = (GameObject)Instantiate(m_VolumeSelectTargetPrefab);
+            m_VolumeSelectTarget = Instantiate(m_VolumeSelectTargetPrefab);
             m_VolumeSelectTarget.name = (i + 1).ToString();
             m_VolumeSelectTarget.transform.parent = m_VolumeSelectTargetGroup.transform;
             m_VolumeSelectTarget.transform.localPosition = m_VolumeSelectButtonGoalDot.transform.position;
@@ -1200,7 +1200,7 @@ public class AreaOrPerimeterManager : SectionManager {
     //初始化体积目标长宽文字
     private void InitVolume_Of_A_Side_Text()
     {
-        m_targetFirstFigureText = (GameObject)Instantiate(m_TextMeshPrefab);
+        m_targetFirstFigureText = Instantiate(m_TextMeshPrefab);
         m_targetFirstFigureText.SetActive(false);
         m_targetFirstFigureText.name = "FirstFigure";
         m_targetFirstFigureText.GetComponent<TextMesh>().color = new Color(0.22f, 0.47f, 0.82f, 1);
@@ -1210,7 +1210,7 @@ public class AreaOrPerimeterManager : SectionManager {
         m_targetFirstFigureText.GetComponent<TextMesh>().text = m_perimeterFigure.transform.Find("FirstFigure").GetComponent<TextMesh>().text; 
         m_targetFirstFigureTextNum = System.Convert.ToInt32(m_targetFirstFigureText.GetComponent<TextMesh>().text);
 
-        m_targetSecondFigureText = (GameObject)Instantiate(m_TextMeshPrefab);
+        m_targetSecondFigureText = Instantiate(m_TextMeshPrefab);
         m_targetSecondFigureText.SetActive(false);
         m_targetSecondFigureText.name = "SecondFigure";
         m_targetSecondFigureText.GetComponent<TextMesh>().color = new Color(0.22f, 0.47f, 0.82f, 1);
@@ -1220,7 +1220,7 @@ public class AreaOrPerimeterManager : SectionManager {
         m_targetSecondFigureText.GetComponent<TextMesh>().text = m_perimeterFigure.transform.Find("SecondFigure").GetComponent<TextMesh>().text; 
         m_targetSecondFigureTextNum = System.Convert.ToInt32(m_targetSecondFigureText.GetComponent<TextMesh>().text);
 
-        m_targetThirdFigureText = (GameObject)Instantiate(m_TextMeshPrefab);
+        m_targetThirdFigureText = Instantiate(m_TextMeshPrefab);
         m_targetThirdFigureText.SetActive(false);
         m_targetThirdFigureText.name = "ThirdFigure";
         m_targetThirdFigureText.GetComponent<TextMesh>().color = new Color(0.22f, 0.47f, 0.82f, 1);
@@ -1238,7 +1238,7 @@ public class AreaOrPerimeterManager : SectionManager {
     {
         for (int i = 0; i < m_SelectButtonTypeMax; i++)
         {
-            m_SelectButtonType = (GameObject)Instantiate(m_SelectButtonTypeIst[m_SelectTypes[m_currentTest][i]]);
+            m_SelectButtonType = Instantiate(m_SelectButtonTypeIst[m_SelectTypes[m_currentTest][i]]);
             m_SelectButtonType.transform.parent = m_SelectTargetGroup.transform;
             m_SelectButtonType.transform.localPosition = m_TypeSelectButtonGoalDot.transform.position;
             m_SelectButtonType.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
@@ -1253,7 +1253,7 @@ public class AreaOrPerimeterManager : SectionManager {
     {
         for (int i = 0; i < Int; i++)
         {
-            m_TargetDot = (GameObject)Instantiate(m_TargetDotPrefab);
+            m_TargetDot = Instantiate(m_TargetDotPrefab);
             m_TargetDot.name = "TargetDot";
             m_TargetDot.transform.parent = m_TragetDotGroup.transform;
             m_TargetDot.transform.position = Pos;
@@ -1265,7 +1265,7 @@ public class AreaOrPerimeterManager : SectionManager {
     {
         for (int i = 0; i < Int; i++)
         {
-            m_TargetDot = (GameObject)Instantiate(m_TargetDotPrefab);
+            m_TargetDot = Instantiate(m_TargetDotPrefab);
             m_TargetDot.name = "TargetDot";
             m_TargetDot.transform.parent = m_TragetDotGroup.transform;
             m_TargetDot.transform.position = Pos;
@@ -1277,7 +1277,7 @@ public class AreaOrPerimeterManager : SectionManager {
     //初始化显示数字界面
     private void InitNumberPanel()
     {
-        m_NumberPanel = (GameObject)Instantiate(m_NumberPanelPrefab);
+        m_NumberPanel = Instantiate(m_NumberPanelPrefab);
         m_NumberPanel.name = "NumberPanel";
         m_NumberPanel.transform.position = Vector3.zero;
         m_NumberPanel.SetActive(false);
@@ -1287,7 +1287,7 @@ public class AreaOrPerimeterManager : SectionManager {
     //初始化数字界面数字标记
     private void InitSignText(ref GameObject TextTarget, Vector3 TextPos, string TextNum, int FontSize)
     {
-        TextTarget = (GameObject)Instantiate(m_TextMeshPrefab);
+        TextTarget = Instantiate(m_TextMeshPrefab);
         TextTarget.name = "TextTarget";
         TextTarget.transform.parent = m_TextParentGroup.transform;
         TextTarget.transform.position = TextPos;
@@ -2072,7 +2072,7 @@ public class AreaOrPerimeterManager : SectionManager {
     {
         if (m_ClickNumber == "Perimeter(Clone)")
         {
-            m_SelectTypeText = (GameObject)Instantiate(m_TextMeshPrefab);
+            m_SelectTypeText = Instantiate(m_TextMeshPrefab);
             m_SelectTypeText.transform.parent = m_TextParentGroup.transform;
             m_SelectTypeText.transform.localPosition = m_buttonName.transform.position;
             m_SelectTypeText.GetComponent<SetSortingOrder>().sortingOrder = 15;
@@ -2081,7 +2081,7 @@ public class AreaOrPerimeterManager : SectionManager {
         }
         else if (m_ClickNumber == "Area(Clone)")
         {
-            m_SelectTypeText = (GameObject)Instantiate(m_TextMeshPrefab);
+            m_SelectTypeText = Instantiate(m_TextMeshPrefab);
             m_SelectTypeText.transform.parent = m_TextParentGroup.transform;
             m_SelectTypeText.transform.localPosition = m_buttonName.transform.position;
             m_SelectTypeText.GetComponent<SetSortingOrder>().sortingOrder = 15;
@@ -2090,7 +2090,7 @@ public class AreaOrPerimeterManager : SectionManager {
         }
         else if (m_ClickNumber == "Volume(Clone)")
         {
-            m_SelectTypeText = (GameObject)Instantiate(m_TextMeshPrefab);
+            m_SelectTypeText = Instantiate(m_TextMeshPrefab);
             m_SelectTypeText.transform.parent = m_TextParentGroup.transform;
             m_SelectTypeText.transform.localPosition = m_buttonName.transform.position;
             m_SelectTypeText.GetComponent<SetSortingOrder>().sortingOrder = 15;
@@ -2148,7 +2148,7 @@ public class AreaOrPerimeterManager : SectionManager {
                     iTween.ColorTo(m_fixRuler, iTween.Hash("a", 1, "time", 0));
                     InitMeasureBall();
                     InitLine(new Vector3(m_fixRuler.transform.position.x - 6.25f, m_fixRuler.transform.position.y, m_fixRuler.transform.position.z), 0);
-                    m_measureFigure = (GameObject)Instantiate(m_TextMeshPrefab);
+                    m_measureFigure = Instantiate(m_TextMeshPrefab);
                     m_measureFigure.SetActive(false);
                     m_measureFigure.transform.parent = m_fixRulerText.transform;
                     m_measureFigure.transform.localPosition = Vector3.zero;
@@ -2209,7 +2209,7 @@ public class AreaOrPerimeterManager : SectionManager {
 
 	private void ProduceMeasureFigure()
 	{
-		m_measureFigure = (GameObject)Instantiate(m_TextMeshPrefab);
+		m_measureFigure = Instantiate(m_TextMeshPrefab);
 		m_measureFigure.transform.parent = m_TextParentGroup.transform;
 		m_measureFigure.transform.localPosition = m_NumberPanel.transform.Find("Text").position;
 		m_measureFigure.GetComponent<TextMesh>().fontSize = 35; 
@@ -2314,7 +2314,7 @@ public class AreaOrPerimeterManager : SectionManager {
         {
             m_buttonName.transform.Find("Click").gameObject.SetActive(false);
             m_buttonName.transform.Find("Rim").gameObject.SetActive(false);
-            m_SelectTenText = (GameObject)Instantiate(m_TextMeshPrefab);
+            m_SelectTenText = Instantiate(m_TextMeshPrefab);
             // The tens digit is shifted left by half a character width, m_TextSpacing × fontSize /
             // 100 / 2, before the ones digit is appended.
             m_SelectTenText.transform.position = new Vector3(m_FillGoalDot.transform.position.x - m_TextSpacing * m_SelectTenText.GetComponent<TextMesh>().fontSize / 100 / 2f, m_FillGoalDot.transform.position.y, m_FillGoalDot.transform.position.z);
@@ -2455,7 +2455,7 @@ public class AreaOrPerimeterManager : SectionManager {
                 // Each edge is traced in a time proportional to its share of the perimeter, out of
                 // a 5-second total. For example, with sides 3, 4 and 5 (perimeter 12), the first
                 // edge takes 3 / 12 × 5 = 1.25 s.
-                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[1].transform.position, "time", m_targetFirstFigureTextNum / (float)m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "onstart", "AddStartMoveDot", "onstarttarget", this.gameObject, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[1].transform.position, "time", m_targetFirstFigureTextNum / m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "onstart", "AddStartMoveDot", "onstarttarget", this.gameObject, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
                 // When the measured length still exceeds the first edge, the blue bar shrinks by
                 // that edge's length. Otherwise the tape runs out on this edge and the final
                 // judgement is made with the whole measured length.
@@ -2470,7 +2470,7 @@ public class AreaOrPerimeterManager : SectionManager {
             }
             else if (m_countDot == 2)
             {
-                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[2].transform.position, "time", m_targetSecondFigureTextNum / (float)m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[2].transform.position, "time", m_targetSecondFigureTextNum / m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
                 // The bar reaches the second corner only if the measured length is more than the
                 // first two sides together. Otherwise the remaining length, Num minus the first
                 // side, is what is still available on this edge.
@@ -2485,7 +2485,7 @@ public class AreaOrPerimeterManager : SectionManager {
             }
             else if (m_countDot == 3)
             {
-                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[0].transform.position, "time", m_targetThirdFigureTextNum / (float)m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[0].transform.position, "time", m_targetThirdFigureTextNum / m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
                 // The closing edge of a triangle is always the judging step. By now the bar has
                 // the measured length minus the first two sides left.
                 RelativeTimeShrink(Mathf.RoundToInt(Num), Mathf.RoundToInt(Num) - m_targetFirstFigureTextNum - m_targetSecondFigureTextNum, true);
@@ -2495,7 +2495,7 @@ public class AreaOrPerimeterManager : SectionManager {
         {
             if (m_countDot <= 1)
             {
-                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[1].transform.position, "time", m_targetFirstFigureTextNum / (float)m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "onstart", "AddStartMoveDot", "onstarttarget", this.gameObject, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[1].transform.position, "time", m_targetFirstFigureTextNum / m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "onstart", "AddStartMoveDot", "onstarttarget", this.gameObject, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
                 if (Mathf.RoundToInt(Num) - m_targetFirstFigureTextNum > 0)
                 {
                     RelativeTimeShrink(Mathf.RoundToInt(Num), m_targetFirstFigureTextNum, false);
@@ -2507,7 +2507,7 @@ public class AreaOrPerimeterManager : SectionManager {
             }
             else if (m_countDot == 2)
             {
-                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[2].transform.position, "time", m_targetSecondFigureTextNum / (float)m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[2].transform.position, "time", m_targetSecondFigureTextNum / m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
                 if (Mathf.RoundToInt(Num) - m_targetFirstFigureTextNum - m_targetSecondFigureTextNum > 0)
                 {
                     RelativeTimeShrink(Mathf.RoundToInt(Num) - m_targetFirstFigureTextNum, m_targetSecondFigureTextNum, false);
@@ -2519,7 +2519,7 @@ public class AreaOrPerimeterManager : SectionManager {
             }
             else if (m_countDot == 3)
             {
-                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[3].transform.position, "time", m_targetThirdFigureTextNum / (float)m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[3].transform.position, "time", m_targetThirdFigureTextNum / m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
                 if (Mathf.RoundToInt(Num) - m_targetFirstFigureTextNum - m_targetSecondFigureTextNum - m_targetThirdFigureTextNum > 0)
                 {
                     RelativeTimeShrink(Mathf.RoundToInt(Num) - m_targetFirstFigureTextNum - m_targetSecondFigureTextNum, m_targetThirdFigureTextNum, false);
@@ -2531,7 +2531,7 @@ public class AreaOrPerimeterManager : SectionManager {
             }
             else if (m_countDot == 4)
             {
-                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[0].transform.position, "time", m_targetFourthFigureTextNum / (float)m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
+                iTween.MoveTo(m_measureLine, iTween.Hash("position", m_targetDotIst[0].transform.position, "time", m_targetFourthFigureTextNum / m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "oncomplete", "InvokeAddStartMoveDot", "oncompletetarget", this.gameObject));
                 // The closing edge of a quadrilateral always judges the total measured length
                 // against the perimeter.
                 RelativeTimeShrink(Mathf.RoundToInt(Num), Mathf.RoundToInt(Num) - m_targetFirstFigureTextNum - m_targetSecondFigureTextNum - m_targetThirdFigureTextNum, true);
@@ -2590,7 +2590,7 @@ public class AreaOrPerimeterManager : SectionManager {
             if (CurrentLenght < m_perimeterNum)
             {
                 m_currentTestIsCorrect = false;
-                iTween.ScaleTo(m_blueLine, iTween.Hash("x", 0, "time", Length / (float)m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "oncomplete", "SmallerThan", "oncompletetarget", this.gameObject));
+                iTween.ScaleTo(m_blueLine, iTween.Hash("x", 0, "time", Length / m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "oncomplete", "SmallerThan", "oncompletetarget", this.gameObject));
             }
             else if (CurrentLenght > m_perimeterNum)
             {
@@ -2598,15 +2598,15 @@ public class AreaOrPerimeterManager : SectionManager {
                 // The leftover bar is scaled to (measured − perimeter) × 0.5 world units. For
                 // example, 14 measured against 12 leaves a 1-unit stub. Its duration reuses the
                 // second side's time share.
-                iTween.ScaleTo(m_blueLine, iTween.Hash("x", (CurrentLenght - m_perimeterNum) * 0.5f, "time", m_targetSecondFigureTextNum / (float)m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear));
+                iTween.ScaleTo(m_blueLine, iTween.Hash("x", (CurrentLenght - m_perimeterNum) * 0.5f, "time", m_targetSecondFigureTextNum / m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear));
                 // GreaterThan is scheduled 0.5 s after that shrink should finish, rather than from
                 // a tween callback.
-                Invoke("GreaterThan", (m_targetSecondFigureTextNum / (float)m_perimeterNum * m_drawLineTime) + 0.5f);
+                Invoke("GreaterThan", (m_targetSecondFigureTextNum / m_perimeterNum * m_drawLineTime) + 0.5f);
             }
             else
             {
                 m_currentTestIsCorrect = true;
-                iTween.ScaleTo(m_blueLine, iTween.Hash("x", (CurrentLenght - m_perimeterNum) * 0.5f, "time", Length / (float)m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "oncomplete", "Equal", "oncompletetarget", this.gameObject));
+                iTween.ScaleTo(m_blueLine, iTween.Hash("x", (CurrentLenght - m_perimeterNum) * 0.5f, "time", Length / m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear, "oncomplete", "Equal", "oncompletetarget", this.gameObject));
             }
         }
         else
@@ -2614,7 +2614,7 @@ public class AreaOrPerimeterManager : SectionManager {
             // This is a non-final edge: the bar loses this edge's length, leaving (CurrentLenght −
             // Length) × 0.5 world units, over the same time the tape takes to reach the next
             // corner.
-            iTween.ScaleTo(m_blueLine, iTween.Hash("x", (CurrentLenght - Length) * 0.5f, "time", Length / (float)m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear));
+            iTween.ScaleTo(m_blueLine, iTween.Hash("x", (CurrentLenght - Length) * 0.5f, "time", Length / m_perimeterNum * m_drawLineTime, "easeType", iTween.EaseType.linear));
         }
     }
 
