@@ -119,7 +119,7 @@ public class AreaPerimeterSelectShapeManager : SectionManager {
 		// The answer cubes are laid out in rows of 15 from the top left. The text label heights in
 		// BuildSectionUI use the same 15 and 30 bands.
 		for (int i = 0; i < a*b; i++) {
-			GameObject cube = GameObject.Instantiate(m_cube) as GameObject;
+			GameObject cube = GameObject.Instantiate(m_cube);
 			cube.transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = true;
 			cube.transform.GetChild (1).GetComponent<SpriteRenderer> ().enabled = false;
 			cube.transform.GetChild (2).GetComponent<SpriteRenderer> ().enabled = false;
@@ -163,7 +163,7 @@ public class AreaPerimeterSelectShapeManager : SectionManager {
 		// One wire per unit of perimeter, (a+b)*2. Wires are placed 15 to a row, with rows 0.3
 		// apart.
 		for (int i = 0; i < (a + b )* 2; i++) {
-			GameObject wire = GameObject.Instantiate(m_wire) as GameObject;
+			GameObject wire = GameObject.Instantiate(m_wire);
 			wire.transform.GetChild (1).GetComponent<SpriteRenderer> ().enabled = true;
 			wire.transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
 			m_listWire.Add(wire);
@@ -216,7 +216,7 @@ public class AreaPerimeterSelectShapeManager : SectionManager {
 		// works only because both values are single digits.
 		for (int a = 0; a < 5; a++) {
 			for (int b = 0; b < 8; b ++) {
-				GameObject cube = GameObject.Instantiate(m_cube) as GameObject;
+				GameObject cube = GameObject.Instantiate(m_cube);
 				cube.GetComponent<BoxCollider2D>().enabled = true;			//放置鼠标监听
 				cube.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 				cube.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
@@ -231,7 +231,7 @@ public class AreaPerimeterSelectShapeManager : SectionManager {
 	//初始化引导针
 	void InitTopicWire(int a, int b) {
 		for (int i = 0; i < (a + b) * 2; i ++) {	//两次长加两次宽
-			GameObject wire = GameObject.Instantiate(m_wire) as GameObject;
+			GameObject wire = GameObject.Instantiate(m_wire);
 			wire.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 			wire.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
 			m_listTopicWire.Add(wire);
@@ -241,7 +241,7 @@ public class AreaPerimeterSelectShapeManager : SectionManager {
 	
 	//生成长方形
 	void InitPole(float a){
-		GameObject pole = GameObject.Instantiate(m_pole) as GameObject;
+		GameObject pole = GameObject.Instantiate(m_pole);
 		// The middle child is stretched by a, and the end child is pushed right by the stretched
 		// width so it stays attached.
 		pole.transform.GetChild(1).transform.localScale = new Vector2(a,1);
@@ -255,15 +255,15 @@ public class AreaPerimeterSelectShapeManager : SectionManager {
 		this.p_player.transform.position = new Vector2 (-9, -4.3f);
 
 		//生成游戏对象
-		m_bj= GameObject.Instantiate(m_bjPrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
+		m_bj= GameObject.Instantiate(m_bjPrefabs, new Vector2(100,100),Quaternion.identity);
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-		m_cube = GameObject.Instantiate(m_cubePrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
-		m_bluebd = GameObject.Instantiate(m_bluebdPrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
-		m_pole = GameObject.Instantiate(m_polePrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
-		m_text = GameObject.Instantiate(m_textPrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
-		m_wire = GameObject.Instantiate(m_wirePrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
-		m_number = GameObject.Instantiate(m_numberPrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
-		m_bd = GameObject.Instantiate(m_bdPrefabs, new Vector2(0,0),Quaternion.identity) as GameObject;
+		m_cube = GameObject.Instantiate(m_cubePrefabs, new Vector2(100,100),Quaternion.identity);
+		m_bluebd = GameObject.Instantiate(m_bluebdPrefabs, new Vector2(100,100),Quaternion.identity);
+		m_pole = GameObject.Instantiate(m_polePrefabs, new Vector2(100,100),Quaternion.identity);
+		m_text = GameObject.Instantiate(m_textPrefabs, new Vector2(100,100),Quaternion.identity);
+		m_wire = GameObject.Instantiate(m_wirePrefabs, new Vector2(100,100),Quaternion.identity);
+		m_number = GameObject.Instantiate(m_numberPrefabs, new Vector2(100,100),Quaternion.identity);
+		m_bd = GameObject.Instantiate(m_bdPrefabs, new Vector2(0,0),Quaternion.identity);
 		// Cube width and height are measured from the rendered sprite. All grid spacing depends on
 		// these values.
 		m_cubeW = m_cube.transform.GetChild(0).GetComponent<SpriteRenderer>().bounds.size.x;
@@ -337,7 +337,7 @@ public class AreaPerimeterSelectShapeManager : SectionManager {
 
 	//实例化文本
 	void InitWord(string str, Vector2 vec) {
-		GameObject word = GameObject.Instantiate(m_text) as GameObject;
+		GameObject word = GameObject.Instantiate(m_text);
 		word.GetComponent<TextMesh>().text = str;
 		word.transform.position = vec;
 		m_listText.Add(word);
@@ -345,10 +345,10 @@ public class AreaPerimeterSelectShapeManager : SectionManager {
 	
 	//长方形引导转换数字
 	void Inittext() {
-			GameObject text = GameObject.Instantiate(m_text) as GameObject;
+			GameObject text = GameObject.Instantiate(m_text);
 			text.GetComponent<TextMesh>().text = this.m_bluebd.transform.localScale.x + "";
 			text.transform.position = new Vector2(m_bluebd.transform.position.x + m_bluebd.GetComponent<SpriteRenderer>().bounds.size.x / 2, this.m_bluebd.transform.position.y - this.m_bluebd.GetComponent<SpriteRenderer>().bounds.size.y - 0.5f);
-			GameObject text1 = GameObject.Instantiate(m_text) as GameObject;
+			GameObject text1 = GameObject.Instantiate(m_text);
 			text1.GetComponent<TextMesh>().text = this.m_bluebd.transform.localScale.y + "";
 			text1.transform.position = new Vector2(this.m_bluebd.transform.position.x + this.m_bluebd.GetComponent<SpriteRenderer>().bounds.size.x + 0.8f, this.m_bluebd.transform.position.y - this.m_bluebd.GetComponent<SpriteRenderer>().bounds.size.y /2 + 0.3f);
 	}
