@@ -351,20 +351,20 @@ public class AreaPerimeterWithUnitsManager : SectionManager
 		p_player.transform.position=new Vector2(-9,-4.3f);
 		p_player.GetComponent<SpriteRenderer>().sortingOrder=20;
 		//init section UI gameobject here
-		m_bj = Instantiate (m_bjPrefabs,new Vector2(100f,100f),Quaternion.identity) as GameObject;
+		m_bj = Instantiate (m_bjPrefabs,new Vector2(100f,100f),Quaternion.identity);
 		//创建的GameObject也要Bg.GetComponent... 因为ui动画问题 之前的思路不错 就是Background的Sprite要替换到 上面创建的方法中 而不是替换上面方法中的有个隐性引用。。。地图Background的sprite会直接删掉UI画的Sprite...	
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite=m_bj.GetComponent<SpriteRenderer>().sprite;
 
-		m_cube = Instantiate (m_cubePrefabs,new Vector2(100f,100f),Quaternion.identity) as GameObject;
-		m_bluebd = Instantiate (m_bluebdPrefabs, new Vector2(100f,100f), Quaternion.identity) as GameObject;
+		m_cube = Instantiate (m_cubePrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_bluebd = Instantiate (m_bluebdPrefabs, new Vector2(100f,100f), Quaternion.identity);
 
-		m_pole = Instantiate (m_polePrefabs, new Vector2(100f,100f), Quaternion.identity) as GameObject;
+		m_pole = Instantiate (m_polePrefabs, new Vector2(100f,100f), Quaternion.identity);
 
-		m_text = Instantiate (m_textPrefabs, new Vector2(100f,100f), Quaternion.identity) as GameObject;
-		m_wire = Instantiate (m_wirePrefabs, new Vector2(100f,100f), Quaternion.identity) as GameObject;
-		m_number = Instantiate (m_numberPrefabs, new Vector2(100f,100f), Quaternion.identity) as GameObject;
-		m_meter = Instantiate (m_meterPrefabs, new Vector2(100f,100f), Quaternion.identity) as GameObject;
-		m_bd = Instantiate (m_bdPrefabs, new Vector2 (0, 0), Quaternion.identity) as GameObject;
+		m_text = Instantiate (m_textPrefabs, new Vector2(100f,100f), Quaternion.identity);
+		m_wire = Instantiate (m_wirePrefabs, new Vector2(100f,100f), Quaternion.identity);
+		m_number = Instantiate (m_numberPrefabs, new Vector2(100f,100f), Quaternion.identity);
+		m_meter = Instantiate (m_meterPrefabs, new Vector2(100f,100f), Quaternion.identity);
+		m_bd = Instantiate (m_bdPrefabs, new Vector2 (0, 0), Quaternion.identity);
 		m_bd.transform.GetChild (0).transform.position = new Vector2 (0, -1.4f);
 		m_bd.transform.GetChild (1).transform.position = new Vector2 (0, -5.5f);
 		m_bd.transform.GetChild (2).transform.position = new Vector2 (0, 3.18f);
