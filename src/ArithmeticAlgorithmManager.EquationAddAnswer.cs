@@ -12,7 +12,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
     IEnumerator Equation2(List<GameObject> list1, int a, Vector2 vec, List<GameObject> list2, GameObject bead, bool look)
     {
         // Makes a copy of digit a and moves that copy to vec. The original stays in the equation.
-        GameObject o = Instantiate(m_text, list1[a].transform.position, Quaternion.identity) as GameObject;
+        GameObject o = Instantiate(m_text, list1[a].transform.position, Quaternion.identity);
         m_listMoveText.Add(o);
         o.GetComponent<TextMesh>().fontSize = 100;
         o.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
@@ -71,7 +71,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
     {
         // Puts a "+" or "-" sign into the work row, at x = 2 + a. With a = 0 it sits between the
         // digits at x = 1 and x = 3.
-        GameObject o = Instantiate(m_text, m_equationsymbol.transform.position, Quaternion.identity) as GameObject;
+        GameObject o = Instantiate(m_text, m_equationsymbol.transform.position, Quaternion.identity);
         m_listMoveText.Add(o);
         if (add)
         {
@@ -158,7 +158,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
             {
                 // m_listBeadHundredthCenti[8] is read here, so that list must hold at least nine
                 // slots.
-                GameObject number = Instantiate(m_text, new Vector2(m_listBeadHundredthCenti[0].transform.position.x, m_listBeadHundredthCenti[8].transform.position.y + 0.5f), Quaternion.identity) as GameObject;
+                GameObject number = Instantiate(m_text, new Vector2(m_listBeadHundredthCenti[0].transform.position.x, m_listBeadHundredthCenti[8].transform.position.y + 0.5f), Quaternion.identity);
                 number.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
                 number.GetComponent<TextMesh>().fontSize = 100;
                 m_listAnswerText.Add(number);
@@ -230,7 +230,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                     ));
                 }
                 yield return new WaitForSeconds(0.51f);
-                GameObject number = Instantiate(m_text, new Vector2(m_listBeadHundredthCenti[0].transform.position.x, m_listBeadHundredthCenti[m_listBeadHundredthCenti.Count - 1].transform.position.y + 1f), Quaternion.identity) as GameObject;
+                GameObject number = Instantiate(m_text, new Vector2(m_listBeadHundredthCenti[0].transform.position.x, m_listBeadHundredthCenti[m_listBeadHundredthCenti.Count - 1].transform.position.y + 1f), Quaternion.identity);
                 number.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
                 number.GetComponent<TextMesh>().fontSize = 100;
                 number.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
@@ -293,7 +293,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
         {
             // m_listBeadHundredthCenti[8] is read here, so that list must hold at least nine
             // slots.
-            GameObject number = Instantiate(m_text, new Vector2(m_listBeadHundredthCenti[0].transform.position.x, m_listBeadHundredthCenti[8].transform.position.y + 0.5f), Quaternion.identity) as GameObject;
+            GameObject number = Instantiate(m_text, new Vector2(m_listBeadHundredthCenti[0].transform.position.x, m_listBeadHundredthCenti[8].transform.position.y + 0.5f), Quaternion.identity);
             m_listAnswerText.Add(number);
             number.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
             number.GetComponent<TextMesh>().fontSize = 100;
@@ -360,7 +360,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
                 ));
             }
             yield return new WaitForSeconds(0.51f);
-            GameObject number = Instantiate(m_text, new Vector2(m_listBeadHundredthCenti[0].transform.position.x, m_listBeadHundredthCenti[m_listBeadHundredthCenti.Count - 1].transform.position.y + 1f), Quaternion.identity) as GameObject;
+            GameObject number = Instantiate(m_text, new Vector2(m_listBeadHundredthCenti[0].transform.position.x, m_listBeadHundredthCenti[m_listBeadHundredthCenti.Count - 1].transform.position.y + 1f), Quaternion.identity);
             number.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
             number.GetComponent<TextMesh>().fontSize = 100;
             number.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
@@ -464,7 +464,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
         if (m_listRegroupText[0].GetComponent<TextMesh>().text == "1")
         {
             //進位
-            GameObject number = Instantiate(m_text, m_listRegroupText[0].transform.position, Quaternion.identity) as GameObject;
+            GameObject number = Instantiate(m_text, m_listRegroupText[0].transform.position, Quaternion.identity);
             number.GetComponent<TextMesh>().text = "1";
             number.GetComponent<TextMesh>().fontSize = 100;
             number.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
@@ -477,7 +477,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
             ));
             Movesymbol(true, 2f);
             yield return new WaitForSeconds(0.81f);
-            GameObject b = Instantiate(m_bead.transform.GetChild(1).gameObject, new Vector2(5f, -4f), Quaternion.identity) as GameObject;
+            GameObject b = Instantiate(m_bead.transform.GetChild(1).gameObject, new Vector2(5f, -4f), Quaternion.identity);
             b.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
             // The carry bead goes on top of the merged stack, or at y = -4 when the stack is
             // empty. It is only added to m_listCurrBead after its move, so the bead is not counted

@@ -28,7 +28,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 			{
 				GameObject obj = Instantiate(m_text, 
 				                             new Vector2(m_listBeadTenthDiec[0].transform.position.x, m_listBeadTenthDiec[8].transform.position.y + 0.5f), 
-				                             Quaternion.identity) as GameObject;
+				                             Quaternion.identity);
 				// Only one character is read, so the answer is always a single digit. A name
 				// shorter than five characters throws here.
 				obj.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4 , 1);
@@ -92,7 +92,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 				yield return new WaitForSeconds(0.51f);
 				GameObject obj = Instantiate(m_text, 
 				                             new Vector2(m_listBeadTenthDiec[0].transform.position.x, m_listBeadTenthDiec[m_listBeadTenthDiec.Count - 1].transform.position.y + 1.0f), 
-				                             Quaternion.identity) as GameObject;
+				                             Quaternion.identity);
 				obj.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4 , 1);
 				obj.GetComponent<TextMesh>().fontSize = 100;
 				obj.GetComponent<TextMesh>().color = new Color32(47 , 47 , 47 , 255);
@@ -137,7 +137,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 		{
 			GameObject obj = Instantiate(m_text, 
 			                             new Vector2(m_listBeadTenthDiec[0].transform.position.x, m_listBeadTenthDiec[8].transform.position.y + 0.5f), 
-			                             Quaternion.identity) as GameObject;
+			                             Quaternion.identity);
 			obj.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4 , 1);
 			obj.GetComponent<TextMesh>().fontSize = 100;
 			m_listAnswerText.Add(obj);
@@ -187,7 +187,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 			yield return new WaitForSeconds(0.51f);
 			GameObject obj = Instantiate(m_text, 
 			                             new Vector2(m_listBeadTenthDiec[0].transform.position.x, m_listBeadTenthDiec[m_listBeadTenthDiec.Count - 1].transform.position.y + 1.0f), 
-			                             Quaternion.identity) as GameObject;
+			                             Quaternion.identity);
 			obj.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4 , 1);
 			obj.GetComponent<TextMesh>().fontSize = 100;
 			obj.GetComponent<TextMesh>().color = new Color32(47 , 47 , 47 , 255);
@@ -267,7 +267,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 		// an extra bead on top of the stack.
 		if (m_listRegroupText[1].GetComponent<TextMesh>().text == "1")
 		{
-			GameObject obj1 = Instantiate(m_text , m_listRegroupText[1].transform.position , Quaternion.identity) as GameObject;
+			GameObject obj1 = Instantiate(m_text , m_listRegroupText[1].transform.position , Quaternion.identity);
 			obj1.GetComponent<TextMesh>().text = "1";
 			obj1.GetComponent<TextMesh>().fontSize = 100;
 			obj1.GetComponent<TextMesh>().color = new Color32(47 , 47 , 47 , 255);
@@ -275,7 +275,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 			iTween.MoveTo(obj1, iTween.Hash("x", 5, "y",- 4.5f ,"time",0.8f ,"easetype",iTween.EaseType.easeOutExpo));
 			Movesymbol(true , 2.0f);
 			yield return new WaitForSeconds(0.81f);
-			GameObject obj = Instantiate(m_bead.transform.GetChild(2).gameObject , new Vector2(5 , - 4) , Quaternion.identity) as GameObject;
+			GameObject obj = Instantiate(m_bead.transform.GetChild(2).gameObject , new Vector2(5 , - 4) , Quaternion.identity);
 			obj.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
 			if (m_listCurrBead.Count == 0)
 			{

@@ -24,7 +24,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 			if (m_listCurrBead.Count - 10 == 0)
 			{
 				// Indexing [8] requires m_listBeadIndiviual to hold at least nine slots.
-				GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadIndiviual[0].transform.position.x, m_listBeadIndiviual[8].transform.position.y + 0.5f), Quaternion.identity) as GameObject;
+				GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadIndiviual[0].transform.position.x, m_listBeadIndiviual[8].transform.position.y + 0.5f), Quaternion.identity);
 				// The learner's digit is the fifth character of m_pickedObj's name, so that name must
 				// be at least five characters long.
 				m_changeText.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
@@ -92,7 +92,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 				yield return new WaitForSeconds(0.51f); 
 				GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadIndiviual[0].transform.position.x, 
 				                                                          m_listBeadIndiviual[m_listBeadIndiviual.Count-1].transform.position.y + 1), 
-				                                                          Quaternion.identity) as GameObject;
+				                                                          Quaternion.identity);
 				m_changeText.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
 				m_changeText.GetComponent<TextMesh>().fontSize = 100;
 				m_changeText.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
@@ -137,7 +137,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 		}
 		else if (m_listCurrBead.Count == 0)
 		{
-			GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadIndiviual[0].transform.position.x, m_listBeadIndiviual[8].transform.position.y + 0.5f), Quaternion.identity) as GameObject;
+			GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadIndiviual[0].transform.position.x, m_listBeadIndiviual[8].transform.position.y + 0.5f), Quaternion.identity);
 			m_changeText.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
 			m_changeText.GetComponent<TextMesh>().fontSize = 100;
 			m_listAnswerText.Add(m_changeText);
@@ -185,7 +185,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 				iTween.MoveTo(m_listCurrBead[i].gameObject, iTween.Hash("y", m_listBeadIndiviual[i].transform.position.y, "time", 0.5f, "easetype", iTween.EaseType.easeInBounce));
 			}
 			yield return new WaitForSeconds(0.51f); 
-			GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadIndiviual[0].transform.position.x, m_listBeadIndiviual[m_listBeadIndiviual.Count-1].transform.position.y + 1), Quaternion.identity) as GameObject;
+			GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadIndiviual[0].transform.position.x, m_listBeadIndiviual[m_listBeadIndiviual.Count-1].transform.position.y + 1), Quaternion.identity);
 			m_changeText.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
 			m_changeText.GetComponent<TextMesh>().fontSize = 100;
 			m_changeText.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
@@ -271,7 +271,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 		// becomes one extra bead on top of the stack.
 		if (m_listRegroupText[2].GetComponent<TextMesh>().text == "1")
 		{
-			GameObject m_textClone1 = Instantiate(m_text, m_listRegroupText[2].transform.position, Quaternion.identity) as GameObject;
+			GameObject m_textClone1 = Instantiate(m_text, m_listRegroupText[2].transform.position, Quaternion.identity);
 			m_textClone1.GetComponent<TextMesh>().text = "1";
 			m_textClone1.GetComponent<TextMesh>().fontSize = 100;
 			m_textClone1.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
@@ -279,7 +279,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 			iTween.MoveTo(m_textClone1, iTween.Hash("x", 5, "y", -4.5f, "time", 0.8f, "easetype", iTween.EaseType.easeInBounce));
 			Movesymbol(true, 2);
 			yield return new WaitForSeconds(0.81f);
-			GameObject m_beadClone = Instantiate(m_bead.transform.GetChild(3).gameObject, new Vector2(5, -4), Quaternion.identity) as GameObject;
+			GameObject m_beadClone = Instantiate(m_bead.transform.GetChild(3).gameObject, new Vector2(5, -4), Quaternion.identity);
 			m_beadClone.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
 			// An empty stack places the carry bead at the base, y = -4. Otherwise it goes one bead
 			// length above the last bead.
@@ -312,7 +312,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 		if (m_listCurrBead.Count == 0)
 		{
 			// Indexing [8] requires m_listBeadTen to hold at least nine slots.
-			GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadTen[0].transform.position.x, m_listBeadTen[8].transform.position.y + 0.5f), Quaternion.identity) as GameObject;
+			GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadTen[0].transform.position.x, m_listBeadTen[8].transform.position.y + 0.5f), Quaternion.identity);
 			m_changeText.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
 			m_changeText.GetComponent<TextMesh>().fontSize = 100;
 			m_listAnswerText.Add(m_changeText);
@@ -362,7 +362,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
 				iTween.MoveTo(m_listCurrBead[i].gameObject, iTween.Hash("y", m_listBeadTen[i].transform.position.y, "time", 0.5f, "easetype", iTween.EaseType.easeInBounce));
 			}
 			yield return new WaitForSeconds(0.51f); 
-			GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadTen[0].transform.position.x, m_listBeadTen[m_listBeadTen.Count-1].transform.position.y + 1), Quaternion.identity) as GameObject;
+			GameObject m_changeText = Instantiate(m_text, new Vector2(m_listBeadTen[0].transform.position.x, m_listBeadTen[m_listBeadTen.Count-1].transform.position.y + 1), Quaternion.identity);
 			m_changeText.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
 			m_changeText.GetComponent<TextMesh>().fontSize = 100;
 			m_changeText.GetComponent<TextMesh>().color =  new Color32(47, 47, 47, 255);

@@ -208,7 +208,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
         // Beads from the previous column are removed before this column builds its own.
         DesstroyList(m_listCurrBead);
 
-        var text = Instantiate(m_text, m_listTextEquation1[1].transform.position, Quaternion.identity) as GameObject;
+        var text = Instantiate(m_text, m_listTextEquation1[1].transform.position, Quaternion.identity);
         m_listMoveText.Add(text);
         text.GetComponent<TextMesh>().fontSize = 100;
         text.GetComponent<TextMesh>().color = new Color32(47,47,47,255);
@@ -231,7 +231,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 
                 for (int i = 0; i < int.Parse(m_listRegroupText[1].GetComponent<TextMesh>().text); i++)
                 {
-                    var g = GameObject.Instantiate(m_bead.transform.GetChild(1).gameObject) as GameObject;
+                    var g = GameObject.Instantiate(m_bead.transform.GetChild(1).gameObject);
                     m_listBeadTenthDiec1.Add(g);
                 }
                 for (int i = 0; i < m_listBeadTenthDiec1.Count; i++)
@@ -261,7 +261,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 
                 for (int i = 0; i < int.Parse(m_listTextEquation1[1].GetComponent<TextMesh>().text); i++)
                 {
-                    var g = GameObject.Instantiate(m_bead.transform.GetChild(1).gameObject) as GameObject;
+                    var g = GameObject.Instantiate(m_bead.transform.GetChild(1).gameObject);
                     m_listBeadTenthDiec1.Add(g);
                 }
 

@@ -14,7 +14,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
         // and the counts below cover this column only.
         DesstroyList(m_listCurrBead);
 
-        GameObject obj = Instantiate(m_text, m_listTextEquation1[3].transform.position, Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(m_text, m_listTextEquation1[3].transform.position, Quaternion.identity);
         m_listMoveText.Add(obj);
         obj.GetComponent<TextMesh>().fontSize = 100;
         obj.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
@@ -285,7 +285,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 
         DesstroyList(m_listCurrBead);
 
-        GameObject obj = Instantiate(m_text, m_listTextEquation1[4].transform.position, Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(m_text, m_listTextEquation1[4].transform.position, Quaternion.identity);
         m_listMoveText.Add(obj);
         obj.GetComponent<TextMesh>().fontSize = 100;
         obj.GetComponent<TextMesh>().color = new Color32(47, 47, 47, 255);
@@ -505,7 +505,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 
             yield return new WaitForSeconds(0.55f);
 
-            GameObject obj = Instantiate(m_text, new Vector2(list1[0].transform.position.x, list1[list1.Count - 1].transform.position.y + 1), Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(m_text, new Vector2(list1[0].transform.position.x, list1[list1.Count - 1].transform.position.y + 1), Quaternion.identity);
 
             // The text placed here is the learner's digit from m_pickedObj's name, not a computed
             // result, and it is added to m_listAnswerText after the entries the answer steps use
@@ -540,7 +540,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 
             yield return new WaitForSeconds(0.55f);
 
-            GameObject obj = Instantiate(m_text, new Vector2(list1[0].transform.position.x, list1[list1.Count - 1].transform.position.y + 1), Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(m_text, new Vector2(list1[0].transform.position.x, list1[list1.Count - 1].transform.position.y + 1), Quaternion.identity);
 
             obj.GetComponent<TextMesh>().text = m_pickedObj.name.Substring(4, 1);
 

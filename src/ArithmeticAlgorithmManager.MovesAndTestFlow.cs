@@ -17,7 +17,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
         // ten beads made by this call.
         DesstroyList(m_listloan);
         m_listdelate[lendSlot].GetComponent<SpriteRenderer>().enabled = true;
-        GameObject loantext = Instantiate(m_text, new Vector2(m_listTextEquation1[receiveSlot].transform.position.x - 0.3f, m_listTextEquation1[receiveSlot].transform.position.y + 0.1f), Quaternion.identity) as GameObject;
+        GameObject loantext = Instantiate(m_text, new Vector2(m_listTextEquation1[receiveSlot].transform.position.x - 0.3f, m_listTextEquation1[receiveSlot].transform.position.y + 0.1f), Quaternion.identity);
         TextMesh textloan = loantext.GetComponent<TextMesh>();
         textloan.text = "1";
         textloan.color = Color.blue;
@@ -79,7 +79,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
         m_listRegroupText[lendSlot].GetComponent<TextMesh>().color = new Color32(98, 174, 238, 255);
         m_listRegroupText[lendSlot].transform.localScale = new Vector2(1, 1);
         
-        GameObject staybead = Instantiate(lendBead, new Vector2(m_listTextEquation1[lendSlot].transform.position.x, m_listTextEquation1[lendSlot].transform.position.y + 0.1f), Quaternion.identity) as GameObject;
+        GameObject staybead = Instantiate(lendBead, new Vector2(m_listTextEquation1[lendSlot].transform.position.x, m_listTextEquation1[lendSlot].transform.position.y + 0.1f), Quaternion.identity);
         staybead.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
         // The bead is stacked on top of the existing column in receiveColumnBeads, or placed at
         // the floor (y = -4) plus half a bead height when the column is empty, so adjacent beads
@@ -96,12 +96,12 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
             // below.
             for (int i = 0; i < 10; i++)
             {
-                GameObject newbead1 = Instantiate(receiveBead, staybead.transform.position, Quaternion.identity) as GameObject;
+                GameObject newbead1 = Instantiate(receiveBead, staybead.transform.position, Quaternion.identity);
                 newbead1.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                 m_listloan.Add(newbead1);
             }
 
-            GameObject currentNumberText = Instantiate(m_text, new Vector2(0.5f, -4.5f), Quaternion.identity) as GameObject;
+            GameObject currentNumberText = Instantiate(m_text, new Vector2(0.5f, -4.5f), Quaternion.identity);
             TextMesh text = currentNumberText.GetComponent<TextMesh>();
             text.text = "1";
             text.fontSize = 100;
@@ -175,7 +175,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager {
         for (int i = m_listCurrBead.Count - 1; i > m_listCurrBead.Count - 11; i--)
             iTween.MoveTo(m_listCurrBead[i].gameObject, iTween.Hash("y", m_listCurrBead[m_listCurrBead.Count - 10].transform.position.y, "time", 0.3f, "easetype", iTween.EaseType.linear));
         yield return new WaitForSeconds(0.3f);
-        GameObject newbead1 = Instantiate(bead, m_listCurrBead[m_listCurrBead.Count - 9].transform.position, Quaternion.identity) as GameObject;
+        GameObject newbead1 = Instantiate(bead, m_listCurrBead[m_listCurrBead.Count - 9].transform.position, Quaternion.identity);
         newbead1.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
         for (int i = m_listCurrBead.Count - 1; i > m_listCurrBead.Count - 11; i--)
             m_listCurrBead[i].transform.localScale = new Vector2(0f, 0f);

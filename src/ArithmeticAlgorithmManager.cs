@@ -307,7 +307,7 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 				m_listTextEquation3.Add (t3);
 
 				//初始化橡皮擦用到的位置
-				GameObject delate = Instantiate (m_delate, new Vector2 (t1.transform.position.x, t1.transform.position.y - 0.5f), Quaternion.Euler(0,0,-30)) as GameObject;
+				GameObject delate = Instantiate (m_delate, new Vector2 (t1.transform.position.x, t1.transform.position.y - 0.5f), Quaternion.Euler(0,0,-30));
 				delate.name = "D";
 				delate.transform.parent = t1.transform;
 				m_listdelate.Add (delate);
@@ -427,24 +427,24 @@ public partial class ArithmeticAlgorithmManager : SectionManager
 		p_beaconLeft.transform.position = new Vector2 (-11, 0);
 		p_beaconRight.transform.position = new Vector2 (10, 0);
 		p_beaconMiddle.transform.localScale = new Vector2 (0.1f,12);
-			m_bj = Instantiate(m_bjPrefabs,new Vector2(0,0),Quaternion.identity) as GameObject;
+			m_bj = Instantiate(m_bjPrefabs,new Vector2(0,0),Quaternion.identity);
 			GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
 
-			m_road = Instantiate(m_roadPrefabs,new Vector2(0,-5.13f),Quaternion.identity) as GameObject;
+			m_road = Instantiate(m_roadPrefabs,new Vector2(0,-5.13f),Quaternion.identity);
 			// Templates are spawned off-screen at (100, 100) and only cloned. Pillars, zeros, text
 			// and beads must exist before InitPillar and InitBead run.
-			m_zero = Instantiate(m_zeroPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
-			m_text = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
-			m_bead = Instantiate (m_beadPrefabs, new Vector2 (100, 100), Quaternion.identity)as GameObject;
-			m_border = Instantiate(m_borderPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
-			m_ballon = Instantiate(m_ballonPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
-			m_tree = Instantiate(m_treePrefabs,new Vector2(-3.86f,-4.09f),Quaternion.identity) as GameObject;
-			m_piller = Instantiate(m_pillerPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
-			m_empty = Instantiate(m_emptyPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
-			m_line = Instantiate(m_linePrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
-			m_equationsymbol= Instantiate(m_equationsymbolPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
-			m_beadborder= Instantiate(m_beadborderPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
-			m_delate= Instantiate (m_delatePrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
+			m_zero = Instantiate(m_zeroPrefabs,new Vector2(100,100),Quaternion.identity);
+			m_text = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.identity);
+			m_bead = Instantiate (m_beadPrefabs, new Vector2 (100, 100), Quaternion.identity);
+			m_border = Instantiate(m_borderPrefabs,new Vector2(100,100),Quaternion.identity);
+			m_ballon = Instantiate(m_ballonPrefabs,new Vector2(100,100),Quaternion.identity);
+			m_tree = Instantiate(m_treePrefabs,new Vector2(-3.86f,-4.09f),Quaternion.identity);
+			m_piller = Instantiate(m_pillerPrefabs,new Vector2(100,100),Quaternion.identity);
+			m_empty = Instantiate(m_emptyPrefabs,new Vector2(100,100),Quaternion.identity);
+			m_line = Instantiate(m_linePrefabs,new Vector2(100,100),Quaternion.identity);
+			m_equationsymbol= Instantiate(m_equationsymbolPrefabs,new Vector2(100,100),Quaternion.identity);
+			m_beadborder= Instantiate(m_beadborderPrefabs,new Vector2(100,100),Quaternion.identity);
+			m_delate= Instantiate (m_delatePrefabs, new Vector2 (100, 100), Quaternion.identity);
 
 			//计算本次使用的每个物体的长度
 			m_beadlength= m_bead.transform.GetChild (0).GetChild (0).GetComponent<SpriteRenderer> ().bounds.size.y;
