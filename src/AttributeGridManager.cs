@@ -203,7 +203,7 @@ public class AttributeGridManager : SectionManager
 		p_player.transform.position = new Vector3 (p_player.transform.position.x, -3.9f, 0f); 
 		
 		//question
-		m_left = Instantiate (m_leftPrefab) as GameObject;
+		m_left = Instantiate (m_leftPrefab);
 		m_left.name = "Left";
 		m_left.transform.position = new Vector3 (m_left.transform.position.x, -1.26f, 0f);
 		
@@ -220,7 +220,7 @@ public class AttributeGridManager : SectionManager
 				//动物在上，食物在下
 				//创造正方形
 				for (int i = 0; i < m_squareNum; i++) {
-					m_right = Instantiate (m_rightPrefab) as GameObject;
+					m_right = Instantiate (m_rightPrefab);
 					// Vertical layout names cells 0, n, 2n, and so on. Name / n gives rows 0..n-1
 					// in m_animalList, and name % n is always 0, the single food. For example,
 					// with n = 3 the names are 0, 3, 6, which map to animals 0, 1, 2 and food 0.
@@ -248,7 +248,7 @@ public class AttributeGridManager : SectionManager
 			} else {
 				//准备创造
 				for (int i = 0; i < m_squareNum; i++) {
-					m_right = Instantiate (m_rightPrefab) as GameObject;
+					m_right = Instantiate (m_rightPrefab);
 					// Horizontal layout names cells 0..n-1, so name / n is always 0 (the single
 					// animal) and name % n selects food i.
 					m_right.name = i.ToString ();
@@ -277,7 +277,7 @@ public class AttributeGridManager : SectionManager
 		} else {
 			//准备创造 
 			for (int i = 0; i < m_squareNum * m_squareNum; i++) {
-				m_right = Instantiate (m_rightPrefab) as GameObject;
+				m_right = Instantiate (m_rightPrefab);
 				m_right.name = i.ToString ();
 				// Cell i sits at column i % n and row i / n. With n = 4, cell 6 is at column 2,
 				// row 1 (one cell height down).
@@ -317,13 +317,13 @@ public class AttributeGridManager : SectionManager
 					m_squareList[i].GetComponent<OnMouseAction>().enabled = false;
 				}
 				
-				m_leftSwap = Instantiate (m_leftSwapPrefab) as GameObject; 
+				m_leftSwap = Instantiate (m_leftSwapPrefab); 
 				m_leftSwap.name = "LeftSwap";
 				
-				m_rightSwap = Instantiate (m_rightSwapPrefab) as GameObject; 
+				m_rightSwap = Instantiate (m_rightSwapPrefab); 
 				m_rightSwap.name = "RightSwap";
 				
-				m_sure = Instantiate (m_surePrefab) as GameObject; 
+				m_sure = Instantiate (m_surePrefab); 
 				m_sure.name = "Sure";
 				
 				
@@ -646,18 +646,18 @@ public class AttributeGridManager : SectionManager
 	/// </summary>
 	private IEnumerator MoveAnimalAndFood(GameObject m_sender)
 	{
-		m_animalAndFood = Instantiate(m_animalAndFoodList[0]) as GameObject;
+		m_animalAndFood = Instantiate(m_animalAndFoodList[0]);
 		m_animalAndFood.name = "AnimalAndFood";
 		m_animalAndFood.transform.position = m_sender.transform.position;
 		// The clone only provides the "Animal" and "Food" slots as flight targets; its own sprite
 		// stays hidden.
 		m_animalAndFood.GetComponent<SpriteRenderer> ().enabled = false;
 		
-		m_animal = Instantiate (m_animalList[int.Parse (m_sender.name) / m_squareNum]) as GameObject;
+		m_animal = Instantiate (m_animalList[int.Parse (m_sender.name) / m_squareNum]);
 		m_animal.name = "Animal";
 		m_animal.transform.position = m_animalList[int.Parse (m_sender.name) / m_squareNum].transform.position;
 
-		m_food = Instantiate(m_foodList[int.Parse (m_sender.name) % m_squareNum]) as GameObject;
+		m_food = Instantiate(m_foodList[int.Parse (m_sender.name) % m_squareNum]);
 		m_food.name = "Food";
 		m_food.transform.position = m_foodList[int.Parse (m_sender.name) % m_squareNum].transform.position;
 
