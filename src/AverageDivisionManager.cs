@@ -133,7 +133,7 @@ public class AverageDivisionManager : SectionManager
 
 		for(int i = 0;i<m_listtopiccube[m_currentTest];i++)
 		{ 
-			GameObject topicCube = (GameObject)Instantiate(m_cube);
+			GameObject topicCube = Instantiate(m_cube);
 			// The sample cubes on the top plate show the question only, so their colliders and
 			// number labels are turned off.
 			topicCube.transform.GetChild(0).GetComponent<BoxCollider2D>().enabled = false;
@@ -157,7 +157,7 @@ public class AverageDivisionManager : SectionManager
 	{
 		for (int i = 0; i<2; i++)
 		{
-			GameObject border = (GameObject)Instantiate(m_border);
+			GameObject border = Instantiate(m_border);
 			border.transform.position = new Vector2(-7.99f,2.6f-2.5f*i);
 			m_listBorder.Add(border);
 		}
@@ -167,7 +167,7 @@ public class AverageDivisionManager : SectionManager
 		// selection code.
 		for (int i = 0; i<34; i++) 
 		{ 
-			GameObject cube = (GameObject)Instantiate(m_cube);
+			GameObject cube = Instantiate(m_cube);
 			if(i<17)
 			{
 				cube.transform.position= new Vector2(m_listBorder[0].transform.position.x+0.5f*i+1,m_listBorder[0].transform.position.y+0.1f);
@@ -191,7 +191,7 @@ public class AverageDivisionManager : SectionManager
 	{		
 		for(int i = 0;i<m_listplate[m_currentTest];i++)
 		{
-			GameObject plate = (GameObject)Instantiate(m_plate);
+			GameObject plate = Instantiate(m_plate);
 			// Plates sit 2.5 apart starting at x = -4.52. With at most 5 plates the last one sits
 			// at x = 5.48.
 			plate.transform.position = new Vector2(-4.52f+i*2.5f,-3.64f);
@@ -205,16 +205,16 @@ public class AverageDivisionManager : SectionManager
 		p_player.transform.position = new Vector2(-9.0f,-2.46f);
 		
 		// Instantiate the game objects.
-		m_bj = Instantiate(m_bjPrefabs, Vector2.zero, Quaternion.identity) as GameObject;
+		m_bj = Instantiate(m_bjPrefabs, Vector2.zero, Quaternion.identity);
 		// Templates are parked off-screen at (100,100) and cloned for the visible pieces.
-		m_cube = (GameObject)Instantiate(m_cubePrefabs,new Vector2(100f,100f),Quaternion.identity);
-		m_cube1 = (GameObject)Instantiate(m_cube1Prefabs,new Vector2(100f,100f),Quaternion.identity);
-		m_windom = (GameObject)Instantiate(m_windomPrefabs,new Vector2(5.59f,3.6f),Quaternion.identity);
-		m_border = (GameObject)Instantiate(m_borderPrefabs,new Vector2(100f,100f),Quaternion.identity);
-		m_plate = (GameObject)Instantiate(m_platePrefabs,new Vector2(100f,100f),Quaternion.identity);
-		m_plate1 = (GameObject)Instantiate(m_plate1Prefabs,new Vector2(100f,100f),Quaternion.identity);
-		m_road = (GameObject)Instantiate(m_roadPrefabs,new Vector2(0f,-3.95f),Quaternion.identity);
-		m_wall = (GameObject)Instantiate(m_wallPrefabs,new Vector2(0f,-1.62f),Quaternion.identity);
+		m_cube = Instantiate(m_cubePrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_cube1 = Instantiate(m_cube1Prefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_windom = Instantiate(m_windomPrefabs,new Vector2(5.59f,3.6f),Quaternion.identity);
+		m_border = Instantiate(m_borderPrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_plate = Instantiate(m_platePrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_plate1 = Instantiate(m_plate1Prefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_road = Instantiate(m_roadPrefabs,new Vector2(0f,-3.95f),Quaternion.identity);
+		m_wall = Instantiate(m_wallPrefabs,new Vector2(0f,-1.62f),Quaternion.identity);
 	
 		InitTopic();
 		InitAlternative();
