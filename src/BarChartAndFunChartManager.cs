@@ -294,12 +294,12 @@ public class BarChartAndFunChartManager : SectionManager
             p_player.transform.position = new Vector3(-2f, -3.55f, 0f);
         }
 
-        m_bgForMenu = Instantiate(m_bgForMenuPrefab) as GameObject;
+        m_bgForMenu = Instantiate(m_bgForMenuPrefab);
         m_bgForMenu.name = "BgForMenu";
 
         if (m_currentLevel < 3)
         {
-            m_circle = Instantiate(m_circlePrefab) as GameObject;
+            m_circle = Instantiate(m_circlePrefab);
             m_circle.name = "Circle";
             if (m_currentLevel == 1)
             {
@@ -317,7 +317,7 @@ public class BarChartAndFunChartManager : SectionManager
         }
 
         //Left
-        m_left = Instantiate(m_leftPrefab) as GameObject;
+        m_left = Instantiate(m_leftPrefab);
         m_left.name = "Left";
 
         //Level 1 left
@@ -346,7 +346,7 @@ public class BarChartAndFunChartManager : SectionManager
                 m_left.transform.Find("Bg").position = new Vector3(-4.5f, 0.03f, 0f);
             }
             //Diagram
-            m_coordinate = Instantiate(m_coordinatePrefab) as GameObject;
+            m_coordinate = Instantiate(m_coordinatePrefab);
             m_coordinate.name = "Coordinate";
 
             //Create diagram square
@@ -387,7 +387,7 @@ public class BarChartAndFunChartManager : SectionManager
                 for (int i = 0; i < m_sumNum; ++i)
                 {
                     m_circleMesh = new CircleMesh();
-                    m_drawSector = Instantiate(m_drawSectorPrefab) as GameObject;
+                    m_drawSector = Instantiate(m_drawSectorPrefab);
                     // Level 1 splits the pie into m_sumNum equal unit slices of 360/m_sumNum
                     // degrees each. The name holds the slice's negative start angle. Example: with
                     // a sum of 20, each slice is 18°.
@@ -412,7 +412,7 @@ public class BarChartAndFunChartManager : SectionManager
                 //Create sector HideLines
                 for (int i = 0; i < m_randomPart[m_currentTest]; ++i)
                 {
-                    m_radius = Instantiate(m_circlePrefab) as GameObject;
+                    m_radius = Instantiate(m_circlePrefab);
                     m_radius.name = "HideLine";
                     m_radius.transform.position = m_circle.transform.position;
 					m_radius.SetActive(false);
@@ -428,7 +428,7 @@ public class BarChartAndFunChartManager : SectionManager
             {
                 m_coordinate.transform.position = new Vector3(3f, 1f, 0f);
 
-                m_sure = Instantiate(m_surePrefab) as GameObject;
+                m_sure = Instantiate(m_surePrefab);
                 m_sure.name = "Sure";
 
                 float m_tempAngel = 0f;
@@ -443,7 +443,7 @@ public class BarChartAndFunChartManager : SectionManager
                     m_tempAngel += 360f * m_randomChoice[m_currentTest][i] / m_sumNum;
 
                     m_circleMesh = new CircleMesh();
-                    m_drawSector = Instantiate(m_drawSectorPrefab) as GameObject;
+                    m_drawSector = Instantiate(m_drawSectorPrefab);
                     m_drawSector.name = "Sector";
                     m_drawSector.transform.position = m_circle.transform.position;
                     m_drawSector.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -467,7 +467,7 @@ public class BarChartAndFunChartManager : SectionManager
                     //Create sector BaseLines
                     for (int j = 0; j < 3; ++j)
                     {
-                        m_radius = Instantiate(m_radiusPrefab) as GameObject;
+                        m_radius = Instantiate(m_radiusPrefab);
                         m_radius.name = j.ToString();
                         m_radius.transform.position = m_circle.transform.position;
                         m_radius.GetComponent<SpriteRenderer>().sortingOrder = 13;
@@ -494,7 +494,7 @@ public class BarChartAndFunChartManager : SectionManager
 
                     //Create sector OutLine
                     m_circleMesh = new CircleMesh();
-                    m_outLine = Instantiate(m_drawSectorPrefab) as GameObject;
+                    m_outLine = Instantiate(m_drawSectorPrefab);
                     m_outLine.name = "OutLine";
                     m_outLine.transform.position = m_circle.transform.position;
                     m_outLine.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -508,7 +508,7 @@ public class BarChartAndFunChartManager : SectionManager
                 }
 
                 //Create Object
-                m_object = Instantiate(m_objectPrefab) as GameObject;
+                m_object = Instantiate(m_objectPrefab);
                 m_object.name = "Object";
                 for (int i = 0; i < m_radiusList.Count; ++i)
                 {
@@ -540,13 +540,13 @@ public class BarChartAndFunChartManager : SectionManager
                 }
 
                 //Create ShowSumNum
-                m_showSumNum = Instantiate(m_objectPrefab.transform.Find("Num/0").gameObject) as GameObject;
+                m_showSumNum = Instantiate(m_objectPrefab.transform.Find("Num/0").gameObject);
                 m_showSumNum.name = "ShowSumNum";
                 m_showSumNum.GetComponent<SetSortingOrder>().sortingOrder = 11;
                 m_showSumNum.GetComponent<TextMesh>().text = "总数为" + m_sumNum.ToString();
                 m_showSumNum.transform.position = new Vector3(-4.5f, -2f, 0f);
 
-                m_expressions = Instantiate(m_expressionsPrefab) as GameObject;
+                m_expressions = Instantiate(m_expressionsPrefab);
                 m_expressions.name = "Expressions";
             }
         }
@@ -557,7 +557,7 @@ public class BarChartAndFunChartManager : SectionManager
             m_left.transform.Find("Bg").position = new Vector3(-4.5f, 0.03f, 0f);
 
             //Diagram
-            m_coordinate = Instantiate(m_coordinatePrefab) as GameObject;
+            m_coordinate = Instantiate(m_coordinatePrefab);
             m_coordinate.name = "Coordinate";
             m_coordinate.transform.position = new Vector3(-4.5f, 1f, 0f);
             m_coordinate.transform.Find("Shape").gameObject.SetActive(false);
@@ -577,7 +577,7 @@ public class BarChartAndFunChartManager : SectionManager
                 }
             }
 
-            m_coordinate0 = Instantiate(m_coordinatePrefab) as GameObject;
+            m_coordinate0 = Instantiate(m_coordinatePrefab);
             m_coordinate0.name = "Coordinate0";
             m_coordinate0.transform.position = new Vector3(3f, 1f, 0f);
             m_coordinate0.transform.Find("Shape").gameObject.SetActive(false);
@@ -585,7 +585,7 @@ public class BarChartAndFunChartManager : SectionManager
             m_coordinate0.transform.Find("Month").localPosition = new Vector3(0.27f, 0.35f, 0f);
             m_coordinate0.transform.Find("Bottom/Num").GetComponent<TextMesh>().text = "月份";
 
-            m_sure = Instantiate(m_surePrefab) as GameObject;
+            m_sure = Instantiate(m_surePrefab);
             m_sure.name = "Sure";
         }
 
@@ -602,7 +602,7 @@ public class BarChartAndFunChartManager : SectionManager
                 m_tempAngel += m_randomAngel[m_currentTest][i] * 0.01f * 360f;
 
                 m_circleMesh = new CircleMesh();
-                m_drawSector = Instantiate(m_drawSectorPrefab) as GameObject;
+                m_drawSector = Instantiate(m_drawSectorPrefab);
                 m_drawSector.name = "Sector";
                 m_drawSector.transform.position = m_circle.transform.position;
                 m_drawSector.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -623,7 +623,7 @@ public class BarChartAndFunChartManager : SectionManager
                 //Create sector BaseLines
                 for (int j = 0; j < 3; ++j)
                 {
-                    m_radius = Instantiate(m_radiusPrefab) as GameObject;
+                    m_radius = Instantiate(m_radiusPrefab);
                     m_radius.name = j.ToString();
                     m_radius.transform.position = m_circle.transform.position;
                     if (j == 0)
@@ -646,7 +646,7 @@ public class BarChartAndFunChartManager : SectionManager
             }
 
             //Create Object
-            m_object = Instantiate(m_objectPrefab) as GameObject;
+            m_object = Instantiate(m_objectPrefab);
             m_object.name = "Object";
             for (int i = 0; i < m_radiusList.Count; ++i)
             {
@@ -796,7 +796,7 @@ public class BarChartAndFunChartManager : SectionManager
                     m_circle.transform.Find("Radius2").localEulerAngles = new Vector3(0f, 0f, -(i + 1) * (360f / (m_sumNum * 2)) + m_tempAngel);
 
                     //Create showNum
-                    m_showNum = Instantiate(m_objectPrefab.transform.Find("Num/0").gameObject) as GameObject;
+                    m_showNum = Instantiate(m_objectPrefab.transform.Find("Num/0").gameObject);
                     m_showNum.name = "ShowNum";
                     // Formats (i+1)/m_sumNum as a percentage. It is rounded to hundredths, then
                     // shown with no decimals, one decimal or two, depending on trailing zeros.
@@ -859,7 +859,7 @@ public class BarChartAndFunChartManager : SectionManager
                     m_circle.transform.Find("Radius2").localEulerAngles = new Vector3(0f, 0f, -(i + 1) * (360f / (m_sumNum * 2)) + m_tempAngel);
 
                     //Create showNum
-                    m_showNum = Instantiate(m_objectPrefab.transform.Find("Num/0").gameObject) as GameObject;
+                    m_showNum = Instantiate(m_objectPrefab.transform.Find("Num/0").gameObject);
                     m_showNum.name = "ShowNum";
                     if (int.Parse(((float)(i + 1) / (float)m_sumNum * 10000f).ToString("F0")) % 100 == 0)
                     {
@@ -964,7 +964,7 @@ public class BarChartAndFunChartManager : SectionManager
                     {
                         m_iosObj = null;
                     }
-                    m_expression = Instantiate(m_expressionPrefab) as GameObject;
+                    m_expression = Instantiate(m_expressionPrefab);
                     m_expression.name = "Expression";
                     for (int j = 1; j < 5; ++j)
                     {
@@ -1417,7 +1417,7 @@ public class BarChartAndFunChartManager : SectionManager
             // angle directly.
             m_angle = Mathf.Atan(m_y / m_x) * Mathf.Rad2Deg;
             m_distance = Vector3.Distance(m_squareList[i].transform.position, m_squareList[i + 1].transform.position);
-            m_line = Instantiate(m_linePrefab) as GameObject;
+            m_line = Instantiate(m_linePrefab);
             m_line.name = "Line" + i.ToString();
             m_line.SetActive(true);
             m_line.transform.position = m_squareList[i].transform.position;
@@ -1437,7 +1437,7 @@ public class BarChartAndFunChartManager : SectionManager
             m_y = m_pointList[i + 1].transform.position.y - m_pointList[i].transform.position.y;
             m_angle = Mathf.Atan(m_y / m_x) * Mathf.Rad2Deg;
             m_distance = Vector3.Distance(m_pointList[i].transform.position, m_pointList[i + 1].transform.position);
-            m_line = Instantiate(m_linePrefab) as GameObject;
+            m_line = Instantiate(m_linePrefab);
             m_line.name = "Line" + i.ToString();
             m_line.SetActive(true);
             m_line.GetComponent<SpriteRenderer>().color = Color.yellow;
@@ -1777,18 +1777,18 @@ public class BarChartAndFunChartManager : SectionManager
         m_parent = new GameObject("Parent");
 
         // This builds "? = 1 - a - b - c =" along y = -3, with signs between the known shares.
-        m_sign = Instantiate(m_signPrefab.transform.Find("Equal").gameObject) as GameObject;
+        m_sign = Instantiate(m_signPrefab.transform.Find("Equal").gameObject);
         m_sign.name = "Equal";
         m_sign.transform.position = new Vector3(0.5f, -3f, 0f);
         m_sign.transform.SetParent(m_parent.transform);
 
-        m_sign = Instantiate(m_signPrefab.transform.Find("Equal").gameObject) as GameObject;
+        m_sign = Instantiate(m_signPrefab.transform.Find("Equal").gameObject);
         m_sign.name = "One";
         m_sign.GetComponent<TextMesh>().text = "1";
         m_sign.transform.position = new Vector3(1f, -3f, 0f);
         m_sign.transform.SetParent(m_parent.transform);
 
-        m_sign = Instantiate(m_signPrefab.transform.Find("Sub").gameObject) as GameObject;
+        m_sign = Instantiate(m_signPrefab.transform.Find("Sub").gameObject);
         m_sign.name = "Sub";
         m_sign.transform.position = new Vector3(1.5f, -2.955f, 0f);
         m_sign.transform.SetParent(m_parent.transform);
@@ -1802,14 +1802,14 @@ public class BarChartAndFunChartManager : SectionManager
                     .position, new Vector3(2.2f + i * 1.3f, -3f, 0f)) / 5f + 0.05f);
             if (i < m_radiusList.Count - 2)
             {
-                m_sign = Instantiate(m_signPrefab.transform.Find("Sub").gameObject) as GameObject;
+                m_sign = Instantiate(m_signPrefab.transform.Find("Sub").gameObject);
                 m_sign.name = "Sub";
                 m_sign.transform.position = new Vector3(2.85f + i * 1.3f, -2.955f, 0f);
                 m_sign.transform.SetParent(m_parent.transform);
             }
             else
             {
-                m_sign = Instantiate(m_signPrefab.transform.Find("Equal").gameObject) as GameObject;
+                m_sign = Instantiate(m_signPrefab.transform.Find("Equal").gameObject);
                 m_sign.name = "Equal";
                 m_sign.transform.position = new Vector3(5.5f, -3f, 0f);
                 m_sign.transform.SetParent(m_parent.transform);
@@ -1821,7 +1821,7 @@ public class BarChartAndFunChartManager : SectionManager
             m_object.transform.Find("Num/" + i.ToString() + "/Blue").SetParent(m_parent.transform);
         }
 
-        m_answer = Instantiate(m_signPrefab.transform.Find("Equal").gameObject) as GameObject;
+        m_answer = Instantiate(m_signPrefab.transform.Find("Equal").gameObject);
         m_answer.name = "Answer";
         // The correct text is the hidden share followed by "%". Its format must match the choice
         // labels, because CompareChoiceAndAnswer compares the strings.
