@@ -190,7 +190,7 @@ public class BarGraphBridgeTableManager : SectionManager
 		//player position
         p_player.transform.position = new Vector3(p_player.transform.position.x, -4.3f, 0);
 		//instantiate coordinate axis
-		m_coordinateAxis = Instantiate(m_coordinateAxisPrefab) as GameObject;
+		m_coordinateAxis = Instantiate(m_coordinateAxisPrefab);
 		m_coordinateAxis.name = "CoordinatexAxis";
 
         // Elephant layout relabels the x axis and shows the three generated counts under the bars.
@@ -208,7 +208,7 @@ public class BarGraphBridgeTableManager : SectionManager
         if (m_currentLevel == 0 || (m_currentLevel == 2 && m_randomNum[m_currentTest] % 2 == 0))
         {
             //instantiate choice square
-            m_choiceSquare = Instantiate(m_choiceSquarePrefab) as GameObject;
+            m_choiceSquare = Instantiate(m_choiceSquarePrefab);
             m_choiceSquare.name = "ChoiceSquare";
             // Each column has 20 slots named "0".."19"; the name is parsed as the slot index in
             // MouseActions. Only column 0 starts clickable, the others are enabled in turn by
@@ -223,7 +223,7 @@ public class BarGraphBridgeTableManager : SectionManager
         }
         else if (m_currentLevel == 1 || (m_currentLevel == 2 && m_randomNum[m_currentTest] % 2 != 0))
         {
-            m_choiceSquare = Instantiate(m_choiceSquarePrefab0) as GameObject;
+            m_choiceSquare = Instantiate(m_choiceSquarePrefab0);
             m_choiceSquare.name = "ChoiceSquare";
             for (int i = 0; i < 20; i++)
             {
@@ -242,7 +242,7 @@ public class BarGraphBridgeTableManager : SectionManager
 		//instantiate animal and num
         if (m_currentLevel == 0 || (m_currentLevel == 2 && m_randomNum[m_currentTest] % 2 == 0))
         {
-            m_animalAndNum = Instantiate(m_animalAndNumPrefab) as GameObject;
+            m_animalAndNum = Instantiate(m_animalAndNumPrefab);
             m_animalAndNum.name = "AnimalAndNum";
             m_animalAndNum.transform.Find("Text3").GetComponent<TextMesh>().text = "数量";
             m_animalAndNum.transform.Find("Num0").GetComponent<TextMesh>().text = m_elephantNum[m_currentTest].ToString();
@@ -250,7 +250,7 @@ public class BarGraphBridgeTableManager : SectionManager
         }
         else if (m_currentLevel == 1 || (m_currentLevel == 2 && m_randomNum[m_currentTest] % 2 != 0))
         {
-            m_animalAndNum = Instantiate(m_elephantAndNumPrefab) as GameObject;
+            m_animalAndNum = Instantiate(m_elephantAndNumPrefab);
             m_animalAndNum.name = "ElephantAndNum";
             for (int i = 0; i < 3; i++)
             {
@@ -686,7 +686,7 @@ public class BarGraphBridgeTableManager : SectionManager
 		//instantiate the first animation
 		for (int i = 0; i < temp; i++)
         {
-            m_square = Instantiate (m_squarePrefab) as GameObject;
+            m_square = Instantiate (m_squarePrefab);
             m_square.name = i.ToString();
             // Stacks new squares downward from y = 2, one square height apart, so square 0 is on
             // top.
@@ -841,7 +841,7 @@ public class BarGraphBridgeTableManager : SectionManager
            
 		for (int i = 0; i < temp; i++)
 		{
-            m_square = Instantiate(m_squarePrefab) as GameObject;
+            m_square = Instantiate(m_squarePrefab);
             m_square.name = i.ToString();
             m_square.transform.position = new Vector3(-2.25f, (2f - i * m_square.GetComponent<Renderer>().bounds.size.y), 0);
             m_pinkSquareList1.Add(m_square);
@@ -964,7 +964,7 @@ public class BarGraphBridgeTableManager : SectionManager
 
         for (int i = 0; i < temp; i++)
         {
-            m_square = Instantiate(m_squarePrefab) as GameObject;
+            m_square = Instantiate(m_squarePrefab);
             m_square.name = i.ToString();
             m_square.transform.position = new Vector3(-2.25f, (2f - i * m_square.GetComponent<Renderer>().bounds.size.y), 0);
             m_pinkSquareList2.Add(m_square);
