@@ -148,7 +148,7 @@ public class BatteryCountingManager : SectionManager
         m_BJ2Prefab = p_assetBundle.LoadAsset<GameObject>("BJ2");
 		m_materual = p_assetBundle.LoadAsset<Material>("Clear Sky");
         RenderSettings.skybox = m_materual;
-        m_tests = Instantiate(m_testPrefabs) as GameObject;
+        m_tests = Instantiate(m_testPrefabs);
         m_tests.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
         GameObject getAudio = p_assetBundle.LoadAsset<GameObject>("Audio");
         for (int i = 0; i < 11; i++)
@@ -165,12 +165,12 @@ public class BatteryCountingManager : SectionManager
         // named (k+1); a tap with m_index = k plays the count k+1. The copy made on the next line
         // starts from the clip that is now first.
         _Audio.Remove(_Audio[0]);
-        m_Audio = Instantiate(_Audio[0]) as GameObject;
+        m_Audio = Instantiate(_Audio[0]);
         GameObject getCamera = p_assetBundle.LoadAsset<GameObject>("Camera");
-        m_camera = (Instantiate(getCamera) as GameObject).GetComponent<Camera>();
-        GameObject BJ1 = Instantiate(m_BJ1Prefab) as GameObject;
+        m_camera = Instantiate(getCamera).GetComponent<Camera>();
+        GameObject BJ1 = Instantiate(m_BJ1Prefab);
         BJ1.name = "BJ1";
-        GameObject BJ2 = Instantiate(m_BJ2Prefab) as GameObject;
+        GameObject BJ2 = Instantiate(m_BJ2Prefab);
         BJ2.name = "BJ2";
         // The intro story text starts fully transparent; SetBJ fades in BJText_0..13 and
         // BJ1Text_0..15 one by one, which must match these counts.
@@ -289,7 +289,7 @@ public class BatteryCountingManager : SectionManager
 
         for (int i = 0; i < m_num[m_currentTest]; i++)
         {
-            m_addQingwa.Add(Instantiate(m_qingwaPrefabs[m_PrefabsIndex[m_currentTest][i]]) as GameObject);
+            m_addQingwa.Add(Instantiate(m_qingwaPrefabs[m_PrefabsIndex[m_currentTest][i]]));
             m_addQingwa[i].SetActive(true);
             m_addQingwa[i].AddComponent<MoveHeye>();
             m_addQingwa[i].transform.Find("qingwa_fbx").gameObject.AddComponent<ADD>();
