@@ -170,7 +170,7 @@ public class BeePetalsManager : SectionManager
 		if (!m_bee)
 		{
 
-			m_bee = (GameObject)Instantiate(m_beePrefab);
+			m_bee = Instantiate(m_beePrefab);
 		}
 		else
 		{
@@ -184,7 +184,7 @@ public class BeePetalsManager : SectionManager
 
 		m_bee.transform.Find("Text").GetComponent<TextMesh>().text = m_randomTipsNum[m_currentTest].ToString();
 
-		m_hundredButton = (GameObject)Instantiate(m_hundredButtonPrefab);
+		m_hundredButton = Instantiate(m_hundredButtonPrefab);
 		m_hundredButton.name = m_hundredButtonPrefab.name;
 		m_hundredButton.transform.position = new Vector3(-3.25f, 0.5f, 0.0f);
 		m_hundredButton.transform.Find("Line").transform.localScale = new Vector3(1.0f, 0.65f, 0.0f);
@@ -196,7 +196,7 @@ public class BeePetalsManager : SectionManager
 		GameObject flower;
 
 		// add the bee in the above of the button
-		flower = (GameObject)Instantiate(m_beePrefab);
+		flower = Instantiate(m_beePrefab);
 		flower.transform.Find("Enter").gameObject.SetActive(false);
 		flower.transform.Find("Up").gameObject.SetActive(false);
 		flower.transform.Find("Text").gameObject.SetActive(false);
@@ -205,7 +205,7 @@ public class BeePetalsManager : SectionManager
 		flower.transform.position = new Vector3(m_hundredButton.transform.position.x, 2.5f, 0.0f);
 		flower.transform.SetParent(m_hundredButton.transform);
 
-		flower = (GameObject)Instantiate(m_flowerBindPrefab);
+		flower = Instantiate(m_flowerBindPrefab);
 		flower.name = "flower";
 		flower.transform.SetParent(m_hundredButton.transform);
 		flower.transform.localPosition = new Vector3(0f, -1.5f, 0f);
@@ -220,7 +220,7 @@ public class BeePetalsManager : SectionManager
 		{
 			m_hundredButton.SetActive(false);
 		}
-		m_tenButton = (GameObject)Instantiate(m_tenButtonPrefab);
+		m_tenButton = Instantiate(m_tenButtonPrefab);
 		m_tenButton.name = m_tenButtonPrefab.name;
 		// The Ten button sits to the right of Hundred, separated by half of each width plus a 0.3
 		// gap.
@@ -233,7 +233,7 @@ public class BeePetalsManager : SectionManager
 		m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 
 		// add the bee in the above of the button
-		flower = (GameObject)Instantiate(m_beePrefab);
+		flower = Instantiate(m_beePrefab);
 		flower.transform.Find("Enter").gameObject.SetActive(false);
 		flower.transform.Find("Up").gameObject.SetActive(false);
 		flower.transform.Find("Text").gameObject.SetActive(false);
@@ -242,7 +242,7 @@ public class BeePetalsManager : SectionManager
 		flower.transform.position = new Vector3(m_tenButton.transform.position.x, 2.5f, 0.0f);
 		flower.transform.SetParent(m_tenButton.transform);
 
-		flower = (GameObject)Instantiate(m_flowerPrefab);
+		flower = Instantiate(m_flowerPrefab);
 		flower.name = "flower";
 		flower.transform.SetParent(m_tenButton.transform);
 		flower.transform.localPosition = new Vector3(0f, -1.5f, 0f);
@@ -254,7 +254,7 @@ public class BeePetalsManager : SectionManager
 		m_tenButton.transform.Find("Flower").gameObject.SetActive(false);
 
 
-		m_oneButton = (GameObject)Instantiate(m_oneButtonPrefab);
+		m_oneButton = Instantiate(m_oneButtonPrefab);
 		m_oneButton.name = m_oneButtonPrefab.name;
 		x = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2 + 0.3f;
 		m_oneButton.transform.position = new Vector3(x, 0.5f, 0.0f);
@@ -265,7 +265,7 @@ public class BeePetalsManager : SectionManager
 		m_oneButton.GetComponent<SpriteRenderer>().enabled = false;
 
 		// add the bee in the above of the button
-		flower = (GameObject)Instantiate(m_beePrefab);
+		flower = Instantiate(m_beePrefab);
 		flower.transform.Find("Enter").gameObject.SetActive(false);
 		flower.transform.Find("Up").gameObject.SetActive(false);
 		flower.transform.Find("Text").gameObject.SetActive(false);
@@ -274,7 +274,7 @@ public class BeePetalsManager : SectionManager
 		flower.transform.position = new Vector3(m_oneButton.transform.position.x, 2.5f, 0.0f);
 		flower.transform.SetParent(m_oneButton.transform);
 
-		flower = (GameObject)Instantiate(m_petalLPrefab);
+		flower = Instantiate(m_petalLPrefab);
 		flower.name = "flower";
 		flower.transform.SetParent(m_oneButton.transform);
 		flower.transform.localPosition = new Vector3(0f, -1.5f - flower.GetComponent<Renderer>().bounds.size.y, 0f);
@@ -387,7 +387,7 @@ public class BeePetalsManager : SectionManager
 		{
 			if (sender.name == "Hundred")
 			{
-				m_composeHundredArray.Add((GameObject)Instantiate(m_hundredButton.transform.Find("Branch").gameObject));
+				m_composeHundredArray.Add(Instantiate(m_hundredButton.transform.Find("Branch").gameObject));
 				m_composeHundredArray[i].transform.SetParent(m_petalParent.transform);
 				m_composeHundredArray[i].transform.position = sender.transform.Find("flower").position;
 				m_composeHundredArray[i].SetActive(true);
@@ -396,7 +396,7 @@ public class BeePetalsManager : SectionManager
 			}
 			else if (sender.name == "Ten")
 			{
-				m_composeTenArray.Add((GameObject)Instantiate(m_tenButton.transform.Find("Flower").gameObject));
+				m_composeTenArray.Add(Instantiate(m_tenButton.transform.Find("Flower").gameObject));
 				m_composeTenArray[i].transform.SetParent(m_petalParent.transform);
 				m_composeTenArray[i].transform.position = sender.transform.Find("flower").position;
 				m_composeTenArray[i].transform.localScale = new Vector3(0.6f, 0.6f, 0);
@@ -406,7 +406,7 @@ public class BeePetalsManager : SectionManager
 			}
 			else
 			{
-				m_composeOneArray.Add((GameObject)Instantiate(m_oneButton.transform.Find("Petal").gameObject));
+				m_composeOneArray.Add(Instantiate(m_oneButton.transform.Find("Petal").gameObject));
 				m_composeOneArray[i].transform.SetParent(m_petalParent.transform);
 				m_composeOneArray[i].transform.position = sender.transform.Find("flower").position;
 				m_composeOneArray[i].SetActive(true);
@@ -534,7 +534,7 @@ public class BeePetalsManager : SectionManager
 		int j = 0;
 		for (int i = 0; i < petalNum; i++)
 		{
-			tempGap = (GameObject)Instantiate(m_petalPrefab);
+			tempGap = Instantiate(m_petalPrefab);
 			var temp1 = tempGap.transform.Find("Yellow").GetComponent<SpriteRenderer>();
 			temp1.sortingOrder = temp1.sortingOrder + 1;
 			var temp2 = tempGap.transform.Find("Blue").GetComponent<SpriteRenderer>();
