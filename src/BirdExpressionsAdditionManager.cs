@@ -290,13 +290,13 @@ public class BirdExpressionsAdditionManager : SectionManager
 		}
 
 		// 实例化场景中所有需要的物体
-		m_GreenGround = Instantiate(m_GreenGroundPrefab) as GameObject;
+		m_GreenGround = Instantiate(m_GreenGroundPrefab);
 		m_GreenGround.name = "GreenGround";
 		m_GreenGround.transform.localScale = new Vector3 (16,1,1);
 		// Sits the ground's top edge exactly on the bottom of the screen at y = -6.
 		m_GreenGround.transform.position = new Vector3 (0,-screenUpper + m_GreenGround.GetComponent<Renderer>().bounds.extents.y,0);
 
-		m_FunctionGot = Instantiate(m_BirdExpressionsFunctionGotPrefab) as GameObject;
+		m_FunctionGot = Instantiate(m_BirdExpressionsFunctionGotPrefab);
 		m_FunctionGot.name = "FunctionGotPrefab";
 		m_FunctionGot.transform.position = Vector3.zero;
 
@@ -371,7 +371,7 @@ public class BirdExpressionsAdditionManager : SectionManager
 		// Ten bird slots are always created, whatever the test's numbers. Bird names "0" to "9"
 		// are parsed back into indices by the mouse handlers.
 		for (int i = 0; i < 10; i++) {
-			m_BirdTarget = Instantiate (m_BirdExpressionsBirdTargetPrefab) as GameObject;
+			m_BirdTarget = Instantiate (m_BirdExpressionsBirdTargetPrefab);
 			m_BirdTarget.name = i.ToString ();
 			m_BirdTarget.transform.parent = m_BirdTargetGroup.transform;
 			// A world position is assigned as localPosition here. This only works because the
@@ -387,7 +387,7 @@ public class BirdExpressionsAdditionManager : SectionManager
 
 	private void InitSelectButton()
 	{
-		m_SelectButton = Instantiate (m_BirdExpressionsSelectButtonPrefab) as GameObject;
+		m_SelectButton = Instantiate (m_BirdExpressionsSelectButtonPrefab);
 		m_SelectButton.transform.position = new Vector3(2.5f,3.7f,0);
 		m_SelectButton.name = "SelectButton";
 		m_SelectButtonManager = m_SelectButton.transform.Find ("ButtonManager").gameObject;
@@ -417,17 +417,17 @@ public class BirdExpressionsAdditionManager : SectionManager
 	{
 		// The outline digit is picked by indexing with its own value, so the outline prefab needs
 		// children for 0 up to at least 5.
-		m_FristNumber =Instantiate  (m_OutLineNumbersIst[m_fristNumbers[m_currentTest]]) as GameObject;
+		m_FristNumber =Instantiate  (m_OutLineNumbersIst[m_fristNumbers[m_currentTest]]);
 		m_FristNumber.name = "FristNumber";
 		m_FristNumber.transform.parent = m_OperatorGroup.transform;
 		m_FristNumber.transform.localPosition = m_OperatorGoalDot.transform.position;
 	
-		m_SecondNumber = Instantiate  (m_OutLineNumbersIst[m_secondNumbers[m_currentTest]]) as GameObject;
+		m_SecondNumber = Instantiate  (m_OutLineNumbersIst[m_secondNumbers[m_currentTest]]);
 		m_SecondNumber.name = "SecondNumber";
 		m_SecondNumber.transform.parent= m_OperatorGroup.transform;
 		m_SecondNumber.SetActive (false);
 
-		m_OutLineOperator = Instantiate (m_BirdExpressionsOutLineOperatorPrefab)as GameObject;
+		m_OutLineOperator = Instantiate (m_BirdExpressionsOutLineOperatorPrefab);
 		m_OutLineOperator.transform.parent = m_OperatorGroup.transform;
 		if (m_Operators[m_currentTest] == 1) {
 			m_OutLineOperator.transform.Find ("Add").gameObject.SetActive (true);
@@ -443,7 +443,7 @@ public class BirdExpressionsAdditionManager : SectionManager
 		}
 		m_OutLineOperator.SetActive (false);
 
-		m_EqualSign = Instantiate (m_BirdExpressionsTargetOperatorPrefab) as GameObject;
+		m_EqualSign = Instantiate (m_BirdExpressionsTargetOperatorPrefab);
 		m_EqualSign.name = "Equal";
 		m_EqualSign.transform.parent = m_OperatorGroup.transform;
 		m_EqualSign.transform.localPosition = m_EqualSignGoalDot.transform.position;
@@ -453,7 +453,7 @@ public class BirdExpressionsAdditionManager : SectionManager
 
 	private void InitFill()
 	{
-		m_Fill = Instantiate (m_BirdExpressionsFillPrefab) as GameObject;
+		m_Fill = Instantiate (m_BirdExpressionsFillPrefab);
 		m_Fill.name = "Fill";
 		m_Fill.transform.parent = m_OperatorGroup.transform;
 		m_Fill.transform.localPosition = m_ResultGoalDot.transform.position;
@@ -462,7 +462,7 @@ public class BirdExpressionsAdditionManager : SectionManager
 
 	private void InitPanel()
 	{
-		m_NumPanel = Instantiate (m_BirdExpressionsNumPanelPrefab) as GameObject;
+		m_NumPanel = Instantiate (m_BirdExpressionsNumPanelPrefab);
 		m_NumPanel.transform.position = m_NumPanelGoalDot.transform.position;
 		m_NumPanel.SetActive (false);
 		m_NumPanelText = m_NumPanel.transform.Find ("Text").gameObject;
@@ -870,7 +870,7 @@ public class BirdExpressionsAdditionManager : SectionManager
         m_IsRefurbish = false;
 		// The digit sprite index is the count (index + 1), so the numbers prefab must have
 		// children from 0 up to 10.
-		m_clickFristNumber =Instantiate (m_NumbersIst[m_buttonFristNum+1],new Vector3( m_NumPanel.transform.Find ("Text").position.x,m_NumPanel.transform.Find ("Text").position.y,m_NumPanel.transform.Find ("Text").position.z),Quaternion.identity) as GameObject;
+		m_clickFristNumber =Instantiate (m_NumbersIst[m_buttonFristNum+1],new Vector3( m_NumPanel.transform.Find ("Text").position.x,m_NumPanel.transform.Find ("Text").position.y,m_NumPanel.transform.Find ("Text").position.z),Quaternion.identity);
 		m_clickFristNumber.transform.parent = m_OperatorGroup.transform;
 		iTween.ColorFrom (m_clickFristNumber, iTween.Hash ("a", 0, "time", 0.5f, "delay", 0.5f));
 		iTween.MoveTo (m_clickFristNumber, iTween.Hash ("position", new Vector3(m_OperatorGoalDot.transform.position.x, m_OperatorGoalDot.transform.position.y-0.7f, m_OperatorGoalDot.transform.position.z), "time", 1f, "delay", 1f,"oncomplete","JudgeFristText","oncompletetarget",this.gameObject));
@@ -932,7 +932,7 @@ public class BirdExpressionsAdditionManager : SectionManager
 		m_clickSecondNumber = GameObject.Instantiate(m_NumbersIst[m_buttonSecondNum-m_buttonFristNum]);
 		m_clickSecondNumber.transform.position = new Vector3 (m_TargetGoalDot.transform.position.x+(m_buttonFristNum+1)*1f+(m_buttonSecondNum-m_buttonFristNum-1)*1/2f+0.5f,m_BirdTargetIst[0].transform.Find("Dot/1").position.y+1,0);
 		m_clickSecondNumber.transform.parent = m_OperatorGroup.transform;
-		m_clickOperator = Instantiate (m_BirdExpressionsTargetOperatorPrefab) as GameObject;
+		m_clickOperator = Instantiate (m_BirdExpressionsTargetOperatorPrefab);
 		m_clickOperator.transform.position = new Vector3 (m_TargetGoalDot.transform.position.x + (m_buttonFristNum + 1) * 1f + (m_buttonSecondNum - m_buttonFristNum - 1) * 1f / 2f - 0.5f, m_BirdTargetIst[0].transform.Find("Dot/1").position.y + 1, 0);
 		m_clickOperator.transform.Find ("Add").GetComponent<SpriteRenderer>().color= new Color32 (0, 0, 0, 255);
 		m_clickOperator.transform.Find ("Add").gameObject.SetActive (true);
@@ -1017,7 +1017,7 @@ public class BirdExpressionsAdditionManager : SectionManager
 		m_clickSecondNumber = GameObject.Instantiate(m_NumbersIst[m_buttonFristNum-m_buttonSecondNum]);
 		m_clickSecondNumber.transform.position = new Vector3 (m_TargetGoalDot.transform.position.x+(m_buttonFristNum)*1,m_TargetGoalDot.transform.position.y+0.8f,0);
 		m_clickSecondNumber.transform.parent = m_OperatorGroup.transform;
-		m_clickOperator = Instantiate (m_BirdExpressionsTargetOperatorPrefab) as GameObject;
+		m_clickOperator = Instantiate (m_BirdExpressionsTargetOperatorPrefab);
 		m_clickOperator.transform.position = new Vector3 (m_TargetGoalDot.transform.position.x + (m_buttonFristNum) * 1 -1, m_TargetGoalDot.transform.position.y + 0.8f, 0);
 		m_clickOperator.transform.Find ("Sub").GetComponent<SpriteRenderer>().color= new Color32 (0, 0, 0, 255);
 		m_clickOperator.transform.Find ("Sub").gameObject.SetActive (true);
@@ -1082,7 +1082,7 @@ public class BirdExpressionsAdditionManager : SectionManager
 	{
 		m_Fill.SetActive (false);
 		m_SelectButton.SetActive (false);
-		m_Result = Instantiate(m_OutLineNumbersIst[m_buttonNameNumberText]) as GameObject;
+		m_Result = Instantiate(m_OutLineNumbersIst[m_buttonNameNumberText]);
 		m_Result.name = "Result";
 		m_Result.transform.parent = m_OperatorGroup.transform;
 		m_Result.transform.localPosition = m_ResultGoalDot.transform.position;
