@@ -154,7 +154,7 @@ public class BirdExpressionsManager : SectionManager {
                 -4.18f,
                 -3f);
 
-        m_bg = Instantiate(m_bgPrefab) as GameObject;
+        m_bg = Instantiate(m_bgPrefab);
         m_bg.name = "bg";
         // Above level 1 the wider background is used to fit 20 birds.
         if (m_currentLevel > 1)
@@ -163,7 +163,7 @@ public class BirdExpressionsManager : SectionManager {
             m_bg.transform.Find("bigBG").gameObject.SetActive(true);
         }
 
-        m_outLined = Instantiate(m_outLinedPrefab) as GameObject;
+        m_outLined = Instantiate(m_outLinedPrefab);
 
         for (int i = 0; i < 10; i++)
         {
@@ -330,7 +330,7 @@ public class BirdExpressionsManager : SectionManager {
                     // birds, hence the per-level half-spacing offsets (0.625, 0.4375, 0.35).
                     int trans = (coverNum - js + 1) / 2 + js - 1;
 
-                    sunRect = Instantiate(NumPrefab) as GameObject;
+                    sunRect = Instantiate(NumPrefab);
                     if (m_currentLevel == 1 || m_currentLevel == 2) {
                         if (m_currentLevel == 1)
                         {
@@ -388,7 +388,7 @@ public class BirdExpressionsManager : SectionManager {
                     // The span midpoint here is measured from the new boundary js1 - 1; js - js1 -
                     // 1 == 0 means a single bird is removed and gets its own offset.
                     int trans = js1 - 1 + ((js - js1 - 1) / 2);
-                    sunRect = Instantiate(NumPrefab) as GameObject;
+                    sunRect = Instantiate(NumPrefab);
                     if (m_currentLevel == 1 || m_currentLevel == 2) {
                         if (js - js1 - 1 == 0) {
                             sunRect.transform.position = new Vector3(BirdArray[trans].transform.position.x + 0.625f + 0.5f, BirdArray[trans].transform.position.y + 1.8f - 0.5f, 0f);
@@ -434,7 +434,7 @@ public class BirdExpressionsManager : SectionManager {
                 {
                     int trans = (coverNum - js1 + 1) / 2 + js1 - 1;
 
-                    sunRect = Instantiate(NumPrefab) as GameObject;
+                    sunRect = Instantiate(NumPrefab);
 
                     if ((coverNum - js1 + 1) % 2 == 0)
                     {
@@ -470,7 +470,7 @@ public class BirdExpressionsManager : SectionManager {
                 else
                 {
                     int trans = js2 - 1 + ((js1 - js2 - 1) / 2);
-                    sunRect = Instantiate(NumPrefab) as GameObject;
+                    sunRect = Instantiate(NumPrefab);
                     if ((js1 - js2 - 1) == 0)
                     {
                         sunRect.transform.position = new Vector3(BirdArray[trans].transform.position.x + 0, BirdArray[trans].transform.position.y + 2f - 0.5f, 0f);
@@ -513,7 +513,7 @@ public class BirdExpressionsManager : SectionManager {
             trans.transform.Find("whiteBird").gameObject.SetActive(false);
             if (i == coverNum)
             {
-                NumLabel = Instantiate(NumLabelPrefab) as GameObject;
+                NumLabel = Instantiate(NumLabelPrefab);
                 if (m_currentLevel == 0 || m_currentLevel == 1)
                 {
                     NumLabel.transform.position = new Vector3(sender.transform.position.x,
@@ -994,7 +994,7 @@ public class BirdExpressionsManager : SectionManager {
         BirdArray.Clear();
         for (int i = 0; i < trans; i++)
         {
-            GameObject temp = Instantiate(BirdPrefab) as GameObject;
+            GameObject temp = Instantiate(BirdPrefab);
             temp.name = i.ToString();
             if (m_currentLevel > 1)
             {
@@ -1012,7 +1012,7 @@ public class BirdExpressionsManager : SectionManager {
             BirdArray.Add(temp);
         }
 
-        sunRect = Instantiate(NumPrefab) as GameObject;
+        sunRect = Instantiate(NumPrefab);
         sunRect.name = "NumJ";
         sunRect.transform.position = new Vector3(0f, 2.8f, 0f);
         if (m_currentLevel == 0)
@@ -1038,7 +1038,7 @@ public class BirdExpressionsManager : SectionManager {
         GameObject temp;
         if (t == "-")
         {
-            temp = Instantiate(NumsPrefab[11]) as GameObject;
+            temp = Instantiate(NumsPrefab[11]);
             temp.SetActive(true);
             temp.transform.position = new Vector3(obj.transform.position.x - 0.9f, obj.transform.position.y, 0f);
             temp.name = "-";
@@ -1066,7 +1066,7 @@ public class BirdExpressionsManager : SectionManager {
         }
         else if (t == "+")
         {
-            temp = Instantiate(NumsPrefab[10]) as GameObject;
+            temp = Instantiate(NumsPrefab[10]);
             temp.SetActive(true);
             temp.transform.position = new Vector3(obj.transform.position.x - 0.9f, obj.transform.position.y, 0f);
             temp.name = "+";
@@ -1097,7 +1097,7 @@ public class BirdExpressionsManager : SectionManager {
         }
         else if (t == "=")
         {
-            temp = Instantiate(NumsPrefab[12]) as GameObject;
+            temp = Instantiate(NumsPrefab[12]);
             temp.SetActive(true);
             temp.transform.position = new Vector3(obj.transform.position.x - 0.9f, obj.transform.position.y, 0f);
             temp.name = "=";
@@ -1475,7 +1475,7 @@ public class BirdExpressionsManager : SectionManager {
     {
         if (clicks == 1)
         {
-            sunRect = Instantiate(NumPrefab) as GameObject;
+            sunRect = Instantiate(NumPrefab);
             sunRect.transform.position = new Vector3(0f, 2.8f, 0f);
             sunRect.GetComponent<TextMesh>().text = addend.ToString();
             sunRect.name = "NumBJ";
@@ -1506,7 +1506,7 @@ public class BirdExpressionsManager : SectionManager {
                         AAS = AddAndSubtract.add;
                     }
                 }
-                sunRect = Instantiate(NumPrefab) as GameObject;
+                sunRect = Instantiate(NumPrefab);
                 sunRect.transform.position = new Vector3(0f, 2.8f, 0f);
                 sunRect.GetComponent<TextMesh>().text = augend1.ToString();
                 sunRect.name = "NumBJ1";
@@ -1522,7 +1522,7 @@ public class BirdExpressionsManager : SectionManager {
             }
             else
             {
-                sunRect = Instantiate(NumPrefab) as GameObject;
+                sunRect = Instantiate(NumPrefab);
                 sunRect.transform.position = new Vector3(1.8f, 2.800f, 0f);
                 m_tempPos = sunRect.transform.position;
 
@@ -1536,7 +1536,7 @@ public class BirdExpressionsManager : SectionManager {
         }
         if (clicks == 0)
         {
-            sunRect = Instantiate(NumPrefab) as GameObject;
+            sunRect = Instantiate(NumPrefab);
             sunRect.transform.position = new Vector3(2.0f, 2.8f, 0f);
             m_tempPos = sunRect.transform.position;
             sunRect.SetActive(false);
@@ -1552,7 +1552,7 @@ public class BirdExpressionsManager : SectionManager {
     /// </summary>
     void BuildSumNum()
     {
-        sunRect = Instantiate(NumPrefab) as GameObject;
+        sunRect = Instantiate(NumPrefab);
         if (m_currentLevel == 1 || m_currentLevel == 2)
         {          
             if(AAS == AddAndSubtract.subtract)
@@ -1738,7 +1738,7 @@ public class BirdExpressionsManager : SectionManager {
         GameObject temp;
         if (t >= 10)
         {
-            temp = Instantiate(NumsPrefab[t / 10]) as GameObject;
+            temp = Instantiate(NumsPrefab[t / 10]);
             temp.SetActive(true);
             temp.transform.position = new Vector3(obj.transform.position.x, obj.transform.position.y, 0f);
             temp.name = (t / 10 * 10).ToString();
@@ -1784,7 +1784,7 @@ public class BirdExpressionsManager : SectionManager {
                 temp.transform.SetParent(obj.transform);
                 move.Add(temp);
             }
-            temp = Instantiate(NumsPrefab[t % 10]) as GameObject;
+            temp = Instantiate(NumsPrefab[t % 10]);
             temp.SetActive(true);
             temp.transform.position = new Vector3(obj.transform.position.x + 0.6f, obj.transform.position.y, 0f);
             temp.name = (t % 10).ToString();
@@ -1821,7 +1821,7 @@ public class BirdExpressionsManager : SectionManager {
         }
         if (t < 10)
         {
-            temp = Instantiate(NumsPrefab[t]) as GameObject;
+            temp = Instantiate(NumsPrefab[t]);
             temp.SetActive(true);
             temp.transform.position = new Vector3(obj.transform.position.x, obj.transform.position.y, 0f);
             temp.name = (t).ToString();
