@@ -343,13 +343,13 @@ public class BirdExpressionsSubtractionManager : SectionManager
 			m_NumbersIst.Add(child.gameObject);
 		}
         //初始化绿草地
-        m_GreenGround =  GameObject.Instantiate(m_GreenGroundPrefab) as GameObject;
+        m_GreenGround =  GameObject.Instantiate(m_GreenGroundPrefab);
         m_GreenGround.name = "GreenGround";
         m_GreenGround.transform.localScale = new Vector3(16f, 1f, 1f);
         // Puts the ground's lower edge at y = -6.
         m_GreenGround.transform.position = new Vector3(0, -tempFloat + m_GreenGround.GetComponent<Renderer>().bounds.extents.y, 0f);
         //初始化匹配框
-        m_FunctionGot =  GameObject.Instantiate(m_BirdExpressionsFunctionGotPrefab) as GameObject;
+        m_FunctionGot =  GameObject.Instantiate(m_BirdExpressionsFunctionGotPrefab);
         m_FunctionGot.name = "FunctionGotPrefab";
 		m_FunctionGot.transform.position = Vector3.zero;
     }
@@ -426,7 +426,7 @@ public class BirdExpressionsSubtractionManager : SectionManager
 		//生成鸟靶子
 		for (int i = 0; i < 10; i++)
 		{
-			m_BirdTarget = GameObject.Instantiate(m_BirdExpressionsBirdTargetPrefab) as GameObject;
+			m_BirdTarget = GameObject.Instantiate(m_BirdExpressionsBirdTargetPrefab);
             m_BirdTarget.name = i.ToString();
 			m_BirdTarget.transform.parent = m_BirdTargetGroup.transform;
             m_BirdTarget.transform.localPosition = m_TargetGoalDot.transform.position;
@@ -441,7 +441,7 @@ public class BirdExpressionsSubtractionManager : SectionManager
 
     void InitSelectButton()
     {
-	    m_SelectButton = GameObject.Instantiate(m_BirdExpressionsSelectButtonPrefab) as GameObject;
+	    m_SelectButton = GameObject.Instantiate(m_BirdExpressionsSelectButtonPrefab);
 	    m_SelectButton.transform.position = new Vector3(2.5f, 3.8f, 0f);
 	    m_SelectButton.name = "SelectButton";
 	    m_SelectButtonManager = m_SelectButton.transform.Find("ButtonManager").gameObject;
@@ -471,17 +471,17 @@ public class BirdExpressionsSubtractionManager : SectionManager
 	{
 		// The outline digits are picked by the round's number value, which relies on the child
 		// order of the digit prefab.
-		m_FristNumber = GameObject.Instantiate(m_OutLineNumbersIst[m_fristNumbers[m_currentTest]]) as GameObject;
+		m_FristNumber = GameObject.Instantiate(m_OutLineNumbersIst[m_fristNumbers[m_currentTest]]);
 		m_FristNumber.name = "FristNumber";
 		m_FristNumber.transform.parent = m_OperatorGroup.transform;
 		m_FristNumber.transform.localPosition = m_OperatorGoalDot.transform.position;
 		
-		m_SecondNumber = GameObject.Instantiate(m_OutLineNumbersIst[m_secondNumbers[m_currentTest]]) as GameObject;
+		m_SecondNumber = GameObject.Instantiate(m_OutLineNumbersIst[m_secondNumbers[m_currentTest]]);
 		m_SecondNumber.name = "SecondNumber";
 		m_SecondNumber.transform.parent = m_OperatorGroup.transform;
 		m_SecondNumber.SetActive(false);
 		
-		m_OutLineOperator = GameObject.Instantiate(m_BirdExpressionsOutLineOperatorPrefab) as GameObject;
+		m_OutLineOperator = GameObject.Instantiate(m_BirdExpressionsOutLineOperatorPrefab);
 		m_OutLineOperator.transform.parent = m_OperatorGroup.transform;
         if (m_Operators[m_currentTest] == 1)
         {
@@ -501,7 +501,7 @@ public class BirdExpressionsSubtractionManager : SectionManager
 		// (FristMoveAfter).
 		m_OutLineOperator.SetActive(false);
 		
-		m_EqualSign = GameObject.Instantiate(m_BirdExpressionsTargetOperatorPrefab) as GameObject;
+		m_EqualSign = GameObject.Instantiate(m_BirdExpressionsTargetOperatorPrefab);
 		m_EqualSign.name = "Equal";
 		m_EqualSign.transform.parent = m_OperatorGroup.transform;	
 		m_EqualSign.transform.localPosition = m_EqualSignGoalDot.transform.position;
@@ -509,7 +509,7 @@ public class BirdExpressionsSubtractionManager : SectionManager
 	
 	void InitFill()
 	{
-		m_Fill = GameObject.Instantiate(m_BirdExpressionsFillPrefab) as GameObject;
+		m_Fill = GameObject.Instantiate(m_BirdExpressionsFillPrefab);
 		m_Fill.name = "Fill";
 		m_Fill.transform.parent = m_OperatorGroup.transform;
 		m_Fill.transform.localPosition = m_ResultGoalDot.transform.position;
@@ -518,7 +518,7 @@ public class BirdExpressionsSubtractionManager : SectionManager
 	
 	void InitPanel ()
 	{
-		m_NumPanel = GameObject.Instantiate (m_BirdExpressionsNumPanelPrefab) as GameObject;
+		m_NumPanel = GameObject.Instantiate (m_BirdExpressionsNumPanelPrefab);
         m_NumPanel.transform.position = m_NumPanelGoalDot.transform.position;
 		m_NumPanel.SetActive(false);
 		m_NumPanelText = m_NumPanel.transform.Find("Text").gameObject;
@@ -1017,7 +1017,7 @@ public class BirdExpressionsSubtractionManager : SectionManager
 	{
 		m_IsRefurbish = false;
         // Index is the count (index + 1), so the sprite shows the number of chosen birds.
-        m_clickFristNumber = Instantiate(m_NumbersIst[m_buttonFristNum + 1], new Vector3(m_NumPanel.transform.Find("Text").position.x, m_NumPanel.transform.Find("Text").position.y, m_NumPanel.transform.Find("Text").position.z), Quaternion.identity) as GameObject;
+        m_clickFristNumber = Instantiate(m_NumbersIst[m_buttonFristNum + 1], new Vector3(m_NumPanel.transform.Find("Text").position.x, m_NumPanel.transform.Find("Text").position.y, m_NumPanel.transform.Find("Text").position.z), Quaternion.identity);
 		m_clickFristNumber.transform.parent = m_OperatorGroup.transform;
 		
 		iTween.ColorFrom(m_clickFristNumber, iTween.Hash("a", 0, "time", 0.5f , "delay", 0.5f));
@@ -1081,11 +1081,11 @@ public class BirdExpressionsSubtractionManager : SectionManager
 	void ProduceSecondAddText()
 	{
 		// Index is the number of added birds (second - first).
-		m_clickSecondNumber = GameObject.Instantiate(m_NumbersIst[m_buttonSecondNum - m_buttonFristNum]) as GameObject;
+		m_clickSecondNumber = GameObject.Instantiate(m_NumbersIst[m_buttonSecondNum - m_buttonFristNum]);
 		m_clickSecondNumber.transform.position = new Vector3(m_TargetGoalDot.transform.position.x + (m_buttonFristNum + 1) * 1 + (m_buttonSecondNum - m_buttonFristNum - 1) * 1 / 2f + 0.5f, m_BirdTargetIst[0].transform.Find("Dot/1").position.y + 1f, 0f);
 		m_clickSecondNumber.transform.parent = m_OperatorGroup.transform;
 		
-		m_clickOperator = GameObject.Instantiate(m_BirdExpressionsTargetOperatorPrefab) as GameObject;
+		m_clickOperator = GameObject.Instantiate(m_BirdExpressionsTargetOperatorPrefab);
 		m_clickOperator.transform.position = new Vector3(m_TargetGoalDot.transform.position.x + (m_buttonFristNum + 1) * 1 + (m_buttonSecondNum - m_buttonFristNum - 1) * 1 / 2f - 0.5f, m_BirdTargetIst[0].transform.Find("Dot/1").position.y + 1f, 0f);
 		m_clickOperator.transform.Find("Add").GetComponent<SpriteRenderer>().color = new Color32(0, 0, 0, 255);
 		m_clickOperator.transform.Find("Add").gameObject.SetActive(true);
@@ -1178,11 +1178,11 @@ public class BirdExpressionsSubtractionManager : SectionManager
 	void ProduceSecondSubText()
 	{
 		// Index is the number of removed birds (first - second).
-		m_clickSecondNumber = GameObject.Instantiate(m_NumbersIst[m_buttonFristNum - m_buttonSecondNum]) as GameObject;
+		m_clickSecondNumber = GameObject.Instantiate(m_NumbersIst[m_buttonFristNum - m_buttonSecondNum]);
 		m_clickSecondNumber.transform.position = new Vector3(m_TargetGoalDot.transform.position.x + m_buttonFristNum * 1, m_TargetGoalDot.transform.position.y + 0.8f, 0f);
 		m_clickSecondNumber.transform.parent = m_OperatorGroup.transform;
 		
-		m_clickOperator = GameObject.Instantiate(m_BirdExpressionsTargetOperatorPrefab) as GameObject;
+		m_clickOperator = GameObject.Instantiate(m_BirdExpressionsTargetOperatorPrefab);
 		m_clickOperator.transform.position = new Vector3(m_TargetGoalDot.transform.position.x + m_buttonFristNum * 1 - 1f, m_TargetGoalDot.transform.position.y + 0.8f, 0f);
 		m_clickOperator.transform.Find("Sub").GetComponent<SpriteRenderer>().color = new Color32(0, 0, 0, 255);
 		m_clickOperator.transform.Find("Sub").gameObject.SetActive(true);
@@ -1257,7 +1257,7 @@ public class BirdExpressionsSubtractionManager : SectionManager
 		m_Fill.SetActive(false);
 		m_SelectButton.SetActive(false);
         // The picked value indexes the outline digits directly.
-        m_Result = GameObject.Instantiate(m_OutLineNumbersIst[m_buttonNameNumberText]) as GameObject;
+        m_Result = GameObject.Instantiate(m_OutLineNumbersIst[m_buttonNameNumberText]);
 		m_Result.name = "Result";
 		m_Result.transform.parent = m_OperatorGroup.transform;
 		m_Result.transform.localPosition = m_ResultGoalDot.transform.position;
@@ -1286,7 +1286,7 @@ public class BirdExpressionsSubtractionManager : SectionManager
 	void ProduceResultText()
 	{
         // Index is the result count (m_buttonSecondNum + 1).
-        m_clickResult = GameObject.Instantiate(m_NumbersIst[m_buttonSecondNum + 1]) as GameObject;
+        m_clickResult = GameObject.Instantiate(m_NumbersIst[m_buttonSecondNum + 1]);
 		m_clickResult.transform.position = new Vector3(m_TargetGoalDot.transform.position.x + (m_buttonNum - 1) * 1 / 2f, m_BirdTargetIst[0].transform.Find("Dot/1").position.y + 1f, 0f);
 		m_clickResult.GetComponent<SpriteRenderer>().color = Color.black;
 		m_clickResult.transform.parent = m_OperatorGroup.transform;
