@@ -241,11 +241,11 @@ public class BrokeLineManager : SectionManager {
 	{
 		GameObject.Find("Background").transform.GetComponent<SpriteRenderer>().sprite = m_BGPrefab;
 		
-		m_bgForMenu = Instantiate(m_bgForMenuPrefab) as GameObject;
+		m_bgForMenu = Instantiate(m_bgForMenuPrefab);
 		
 		p_player.transform.position = new Vector3(-5.65f, -3.55f, 0f);
 		
-		m_right = Instantiate(m_rightPrefab) as GameObject;
+		m_right = Instantiate(m_rightPrefab);
 		
 		m_right.name = "Right";
 		
@@ -260,7 +260,7 @@ public class BrokeLineManager : SectionManager {
 		
 		if (m_currentLevel == 0)
 		{
-			m_left = Instantiate(m_leftPrefab) as GameObject;
+			m_left = Instantiate(m_leftPrefab);
 			
 			m_left.name = "Left";
 			
@@ -280,7 +280,7 @@ public class BrokeLineManager : SectionManager {
 		}
 		else if (m_currentLevel == 1)
 		{
-			m_left0 = Instantiate(m_left0Prefab) as GameObject;
+			m_left0 = Instantiate(m_left0Prefab);
 			
 			m_left0.name = "Left";
 			
@@ -308,7 +308,7 @@ public class BrokeLineManager : SectionManager {
 			}
 		}
 		
-		m_sure = Instantiate(m_surePrefab) as GameObject;
+		m_sure = Instantiate(m_surePrefab);
 		
 		m_sure.name = "Sure";
 		
@@ -319,7 +319,7 @@ public class BrokeLineManager : SectionManager {
 		//只有大难度才有的描述
 		if (m_currentLevel == 1)
 		{
-			m_description = Instantiate(m_descriptionPrefab) as GameObject;
+			m_description = Instantiate(m_descriptionPrefab);
 			
 			m_description.name = "Description";
 			
@@ -737,7 +737,7 @@ public class BrokeLineManager : SectionManager {
 				
 				m_distance = Vector3.Distance(m_pointList[i].transform.position, m_pointList[i + 1].transform.position);
 				
-				m_line = Instantiate(m_linePrefab) as GameObject;
+				m_line = Instantiate(m_linePrefab);
 				
 				m_line.name = "Line" + i.ToString();
 				
@@ -838,7 +838,7 @@ public class BrokeLineManager : SectionManager {
 				
 				m_distance = Vector3.Distance(m_point2List[i].transform.position, m_point2List[i + 1].transform.position);
 				
-				m_line = Instantiate(m_linePrefab) as GameObject;
+				m_line = Instantiate(m_linePrefab);
 				
 				m_line.name = "Line" + i.ToString();
 				
@@ -908,7 +908,7 @@ public class BrokeLineManager : SectionManager {
 				
 				m_distance = Vector3.Distance(m_point0List[i].transform.position, m_point0List[i + 1].transform.position);
 				
-				m_line = Instantiate(m_linePrefab) as GameObject;
+				m_line = Instantiate(m_linePrefab);
 				
 				m_line.name = "Line" + i.ToString();
 				
@@ -971,7 +971,7 @@ public class BrokeLineManager : SectionManager {
 					
 					m_distance = Vector3.Distance(m_point1List[i].transform.position, m_point1List[i + 1].transform.position);
 					
-					m_line = Instantiate(m_linePrefab) as GameObject;
+					m_line = Instantiate(m_linePrefab);
 					
 					m_line.name = "Line" + i.ToString();
 					
@@ -1190,7 +1190,7 @@ public class BrokeLineManager : SectionManager {
 			
 			m_distance = Vector3.Distance(m_pointList[i].transform.position, m_pointList[i + 1].transform.position);
 			
-			m_line = Instantiate(m_linePrefab) as GameObject;
+			m_line = Instantiate(m_linePrefab);
 			
 			m_line.name = "Line" + i.ToString();
 			
@@ -1236,7 +1236,7 @@ public class BrokeLineManager : SectionManager {
 			
 			m_distance = Vector3.Distance(m_point0List[i].transform.position, m_point0List[i + 1].transform.position);
 			
-			m_line = Instantiate(m_linePrefab) as GameObject;
+			m_line = Instantiate(m_linePrefab);
 			
 			m_line.name = "Line" + i.ToString();
 			
