@@ -190,19 +190,19 @@ public class BubbleFractionTrapManager : SectionManager {
 		 
 		//生成大炮
 
-		cannonGo = (GameObject)Object.Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject);
+		cannonGo = Object.Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject);
 		cannonGo.transform.position = new Vector3(0,-5.46f,0);
         cannonGo.transform.Find("Up/GameObject").GetComponent<BoxCollider2D>().enabled = false;
 		cannonGo.transform.parent = parentGo.transform;
 		cannonGo.transform.Find("Up/FullLine").gameObject.SetActive(false);
 		//生成数轴
-		numberLineGo=(GameObject)Object.Instantiate(Section4_Prefab.transform.Find("NumberLine").gameObject);
+		numberLineGo=Object.Instantiate(Section4_Prefab.transform.Find("NumberLine").gameObject);
 		numberLineGo.transform.position=new Vector3(0,0,0);
 
 		// Places denominator-1 tick marks at equal spacing of 15/denominator between the 0 and 1
 		// ends. For denominator 5 the ticks fall at x = -4.5, -1.5, 1.5 and 4.5.
 		for(int i=1;i< downNum[m_currentTest];i++){
-			GameObject zero = (GameObject)Object.Instantiate(numberLineGo.transform.Find("0").gameObject);
+			GameObject zero = Object.Instantiate(numberLineGo.transform.Find("0").gameObject);
             zero.transform.Find("Num").GetComponent<TextMesh>().text = null;
 			// The cast to int has no effect on the value, because downNum already holds ints and
 			// 15f keeps the division in floating point.
@@ -214,7 +214,7 @@ public class BubbleFractionTrapManager : SectionManager {
 		numberLineGo.transform.Find("10").Find("Num").GetComponent<TextMesh>().text="1";
 		numberLineGo.transform.parent = parentGo.transform;
 
-		bombGo=(GameObject)Object.Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
+		bombGo=Object.Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
 		bombGo.GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, 0.5f);
 		bombGo.transform.parent = parentGo.transform;
 		// The translucent bomb marks the current target, clickNum, on the number line using the
@@ -222,14 +222,14 @@ public class BubbleFractionTrapManager : SectionManager {
 		int bombStartNum= upNum[m_currentTest][clickNum];
 		bombGo.transform.position=new Vector3(-7.5f+bombStartNum*(15.0f/downNum[m_currentTest]),numberLineGo.transform.localPosition.y,0);
 
-		keyboardGo1=(GameObject)Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/OnesKeyboard").gameObject);
+		keyboardGo1=Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/OnesKeyboard").gameObject);
 		keyboardGo1.transform.position=new Vector3(0,4.68f,0);
 		keyboardGo1.transform.Find("Arrow").localPosition=new Vector3(keyboardGo1.transform.Find("Arrow").localPosition.x,-keyboardGo1.transform.Find("Arrow").localPosition.y,0);
 		keyboardGo1.transform.Find("Arrow").localRotation = new Quaternion(0, 0, 0, 0);
 		keyboardGo1.transform.parent=parentGo.transform;
 		keyboardGo1.SetActive(false);
 
-		keyboardGo2=(GameObject)Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/OnesKeyboard").gameObject);
+		keyboardGo2=Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/OnesKeyboard").gameObject);
 		keyboardGo2.transform.position=new Vector3(0,1.13f,0);
 		keyboardGo2.transform.parent=parentGo.transform;
 		keyboardGo2.transform.Find("0").GetComponent<SpriteRenderer>().sprite = Section4_Prefab.transform.Find("Keyboard/No_Sprite").GetComponent<SpriteRenderer>().sprite;
@@ -237,15 +237,15 @@ public class BubbleFractionTrapManager : SectionManager {
     	// division in StartCannon depends on this.
     	keyboardGo2.transform.Find("0").GetComponent<BoxCollider2D>().enabled = false;
 		
-		num_UpGo = (GameObject)Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/Ones").gameObject);
+		num_UpGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/Ones").gameObject);
 		num_UpGo.transform.position=new Vector3(0,3.43f,0);
 		num_UpGo.transform.parent=parentGo.transform;
 
-		num_DownGo = (GameObject)Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/Ones").gameObject);
+		num_DownGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/Ones").gameObject);
 		num_DownGo.transform.position=new Vector3(0,2.33f,0);
 		num_DownGo.transform.parent=parentGo.transform;
 
-		numGo = (GameObject)Object.Instantiate(Section4_Prefab.transform.Find("Num").gameObject);
+		numGo = Object.Instantiate(Section4_Prefab.transform.Find("Num").gameObject);
 		numGo.transform.Find("Up").GetComponent<TextMesh>().text=null;
 		numGo.transform.Find("Down").GetComponent<TextMesh>().text=null;
 		numGo.transform.position = new Vector3(0f, 2.88f, 0f);
@@ -409,7 +409,7 @@ public class BubbleFractionTrapManager : SectionManager {
 		}
 		
 		cannonGo.transform.Find("Up").eulerAngles = new Vector3(0f, 0f, r_z);
-		GameObject explodeGo = (GameObject)Object.Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
+		GameObject explodeGo = Object.Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
             explodeGo.transform.position = cannonGo.transform.Find("Up/FullLine")
                     .Find("0").position;
 			explodeGo.transform.parent=parentGo.transform;
@@ -430,7 +430,7 @@ public class BubbleFractionTrapManager : SectionManager {
 
 		numGo.transform.Find("Down").GetComponent<TextMesh>().color=new Vector4(0.23921569f,0.18039216f,0.19215687f,0.3f);
 		numGo.transform.Find("Line").GetComponent<SpriteRenderer>().color=new Vector4(1,1,1,0.3f);
-		GameObject Text= (GameObject)Object.Instantiate(numGo.transform.Find("Down").gameObject);
+		GameObject Text= Object.Instantiate(numGo.transform.Find("Down").gameObject);
 		Text.transform.position=numGo.transform.Find("Down").position;
 		Text.transform.GetComponent<TextMesh>().color=new Vector4(0.4745098f, 0.64705884f, 0.62352943f,1f);
 		iTween.MoveTo(Text, iTween.Hash("x",0,"y", 1.5f,"easeType", "Linear","time", 0.5f));
@@ -443,7 +443,7 @@ public class BubbleFractionTrapManager : SectionManager {
 		// 15/down_num and centered on its segment, so the strips together cover the whole line.
 		float distance=15f/down_num;
 		for(int i=0;i<down_num;i++){
-			GameObject go = (GameObject)Object.Instantiate(Section4_Prefab.transform.Find("Square").gameObject);
+			GameObject go = Object.Instantiate(Section4_Prefab.transform.Find("Square").gameObject);
 			go.transform.Find("GameObject").localScale = new Vector3(distance/go.transform.Find("GameObject").GetComponent<Renderer>().bounds.size.x, 1f, 1f); 
 			go.transform.position=new Vector3(-7.5f+(i+0.5f)*distance,numberLineGo.transform.position.y+go.transform.Find("GameObject").GetComponent<Renderer>().bounds.size.y/2,0);
             go.transform.Find("Left").position=new Vector3(go.transform.position.x-go.transform.Find("GameObject").GetComponent<Renderer>().bounds.size.x/2, go.transform.Find("Left").position.y, 0f);
@@ -489,11 +489,11 @@ public class BubbleFractionTrapManager : SectionManager {
 			Destroy(bombGo);
 			yield return new WaitForSeconds(0.5f); 
 
-			numBorderGo=(GameObject)Object.Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject);//生成border
+			numBorderGo=Object.Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject);//生成border
 			numBorderGo.transform.position=point1;
 			numBorderGo.transform.parent=parentGo.transform;
 			
-			GameObject gg = (GameObject)Object.Instantiate(numGo);
+			GameObject gg = Object.Instantiate(numGo);
 			
 			gg.transform.parent=numBorderGo.transform.Find("Box");
 			
@@ -519,34 +519,34 @@ public class BubbleFractionTrapManager : SectionManager {
 				
 				// This rebuild repeats the bomb and keypad setup from BuildSectionUI. Any change
 				// there has to be made here too.
-				bombGo=(GameObject)Object.Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
+				bombGo=Object.Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
 				bombGo.GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, 0.5f);
 				bombGo.transform.parent = parentGo.transform;
 				int bombStartNum=upNum[m_currentTest][clickNum];
 				bombGo.transform.position=new Vector3(-7.5f+bombStartNum*(15.0f/downNum[m_currentTest]),numberLineGo.transform.localPosition.y,0);
 				
-				keyboardGo1=(GameObject)Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/OnesKeyboard").gameObject);
+				keyboardGo1=Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/OnesKeyboard").gameObject);
 				keyboardGo1.transform.position=new Vector3(0,4.68f,0);
 				keyboardGo1.transform.Find("Arrow").localPosition=new Vector3(keyboardGo1.transform.Find("Arrow").localPosition.x,-keyboardGo1.transform.Find("Arrow").localPosition.y,0);
 				keyboardGo1.transform.Find("Arrow").localRotation = new Quaternion(0, 0, 0, 0);
 				keyboardGo1.transform.parent=parentGo.transform;
 				keyboardGo1.SetActive(false);
 				
-				keyboardGo2=(GameObject)Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/OnesKeyboard").gameObject);
+				keyboardGo2=Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/OnesKeyboard").gameObject);
 				keyboardGo2.transform.position=new Vector3(0,1.13f,0);
 				keyboardGo2.transform.parent=parentGo.transform;
 				keyboardGo2.transform.Find("0").GetComponent<SpriteRenderer>().sprite = Section4_Prefab.transform.Find("Keyboard/No_Sprite").GetComponent<SpriteRenderer>().sprite;
 				keyboardGo2.transform.Find("0").GetComponent<BoxCollider2D>().enabled = false;
 				
-				num_UpGo = (GameObject)Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/Ones").gameObject);
+				num_UpGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/Ones").gameObject);
 				num_UpGo.transform.position=new Vector3(0,3.43f,0);
 				num_UpGo.transform.parent=parentGo.transform;
 				
-				num_DownGo = (GameObject)Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/Ones").gameObject);
+				num_DownGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/Ones").gameObject);
 				num_DownGo.transform.position=new Vector3(0,2.33f,0);
 				num_DownGo.transform.parent=parentGo.transform;
 				
-				numGo = (GameObject)Object.Instantiate(Section4_Prefab.transform.Find("Num").gameObject);
+				numGo = Object.Instantiate(Section4_Prefab.transform.Find("Num").gameObject);
 				numGo.transform.Find("Up").GetComponent<TextMesh>().text=null;
 				numGo.transform.Find("Down").GetComponent<TextMesh>().text=null;
 				numGo.transform.position = new Vector3(0f, 2.88f, 0f);
@@ -556,7 +556,7 @@ public class BubbleFractionTrapManager : SectionManager {
 			}
 		} else {
 			m_currentTestIsCorrect = false;
-			groundGo =(GameObject)Object.Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
+			groundGo =Object.Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
 			groundGo.transform.parent=parentGo.transform;
 			iTween.MoveTo(explodeGo, iTween.Hash("y", groundGo.transform.position.y, "easeType", "Linear", "time", 0.5f)); 
 
