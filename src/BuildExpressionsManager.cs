@@ -279,12 +279,12 @@ public class BuildExpressionsManager : SectionManager {
 		}
 		//地面位置
 		//复制地面块
-		m_Ground = (GameObject)Instantiate(m_GroundPrefab);
+		m_Ground = Instantiate(m_GroundPrefab);
 		m_Ground.name = "GreenGround";
 		m_Ground.transform.localScale = Vector3.one;
 		// Puts the ground's bottom edge at y = −6.
 		m_Ground.transform.position = new Vector3(0, -currentHeight  + m_Ground.GetComponent<Renderer>().bounds.extents.y, 0);
-		m_FunctionGot = (GameObject)Instantiate(m_FunctionGotPrefab);
+		m_FunctionGot = Instantiate(m_FunctionGotPrefab);
 		m_FunctionGot.name = "FunctionGotPrefab";
 		m_FunctionGot.transform.position = Vector3.zero;
 	}
@@ -504,7 +504,7 @@ public class BuildExpressionsManager : SectionManager {
 	}
 	//初始化盒子
 	private void InitBox(){
-		m_Box = (GameObject)Instantiate(m_BoxPrefab);
+		m_Box = Instantiate(m_BoxPrefab);
 		m_Box.name = "Box";
 		m_Box.transform.position = m_BoxGoalDot.transform.position;
 		m_Box.SetActive(false);
@@ -520,7 +520,7 @@ public class BuildExpressionsManager : SectionManager {
 	/// </summary>
 	private void InitSugar(){
 		for(int i = 0; i < m_TargetNumber; i++){
-			m_Sugar = (GameObject)Instantiate(m_SugarPrefab);
+			m_Sugar = Instantiate(m_SugarPrefab);
 			m_Sugar.name = i.ToString();
 			m_Sugar.transform.parent = m_SugarGroup.transform;
 			m_Sugar.transform.localPosition = m_TargetGoalDot.transform.position;
@@ -538,7 +538,7 @@ public class BuildExpressionsManager : SectionManager {
 		// Number of groups of the first operand that fit in the candy row, using integer division.
 		// For example, 10 candies with groups of 3 give 3 groups.
 		for(int i = 0; i < m_TargetNumber/m_FristNumbers[m_currentTest]; i++){
-			m_MulAndDiv = (GameObject)Instantiate(m_MulAndDivPrefab);
+			m_MulAndDiv = Instantiate(m_MulAndDivPrefab);
 			m_MulAndDiv.name = i.ToString();
 			m_MulAndDiv.transform.parent = m_MulAndDivGroup.transform;
 			m_MulAndDiv.transform.localPosition = m_MulAndDivGoalDot.transform.position;
@@ -567,7 +567,7 @@ public class BuildExpressionsManager : SectionManager {
 	}
 	private void InitDivSide(GameObject parent, Vector3 LPos){
 		for(int i = 0; i < m_FristNumbers[m_currentTest]; i++) {
-			m_Side = (GameObject)Instantiate(m_SidePrefab);
+			m_Side = Instantiate(m_SidePrefab);
 			m_Side.name = "Side";
 			m_Side.transform.parent = parent.transform;
 			m_Side.transform.localPosition = LPos;
@@ -638,14 +638,14 @@ public class BuildExpressionsManager : SectionManager {
 	}
 
 	private void InitSetLine(GameObject parent, Vector3 LPos){
-		m_SetLineDot = (GameObject)Instantiate(m_SetLineDotPrefab);
+		m_SetLineDot = Instantiate(m_SetLineDotPrefab);
 		m_SetLineDot.name = "Dot";
 		m_SetLineDot.transform.parent = parent.transform;
 		m_SetLineDot.transform.localPosition = LPos;
 	}
 
 	private void InitMulAndDivEnter(){
-		m_MulAndDivEnter = (GameObject)Instantiate(m_MulAndDivEnterPrefab);
+		m_MulAndDivEnter = Instantiate(m_MulAndDivEnterPrefab);
 		m_MulAndDivEnter.name = "MulAndDivEnter";
 		m_MulAndDivEnter.transform.position = new Vector3(m_MulAndDivGoalDot.transform.position.x - m_MulAndDivSizeX/2f, m_MulAndDivGoalDot.transform.position.y, 0f);
 		m_MulAndDivEnter.transform.localScale = new Vector3(0f, 1f, 1f);
@@ -654,15 +654,15 @@ public class BuildExpressionsManager : SectionManager {
 	//初始化运算符
 	private void InitOperator(){
 		// The outline prefab is indexed by the task value.
-		m_FristNumber = (GameObject)Instantiate(m_OutLineNumbersIst[m_FristNumbers[m_currentTest]]);
+		m_FristNumber = Instantiate(m_OutLineNumbersIst[m_FristNumbers[m_currentTest]]);
 		m_FristNumber.name = "FristNumber";
 		m_FristNumber.transform.parent = m_OperatorGroup.transform;
 		m_FristNumber.transform.localPosition = m_OperatorGoalDot.transform.position;
-		m_SecondNumber = (GameObject)Instantiate(m_OutLineNumbersIst[m_SecondNumbers[m_currentTest]]);
+		m_SecondNumber = Instantiate(m_OutLineNumbersIst[m_SecondNumbers[m_currentTest]]);
 		m_SecondNumber.name = "SecondNumber";
 		m_SecondNumber.transform.parent = m_OperatorGroup.transform;
 		m_SecondNumber.SetActive(false);
-		m_Operator = (GameObject)Instantiate(m_OutLineOperatorPrefab);
+		m_Operator = Instantiate(m_OutLineOperatorPrefab);
 		m_Operator.transform.parent = m_OperatorGroup.transform;
 		
 		if(m_OperatorTypeIst[m_Operators[m_currentTest]] == 0){
@@ -689,14 +689,14 @@ public class BuildExpressionsManager : SectionManager {
 		}
 		m_Operator.SetActive(false);
 		if(m_LevelType[m_currentTest] == 0){
-			m_EqualSign = (GameObject)Instantiate(m_OperatorPrefab);
+			m_EqualSign = Instantiate(m_OperatorPrefab);
 			m_EqualSign.name = "EqualSign";
 			m_EqualSign.transform.parent = m_OperatorGroup.transform;
 			m_EqualSign.transform.localPosition = m_EqualSignGoalDot.transform.position;
 			m_EqualSign.transform.Find("Equal").gameObject.SetActive(true);
 			m_EqualSign.SetActive(false);
 		}else if(m_LevelType[m_currentTest] == 1){
-			m_EqualSign = (GameObject)Instantiate(m_OperatorPrefab);
+			m_EqualSign = Instantiate(m_OperatorPrefab);
 			m_EqualSign.name = "EqualSign";
 			m_EqualSign.transform.parent = m_OperatorGroup.transform;
 			m_EqualSign.transform.localPosition = m_EqualSignGoalDot.transform.position;
@@ -707,7 +707,7 @@ public class BuildExpressionsManager : SectionManager {
 	
 	//初始化框架数字
 	private void InitPanel(){
-		m_NumPanel = (GameObject)Instantiate(m_NumPanelPrefab);
+		m_NumPanel = Instantiate(m_NumPanelPrefab);
 		m_NumPanel.transform.position = m_NumPanelGoalDot.transform.position;
 		m_NumPanelText = m_NumPanel.transform.Find("Text").gameObject;
 		m_NumPanel.SetActive(false);
@@ -716,7 +716,7 @@ public class BuildExpressionsManager : SectionManager {
 	private void InitSelectButton (){
 		// Results of 10 or more use the two-digit panel.
 		if(m_InitialResult[m_currentTest] >= 10){
-			m_SelectButton = (GameObject)Instantiate(m_TenSelectButtonPrefab);
+			m_SelectButton = Instantiate(m_TenSelectButtonPrefab);
 			m_SelectButton.transform.position = m_SelectButtonGoalDot.transform.position;
 			m_SelectButton.name = "SelectButton";
 			m_SelectButtonManager = m_SelectButton.transform.Find("ButtonManager").gameObject;
@@ -745,7 +745,7 @@ public class BuildExpressionsManager : SectionManager {
 			m_ButtonArrows.transform.localPosition = new Vector3(-m_TextSpacing*(m_TextFontSize/100)/2, 0.75f, 0f);
 			m_ButtonBackspace.SetActive(false);
 		}else{
-			m_SelectButton = (GameObject)Instantiate(m_OneSelectButtonPrefab);
+			m_SelectButton = Instantiate(m_OneSelectButtonPrefab);
 			m_SelectButton.transform.position = m_SelectButtonGoalDot.transform.position;
 			m_SelectButton.name = "SelectButton";
 			foreach(Transform item in m_SelectButton.transform.Find("ButtonManager")){
@@ -757,7 +757,7 @@ public class BuildExpressionsManager : SectionManager {
 	
 	private void InitFill(){
 		if(m_InitialResult[m_currentTest] >= 10){
-			m_Fill = (GameObject)Instantiate(m_TenFillPrefab);
+			m_Fill = Instantiate(m_TenFillPrefab);
 			m_Fill.transform.position = m_FillGoalDot.transform.position;
 			m_Fill.name = "Fill";
 			m_TenFillLift = m_Fill.transform.Find("LiftFill").gameObject;
@@ -766,7 +766,7 @@ public class BuildExpressionsManager : SectionManager {
 			m_TenFillRight.SetActive(true);
 			m_TenFillRight.transform.Find("Show").gameObject.SetActive(false);
 		}else{
-			m_Fill = (GameObject)Instantiate(m_OneFillPrefab);
+			m_Fill = Instantiate(m_OneFillPrefab);
 			m_Fill.transform.position = m_FillGoalDot.transform.position;
 			m_Fill.name = "Fill";
 		}
@@ -1491,7 +1491,7 @@ public class BuildExpressionsManager : SectionManager {
 	//控制数字先下落一个，然后再判别等于或者不等于，在进行加减
 	private void ProduceFristNum(){
 		// m_NumbersIst is indexed by the value shown, so the count index + 1 is used here.
-		m_clickFristNumber = (GameObject)Instantiate(m_NumbersIst[m_buttonFristNum+1]);
+		m_clickFristNumber = Instantiate(m_NumbersIst[m_buttonFristNum+1]);
 		m_clickFristNumber.transform.position = new Vector3(m_NumPanel.transform.Find("Text").position.x, m_NumPanel.transform.Find("Text").position.y, m_NumPanel.transform.Find("Text").position.z);
 		//先产生出file数字来	
 		iTween.ColorFrom(m_clickFristNumber, iTween.Hash("a", 0, "time", 0.5f, "delay", 0.5f));
@@ -1555,10 +1555,10 @@ public class BuildExpressionsManager : SectionManager {
 	//生成第二个加法数字
 	private void ProduceSecondAddText(){
 		// The prefab index equals the number of candies added: clicked index minus first index.
-		m_clickSecondNumber = (GameObject)Instantiate(m_NumbersIst[m_buttonSecondNum-m_buttonFristNum]);
+		m_clickSecondNumber = Instantiate(m_NumbersIst[m_buttonSecondNum-m_buttonFristNum]);
 		m_clickSecondNumber.transform.position = new Vector3(m_TargetGoalDot.transform.position.x+(m_buttonSecondNum-(m_buttonSecondNum-m_buttonFristNum-1)/2f)*m_TargetBorderX*m_TargetSclae+0.475F, m_SelectTargetIst[0].transform.Find("Dot/1").position.y+1.7f, 0f);
 		m_clickSecondNumber.transform.parent = m_OperatorGroup.transform;
-		m_clickOperator = (GameObject)Instantiate(m_OperatorPrefab);
+		m_clickOperator = Instantiate(m_OperatorPrefab);
 		m_clickOperator.transform.position = new Vector3(m_TargetGoalDot.transform.position.x+(m_buttonSecondNum-(m_buttonSecondNum-m_buttonFristNum-1)/2f)*m_TargetBorderX*m_TargetSclae-0.475F, m_SelectTargetIst[0].transform.Find("Dot/1").position.y+1.7f, 0f);
 		m_clickOperator.transform.Find("Add").GetComponent<SpriteRenderer>().color = m_TextInitColor;
 		m_clickOperator.transform.Find("Add").gameObject.SetActive(true);
@@ -1606,10 +1606,10 @@ public class BuildExpressionsManager : SectionManager {
 	private void ProduceSecondSubText(){
 		// The prefab index equals the number of candies removed. For example, with first index 7
 		// and clicked index 3, second becomes 2 and 5 candies are removed.
-		m_clickSecondNumber = (GameObject)Instantiate(m_NumbersIst[m_buttonFristNum-m_buttonSecondNum]);
+		m_clickSecondNumber = Instantiate(m_NumbersIst[m_buttonFristNum-m_buttonSecondNum]);
 		m_clickSecondNumber.transform.position = new Vector3(m_TargetGoalDot.transform.position.x+(m_buttonFristNum*m_TargetBorderX*m_TargetSclae), m_TargetGoalDot.transform.position.y+1f, 0f);
 		m_clickSecondNumber.transform.parent = m_OperatorGroup.transform;
-		m_clickOperator = (GameObject)Instantiate(m_OperatorPrefab);
+		m_clickOperator = Instantiate(m_OperatorPrefab);
 		m_clickOperator.transform.position = new Vector3(m_TargetGoalDot.transform.position.x+(m_buttonFristNum*m_TargetBorderX*m_TargetSclae)-0.95F, m_TargetGoalDot.transform.position.y+1f, 0f);
 		m_clickOperator.transform.Find("Sub").GetComponent<SpriteRenderer>().color = m_TextInitColor;
 		m_clickOperator.transform.Find("Sub").gameObject.SetActive(true);
@@ -1665,10 +1665,10 @@ public class BuildExpressionsManager : SectionManager {
 	
 	//生成第二个乘法数字
 	private void ProduceSecondMulText(){
-		m_clickSecondNumber = (GameObject)Instantiate(m_NumbersIst[m_buttonSecondNum+1]);
+		m_clickSecondNumber = Instantiate(m_NumbersIst[m_buttonSecondNum+1]);
 		m_clickSecondNumber.transform.position = new Vector3(m_MulAndDivGoalDot.transform.position.x+(m_buttonSecondNum*m_MulAndDivSizeX/2f)-0.475F, m_MulSelectTargetIst[0].transform.Find("Dot/1").position.y+1.7f, 0f);
 		m_clickSecondNumber.transform.parent = m_OperatorGroup.transform;
-		m_clickOperator = (GameObject)Instantiate(m_OperatorPrefab);
+		m_clickOperator = Instantiate(m_OperatorPrefab);
 		m_clickOperator.transform.position = new Vector3(m_MulAndDivGoalDot.transform.position.x+(m_buttonSecondNum*m_MulAndDivSizeX/2f)+0.475F, m_MulSelectTargetIst[0].transform.Find("Dot/1").position.y+1.7f, 0f);
 		m_clickOperator.transform.Find("Mul").GetComponent<SpriteRenderer>().color = m_TextInitColor;
 		m_clickOperator.transform.Find("Mul").gameObject.SetActive(true);
@@ -1738,10 +1738,10 @@ public class BuildExpressionsManager : SectionManager {
 	
 	//生成第二个除法数字
 	private void ProduceSecondDivText(){
-		m_clickSecondNumber = (GameObject)Instantiate(m_NumbersIst[m_buttonSecondNum]);
+		m_clickSecondNumber = Instantiate(m_NumbersIst[m_buttonSecondNum]);
 		m_clickSecondNumber.transform.position = new Vector3(m_MulAndDivGoalDot.transform.position.x+0.475F, m_MulSelectTargetIst[0].transform.Find("Dot/1").position.y+1.7f, 0f);
 		m_clickSecondNumber.transform.parent = m_OperatorGroup.transform;
-		m_clickOperator = (GameObject)Instantiate(m_OperatorPrefab);
+		m_clickOperator = Instantiate(m_OperatorPrefab);
 		m_clickOperator.transform.position = new Vector3(m_MulAndDivGoalDot.transform.position.x-0.475F, m_MulSelectTargetIst[0].transform.Find("Dot/1").position.y+1.7f, 0f);
 		m_clickOperator.transform.Find("Div").GetComponent<SpriteRenderer>().color = m_TextInitColor;
 		m_clickOperator.transform.Find("Div").gameObject.SetActive(true);
@@ -1839,7 +1839,7 @@ public class BuildExpressionsManager : SectionManager {
 			if(m_IsStartOneNum == true){
 				m_buttonName.transform.Find("Click").gameObject.SetActive(false);
 				m_buttonName.transform.Find("Rim").gameObject.SetActive(false);
-				m_SelectOneText = (GameObject)Instantiate(m_TextMeshPrefab);
+				m_SelectOneText = Instantiate(m_TextMeshPrefab);
 				m_SelectOneText.transform.position = new Vector3(m_FillGoalDot.transform.position.x+m_TextSpacing*(m_TextFontSize/100)/2, m_FillGoalDot.transform.position.y, m_FillGoalDot.transform.position.z);
 				m_SelectOneText.GetComponent<TextMesh>().text = m_buttonOneNumber.ToString();
 				m_SelectOneText.transform.parent = m_OperatorGroup.transform;
@@ -1852,7 +1852,7 @@ public class BuildExpressionsManager : SectionManager {
 			}else{
 				m_buttonName.transform.Find("Click").gameObject.SetActive(false);
 				m_buttonName.transform.Find("Rim").gameObject.SetActive(false);
-				m_SelectTenText = (GameObject)Instantiate(m_TextMeshPrefab);
+				m_SelectTenText = Instantiate(m_TextMeshPrefab);
 				m_SelectTenText.transform.position = new Vector3(m_FillGoalDot.transform.position.x-m_TextSpacing*(m_TextFontSize/100)/2, m_FillGoalDot.transform.position.y, m_FillGoalDot.transform.position.z);
 				m_SelectTenText.GetComponent<TextMesh>().text = m_buttonTenNumber.ToString();
 				m_SelectTenText.transform.parent = m_OperatorGroup.transform;
@@ -1879,7 +1879,7 @@ public class BuildExpressionsManager : SectionManager {
 			}
 		}else{
 			// A single-digit result needs only one press.
-			m_SelectOneText = Instantiate(m_TextMeshPrefab, m_FillGoalDot.transform.position, Quaternion.identity) as GameObject;
+			m_SelectOneText = Instantiate(m_TextMeshPrefab, m_FillGoalDot.transform.position, Quaternion.identity);
 			m_SelectOneText.GetComponent<TextMesh>().text = m_buttonOneNumber.ToString();
 			m_SelectOneText.transform.parent = m_OperatorGroup.transform;
 			m_Fill.SetActive(false);
@@ -1981,7 +1981,7 @@ public class BuildExpressionsManager : SectionManager {
 	
 	private void ProduceResultText() {
 		iTween.ColorTo(m_BoxText, iTween.Hash("a", 0.4f, "time", 0.2f));
-		m_clickResult = (GameObject)Instantiate(m_TextMeshPrefab);
+		m_clickResult = Instantiate(m_TextMeshPrefab);
 		m_clickResult.transform.position = m_BoxText.transform.position;
 		m_clickResult.GetComponent<TextMesh>().color = m_TextInitColor;
 		m_clickResult.GetComponent<TextMesh>().text = m_ResultbuttonNum.ToString();
