@@ -347,7 +347,7 @@ public class BuildPartsManager : SectionManager
 		}
 		for(int i=0;i<count;i++)
 		{
-			GameObject obj = Instantiate(m_plane) as GameObject;	
+			GameObject obj = Instantiate(m_plane);	
 			obj.transform.position = new Vector2(11,2);
 			m_listplane.Add(obj);
 		}
@@ -356,7 +356,7 @@ public class BuildPartsManager : SectionManager
 			for(int i=0;i<2;i++)
 			{
 				
-				GameObject obj =  Instantiate(m_rabbit.transform.GetChild(m_listRabbitBodyNumber[m_currentTest*2+i]).gameObject)as GameObject;
+				GameObject obj =  Instantiate(m_rabbit.transform.GetChild(m_listRabbitBodyNumber[m_currentTest*2+i]).gameObject);
 				// The "RR" prefix is how the mouse handlers recognise a draggable part. They test
 				// the first two characters of the name.
 				obj.name = "RR"+obj.name.Substring(0,1);
@@ -377,7 +377,7 @@ public class BuildPartsManager : SectionManager
 		{
 			for(int i=0;i<8;i++)
 			{
-				GameObject obj =  Instantiate(m_rabbit.transform.GetChild(i).gameObject)as GameObject;
+				GameObject obj =  Instantiate(m_rabbit.transform.GetChild(i).gameObject);
 				obj.name = "RR"+obj.name.Substring(0,1);
 				obj.GetComponent<BoxCollider2D>().enabled = true;
 				obj.GetComponent<SpriteRenderer>().enabled = true;
@@ -425,26 +425,26 @@ public class BuildPartsManager : SectionManager
 		p_player.transform.position = new Vector2(-20, -20);
 		p_beaconLeft.transform.position = new Vector2(-15, 0);
 		// Objects placed at (100,100) are off screen and are moved into view only when needed.
-		m_back = Instantiate(m_backPrefabs,new Vector2(100,100), Quaternion.Euler(0,0,0)) as GameObject;
+		m_back = Instantiate(m_backPrefabs,new Vector2(100,100), Quaternion.Euler(0,0,0));
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_back.GetComponent<SpriteRenderer>().sprite;
-		m_back1 = Instantiate(m_back1Prefabs,new Vector2(4.06f,5.615f), Quaternion.Euler(0,0,0)) as GameObject;
-		m_plane = Instantiate(m_planePrefabs,new Vector2(100,100), Quaternion.Euler(0,0,0)) as GameObject;
-		m_drawing = Instantiate(m_drawingPrefabs,new Vector2(-4.75f,-1.5f), Quaternion.Euler(0,0,0)) as GameObject;
+		m_back1 = Instantiate(m_back1Prefabs,new Vector2(4.06f,5.615f), Quaternion.Euler(0,0,0));
+		m_plane = Instantiate(m_planePrefabs,new Vector2(100,100), Quaternion.Euler(0,0,0));
+		m_drawing = Instantiate(m_drawingPrefabs,new Vector2(-4.75f,-1.5f), Quaternion.Euler(0,0,0));
 		
-		m_finger = Instantiate(m_fingerPrefabs,new Vector2(100,100), Quaternion.Euler(0,0,0)) as GameObject;
-		m_yuan = Instantiate(m_yuanPrefabs,new Vector2(100,100), Quaternion.Euler(0,0,0)) as GameObject;
-		m_shader = Instantiate(m_shaderPrefabs,new Vector2(100,100), Quaternion.Euler(0,0,0)) as GameObject;
-		m_down = Instantiate(m_downPrefabs,new Vector2(100,100), Quaternion.Euler(0,0,0)) as GameObject;
-		m_drag = Instantiate(m_dragPrefabs,new Vector2(100,100), Quaternion.Euler(0,0,0)) as GameObject;
+		m_finger = Instantiate(m_fingerPrefabs,new Vector2(100,100), Quaternion.Euler(0,0,0));
+		m_yuan = Instantiate(m_yuanPrefabs,new Vector2(100,100), Quaternion.Euler(0,0,0));
+		m_shader = Instantiate(m_shaderPrefabs,new Vector2(100,100), Quaternion.Euler(0,0,0));
+		m_down = Instantiate(m_downPrefabs,new Vector2(100,100), Quaternion.Euler(0,0,0));
+		m_drag = Instantiate(m_dragPrefabs,new Vector2(100,100), Quaternion.Euler(0,0,0));
 		if(m_rbcolor)
 		{
-			m_rabbit1 = Instantiate(m_rabbit1Prefabs,new Vector2(m_drawing.transform.position.x-0.25f,m_drawing.transform.position.y + 0.66f), Quaternion.Euler(0,0,0)) as GameObject;
-			m_whiterabbit1 = Instantiate(m_whiterabbit1Prefabs,new Vector2(m_drawing.transform.position.x+0.08f,m_drawing.transform.position.y +0.15f+0.16f), Quaternion.Euler(0,0,0)) as GameObject;
+			m_rabbit1 = Instantiate(m_rabbit1Prefabs,new Vector2(m_drawing.transform.position.x-0.25f,m_drawing.transform.position.y + 0.66f), Quaternion.Euler(0,0,0));
+			m_whiterabbit1 = Instantiate(m_whiterabbit1Prefabs,new Vector2(m_drawing.transform.position.x+0.08f,m_drawing.transform.position.y +0.15f+0.16f), Quaternion.Euler(0,0,0));
 		}
 		else
 		{
-			m_rabbit = Instantiate(m_rabbitPrefabs,new Vector2(m_drawing.transform.position.x-0.25f, m_drawing.transform.position.y+0.66f), Quaternion.Euler(0,0,0)) as GameObject;
-			m_whiterabbit = Instantiate(m_whiterabbitPrefabs,new Vector2(m_drawing.transform.position.x + 0.08f, m_drawing.transform.position.y+0.15f), Quaternion.Euler(0,0,0)) as GameObject;
+			m_rabbit = Instantiate(m_rabbitPrefabs,new Vector2(m_drawing.transform.position.x-0.25f, m_drawing.transform.position.y+0.66f), Quaternion.Euler(0,0,0));
+			m_whiterabbit = Instantiate(m_whiterabbitPrefabs,new Vector2(m_drawing.transform.position.x + 0.08f, m_drawing.transform.position.y+0.15f), Quaternion.Euler(0,0,0));
 		}
 		// The guided hint only happens in the first round of level 0. Every later round, and any
 		// level 1 round, runs without it.
