@@ -17,7 +17,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
         // Only the player's height is fixed; its x is kept as it was.
         p_player.transform.position = new Vector3(p_player.transform.position.x, -3.4f, 0);
 
-        m_rightBalloon = GameObject.Instantiate(m_rightBalloonPrefab) as GameObject;
+        m_rightBalloon = GameObject.Instantiate(m_rightBalloonPrefab);
         m_rightBalloon.name = "RightBalloon";
         m_rightBalloon.transform.Find("TenSquare").gameObject.SetActive(false);
         m_rightBalloon.transform.Find("Num").gameObject.SetActive(false);
@@ -26,13 +26,13 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
         m_rightBalloon.transform.Find("Line").gameObject.SetActive(false);
         m_rightBalloon.transform.Find("ThousandLine").gameObject.SetActive(true);
 
-        m_bgForMenu = GameObject.Instantiate(m_bgForMenuPrefab) as GameObject;
+        m_bgForMenu = GameObject.Instantiate(m_bgForMenuPrefab);
         m_bgForMenu.name = "BgForMenu";
 
-        m_sepLine = GameObject.Instantiate(m_sepLinePrefab) as GameObject;
+        m_sepLine = GameObject.Instantiate(m_sepLinePrefab);
         m_sepLine.name = "SepLine";
 
-        m_plus = GameObject.Instantiate(m_plusPrefab) as GameObject;
+        m_plus = GameObject.Instantiate(m_plusPrefab);
         m_plus.name = "Plus";
         // Default for every level; only level 4 moves the plus sign.
         m_plus.transform.position = new Vector3(-6, 0, 0);
@@ -45,7 +45,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
             m_plus.transform.position = new Vector3(-4, 0, 0);
         }
 
-        m_zeroButton = GameObject.Instantiate(m_zeroButtonPrefab) as GameObject;
+        m_zeroButton = GameObject.Instantiate(m_zeroButtonPrefab);
         m_zeroButton.name = "ZeroButton";
         // The zero button stays in levels 0 and 2 only. It starts fully transparent, with no
         // collider and no click handling, until something else turns it on.
@@ -63,7 +63,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
         // all have the same length.
         for (int i = 0; i < m_brownThousandSquareNum[m_currentTest]; i++)
         {
-            m_thousandBrownSquare = GameObject.Instantiate(m_thousandBrownSquarePrefab) as GameObject;
+            m_thousandBrownSquare = GameObject.Instantiate(m_thousandBrownSquarePrefab);
             m_thousandBrownSquare.name = "ThousandBrownSquare" + i;
             // The last plate (i = n-1) sits at x = -2.5 and earlier ones step left by
             // m_squareWidth. Example: with 3 plates, plate 0 is at -2.5 - 2 * m_squareWidth.
@@ -88,7 +88,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
 
         for (int i = 0; i < m_brownBarNum[m_currentTest]; i++)
         {
-            m_brownBar = GameObject.Instantiate(m_brownBarPrefab) as GameObject;
+            m_brownBar = GameObject.Instantiate(m_brownBarPrefab);
             m_brownBar.name = "BrownBar" + i;
             m_brownBar.GetComponent<SpriteRenderer>().enabled = false;
             m_brownBar.transform.Find("BrownBar").gameObject.SetActive(true);
@@ -115,7 +115,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
 
         for (int i = 0; i < m_brownSquareNum[m_currentTest]; i++)
         {
-            m_brownSquare = GameObject.Instantiate(m_brownSquarePrefab) as GameObject;
+            m_brownSquare = GameObject.Instantiate(m_brownSquarePrefab);
             m_brownSquare.name = "BrownSquare" + i;
             m_brownSquare.GetComponent<SpriteRenderer>().enabled = false;
             m_brownSquare.transform.Find("BrownSquare").gameObject.SetActive(true);
@@ -143,7 +143,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
         // on the right.
         if (m_currentLevel == 2 || m_currentLevel == 3 || m_currentLevel == 4)
         {
-            m_addNum = GameObject.Instantiate(m_addNumPrefab) as GameObject;
+            m_addNum = GameObject.Instantiate(m_addNumPrefab);
             m_addNum.name = "AddNum";
             m_addNum.transform.Find("Num").GetComponent<MeshRenderer>().enabled = false;
             m_addNum.transform.Find("Num").position = new Vector3(-5, 0, 0);
@@ -172,7 +172,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
             m_addNum.transform.position = new Vector3(0, 0, 0);
         }
 
-        m_showNum = GameObject.Instantiate(m_showNumPrefab) as GameObject;
+        m_showNum = GameObject.Instantiate(m_showNumPrefab);
         m_showNum.name = "ShowNum";
         m_showNum.transform.position = new Vector3(-0.93f, -3.5f, 0);
         // Built from the same counts as the sum, and kept hidden until shown elsewhere.
@@ -185,7 +185,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
         // place value, whatever the test counts are.
         for (int i = 0; i < 10; i++)
         {
-            m_thousandYellowSquare = GameObject.Instantiate(m_thousandYellowSquarePrefab) as GameObject;
+            m_thousandYellowSquare = GameObject.Instantiate(m_thousandYellowSquarePrefab);
             m_thousandYellowSquare.name = "ThousandYellowSquare" + i;
             m_thousandYellowSquare.transform.position = new Vector3(-6 + i * (m_squareWidth - 0.005f), 2.75f, 0);
             // Orders 2, 4, 6, ..., so later pieces draw on top, with odd slots left free between
@@ -195,7 +195,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
             m_thousandYellowSquare.transform.SetParent(m_parent.transform);
             m_yellowThousandSquareList.Add(m_thousandYellowSquare);
 
-            m_yellowBar = GameObject.Instantiate(m_yellowBarPrefab) as GameObject;
+            m_yellowBar = GameObject.Instantiate(m_yellowBarPrefab);
             m_yellowBar.name = "YellowBar" + i;
             m_yellowBar.transform.position = new Vector3(-4, i * m_barHeight + 1.5f, 0);
             m_yellowBar.GetComponent<SpriteRenderer>().sortingOrder = i * 2 + 1 + 1;
@@ -203,7 +203,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
             m_yellowBar.transform.SetParent(m_parent.transform);
             m_yellowBarList.Add(m_yellowBar);
 
-            m_yellowSquare = GameObject.Instantiate(m_yellowSquarePrefab) as GameObject;
+            m_yellowSquare = GameObject.Instantiate(m_yellowSquarePrefab);
             m_yellowSquare.name = "YellowSquare" + i;
             m_yellowSquare.transform.position = new Vector3(i * m_squareWidth - 5.5f, 2, 0);
             m_yellowSquare.GetComponent<SpriteRenderer>().sortingOrder = i * 2 + 1 + 1;
@@ -216,7 +216,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
         {
             for (int i = 0; i < 10; i++)
             {
-                m_choiceThousandSquare = GameObject.Instantiate(m_choiceThousandSquarePrefab) as GameObject;
+                m_choiceThousandSquare = GameObject.Instantiate(m_choiceThousandSquarePrefab);
                 m_choiceThousandSquare.name = "ChoiceThousandSquare" + i;
                 m_choiceThousandSquare.transform.localScale = new Vector3(0.25f, 0.25f, 1);
                 m_choiceThousandSquare.transform.position = new Vector3(i * (m_squareWidth - 0.005f) * 0.25f - 7.5f, 3, 0);
@@ -231,7 +231,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
                 m_choiceThousandSquare.transform.SetParent(m_parent.transform);
                 m_choiceThousandSquareList.Add(m_choiceThousandSquare);
 
-                m_choiceBar = GameObject.Instantiate(m_choiceBarPrefab) as GameObject;
+                m_choiceBar = GameObject.Instantiate(m_choiceBarPrefab);
                 m_choiceBar.name = "ChoiceBar" + i;
                 m_choiceBar.transform.localScale = new Vector3(0.25f, 0.25f, 1);
                 // Every choice bar shares one x, the midpoint between the first and tenth choice
@@ -243,7 +243,7 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
                 m_choiceBar.transform.SetParent(m_parent.transform);
                 m_choiceBarList.Add(m_choiceBar);
 
-                m_choiceSquare = GameObject.Instantiate(m_choiceSquarePrefab) as GameObject;
+                m_choiceSquare = GameObject.Instantiate(m_choiceSquarePrefab);
                 m_choiceSquare.name = "ChoiceSquare" + i;
                 m_choiceSquare.transform.localScale = new Vector3(0.25f, 0.25f, 1);
                 m_choiceSquare.transform.position = new Vector3(i * (m_squareWidth - 0.005f) * 0.25f - 7.5f, 5, 0);
@@ -261,11 +261,11 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
         }
         else if (m_currentLevel == 1 || m_currentLevel == 3)
         {
-            m_tenAndOne = GameObject.Instantiate(m_tenAndOnePrefab) as GameObject;
+            m_tenAndOne = GameObject.Instantiate(m_tenAndOnePrefab);
             m_tenAndOne.name = "TenAndOne";
             m_tenAndOne.transform.position = new Vector3(-2, 1.5f, 0);
 
-            m_choiceNum = GameObject.Instantiate(m_choiceNumPrefab) as GameObject;
+            m_choiceNum = GameObject.Instantiate(m_choiceNumPrefab);
             m_choiceNum.name = "ChoiceNum";
             // The picker opens over the ones digit of the tens-and-ones panel.
             m_choiceNum.transform.position = m_tenAndOne.transform.Find("One").position;
@@ -284,11 +284,11 @@ public partial class BuildingBlocksTo1000Manager : SectionManager
         }
         else
         {
-            m_show = GameObject.Instantiate(m_showPrefab) as GameObject;
+            m_show = GameObject.Instantiate(m_showPrefab);
             m_show.name = "Show";
             m_show.transform.position = new Vector3(-5, 0, 0);
 
-            m_choiceNum = GameObject.Instantiate(m_choiceNumPrefab) as GameObject;
+            m_choiceNum = GameObject.Instantiate(m_choiceNumPrefab);
             m_choiceNum.name = "ChoiceNum";
             m_choiceNum.transform.position = m_show.transform.position;
             m_choiceNum.transform.Find("Bottom").gameObject.SetActive(false);
