@@ -243,7 +243,7 @@ public class BuyItemsManager : SectionManager
 	/// </summary>
 	void SShop()
 	{
-		m_shop = Instantiate(m_shopPrefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+		m_shop = Instantiate(m_shopPrefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		for(int i=0;i<m_shop.transform.childCount;i++)
 		{
 			m_listShop.Add(m_shop.transform.GetChild(i).gameObject);
@@ -258,23 +258,23 @@ public class BuyItemsManager : SectionManager
 	{
 		p_beaconLeft.transform.position = new Vector2(-12.0f, 0.0f);
 		SShop();
-		m_back = Instantiate(m_backPrefabs,new Vector2(0f, 0f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-		m_coinBorder = Instantiate(m_coinBorderPrefabs,new Vector2(0f, 2.5f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-		m_0 = Instantiate(m_0Prefabs,new Vector2(0f, 0f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-		m_0000 = Instantiate(m_0000Prefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+		m_back = Instantiate(m_backPrefabs,new Vector2(0f, 0f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_coinBorder = Instantiate(m_coinBorderPrefabs,new Vector2(0f, 2.5f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_0 = Instantiate(m_0Prefabs,new Vector2(0f, 0f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_0000 = Instantiate(m_0000Prefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		// Row holders are named so that characters 1..3 read "110", "111" or "112". The mouse
 		// handlers use those characters to tell a holder from a coin.
 		m_0000.name = "T110";
 		
-		m_0001 = Instantiate(m_0000Prefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+		m_0001 = Instantiate(m_0000Prefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_0001.name = "T111";
 		
-		m_0002 = Instantiate(m_0000Prefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+		m_0002 = Instantiate(m_0000Prefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_0002.name = "T112";
 		
-		m_paper = Instantiate(m_paperPrefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+		m_paper = Instantiate(m_paperPrefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		
-		m_5JiaoCoin = Instantiate(m_5JiaoCoinPrefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+		m_5JiaoCoin = Instantiate(m_5JiaoCoinPrefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		// The coin name format is fixed: characters 1..3 are checked as a coin code in the mouse
 		// handlers, and characters 5..8 are parsed as the value in jiao. Paired objects from both
 		// lists share the same name so that they parse to the same value.
@@ -282,27 +282,27 @@ public class BuyItemsManager : SectionManager
 	    m_listCoinName.Add(m_5JiaoCoin.name);
 		m_listCoin.Add(m_5JiaoCoin);
 		
-		m_5JiaoCoin5 = Instantiate(m_5JiaoCoin5Prefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+		m_5JiaoCoin5 = Instantiate(m_5JiaoCoin5Prefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_5JiaoCoin5.name = "C005角0005";
         m_listCoinName1.Add(m_5JiaoCoin5.name);
 		m_listCoin1.Add(m_5JiaoCoin5);
 		
-		m_1JiaoCoin = Instantiate(m_1JiaoCoinPrefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+		m_1JiaoCoin = Instantiate(m_1JiaoCoinPrefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_1JiaoCoin.name = "C001角0001";
 	    m_listCoinName.Add(m_1JiaoCoin.name);
 		m_listCoin.Add(m_1JiaoCoin);
 		
-		m_1JiaoCoin1 = Instantiate(m_1JiaoCoin1Prefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+		m_1JiaoCoin1 = Instantiate(m_1JiaoCoin1Prefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_1JiaoCoin1.name = "C001角0001";
     	m_listCoinName1.Add(m_1JiaoCoin1.name);
 		m_listCoin1.Add(m_1JiaoCoin1);
 		
-		m_1YuanCoin = Instantiate(m_1YuanCoinPrefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+		m_1YuanCoin = Instantiate(m_1YuanCoinPrefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_1YuanCoin.name = "C001元0010";
 	    m_listCoinName.Add(m_1YuanCoin.name);
 		m_listCoin.Add(m_1YuanCoin);
 		
-		m_1YuanCoin1 = Instantiate(m_1YuanCoin1Prefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+		m_1YuanCoin1 = Instantiate(m_1YuanCoin1Prefabs,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_1YuanCoin1.name = "C001元0010";
         m_listCoinName1.Add(m_1YuanCoin1.name);
 		m_listCoin1.Add(m_1YuanCoin1);
@@ -317,13 +317,13 @@ public class BuyItemsManager : SectionManager
 		}
 				
 		
-		m_text1 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-		m_text2 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-		m_text3 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-		m_text4 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-		m_text5 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-		m_text6 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-		m_text7 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+		m_text1 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_text2 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_text3 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_text4 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_text5 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_text6 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_text7 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_text1.GetComponent<TextMesh>().text = "0元0角";
 		m_text3.GetComponent<TextMesh>().text = "0元0角";
 		m_text5.GetComponent<TextMesh>().text = "0元0角";
@@ -332,9 +332,9 @@ public class BuyItemsManager : SectionManager
 		m_text4.GetComponent<TextMesh>().text = "0元0角";
 		m_text6.GetComponent<TextMesh>().text = "0元0角";
 		
-		m_robot0 = Instantiate(m_robot0Prefabs,new Vector2(0f,-2.5f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-		m_robot1 = Instantiate(m_robot1Prefabs,new Vector2(100.0f,100.0f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-		m_robot2 = Instantiate(m_robot2Prefabs,new Vector2(100.0f,100.0f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+		m_robot0 = Instantiate(m_robot0Prefabs,new Vector2(0f,-2.5f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_robot1 = Instantiate(m_robot1Prefabs,new Vector2(100.0f,100.0f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_robot2 = Instantiate(m_robot2Prefabs,new Vector2(100.0f,100.0f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		
 		m_robot0.GetComponent<BoxCollider2D>().enabled = false;
 		
@@ -346,7 +346,7 @@ public class BuyItemsManager : SectionManager
 			{
 				for(int i=0;i<10;i++)
 				{
-					GameObject obj = Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj = Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj.name = obj.name + i.ToString();
 					m_listCoinComment.Add(obj);			
 				}
@@ -361,7 +361,7 @@ public class BuyItemsManager : SectionManager
 			{
 				for(int i=0;i<10;i++)
 				{
-					GameObject obj = Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj = Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj.name = obj.name + i.ToString();
 					m_listCoinComment.Add(obj);	
 				}
@@ -391,11 +391,11 @@ public class BuyItemsManager : SectionManager
 			{
 				for(int i=0;i<10;i++)
 				{
-					GameObject obj = Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj = Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj.name = obj.name + i.ToString();
 					m_listCoinComment.Add(obj);	
 					
-					GameObject obj1 = Instantiate(m_listCoin[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj1 = Instantiate(m_listCoin[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj1.name = obj1.name + i.ToString();
 					m_listCoinComment1.Add(obj1);	
 				}
@@ -409,12 +409,12 @@ public class BuyItemsManager : SectionManager
 			{
 				for(int i=0;i<10;i++)
 				{
-					GameObject obj = Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj = Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj.name = obj.name + i.ToString();
 					m_listCoinComment.Add(obj);			
 
 
-					GameObject obj1 = Instantiate(m_listCoin1[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj1 = Instantiate(m_listCoin1[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj1.name = obj1.name + i.ToString();
 					m_listCoinComment1.Add(obj1);	
 				}
@@ -448,15 +448,15 @@ public class BuyItemsManager : SectionManager
 			{
 				for(int i=0;i<10;i++)
 				{
-					GameObject obj = Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj = Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj.name = obj.name + i.ToString();
 					m_listCoinComment.Add(obj);	
 					
-					GameObject obj1 = Instantiate(m_listCoin[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj1 = Instantiate(m_listCoin[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj1.name = obj1.name + i.ToString();
 					m_listCoinComment1.Add(obj1);
 					
-					GameObject obj2 = Instantiate(m_listCoin[m_listCoinNumber2[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj2 = Instantiate(m_listCoin[m_listCoinNumber2[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj2.name = obj2.name + i.ToString();
 					m_listCoinComment2.Add(obj2);	
 					
@@ -473,16 +473,16 @@ public class BuyItemsManager : SectionManager
 			{
 				for(int i=0;i<10;i++)
 				{
-					GameObject obj = Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj = Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj.name = obj.name + i.ToString();
 					m_listCoinComment.Add(obj);			
 
 
-					GameObject obj1 = Instantiate(m_listCoin1[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj1 = Instantiate(m_listCoin1[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj1.name = obj1.name + i.ToString();
 					m_listCoinComment1.Add(obj1);	
 					
-					GameObject obj2 = Instantiate(m_listCoin1[m_listCoinNumber2[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj2 = Instantiate(m_listCoin1[m_listCoinNumber2[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj2.name = obj2.name + i.ToString();
 					m_listCoinComment2.Add(obj2);	
 				}
@@ -518,16 +518,16 @@ public class BuyItemsManager : SectionManager
 			{
 				for(int i=0;i<10;i++)
 				{
-					GameObject obj = Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj = Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj.name = obj.name + i.ToString();
 					m_listCoinComment.Add(obj);	
-					GameObject obj1 = Instantiate(m_listPaper[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj1 = Instantiate(m_listPaper[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj1.transform.GetChild(1).gameObject.GetComponent<SpriteRenderer>().enabled = false;
 					obj1.transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>().enabled = true;
 					obj1.name = obj1.name + i.ToString();
 					m_listCoinComment1.Add(obj1);	
 					
-					GameObject obj2 = Instantiate(m_listPaper[m_listCoinNumber2[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj2 = Instantiate(m_listPaper[m_listCoinNumber2[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj2.transform.GetChild(1).gameObject.GetComponent<SpriteRenderer>().enabled = false;
 					obj2.transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>().enabled = true;
 					obj2.name = obj2.name + i.ToString();
@@ -546,17 +546,17 @@ public class BuyItemsManager : SectionManager
 			{
 				for(int i=0;i<10;i++)
 				{
-					GameObject obj = Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj = Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj.name = obj.name + i.ToString();
 					m_listCoinComment.Add(obj);			
  
-					GameObject obj1 = Instantiate(m_listPaper[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj1 = Instantiate(m_listPaper[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj1.transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>().enabled = false;
 					obj1.transform.GetChild(1).gameObject.GetComponent<SpriteRenderer>().enabled = true;
 					obj1.name = obj1.name + i.ToString();
 					m_listCoinComment1.Add(obj1);
 					
-					GameObject obj2 = Instantiate(m_listPaper[m_listCoinNumber2[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+					GameObject obj2 = Instantiate(m_listPaper[m_listCoinNumber2[m_currentTest]].gameObject,new Vector2(100f, 100f),Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					obj2.transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>().enabled = false;
 					obj2.transform.GetChild(1).gameObject.GetComponent<SpriteRenderer>().enabled = true;
 					obj2.name = obj2.name + i.ToString();
