@@ -164,7 +164,7 @@ public class CMCapacityManager : SectionManager
         // it is the amount in small units, later converted to whole containers in StartAnimation.
         int downNum = Num[m_currentTest];
 
-        numBorderGo = (GameObject)Instantiate(Section5_Prefab.transform.Find("NumBorder").gameObject);
+        numBorderGo = Instantiate(Section5_Prefab.transform.Find("NumBorder").gameObject);
         numBorderGo.transform.parent = parentGo.transform;
         numBorderGo.transform.Find("Chinese").GetComponent<TextMesh>().text = "个";
         // The label shows the clicked vessel's capacity as 250 ml per unit, e.g. upType 4 shows
@@ -173,14 +173,14 @@ public class CMCapacityManager : SectionManager
         numBorderGo.SetActive(false);
         if (isRotate[m_currentTest])
         {
-            conversionGo = (GameObject)Instantiate(Section5_Prefab.transform.Find(upType.ToString() + "&" + downType.ToString()).gameObject);
+            conversionGo = Instantiate(Section5_Prefab.transform.Find(upType.ToString() + "&" + downType.ToString()).gameObject);
         }
         else
         {
             // Non-rotated rounds reuse the prefab built for the reverse pair and mirror it
             // vertically: the Line child is turned 180 degrees and every other child has its y
             // flipped.
-            conversionGo = (GameObject)Instantiate(Section5_Prefab.transform.Find(downType.ToString() + "&" + upType.ToString()).gameObject);
+            conversionGo = Instantiate(Section5_Prefab.transform.Find(downType.ToString() + "&" + upType.ToString()).gameObject);
             foreach (Transform child in conversionGo.transform)
             {
                 if (child.name == "Line")
@@ -217,7 +217,7 @@ public class CMCapacityManager : SectionManager
             num = 10;
         for (int i = 0; i < num; i++)
         {
-            itemGo = (GameObject)Instantiate(Section5_Prefab.transform.Find(upType.ToString()).gameObject);
+            itemGo = Instantiate(Section5_Prefab.transform.Find(upType.ToString()).gameObject);
             // The index is stored as the name; MouseDown, MouseEnter and StartAnimation parse it
             // back to know how many vessels were chosen.
             itemGo.name = i.ToString();
@@ -285,7 +285,7 @@ public class CMCapacityManager : SectionManager
         GameObject itemGo;
         for (int i = 0; i < downNum; i++)
         {
-            itemGo = (GameObject)Instantiate(Section5_Prefab.transform.Find(downType.ToString()).gameObject);
+            itemGo = Instantiate(Section5_Prefab.transform.Find(downType.ToString()).gameObject);
             itemGo.name = "Down" + i.ToString();
             if (isRotate[m_currentTest])
             {
@@ -647,11 +647,11 @@ public class CMCapacityManager : SectionManager
         {
             for (int i = 0; i < downNum; i++)
             {
-                go = (GameObject)Instantiate(conversionGo);
+                go = Instantiate(conversionGo);
                 go.transform.parent = parentGo.transform;
                 go.transform.GetComponent<SpriteRenderer>().enabled = false;
                 go.transform.Find("Line").gameObject.SetActive(false);
-                GameObject goB = (GameObject)Instantiate(Section5_Prefab.transform.Find("BlackBorder").gameObject);
+                GameObject goB = Instantiate(Section5_Prefab.transform.Find("BlackBorder").gameObject);
                 goB.transform.parent = go.transform;
                 goB.transform.localPosition = Vector3.zero;
                 goB.transform.localScale = new Vector3(0.8f, 0.6f, 0);
@@ -731,7 +731,7 @@ public class CMCapacityManager : SectionManager
                 m_currentTestIsCorrect = true;
             else
                 m_currentTestIsCorrect = false;
-            go = (GameObject)Instantiate(Section5_Prefab.transform.Find("Straw").gameObject);
+            go = Instantiate(Section5_Prefab.transform.Find("Straw").gameObject);
             go.transform.parent = parentGo.transform;
             for (int i = 0; i < downGoList.Count; i++)
             {
@@ -854,11 +854,11 @@ public class CMCapacityManager : SectionManager
                 downNum++;
             for (int i = 0; i < downNum; i++)
             {
-                go = (GameObject)Instantiate(conversionGo);
+                go = Instantiate(conversionGo);
                 go.transform.parent = parentGo.transform;
                 go.transform.GetComponent<SpriteRenderer>().enabled = false;
                 go.transform.Find("Line").gameObject.SetActive(false);
-                GameObject goB = (GameObject)Instantiate(Section5_Prefab.transform.Find("BlackBorder").gameObject);
+                GameObject goB = Instantiate(Section5_Prefab.transform.Find("BlackBorder").gameObject);
                 goB.transform.parent = go.transform;
                 goB.transform.localPosition = Vector3.zero;
                 goB.transform.localScale = new Vector3(0.8f, 0.6f, 0);
@@ -971,7 +971,7 @@ public class CMCapacityManager : SectionManager
                     m_currentTestIsCorrect = false;
             }
 
-            go = (GameObject)Instantiate(Section5_Prefab.transform.Find("Straw").gameObject);
+            go = Instantiate(Section5_Prefab.transform.Find("Straw").gameObject);
             go.transform.parent = parentGo.transform;
             for (int i = 0; i < downGoList.Count; i++)
             {
