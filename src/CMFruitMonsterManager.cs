@@ -133,7 +133,7 @@ public class CMFruitMonsterManager : SectionManager {
 		m_plate.transform.position = new Vector2 (5.54f,3.48f);
 		for(int cub = 0; cub < m_listtopiccube[m_currentTest]; cub++)
 		{
-			GameObject m_cubeTopic = Instantiate(m_cube)as GameObject;
+			GameObject m_cubeTopic = Instantiate(m_cube);
 			m_cubeTopic.transform.GetChild(0).GetComponent<BoxCollider2D>().enabled = false;
 			m_cubeTopic.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
 			m_cubeTopic.transform.position = new Vector2(m_plate.transform.position.x-1.05f+m_scl*cub,3.199f);
@@ -156,7 +156,7 @@ public class CMFruitMonsterManager : SectionManager {
 		e.transform.position = new Vector2 (100f,100f);
 		for(int cub = 0; cub < m_listtopiccube[m_currentTest]; cub++)
 		{
-			GameObject m_cube1Topic = Instantiate(m_cube1) as GameObject;
+			GameObject m_cube1Topic = Instantiate(m_cube1);
 			// Each later cube gets a smaller z than the one before, so overlapping cubes draw in a
 			// fixed order.
 			m_cube1Topic.transform.position = new Vector3(e.transform.position.x+m_cube1W*cub,e.transform.position.y,10-cub);
@@ -165,7 +165,7 @@ public class CMFruitMonsterManager : SectionManager {
 
 		for(int plt = 0; plt < m_listtopiccube[m_currentTest]; plt++)
 		{
-			GameObject m_plate1Topic = Instantiate(m_plate1)as GameObject;                  					
+			GameObject m_plate1Topic = Instantiate(m_plate1);                  					
 			m_plate1Topic.transform.position = new Vector3(3.92f+0.5f*plt,3.1f,10-plt);
 			m_listPlate1.Add(m_plate1Topic);
 		}
@@ -174,7 +174,7 @@ public class CMFruitMonsterManager : SectionManager {
 
 		for(int i = 0; i < m_listTopicplate1[m_currentTest]; i++)
 		{
-			GameObject dad = Instantiate(e)as GameObject;
+			GameObject dad = Instantiate(e);
 			// Groups sit side by side, with a 0.1 gap after each group's width of c cubes.
 			dad.transform.position = new Vector2(3.375f+(m_cube1W*m_listtopiccube[m_currentTest]+0.1f)*i,3.6f);
 			for(int j = 0; j < dad.transform.childCount;j++)
@@ -189,7 +189,7 @@ public class CMFruitMonsterManager : SectionManager {
 	{
 		for(int i = 0; i < 2; i++)
 		{
-			GameObject m_borderwitch = Instantiate(m_border)as GameObject;
+			GameObject m_borderwitch = Instantiate(m_border);
 			m_borderwitch.transform.position = new Vector2(-7.99f,2.6f-2.5f*i);
 			m_listBorder.Add(m_borderwitch);
 		}
@@ -197,7 +197,7 @@ public class CMFruitMonsterManager : SectionManager {
 		// of its board.
 		for (int j = 0; j < 34; j++) 
 		{
-			GameObject m_cubeSel = Instantiate(m_cube)as GameObject;
+			GameObject m_cubeSel = Instantiate(m_cube);
 			if(j<17)
 			{
 				m_cubeSel.transform.position = new Vector2(m_listBorder[0].transform.position.x+0.5f*j+1,m_listBorder[0].transform.position.y+0.1f);
@@ -225,20 +225,20 @@ public class CMFruitMonsterManager : SectionManager {
 		e2.transform.position = new Vector2(100f,100f);
 		for(int cub = 0; cub < m_listtopiccube[m_currentTest]; cub++)
 		{
-			GameObject m_cubeSel = Instantiate(m_cube2)as GameObject;
+			GameObject m_cubeSel = Instantiate(m_cube2);
 			m_cubeSel.transform.position = new Vector3(e2.transform.position.x+m_cubeW*cub,e2.transform.position.y,10-cub);
 			m_cubeSel.transform.parent = e2.transform;
 		}
 		for(int i = 0; i < 2; i++)
 		{
-			GameObject m_borderwitch = Instantiate(m_border)as GameObject;
+			GameObject m_borderwitch = Instantiate(m_border);
 			m_borderwitch.transform.position = new Vector2(-7.99f,2.6f-2.5f*i);
 			m_listBorder.Add(m_borderwitch);
 		}
 
 		for (int j = 0; j < 10; j++) 
 		{
-			GameObject e = Instantiate(e2) as GameObject;
+			GameObject e = Instantiate(e2);
 			if(j<5)
 			{
 				// Each clone is placed one group width plus 0.5 further along its row.
@@ -270,7 +270,7 @@ public class CMFruitMonsterManager : SectionManager {
 		// Plates are 2.5 units apart starting at x = -4.52. Five plates reach x = 5.48.
 		for(int i = 0; i < m_listplate[m_currentTest]; i++)
 		{
-			GameObject m_plateHunt = Instantiate(m_plate)as GameObject;
+			GameObject m_plateHunt = Instantiate(m_plate);
 			m_plateHunt.transform.position = new Vector2(-4.52f+i*2.5f,-3.64f);
 			m_listPlate.Add(m_plateHunt);
 
@@ -282,7 +282,7 @@ public class CMFruitMonsterManager : SectionManager {
 	{
 		for(int i = 0; i < m_listplate[m_currentTest]; i++)
 		{
-			GameObject m_plate1Hunt = Instantiate(m_plate)as GameObject;
+			GameObject m_plate1Hunt = Instantiate(m_plate);
 			m_plate1Hunt.transform.position = new Vector2(-4.52f+i*2.5f,-3.64f);
 			m_listPlate.Add(m_plate1Hunt);
 			
@@ -299,18 +299,18 @@ public class CMFruitMonsterManager : SectionManager {
 		
 		p_player.transform.position = new Vector2 (-9, -2.46f);
 		
-		m_bj = Instantiate (m_bjPrefabs,Vector2.zero,Quaternion.identity)as GameObject;
+		m_bj = Instantiate (m_bjPrefabs,Vector2.zero,Quaternion.identity);
 		// Templates are parked off-screen at (100,100) and only cloned. They are destroyed and
 		// recreated on every NewTest.
-		m_cube = Instantiate(m_cubePrefabs,new Vector2(100,100),Quaternion.identity)as GameObject;
-		m_cube1 = Instantiate(m_cube1Prefabs,new Vector2(100,100),Quaternion.identity)as GameObject;
-		m_cube2 = Instantiate(m_cube2Prefabs,new Vector2(100,100),Quaternion.identity)as GameObject;
-		m_windom = Instantiate(m_windomPrefabs,new Vector2(5.59f,3.6f),Quaternion.identity)as GameObject;
-		m_border = Instantiate(m_borderPrefabs,new Vector2(100f,100f),Quaternion.identity)as GameObject;
-		m_plate = Instantiate(m_platePrefabs,new Vector2(100f,100f),Quaternion.identity)as GameObject;
-		m_plate1 = Instantiate(m_plate1Prefabs,new Vector2(100f,100f),Quaternion.identity)as GameObject;
-		m_road = Instantiate(m_roadPrefabs,new Vector2(0,-4.27f),Quaternion.identity)as GameObject;
-		m_wall = Instantiate(m_wallPrefabs,new Vector2(0f,-1.62f),Quaternion.identity)as GameObject;
+		m_cube = Instantiate(m_cubePrefabs,new Vector2(100,100),Quaternion.identity);
+		m_cube1 = Instantiate(m_cube1Prefabs,new Vector2(100,100),Quaternion.identity);
+		m_cube2 = Instantiate(m_cube2Prefabs,new Vector2(100,100),Quaternion.identity);
+		m_windom = Instantiate(m_windomPrefabs,new Vector2(5.59f,3.6f),Quaternion.identity);
+		m_border = Instantiate(m_borderPrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_plate = Instantiate(m_platePrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_plate1 = Instantiate(m_plate1Prefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_road = Instantiate(m_roadPrefabs,new Vector2(0,-4.27f),Quaternion.identity);
+		m_wall = Instantiate(m_wallPrefabs,new Vector2(0f,-1.62f),Quaternion.identity);
 		// Widths are taken from the sprite bounds minus 0.001 and must be measured before the Init
 		// methods below use them.
 		m_cube1W = m_cube1.transform.GetChild (0).GetComponent<SpriteRenderer>().bounds.size.x-0.001f;
