@@ -107,20 +107,20 @@ public class CMUnitConversionManager : SectionManager
         p_beaconLeft.transform.position = new Vector2(-50f, 0f);
         p_beaconMiddle.transform.localScale = new Vector2(0, 0);
 
-        m_bj = Instantiate(m_bjPrefabs, Vector2.zero, Quaternion.identity) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, Vector2.zero, Quaternion.identity);
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-        m_down = Instantiate(m_downPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-        m_down2 = Instantiate(m_down2Prefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-        m_symmetry = Instantiate(m_symmetryPrefabs, new Vector2(0f, -1.5f), Quaternion.identity) as GameObject;
-        m_text = Instantiate(m_textPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-        m_click = Instantiate(m_clickPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-        m_tree = Instantiate(m_treePrefabs, new Vector2(0f, -5.09f), Quaternion.identity) as GameObject;
+        m_down = Instantiate(m_downPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+        m_down2 = Instantiate(m_down2Prefabs, new Vector2(100f, 100f), Quaternion.identity);
+        m_symmetry = Instantiate(m_symmetryPrefabs, new Vector2(0f, -1.5f), Quaternion.identity);
+        m_text = Instantiate(m_textPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+        m_click = Instantiate(m_clickPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+        m_tree = Instantiate(m_treePrefabs, new Vector2(0f, -5.09f), Quaternion.identity);
 
         m_tree.name = "tree";
 
-        m_water = Instantiate(m_waterPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_cube = Instantiate(m_cubePrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_sea = Instantiate(m_seaPrefabs, new Vector2(0f, -5.78f), Quaternion.identity) as GameObject;
+        m_water = Instantiate(m_waterPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_cube = Instantiate(m_cubePrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_sea = Instantiate(m_seaPrefabs, new Vector2(0f, -5.78f), Quaternion.identity);
 
         m_click.transform.position = new Vector2(m_tree.transform.position.x, m_symmetry.transform.position.y);
         m_cubeW = m_cube.GetComponent<SpriteRenderer>().bounds.size.x;
@@ -140,10 +140,10 @@ public class CMUnitConversionManager : SectionManager
     {
         // The template from BuildSectionUI sits off screen at (100, 100), and each visible label
         // is a clone of it.
-        GameObject topic = Object.Instantiate(m_text) as GameObject;
+        GameObject topic = Object.Instantiate(m_text);
         topic.transform.position = new Vector2(0f, 3.92f);
         topic.GetComponent<TextMesh>().fontSize = 100;
-        GameObject yuanlai = Object.Instantiate(m_text) as GameObject;
+        GameObject yuanlai = Object.Instantiate(m_text);
         yuanlai.GetComponent<TextMesh>().fontSize = 40;
         yuanlai.transform.position = new Vector2(-6.95f, -2.7f);
         // The unit index 0..9 picks the conversion. The shown amount is the answer times the
@@ -200,7 +200,7 @@ public class CMUnitConversionManager : SectionManager
     {
         for (int i = 0; i < a; i++)
         {
-            GameObject cube = Object.Instantiate(m_cube) as GameObject;
+            GameObject cube = Object.Instantiate(m_cube);
             // Blocks start at the line's zero (-7.74) and are one sprite width apart. The bridge's
             // end only meets the answer's tick if that width is close to the 31/32 tick spacing.
             cube.transform.position = new Vector2(-7.74f + m_cubeW * i, -1.088f);
@@ -218,7 +218,7 @@ public class CMUnitConversionManager : SectionManager
         // i/2, so each tick is half a unit and the line shows 0 to 8.
         for (int i = 0; i < 17; i++)
         {
-            GameObject downo = Instantiate(m_down, new Vector2(-7.75f + a * i, -1.31f), Quaternion.identity) as GameObject;
+            GameObject downo = Instantiate(m_down, new Vector2(-7.75f + a * i, -1.31f), Quaternion.identity);
             downo.name = "DD" + i;
             if (i % 2 == 0) { downo.transform.GetChild(0).GetComponent<TextMesh>().text = (i / 2).ToString() + " "; }
             m_listdown.Add(downo);
