@@ -111,7 +111,7 @@ public class COTTellingTimeDigitalManager : SectionManager
 		
 		if(!m_walkingPath)
 		{
-			m_walkingPath = (GameObject)Instantiate(m_walkingPathPrefab);
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 			m_walkingPath.transform.position = new Vector3(0.0f, -5.5f, 0.0f);
 		}
 
@@ -121,7 +121,7 @@ public class COTTellingTimeDigitalManager : SectionManager
 		
 		if(!m_time)
 		{
-			m_time = (GameObject)Instantiate(m_TimePerfab);
+			m_time = Instantiate(m_TimePerfab);
 			m_time.transform.position = new Vector3(-4f, 1f);
 			m_time.transform.Find("hours").localScale = new Vector3(1f, 1f, 1f);
 			m_time.transform.Find("hours").Find("tip").gameObject.SetActive(false);
@@ -142,19 +142,19 @@ public class COTTellingTimeDigitalManager : SectionManager
 			{
 				// Index 0 of each column is a text-only header built from the button's text child,
 				// with no collider. The loops elsewhere start at 1 to skip it.
-				m_leftButton.Add((GameObject)Instantiate(m_buttonPrefab.transform.Find("text").gameObject));
+				m_leftButton.Add(Instantiate(m_buttonPrefab.transform.Find("text").gameObject));
 				m_leftButton[i].transform.position = new Vector3(1, 4.5f);
 				m_leftButton[i].GetComponent<TextMesh>().text = "小时";
 				m_leftButton[i].transform.SetParent(m_paret.transform);
 				
-				m_rButton.Add((GameObject)Instantiate(m_buttonPrefab.transform.Find("text").gameObject));
+				m_rButton.Add(Instantiate(m_buttonPrefab.transform.Find("text").gameObject));
 				m_rButton[i].transform.position = new Vector3(5, 4.5f);
 				m_rButton[i].GetComponent<TextMesh>().text = "分钟";
 				m_rButton[i].transform.SetParent(m_paret.transform);
 			}
 			else
 			{
-				m_leftButton.Add((GameObject)Instantiate(m_buttonPrefab));
+				m_leftButton.Add(Instantiate(m_buttonPrefab));
 				m_leftButton[i].transform.position = new Vector3(1, m_leftButton[i-1].transform.position.y-1.25f);
 				m_leftButton[i].transform.SetParent(m_paret.transform);
 				
@@ -176,7 +176,7 @@ public class COTTellingTimeDigitalManager : SectionManager
 				m_leftButton[i].AddComponent<BoxCollider2D>();
 				m_leftButton[i].AddComponent<OnMouseAction>();
 				
-				m_rButton.Add((GameObject)Instantiate(m_buttonPrefab));
+				m_rButton.Add(Instantiate(m_buttonPrefab));
 				m_rButton[i].transform.position = new Vector3(5, m_rButton[i-1].transform.position.y-1.25f);
 				m_rButton[i].transform.SetParent(m_paret.transform);
 				// Minute buttons carry (i-1)*10, from 0 to 50. Only 0 is below 9, so only it gets
@@ -336,7 +336,7 @@ public class COTTellingTimeDigitalManager : SectionManager
 				}
 			}
 			
-			m_line = (GameObject)Instantiate(m_linePrefab);
+			m_line = Instantiate(m_linePrefab);
 			m_line.transform.position = sender.transform.position;
 			m_line.transform.SetParent(m_paret.transform);
 			
@@ -422,7 +422,7 @@ public class COTTellingTimeDigitalManager : SectionManager
 	void SetTime()
 	{
 		//数字表
-		GameObject button = (GameObject)Instantiate(m_leftButton[0]);
+		GameObject button = Instantiate(m_leftButton[0]);
 		// The name "0" gets an extra "0" so the clock reads ":00" like the other two-digit
 		// minutes.
 		button.GetComponent<TextMesh>().text = m_leftButton[1].name + " : " + m_rButton[1].name + (m_rButton[1].name == "0" ? "0" : String.Empty);
@@ -433,14 +433,14 @@ public class COTTellingTimeDigitalManager : SectionManager
 		int H = System.Int32.Parse(m_leftButton[1].name);
 		int M = System.Int32.Parse(m_rButton[1].name);
 		
-		m_hours = (GameObject)Instantiate(m_time.transform.Find("hours").gameObject);
+		m_hours = Instantiate(m_time.transform.Find("hours").gameObject);
 		m_hours.transform.SetParent(m_paret.transform);
 		m_hours.transform.position = new Vector3(3, 1.25f);
 		// Uses the same angle formulas as the clock, so a correct pair lies exactly on the shown
 		// hands once moved there.
 		m_hours.transform.eulerAngles = new Vector3(0, 0, 360 - H*30 - M*0.5f);
 		
-		m_minutes = (GameObject)Instantiate(m_time.transform.Find("minutes").gameObject);
+		m_minutes = Instantiate(m_time.transform.Find("minutes").gameObject);
 		m_minutes.transform.SetParent(m_paret.transform);
 		m_minutes.transform.position = new Vector3(3, 1.25f);
 		m_minutes.transform.eulerAngles = new Vector3(0, 0, 360 - M*6);
