@@ -127,7 +127,7 @@ public class CSCompositeShapesManager : SectionManager {
 			}
 		}
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-		m_BKUp = Instantiate(m_BK1) as GameObject;
+		m_BKUp = Instantiate(m_BK1);
 		m_BKUp.transform.position = new Vector3(0, 5.6f,0);
 	}
 	
@@ -136,7 +136,7 @@ public class CSCompositeShapesManager : SectionManager {
 		//问题框
 		m_currentTestIsCorrect = true;
 		m_isClick = false;
-		m_tipRect = Instantiate(m_rectPrefab.transform.Find(m_num[m_currentTest].ToString()).gameObject) as GameObject;
+		m_tipRect = Instantiate(m_rectPrefab.transform.Find(m_num[m_currentTest].ToString()).gameObject);
 		// Puts the outline's bottom edge at y = -2.94 by lifting it half its rendered height. This
 		// assumes a centred pivot.
 		m_tipRect.transform.position = new Vector3(0, -2.94f+m_tipRect.GetComponent<Renderer>().bounds.size.y/2, 0);
@@ -153,7 +153,7 @@ public class CSCompositeShapesManager : SectionManager {
 		for(int i = 0; i< 4; i++) {
 			// The piece is cloned by its "a_b" child name and renamed the same way. MouseUp
 			// matches it against the outline by that name.
-			t = Instantiate(m_rectPrefab.transform.Find((m_num1[m_currentTest][i]/10).ToString()).transform.Find((m_num1[m_currentTest][i]/10).ToString() + "_" + (m_num1[m_currentTest][i] % 10).ToString()).gameObject) as GameObject;
+			t = Instantiate(m_rectPrefab.transform.Find((m_num1[m_currentTest][i]/10).ToString()).transform.Find((m_num1[m_currentTest][i]/10).ToString() + "_" + (m_num1[m_currentTest][i] % 10).ToString()).gameObject);
 			t.name = (m_num1[m_currentTest][i]/10).ToString() + "_" + (m_num1[m_currentTest][i] % 10).ToString();
 			t.SetActive(true);
 			t.transform.position = new Vector3(m_pos[m_currentTest][i], 2.17f+t.GetComponent<Renderer>().bounds.size.y/2, 0);
@@ -204,7 +204,7 @@ public class CSCompositeShapesManager : SectionManager {
 	private void MouseActionDown(GameObject sender) {
 		m_isClick = true;
 		// The faded copy marks the original slot, so a rejected drop can fly back there.
-		m_clickRectTemp = Instantiate(sender) as GameObject;
+		m_clickRectTemp = Instantiate(sender);
 		m_clickRectTemp.transform.position = sender.transform.position;
 		Destroy(m_clickRectTemp.GetComponent<BoxCollider2D>());
 		Destroy(m_clickRectTemp.GetComponent<OnMouseAction>());
