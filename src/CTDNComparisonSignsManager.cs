@@ -122,7 +122,7 @@ public class CTDNComparisonSignsManager : SectionManager
     protected override void BuildSectionUI()
     {
         ChangeBackground();
-        m_dish = (GameObject)Instantiate(m_dishPrefab);
+        m_dish = Instantiate(m_dishPrefab);
         // Puts the bottom of the player at y = -4.5 whatever its sprite height is. It stays hidden
         // until the result is shown.
         p_player.transform.position = new Vector3(-9, -4.5f + p_player.GetComponent<Renderer>().bounds.size.y / 2, 0);
@@ -288,15 +288,15 @@ public class CTDNComparisonSignsManager : SectionManager
         {
             if (LNum[m_currentTest] > RNum[m_currentTest])
             {
-                MoveSymbol = (GameObject)Instantiate(DaYuPrefab);
+                MoveSymbol = Instantiate(DaYuPrefab);
             }
             else if (LNum[m_currentTest] < RNum[m_currentTest])
             {
-                MoveSymbol = (GameObject)Instantiate(XiaoYuPrefab);
+                MoveSymbol = Instantiate(XiaoYuPrefab);
             }
             else
             {
-                MoveSymbol = (GameObject)Instantiate(DengYuPrefab);
+                MoveSymbol = Instantiate(DengYuPrefab);
             }
 
             MoveSymbol.transform.position = m_dish.transform.position;
@@ -388,22 +388,22 @@ public class CTDNComparisonSignsManager : SectionManager
     private void CreateScene()
     {
         rect = new GameObject("rect");
-        kuang = (GameObject)Instantiate(kuangPrefab);
+        kuang = Instantiate(kuangPrefab);
         kuang.transform.position = new Vector3(4.55f, 3.3f, 0);
         kuang.transform.SetParent(rect.transform);
-        kuang1 = (GameObject)Instantiate(kuangPrefab);
+        kuang1 = Instantiate(kuangPrefab);
         kuang1.transform.position = new Vector3(4.55f, 0.3f, 0);
         kuang1.transform.SetParent(rect.transform);
-        kuang2 = (GameObject)Instantiate(kuangPrefab);
+        kuang2 = Instantiate(kuangPrefab);
         kuang2.transform.position = new Vector3(4.55f, -2.7f, 0);
         kuang2.transform.SetParent(rect.transform);
 
         
-        DaYu = (GameObject)Instantiate(DaYuPrefab);
+        DaYu = Instantiate(DaYuPrefab);
         DaYu.name = "DaYu";
-        XiaoYu = (GameObject)Instantiate(XiaoYuPrefab);
+        XiaoYu = Instantiate(XiaoYuPrefab);
         XiaoYu.name = "XiaoYu";
-        DengYu = (GameObject)Instantiate(DengYuPrefab);
+        DengYu = Instantiate(DengYuPrefab);
         DengYu.name = "DengYu"; 
 
         // Random.Range with ints excludes the upper bound, so tepint is 1 to 14. Values 1 to 5 put
@@ -479,7 +479,7 @@ public class CTDNComparisonSignsManager : SectionManager
         DengYu.transform.SetParent(rect.transform);
 
         
-        PanDuanKuang = (GameObject)Instantiate(PanDuanKuangPrefab);
+        PanDuanKuang = Instantiate(PanDuanKuangPrefab);
         PanDuanKuang.transform.position = new Vector3(-2f, 1.6f, 0);
         PanDuanKuang.transform.SetParent(rect.transform);
         Lrect = new GameObject("Lrect");
@@ -491,7 +491,7 @@ public class CTDNComparisonSignsManager : SectionManager
         {
             for (int i = 0; i < LNum[m_currentTest]; i++)
             {
-                Qiu = (GameObject)Instantiate(QiuPrefab);
+                Qiu = Instantiate(QiuPrefab);
                 // Centres the column around y = 1.6 with integer division. For 5 balls: 1.6 -
                 // 2*0.4 - 1*0.2 = 0.6 for the first ball, then 0.55 higher for each next one. For
                 // 4 balls the first sits at 0.8.
@@ -505,7 +505,7 @@ public class CTDNComparisonSignsManager : SectionManager
                 
              for (int i = 0; i < RNum[m_currentTest]; i++)
              {
-                    Qiu = (GameObject)Instantiate(QiuPrefab);
+                    Qiu = Instantiate(QiuPrefab);
                     Qiu.transform.position = new Vector3(0, 1.6f - (RNum[m_currentTest] / 2) * 0.4f - (RNum[m_currentTest] % 2) * 0.2f + i * 0.55f, 0);
                     Qiu.transform.SetParent(Rrect.transform);
                     RQiu.Add(Qiu);
@@ -513,11 +513,11 @@ public class CTDNComparisonSignsManager : SectionManager
         }
         else
         {
-            Llabel = (GameObject)Instantiate(LabelPrefab);
+            Llabel = Instantiate(LabelPrefab);
             Llabel.GetComponent<TextMesh>().text = LNum[m_currentTest].ToString();
             Llabel.transform.position = new Vector3(-3.9999998f, 1.6f, 0);
             Llabel.transform.SetParent(Lrect.transform);
-            Rlabel = (GameObject)Instantiate(LabelPrefab);
+            Rlabel = Instantiate(LabelPrefab);
             Rlabel.GetComponent<TextMesh>().text = RNum[m_currentTest].ToString();
             Rlabel.transform.position = new Vector3(0, 1.6f, 0);
             Rlabel.transform.SetParent(Rrect.transform);
@@ -531,7 +531,7 @@ public class CTDNComparisonSignsManager : SectionManager
 
         for (int i = 0; i < LNum[m_currentTest]; i++)
          {
-             Qiu = (GameObject)Instantiate(QiuPrefab);
+             Qiu = Instantiate(QiuPrefab);
              Qiu.transform.position = new Vector3(-3.9999998f, 1.6f - (LNum[m_currentTest] / 2) * 0.4f - (LNum[m_currentTest] % 2) * 0.2f + i * 0.55f, 0);
              Qiu.transform.SetParent(Lrect.transform);
              Qiu.AddComponent<BoxCollider2D>();
@@ -548,7 +548,7 @@ public class CTDNComparisonSignsManager : SectionManager
         yield return new WaitForSeconds(0.5f);
         for (int i = 0; i < RNum[m_currentTest]; i++)
         {
-            Qiu = (GameObject)Instantiate(QiuPrefab);
+            Qiu = Instantiate(QiuPrefab);
             Qiu.transform.position = new Vector3(0, 1.6f - (RNum[m_currentTest] / 2) * 0.4f - (RNum[m_currentTest] % 2) * 0.2f + i * 0.55f, 0);
             Qiu.transform.SetParent(Rrect.transform);          
             Qiu.AddComponent<BoxCollider2D>();     
@@ -570,15 +570,15 @@ public class CTDNComparisonSignsManager : SectionManager
 
         if (LNum[m_currentTest] > RNum[m_currentTest])
         {
-            MoveSymbol = (GameObject)Instantiate(DaYuPrefab);
+            MoveSymbol = Instantiate(DaYuPrefab);
         }
         else if (LNum[m_currentTest] < RNum[m_currentTest])
         {
-            MoveSymbol = (GameObject)Instantiate(XiaoYuPrefab);
+            MoveSymbol = Instantiate(XiaoYuPrefab);
         }
         else
         {
-            MoveSymbol = (GameObject)Instantiate(DengYuPrefab);
+            MoveSymbol = Instantiate(DengYuPrefab);
         }
 
         MoveSymbol.transform.position = m_dish.transform.position;
