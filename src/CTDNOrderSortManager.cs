@@ -200,9 +200,9 @@ public class CTDNOrderSortManager : SectionManager
 		hight = 1.2f;
 		clickNum = 0;
 		parentGo = new GameObject("Parent");
-		GameObject barGo = GameObject.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject) as GameObject;
+		GameObject barGo = GameObject.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
 		barGo.transform.parent = parentGo.transform;
-		holeGo = GameObject.Instantiate(Section_Prefab.transform.Find("Hole").gameObject) as GameObject;
+		holeGo = GameObject.Instantiate(Section_Prefab.transform.Find("Hole").gameObject);
 		holeGo.transform.parent = parentGo.transform;
 		
 		// numList is indexed by m_currentTest, so it must be below m_maxTest (7) whenever the UI
@@ -211,7 +211,7 @@ public class CTDNOrderSortManager : SectionManager
 		
 		for (int i = 0; i<nums.Length; i++)
 		{
-			GameObject wallGo = GameObject.Instantiate(Section_Prefab.transform.Find("Wall").gameObject) as GameObject;
+			GameObject wallGo = GameObject.Instantiate(Section_Prefab.transform.Find("Wall").gameObject);
 			// The wall's name holds its star count. StartAnimation reads the order back from these
 			// names with int.Parse, so a wall's name must stay a plain integer.
 			wallGo.name = nums[i].ToString();
@@ -234,7 +234,7 @@ public class CTDNOrderSortManager : SectionManager
 			wallGo.transform.parent = parentGo.transform;
 			wallList.Add(wallGo);
 		}
-		GameObject screwGo = GameObject.Instantiate(Section_Prefab.transform.Find("Screw").gameObject) as GameObject;
+		GameObject screwGo = GameObject.Instantiate(Section_Prefab.transform.Find("Screw").gameObject);
 		screwGo.name = "Screw";
 		screwGo.transform.parent = parentGo.transform;
 		screwGo.transform.Find("Head").GetComponent<SpriteRenderer>().color = new Vector4(1,1,1,0.5f);
@@ -253,7 +253,7 @@ public class CTDNOrderSortManager : SectionManager
 		o_y = -3.12f - 0.62f;
 		isUp.Add(true);
 		
-		GameObject arrow1 = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject) as GameObject;
+		GameObject arrow1 = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
 		arrow1.transform.position = new Vector3(4.7f,(wallList[0].transform.position.y + wallList[1].transform.position.y)/2,0);
 		arrow1.transform.parent = parentGo.transform;
 		// The arrow name encodes the two wall indices it swaps, as "first_second". MoveAnimation
@@ -263,18 +263,18 @@ public class CTDNOrderSortManager : SectionManager
 		// three otherwise.
 		if (m_currentLevel == 1)
 		{
-			GameObject arrow2 = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject) as GameObject;
+			GameObject arrow2 = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
 			arrow2.transform.position = new Vector3(4.7f,(wallList[1].transform.position.y + wallList[2].transform.position.y)/2,0);
 			arrow2.transform.parent = parentGo.transform;
 			arrow2.name = "1_2";
 		}
 		else if (m_currentLevel == 2)
 		{
-			GameObject arrow2 = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject) as GameObject;
+			GameObject arrow2 = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
 			arrow2.transform.position = new Vector3(4.7f,(wallList[1].transform.position.y + wallList[2].transform.position.y)/2,0);
 			arrow2.transform.parent = parentGo.transform;
 			arrow2.name = "1_2";
-			GameObject arrow3 = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject) as GameObject;
+			GameObject arrow3 = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
 			arrow3.transform.position = new Vector3(4.7f,(wallList[2].transform.position.y + wallList[3].transform.position.y)/2,0);
 			arrow3.transform.parent = parentGo.transform;
 			arrow3.name = "2_3";
