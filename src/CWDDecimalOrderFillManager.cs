@@ -151,20 +151,20 @@ public class CWDDecimalOrderFillManager : SectionManager {
 														// 40 + 3 = 43, shown as 4.3 next to 4.0. This forces
 														// the learner to compare digits after the decimal
 														// point.
-														m_Num [i] [j] = (((int)(m_Num [i] [j-1] / 10)) * 10) + Random.Range (1,10);
+														m_Num [i] [j] = ((m_Num [i] [j-1] / 10) * 10) + Random.Range (1,10);
 												} else{
 														// Rounds down to a multiple of ten. For example, 47
 														// becomes 40, so the bar shows a whole tenth such as
 														// 4.0 or 0.4.
-														m_Num [i] [j] = ((int)(m_Num [i] [j] / 10)) * 10;
+														m_Num [i] [j] = (m_Num [i] [j] / 10) * 10;
 												}
 										} else {//0.1
 												if (rectError == j){
-														m_Num [i] [j] =  (((int)(m_Num [i] [j-1] / 10)) * 10)+ Random.Range (1,10);
+														m_Num [i] [j] =  ((m_Num [i] [j-1] / 10) * 10)+ Random.Range (1,10);
 												} else if (rectError2 == j){
-														m_Num [i] [j] = (((int)(m_Num [i] [j-1] / 10)) * 10) + Random.Range (1,10);
+														m_Num [i] [j] = ((m_Num [i] [j-1] / 10) * 10) + Random.Range (1,10);
 												} else{
-														m_Num [i] [j] = ((int)(m_Num [i] [j] / 10)) * 10;
+														m_Num [i] [j] = (m_Num [i] [j] / 10) * 10;
 												}
 										}
 								} else {//10-1  1-0.1
@@ -177,20 +177,20 @@ public class CWDDecimalOrderFillManager : SectionManager {
 									m_Num [i] [j] = 100;
 								}
 												if (rectError == j){
-														m_Num [i] [j] =(((int)(m_Num [i] [j-1] /10))*10) + Random.Range (1,10);
+														m_Num [i] [j] =((m_Num [i] [j-1] /10)*10) + Random.Range (1,10);
 												} else{
-														m_Num [i] [j] = ((int)(m_Num [i] [j] / 10)) * 10;
+														m_Num [i] [j] = (m_Num [i] [j] / 10) * 10;
 												}
 										} else {//1-0.1
 								if (rectCorr == j ){
 									m_Num [i] [j] = 100;
 								}
 												if (rectError == j){
-														m_Num [i] [j] = (((int)(m_Num [i] [j-1] /10))*10) + Random.Range (1,10);
+														m_Num [i] [j] = ((m_Num [i] [j-1] /10)*10) + Random.Range (1,10);
 												} else if (rectError2 == j ){
-														m_Num [i] [j] = (((int)(m_Num [i] [j-1] /10))*10) + Random.Range (1,10);
+														m_Num [i] [j] = ((m_Num [i] [j-1] /10)*10) + Random.Range (1,10);
 												} else{
-														m_Num [i] [j] = ((int)(m_Num [i] [j] / 10)) * 10;
+														m_Num [i] [j] = (m_Num [i] [j] / 10) * 10;
 												}
 										}
 								}
@@ -237,7 +237,7 @@ public class CWDDecimalOrderFillManager : SectionManager {
 				}
 
 				for (int i = 0; i<(m_currentLevel % 2 == 0 ? 4 : 5); i++){
-						m_Rect.Add (Instantiate (m_rectPrefab) as GameObject);
+						m_Rect.Add (Instantiate (m_rectPrefab));
 						
 						// Bar width is proportional to its value. The largest value gets scale 1;
 						// for example, 40 against a maximum of 80 gets 0.5.
@@ -277,7 +277,7 @@ public class CWDDecimalOrderFillManager : SectionManager {
 						m_Rect [i].transform.Find ("text").GetComponent<TextMesh> ().text = num.ToString ();
 						m_Rect [i].transform.Find ("text").SetParent (m_Rect [i].transform.Find ("M"));
 						
-						GameObject numButton = Instantiate (m_numButtonPrefab) as GameObject;
+						GameObject numButton = Instantiate (m_numButtonPrefab);
 						numButton.transform.position = new Vector3 (m_Rect [i].transform.Find ("M").position.x + m_Rect [i].transform.Find ("M").GetComponent<Renderer> ().bounds.size.x/2, m_Rect [i].transform.Find ("M").position.y + m_Rect [i].transform.Find ("M").GetComponent<Renderer> ().bounds.size.y /2, 0 );
 						
 						numButton.name = "button";
@@ -304,7 +304,7 @@ public class CWDDecimalOrderFillManager : SectionManager {
 				// The marker object is created once and reused for every round. Only its child
 				// positions are reset here.
 				if (!m_greedRect){
-						m_greedRect = Instantiate (m_greedRectPrefab) as GameObject;
+						m_greedRect = Instantiate (m_greedRectPrefab);
 				}
 				List<GameObject> greedRect = new List<GameObject> ();
 				
@@ -666,7 +666,7 @@ public class CWDDecimalOrderFillManager : SectionManager {
 		/// </summary>
 		string IntToString(int T){
 				if (T >= 1000){
-						return ((int)(T/1000)).ToString () + ","+ ((int)(T % 1000 /100)).ToString () +  ((int)(T%100/10)).ToString () + ((int)(T%10)).ToString ();
+						return (T/1000).ToString () + ","+ (T % 1000 /100).ToString () +  (T%100/10).ToString () + (T%10).ToString ();
 				}else{
 						return T.ToString();
 				}
