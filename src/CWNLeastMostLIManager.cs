@@ -172,7 +172,7 @@ public class CWNLeastMostLIManager : SectionManager {
 		p_player.transform.localScale=new Vector3(0.6f,0.6f,1.0f);
 		m_parent=new GameObject("Parent");
 
-		m_lines = (GameObject)Instantiate(m_linesPrefab);
+		m_lines = Instantiate(m_linesPrefab);
 		m_lines.transform.position = new Vector3(0.0f,-4.5f,0.0f);
 		for(int i=0;i<11;i++)
 		{
@@ -204,10 +204,10 @@ public class CWNLeastMostLIManager : SectionManager {
 		}
 		m_lines.transform.SetParent(m_parent.transform);
 
-		m_text = (GameObject)Instantiate(m_textPrefab);
+		m_text = Instantiate(m_textPrefab);
 		m_text.transform.SetParent(m_parent.transform);
 
-		m_ladder = (GameObject)Instantiate(m_ladderPrefab);
+		m_ladder = Instantiate(m_ladderPrefab);
 		// Max places the ladder on the right. Min places it on the left and flips it, and the
 		// player later walks that way.
 		if(m_directionNum[m_currentTest]<5)//max
@@ -225,7 +225,7 @@ public class CWNLeastMostLIManager : SectionManager {
 		}
 		m_ladder.transform.SetParent(m_parent.transform);
 		for (int i=0; i<5; i++) {
-			m_button=GameObject.Instantiate(m_ButtonRectPrefab) as GameObject;
+			m_button=GameObject.Instantiate(m_ButtonRectPrefab);
 			m_button.transform.position=new Vector3(-5.6f+i*2.8f,3.0f,0);
 			m_button.transform.Find("Num").GetComponent<TextMesh>().text=IntToString(m_Num[m_currentTest][i]);
 			m_button.name=IntToString(m_Num[m_currentTest][i]);
@@ -433,7 +433,7 @@ public class CWNLeastMostLIManager : SectionManager {
 
 
 	void SetMoveText(){
-		m_moveText=(GameObject)Instantiate(m_text.transform.Find("text").gameObject);
+		m_moveText=Instantiate(m_text.transform.Find("text").gameObject);
 		m_moveText.transform.position=m_text.transform.Find("text").position;
 		m_moveText.transform.SetParent(m_parent.transform);
 		iTween.ScaleTo(m_moveText,iTween.Hash("x",2f,"y",2f,"easeType","linear","time",0.5f,"oncomplete","MoveText","onCompleteTarget",gameObject));
