@@ -184,7 +184,7 @@ public class CWNLeastMostManager : SectionManager
 
         m_parent = new GameObject("Parent");
 
-        Lines = (GameObject)Instantiate(linesPrefab);
+        Lines = Instantiate(linesPrefab);
         //詳細的線條,位置還有文字調整
         Lines.transform.position = new Vector3(0.0f, -4.5f, 0.0f);
         // The tick labels show i times the unit: 1000 for tests 0–4 and 10000 after that on levels
@@ -220,7 +220,7 @@ public class CWNLeastMostManager : SectionManager
         Lines.transform.SetParent(m_parent.transform);
 
 
-        ladder = (GameObject)Instantiate(ladderPrefab);
+        ladder = Instantiate(ladderPrefab);
         //有兩種方向,小於5往右數剛好是亂數方向的配置,小於10的話則往左數
         //以下是調整位置和方向
         if (m_directionNum[m_currentTest] < 5)
@@ -239,7 +239,7 @@ public class CWNLeastMostManager : SectionManager
         //建立亂數出來的方框,並調整好每個方框的內容和位置
         for (int i = 0; i < 5; i++)
         {
-            button = (GameObject)Instantiate(ButtonRectPrefab);
+            button = Instantiate(ButtonRectPrefab);
             button.transform.position = new Vector3(-5.6f + i * 2.8f, 3f, 0f);
             button.transform.Find("Num").GetComponent<TextMesh>().text = IntToString(m_Num[m_currentTest][i]);
             button.name = IntToString(m_Num[m_currentTest][i]);
