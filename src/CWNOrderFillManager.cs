@@ -203,7 +203,7 @@ public class CWNOrderFillManager : SectionManager
         }
         for (int i = 0; i < (m_currentLevel == 2 ? 3 : 4); i++)
         {
-            m_Rect.Add((GameObject)Instantiate(m_rectPrefab));
+            m_Rect.Add(Instantiate(m_rectPrefab));
             // The bar length is its value divided by the largest value, so the longest bar has
             // scale 1. Example: values 3, 6 and 9 give scales 0.33, 0.67 and 1.
             m_Rect[i].transform.Find("M").localScale = new Vector3((float)m_Num[m_currentTest][i] / ((float)m_recordNum[m_recordNum.Count - 1]), 1, 1);
@@ -265,11 +265,11 @@ public class CWNOrderFillManager : SectionManager
                     GameObject obj;
                     if (m_currentLevel == 4)
                     {
-                        obj = (GameObject)Instantiate(m_RectButtonPrefab);
+                        obj = Instantiate(m_RectButtonPrefab);
                     }
                     else
                     {
-                        obj = (GameObject)Instantiate(m_numButtonPrefab);
+                        obj = Instantiate(m_numButtonPrefab);
                     }
                     obj.transform.position = new Vector3(m_Rect[i].transform.Find("M").position.x + (m_Rect[i].transform.Find("M").GetComponent<SpriteRenderer>().bounds.size.x / 2), m_Rect[i].transform.Find("M").position.y + (m_Rect[i].transform.Find("M").GetComponent<SpriteRenderer>().bounds.size.y / 2), 0);
                     obj.name = "button";
@@ -293,7 +293,7 @@ public class CWNOrderFillManager : SectionManager
         // round.
         if (!m_greedRect)
         {
-            m_greedRect = (GameObject)Instantiate(m_greedRectPrefab);
+            m_greedRect = Instantiate(m_greedRectPrefab);
         }
         List<GameObject> greedObjList = new List<GameObject>();
         greedObjList.Add(m_greedRect.transform.Find("3").gameObject);
