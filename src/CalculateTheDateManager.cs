@@ -200,13 +200,13 @@ public class CalculateTheDateManager : SectionManager {
 			float topHeight = 6f;
 			ChangeBackGround(m_BackGroundPrefab);
 
-			m_Ground = (GameObject)Instantiate(m_GroundPrefab );
+			m_Ground = Instantiate(m_GroundPrefab );
 			m_Ground.name = "Ground";
 			// Places the ground so that its lower edge sits at y = -6.
 			m_Ground.transform.position = new Vector3(0f,-topHeight + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y,0f);
 			m_Ground.transform.localScale = Vector3.one;
 
-			m_FunctionGot = (GameObject)Instantiate(m_FunctionGotPrefab );
+			m_FunctionGot = Instantiate(m_FunctionGotPrefab );
 			m_FunctionGot.name = "FunctionGot";
 			m_FunctionGot.transform.position = Vector3.zero;
 		}
@@ -413,7 +413,7 @@ public class CalculateTheDateManager : SectionManager {
 			m_TextGroup.transform.position = Vector3.zero;
 		}
 		void InitPanel() {
-			m_Panel = (GameObject)Instantiate(m_PanelPrefab );
+			m_Panel = Instantiate(m_PanelPrefab );
 			m_Panel.name = "Panel";
 			m_Panel.transform.position = m_PanelGoalDot.transform.position;
 
@@ -487,7 +487,7 @@ public class CalculateTheDateManager : SectionManager {
 		}
 		void InitSelectButton() {
 			for (int i = 0; i < SelectCount; i++) {
-				m_SelectButton = (GameObject)Instantiate(m_SelectButtonPrefab );
+				m_SelectButton = Instantiate(m_SelectButtonPrefab );
 				m_SelectButton.transform.parent = m_SelectButtonGroup.transform;
 				m_SelectButton.transform.position = m_SelectGoalDot.transform.position;
 
@@ -509,13 +509,13 @@ public class CalculateTheDateManager : SectionManager {
 			}
 		}
 		void InitPrompt(Vector3 Pos) {
-			m_Prompt = (GameObject)Instantiate(m_PromptPrefab );
+			m_Prompt = Instantiate(m_PromptPrefab );
 			m_Prompt.name = "Panel";
 			m_Prompt.transform.position = Pos;
 		}
 
 		void InitCalendar(Color32 color) {
-			m_Calendar = (GameObject)Instantiate(m_CalendarPrefab );
+			m_Calendar = Instantiate(m_CalendarPrefab );
 			m_Calendar.name = "Calendar";
 			m_Calendar.transform.position = m_CalendarGoalDot.transform.position;
 
@@ -599,7 +599,7 @@ public class CalculateTheDateManager : SectionManager {
 			Obj.transform.Find ("Rim").GetComponent<SpriteAnimator> ().enableAnimation = IsTrue;
 		}
 		void InitTargetText(ref  GameObject TextTarget,Vector3 TextPos,string TextNum,Color32 color ,int FontSize) {
-			TextTarget = (GameObject)Instantiate (m_TextMeshPrefab);
+			TextTarget = Instantiate (m_TextMeshPrefab);
 			TextTarget.name = ("TextTarget");
 			TextTarget.transform.parent = m_TextGroup.transform;
 			TextTarget.transform.position = TextPos;
