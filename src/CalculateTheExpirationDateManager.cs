@@ -432,14 +432,14 @@ public class CalculateTheExpirationDateManager : SectionManager {
     {       
         p_player.transform.position = new Vector2(-9,-4.2f);
 
-        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity);
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-        m_ground = Instantiate(m_groundPrefabs, new Vector2(0.58f, -0.41f), Quaternion.identity) as GameObject;
-        m_days = Instantiate(m_daysPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_button = Instantiate(m_buttonPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_border = Instantiate(m_borderPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_cube = Instantiate(m_cubePrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_ground = Instantiate(m_groundPrefabs, new Vector2(0.58f, -0.41f), Quaternion.identity);
+        m_days = Instantiate(m_daysPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_button = Instantiate(m_buttonPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_border = Instantiate(m_borderPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_cube = Instantiate(m_cubePrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity);
         InitBorder();
         BoxcollderShow();
     }
