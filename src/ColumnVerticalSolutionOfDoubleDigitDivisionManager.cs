@@ -211,7 +211,7 @@ public class ColumnVerticalSolutionOfDoubleDigitDivisionManager : SectionManager
 			}
 		}
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-		GameObject BK = Instantiate(m_BK_1) as GameObject;
+		GameObject BK = Instantiate(m_BK_1);
 		BK.transform.position = new Vector3(0f, 7f - 1.4f);
 	}
 
@@ -219,12 +219,12 @@ public class ColumnVerticalSolutionOfDoubleDigitDivisionManager : SectionManager
 	{
 		m_parent = new GameObject("Parent");
 		m_buttonParent = new GameObject("button");
-		m_sizi = Instantiate(m_siziPrefab) as GameObject;
+		m_sizi = Instantiate(m_siziPrefab);
 		m_sizi.transform.position = new Vector3(6.6f, 0.45f);
 		m_sizi.transform.SetParent(m_parent.transform);
 		for (int i = 0; i < 10; i++)
 		{
-			m_buttonNum.Add(Instantiate(m_numPrefab) as GameObject);
+			m_buttonNum.Add(Instantiate(m_numPrefab));
 			m_buttonNum[i].transform.position = m_buttonPos[m_currentTest][i];
 			m_buttonNum[i].transform.SetParent(m_buttonParent.transform);
 			// The button name is its digit and also its index into m_struct; MouseEnter,
@@ -255,7 +255,7 @@ public class ColumnVerticalSolutionOfDoubleDigitDivisionManager : SectionManager
 			m_buttonNum[i].AddComponent<BoxCollider2D>();
 			m_buttonNum[i].AddComponent<OnMouseAction>();
 		}
-		m_kuang = Instantiate(m_KuangPrefab) as GameObject;
+		m_kuang = Instantiate(m_KuangPrefab);
 		m_kuang.transform.position = new Vector3(2.5f, -1f);
 		m_kuang.transform.SetParent(m_parent.transform);
 		m_kuang.transform.FindChild("text0_0").GetComponent<TextMesh>().text = (m_Num[m_currentTest] % 10).ToString();
@@ -277,7 +277,7 @@ public class ColumnVerticalSolutionOfDoubleDigitDivisionManager : SectionManager
 		// dropped digit text against it.
 		for (int i = 2; i >= 0; i--)
 		{
-			GameObject h0_i = Instantiate(m_numPrefab.transform.FindChild("text").gameObject) as GameObject;
+			GameObject h0_i = Instantiate(m_numPrefab.transform.FindChild("text").gameObject);
 			h0_i.name = "text";
 			GameObject h0 = m_kuang.transform.FindChild("0_" + i).gameObject;
 			h0_i.transform.SetParent(h0.transform);
@@ -303,7 +303,7 @@ public class ColumnVerticalSolutionOfDoubleDigitDivisionManager : SectionManager
 		{
 			for (int i = 0; i < 3; i++)
 			{
-				m_yun.Add(Instantiate(m_yunPrefab) as GameObject);
+				m_yun.Add(Instantiate(m_yunPrefab));
 				m_yun[i].transform.position = new Vector3(6.5f - i * 2.5f, 1.4f + 2.9f);
 				m_yun[i].transform.SetParent(m_parent.transform);
 			}
@@ -427,7 +427,7 @@ public class ColumnVerticalSolutionOfDoubleDigitDivisionManager : SectionManager
 		// Blocks further picks until ContinueClick has finished checking this one.
 		m_duringAnimation = true;
 
-		m_moveText = Instantiate(sender.transform.FindChild("text").gameObject) as GameObject;
+		m_moveText = Instantiate(sender.transform.FindChild("text").gameObject);
 		m_moveTexts.Add(m_moveText);
 		m_moveText.transform.localScale = new Vector3(1f, 1f, 1f);
 		m_moveText.transform.position = sender.transform.position;
