@@ -109,7 +109,7 @@ public class CompareTheSizeOfTheDecimalManager : SectionManager
         }
 
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-        GameObject tempCloud = Instantiate(m_BK_Up) as GameObject;
+        GameObject tempCloud = Instantiate(m_BK_Up);
         tempCloud.transform.position = new Vector3(0, 5.6f, 0);
     }
 
@@ -121,7 +121,7 @@ public class CompareTheSizeOfTheDecimalManager : SectionManager
         GameObject move;
         for (int i = 0; i < 3; i++)
         {
-            m_button.Add( Instantiate(m_buttonPrefab) as GameObject);
+            m_button.Add( Instantiate(m_buttonPrefab));
             m_button[i].transform.position = new Vector3(-4 + i * 4, 3.5f);
             m_button[i].transform.SetParent(m_parent.transform);
             m_button[i].AddComponent<BoxCollider2D>();
@@ -129,17 +129,17 @@ public class CompareTheSizeOfTheDecimalManager : SectionManager
             if (m_buttonPos[m_currentTest][i] == 0)
             {
                 m_button[i].name = "DaYu";
-                move = Instantiate(m_DaYuPrefab) as GameObject;
+                move = Instantiate(m_DaYuPrefab);
             }
             else if (m_buttonPos[m_currentTest][i] == 1)
             {
                 m_button[i].name = "DengYu";
-                move = Instantiate(m_DengYuPrefab) as GameObject;
+                move = Instantiate(m_DengYuPrefab);
             }
             else
             {
                 m_button[i].name = "XiaoYu";
-                move = Instantiate(m_XiaoYuPrefab) as GameObject;
+                move = Instantiate(m_XiaoYuPrefab);
             }
             move.transform.SetParent(m_button[i].transform);
             move.transform.Find("enter").gameObject.SetActive(true);
@@ -150,7 +150,7 @@ public class CompareTheSizeOfTheDecimalManager : SectionManager
         // Prepare the judge
         if (m_judge == null)
         {
-            m_judge = (Instantiate(m_judgePrefab) as GameObject);
+            m_judge = Instantiate(m_judgePrefab);
             m_judge.transform.position = new Vector3(0, 0);
         }
         string getText;
@@ -174,7 +174,7 @@ public class CompareTheSizeOfTheDecimalManager : SectionManager
         // Prepare the line
         if (m_line == null)
         {
-            m_line = (Instantiate(m_linePrefab) as GameObject);
+            m_line = Instantiate(m_linePrefab);
             m_line.transform.position = new Vector3(0, -2);
             // 101 ticks from 0 to 1 in steps of 0.01, spaced 0.15 apart, so the line spans x =
             // -7.5 to 7.5; tick 37 sits at x = -7.5 + 5.55 = -1.95.
@@ -187,7 +187,7 @@ public class CompareTheSizeOfTheDecimalManager : SectionManager
                 }
                 else
                 {
-                    move = Instantiate(m_line.transform.Find("0").gameObject) as GameObject;
+                    move = Instantiate(m_line.transform.Find("0").gameObject);
                     move.transform.position = new Vector3(-7.5f + 0.15f * i, -2);
                     move.transform.SetParent(m_line.transform);
                     move.name = i.ToString();
@@ -377,10 +377,10 @@ public class CompareTheSizeOfTheDecimalManager : SectionManager
 
     IEnumerator Judge()
     {
-        GameObject MoveTextL = Instantiate(m_judge.transform.Find("textL").gameObject) as GameObject;
+        GameObject MoveTextL = Instantiate(m_judge.transform.Find("textL").gameObject);
         MoveTextL.transform.position = m_judge.transform.Find("textL").transform.position;
         MoveTextL.transform.SetParent(m_parent.transform);
-        GameObject MoveTextR = Instantiate(m_judge.transform.Find("textR").gameObject) as GameObject;
+        GameObject MoveTextR = Instantiate(m_judge.transform.Find("textR").gameObject);
         MoveTextR.transform.position = m_judge.transform.Find("textR").transform.position;
         MoveTextR.transform.SetParent(m_parent.transform);
 
@@ -419,17 +419,17 @@ public class CompareTheSizeOfTheDecimalManager : SectionManager
         // the 1.2 s wait lets the 1 s tweens finish first.
         if (MoveTextL.transform.position.x < MoveTextR.transform.position.x)
         {
-            MoveSign = Instantiate(m_XiaoYuPrefab) as GameObject;
+            MoveSign = Instantiate(m_XiaoYuPrefab);
             MoveSign.name = "XiaoYu";
         }
         else if (MoveTextL.transform.position.x == MoveTextR.transform.position.x)
         {
-            MoveSign = Instantiate(m_DengYuPrefab) as GameObject;
+            MoveSign = Instantiate(m_DengYuPrefab);
             MoveSign.name = "DengYu";
         }
         else
         {
-            MoveSign = Instantiate(m_DaYuPrefab) as GameObject;
+            MoveSign = Instantiate(m_DaYuPrefab);
             // The "greater" prefab is mirrored while it sits between the moved numbers, since the
             // larger one is then on the right; it rotates back to 0 when it returns to the judge.
             MoveSign.transform.eulerAngles = new Vector3(0, 180, 0);
