@@ -142,7 +142,7 @@ public class ComparingNumbersLeastMostManager : SectionManager
 
 		m_parent = new GameObject ("Parent");
 
-		m_lines = Instantiate(m_linesPrefab) as GameObject;
+		m_lines = Instantiate(m_linesPrefab);
 		m_lines.transform.position = new Vector3(0.0f, -4.5f, 0.0f);
 		for (int i = 0; i < 11 ;i++)
 		{
@@ -151,7 +151,7 @@ public class ComparingNumbersLeastMostManager : SectionManager
 		}
 		m_lines.transform.SetParent (m_parent.transform);
 		
-		m_ladder = Instantiate(m_ladderPrefab) as GameObject;
+		m_ladder = Instantiate(m_ladderPrefab);
 		// Direction is fixed per round from m_directionNum; a left round mirrors the ladder by
 		// rotating it 180 degrees about both X and Z.
 		if (m_directionNum[m_currentTest] < 5)
@@ -170,7 +170,7 @@ public class ComparingNumbersLeastMostManager : SectionManager
 		
 		for (int j = 0 ;j < 2 ;j++)
 		{
-			m_button = Instantiate(m_ButtonRectPrefab) as GameObject;
+			m_button = Instantiate(m_ButtonRectPrefab);
 			m_button.transform.position = new Vector3(-1.4f+ j * 2.8f, 3.0f, 0.0f) ;
 			m_button.transform.Find("Num").GetComponent<TextMesh>().text = IntToString(m_Num[m_currentTest][j]);
 			m_button.name = IntToString(m_Num[m_currentTest][j]);
