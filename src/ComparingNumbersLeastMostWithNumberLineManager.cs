@@ -136,7 +136,7 @@ public class ComparingNumbersLeastMostWithNumberLineManager : SectionManager
 		m_parent = new GameObject("Parent");
 		
 
-		m_lines = (GameObject)GameObject.Instantiate(m_linesPrefab); 
+		m_lines = GameObject.Instantiate(m_linesPrefab); 
 		m_lines.transform.position = new Vector3(0f,-4.5f,0f);
 		for(int i=0;i<11;i++)
 		{
@@ -145,11 +145,11 @@ public class ComparingNumbersLeastMostWithNumberLineManager : SectionManager
 		}
 		m_lines.transform.SetParent (m_parent.transform);
 		
-		m_text = (GameObject)GameObject.Instantiate(m_textPrefab); 
+		m_text = GameObject.Instantiate(m_textPrefab); 
 		m_text.transform.SetParent (m_parent.transform);
 		
 		
-		m_ladder = (GameObject)GameObject.Instantiate(m_ladderPrefab); 
+		m_ladder = GameObject.Instantiate(m_ladderPrefab); 
 		
 		// R means "pick the largest": the ladder sits on the right and the player walks right on
 		// success; L mirrors the ladder and asks for the smallest.
@@ -171,7 +171,7 @@ public class ComparingNumbersLeastMostWithNumberLineManager : SectionManager
 		
 		for(int i=0;i<2;i++)
 		{
-			m_button = (GameObject)GameObject.Instantiate(m_ButtonRectPrefab); 
+			m_button = GameObject.Instantiate(m_ButtonRectPrefab); 
 			m_button.transform.position = new Vector3(-1.4f + i*2.8f,3f,0f);
 			m_button.transform.Find("Num").GetComponent<TextMesh>().text = IntToString(m_Num[m_currentTest][i]);
 			m_button.name = IntToString(m_Num[m_currentTest][i]);
@@ -381,7 +381,7 @@ public class ComparingNumbersLeastMostWithNumberLineManager : SectionManager
 	
 	private void SetMoveText()
 	{
-		m_moveText = (GameObject)GameObject.Instantiate(m_text.transform.Find("text").gameObject); 
+		m_moveText = GameObject.Instantiate(m_text.transform.Find("text").gameObject); 
 		m_moveText.transform.position = m_text.transform.Find("text").position;
 		m_moveText.transform.SetParent (m_parent.transform);
 		// Animation chain: SetMoveText -> MoveText -> SetLadder -> MoveRect -> ShowDot -> lines ->
