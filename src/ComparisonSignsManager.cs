@@ -89,7 +89,7 @@ public class ComparisonSignsManager : SectionManager {
 	
 	protected override void BuildSectionUI() {
 		if (!m_dish) {
-			m_dish = (GameObject)Instantiate(m_dishPrefab);
+			m_dish = Instantiate(m_dishPrefab);
 		}
 	
 		// Resting position is anchored on the sprite's bottom edge: y = -4.5 plus half its
@@ -218,14 +218,14 @@ public class ComparisonSignsManager : SectionManager {
 
 		// MoveSymbol is always the correct answer, independent of what was picked.
 		if (LNum[m_currentTest] > RNum[m_currentTest]) {
-			MoveSymbol= (GameObject)Instantiate(DaYuPrefab);
+			MoveSymbol= Instantiate(DaYuPrefab);
 		}
 		else {
 			if (LNum[m_currentTest] < RNum[m_currentTest]) {
-				MoveSymbol= (GameObject)Instantiate(XiaoYuPrefab);
+				MoveSymbol= Instantiate(XiaoYuPrefab);
 			}
 			else {
-				MoveSymbol= (GameObject)Instantiate(DengYuPrefab);
+				MoveSymbol= Instantiate(DengYuPrefab);
 			}
 		}
 		MoveSymbol.transform.position = m_dish.transform.position;
@@ -324,11 +324,11 @@ public class ComparisonSignsManager : SectionManager {
 		kuang2.transform.position=new Vector3(4.55f, -2.7f, 0);
 		kuang2.transform.SetParent(rect.transform);
 
-		DaYu = (GameObject)Instantiate(DaYuPrefab);
+		DaYu = Instantiate(DaYuPrefab);
 		DaYu.name = "DaYu";
-		XiaoYu = (GameObject)Instantiate(XiaoYuPrefab);
+		XiaoYu = Instantiate(XiaoYuPrefab);
 		XiaoYu.name = "XiaoYu";
-		DengYu = (GameObject)Instantiate(DengYuPrefab);
+		DengYu = Instantiate(DengYuPrefab);
 		DengYu.name = "DengYu";
 
 		// Range(1, 15) gives 1..14: the greater-than sign lands in the top frame for 1..5, the
