@@ -257,7 +257,7 @@ public class ComplementaryFractionManager : SectionManager
 			// These cells are parented to the m_longcube template before it is cloned, so every
 			// bar cloned below carries exactly denominator cells. Each bar's child indices are
 			// cell indices.
-			GameObject o = (GameObject)Instantiate (m_smallcubel);
+			GameObject o = Instantiate (m_smallcubel);
 			o.transform.parent = m_longcube.transform;
 			// Cells stack upward from 3.65 below the bar's centre. The gap d spreads n cells over
 			// 6.7 units, and n is at least 4, so n-1 is never zero. For example, n=5 with a cell
@@ -270,7 +270,7 @@ public class ComplementaryFractionManager : SectionManager
 		for (int i = 0; i < 10; i++) {
 			// Exactly ten choosable bars are cloned. MouseEnter, MouseDown and Submit read the bar
 			// index from the single character after "L", so the names run from "L0" to "L9".
-			GameObject o = (GameObject)Instantiate (m_longcube);
+			GameObject o = Instantiate (m_longcube);
 			o.name = "L" + i + "";
 			m_listLongCube.Add (o);
 			// Bars sit 1.2 apart, starting at -6.92. L9 lands at 3.88.
@@ -295,7 +295,7 @@ public class ComplementaryFractionManager : SectionManager
 		}
 		
 		//初始化右侧要比较或相加的长尺条
-		GameObject t = (GameObject)Instantiate (m_longcube);
+		GameObject t = Instantiate (m_longcube);
 		t.transform.position = new Vector2 (6.9f, 0);
 		m_listLongCube.Add (t);
 		//根据m_listmolecular[m_currentTest]长度显示绿色或红色的白色框架
@@ -330,7 +330,7 @@ public class ComplementaryFractionManager : SectionManager
 		// Nine plus signs fill the gaps between the ten choosable bars. The list must already hold
 		// at least ten bars.
 		for (int i = 0; i < 9; i++) {
-			GameObject o = (GameObject)Instantiate (m_add);
+			GameObject o = Instantiate (m_add);
 			o.GetComponent<SpriteRenderer> ().color = new Color32 (255, 255, 255, 110);//更改符号的颜色，使其半透明
 			o.transform.position = new Vector2 ((m_listLongCube [i].transform.position.x + m_listLongCube [i + 1].transform.position.x) / 2, y);
 			m_listadd.Add (o);
@@ -348,7 +348,7 @@ public class ComplementaryFractionManager : SectionManager
 		// There are eleven labels, one for each bar including the target. Each label reads 1 over
 		// the denominator.
 		for (int i = 0; i < 11; i++) {
-			GameObject o = (GameObject)Instantiate (m_grade);
+			GameObject o = Instantiate (m_grade);
 			o.transform.GetChild (0).GetComponent<TextMesh> ().text = "1";
 			o.transform.GetChild (1).GetComponent<TextMesh> ().text = m_listdenominator [m_currentTest] + "";
 			o.transform.position = new Vector2 (m_listLongCube [i].transform.position.x, 4.73f);
@@ -374,18 +374,18 @@ public class ComplementaryFractionManager : SectionManager
 		//控制角色初始位置
 		p_player.transform.position=new Vector2(-9f,-4.35f);
 		//实例化prefab
-		m_bj = Instantiate (m_bjPrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
+		m_bj = Instantiate (m_bjPrefabs, new Vector2 (100, 100), Quaternion.identity);
 		//实例化background
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_bj.GetComponent<SpriteRenderer> ().sprite;
 		// Working objects are created at (100,100), off screen. Moving an object back to that
 		// point is how this class hides it.
-		m_light = Instantiate (m_lightPrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
-		m_symbol = Instantiate (m_symbolPrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
-		m_longcube = Instantiate (m_longcubePrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
-		m_smallcubel = Instantiate (m_smallcubelPrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
-		m_grade = Instantiate (m_gradePrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
-		m_add = Instantiate (m_addPrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
-		m_text = Instantiate (m_textPrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
+		m_light = Instantiate (m_lightPrefabs, new Vector2 (100, 100), Quaternion.identity);
+		m_symbol = Instantiate (m_symbolPrefabs, new Vector2 (100, 100), Quaternion.identity);
+		m_longcube = Instantiate (m_longcubePrefabs, new Vector2 (100, 100), Quaternion.identity);
+		m_smallcubel = Instantiate (m_smallcubelPrefabs, new Vector2 (100, 100), Quaternion.identity);
+		m_grade = Instantiate (m_gradePrefabs, new Vector2 (100, 100), Quaternion.identity);
+		m_add = Instantiate (m_addPrefabs, new Vector2 (100, 100), Quaternion.identity);
+		m_text = Instantiate (m_textPrefabs, new Vector2 (100, 100), Quaternion.identity);
 		
 		//调整框架大小
 		changeborder (m_listdenominator [m_currentTest], m_smallcubel);
