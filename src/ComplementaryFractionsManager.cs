@@ -121,7 +121,7 @@ public class ComplementaryFractionsManager : SectionManager {
 		// example, with piece height 0.6 and denominator 10 the gap is (6.7 - 6) / 9, about 0.078.
 		float space = (6.7f - m_smallcubel.transform.GetChild (0).GetComponent<SpriteRenderer> ().bounds.size.y * m_listdenominator[m_currentTest]) / ((float)m_listdenominator[m_currentTest] - 1f);//smallcube之间的空隙
 		for (int i = 0; i < m_listdenominator[m_currentTest]; i++) {
-			GameObject smallcube = Instantiate (m_smallcubel)as GameObject;
+			GameObject smallcube = Instantiate (m_smallcubel);
 			// The pieces are parented to the template bar before it is cloned, so every clone
 			// below already carries denominator pieces.
 			smallcube.transform.parent = m_longcube.transform;
@@ -132,7 +132,7 @@ public class ComplementaryFractionsManager : SectionManager {
 		}
 
 		for (int i = 0; i < 10; i++) {
-			GameObject longcube = Instantiate (m_longcube) as GameObject;
+			GameObject longcube = Instantiate (m_longcube);
 			// Handlers read the index back with Substring(1,1). This single digit only works while
 			// there are at most ten bars.
 			longcube.name = "L" + i + "";
@@ -157,7 +157,7 @@ public class ComplementaryFractionsManager : SectionManager {
 		}
 		// The target bar is added last, so the rest of the class reaches it as
 		// m_listLongCube[Count - 1].
-		GameObject lastlongcube = Instantiate (m_longcube) as GameObject;
+		GameObject lastlongcube = Instantiate (m_longcube);
 		lastlongcube.transform.position = new Vector2 (6.9f,0f);
 		m_listLongCube.Add (lastlongcube);
 		// The first numerator pieces of the target show as filled slots. The remaining pieces show
@@ -186,7 +186,7 @@ public class ComplementaryFractionsManager : SectionManager {
 	/// </summary>
 	void Initsymbol(float positionY){
 		for (int i = 0; i < 9 ; i++) {
-			GameObject add = Instantiate (m_add) as GameObject;
+			GameObject add = Instantiate (m_add);
 			// Alpha 110 is the dimmed state. Hovering and picking raise it to 255.
 			add.GetComponent<SpriteRenderer> ().color = new Color32 (255, 255, 255, 110);
 			add.transform.position = new Vector2 ((m_listLongCube[i].transform.position.x + m_listLongCube[i+1].transform.position.x)/2,positionY);
@@ -200,7 +200,7 @@ public class ComplementaryFractionsManager : SectionManager {
 		// This creates eleven labels, one above each bar including the target. Every label starts
 		// as 1/denominator.
 		for (int i = 0; i < 11; i++) {
-			GameObject grade = Instantiate (m_grade) as GameObject;
+			GameObject grade = Instantiate (m_grade);
 			grade.transform.GetChild (0).GetComponent<TextMesh> ().text = "1";
 			grade.transform.GetChild (1).GetComponent<TextMesh> ().text = m_listdenominator[m_currentTest] + "";
 			grade.transform.position = new Vector2 (m_listLongCube[i].transform.position.x,4.73f);
@@ -221,15 +221,15 @@ public class ComplementaryFractionsManager : SectionManager {
 		// must precede InitLongCube.
 		p_beaconMiddle.transform.localScale = new Vector2 (0.1f,12f);
 		p_player.transform.position = new Vector2 (-9f,-4.35f);
-		m_bj = Instantiate (m_bjPrefabs, new Vector2 (100,100), Quaternion.identity) as GameObject;
+		m_bj = Instantiate (m_bjPrefabs, new Vector2 (100,100), Quaternion.identity);
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_bj.GetComponent<SpriteRenderer> ().sprite;
-		m_light = Instantiate (m_lightPrefabs, new Vector2 (100,100), Quaternion.identity) as GameObject;
-		m_symbol = Instantiate (m_symbolPrefabs, new Vector2 (100,100), Quaternion.identity) as GameObject;
-		m_longcube = Instantiate (m_longcubePrefabs, new Vector2 (100,100), Quaternion.identity) as GameObject;
-		m_smallcubel = Instantiate (m_smallcubelPrefabs, new Vector2 (100,100), Quaternion.identity) as GameObject;
-		m_grade = Instantiate (m_gradePrefabs, new Vector2 (100,100), Quaternion.identity) as GameObject;
-		m_add = Instantiate (m_addPrefabs, new Vector2 (100,100), Quaternion.identity) as GameObject;
-		m_text = Instantiate (m_textPrefabs, new Vector2 (100,100), Quaternion.identity) as GameObject;
+		m_light = Instantiate (m_lightPrefabs, new Vector2 (100,100), Quaternion.identity);
+		m_symbol = Instantiate (m_symbolPrefabs, new Vector2 (100,100), Quaternion.identity);
+		m_longcube = Instantiate (m_longcubePrefabs, new Vector2 (100,100), Quaternion.identity);
+		m_smallcubel = Instantiate (m_smallcubelPrefabs, new Vector2 (100,100), Quaternion.identity);
+		m_grade = Instantiate (m_gradePrefabs, new Vector2 (100,100), Quaternion.identity);
+		m_add = Instantiate (m_addPrefabs, new Vector2 (100,100), Quaternion.identity);
+		m_text = Instantiate (m_textPrefabs, new Vector2 (100,100), Quaternion.identity);
 		changeborder (m_listdenominator[m_currentTest],m_smallcubel);
 		InitLongCube ();
 		// Level 0 shows no fraction labels, so everything tied to m_listGrade is skipped there.
