@@ -117,9 +117,9 @@ public class CompleteBoxFillManager : SectionManager {
         m_currentTestIsCorrect = true;
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
 
-        var temp = (GameObject)Instantiate(m_BK_Up);
+        var temp = Instantiate(m_BK_Up);
         temp.transform.position = new Vector3(0f, 5.6f, 0f);
-        temp = (GameObject)Instantiate(m_BKsPrefab);
+        temp = Instantiate(m_BKsPrefab);
     }
 
     /// <summary>
@@ -132,7 +132,7 @@ public class CompleteBoxFillManager : SectionManager {
         // Bottom grid: m_Num columns, filled upward row by row from y = -4.5. Index i sits at
         // column i % m_Num and row i / m_Num.
         for (int i = 0; i < m_Num[m_currentTest] * m_Num1[m_currentTest]; i++) {
-            m_rectDown.Add((GameObject)Instantiate(m_rectPrefab));
+            m_rectDown.Add(Instantiate(m_rectPrefab));
             m_rectDown[i].transform.SetParent(m_parent.transform);
             m_rectDown[i].name = i.ToString();
             m_rectDown[i].transform.position = new Vector3(-m_Num[m_currentTest] * m_rectSize / 2 +
@@ -140,7 +140,7 @@ public class CompleteBoxFillManager : SectionManager {
             m_rectDown[i].transform.Find("orange").gameObject.SetActive(true);
             m_rectDown[i].transform.Find("rect").gameObject.SetActive(false); ;
         }
-        m_lineDown = (GameObject)Instantiate(m_lineDownPrefab);
+        m_lineDown = Instantiate(m_lineDownPrefab);
         m_lineDown.transform.position = new Vector3(m_rectDown[0].transform.position.x - 0.4f, m_rectDown[0].transform.position.y - 0.6f, 0);
         m_lineDown.transform.Find("R").transform.position = new Vector3(m_rectDown[m_Num[m_currentTest] - 1].transform.position.x + 0.4f,
             m_rectDown[0].transform.position.y - 0.6f, 0);
@@ -154,7 +154,7 @@ public class CompleteBoxFillManager : SectionManager {
         m_lineDown.transform.Find("text").position = new Vector3(m_lineDown.transform.Find("line").position.x + m_lineDown.transform.Find("line").GetComponent<Renderer>().bounds.size.x / 2,
             m_lineDown.transform.Find("text").position.y, 0);
 
-        m_lineLeft = (GameObject)Instantiate(m_lineLeftPrefab);
+        m_lineLeft = Instantiate(m_lineLeftPrefab);
         m_lineLeft.transform.position = new Vector3(m_rectDown[0].transform.position.x - 0.6f, m_rectDown[0].transform.position.y - 0.4f, 0);
         m_lineLeft.transform.Find("R").transform.position = new Vector3(m_rectDown[0].transform.position.x - 0.6f,
             m_rectDown[m_rectDown.Count - 1].transform.position.y + 0.4f, 0);
@@ -170,7 +170,7 @@ public class CompleteBoxFillManager : SectionManager {
         // names are indices, so picking box k keeps k+1 boxes. Only levels 0 and 1 pick them:
         // higher levels type the grid's count, and boxes left unfilled would count as errors.
         for (int i = 0; i < m_Num[m_currentTest] * m_Num1[m_currentTest] && m_currentLevel < 2; i++) {
-            m_testRect.Add((GameObject)Instantiate(m_rectPrefab));
+            m_testRect.Add(Instantiate(m_rectPrefab));
             m_testRect[m_testRect.Count - 1].transform.SetParent(m_parent.transform);
             m_testRect[m_testRect.Count - 1].name = i.ToString();
             m_testRect[m_testRect.Count - 1].transform.position = new Vector3(m_rectDown[m_rectDown.Count - 1].transform.position.x + ((i % m_Num[m_currentTest]) + 1) * (m_rectSize - 0.02f),
@@ -186,7 +186,7 @@ public class CompleteBoxFillManager : SectionManager {
 
         int n = m_Num[m_currentTest] * m_Num1[m_currentTest] + m_Num2[m_currentTest];
         for (int i = 0; i < n; i++) {
-            m_rect.Add((GameObject)Instantiate(m_rectPrefab));
+            m_rect.Add(Instantiate(m_rectPrefab));
             m_rect[i].transform.SetParent(m_parent.transform);
             m_rect[i].name = i.ToString();
             // The top boxes start at y = 3.5 and stack downward with a full box step between rows.
@@ -201,17 +201,17 @@ public class CompleteBoxFillManager : SectionManager {
         }
 
         if (m_currentLevel == 1) {
-            m_lable = (GameObject)Instantiate(m_lablePrifab);
+            m_lable = Instantiate(m_lablePrifab);
             m_lable.transform.position = new Vector3(0, 2.2f, 0);
             m_lable.GetComponent<TextMesh>().text = n.ToString();
             m_lable.transform.SetParent(m_parent.transform);
         }
 
         if (m_currentLevel > 1) {
-            m_lable = (GameObject)Instantiate(m_lablePrifab);
+            m_lable = Instantiate(m_lablePrifab);
             m_lable.transform.position = new Vector3(0, 2.2f, 0);
             m_lable.GetComponent<TextMesh>().text = string.Empty;
-            m_inputButton = (GameObject)Instantiate(m_inputButtonPrefab);
+            m_inputButton = Instantiate(m_inputButtonPrefab);
             m_inputButton.transform.position = m_lable.transform.position;
             m_Button = m_inputButton.transform.Find("inputButton").gameObject;
         }
@@ -377,7 +377,7 @@ public class CompleteBoxFillManager : SectionManager {
         if (m_currentLevel < 2) {
             int n = int.Parse (sender.name) + 1;
             if (!m_tip) {
-                m_tip = (GameObject)Instantiate (m_tipPrefab);
+                m_tip = Instantiate (m_tipPrefab);
                 m_tip.GetComponent<SpriteRenderer>().color = Color.black;
             }
             else {
