@@ -139,9 +139,9 @@ public class CompleteBoxManager : SectionManager {
 		// Swaps the shared background sprite for this section's sprite, then adds the header and
 		// decoration objects.
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-		GameObject g = (GameObject) Instantiate(m_BK_Up);
+		GameObject g = Instantiate(m_BK_Up);
 		g.transform.position = new Vector3(0, 5.6f, 0);
-		g = (GameObject)Instantiate(m_BKsPrefab) as GameObject;
+		g = Instantiate(m_BKsPrefab);
 	}
 	
 	protected override void BuildSectionUI () {
@@ -149,7 +149,7 @@ public class CompleteBoxManager : SectionManager {
 		m_parent = new GameObject("Parent");
 
 		for(int i =0;i<m_Num[m_currentTest]*m_Num1[m_currentTest];i++){
-			m_rectDown.Add((GameObject)Instantiate(m_rectPrefab));
+			m_rectDown.Add(Instantiate(m_rectPrefab));
 			m_rectDown[i].transform.SetParent(m_parent.transform);
 			m_rectDown[i].name = i.ToString();
 			// Square i sits in column i % cols and row i / cols, centred on x = 0 from y = -4.5
@@ -162,7 +162,7 @@ public class CompleteBoxManager : SectionManager {
 		}
 
 		// 组合下边框
-		m_lineDown = (GameObject)Instantiate(m_lineDownPrefab);
+		m_lineDown = Instantiate(m_lineDownPrefab);
 		m_lineDown.transform.position = new Vector3(m_rectDown[0].transform.position.x - 0.4f, 
 		                                            m_rectDown[0].transform.position.y - 0.6f, 
 		                                            0);
@@ -181,7 +181,7 @@ public class CompleteBoxManager : SectionManager {
 		                                                         0);
 		
 		// 组合左边框
-		m_lineLeft = (GameObject)Instantiate(m_lineLeftPrefab);
+		m_lineLeft = Instantiate(m_lineLeftPrefab);
 		m_lineLeft.transform.position = new Vector3(m_rectDown[0].transform.position.x - 0.6f, 
 		                                            m_rectDown[0].transform.position.y - 0.4f, 0);
 		m_lineLeft.transform.Find("R").transform.position = new Vector3(m_rectDown[0].transform.position.x - 0.6f,
@@ -199,7 +199,7 @@ public class CompleteBoxManager : SectionManager {
 		                                                         0); 
 		
 		for (int i = 0; i < m_Num2[m_currentTest]; i++) {
-			m_testRect.Add((GameObject)Instantiate(m_rectPrefab));
+			m_testRect.Add(Instantiate(m_rectPrefab));
 			m_testRect[m_testRect.Count - 1].transform.SetParent(m_parent.transform);
 			// Names end in "000", so for i ≥ 1 they parse to i * 1000. The < 100 test in MoveRect
 			// then keeps these extra squares out of column grouping.
@@ -216,7 +216,7 @@ public class CompleteBoxManager : SectionManager {
 		// 99 answer squares in rows of 10, one per possible answer from 1 to 99. Each square's
 		// name is its index, and name + 1 is the count it stands for.
 		for(int i = 0;i < 99;i++){
-			m_rect.Add((GameObject)Instantiate(m_rectPrefab));
+			m_rect.Add(Instantiate(m_rectPrefab));
 			m_rect[i].transform.SetParent(m_parent.transform);
 			m_rect[i].name = i.ToString();
 			m_rect[i].transform.position = new Vector3(-10*m_rectSize / 2 + m_rectSize * (i % 10), 3.5f - m_rectSize * (i / 10), 0);
@@ -237,10 +237,10 @@ public class CompleteBoxManager : SectionManager {
 		
 		if(m_currentLevel % 2 == 1){
 
-			m_lable =(GameObject)Instantiate(m_lablePrifab);
+			m_lable =Instantiate(m_lablePrifab);
 			m_lable.transform.position = new Vector3(0, 2.2f, 0);
 			m_lable.GetComponent<TextMesh>().text = string.Empty;
-			m_inputButton=(GameObject)Instantiate(m_inputButtonPrefab);
+			m_inputButton=Instantiate(m_inputButtonPrefab);
 			m_inputButton.transform.position = m_lable.transform.position;
 			m_Button = m_inputButton.transform.Find("inputButton").gameObject;
 		}
@@ -441,7 +441,7 @@ public class CompleteBoxManager : SectionManager {
 			
 			// 赋值tip文字
 			if(!m_tip){
-				m_tip = (GameObject)Instantiate(m_tipPrefab);
+				m_tip = Instantiate(m_tipPrefab);
 			}else{
 				m_tip.SetActive(true);
 			}
