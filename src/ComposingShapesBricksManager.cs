@@ -199,13 +199,13 @@ public class ComposingShapesBricksManager : SectionManager
 
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
 
-		GameObject BK_Up = GameObject.Instantiate(m_BK_Up) as GameObject;
+		GameObject BK_Up = GameObject.Instantiate(m_BK_Up);
 		BK_Up.transform.position = new Vector3(0,5.6f,0);
 
-		m_BKDown = GameObject.Instantiate(m_BKDownPrefab) as GameObject;
+		m_BKDown = GameObject.Instantiate(m_BKDownPrefab);
 		m_BKDown.transform.position = new Vector3(0,-5.4f,0);
 
-		m_UpLine = GameObject.Instantiate(m_UpLinePrefab) as GameObject;
+		m_UpLine = GameObject.Instantiate(m_UpLinePrefab);
 		m_UpLine.transform.position = new Vector3(0,5.0f,0);
 		foreach (Transform child in m_UpLine.transform)
 		{
@@ -230,7 +230,7 @@ public class ComposingShapesBricksManager : SectionManager
 		for (int i = 0; i < 6; i++)
 		{
 			GameObject lineGO = m_UpLine.transform.Find("line"+(i+1).ToString()).gameObject;
-			m_inputLine.Add(GameObject.Instantiate(lineGO) as GameObject);
+			m_inputLine.Add(GameObject.Instantiate(lineGO));
 			// The line is named "Line" plus its block's number so MouseActions can find the line
 			// for a block by name.
 			m_inputLine[i].name = "Line" + m_Num[m_currentTest][i].ToString();
@@ -245,13 +245,13 @@ public class ComposingShapesBricksManager : SectionManager
 			}
 			if(m_currentLevel<2)
 			{
-				m_inputRect.Add(GameObject.Instantiate(m_Lv1RectPrefab.transform.Find(m_Num[m_currentTest][i].ToString()).gameObject) as GameObject);
+				m_inputRect.Add(GameObject.Instantiate(m_Lv1RectPrefab.transform.Find(m_Num[m_currentTest][i].ToString()).gameObject));
 			}
 			else
 			{
 				// Level 2+ block prefabs are looked up as "<target>_<number>", so each target
 				// shape has its own set of pieces.
-				m_inputRect.Add(GameObject.Instantiate(m_Lv2RectPrefab.transform.Find((m_Num1[m_currentTest]/10).ToString()+"_"+ m_Num[m_currentTest][i].ToString()).gameObject) as GameObject);
+				m_inputRect.Add(GameObject.Instantiate(m_Lv2RectPrefab.transform.Find((m_Num1[m_currentTest]/10).ToString()+"_"+ m_Num[m_currentTest][i].ToString()).gameObject));
 			}
 			m_inputRect[i].name = m_Num[m_currentTest][i].ToString();
 			m_inputRect[i].transform.SetParent(m_parent.transform);
@@ -261,11 +261,11 @@ public class ComposingShapesBricksManager : SectionManager
 
 		if (m_currentLevel<2)
 		{
-			m_tipRect = GameObject.Instantiate(m_Lv1RectPrefab.transform.Find(m_Num1[m_currentTest].ToString()).gameObject) as GameObject;
+			m_tipRect = GameObject.Instantiate(m_Lv1RectPrefab.transform.Find(m_Num1[m_currentTest].ToString()).gameObject);
 		}      	
 		else
 		{
-			m_tipRect = GameObject.Instantiate(m_Lv2RectPrefab.transform.Find(m_Num1[m_currentTest].ToString()).gameObject) as GameObject;
+			m_tipRect = GameObject.Instantiate(m_Lv2RectPrefab.transform.Find(m_Num1[m_currentTest].ToString()).gameObject);
 		}
 		m_tipRect.name = (m_Num1[m_currentTest]/10).ToString();
 		// The target sits on top of the bottom bar: half of each height added to the bar's centre.
