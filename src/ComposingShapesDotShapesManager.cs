@@ -194,9 +194,9 @@ public class ComposingShapesDotShapesManager : SectionManager {
     m_currentTestIsCorrect = true;
 
     GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-    m_blue = Instantiate(m_bluePrefab) as GameObject;
+    m_blue = Instantiate(m_bluePrefab);
     m_blue.transform.position = new Vector3(0,-6+m_blue.GetComponent<Renderer>().bounds.size.y,0);
-    GameObject temp = Instantiate(m_BK1)as GameObject;
+    GameObject temp = Instantiate(m_BK1);
     temp.transform.position = new Vector3(0,5.6f,0);
   }
 
@@ -212,7 +212,7 @@ public class ComposingShapesDotShapesManager : SectionManager {
     {
       if(m_Num[m_currentTest] == 0)
       { 
-        m_quadrilateral.Add(Instantiate(m_quadrilateralPrefabs[m_rectIndex[m_currentTest][i]]) as GameObject);
+        m_quadrilateral.Add(Instantiate(m_quadrilateralPrefabs[m_rectIndex[m_currentTest][i]]));
 				m_quadrilateral[i].transform.position = new Vector3(-3 + ( i * 4),m_blue.transform.position.y,0);
         m_quadrilateral[i].transform.SetParent(m_parent.transform);
 
@@ -223,7 +223,7 @@ public class ComposingShapesDotShapesManager : SectionManager {
       }
       else if(m_Num[m_currentTest] == 1)
       {
-        m_triangle.Add(Instantiate(m_trianglePrefabs[m_rectIndex[m_currentTest][i]]) as GameObject);
+        m_triangle.Add(Instantiate(m_trianglePrefabs[m_rectIndex[m_currentTest][i]]));
 				m_triangle[i].transform.position = new Vector3(-3 + ( i * 3),m_blue.transform.position.y,0);
         m_triangle[i].transform.SetParent(m_parent.transform);
         foreach(Transform T in m_triangle[i].transform.Find("line"))
@@ -284,7 +284,7 @@ public class ComposingShapesDotShapesManager : SectionManager {
     // NewTest destroys.
     if(!m_go)
     {
-        m_go = Instantiate(m_goPrefab) as GameObject;
+        m_go = Instantiate(m_goPrefab);
         m_go.transform.position = new Vector3(7,-3.5f);
     }
 		m_go.SetActive(false);
@@ -426,7 +426,7 @@ public class ComposingShapesDotShapesManager : SectionManager {
 				}
 			}
 			m_dot.Add(sender);
-			m_dotLine.Add(Instantiate(m_linesPrefab)as GameObject);
+			m_dotLine.Add(Instantiate(m_linesPrefab));
       m_dotLine[(m_dotLine.Count) - 1].transform.SetParent(m_parent.transform);
 			m_dotLine[(m_dotLine.Count) - 1].name = sender.name;
 			m_dotLine[(m_dotLine.Count) - 1].transform.position = sender.transform.position;
@@ -655,7 +655,7 @@ public class ComposingShapesDotShapesManager : SectionManager {
 				endPoint = SetErrorPos(dot);
 			}
 			
-			m_moveLine.Add(Instantiate(m_LinePrefab)as GameObject);
+			m_moveLine.Add(Instantiate(m_LinePrefab));
 			// This reduces to endPoint.x - pos, placing the line so that its far end, pos to the
 			// right, sits above the end point.
 			float x = m_moveLine[(m_moveLine.Count)-1].transform.position.x - ((m_moveLine[(m_moveLine.Count)-1].transform.position.x + pos) - endPoint.x);
