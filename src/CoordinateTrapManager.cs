@@ -129,20 +129,20 @@ public class CoordinateTrapManager : SectionManager
 		
 		parentGo = new GameObject("Parent");
 		
-		barBgGo = Instantiate(Section4_Prefab.transform.Find("BarBg").gameObject) as GameObject;
+		barBgGo = Instantiate(Section4_Prefab.transform.Find("BarBg").gameObject);
 		barBgGo.transform.parent = parentGo.transform;
 		
-		numGo = Instantiate(Section4_Prefab.transform.Find("Num").gameObject) as GameObject;
+		numGo = Instantiate(Section4_Prefab.transform.Find("Num").gameObject);
         numGo.transform.position = new Vector3(0f, 4.51f, 0f);
 		numGo.transform.Find("P_X").GetComponent<TextMesh>().text = pointArr[m_currentTest].x.ToString();
 		numGo.transform.Find("P_Y").GetComponent<TextMesh>().text = pointArr[m_currentTest].y.ToString();
 		numGo.transform.parent = parentGo.transform;
 		
-		cannonGo = Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject) as GameObject;
+		cannonGo = Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject);
 		cannonGo.transform.position = new Vector3(0f, -5.46f, 0f);
 		cannonGo.transform.parent = parentGo.transform;
 		
-		bombGo = Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject) as GameObject;
+		bombGo = Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
 		bombGo.transform.GetComponent<SpriteRenderer>().color = new Vector4(1f, 1f, 1f, 0.5f);
 		bombGo.transform.position = new Vector3(cannonGo.transform.Find("Up/GameObject").position.x, cannonGo.transform.Find("Up/GameObject").position.y + 1.23f, 0f);
 		bombGo.transform.parent = parentGo.transform;
@@ -188,7 +188,7 @@ public class CoordinateTrapManager : SectionManager
 	/// names match.
 	/// </summary>
 	void CreateNumberLine(Vector3 p, string type, Vector2 p_max, Vector2 p_dis, bool isAppear) {
-		numberLineGo = Instantiate(Section4_Prefab.transform.Find("NumberLine").gameObject) as GameObject;
+		numberLineGo = Instantiate(Section4_Prefab.transform.Find("NumberLine").gameObject);
 		numberLineGo.transform.parent = parentGo.transform;
 		numberLineGo.transform.position = p;
 		
@@ -212,10 +212,10 @@ public class CoordinateTrapManager : SectionManager
 			// + 6.5 - 0.5) / 19 ≈ 0.737. For "One": (8 - 0 - 0.5) / 10 = 0.75. The vertical ticks
 			// reuse this x spacing, so the grid cells stay square.
 			float dis = (p_dis.x - p.x - 0.5f)/p_max.x;
-			dis2 = (float)dis;
+			dis2 = dis;
 			for(int i=0; i<=p_max.x; i++)
 			{
-				GameObject go = Instantiate(numberLineGo.transform.Find("0").gameObject) as GameObject;
+				GameObject go = Instantiate(numberLineGo.transform.Find("0").gameObject);
 				go.transform.position = new Vector3(p.x + dis*i, p.y, 0f);
 				go.transform.name = i.ToString();
 				go.transform.Find("Num").GetComponent<TextMesh>().text = i.ToString();
@@ -234,7 +234,7 @@ public class CoordinateTrapManager : SectionManager
 			
 			for(int i=0; i<=p_max.y; i++)
 			{
-				GameObject go = Instantiate(numberLineGo.transform.Find("0").gameObject) as GameObject;
+				GameObject go = Instantiate(numberLineGo.transform.Find("0").gameObject);
 				// The y ticks are rotated 90° to lie along the vertical axis.
 				go.transform.eulerAngles = new Vector3(0f, 0f, 90f);
 				go.transform.position = new Vector3(p.x, p.y + dis*i, 0f);
@@ -270,10 +270,10 @@ public class CoordinateTrapManager : SectionManager
 			numberLineGo.transform.Find("V_Line").position = p;
 
 			float dis = (p_dis.x - p.x - 0.5f)/p_max.x;
-			dis2 = (float)dis;
+			dis2 = dis;
 			for(int i=0; i<=p_max.x; i++)
 			{
-				GameObject go = Instantiate(numberLineGo.transform.Find("0").gameObject) as GameObject;
+				GameObject go = Instantiate(numberLineGo.transform.Find("0").gameObject);
 				go.transform.position = new Vector3(p.x + dis*i, p.y, 0f);
 				go.transform.name = i.ToString();
                 go.transform.Find("Num").GetComponent<TextMesh>().text = i.ToString();
@@ -288,7 +288,7 @@ public class CoordinateTrapManager : SectionManager
 				// Each positive tick gets a mirror tick at -i. Zero is skipped so that it exists
 				// only once.
 				if(i != 0) {
-                	go = Instantiate(numberLineGo.transform.Find("0").gameObject) as GameObject;
+                	go = Instantiate(numberLineGo.transform.Find("0").gameObject);
 					go.transform.position = new Vector3(p.x - dis*i, p.y, 0f);
 					go.transform.name = (-i).ToString();
 	                go.transform.Find("Num").GetComponent<TextMesh>().text = (-i).ToString();
@@ -300,7 +300,7 @@ public class CoordinateTrapManager : SectionManager
 			
 			for(int i=0; i<=p_max.y; i++)
 			{
-				GameObject go = Instantiate(numberLineGo.transform.Find("0").gameObject) as GameObject;
+				GameObject go = Instantiate(numberLineGo.transform.Find("0").gameObject);
 				go.transform.eulerAngles = new Vector3(0f, 0f, 90f);
 				go.transform.position = new Vector3(p.x, p.y + dis*i, 0f);
 				go.transform.name = i.ToString();
@@ -315,7 +315,7 @@ public class CoordinateTrapManager : SectionManager
 				}
 				
 				if(i != 0) {
-					go = Instantiate(numberLineGo.transform.Find("0").gameObject) as GameObject;
+					go = Instantiate(numberLineGo.transform.Find("0").gameObject);
 					go.transform.eulerAngles = new Vector3(0f, 0f, 90f);
 					go.transform.position = new Vector3(p.x, p.y - dis*i, 0f);
 					go.transform.name = (-i).ToString();
@@ -336,7 +336,7 @@ public class CoordinateTrapManager : SectionManager
 			// On levels 2 and 5 helper lines are drawn through every tick, on both signs. They use
 			// the same dis2 spacing as the ticks, so they line up.
 			for(int i=0; i<=p_max.x; i++) {
-				GameObject go = Instantiate(Section4_Prefab.transform.Find("Line").gameObject) as GameObject;
+				GameObject go = Instantiate(Section4_Prefab.transform.Find("Line").gameObject);
 				go.transform.position = new Vector3(p.x + dis2*i, p.y, 0f);
 				go.transform.parent = parentGo.transform;
 				go.transform.GetComponent<SpriteRenderer>().sortingOrder = 0;
@@ -344,7 +344,7 @@ public class CoordinateTrapManager : SectionManager
 				go.transform.GetComponent<SpriteRenderer>().color = new Vector4(0f, 0f, 0f, 0.5f);
 				
 				if(i != 0) {
-					go = Instantiate(Section4_Prefab.transform.Find("Line").gameObject) as GameObject;
+					go = Instantiate(Section4_Prefab.transform.Find("Line").gameObject);
 					go.transform.position = new Vector3(p.x - dis2*i, p.y, 0f);
 					go.transform.parent = parentGo.transform;
 					go.transform.GetComponent<SpriteRenderer>().sortingOrder = 0;
@@ -354,7 +354,7 @@ public class CoordinateTrapManager : SectionManager
 			}
 			
 			for(int i=0; i<=p_max.y; i++) {
-				GameObject go = Instantiate(Section4_Prefab.transform.Find("Line").gameObject) as GameObject;
+				GameObject go = Instantiate(Section4_Prefab.transform.Find("Line").gameObject);
 				go.transform.eulerAngles = new Vector3(0f, 0f, 90f);
 				go.transform.position = new Vector3(p.x, p.y + dis2*i, 0f);
 				go.transform.parent = parentGo.transform;
@@ -364,7 +364,7 @@ public class CoordinateTrapManager : SectionManager
 				
 				
 				if(i != 0) {
-					go = Instantiate(Section4_Prefab.transform.Find("Line").gameObject) as GameObject;
+					go = Instantiate(Section4_Prefab.transform.Find("Line").gameObject);
 					go.transform.eulerAngles = new Vector3(0f, 0f, 90f);
 					go.transform.position = new Vector3(p.x, p.y - dis2*i, 0f);
 					go.transform.parent = parentGo.transform;
@@ -390,7 +390,7 @@ public class CoordinateTrapManager : SectionManager
 			}
 			
 			for(int i=0; i<=p_max.x; i++) {
-				GameObject go = Instantiate(Section4_Prefab.transform.Find("Line").gameObject) as GameObject;
+				GameObject go = Instantiate(Section4_Prefab.transform.Find("Line").gameObject);
 				go.transform.position = new Vector3(p.x + dis2*i, p.y, 0f);
 				go.transform.parent = parentGo.transform;
 				go.transform.GetComponent<SpriteRenderer>().sortingOrder = 0;
@@ -398,7 +398,7 @@ public class CoordinateTrapManager : SectionManager
 				go.transform.GetComponent<SpriteRenderer>().color = new Vector4(0f, 0f, 0f, 0.5f);
 				
 				if(i != 0) {
-					go = Instantiate(Section4_Prefab.transform.Find("Line").gameObject) as GameObject;
+					go = Instantiate(Section4_Prefab.transform.Find("Line").gameObject);
 					go.transform.position = new Vector3(p.x - dis2*i, p.y, 0f);
 					go.transform.parent = parentGo.transform;
 					go.transform.GetComponent<SpriteRenderer>().sortingOrder = 0;
@@ -408,7 +408,7 @@ public class CoordinateTrapManager : SectionManager
 			}
 			
 			for(int i=0; i<=p_max.y; i++) {
-				GameObject go = Instantiate(Section4_Prefab.transform.Find("Line").gameObject) as GameObject;
+				GameObject go = Instantiate(Section4_Prefab.transform.Find("Line").gameObject);
 				go.transform.eulerAngles = new Vector3(0f, 0f, 90f);
 				go.transform.position = new Vector3(p.x, p.y + dis2*i, 0f);
 				go.transform.parent = parentGo.transform;
@@ -418,7 +418,7 @@ public class CoordinateTrapManager : SectionManager
 				
 				
 				if(i != 0) {
-					go = Instantiate(Section4_Prefab.transform.Find("Line").gameObject) as GameObject;
+					go = Instantiate(Section4_Prefab.transform.Find("Line").gameObject);
 					go.transform.eulerAngles = new Vector3(0f, 0f, 90f);
 					go.transform.position = new Vector3(p.x, p.y - dis2*i, 0f);
 					go.transform.parent = parentGo.transform;
@@ -674,7 +674,7 @@ public class CoordinateTrapManager : SectionManager
 		
 		// A copy of the number flies to its axis label, and the original is dimmed to show it has
 		// been used.
-		GameObject numGo1 = Instantiate(numGo.transform.Find("P_X").gameObject) as GameObject;
+		GameObject numGo1 = Instantiate(numGo.transform.Find("P_X").gameObject);
 		numGo1.transform.parent = parentGo.transform;
 		numGo1.transform.position = numGo.transform.Find("P_X").position;
 		numGo1.GetComponent<TextMesh>().color = Section4_Prefab.transform.Find("Line").GetComponent<SpriteRenderer>().color;
@@ -688,7 +688,7 @@ public class CoordinateTrapManager : SectionManager
 		Destroy(numGo1);
 
 		numberLineGo.transform.Find("H_Line/"+thisPoint.x+"/Num").GetComponent<TextMesh>().color = Section4_Prefab.transform.Find("Line").GetComponent<SpriteRenderer>().color;
-		GameObject lX = Instantiate(Section4_Prefab.transform.Find("Line").gameObject) as GameObject;
+		GameObject lX = Instantiate(Section4_Prefab.transform.Find("Line").gameObject);
 		lX.transform.parent = parentGo.transform;
 		lX.transform.position = new Vector3(numberLineGo.transform.Find("H_Line/"+thisPoint.x).position.x, numberLineGo.transform.Find("H_Line/"+thisPoint.x).position.y, 0f);
 
@@ -696,7 +696,7 @@ public class CoordinateTrapManager : SectionManager
 		// times, because its sprite is rotated and has to cross the wider grid.
 		iTween.ScaleTo(lX, iTween.Hash("y", 25, "easeType", "Linear", "time", 0.5f));
 		yield return new WaitForSeconds(0.5f);
-		numGo1 = Instantiate(numGo.transform.Find("P_Y").gameObject) as GameObject;
+		numGo1 = Instantiate(numGo.transform.Find("P_Y").gameObject);
 		numGo1.transform.parent = parentGo.transform;
 		numGo1.transform.position = numGo.transform.Find("P_Y").position;
 		numGo1.GetComponent<TextMesh>().color = Section4_Prefab.transform.Find("Line").GetComponent<SpriteRenderer>().color;
@@ -708,7 +708,7 @@ public class CoordinateTrapManager : SectionManager
 		Destroy(numGo1);
 		
 		numberLineGo.transform.Find("V_Line/"+thisPoint.y+"/Num").GetComponent<TextMesh>().color = Section4_Prefab.transform.Find("Line").GetComponent<SpriteRenderer>().color;
-		GameObject lY = Instantiate(Section4_Prefab.transform.Find("Line").gameObject) as GameObject;
+		GameObject lY = Instantiate(Section4_Prefab.transform.Find("Line").gameObject);
 		lY.transform.parent = parentGo.transform;
 		lY.transform.eulerAngles = new Vector3(0f,0f,90f);
 		lY.transform.position = new Vector3(numberLineGo.transform.Find("V_Line/"+thisPoint.y).position.x, numberLineGo.transform.Find("V_Line/"+thisPoint.y).position.y, 0f);
@@ -716,7 +716,7 @@ public class CoordinateTrapManager : SectionManager
 		iTween.ScaleTo(lY, iTween.Hash("y", 50, "easeType", "Linear", "time", 0.5f));
 		yield return new WaitForSeconds(0.5f);
 		
-		GameObject pointGo = Instantiate(Section4_Prefab.transform.Find("Point").gameObject) as GameObject;
+		GameObject pointGo = Instantiate(Section4_Prefab.transform.Find("Point").gameObject);
 		pointGo.transform.parent = parentGo.transform;
 		// The target point is where the x and y helper lines cross.
 		pointGo.transform.position = new Vector3(lX.transform.position.x, lY.transform.position.y, 0f);
@@ -765,12 +765,12 @@ public class CoordinateTrapManager : SectionManager
 			
 			bombGo.SetActive(false);
 			
-			groundGo = Instantiate(Section4_Prefab.transform.Find("Ground").gameObject) as GameObject;
+			groundGo = Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
 			groundGo.transform.parent = parentGo.transform;
 		}
 		else
 		{
-			groundGo = Instantiate(Section4_Prefab.transform.Find("Ground").gameObject) as GameObject;
+			groundGo = Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
 			groundGo.transform.parent = parentGo.transform;
 			
 			// On a miss the bomb drops to just above the ground.
