@@ -80,7 +80,7 @@ public class CountingByOnesOnTheHundredsChartManager : SectionManager
 	}
 	private void InitCube(){
 		for(int i=0;i<100;i++){
-			GameObject cube=GameObject.Instantiate(m_cube) as GameObject;
+			GameObject cube=GameObject.Instantiate(m_cube);
 			// Lays out the squares ten per row, left to right, then top to bottom, inset 0.2 from
 			// the border's corner. Square i sits in column i%10 and row i/10. For example, i=23 is
 			// column 3, row 2.
@@ -99,7 +99,7 @@ public class CountingByOnesOnTheHundredsChartManager : SectionManager
 
 	private void InitTopic(){
 		for(int i=0;i<4;i++){
-			GameObject tt=GameObject.Instantiate(m_text) as GameObject;
+			GameObject tt=GameObject.Instantiate(m_text);
 			tt.transform.position=new Vector2(-2+i,4.8f);
 			m_listtext.Add(tt);
 		}
@@ -113,15 +113,15 @@ public class CountingByOnesOnTheHundredsChartManager : SectionManager
 
 	protected override void BuildSectionUI(){
 		p_player.transform.position=new Vector2(-9,-3.8f);
-		m_bj=Instantiate(m_bjPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
+		m_bj=Instantiate(m_bjPrefabs,new Vector2(100,100),Quaternion.identity);
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite=m_bj.GetComponent<SpriteRenderer>().sprite;
-		m_cube=Instantiate(m_cubePrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
-		m_wire=Instantiate(m_wirePrefabs,new Vector2(-4.94f,2.83f),Quaternion.identity) as GameObject;
-		m_flag=Instantiate(m_flagPrefabs,new Vector2(-3.97f,2.23f),Quaternion.identity) as GameObject;
-		m_thunder=Instantiate(m_thunderPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
-		m_border=Instantiate(m_borderPrefabs,new Vector2(0.22f,3.86f),Quaternion.identity) as GameObject;
-		m_table=Instantiate(m_tablePrefabs,new Vector2(-4.65f,-2.48f),Quaternion.identity) as GameObject;
-		m_text=Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
+		m_cube=Instantiate(m_cubePrefabs,new Vector2(100,100),Quaternion.identity);
+		m_wire=Instantiate(m_wirePrefabs,new Vector2(-4.94f,2.83f),Quaternion.identity);
+		m_flag=Instantiate(m_flagPrefabs,new Vector2(-3.97f,2.23f),Quaternion.identity);
+		m_thunder=Instantiate(m_thunderPrefabs,new Vector2(100,100),Quaternion.identity);
+		m_border=Instantiate(m_borderPrefabs,new Vector2(0.22f,3.86f),Quaternion.identity);
+		m_table=Instantiate(m_tablePrefabs,new Vector2(-4.65f,-2.48f),Quaternion.identity);
+		m_text=Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.identity);
 
 		// Measures the square size from the plain sprite. InitCube uses it for spacing, so it must
 		// run first.
@@ -236,7 +236,7 @@ public class CountingByOnesOnTheHundredsChartManager : SectionManager
 		// m_listtopic hold the two addends of test n.
 		int num=m_listtopic[m_currentTest*2]+m_listtopic[m_currentTest*2+1];
 		yield return new WaitForSeconds(0.1f);
-		GameObject text=GameObject.Instantiate(m_text) as GameObject;
+		GameObject text=GameObject.Instantiate(m_text);
 		text.transform.GetComponent<TextMesh>().text=m_listtopic[m_currentTest*2]+"";
 		text.transform.position=m_listtext[0].transform.position;
 		m_listtext1.Add(text);
@@ -284,7 +284,7 @@ public class CountingByOnesOnTheHundredsChartManager : SectionManager
 		}
 
 		if(tem==num){                      //get the correct answer
-			GameObject text1=GameObject.Instantiate(m_text) as GameObject;
+			GameObject text1=GameObject.Instantiate(m_text);
 			text1.transform.position=gameobj.transform.GetChild(6).transform.position;
 			text1.GetComponent<TextMesh>().text=gameobj.transform.GetChild(6).GetComponent<TextMesh>().text;
 			m_listtext1.Add(text1);
@@ -330,7 +330,7 @@ public class CountingByOnesOnTheHundredsChartManager : SectionManager
 			yield return new WaitForSeconds(1f);
 			// Places the middle beacon at the left edge of the struck square's column.
 			p_beaconMiddle.transform.position = new Vector2(gameobj.transform.position.x-m_cubeW/2,0);
-			GameObject text2=GameObject.Instantiate(m_text) as GameObject;
+			GameObject text2=GameObject.Instantiate(m_text);
 			text2.transform.position=new Vector2(m_listtext[3].transform.position.x+1.0f,
 			                                     m_listtext[3].transform.position.y);
 			text2.GetComponent<TextMesh>().text=num+"";
