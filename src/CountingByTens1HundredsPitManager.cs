@@ -217,7 +217,7 @@ public class CountingByTens1HundredsPitManager : SectionManager
             // 1 + m_hideRect.Count.
             if(m_hide[m_currentTest] > i)
             {
-                m_hideRect.Add(GameObject.Instantiate(m_rectPrefab) as GameObject);
+                m_hideRect.Add(GameObject.Instantiate(m_rectPrefab));
                 m_hideRect[i].name = (i + 1).ToString();
                 m_hideRect[i].transform.Find("text").GetComponent<TextMesh>().text = m_hideRect[i].name;
                 // Ten squares per row. Column i % 10 moves right and row i / 10 moves down from
@@ -229,7 +229,7 @@ public class CountingByTens1HundredsPitManager : SectionManager
                 Destroy(m_hideRect[i].GetComponent<OnMouseAction>());
             }else
             {
-                m_rect.Add(GameObject.Instantiate(m_rectPrefab) as GameObject);
+                m_rect.Add(GameObject.Instantiate(m_rectPrefab));
                 m_rect[m_rect.Count - 1].name = (i + 1).ToString();
                 m_rect[m_rect.Count - 1].transform.Find("text").GetComponent<TextMesh>().text = m_rect[m_rect.Count - 1].name;
                 m_rect[m_rect.Count - 1].transform.position = new Vector3(-7.5f + i % 10 * m_rectSizeX, 2.75f - i / 10 * m_rectSizeX, 0f);
@@ -240,7 +240,7 @@ public class CountingByTens1HundredsPitManager : SectionManager
         }
         
         //Create kuang
-        m_kuang = GameObject.Instantiate(m_kuangPrefab) as GameObject;
+        m_kuang = GameObject.Instantiate(m_kuangPrefab);
             
         // Steps wider than 10 squares start the box further left so it stays on screen.
         m_kuang.transform.position            = new Vector3(m_Num[m_currentTest][0] > 10 ? -0.6f : 0.2f, -3.5f, 0f);
@@ -261,7 +261,7 @@ public class CountingByTens1HundredsPitManager : SectionManager
         m_kuang.transform.Find("RU").position       = new Vector3(m_kuang.transform.Find("R").position.x, m_kuang.transform.Find("R").position.y + m_kuang.transform.Find("R").GetComponent<Renderer>().bounds.size.y, 0f);
         
         //Create Line
-        m_line = GameObject.Instantiate(m_linePrefab) as GameObject;
+        m_line = GameObject.Instantiate(m_linePrefab);
         // The line above the box is stretched to the floor width and shows the step as its label.
         float scale = m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x/m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x;
         m_line.transform.Find("line").localScale = new Vector3(scale, 1f, 1f);                   //Shrink
@@ -366,7 +366,7 @@ public class CountingByTens1HundredsPitManager : SectionManager
                 // The grid square stays in place marked "enter", and a copy without collider or
                 // mouse handler is what flies to the box. Clearing m_clickRect therefore never
                 // touches the grid.
-                m_clickRect.Add(GameObject.Instantiate(m_rect[i]) as GameObject);
+                m_clickRect.Add(GameObject.Instantiate(m_rect[i]));
                 m_clickRect[m_clickRect.Count - 1].transform.Find("enter").gameObject.SetActive(false);
                 m_clickRect[m_clickRect.Count - 1].transform.position = m_rect[i].transform.position;
                 m_clickRect[m_clickRect.Count - 1].transform.SetParent(m_parent.transform);
@@ -590,7 +590,7 @@ public class CountingByTens1HundredsPitManager : SectionManager
             {
                 if(i > m_clickRect.Count-1)
                 {
-                    m_clickRect.Add(GameObject.Instantiate(m_rectPrefab) as GameObject);
+                    m_clickRect.Add(GameObject.Instantiate(m_rectPrefab));
                     m_clickRect[m_clickRect.Count - 1].transform.SetParent(m_parent.transform);
                     m_clickRect[m_clickRect.Count - 1].transform.position = new Vector3(m_clickRect[m_clickRect.Count - 2].transform.position.x + m_rectSizeX,m_clickRect[m_clickRect.Count - 2].transform.position.y, 0f);
                     m_clickRect[m_clickRect.Count - 1].transform.Find("red1").gameObject.SetActive(true);
@@ -631,7 +631,7 @@ public class CountingByTens1HundredsPitManager : SectionManager
         m_setKuangNum   = 1;
         GameObject m_tempKuang = m_kuang;
         
-        m_kuang = GameObject.Instantiate(m_kuangPrefab) as GameObject;
+        m_kuang = GameObject.Instantiate(m_kuangPrefab);
             
         m_kuang.transform.position            = new Vector3(1f, -3.5f, 0f);
         m_kuang.transform.SetParent(m_parent.transform);
@@ -652,7 +652,7 @@ public class CountingByTens1HundredsPitManager : SectionManager
         
         
         //Create Line
-        m_line = GameObject.Instantiate(m_linePrefab) as GameObject;
+        m_line = GameObject.Instantiate(m_linePrefab);
         float scale = m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x/m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x;
         m_line.transform.Find("line").localScale = new Vector3(scale, 1f, 1f);                   //Shrink
         float PX = m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x/2f + m_kuang.transform.Find("down").position.x;
