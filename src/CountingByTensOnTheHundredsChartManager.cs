@@ -141,7 +141,7 @@ public class CountingByTensOnTheHundredsChartManager : SectionManager {
 	void InitCube () {
 
 		for (int i = 0; i < 100; i++) {
-			GameObject cube = (GameObject)Instantiate (m_cube);
+			GameObject cube = Instantiate (m_cube);
 			// Lays squares out in rows of ten from the border's top left corner with a 0.2 margin;
 			// square i goes to column i % 10 and row i / 10, so square 11 starts the second row.
 			cube.transform.position = new Vector2 (m_border.transform.position.x + m_cubeW / 2 + 0.2f + m_cubeW * (i % 10), m_border.transform.position.y - 0.2f - m_cubeH / 2 - m_cubeH * (i / 10));
@@ -160,7 +160,7 @@ public class CountingByTensOnTheHundredsChartManager : SectionManager {
 		// Each added ten needs a "+" and a number, so the count is 4 at level 0 and grows by 2 per
 		// level; the "=" always ends up at index 3 + level*2, which SubmitAnswer uses.
 		for (int i = 0; i < 4+m_currentLevel*2; i++) {
-			GameObject text = (GameObject)Instantiate (m_text);
+			GameObject text = Instantiate (m_text);
 			// Starts further left as more terms are added, one unit per term, so longer sums still
 			// fit.
 			text.transform.position = new Vector2 (-2-m_currentLevel + i, 4.8f);
@@ -216,15 +216,15 @@ public class CountingByTensOnTheHundredsChartManager : SectionManager {
 		//第三关小人的初始位置 
 		p_player.transform.position = new Vector2 (-9.0f, -3.8f);
 		//初始化
-		m_bj = Instantiate (m_bjPrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
+		m_bj = Instantiate (m_bjPrefabs, new Vector2 (100, 100), Quaternion.identity);
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-		m_cube	 		= Instantiate (m_cubePrefabs, 		new Vector2 (100, 100), Quaternion.identity) as GameObject;
-		m_wire 			= Instantiate (m_wirePrefabs, 		new Vector2 (-4.94f, 2.83f), Quaternion.identity) as GameObject;
-		m_flag 			= Instantiate (m_flagPrefabs, 		new Vector2 (-3.97f, 2.23f), Quaternion.identity) as GameObject;
-		m_thunder 		= Instantiate (m_thunderPrefabs, 	new Vector2 (100, 100), Quaternion.identity) as GameObject;
-		m_border 		= Instantiate (m_borderPrefabs, 	new Vector2 ( 0.22f, 3.86f), Quaternion.identity) as GameObject;
-		m_table 		= Instantiate (m_tablePrefabs, 		new Vector2 (-4.65f, -2.48f) , Quaternion.identity) as GameObject;
-		m_text			= Instantiate (m_textPrefabs, 		new Vector2 (100, 100), Quaternion.identity) as GameObject;
+		m_cube	 		= Instantiate (m_cubePrefabs, 		new Vector2 (100, 100), Quaternion.identity);
+		m_wire 			= Instantiate (m_wirePrefabs, 		new Vector2 (-4.94f, 2.83f), Quaternion.identity);
+		m_flag 			= Instantiate (m_flagPrefabs, 		new Vector2 (-3.97f, 2.23f), Quaternion.identity);
+		m_thunder 		= Instantiate (m_thunderPrefabs, 	new Vector2 (100, 100), Quaternion.identity);
+		m_border 		= Instantiate (m_borderPrefabs, 	new Vector2 ( 0.22f, 3.86f), Quaternion.identity);
+		m_table 		= Instantiate (m_tablePrefabs, 		new Vector2 (-4.65f, -2.48f) , Quaternion.identity);
+		m_text			= Instantiate (m_textPrefabs, 		new Vector2 (100, 100), Quaternion.identity);
 		//取出方格的宽高
 		m_cubeW = m_cube.transform.GetChild (0).GetComponent<SpriteRenderer>().bounds.size.x;
 		m_cubeH	= m_cube.transform.GetChild (0).GetComponent<SpriteRenderer>().bounds.size.y;
@@ -359,7 +359,7 @@ public class CountingByTensOnTheHundredsChartManager : SectionManager {
 		int num2 = m_listtopic [m_currentTest * 2]+10*(m_currentLevel+1);
 		yield return new WaitForSeconds(0.1f);
 		//做一个动画文本（数字）从上往下落
-		GameObject animationText = Instantiate (m_text) as GameObject;
+		GameObject animationText = Instantiate (m_text);
 		animationText.GetComponent<TextMesh> ().text = "" + m_listtopic [m_currentTest * 2] + "";
 		animationText.transform.position = m_listtext [0].transform.position;
 		m_listtext1.Add (animationText);	//把落下的数字放进list保存并销毁避免影响之后操作
@@ -402,7 +402,7 @@ public class CountingByTensOnTheHundredsChartManager : SectionManager {
 		//关键判定，这两个数值在动画开始前计算过，将num(方格上显示的数字)和num2进行对比
 		if (num == num2) {
 			//成功:做一个动画文本（数字）从点击的方块上面飘到等号之后
-			GameObject animationText2 = Instantiate (m_text) as GameObject;
+			GameObject animationText2 = Instantiate (m_text);
 			animationText2.transform.position = gameobj.transform.GetChild (6).transform.position;
 			animationText2.GetComponent<TextMesh> ().text = gameobj.transform.GetChild (6).GetComponent<TextMesh> ().text;
 			m_listtext1.Add (animationText2);	//将飘走的数字放进list并销毁
@@ -447,7 +447,7 @@ public class CountingByTensOnTheHundredsChartManager : SectionManager {
 			//光标移动到下坠后的终点处
 			p_beaconMiddle.transform.position = new Vector2 (gameobj.transform.position.x - m_cubeW/2, 0f);
 			//在等号后显示正确结果
-			GameObject animationText2 = Instantiate (m_text) as GameObject;
+			GameObject animationText2 = Instantiate (m_text);
 			animationText2.transform.position = new Vector2 (m_listtext[3 + m_currentLevel*2].transform.position.x+1,
 			                                                 m_listtext[3 + m_currentLevel*2].transform.position.y);
 			// On a wrong answer the correct sum is shown after the "=" in place of the child's
