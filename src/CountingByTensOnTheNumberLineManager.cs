@@ -150,7 +150,7 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
             clickNum = 0;
             p_bomb = Vector3.zero;
             parentGo = new GameObject ("Parent");
-            cannonGo = Object.Instantiate (Section4_Prefab.transform.Find ("Cannon").gameObject) as GameObject;
+            cannonGo = Object.Instantiate (Section4_Prefab.transform.Find ("Cannon").gameObject);
             cannonGo.transform.position = new Vector3 (0, -5.46f, 0);
             cannonGo.transform.parent = parentGo.transform;
             cannonGo.transform.Find ("Up/FullLine").gameObject.SetActive (true);
@@ -161,7 +161,7 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
                 tran.gameObject.SetActive (false);
             }
 
-            numberLineGo = Object.Instantiate (Section4_Prefab.transform.Find ("NumberLine").gameObject) as GameObject;
+            numberLineGo = Object.Instantiate (Section4_Prefab.transform.Find ("NumberLine").gameObject);
             numberLineGo.transform.position = Vector3.zero;
             numberLineGo.transform.parent = parentGo.transform;
             if (m_currentLevel == 0)
@@ -171,7 +171,7 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
                 for (int i = 1; i <= 9; i++)
                 {
                     numberLineGo.transform.Find (i.ToString ()).localScale = numberLineGo.transform.Find ("0").localScale;
-                    GameObject go = Object.Instantiate (numberLineGo.transform.Find ("0/Num").gameObject) as GameObject;
+                    GameObject go = Object.Instantiate (numberLineGo.transform.Find ("0/Num").gameObject);
                     go.name = "Num";
                     go.transform.parent = numberLineGo.transform.Find (i.ToString ());
                     go.transform.localPosition = numberLineGo.transform.Find ("0/Num").localPosition;
@@ -187,14 +187,14 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
             }
             numberLineGo.transform.parent = parentGo.transform;
 
-            numGo = Object.Instantiate (Section4_Prefab.transform.Find ("Num").gameObject) as GameObject;
+            numGo = Object.Instantiate (Section4_Prefab.transform.Find ("Num").gameObject);
             numGo.GetComponent<TextMesh> ().text = numArr[m_currentTest].ToString ();
             numGo.transform.position = new Vector3 (0, 3.25f, 0);
             numGo.transform.parent = parentGo.transform;
 
             // The half-transparent bomb is the aim marker. StartAnimation makes it opaque once it
             // is fired.
-            bombGo = Object.Instantiate (Section4_Prefab.transform.Find ("Bomb").gameObject) as GameObject;
+            bombGo = Object.Instantiate (Section4_Prefab.transform.Find ("Bomb").gameObject);
             bombGo.transform.GetComponent<SpriteRenderer> ().color = new Vector4 (1, 1, 1, 0.5f);
             bombGo.transform.position = Vector3.zero;
             bombGo.transform.parent = parentGo.transform;
@@ -208,13 +208,13 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
             GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = p_assetBundle.LoadAsset<Sprite> ("section4_Bg1");
             parentGo = new GameObject ("Parent");
 
-            GameObject bgGo = Object.Instantiate (Section4_Prefab.transform.Find ("BarBg").gameObject) as GameObject;
+            GameObject bgGo = Object.Instantiate (Section4_Prefab.transform.Find ("BarBg").gameObject);
             bgGo.transform.parent = parentGo.transform;
 
-            numberLineGo = Object.Instantiate (Section4_Prefab.transform.Find ("NumberOfLight").gameObject) as GameObject;
+            numberLineGo = Object.Instantiate (Section4_Prefab.transform.Find ("NumberOfLight").gameObject);
             numberLineGo.transform.parent = parentGo.transform;
 
-            ballonGo = Object.Instantiate (Section4_Prefab.transform.Find ("Balloon").gameObject) as GameObject;
+            ballonGo = Object.Instantiate (Section4_Prefab.transform.Find ("Balloon").gameObject);
             ballonGo.transform.parent = parentGo.transform;
 
             numGo = new GameObject ("AddNum");
@@ -226,7 +226,7 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
             float start_x = -(num_x * (typeArr[m_currentTest] * 2 + 1) - 1) / 2;
             for (int i = 0; i <= typeArr[m_currentTest]; i++)
             {
-                GameObject go = Object.Instantiate (Section4_Prefab.transform.Find ("Num").gameObject) as GameObject;
+                GameObject go = Object.Instantiate (Section4_Prefab.transform.Find ("Num").gameObject);
                 go.GetComponent<TextMesh> ().characterSize = 0.08f;
                 if (i == 0)
                 {
@@ -242,7 +242,7 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
                 {
                     // Each "+" is a copy of its number, placed one slot to the left and parented
                     // to that number. StartAnimation finds it again by the path "i/Add".
-                    GameObject go1 = Object.Instantiate (go) as GameObject;
+                    GameObject go1 = Object.Instantiate (go);
                     go1.name = "Add";
                     go1.GetComponent<TextMesh> ().text = "+";
                     go1.transform.position = new Vector3 (go.transform.position.x - num_x, 4.3f, 0);
@@ -563,7 +563,7 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
             {
                 distance = 1.5f;
             }
-            GameObject textGo = Object.Instantiate (numGo) as GameObject;
+            GameObject textGo = Object.Instantiate (numGo);
             textGo.transform.GetComponent<TextMesh> ().color = new Vector4 (0.39215687f, 0.78431374f, 1, 1);
             textGo.transform.parent = parentGo.transform;
             textGo.transform.position = numGo.transform.position;
@@ -571,7 +571,7 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
             // and then a "0" labelled "个位" (ones place).
             textGo.transform.GetComponent<TextMesh> ().text = num.ToString () + "  ";
 
-            GameObject tens_Go = Object.Instantiate (textGo) as GameObject;
+            GameObject tens_Go = Object.Instantiate (textGo);
             tens_Go.transform.parent = numGo.transform;
             tens_Go.transform.position = textGo.transform.position;
             tens_Go.transform.GetComponent<TextMesh> ().color = Color.gray;
@@ -579,7 +579,7 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
             iTween.MoveTo (textGo, iTween.Hash ("y", textGo.transform.position.y - 1, "easeType", "Linear", "time", 0.5f));
             yield return new WaitForSeconds (0.5f);
             
-            GameObject chineseGo = Object.Instantiate (tens_Go) as GameObject;
+            GameObject chineseGo = Object.Instantiate (tens_Go);
             chineseGo.transform.GetComponent<TextMesh> ().color = new Vector4 (0.39215687f, 0.78431374f, 1, 1);
             chineseGo.transform.parent = textGo.transform;
             chineseGo.transform.GetComponent<TextMesh> ().characterSize = 0.08f;
@@ -591,7 +591,7 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
             yield return new WaitForSeconds (0.5f);
             for (int i = 0; i < num; i++)
             {
-                GameObject go = Object.Instantiate (Section4_Prefab.transform.Find ("Square").gameObject) as GameObject;
+                GameObject go = Object.Instantiate (Section4_Prefab.transform.Find ("Square").gameObject);
                 // Each square is scaled to exactly one 1.5-unit step and placed so that it sits on
                 // top of the number line.
                 go.transform.localScale = new Vector3 (distance / go.transform.Find ("GameObject").GetComponent<Renderer> ().bounds.size.x, 1, 1);
@@ -600,7 +600,7 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
             }
             drawBundleLines (squareList, textGo, squareList.Count);
 
-            numBorderGo = Object.Instantiate (Section4_Prefab.transform.Find ("NumBorder").gameObject) as GameObject;
+            numBorderGo = Object.Instantiate (Section4_Prefab.transform.Find ("NumBorder").gameObject);
             numBorderGo.transform.position = new Vector3 (-7.5f + distance * num, numberLineGo.transform.position.y, 1);
             numBorderGo.transform.parent = parentGo.transform;
             numBorderGo.transform.Find ("Num").GetComponent<TextMesh> ().text = (num * 10).ToString ();
@@ -615,13 +615,13 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
 
             yield return new WaitForSeconds (0.8f);
             Destroy (textGo);
-            textGo = Object.Instantiate (tens_Go) as GameObject;
+            textGo = Object.Instantiate (tens_Go);
             textGo.transform.position = numGo.transform.position;
             textGo.transform.GetComponent<TextMesh> ().color = new Vector4 (0.39215687f, 0.78431374f, 1, 1);
             textGo.transform.parent = parentGo.transform;
             textGo.transform.GetComponent<TextMesh> ().text = "  0";
 
-            chineseGo = Object.Instantiate (textGo) as GameObject;
+            chineseGo = Object.Instantiate (textGo);
             chineseGo.transform.GetComponent<TextMesh> ().color = new Vector4 (0.39215687f, 0.78431374f, 1, 1);
             chineseGo.transform.parent = textGo.transform;
             chineseGo.transform.GetComponent<TextMesh> ().characterSize = 0.08f;
@@ -677,7 +677,7 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
             } else
             {
                 // 地面生成
-                groundGo = Object.Instantiate (Section4_Prefab.transform.Find ("Ground").gameObject) as GameObject;
+                groundGo = Object.Instantiate (Section4_Prefab.transform.Find ("Ground").gameObject);
                 groundGo.transform.parent = parentGo.transform;
                 iTween.MoveTo (bombGo, iTween.Hash ("y", groundGo.transform.position.y + bombGo.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, "easeType", "Linear", "time", 0.5f));
                 yield return new WaitForSeconds (0.5f);
@@ -692,7 +692,7 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
             for (int i = 0; i <= typeArr[m_currentTest]; i++)
             {
                 List<Vector3> pointOfLine = GetPointOfLine (i, 100);
-                GameObject addNum = Object.Instantiate (numGo.transform.Find (i.ToString ()).gameObject) as GameObject;
+                GameObject addNum = Object.Instantiate (numGo.transform.Find (i.ToString ()).gameObject);
                 numGo.transform.Find (i.ToString ()).GetComponent<TextMesh> ().color = Color.gray;
                 if (i != 0)
                 {
@@ -708,11 +708,11 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
                 yield return new WaitForSeconds (0.5f);
                 if (i == 0)
                 {
-                    GameObject add = Object.Instantiate (numGo.transform.Find ("1/Add").gameObject) as GameObject;
+                    GameObject add = Object.Instantiate (numGo.transform.Find ("1/Add").gameObject);
                     add.transform.parent = addNum.transform;
                     add.transform.localPosition = numGo.transform.Find ("1/Add").localPosition;
                 }
-                GameObject arrowGo = Object.Instantiate (Section4_Prefab.transform.Find ("Arrow").gameObject) as GameObject;
+                GameObject arrowGo = Object.Instantiate (Section4_Prefab.transform.Find ("Arrow").gameObject);
 
                 arrowGo.transform.parent = parentGo.transform;
                 // The arrow sits at the last point and is turned to match the slope between the
@@ -736,7 +736,7 @@ public class CountingByTensOnTheNumberLineManager : SectionManager {
             {
                 m_currentTestIsCorrect = true;
                 ballonGo.transform.Find ("Middle").gameObject.SetActive (true);
-                GameObject AddnumGo = Object.Instantiate (numGo) as GameObject;
+                GameObject AddnumGo = Object.Instantiate (numGo);
                 AddnumGo.transform.localScale = new Vector3 (0.2f, 0.2f, 0);
                 AddnumGo.transform.parent = ballonGo.transform.Find ("Middle");
                 AddnumGo.transform.localPosition = new Vector3 (0, -0.85f, 0);
