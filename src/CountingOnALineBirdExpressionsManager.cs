@@ -219,13 +219,13 @@ public class CountingOnALineBirdExpressionsManager : SectionManager {
 		foreach (Transform child in m_BirdExpressionsTargetTextPrefab.transform) {
 			m_NumbersIst.Add(child.gameObject);
 		}
-		m_GreenGround = (GameObject)Object.Instantiate (m_GroundPrefab);
+		m_GreenGround = Object.Instantiate (m_GroundPrefab);
 		m_GreenGround.name = "GreenGround";
 		m_GreenGround.transform.localScale = new Vector3 (16f, 1f, 1f);
         // Bottom edge of the ground rests at y = -6. The x scale of 16 stretches it across the
         // play area.
         m_GreenGround.transform.position = new Vector3(0f, -offsetY + m_GreenGround.GetComponent<Renderer>().bounds.extents.y, 0f);
-		m_FunctionGot = (GameObject)Object.Instantiate (m_BirdExpressionsFunctionGotPrefab);//设置节点
+		m_FunctionGot = Object.Instantiate (m_BirdExpressionsFunctionGotPrefab);//设置节点
         m_FunctionGot.name = "FunctionGotPrefab";
         m_FunctionGot.transform.position = Vector3.zero;
 
@@ -315,7 +315,7 @@ public class CountingOnALineBirdExpressionsManager : SectionManager {
 
        
         for (int i = 0; i < tempTargetNumber; i++) {
-            m_BirdTarget = (GameObject)Object.Instantiate(m_BirdExpressionsBirdTargetPrefab);
+            m_BirdTarget = Object.Instantiate(m_BirdExpressionsBirdTargetPrefab);
             // The name is the bird's index, parsed back by int.Parse when it is hovered or
             // clicked.
             m_BirdTarget.name = i.ToString();
@@ -334,7 +334,7 @@ public class CountingOnALineBirdExpressionsManager : SectionManager {
     private void InitOperator()
     {
 		// Uses the current round's target value as the index into the outline digit list.
-		m_FristNumber = (GameObject)Object.Instantiate(m_OutLineNumbersIst[m_fristNumbers[m_currentTest]]);
+		m_FristNumber = Object.Instantiate(m_OutLineNumbersIst[m_fristNumbers[m_currentTest]]);
 		m_FristNumber.name = "FristNumber";
 		m_FristNumber.transform.parent = m_OperatorGroup.transform;
 		m_FristNumber.transform.localPosition = m_FristNumGoalDot.transform.position;
@@ -342,7 +342,7 @@ public class CountingOnALineBirdExpressionsManager : SectionManager {
 
     private void InitPanel()
     {       
-        m_NumPanel = (GameObject)Object.Instantiate(m_BirdExpressionsNumPanelPrefab);
+        m_NumPanel = Object.Instantiate(m_BirdExpressionsNumPanelPrefab);
         m_NumPanel.transform.position = m_NumPanelGoalDot.transform.position;
 		m_NumPanel.SetActive (false);
         m_NumPanelText = m_NumPanel.transform.Find("Text").gameObject;
@@ -583,7 +583,7 @@ public class CountingOnALineBirdExpressionsManager : SectionManager {
 		// Indexed by count (index + 1), matching the value compared in JudgeFristText.
 		m_clickFristNumber = Instantiate(m_NumbersIst[m_buttonFristNum+1],
 		                                                          new Vector3(m_NumPanel.transform.Find("Text").position.x, m_NumPanel.transform.Find("Text").position.y, m_NumPanel.transform.Find("Text").position.z), 
-		                                                          Quaternion.identity) as GameObject;
+		                                                          Quaternion.identity);
 		m_clickFristNumber.transform.parent = m_OperatorGroup.transform;
 		iTween.ColorFrom(m_clickFristNumber, iTween.Hash("a",0,"time",0.5f,"delay",0.5f));
 		iTween.MoveTo(m_clickFristNumber,iTween.Hash("position",new Vector3(m_FristNumGoalDot.transform.position.x,m_FristNumGoalDot.transform.position.y - 0.7f,m_FristNumGoalDot.transform.position.z),"time",1f,"delay",1f,"oncomplete","JudgeFristText","oncompletetarget",gameObject));
