@@ -170,17 +170,17 @@ public class CountingOnALineFruitCountingManager : SectionManager
         {
             m_TargetTweenIst.Add(item.gameObject);
         }
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "Ground";
         // Puts the ground's bottom edge at y = -6.
         m_Ground.transform.position = new Vector3(0, -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
-        m_Wall = Instantiate(m_WallPrefab) as GameObject;
+        m_Wall = Instantiate(m_WallPrefab);
         m_Wall.name = "Wall";
         // Stands the wall on top of the ground.
         m_Wall.transform.position = new Vector3(0, m_Ground.GetComponent<SpriteRenderer>().bounds.max.y + (m_Wall.GetComponent<SpriteRenderer>().bounds.extents.y), 0);
 
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
     }
@@ -302,7 +302,7 @@ public class CountingOnALineFruitCountingManager : SectionManager
     {
         for (int targetCount = 0; targetCount < m_objectNumbers[m_currentTest]; targetCount++)
         {
-            m_Target = Instantiate(m_TargetPrefab) as GameObject;
+            m_Target = Instantiate(m_TargetPrefab);
             m_Target.transform.parent = m_TargetGroup.transform;
             // All fruits in a round share one scale, set from the round's count.
             m_Target.transform.localScale = new Vector3(1 * m_TargetSize, 1 * m_TargetSize, 1 * m_TargetSize);
