@@ -157,7 +157,7 @@ public class CountingOnAndBackManager : SectionManager
 		m_isDown = false;
 
 		parentGo = new GameObject ("Parent");
-		groundGo = (GameObject)Instantiate (Section_Prefab.transform.Find ("Ground").gameObject);
+		groundGo = Instantiate (Section_Prefab.transform.Find ("Ground").gameObject);
 		groundGo.transform.parent = parentGo.transform;
 		// The top row always has 8 bottles across 14 world units: len = 14/9 ≈ 1.56, so bottle 1
 		// sits at about -5.44 and bottle 8 at about 5.44.
@@ -166,7 +166,7 @@ public class CountingOnAndBackManager : SectionManager
 		GameObject upGo = new GameObject ("Up_Bottle");
 		upGo.transform.parent = parentGo.transform;
 		for (int i = 1; i <= num; i++) {
-			GameObject o = (GameObject)Instantiate (Section_Prefab.transform.Find ("Bottle/" + 1).gameObject);
+			GameObject o = Instantiate (Section_Prefab.transform.Find ("Bottle/" + 1).gameObject);
 			o.transform.Find ("Star").gameObject.SetActive (false);
 			o.transform.parent = upGo.transform;
 			if (isRightArr [m_currentTest]) {
@@ -229,7 +229,7 @@ public class CountingOnAndBackManager : SectionManager
 			GameObject downGo = new GameObject ("Down_Bottle");
 			downGo.transform.parent = parentGo.transform;
 			for (int i = 1; i <= num; i++) {
-				GameObject o = (GameObject)Instantiate (Section_Prefab.transform.Find ("Bottle/" + 1).gameObject);
+				GameObject o = Instantiate (Section_Prefab.transform.Find ("Bottle/" + 1).gameObject);
 				o.transform.Find ("Star").gameObject.SetActive (false);
 				o.transform.Find ("Num").GetComponent<TextMesh> ().text = arr [i - 1].ToString ();
 				o.transform.parent = downGo.transform;
@@ -260,7 +260,7 @@ public class CountingOnAndBackManager : SectionManager
 			GameObject downGo = new GameObject ("Down_Bottle");
 			downGo.transform.parent = parentGo.transform;
 			for (int i = 1; i <= num; i++) {
-				GameObject o = (GameObject)Instantiate (Section_Prefab.transform.Find ("Bottle/" + 1).gameObject);
+				GameObject o = Instantiate (Section_Prefab.transform.Find ("Bottle/" + 1).gameObject);
 				o.transform.Find ("Star").gameObject.SetActive (false);
 				o.transform.Find ("Num").GetComponent<TextMesh> ().text = arr [i - 1].ToString ();
 				o.transform.parent = downGo.transform;
