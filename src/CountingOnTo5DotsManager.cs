@@ -120,7 +120,7 @@ public class CountingOnTo5DotsManager : SectionManager
         m_isDown = false;
 
         parentGo = new GameObject("Parent");
-        groundGo = Instantiate (Section_Prefab.transform.Find ("Ground").gameObject) as GameObject;
+        groundGo = Instantiate (Section_Prefab.transform.Find ("Ground").gameObject);
         groundGo.transform.parent = parentGo.transform;
         int[] iArr = numList [m_currentTest];
 
@@ -131,7 +131,7 @@ public class CountingOnTo5DotsManager : SectionManager
         GameObject upBottle = new GameObject("Up_Bottle");
         upBottle.transform.parent = parentGo.transform;
         for (int i = 1; i <= itemNum; ++i) {
-            GameObject bottleGo = Instantiate (Section_Prefab.transform.Find ("Bottle/" + (i).ToString ()).gameObject) as GameObject;
+            GameObject bottleGo = Instantiate (Section_Prefab.transform.Find ("Bottle/" + (i).ToString ()).gameObject);
             // Level 0 shows dots (Star). Other levels show numerals (Num).
             if (m_currentLevel == 0) {
                 bottleGo.transform.Find ("Num").gameObject.SetActive (false);
@@ -156,7 +156,7 @@ public class CountingOnTo5DotsManager : SectionManager
         GameObject dnBottle = new GameObject("Down_Bottle");
         dnBottle.transform.parent = parentGo.transform;
         for (int i = 1; i <= itemNum; ++i) {
-            GameObject bottleGo = Instantiate (Section_Prefab.transform.Find ("Bottle/" + (iArr[i - 1]).ToString ()).gameObject) as GameObject;
+            GameObject bottleGo = Instantiate (Section_Prefab.transform.Find ("Bottle/" + (iArr[i - 1]).ToString ()).gameObject);
             if (m_currentLevel == 0) {
                 bottleGo.transform.Find ("Num").gameObject.SetActive (false);
             } else {
