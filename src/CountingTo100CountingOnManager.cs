@@ -119,7 +119,7 @@ public class CountingTo100CountingOnManager : SectionManager {
 		m_isDown = false;
 		
 		parentGo = new GameObject("Parent");
-		groundGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
+		groundGo = GameObject.Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
 		groundGo.transform.parent = parentGo.transform;
 		
 		int modelNum = 8;
@@ -128,7 +128,7 @@ public class CountingTo100CountingOnManager : SectionManager {
 		GameObject up_bottle = new GameObject("Up_Bottle");
 		up_bottle.transform.parent = parentGo.transform;
 		for (int i=1; i<=modelNum; i++) {
-			GameObject go = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Bottle/1").gameObject);
+			GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Bottle/1").gameObject);
 			go.transform.Find("Star").gameObject.SetActive(false);
 			go.transform.Find("Num").GetComponent<TextMesh>().text = (numArr[m_currentTest]+i-1).ToString();
 			go.name = (numArr[m_currentTest]+i-1).ToString();
@@ -176,7 +176,7 @@ public class CountingTo100CountingOnManager : SectionManager {
 		GameObject down_bottle = new GameObject("Down_Bottle");
 		down_bottle.transform.parent = parentGo.transform;
 		for (int i=1; i<=goNum; i++) {
-			GameObject go = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Bottle/1").gameObject);
+			GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Bottle/1").gameObject);
 			go.transform.Find("Star").gameObject.SetActive(false);
 			go.transform.Find("Num").GetComponent<TextMesh>().text = (tempArr[i-1]).ToString();
 			go.transform.parent = down_bottle.transform;
