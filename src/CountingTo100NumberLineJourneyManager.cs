@@ -108,10 +108,10 @@ public class CountingTo100NumberLineJourneyManager : SectionManager
 		// The player is put back at its start spot because the answer animations move it.
 		p_player.transform.localPosition = new Vector3(-8.85f, -7.8f, 0f);
 		_duringAnimation = false;
-		_bgAndGo = Instantiate(Prefab1_2) as GameObject;
+		_bgAndGo = Instantiate(Prefab1_2);
 		CreateOriginalNum();
 		CreateCurrentPage();
-		_chanceGo = Instantiate(ChancePrefab) as GameObject;
+		_chanceGo = Instantiate(ChancePrefab);
 		foreach (Transform child in _chanceGo.transform)
 		{
 			_chanceList.Add(child.gameObject);
@@ -120,7 +120,7 @@ public class CountingTo100NumberLineJourneyManager : SectionManager
 		// Each page shifts the line 14 units left, so page 3 starts at x = -42.
 		_bgAndGo.transform.Find("Parent").localPosition = new Vector3(-14f * _currectPage, 0f, 0f);
 		
-		_headGo = Instantiate(HeadPrefab) as GameObject;
+		_headGo = Instantiate(HeadPrefab);
 		_headGo.transform.localPosition = new Vector3(-7f, _headGo.transform.localPosition.y, 0f);
 		// The head marker stays hidden until a number is hovered or picked.
 		_headGo.SetActive(false);
@@ -178,9 +178,9 @@ public class CountingTo100NumberLineJourneyManager : SectionManager
 	
 	private void CreatePageGo()
 	{
-		_pageDownGo = Instantiate(PagePrefab) as GameObject;
+		_pageDownGo = Instantiate(PagePrefab);
 		_pageDownGo.name = "PageDown";
-		_pageUpGo = Instantiate(PagePrefab) as GameObject;
+		_pageUpGo = Instantiate(PagePrefab);
 		_pageUpGo.name = "PageUp";
 		_pageUpGo.transform.localRotation = new Quaternion(0f, 180f, 0f, 0f);
 		_pageUpGo.transform.localPosition = new Vector3(-7f, _pageDownGo.transform.localPosition.y, 0f);
@@ -361,7 +361,7 @@ public class CountingTo100NumberLineJourneyManager : SectionManager
 	
 	private void CreateNumGo(GameObject go, GameObject gg)
 	{
-		_numGo = Instantiate(NumberPrefab1) as GameObject;
+		_numGo = Instantiate(NumberPrefab1);
 		string text = go.transform.parent.name;
 		_numGo.transform.Find("Num").GetComponent<TextMesh>().text = text;
 		
@@ -533,7 +533,7 @@ public class CountingTo100NumberLineJourneyManager : SectionManager
 			}
 			else
 			{
-				GameObject gg1 = Instantiate(NumberPrefab1) as GameObject;
+				GameObject gg1 = Instantiate(NumberPrefab1);
 				gg1.transform.Find("Num").GetComponent<TextMesh>().characterSize = 0.1f;
 				// The wrong pick is split into tens and ones shown as two separate numbers, so 47
 				// becomes "4" and "7".
@@ -543,7 +543,7 @@ public class CountingTo100NumberLineJourneyManager : SectionManager
 				gg1.transform.GetComponent<SpriteRenderer>().enabled = false;
 				gg1.transform.Find("Num").GetComponent<TextMesh>().color = new Vector4(0.0f / 255f, 200.0f / 255f, 50.0f / 255.0f, 1f);
 				
-				GameObject gg2 = Instantiate(NumberPrefab1) as GameObject;
+				GameObject gg2 = Instantiate(NumberPrefab1);
 				gg2.transform.Find("Num").GetComponent<TextMesh>().characterSize = 0.1f;
 				gg2.transform.Find("Num").GetComponent<TextMesh>().text = (int.Parse(obj.transform.parent.name) % 10).ToString();
 				gg2.transform.localPosition = new Vector3(0.3f, _numGo.transform.localPosition.y, 0f);
