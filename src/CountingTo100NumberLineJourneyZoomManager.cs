@@ -121,17 +121,17 @@ public class CountingTo100NumberLineJourneyZoomManager : SectionManager
 		_duringAnimation = false;
 
 		if (_currentLevel == 0) {
-			_bgAndGo = (GameObject)Instantiate (Prefab2_1);
+			_bgAndGo = Instantiate (Prefab2_1);
 		} 
 		else if (_currentLevel == 1) {
-			_bgAndGo = (GameObject)Instantiate (Prefab2_2);
+			_bgAndGo = Instantiate (Prefab2_2);
 		} 
 		else {
-			_bgAndGo = (GameObject)Instantiate (Prefab2_3);
+			_bgAndGo = Instantiate (Prefab2_3);
 		}
 		CreateOriginalNum ();
 
-		_headGo = (GameObject)Instantiate (HeadPrefab);
+		_headGo = Instantiate (HeadPrefab);
 		_headGo.transform.localPosition = new Vector3 (-7.0f, _headGo.transform.localPosition.y, 0f);
 		_headGo.SetActive (false);
 	}
@@ -383,7 +383,7 @@ public class CountingTo100NumberLineJourneyZoomManager : SectionManager
 	/// </summary>
 	void CreateNumGo(GameObject go, GameObject gg)
 	{
-		_numGo = (GameObject)Instantiate (NumberPrefab1);
+		_numGo = Instantiate (NumberPrefab1);
 		string name = go.transform.parent.name;
 		_numGo.transform.Find ("Num").GetComponent<TextMesh> ().text = name;
 		_numGo.transform.Find ("Num").GetComponent<TextMesh> ().color = new Vector4 (0f,0.60784316f,1f,1f);
@@ -667,8 +667,8 @@ public class CountingTo100NumberLineJourneyZoomManager : SectionManager
 	IEnumerator FDJAnimation(string name, float time)
 	{
 		_duringAnimation = true;
-		_numberGo1 = (GameObject)Instantiate (NumberPrefab1);
-		_numberGo2 = (GameObject)Instantiate (NumberPrefab1);
+		_numberGo1 = Instantiate (NumberPrefab1);
+		_numberGo2 = Instantiate (NumberPrefab1);
 		if(_currentLevel == 0)
 		{
 			if (name == "LeftFDJ") 
@@ -883,8 +883,8 @@ public class CountingTo100NumberLineJourneyZoomManager : SectionManager
 		// animation.
 		if (obj.transform.parent.name != "100") 
 		{
-			_numberGo1 = (GameObject)Instantiate (NumberPrefab1);
-			_numberGo2 = (GameObject)Instantiate (NumberPrefab1);
+			_numberGo1 = Instantiate (NumberPrefab1);
+			_numberGo2 = Instantiate (NumberPrefab1);
 
 			// For ticks under 10, both objects start with the same digit. The first is changed to
 			// "0" later, so the pair reads as two digits, for example "0" "7".
@@ -1035,7 +1035,7 @@ public class CountingTo100NumberLineJourneyZoomManager : SectionManager
 		{
 			// The single "100" label follows the same timing as the failure path for two-digit
 			// ticks.
-			_numberGo1 = (GameObject)Instantiate (NumberPrefab1);
+			_numberGo1 = Instantiate (NumberPrefab1);
 
 			_numberGo1.transform.Find ("Num").GetComponent<TextMesh> ().text = obj.transform.parent.name;
 			GameObject oriNum = obj.transform.parent.gameObject;
