@@ -297,13 +297,13 @@ public class CrandPiesManager : SectionManager
 			m_TargetTypeIst.Add(obj.gameObject);
 		}
 		//绿色地板把控制高度，位置最左端，宽随便（做得目测比较舒服，略长于屏幕）
-		m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+		m_Ground = Instantiate(m_GroundPrefab);
 		m_Ground.name = "GreenGround";
 		m_Ground.transform.localScale = new Vector3(1, 1, 1);
 		// Places the ground so its bottom edge sits at y = -WInPix, whatever the sprite height.
 		m_Ground.transform.position = new Vector3(0, -WInPix + m_Ground.GetComponent<Renderer>().bounds.extents.y, 0);
 		//创建触屏方块
-		m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+		m_FunctionGot = Instantiate(m_FunctionGotPrefab);
 		m_FunctionGot.name = "FunctionGot";
 		m_FunctionGot.transform.position = Vector3.zero;
 		//获取目标小方块的偏移数据
@@ -513,7 +513,7 @@ public class CrandPiesManager : SectionManager
 		// The side list is reused for every button, so it is cleared here; the MarkSide child must
 		// have at least Denominator children.
 		m_SelectButtonSideIst.Clear();
-		Obj = Instantiate(m_SelectButtonPrefab) as GameObject;
+		Obj = Instantiate(m_SelectButtonPrefab);
 		//按钮位置
 		Obj.transform.position = Pos;
 		m_SelectButtonSide = Obj.transform.Find("MarkSide").gameObject;
@@ -574,7 +574,7 @@ public class CrandPiesManager : SectionManager
 	{
 		// Picks the shape whose slice count equals Denominator; the index must exist in the
 		// package.
-		Obj = Instantiate(m_TargetTypeIst[Denominator]) as GameObject;
+		Obj = Instantiate(m_TargetTypeIst[Denominator]);
 		InitTargetSide(Obj);
 		Obj.transform.parent = Panent.transform;
 	}
@@ -598,7 +598,7 @@ public class CrandPiesManager : SectionManager
 	//显示分数，并设置背景
 	void InitFraction(ref GameObject Obj, GameObject Panent, Vector3 Pos, int Denominator, int Numerator, int Integer)
 	{
-		Obj = Instantiate(m_FractionNumberPrefab) as GameObject;
+		Obj = Instantiate(m_FractionNumberPrefab);
 		Obj.name = "FractionText";
 		Obj.transform.parent = Panent.transform;
 		Obj.transform.localPosition = Pos;
@@ -697,7 +697,7 @@ public class CrandPiesManager : SectionManager
 	//初始化目标框框
 	void InitTargetFrame()
 	{
-		m_TargetFrame = Instantiate(m_TargetFramePrefab) as GameObject;
+		m_TargetFrame = Instantiate(m_TargetFramePrefab);
 		m_TargetFrame.name = "TargetFrame";
 		m_TargetFrame.transform.position = m_SelectTargetMoveGoalDot.transform.position;
 	}
@@ -705,7 +705,7 @@ public class CrandPiesManager : SectionManager
 	//初始化加减号面板
 	void InitNumberPanel()
 	{
-		m_NumberPanel = Instantiate(m_NumberPanelPrefab) as GameObject;
+		m_NumberPanel = Instantiate(m_NumberPanelPrefab);
 		m_NumberPanel.name = "NumberPanel";
 		m_NumberPanel.transform.position = new Vector3(m_SelectTargetMoveGoalDot.transform.position.x, m_SelectTargetMoveGoalDot.transform.position.y + 1, 0);
 	}
@@ -713,7 +713,7 @@ public class CrandPiesManager : SectionManager
 	//初始化地板
 	void InitFloor()
 	{
-		m_Floor = Instantiate(m_FloorPrefab) as GameObject;
+		m_Floor = Instantiate(m_FloorPrefab);
 		m_Floor.name = "Floor";
 		m_Floor.transform.position = Vector3.zero;
 		m_FloorLeft = m_Floor.transform.Find("Left").gameObject;
@@ -725,7 +725,7 @@ public class CrandPiesManager : SectionManager
 	//生成加减号，用于区分加减方式（附带位置，文字）
 	void InitSignText(ref GameObject TextTarget, Vector3 TextPos, string TextNum)
 	{
-		TextTarget = Instantiate(m_TextMeshPrefab) as GameObject;
+		TextTarget = Instantiate(m_TextMeshPrefab);
 		TextTarget.name = "TextTarget";
 		TextTarget.transform.parent = m_NumberGroup.transform;
 		TextTarget.transform.position = TextPos;
@@ -737,7 +737,7 @@ public class CrandPiesManager : SectionManager
 	{
 		for (int i = 0; i < Numbers; i++)
 		{
-			m_TargetPos = Instantiate(m_MovePosPrefab) as GameObject;
+			m_TargetPos = Instantiate(m_MovePosPrefab);
 			m_TargetPos.name = "TargetPos";
 			m_TargetPos.transform.parent = m_MovePosGroup.transform;
 			m_TargetPos.transform.position = Pos;
@@ -753,7 +753,7 @@ public class CrandPiesManager : SectionManager
 	{
 		for (int i = 0; i < Number; i++)
 		{
-			m_MovePos = Instantiate(m_MovePosPrefab) as GameObject;
+			m_MovePos = Instantiate(m_MovePosPrefab);
 			m_MovePos.name = "MoveDot";
 			//MovePosGroup不能给GameObject对象进行隐式转换,只能给Transform对象转换
 			m_MovePos.transform.parent = m_MovePosGroup.transform;
