@@ -291,13 +291,13 @@ public class CrankPiesAdditionManager : SectionManager
 		
 		
 		// 实例化背景板物体
-		m_Ground = Instantiate (m_GroundPrefab) as GameObject;
+		m_Ground = Instantiate (m_GroundPrefab);
 		m_Ground.name = "GreenGround";
 		m_Ground.transform.localScale = new Vector3 (1f,1f,1f);
 		m_Ground.transform.position = new Vector3 (0f, -TopGridY + m_Ground.GetComponent<Renderer> ().bounds.extents.y, 0f);
 		
 		// 实例化功能活动点
-		m_FunctionGot = Instantiate (m_FunctionGotPrefab) as GameObject;
+		m_FunctionGot = Instantiate (m_FunctionGotPrefab);
 		m_FunctionGot.name = "FunctionGot";
 		m_FunctionGot.transform.position = Vector3.zero;
 
@@ -610,7 +610,7 @@ public class CrankPiesAdditionManager : SectionManager
 		
 		m_SelectButtonSideIst.Clear ();
 		
-		Obj = Instantiate (m_SelectButtonPrefab) as GameObject;
+		Obj = Instantiate (m_SelectButtonPrefab);
 		Obj.transform.position = Pos;
 		
 		m_SelectButtonSide = Obj.transform.Find ("MarkSide").gameObject;
@@ -659,7 +659,7 @@ public class CrankPiesAdditionManager : SectionManager
 	// 需要被调用的Target这个物体预制的 
 	private void InitTarget(ref GameObject Obj , GameObject Panent , int Denominator) { // 这个插入的东西其实就已经是，本身可以反映本身的大小了已经，可以直接获取大小了
 		
-		Obj = Instantiate (m_TargetTypeIst [Denominator ]) as GameObject;
+		Obj = Instantiate (m_TargetTypeIst [Denominator ]);
 		InitTargetSide (Obj);
 		Obj.transform.parent = Panent.transform;
 	}
@@ -679,7 +679,7 @@ public class CrankPiesAdditionManager : SectionManager
 	// 结果最后的分数Text的值
 	private void InitFraction(ref GameObject Obj , GameObject Panent , Vector3 Pos , int Denominator , int Numerator , int Integer ) {
 		
-		Obj = Instantiate (m_FractionNumberPrefab) as GameObject;
+		Obj = Instantiate (m_FractionNumberPrefab);
 		Obj.name = "FractionText";
 		Obj.transform.parent = Panent.transform;
 		Obj.transform.localPosition = Pos;
@@ -775,14 +775,14 @@ public class CrankPiesAdditionManager : SectionManager
 	
 	// 初始化被选择确认的目标物体
 	private void InitTargetFrame() {
-        m_TargetFrame = Instantiate (m_TargetFramePrefab) as GameObject;
+        m_TargetFrame = Instantiate (m_TargetFramePrefab);
 		m_TargetFrame.name = "TargetFrame";
 		m_TargetFrame.transform.position = m_SelectTargetMoveGoalDot.transform.position;
 	}
 	
 	// 初始化平面问题
 	private void InitFloor() {
-		m_Floor = Instantiate (m_FloorPrefab) as GameObject;
+		m_Floor = Instantiate (m_FloorPrefab);
 		m_Floor.name = "Floor";
 		m_Floor.transform.position = Vector3.zero; 
 		m_FloorLeft = m_Floor.transform.Find ("Left").gameObject;
@@ -792,7 +792,7 @@ public class CrankPiesAdditionManager : SectionManager
 	
 	// 初始化创建动态的文字提示（初始值，以后替换的话可以考虑对象池的做法
 	private void InitSignText(ref GameObject TextTarget , Vector3 TextPos , string TextNum){
-		TextTarget = Instantiate (m_TextMeshPrefab) as GameObject;
+		TextTarget = Instantiate (m_TextMeshPrefab);
 		TextTarget.name = "TextTarget";
 		TextTarget.transform.parent = m_NumberGroup.transform;
 		TextTarget.transform.position = TextPos;
@@ -802,7 +802,7 @@ public class CrankPiesAdditionManager : SectionManager
 	// 初始化这个位置的目标位置，目前主要不可见，后面也可以显示（如上下算式是否对齐的提示）
 	private void InitTargetPos(List<GameObject>Ist , int Numbers , float SizeY , Vector3 Pos){
 		for (int i = 0;i < Numbers; i++) {
-			m_TargetPos = Instantiate (m_MovePosPrefab) as GameObject;
+			m_TargetPos = Instantiate (m_MovePosPrefab);
 			m_TargetPos.name = "TargetPos";
 			m_TargetPos.transform.parent = m_MovePosGroup.transform;
 			m_TargetPos.transform.position = Pos;
@@ -815,7 +815,7 @@ public class CrankPiesAdditionManager : SectionManager
 	private void InitMoveDot(List<GameObject>Ist , int Number , Vector3 Pos){
 		for (int i = 0; i < Number; i++) {
 			
-			m_MovePos = Instantiate(m_MovePosPrefab) as GameObject;
+			m_MovePos = Instantiate(m_MovePosPrefab);
 			m_MovePos.name = "MoveDot";
 			m_MovePos.transform.parent = m_MovePosGroup.transform;
 			m_MovePos.transform.position = Pos;
