@@ -398,7 +398,7 @@ public class CrankPiesManager : SectionManager
         }
 
         // 本轮绿色碰撞体初始化
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "GreenGround";
         m_Ground.transform.localScale = new Vector3(1, 1, 1);
         // Places the ground so its bottom edge rests at y = -6. Its top edge is the baseline for
@@ -406,7 +406,7 @@ public class CrankPiesManager : SectionManager
         m_Ground.transform.position = new Vector3(0, -forwardDistance + m_Ground.GetComponent<Renderer>().bounds.extents.y, 0);
 
         //动画实例化
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = new Vector3(0, 0, 0);
 
@@ -689,7 +689,7 @@ public class CrankPiesManager : SectionManager
         // Shared scratch list, refilled on each call. Callers must not keep a reference to it.
         m_SelectButtonSideIst.Clear();
         //先产生按钮属性列表，再按照列表创造方块，然后实例化列表按照下一个方框来赋值
-        Obj = Instantiate(m_SelectButtonPrefab) as GameObject;
+        Obj = Instantiate(m_SelectButtonPrefab);
         Obj.transform.position = Pos;
         m_SelectButtonSide = Obj.transform.Find("MarkSide").gameObject;
         m_SelectButtonSide.transform.localPosition = new Vector3(0, -m_targetBorderX / 2, 0);
@@ -740,7 +740,7 @@ public class CrankPiesManager : SectionManager
     private void InitTarget(ref GameObject Obj, GameObject Panent, int Denominator)
     {
         // Index is the denominator: child [d] is a 1/d piece, child [1] a whole block.
-        Obj = Instantiate(m_TargetTypeIst[Denominator]) as GameObject;
+        Obj = Instantiate(m_TargetTypeIst[Denominator]);
 
         InitTargetSide(Obj);
 
@@ -763,7 +763,7 @@ public class CrankPiesManager : SectionManager
     //初始化分式文本，传入分式显示实例存储器对象，分母(最小1），分子,整数
     private void InitFraction(ref GameObject Obj, GameObject Panent, Vector3 Pos, int Denominator, int Numerator, int Integer)
     {
-        Obj = Instantiate(m_FractionNumberPrefab) as GameObject;
+        Obj = Instantiate(m_FractionNumberPrefab);
         Obj.name = "FractionText";
         Obj.transform.parent = Panent.transform;
         Obj.transform.localPosition = Pos;
@@ -862,7 +862,7 @@ public class CrankPiesManager : SectionManager
     //从空白区域产生一个方块框来统领所有的方块并为后续动画服务
     private void InitTargetFrame()
     {
-        m_TargetFrame = Instantiate(m_TargetFramePrefab) as GameObject;
+        m_TargetFrame = Instantiate(m_TargetFramePrefab);
         m_TargetFrame.name = "TargetFrame";
         m_TargetFrame.transform.position = m_SelectTargetMoveGoalDot.transform.position;
     }
@@ -870,7 +870,7 @@ public class CrankPiesManager : SectionManager
     //从空白区域产生一个地板
     private void InitFloor()
     {
-        m_Floor = Instantiate(m_FloorPrefab) as GameObject;
+        m_Floor = Instantiate(m_FloorPrefab);
         m_Floor.name = "Floor";
         m_Floor.transform.position = new Vector3(0, 0, 0);
         m_FloorLeft = m_Floor.transform.Find("Left").gameObject;
@@ -881,7 +881,7 @@ public class CrankPiesManager : SectionManager
     //初始化符号文本
     private void InitSignText(ref GameObject TextTarget, Vector3 TextPos, string TextNum)
     {
-        TextTarget = Instantiate(m_TextMeshPrefab) as GameObject;
+        TextTarget = Instantiate(m_TextMeshPrefab);
         TextTarget.name = "TextTarget";
         TextTarget.transform.parent = m_NumberGroup.transform;
         TextTarget.transform.position = TextPos;
@@ -893,7 +893,7 @@ public class CrankPiesManager : SectionManager
     {
         for (int I = 0; I < Numbers; I++)
         {
-            m_TargetPos = Instantiate(m_MovePosPrefab) as GameObject;
+            m_TargetPos = Instantiate(m_MovePosPrefab);
             m_TargetPos.name = "TargetPos";
             m_TargetPos.transform.parent = m_MovePosGroup.transform;
             m_TargetPos.transform.position = Pos;
@@ -907,7 +907,7 @@ public class CrankPiesManager : SectionManager
     {
         for (int I = 0; I < Number; I++)
         {
-            m_MovePos = Instantiate(m_MovePosPrefab) as GameObject;
+            m_MovePos = Instantiate(m_MovePosPrefab);
             m_MovePos.name = "MoveDot";
             m_MovePos.transform.parent = m_MovePosGroup.transform;
             m_MovePos.transform.position = Pos;
