@@ -437,13 +437,13 @@ public class CrankPiesSubtractionLIManager : SectionManager
             m_TargetTypeIst.Add(m_TargetPackagePrefab.transform.GetChild(i).gameObject);
         }
 
-        m_Ground = (GameObject)Instantiate(m_GroundPrefab);
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "GreenGround";
         m_Ground.transform.localScale = new Vector3(1f, 1f, 1f);
         // Places the ground so its bottom edge sits at y = -6.
         m_Ground.transform.position = new Vector3(0, -TempAscendheigh + m_Ground.GetComponent<Renderer>().bounds.extents.y, 0);
 
-        m_FunctionGot = (GameObject)Instantiate(m_FunctionGotPrefab);
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
 
@@ -739,7 +739,7 @@ public class CrankPiesSubtractionLIManager : SectionManager
         // only this button's active marks.
         m_SelectButtonSideIst.Clear();
 
-        Obj = (GameObject)Instantiate(m_SelectButtonPrefab);
+        Obj = Instantiate(m_SelectButtonPrefab);
         Obj.transform.position = Pos;
         m_SelectButtonSide = Obj.transform.Find("MarkSide").gameObject;
         // Moves the mark column down by half the border width. Its bottom then lines up with the
@@ -790,7 +790,7 @@ public class CrankPiesSubtractionLIManager : SectionManager
         // The target package's children are indexed by denominator, so child n must be the pie cut
         // into n pieces. Index 1 is used for whole pies. The package needs a child for every
         // denominator up to 9.
-        Obj = (GameObject)Instantiate(m_TargetTypeIst[Denominator]);
+        Obj = Instantiate(m_TargetTypeIst[Denominator]);
         InitTargetSide(Obj);
         Obj.transform.parent = Panent.transform;
     }
@@ -811,7 +811,7 @@ public class CrankPiesSubtractionLIManager : SectionManager
     // 初始化分数
     private void InitFraction(ref GameObject Obj, GameObject Panent, Vector3 Pos, int Denominator, int Numerator, int Integer)
     {
-        Obj = (GameObject)Instantiate(m_FractionNumberPrefab);
+        Obj = Instantiate(m_FractionNumberPrefab);
         Obj.name = "FractionText";
         Obj.transform.parent = Panent.transform;
         Obj.transform.localPosition = Pos;
@@ -910,7 +910,7 @@ public class CrankPiesSubtractionLIManager : SectionManager
     // 初始化目标框
     private void InitTargetFrame()
     {
-        m_TargetFrame = (GameObject)Instantiate(m_TargetFramePrefab);
+        m_TargetFrame = Instantiate(m_TargetFramePrefab);
         m_TargetFrame.name = "TargetFrame";
         m_TargetFrame.transform.position = m_SelectTargetMoveGoalDot.transform.position;
     }
@@ -918,7 +918,7 @@ public class CrankPiesSubtractionLIManager : SectionManager
     // 初始化选择数值板
     private void InitNumberPanel()
     {
-        m_NumberPanel = (GameObject)Instantiate(m_NumberPanelPrefab);
+        m_NumberPanel = Instantiate(m_NumberPanelPrefab);
         m_NumberPanel.name = "NumberPanel";
         m_NumberPanel.transform.position = new Vector3(m_SelectTargetMoveGoalDot.transform.position.x, m_SelectTargetMoveGoalDot.transform.position.y + 1, 0);
         m_NumberPanel_IntegerText = m_NumberPanel.transform.Find("Number/IntegerText").gameObject;
@@ -933,7 +933,7 @@ public class CrankPiesSubtractionLIManager : SectionManager
     // 初始化减数背景
     private void InitFloor()
     {
-        m_Floor = (GameObject)Instantiate(m_FloorPrefab);
+        m_Floor = Instantiate(m_FloorPrefab);
         m_Floor.name = "Floor";
         m_Floor.transform.position = Vector3.zero;
         m_FloorLeft = m_Floor.transform.Find("Left").gameObject;
@@ -944,7 +944,7 @@ public class CrankPiesSubtractionLIManager : SectionManager
     // 初始化符号文本
     private void InitSignText(ref GameObject TextTarget, Vector3 TextPos, string TextNum)
     {
-        TextTarget = (GameObject)Instantiate(m_TextMeshPrefab);
+        TextTarget = Instantiate(m_TextMeshPrefab);
         TextTarget.name = "TextTarget";
         TextTarget.transform.parent = m_NumberGroup.transform;
         TextTarget.transform.position = TextPos;
@@ -956,7 +956,7 @@ public class CrankPiesSubtractionLIManager : SectionManager
     {
         for (int i = 0; i < Numbers; i++)
         {
-            m_TargetPos = (GameObject)Instantiate(m_MovePosPrefab);
+            m_TargetPos = Instantiate(m_MovePosPrefab);
             m_TargetPos.name = "TargetPos";
             m_TargetPos.transform.parent = m_MovePosGroup.transform;
             m_TargetPos.transform.position = Pos;
@@ -970,7 +970,7 @@ public class CrankPiesSubtractionLIManager : SectionManager
     {
         for (int i = 0; i < Number; i++)
         {
-            m_MovePos = (GameObject)Instantiate(m_MovePosPrefab);
+            m_MovePos = Instantiate(m_MovePosPrefab);
             m_MovePos.name = "MoveDot";
             m_MovePos.transform.parent = m_MovePosGroup.transform;
             m_MovePos.transform.position = Pos;
