@@ -134,7 +134,7 @@ public class CreatingJumpsManager : SectionManager
 		this.p_player.transform.position = new Vector3(-7.1f, 0.115f, 0f);//s=40 langle  
 		p_player.transform.localScale=new Vector3(0.7f,0.7f,1f);
 		
-		m_bg=GameObject.Instantiate(m_bgPrefab)as GameObject;//背景树
+		m_bg=GameObject.Instantiate(m_bgPrefab);//背景树
 		
 		for(int i=0;i<10;i++)
 		{
@@ -146,7 +146,7 @@ public class CreatingJumpsManager : SectionManager
 		}
 
 		//梯子
-		m_ladder=Instantiate(m_ladderPrefab)as GameObject;
+		m_ladder=Instantiate(m_ladderPrefab);
 		m_ladder.name="Ladder";
 		m_ladder.GetComponent<SpriteRenderer>().material.color=new Color(1,1,1,0);
 
@@ -214,7 +214,7 @@ public class CreatingJumpsManager : SectionManager
 		m_duringAnimation=true;
 		clicks=int.Parse(sender.name);//获得被点击按键的数值
 		//开始续数画面
-		Num=GameObject.Instantiate(NumLabelPrefab)as GameObject;
+		Num=GameObject.Instantiate(NumLabelPrefab);
 		Num.transform.position=sender.transform.position;
 		Num.GetComponent<TextMesh>().text="+ "+clicks;
 		Num.GetComponent<TextMesh>().color=Color.black;
@@ -400,7 +400,7 @@ public class CreatingJumpsManager : SectionManager
 	
 	private void CreateScene()//создание сцены//动态生成场景
 	{
-		A=GameObject.Instantiate(APrefab)as GameObject;
+		A=GameObject.Instantiate(APrefab);
 		A.transform.position=new Vector3(0,4.5f,0);
 
 		// js is the lowest of the five button values, so the buttons show js to js+4. It is only
@@ -463,7 +463,7 @@ public class CreatingJumpsManager : SectionManager
 		
 		for(int i=0;i<5;i++)
 		{
-			Button=GameObject.Instantiate(ButtonPrefab)as GameObject;
+			Button=GameObject.Instantiate(ButtonPrefab);
 			// Buttons are spaced by the prefab's width plus 0.5. The parent A is then shifted to
 			// -4.5, which moves the whole row with it.
 			Button.transform.position=new Vector3(1.5f+i*(ButtonPrefab.GetComponent<Renderer>().bounds.size.x+0.5f),4.5f,0);
@@ -477,14 +477,14 @@ public class CreatingJumpsManager : SectionManager
 		calibrationNumRect=new GameObject("calibrationNumRect");//线段图下方的轴//校准 轴
 		calibrationNumArray.Clear();
 		
-		LineSegmentLe= Instantiate(Line4Prefab)as GameObject;//устанавливаем灰线
+		LineSegmentLe= Instantiate(Line4Prefab);//устанавливаем灰线
 		LineSegmentLe.transform.position=new Vector3(0,-0.8f,0);
 		
 		if(m_currentLevel==0)
 		{
 			for(int i=0;i<=10;i++)
 			{	  
-				Num=GameObject.Instantiate(NumXLabelPrefab)as GameObject;//создаем轴
+				Num=GameObject.Instantiate(NumXLabelPrefab);//создаем轴
 				// Level 0 axis: 1.44 units per step starting at -7.2, so 0 sits at -7.2 and 10
 				// sits at 7.2. Levels 1 and 2 use 0.72 per step over 0 to 20 and cover the same
 				// width.
@@ -510,7 +510,7 @@ public class CreatingJumpsManager : SectionManager
 		{
 			for(int i=0;i<=20;i++)
 			{	  
-				Num=GameObject.Instantiate(NumXLabelPrefab)as GameObject;//создаем轴
+				Num=GameObject.Instantiate(NumXLabelPrefab);//создаем轴
 				Num.transform.position=new Vector3(i*0.72f-7.2f,-1.4f,0);
 				Num.name=i.ToString();
 				Num.GetComponent<TextMesh>().text=i.ToString();
@@ -527,7 +527,7 @@ public class CreatingJumpsManager : SectionManager
 		}
 		
 		
-		circle=GameObject.Instantiate(circlePrefab)as GameObject;
+		circle=GameObject.Instantiate(circlePrefab);
 		// Indexes the axis by value, so the circle marks sum. This needs sum to be at most 10 on
 		// level 0 and at most 20 otherwise.
 		circle.transform.position=new Vector3(calibrationNumArray[sum].transform.position.x,-0.95f,0);
@@ -555,12 +555,12 @@ public class CreatingJumpsManager : SectionManager
 					// The prefab children are named 1..n and hold segments of n units, so
 					// Lines10[k-1] is k units long. Each segment is centred at its midpoint: for a
 					// segment from 0 to addend the centre is -7.2 + 0.72*addend on level 0.
-					line=GameObject.Instantiate(Lines10[addend-1])as GameObject;//устанавливаем первое яблоку на 5//瓜1
+					line=GameObject.Instantiate(Lines10[addend-1]);//устанавливаем первое яблоку на 5//瓜1
 					line.transform.position=new Vector3(0.72f+0.72f*(addend-1) -7.2f,-1.9f,0);		
 				}
 				else
 				{
-					line=GameObject.Instantiate(Lines20[addend-1])as GameObject;//устанавливаем第一瓜
+					line=GameObject.Instantiate(Lines20[addend-1]);//устанавливаем第一瓜
 					line.transform.position=new Vector3(0.36f+0.36f*(addend-1) -7.2f,-1.9f,0);	
 				}
 			}
@@ -568,7 +568,7 @@ public class CreatingJumpsManager : SectionManager
 			{
 				if(m_currentLevel==0)
 				{
-					line=GameObject.Instantiate(Lines10[0])as GameObject;//устанавливаем復验後的家第二瓜
+					line=GameObject.Instantiate(Lines10[0]);//устанавливаем復验後的家第二瓜
 					// Doubling the previous centre and adding 7.2 gives that segment's right end,
 					// and the extra half step centres a one-unit segment after it. With addend=1
 					// on level 0: the centre is -6.48, so -12.96+0.72+7.2 = -5.04, the midpoint of
@@ -577,7 +577,7 @@ public class CreatingJumpsManager : SectionManager
 				}
 				else
 				{
-					line=GameObject.Instantiate(Lines20[0])as GameObject;//устанавливаем復验後的家第二瓜
+					line=GameObject.Instantiate(Lines20[0]);//устанавливаем復验後的家第二瓜
 					line.transform.position=new Vector3(lineArray[lineArray.Count-1].transform.position.x*2+0.36f +7.2f,-1.9f,0);
 				}
 			}
@@ -585,13 +585,13 @@ public class CreatingJumpsManager : SectionManager
 			{
 				if(m_currentLevel==0)
 				{
-					line=GameObject.Instantiate(Lines10[0])as GameObject;//устанавливаем后面的瓜
+					line=GameObject.Instantiate(Lines10[0]);//устанавливаем后面的瓜
 					// Later +1 segments simply advance by one full step from the previous centre.
 					line.transform.position=new Vector3(lineArray[lineArray.Count-1].transform.position.x+1.44f,-1.9f,0);
 				}
 				else
 				{
-					line=GameObject.Instantiate(Lines20[0])as GameObject;//устанавливаем后面的瓜
+					line=GameObject.Instantiate(Lines20[0]);//устанавливаем后面的瓜
 					line.transform.position=new Vector3(lineArray[lineArray.Count-1].transform.position.x+0.72f,-1.9f,0);
 				}
 			}
@@ -602,7 +602,7 @@ public class CreatingJumpsManager : SectionManager
 			line.transform.SetParent(LinesRect.transform);
 			lineArray.Add(line);
 			
-			Num=GameObject.Instantiate(NumLabelPrefab)as GameObject;
+			Num=GameObject.Instantiate(NumLabelPrefab);
 			if(m_currentLevel==0)
 			{
 				Num.transform.position=new Vector3(line.transform.position.x,line.transform.position.y-1.5f,0);	
@@ -642,17 +642,17 @@ public class CreatingJumpsManager : SectionManager
 			{
 				if(m_currentLevel==0)
 				{
-					line=GameObject.Instantiate(Lines10[sum-1])as GameObject;//устанавливаем第二解1
+					line=GameObject.Instantiate(Lines10[sum-1]);//устанавливаем第二解1
 					line.transform.position=new Vector3(0.72f+0.72f*(sum-1) -7.2f,0.05f,0);	
 				}
 				else if(m_currentLevel==1)
 				{
-					line=GameObject.Instantiate(Lines20[sum-1])as GameObject;//устанавливаем第二解1
+					line=GameObject.Instantiate(Lines20[sum-1]);//устанавливаем第二解1
 					line.transform.position=new Vector3(0.36f+0.36f*(sum-1) -7.2f,0.05f,0);	
 				}
 				else
 				{
-					line=GameObject.Instantiate(Lines20[addend-1])as GameObject;//第二解1
+					line=GameObject.Instantiate(Lines20[addend-1]);//第二解1
 					line.transform.position=new Vector3(0.36f+0.36f*(addend-1) -7.2f,0.00f,0);	
 				}
 			}
@@ -661,14 +661,14 @@ public class CreatingJumpsManager : SectionManager
 			// The previous lineArray entry here is the +addend segment added in the i==0 pass. Its
 			// end (centre*2+7.2) plus half of sum-addend units centres the second segment right
 			// after it.
-			line=GameObject.Instantiate(Lines20[sum-addend-1])as GameObject;//устанавливаем復验後的家第二瓜
+			line=GameObject.Instantiate(Lines20[sum-addend-1]);//устанавливаем復验後的家第二瓜
 			line.transform.position=new Vector3(lineArray[lineArray.Count-1].transform.position.x*2f+ 0.36f+0.36f*(sum-addend-1) +7.2f,0f,0);
 			}
 			if(i==0&&ln>1)
 			{
 				line.transform.GetComponent<SpriteRenderer>().color=Color.black;
 				
-				Num=GameObject.Instantiate(NumLabelPrefab)as GameObject;
+				Num=GameObject.Instantiate(NumLabelPrefab);
 				Num.transform.position=new Vector3(line.transform.position.x,line.transform.position.y+line.GetComponent<Renderer>().bounds.size.y*0.5f+0.55f,0);
 				Num.GetComponent<TextMesh>().text="+ "+addend;		//标出速度
 				Num.transform.localScale=new Vector3(0.65f,0.65f,1);
@@ -680,7 +680,7 @@ public class CreatingJumpsManager : SectionManager
 			{
 				// The AddA marker is parented to A, so it disappears when A is destroyed once an
 				// answer is chosen.
-				AddA=GameObject.Instantiate(AddAPrefab)as GameObject;
+				AddA=GameObject.Instantiate(AddAPrefab);
 				if(m_currentLevel==0)
 				{
 					AddA.transform.position=new Vector3(line.transform.position.x,1.6f,0);	
@@ -729,14 +729,14 @@ public class CreatingJumpsManager : SectionManager
 			// used in CreateScene.
 			Destroy(lineArray[lineArray.Count-1]);
 			lineArray.Remove(lineArray[lineArray.Count-1]);
-			line=GameObject.Instantiate(Lines20[clicks-1])as GameObject;
+			line=GameObject.Instantiate(Lines20[clicks-1]);
 			line.transform.position=new Vector3(lineArray[lineArray.Count-1].transform.position.x*2+0.36f+0.36f*(clicks-1) +7.2f,0.05f,0);
 			if(!m_currentTestIsCorrect)
 			{
 				// Only on a wrong answer does the label follow the new segment, and an extra
 				// circle marks where the jump actually ends.
 				m_numList[0].transform.position=new Vector3(line.transform.position.x,line.transform.position.y+line.GetComponent<Renderer>().bounds.size.y*0.5f+0.55f,0);
-				circle=GameObject.Instantiate(circlePrefab)as GameObject;
+				circle=GameObject.Instantiate(circlePrefab);
 				circle.transform.position=new Vector3(calibrationNumArray[addend+clicks].transform.position.x,-0.95f,0);
 				circle.transform.SetParent(calibrationNumRect.transform);
 			}
@@ -745,12 +745,12 @@ public class CreatingJumpsManager : SectionManager
 		{
 			Destroy(lineArray[lineArray.Count-1]);
 			lineArray.Remove(lineArray[lineArray.Count-1]);
-			line=GameObject.Instantiate(Lines10[clicks-1])as GameObject;
+			line=GameObject.Instantiate(Lines10[clicks-1]);
 			line.transform.position=new Vector3(0.72f+0.72f*(clicks-1) -7.2f,0.05f,0);
 			if(!m_currentTestIsCorrect)
 			{
 				m_numList[0].transform.position=new Vector3(line.transform.position.x,line.transform.position.y+line.GetComponent<Renderer>().bounds.size.y*0.5f+0.55f,0);
-				circle=GameObject.Instantiate(circlePrefab)as GameObject;
+				circle=GameObject.Instantiate(circlePrefab);
 				circle.transform.position=new Vector3(calibrationNumArray[clicks].transform.position.x,-0.95f,0);
 				circle.transform.SetParent(calibrationNumRect.transform);
 			}
@@ -759,12 +759,12 @@ public class CreatingJumpsManager : SectionManager
 		{
 			Destroy(lineArray[lineArray.Count-1]);
 			lineArray.Remove(lineArray[lineArray.Count-1]);
-			line=GameObject.Instantiate(Lines20[clicks-1])as GameObject;
+			line=GameObject.Instantiate(Lines20[clicks-1]);
 			line.transform.position=new Vector3(0.36f+0.36f*(clicks-1) -7.2f,0.05f,0);
 			if(!m_currentTestIsCorrect)
 			{
 				m_numList[0].transform.position=new Vector3(line.transform.position.x,line.transform.position.y+line.GetComponent<Renderer>().bounds.size.y*0.5f+0.55f,0);
-				circle=GameObject.Instantiate(circlePrefab)as GameObject;
+				circle=GameObject.Instantiate(circlePrefab);
 				circle.transform.position=new Vector3(calibrationNumArray[clicks].transform.position.x,-0.95f,0);
 				circle.transform.SetParent(calibrationNumRect.transform);
 			}
