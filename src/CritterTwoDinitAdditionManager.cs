@@ -108,7 +108,7 @@ public class CritterTwoDinitAdditionManager : SectionManager
 		m_currentTest = 0;
 		m_currentTestIsCorrect = true;
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite=m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
-		GameObject BK_1 = GameObject.Instantiate (m_BK_1) as GameObject;
+		GameObject BK_1 = GameObject.Instantiate (m_BK_1);
 		BK_1.transform.position = new Vector3 (0, 5.6f, 0);
 		
 
