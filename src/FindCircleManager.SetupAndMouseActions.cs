@@ -89,19 +89,19 @@ public partial class FindCircleManager : SectionManager
     {
         // The player waits on the left, before the cars.
         p_player.transform.position = new Vector2(-8.44f, -3.8f);
-        m_bj = Instantiate(m_bjPrefabs, new Vector2(0f, 5.68f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(0f, 5.68f), Quaternion.Euler(0f, 0f, 0f));
 
         // The first car sits left of x -1.15 when there are two (Failing reads it).
         if (m_listwheelCount[m_currentTest] < 3)
         {
-            m_car = Instantiate(m_carPrefab, new Vector2(0f, -2.5f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            m_car = Instantiate(m_carPrefab, new Vector2(0f, -2.5f), Quaternion.Euler(0f, 0f, 0f));
             m_listcar.Add(m_car);
         }
         else
         {
-            m_car = Instantiate(m_carPrefab, new Vector2(-2.1f, -2.5f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            m_car = Instantiate(m_carPrefab, new Vector2(-2.1f, -2.5f), Quaternion.Euler(0f, 0f, 0f));
             m_listcar.Add(m_car);
-            m_car = Instantiate(m_carPrefab, new Vector2(2.4f, -2.5f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            m_car = Instantiate(m_carPrefab, new Vector2(2.4f, -2.5f), Quaternion.Euler(0f, 0f, 0f));
             m_listcar.Add(m_car);
         }
         // Children 1 and 3 are the wheels, 0 and 2 their empty places, 4 is shown once the car is
@@ -149,7 +149,7 @@ public partial class FindCircleManager : SectionManager
 
     private void InitPermanentGraph(GameObject objPrefabs, string name, List<GameObject> m_list)
     {
-        m_graph = Instantiate(objPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_graph = Instantiate(objPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_graph.name = name;
         m_list.Add(m_graph);
     }
