@@ -192,7 +192,7 @@ public class LevelSelectionManager : Manager {
 	void BuildUI() {
 		GameObject.Find("Cover").SetActive(false);
 
-		GameObject levelsBoard = Instantiate(ResourceManager.Instance.levelsBoardPrefab) as GameObject;
+		GameObject levelsBoard = Instantiate(ResourceManager.Instance.levelsBoardPrefab);
 		levelsBoard.name = "LevelsBoard";
 
 		// GameObject.Find is repeated each pass while children are destroyed; Destroy is deferred
@@ -208,23 +208,23 @@ public class LevelSelectionManager : Manager {
 		m_leftLevel = levelsBoard.transform.Find("Left").gameObject;
 		m_rightLevel = levelsBoard.transform.Find("Right").gameObject;
 
-		m_leftCover = Instantiate(ResourceManager.Instance.levelLeftCoverPrefab) as GameObject;
+		m_leftCover = Instantiate(ResourceManager.Instance.levelLeftCoverPrefab);
 		m_leftCover.name = "LeftBg";
 		m_leftCover.transform.position = new Vector3(-8.84f, 0, 0);
-		m_rightCover = Instantiate(ResourceManager.Instance.levelRightCoverPrefab) as GameObject;
+		m_rightCover = Instantiate(ResourceManager.Instance.levelRightCoverPrefab);
 		m_rightCover.name = "RightBg";
 		m_rightCover.transform.position = new Vector3(8.85f, 0, 0);
 
 		if (ResourceManager.Instance.p_isMale) {
-			m_errorMsg = Instantiate(ResourceManager.Instance.blueerrorMsgPrefab) as GameObject;
+			m_errorMsg = Instantiate(ResourceManager.Instance.blueerrorMsgPrefab);
 		}else{
-			m_errorMsg = Instantiate(ResourceManager.Instance.pinkerrorMsgPrefab) as GameObject;
+			m_errorMsg = Instantiate(ResourceManager.Instance.pinkerrorMsgPrefab);
 		}
 		m_errorcancle = m_errorMsg.transform.Find("cancle").gameObject;
 		m_errorMsg.SetActive(false);
 
 
-		m_blackCover = Instantiate(ResourceManager.Instance.blackboardPrefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+		m_blackCover = Instantiate(ResourceManager.Instance.blackboardPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 		m_blackCover.SetActive(false);
 
 
@@ -238,7 +238,7 @@ public class LevelSelectionManager : Manager {
 			
 			if (GameController.Instance.currentUnit == GameController.Instance.activeUnit && GameController.Instance.currentSection == GameController.Instance.activeSection) {
 				if (i <= GameController.Instance.activeLevel) {
-					levelBox = Instantiate(ResourceManager.Instance.activeLevelBoxPrefab) as GameObject;
+					levelBox = Instantiate(ResourceManager.Instance.activeLevelBoxPrefab);
 
 					levelBox.transform.Find("Number").GetComponent<SpriteRenderer>().sprite = ResourceManager.Instance.numberSprites[i];
 
@@ -265,10 +265,10 @@ public class LevelSelectionManager : Manager {
 					}
 
 				} else if (i == GameController.Instance.activeLevel + 1){
-					levelBox = Instantiate(ResourceManager.Instance.inactiveLevelBoxPrefab) as GameObject;
+					levelBox = Instantiate(ResourceManager.Instance.inactiveLevelBoxPrefab);
 				}
 			} else {
-				levelBox = Instantiate(ResourceManager.Instance.activeLevelBoxPrefab) as GameObject;
+				levelBox = Instantiate(ResourceManager.Instance.activeLevelBoxPrefab);
 
 				levelBox.transform.Find("Number").GetComponent<SpriteRenderer>().sprite = ResourceManager.Instance.numberSprites[i];
 
