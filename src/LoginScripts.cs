@@ -99,7 +99,7 @@ public class LoginScripts : Manager
             ResourceManager.Instance.waitingObject.SetActive(false);
             ResourceManager.Instance.developerOnly = false;
 
-            m_littleTrain = Instantiate(m_littleTrainPrefab, new Vector3(-10.5f, -0.9f, 1), Quaternion.identity) as GameObject;
+            m_littleTrain = Instantiate(m_littleTrainPrefab, new Vector3(-10.5f, -0.9f, 1), Quaternion.identity);
             // When the little train reaches x = 18 after 6 s, AfterPass opens the unit selection.
             iTween.MoveTo(m_littleTrain, iTween.Hash("x", 18f, "time", 6f, "easeType", iTween.EaseType.linear, "onComplete", "AfterPass", "onCompleteTarget", this.gameObject));
         }
@@ -168,12 +168,12 @@ public class LoginScripts : Manager
     {
         // Each cloud scrolls right at a slow fixed speed. MoveCloud wraps it back to x = -9 and
         // restarts the tween, so the motion never ends.
-        m_cloud1 = Instantiate(m_cloudPrefab, new Vector3(-4.3f,3.2f,1.0f),Quaternion.identity) as GameObject;
+        m_cloud1 = Instantiate(m_cloudPrefab, new Vector3(-4.3f,3.2f,1.0f),Quaternion.identity);
         m_cloud1.GetComponent<SpriteRenderer>().color = new Color(1.0f,1.0f,1.0f,0.9f);
         m_cloud1.transform.SetParent(m_clouds.transform);
         iTween.MoveTo(m_cloud1,iTween.Hash("x",9f,"speed",0.05f,"easeType",iTween.EaseType.linear,"onComplete","MoveCloud","onCompleteTarget",this.gameObject,"onCompleteParams",m_cloud1));
 
-        m_cloud2 = Instantiate(m_cloudPrefab, new Vector3(3.0f,2f,0),Quaternion.identity) as GameObject;
+        m_cloud2 = Instantiate(m_cloudPrefab, new Vector3(3.0f,2f,0),Quaternion.identity);
         m_cloud2.GetComponent<SpriteRenderer>().color = new Color(1.0f,1.0f,1.0f,0.5f);
         m_cloud2.transform.localScale = new Vector3(0.8f,0.8f,1);
         m_cloud2.transform.SetParent(m_clouds.transform);
@@ -190,8 +190,8 @@ public class LoginScripts : Manager
 
     void CreateParachute()
     {
-        m_parachute = Instantiate(m_parachutePrefab, new Vector2(5,1),Quaternion.identity) as GameObject;
-        m_blueWindow = Instantiate(m_blueWindowPrefab, new Vector3(0,0,0),Quaternion.identity) as GameObject;
+        m_parachute = Instantiate(m_parachutePrefab, new Vector2(5,1),Quaternion.identity);
+        m_blueWindow = Instantiate(m_blueWindowPrefab, new Vector3(0,0,0),Quaternion.identity);
         // The highlight frame is created once and hidden; it is moved onto whichever window is
         // hovered or pressed.
         m_blueWindow.SetActive(false);
@@ -199,7 +199,7 @@ public class LoginScripts : Manager
 
     void CreateTrain()
     {
-        m_train = Instantiate(m_trainPrefab, new Vector3(11.6f,-2,0),Quaternion.identity) as GameObject;
+        m_train = Instantiate(m_trainPrefab, new Vector3(11.6f,-2,0),Quaternion.identity);
 
         // The picture groups must be built before any carriage is filled, because CreatePassWord
         // draws from them.
@@ -273,7 +273,7 @@ public class LoginScripts : Manager
     //烟囱冒烟动画
     IEnumerator ChimneySmoking()
     {
-        m_bubble = Instantiate(m_bubblePrefab, m_train.transform.Find("Bubble").transform.position,Quaternion.identity) as GameObject;
+        m_bubble = Instantiate(m_bubblePrefab, m_train.transform.Find("Bubble").transform.position,Quaternion.identity);
         m_bubble.transform.SetParent(m_train.transform.Find("Bubble"));
         iTween.ScaleTo(m_bubble, iTween.Hash("x", 1.0f,"y",1.0f,"time",3f,"easeType",iTween.EaseType.linear));
         iTween.MoveTo(m_bubble, iTween.Hash("y", (5f),"time",3f,"easeType",iTween.EaseType.linear));
@@ -297,7 +297,7 @@ public class LoginScripts : Manager
             for (int j = 0; j < m_gridRows; j++)
             {
                 //每进来一次就创造一个窗户
-                m_window = (GameObject)Instantiate(m_windowPrefab);
+                m_window = Instantiate(m_windowPrefab);
                 // Windows are named column then row, for example "31" is column 3, row 1.
                 m_window.name = i.ToString() + j.ToString();
                 //计算窗户位置
@@ -350,7 +350,7 @@ public class LoginScripts : Manager
     void CreatePassWord(int carriage,GameObject window)
     {
         int pictureIndex = Random.Range(0, m_passWordList[carriage].Count);
-        m_passWord = Instantiate(m_passWordList[carriage][pictureIndex], window.transform.position, Quaternion.identity) as GameObject;
+        m_passWord = Instantiate(m_passWordList[carriage][pictureIndex], window.transform.position, Quaternion.identity);
         // The clone takes the prefab's name without the "(Clone)" suffix. That name is the text
         // that makes up the password.
         m_passWord.name = m_passWordList[carriage][pictureIndex].gameObject.name;
@@ -366,7 +366,7 @@ public class LoginScripts : Manager
         // carriage is reached.
         for (float i = -6.75f; i <= 6.75f; i+= 1.35f)
         {
-            m_passwordInput = Instantiate(m_passwordInputPrefab, new Vector3(i, 4.5f, 0), Quaternion.identity) as GameObject;
+            m_passwordInput = Instantiate(m_passwordInputPrefab, new Vector3(i, 4.5f, 0), Quaternion.identity);
             m_passwordInputList.Add(m_passwordInput);
             m_passwordInput.transform.SetParent(m_passWordInputs.transform);
         }
@@ -707,7 +707,7 @@ public class LoginScripts : Manager
                 {
                     // A dimmed copy (alpha 100) stays in the window. The original picture shrinks,
                     // then flies to the input box through MovePassWord.
-                    m_clonepassWord = Instantiate(sender.transform.GetChild(0).gameObject, sender.transform.position, Quaternion.identity) as GameObject;
+                    m_clonepassWord = Instantiate(sender.transform.GetChild(0).gameObject, sender.transform.position, Quaternion.identity);
                     m_clonepassWord.GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 100);
                     m_clonepassWord.transform.SetParent(sender.transform);
                     m_clonepassWord.SetActive(false);
@@ -906,7 +906,7 @@ public class LoginScripts : Manager
             if (eventString == "down")
             {
 
-                    m_clonepassWord = Instantiate(sender.transform.GetChild(0).gameObject, sender.transform.position, Quaternion.identity) as GameObject;
+                    m_clonepassWord = Instantiate(sender.transform.GetChild(0).gameObject, sender.transform.position, Quaternion.identity);
                     m_clonepassWord.GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 100);
                     m_clonepassWord.transform.SetParent(sender.transform);
                     m_clonepassWord.SetActive(false);
