@@ -209,7 +209,7 @@ public class MACBuyItemsManager : SectionManager
 	{
 		// Each child of the shop prefab is one item. Its GameObject name is parsed as the price in
 		// Initinterface, so item names must be numbers.
-		m_shop = Instantiate(m_shopPrefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0)) as GameObject;
+		m_shop = Instantiate(m_shopPrefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0));
 		for (int i=0;i<m_shop.transform.childCount;i++)	
 		{
 			m_listShop.Add(m_shop.transform.GetChild (i).gameObject);	
@@ -225,53 +225,53 @@ public class MACBuyItemsManager : SectionManager
 		//商店
 		SShop();
 		//背景图片
-		m_back = Instantiate (m_backPrefabs, new Vector2(0, 0),Quaternion.Euler(0,0,0)) as GameObject;
+		m_back = Instantiate (m_backPrefabs, new Vector2(0, 0),Quaternion.Euler(0,0,0));
 		//投币口
-		m_coinBorder = Instantiate (m_coinBorderPrefabs, new Vector2(-1.24f, 3f),Quaternion.Euler(0,0,0)) as GameObject;  
+		m_coinBorder = Instantiate (m_coinBorderPrefabs, new Vector2(-1.24f, 3f),Quaternion.Euler(0,0,0));  
 		
 		//数值行
-		m_rbb = Instantiate (m_rbbPrefabs, new Vector2(6.51f, 3f),Quaternion.Euler(0,0,0)) as GameObject;   
+		m_rbb = Instantiate (m_rbbPrefabs, new Vector2(6.51f, 3f),Quaternion.Euler(0,0,0));   
 		//投币孔
-		m_0000 = Instantiate (m_0000Prefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0)) as GameObject;
+		m_0000 = Instantiate (m_0000Prefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0));
 		// Renamed so the mouse handlers can recognise this object by name; "T110" is what they
 		// compare against.
 		m_0000.name="T110";
 		
 		//实例出来硬币
-		m_coin1 = Instantiate(m_coin1Prefabs, new Vector2(100f, 100f),Quaternion.identity) as GameObject;
+		m_coin1 = Instantiate(m_coin1Prefabs, new Vector2(100f, 100f),Quaternion.identity);
 		for (int i=0;i<m_coin1.transform.childCount;i++)	
 		{
 			m_listCoin1.Add(m_coin1.transform.GetChild (i).gameObject);	
 		}
 		
-		m_coin2 = Instantiate(m_coin2Prefabs, new Vector2(100f, 100f),Quaternion.identity) as GameObject;
+		m_coin2 = Instantiate(m_coin2Prefabs, new Vector2(100f, 100f),Quaternion.identity);
 		for (int i=0;i<m_coin2.transform.childCount;i++)	
 		{
 			m_listCoin2.Add(m_coin2.transform.GetChild (i).gameObject);	
 		}
 		
 		//创建购物的机器人
-		m_robot0 = Instantiate (m_robot0Prefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0)) as GameObject; 
+		m_robot0 = Instantiate (m_robot0Prefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0)); 
 		
 		//创建放钱的机器人
-		m_robot1 = Instantiate (m_robot1Prefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0)) as GameObject; 
+		m_robot1 = Instantiate (m_robot1Prefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0)); 
 		
 		//创建钱不够的机器人
-		m_robot2 = Instantiate (m_robot2Prefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0)) as GameObject; 
+		m_robot2 = Instantiate (m_robot2Prefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0)); 
 		//当前价格
-		m_text1 = Instantiate(m_textPrefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0)) as GameObject;
+		m_text1 = Instantiate(m_textPrefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0));
 		//元
-		m_text2 = Instantiate(m_textPrefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0)) as GameObject;
+		m_text2 = Instantiate(m_textPrefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0));
 		//总共
-		m_text3 = Instantiate(m_textPrefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0)) as GameObject;
+		m_text3 = Instantiate(m_textPrefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0));
 		//元
-		m_text4 = Instantiate(m_textPrefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0)) as GameObject;
+		m_text4 = Instantiate(m_textPrefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0));
 		//找
-		m_text5 = Instantiate(m_textPrefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0)) as GameObject;
+		m_text5 = Instantiate(m_textPrefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0));
 		//元
-		m_text6 = Instantiate(m_textPrefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0)) as GameObject;
+		m_text6 = Instantiate(m_textPrefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0));
 		//余额
-		m_text7 = Instantiate(m_textPrefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0)) as GameObject;
+		m_text7 = Instantiate(m_textPrefabs, new Vector2(100f, 100f),Quaternion.Euler(0,0,0));
 		m_text1.GetComponent<TextMesh>().text = "0.00元";
 		m_text3.GetComponent<TextMesh>().text = "0.00元";
 		m_text5.GetComponent<TextMesh>().text ="0.00元";
