@@ -125,14 +125,14 @@ public class MACCapacityManager : SectionManager
         int upType = int.Parse(typeNum[0]); //up的类型，是ML还是L
         int downType = int.Parse(typeNum[1]); //down的类型，是ML还是L
         int downNum = Num[m_currentTest]; //down物体的个数
-        numBorderGo = UnityEngine.GameObject.Instantiate(Section5_Prefab.transform.Find("NumBorder").gameObject) as GameObject;
+        numBorderGo = UnityEngine.GameObject.Instantiate(Section5_Prefab.transform.Find("NumBorder").gameObject);
         numBorderGo.transform.parent = parentGo.transform;
         numBorderGo.transform.Find("Chinese").GetComponent<TextMesh>().text = "个";
         numBorderGo.transform.Find("Name").GetComponent<TextMesh>().text = (250 * upType) + "ML";
         numBorderGo.SetActive(false);
         // Picks the conversion diagram by name, e.g. "1&4". The prefab must hold a child for every
         // pair that InitGameVariables can produce.
-        conversionGo = GameObject.Instantiate(Section5_Prefab.transform.Find(upType.ToString() + "&" + downType.ToString()).gameObject) as GameObject;
+        conversionGo = GameObject.Instantiate(Section5_Prefab.transform.Find(upType.ToString() + "&" + downType.ToString()).gameObject);
         conversionGo.transform.parent = parentGo.transform;
         conversionGo.transform.position = new Vector3(-6.5f, -4f, 0);
 
@@ -145,9 +145,9 @@ public class MACCapacityManager : SectionManager
         }
         else
         {
-            keyboardGo = GameObject.Instantiate(Section5_Prefab.transform.Find("Keyboard").gameObject) as GameObject;
+            keyboardGo = GameObject.Instantiate(Section5_Prefab.transform.Find("Keyboard").gameObject);
             keyboardGo.transform.position = new Vector3(0f, 3.3f, 0);
-            numGo = GameObject.Instantiate(Section5_Prefab.transform.Find("Num").gameObject) as GameObject;
+            numGo = GameObject.Instantiate(Section5_Prefab.transform.Find("Num").gameObject);
             numGo.transform.position = new Vector3(0.31f, 1.32f, 0);
             
             // Start the arrow over the tens box; typing always begins with the tens digit.
@@ -193,7 +193,7 @@ public class MACCapacityManager : SectionManager
 
         for (int i = 0; i < upNum; i++)
         {
-            GameObject go = GameObject.Instantiate(Section5_Prefab.transform.Find(upType.ToString()).gameObject) as GameObject;
+            GameObject go = GameObject.Instantiate(Section5_Prefab.transform.Find(upType.ToString()).gameObject);
             // The name is the cup's zero-based index; MouseDown, MouseEnter and StartAnimation
             // parse it back with int.Parse, so it must stay a plain integer.
             go.name = i.ToString();
@@ -218,7 +218,7 @@ public class MACCapacityManager : SectionManager
 
         for (int i = 0; i < downNum; i++)
         {
-            GameObject go = GameObject.Instantiate(Section5_Prefab.transform.Find(downType.ToString()).gameObject) as GameObject;
+            GameObject go = GameObject.Instantiate(Section5_Prefab.transform.Find(downType.ToString()).gameObject);
             go.name = "Down" + i.ToString();
             go.transform.position = new Vector3(-2.6f + i * 2, -5.2f + go.transform.GetComponent<Renderer>().bounds.size.y / 2f, 0);
             go.transform.parent = parentGo.transform;
@@ -624,11 +624,11 @@ public class MACCapacityManager : SectionManager
 
             #region
 
-            go = GameObject.Instantiate(conversionGo) as GameObject;
+            go = GameObject.Instantiate(conversionGo);
             go.transform.parent = parentGo.transform;
             go.transform.GetComponent<SpriteRenderer>().enabled = false;
             go.transform.Find("Line").gameObject.SetActive(false);
-            GameObject border = GameObject.Instantiate(Section5_Prefab.transform.Find("BlackBorder").gameObject) as GameObject;
+            GameObject border = GameObject.Instantiate(Section5_Prefab.transform.Find("BlackBorder").gameObject);
             border.transform.parent = go.transform;
             border.transform.localPosition = Vector3.zero;
             border.transform.localScale = new Vector3(0.8f, 0.6f, 0);
@@ -732,7 +732,7 @@ public class MACCapacityManager : SectionManager
         }
         yield return new WaitForSeconds(0.2f);
         //吸管方法开始，挑选最前面的一个
-        go = GameObject.Instantiate(Section5_Prefab.transform.Find("Straw").gameObject) as GameObject;
+        go = GameObject.Instantiate(Section5_Prefab.transform.Find("Straw").gameObject);
         go.transform.parent = parentGo.transform;
         bool finish = true;
         int upNum = 0;
