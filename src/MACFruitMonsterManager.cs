@@ -141,7 +141,7 @@ public class MACFruitMonsterManager : SectionManager {
 	private void InitSymmetryGraph(List<GameObject> list, List<int> list1, int a,string str, GameObject obj)
     {
 		// The object is parented under obj at obj's world position, with zero rotation.
-		GameObject obj1 = Instantiate(list [list1[a]].gameObject, obj.transform.position, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		GameObject obj1 = Instantiate(list [list1[a]].gameObject, obj.transform.position, Quaternion.Euler(0f, 0f, 0f));
 		obj1.name = str + "";
 		obj1.transform.parent = obj.transform;
 	}
@@ -215,7 +215,7 @@ public class MACFruitMonsterManager : SectionManager {
     private IEnumerator Inittopic()
     {
 		for (int i = 0; i < m_listfruittpoicnumber[m_currentTest]; i++) {
-			GameObject objTopic=Instantiate(m_fruit.transform.GetChild(m_listnumber[m_currentTest]).gameObject,m_box.transform.GetChild(3).transform.position,Quaternion.identity) as GameObject;
+			GameObject objTopic=Instantiate(m_fruit.transform.GetChild(m_listnumber[m_currentTest]).gameObject,m_box.transform.GetChild(3).transform.position,Quaternion.identity);
 			objTopic.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled=true;
 			objTopic.transform.localScale=new Vector2(0f,0f);
 			m_listfruitTopic.Add(objTopic);
@@ -255,12 +255,12 @@ public class MACFruitMonsterManager : SectionManager {
 		m_duringAnimation=true;	
 		// Templates are spawned at (100,100), off screen, and only cloned from. m_bj lends its
 		// sprite to the scene background.
-		m_bj=Instantiate(m_bjPrefabs,new Vector2(100f,100f),Quaternion.identity) as GameObject;
+		m_bj=Instantiate(m_bjPrefabs,new Vector2(100f,100f),Quaternion.identity);
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite=m_bj.GetComponent<SpriteRenderer>().sprite;
-		m_box=Instantiate(m_boxPrefabs,new Vector2(-6f,-0.3f),Quaternion.identity) as GameObject;
-		m_cube=Instantiate(m_cubePrefabs,new Vector2(100f,100f),Quaternion.identity) as GameObject;
-		m_fruit=Instantiate(m_fruitPrefabs,new Vector2(100f,100f),Quaternion.identity) as GameObject;
-		m_text=Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.identity)as GameObject;
+		m_box=Instantiate(m_boxPrefabs,new Vector2(-6f,-0.3f),Quaternion.identity);
+		m_cube=Instantiate(m_cubePrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_fruit=Instantiate(m_fruitPrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_text=Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.identity);
 		// Width of one fruit and height of another are measured from the template and used as
 		// layout spacing.
 		m_fruitlength=m_fruit.transform.GetChild(0).GetChild(1).GetComponent<SpriteRenderer>().bounds.size.x;
@@ -410,7 +410,7 @@ public class MACFruitMonsterManager : SectionManager {
 			// Clones the first box fruit at the last box fruit's position, one per box fruit, so
 			// every container receives a copies. They start hidden at zero scale and are also
 			// recorded in m_listMovefruit. Its count ends as a*b, the expected answer.
-			GameObject obj = Instantiate(m_listfruitTopic[0].gameObject,m_listfruitTopic[m_listfruitTopic.Count-1].transform.position,Quaternion.identity) as GameObject;
+			GameObject obj = Instantiate(m_listfruitTopic[0].gameObject,m_listfruitTopic[m_listfruitTopic.Count-1].transform.position,Quaternion.identity);
 			obj.transform.localScale = new Vector2(0f, 0f);
 			obj.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
 			obj.transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
