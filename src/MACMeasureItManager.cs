@@ -209,18 +209,18 @@ public class MACMeasureItManager : SectionManager {
     // Puts the status bar flush with the top edge at y = 6.
     p_statusBar.transform.position = new Vector3(0, BGHigh - p_statusBar.GetComponent<Renderer>().bounds.extents.y, 0);
 
-    m_BGWater = Instantiate(m_BGWaterPrefab) as GameObject;
+    m_BGWater = Instantiate(m_BGWaterPrefab);
     m_BGWaterHigh = m_BGWater.transform.Find("Buttom").GetComponent<SpriteRenderer>().bounds.size.y;
     m_BGWater.name = "BGWater";
     m_BGWater.transform.position = new Vector3(0, -BGHigh, 0);
 
-    m_ArchBridge = Instantiate(m_ArchBridgePrefab) as GameObject;
+    m_ArchBridge = Instantiate(m_ArchBridgePrefab);
     m_ArchBridge.name = "ArchBridge";
     m_ArchBridge.transform.position = new Vector3(0, m_BGWaterHigh, 0);
     m_ArchBridgeLeft = m_ArchBridge.transform.Find("Left").gameObject;
     m_ArchBridgeRight = m_ArchBridge.transform.Find("Right").gameObject;
 
-    m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+    m_FunctionGot = Instantiate(m_FunctionGotPrefab);
     m_FunctionGot.name = "FunctionGot";
     m_FunctionGot.transform.position = Vector3.zero;
 
@@ -523,7 +523,7 @@ public class MACMeasureItManager : SectionManager {
 
   private void InitDottedLine()
   {
-    m_DottedLine = Instantiate(m_DottedLinePrefab) as GameObject;
+    m_DottedLine = Instantiate(m_DottedLinePrefab);
     m_DottedLine.name = "DottedLine";
     m_DottedLine.transform.position = m_ArchBridge.transform.position + new Vector3(0, 2.2f, 0);
     m_DottedLineLeft = m_DottedLine.transform.Find("Left").gameObject;
@@ -545,7 +545,7 @@ public class MACMeasureItManager : SectionManager {
     {
       TempInitRuler = m_SmallRulerPrefab;
     }
-    m_Ruler = Instantiate(TempInitRuler) as GameObject;
+    m_Ruler = Instantiate(TempInitRuler);
     m_Ruler.transform.position = new Vector3(UnityEngine.Random.Range(-3f, 3f), m_RulerGoalDot.transform.position.y, 0);
     if (IsMove)
     {
@@ -596,7 +596,7 @@ public class MACMeasureItManager : SectionManager {
     {
       TempInitTargetRuler = m_BigRulerPrefab;
     }
-    m_TargetRuler = Instantiate(TempInitTargetRuler) as GameObject;
+    m_TargetRuler = Instantiate(TempInitTargetRuler);
     m_TargetRuler.transform.position = new Vector3(UnityEngine.Random.Range(-3f, 3f), m_SecondRulerGoalDot.transform.position.y, 0);
     string s;
     if(ResourceManager.Instance.loadFromAssembly)
@@ -637,7 +637,7 @@ public class MACMeasureItManager : SectionManager {
   {
     for(int i = 0; i < m_buttonMax; i++)
     {
-      m_Button = Instantiate(m_RulerButtonPrefab) as GameObject;
+      m_Button = Instantiate(m_RulerButtonPrefab);
       m_Button.transform.parent = m_ButtonGroup.transform;
       m_Button.AddComponent<OnMouseAction>();
       m_Button.transform.localPosition = m_ButtonGoalDot.transform.position;
