@@ -280,8 +280,8 @@ public class MACRateObjectsManager : SectionManager
             downCountNum = int.Parse(decimalStr[1]) * typeUpNum[m_currentTest];
         }
         
-        woodBgGo = Instantiate(WoodBgPrefab) as GameObject;
-        optionsGo = Instantiate(OptionsPrefab) as GameObject;
+        woodBgGo = Instantiate(WoodBgPrefab);
+        optionsGo = Instantiate(OptionsPrefab);
         optionsGo.transform.position = new Vector3(optionsGo.transform.position.x, -3.4f, 0f); 
         
         for (int i = 0; i < 10; i++)
@@ -311,7 +311,7 @@ public class MACRateObjectsManager : SectionManager
         {
             for (int i = 0; i < upCountNum; i++)
             {
-                GameObject go = Instantiate(SpritePrefab.transform.Find(upNameNum.ToString() + "/Sprite").gameObject) as GameObject;
+                GameObject go = Instantiate(SpritePrefab.transform.Find(upNameNum.ToString() + "/Sprite").gameObject);
                 go.transform.parent = woodBgGo.transform;
                 go.transform.localScale = SpritePrefab.transform.Find(upNameNum.ToString()).localScale;
                 upGoList.Add(go);
@@ -319,7 +319,7 @@ public class MACRateObjectsManager : SectionManager
             }
             for (int i = 0; i < downCountNum; i++)
             {
-                GameObject go = Instantiate(SpritePrefab.transform.Find(downNameNum.ToString() + "/Sprite").gameObject) as GameObject;
+                GameObject go = Instantiate(SpritePrefab.transform.Find(downNameNum.ToString() + "/Sprite").gameObject);
                 go.transform.parent = woodBgGo.transform;
                 go.transform.localScale = SpritePrefab.transform.Find(downNameNum.ToString()).localScale;
                 downGoList.Add(go);
@@ -366,11 +366,11 @@ public class MACRateObjectsManager : SectionManager
         }
         else if (m_currentLevel == 3 || m_currentLevel == 4)
         {
-            UpGo = Instantiate(SpritePrefab.transform.Find("Num_Sprite").gameObject) as GameObject;
+            UpGo = Instantiate(SpritePrefab.transform.Find("Num_Sprite").gameObject);
             UpGo.transform.parent = woodBgGo.transform;
             UpGo.transform.position = new Vector3(1.43f, 3.5f, 0f);
             UpGo.transform.Find("Num").GetComponent<TextMesh>().text = upCountNum.ToString();
-            GameObject go = Instantiate(optionsGo.transform.Find("Up/0/Enter").gameObject) as GameObject;
+            GameObject go = Instantiate(optionsGo.transform.Find("Up/0/Enter").gameObject);
             go.transform.GetComponent<SpriteRenderer>().sortingOrder = 7;
             go.SetActive(true);
             go.name = "Sprite";
@@ -378,11 +378,11 @@ public class MACRateObjectsManager : SectionManager
             go.transform.localPosition = new Vector3(0.7f, 0f, 0f);
             go.transform.localScale = optionsGo.transform.Find("Up/0").localScale;
 
-            DownGo = Instantiate(SpritePrefab.transform.Find("Num_Sprite").gameObject) as GameObject;
+            DownGo = Instantiate(SpritePrefab.transform.Find("Num_Sprite").gameObject);
             DownGo.transform.parent = woodBgGo.transform;
             DownGo.transform.position = new Vector3(1.43f, 0.5f, 0f);
             DownGo.transform.Find("Num").GetComponent<TextMesh>().text = downCountNum.ToString();
-            go = Instantiate(optionsGo.transform.Find("Down/0/Enter").gameObject) as GameObject;
+            go = Instantiate(optionsGo.transform.Find("Down/0/Enter").gameObject);
             go.transform.GetComponent<SpriteRenderer>().sortingOrder = 7;
             go.SetActive(true);
             go.name = "Sprite";
@@ -396,32 +396,32 @@ public class MACRateObjectsManager : SectionManager
             {
                 optionsGo.SetActive(false);
                 printBorderGo = new GameObject("PrintBorder");
-                GameObject go1 = Instantiate(SpritePrefab.transform.Find("PrintBorder").gameObject) as GameObject;
+                GameObject go1 = Instantiate(SpritePrefab.transform.Find("PrintBorder").gameObject);
                 go1.name = "UpBorder";
                 go1.transform.parent = printBorderGo.transform;
                 go1.transform.localPosition = new Vector3(-0.5f, 0.6f, 0f);
                 go1.transform.Find("WaitBorder").gameObject.SetActive(true);
-                go1 = Instantiate(SpritePrefab.transform.Find("PrintBorder").gameObject) as GameObject;
+                go1 = Instantiate(SpritePrefab.transform.Find("PrintBorder").gameObject);
                 go1.name = "DownBorder";
                 go1.transform.parent = printBorderGo.transform;
                 go1.transform.localPosition = new Vector3(-0.5f, -0.6f, 0f);
                 go1.transform.Find("Gray").gameObject.SetActive(true);
 
-                GameObject go2 = Instantiate(UpGo.transform.Find("Sprite").gameObject) as GameObject;
+                GameObject go2 = Instantiate(UpGo.transform.Find("Sprite").gameObject);
                 go2.name = "UpSprite";
                 go2.transform.parent = printBorderGo.transform;
                 go2.transform.localPosition = new Vector3(0.5f, 0.6f, 0f);
-                go2 = Instantiate(DownGo.transform.Find("Sprite").gameObject) as GameObject;
+                go2 = Instantiate(DownGo.transform.Find("Sprite").gameObject);
                 go2.name = "DownSprite";
                 go2.transform.parent = printBorderGo.transform;
                 go2.transform.localPosition = new Vector3(0.5f, -0.6f, 0f);
-                go2 = Instantiate(OptionsPrefab.transform.Find("Line").gameObject) as GameObject;
+                go2 = Instantiate(OptionsPrefab.transform.Find("Line").gameObject);
                 go2.transform.localScale = new Vector3(0.5f, 1f, 0f);
                 go2.transform.parent = printBorderGo.transform;
                 go2.transform.localPosition = Vector3.zero;
                 printBorderGo.transform.position = new Vector3(4.8f, optionsGo.transform.position.y, 0f);
 
-                keyboardGo = Instantiate(SpritePrefab.transform.Find("KeyBoard").gameObject) as GameObject;
+                keyboardGo = Instantiate(SpritePrefab.transform.Find("KeyBoard").gameObject);
                 keyboardGo.transform.position = new Vector3(-1f, printBorderGo.transform.Find("UpBorder").position.y, 0f);
                 for (int i = 0; i < 10; i++)
                 {
@@ -790,7 +790,7 @@ public class MACRateObjectsManager : SectionManager
             // each label, for example object 7 goes to column 1 of the second row.
             for(int i = 0; i < int.Parse(UpGo.transform.Find("Num").GetComponent<TextMesh>().text); i ++)
             {
-                GameObject go = Instantiate(UpGo.transform.Find("Sprite").gameObject) as GameObject;
+                GameObject go = Instantiate(UpGo.transform.Find("Sprite").gameObject);
                 go.transform.parent = woodBgGo.transform;
                 go.transform.position = new Vector3(-1 + i % 6, UpGo.transform.position.y - 1 - i / 6, 0f);
                 upGoList.Add(go);
@@ -804,7 +804,7 @@ public class MACRateObjectsManager : SectionManager
 
             for(int i = 0; i < int.Parse(DownGo.transform.Find("Num").GetComponent<TextMesh>().text); i ++)
             {
-                GameObject go = Instantiate(DownGo.transform.Find("Sprite").gameObject) as GameObject;
+                GameObject go = Instantiate(DownGo.transform.Find("Sprite").gameObject);
                 go.transform.parent = woodBgGo.transform;
                 go.transform.position = new Vector3(-1 + i % 6, DownGo.transform.position.y - 1 - i / 6, 0f);
                 downGoList.Add(go);
@@ -918,7 +918,7 @@ public class MACRateObjectsManager : SectionManager
             {
                 optionsGo.transform.Find("Line").GetComponent<SpriteRenderer>().color = new Vector4(1f, 1f, 1f, 1f);
                 yield return new WaitForSeconds(0.2f);
-                GameObject go = Instantiate(optionsGo) as GameObject;
+                GameObject go = Instantiate(optionsGo);
                 go.transform.parent = woodBgGo.transform;
                 for (int j = 0; j < clickUpNum; j++)
                 {
@@ -961,7 +961,7 @@ public class MACRateObjectsManager : SectionManager
                     optionsGo.transform.Find("Line").GetComponent<SpriteRenderer>().color = new Vector4(1f, 1f, 1f, 0.5f);
                 }
 
-                GameObject go1 = Instantiate(SpritePrefab.transform.Find("SmallPaper").gameObject) as GameObject;
+                GameObject go1 = Instantiate(SpritePrefab.transform.Find("SmallPaper").gameObject);
                 // Up to three groups stack down one column at full size. Four or more groups are
                 // halved and laid out three per column, for example group 4 goes to x = -5.9 + 1 *
                 // 1.8 and y = 2.5 - 2.5 * 1.
