@@ -264,17 +264,17 @@ public class MCMeasureItWithObjectsManager : SectionManager {
 		}
 		
 		// 生成地面摆放的位置
-		m_Ground = Instantiate (m_GroundPrefab) as GameObject;
+		m_Ground = Instantiate (m_GroundPrefab);
 		m_Ground.name = "Ground";
 		m_Ground.transform.position = new Vector3 (0f, -dotExtends + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y , 0f);
 
 		// 生成提示的位置
-		m_bg_FunctionGot = Instantiate (m_bg_FunctionGotPrefab) as GameObject;
+		m_bg_FunctionGot = Instantiate (m_bg_FunctionGotPrefab);
 		m_bg_FunctionGot.name = "FunctionGot";
 		m_bg_FunctionGot.transform.position = Vector3.zero;
 
 		// Flash Target prompt
-		m_prompt = Instantiate (m_promptPrefab) as GameObject;
+		m_prompt = Instantiate (m_promptPrefab);
 		m_prompt.SetActive (false);
 
 		// 生物的边界信息
@@ -491,7 +491,7 @@ public class MCMeasureItWithObjectsManager : SectionManager {
 					OpeningPrompt();
 					
 					// Determine a targetparent is used to move
-					m_targetParent = Instantiate ( m_targetParentTypeIst[m_spirits[m_currentTest]] ) as GameObject;
+					m_targetParent = Instantiate ( m_targetParentTypeIst[m_spirits[m_currentTest]] );
 					m_targetParent.transform.position = new Vector3 ( Random.Range(-dotExtends + m_objects[m_currentTest] / 2, dotExtends - m_objects[m_currentTest] / 2 ), m_TargetGoalDot.transform.position.y , 0f);		// 本体属于一个父类
 					m_fristInitialDistance = m_targetParent.transform.position.x;		// Used to determine whether the movement
 					m_targetParent.AddComponent< BoxCollider2D>();
@@ -564,7 +564,7 @@ public class MCMeasureItWithObjectsManager : SectionManager {
 
 	void InitTable ()
 	{
-		m_TableTarget = Instantiate ( m_TableTargetPrefab ) as GameObject;
+		m_TableTarget = Instantiate ( m_TableTargetPrefab );
 		m_TableTarget.name = "TableTarget";
 		// The table moves right by one unit per object, so longer measurements are not pushed past
 		// the right side of the screen.
@@ -611,7 +611,7 @@ public class MCMeasureItWithObjectsManager : SectionManager {
 		// Every object starts at local x -7.5. ArrangeTarget then places each one after the first
 		// relative to its neighbour, so only the first position counts.
 		for (int i = 0; i < TargetNum; i++) {
-			m_target = Instantiate ( m_targetTypeIst[m_instance] ) as GameObject;
+			m_target = Instantiate ( m_targetTypeIst[m_instance] );
 			m_target.transform.parent = m_targetGroup.transform;
 			m_target.transform.localPosition = new Vector3 ( -7.5f , 0f , 0f);
 			m_targetIst.Add (m_target);
@@ -633,7 +633,7 @@ public class MCMeasureItWithObjectsManager : SectionManager {
 		// Generated generated Target
 		for (int i = 0; i < m_objects[m_currentTest]; i++) 
 		{
-			m_target = Instantiate ( m_targetTypeIst[m_spirits[m_currentTest]] ) as GameObject;
+			m_target = Instantiate ( m_targetTypeIst[m_spirits[m_currentTest]] );
 			m_target.transform.parent = m_targetGroup.transform;
 			if (i == 0) {
 			// Only the first object is placed, at the left end of a row of m_objects widths
@@ -655,7 +655,7 @@ public class MCMeasureItWithObjectsManager : SectionManager {
 	{
 		for (int i = 0; i < m_buttonMax; i++) 
 		{
-			m_btnChlid = Instantiate ( m_buttonPrefab ) as GameObject;
+			m_btnChlid = Instantiate ( m_buttonPrefab );
 			m_btnChlid.transform.parent = m_btnGroup.transform;
 			m_btnChlid.AddComponent<OnMouseAction>();
 			if (i == 0) {
@@ -665,7 +665,7 @@ public class MCMeasureItWithObjectsManager : SectionManager {
 			}
 			
 			// 给每个button加两个物体
-			m_btnLogo = Instantiate (m_targetTypeIst[m_spirits[m_currentTest]] ) as GameObject;
+			m_btnLogo = Instantiate (m_targetTypeIst[m_spirits[m_currentTest]] );
 			m_btnLogo.transform.parent = m_btnChlid.transform.Find("Logo");
 			m_btnLogo.transform.localPosition = Vector3.zero;
 			m_btnLogo.transform.localScale = new Vector3 ( 0.8f , 0.8f , 0.8f );
@@ -680,7 +680,7 @@ public class MCMeasureItWithObjectsManager : SectionManager {
 
 	void InitSlide (bool IsSlide)
 	{
-		m_Slither = Instantiate ( m_SlitherPrefab ) as GameObject;
+		m_Slither = Instantiate ( m_SlitherPrefab );
 		m_Slither.name = "Slither";
 		m_Slither.transform.position = m_SlitherGoalDot.transform.position;
 
@@ -729,7 +729,7 @@ public class MCMeasureItWithObjectsManager : SectionManager {
 
 	void InitBasket ()
 	{
-		m_Basket = Instantiate ( m_BasketPrefab ) as GameObject;
+		m_Basket = Instantiate ( m_BasketPrefab );
 		m_Basket.name = "Basket";
 		m_Basket.transform.position = m_TargetGoalDot.transform.position;
 	}
@@ -741,7 +741,7 @@ public class MCMeasureItWithObjectsManager : SectionManager {
 
 		for (int i = 0; i < Num; i++) 
 		{
-			m_Piece = Instantiate ( m_PiecePrefab ) as GameObject;
+			m_Piece = Instantiate ( m_PiecePrefab );
 			m_Piece.name = "Piece";
 			m_Piece.transform.parent = m_PieceGroup.transform;
 			m_Piece.transform.localPosition = new Vector3 ( -7.5f, m_TargetGoalDot.transform.position.y , 0f );
@@ -1222,7 +1222,7 @@ public class MCMeasureItWithObjectsManager : SectionManager {
 		// 0.5 s. Correct runs at 0.7 s, after the spread has finished.
 		for (int i = 0; i < m_selectedNum; i++) 
 		{
-			m_target = Instantiate ( m_targetTypeIst[m_spirits[m_currentTest]] , m_targetGroup.transform.position , Quaternion.identity ) as GameObject;
+			m_target = Instantiate ( m_targetTypeIst[m_spirits[m_currentTest]] , m_targetGroup.transform.position , Quaternion.identity );
 			m_target.transform.SetParent ( m_targetGroup.transform );
 			m_target.transform.localPosition = Vector3.zero;
 			m_targetIst.Add (m_target);
