@@ -219,15 +219,15 @@ public class MCOrderSortManager : SectionManager {
 		this.hight = 1.2f;
 		this.clickNum = 0;
 		this.parentGo = new GameObject("Parent");
-		GameObject barGo = (GameObject)Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
+		GameObject barGo = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
 		barGo.transform.parent = this.parentGo.transform;
-		this.holeGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Hole").gameObject);
+		this.holeGo = Instantiate(Section_Prefab.transform.Find("Hole").gameObject);
 		this.holeGo.transform.parent = this.parentGo.transform;
 		// This reads the round at m_currentTest. A redo or a failure therefore rebuilds the same
 		// counts, and only a success moves on.
 		int[] nums = this.numList[this.m_currentTest];
 		for (int i = 0; i < nums.Length; ++i) {
-			this.wallGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Wall").gameObject);
+			this.wallGo = Instantiate(Section_Prefab.transform.Find("Wall").gameObject);
 			// The star count is stored in the name. StartAnimation parses it for the order checks
 			// and for the screw's growth.
 			this.wallGo.name = nums[i].ToString();
@@ -248,7 +248,7 @@ public class MCOrderSortManager : SectionManager {
 			this.wallGo.transform.parent = this.parentGo.transform;
 			this.wallList.Add(this.wallGo);
 		}
-		this.screwGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Screw").gameObject);
+		this.screwGo = Instantiate(Section_Prefab.transform.Find("Screw").gameObject);
 		this.screwGo.name = "Screw";
 		this.screwGo.transform.parent = this.parentGo.transform;
 		// The screw starts half transparent. MouseEnter makes it opaque as a hover cue, and
@@ -270,23 +270,23 @@ public class MCOrderSortManager : SectionManager {
 		// Must equal the screw's spawn y, or the first bob and the run's y reset would jump.
 		this.o_y = -3.74f;
 		this.isUp.Add(true);
-		GameObject arGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
+		GameObject arGo = Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
 		// Each arrow sits at x 4.7, halfway between two adjacent walls. Its "i_j" name gives the
 		// two indices MoveAnimation will swap.
 		arGo.transform.position = new Vector3(4.7f,(this.wallList[0].transform.position.y+this.wallList[1].transform.position.y)/2f,0);
 		arGo.transform.parent = this.parentGo.transform;
 		arGo.name = "0_1";
 		if (this.m_currentLevel == 1) {
-			GameObject ar2Go = (GameObject)Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
+			GameObject ar2Go = Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
 			ar2Go.transform.position = new Vector3(4.7f,(this.wallList[1].transform.position.y+this.wallList[2].transform.position.y)/2f,0);
 			ar2Go.transform.parent = this.parentGo.transform;
 			ar2Go.name = "1_2";
 		} else if (this.m_currentLevel == 2) {
-			GameObject ar2Go = (GameObject)Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
+			GameObject ar2Go = Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
 			ar2Go.transform.position = new Vector3(4.7f,(this.wallList[1].transform.position.y+this.wallList[2].transform.position.y)/2f,0);
 			ar2Go.transform.parent = this.parentGo.transform;
 			ar2Go.name = "1_2";
-			GameObject ar3Go = (GameObject)Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
+			GameObject ar3Go = Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
 			ar3Go.transform.position = new Vector3(4.7f,(this.wallList[2].transform.position.y+this.wallList[3].transform.position.y)/2f,0);
 			ar3Go.transform.parent = this.parentGo.transform;
 			ar3Go.name = "2_3";
