@@ -216,17 +216,17 @@ public class MCSwapSortManager : SectionManager {
 		// with a single Destroy.
 		parentGo = new GameObject("Parent");
 
-		GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject) as GameObject;
+		GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
 		go.transform.parent = parentGo.transform;
 
-		holeGo = GameObject.Instantiate(Section_Prefab.transform.Find("Hole").gameObject) as GameObject;
+		holeGo = GameObject.Instantiate(Section_Prefab.transform.Find("Hole").gameObject);
 		holeGo.transform.parent = parentGo.transform;
 		
 		int[] wallNum= numList[m_currentTest];
 		
 		for(int i=0;i<wallNum.Length;i++)
 		{
-			GameObject _wall = GameObject.Instantiate(Section_Prefab.transform.Find("Wall").gameObject) as GameObject;
+			GameObject _wall = GameObject.Instantiate(Section_Prefab.transform.Find("Wall").gameObject);
 			// The name carries the block's value. StartAnimation sorts the blocks and measures
 			// growth by parsing this name, so it must stay a plain integer.
 			_wall.name = wallNum[i].ToString();
@@ -258,7 +258,7 @@ public class MCSwapSortManager : SectionManager {
 
 		
 		//screw
-		GameObject _screw = GameObject.Instantiate(Section_Prefab.transform.Find("Screw").gameObject) as GameObject;
+		GameObject _screw = GameObject.Instantiate(Section_Prefab.transform.Find("Screw").gameObject);
 		_screw.name = "Screw";
 		_screw.transform.parent = parentGo.transform;
 		
@@ -282,7 +282,7 @@ public class MCSwapSortManager : SectionManager {
 		isUp.Add(true);
 		
 		//Arrow
-		GameObject _Arrow = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject) as GameObject;
+		GameObject _Arrow = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
 		// Each arrow sits halfway between two neighbouring blocks. Its name "a_b" gives the
 		// wallList indices that MoveAnimation swaps. Easy rounds get two arrows and hard rounds
 		// get three.
@@ -290,14 +290,14 @@ public class MCSwapSortManager : SectionManager {
 		_Arrow.transform.parent = parentGo.transform;
 		_Arrow.name = "0_1";
 		
-		GameObject _Arrow1 = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject) as GameObject;
+		GameObject _Arrow1 = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
 		_Arrow1.transform.position = new Vector3(4.7f,(wallList[1].transform.position.y+wallList[2].transform.position.y)/2f,0);
 		_Arrow1.transform.parent = parentGo.transform;
 		_Arrow1.name = "1_2";
 		
 		if(m_currentLevel > 1)
 		{
-			GameObject _Arrow2 = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject) as GameObject;
+			GameObject _Arrow2 = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
 			_Arrow2.transform.position = new Vector3(4.7f,(wallList[2].transform.position.y+wallList[3].transform.position.y)/2f,0);
 			_Arrow2.transform.parent = parentGo.transform;
 			_Arrow2.name = "2_3";
