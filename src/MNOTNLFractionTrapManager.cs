@@ -95,11 +95,11 @@ public class MNOTNLFractionTrapManager : SectionManager{
 
 		parentGo = new GameObject("Parent");
 
-		cannonGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject);
+		cannonGo = Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject);
 		cannonGo.transform.position = new Vector3(0, -5.46f, 0);
 		cannonGo.transform.parent = parentGo.transform;
 
-		numberLineGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("NumberLine").gameObject);
+		numberLineGo = Instantiate (Section4_Prefab.transform.Find ("NumberLine").gameObject);
 		numberLineGo.transform.position = Vector3.zero;
 		numberLineGo.transform.parent = parentGo.transform;
 		if (m_currentLevel == 0) {
@@ -121,13 +121,13 @@ public class MNOTNLFractionTrapManager : SectionManager{
 			}
 		}
 
-		numGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Num").gameObject);
+		numGo = Instantiate (Section4_Prefab.transform.Find ("Num").gameObject);
 		numGo.transform.Find ("Up").GetComponent<TextMesh> ().text = upNum[m_currentTest].ToString();
 		numGo.transform.Find ("Down").GetComponent<TextMesh> ().text = downNum[m_currentTest].ToString();
 		numGo.transform.position = new Vector3 (0, 3.25f, 0);
 		numGo.transform.parent = parentGo.transform;
 
-		bombGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Bomb").gameObject);
+		bombGo = Instantiate (Section4_Prefab.transform.Find ("Bomb").gameObject);
 		bombGo.transform.GetComponent<SpriteRenderer> ().color = new Vector4 (1, 1, 1, 0.5f);
 		bombGo.transform.position = Vector3.zero;
 		bombGo.transform.parent = parentGo.transform;
@@ -344,7 +344,7 @@ public class MNOTNLFractionTrapManager : SectionManager{
 
 		// This is a copy of the denominator text that moves toward the squares. Later it is reused
 		// for the numerator before it is destroyed.
-		GameObject Text = (GameObject)Instantiate (numGo.transform.Find ("Down").gameObject);
+		GameObject Text = Instantiate (numGo.transform.Find ("Down").gameObject);
 
 		Text.transform.position = numGo.transform.Find ("Down").position;
 		Text.transform.GetComponent<TextMesh> ().color = new Vector4 (121f/255f, 165f/255f, 159f/255f, 1);
@@ -367,7 +367,7 @@ public class MNOTNLFractionTrapManager : SectionManager{
 		// 1.25 wide.
 		distance = (15f) / num;
 		for (int i = 0; i < num; i++) {
-			GameObject go = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Square").gameObject);
+			GameObject go = Instantiate (Section4_Prefab.transform.Find ("Square").gameObject);
 			go.transform.Find ("GameObject").localScale = new Vector3(distance / go.transform.Find ("GameObject").GetComponent<Renderer> ().bounds.size.x , 1 ,1);
 			go.transform.position = new Vector3 (-7.5f + (i + 0.5f)*distance,numberLineGo.transform.position.y + go.transform.Find ("GameObject").GetComponent<Renderer> ().bounds.size.y/2,0);
 			go.transform.Find ("Left").position = new Vector3 (go.transform.position.x - go.transform.Find ("GameObject").GetComponent<Renderer> ().bounds.size.x / 2 , go.transform.Find ("Left").position.y, 0);
@@ -407,12 +407,12 @@ public class MNOTNLFractionTrapManager : SectionManager{
 			GameObject.Destroy (go);
 		}
 
-		numBorderGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("NumBorder").gameObject);
+		numBorderGo = Instantiate (Section4_Prefab.transform.Find ("NumBorder").gameObject);
 		numBorderGo.transform.position = new Vector3 (-7.5f + upNum[m_currentTest] * distance, numberLineGo.transform.position.y, 0);
 		numBorderGo.transform.parent = parentGo.transform;
 
 		// A small copy of the fraction is attached to the marker placed at the true answer point.
-		GameObject gg = (GameObject)Instantiate (numGo);
+		GameObject gg = Instantiate (numGo);
 		gg.transform.parent = numBorderGo.transform.Find ("Box");
 		gg.transform.Find ("Up").GetComponent<TextMesh> ().color = new Vector4 (61f/255f, 46f/255f, 49f/255f, 1f);
 		gg.transform.Find ("Down").GetComponent<TextMesh> ().color = new Vector4 (61f/255f, 46f/255f, 49f/255f, 1f);
@@ -450,7 +450,7 @@ public class MNOTNLFractionTrapManager : SectionManager{
 			bombGo.SetActive (false);
 
 		} else {
-			groundGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Ground").gameObject);
+			groundGo = Instantiate (Section4_Prefab.transform.Find ("Ground").gameObject);
 			groundGo.transform.parent = parentGo.transform;
 			iTween.MoveTo (bombGo, iTween.Hash ("y", groundGo.transform.position.y, "easeType", "Linear", "time", 0.5f));
 			yield return new WaitForSeconds (0.5f);
