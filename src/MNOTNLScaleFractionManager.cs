@@ -315,12 +315,12 @@ public class MNOTNLScaleFractionManager : SectionManager
 	{
 		float TempAbsMaxOfYLEG = 6f;
 		ChangeBackGround(m_BackGroundPrefab);
-		m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+		m_Ground = Instantiate(m_GroundPrefab);
 		m_Ground.name = "GreenGround";
 		m_Ground.transform.localScale = new Vector3(1f, 1f, 1f);
 		// The ground's upper edge rests on the bottom of the view: -6 plus half its own height.
 		m_Ground.transform.position = new Vector3(0, -TempAbsMaxOfYLEG + m_Ground.GetComponent<Renderer>().bounds.extents.y, 0);
-		m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+		m_FunctionGot = Instantiate(m_FunctionGotPrefab);
 		m_FunctionGot.name = "FunctionGot";
 		m_FunctionGot.transform.position = Vector3.zero;
 		// The rim's size is the unscaled width and height of one whole unit. Slice widths, side
@@ -531,7 +531,7 @@ public class MNOTNLScaleFractionManager : SectionManager
 	//初始化数轴
 	private void InitNumberAxis(bool IsSmallMark)
 	{
-		m_NumberAxis = Instantiate(m_NumberAxisPrefab) as GameObject;
+		m_NumberAxis = Instantiate(m_NumberAxisPrefab);
 		m_NumberAxis.name = "NumberAxis";
 		m_NumberAxis.transform.position = m_NumberAxisGoalDot.transform.position;
 		m_SmallMarkGroup = m_NumberAxis.transform.Find("SmallMark").gameObject;
@@ -552,7 +552,7 @@ public class MNOTNLScaleFractionManager : SectionManager
 		// One whole, unrimmed target per whole unit. Its index i also indexes m_TargetUVPosIst.
 		for (int i = 0; i < m_IntegerTextNumbers[m_currentTest]; i++)
 		{
-			m_Target = Instantiate(m_TargetPrefab) as GameObject;
+			m_Target = Instantiate(m_TargetPrefab);
 			m_Target.name = "UnitTarget";
 			m_Target.transform.parent = m_TargetGroup.transform;
 			// The goal dot's world position is used as a local position. This matches only because
@@ -581,7 +581,7 @@ public class MNOTNLScaleFractionManager : SectionManager
 		// Level 0 has denominator 1 and therefore no fractional part, so no extra target is made.
 		if (m_DenominatorNumbers[m_currentTest] > 1)
 		{
-			m_Target = Instantiate(m_TargetPrefab) as GameObject;
+			m_Target = Instantiate(m_TargetPrefab);
 			m_Target.name = "UnitTarget";
 			m_Target.transform.parent = m_TargetGroup.transform;
 			m_Target.transform.localPosition = m_TargetGoalDot.transform.position;
@@ -613,7 +613,7 @@ public class MNOTNLScaleFractionManager : SectionManager
 	//初始化指示点
 	private void InitIndicatorDot(bool IsShow)
 	{
-		m_IndicatorDot= Instantiate(m_IndicatorDotPrefab) as GameObject;
+		m_IndicatorDot= Instantiate(m_IndicatorDotPrefab);
 		m_IndicatorDot.name = "IndicatorDot";
 		m_IndicatorDot.transform.position = m_StartGoalDot.transform.position;
 		m_IndicatorDot.SetActive(IsShow);
@@ -621,7 +621,7 @@ public class MNOTNLScaleFractionManager : SectionManager
 	//初始化小数面板
 	private void InitNumberPanel()
 	{
-		m_NumberPanel = Instantiate(m_NumberPanelPrefab) as GameObject;
+		m_NumberPanel = Instantiate(m_NumberPanelPrefab);
 		m_NumberPanel.name = "NumberPanel";
 		m_NumberPanel.transform.position = m_NumberPanelGoalDot.transform.position;
 		m_NumberPanelFraction = m_NumberPanel.transform.Find("Fraction").gameObject;
@@ -635,7 +635,7 @@ public class MNOTNLScaleFractionManager : SectionManager
 
     private void InitSelectScaleTarget()
 	{
-        m_SelectScale = Instantiate(m_SelectScalePrefab) as GameObject;
+        m_SelectScale = Instantiate(m_SelectScalePrefab);
 		m_SelectScale.name = "SelectScale";
         // The scale selector sits with its base on the axis line, under where the first target
         // will land.
@@ -655,7 +655,7 @@ public class MNOTNLScaleFractionManager : SectionManager
 		// between 0 and 1 and must fit within these ten.
 		for (int i = 0; i < 10; i++)
 		{
-			m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab) as GameObject;
+			m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab);
             m_SmallMarkTarget.name = "SmallMark";
             m_SmallMarkTarget.transform.parent = m_SelectSmallMarkGroup.transform;
 			m_SmallMarkTarget.transform.localPosition = m_StartGoalDot.transform.position;
@@ -687,7 +687,7 @@ public class MNOTNLScaleFractionManager : SectionManager
 	{
 		for (int i = 0; i < Num; i++)
 		{
-			m_BigMarkTarget = Instantiate(m_BigMarkTargetPrefab) as GameObject;
+			m_BigMarkTarget = Instantiate(m_BigMarkTargetPrefab);
 			m_BigMarkTarget.name = "BigMark";
 			m_BigMarkTarget.transform.parent = Parent.transform;
 			m_BigMarkTarget.transform.localPosition = m_StartGoalDot.transform.position;
@@ -701,7 +701,7 @@ public class MNOTNLScaleFractionManager : SectionManager
 	{
 		for (int i = 0; i < Num; i++)
 		{
-			m_MarkText = Instantiate(m_MarkTextPrefab) as GameObject;
+			m_MarkText = Instantiate(m_MarkTextPrefab);
 			m_MarkText.name = "MarkText";
 			m_MarkText.GetComponent<TextMesh>().text = i.ToString();
 			m_MarkText.transform.parent = Parent.transform;
@@ -716,7 +716,7 @@ public class MNOTNLScaleFractionManager : SectionManager
 	{
 		for (int i = 0; i < Num; i++)
 		{
-			m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab) as GameObject;
+			m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab);
 			// The mark's name is its index. Mouse handling parses it back with int.Parse as the
 			// chosen number of steps.
 			m_SmallMarkTarget.name = i.ToString();
@@ -777,7 +777,7 @@ public class MNOTNLScaleFractionManager : SectionManager
 	{
 		for (int i = 0; i < Num; i++)
 		{
-			m_InitTarget = Instantiate(m_InitTargetPrefab) as GameObject;
+			m_InitTarget = Instantiate(m_InitTargetPrefab);
 			m_InitTarget.name = "TargetUV";
 			m_InitTarget.transform.parent = StartParent.transform;
 			m_InitTarget.transform.localPosition = new Vector3(0, 0, 0);
@@ -797,7 +797,7 @@ public class MNOTNLScaleFractionManager : SectionManager
 		m_CurrentTargetSideIst.Clear();
 		for (int i = 0; i < Num; i++)
 		{
-			m_TargetSide = Instantiate(m_TargetSidePrefab) as GameObject;
+			m_TargetSide = Instantiate(m_TargetSidePrefab);
 			m_TargetSide.name = "TargetSide";
 			m_TargetSide.transform.parent = Parent.transform;
 			//到这里Target已经因为不属于目标体而单独操作
@@ -1512,7 +1512,7 @@ public class MNOTNLScaleFractionManager : SectionManager
 		// matching the four big marks 0 to 3.
 		for (int i = 0; i < m_CurrentDenominator * 3 + 1; i++)
 		{
-			m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab) as GameObject;
+			m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab);
 			m_SmallMarkTarget.name = i.ToString();
 			m_SmallMarkTarget.transform.parent = m_SmallMarkGroup.transform;
 			m_SmallMarkTarget.transform.localPosition = m_StartGoalDot.transform.position;
