@@ -130,13 +130,13 @@ public class MakeItLinearLIManager : SectionManager {
 	protected override void BuildSectionUI () {
 		m_parent = new GameObject ("Parent");
 		m_clickNum = 0;
-		m_SZ = Instantiate (m_lanternUpPrefab) as GameObject;
+		m_SZ = Instantiate (m_lanternUpPrefab);
 		m_SZ.transform.SetParent (m_parent.transform);
 		for (int i = 0; i < m_Num [m_currentTest].Length; i++) {
 			m_lanternUp.Add (m_SZ.transform.Find ((i + 1).ToString ()).gameObject);
 			m_lanternUp [i].SetActive (false);
 			m_lantern.Add (new List<GameObject> ());
-			m_text.Add (Instantiate (m_textPrefab) as GameObject);
+			m_text.Add (Instantiate (m_textPrefab));
 			m_text [i].transform.position = m_lanternUp [i].transform.position;
 			m_text [i].GetComponent<TextMesh>().text = m_Num [m_currentTest] [i].ToString ();
 			m_text [i].transform.SetParent (m_parent.transform);
@@ -145,7 +145,7 @@ public class MakeItLinearLIManager : SectionManager {
 		// entered answer is written to that parent TextMesh later.
 		for (int i = 0; i < m_hide[m_currentTest].Length; i++) {
 			m_text [m_hide [m_currentTest] [i]].GetComponent<TextMesh>().text = string.Empty;
-			m_input.Add (Instantiate (m_inputBoxPrefab) as GameObject);
+			m_input.Add (Instantiate (m_inputBoxPrefab));
 			m_input [i].transform.position = m_text [m_hide [m_currentTest] [i]].transform.position;
 			m_input [i].transform.SetParent (m_text [m_hide [m_currentTest] [i]].transform);
 			GameObject arrow = m_input [i].transform.Find ("input").gameObject;
@@ -183,9 +183,9 @@ public class MakeItLinearLIManager : SectionManager {
 			int count = int.Parse (m_text [i].GetComponent<TextMesh>().text);
 			for (int j = 0; j < count; j++) {
 				if (j % 2 == 0)
-					m_lantern [i].Add (Instantiate (m_lanternPrefab.transform.Find ("1").gameObject) as GameObject);
+					m_lantern [i].Add (Instantiate (m_lanternPrefab.transform.Find ("1").gameObject));
 				else
-					m_lantern [i].Add (Instantiate (m_lanternPrefab.transform.Find ("2").gameObject) as GameObject);
+					m_lantern [i].Add (Instantiate (m_lanternPrefab.transform.Find ("2").gameObject));
 				m_lantern [i] [j].name = j.ToString ();
 				// Lanterns stack downwards from the top holder, one lantern height apart, so a
 				// column's length equals its value.
@@ -369,7 +369,7 @@ public class MakeItLinearLIManager : SectionManager {
 			}
 		}
 		//build line
-		m_lineW = Instantiate (m_linePrefab) as GameObject;
+		m_lineW = Instantiate (m_linePrefab);
 		m_lineW.transform.SetParent (m_parent.transform);
 		// The line starts at the first column's expected depth, not at the child's entered value,
 		// so it always shows the correct sequence.
