@@ -188,9 +188,9 @@ public class MakeItLinearManager : SectionManager {
 			for(int j=0; j<m_Num[m_currentTest][i]; j++)
 			{
 				if(j%2 == 0)
-					m_lantern[i].Add(GameObject.Instantiate( m_lanternPrefab.transform.Find("1").gameObject ) as GameObject);
+					m_lantern[i].Add(GameObject.Instantiate( m_lanternPrefab.transform.Find("1").gameObject ));
 				else
-					m_lantern[i].Add(GameObject.Instantiate( m_lanternPrefab.transform.Find("2").gameObject ) as GameObject);
+					m_lantern[i].Add(GameObject.Instantiate( m_lanternPrefab.transform.Find("2").gameObject ));
 				// The name is the block's index. MouseDown and MouseEnetr parse it back, so
 				// picking block n means a height of n+1.
 				m_lantern[i][j].name = j.ToString();
@@ -224,9 +224,9 @@ public class MakeItLinearManager : SectionManager {
 			for(int j = m_lantern[m_hide[m_currentTest][i]].Count; j < 100; j++)
 			{
 				if(j%2 == 0)
-					m_lantern[m_hide[m_currentTest][i]].Add(GameObject.Instantiate( m_lanternPrefab.transform.Find("1").gameObject ) as GameObject);
+					m_lantern[m_hide[m_currentTest][i]].Add(GameObject.Instantiate( m_lanternPrefab.transform.Find("1").gameObject ));
 				else
-					m_lantern[m_hide[m_currentTest][i]].Add(GameObject.Instantiate( m_lanternPrefab.transform.Find("2").gameObject ) as GameObject);
+					m_lantern[m_hide[m_currentTest][i]].Add(GameObject.Instantiate( m_lanternPrefab.transform.Find("2").gameObject ));
 				
 				m_lantern[m_hide[m_currentTest][i]][j].name = j.ToString();
 				m_lantern[m_hide[m_currentTest][i]][j].transform.position = new Vector3 (m_lantern[m_hide[m_currentTest][i]][0].transform.position.x, m_lantern[m_hide[m_currentTest][i]][0].transform.position.y - (j*m_lanternSizeY), 0);
