@@ -207,7 +207,7 @@ public class MakeItLinearTableManager : SectionManager
 		m_parent = new GameObject ("Parent");
 		m_clickNum = 0;
 
-		m_BK = (GameObject)Instantiate(m_RBKPrefab);
+		m_BK = Instantiate(m_RBKPrefab);
 		m_BK.transform.SetParent(m_parent.transform);
 
 		if(m_rectNum[m_currentTest] == 1)
@@ -228,11 +228,11 @@ public class MakeItLinearTableManager : SectionManager
 		{
 			if(i == 0)
 			{
-                m_rectL.Add(Instantiate(m_rectLPrefab) as GameObject);
+                m_rectL.Add(Instantiate(m_rectLPrefab));
 				m_rectL[i].transform.SetParent(m_parent.transform);
 				m_rectL[i].transform.position = new Vector3(-7f, 2.5f, 0f);
 
-                m_rectR.Add(Instantiate(m_rectRPrefab) as GameObject);
+                m_rectR.Add(Instantiate(m_rectRPrefab));
 				m_rectR[i].transform.SetParent (m_parent.transform);
 				// The right cell starts one left-cell width to the right, less 0.07 so the borders
 				// overlap.
@@ -251,7 +251,7 @@ public class MakeItLinearTableManager : SectionManager
 			}
 			else
 			{
-                m_rectL.Add(Instantiate(m_rectPrefab) as GameObject);
+                m_rectL.Add(Instantiate(m_rectPrefab));
 				m_rectL[i].transform.SetParent(m_parent.transform);
 				// Each body row sits below the previous one by half the prefab's width plus a
 				// small gap. The rect is drawn from its width, so this spacing depends on that
@@ -259,7 +259,7 @@ public class MakeItLinearTableManager : SectionManager
 				m_rectL[i].transform.position = new Vector3(-7f, m_rectL[i-1].transform.position.y - m_rectL[i].GetComponent<Renderer>().bounds.size.x/2f - 0.105f, 0f);
                 m_rectL[i].transform.Find("text").GetComponent<TextMesh>().text = (m_Num[m_currentTest][i - 1] / m_rectNum[m_currentTest]).ToString();
 
-                m_rectR.Add(Instantiate(m_rectPrefab) as GameObject);
+                m_rectR.Add(Instantiate(m_rectPrefab));
 				m_rectR[i].transform.SetParent (m_parent.transform);
 				m_rectR[i].transform.position = new Vector3 (m_rectL[i].transform.position.x + m_rectL[i].GetComponent<Renderer> ().bounds.size.x - 0.07f, m_rectL[i].transform.position.y, 0f);
 				
@@ -274,7 +274,7 @@ public class MakeItLinearTableManager : SectionManager
 					{
 						m_rectR[i].transform.Find ("text").gameObject.SetActive(false);
 						
-						m_input.Add((GameObject)Instantiate(m_inputBoxPrefab));
+						m_input.Add(Instantiate(m_inputBoxPrefab));
 						m_input[m_input.Count - 1].transform.SetParent(m_rectR[i].transform);
 						m_input[m_input.Count - 1].transform.localPosition = Vector3.zero;
 						m_input[m_input.Count - 1].transform.Find("enter").localScale = new Vector3(1,0.9f);
@@ -518,7 +518,7 @@ public class MakeItLinearTableManager : SectionManager
 			m_rectR[m_loop].transform.Find("enter").gameObject.SetActive(true);
 			m_rectL[m_loop].transform.Find("enter").gameObject.SetActive(true);
 
-			m_moveText = (GameObject)Instantiate(m_rectR[m_loop].transform.Find("text").gameObject);
+			m_moveText = Instantiate(m_rectR[m_loop].transform.Find("text").gameObject);
 			m_moveText.transform.position = m_rectR[m_loop].transform.Find("text").position;
 			m_moveText.GetComponent<TextMesh>().color = Color.blue;
 			// The right-hand number slides sideways, and its text is parsed later as the stack
@@ -540,11 +540,11 @@ public class MakeItLinearTableManager : SectionManager
 			GameObject temp;
 			if(i % 2 == 0)
 			{
-                temp = Instantiate(m_lanternPrefab.transform.Find("1").gameObject) as GameObject;
+                temp = Instantiate(m_lanternPrefab.transform.Find("1").gameObject);
 			}
 			else
 			{
-                temp = Instantiate(m_lanternPrefab.transform.Find("2").gameObject) as GameObject;
+                temp = Instantiate(m_lanternPrefab.transform.Find("2").gameObject);
 			}
 			temp.transform.SetParent(m_parent.transform);
 			// The stack is centred on the moving number and block i sits one height lower each
@@ -561,7 +561,7 @@ public class MakeItLinearTableManager : SectionManager
 
 		Destroy(m_moveText);
 
-		m_moveText = (GameObject)Instantiate(m_rectL[m_loop].transform.Find("text").gameObject);
+		m_moveText = Instantiate(m_rectL[m_loop].transform.Find("text").gameObject);
 		m_moveText.transform.position = m_rectL[m_loop].transform.Find("text").position;
 		m_moveText.GetComponent<TextMesh>().color = Color.blue;
 		m_moveText.transform.SetParent(m_lantern[m_lantern.Count - 1][m_lantern[m_lantern.Count - 1].Count - 1].transform);
@@ -609,7 +609,7 @@ public class MakeItLinearTableManager : SectionManager
 			}
 		}
 		
-		m_lineW = (GameObject)Instantiate(m_linePrefab);
+		m_lineW = Instantiate(m_linePrefab);
 		m_lineW.transform.SetParent(m_parent.transform);
 		// The line runs from the bottom of the first correct stack to the bottom of the last
 		// correct stack. A correct table lines up with it.
