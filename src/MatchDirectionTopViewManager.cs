@@ -260,11 +260,11 @@ public class MatchDirectionTopViewManager : SectionManager
 		p_player.transform.position = new Vector2 (-200f, 200f);
 
 		if (ResourceManager.Instance.p_isMale) {
-			m_rabbit1 = Instantiate (m_rabbit1Prefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
+			m_rabbit1 = Instantiate (m_rabbit1Prefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
 			m_rabbit1.gameObject.transform.Find ("Rabbit6").transform.position = new Vector2 (-1f, -0.37f);
 			m_rabbit1.gameObject.transform.Find ("Rabbit6").transform.rotation = Quaternion.Euler (0, 0, -90);
 		} else {
-			m_rabbit = Instantiate (m_rabbitPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
+			m_rabbit = Instantiate (m_rabbitPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
 			m_rabbit.gameObject.transform.Find ("Rabbit6").transform.position = new Vector2 (-1f, -0.37f);
 			m_rabbit.gameObject.transform.Find ("Rabbit6").transform.rotation = Quaternion.Euler (0, 0, -90);
 		}
@@ -272,34 +272,34 @@ public class MatchDirectionTopViewManager : SectionManager
 		p_beaconLeft.transform.position = new Vector2 (100f, 100f);
 		p_beaconRight.transform.position = new Vector2 (-100, 100f);
 
-		m_back = Instantiate (m_backPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
-		m_db = Instantiate (m_dbPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_back = Instantiate (m_backPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
+		m_db = Instantiate (m_dbPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
 
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_back.GetComponent<SpriteRenderer> ().sprite;
 
 		m_back.gameObject.transform.Find ("LeftGraph").transform.position = new Vector2 (6.17f, -0.5f);
 		
-		m_whiteRabbit = Instantiate (m_whiteRabbitPrefabs, new Vector2 (6f, 0f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_whiteRabbit = Instantiate (m_whiteRabbitPrefabs, new Vector2 (6f, 0f), Quaternion.Euler (0, 0, 0));
 		m_whiteRabbit.transform.localScale = new Vector3 (-0.7f, 0.7f, 0.7f);
 		m_whiteRabbit.GetComponent<SpriteRenderer> ().sortingOrder = 11;
 
-		m_whiteCubeBack = Instantiate (m_whiteCubeBackPrefabs, new Vector2 (6f, -2f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_whiteCubeBack = Instantiate (m_whiteCubeBackPrefabs, new Vector2 (6f, -2f), Quaternion.Euler (0, 0, 0));
 		m_whiteCubeBack.GetComponent<SpriteRenderer> ().sortingOrder = 11;
 
-		m_whiteCubeFarword = Instantiate (m_whiteCubeFarwordPrefabs, new Vector2 (6f, 2), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_whiteCubeFarword = Instantiate (m_whiteCubeFarwordPrefabs, new Vector2 (6f, 2), Quaternion.Euler (0, 0, 0));
 		m_whiteCubeFarword.GetComponent<SpriteRenderer> ().sortingOrder = 11;
 
 		if (m_currentLevel == 0 || m_currentLevel == 2) {
-			m_door = Instantiate (m_doorPrefabs, new Vector2 (m_listDooePositionX [m_currentTest], -1.65f), Quaternion.Euler (0, 0, 0)) as GameObject;
+			m_door = Instantiate (m_doorPrefabs, new Vector2 (m_listDooePositionX [m_currentTest], -1.65f), Quaternion.Euler (0, 0, 0));
 			m_door.transform.Find ("DoorLeft").transform.Find ("DoorLeft1").GetComponent<SpriteRenderer> ().enabled = false;
 			m_door.transform.Find ("DoorRight").transform.Find ("DoorRight1").GetComponent<SpriteRenderer> ().enabled = false;
 
 			// The colour cube sits roughly halfway between the rabbit start at x -1 and the door,
 			// pulled a random 0.4 to 1 further left. For a door at -5.6, (-5.6 - 1) / 2 = -3.3, so
 			// the cube lands between -4.3 and -3.7.
-			m_colorCubeBack = Instantiate (m_colorCubeBackPrefabs, new Vector2 (((m_listDooePositionX [m_currentTest] - 1f) / 2f) - UnityEngine.Random.Range (0.4f, 1f), -0.37f), Quaternion.Euler (0, 0, 0)) as GameObject;
-			m_road = Instantiate (m_roadPrefabs, new Vector2 (-1.67f, -0.38f), Quaternion.Euler (0, 0, 0)) as GameObject;
-			m_direction = Instantiate (m_directionPrefabs, new Vector2 (m_listDooePositionX [m_currentTest], -0.47f), Quaternion.Euler (0, 0, 0)) as GameObject;
+			m_colorCubeBack = Instantiate (m_colorCubeBackPrefabs, new Vector2 (((m_listDooePositionX [m_currentTest] - 1f) / 2f) - UnityEngine.Random.Range (0.4f, 1f), -0.37f), Quaternion.Euler (0, 0, 0));
+			m_road = Instantiate (m_roadPrefabs, new Vector2 (-1.67f, -0.38f), Quaternion.Euler (0, 0, 0));
+			m_direction = Instantiate (m_directionPrefabs, new Vector2 (m_listDooePositionX [m_currentTest], -0.47f), Quaternion.Euler (0, 0, 0));
 			// Each door list holds two values per trial, but only index m_currentTest is ever
 			// read. With trials 0 to 4, levels 0 and 2 get an even index and a door at x -6 to
 			// -5.2 on trials 0, 2 and 4, and an odd index and a door at x 3.2 to 3.9 on trials 1
@@ -308,21 +308,21 @@ public class MatchDirectionTopViewManager : SectionManager
 			// zero.
 			m_direction.transform.localScale = new Vector3 (m_listDooePositionX [m_currentTest] / Mathf.Abs (m_listDooePositionX [m_currentTest]), 1, 1);
 		} else {
-			m_road = Instantiate (m_roadPrefabs, new Vector2 (-1f, -1.08f), Quaternion.Euler (0, 0, 90)) as GameObject;
+			m_road = Instantiate (m_roadPrefabs, new Vector2 (-1f, -1.08f), Quaternion.Euler (0, 0, 90));
 			if (ResourceManager.Instance.p_isMale) {
 				m_rabbit1.gameObject.transform.Find ("Rabbit6").transform.rotation = Quaternion.Euler (0, 0, 0);
 			} else {
 				m_rabbit.gameObject.transform.Find ("Rabbit6").transform.rotation = Quaternion.Euler (0, 0, 0);
 			}
-			m_door = Instantiate (m_doorPrefabs, new Vector2 (0f, m_listDooePositionY [m_currentTest]), Quaternion.Euler (0, 0, 90)) as GameObject;
+			m_door = Instantiate (m_doorPrefabs, new Vector2 (0f, m_listDooePositionY [m_currentTest]), Quaternion.Euler (0, 0, 90));
 			m_door.transform.Find ("DoorLeft").transform.Find ("DoorLeft1").GetComponent<SpriteRenderer> ().enabled = false;
 			m_door.transform.Find ("DoorRight").transform.Find ("DoorRight1").GetComponent<SpriteRenderer> ().enabled = false;
 
 			// For a door at y 4.0 this is (4.0 - 1) / 2 + 0.5 = 2.0, on the road column at x -1.
-			m_colorCubeBack = Instantiate (m_colorCubeBackPrefabs, new Vector2 (-1f, ((m_listDooePositionY [m_currentTest] - 1f) / 2f) + 0.5f), Quaternion.Euler (0, 0, 0)) as GameObject;
+			m_colorCubeBack = Instantiate (m_colorCubeBackPrefabs, new Vector2 (-1f, ((m_listDooePositionY [m_currentTest] - 1f) / 2f) + 0.5f), Quaternion.Euler (0, 0, 0));
 			m_colorCubeBack.GetComponent<SpriteRenderer> ().sortingOrder = 3;
 
-			m_direction = Instantiate (m_directionPrefabs, new Vector2 (-1f, m_listDooePositionY [m_currentTest]), Quaternion.Euler (0, 0, 90)) as GameObject;
+			m_direction = Instantiate (m_directionPrefabs, new Vector2 (-1f, m_listDooePositionY [m_currentTest]), Quaternion.Euler (0, 0, 90));
 			// Same sign trick on y for levels 1 and 3. Even indices come from 3.5 to 4.3 (exit
 			// above) and odd ones from -3.89 to -2.9 (exit below), so a door at y 4.0 gives scale
 			// +1.
@@ -366,7 +366,7 @@ public class MatchDirectionTopViewManager : SectionManager
 	
 	private void InitPermanentGraph (GameObject obj, GameObject objPrefabs, Vector2 vec, Quaternion qua)
 	{
-		obj = Instantiate (objPrefabs, vec, qua) as GameObject;
+		obj = Instantiate (objPrefabs, vec, qua);
 	}
 
 	private void RedoCurrentTest ()
