@@ -111,11 +111,11 @@ public class MatchFractionManager : SectionManager {
 		cakeGo = null;
 		m_currentTestIsCorrect = true;
 		ParentGo = new GameObject("Parent");
-		GameObject go1 = Instantiate(Section4_Prefab.transform.Find("Cake_Desk").gameObject) as GameObject;
+		GameObject go1 = Instantiate(Section4_Prefab.transform.Find("Cake_Desk").gameObject);
 		go1.name = "Cake_Desk";
 		go1.transform.position = new Vector3(-2.4f,-0.5f,0.0f);
 		go1.transform.parent = ParentGo.transform;
-		GameObject go2 = Instantiate(Section4_Prefab.transform.Find("Num_Desk").gameObject) as GameObject;
+		GameObject go2 = Instantiate(Section4_Prefab.transform.Find("Num_Desk").gameObject);
 		go2.name = "Num_Desk";
 		go2.transform.position = new Vector3(5.54f,-0.2f,0.0f);
 		go2.transform.parent = ParentGo.transform;
@@ -136,18 +136,18 @@ public class MatchFractionManager : SectionManager {
 				go2.transform.Find("Chinese").GetComponent<TextMesh>().text = "零";
 			}
 
-			GameObject go = Instantiate(Section4_Prefab.transform.Find("Pallet").gameObject) as GameObject;
+			GameObject go = Instantiate(Section4_Prefab.transform.Find("Pallet").gameObject);
 			go.name = "Pallet";
 			go.transform.position = new Vector3(-1.57f,-0.2f,0.0f);
 			go.transform.parent = ParentGo.transform;
-				GameObject go3 = Instantiate(Section4_Prefab.transform.Find("Cake/0").gameObject) as GameObject;
+				GameObject go3 = Instantiate(Section4_Prefab.transform.Find("Cake/0").gameObject);
 				go3.name = "Cake";
 				go3.transform.parent = ParentGo.transform.Find("Pallet");
 				go3.transform.localPosition = new Vector3(0f,0.5f,0f);
 				// The empty cake on the pallet is drawn half transparent as a placeholder until a
 				// cake type is chosen.
 				go3.transform.GetComponent<SpriteRenderer>().color = new Vector4(1,1,1,0.5f);
-			numBorderGo = Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject) as GameObject;
+			numBorderGo = Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject);
 			numBorderGo.transform.parent = ParentGo.transform;
 			numBorderGo.SetActive(false);
 		}
@@ -223,7 +223,7 @@ public class MatchFractionManager : SectionManager {
 			if(sender.transform.parent.parent.parent == ParentGo.transform) {
 				// The clicked sender's name doubles as the slice count of the cake prefab to
 				// clone, e.g. "4" loads "Cake/4".
-				cakeGo = Instantiate(Section4_Prefab.transform.Find("Cake/"+sender.name).gameObject) as GameObject;
+				cakeGo = Instantiate(Section4_Prefab.transform.Find("Cake/"+sender.name).gameObject);
 				cakeGo.name = sender.name;
 				cakeGo.transform.Find("Enter").gameObject.SetActive(true);
 				cakeGo.transform.parent = ParentGo.transform;
@@ -352,7 +352,7 @@ public class MatchFractionManager : SectionManager {
 			                                                                                   "time",0.5f));
 			yield return new WaitForSeconds(0.5f);
 
-			ChangeCakeGo = Instantiate(Section4_Prefab.transform.Find("ChangeCake_1").gameObject) as GameObject;
+			ChangeCakeGo = Instantiate(Section4_Prefab.transform.Find("ChangeCake_1").gameObject);
 			ChangeCakeGo.transform.position = new Vector3(palletList[num_Int+1].transform.position.x,palletList[num_Int+1].transform.position.y-3.0f,0.0f);
 			ChangeCakeGo.transform.parent = ParentGo.transform;
 			m_duringAnimation = false;
@@ -381,7 +381,7 @@ public class MatchFractionManager : SectionManager {
 			numBorderGo.SetActive(false);
 			
 
-			GameObject _numGo = Instantiate(Section4_Prefab.transform.Find("Num").gameObject) as GameObject;
+			GameObject _numGo = Instantiate(Section4_Prefab.transform.Find("Num").gameObject);
 			_numGo.transform.parent = ParentGo.transform;
 			_numGo.transform.Find("UpNum").GetComponent<TextMesh>().text = upNumArr[m_currentTest].ToString();
 			_numGo.transform.Find("DownNum").GetComponent<TextMesh>().text = downNumArr[m_currentTest].ToString();
@@ -389,7 +389,7 @@ public class MatchFractionManager : SectionManager {
 			yield return new WaitForSeconds(0.5f);
 			// The reference cake uses the target denominator and starts at 0.3 scale beside the
 			// numeric fraction.
-			GameObject go1 = Instantiate(Section4_Prefab.transform.Find("Cake/"+downNumArr[m_currentTest].ToString()).gameObject) as GameObject;
+			GameObject go1 = Instantiate(Section4_Prefab.transform.Find("Cake/"+downNumArr[m_currentTest].ToString()).gameObject);
 			go1.transform.localScale = new Vector3(0.3f,0.3f,0.3f);
 			go1.transform.parent = ParentGo.transform;
 			go1.transform.position = new Vector3(6.7f,0.0f,0.0f);
@@ -397,7 +397,7 @@ public class MatchFractionManager : SectionManager {
 			for(int i=1;i<=downNumArr[m_currentTest];i++) {
 				array.Add(go1.transform.Find(i.ToString()).gameObject);
 			}
-			GameObject gg = Instantiate(_numGo.transform.Find("DownNum").gameObject) as GameObject;
+			GameObject gg = Instantiate(_numGo.transform.Find("DownNum").gameObject);
 			gg.transform.position = _numGo.transform.Find("DownNum").position;
 			gg.transform.parent = ParentGo.transform;
 			_numGo.transform.Find("DownNum").GetComponent<TextMesh>().color = new Vector4(0,0,0,0.3f);
@@ -410,7 +410,7 @@ public class MatchFractionManager : SectionManager {
 			yield return new WaitForSeconds(0.5f);
 			Destroy(gg);
 
-			gg = Instantiate(_numGo.transform.Find("UpNum").gameObject) as GameObject;
+			gg = Instantiate(_numGo.transform.Find("UpNum").gameObject);
 			gg.transform.position = _numGo.transform.Find("UpNum").position;
 			gg.transform.parent = ParentGo.transform;
 			_numGo.transform.Find("UpNum").GetComponent<TextMesh>().color = new Vector4(0,0,0,0.3f);
@@ -450,7 +450,7 @@ public class MatchFractionManager : SectionManager {
 			float num_right = (float)upNumArr[m_currentTest] / (float)downNumArr[m_currentTest];
 			if(num_left == num_right) {
 				m_currentTestIsCorrect = true;
-				gg = Instantiate(Section4_Prefab.transform.Find("Ground").gameObject) as GameObject;
+				gg = Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
 				gg.transform.parent = ParentGo.transform;
 				iTween.ColorFrom(gg,iTween.Hash("a",0,"easeType","Linear",
 				                                "time",1.0f));
