@@ -241,23 +241,23 @@ public class MatchPositionManager : SectionManager
 		p_beaconLeft.transform.position = new Vector2 (-100, 100);
 		if (ResourceManager.Instance.p_isMale) {
 			// The rabbit is created off-screen at (-100, -100).
-			m_rabbitB1 = Instantiate (m_rabbitB1Prefabs, new Vector2 (-100f, -100f), Quaternion.Euler (0, 0, 0)) as GameObject;
+			m_rabbitB1 = Instantiate (m_rabbitB1Prefabs, new Vector2 (-100f, -100f), Quaternion.Euler (0, 0, 0));
 		} else {
-			m_rabbitB = Instantiate (m_rabbitBPrefabs, new Vector2 (-100f, -100f), Quaternion.Euler (0, 0, 0)) as GameObject;
+			m_rabbitB = Instantiate (m_rabbitBPrefabs, new Vector2 (-100f, -100f), Quaternion.Euler (0, 0, 0));
 		}
-		m_back   = Instantiate (m_backPrefabs, new Vector2 (0, 0), Quaternion.Euler (0, 0, 0)) as GameObject;
-		m_whiteCubeTop   = Instantiate (m_whiteCubePrefabsT, new Vector2 (5.59f, 0.57f), Quaternion.Euler (0, 0, 0)) as GameObject;
-		m_whiteCubeDown   = Instantiate (m_whiteCubePrefabsD, new Vector2 (5.62f, -2.54f), Quaternion.Euler (0, 0, 0)) as GameObject;
-		m_whiteCubeLift   = Instantiate (m_whiteCubePrefabsL, new Vector2 (4.51f, -0.92f), Quaternion.Euler (0, 0, 0)) as GameObject;
-		m_whiteCubeRight   = Instantiate (m_whiteCubePrefabsR, new Vector2 (6.81f, -0.93f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_back   = Instantiate (m_backPrefabs, new Vector2 (0, 0), Quaternion.Euler (0, 0, 0));
+		m_whiteCubeTop   = Instantiate (m_whiteCubePrefabsT, new Vector2 (5.59f, 0.57f), Quaternion.Euler (0, 0, 0));
+		m_whiteCubeDown   = Instantiate (m_whiteCubePrefabsD, new Vector2 (5.62f, -2.54f), Quaternion.Euler (0, 0, 0));
+		m_whiteCubeLift   = Instantiate (m_whiteCubePrefabsL, new Vector2 (4.51f, -0.92f), Quaternion.Euler (0, 0, 0));
+		m_whiteCubeRight   = Instantiate (m_whiteCubePrefabsR, new Vector2 (6.81f, -0.93f), Quaternion.Euler (0, 0, 0));
 		if (ResourceManager.Instance.p_isMale) {
-			m_whiteRabbit1   = Instantiate (m_whiteRabbit1Prefabs, new Vector2 (5.63f, -0.97f), Quaternion.Euler (0, 0, 0)) as GameObject;
-			m_whiteRabbitBack1 = Instantiate (m_whiteRabbitBack1Prefabs, new Vector2 (5.658f, -0.97f), Quaternion.Euler (0, 0, 0)) as GameObject;
+			m_whiteRabbit1   = Instantiate (m_whiteRabbit1Prefabs, new Vector2 (5.63f, -0.97f), Quaternion.Euler (0, 0, 0));
+			m_whiteRabbitBack1 = Instantiate (m_whiteRabbitBack1Prefabs, new Vector2 (5.658f, -0.97f), Quaternion.Euler (0, 0, 0));
 			m_whiteRabbitBack1.SetActive (false);
 			m_whiteRabbitBack1.transform.localScale = new Vector2 (0.4f, 0.4f);
 		} else {
-			m_whiteRabbit   = Instantiate (m_whiteRabbitPrefabs, new Vector2 (5.63f, -0.97f), Quaternion.Euler (0, 0, 0)) as GameObject;
-			m_whiteRabbitBack = Instantiate (m_whiteRabbitBackPrefabs, new Vector2 (5.658f, -0.97f), Quaternion.Euler (0, 0, 0)) as GameObject;
+			m_whiteRabbit   = Instantiate (m_whiteRabbitPrefabs, new Vector2 (5.63f, -0.97f), Quaternion.Euler (0, 0, 0));
+			m_whiteRabbitBack = Instantiate (m_whiteRabbitBackPrefabs, new Vector2 (5.658f, -0.97f), Quaternion.Euler (0, 0, 0));
 			m_whiteRabbitBack.SetActive (false);
 			m_whiteRabbitBack.transform.localScale = new Vector2 (0.4f, 0.4f);
 		}
@@ -280,7 +280,7 @@ public class MatchPositionManager : SectionManager
 		}
 
 		if (m_listLadderLeft[m_currentTest]) {
-			m_ladder   = Instantiate (m_ladderPrefabs, new Vector2 (-3.84f, 0.45f), Quaternion.Euler (0, 0, 0)) as GameObject;
+			m_ladder   = Instantiate (m_ladderPrefabs, new Vector2 (-3.84f, 0.45f), Quaternion.Euler (0, 0, 0));
 			if (ResourceManager.Instance.p_isMale) {
 				// A unit scale here is overridden by Update, which mirrors this rabbit against the
 				// player every frame.
@@ -289,7 +289,7 @@ public class MatchPositionManager : SectionManager
 				m_whiteRabbit.transform.localScale = new Vector3 (-1, 1, 1);
 			}
 		} else {
-			m_ladder   = Instantiate (m_ladderPrefabs, new Vector2 (-0.94f, 0.45f), Quaternion.Euler (0, 0, 0)) as GameObject;
+			m_ladder   = Instantiate (m_ladderPrefabs, new Vector2 (-0.94f, 0.45f), Quaternion.Euler (0, 0, 0));
 			if (ResourceManager.Instance.p_isMale) {
 				m_whiteRabbit1.transform.localScale = new Vector3 (1, 1, 1);
 			} else {
@@ -329,9 +329,9 @@ public class MatchPositionManager : SectionManager
 		if (m_listLadderLeft[m_currentTest]) {
 			// The lower ladder stands 2 units past the last middle block. Continuing the example,
 			// -2.34 + 2 gives -0.34.
-			m_ladder2   = Instantiate (m_ladderPrefabs2, new Vector2 (m_listColorCubeM [m_listColorCubeM.Count - 1].transform.position.x + 2, -3.03f), Quaternion.Euler (0, 0, 0)) as GameObject;
+			m_ladder2   = Instantiate (m_ladderPrefabs2, new Vector2 (m_listColorCubeM [m_listColorCubeM.Count - 1].transform.position.x + 2, -3.03f), Quaternion.Euler (0, 0, 0));
 		} else {
-			m_ladder2   = Instantiate (m_ladderPrefabs2, new Vector2 (m_listColorCubeM [m_listColorCubeM.Count - 1].transform.position.x - 2, -3.03f), Quaternion.Euler (0, 0, 0)) as GameObject;
+			m_ladder2   = Instantiate (m_ladderPrefabs2, new Vector2 (m_listColorCubeM [m_listColorCubeM.Count - 1].transform.position.x - 2, -3.03f), Quaternion.Euler (0, 0, 0));
 		}
 
 		//build color cube L
@@ -365,7 +365,7 @@ public class MatchPositionManager : SectionManager
 	}
 
 	private void InitPermanentGraph(GameObject obj, GameObject objPrefabs, Vector2 vec, Quaternion qua) {
-		obj = Instantiate (objPrefabs, vec, qua) as GameObject;
+		obj = Instantiate (objPrefabs, vec, qua);
 	}
 
 	private void RedoCurrentTest()
