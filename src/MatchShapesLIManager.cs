@@ -227,22 +227,22 @@ public class MatchShapesLIManager : SectionManager
 		p_player.transform.position = new Vector2 (100.0f, 100.0f);
 		p_player.transform.localScale = new Vector3 (0.8f, 0.8f, 0.8f);
 
-		m_back = Instantiate (m_backPrefab, new Vector2 (0f, 0f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_back = Instantiate (m_backPrefab, new Vector2 (0f, 0f), Quaternion.Euler (0, 0, 0));
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_back.GetComponent<SpriteRenderer>().sprite;
-		m_tree = Instantiate (m_treePrefab, new Vector2 (0f, -0.2f), Quaternion.Euler (0, 0, 0)) as GameObject;
-		m_bj = Instantiate (m_bjPrefabs, new Vector2 (0f, 5.68f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_tree = Instantiate (m_treePrefab, new Vector2 (0f, -0.2f), Quaternion.Euler (0, 0, 0));
+		m_bj = Instantiate (m_bjPrefabs, new Vector2 (0f, 5.68f), Quaternion.Euler (0, 0, 0));
 		// Outlines are created off-screen and then moved to random slots below.
-		m_deltaBorder = Instantiate (m_deltaBorderPrefab, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_deltaBorder = Instantiate (m_deltaBorderPrefab, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
 		m_listGraphBorder.Add(m_deltaBorder);
-		m_circleBorder = Instantiate (m_circleBorderPrefab, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_circleBorder = Instantiate (m_circleBorderPrefab, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
 		m_listGraphBorder.Add(m_circleBorder);
-		m_cubeBorder = Instantiate (m_cubeBorderPrefab, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_cubeBorder = Instantiate (m_cubeBorderPrefab, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
 		m_listGraphBorder.Add(m_cubeBorder);
-		m_pentagonBorder = Instantiate (m_pentagonBorderPrefab, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_pentagonBorder = Instantiate (m_pentagonBorderPrefab, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
 		m_listGraphBorder.Add(m_pentagonBorder);
-		m_fivePointStarBorder = Instantiate (m_fivePointStarBorderPrefab, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_fivePointStarBorder = Instantiate (m_fivePointStarBorderPrefab, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
 		m_listGraphBorder.Add(m_fivePointStarBorder);
-		m_ellipseBorder = Instantiate (m_ellipseBorderPrefab, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_ellipseBorder = Instantiate (m_ellipseBorderPrefab, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
 		m_listGraphBorder.Add(m_ellipseBorder);
 
 		for(int i = 0;i < m_listGraphBorder.Count;i++)
@@ -277,22 +277,22 @@ public class MatchShapesLIManager : SectionManager
 		// failure (m_currerroy false) keeps the same pieces, so the player retries the same set.
 		if (!m_isShuaXin && m_currerroy) 
 		{
-			m_delta = (Instantiate (m_deltaPrefab, new Vector2 (100.0f, 100.0f), Quaternion.Euler (0, 0, 0)) as GameObject);
+			m_delta = Instantiate (m_deltaPrefab, new Vector2 (100.0f, 100.0f), Quaternion.Euler (0, 0, 0));
 			m_listGraph.Add(m_delta);
 
-			m_circle = (Instantiate (m_circlePrefab, new Vector2 (100.0f, 100.0f), Quaternion.Euler (0, 0, 0)) as GameObject);
+			m_circle = Instantiate (m_circlePrefab, new Vector2 (100.0f, 100.0f), Quaternion.Euler (0, 0, 0));
 			m_listGraph.Add(m_circle);
 
-			m_cube = (Instantiate (m_cubePrefab, new Vector2 (100.0f, 100.0f), Quaternion.Euler (0, 0, 0)) as GameObject);
+			m_cube = Instantiate (m_cubePrefab, new Vector2 (100.0f, 100.0f), Quaternion.Euler (0, 0, 0));
 			m_listGraph.Add(m_cube);
 
-			m_pentagon = (Instantiate (m_pentagonPrefab, new Vector2 (100.0f, 100.0f), Quaternion.Euler (0, 0, 0)) as GameObject);
+			m_pentagon = Instantiate (m_pentagonPrefab, new Vector2 (100.0f, 100.0f), Quaternion.Euler (0, 0, 0));
 			m_listGraph.Add(m_pentagon);
 
-			m_fivePointStar = (Instantiate (m_fivePointStarPrefab, new Vector2 (100.0f, 100.0f), Quaternion.Euler (0, 0, 0)) as GameObject);
+			m_fivePointStar = Instantiate (m_fivePointStarPrefab, new Vector2 (100.0f, 100.0f), Quaternion.Euler (0, 0, 0));
 			m_listGraph.Add(m_fivePointStar);
 
-			m_ellipse = (Instantiate (m_ellipsePrefab, new Vector2 (100.0f, 100.0f), Quaternion.Euler (0, 0, 0)) as GameObject);
+			m_ellipse = Instantiate (m_ellipsePrefab, new Vector2 (100.0f, 100.0f), Quaternion.Euler (0, 0, 0));
 			m_listGraph.Add(m_ellipse);
 
 		
@@ -370,7 +370,7 @@ public class MatchShapesLIManager : SectionManager
 
 	private void InitPermanentGraph(GameObject obj,GameObject objPrefabs,string name, List<GameObject> m_list)
 	{
-		obj = (Instantiate (objPrefabs, new Vector2 (100.0f, 100.0f), Quaternion.Euler (0, 0, 0)) as GameObject);
+		obj = Instantiate (objPrefabs, new Vector2 (100.0f, 100.0f), Quaternion.Euler (0, 0, 0));
 		obj.name = name;
 		m_list.Add (obj);
 	}
