@@ -181,7 +181,7 @@ public class MeanHeightManager : SectionManager {
         parentGo = new GameObject("Parent");
         
         //需要给arrowGo做一系列改变，且多次出现，所以以prefab
-        arrowGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
+        arrowGo = Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
 
         
         clickNum = 0;
@@ -232,7 +232,7 @@ public class MeanHeightManager : SectionManager {
             }
         }
         //参考系得出
-        frameGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Frame").gameObject);
+        frameGo = Instantiate(Section_Prefab.transform.Find("Frame").gameObject);
         frameGo.transform.parent = parentGo.transform;
         GameObject AlphaLine = new GameObject("AlphaLine");
         AlphaLine.transform.parent = frameGo.transform;
@@ -240,7 +240,7 @@ public class MeanHeightManager : SectionManager {
         // side bars are scaled to Length/10 of full height.
         for (int j = 1; j <= 9; j++)
         {
-            GameObject gg1 = (GameObject)Instantiate(Section_Prefab.transform.Find("AlphaLine").gameObject);
+            GameObject gg1 = Instantiate(Section_Prefab.transform.Find("AlphaLine").gameObject);
             gg1.transform.position = frameGo.transform.Find(j.ToString() + "/Sprite").position;
             gg1.transform.parent = AlphaLine.transform;
             if (j > m_vector.Length)
@@ -263,7 +263,7 @@ public class MeanHeightManager : SectionManager {
                     // finds blocks by these names, so the numbering must stay contiguous and
                     // unique under parentGo.
                     num_name++;
-                    GameObject gg = (GameObject)Instantiate(Section_Prefab.transform.Find("Square/" + v2.x.ToString()).gameObject);
+                    GameObject gg = Instantiate(Section_Prefab.transform.Find("Square/" + v2.x.ToString()).gameObject);
                     float x1 = arrowGo.transform.Find("FullLine").position.x + (Y + 0.5f) * gg.transform.GetComponent<SpriteRenderer>().bounds.size.x;
                     float y1 = 0f;
                     // The first stack sits a fixed 0.44 below row 1. Each later stack n sits just
@@ -290,7 +290,7 @@ public class MeanHeightManager : SectionManager {
                 for (int Y = 0; Y < v2.y * m_vector.Length; Y++)
                 {
                     num_name++;
-                    GameObject gg = (GameObject)Instantiate(Section_Prefab.transform.Find("Square/" + v2.x.ToString()).gameObject);
+                    GameObject gg = Instantiate(Section_Prefab.transform.Find("Square/" + v2.x.ToString()).gameObject);
                     gg.transform.localScale = new Vector3(1f / m_vector.Length, 1f, 1f);
                     float x1 = arrowGo.transform.Find("FullLine").position.x + (Y + 0.5f) * gg.transform.GetComponent<SpriteRenderer>().bounds.size.x;
                     float y1 = 0f;
@@ -335,14 +335,14 @@ public class MeanHeightManager : SectionManager {
             arrowGo.SetActive(false);
             frameGo.SetActive(false);
             //重新编号，以方便移动
-            GameObject question = (GameObject)Instantiate(Section_Prefab.transform.Find("Question").gameObject);
+            GameObject question = Instantiate(Section_Prefab.transform.Find("Question").gameObject);
             question.transform.parent = parentGo.transform;
             question.name = "Question";
             question.transform.position = new Vector3(0f, 4f, 0f);
             Destroy(question.transform.Find("Num").gameObject);
             for (int x = 0; x < m_vector.Length; x++)
             {
-                GameObject gg = (GameObject)Instantiate(Section_Prefab.transform.Find("Question/Num").gameObject);
+                GameObject gg = Instantiate(Section_Prefab.transform.Find("Question/Num").gameObject);
                 gg.name = x.ToString();
                 // The numbers are laid out one unit apart, ending just right of the question's x.
                 gg.transform.position = new Vector3(question.transform.position.x - (m_vector.Length - x) + 0.7f, question.transform.position.y, 0f);
@@ -355,18 +355,18 @@ public class MeanHeightManager : SectionManager {
             //出现
             if (m_currentLevel == 1)
             {
-                keyboardGo = (GameObject)Instantiate(Section_Prefab.transform.Find("KeyBoard/O_K").gameObject);
+                keyboardGo = Instantiate(Section_Prefab.transform.Find("KeyBoard/O_K").gameObject);
                 keyboardGo.transform.parent = parentGo.transform;
-                numBorderGo = (GameObject)Instantiate(Section_Prefab.transform.Find("NumBorder/O_N").gameObject);
+                numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder/O_N").gameObject);
                 numBorderGo.transform.parent = parentGo.transform;
                 keyboardGo.transform.position = new Vector3(0f, 2.5f, 0f);
                 numBorderGo.transform.position = new Vector3(0f, 1.3f, 0f);
             }
             else
             {
-                keyboardGo = (GameObject)Instantiate(Section_Prefab.transform.Find("KeyBoard/T_K").gameObject);
+                keyboardGo = Instantiate(Section_Prefab.transform.Find("KeyBoard/T_K").gameObject);
                 keyboardGo.transform.parent = parentGo.transform;
-                numBorderGo = (GameObject)Instantiate(Section_Prefab.transform.Find("NumBorder/T_N").gameObject);
+                numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder/T_N").gameObject);
                 numBorderGo.transform.parent = parentGo.transform;
                 numBorderGo.transform.position = new Vector3(0f, 1.05f, 0f);
                 keyboardGo.transform.position = new Vector3(numBorderGo.transform.Find("L").localPosition.x, 2.5f, 0f);
@@ -664,7 +664,7 @@ public class MeanHeightManager : SectionManager {
             // blocks. n_a walks the contiguous block names.
             for (int i = 0; i < l_num; i++)
             {
-                GameObject gg = (GameObject)Instantiate(parentGo.transform.Find("Question/" + i.ToString()).gameObject);
+                GameObject gg = Instantiate(parentGo.transform.Find("Question/" + i.ToString()).gameObject);
                 gg.transform.parent = parentGo.transform;
                 gg.transform.GetComponent<TextMesh>().text = numList[m_currentTest][i].y.ToString() + "  ";
                 gg.transform.position = parentGo.transform.Find("Question/" + i.ToString()).position;
@@ -775,7 +775,7 @@ public class MeanHeightManager : SectionManager {
             }
             if (i == 1)
             {
-                GameObject gg = (GameObject)Instantiate(Section_Prefab.transform.Find("Spring").gameObject);
+                GameObject gg = Instantiate(Section_Prefab.transform.Find("Spring").gameObject);
                 gg.transform.parent = parentGo.transform;
                 gg.name = "Spring";
                 for (int k = 0; k <= 4; k++)
@@ -842,7 +842,7 @@ public class MeanHeightManager : SectionManager {
             //多余的部分
             for (int c = num_name + 1; c <= s_num * l_num; c++)
             {
-                GameObject gg = (GameObject)Instantiate(Section_Prefab.transform.Find("Square/0").gameObject);
+                GameObject gg = Instantiate(Section_Prefab.transform.Find("Square/0").gameObject);
                 gg.transform.parent = parentGo.transform;
                 changeRedList.Add(gg);
                 // This works out the row of empty slot c, with the same row order as the lift
@@ -901,7 +901,7 @@ public class MeanHeightManager : SectionManager {
             int n_a = 1;
             for (int i = 0; i < l_num; i++)
             {
-                GameObject gg = (GameObject)Instantiate(parentGo.transform.Find("Question/" + i.ToString()).gameObject);
+                GameObject gg = Instantiate(parentGo.transform.Find("Question/" + i.ToString()).gameObject);
                 gg.transform.parent = parentGo.transform;
                 gg.transform.GetComponent<TextMesh>().text = numList[m_currentTest][i].y.ToString() + "  ";
                 gg.transform.position = parentGo.transform.Find("Question/" + i.ToString()).position;
@@ -1004,7 +1004,7 @@ public class MeanHeightManager : SectionManager {
             }
             if (i == 1)
             {
-                GameObject gg = (GameObject)Instantiate(Section_Prefab.transform.Find("Spring").gameObject);
+                GameObject gg = Instantiate(Section_Prefab.transform.Find("Spring").gameObject);
                 gg.transform.parent = parentGo.transform;
                 gg.name = "Spring";
                 for (int k = 0; k <= 4; k++)
@@ -1095,7 +1095,7 @@ public class MeanHeightManager : SectionManager {
             //多余的部分
             for (int c = num_name + 1; c <= s_num * l_num; c++)
             {
-                GameObject gg = (GameObject)Instantiate(Section_Prefab.transform.Find("Square/0").gameObject);
+                GameObject gg = Instantiate(Section_Prefab.transform.Find("Square/0").gameObject);
                 // Gap slivers get the same width and overlap as real slivers. The overlap is added
                 // only after positioning, so the spacing uses the sliver width.
                 gg.transform.localScale = new Vector3(1f / numList[m_currentTest].Length, 1f, 1f);
