@@ -217,13 +217,13 @@ public class MeasureItWithBrokenRulerManager : SectionManager
             m_TargetTypeIst.Add(child.gameObject);
         }
 
-        m_RulersGround = Instantiate(m_RulersGroundPrefab) as GameObject;
+        m_RulersGround = Instantiate(m_RulersGroundPrefab);
         m_RulersGround.name = "RulersGround";
         m_RulersGround.transform.localScale = new Vector3(16f, 1f, 1f);
         // Sets the ground's bottom edge on y = -6.
         m_RulersGround.transform.position = new Vector3(0, -6.0f + m_RulersGround.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
 
@@ -536,7 +536,7 @@ public class MeasureItWithBrokenRulerManager : SectionManager
 
     void InitTraget()
     {
-        m_MeasureTarget = Instantiate(FindTargetTypeAndLength()) as GameObject;
+        m_MeasureTarget = Instantiate(FindTargetTypeAndLength());
         m_MeasureTarget.name = "MeasureTarget";
         m_MeasureTarget.transform.position = m_TargetGoalDot.transform.position;
     }
@@ -544,7 +544,7 @@ public class MeasureItWithBrokenRulerManager : SectionManager
     //放置虚线
     void InitDottedline()
     {
-        m_Dottedline = Instantiate(m_DottedlinePrefab) as GameObject;
+        m_Dottedline = Instantiate(m_DottedlinePrefab);
         m_Dottedline.transform.position = m_DottedLineGoalDot.transform.position;
         m_Dottedline.name = "Dottedline";
         m_dottedlineR = m_Dottedline.transform.Find("dottedlineR").gameObject;
@@ -560,7 +560,7 @@ public class MeasureItWithBrokenRulerManager : SectionManager
     //放置幕布
     void InitPlatform()
     {
-        m_MeasurePlatform = Instantiate(m_MeasurePlatformPrefab) as GameObject;
+        m_MeasurePlatform = Instantiate(m_MeasurePlatformPrefab);
         m_MeasurePlatform.name = "MeasurePlatform";
         m_MeasurePlatform.transform.position = m_PlatformGoalDot.transform.position;
     }
@@ -568,7 +568,7 @@ public class MeasureItWithBrokenRulerManager : SectionManager
     //放置尺子
     void InitSubtrahendRuler()
     {
-        m_ruler = Instantiate(m_subYellowRulerPrefab) as GameObject;
+        m_ruler = Instantiate(m_subYellowRulerPrefab);
 
         m_rulerChild = m_ruler.transform.Find("SubYellowRulerChild").gameObject;
         m_rulerJag = m_ruler.transform.Find("SubYellowRulerJag").gameObject;
@@ -627,7 +627,7 @@ public class MeasureItWithBrokenRulerManager : SectionManager
     {
         if (m_currentLevel == 0 || m_currentLevel == 1 || m_currentLevel == 2)
         {
-            m_SubBracket = Instantiate(m_SubBracketPrefab) as GameObject;
+            m_SubBracket = Instantiate(m_SubBracketPrefab);
             m_SubBracket.transform.position = m_WaitSelectGoalDot.transform.position;
             m_SubBracket.name = "Bracket";
             iTween.ColorFrom(m_SubBracket, iTween.Hash("a",0,"time",0.5f));
@@ -635,7 +635,7 @@ public class MeasureItWithBrokenRulerManager : SectionManager
         else
         {
 
-            m_FourShowTextMesh = Instantiate(m_TextMeshPrefab) as GameObject;
+            m_FourShowTextMesh = Instantiate(m_TextMeshPrefab);
             m_FourShowTextMesh.SetActive(false);
             m_FourShowTextMesh.transform.position = m_WaitSelectGoalDot.transform.position;
             m_FourShowTextMesh.name = "FourTextMesh";
@@ -650,7 +650,7 @@ public class MeasureItWithBrokenRulerManager : SectionManager
             m_SubBracket.transform.Find("SubtrahendText").GetComponent<TextMesh>().text = m_rests[m_currentTest].ToString();
         }
 
-        m_selectButton = Instantiate(m_selectButtonPrefab) as GameObject;
+        m_selectButton = Instantiate(m_selectButtonPrefab);
         m_selectButton.transform.position = m_SelectButtonGoalDot.transform.position;
         m_selectButton.name = "SelectButton";
 
@@ -761,7 +761,7 @@ public class MeasureItWithBrokenRulerManager : SectionManager
     {
         for (int i = 0; i < 2; i++)
         {
-            m_fill = Instantiate(m_fillPrefab) as GameObject;
+            m_fill = Instantiate(m_fillPrefab);
             m_FillIst.Add(m_fill);
 
             if (m_SubBracket != null)
@@ -799,7 +799,7 @@ public class MeasureItWithBrokenRulerManager : SectionManager
         // has made it for levels 0 to 2.
         if (m_currentLevel == 0 || m_currentLevel == 1 || m_currentLevel == 2)
         {
-            m_SubtrahendTextMesh = Instantiate(m_TextMeshPrefab) as GameObject;
+            m_SubtrahendTextMesh = Instantiate(m_TextMeshPrefab);
             m_SubtrahendTextMesh.GetComponent<TextMesh>().color = m_TextColor;
             m_SubtrahendTextMesh.SetActive(false);
             m_SubtrahendTextMesh.name = "MoveSubtrahendText";
@@ -810,7 +810,7 @@ public class MeasureItWithBrokenRulerManager : SectionManager
                 m_SubtrahendTextMesh.GetComponent<TextMesh>().text = m_rests[m_currentTest].ToString();
             }
 
-            m_MinuendTextMesh = Instantiate(m_TextMeshPrefab) as GameObject;
+            m_MinuendTextMesh = Instantiate(m_TextMeshPrefab);
             m_MinuendTextMesh.GetComponent<TextMesh>().color = m_TextColor;
             m_MinuendTextMesh.SetActive(false);
             m_MinuendTextMesh.name = "MoveMinuendText";
@@ -821,12 +821,12 @@ public class MeasureItWithBrokenRulerManager : SectionManager
                 m_MinuendTextMesh.GetComponent<TextMesh>().text = m_rests[m_currentTest].ToString();
             }
 
-            m_SubSign = Instantiate(m_SubSignPrefab) as GameObject;
+            m_SubSign = Instantiate(m_SubSignPrefab);
             m_SubSign.GetComponent<SpriteRenderer>().color = m_TextColor;
             m_SubSign.transform.position = new Vector3(0f, 2.5f, 0f);
             m_SubSign.SetActive(false);
 
-            m_ResultTextMesh = Instantiate(m_TextMeshPrefab) as GameObject;
+            m_ResultTextMesh = Instantiate(m_TextMeshPrefab);
             m_ResultTextMesh.GetComponent<TextMesh>().color = new Color(0.22f, 0.47f, 0.82f, 1.0f);
             m_ResultTextMesh.SetActive(false);
             m_ResultTextMesh.name = "MoveResultText";
@@ -834,13 +834,13 @@ public class MeasureItWithBrokenRulerManager : SectionManager
         }
         else if (m_currentLevel == 3)
         {
-            m_SubtrahendTextMesh = Instantiate(m_TextMeshPrefab) as GameObject;
+            m_SubtrahendTextMesh = Instantiate(m_TextMeshPrefab);
             m_SubtrahendTextMesh.GetComponent<TextMesh>().color = m_TextColor;
             m_SubtrahendTextMesh.SetActive(false);
             m_SubtrahendTextMesh.name = "MoveSubtrahendText";
             m_SubtrahendTextMesh.transform.position = m_WaitSelectGoalDot.transform.position;
 
-            m_ResultTextMesh = Instantiate(m_TextMeshPrefab) as GameObject;
+            m_ResultTextMesh = Instantiate(m_TextMeshPrefab);
             m_ResultTextMesh.GetComponent<TextMesh>().color = new Color(0.22f, 0.47f, 0.82f, 1.0f);
             m_ResultTextMesh.SetActive(false);
             m_ResultTextMesh.name = "MoveResultText";
@@ -851,7 +851,7 @@ public class MeasureItWithBrokenRulerManager : SectionManager
     //放置文本
     void InitTargetText(ref GameObject TextTarget, Vector3 TextPos, string TextNum, Color32 color)
     {
-        TextTarget = Instantiate(m_TextMeshPrefab) as GameObject;
+        TextTarget = Instantiate(m_TextMeshPrefab);
         TextTarget.name = "TextTarget";
         TextTarget.transform.parent = m_TextGroup.transform;
         TextTarget.transform.position = TextPos;
@@ -861,7 +861,7 @@ public class MeasureItWithBrokenRulerManager : SectionManager
     //放置遮罩
     void InitShear()
     {
-        m_shear = Instantiate(m_shearPrefab) as GameObject;
+        m_shear = Instantiate(m_shearPrefab);
         m_shear.transform.position = Vector3.zero;
         iTween.ColorTo(m_shear, iTween.Hash("a", 0.0f, "time", 0.0f));
         m_shear.name = "Shear";
