@@ -391,17 +391,17 @@ public class MeasureItWithObjectsManager : SectionManager
         }
 
         //构建地面
-        m_Ground = GameObject.Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = GameObject.Instantiate(m_GroundPrefab);
         m_Ground.name = "Ground";
         m_Ground.transform.position =
             new Vector3(0, -borderY + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
         //构建功能集合
-        m_bg_FunctionGot = GameObject.Instantiate(m_bg_FunctionGotPrefab) as GameObject;
+        m_bg_FunctionGot = GameObject.Instantiate(m_bg_FunctionGotPrefab);
         m_bg_FunctionGot.name = "Bg_FunctionGot";
         m_bg_FunctionGot.transform.position = Vector3.zero;
 
-        m_prompt = GameObject.Instantiate(m_promptPrefab) as GameObject;
+        m_prompt = GameObject.Instantiate(m_promptPrefab);
         m_prompt.SetActive(false);
 
         m_targetBorderX = m_PiecePrefab.transform.Find("Target").GetComponent<SpriteRenderer>().bounds.size.x;
@@ -743,7 +743,7 @@ public class MeasureItWithObjectsManager : SectionManager
                 OpeningPrompt();
 
                 //初始化目标
-                m_targetParent = Instantiate(m_targetParentTypeIst[m_spirits[m_currentTest]]) as GameObject;
+                m_targetParent = Instantiate(m_targetParentTypeIst[m_spirits[m_currentTest]]);
                 m_targetParent.transform.position = new Vector3
                     (
                     UnityEngine.Random.Range(-borderX + m_objects[m_currentTest] / 2, borderX - m_objects[m_currentTest] / 2),
@@ -824,7 +824,7 @@ public class MeasureItWithObjectsManager : SectionManager
             // zero and ArrangeTarget chains them rightwards from it.
             for (int i = 0; i < m_targetCound; i++)
             {
-                m_produceObj = GameObject.Instantiate(m_targetTypeIst[m_spirits[m_currentTest]]) as GameObject;
+                m_produceObj = GameObject.Instantiate(m_targetTypeIst[m_spirits[m_currentTest]]);
                 m_produceObj.transform.parent = m_produceGroup.transform;
 
                 if (i == 0)
@@ -928,7 +928,7 @@ public class MeasureItWithObjectsManager : SectionManager
     private void InitTable()
     {
         //构建目标区域
-        m_TableTarget = Instantiate(m_TableTargetPrefab) as GameObject;
+        m_TableTarget = Instantiate(m_TableTargetPrefab);
         m_TableTarget.name = "TableTarget";
         // The table moves right as the count grows so the marked length fits: with 4 objects it
         // sits at x = -9.
@@ -962,7 +962,7 @@ public class MeasureItWithObjectsManager : SectionManager
     //构建篮子
     private void InitBasket()
     {
-        m_Basket = Instantiate(m_BasketPrefab) as GameObject;
+        m_Basket = Instantiate(m_BasketPrefab);
         m_Basket.name = "Basket";
         m_Basket.transform.position = m_TargetGoalDot.transform.position;
     }
@@ -995,7 +995,7 @@ public class MeasureItWithObjectsManager : SectionManager
 
         for (int i = 0; i < TargetNum; i++)
         {
-            m_target = Instantiate(m_targetTypeIst[m_instance]) as GameObject;
+            m_target = Instantiate(m_targetTypeIst[m_instance]);
             m_target.transform.parent = m_targetGroup.transform;
             m_target.transform.localPosition = new Vector3(-7.5f, 0, 0);
 
@@ -1019,7 +1019,7 @@ public class MeasureItWithObjectsManager : SectionManager
     {
         for (int i = 0; i < m_objects[m_currentTest]; i++)
         {
-            m_target = Instantiate(m_targetTypeIst[m_spirits[m_currentTest]]) as GameObject;
+            m_target = Instantiate(m_targetTypeIst[m_spirits[m_currentTest]]);
             m_target.transform.parent = m_targetGroup.transform;
 
             if (i == 0)
@@ -1046,13 +1046,13 @@ public class MeasureItWithObjectsManager : SectionManager
     {
         for (int i = 0; i < m_buttonMax; i++)
         {
-            m_btnChlid = GameObject.Instantiate(m_buttonPrefab) as GameObject;
+            m_btnChlid = GameObject.Instantiate(m_buttonPrefab);
             m_btnChlid.transform.parent = m_btnGroup.transform;
             m_btnChlid.AddComponent<OnMouseAction>();
             m_btnChlid.transform.localPosition = new Vector3(-6, 0, 0);
 
             //构建按钮左侧标识
-            m_btnLogo = Instantiate(m_targetTypeIst[m_spirits[m_currentTest]]) as GameObject;
+            m_btnLogo = Instantiate(m_targetTypeIst[m_spirits[m_currentTest]]);
             m_btnLogo.transform.parent = m_btnChlid.transform.Find("Logo");
             m_btnLogo.transform.localPosition = new Vector3(0, -m_btnLogo.GetComponent<SpriteRenderer>().bounds.extents.y * 0.8f, 0);
             m_btnLogo.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
@@ -1072,7 +1072,7 @@ public class MeasureItWithObjectsManager : SectionManager
     /// <param name="IsSlide">If set to <c>true</c> is slide.</param>
     private void InitSlide(bool IsSlide)
     {
-        m_Slither = GameObject.Instantiate(m_SlitherPrefab) as GameObject;
+        m_Slither = GameObject.Instantiate(m_SlitherPrefab);
         m_Slither.name = "Slither";
         m_Slither.transform.position = m_SlitherGoalDot.transform.position;
 
@@ -1131,7 +1131,7 @@ public class MeasureItWithObjectsManager : SectionManager
 
         for (int i = 0; i < Num; i++)
         {
-            m_Piece = GameObject.Instantiate(m_PiecePrefab) as GameObject;
+            m_Piece = GameObject.Instantiate(m_PiecePrefab);
             m_Piece.name = "Piece";
             m_Piece.transform.parent = m_PieceGroup.transform;
             m_Piece.transform.localPosition = new Vector3(-7.5f, m_TargetGoalDot.transform.position.y, 0);
@@ -1146,7 +1146,7 @@ public class MeasureItWithObjectsManager : SectionManager
     //构建点击提示
     private void InitClickPrompt(Vector3 Pos)
     {
-        m_ClickPrompt = Instantiate(m_ClickPromptPrefab) as GameObject;
+        m_ClickPrompt = Instantiate(m_ClickPromptPrefab);
         m_ClickPrompt.name = "ClickPrompt";
         m_ClickPrompt.transform.position = Pos;
     }
@@ -1154,7 +1154,7 @@ public class MeasureItWithObjectsManager : SectionManager
     //构建拖动提示
     private void InitDragPrompt(Vector3 Pos)
     {
-        m_DragPrompt = Instantiate(m_DragPromptPrefab) as GameObject;
+        m_DragPrompt = Instantiate(m_DragPromptPrefab);
         m_DragPrompt.name = "DragPrompt";
         m_DragPrompt.transform.position = Pos;
     }
@@ -1162,7 +1162,7 @@ public class MeasureItWithObjectsManager : SectionManager
     //构建目标区域提示
     private void InitTargetDot(Vector3 Pos)
     {
-        m_TragetDot = Instantiate(m_TragetDotPrefab) as GameObject;
+        m_TragetDot = Instantiate(m_TragetDotPrefab);
         m_TragetDot.name = "TragetDot";
         m_TragetDot.transform.position = Pos;
     }
@@ -1978,7 +1978,7 @@ public class MeasureItWithObjectsManager : SectionManager
 
         for (int i = 0; i < m_selectedNum; i++)
         {
-            m_target = GameObject.Instantiate(m_targetTypeIst[m_spirits[m_currentTest]]) as GameObject;
+            m_target = GameObject.Instantiate(m_targetTypeIst[m_spirits[m_currentTest]]);
             // All new objects start at one point; CentreArrangeTarget below spreads them about it.
             m_target.transform.position = new Vector3(m_dottedlineL.transform.position.x + m_selectedNum / 2f, m_TargetGoalDot.transform.position.y, 0);
             m_target.transform.SetParent(m_targetGroup.transform);
