@@ -340,14 +340,14 @@ public class MeasureItWithRulersManager : SectionManager
             m_TargetTypeIst.Add(childObject.gameObject);
         }
         //实例化尺子测量物体背景
-        m_RulersGround = Instantiate(m_RulersGroundPrefab) as GameObject;
+        m_RulersGround = Instantiate(m_RulersGroundPrefab);
         m_RulersGround.name = "RulersGround";
         //尺子物体背景尺寸
         m_RulersGround.transform.localScale = new Vector3(16f * 1, 1 * 1, 1f);
         //尺子物体背景位置
         m_RulersGround.transform.position = new Vector3(0, -6 + m_RulersGround.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
 
@@ -636,7 +636,7 @@ public class MeasureItWithRulersManager : SectionManager
     /// </summary>
     void InitRuler()
     {
-        m_ruler = Instantiate(m_rulerPrefab) as GameObject;
+        m_ruler = Instantiate(m_rulerPrefab);
         m_ruler.name = "Ruler";
         // The ruler starts at a random x between -3 and 3, so each round needs real alignment.
         // m_InitialPos stores that start for the tablet movement check.
@@ -701,14 +701,14 @@ public class MeasureItWithRulersManager : SectionManager
     }
     void InitTraget()
     {
-        m_MeasureTarget = Instantiate(FindTargetTypeAndLength()) as GameObject;
+        m_MeasureTarget = Instantiate(FindTargetTypeAndLength());
         m_MeasureTarget.name = "MeasureTarget";
         m_MeasureTarget.transform.position = m_TargetGoalDot.transform.position;
 
     }
     void InitDottedline()
     {
-        m_Dottedline = Instantiate(m_DottedlinePrefab) as GameObject;
+        m_Dottedline = Instantiate(m_DottedlinePrefab);
         m_Dottedline.transform.position = m_DottedLineGoalDot.transform.position;
         m_Dottedline.name = "Dottedline";
         //左右虚线
@@ -731,7 +731,7 @@ public class MeasureItWithRulersManager : SectionManager
     {
         for (int i = 0; i < m_buttonMax; i++)
         {
-            m_btnChlid = Instantiate(m_rulerButtonPrefab) as GameObject;
+            m_btnChlid = Instantiate(m_rulerButtonPrefab);
             m_btnChlid.transform.parent = m_btnGroup.transform;
             m_btnChlid.AddComponent<OnMouseAction>();
             // Every button starts at the same point. CentreArrangeTarget() then spreads them out.
@@ -747,7 +747,7 @@ public class MeasureItWithRulersManager : SectionManager
     //初始化底部
     void InitPlatform()
     {
-        m_MeasurePlatform = Instantiate(m_MeasurePlatformPrefab) as GameObject;
+        m_MeasurePlatform = Instantiate(m_MeasurePlatformPrefab);
         m_MeasurePlatform.name = "MeasurePlatform";
         m_MeasurePlatform.transform.position = m_PlatformGoalDot.transform.position;
     }
@@ -755,7 +755,7 @@ public class MeasureItWithRulersManager : SectionManager
     //初始化提示数据
     void InitPrompt()
     {
-        m_prompt = Instantiate(m_promptPrefab) as GameObject;
+        m_prompt = Instantiate(m_promptPrefab);
         m_prompt.name = "Prompt";
         m_prompt.SetActive(false);
         // Overwritten by Prompt(), which OpeningPrompt() calls right after.
@@ -771,7 +771,7 @@ public class MeasureItWithRulersManager : SectionManager
     //初始化目标数据
     void InitTargetText(ref GameObject TextTarget, Vector3 TextPos, String TextNum, Color32 color)
     {
-        TextTarget = Instantiate(m_TextMeshPrefab) as GameObject;
+        TextTarget = Instantiate(m_TextMeshPrefab);
         TextTarget.name = "TextTarget";
         TextTarget.transform.parent = m_TextGroup.transform;
         TextTarget.transform.position = TextPos;
