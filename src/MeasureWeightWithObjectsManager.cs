@@ -152,18 +152,18 @@ public class MeasureWeightWithObjectsManager : SectionManager {
 		p_player.transform.position = new Vector3(p_player.transform.position.x, -3.4f, 0);
 		
 		//"问题"里的部分
-		m_call = Instantiate(m_callPrefab) as GameObject;
+		m_call = Instantiate(m_callPrefab);
 		m_call.name = "Call";
 		// The right-hand number starts fully transparent. MyAnimation fades it in with alpha set
 		// to 1 before moving it.
 		m_call.transform.Find("0/Right/Num").GetComponent<MeshRenderer>().material.color = new Color(1, 1, 1, 0);
 		
 		//settings
-		m_expression = Instantiate(m_expressionPrefab) as GameObject;
+		m_expression = Instantiate(m_expressionPrefab);
 		m_expression.name = "Expression";
 		
 		//settings
-		m_choice = Instantiate(m_choicePrefab) as GameObject;
+		m_choice = Instantiate(m_choicePrefab);
 		m_choice.name = "Choice";
 		//可选数字
 		for(int i = 0; i < m_choice.transform.Find("Num").childCount; i++){
@@ -180,7 +180,7 @@ public class MeasureWeightWithObjectsManager : SectionManager {
 			num0 = m_objectPrefab.transform.GetChild(m_randomGram[m_currentTest]).Find(m_randomObject[m_currentTest][0].ToString()).GetComponent<Renderer>().bounds.size.y;
 			num1 = m_objectPrefab.transform.GetChild(m_randomGram[m_currentTest]).Find(m_randomObject[m_currentTest][1].ToString()).GetComponent<Renderer>().bounds.size.y;
 			
-			m_object = Instantiate(m_objectPrefab) as GameObject;
+			m_object = Instantiate(m_objectPrefab);
 			m_object.name = "Object";
 			
 			m_call.transform.Find("0/Left/Num").GetComponent<TextMesh>().text = m_object.transform.GetChild(m_randomGram[m_currentTest]).name + "g";
@@ -201,7 +201,7 @@ public class MeasureWeightWithObjectsManager : SectionManager {
 			m_object.transform.SetParent(m_call.transform);
 			
 			//秤上的
-			m_object = Instantiate(m_objectPrefab.transform.GetChild(m_randomGram[m_currentTest]).Find(m_randomObject[m_currentTest][1].ToString()).gameObject) as GameObject;
+			m_object = Instantiate(m_objectPrefab.transform.GetChild(m_randomGram[m_currentTest]).Find(m_randomObject[m_currentTest][1].ToString()).gameObject);
 			m_object.SetActive(true);
 			m_object.transform.position = m_expression.transform.Find("Point0").position;
 			m_object.transform.SetParent(m_expression.transform);
@@ -210,7 +210,7 @@ public class MeasureWeightWithObjectsManager : SectionManager {
 			num0 = m_object0Prefab.transform.GetChild(m_randomGram[m_currentTest]).Find("Left/" + m_leftNum[m_currentTest]).GetComponent<Renderer>().bounds.size.y;
 			num1 = m_object0Prefab.transform.GetChild(m_randomGram[m_currentTest]).Find("Right/" + m_rigtNum[m_currentTest] + "/0").GetComponent<Renderer>().bounds.size.y;
 			
-			m_object = Instantiate(m_object0Prefab) as GameObject;
+			m_object = Instantiate(m_object0Prefab);
 			m_object.name = "Object";
 			
 			m_call.transform.Find("0/Left/Num").GetComponent<TextMesh>().text = m_object.transform.GetChild(m_randomGram[m_currentTest]).name + "g";
@@ -228,7 +228,7 @@ public class MeasureWeightWithObjectsManager : SectionManager {
 			
 			//数字
 			for(int i = 0; i < 2; i++){
-				m_num = Instantiate(m_call.transform.Find("0/Right/Num").gameObject) as GameObject;
+				m_num = Instantiate(m_call.transform.Find("0/Right/Num").gameObject);
 				m_num.name = i.ToString();
 				m_num.transform.position = m_object.transform.GetChild(m_randomGram[m_currentTest]).Find
 					("Right/" + m_rigtNum[m_currentTest] + "/" + i).position + new Vector3(0, num1 * 0.5f + 0.25f, 0);
@@ -242,7 +242,7 @@ public class MeasureWeightWithObjectsManager : SectionManager {
 			
 			//秤上的
 			m_object = Instantiate(m_object0Prefab.transform.GetChild(m_randomGram[m_currentTest]).Find
-				("Right/" + m_rigtNum[m_currentTest] + "/0").gameObject) as GameObject;
+				("Right/" + m_rigtNum[m_currentTest] + "/0").gameObject);
 			m_object.SetActive(true);
 			m_object.transform.position = m_expression.transform.Find("Point0").position;
 			m_object.transform.SetParent(m_expression.transform);
@@ -253,7 +253,7 @@ public class MeasureWeightWithObjectsManager : SectionManager {
 			num0 = m_object0Prefab.transform.GetChild(m_randomGram[m_currentTest]).Find("Right/" + m_rigtNum[m_currentTest] + "/0").GetComponent<Renderer>().bounds.size.y;
 			num1 = m_object0Prefab.transform.GetChild(m_randomGram[m_currentTest]).Find("Left/" + m_leftNum[m_currentTest]).GetComponent<Renderer>().bounds.size.y;
 			
-			m_object = Instantiate(m_object0Prefab) as GameObject;
+			m_object = Instantiate(m_object0Prefab);
 			m_object.name = "Object";
 			
 			m_call.transform.Find("0/Right/Num").GetComponent<TextMesh>().text = m_object.transform.GetChild(m_randomGram[m_currentTest]).name + "g";
@@ -271,7 +271,7 @@ public class MeasureWeightWithObjectsManager : SectionManager {
 			
 			//数字
 			for(int i = 0; i < 2; i++){
-				m_num = Instantiate(m_call.transform.Find("0/Right/Num").gameObject) as GameObject;
+				m_num = Instantiate(m_call.transform.Find("0/Right/Num").gameObject);
 				m_num.name = i.ToString();
 				m_num.transform.position = m_object.transform.GetChild(m_randomGram[m_currentTest]).Find
 					("Right/" + m_rigtNum[m_currentTest] + "/" + i).position + new Vector3(0, num1 * 0.5f + 0.25f, 0);
@@ -288,7 +288,7 @@ public class MeasureWeightWithObjectsManager : SectionManager {
 			
 			//秤上的
 			m_object = Instantiate(m_object0Prefab.transform.GetChild(m_randomGram[m_currentTest]).Find
-				("Left/" + m_leftNum[m_currentTest]).gameObject) as GameObject;
+				("Left/" + m_leftNum[m_currentTest]).gameObject);
 			m_object.SetActive(true);
 			m_object.transform.position = m_expression.transform.Find("Point0").position;
 			m_object.transform.SetParent(m_expression.transform);
