@@ -496,7 +496,7 @@ public class MiceIslandLIManager : SectionManager
             }
         }
 
-        Walkingpath = Instantiate(WalkingpathPrefab) as GameObject;
+        Walkingpath = Instantiate(WalkingpathPrefab);
         Walkingpath.transform.localScale = new Vector3(1f, 1f, 1f);
         Walkingpath.transform.position = new Vector3(0f, -4f, 0f);
 
@@ -640,7 +640,7 @@ public class MiceIslandLIManager : SectionManager
         GameObject Numb;
         if (t >= 10)
         {
-            Numb = Instantiate(Num[t / 10]) as GameObject;
+            Numb = Instantiate(Num[t / 10]);
             Numb.transform.position = new Vector3(obj.transform.position.x + 0.3f, obj.transform.position.y, 0);
             // The tens glyph is named with its full value (2 for 23 gives "20"), not its digit.
             // judge sums the names, and flashing and the highlight code divide the name by 10
@@ -678,7 +678,7 @@ public class MiceIslandLIManager : SectionManager
                 Numb.transform.SetParent(moveNum.transform);
                 Move.Add(Numb);
             }
-            Numb = Instantiate(Num[t % 10]) as GameObject;
+            Numb = Instantiate(Num[t % 10]);
             Numb.transform.position = new Vector3(obj.transform.position.x + 1.3f, obj.transform.position.y, 0);
             Numb.name = (t % 10).ToString();
             Numb.transform.Find((t % 10).ToString() + "_h").gameObject.SetActive(false);
@@ -710,7 +710,7 @@ public class MiceIslandLIManager : SectionManager
                 {
                     if (AAS == AddAndSubtract.subtract)
                     {
-                        Numb = Instantiate(Num[11]) as GameObject;
+                        Numb = Instantiate(Num[11]);
                         Numb.transform.position = new Vector3(obj.transform.position.x - 0.85f, obj.transform.position.y, 0);
                         Numb.name = "-1";
                         Numb.transform.Find("-" + "_h").gameObject.SetActive(false);
@@ -720,7 +720,7 @@ public class MiceIslandLIManager : SectionManager
                     }
                     else
                     {
-                        Numb = Instantiate(Num[10]) as GameObject;
+                        Numb = Instantiate(Num[10]);
                         Numb.transform.position = new Vector3(obj.transform.position.x - 0.85f, obj.transform.position.y, 0);
                         Numb.name = "+1";
                         Numb.transform.Find("+" + "_h").gameObject.SetActive(false);
@@ -734,7 +734,7 @@ public class MiceIslandLIManager : SectionManager
         }
         if (t < 10)
         {
-            Numb = Instantiate(Num[t]) as GameObject;
+            Numb = Instantiate(Num[t]);
             Numb.transform.position = new Vector3(obj.transform.position.x + 0.8f, obj.transform.position.y, 0);
             Numb.name = t.ToString();
             Numb.transform.Find(t.ToString() + "_h").gameObject.SetActive(false);
@@ -770,7 +770,7 @@ public class MiceIslandLIManager : SectionManager
                 {
                     if (AAS == AddAndSubtract.subtract)
                     {
-                        Numb = Instantiate(Num[11]) as GameObject;
+                        Numb = Instantiate(Num[11]);
                         Numb.transform.position = new Vector3(obj.transform.position.x - 0.85f, obj.transform.position.y, 0);
                         Numb.name = "+1";
                         Numb.transform.Find("-" + "_h").gameObject.SetActive(false);
@@ -779,7 +779,7 @@ public class MiceIslandLIManager : SectionManager
                     }
                     else
                     {
-                        Numb = Instantiate(Num[10]) as GameObject;
+                        Numb = Instantiate(Num[10]);
                         Numb.transform.position = new Vector3(obj.transform.position.x - 0.85f, obj.transform.position.y, 0);
                         Numb.name = "+1";
                         Numb.transform.Find("+" + "_h").gameObject.SetActive(false);
@@ -804,7 +804,7 @@ public class MiceIslandLIManager : SectionManager
         GameObject Mouse;
         for (int i = 0; i < augend; i++)
         {
-            Mouse = Instantiate(MousePrefab) as GameObject;
+            Mouse = Instantiate(MousePrefab);
             if (AAS == AddAndSubtract.add)
             {
                 Mouse.transform.position = new Vector3(2.05f - (i % 10) * 0.35f, -4.1f + (i / 10) * 0.75f);
@@ -823,14 +823,14 @@ public class MiceIslandLIManager : SectionManager
         {
             for (int i = 0; i < addend; i++)
             {
-                Mouse = Instantiate(MousePrefab) as GameObject;
+                Mouse = Instantiate(MousePrefab);
                 Mouse.transform.position = new Vector3(-6f - (i % 5) * 0.35f, -3.8f + (i / 5) * 0.75f);
                 LMouse.Add(Mouse);
                 Mouse.transform.SetParent(Walkingpath.transform.Find("ship"));
                 Mouse.SetActive(false);
             }
         }
-        MoveNum = Instantiate(MoveNumPrefab) as GameObject;
+        MoveNum = Instantiate(MoveNumPrefab);
         if (AAS == AddAndSubtract.add)
         {
             MoveNum.transform.localScale = new Vector3(0.75f, 0.75f, 1f);
@@ -842,7 +842,7 @@ public class MiceIslandLIManager : SectionManager
         MoveNum.GetComponent<TextMesh>().text = augend.ToString();
         MoveNum.transform.SetParent(Walkingpath.transform);
         MoveNum.transform.localPosition = (Vector3.zero);
-        MoveNum1 = Instantiate(MoveNumPrefab) as GameObject;
+        MoveNum1 = Instantiate(MoveNumPrefab);
         if (AAS == AddAndSubtract.add)
         {
             MoveNum1.transform.localScale = new Vector3(0.75f, 0.75f, 1f);
@@ -1016,7 +1016,7 @@ public class MiceIslandLIManager : SectionManager
                 // digits again.
                 iTween.MoveTo(GameObject.Find("ship"), iTween.Hash("x", 10, "easeType", "linear", "time", 1));
                 yield return new WaitForSeconds(1.0f);
-                MoveNum = Instantiate(MoveNumPrefab) as GameObject;
+                MoveNum = Instantiate(MoveNumPrefab);
                 MoveNum.transform.position = new Vector3(-0.2f, 0.1f + (RMouse.Count / 10) * 0.8f, 0);
                 MoveNum.GetComponent<TextMesh>().text = RMouse.Count.ToString();
                 drawBundleLines(RMouse, RMouse.Count);
@@ -1229,7 +1229,7 @@ public class MiceIslandLIManager : SectionManager
                 }
                 yield return new WaitForSeconds(0.5f);
                 BZ = 3;
-                MoveNum = Instantiate(MoveNumPrefab) as GameObject;
+                MoveNum = Instantiate(MoveNumPrefab);
                 MoveNum.transform.position = new Vector3(-0.2f, 0.1f + (RMouse.Count / 10) * 0.8f, 0);
                 MoveNum.GetComponent<TextMesh>().text = RMouse.Count.ToString();
                 drawBundleLines(RMouse, RMouse.Count);
