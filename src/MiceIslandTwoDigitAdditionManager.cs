@@ -561,7 +561,7 @@ public class MiceIslandTwoDigitAdditionManager : SectionManager
         // The path object survives NewTest. Only its transform and ship position are reset each
         // time.
         if (!Walkingpath)
-            Walkingpath = Instantiate(WalkingpathPrefab) as GameObject;
+            Walkingpath = Instantiate(WalkingpathPrefab);
 
         Walkingpath.transform.localScale = new Vector3(1, 1, 1);
         Walkingpath.transform.position = new Vector3(0, -4, 0);
@@ -574,11 +574,11 @@ public class MiceIslandTwoDigitAdditionManager : SectionManager
 
         if (ij < 6)
         {
-            InputBox = Instantiate(InputBoxBkPrefab) as GameObject;
+            InputBox = Instantiate(InputBoxBkPrefab);
         }
         else
         {
-            InputBox = Instantiate(InputBoxBk1Prefab) as GameObject;
+            InputBox = Instantiate(InputBoxBk1Prefab);
         }
 
         // 0 blanks the sum. 1 blanks the slot that shows addend.
@@ -616,11 +616,11 @@ public class MiceIslandTwoDigitAdditionManager : SectionManager
         // A two-digit answer needs the two-box frame. A one-digit answer needs the single box.
         if (num >= 10)
         {
-            InputBoxBk = Instantiate(BoxBk1Prefab) as GameObject;
+            InputBoxBk = Instantiate(BoxBk1Prefab);
         }
         else
         {
-            InputBoxBk = Instantiate(BoxBk2Prefab) as GameObject;
+            InputBoxBk = Instantiate(BoxBk2Prefab);
         }
 
         // Moves the whole equation left by 7.2 units from its prefab position.
@@ -673,7 +673,7 @@ public class MiceIslandTwoDigitAdditionManager : SectionManager
 
         if (num >= 10)
         {
-            ButtonBk = Instantiate(ButtonBackgroundPrefab) as GameObject;
+            ButtonBk = Instantiate(ButtonBackgroundPrefab);
             ButtonBk.transform.localScale = new Vector3(0.8f, 0.8f, 1);
             // Keypad heights differ, 1.65 for the two-digit pad and 1.35 for the single pad, so
             // each one sits above the box.
@@ -687,7 +687,7 @@ public class MiceIslandTwoDigitAdditionManager : SectionManager
         }
         else
         {
-            ButtonBk = Instantiate(ButtonBackground1Prefab) as GameObject;
+            ButtonBk = Instantiate(ButtonBackground1Prefab);
             ButtonBk.transform.localScale = new Vector3(0.8f, 0.8f, 1);
             ButtonBk.transform.position = new Vector3(InputBox1.transform.position.x, InputBox1.transform.position.y + 1.35f, 0f);
             clicks = 1;
@@ -707,7 +707,7 @@ public class MiceIslandTwoDigitAdditionManager : SectionManager
 
         if (t >= 10)
         {
-            num = Instantiate(Num[t / 10]) as GameObject;
+            num = Instantiate(Num[t / 10]);
             num.transform.position = new Vector3(obj.transform.position.x + 0.3f, obj.transform.position.y, 0f);
             // The tens object is named by its place value. For example, 23 gives "20" and "3".
             // judge adds the names back to 23, and the digit itself is recovered as name / 10.
@@ -748,7 +748,7 @@ public class MiceIslandTwoDigitAdditionManager : SectionManager
             }
 
 
-            num = Instantiate(Num[t % 10]) as GameObject;
+            num = Instantiate(Num[t % 10]);
             num.transform.position = new Vector3(obj.transform.position.x + 1.3f, obj.transform.position.y, 0f);
             num.name = (t % 10).ToString();
             num.transform.Find((t % 10).ToString() + "_h").gameObject.SetActive(false);
@@ -779,7 +779,7 @@ public class MiceIslandTwoDigitAdditionManager : SectionManager
                 // named "+1". flashing expects it right after the digits.
                 if (BZ == 2)
                 {
-                    num = Instantiate(Num[10]) as GameObject;
+                    num = Instantiate(Num[10]);
                     num.transform.position = new Vector3(obj.transform.position.x - 0.85f, obj.transform.position.y, 0f);
                     num.name = "+1";
                     num.transform.Find("+_h").gameObject.SetActive(false);
@@ -795,7 +795,7 @@ public class MiceIslandTwoDigitAdditionManager : SectionManager
         if (t < 10)
         {
 
-            num = Instantiate(Num[t]) as GameObject;
+            num = Instantiate(Num[t]);
             num.transform.position = new Vector3(obj.transform.position.x + 0.8f, obj.transform.position.y, 0f);
             num.name = t.ToString();
             num.transform.Find(t.ToString() + "_h").gameObject.SetActive(false);
@@ -830,7 +830,7 @@ public class MiceIslandTwoDigitAdditionManager : SectionManager
 
                 if (BZ == 2)
                 {
-                    num = Instantiate(Num[10]) as GameObject;
+                    num = Instantiate(Num[10]);
                     num.transform.position = new Vector3(obj.transform.position.x - 0.85f, obj.transform.position.y, 0f);
                     num.name = "+1";
                     num.transform.Find("+_h").gameObject.SetActive(false);
@@ -855,7 +855,7 @@ public class MiceIslandTwoDigitAdditionManager : SectionManager
 
         for (int i = 0; i < augend; i++)
         {
-            mouse = Instantiate(MousePrefab) as GameObject;
+            mouse = Instantiate(MousePrefab);
 
             mouse.transform.position = new Vector3(2.05f - (i % 10) * 0.35f, -4.1f + ((i / 10) * 0.75f));
             RMouse.Add(mouse);
@@ -863,7 +863,7 @@ public class MiceIslandTwoDigitAdditionManager : SectionManager
         }
         for (int i = 0; i < addend; i++)
         {
-            mouse = Instantiate(MousePrefab) as GameObject;
+            mouse = Instantiate(MousePrefab);
             mouse.transform.position = new Vector3((-6.0f - (i % 5) * 0.35f), -3.8f + (i / 5) * 0.75f);
             LMouse.Add(mouse);
             mouse.transform.SetParent(GameObject.Find("ship").transform);
@@ -882,7 +882,7 @@ public class MiceIslandTwoDigitAdditionManager : SectionManager
         //鬼船過去
         iTween.MoveTo(GameObject.Find("ship"), iTween.Hash("x", -10.1f, "easeType", "linear", "time", 1));
 
-        MoveNum = Instantiate(MoveNumPrefab) as GameObject;
+        MoveNum = Instantiate(MoveNumPrefab);
         // The counter is raised 0.8 per full ten of mice, using integer division. augend 18, for
         // example, gives y = 0.1 + 0.8 = 0.9, so the counter clears the mouse rows.
         MoveNum.transform.position = new Vector3(0.0f, 0.1f + augend / 10 * 0.8f, 0.0f);
@@ -937,7 +937,7 @@ public class MiceIslandTwoDigitAdditionManager : SectionManager
             iTween.MoveTo(GameObject.Find("ship"), iTween.Hash("x", -5.7f, "easeType", "linear", "time", 1));
             yield return new WaitForSeconds(1f);
 
-            MoveNum = Instantiate(MoveNumPrefab) as GameObject;
+            MoveNum = Instantiate(MoveNumPrefab);
             // Ship mice are in rows of 5, so the counter rises 0.8 per full five.
             MoveNum.transform.position = new Vector3(-6.0f, -0.5f + (addend / 5 * 0.8f), 0.0f);
             if (NumBJ.Count == 1)
@@ -1017,7 +1017,7 @@ public class MiceIslandTwoDigitAdditionManager : SectionManager
 
                 BZ = 3;
 
-                MoveNum = Instantiate(MoveNumPrefab) as GameObject;
+                MoveNum = Instantiate(MoveNumPrefab);
                 MoveNum.transform.position = new Vector3(0.0f, 0.1f + RMouse.Count / 10 * 0.8f, 0.0f);
                 MoveNum.GetComponent<TextMesh>().text = RMouse.Count.ToString();
 
