@@ -281,7 +281,7 @@ public class MinPublicFactorsAndMaxPublicMultiplesManager : SectionManager
         // Pins the status bar's top edge to the same y = 6 top border.
         p_statusBar.transform.position = new Vector3(0, borderY - p_statusBar.GetComponent<Renderer>().bounds.extents.y, 0);
 
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "Gound";
         m_Ground.transform.localScale = Vector3.one;
 
@@ -289,7 +289,7 @@ public class MinPublicFactorsAndMaxPublicMultiplesManager : SectionManager
         // wrong numbers) is measured from this position.
         m_Ground.transform.position = new Vector3(0, -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
 
         m_FunctionGot.name = "FunctionGot";
 
@@ -1277,7 +1277,7 @@ public class MinPublicFactorsAndMaxPublicMultiplesManager : SectionManager
 
     void InitBlackCanvas()
     {
-        m_BlackCanvas = Instantiate(m_BlackCanvasPrefab) as GameObject;
+        m_BlackCanvas = Instantiate(m_BlackCanvasPrefab);
 
         m_BlackCanvas.name = "BlackCanvas";
 
@@ -1363,7 +1363,7 @@ public class MinPublicFactorsAndMaxPublicMultiplesManager : SectionManager
 
     void InitPlatform()
     {
-        m_Platform = Instantiate(m_PlatformPrefab) as GameObject;
+        m_Platform = Instantiate(m_PlatformPrefab);
 
         m_Platform.name = "Platform";
 
@@ -1385,7 +1385,7 @@ public class MinPublicFactorsAndMaxPublicMultiplesManager : SectionManager
         // shuffled list of distinct values.
         for (int i = 0; i < m_SelectButtonMAX[m_currentTest]; i++)
         {
-            m_SelectButton = Instantiate(m_SelectButtonPrefab) as GameObject;
+            m_SelectButton = Instantiate(m_SelectButtonPrefab);
             m_SelectButton.name = i.ToString();
             m_SelectButton.transform.parent = m_SelectButtonGroup.transform;
             m_SelectButton.transform.localPosition = m_SelectButtonGoalDot.transform.position;
@@ -1430,7 +1430,7 @@ public class MinPublicFactorsAndMaxPublicMultiplesManager : SectionManager
 
     void InitTargetPanel(ref GameObject obj, Vector3 Pos, Color32 Panelcolor, string Str, List<GameObject> ArrangeDotIst)
     {
-        obj = Instantiate(m_TargetPanelPrefab) as GameObject;
+        obj = Instantiate(m_TargetPanelPrefab);
 
         obj.name = "TargetPanel";
 
@@ -1463,7 +1463,7 @@ public class MinPublicFactorsAndMaxPublicMultiplesManager : SectionManager
     }
     void InitTargetText(ref GameObject TextTarget, Vector3 TextPos, string TextNum, Color32 color)
     {
-        TextTarget = Instantiate(m_TextMeshPrefab) as GameObject;
+        TextTarget = Instantiate(m_TextMeshPrefab);
         TextTarget.name = "TextTarget";
         TextTarget.transform.parent = m_TextGroup.transform;
         TextTarget.transform.position = TextPos;
