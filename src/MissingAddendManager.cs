@@ -126,7 +126,7 @@ public class MissingAddendManager : SectionManager {
 	protected override void BuildSectionUI() {
 		m_parent = new GameObject("Parent");
 
-		m_car = GameObject.Instantiate(m_carPrefab) as GameObject;
+		m_car = GameObject.Instantiate(m_carPrefab);
 		m_car.transform.position = new Vector3(0f, -3.5f, 0f);
 		m_car.transform.SetParent(m_parent.transform);
 		for (int i = 1; i < 4; i++) {
@@ -134,18 +134,18 @@ public class MissingAddendManager : SectionManager {
 			m_car.transform.Find("text" + i).gameObject.SetActive(false);
 		}
 
-		m_cloud = GameObject.Instantiate(m_cloudPrefab) as GameObject;
+		m_cloud = GameObject.Instantiate(m_cloudPrefab);
 		m_cloud.transform.position = new Vector3(0f, 3.5f, 0f);
 		m_cloud.transform.SetParent(m_parent.transform);
 		m_cloud.transform.Find("add1").GetComponent<TextMesh>().text = m_Num[m_currentTest][0].ToString();
 		m_cloud.transform.Find("add2").GetComponent<TextMesh>().text = string.Empty;
 		m_cloud.transform.Find("add3").GetComponent<TextMesh>().text = m_Num[m_currentTest][2].ToString();
 		
-		m_input = GameObject.Instantiate(m_inputPrefab) as GameObject;
+		m_input = GameObject.Instantiate(m_inputPrefab);
 		m_input.transform.SetParent(m_parent.transform);
 		m_input.transform.position = m_cloud.transform.Find("add2").position;
 
-		m_keyboard = GameObject.Instantiate(m_keyboardPrefab) as GameObject;
+		m_keyboard = GameObject.Instantiate(m_keyboardPrefab);
 		m_keyboard.transform.SetParent(m_parent.transform);
 		m_keyboard.transform.position = new Vector3(0f, 1.85f, 0f);
 		m_keyboard.transform.Find("index").position = new Vector3(m_input.transform.Find("ten").position.x, m_keyboard.transform.Find("index").position.y, 0f);
@@ -337,7 +337,7 @@ public class MissingAddendManager : SectionManager {
 
 
 
-		GameObject Movetext = GameObject.Instantiate(m_cloud.transform.Find("add3").gameObject) as GameObject;
+		GameObject Movetext = GameObject.Instantiate(m_cloud.transform.Find("add3").gameObject);
 		Movetext.transform.position = m_cloud.transform.Find("add3").position;
 		m_cloud.transform.Find ("add3").GetComponent<TextMesh>().color = Color.gray;
 
@@ -352,7 +352,7 @@ public class MissingAddendManager : SectionManager {
 
 		Destroy(Movetext);
 		
-		Movetext = GameObject.Instantiate(m_cloud.transform.Find("add1").gameObject) as GameObject;
+		Movetext = GameObject.Instantiate(m_cloud.transform.Find("add1").gameObject);
 		Movetext.transform.position = m_cloud.transform.Find("add1").position;
 		m_cloud.transform.Find ("add1").GetComponent<TextMesh>().color = Color.gray;
 		
@@ -365,7 +365,7 @@ public class MissingAddendManager : SectionManager {
 		
 		Destroy(Movetext);
 		
-		Movetext = GameObject.Instantiate(m_cloud.transform.Find("add2").gameObject) as GameObject;
+		Movetext = GameObject.Instantiate(m_cloud.transform.Find("add2").gameObject);
 		Movetext.transform.position = m_cloud.transform.Find("add2").position;
 		m_cloud.transform.Find ("add2").GetComponent<TextMesh>().color = Color.gray;
 		
