@@ -271,12 +271,12 @@ public class MissingAngleWithQuadrilateralsManager : SectionManager
 		// 题目备注
 		if(!m_text)
 		{
-			m_text = Instantiate (m_textPrefab) as GameObject;
+			m_text = Instantiate (m_textPrefab);
 			m_text.transform.position = new Vector3 (4.35f, 4.8f, 0);
 		}
 
 		// 转盘父物体
-		m_input = Instantiate (m_inputPrefab) as GameObject;
+		m_input = Instantiate (m_inputPrefab);
 		m_input.transform.position = new Vector3 (0, 3.5f);
 		m_input.transform.SetParent (m_parent.transform);
 		m_input.transform.Find ("text").GetComponent<TextMesh> ().text = "0°";
@@ -284,7 +284,7 @@ public class MissingAngleWithQuadrilateralsManager : SectionManager
 		// shows 0°.
 		m_input.transform.Find ("index").eulerAngles = new Vector3 (0, 0, -90);
 		// 三角形或四角形度数和
-		m_textHe = Instantiate (m_textHePrefab) as GameObject;
+		m_textHe = Instantiate (m_textHePrefab);
 		m_textHe.transform.position = new Vector3 (-3, 4.2f, 0);
 		m_textHe.transform.SetParent (m_parent.transform);
 		m_textHe.SetActive (false);
@@ -299,7 +299,7 @@ public class MissingAngleWithQuadrilateralsManager : SectionManager
 		{
 			if(i % 5 == 0)
 			{
-				tempIndex = Instantiate (m_input.transform.Find ("1").Find ("0").gameObject) as GameObject;
+				tempIndex = Instantiate (m_input.transform.Find ("1").Find ("0").gameObject);
 				tempIndex.transform.position = m_input.transform.Find ("1").position;
 				tempIndex.transform.eulerAngles = new Vector3 (0, 0, i * 1);
 				// Each tick is named by its angle. MouseDown and MouseEnter parse the name as the
@@ -376,7 +376,7 @@ public class MissingAngleWithQuadrilateralsManager : SectionManager
 	private void Triangle(float A, float B, float C, float a, float b, float c)
 	{
 		float tempLength = m_linePrefab.GetComponent<Renderer> ().bounds.size.x;
-		m_rect = Instantiate (m_rectPrefab) as GameObject;
+		m_rect = Instantiate (m_rectPrefab);
 		m_rect.transform.SetParent (m_parent.transform);
 
 		// 缩小边长直到图形位于屏幕范围内
@@ -464,7 +464,7 @@ public class MissingAngleWithQuadrilateralsManager : SectionManager
 	private void Quadrilateral(float A, float B, float C, float D, float a, float b, float c, float d)
 	{
 		float tempLength = m_linePrefab.GetComponent<Renderer> ().bounds.size.x;
-		m_rect = Instantiate (m_rect1Prefab) as GameObject;
+		m_rect = Instantiate (m_rect1Prefab);
 		m_rect.transform.SetParent (m_parent.transform);
 
 		// 缩小边长直到图形位于屏幕范围内
@@ -790,7 +790,7 @@ public class MissingAngleWithQuadrilateralsManager : SectionManager
 		yield return new WaitForSeconds (1.1f);
 
 		// 复制每个形状度数，并移动到右侧，进行度数加法
-		GameObject MoveTextA = Instantiate(m_rect.transform.Find ("A").Find ("text").gameObject) as GameObject;
+		GameObject MoveTextA = Instantiate(m_rect.transform.Find ("A").Find ("text").gameObject);
 		MoveTextA.transform.position = m_rect.transform.Find ("A").Find ("text").position;
 		MoveTextA.transform.eulerAngles = m_rect.transform.Find ("A").Find ("text").eulerAngles;
 		MoveTextA.transform.SetParent (m_parent.transform);
@@ -798,7 +798,7 @@ public class MissingAngleWithQuadrilateralsManager : SectionManager
 		iTween.MoveTo (MoveTextA, iTween.Hash ("position", m_textHe.transform.Find ("A").position, "easeType", "linear", "time", 1));
 		iTween.RotateTo (MoveTextA, iTween.Hash ("z", 0, "easeType", "linear", "time", 1));
 
-		GameObject MoveTextB = Instantiate(m_rect.transform.Find ("B").Find ("text").gameObject) as GameObject;
+		GameObject MoveTextB = Instantiate(m_rect.transform.Find ("B").Find ("text").gameObject);
 		MoveTextB.transform.position = m_rect.transform.Find ("B").Find ("text").position;
 		MoveTextB.transform.eulerAngles = m_rect.transform.Find ("B").Find ("text").eulerAngles;
 		MoveTextB.transform.SetParent (m_parent.transform);
@@ -806,7 +806,7 @@ public class MissingAngleWithQuadrilateralsManager : SectionManager
 		iTween.MoveTo (MoveTextB, iTween.Hash ("position", m_textHe.transform.Find ("B").position, "easeType", "linear", "time", 1));
 		iTween.RotateTo (MoveTextB, iTween.Hash ("z", 0, "easeType", "linear", "time", 1));
 
-		GameObject MoveTextC = Instantiate(m_rect.transform.Find ("C").Find ("text").gameObject) as GameObject;
+		GameObject MoveTextC = Instantiate(m_rect.transform.Find ("C").Find ("text").gameObject);
 		MoveTextC.transform.position = m_rect.transform.Find ("C").Find ("text").position;
 		MoveTextC.transform.eulerAngles = m_rect.transform.Find ("C").Find ("text").eulerAngles;
 		MoveTextC.transform.SetParent (m_parent.transform);
@@ -817,7 +817,7 @@ public class MissingAngleWithQuadrilateralsManager : SectionManager
 		if(m_rectType == "4")
 		{
 			m_textHe.transform.Find ("H").GetComponent<TextMesh> ().text = "360°";
-			GameObject MoveTextD = Instantiate(m_rect.transform.Find ("D").Find ("text").gameObject) as GameObject;
+			GameObject MoveTextD = Instantiate(m_rect.transform.Find ("D").Find ("text").gameObject);
 			MoveTextD.transform.position = m_rect.transform.Find ("D").Find ("text").position;
 			MoveTextD.transform.eulerAngles = m_rect.transform.Find ("D").Find ("text").eulerAngles;
 			MoveTextD.transform.SetParent (m_parent.transform);
