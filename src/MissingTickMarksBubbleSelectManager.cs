@@ -87,14 +87,14 @@ public class MissingTickMarksBubbleSelectManager : SectionManager {
 		clickNum = 0;
 		//----setup-------------------------//
 		parentGo = new GameObject("Parent");
-		decimalGo = Object.Instantiate(Section4_Prefab.transform.Find("Decimal").gameObject) as GameObject;
+		decimalGo = Object.Instantiate(Section4_Prefab.transform.Find("Decimal").gameObject);
 		decimalGo.transform.parent = parentGo.transform;
 		//----加農炮----------------------------
-		cannonGo = Object.Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject) as GameObject;
+		cannonGo = Object.Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject);
 		cannonGo.transform.position = new Vector3(0f, -1.5f-3.96f, 0f);
 		cannonGo.transform.parent = parentGo.transform;
 		//----數線----------------------------
-		numberLineGo = Object.Instantiate(Section4_Prefab.transform.Find("NumberLine").gameObject) as GameObject;
+		numberLineGo = Object.Instantiate(Section4_Prefab.transform.Find("NumberLine").gameObject);
 		numberLineGo.transform.position = Vector3.zero;
 		// The prefab's ticks 1 to 9 are removed so those marks are missing. Only 0, the far end
 		// (10 or renamed 20), and the labelled ticks added for the level stay.
@@ -102,7 +102,7 @@ public class MissingTickMarksBubbleSelectManager : SectionManager {
 			Destroy(numberLineGo.transform.Find(i.ToString()).gameObject);
 		}
 		if (m_currentLevel == 0) {
-			GameObject five = (GameObject)Object.Instantiate(numberLineGo.transform.Find("0").gameObject);
+			GameObject five = Object.Instantiate(numberLineGo.transform.Find("0").gameObject);
 			five.name = "5";
 			five.transform.Find("Num").GetComponent<TextMesh>().text = five.name;
 			// Places the "5" tick at 2/4 of the distance from 0 to 10. Level 1 uses quarters of 0
@@ -114,7 +114,7 @@ public class MissingTickMarksBubbleSelectManager : SectionManager {
 			numberLineGo.transform.Find("10").name = "20";
 			numberLineGo.transform.Find("20/Num").GetComponent<TextMesh>().text = "20";
 			for (int i = 1; i <= 3; i++) {
-				GameObject fiveWith = (GameObject)Object.Instantiate(numberLineGo.transform.Find("0").gameObject);
+				GameObject fiveWith = Object.Instantiate(numberLineGo.transform.Find("0").gameObject);
 				fiveWith.name = (i*5).ToString();
 				fiveWith.transform.Find("Num").GetComponent<TextMesh>().text = fiveWith.name;
 				fiveWith.transform.position = new Vector3(numberLineGo.transform.Find("0").position.x + Vector3.Distance(numberLineGo.transform.Find("0").position, numberLineGo.transform.Find("20").position)/4f*i, numberLineGo.transform.Find("0").position.y, 0f);
@@ -124,7 +124,7 @@ public class MissingTickMarksBubbleSelectManager : SectionManager {
 		} else if (m_currentLevel == 2) {
 			numberLineGo.transform.Find("10").name = "20";
 			numberLineGo.transform.Find("20/Num").GetComponent<TextMesh>().text = "20";
-			GameObject ten = (GameObject)Object.Instantiate(numberLineGo.transform.Find("0").gameObject);
+			GameObject ten = Object.Instantiate(numberLineGo.transform.Find("0").gameObject);
 			ten.name = "10";
 			ten.transform.Find("Num").GetComponent<TextMesh>().text = ten.name;
 			ten.transform.position = new Vector3(numberLineGo.transform.Find("0").position.x + Vector3.Distance(numberLineGo.transform.Find("0").position, numberLineGo.transform.Find("20").position)/4f*2f, numberLineGo.transform.Find("0").position.y, 0f);
@@ -136,11 +136,11 @@ public class MissingTickMarksBubbleSelectManager : SectionManager {
 		}
 		numberLineGo.transform.parent = parentGo.transform;
 		//----飛彈--------------
-		bombGo = Object.Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject) as GameObject;
+		bombGo = Object.Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
 		// The target mark is drawn half transparent.
 		bombGo.transform.GetComponent<SpriteRenderer>().color = new Vector4(1.0f, 1.0f, 1.0f, 0.5f);
 		//----鍵盤----------------------------
-		KeyboardGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/TensKeyboard").gameObject) as GameObject;
+		KeyboardGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/TensKeyboard").gameObject);
 		KeyboardGo.transform.position = new Vector3(0f, 2.5f, 0f);
 		KeyboardGo.transform.parent = parentGo.transform;
 		// The target mark and the keyboard depend on the current test's number. StartCannon
@@ -157,15 +157,15 @@ public class MissingTickMarksBubbleSelectManager : SectionManager {
 				bombGo.transform.position = new Vector3(-7.5f+num*0.75f, numberLineGo.transform.localPosition.y, 0f);
 			}
 			Destroy(KeyboardGo);
-			KeyboardGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/OnesKeyboard").gameObject) as GameObject;
+			KeyboardGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/OnesKeyboard").gameObject);
 			KeyboardGo.transform.position = new Vector3(0f, 2.5f, 0f);
 			KeyboardGo.transform.parent = parentGo.transform;
-			numGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/Ones").gameObject) as GameObject;
+			numGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/Ones").gameObject);
 			numGo.transform.position = new Vector3(0f, 3.8f, 0f);
 			numGo.transform.parent = parentGo.transform;
 		} else if (num <= 20 && num >= 10) {
 			bombGo.transform.position = new Vector3(-7.5f+num*0.75f, numberLineGo.transform.localPosition.y, 0f);
-			numGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/Tens").gameObject) as GameObject;
+			numGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/Tens").gameObject);
 			numGo.transform.position = new Vector3(0f, 4.1f, 0f);
 			numGo.transform.parent = parentGo.transform;
 			KeyboardGo.transform.Find("Arrow").position = new Vector3(numGo.transform.Find("Tens").position.x, KeyboardGo.transform.Find("Arrow").position.y, 0f);
@@ -376,7 +376,7 @@ public class MissingTickMarksBubbleSelectManager : SectionManager {
 		}
 		
 		cannonGo.transform.Find("Up").eulerAngles = new Vector3(0, 0, r_z);
-		GameObject gg = Object.Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject) as GameObject;
+		GameObject gg = Object.Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
 		gg.transform.position = cannonGo.transform.Find("Up/FullLine/0").position;
 		gg.SetActive(false);
 		
@@ -397,7 +397,7 @@ public class MissingTickMarksBubbleSelectManager : SectionManager {
 		iTween.ColorTo(gg, iTween.Hash("a", 0, "easeType", "Linear", "time", 0.5f));
 		yield return new WaitForSeconds(0.5f);
 		
-		numBorderGo = Object.Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject) as GameObject;
+		numBorderGo = Object.Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject);
 		numBorderGo.transform.position = point1;
 		numBorderGo.transform.parent = parentGo.transform;
 		numBorderGo.transform.Find("Num").GetComponent<TextMesh>().text = decimalNum.ToString();
@@ -433,19 +433,19 @@ public class MissingTickMarksBubbleSelectManager : SectionManager {
 		Destroy(numGo);
 		Destroy(KeyboardGo);
 		Destroy(gg);
-		KeyboardGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/TensKeyboard").gameObject) as GameObject;
+		KeyboardGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/TensKeyboard").gameObject);
 		KeyboardGo.transform.position = new Vector3(0f, 2.5f, 0f);
 		KeyboardGo.transform.parent = parentGo.transform;
 		if (num < 10) {
 			Destroy(KeyboardGo);
-			KeyboardGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/OnesKeyboard").gameObject) as GameObject;
+			KeyboardGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/OnesKeyboard").gameObject);
 			KeyboardGo.transform.position = new Vector3(0f, 2.5f, 0f);
 			KeyboardGo.transform.parent = parentGo.transform;
-			numGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/Ones").gameObject) as GameObject;
+			numGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/Ones").gameObject);
 			numGo.transform.position = new Vector3(0f, 3.8f, 0f);
 			numGo.transform.parent = parentGo.transform;
 		} else if (num <= 100 && num >= 10) {
-			numGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/Tens").gameObject) as GameObject;
+			numGo = Object.Instantiate(Section4_Prefab.transform.Find("Keyboard/Tens").gameObject);
 			numGo.transform.position = new Vector3(0f, 4.1f, 0f);
 			numGo.transform.parent = parentGo.transform;
 			KeyboardGo.transform.Find("Arrow").position = new Vector3(numGo.transform.Find("Tens").position.x, KeyboardGo.transform.Find("Arrow").position.y, 0f);
@@ -469,7 +469,7 @@ public class MissingTickMarksBubbleSelectManager : SectionManager {
 			m_currentTestIsCorrect = true;
 			KeyboardGo.SetActive(false);
 			numGo.SetActive(false);
-			groundGo = Object.Instantiate(Section4_Prefab.transform.Find("Ground").gameObject) as GameObject;
+			groundGo = Object.Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
 			groundGo.transform.parent = parentGo.transform;
 			Vector3 ooo = groundGo.transform.position;
 			groundGo.transform.position = new Vector3(0, -1.5f-5.0f, 0);
@@ -482,7 +482,7 @@ public class MissingTickMarksBubbleSelectManager : SectionManager {
 			// Misses with shots left reset input and unlock clicks so the child can try again; the
 			// earlier labels stay on the line.
 			if (leftNum-1 == 0) {
-				groundGo = Object.Instantiate(Section4_Prefab.transform.Find("Ground").gameObject) as GameObject;
+				groundGo = Object.Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
 				groundGo.transform.parent = parentGo.transform;
 				Vector3 ooo = groundGo.transform.position;
 				groundGo.transform.position = new Vector3(0, -1.5f-5.0f, 0);
