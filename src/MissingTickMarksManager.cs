@@ -108,7 +108,7 @@ public class MissingTickMarksManager : SectionManager {
 
 		parentGo = new GameObject("Parent");
 
-		cannonGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject);
+		cannonGo = Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject);
 		// The cannon sits below the number line, and its "Up" child is the pivot for aiming.
 		cannonGo.transform.position = new Vector3 (0, -5.46f, 0);
 		cannonGo.transform.parent = parentGo.transform;
@@ -118,7 +118,7 @@ public class MissingTickMarksManager : SectionManager {
 			child.gameObject.SetActive (false);
 		}
 
-		numberLineGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("NumberLine").gameObject);
+		numberLineGo = Instantiate (Section4_Prefab.transform.Find ("NumberLine").gameObject);
 		numberLineGo.transform.position = Vector3.zero;
 		numberLineGo.transform.parent = parentGo.transform;
 
@@ -128,7 +128,7 @@ public class MissingTickMarksManager : SectionManager {
 		}
 
 		if (m_currentLevel == 0) {
-			GameObject goMid = (GameObject)Instantiate (numberLineGo.transform.Find ("0").gameObject);
+			GameObject goMid = Instantiate (numberLineGo.transform.Find ("0").gameObject);
 			goMid.name = "5";
 			goMid.transform.Find ("Num").GetComponent<TextMesh> ().text = goMid.name;
 			// The midpoint is placed at two quarters of the 0 to 10 distance, labelled 5.
@@ -139,7 +139,7 @@ public class MissingTickMarksManager : SectionManager {
 			numberLineGo.transform.Find ("10").name = "20";
 			numberLineGo.transform.Find ("20/Num").GetComponent<TextMesh> ().text = "20";
 			for (int i = 1; i <= 3; i++) {
-				GameObject goMid = (GameObject)Instantiate (numberLineGo.transform.Find ("0").gameObject);
+				GameObject goMid = Instantiate (numberLineGo.transform.Find ("0").gameObject);
 				goMid.name = (i * 5).ToString ();
 				goMid.transform.Find ("Num").GetComponent<TextMesh> ().text = goMid.name;
 				// Quarter marks go at i/4 of the 0 to 20 span, labelled 5, 10 and 15.
@@ -150,7 +150,7 @@ public class MissingTickMarksManager : SectionManager {
 		} else if (m_currentLevel >= 2) {
 			numberLineGo.transform.Find ("10").name = "20";
 			numberLineGo.transform.Find ("20/Num").GetComponent<TextMesh> ().text = "20";
-			GameObject goMid = (GameObject)Instantiate (numberLineGo.transform.Find ("0").gameObject);
+			GameObject goMid = Instantiate (numberLineGo.transform.Find ("0").gameObject);
 			goMid.name = "10";
 			goMid.transform.Find ("Num").GetComponent<TextMesh> ().text = goMid.name;
 			// Only the half mark, 10, is added on the 0 to 20 line.
@@ -160,12 +160,12 @@ public class MissingTickMarksManager : SectionManager {
 		}
 		numberLineGo.transform.parent = parentGo.transform;
 
-		numGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("Num").gameObject);
+		numGo = Instantiate(Section4_Prefab.transform.Find("Num").gameObject);
 		numGo.GetComponent<TextMesh> ().text = numArr [m_currentTest].ToString();
 		numGo.transform.position = new Vector3 (0, 3.25f, 0);
 		numGo.transform.parent = parentGo.transform;
 
-		bombGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
+		bombGo = Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
 		bombGo.transform.GetComponent<SpriteRenderer> ().color = new Vector4 (1,1,1,0.5f);
 		bombGo.transform.position = Vector3.zero;
 		bombGo.transform.parent = parentGo.transform;
@@ -386,7 +386,7 @@ public class MissingTickMarksManager : SectionManager {
 			distance = 0.75f;
 		}
 		for (int i = 0; i < num; i++) {
-			GameObject go = (GameObject)Instantiate(Section4_Prefab.transform.Find ("Square").gameObject);
+			GameObject go = Instantiate(Section4_Prefab.transform.Find ("Square").gameObject);
 			// The x scale is set so each block's rendered width equals distance.
 			go.transform.localScale = new Vector3 (distance / go.transform.Find ("GameObject").GetComponent<Renderer> ().bounds.size.x, 1, 1);
 			// Unit blocks are laid from the left end at -7.5, each one distance wide. At level 0,
@@ -399,7 +399,7 @@ public class MissingTickMarksManager : SectionManager {
 		//drawBundleLine
 		drawBundleLines (squareList, numGo, num);
 
-		numBorderGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("NumBorder").gameObject);
+		numBorderGo = Instantiate (Section4_Prefab.transform.Find ("NumBorder").gameObject);
 		// The border marks where the counted blocks end, the same x that the hit test uses.
 		numBorderGo.transform.position = new Vector3(-7.5f + distance * num, numberLineGo.transform.position.y, 1f);
 		numBorderGo.transform.parent = parentGo.transform;
@@ -473,7 +473,7 @@ public class MissingTickMarksManager : SectionManager {
 				Finish ();
 			}
 		} else {
-			groundGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
+			groundGo = Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
 			groundGo.transform.parent = parentGo.transform;
 			iTween.MoveTo (bombGo, iTween.Hash ("y", groundGo.transform.position.y + bombGo.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, "easeType", "Linear", "time", 0.5f));
 			yield return new WaitForSeconds (0.5f);
