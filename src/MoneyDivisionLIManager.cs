@@ -107,7 +107,7 @@ public class MoneyDivisionLIManager : SectionManager {
 		clickNum = 0;
 		ysNum=0;
 		parentGo=new GameObject("Parent");
-		whiteBgGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("WhiteBg").gameObject);
+		whiteBgGo = GameObject.Instantiate(Section_Prefab.transform.Find("WhiteBg").gameObject);
 		whiteBgGo.transform.parent = parentGo.transform;
 		//the middle number
 		whiteBgGo.transform.Find("Middle").GetComponent<TextMesh>().text=middleNumArr[m_currentTest].ToString();
@@ -129,10 +129,10 @@ public class MoneyDivisionLIManager : SectionManager {
 			whiteBgGo.transform.Find ("Down/3").GetComponent<TextMesh> ().text = downNumArr[m_currentTest].ToString ();
 		}
 
-		barBgGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
+		barBgGo = GameObject.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
 		barBgGo.transform.parent = parentGo.transform;
 
-		numBorderGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
+		numBorderGo = GameObject.Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
 		numBorderGo.transform.parent = parentGo.transform;
 		numBorderGo.SetActive(false);
 		if (m_currentLevel == 0 || m_currentLevel == 1) {
@@ -145,7 +145,7 @@ public class MoneyDivisionLIManager : SectionManager {
 				CreateButtonGo (decimal_tensGo, "3", new Vector3 (0.7f, -4.7f, 0f), "Decimal_Hundred", 1f);
 			}
 		}
-		keyboardGo= (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Keyboard").gameObject);
+		keyboardGo= GameObject.Instantiate(Section_Prefab.transform.Find("Keyboard").gameObject);
 		keyboardGo.transform.parent=parentGo.transform;
 		if (m_currentLevel < 2) {
 			keyboardGo.transform.Find ("Chinese").GetComponent<TextMesh> ().text = "十位";
@@ -166,9 +166,9 @@ public class MoneyDivisionLIManager : SectionManager {
 		for (int a = 0; a < 10; a++) {
 			GameObject n_Go;
 			if (a == 0) {
-				n_Go = (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("Zero").gameObject);
+				n_Go = GameObject.Instantiate (Section_Prefab.transform.Find ("Zero").gameObject);
 			} else {
-				n_Go = (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find (button_name).gameObject);
+				n_Go = GameObject.Instantiate (Section_Prefab.transform.Find (button_name).gameObject);
 			}
 			n_Go.name = a.ToString();
 			n_Go.transform.position = new Vector3 (p.x, p.y + a * Section_Prefab.transform.Find (button_name).GetComponent<SpriteRenderer> ().bounds.size.y * hightScale, 0);
@@ -279,13 +279,13 @@ public class MoneyDivisionLIManager : SectionManager {
 			iTween.MoveTo (child.gameObject, iTween.Hash ("y", child.position.y + 2.3f, "easeType", "Linear", "time", 0.5f));
 		}
 		yield return new WaitForSeconds (0.6f);
-		GameObject go1 = (GameObject)Instantiate (whiteBgGo.transform.Find ("Middle").gameObject);
+		GameObject go1 = Instantiate (whiteBgGo.transform.Find ("Middle").gameObject);
 		go1.transform.position = whiteBgGo.transform.Find ("Middle").position;
 		go1.transform.GetComponent<TextMesh> ().color = new Vector4 (70f / 255f, 123f / 255f, 212f / 255f, 1);
 		go1.transform.parent = parentGo.transform;
 
 
-		GameObject go2 = (GameObject)Instantiate (Section_Prefab.transform.Find ("LeftLine").gameObject);
+		GameObject go2 = Instantiate (Section_Prefab.transform.Find ("LeftLine").gameObject);
 		float scale_y = 0.2f;
 		go2.transform.localScale = new Vector3 (0.5f, scale_y, 0);
 		go2.transform.position = new Vector3 (go1.transform.position.x + 0.5f + go2.transform.GetComponent<SpriteRenderer> ().bounds.size.x / 2, go1.transform.position.y, 0);
@@ -296,7 +296,7 @@ public class MoneyDivisionLIManager : SectionManager {
 		leftLineList=new List<GameObject> ();
 		float distance = go2.transform.GetComponent<SpriteRenderer> ().bounds.size.y + 0.1f;
 		for (int a = 1; a <= middle_num; a++) {
-			GameObject gg = (GameObject)Instantiate (go2);
+			GameObject gg = Instantiate (go2);
 			gg.transform.position = go2.transform.position;
 			gg.name = (middle_num + 1 - a).ToString ();
 			gg.transform.parent = go1.transform;
@@ -318,13 +318,13 @@ public class MoneyDivisionLIManager : SectionManager {
 		yield return new WaitForSeconds (0.5f);
 		leftLineList = new List<GameObject> ();
 		if (clickNum == 1) {
-			go2 = (GameObject)Instantiate (whiteBgGo.transform.Find ("Down/" + num.ToString()).gameObject);
+			go2 = Instantiate (whiteBgGo.transform.Find ("Down/" + num.ToString()).gameObject);
 			go2.transform.parent = parentGo.transform;
 			go2.transform.GetComponent<TextMesh> ().color = new Vector4 (70f / 255f, 123f / 255f, 212f / 255f, 1);
 			go2.transform.position = whiteBgGo.transform.Find ("Down/" + num.ToString()).position;
 			iTween.MoveTo (go2, iTween.Hash ("x", 5f, "y", -0.5f, "easeType", "Linear", "time", 0.5f));
 		} else {
-			go2 = (GameObject)Instantiate (whiteBgGo.transform.Find ("Down/" + num.ToString()).gameObject);
+			go2 = Instantiate (whiteBgGo.transform.Find ("Down/" + num.ToString()).gameObject);
 			go2.transform.parent = parentGo.transform;
 			go2.transform.GetComponent<TextMesh> ().color = new Vector4 (70f / 255f, 123f / 255f, 212f / 255f, 1);
 			go2.transform.position = whiteBgGo.transform.Find ("Down/" + num.ToString()).position;
@@ -338,7 +338,7 @@ public class MoneyDivisionLIManager : SectionManager {
 		yield return new WaitForSeconds (0.5f);
 		//黄色线
 		for (int a = 1; a <= ysNum * 10 + tempNum; a++) {
-			GameObject gg = (GameObject)Instantiate (sender.transform.parent.Find ("1/Enter").gameObject);
+			GameObject gg = Instantiate (sender.transform.parent.Find ("1/Enter").gameObject);
 			gg.SetActive (true);
 			float height = 4f;
 			// Shrinks the marks so the whole stack fits in about 4 world units. The scale is
@@ -421,7 +421,7 @@ public class MoneyDivisionLIManager : SectionManager {
 		// Adds one guide line over each full group of middle_num marks, so there is one line per
 		// unit of the quotient.
 		for (int a = 1; a <= (ysNum * 10 + tempNum) / middle_num; a++) {
-			GameObject gg = (GameObject)Instantiate (Section_Prefab.transform.Find ("Line").gameObject);
+			GameObject gg = Instantiate (Section_Prefab.transform.Find ("Line").gameObject);
 			gg.transform.position = new Vector3 (leftLineList [(a - 1) * middle_num].transform.position.x, leftLineList [(a - 1) * middle_num].transform.position.y + 0.3f, 0f);
 			gg.transform.localScale = new Vector3 (leftLineList [(a - 1) * middle_num].transform.GetComponent<SpriteRenderer> ().bounds.size.x / gg.transform.GetComponent<SpriteRenderer> ().bounds.size.x * 0.95f, 0.5f, 0);
 			gg.transform.parent = parentGo.transform;
@@ -443,7 +443,7 @@ public class MoneyDivisionLIManager : SectionManager {
 		yield return new WaitForSeconds (0.6f);
 		go2.transform.parent = whiteBgGo.transform;
 		//底下的小横线
-		GameObject go3 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Line").gameObject);
+		GameObject go3 = Instantiate (Section_Prefab.transform.Find ("Line").gameObject);
 		go3.transform.GetComponent<SpriteRenderer> ().sortingOrder = 99;
 		go3.transform.parent = whiteBgGo.transform;
 		go3.transform.position = new Vector3 (go2.transform.position.x, go2_y - 0.45f, 0f);
@@ -459,7 +459,7 @@ public class MoneyDivisionLIManager : SectionManager {
 			Destroy (leftLineList [a]);
 		}
 		//分子同理
-		GameObject go4 = (GameObject)Instantiate (go2);
+		GameObject go4 = Instantiate (go2);
 		go4.transform.position = new Vector3 (
 			whiteBgGo.transform.Find ("Down/" + num.ToString()).position.x,
 			go2.transform.position.y - 0.9f, 0);
@@ -469,7 +469,7 @@ public class MoneyDivisionLIManager : SectionManager {
 		go4.transform.parent = whiteBgGo.transform;
 
 		//减法的黄线
-		GameObject go7 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Line").gameObject);
+		GameObject go7 = Instantiate (Section_Prefab.transform.Find ("Line").gameObject);
 		go7.transform.GetComponent<SpriteRenderer> ().sortingOrder = 99;
 		go7.transform.parent = whiteBgGo.transform;
 		go7.transform.localScale = new Vector3 (0.1f, 0.5f, 0);
@@ -566,7 +566,7 @@ public class MoneyDivisionLIManager : SectionManager {
 			ysNum = int.Parse (go4.transform.GetComponent<TextMesh> ().text);
 
 			//分子到下一位精确位上面的数字去
-			GameObject go6 = (GameObject)Instantiate (go4);
+			GameObject go6 = Instantiate (go4);
 			go6.transform.position = go4.transform.position + new Vector3 (0.6f, 0, 0);
 			go6.transform.parent = whiteBgGo.transform;
 			// There is no Down/0 column, so only a column that exists is copied as the next digit.
