@@ -146,7 +146,7 @@ public class MoneyMultiplicationLIManager : SectionManager
 
         parentGo = new GameObject("Parent");
 
-        whiteBgGo = GameObject.Instantiate(Section_Prefab.transform.Find("WhiteBg").gameObject) as GameObject;
+        whiteBgGo = GameObject.Instantiate(Section_Prefab.transform.Find("WhiteBg").gameObject);
         whiteBgGo.transform.parent = parentGo.transform;
 
         // Two-digit levels slide the digits into text slots 3 (ones) and 4 (tens), and slot 5
@@ -180,17 +180,17 @@ public class MoneyMultiplicationLIManager : SectionManager
             whiteBgGo.transform.Find("Middle/1").GetComponent<TextMesh>().text = middleNumArr[m_currentTest].ToString();
         }
         
-        barBgGo = GameObject.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject) as GameObject;
+        barBgGo = GameObject.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
         barBgGo.transform.parent = parentGo.transform;
 
-        spGo = GameObject.Instantiate(Section_Prefab.transform.Find("SP").gameObject) as GameObject;
+        spGo = GameObject.Instantiate(Section_Prefab.transform.Find("SP").gameObject);
         spGo.transform.parent = parentGo.transform;
 
-        GameObject ground = GameObject.Instantiate(Section_Prefab.transform.Find("Ground").gameObject) as GameObject;
+        GameObject ground = GameObject.Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
         ground.transform.parent = parentGo.transform;
         ground.name = "Ground";
 
-        GameObject desk = GameObject.Instantiate(Section_Prefab.transform.Find("Desk").gameObject) as GameObject;
+        GameObject desk = GameObject.Instantiate(Section_Prefab.transform.Find("Desk").gameObject);
         desk.transform.parent = parentGo.transform;
         desk.name = "Desk";
 
@@ -222,7 +222,7 @@ public class MoneyMultiplicationLIManager : SectionManager
         }
 
         //Keyboard
-        keyboardGo = GameObject.Instantiate(Section_Prefab.transform.Find("Keyboard").gameObject) as GameObject;
+        keyboardGo = GameObject.Instantiate(Section_Prefab.transform.Find("Keyboard").gameObject);
         keyboardGo.transform.parent = parentGo.transform;
         keyboardGo.transform.position = new Vector3(5.9f, -0.16f, 0);
         keyboardGo.transform.Find("Arrow").position = new Vector3(whiteBgGo.transform.Find("Down/Bg").position.x, keyboardGo.transform.Find("Arrow").position.y, 0);
@@ -361,7 +361,7 @@ public class MoneyMultiplicationLIManager : SectionManager
         for (int i = n + 1; i < 10; i++)
             sender.transform.parent.Find(i.ToString()).gameObject.SetActive(false);
 
-        GameObject go = GameObject.Instantiate(whiteBgGo.transform.Find("Up/" + num.ToString()).gameObject) as GameObject;
+        GameObject go = GameObject.Instantiate(whiteBgGo.transform.Find("Up/" + num.ToString()).gameObject);
         go.transform.position = whiteBgGo.transform.Find("Up/" + num.ToString()).position;
         go.transform.GetComponent<TextMesh>().color = new Vector4(73f / 255f, 122f / 255f, 213f / 255f, 1f);
         go.transform.parent = parentGo.transform;
@@ -378,7 +378,7 @@ public class MoneyMultiplicationLIManager : SectionManager
         go1.transform.parent = parentGo.transform;
         for (int i = 1; i <= m1; i++)
         {
-            GameObject gg = GameObject.Instantiate(sender.transform.parent.Find("1").gameObject) as GameObject;
+            GameObject gg = GameObject.Instantiate(sender.transform.parent.Find("1").gameObject);
             gg.name = (m1 - i + 1).ToString();
             gg.SetActive(true);
             // Stacks coins upward with 70% overlap of one sprite height. Lower coins get a higher
@@ -388,7 +388,7 @@ public class MoneyMultiplicationLIManager : SectionManager
             gg.transform.parent = go1.transform;
         }
 
-        GameObject go2 = GameObject.Instantiate(whiteBgGo.transform.Find("Middle/1").gameObject) as GameObject;
+        GameObject go2 = GameObject.Instantiate(whiteBgGo.transform.Find("Middle/1").gameObject);
         _go = go2;
         go2.transform.parent = parentGo.transform;
         go2.transform.position = whiteBgGo.transform.Find("Middle/1").position;
@@ -413,7 +413,7 @@ public class MoneyMultiplicationLIManager : SectionManager
 
         for (int i = 2; i <= m2; i++)
         {
-            GameObject gg = GameObject.Instantiate(go1) as GameObject;
+            GameObject gg = GameObject.Instantiate(go1);
             allMoneyList.Add(gg);
             gg.name = i.ToString();
             gg.transform.position = go1.transform.position;
@@ -490,7 +490,7 @@ public class MoneyMultiplicationLIManager : SectionManager
         // and take the free indices 1 to jwNum.
         if (jwNum != 0)
         {
-            GameObject go4 = GameObject.Instantiate(jwGo) as GameObject;
+            GameObject go4 = GameObject.Instantiate(jwGo);
             go4.transform.position = jwGo.transform.position;
             go4.transform.parent = parentGo.transform;
 
@@ -500,7 +500,7 @@ public class MoneyMultiplicationLIManager : SectionManager
             
             for (int i = 1; i <= jwNum; i++)
             {
-                GameObject gg = GameObject.Instantiate(sender.transform.parent.Find("1").gameObject) as GameObject;
+                GameObject gg = GameObject.Instantiate(sender.transform.parent.Find("1").gameObject);
                 gg.SetActive(true);
                 gg.name = (jwNum + 1 - i).ToString();
                 gg.transform.parent = go.transform;
@@ -526,7 +526,7 @@ public class MoneyMultiplicationLIManager : SectionManager
 
         go3.GetComponent<TextMesh>().text = (m1 * m2 + jwNum).ToString();
 
-        GameObject go5 = GameObject.Instantiate(go3) as GameObject;
+        GameObject go5 = GameObject.Instantiate(go3);
         go5.transform.parent = parentGo.transform;
         go5.transform.position = go3.transform.position;
         go5.SetActive(false);
@@ -542,7 +542,7 @@ public class MoneyMultiplicationLIManager : SectionManager
             // border is stretched to span from coin 1 to coin 10 of that group.
             for (int i = 1; i <= (m1 * m2 + jwNum) / 10; i++)
             {
-                GameObject gg = GameObject.Instantiate(Section_Prefab.transform.Find("ChangeBorder").gameObject) as GameObject;
+                GameObject gg = GameObject.Instantiate(Section_Prefab.transform.Find("ChangeBorder").gameObject);
                 gg.transform.position = new Vector3(go.transform.Find(((i - 1) * 10 + 5).ToString()).position.x, go.transform.Find(((i - 1) * 10 + 5).ToString()).position.y, 0);
                 gg.transform.localScale = new Vector3(1f, (go.transform.Find(((i - 1) * 10 + 1).ToString()).position.y - go.transform.Find(((i - 1) * 10 + 10).ToString()).position.y) / gg.transform.GetComponent<SpriteRenderer>().bounds.size.y, 1f);
                 destroyList.Add(gg);
