@@ -139,7 +139,7 @@ public class MoneyMultiplicationManager : SectionManager
         parentGo = new GameObject("Parent");
 
         //白色背景
-        whiteBgGo = Instantiate(Section_Prefab.transform.Find("WhiteBg").gameObject) as GameObject;
+        whiteBgGo = Instantiate(Section_Prefab.transform.Find("WhiteBg").gameObject);
         whiteBgGo.transform.parent = parentGo.transform;
         // Levels 0 and 1 show a two-digit number. The digits are moved into slots 3 and 4, and the
         // money sign and multiply sign are shifted left to match. Because of this, the column
@@ -174,10 +174,10 @@ public class MoneyMultiplicationManager : SectionManager
         
 
         //中间条条
-        barBgGo = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject) as GameObject;
+        barBgGo = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
         barBgGo.transform.parent = parentGo.transform;
 
-        numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject) as GameObject;
+        numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
         numBorderGo.transform.parent = parentGo.transform;
         numBorderGo.SetActive(false);
 
@@ -219,9 +219,9 @@ public class MoneyMultiplicationManager : SectionManager
         for (int i = 0; i < 10; i++)
         {
             if (i == 0)
-                clone = Instantiate(Section_Prefab.transform.Find("Zero").gameObject) as GameObject;
+                clone = Instantiate(Section_Prefab.transform.Find("Zero").gameObject);
             else
-                clone = Instantiate(Section_Prefab.transform.Find(button_name).gameObject) as GameObject;
+                clone = Instantiate(Section_Prefab.transform.Find(button_name).gameObject);
             clone.name = i.ToString();
             // The spacing is measured on the button_name sprite, including for button 0, so all
             // ten rows are evenly spaced.
@@ -418,7 +418,7 @@ public class MoneyMultiplicationManager : SectionManager
         {
             sender.transform.parent.Find(i.ToString()).gameObject.SetActive(false);
         }
-        var go = Instantiate(whiteBgGo.transform.Find("Up/" + number).gameObject) as GameObject;
+        var go = Instantiate(whiteBgGo.transform.Find("Up/" + number).gameObject);
         go.transform.position = whiteBgGo.transform.Find("Up/" + number).position;
         go.transform.GetComponent<TextMesh>().color = new Vector4(73f / 255f, 122f / 255f, 213f / 255f, 1f);
         go.transform.parent = parentGo.transform;
@@ -435,7 +435,7 @@ public class MoneyMultiplicationManager : SectionManager
 
         for (int i = 1; i <= upNum; i++)
         {
-            GameObject clone = Instantiate(sender.transform.parent.Find("1/Enter").gameObject) as GameObject;
+            GameObject clone = Instantiate(sender.transform.parent.Find("1/Enter").gameObject);
             // The coins in a stack are named from the top down, with the bottom coin given the
             // highest name and the highest sorting order, so that lower coins draw over the ones
             // above them.
@@ -446,7 +446,7 @@ public class MoneyMultiplicationManager : SectionManager
             clone.transform.parent = go1.transform;
         }
 
-        GameObject go2 = Instantiate(whiteBgGo.transform.Find("Middle/1").gameObject) as GameObject;
+        GameObject go2 = Instantiate(whiteBgGo.transform.Find("Middle/1").gameObject);
         _go = go2;
         go2.transform.parent = parentGo.transform;
         go2.transform.position = whiteBgGo.transform.Find("Middle/1").position;
@@ -474,7 +474,7 @@ public class MoneyMultiplicationManager : SectionManager
         {
             // The multiplier makes this many copies of the first stack. Each copy's sorting order
             // is moved down by upNum per group, so that the groups never overlap in draw order.
-            GameObject clone = Instantiate(go1) as GameObject;
+            GameObject clone = Instantiate(go1);
             allMoneyList.Add(clone);
             clone.name = i.ToString();
             clone.transform.position = go1.transform.position;
@@ -553,7 +553,7 @@ public class MoneyMultiplicationManager : SectionManager
         //进位的钱回来
         if (jwNum != 0)
         {
-            GameObject go4 = Instantiate(jwGo) as GameObject;
+            GameObject go4 = Instantiate(jwGo);
             go4.transform.position = jwGo.transform.position;
             go4.transform.parent = parentGo.transform;
             iTween.MoveTo(go4, iTween.Hash("x", go3.transform.position.x + 1, "y", go3.transform.position.y, "easeType", "Linear", "time", 0.5f));
@@ -561,7 +561,7 @@ public class MoneyMultiplicationManager : SectionManager
             yield return new WaitForSeconds(0.5f);
             for (int i = 1; i <= jwNum; i++)
             {
-                GameObject clone = Instantiate(sender.transform.parent.Find("1/Enter").gameObject) as GameObject;
+                GameObject clone = Instantiate(sender.transform.parent.Find("1/Enter").gameObject);
                 clone.SetActive(true);
                 clone.name = (jwNum + 1 - i).ToString();
                 clone.transform.parent = go.transform;
@@ -595,7 +595,7 @@ public class MoneyMultiplicationManager : SectionManager
             // coin. For example, a total of 23 makes two tens and leaves 3 ones.
             for (int i = 1; i <= (upNum * middleNum + jwNum) / 10; i++)
             {
-                GameObject clone = Instantiate(Section_Prefab.transform.Find("ChangeBorder").gameObject) as GameObject;
+                GameObject clone = Instantiate(Section_Prefab.transform.Find("ChangeBorder").gameObject);
                 clone.transform.position = new Vector3(go.transform.Find(((i - 1) * 10 + 5).ToString()).position.x, go.transform.Find(((i - 1) * 10 + 5).ToString()).position.y, 0f);
                 clone.transform.localScale = new Vector3(1.0f, (go.transform.Find(((i - 1) * 10 + 1).ToString()).position.y - go.transform.Find(((i - 1) * 10 + 10).ToString()).position.y) / clone.transform.GetComponent<SpriteRenderer>().bounds.size.y, 1.0f);
                 destroyList.Add(clone);
