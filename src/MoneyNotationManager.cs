@@ -140,31 +140,31 @@ public class MoneyNotationManager : SectionManager {
 		// are instantiated.
 		InitAllfont();
 		p_beaconLeft.transform.position = new Vector2(-12f,0f);
-		m_back = Instantiate(m_backPrefabs,new Vector2(0f,0f),Quaternion.Euler(0f,0f,0f)) as GameObject;
+		m_back = Instantiate(m_backPrefabs,new Vector2(0f,0f),Quaternion.Euler(0f,0f,0f));
 		// Objects created at (100, 100) are parked off-screen until they are moved into place.
-		m_wire = Instantiate(m_wirePrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f)) as GameObject;
-		m_back1 = Instantiate(m_back1Prefabs,new Vector2(0f,6f),Quaternion.Euler(0f,0f,0f)) as GameObject;
+		m_wire = Instantiate(m_wirePrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
+		m_back1 = Instantiate(m_back1Prefabs,new Vector2(0f,6f),Quaternion.Euler(0f,0f,0f));
 		// Drawn at order 50, above the birds.
 		m_back1.GetComponent<SpriteRenderer>().sortingOrder = 50;
 
-		m_text1 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f)) as GameObject;
-		m_text2 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f)) as GameObject;
-		m_text3 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f)) as GameObject;
-		m_text4 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f)) as GameObject;
-		m_text5 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f)) as GameObject;
-		m_text6 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f)) as GameObject;
+		m_text1 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
+		m_text2 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
+		m_text3 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
+		m_text4 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
+		m_text5 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
+		m_text6 = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 
 		m_text1.GetComponent<TextMesh>().text = m_listCount[m_currentTest].ToString();
 		m_text2.GetComponent<TextMesh>().text = m_listCount1[m_currentTest].ToString();
 		m_text3.GetComponent<TextMesh>().text = m_listCount2[m_currentTest].ToString();
 		m_text4.GetComponent<TextMesh>().text = m_listCount3[m_currentTest].ToString();
 
-		m_wire1 = Instantiate(m_wirePrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f)) as GameObject;
+		m_wire1 = Instantiate(m_wirePrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 		// Mirrors child 1 of the second wire, because it serves birds whose parts face the other
 		// way.
 		m_wire1.transform.GetChild(1).transform.localScale = new Vector3(-1f,1f,1f);
 
-		m_greenbird = Instantiate(m_greenbirdPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f)) as GameObject;
+		m_greenbird = Instantiate(m_greenbirdPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 		// Green and yellow numbers sit 1 unit left of child 2, blue and pink 1 unit right, with
 		// small y offsets per sprite.
 		m_text1.transform.parent = m_greenbird.transform; m_text1.transform.position = new Vector2(m_greenbird.transform.GetChild(2).transform.position.x - 1f,m_greenbird.transform.GetChild(2).transform.position.y+0.32f);
@@ -173,17 +173,17 @@ public class MoneyNotationManager : SectionManager {
 		// it.
 		m_listBird.Add(m_greenbird);
 
-		m_bluebird = Instantiate(m_bluebirdPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f)) as GameObject;
+		m_bluebird = Instantiate(m_bluebirdPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 		m_text2.transform.parent = m_bluebird.transform;  m_text2.transform.position = new Vector2(m_bluebird.transform.GetChild(2).transform.position.x + 1f,m_bluebird.transform.GetChild(2).transform.position.y+0.29f);
 		m_text2.GetComponent<TextMesh>().color = new Color32(158,151,142,255);m_text2.GetComponent<TextMesh>().fontSize = 60;
 		m_listBird.Add(m_bluebird);
 
-		m_pinkbird = Instantiate(m_pinkbirdPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f)) as GameObject;
+		m_pinkbird = Instantiate(m_pinkbirdPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 		m_text3.transform.parent = m_pinkbird.transform; m_text3.transform.position = new Vector2(m_pinkbird.transform.GetChild(2).transform.position.x + 1f,m_pinkbird.transform.GetChild(2).transform.position.y+0.27f);
 		m_text3.GetComponent<TextMesh>().color = new Color32(158,151,142,255);m_text3.GetComponent<TextMesh>().fontSize = 60;
 		m_listBird.Add(m_pinkbird);
 
-		m_yellowbird = Instantiate(m_yellowbirdPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f)) as GameObject;
+		m_yellowbird = Instantiate(m_yellowbirdPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 		m_text4.transform.parent = m_yellowbird.transform; m_text4.transform.position = new Vector2(m_yellowbird.transform.GetChild(2).transform.position.x - 1f,m_yellowbird.transform.GetChild(2).transform.position.y+0.31f);
 		m_text4.GetComponent<TextMesh>().color = new Color32(158,151,142,255);m_text4.GetComponent<TextMesh>().fontSize = 60;
 		m_listBird.Add(m_yellowbird);
