@@ -276,32 +276,32 @@ public class MoneyPlaceValueManager : SectionManager
         p_beaconLeft.transform.position = new Vector2(-12.0f, 0.0f);
 
         //生成背景
-        m_back = Instantiate(m_backPrefabs, new Vector2(0.0f, 0.0f), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+        m_back = Instantiate(m_backPrefabs, new Vector2(0.0f, 0.0f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
         //生成背景
-        m_bj = Instantiate(m_bjPrefabs, new Vector2(0.0f, 6.0f), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(0.0f, 6.0f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
         m_bj.GetComponent<SpriteRenderer>().sortingOrder = 50;
         //生成蓝色框内显示数字
-        m_number = Instantiate(m_numberPrefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+        m_number = Instantiate(m_numberPrefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
         //生成底部
-        m_10 = Instantiate(m_10Prefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-        m_010 = Instantiate(m_010Prefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-        m_100 = Instantiate(m_100Prefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-        m_0100 = Instantiate(m_0100Prefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-        m_1 = Instantiate(m_1Prefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-        m_01 = Instantiate(m_01Prefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-        m_bd = Instantiate(m_bdPrefabs, new Vector2(4.0f, 0.0f), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-        m_0 = Instantiate(m_0Prefabs, new Vector2(0.0f, 0.0f), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+        m_10 = Instantiate(m_10Prefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+        m_010 = Instantiate(m_010Prefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+        m_100 = Instantiate(m_100Prefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+        m_0100 = Instantiate(m_0100Prefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+        m_1 = Instantiate(m_1Prefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+        m_01 = Instantiate(m_01Prefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+        m_bd = Instantiate(m_bdPrefabs, new Vector2(4.0f, 0.0f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+        m_0 = Instantiate(m_0Prefabs, new Vector2(0.0f, 0.0f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 
         //生成对勾对叉
-        m_0000 = Instantiate(m_0000Prefabs, new Vector2(m_bd.transform.position.x - 2.7f, -3.85f), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+        m_0000 = Instantiate(m_0000Prefabs, new Vector2(m_bd.transform.position.x - 2.7f, -3.85f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
         m_0000.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
         // The "T11" prefix routes clicks to the zero-answer handler. The last digit picks the
         // column: 0 left, 1 middle, 2 right.
         m_0000.name = "T110";
-        m_0001 = Instantiate(m_0000Prefabs, new Vector2(m_bd.transform.position.x + 0.3f, -3.85f), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+        m_0001 = Instantiate(m_0000Prefabs, new Vector2(m_bd.transform.position.x + 0.3f, -3.85f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
         m_0001.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
         m_0001.name = "T111";
-        m_0002 = Instantiate(m_0000Prefabs, new Vector2(m_bd.transform.position.x + 2.7f, -3.85f), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+        m_0002 = Instantiate(m_0000Prefabs, new Vector2(m_bd.transform.position.x + 2.7f, -3.85f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
         m_0002.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
         m_0002.name = "T112";
 
@@ -310,16 +310,16 @@ public class MoneyPlaceValueManager : SectionManager
         Estract();
 
         //生成机器人
-        m_robot0 = Instantiate(m_robot0Prefabs, new Vector2(-6.0f, -2.6f), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-        m_robot1 = Instantiate(m_robot1Prefabs, new Vector2(-6.0f, -2.6f), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-        m_robot2 = Instantiate(m_robot2Prefabs, new Vector2(-6.0f, -2.6f), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-        m_text1 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-        m_text2 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-        m_text3 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-        m_text4 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-        m_text5 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-        m_text6 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
-        m_text7 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+        m_robot0 = Instantiate(m_robot0Prefabs, new Vector2(-6.0f, -2.6f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+        m_robot1 = Instantiate(m_robot1Prefabs, new Vector2(-6.0f, -2.6f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+        m_robot2 = Instantiate(m_robot2Prefabs, new Vector2(-6.0f, -2.6f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+        m_text1 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+        m_text2 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+        m_text3 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+        m_text4 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+        m_text5 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+        m_text6 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+        m_text7 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
         m_text1.transform.parent = m_robot0.transform;
         m_text2.transform.position = new Vector2(m_robot0.transform.position.x, (m_robot0.transform.position.y + 2));
         m_text2.transform.parent = m_robot0.transform;
@@ -352,17 +352,17 @@ public class MoneyPlaceValueManager : SectionManager
         // range.
         for (int i = 0; i < 9; i++)
         {
-            GameObject obj = (GameObject)Object.Instantiate(m_list100[m_listCoinNumber2[m_currentTest]].gameObject);
+            GameObject obj = Object.Instantiate(m_list100[m_listCoinNumber2[m_currentTest]].gameObject);
             obj.name = m_list100[m_listCoinNumber2[m_currentTest]].name.ToString()+i;
             m_listCoinComment.Add(obj);
-            GameObject obj1 = (GameObject)Object.Instantiate(m_list10[m_listCoinNumber1[m_currentTest]].gameObject);
+            GameObject obj1 = Object.Instantiate(m_list10[m_listCoinNumber1[m_currentTest]].gameObject);
             obj1.name = m_list10[m_listCoinNumber1[m_currentTest]].name.ToString() + i;
             m_listCoinComment1.Add(obj1);
-            GameObject obj2 = (GameObject)Object.Instantiate(m_list1[m_listCoinNumber[m_currentTest]].gameObject);
+            GameObject obj2 = Object.Instantiate(m_list1[m_listCoinNumber[m_currentTest]].gameObject);
             obj2.name = m_list1[m_listCoinNumber[m_currentTest]].name.ToString() + i;
             m_listCoinComment2.Add(obj2);
 
-            GameObject Text = (GameObject)Object.Instantiate(m_list0100[m_listCoinNumber2[m_currentTest]].gameObject);
+            GameObject Text = Object.Instantiate(m_list0100[m_listCoinNumber2[m_currentTest]].gameObject);
             // The first three characters of the template name are read as a value in jiao, split
             // into yuan and jiao; 25 gives 2元5角. A name shorter than three characters, or not
             // starting with digits, throws here.
@@ -372,14 +372,14 @@ public class MoneyPlaceValueManager : SectionManager
             Text.transform.GetChild(2).GetComponent<TextMesh>().text = m.ToString() + "元" + n.ToString() + "角";
             m_listCoinComment00.Add(Text);
 
-            GameObject Text1 = (GameObject)Object.Instantiate(m_list010[m_listCoinNumber1[m_currentTest]].gameObject);
+            GameObject Text1 = Object.Instantiate(m_list010[m_listCoinNumber1[m_currentTest]].gameObject);
             int k1 = int.Parse(m_list010[m_listCoinNumber1[m_currentTest]].name.Substring(0, 3));
             int m1 = k1 / 10;
             int n1 = k1 - 10 * m1;
             Text1.transform.GetChild(2).GetComponent<TextMesh>().text = m1.ToString() + "元" + n1.ToString() + "角";
             m_listCoinComment01.Add(Text1);
 
-            GameObject Text2 = (GameObject)Object.Instantiate(m_list01[m_listCoinNumber[m_currentTest]].gameObject);
+            GameObject Text2 = Object.Instantiate(m_list01[m_listCoinNumber[m_currentTest]].gameObject);
             int k2 = int.Parse(m_list01[m_listCoinNumber[m_currentTest]].name.Substring(0, 3));
             int m2 = k2 / 10;
             int n2 = k2 - 10 * m2;
