@@ -112,7 +112,7 @@ public class MoneySwapperManager : SectionManager
     {
         for (int i = 0; i < a; i++)
         {
-            GameObject go = Instantiate(m_fragment) as GameObject;
+            GameObject go = Instantiate(m_fragment);
             m_listfragemnt.Add(go);
         }
     }
@@ -121,7 +121,7 @@ public class MoneySwapperManager : SectionManager
     {
         for (int i = 0; i < a; i++)
         {
-            GameObject go = Instantiate(m_change) as GameObject;
+            GameObject go = Instantiate(m_change);
             go.name = "CC" + (i + 1);
             m_listchange.Add(go);
         }
@@ -135,7 +135,7 @@ public class MoneySwapperManager : SectionManager
             // m_listmoneynumber, each an index into the children of the money prefab. With
             // m_currentTest = 2 and i = 1 that is entry 7. Level 0 reads only the first two of
             // each triple, so the third value is drawn but never shown.
-            GameObject go = Instantiate(m_money.transform.GetChild(m_listmoneynumber[m_currentTest * 3 + i]).gameObject) as GameObject;
+            GameObject go = Instantiate(m_money.transform.GetChild(m_listmoneynumber[m_currentTest * 3 + i]).gameObject);
             // Places the note two platform-widths right of the platform's origin, with its centre
             // half its own height above the platform top. Because bounds are taken from the fresh
             // instance, notes of different heights all rest on the platform.
@@ -156,17 +156,17 @@ public class MoneySwapperManager : SectionManager
         p_player.transform.position = new Vector2(-9, -3.21f);
         // The templates are created off-screen at (100,100). Only their clones are placed, and the
         // background clone is used only to copy its sprite onto the scene's Background.
-        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity);
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-        m_spike = Instantiate(m_spikePrefabs, new Vector2(-7.34f, -4.68f), Quaternion.identity) as GameObject;
-        m_fragment = Instantiate(m_fragmentPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_ground = Instantiate(m_groundPrefabs, new Vector2(0, -5.15f), Quaternion.identity) as GameObject;
+        m_spike = Instantiate(m_spikePrefabs, new Vector2(-7.34f, -4.68f), Quaternion.identity);
+        m_fragment = Instantiate(m_fragmentPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_ground = Instantiate(m_groundPrefabs, new Vector2(0, -5.15f), Quaternion.identity);
         m_ground.transform.GetChild(0).transform.position = new Vector2(-1.629f, -5.15f);
         m_ground.transform.GetChild(1).transform.position = new Vector2(1.61f, -5.15f);
-        m_change = Instantiate(m_changePrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_ok = Instantiate(m_okPrefabs, new Vector2(7.34f, -4.37f), Quaternion.identity) as GameObject;
+        m_change = Instantiate(m_changePrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_ok = Instantiate(m_okPrefabs, new Vector2(7.34f, -4.37f), Quaternion.identity);
         m_ok.name = "OK";
-        m_money = Instantiate(m_moneyPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_money = Instantiate(m_moneyPrefabs, new Vector2(100, 100), Quaternion.identity);
 
         // Platform size comes from its first child's sprite bounds. Note placement and every later
         // animation target are offset by these values.
