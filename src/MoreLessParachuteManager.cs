@@ -145,16 +145,16 @@ public class MoreLessParachuteManager : SectionManager {
 
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bgPrefab;
 
-        m_ground = Instantiate(m_groundPrefab) as GameObject;
+        m_ground = Instantiate(m_groundPrefab);
         m_ground.name = "Ground";
 
-        m_zero = Instantiate(m_zeroPrefab) as GameObject;
+        m_zero = Instantiate(m_zeroPrefab);
         m_zero.name = "Zero";
         m_zero.transform.position = new Vector3(7.06f, -3.85f, 0);
 
         m_leftParent = new GameObject("LeftParent");
         for (int i = 0; i < m_leftNum[m_currentTest]; i++) {
-            m_choiceSquare = Instantiate(m_choiceSquarePrefab) as GameObject;
+            m_choiceSquare = Instantiate(m_choiceSquarePrefab);
             m_choiceSquare.name = "Left" + i;
             // Blocks are stacked from y = -3.1 upward, one block height apart. With a height of 1,
             // block 2 sits at y = -1.1.
@@ -166,7 +166,7 @@ public class MoreLessParachuteManager : SectionManager {
 
         }
 
-        m_leftLine = Instantiate(m_linePrefab) as GameObject;
+        m_leftLine = Instantiate(m_linePrefab);
         m_leftLine.name = "LeftLine";
         // The line sits on top of the stack: half a block above the top block's centre, less 0.06.
         // With 3 blocks of height 1, y = 2.5 - 3.1 - 0.06 = -0.66.
@@ -180,7 +180,7 @@ public class MoreLessParachuteManager : SectionManager {
         // Always ten choices. Choice i stands for the count i + 1, and the Zero object stands for
         // 0.
         for (int i = 0; i < 10; i++) {
-            m_choiceSquare = Instantiate(m_choiceSquarePrefab) as GameObject;
+            m_choiceSquare = Instantiate(m_choiceSquarePrefab);
             m_choiceSquare.name = "Right" + i;
             // The fill square stays hidden until hover or tap highlights the column up to this
             // choice.
@@ -199,11 +199,11 @@ public class MoreLessParachuteManager : SectionManager {
         // routines reuse m_ladder and m_ladderList later.
         if (m_cmp[m_currentTest] == m_compare.Equal) {
 
-            m_cloud = Instantiate(m_cloudPrefab) as GameObject;
+            m_cloud = Instantiate(m_cloudPrefab);
             m_cloud.name = "Cloud";
             m_cloud.transform.Find("Equal").gameObject.SetActive(true);
 
-            m_ladder = Instantiate(m_ladderPrefab) as GameObject;
+            m_ladder = Instantiate(m_ladderPrefab);
             m_ladder.name = "Ladder";
             // The Equal ladder shows only its Top piece as a bridge. It is not added to
             // m_ladderList, because EqualAnimation never reads that list.
@@ -218,11 +218,11 @@ public class MoreLessParachuteManager : SectionManager {
             m_ladder.SetActive(false);
         } else if (m_cmp[m_currentTest] == m_compare.Less) {
 
-            m_cloud = Instantiate(m_cloudPrefab) as GameObject;
+            m_cloud = Instantiate(m_cloudPrefab);
             m_cloud.name = "Cloud";
             m_cloud.transform.Find("Less").gameObject.SetActive(true);
 
-            m_ladder = Instantiate(m_ladderPrefab) as GameObject;
+            m_ladder = Instantiate(m_ladderPrefab);
             m_ladder.name = "Ladder";
             m_ladder.transform.SetParent(m_ladderParent.transform);
             // For Less and More this first piece is m_ladderList[0]. The animations copy its
@@ -233,11 +233,11 @@ public class MoreLessParachuteManager : SectionManager {
             m_ladder.SetActive(false);
         } else if (m_cmp[m_currentTest] == m_compare.More) {
 
-            m_cloud = Instantiate(m_cloudPrefab) as GameObject;
+            m_cloud = Instantiate(m_cloudPrefab);
             m_cloud.name = "Cloud";
             m_cloud.transform.Find("More").gameObject.SetActive(true);
 
-            m_ladder = Instantiate(m_ladderPrefab) as GameObject;
+            m_ladder = Instantiate(m_ladderPrefab);
             m_ladder.name = "Ladder";
             m_ladder.transform.SetParent(m_ladderParent.transform);
             m_ladderList.Add(m_ladder);
@@ -582,7 +582,7 @@ public class MoreLessParachuteManager : SectionManager {
         // The extra 0.01 s lets the 0.5 s fade finish before the line appears.
         yield return new WaitForSeconds(0.51f);
 
-        m_rightLine = Instantiate(m_linePrefab) as GameObject;
+        m_rightLine = Instantiate(m_linePrefab);
         m_rightLine.name = "RightLine";
         m_rightLine.transform.position = new Vector3(m_ladder.transform.position.x + 0.5f * m_ladder.transform.Find("Top").GetComponent<Renderer>().bounds.size.x, m_leftLine.transform.position.y, 0);
         // The line starts at 0.001 of its width and grows from there. Its width is measured at
@@ -636,7 +636,7 @@ public class MoreLessParachuteManager : SectionManager {
 
             // Only m_squareNum - 1 pieces are added, because m_ladderList[0] already exists.
             for (int i = 0; i < m_squareNum - 1; i++) {
-                m_ladder = Instantiate(m_ladderPrefab) as GameObject;
+                m_ladder = Instantiate(m_ladderPrefab);
                 m_ladder.name = "Ladder" + i;
                 m_ladder.transform.position = m_ladderList[0].transform.position;
                 m_ladder.transform.SetParent(m_ladderParent.transform);
@@ -653,7 +653,7 @@ public class MoreLessParachuteManager : SectionManager {
             yield return new WaitForSeconds(0.5f);
 
 
-            m_rightLine = Instantiate(m_linePrefab) as GameObject;
+            m_rightLine = Instantiate(m_linePrefab);
             m_rightLine.name = "RightLine";
             // The right line goes as many steps below the left line as there are pieces, so it
             // meets the ladder's lower end.
@@ -686,7 +686,7 @@ public class MoreLessParachuteManager : SectionManager {
             m_currentTestIsCorrect = true;
             Finish();
         } else if (m_choiceList.Count == m_leftList.Count) {
-            m_rightLine = Instantiate(m_linePrefab) as GameObject;
+            m_rightLine = Instantiate(m_linePrefab);
             m_rightLine.name = "RightLine";
             m_rightLine.transform.position = new Vector3(m_ladder.transform.position.x + 0.5f * m_ladder.transform.Find("Top").GetComponent<Renderer>().bounds.size.x, m_leftLine.transform.position.y - (m_ladderList[0].transform.Find("Left").GetComponent<Renderer>().bounds.size.y - 0.075f) * m_ladderList.Count, 0);
             m_rightLine.transform.localScale = new Vector3(0.001f, 1, 1);
@@ -720,7 +720,7 @@ public class MoreLessParachuteManager : SectionManager {
             m_squareNum = (m_choiceList.Count - m_leftList.Count) * 2;
 
             for (int i = 0; i < m_squareNum - 1; i++) {
-                m_ladder = Instantiate(m_ladderPrefab) as GameObject;
+                m_ladder = Instantiate(m_ladderPrefab);
                 m_ladder.name = "Ladder" + i;
                 m_ladder.transform.position = m_ladderList[0].transform.position;
                 m_ladder.transform.SetParent(m_ladderParent.transform);
@@ -739,7 +739,7 @@ public class MoreLessParachuteManager : SectionManager {
             yield return new WaitForSeconds(0.5f);
 
 
-            m_rightLine = Instantiate(m_linePrefab) as GameObject;
+            m_rightLine = Instantiate(m_linePrefab);
             m_rightLine.name = "RightLine";
             // The line's depth is capped at two steps per block, matching the pieces that were
             // moved.
@@ -795,7 +795,7 @@ public class MoreLessParachuteManager : SectionManager {
             m_squareNum = (m_choiceList.Count - m_leftList.Count) * 2;
 
             for (int i = 0; i < m_squareNum - 1; i++) {
-                m_ladder = Instantiate(m_ladderPrefab) as GameObject;
+                m_ladder = Instantiate(m_ladderPrefab);
                 m_ladder.name = "Ladder" + i;
                 m_ladder.transform.position = m_ladderList[0].transform.position;
                 m_ladder.transform.SetParent(m_ladderParent.transform);
@@ -808,7 +808,7 @@ public class MoreLessParachuteManager : SectionManager {
 
             yield return new WaitForSeconds(0.5f);
 
-            m_rightLine = Instantiate(m_linePrefab) as GameObject;
+            m_rightLine = Instantiate(m_linePrefab);
             m_rightLine.name = "RightLine";
             m_rightLine.transform.position = new Vector3(m_ladder.transform.position.x + 0.5f * m_ladder.transform.Find("Top").GetComponent<Renderer>().bounds.size.x, m_leftLine.transform.position.y + (m_ladderList[0].transform.Find("Left").GetComponent<Renderer>().bounds.size.y - 0.075f) * m_ladderList.Count, 0);
             m_rightLine.transform.localScale = new Vector3(0.001f, 1, 1);
@@ -838,7 +838,7 @@ public class MoreLessParachuteManager : SectionManager {
             Finish();
         } else if (m_choiceList.Count == m_leftList.Count) {
 
-            m_rightLine = Instantiate(m_linePrefab) as GameObject;
+            m_rightLine = Instantiate(m_linePrefab);
             m_rightLine.name = "RightLine";
             m_rightLine.transform.position = new Vector3(m_ladder.transform.position.x + 0.5f * m_ladder.transform.Find("Top").GetComponent<Renderer>().bounds.size.x, m_leftLine.transform.position.y + (m_ladderList[0].transform.Find("Left").GetComponent<Renderer>().bounds.size.y - 0.075f) * m_ladderList.Count, 0);
             m_rightLine.transform.localScale = new Vector3(0.001f, 1, 1);
@@ -875,7 +875,7 @@ public class MoreLessParachuteManager : SectionManager {
             m_squareNum = (-m_choiceList.Count + m_leftList.Count) * 2;
 
             for (int i = 0; i < m_squareNum - 1; i++) {
-                m_ladder = Instantiate(m_ladderPrefab) as GameObject;
+                m_ladder = Instantiate(m_ladderPrefab);
                 m_ladder.name = "Ladder" + i;
                 m_ladder.transform.position = m_ladderList[0].transform.position;
                 m_ladder.transform.SetParent(m_ladderParent.transform);
@@ -888,7 +888,7 @@ public class MoreLessParachuteManager : SectionManager {
 
             yield return new WaitForSeconds(0.5f);
 
-            m_rightLine = Instantiate(m_linePrefab) as GameObject;
+            m_rightLine = Instantiate(m_linePrefab);
             m_rightLine.name = "RightLine";
             m_rightLine.transform.position = new Vector3(m_ladder.transform.position.x + 0.5f * m_ladder.transform.Find("Top").GetComponent<Renderer>().bounds.size.x, m_leftLine.transform.position.y + (m_ladderList[0].transform.Find("Left").GetComponent<Renderer>().bounds.size.y - 0.075f) * m_ladderList.Count, 0);
             m_rightLine.transform.localScale = new Vector3(0.001f, 1, 1);
