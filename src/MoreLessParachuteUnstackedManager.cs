@@ -134,24 +134,24 @@ using System.Collections.Generic;
 		ChangeiOSConfirmButton (false);
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_bgPrefab;
 		
-		m_ground=Instantiate(m_groundPrefab) as GameObject;
+		m_ground=Instantiate(m_groundPrefab);
 		m_ground.name="Ground";
 		
-		m_zero=Instantiate(m_zeroPrefab) as GameObject;
+		m_zero=Instantiate(m_zeroPrefab);
 		m_zero.name="Zero";
 		m_zero.transform.position=new Vector3(7.060f,-3.85f,0);
 
         m_leftParent = new GameObject("LeftParent");
         for (int i = 0; i < m_leftNum[m_currentTest]; i++)
         {
-            m_choiceSquare = Instantiate(m_choiceSquarePrefab) as GameObject;
+            m_choiceSquare = Instantiate(m_choiceSquarePrefab);
             m_choiceSquare.name = "Left" + i.ToString();
             m_choiceSquare.transform.position = new Vector3(-7.08f, i * m_squareHeight - 3.1f, 0);
             m_choiceSquare.transform.SetParent(m_leftParent.transform);
             m_leftList.Add(m_choiceSquare);
         }
 
-        m_leftLine = Instantiate(m_linePrefab) as GameObject;
+        m_leftLine = Instantiate(m_linePrefab);
         m_leftLine.name = "LeftLine";
         // The line sits on top of the left stack. For 3 blocks of height h its y is 2.5h - 3.1 -
         // 0.06, and its x is half a block width to the right of the stack's x.
@@ -167,7 +167,7 @@ using System.Collections.Generic;
 		// Choice i stands for the count i + 1, from 1 to 10. The count 0 is the separate m_zero
 		// object.
 		for(int i=0;i<10;i++){
-			m_choiceSquare=Instantiate(m_choiceSquarePrefab) as GameObject;
+			m_choiceSquare=Instantiate(m_choiceSquarePrefab);
 			m_choiceSquare.name="Right"+i.ToString();
             // The "Square" child is the highlight. It starts hidden and is shown only on hover or
             // selection.
@@ -182,10 +182,10 @@ using System.Collections.Generic;
 		m_ladderParent=new GameObject("LadderParent");
 
 		if(m_cmp[m_currentTest]==m_compare.Equal){
-			m_cloud=Instantiate(m_cloudPrefab) as GameObject;
+			m_cloud=Instantiate(m_cloudPrefab);
 			m_cloud.name="Cloud";
 			m_cloud.transform.Find("Equal").gameObject.SetActive(true);
-			m_ladder=Instantiate(m_ladderPrefab) as GameObject;//梯子
+			m_ladder=Instantiate(m_ladderPrefab);//梯子
 			m_ladder.name="Ladder";
 			m_ladder.transform.Find("Left").gameObject.SetActive(false);
 			m_ladder.transform.Find("Right").gameObject.SetActive(false);
@@ -196,10 +196,10 @@ using System.Collections.Generic;
 			
 		}
 		else if(m_cmp[m_currentTest]==m_compare.Less){
-			m_cloud=Instantiate(m_cloudPrefab) as GameObject;
+			m_cloud=Instantiate(m_cloudPrefab);
 			m_cloud.name="Cloud";
 			m_cloud.transform.Find("Less").gameObject.SetActive(true);
-			m_ladder=Instantiate(m_ladderPrefab) as GameObject;//梯子
+			m_ladder=Instantiate(m_ladderPrefab);//梯子
 			m_ladder.name="Ladder";
 			m_ladder.transform.SetParent(m_ladderParent.transform);//梯子的父物体
 			
@@ -208,10 +208,10 @@ using System.Collections.Generic;
 			m_ladder.SetActive(false);
 		}
 		else if(m_cmp[m_currentTest]==m_compare.More){
-			m_cloud=Instantiate(m_cloudPrefab) as GameObject;
+			m_cloud=Instantiate(m_cloudPrefab);
 			m_cloud.name="Cloud";
 			m_cloud.transform.Find("More").gameObject.SetActive(true);
-			m_ladder=Instantiate(m_ladderPrefab) as GameObject;//梯子
+			m_ladder=Instantiate(m_ladderPrefab);//梯子
 			m_ladder.name="Ladder";
 			m_ladder.transform.SetParent(m_ladderParent.transform);//梯子的父物体
 			m_ladderList.Add(m_ladder);
@@ -497,7 +497,7 @@ using System.Collections.Generic;
 		iTween.ColorTo(m_cloud, iTween.Hash("a",0,"time",0.5f,"EaseType","linear"));
 		yield return new WaitForSeconds(0.51f);
 		
-		m_rightLine=Instantiate(m_linePrefab) as GameObject;
+		m_rightLine=Instantiate(m_linePrefab);
 		m_rightLine.name="RightLine";
 		m_rightLine.transform.position=new Vector3(m_ladder.transform.position.x+0.5f*m_ladder.transform.Find("Top").GetComponent<Renderer>().bounds.size.x,m_leftLine.transform.position.y,0);
 		// The right line starts almost zero wide on x. Its width is measured at that scale, so 8.3
@@ -539,7 +539,7 @@ using System.Collections.Generic;
 			// created.
 			m_squareNum=(m_leftList.Count-m_choiceList.Count)*2;
 			for(int i=0;i<m_squareNum-1;i++){
-				m_ladder=Instantiate(m_ladderPrefab) as GameObject;//梯子
+				m_ladder=Instantiate(m_ladderPrefab);//梯子
 				m_ladder.name="Ladder"+i.ToString();
 				m_ladder.transform.position=m_ladderList[0].transform.position;
 				m_ladder.transform.SetParent(m_ladderParent.transform);//梯子的父物体
@@ -553,7 +553,7 @@ using System.Collections.Generic;
 			}
 			
 			yield return new WaitForSeconds(0.5f);
-			m_rightLine=Instantiate(m_linePrefab) as GameObject;
+			m_rightLine=Instantiate(m_linePrefab);
 			m_rightLine.name="RightLine";
 			// The lower line is drawn where the last segment ends, which is one full step for
 			// every segment below the left line.
@@ -579,7 +579,7 @@ using System.Collections.Generic;
 			Finish ();
 		}
 		else if(m_choiceList.Count==m_leftList.Count){
-			m_rightLine=Instantiate(m_linePrefab) as GameObject;
+			m_rightLine=Instantiate(m_linePrefab);
 			m_rightLine.name="RightLine";
 			m_rightLine.transform.position=new Vector3(m_ladder.transform.position.x+0.5f*m_ladder.transform.Find("Top").GetComponent<Renderer>().bounds.size.x,m_leftLine.transform.position.y-(m_ladderList[0].transform.Find("Left").GetComponent<Renderer>().bounds.size.y-0.075f)*m_ladderList.Count,0);
 			m_rightLine.transform.localScale=new Vector3(0.001f,1.0f,1.0f);
@@ -605,7 +605,7 @@ using System.Collections.Generic;
 			// still counted from the difference.
 			m_squareNum=(m_choiceList.Count-m_leftList.Count)*2;
 			for(int i=0;i<m_squareNum-1;i++){
-				m_ladder=Instantiate(m_ladderPrefab) as GameObject;//梯子
+				m_ladder=Instantiate(m_ladderPrefab);//梯子
 				m_ladder.name="Ladder"+i.ToString();
 				m_ladder.transform.position=m_ladderList[0].transform.position;
 				m_ladder.transform.SetParent(m_ladderParent.transform);//梯子的父物体
@@ -621,7 +621,7 @@ using System.Collections.Generic;
 			}
 			
 			yield return new WaitForSeconds(0.5f);
-			m_rightLine=Instantiate(m_linePrefab) as GameObject;
+			m_rightLine=Instantiate(m_linePrefab);
 			m_rightLine.name="RightLine";
 			// When there are more segments than the stack allows, the line depth is capped at 2 ×
 			// stack height steps to match the segments that moved.
@@ -666,7 +666,7 @@ using System.Collections.Generic;
 		if(m_choiceList.Count>m_leftList.Count){
 			m_squareNum=(m_choiceList.Count-m_leftList.Count)*2;
 			for(int i=0;i<m_squareNum-1;i++){
-				m_ladder=Instantiate(m_ladderPrefab) as GameObject;//梯子
+				m_ladder=Instantiate(m_ladderPrefab);//梯子
 				m_ladder.name="Ladder"+i.ToString();
 				m_ladder.transform.position=m_ladderList[0].transform.position;
 				m_ladder.transform.SetParent(m_ladderParent.transform);//梯子的父物体
@@ -678,7 +678,7 @@ using System.Collections.Generic;
 			}
 			
 			yield return new WaitForSeconds(0.5f);
-			m_rightLine=Instantiate(m_linePrefab) as GameObject;
+			m_rightLine=Instantiate(m_linePrefab);
 			m_rightLine.name="RightLine";
 			m_rightLine.transform.position=new Vector3(m_ladder.transform.position.x+0.5f*m_ladder.transform.Find("Top").GetComponent<Renderer>().bounds.size.x,m_leftLine.transform.position.y+(m_ladderList[0].transform.Find("Left").GetComponent<Renderer>().bounds.size.y-0.075f)*m_ladderList.Count,0);
 			m_rightLine.transform.localScale=new Vector3(0.001f,1.0f,1.0f);
@@ -701,7 +701,7 @@ using System.Collections.Generic;
 			Finish ();
 		}
 		else if(m_choiceList.Count==m_leftList.Count){
-			m_rightLine=Instantiate(m_linePrefab) as GameObject;
+			m_rightLine=Instantiate(m_linePrefab);
 			m_rightLine.name="RightLine";
 			m_rightLine.transform.position=new Vector3(m_ladder.transform.position.x+0.5f*m_ladder.transform.Find("Top").GetComponent<Renderer>().bounds.size.x,m_leftLine.transform.position.y+(m_ladderList[0].transform.Find("Left").GetComponent<Renderer>().bounds.size.y-0.075f)*m_ladderList.Count,0);
 			m_rightLine.transform.localScale=new Vector3(0.001f,1.0f,1.0f);
@@ -726,7 +726,7 @@ using System.Collections.Generic;
 			// difference, but the round ends as a failure.
 			m_squareNum=(-m_choiceList.Count+m_leftList.Count)*2;
 			for(int i=0;i<m_squareNum-1;i++){
-				m_ladder=Instantiate(m_ladderPrefab) as GameObject;//梯子
+				m_ladder=Instantiate(m_ladderPrefab);//梯子
 				m_ladder.name="Ladder"+i.ToString();
 				m_ladder.transform.position=m_ladderList[0].transform.position;
 				m_ladder.transform.SetParent(m_ladderParent.transform);//梯子的父物体
@@ -738,7 +738,7 @@ using System.Collections.Generic;
 			}
 			
 			yield return new WaitForSeconds(0.5f);
-			m_rightLine=Instantiate(m_linePrefab) as GameObject;
+			m_rightLine=Instantiate(m_linePrefab);
 			m_rightLine.name="RightLine";
 			m_rightLine.transform.position=new Vector3(m_ladder.transform.position.x+0.5f*m_ladder.transform.Find("Top").GetComponent<Renderer>().bounds.size.x,m_leftLine.transform.position.y+(m_ladderList[0].transform.Find("Left").GetComponent<Renderer>().bounds.size.y-0.075f)*m_ladderList.Count,0);
 			m_rightLine.transform.localScale=new Vector3(0.001f,1.0f,1.0f);
