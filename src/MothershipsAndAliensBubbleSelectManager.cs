@@ -124,17 +124,17 @@ public class MothershipsAndAliensBubbleSelectManager : SectionManager
 		parentGo = new GameObject("Parent");
 
 
-		GameObject obj2 = (GameObject) Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
+		GameObject obj2 = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
 		obj2.transform.position = new Vector3(0f, 5.625f, 0f);
 		obj2.name = "BarBg";
 		obj2.transform.parent = parentGo.transform;
 
 
-		numberGo = (GameObject) Instantiate(Section_Prefab.transform.Find("Number").gameObject);
+		numberGo = Instantiate(Section_Prefab.transform.Find("Number").gameObject);
 		numberGo.transform.position = new Vector3(0, 2.3f, 0);
 		numberGo.transform.parent = parentGo.transform;
 
-		keyboardGo = (GameObject) Instantiate(Section_Prefab.transform.Find("Keyboard").gameObject);
+		keyboardGo = Instantiate(Section_Prefab.transform.Find("Keyboard").gameObject);
 		// The keyboard sits just left of the digit slot that is waiting for input.
 		keyboardGo.transform.position = new Vector3(numberGo.transform.Find("1").position.x -0.1f,  1.1f, 0);
 		keyboardGo.transform.parent = parentGo.transform;
@@ -150,7 +150,7 @@ public class MothershipsAndAliensBubbleSelectManager : SectionManager
 		{
 			for (int j = 0; j < numArr[m_currentTest]; j++)
 			{
-				GameObject obj3 = (GameObject) Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
+				GameObject obj3 = Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
 				obj3.transform.parent = allBallGo.transform;
 				obj3.name = (j+1).ToString();
 				
@@ -163,7 +163,7 @@ public class MothershipsAndAliensBubbleSelectManager : SectionManager
 			// seven loose balls named "1" to "7".
 			for (int j = 0; j < numArr[m_currentTest] / 10; j++)
 			{
-				GameObject obj4 = (GameObject) Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
+				GameObject obj4 = Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
 				obj4.transform.Find("TextPic").gameObject.SetActive(true);
 				for (int n = 1; n <= 10; n++)
 				{
@@ -184,7 +184,7 @@ public class MothershipsAndAliensBubbleSelectManager : SectionManager
 			}
 			for (int j = 0; j < numArr[m_currentTest] % 10; j++)
 			{
-				GameObject obj3 = (GameObject) Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
+				GameObject obj3 = Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
 				obj3.transform.parent = allBallGo.transform;
 				obj3.name = (j+1).ToString();
 				allBallIst.Add(obj3);
@@ -535,7 +535,7 @@ public class MothershipsAndAliensBubbleSelectManager : SectionManager
 		float distance = half * 2 / (h_num + 1);
 		for (int i = 1; i <= h_num; i++)
 		{
-			GameObject gg = (GameObject) Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
+			GameObject gg = Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
 
 			if (i != h_num)
 			{
@@ -579,7 +579,7 @@ public class MothershipsAndAliensBubbleSelectManager : SectionManager
 
 			// A copy of the tens digit, showing e.g. "40", flies to tube 1. After it lands, all
 			// full tubes appear.
-			GameObject tens = (GameObject) Instantiate(numberGo.transform.Find("1/Num").gameObject);
+			GameObject tens = Instantiate(numberGo.transform.Find("1/Num").gameObject);
 			tens.transform.position = numberGo.transform.Find("1/Num").position;
 			tens.transform.GetComponent<TextMesh>().text = "  " + (s_num / 10 * 10);
 			tens.transform.GetComponent<TextMesh>().color = new Vector4(54f/255, 180f/255, 187f/255, 1f);
@@ -598,7 +598,7 @@ public class MothershipsAndAliensBubbleSelectManager : SectionManager
 			}
 
 			
-			GameObject ones = (GameObject) Instantiate(numberGo.transform.Find("2/Num").gameObject);
+			GameObject ones = Instantiate(numberGo.transform.Find("2/Num").gameObject);
 			ones.transform.position = numberGo.transform.Find("2/Num").position;
 			ones.transform.GetComponent<TextMesh>().text = (s_num % 10).ToString() ;
 			ones.transform.GetComponent<TextMesh>().color = new Vector4(54f/255, 180f/255, 187f/255, 1f);
