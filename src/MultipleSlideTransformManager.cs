@@ -416,28 +416,28 @@ public class MultipleSlideTransformManager : SectionManager
 
 			if (_currentLevel == 0 || _currentLevel == 1 || _currentLevel == 2) 
 			{
-					_MidSprite3Go = Instantiate (_midSprite3Prefab) as GameObject;
+					_MidSprite3Go = Instantiate (_midSprite3Prefab);
 					_MidSprite3Go.name = "MidSprite3";
 						
 					Vector3 modelRightPosition = _MidSprite3Go.transform.Find ("ChangeType1").localPosition;
 
-					_ColorSelectGo1 = Instantiate (_colorSelectPrefab) as GameObject;
+					_ColorSelectGo1 = Instantiate (_colorSelectPrefab);
 					_ColorSelectGo1.name = "ColorSelect1";
 					_ColorSelectGo1.transform.localPosition = new Vector3 (-2.5f, 1.8f, 0);
 					_selectLeftTypeList.Add (_ColorSelectGo1);
 		
-					_ShapeSelectGo1 = Instantiate (_shapeSelectPrefab) as GameObject;
+					_ShapeSelectGo1 = Instantiate (_shapeSelectPrefab);
 					_ShapeSelectGo1.name = "ShapeSelect1";
 					_ShapeSelectGo1.transform.localPosition = new Vector3 (-2.5f, 0.6f, 0);
 					_selectLeftTypeList.Add (_ShapeSelectGo1);
 
 
-					_SmallChangeBigGo1 = Instantiate (_smallChangeBigPrefab) as GameObject;
+					_SmallChangeBigGo1 = Instantiate (_smallChangeBigPrefab);
 					_SmallChangeBigGo1.name = "SmallChangeBig1";
 					_SmallChangeBigGo1.transform.localPosition = new Vector3 (-2.5f, 3, 0);
 					_selectLeftTypeList.Add (_SmallChangeBigGo1);
 
-					_BigChangeSmallGo1 = Instantiate (_bigChangeSmallPrefab) as GameObject;
+					_BigChangeSmallGo1 = Instantiate (_bigChangeSmallPrefab);
 					_BigChangeSmallGo1.name = "BigChangeSmall1";
 					_BigChangeSmallGo1.transform.localPosition = new Vector3 (-2.5f, 4.2f, 0);
 					_selectLeftTypeList.Add (_BigChangeSmallGo1);
@@ -450,7 +450,7 @@ public class MultipleSlideTransformManager : SectionManager
 			GetAllChildGiveList (_ColorSelectGo1.transform.Find ("ColorType").gameObject, _iOSEnterOrDownEffectList);
 			GetAllChildGiveList (_ShapeSelectGo1.transform.Find ("Shapes").gameObject, _iOSEnterOrDownEffectList);
 
-					_TrainGo = Instantiate (_trainPrefab) as GameObject;
+					_TrainGo = Instantiate (_trainPrefab);
 					_TrainGo.name = "Train";
 						
 					_isOne = true;
@@ -888,7 +888,7 @@ public class MultipleSlideTransformManager : SectionManager
 				_selectGo2 = sender;
 			}
 
-			_SelectTypeBorderGo = Instantiate (_selectTypeBorderPrefab) as GameObject;
+			_SelectTypeBorderGo = Instantiate (_selectTypeBorderPrefab);
 			_SelectTypeBorderGo.name = "SelectTypeBorder";
 
 			Vector3 objectVector = sender.transform.localPosition;
@@ -918,7 +918,7 @@ public class MultipleSlideTransformManager : SectionManager
 				_selectGo2 = sender;
 			}
 				
-			_SelectTypeBorderGo = Instantiate (_selectTypeBorderPrefab) as GameObject;
+			_SelectTypeBorderGo = Instantiate (_selectTypeBorderPrefab);
 			_SelectTypeBorderGo.name = "SelectTypeBorder";
 
 			Vector3 objectVector = sender.transform.localPosition;
@@ -1039,22 +1039,22 @@ public class MultipleSlideTransformManager : SectionManager
 					{
 						Vector3 modelRightPosition = _MidSprite3Go.transform.Find ("ChangeType2").localPosition;
 
-						_ColorSelectGo2 = Instantiate (_colorSelectPrefab) as GameObject;
+						_ColorSelectGo2 = Instantiate (_colorSelectPrefab);
 						_ColorSelectGo2.name = "ColorSelect2";
 						_ColorSelectGo2.transform.localPosition = new Vector3 (2.5f, 1.8f, 0);
 						_selectRightTypeList.Add (_ColorSelectGo2);
 
-						_ShapeSelectGo2 = Instantiate (_shapeSelectPrefab) as GameObject;
+						_ShapeSelectGo2 = Instantiate (_shapeSelectPrefab);
 						_ShapeSelectGo2.name = "ShapeSelect2";
 						_ShapeSelectGo2.transform.localPosition = new Vector3 (2.5f, 0.6f, 0);
 						_selectRightTypeList.Add (_ShapeSelectGo2);
 
-						_SmallChangeBigGo2 = Instantiate (_smallChangeBigPrefab) as GameObject;
+						_SmallChangeBigGo2 = Instantiate (_smallChangeBigPrefab);
 						_SmallChangeBigGo2.name = "SmallChangeBig2";
 						_SmallChangeBigGo2.transform.localPosition = new Vector3 (2.5f, 3, 0);
 						_selectRightTypeList.Add (_SmallChangeBigGo2);
 
-						_BigChangeSmallGo2 = Instantiate (_bigChangeSmallPrefab) as GameObject;
+						_BigChangeSmallGo2 = Instantiate (_bigChangeSmallPrefab);
 						_BigChangeSmallGo2.name = "BigChangeSmall2";
 						_BigChangeSmallGo2.transform.localPosition = new Vector3 (2.5f, 4.2f, 0);
 						_selectRightTypeList.Add (_BigChangeSmallGo2);
@@ -1174,7 +1174,7 @@ public class MultipleSlideTransformManager : SectionManager
 					// until step "4" finishes.
 					_duringAnimation = true;
 
-					_OriginalGo = Instantiate (_originalGameobjectPrefab) as GameObject;
+					_OriginalGo = Instantiate (_originalGameobjectPrefab);
 			
 					GameObject gg = _selectGo1;
 
@@ -1401,7 +1401,7 @@ public class MultipleSlideTransformManager : SectionManager
 					switch (_instantiateLeftGoName) 
 					{
 						case "ColorSelect1":
-							_ColorSelectGo1 = Instantiate (_colorSelectPrefab) as GameObject;
+							_ColorSelectGo1 = Instantiate (_colorSelectPrefab);
 							_ColorSelectGo1.name = "ColorSelect1";
 							_ColorSelectGo1.transform.localPosition = _onePosition;
 							_selectLeftTypeList.Add (_ColorSelectGo1);
@@ -1411,7 +1411,7 @@ public class MultipleSlideTransformManager : SectionManager
 							break;
 
 						case "ShapeSelect1":
-							_ShapeSelectGo1 = Instantiate (_shapeSelectPrefab) as GameObject;
+							_ShapeSelectGo1 = Instantiate (_shapeSelectPrefab);
 							_ShapeSelectGo1.name = "ShapeSelect1";
 							_ShapeSelectGo1.transform.localPosition = _onePosition;
 							_selectLeftTypeList.Add (_ShapeSelectGo1);
@@ -1421,7 +1421,7 @@ public class MultipleSlideTransformManager : SectionManager
 							break;
 
 						case "SmallChangeBig1":
-							_SmallChangeBigGo1 = Instantiate (_smallChangeBigPrefab) as GameObject;
+							_SmallChangeBigGo1 = Instantiate (_smallChangeBigPrefab);
 							_SmallChangeBigGo1.name = "SmallChangeBig1";
 							_SmallChangeBigGo1.transform.localPosition = _onePosition;
 							_selectLeftTypeList.Add (_SmallChangeBigGo1);
@@ -1430,7 +1430,7 @@ public class MultipleSlideTransformManager : SectionManager
 							break;
 
 						case "BigChangeSmall1":
-							_BigChangeSmallGo1 = Instantiate (_bigChangeSmallPrefab) as GameObject;
+							_BigChangeSmallGo1 = Instantiate (_bigChangeSmallPrefab);
 							_BigChangeSmallGo1.name = "BigChangeSmall1";
 							_BigChangeSmallGo1.transform.localPosition = _onePosition;
 							_selectLeftTypeList.Add (_BigChangeSmallGo1);
@@ -1442,7 +1442,7 @@ public class MultipleSlideTransformManager : SectionManager
 					switch (_instantiateRightGoName) 
 					{
 						case "ColorSelect2":
-							_ColorSelectGo2 = Instantiate (_colorSelectPrefab) as GameObject;
+							_ColorSelectGo2 = Instantiate (_colorSelectPrefab);
 							_ColorSelectGo2.name = "ColorSelect2";
 							_ColorSelectGo2.transform.localPosition = _twoPosition;
 							_selectRightTypeList.Add (_ColorSelectGo2);
@@ -1452,7 +1452,7 @@ public class MultipleSlideTransformManager : SectionManager
 							break;
 
 						case "ShapeSelect2":
-							_ShapeSelectGo2 = Instantiate (_shapeSelectPrefab) as GameObject;
+							_ShapeSelectGo2 = Instantiate (_shapeSelectPrefab);
 							_ShapeSelectGo2.name = "ShapeSelect2";
 							_ShapeSelectGo2.transform.localPosition = _twoPosition;
 							_selectRightTypeList.Add (_ShapeSelectGo2);
@@ -1462,7 +1462,7 @@ public class MultipleSlideTransformManager : SectionManager
 							break;
 
 						case "SmallChangeBig2":
-							_SmallChangeBigGo2 = Instantiate (_smallChangeBigPrefab) as GameObject;
+							_SmallChangeBigGo2 = Instantiate (_smallChangeBigPrefab);
 							_SmallChangeBigGo2.name = "SmallChangeBig2";
 							_SmallChangeBigGo2.transform.localPosition = _twoPosition;
 							_selectRightTypeList.Add (_SmallChangeBigGo2);
@@ -1471,7 +1471,7 @@ public class MultipleSlideTransformManager : SectionManager
 							break;
 
 						case "BigChangeSmall2":
-							_BigChangeSmallGo2 = Instantiate (_bigChangeSmallPrefab) as GameObject;
+							_BigChangeSmallGo2 = Instantiate (_bigChangeSmallPrefab);
 							_BigChangeSmallGo2.name = "BigChangeSmall2";
 							_BigChangeSmallGo2.transform.localPosition = _twoPosition;
 							_selectRightTypeList.Add (_BigChangeSmallGo2);
@@ -1630,7 +1630,7 @@ public class MultipleSlideTransformManager : SectionManager
 
 							if (_isCopy == true) 
 							{
-								_copyOriginalGo1 = Instantiate (_OriginalGo) as GameObject;
+								_copyOriginalGo1 = Instantiate (_OriginalGo);
 								_copyOriginalGo1.transform.GetComponent<SpriteRenderer> ().color = new Vector4 (1, 1, 1, 0.3f);
 								_isCopy = false;
 							}
@@ -1686,7 +1686,7 @@ public class MultipleSlideTransformManager : SectionManager
 
 						if (_isCopy == true) 
 						{
-							_copyOriginalGo2 = Instantiate (_OriginalGo) as GameObject;
+							_copyOriginalGo2 = Instantiate (_OriginalGo);
 							_copyOriginalGo2.transform.GetComponent<SpriteRenderer> ().color = new Vector4 (1, 1, 1, 0.3f);
 							_isCopy = false;
 						}
@@ -1744,7 +1744,7 @@ public class MultipleSlideTransformManager : SectionManager
 						if (_OriginalGo.transform.localPosition.x >= _MidSprite3Go.transform.Find ("ChangeType1").localPosition.x - _MidSprite3Go.transform.Find ("ChangeType1").GetComponent<Renderer> ().bounds.size.x / 2 - _OriginalGo.transform.GetComponent<Renderer> ().bounds.size.x / 2) {
 							if (_isCopy == true) 
 							{
-								_copyOriginalGo1 = Instantiate (_OriginalGo) as GameObject;
+								_copyOriginalGo1 = Instantiate (_OriginalGo);
 								_copyOriginalGo1.transform.GetComponent<SpriteRenderer> ().color = new Vector4 (1, 1, 1, 0.3f);
 								_isCopy = false;
 							}
@@ -1814,7 +1814,7 @@ public class MultipleSlideTransformManager : SectionManager
 
 					if (_isCopy == true) 
 					{
-						_copyOriginalGo2 = Instantiate (_OriginalGo) as GameObject;
+						_copyOriginalGo2 = Instantiate (_OriginalGo);
 						_copyOriginalGo2.transform.GetComponent<SpriteRenderer> ().color = new Vector4 (1, 1, 1, 0.3f);
 						_isCopy = false;
 					}
