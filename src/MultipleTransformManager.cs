@@ -200,11 +200,11 @@ public class MultipleTransformManager : SectionManager
 
 		this._originalScale = new Vector3 (0.8f, 0.8f, 0.8f);
 
-		this._machineGo1 = Instantiate(_MachinePrefab) as GameObject;
+		this._machineGo1 = Instantiate(_MachinePrefab);
 		_machineGo1.name="Machine1";
 		this._machineGo1.transform.localScale=this._originalScale;
 		
-		this._machineGo2 = Instantiate(_MachinePrefab) as GameObject;
+		this._machineGo2 = Instantiate(_MachinePrefab);
 		_machineGo2.name="Machine2";
 		this._machineGo2.transform.localScale=this._originalScale;
 
@@ -219,7 +219,7 @@ public class MultipleTransformManager : SectionManager
 		}
 
 
-		this._startGo = Instantiate(_StartOrFinishPrefab) as GameObject;
+		this._startGo = Instantiate(_StartOrFinishPrefab);
 		_startGo.name = "Start";
 		// The start figure is a random colour and shape. Its scale of 1.4 is the baseline that
 		// every size change of 0.7 is measured against.
@@ -247,26 +247,26 @@ public class MultipleTransformManager : SectionManager
 				this._rectList.Remove (this._rectList [ranNum]);
 			}
 
-			this._optionGo1 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo1 = Instantiate (_ColorOrShapeOptionPrefab);
 			_optionGo1.name = "Color";
 			this._optionGo1.transform.localPosition = _randomRectList [0];
 			this._optionGo1.transform.localScale = this._originalScale;
 			this._optionList1.Add (this._optionGo1);
 
 
-			this._optionGo2 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo2 = Instantiate (_ColorOrShapeOptionPrefab);
 			_optionGo2.name = "Shape";
 			this._optionGo2.transform.localPosition = _randomRectList [1];
 			this._optionGo2.transform.localScale = this._originalScale;
 			this._optionList1.Add (this._optionGo2);
 
-			this._optionGo3 = Instantiate (_SmallChangeBigOptionPrefab) as GameObject;
+			this._optionGo3 = Instantiate (_SmallChangeBigOptionPrefab);
 			_optionGo3.name = "Big";
 			this._optionGo3.transform.localPosition = _randomRectList [2];
 			this._optionGo3.transform.localScale = this._originalScale;
 			this._optionList1.Add (this._optionGo3);
 
-			this._optionGo4 = Instantiate (_BigChangeSmallOptionPrefab) as GameObject;
+			this._optionGo4 = Instantiate (_BigChangeSmallOptionPrefab);
 			_optionGo4.name = "Small";
 			this._optionGo4.transform.localPosition = _randomRectList [3];
 			this._optionGo4.transform.localScale = this._originalScale;
@@ -278,25 +278,25 @@ public class MultipleTransformManager : SectionManager
 				this._randomRectList.Remove (this._randomRectList [ranNum]);
 			}
 
-			this._optionGo5 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo5 = Instantiate (_ColorOrShapeOptionPrefab);
 			_optionGo5.name = "Color";
 			this._optionGo5.transform.localPosition = _rectList [0];
 			this._optionGo5.transform.localScale = this._originalScale;
 			this._optionList2.Add (this._optionGo5);
 
-			this._optionGo6 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo6 = Instantiate (_ColorOrShapeOptionPrefab);
 			_optionGo6.name = "Shape";
 			this._optionGo6.transform.localPosition = _rectList [1];
 			this._optionGo6.transform.localScale = this._originalScale;
 			this._optionList2.Add (this._optionGo6);
 
-			this._optionGo7 = Instantiate (_SmallChangeBigOptionPrefab) as GameObject;
+			this._optionGo7 = Instantiate (_SmallChangeBigOptionPrefab);
 			_optionGo7.name = "Big";
 			this._optionGo7.transform.localPosition = _rectList [2];
 			this._optionGo7.transform.localScale = this._originalScale;
 			this._optionList2.Add (this._optionGo7);
 
-			this._optionGo8 = Instantiate (_BigChangeSmallOptionPrefab) as GameObject;
+			this._optionGo8 = Instantiate (_BigChangeSmallOptionPrefab);
 			_optionGo8.name = "Small";
 			this._optionGo8.transform.localPosition = _rectList [3];
 			this._optionGo8.transform.localScale = this._originalScale;
@@ -313,7 +313,7 @@ public class MultipleTransformManager : SectionManager
 
 
 		
-			this._finishGo = Instantiate (_StartOrFinishPrefab) as GameObject;
+			this._finishGo = Instantiate (_StartOrFinishPrefab);
 			_finishGo.name = "Finish";
 
 			//确定正确选项的名称
@@ -441,7 +441,7 @@ public class MultipleTransformManager : SectionManager
 			this._isJudge3 = true;
 			this._selectNum = 1;
 			
-			this._machineGo3 = Instantiate (_MachinePrefab) as GameObject;
+			this._machineGo3 = Instantiate (_MachinePrefab);
 			_machineGo3.name = "Machine3";
 			this._machineGo3.transform.localScale = this._originalScale;
 			
@@ -456,26 +456,26 @@ public class MultipleTransformManager : SectionManager
 				this._rectList.Remove (this._rectList [ranNum]);
 			}
 			
-			this._optionGo1 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo1 = Instantiate (_ColorOrShapeOptionPrefab);
 			_optionGo1.name = "Color";
 			this._optionGo1.transform.localPosition = _randomRectList [0];
 			this._optionGo1.transform.localScale = this._originalScale;
 			this._optionList1.Add (this._optionGo1);
 			
 			
-			this._optionGo2 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo2 = Instantiate (_ColorOrShapeOptionPrefab);
 			_optionGo2.name = "Shape";
 			this._optionGo2.transform.localPosition = _randomRectList [1];
 			this._optionGo2.transform.localScale = this._originalScale;
 			this._optionList1.Add (this._optionGo2);
 			
-			this._optionGo3 = Instantiate (_SmallChangeBigOptionPrefab) as GameObject;
+			this._optionGo3 = Instantiate (_SmallChangeBigOptionPrefab);
 			_optionGo3.name = "Big";
 			this._optionGo3.transform.localPosition = _randomRectList [2];
 			this._optionGo3.transform.localScale = this._originalScale;
 			this._optionList1.Add (this._optionGo3);
 			
-			this._optionGo4 = Instantiate (_BigChangeSmallOptionPrefab) as GameObject;
+			this._optionGo4 = Instantiate (_BigChangeSmallOptionPrefab);
 			_optionGo4.name = "Small";
 			this._optionGo4.transform.localPosition = _randomRectList [3];
 			this._optionGo4.transform.localScale = this._originalScale;
@@ -487,25 +487,25 @@ public class MultipleTransformManager : SectionManager
 				this._randomRectList.Remove (this._randomRectList [ranNum]);
 			}
 			
-			this._optionGo5 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo5 = Instantiate (_ColorOrShapeOptionPrefab);
 			_optionGo5.name = "Color";
 			this._optionGo5.transform.localPosition = _rectList [0];
 			this._optionGo5.transform.localScale = this._originalScale;
 			this._optionList2.Add (this._optionGo5);
 			
-			this._optionGo6 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo6 = Instantiate (_ColorOrShapeOptionPrefab);
 			_optionGo6.name = "Shape";
 			this._optionGo6.transform.localPosition = _rectList [1];
 			this._optionGo6.transform.localScale = this._originalScale;
 			this._optionList2.Add (this._optionGo6);
 			
-			this._optionGo7 = Instantiate (_SmallChangeBigOptionPrefab) as GameObject;
+			this._optionGo7 = Instantiate (_SmallChangeBigOptionPrefab);
 			_optionGo7.name = "Big";
 			this._optionGo7.transform.localPosition = _rectList [2];
 			this._optionGo7.transform.localScale = this._originalScale;
 			this._optionList2.Add (this._optionGo7);
 			
-			this._optionGo8 = Instantiate (_BigChangeSmallOptionPrefab) as GameObject;
+			this._optionGo8 = Instantiate (_BigChangeSmallOptionPrefab);
 			_optionGo8.name = "Small";
 			this._optionGo8.transform.localPosition = _rectList [3];
 			this._optionGo8.transform.localScale = this._originalScale;
@@ -519,25 +519,25 @@ public class MultipleTransformManager : SectionManager
 				this._rectList.Remove (this._rectList [ranNum]);
 			}
 			
-			this._optionGo9 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo9 = Instantiate (_ColorOrShapeOptionPrefab);
 			_optionGo9.name = "Color";
 			this._optionGo9.transform.localPosition = _randomRectList [0];
 			this._optionGo9.transform.localScale = this._originalScale;
 			this._optionList3.Add (this._optionGo9);
 			
-			this._optionGo10 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo10 = Instantiate (_ColorOrShapeOptionPrefab);
 			_optionGo10.name = "Shape";
 			this._optionGo10.transform.localPosition = _randomRectList [1];
 			this._optionGo10.transform.localScale = this._originalScale;
 			this._optionList3.Add (this._optionGo10);
 			
-			this._optionGo11 = Instantiate (_SmallChangeBigOptionPrefab) as GameObject;
+			this._optionGo11 = Instantiate (_SmallChangeBigOptionPrefab);
 			_optionGo11.name = "Big";
 			this._optionGo11.transform.localPosition = _randomRectList [2];
 			this._optionGo11.transform.localScale = this._originalScale;
 			this._optionList3.Add (this._optionGo11);
 			
-			this._optionGo12 = Instantiate (_BigChangeSmallOptionPrefab) as GameObject;
+			this._optionGo12 = Instantiate (_BigChangeSmallOptionPrefab);
 			_optionGo12.name = "Small";
 			this._optionGo12.transform.localPosition = _randomRectList [3];
 			this._optionGo12.transform.localScale = this._originalScale;
@@ -557,7 +557,7 @@ public class MultipleTransformManager : SectionManager
 			_iOSEnterOrDownEffectList.Add (_optionGo11);
 			_iOSEnterOrDownEffectList.Add (_optionGo12);
 		
-			this._finishGo = Instantiate (_StartOrFinishPrefab) as GameObject;
+			this._finishGo = Instantiate (_StartOrFinishPrefab);
 			_finishGo.name = "Finish";
 			
 			//确定正确选项的名称
@@ -1784,21 +1784,21 @@ public class MultipleTransformManager : SectionManager
 		
 		this._originalScale = new Vector3 (0.8f, 0.8f, 0.8f);
 		
-		this._machineGo1 = Instantiate(_MachinePrefab) as GameObject;
+		this._machineGo1 = Instantiate(_MachinePrefab);
 		_machineGo1.name="Machine1";
 		this._machineGo1.transform.localScale=this._originalScale;
 		
-		this._machineGo2 = Instantiate(_MachinePrefab) as GameObject;
+		this._machineGo2 = Instantiate(_MachinePrefab);
 		_machineGo2.name="Machine2";
 		this._machineGo2.transform.localScale=this._originalScale;
 
-		this._startGo = Instantiate(_StartOrFinishPrefab) as GameObject;
+		this._startGo = Instantiate(_StartOrFinishPrefab);
 		_startGo.name = "Start";
 		this._startGo.transform.localPosition = this._startPosition;
 		this._startGo.transform.localScale = this._startScale;
 		_startGo.transform.GetComponent<SpriteRenderer>().sprite=p_assetBundle.LoadAsset<Sprite>(this._startSpriteName);
 		
-		this._finishGo = Instantiate(_StartOrFinishPrefab) as GameObject;
+		this._finishGo = Instantiate(_StartOrFinishPrefab);
 		_finishGo.name = "Finish";
 		this._finishGo.transform.localPosition = this._finalPosition;
 		this._finishGo.transform.localScale = this._finalScale;
@@ -1812,7 +1812,7 @@ public class MultipleTransformManager : SectionManager
 
 		if (_currentLevel == 2) {
 			
-			this._machineGo3 = Instantiate (_MachinePrefab) as GameObject;
+			this._machineGo3 = Instantiate (_MachinePrefab);
 			_machineGo3.name = "Machine3";
 			this._machineGo3.transform.localScale = this._originalScale;
 			
@@ -1824,7 +1824,7 @@ public class MultipleTransformManager : SectionManager
 			this._isJudge3 = true;
 			this._isChange3 = true;
 
-			this._optionGo1 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo1 = Instantiate (_ColorOrShapeOptionPrefab);
 			_optionGo1.name = "Color";
 			// The check runs before opNum1 is incremented, so it compares this option's own index
 			// with the recorded correct index.
@@ -1836,7 +1836,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionList1.Add (this._optionGo1);
 			
 			
-			this._optionGo2 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo2 = Instantiate (_ColorOrShapeOptionPrefab);
 			if (opNum1 == corNum1) {
 				_correctGo1 = _optionGo2;
 			}
@@ -1845,7 +1845,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionGo2.transform.localScale = this._originalScale;
 			this._optionList1.Add (this._optionGo2);
 
-			this._optionGo3 = Instantiate (_SmallChangeBigOptionPrefab) as GameObject;
+			this._optionGo3 = Instantiate (_SmallChangeBigOptionPrefab);
 			if (opNum1 == corNum1) {
 				_correctGo1 = _optionGo3;
 			}
@@ -1854,7 +1854,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionGo3.transform.localScale = this._originalScale;
 			this._optionList1.Add (this._optionGo3);
 
-			this._optionGo4 = Instantiate (_BigChangeSmallOptionPrefab) as GameObject;
+			this._optionGo4 = Instantiate (_BigChangeSmallOptionPrefab);
 			if (opNum1 == corNum1) {
 				_correctGo1 = _optionGo4;
 			}
@@ -1863,7 +1863,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionGo4.transform.localScale = this._originalScale;
 			this._optionList1.Add (this._optionGo4);
 
-			this._optionGo5 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo5 = Instantiate (_ColorOrShapeOptionPrefab);
 			if (opNum1 == corNum2+4) {
 				_correctGo2 = _optionGo5;
 			}
@@ -1872,7 +1872,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionGo5.transform.localScale = this._originalScale;
 			this._optionList2.Add (this._optionGo5);
 
-			this._optionGo6 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo6 = Instantiate (_ColorOrShapeOptionPrefab);
 			if (opNum1 == corNum2+4) {
 				_correctGo2 = _optionGo6;
 			}
@@ -1881,7 +1881,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionGo6.transform.localScale = this._originalScale;
 			this._optionList2.Add (this._optionGo6);
 
-			this._optionGo7 = Instantiate (_SmallChangeBigOptionPrefab) as GameObject;
+			this._optionGo7 = Instantiate (_SmallChangeBigOptionPrefab);
 			if (opNum1 == corNum2+4) {
 				_correctGo2 = _optionGo7;
 			}
@@ -1890,7 +1890,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionGo7.transform.localScale = this._originalScale;
 			this._optionList2.Add (this._optionGo7);
 
-			this._optionGo8 = Instantiate (_BigChangeSmallOptionPrefab) as GameObject;
+			this._optionGo8 = Instantiate (_BigChangeSmallOptionPrefab);
 			if (opNum1 == corNum2+4) {
 				_correctGo2 = _optionGo8;
 			}
@@ -1899,7 +1899,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionGo8.transform.localScale = this._originalScale;
 			this._optionList2.Add (this._optionGo8);
 
-			this._optionGo9 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo9 = Instantiate (_ColorOrShapeOptionPrefab);
 			if (opNum1 == corNum3+8) {
 				_correctGo3 = _optionGo9;
 			}
@@ -1908,7 +1908,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionGo9.transform.localScale = this._originalScale;
 			this._optionList3.Add (this._optionGo9);
 			
-			this._optionGo10 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo10 = Instantiate (_ColorOrShapeOptionPrefab);
 			if (opNum1 == corNum3+8) {
 				_correctGo3 = _optionGo10;
 			}
@@ -1917,7 +1917,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionGo10.transform.localScale = this._originalScale;
 			this._optionList3.Add (this._optionGo10);
 			
-			this._optionGo11 = Instantiate (_SmallChangeBigOptionPrefab) as GameObject;
+			this._optionGo11 = Instantiate (_SmallChangeBigOptionPrefab);
 			if (opNum1 == corNum3+8) {
 				_correctGo3 = _optionGo11;
 			}
@@ -1926,7 +1926,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionGo11.transform.localScale = this._originalScale;
 			this._optionList3.Add (this._optionGo11);
 			
-			this._optionGo12 = Instantiate (_BigChangeSmallOptionPrefab) as GameObject;
+			this._optionGo12 = Instantiate (_BigChangeSmallOptionPrefab);
 			if (opNum1 == corNum3+8) {
 				_correctGo3 = _optionGo12;
 			}
@@ -1975,7 +1975,7 @@ public class MultipleTransformManager : SectionManager
 			this._machineGo1.transform.localPosition = new Vector3 (-4.2f, -0.87f + _machineGo1.transform.GetComponent<Renderer> ().bounds.size.y / 2 - 0.533f, 0);
 			this._machineGo2.transform.localPosition = new Vector3 (1.2f, -0.87f + _machineGo1.transform.GetComponent<Renderer> ().bounds.size.y / 2 - 0.533f, 0);			
 
-			this._optionGo1 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo1 = Instantiate (_ColorOrShapeOptionPrefab);
 			_optionGo1.name = "Color";
 			if (opNum1 == corNum1) {
 				_correctGo1 = _optionGo1;
@@ -1985,7 +1985,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionList1.Add (this._optionGo1);
 			
 			
-			this._optionGo2 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo2 = Instantiate (_ColorOrShapeOptionPrefab);
 			_optionGo2.name = "Shape";
 			if (opNum1 == corNum1) {
 				_correctGo1 = _optionGo2;
@@ -1994,7 +1994,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionGo2.transform.localScale = this._originalScale;
 			this._optionList1.Add (this._optionGo2);
 			
-			this._optionGo3 = Instantiate (_SmallChangeBigOptionPrefab) as GameObject;
+			this._optionGo3 = Instantiate (_SmallChangeBigOptionPrefab);
 			_optionGo3.name = "Big";
 			if (opNum1 == corNum1) {
 				_correctGo1 = _optionGo3;
@@ -2003,7 +2003,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionGo3.transform.localScale = this._originalScale;
 			this._optionList1.Add (this._optionGo3);
 			
-			this._optionGo4 = Instantiate (_BigChangeSmallOptionPrefab) as GameObject;
+			this._optionGo4 = Instantiate (_BigChangeSmallOptionPrefab);
 			_optionGo4.name = "Small";
 			if (opNum1 == corNum1) {
 				_correctGo1 = _optionGo4;
@@ -2012,7 +2012,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionGo4.transform.localScale = this._originalScale;
 			this._optionList1.Add (this._optionGo4);
 			
-			this._optionGo5 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo5 = Instantiate (_ColorOrShapeOptionPrefab);
 			_optionGo5.name = "Color";
 			if (opNum1 == corNum2+4) {
 				_correctGo2 = _optionGo5;
@@ -2021,7 +2021,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionGo5.transform.localScale = this._originalScale;
 			this._optionList2.Add (this._optionGo5);
 			
-			this._optionGo6 = Instantiate (_ColorOrShapeOptionPrefab) as GameObject;
+			this._optionGo6 = Instantiate (_ColorOrShapeOptionPrefab);
 			_optionGo6.name = "Shape";
 			if (opNum1 == corNum2+4) {
 				_correctGo2 = _optionGo6;
@@ -2030,7 +2030,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionGo6.transform.localScale = this._originalScale;
 			this._optionList2.Add (this._optionGo6);
 			
-			this._optionGo7 = Instantiate (_SmallChangeBigOptionPrefab) as GameObject;
+			this._optionGo7 = Instantiate (_SmallChangeBigOptionPrefab);
 			_optionGo7.name = "Big";
 			if (opNum1 == corNum2+4) {
 				_correctGo2 = _optionGo7;
@@ -2039,7 +2039,7 @@ public class MultipleTransformManager : SectionManager
 			this._optionGo7.transform.localScale = this._originalScale;
 			this._optionList2.Add (this._optionGo7);
 			
-			this._optionGo8 = Instantiate (_BigChangeSmallOptionPrefab) as GameObject;
+			this._optionGo8 = Instantiate (_BigChangeSmallOptionPrefab);
 			_optionGo8.name = "Small";
 			if (opNum1 == corNum2+4) {
 				_correctGo2 = _optionGo8;
