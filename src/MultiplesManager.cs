@@ -625,14 +625,14 @@ public class MultiplesManager : SectionManager
 
         p_statusBar.transform.position = new Vector3(0, Y1 - p_statusBar.GetComponent<Renderer>().bounds.extents.y, 0);
 
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "Gound";
         // The ground is stretched to fill the screen width. Its top edge is then used as the floor
         // for the player, the base and the labels.
         m_Ground.transform.localScale = new Vector3(16, 2, 1);
         m_Ground.transform.position = new Vector3(0,-Y1 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y,0);
 
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
 
@@ -758,7 +758,7 @@ public class MultiplesManager : SectionManager
     {
         InitBlackCanvas();
 
-        m_IndicatePanel = Instantiate(m_IndicatePanelPrefab) as GameObject;
+        m_IndicatePanel = Instantiate(m_IndicatePanelPrefab);
         m_IndicatePanel.name = "IndicatePanel";
         m_IndicatePanel.transform.position = m_IndicatePanelGoalDot.transform.position;
 
@@ -820,7 +820,7 @@ public class MultiplesManager : SectionManager
     }
     private void InitBlackCanvas()
     {
-        m_BlackCanvas = Instantiate(m_BlackCanvasPrefab) as GameObject;
+        m_BlackCanvas = Instantiate(m_BlackCanvasPrefab);
         m_BlackCanvas.name = "BlackCanvas";
         m_BlackCanvas.transform.position = Vector3.zero;
     }
@@ -831,7 +831,7 @@ public class MultiplesManager : SectionManager
 
         for (int i = 0; i < m_TargetRandomPos[m_currentTest].Count;i++)
         {
-            m_GiftBox = Instantiate(m_GiftBoxPrefab) as GameObject;
+            m_GiftBox = Instantiate(m_GiftBoxPrefab);
             m_GiftBox.name = "GiftBox";
             m_GiftBox.transform.parent = m_GiftBoxGroup.transform;
             m_GiftBox.transform.position = m_TargetRandomPos[m_currentTest][i];
@@ -847,7 +847,7 @@ public class MultiplesManager : SectionManager
     {
         for (int i = 0; i <Numbers; i++)
 		{
-			m_Target = Instantiate(m_TargetPrefab) as GameObject;
+			m_Target = Instantiate(m_TargetPrefab);
             m_Target.name = "Target";
             m_Target.transform.parent = m_TargetGroup.transform;
             m_Target.transform.localScale = new Vector3(Scale, Scale, Scale);
@@ -862,7 +862,7 @@ public class MultiplesManager : SectionManager
     {
         for (int i = 0; i < Numbers; i++)
         {
-            m_TargetPos = Instantiate(m_TargetPosPrefab) as GameObject;
+            m_TargetPos = Instantiate(m_TargetPosPrefab);
             m_TargetPos.name = "TargetPos";
             m_TargetPos.transform.parent = m_TargetPosGroup.transform;
             m_TargetPos.transform.position =Pos;
@@ -876,7 +876,7 @@ public class MultiplesManager : SectionManager
     {
         for (int i = 0; i < Numbers; i++)
         {
-            m_TargetRim = Instantiate(m_TargetRimPrefab) as GameObject;
+            m_TargetRim = Instantiate(m_TargetRimPrefab);
             m_TargetRim.name = "TargetRim";
             m_TargetRim.transform.parent = m_TargetRimGroup.transform;
             m_TargetRim.transform.localScale = new Vector3(Scale, Scale, Scale);
@@ -891,7 +891,7 @@ public class MultiplesManager : SectionManager
     {
         for (int i = 0; i < Numbers;i++)
         {
-            m_Base = Instantiate(m_BasePrefab) as GameObject;
+            m_Base = Instantiate(m_BasePrefab);
             m_Base.name = "Base";
             m_Base.transform.parent = m_BaseGroup.transform;
             m_Base.transform.localScale = new Vector3(Scale,Scale,Scale);
@@ -905,7 +905,7 @@ public class MultiplesManager : SectionManager
     //初始化边长大小指示
     private void InitLengthOfSide(float SizeX, float SizeY, Vector3 Pos)
     {
-        m_LengthOfSide = Instantiate(m_LengthOfSidePrefab) as GameObject;
+        m_LengthOfSide = Instantiate(m_LengthOfSidePrefab);
         m_LengthOfSide.name = "LengthOfSize";
         m_LengthOfSide.transform.position = Pos;
         m_LengthOfSide_X = m_LengthOfSide.transform.Find("X").gameObject;
@@ -918,7 +918,7 @@ public class MultiplesManager : SectionManager
     //生成文本框
     private void InitText(ref GameObject Obj, string Text, Vector3 Pos)
     {
-        Obj = Instantiate(m_TextPerfab) as GameObject;
+        Obj = Instantiate(m_TextPerfab);
         Obj.name = Text;
         Obj.transform.parent = m_TextGroup.transform;
         Obj.transform.localPosition = Pos;
@@ -937,7 +937,7 @@ public class MultiplesManager : SectionManager
     {
         for (int i = 0; i < Number;i++)
         {
-            m_TargetPos = Instantiate(m_TargetPosPrefab) as GameObject;
+            m_TargetPos = Instantiate(m_TargetPosPrefab);
             m_TargetPos.name = "MoveDot";
             m_TargetPos.transform.parent = m_TargetPosGroup.transform;
             m_TargetPos.transform.position = Pos;
