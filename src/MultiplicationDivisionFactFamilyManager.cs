@@ -250,7 +250,7 @@ public class MultiplicationDivisionFactFamilyManager : SectionManager
 		// pair of factors.
 		if (!m_ground) 
 		{
-			m_ground = (GameObject)Instantiate(m_diPrefab);
+			m_ground = Instantiate(m_diPrefab);
 			m_ground.transform.position = new Vector3(0, -6, 0);
 		}
 
@@ -261,7 +261,7 @@ public class MultiplicationDivisionFactFamilyManager : SectionManager
 			GameObject T;
 			if (i < 3) 
 			{
-				T = (GameObject)Instantiate(m_quanPrefab);
+				T = Instantiate(m_quanPrefab);
 				if (i == 0)
 				{
 					T.transform.Find("text").GetComponent<TextMesh>().text = m_multiplier[m_currentTest].ToString();
@@ -286,7 +286,7 @@ public class MultiplicationDivisionFactFamilyManager : SectionManager
 			}
 			else
 			{
-				T = (GameObject)Instantiate(m_rectPrefab);
+				T = Instantiate(m_rectPrefab);
 				if (i == 3) 
 				{
 					T.transform.Find("text").GetComponent<TextMesh>().text = "×";
@@ -315,7 +315,7 @@ public class MultiplicationDivisionFactFamilyManager : SectionManager
 
 
 
-		m_equation = (GameObject)Instantiate(m_equationPrefab);
+		m_equation = Instantiate(m_equationPrefab);
 		m_equation.transform.position = new Vector3 (0, 1, 0);
 		m_equation.transform.Find("0").Find("enter").gameObject.SetActive(true);
 
@@ -706,9 +706,9 @@ public class MultiplicationDivisionFactFamilyManager : SectionManager
 		// Bar lengths are scaled against the largest of the three numbers, so that number's bar
 		// has scale 1. The prefab is chosen by comparing the divisor to the quotient.
 		if (int.Parse(m_clickRect3.name) < int.Parse(m_clickRect4.name))
-			m_clickRect.Add((GameObject)Instantiate(m_zhongPrefab));
+			m_clickRect.Add(Instantiate(m_zhongPrefab));
 		else
-			m_clickRect.Add((GameObject)Instantiate(m_duanPrefab));
+			m_clickRect.Add(Instantiate(m_duanPrefab));
 		
 		m_clickRect[0].transform.SetParent(m_parent.transform);
 		m_clickRect[0].transform.Find("M").localScale = new Vector3(float.Parse(m_clickRect4.name) * (1.0f / Max), 1, 1);
@@ -719,7 +719,7 @@ public class MultiplicationDivisionFactFamilyManager : SectionManager
 		m_clickRect[0].transform.Find("text").GetComponent<TextMesh>().text = m_clickRect4.name;
 		m_clickRect[0].name = m_clickRect4.name;
 		
-		GameObject Temp = (GameObject)Instantiate(m_changPrefab);
+		GameObject Temp = Instantiate(m_changPrefab);
 		Temp.transform.SetParent(m_parent.transform);
 		Temp.transform.Find("M").localScale = new Vector3(float.Parse(m_clickRect1.name) * (1.0f / Max), 1, 1);
 		Temp.transform.position = new Vector3(m_clickRect1.transform.position.x - Temp.transform.Find("M").GetComponent<Renderer>().bounds.size.x / 2, m_clickRect1.transform.position.y - 1.5f, 0);
@@ -738,12 +738,12 @@ public class MultiplicationDivisionFactFamilyManager : SectionManager
 		m_clickRect4.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
 		m_clickRect1.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
 
-		GameObject MoveText = (GameObject)Instantiate(m_clickRect2.transform.Find("text").gameObject);
+		GameObject MoveText = Instantiate(m_clickRect2.transform.Find("text").gameObject);
 		MoveText.transform.position = m_clickRect2.transform.position;
 		MoveText.GetComponent<TextMesh>().color = Color.blue;
 		m_clickRect2.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
 
-		GameObject T = (GameObject)Instantiate(m_clickRect3.transform.Find("text").gameObject);
+		GameObject T = Instantiate(m_clickRect3.transform.Find("text").gameObject);
 		T.transform.position = m_clickRect3.transform.position;
 		T.GetComponent<TextMesh>().color = Color.blue;
 		m_clickRect3.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
@@ -760,7 +760,7 @@ public class MultiplicationDivisionFactFamilyManager : SectionManager
 		List<GameObject> TempList = new List<GameObject>();
 		for (int i = 0; i < int.Parse(m_clickRect3.name); i++)
 		{
-			TempList.Add((GameObject)Instantiate(Temp));
+			TempList.Add(Instantiate(Temp));
 			// Each piece is 1/divisor of the dividend bar's width. For example, dividend scale 1.0
 			// split by 4 gives four pieces of scale 0.25, laid end to end from the original bar's
 			// position.
@@ -817,7 +817,7 @@ public class MultiplicationDivisionFactFamilyManager : SectionManager
 		if (Max < float.Parse(m_clickRect4.name))
 			Max = float.Parse(m_clickRect4.name);
 		
-		m_clickRect.Add((GameObject)Instantiate(m_changPrefab));
+		m_clickRect.Add(Instantiate(m_changPrefab));
 
 		m_clickRect[0].transform.SetParent(m_parent.transform);
 		m_clickRect[0].transform.Find("M").localScale = new Vector3(float.Parse(m_clickRect4.name) * (1.0f / Max), 1, 1);
@@ -830,9 +830,9 @@ public class MultiplicationDivisionFactFamilyManager : SectionManager
 		
 		GameObject Temp;
 		if (int.Parse(m_clickRect1.name) < int.Parse(m_clickRect3.name))
-			Temp = (GameObject)Instantiate(m_zhongPrefab);
+			Temp = Instantiate(m_zhongPrefab);
 		else
-			Temp = (GameObject)Instantiate(m_duanPrefab);
+			Temp = Instantiate(m_duanPrefab);
 		
 		Temp.transform.SetParent(m_parent.transform);
 		Temp.transform.Find("M").localScale = new Vector3(float.Parse(m_clickRect3.name) * (1.0f / Max), 1, 1);
@@ -852,12 +852,12 @@ public class MultiplicationDivisionFactFamilyManager : SectionManager
 		m_clickRect4.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
 		m_clickRect3.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
 
-		GameObject MoveText = (GameObject)Instantiate(m_clickRect1.transform.Find("text").gameObject);
+		GameObject MoveText = Instantiate(m_clickRect1.transform.Find("text").gameObject);
 		MoveText.transform.position = m_clickRect1.transform.position;
 		MoveText.GetComponent<TextMesh>().color = Color.blue;
 		m_clickRect1.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
 		
-		GameObject T = (GameObject)Instantiate(m_clickRect2.transform.Find("text").gameObject);
+		GameObject T = Instantiate(m_clickRect2.transform.Find("text").gameObject);
 		T.transform.position = m_clickRect2.transform.position;
 		T.GetComponent<TextMesh>().color = Color.blue;
 		m_clickRect2.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
@@ -876,7 +876,7 @@ public class MultiplicationDivisionFactFamilyManager : SectionManager
 		// number of bars. All copies start stacked on Temp.
 		for (int i = 0; i < int.Parse(m_clickRect1.name) - 1; i++)
 		{
-			TempList.Add((GameObject)Instantiate(Temp));
+			TempList.Add(Instantiate(Temp));
 			TempList[TempList.Count - 1].transform.position = Temp.transform.position;
 			TempList[TempList.Count - 1].name = Temp.name;
 			TempList[TempList.Count - 1].transform.SetParent(Temp.transform.parent);
@@ -908,7 +908,7 @@ public class MultiplicationDivisionFactFamilyManager : SectionManager
 	/// </summary>
 	IEnumerator MoveRect()
 	{
-		m_moveSign = (GameObject)Instantiate(m_parent.transform.Find("sign").gameObject);
+		m_moveSign = Instantiate(m_parent.transform.Find("sign").gameObject);
 		m_moveSign.transform.position = m_parent.transform.Find("sign").position;
 		m_moveSign.transform.Find("sign").gameObject.SetActive(false);
 		m_moveSign.transform.Find("BSign").gameObject.SetActive(true);
