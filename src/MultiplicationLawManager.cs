@@ -133,7 +133,7 @@ public class MultiplicationLawManager : SectionManager {
 		GameObject.Find("Background").transform.GetComponent<SpriteRenderer>().sprite = m_BGPrefab;
 		p_player.transform.position = new Vector3(p_player.transform.position.x, -3.9f, 0.0f);
 		if (m_currentLevel < 3) {
-			m_description = Instantiate(m_descriptionPrefab) as GameObject;
+			m_description = Instantiate(m_descriptionPrefab);
 			m_description.name = "Description";
 			m_description.transform.Find(m_currentLevel.ToString()).gameObject.SetActive(true);
 			if (m_currentLevel == 0) {
@@ -156,7 +156,7 @@ public class MultiplicationLawManager : SectionManager {
 		} else if (m_currentLevel == 3 && m_randomLv3[m_currentTest] % 5 == 4) {
 			m_temp = 5;
 		}
-		m_expression = Instantiate(m_expressionPrefab.transform.Find(m_temp.ToString()).gameObject) as GameObject;
+		m_expression = Instantiate(m_expressionPrefab.transform.Find(m_temp.ToString()).gameObject);
 		m_expression.name = "Expression";
 		m_expression.transform.Find("Num/0").GetComponent<TextMesh>().text = m_num0[m_currentTest].ToString();
 		m_expression.transform.Find("Num/1").GetComponent<TextMesh>().text = m_num1[m_currentTest].ToString();
@@ -180,7 +180,7 @@ public class MultiplicationLawManager : SectionManager {
 			m_expression.transform.Find("Num/4").GetComponent<TextMesh>().text = m_num1[m_currentTest].ToString();
 		}
 
-		m_choice = Instantiate(m_choicePrefab) as GameObject;
+		m_choice = Instantiate(m_choicePrefab);
 		m_choice.name = "Choice";
 		for (int i = 0; i < m_choice.transform.childCount; i++) {
 			m_choiceList.Add(m_choice.transform.Find(i.ToString()).gameObject);
@@ -202,7 +202,7 @@ public class MultiplicationLawManager : SectionManager {
 			m_choice.transform.Find("2").GetComponent<OnMouseAction>().enabled = false;
 			m_choice.transform.Find("3").GetComponent<OnMouseAction>().enabled = false;
 		} 
-		m_arrow = Instantiate(m_arrowPrefab) as GameObject;
+		m_arrow = Instantiate(m_arrowPrefab);
 		m_arrow.name = "Arrow";
 		if (m_currentLevel == 0 || (m_currentLevel == 3 && m_randomLv3[m_currentTest] % 5 == 0)) {
 			// Arrows start fully transparent (alpha 0) and are faded in by iTween.ColorTo in
@@ -448,7 +448,7 @@ public class MultiplicationLawManager : SectionManager {
 				if (m_currentLevel == 0 || (m_currentLevel == 3 && m_randomLv3[m_currentTest] % 5 == 0)) {
 					// Builds the correct answer as a copy of the expression with the given side
 					// removed. The blanks are refilled with the swapped numbers, b × a for a × b.
-					m_tempExpression = Instantiate(m_expression) as GameObject;
+					m_tempExpression = Instantiate(m_expression);
 					m_tempExpression.name = "TempExpression";
 					Destroy(m_tempExpression.transform.Find("Num/0").gameObject);
 					Destroy(m_tempExpression.transform.Find("Num/1").gameObject);
@@ -472,7 +472,7 @@ public class MultiplicationLawManager : SectionManager {
 					// The parity of m_random decides which copy holds which order, so both orders
 					// count as correct.
 					for (int i = 0; i < 2; i++) {
-						m_tempExpression = Instantiate(m_expression) as GameObject;
+						m_tempExpression = Instantiate(m_expression);
 						m_tempExpression.name = "TempExpression";
 						for (int j = 0; j < 3; j++) {
 							Destroy(m_tempExpression.transform.Find("Num/" + j.ToString()).gameObject);
@@ -510,7 +510,7 @@ public class MultiplicationLawManager : SectionManager {
 						m_tempExpressionList.Add(m_tempExpression);
 					}
 				} else if (m_currentLevel == 2 || (m_currentLevel == 3 && m_randomLv3[m_currentTest] % 5 == 3)) {
-					m_tempExpression = Instantiate(m_expression) as GameObject;
+					m_tempExpression = Instantiate(m_expression);
 					m_tempExpression.name = "TempExpression";
 					for (int i = 0; i < 3; i++) {
 						Destroy(m_tempExpression.transform.Find("Num/" + i.ToString()).gameObject);
@@ -533,7 +533,7 @@ public class MultiplicationLawManager : SectionManager {
 					m_tempExpression.transform.position = new Vector3(-10.6f, 1.4f, 0.0f);
 					m_tempExpression.SetActive(false);
 				} else if (m_currentLevel == 3 && m_randomLv3[m_currentTest] % 5 == 2) {
-					m_tempExpression = Instantiate(m_expression) as GameObject;
+					m_tempExpression = Instantiate(m_expression);
 					m_tempExpression.name = "TempExpression";
 					for (int i = 0; i < 4; i++) {
 						Destroy(m_tempExpression.transform.Find("Num/" + i.ToString()).gameObject);
@@ -554,7 +554,7 @@ public class MultiplicationLawManager : SectionManager {
 					m_tempExpression.transform.position = new Vector3(-12.6f, 1.4f, 0.0f);
 					m_tempExpression.SetActive(false);
 				} else if (m_currentLevel == 3 && m_randomLv3[m_currentTest] % 5 == 4) {
-					m_tempExpression = Instantiate(m_expression) as GameObject;
+					m_tempExpression = Instantiate(m_expression);
 					m_tempExpression.name = "TempExpression";
 					for (int i = 0; i < 3; i++) {
 						Destroy(m_tempExpression.transform.Find("Num/" + i.ToString()).gameObject);
