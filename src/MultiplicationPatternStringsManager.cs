@@ -182,11 +182,11 @@ public class MultiplicationPatternStringsManager : SectionManager
 		p_player.transform.position = new Vector3(p_player.transform.position.x, -3.55f, 0);
 
 		//菜单界面
-		m_menuBg = (GameObject)Instantiate(m_menuBgPrefab);
+		m_menuBg = Instantiate(m_menuBgPrefab);
 		m_menuBg.name = "MenuBg";
 
 		//表达式界面
-		m_expressionBg = (GameObject)Instantiate(m_expressionBgPrefab);
+		m_expressionBg = Instantiate(m_expressionBgPrefab);
 		m_expressionBg.name = "ExpressionBg";
 		m_expressionBg.transform.position = new Vector3(-6.5f, 1.0f, 0);
 		int left = 0;
@@ -194,7 +194,7 @@ public class MultiplicationPatternStringsManager : SectionManager
 		for (int i = 0; i < 10; ++i)
 		{
 			// 表达式
-			m_expression = (GameObject)Instantiate(m_expressionPrefab);
+			m_expression = Instantiate(m_expressionPrefab);
 			m_expression.name = "Expression";
 			m_expression.transform.Find("Left").GetComponent<TextMesh>().text = m_randomNum.ToString();
 			m_expression.transform.Find("Right").GetComponent<TextMesh>().text = i.ToString();
@@ -208,7 +208,7 @@ public class MultiplicationPatternStringsManager : SectionManager
 			right = int.Parse(m_expression.transform.Find("Right").GetComponent<TextMesh>().text);
 
 			// 镂空数
-			m_hollow = (GameObject)Instantiate(m_hollowPrefab);
+			m_hollow = Instantiate(m_hollowPrefab);
 			m_hollow.name = "HollowNum";
 			m_hollow.transform.position = m_expression.transform.Find("Answer").position;
 			// The hollow answer is split into digit children by name. For example 7 × 8 = 56 turns
@@ -227,14 +227,14 @@ public class MultiplicationPatternStringsManager : SectionManager
 			}
 		}
 		//草地
-		m_ground = (GameObject)Instantiate(m_groundPrefab);
+		m_ground = Instantiate(m_groundPrefab);
 		m_ground.name = "Ground";
 
 		//电池
 		m_parent = new GameObject("Parent");
 		for (int i = 0; i < 10; ++i)
 		{
-			m_battery = (GameObject)Instantiate(m_batteryPrefab);
+			m_battery = Instantiate(m_batteryPrefab);
 			// The index after the one-letter prefix is parsed back with Substring(1) in
 			// MouseActions. "T" and "B" must stay one character long and the digit must match the
 			// list position.
@@ -248,7 +248,7 @@ public class MultiplicationPatternStringsManager : SectionManager
 			m_battery.transform.SetParent(m_parent.transform);
 			m_topBatteryList.Add(m_battery);
 
-			m_battery = (GameObject)Instantiate(m_batteryPrefab);
+			m_battery = Instantiate(m_batteryPrefab);
 			m_battery.name = "B" + i.ToString();
 			m_battery.transform.position = new Vector3(-3.5f + i * (m_battery.GetComponent<Renderer>().bounds.size.x + 0.2f), 0, 0);
 			m_battery.transform.Find("BottomNum").gameObject.SetActive(true);
@@ -497,7 +497,7 @@ public class MultiplicationPatternStringsManager : SectionManager
 	private IEnumerator MyAnimaion()
 	{
 		//生成用于显示的数字
-		m_num = (GameObject)Instantiate(m_numPrefab);
+		m_num = Instantiate(m_numPrefab);
 		m_num.name = "TB";
 		// 记录存储信息
 		m_num.GetComponent<TextMesh>().text = m_tempList[0].transform.Find("TopNum").GetComponent<TextMesh>().text;
@@ -507,7 +507,7 @@ public class MultiplicationPatternStringsManager : SectionManager
 		m_num.transform.SetParent(m_expressionBg.transform);
 
 		// 记录存储信息
-		m_numBtm = (GameObject)Instantiate(m_numPrefab);
+		m_numBtm = Instantiate(m_numPrefab);
 		m_numBtm.name = "BB";
 		m_numBtm.GetComponent<TextMesh>().text = m_tempList[1].transform.Find("BottomNum").GetComponent<TextMesh>().text;
 		m_numBtm.GetComponent<TextMesh>().color = Color.blue;
