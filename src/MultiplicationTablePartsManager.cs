@@ -283,7 +283,7 @@ public class MultiplicationTablePartsManager : SectionManager {
 		{
 			for (int j = 0; j < 11; j ++)
 			{
-				GameObject cube = (GameObject)GameObject.Instantiate(m_cube);
+				GameObject cube = GameObject.Instantiate(m_cube);
 				
 				cube.transform.position = new Vector2(m_cube_border.transform.position.x + 0.25f + (j + 0.5f) * m_cubelengthX, m_cube_border.transform.position.y - (i + 0.5f) * m_cubelengthY - 0.25f);
 				if (i > 0 && j > 0)
@@ -366,7 +366,7 @@ public class MultiplicationTablePartsManager : SectionManager {
 	{
 		if (m_currentLevel == 0)
 		{
-			GameObject cubetopic = (GameObject)GameObject.Instantiate (m_cube);
+			GameObject cubetopic = GameObject.Instantiate (m_cube);
 			cubetopic.transform.position = new Vector2 (4.03f, 2.77f);
 			cubetopic.name = "topic";
 			m_listtCubeTopic.Add (cubetopic);
@@ -384,10 +384,10 @@ public class MultiplicationTablePartsManager : SectionManager {
 			// gives 12 and 15, and odd gives 12 and 15 as well, but laid out vertically.
 			if(m_currentTest % 2 == 0)
 			{
-				GameObject cubetopic = (GameObject)GameObject.Instantiate(m_cube);
+				GameObject cubetopic = GameObject.Instantiate(m_cube);
 				cubetopic.transform.position = new Vector2(3.71f, 2.77f);
 				cubetopic.name = "topic";
-				GameObject cubetopic1 = (GameObject)GameObject.Instantiate (m_cube);
+				GameObject cubetopic1 = GameObject.Instantiate (m_cube);
 				cubetopic1.transform.position = new Vector2(4.369f, 2.77f);
 				cubetopic1.name = "topic1";
 				m_listtCubeTopic.Add (cubetopic);
@@ -399,10 +399,10 @@ public class MultiplicationTablePartsManager : SectionManager {
 			}
 			else 
 			{
-				GameObject cubetopic = (GameObject)GameObject.Instantiate(m_cube);
+				GameObject cubetopic = GameObject.Instantiate(m_cube);
 				cubetopic.transform.position = new Vector2(4.03f, 2.77f);
 				cubetopic.name = "topic";
-				GameObject cubetopic1 = (GameObject)GameObject.Instantiate (m_cube);
+				GameObject cubetopic1 = GameObject.Instantiate (m_cube);
 				cubetopic1.transform.position = new Vector2(4.03f, 2.115f);
 				cubetopic1.name = "topic1";
 				m_listtCubeTopic.Add (cubetopic);
@@ -426,7 +426,7 @@ public class MultiplicationTablePartsManager : SectionManager {
 			// 20 and 32.
 			for (int i = 0; i < m_listcubetopiccount[m_currentTest]; i ++)
 			{
-				GameObject cubetopic = (GameObject)GameObject.Instantiate (m_cube);
+				GameObject cubetopic = GameObject.Instantiate (m_cube);
 				m_listtCubeTopic.Add (cubetopic);
 			}
 			for ( int i = 0 ; i < m_listtCubeTopic.Count; i ++)
@@ -475,25 +475,25 @@ public class MultiplicationTablePartsManager : SectionManager {
 		p_beaconMiddle.transform.localScale = new Vector2(0.1f , 12.0f);
 		p_player.GetComponent <SpriteRenderer>().sortingOrder = 20;
 		
-		m_bj = GameObject.Instantiate(m_bjPrefabs, new Vector2(100.0f, 100.0f), Quaternion.identity) as GameObject;
+		m_bj = GameObject.Instantiate(m_bjPrefabs, new Vector2(100.0f, 100.0f), Quaternion.identity);
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent <SpriteRenderer>().sprite;
 
 		
-		m_cube_border = GameObject.Instantiate(m_cube_borderPrefabs, new Vector2(-7.67f, 4.55f), Quaternion.identity) as GameObject;
-		m_table = GameObject.Instantiate (m_tablePrefabs, new Vector2(4.92f ,-2.62f), Quaternion.identity) as GameObject;
-		m_closebuilt = GameObject.Instantiate(m_closebuiltPrefabs,new Vector2(3.731f,3.6f),Quaternion.identity) as GameObject;
+		m_cube_border = GameObject.Instantiate(m_cube_borderPrefabs, new Vector2(-7.67f, 4.55f), Quaternion.identity);
+		m_table = GameObject.Instantiate (m_tablePrefabs, new Vector2(4.92f ,-2.62f), Quaternion.identity);
+		m_closebuilt = GameObject.Instantiate(m_closebuiltPrefabs,new Vector2(3.731f,3.6f),Quaternion.identity);
 		
-		m_cube = GameObject.Instantiate(m_cubePrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
+		m_cube = GameObject.Instantiate(m_cubePrefabs,new Vector2(100,100),Quaternion.identity);
 		// The cell size must be read here, before InitInterface and InitTopic use it for
 		// positions.
 		m_cubelengthX = m_cube.transform.GetChild (0).GetComponent <SpriteRenderer>().bounds.size.x;
 		m_cubelengthY = m_cube.transform.GetChild (0).GetComponent <SpriteRenderer>().bounds.size.y;
-		m_bomb = GameObject.Instantiate(m_bombPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
+		m_bomb = GameObject.Instantiate(m_bombPrefabs,new Vector2(100,100),Quaternion.identity);
 
-		m_empty = GameObject.Instantiate(m_emptyPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
-		m_text = GameObject.Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
+		m_empty = GameObject.Instantiate(m_emptyPrefabs,new Vector2(100,100),Quaternion.identity);
+		m_text = GameObject.Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.identity);
 		m_text.GetComponent <TextMesh>().fontSize = 40;
-		m_flag = GameObject.Instantiate(m_flagPrefabs,new Vector2(5.692f, 2.961f),Quaternion.identity) as GameObject;
+		m_flag = GameObject.Instantiate(m_flagPrefabs,new Vector2(5.692f, 2.961f),Quaternion.identity);
 		
 		// The grid must be built before the topic tiles. MoveCubeTopic only applies to level 2,
 		// which needs the sliding copies used by MoveCubeCur2.
@@ -973,7 +973,7 @@ public class MultiplicationTablePartsManager : SectionManager {
 		m_duringAnimation = true;
 		DesstroyList(m_listCubeText);
 
-		GameObject text = GameObject.Instantiate (m_text) as GameObject;
+		GameObject text = GameObject.Instantiate (m_text);
 		text.GetComponent <TextMesh>().text = m_listtCubeTopic[0].transform.GetChild (6).GetComponent <TextMesh>().text;
 		text.transform.position = m_listtCubeTopic[0].transform.GetChild (6).transform.position;
 		text.transform.localScale = new Vector2(0.0f,0.0f);
@@ -983,7 +983,7 @@ public class MultiplicationTablePartsManager : SectionManager {
 		// right of the cell.
 		for (int i = 0; i < 4; i ++)
 		{
-			GameObject text1 = GameObject.Instantiate (m_text) as GameObject;
+			GameObject text1 = GameObject.Instantiate (m_text);
 			text1.transform.localScale = new Vector2(0.0f,0.0f);
 			m_listCubeText.Add (text1);
 		}
@@ -1103,7 +1103,7 @@ public class MultiplicationTablePartsManager : SectionManager {
 			Destroy (text);
 			DesstroyList(m_listCubeText);
 			m_obj.transform.GetChild (6).GetComponent <MeshRenderer>().enabled = false;
-			GameObject pass = (GameObject)Instantiate(m_flag, m_obj.transform.position,Quaternion.identity);
+			GameObject pass = Instantiate(m_flag, m_obj.transform.position,Quaternion.identity);
 			m_listFlag.Add (pass);
 			// This must run after the picked cell's collider has been disabled, so the picked cell
 			// is not counted as an unfound match.
@@ -1118,7 +1118,7 @@ public class MultiplicationTablePartsManager : SectionManager {
 			{
 				m_flag.transform.GetChild (0).GetComponent <SpriteRenderer>().enabled = true;
 				m_flag.transform.GetChild (1).GetComponent <SpriteRenderer>().enabled = false;
-				GameObject pass1 = (GameObject)Instantiate(m_flag, new Vector2(4.2f ,3.5f), Quaternion.identity);
+				GameObject pass1 = Instantiate(m_flag, new Vector2(4.2f ,3.5f), Quaternion.identity);
 				pass1.transform.GetChild (0).GetComponent <SpriteRenderer>().enabled = false;
 				pass1.transform.GetChild (1).GetComponent <SpriteRenderer>().enabled = false;
 				pass1.transform.GetChild (2).GetComponent <SpriteRenderer>().enabled = true;
@@ -1246,12 +1246,12 @@ public class MultiplicationTablePartsManager : SectionManager {
 	IEnumerator MoveCubeCur1()
 	{
 		m_duringAnimation = true;
-		GameObject text = (GameObject)GameObject.Instantiate(m_text);
+		GameObject text = GameObject.Instantiate(m_text);
 		text.GetComponent <TextMesh>().text = m_listtCubeTopic[0].transform.GetChild (6).GetComponent <TextMesh>().text;
 		text.transform.localScale = new Vector2(0.0f,0.0f);
 		text.transform.position = m_listtCubeTopic[0].transform.GetChild (6).transform.position;
 		
-		GameObject text1 = (GameObject)GameObject.Instantiate(m_text);
+		GameObject text1 = GameObject.Instantiate(m_text);
 		text1.GetComponent <TextMesh>().text = m_listtCubeTopic[1].transform.GetChild (6).GetComponent <TextMesh>().text;
 		text1.transform.localScale = new Vector2(0.0f,0.0f);
 		text1.transform.position = m_listtCubeTopic[1].transform.GetChild (6).transform.position;
@@ -1382,11 +1382,11 @@ public class MultiplicationTablePartsManager : SectionManager {
 				}
 				Destroy (text);
 				Destroy (text1);
-				GameObject pass = (GameObject)Instantiate(m_flag, m_obj.transform.position, Quaternion.identity);
+				GameObject pass = Instantiate(m_flag, m_obj.transform.position, Quaternion.identity);
 				m_listFlag.Add (pass);
 				// The second flag goes one cell to the right, or one cell down for odd tests, on
 				// the neighbour.
-				GameObject pass1 = (GameObject)Instantiate(m_flag, new Vector2(m_obj.transform.position.x + m_cubelengthX, m_obj.transform.position.y), Quaternion.identity);	
+				GameObject pass1 = Instantiate(m_flag, new Vector2(m_obj.transform.position.x + m_cubelengthX, m_obj.transform.position.y), Quaternion.identity);	
 				m_listFlag.Add (pass1);
 				if (m_currentTest % 2 == 1)
 				{
@@ -1394,7 +1394,7 @@ public class MultiplicationTablePartsManager : SectionManager {
 				}
 				m_flag.transform.GetChild (0).GetComponent <SpriteRenderer>().enabled = true;
 				m_flag.transform.GetChild (1).GetComponent <SpriteRenderer>().enabled = false;
-				GameObject pass2 = (GameObject)Instantiate(m_flag, new Vector2(4.2f ,3.5f), Quaternion.identity);
+				GameObject pass2 = Instantiate(m_flag, new Vector2(4.2f ,3.5f), Quaternion.identity);
 				pass2.transform.GetChild (0).GetComponent <SpriteRenderer>().enabled = false;
 				pass2.transform.GetChild (1).GetComponent <SpriteRenderer>().enabled = false;
 				pass2.transform.GetChild (2).GetComponent <SpriteRenderer>().enabled = true;
@@ -1423,27 +1423,27 @@ public class MultiplicationTablePartsManager : SectionManager {
 		}
 		// On failure, one bomb goes on the picked cell and one on its neighbour. The explosion
 		// code below indexes bombs 0 and 1, so both Add calls must run.
-		GameObject bomb = (GameObject)Instantiate (m_bomb, m_obj.transform.position, Quaternion.identity);
+		GameObject bomb = Instantiate (m_bomb, m_obj.transform.position, Quaternion.identity);
 		m_listbomb.Add (bomb);
 		if (m_currentTest % 2 == 0)
 		{
 			
 			if(m_obj.name.Length == 3)
 			{
-				GameObject bomb1 = (GameObject)Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1)*10)+int.Parse (m_obj.name.Substring (2,1))].transform.position, Quaternion.identity); 
+				GameObject bomb1 = Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1)*10)+int.Parse (m_obj.name.Substring (2,1))].transform.position, Quaternion.identity); 
 				m_listbomb.Add (bomb1);
 			}
 			else if (m_obj.name.Length == 4)
 			{
 				if(m_obj.name.Substring(1,2) == "10")
 				{
-					GameObject bomb1 = (GameObject)Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,2))-1)*10)+int.Parse (m_obj.name.Substring (3,1))].transform.position, Quaternion.identity); 
+					GameObject bomb1 = Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,2))-1)*10)+int.Parse (m_obj.name.Substring (3,1))].transform.position, Quaternion.identity); 
 					m_listbomb.Add (bomb1);
 				}
 				else if (m_obj.name.Substring (1,2) != "10")
 				{
 					m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1)*10)+int.Parse (m_obj.name.Substring (2,2))].transform.GetChild (6).GetComponent <MeshRenderer>().enabled = true;
-					GameObject bomb1 = (GameObject)Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1)*10)+int.Parse (m_obj.name.Substring (2,2))].transform.position, Quaternion.identity); 
+					GameObject bomb1 = Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1)*10)+int.Parse (m_obj.name.Substring (2,2))].transform.position, Quaternion.identity); 
 					m_listbomb.Add (bomb1);
 				}
 			}
@@ -1452,19 +1452,19 @@ public class MultiplicationTablePartsManager : SectionManager {
 		{
 			if(m_obj.name.Length == 3)
 			{	
-				GameObject bomb1 = (GameObject)Instantiate (m_bomb, m_listCube[(int.Parse (m_obj.name.Substring (1,1))*10)+int.Parse (m_obj.name.Substring (2,1))-1].transform.position, Quaternion.identity); 
+				GameObject bomb1 = Instantiate (m_bomb, m_listCube[(int.Parse (m_obj.name.Substring (1,1))*10)+int.Parse (m_obj.name.Substring (2,1))-1].transform.position, Quaternion.identity); 
 				m_listbomb.Add (bomb1);
 			}
 			else if (m_obj.name.Length == 4)
 			{
 				if(m_obj.name.Substring(1,2) == "10")
 				{
-					GameObject bomb1 = (GameObject)Instantiate (m_bomb, m_listCube[(int.Parse (m_obj.name.Substring (1,2))*10)+int.Parse (m_obj.name.Substring (3,1))-1].transform.position, Quaternion.identity); 
+					GameObject bomb1 = Instantiate (m_bomb, m_listCube[(int.Parse (m_obj.name.Substring (1,2))*10)+int.Parse (m_obj.name.Substring (3,1))-1].transform.position, Quaternion.identity); 
 					m_listbomb.Add (bomb1);
 				}
 				else if (m_obj.name.Substring (1,2) != "10")
 				{
-					GameObject bomb1 = (GameObject)Instantiate (m_bomb, m_listCube[(int.Parse (m_obj.name.Substring (1,1))*10)+int.Parse (m_obj.name.Substring (2,2))-1].transform.position, Quaternion.identity); 
+					GameObject bomb1 = Instantiate (m_bomb, m_listCube[(int.Parse (m_obj.name.Substring (1,1))*10)+int.Parse (m_obj.name.Substring (2,2))-1].transform.position, Quaternion.identity); 
 					m_listbomb.Add (bomb1);
 				}
 			}
@@ -1516,7 +1516,7 @@ public class MultiplicationTablePartsManager : SectionManager {
 		// i in the loops below.
 		for(int i = 0; i < m_listCubeTopic2.Count; i ++)
 		{
-			GameObject textCubeTopic = (GameObject)GameObject.Instantiate (m_text, m_listCubeTopic2[i].transform.GetChild (6).transform.position, Quaternion.identity);
+			GameObject textCubeTopic = GameObject.Instantiate (m_text, m_listCubeTopic2[i].transform.GetChild (6).transform.position, Quaternion.identity);
 			textCubeTopic.transform.localScale = new Vector2(0.0f,0.0f);
 			textCubeTopic.GetComponent <TextMesh>().text = m_listCubeTopic2[i].transform.GetChild (6).GetComponent <TextMesh>().text;
 			m_listCubeText.Add (textCubeTopic);
@@ -1714,19 +1714,19 @@ public class MultiplicationTablePartsManager : SectionManager {
 					{
 						if( m_obj.name.Length == 3)
 						{
-							GameObject pass2 = (GameObject)Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i)*10)+int.Parse (m_obj.name.Substring (2,1))-1].transform.position, Quaternion.identity);
+							GameObject pass2 = Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i)*10)+int.Parse (m_obj.name.Substring (2,1))-1].transform.position, Quaternion.identity);
 							m_listFlag.Add (pass2);
 						}
 						else if (m_obj.name.Length == 4)
 						{
 							if(m_obj.name.Substring(1,2) == "10")
 							{
-								GameObject pass2 = (GameObject)Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,2))-1+i)*10)+int.Parse (m_obj.name.Substring (3,1))-1].transform.position, Quaternion.identity);
+								GameObject pass2 = Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,2))-1+i)*10)+int.Parse (m_obj.name.Substring (3,1))-1].transform.position, Quaternion.identity);
 								m_listFlag.Add (pass2);
 							}
 							else if (m_obj.name.Substring (1,2) != "10")
 							{
-								GameObject pass2 = (GameObject)Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i)*10)+int.Parse (m_obj.name.Substring (2,2))-1].transform.position, Quaternion.identity);
+								GameObject pass2 = Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i)*10)+int.Parse (m_obj.name.Substring (2,2))-1].transform.position, Quaternion.identity);
 								m_listFlag.Add (pass2);
 							}
 						}	
@@ -1735,19 +1735,19 @@ public class MultiplicationTablePartsManager : SectionManager {
 					{
 						if( m_obj.name.Length == 3)
 						{
-							GameObject pass2 = (GameObject)Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i*2)*10)+int.Parse (m_obj.name.Substring (2,1))-1].transform.position, Quaternion.identity);
+							GameObject pass2 = Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i*2)*10)+int.Parse (m_obj.name.Substring (2,1))-1].transform.position, Quaternion.identity);
 							m_listFlag.Add (pass2);
 						}
 						else if (m_obj.name.Length == 4)
 						{
 							if(m_obj.name.Substring(1,2) == "10")
 							{
-								GameObject pass2 = (GameObject)Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,2))-1+i*2)*10)+int.Parse (m_obj.name.Substring (3,1))-1].transform.position, Quaternion.identity);
+								GameObject pass2 = Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,2))-1+i*2)*10)+int.Parse (m_obj.name.Substring (3,1))-1].transform.position, Quaternion.identity);
 								m_listFlag.Add (pass2);
 							}
 							else if (m_obj.name.Substring (1,2) != "10")
 							{
-								GameObject pass2 = (GameObject)Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i*2)*10)+int.Parse (m_obj.name.Substring (2,2))-1].transform.position, Quaternion.identity);
+								GameObject pass2 = Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i*2)*10)+int.Parse (m_obj.name.Substring (2,2))-1].transform.position, Quaternion.identity);
 								m_listFlag.Add (pass2);
 							}
 						}	
@@ -1756,19 +1756,19 @@ public class MultiplicationTablePartsManager : SectionManager {
 					{
 						if( m_obj.name.Length == 3)
 						{
-							GameObject pass2 = (GameObject)Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i*3)*10)+int.Parse (m_obj.name.Substring (2,1))-1].transform.position, Quaternion.identity);
+							GameObject pass2 = Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i*3)*10)+int.Parse (m_obj.name.Substring (2,1))-1].transform.position, Quaternion.identity);
 							m_listFlag.Add (pass2);
 						}
 						else if (m_obj.name.Length == 4)
 						{
 							if(m_obj.name.Substring(1,2) == "10")
 							{
-								GameObject pass2 = (GameObject)Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,2))-1+i*3)*10)+int.Parse (m_obj.name.Substring (3,1))-1].transform.position, Quaternion.identity);
+								GameObject pass2 = Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,2))-1+i*3)*10)+int.Parse (m_obj.name.Substring (3,1))-1].transform.position, Quaternion.identity);
 								m_listFlag.Add (pass2);
 							}
 							else if (m_obj.name.Substring (1,2) != "10")
 							{
-								GameObject pass2 = (GameObject)Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i*3)*10)+int.Parse (m_obj.name.Substring (2,2))-1].transform.position, Quaternion.identity);
+								GameObject pass2 = Instantiate(m_flag, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i*3)*10)+int.Parse (m_obj.name.Substring (2,2))-1].transform.position, Quaternion.identity);
 								m_listFlag.Add (pass2);
 							}
 						}	
@@ -1776,7 +1776,7 @@ public class MultiplicationTablePartsManager : SectionManager {
 				}
 				// This progress marker is cloned before the template's children change, so it
 				// keeps child 2 only by having it set explicitly.
-				GameObject pass1 = (GameObject)Instantiate(m_flag, new Vector2(4.2f ,3.5f), Quaternion.identity);
+				GameObject pass1 = Instantiate(m_flag, new Vector2(4.2f ,3.5f), Quaternion.identity);
 				pass1.transform.GetChild (0).GetComponent <SpriteRenderer>().enabled = false;
 				pass1.transform.GetChild (1).GetComponent <SpriteRenderer>().enabled = false;
 				pass1.transform.GetChild (2).GetComponent <SpriteRenderer>().enabled = true;
@@ -1816,19 +1816,19 @@ public class MultiplicationTablePartsManager : SectionManager {
 			{
 				if( m_obj.name.Length == 3)
 				{
-					GameObject bomb = (GameObject)Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i)*10)+int.Parse (m_obj.name.Substring (2,1))-1].transform.position, Quaternion.identity);
+					GameObject bomb = Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i)*10)+int.Parse (m_obj.name.Substring (2,1))-1].transform.position, Quaternion.identity);
 					m_listbomb.Add (bomb);
 				}
 				else if (m_obj.name.Length == 4)
 				{
 					if(m_obj.name.Substring(1,2) == "10")
 					{
-						GameObject bomb = (GameObject)Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,2))-1+i)*10)+int.Parse (m_obj.name.Substring (3,1))-1].transform.position, Quaternion.identity);
+						GameObject bomb = Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,2))-1+i)*10)+int.Parse (m_obj.name.Substring (3,1))-1].transform.position, Quaternion.identity);
 						m_listbomb.Add (bomb);
 					}
 					else if (m_obj.name.Substring (1,2) != "10")
 					{
-						GameObject bomb = (GameObject)Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i)*10)+int.Parse (m_obj.name.Substring (2,2))-1].transform.position, Quaternion.identity);
+						GameObject bomb = Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i)*10)+int.Parse (m_obj.name.Substring (2,2))-1].transform.position, Quaternion.identity);
 						m_listbomb.Add (bomb);
 					}
 				}
@@ -1837,19 +1837,19 @@ public class MultiplicationTablePartsManager : SectionManager {
 			{
 				if( m_obj.name.Length == 3)
 				{
-					GameObject bomb = (GameObject)Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i*2)*10)+int.Parse (m_obj.name.Substring (2,1))-1].transform.position, Quaternion.identity);
+					GameObject bomb = Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i*2)*10)+int.Parse (m_obj.name.Substring (2,1))-1].transform.position, Quaternion.identity);
 					m_listbomb.Add (bomb);
 				}
 				else if (m_obj.name.Length == 4)
 				{
 					if(m_obj.name.Substring(1,2) == "10")
 					{
-						GameObject bomb = (GameObject)Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,2))-1+i*2)*10)+int.Parse (m_obj.name.Substring (3,1))-1].transform.position, Quaternion.identity);
+						GameObject bomb = Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,2))-1+i*2)*10)+int.Parse (m_obj.name.Substring (3,1))-1].transform.position, Quaternion.identity);
 						m_listbomb.Add (bomb);
 					}
 					else if (m_obj.name.Substring (1,2) != "10")
 					{
-						GameObject bomb = (GameObject)Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i*2)*10)+int.Parse (m_obj.name.Substring (2,2))-1].transform.position, Quaternion.identity);
+						GameObject bomb = Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i*2)*10)+int.Parse (m_obj.name.Substring (2,2))-1].transform.position, Quaternion.identity);
 						m_listbomb.Add (bomb);
 					}
 				}
@@ -1858,19 +1858,19 @@ public class MultiplicationTablePartsManager : SectionManager {
 			{
 				if( m_obj.name.Length == 3)
 				{
-					GameObject bomb = (GameObject)Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i*3)*10)+int.Parse (m_obj.name.Substring (2,1))-1].transform.position, Quaternion.identity);
+					GameObject bomb = Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i*3)*10)+int.Parse (m_obj.name.Substring (2,1))-1].transform.position, Quaternion.identity);
 					m_listbomb.Add (bomb);
 				}
 				else if (m_obj.name.Length == 4)
 				{
 					if(m_obj.name.Substring(1,2) == "10")
 					{
-						GameObject bomb = (GameObject)Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,2))-1+i*3)*10)+int.Parse (m_obj.name.Substring (3,1))-1].transform.position, Quaternion.identity);
+						GameObject bomb = Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,2))-1+i*3)*10)+int.Parse (m_obj.name.Substring (3,1))-1].transform.position, Quaternion.identity);
 						m_listbomb.Add (bomb);
 					}
 					else if (m_obj.name.Substring (1,2) != "10")
 					{
-						GameObject bomb = (GameObject)Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i*3)*10)+int.Parse (m_obj.name.Substring (2,2))-1].transform.position, Quaternion.identity);
+						GameObject bomb = Instantiate (m_bomb, m_listCube[((int.Parse (m_obj.name.Substring (1,1))-1+i*3)*10)+int.Parse (m_obj.name.Substring (2,2))-1].transform.position, Quaternion.identity);
 						m_listbomb.Add (bomb);
 					}
 				}
