@@ -416,12 +416,12 @@ public class MultiplyingWithParenthesesManager : SectionManager
 		
 		ChangeBackGround (m_BackGroundPrefab);
 
-		m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+		m_Ground = Instantiate(m_GroundPrefab);
 		m_Ground.name = "GreenGround";
 		m_Ground.transform.localScale = new Vector3(1,1,1);
         m_Ground.transform.position = new Vector3(0,-sizeY + m_Ground.GetComponent<Renderer>().bounds.extents.y,0);
 
-		m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+		m_FunctionGot = Instantiate(m_FunctionGotPrefab);
 		m_FunctionGot.name = "FunctionGot";
 		m_FunctionGot.transform.position = Vector3.zero;
 
@@ -792,7 +792,7 @@ public class MultiplyingWithParenthesesManager : SectionManager
 
 	private void InitCupboard()
 	{
-		m_Cupboard = Instantiate (m_CupboardPrefab) as GameObject;	
+		m_Cupboard = Instantiate (m_CupboardPrefab);	
 		m_Cupboard.name = "Cupboard";
 		m_Cupboard.transform.position = m_CupboardGoalDot.transform.position;
 
@@ -809,7 +809,7 @@ public class MultiplyingWithParenthesesManager : SectionManager
 	/// </summary>
 	private void InitCancelButton()
 	{
-		m_CancelButton = Instantiate(m_CancelButtonPrefab) as GameObject;
+		m_CancelButton = Instantiate(m_CancelButtonPrefab);
 		m_CancelButton.name = 0.ToString();
 		m_CancelButton.transform.parent = m_SelectTargetGroup.transform;
 		m_CancelButton.transform.localPosition = m_CancelButtonGoalDot.transform.position;
@@ -828,7 +828,7 @@ public class MultiplyingWithParenthesesManager : SectionManager
 
 		for (int i = 0; i < m_SelectTargetNumbers[m_currentTest]; i++) 
 		{
-			m_SelectTarget = Instantiate (m_SelectTargetPrefab) as GameObject;
+			m_SelectTarget = Instantiate (m_SelectTargetPrefab);
 
 			m_SelectTarget.name = (i + 1).ToString();
 			
@@ -854,7 +854,7 @@ public class MultiplyingWithParenthesesManager : SectionManager
 	
 	private void InitEquation_A()
 	{
-		m_Equation_A = Instantiate(m_EquationPrefab) as GameObject;
+		m_Equation_A = Instantiate(m_EquationPrefab);
 		m_Equation_A.name = "Equation_A";
 		m_Equation_A.transform.parent = m_EquationGroup.transform;
 		m_Equation_A.transform.position = m_EquationGoalDot.transform.position;
@@ -960,7 +960,7 @@ public class MultiplyingWithParenthesesManager : SectionManager
 		// layout list ahead of B's parts.
 		InitSignText (ref m_PlusSignText ,m_EquationGoalDot.transform.position + new Vector3(0,m_SignOffsetY,0),"+",80);	
 
-		m_Equation_B = Instantiate(m_EquationPrefab) as GameObject;
+		m_Equation_B = Instantiate(m_EquationPrefab);
 		m_Equation_B.name = "Equation_B";
 		m_Equation_B.transform.parent = m_EquationGroup.transform;
 		m_Equation_B.transform.position = m_EquationGoalDot.transform.position;
@@ -1098,7 +1098,7 @@ public class MultiplyingWithParenthesesManager : SectionManager
 	/// </summary>
 	private void InitNumberPanel()
 	{
-		m_NumberPanel = Instantiate(m_NumberPanelPrefab) as GameObject;	
+		m_NumberPanel = Instantiate(m_NumberPanelPrefab);	
 		m_NumberPanel.name = "NumberPanel";
 		m_NumberPanel.transform.position = m_NumberPanelGoalDot.transform.position;
 		m_NumberPanel.SetActive(false);
@@ -1113,7 +1113,7 @@ public class MultiplyingWithParenthesesManager : SectionManager
 	/// <param name="TextNum">Number.</param>
 	private void InitSignText(ref GameObject TextTarget ,Vector3 TextPos,string TextNum,int FontSize)
 	{
-		TextTarget = Instantiate(m_TextMeshPrefab) as GameObject;	
+		TextTarget = Instantiate(m_TextMeshPrefab);	
 		TextTarget.name = "TextTarget";
 		TextTarget.transform.parent = m_NumberTextGroup.transform;
 		TextTarget.transform.position = TextPos;
@@ -1133,7 +1133,7 @@ public class MultiplyingWithParenthesesManager : SectionManager
 		// one scaled item width apart.
 		for (int i = 0; i < Number; i++) 
 		{
-			m_Target = Instantiate(m_TargetPrefab) as GameObject;	
+			m_Target = Instantiate(m_TargetPrefab);	
 			m_Target.name = "Target";
 			m_Target.transform.parent = m_ProduceTargetGroup.transform;
 			m_Target.transform.position = Pos.transform.position;
@@ -1166,7 +1166,7 @@ public class MultiplyingWithParenthesesManager : SectionManager
 
 			for (int i = 0;i < TargetIst.Count;i ++) 
 			{
-				MulTargetIst[j].Add(Instantiate(TargetIst[i]) as GameObject);
+				MulTargetIst[j].Add(Instantiate(TargetIst[i]));
 			}
 
 			GameObject MulTraget = new GameObject("MulTarget");
