@@ -265,7 +265,7 @@ public class NPAMPartnersManager : SectionManager {
 		p_player.transform.position = new Vector3(p_player.transform.position.x, -3.35f, 0);
 		
 		/* groundPrefab aufbauen und Position definieren */
-		m_ground = Instantiate(m_groundPrefab) as GameObject;
+		m_ground = Instantiate(m_groundPrefab);
 		m_ground.name = "Ground";
 		m_ground.transform.position = new Vector3(m_ground.transform.position.x, m_ground.transform.position.y-3.5f, 0);
 		m_ground.GetComponent<SpriteRenderer>().sortingOrder = 3;
@@ -282,14 +282,14 @@ public class NPAMPartnersManager : SectionManager {
 		}
 				
 		/* Pfeil aufbauen und Position bestimmen */
-		m_arrow = Instantiate(m_arrowPrefab) as GameObject;
+		m_arrow = Instantiate(m_arrowPrefab);
 		m_arrow.name = "Arrow";
 		m_arrow.transform.position = new Vector3(m_arrow.transform.position.x, m_ground.transform.position.y-0.5f, 0);
 		m_arrow.transform.Find("Num").GetComponent<TextMesh>().text = m_randomNum[m_currentTest].ToString();
 		m_arrow.transform.SetParent(m_ground.transform);
 		
 		/* topWoodPrefab aufbauen */
-		m_topWood = Instantiate(m_topWoodPrefab) as GameObject;
+		m_topWood = Instantiate(m_topWoodPrefab);
 		m_topWood.name = "TopWood";
 
 		/* m_parent eingebaut damit alle Quadrat besser verwalten kann */
@@ -456,7 +456,7 @@ public class NPAMPartnersManager : SectionManager {
 			
 			// A zero tile makes no bar. It only moves to the left edge and is then hidden.
 			if(sender.name != 0.ToString()){
-				m_pinkSquare = Instantiate(m_pinkSquarePrefab) as GameObject;
+				m_pinkSquare = Instantiate(m_pinkSquarePrefab);
 				m_pinkSquare.name = "PinkSquare";
 				m_pinkSquare.transform.position = new Vector3(m_ground.transform.Find("2").Find("Left").position.x,0,0);
 				m_pinkSquare.transform.Find("Middle").localScale =
@@ -487,7 +487,7 @@ public class NPAMPartnersManager : SectionManager {
 			float m_pinkSquareWidth = m_pinkSquarePrefab.transform.Find("Middle").GetComponent<Renderer>().bounds.size.x;
 			float m_pinkSquareScaleX = m_massSquareX/m_pinkSquareWidth;
 			if(sender.name != 0.ToString()){
-				m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+				m_yellowSquare = Instantiate(m_yellowSquarePrefab);
 				m_yellowSquare.name = "YellowSquare";
 				// The yellow bar starts where the pink bar ends, or at the left edge when the
 				// first pick was zero.
@@ -737,7 +737,7 @@ public class NPAMPartnersManager : SectionManager {
 			
 			float m_squareWidth = m_pinkSquarePrefab.transform.Find("Middle").GetComponent<Renderer>().bounds.size.x;
 			float m_RedScale = m_redHoleWidht/m_squareWidth;
-			m_redSquare  = Instantiate(m_pinkSquarePrefab) as GameObject;
+			m_redSquare  = Instantiate(m_pinkSquarePrefab);
 			m_redSquare.transform.Find("Middle").GetComponent<SpriteRenderer>().color = Color.red;
 			m_redSquare.transform.Find("Num").gameObject.SetActive(false);
 			m_redSquare.transform.Find("Middle").localScale =
