@@ -219,13 +219,13 @@ public class NegativeNumberSaidMethodManager : SectionManager
         float toolBarHeight = 6f;
 
 		ChangeBackGround(m_BackGroundPrefab);
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "Ground";
         // Sets the ground's bottom edge at y = -6.
         m_Ground.transform.position = new Vector3(0, -toolBarHeight + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
         m_Ground.transform.localScale=Vector3.one;
 
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position=Vector3.zero;
     }
@@ -341,7 +341,7 @@ public class NegativeNumberSaidMethodManager : SectionManager
 
     private void InitBlackboard()
     {
-        m_Blackboard = Instantiate(m_BlackboardPrefab) as GameObject;
+        m_Blackboard = Instantiate(m_BlackboardPrefab);
         m_Blackboard.name          ="Blackboard";
         m_Blackboard.transform.position=m_BlackboardGoalDot.transform.position;
     }
@@ -350,7 +350,7 @@ public class NegativeNumberSaidMethodManager : SectionManager
     {
         for(int i=0;i<SelectCount-1;i++)
         {
-            m_SelectText=Instantiate(m_SelectTextPrefab) as GameObject;
+            m_SelectText=Instantiate(m_SelectTextPrefab);
             m_SelectText.name=i.ToString();
             m_SelectText.transform.parent=m_UpSelectGroup.transform;
             m_SelectText.transform.localPosition=m_UpSelectGoalDot.transform.position;
@@ -382,7 +382,7 @@ public class NegativeNumberSaidMethodManager : SectionManager
         // matching numeral and one extra remains as a distractor.
         for(int i=0;i<SelectCount;i++)
         {
-            m_SelectText=Instantiate(m_SelectTextPrefab) as GameObject;
+            m_SelectText=Instantiate(m_SelectTextPrefab);
             m_SelectText.name=i.ToString();
             m_SelectText.transform.parent=m_DownSelectGroup.transform;
             m_SelectText.transform.localPosition=m_DownSelectGoalDot.transform.position;
