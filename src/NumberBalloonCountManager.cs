@@ -121,10 +121,10 @@ public class NumberBalloonCountManager : SectionManager
         clickNum = 0;
         parentGo = new GameObject("Parent");
         // ground
-        groundGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
+        groundGo = Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
         groundGo.transform.parent = parentGo.transform;
         // chain
-        GameObject chain = (GameObject)Instantiate(Section_Prefab.transform.Find("Chain").gameObject);
+        GameObject chain = Instantiate(Section_Prefab.transform.Find("Chain").gameObject);
         chain.name = "Chain";
         chain.transform.parent = parentGo.transform;
 
@@ -132,7 +132,7 @@ public class NumberBalloonCountManager : SectionManager
         int color = colorArr[m_currentTest];
         for (int i = 0; i < num; i++)
         {
-            GameObject balloonGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Balloon").gameObject);
+            GameObject balloonGo = Instantiate(Section_Prefab.transform.Find("Balloon").gameObject);
             // Balloons are named "1" to num. Later steps look them up with parentGo.Find(i) and
             // parse the name as the balloon's position in the row.
             balloonGo.name = (i + 1).ToString();
@@ -154,15 +154,15 @@ public class NumberBalloonCountManager : SectionManager
 
         if (m_currentLevel != 0) // 鍒€搴曠灛
         {
-            knifeButtonGo = (GameObject)Instantiate(Section_Prefab.transform.Find("AllKnifeButton").gameObject);
+            knifeButtonGo = Instantiate(Section_Prefab.transform.Find("AllKnifeButton").gameObject);
             knifeButtonGo.transform.parent = parentGo.transform;
             if (m_currentLevel == 1)
             {
-                numBorderGo = (GameObject)Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
+                numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
                 numBorderGo.SetActive(false);
                 for (int i = 0; i < 5; i++)
                 {
-                    GameObject knifeGo = (GameObject)Instantiate(knifeButtonGo.transform.Find("Knife").gameObject);
+                    GameObject knifeGo = Instantiate(knifeButtonGo.transform.Find("Knife").gameObject);
                     knifeGo.name = (i + 1).ToString();
                     knifeGo.transform.parent = knifeButtonGo.transform;
                     // The five knife copies are named "1" to "5" and placed at 5/3*(i+1)-5, which
@@ -184,7 +184,7 @@ public class NumberBalloonCountManager : SectionManager
                 int[] arr = numList[m_currentTest];
                 for (int i = 0; i < 3; i++)
                 {
-                    GameObject k1_go = (GameObject)Instantiate(Section_Prefab.transform.Find("KnifeButton").gameObject);
+                    GameObject k1_go = Instantiate(Section_Prefab.transform.Find("KnifeButton").gameObject);
                     // The three option buttons sit at x = -4, 0 and 4, at the height of the hidden
                     // knife row.
                     k1_go.transform.position = new Vector3(-4 + i * 4, knifeButtonGo.transform.position.y, 0);
@@ -380,7 +380,7 @@ public class NumberBalloonCountManager : SectionManager
             // The collider is disabled before the animation so a balloon cannot be cut twice. Its
             // label becomes the order in which it was cut, not its position.
             sender.transform.GetComponent<BoxCollider2D>().enabled = false;
-            GameObject knife1 = (GameObject)Instantiate(Section_Prefab.transform.Find("Knife").gameObject);
+            GameObject knife1 = Instantiate(Section_Prefab.transform.Find("Knife").gameObject);
             float length = sender.transform.parent.parent.Find("Down").GetComponent<SpriteRenderer>().bounds.size.x;
             knife1.transform.position = new Vector3(sender.transform.parent.parent.position.x - length / 2, 
                 sender.transform.parent.parent.position.y, 0);
@@ -495,7 +495,7 @@ public class NumberBalloonCountManager : SectionManager
             parentGo.transform.Find("K_Parent").gameObject.SetActive(false);
             for (int i = 0; i < s_num; i++)
             {
-                GameObject knifeGo = (GameObject)Instantiate(knifeButtonGo.transform.Find("Knife").gameObject);
+                GameObject knifeGo = Instantiate(knifeButtonGo.transform.Find("Knife").gameObject);
                 knifeGo.transform.GetComponent<SpriteRenderer>().color = Vector4.one;
                 knifeGo.transform.GetComponent<BoxCollider2D>().enabled = false;
                 knifeGo.name = (i + 1).ToString();
