@@ -157,22 +157,22 @@ public class NumberComparisonManager : SectionManager
 		GameObject tempButton;
 		for(int i = 0;i < 3;i ++)
 		{
-			tempButton = Instantiate(m_buttonPrefab) as GameObject;
+			tempButton = Instantiate(m_buttonPrefab);
 			tempButton.transform.position = new Vector3(-4.5f + 4.5f * i, -2f, 0f);
 			GameObject tempObj = null;
 			if(IntTemp[i] == 0)
 			{
-				tempObj = Instantiate(m_daYuPrefab) as GameObject;
+				tempObj = Instantiate(m_daYuPrefab);
 				tempObj.name = "dayu";
 			}
 			else if(IntTemp[i] == 1)
 			{
-				tempObj = Instantiate(m_xuYuPrefab) as GameObject;
+				tempObj = Instantiate(m_xuYuPrefab);
 				tempObj.name = "xiaoyu";
 			}
 			else 
 			{
-				tempObj = Instantiate(m_dengYuPrefab) as GameObject;
+				tempObj = Instantiate(m_dengYuPrefab);
 				tempObj.name = "dengyu";
 			}
 			tempObj.transform.position = tempButton.transform.position;
@@ -185,7 +185,7 @@ public class NumberComparisonManager : SectionManager
 			tempButton.AddComponent<BoxCollider2D >();
 			tempButton.AddComponent<OnMouseAction>();
 		}
-		m_LText = Instantiate(m_textPrefab) as GameObject;
+		m_LText = Instantiate(m_textPrefab);
 		m_LText.transform.position = new Vector3(-3f, 3.5f, 0);
 		m_LText.transform.parent = m_parent.transform;
 		int E = 1;
@@ -206,7 +206,7 @@ public class NumberComparisonManager : SectionManager
 			m_LText.transform.Find(E.ToString()).GetComponent<TextMesh>().text = (m_LNum[m_currentTest]%(E * 10)/E).ToString() + (E.ToString().Length % 4 == 0 ? "," : string.Empty);
 		}
 		
-		m_RText = Instantiate(m_textPrefab) as GameObject;
+		m_RText = Instantiate(m_textPrefab);
 		// The longer of the two numbers sets the digit count that is laid out.
 		string tempStr = (m_RNum[m_currentTest] > m_LNum[m_currentTest]) ? m_RNum[m_currentTest].ToString() : m_LNum[m_currentTest].ToString();
 		// The right number is placed by the length of the longer number. Three digits give x=1.0,
@@ -227,7 +227,7 @@ public class NumberComparisonManager : SectionManager
 			m_RText.transform.Find(E.ToString()).GetComponent<TextMesh>().text = (m_RNum[m_currentTest]%(E * 10)/E).ToString() + (E.ToString().Length % 4 == 0 ? "," : string.Empty);
 		}
 		
-		m_quan = Instantiate(m_quanPrefab) as GameObject;
+		m_quan = Instantiate(m_quanPrefab);
 		m_quan.transform.position = new Vector3(0, 3.5f, 0);
 		m_quan.transform.parent = m_parent.transform;
 		p_player.transform.localScale = new Vector3(0.7f, 0.7f, 1);
@@ -423,7 +423,7 @@ public class NumberComparisonManager : SectionManager
 		tempY = m_RText.transform.Find("index").transform.position.y;
 		m_RText.transform.Find("index").transform.position = new Vector3(tempX, tempY);
 		
-		m_moveLtext = Instantiate(m_LText.transform.Find(m_state.ToString()).gameObject) as GameObject;
+		m_moveLtext = Instantiate(m_LText.transform.Find(m_state.ToString()).gameObject);
 		m_moveLtext.transform.position = m_LText.transform.Find(m_state.ToString()).position;
 		if(m_LText.transform.Find((m_state*10).ToString()))
 		{
@@ -440,7 +440,7 @@ public class NumberComparisonManager : SectionManager
 			m_moveLtext.GetComponent<TextMesh>().text = m_moveLtext.GetComponent<TextMesh>().text.Split(',')[0];
 		}
 		
-		m_moveRtext = Instantiate(m_RText.transform.Find(m_state.ToString()).gameObject) as GameObject;
+		m_moveRtext = Instantiate(m_RText.transform.Find(m_state.ToString()).gameObject);
 		m_moveRtext.transform.position = m_RText.transform.Find(m_state.ToString()).position;
 		if(m_RText.transform.Find((m_state*10).ToString()))
 		{
@@ -464,7 +464,7 @@ public class NumberComparisonManager : SectionManager
 	{
 		for(int i = 0;i < int.Parse(m_moveLtext.GetComponent<TextMesh>().text);i ++)
 		{
-			m_LRecet.Add(Instantiate(m_rectPrefab) as GameObject);
+			m_LRecet.Add(Instantiate(m_rectPrefab));
 			// One block per unit of the digit, centred on y=-1. Three blocks of height h sit at
 			// -1-h, -1 and -1+h. A zero digit gives no blocks.
 			m_LRecet[i].transform.position = new Vector3(m_moveLtext.transform.position.x, -1f + i * m_rectSizeY - int.Parse(m_moveLtext.GetComponent<TextMesh>().text) * m_rectSizeY / 2 + m_rectSizeY / 2, 0);
@@ -472,7 +472,7 @@ public class NumberComparisonManager : SectionManager
 		}
 		for(int i = 0;i < int.Parse(m_moveRtext.GetComponent<TextMesh>().text);i ++)
 		{
-			m_RRecet.Add(Instantiate(m_rectPrefab) as GameObject);
+			m_RRecet.Add(Instantiate(m_rectPrefab));
 			m_RRecet[i].transform.position = new Vector3(m_moveRtext.transform.position.x, -1f + i * m_rectSizeY - int.Parse(m_moveRtext.GetComponent<TextMesh>().text) * m_rectSizeY / 2 + m_rectSizeY / 2, 0);
 			m_RRecet[i].transform.parent = m_parent.transform;
 		}
@@ -488,17 +488,17 @@ public class NumberComparisonManager : SectionManager
 		// The block counts equal the two digits, so this picks the sign that holds for this place.
 		if(m_LRecet.Count > m_RRecet.Count)
 		{
-			m_moveSign = Instantiate(m_daYuPrefab) as GameObject;
+			m_moveSign = Instantiate(m_daYuPrefab);
 			m_moveSign.name = "dayu";
 		}
 		else if(m_LRecet.Count < m_RRecet.Count)
 		{
-			m_moveSign = Instantiate(m_xuYuPrefab) as GameObject;
+			m_moveSign = Instantiate(m_xuYuPrefab);
 			m_moveSign.name = "xiaoyu";
 		}
 		else if(m_LRecet.Count == m_RRecet.Count)
 		{
-			m_moveSign = Instantiate(m_dengYuPrefab) as GameObject;
+			m_moveSign = Instantiate(m_dengYuPrefab);
 			m_moveSign.name = "dengyu";
 		}
 		m_moveSign.transform.position = new Vector3(0, tempY);
