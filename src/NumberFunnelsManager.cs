@@ -161,9 +161,9 @@ public class NumberFunnelsManager : SectionManager {
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = p_assetBundle.LoadAsset<Sprite>("BG_section5");
         m_duringAnimation = false;
         clickNum = 0;
-        groundGo = (GameObject)Instantiate(GroundPrefab);
-        numGo = (GameObject)Instantiate(NumPrefab);
-        upTextGo = (GameObject)Instantiate(UpTextPrefab);
+        groundGo = Instantiate(GroundPrefab);
+        numGo = Instantiate(NumPrefab);
+        upTextGo = Instantiate(UpTextPrefab);
         
         // The place label shows the step. For example, decimal -1 gives 10^2 = 100.
         upTextGo.transform.Find("Num").GetComponent<TextMesh>().text = Mathf.Pow(10, decimalArr[m_currentTest] + 3).ToString();
@@ -267,14 +267,14 @@ public class NumberFunnelsManager : SectionManager {
 
         if (m_currentLevel > 5) {
             groundGo.SetActive(false);
-            keyboardGo = (GameObject)Instantiate(KeyboardPrefab.transform.Find("TensKeyboard").gameObject);
+            keyboardGo = Instantiate(KeyboardPrefab.transform.Find("TensKeyboard").gameObject);
             // The input row has 4 + decimal digit boxes: four for thousands and three for
             // hundreds.
             if (decimalArr[m_currentTest] == 0) {
-                k_numGo = (GameObject)Instantiate(KeyboardPrefab.transform.Find("Thousands").gameObject);
+                k_numGo = Instantiate(KeyboardPrefab.transform.Find("Thousands").gameObject);
             }
             else {
-                k_numGo = (GameObject)Instantiate(KeyboardPrefab.transform.Find("Hundreds").gameObject);
+                k_numGo = Instantiate(KeyboardPrefab.transform.Find("Hundreds").gameObject);
             }
             k_numGo.transform.position = new Vector3(0, -3, 0);
             // The keyboard follows the digit box at clickNum, starting at the first box.
@@ -545,7 +545,7 @@ public class NumberFunnelsManager : SectionManager {
         // For level 3 and the typed-answer levels, the step label is first flown to the rounding
         // digit and the rounded number is then slid onto its mark.
         if (m_currentLevel == 3 || m_currentLevel > 5) {
-            GameObject nullNumGo = (GameObject)Instantiate(upTextGo.transform.Find("Num").gameObject);
+            GameObject nullNumGo = Instantiate(upTextGo.transform.Find("Num").gameObject);
             nullNumGo.transform.position = upTextGo.transform.Find("Num").position;
             iTween.ScaleTo(nullNumGo, iTween.Hash("x", 1.3f, "y", 1.3f, "easeType", "Linear", "time", 0.2f));
             yield return new WaitForSeconds(0.2f);
@@ -557,7 +557,7 @@ public class NumberFunnelsManager : SectionManager {
             for (int i = 0; i < Mathf.Abs(decimalArr[m_currentTest]); i++) {
                 nullNumGo.transform.GetComponent<TextMesh>().text = "  " + nullNumGo.transform.GetComponent<TextMesh>().text;
             }
-            GameObject moveNumGo = (GameObject)Instantiate(numGo);
+            GameObject moveNumGo = Instantiate(numGo);
             moveNumGo.transform.position = numGo.transform.position;
             moveNumGo.transform.Find("SelectSprite").gameObject.SetActive(true);
             moveNumGo.transform.Find("SelectSprite").position = new Vector3(numGo.transform.Find(Mathf.Abs(decimalArr[m_currentTest]).ToString()).position.x, numGo.transform.Find("SelectSprite").position.y, 0);
@@ -582,7 +582,7 @@ public class NumberFunnelsManager : SectionManager {
 
         // The copy of the marks is made non-interactive and recoloured, then it rises to y = 0 to
         // form the upper reference line.
-        GameObject numberOfLineGo = (GameObject)Instantiate(groundGo.transform.Find("NumberOfLine").gameObject);
+        GameObject numberOfLineGo = Instantiate(groundGo.transform.Find("NumberOfLine").gameObject);
         numberOfLineGo.transform.position = groundGo.transform.Find("NumberOfLine").position;
         for (int i = 0; i < 7; i++) {
             numberOfLineGo.transform.Find(i.ToString() + "/BlueSquare").gameObject.SetActive(false);
@@ -592,7 +592,7 @@ public class NumberFunnelsManager : SectionManager {
         iTween.MoveTo(numberOfLineGo, iTween.Hash("y", 0, "easeType", "Linear", "time", 1));
         yield return new WaitForSeconds(1);
         numberOfLineGo.transform.parent = upTextGo.transform;
-        GameObject moveNumGo2 = (GameObject)Instantiate(numGo);
+        GameObject moveNumGo2 = Instantiate(numGo);
         numGo.transform.GetComponent<TextMesh>().color = Color.gray;
         moveNumGo2.transform.parent = upTextGo.transform;
         moveNumGo2.transform.position = numGo.transform.position;
@@ -604,7 +604,7 @@ public class NumberFunnelsManager : SectionManager {
         // The final position is set again after the tween so that the red square is placed from an
         // exact position.
         moveNumGo2.transform.position = new Vector3((numberOfLineGo.transform.Find((positionNum + 1).ToString()).position.x - numberOfLineGo.transform.Find(positionNum.ToString()).position.x) * ((int)numArr[m_currentTest] % (int)Mathf.Pow(10, decimalArr[m_currentTest] + 3) / Mathf.Pow(10, decimalArr[m_currentTest] + 3)) + numberOfLineGo.transform.Find(positionNum.ToString()).position.x, numberOfLineGo.transform.Find((positionNum + 1).ToString()).position.y + 0.6f, 0);
-        redSquareGo = (GameObject)Instantiate(RedSquarePrefab);
+        redSquareGo = Instantiate(RedSquarePrefab);
         redSquareGo.transform.position = new Vector3(moveNumGo2.transform.position.x, numberOfLineGo.transform.Find((positionNum + 1).ToString()).position.y + 0.06f, 0);
         groundGo.transform.Find("Dashed").gameObject.SetActive(true);
         m_duringAnimation = false;
@@ -647,7 +647,7 @@ public class NumberFunnelsManager : SectionManager {
             sender.transform.Find("BlueSquare").GetComponent<SpriteRenderer>().sortingOrder = 6;
             groundGo.transform.GetComponent<SpriteRenderer>().sortingOrder = 5;
 
-            GameObject yellowBowlGo = (GameObject)Instantiate(YellowBowlPrefab);
+            GameObject yellowBowlGo = Instantiate(YellowBowlPrefab);
             yellowBowlGo.transform.GetComponent<PolygonCollider2D>().enabled = false;
             yellowBowlGo.transform.position = new Vector3(sender.transform.position.x, -2, 0);
             // On a correct answer, physics drops the square into the bowl for 2 seconds. It is
@@ -741,7 +741,7 @@ public class NumberFunnelsManager : SectionManager {
             iTween.ScaleTo(k_numGo, iTween.Hash("x", 0.4f, "y", 0.4f, "easeType", "Linear", "time", 0.5f));
             yield return new WaitForSeconds(0.5f);
 
-            GameObject fullSquareGo = (GameObject)Instantiate(groundGo.transform.Find("NumberOfLine/1/BlueSquare").gameObject);
+            GameObject fullSquareGo = Instantiate(groundGo.transform.Find("NumberOfLine/1/BlueSquare").gameObject);
             fullSquareGo.gameObject.SetActive(true);
             fullSquareGo.transform.GetComponent<SpriteRenderer>().sortingOrder = 6;
             fullSquareGo.transform.position = new Vector3(arrp_x, -4.419f, 0);
@@ -776,7 +776,7 @@ public class NumberFunnelsManager : SectionManager {
             }
 
             groundGo.transform.GetComponent<SpriteRenderer>().sortingOrder = 5;
-            GameObject yellowBowlGo = (GameObject)Instantiate(YellowBowlPrefab);
+            GameObject yellowBowlGo = Instantiate(YellowBowlPrefab);
             yellowBowlGo.transform.GetComponent<PolygonCollider2D>().enabled = false;
             // The bowl always sits under the correct mark, so the square falls toward the right
             // answer whatever was typed.
@@ -853,7 +853,7 @@ public class NumberFunnelsManager : SectionManager {
             m_duringAnimation = false;
         }
         else {
-            GameObject moveNumGo = (GameObject)Instantiate(upTextGo.transform.Find("Num").gameObject);
+            GameObject moveNumGo = Instantiate(upTextGo.transform.Find("Num").gameObject);
             moveNumGo.transform.position = upTextGo.transform.Find("Num").position;
             moveNumGo.transform.GetComponent<TextMesh>().color = new Vector4(0, 92 / 255f, 143 / 255f, 1);
 
