@@ -180,22 +180,22 @@ public class NumberLineDivisionManager : SectionManager
         p_player.transform.position = new Vector2(-8.6f, -10f);
         p_beaconMiddle.transform.localScale = new Vector2(0.1f, 12f);
 
-        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
 
-        m_corrdinate = Instantiate(m_corrdinatePrefabs, new Vector2(0, -2.08f), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_number = Instantiate(m_numberPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_light = Instantiate(m_lightPrefabs, new Vector2(100, -0.33f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_corrdinate = Instantiate(m_corrdinatePrefabs, new Vector2(0, -2.08f), Quaternion.Euler(0, 0, 0));
+        m_number = Instantiate(m_numberPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_light = Instantiate(m_lightPrefabs, new Vector2(100, -0.33f), Quaternion.Euler(0, 0, 0));
 
-        m_flashlight = Instantiate(m_flashlightPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_car = Instantiate(m_carPrefabs, new Vector2(-10f, -3.23f), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_empty = Instantiate(m_emptyPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_flashlight = Instantiate(m_flashlightPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_car = Instantiate(m_carPrefabs, new Vector2(-10f, -3.23f), Quaternion.Euler(0, 0, 0));
+        m_empty = Instantiate(m_emptyPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
         m_obstracle = Instantiate(m_obstraclePrefabs);
 
-        m_window = Instantiate(m_windowPrefabs, new Vector2(m_car.transform.position.x + 0.19f, m_car.transform.position.y + 0.315f), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_treecar = Instantiate(m_treecarPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_box = Instantiate(m_boxPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_window = Instantiate(m_windowPrefabs, new Vector2(m_car.transform.position.x + 0.19f, m_car.transform.position.y + 0.315f), Quaternion.Euler(0, 0, 0));
+        m_treecar = Instantiate(m_treecarPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_box = Instantiate(m_boxPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
 
         m_window.transform.parent = m_car.transform;
 
@@ -327,24 +327,24 @@ public class NumberLineDivisionManager : SectionManager
     {
         m_topic = Instantiate(m_empty);
         m_topic.name = "topic";
-        GameObject topicmultiplier1 = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject topicmultiplier1 = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0));
         topicmultiplier1.GetComponent<TextMesh>().text = m_listmultiplier1[m_currentTest] + "";
         topicmultiplier1.transform.parent = m_topic.transform;
 
-        GameObject topicstr = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject topicstr = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0));
         topicstr.GetComponent<TextMesh>().text = m_str + "";
         topicstr.transform.parent = m_topic.transform;
 
-        GameObject topicmultiplier2 = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject topicmultiplier2 = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0));
         topicmultiplier2.GetComponent<TextMesh>().text = m_listmultiplier2[m_currentTest] + "";
         topicmultiplier2.transform.parent = m_topic.transform;
 
-        GameObject topicstr2 = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject topicstr2 = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0));
         topicstr2.GetComponent<TextMesh>().text = "=";
         topicstr2.transform.parent = m_topic.transform;
         topicstr2.GetComponent<MeshRenderer>().enabled = false;
 
-        GameObject topicresult = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject topicresult = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0));
         topicresult.GetComponent<TextMesh>().text = m_listmultresult[m_currentTest] + "";
         topicresult.transform.parent = m_topic.transform;
         topicresult.GetComponent<MeshRenderer>().enabled = false;
@@ -369,24 +369,24 @@ public class NumberLineDivisionManager : SectionManager
     {
         m_topic = Instantiate(m_empty);
         m_topic.name = "topic";
-        GameObject topicdividend = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject topicdividend = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0));
         topicdividend.GetComponent<TextMesh>().text = m_listdividend[m_currentTest] + "";
         topicdividend.transform.parent = m_topic.transform;
 
-        GameObject topicstr = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject topicstr = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0));
         topicstr.GetComponent<TextMesh>().text = m_str1 + "";
         topicstr.transform.parent = m_topic.transform;
 
-        GameObject topicdivisor = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject topicdivisor = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0));
         topicdivisor.GetComponent<TextMesh>().text = m_listdivisior[m_currentTest] + "";
         topicdivisor.transform.parent = m_topic.transform;
 
-        GameObject topicstr2 = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject topicstr2 = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0));
         topicstr2.GetComponent<TextMesh>().text = "=";
         topicstr2.transform.parent = m_topic.transform;
         topicstr2.GetComponent<MeshRenderer>().enabled = false;
 
-        GameObject topicresult = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject topicresult = Instantiate(m_text, m_topic.transform.position, Quaternion.Euler(0, 0, 0));
         topicresult.GetComponent<TextMesh>().text = m_listdivireult[m_currentTest] + "";
         topicresult.transform.parent = m_topic.transform;
         topicresult.GetComponent<MeshRenderer>().enabled = false;
@@ -691,7 +691,7 @@ public class NumberLineDivisionManager : SectionManager
             m_drawline = true;
 
             yield return new WaitForSeconds(.5f);
-            m_answer = Instantiate(m_answerPrefabs, new Vector2(m_listvecStop[0].x - 0.2f, m_listvecStop[0].y - 0.1f), Quaternion.Euler(0, 0, 0)) as GameObject;
+            m_answer = Instantiate(m_answerPrefabs, new Vector2(m_listvecStop[0].x - 0.2f, m_listvecStop[0].y - 0.1f), Quaternion.Euler(0, 0, 0));
             m_answer.name = "answer";
 
             m_answer.GetComponent<TextMesh>().text = n + "";
@@ -790,11 +790,11 @@ public class NumberLineDivisionManager : SectionManager
         // above the truck.
         if (n == 1)
         {
-            m_answer = Instantiate(m_answerPrefabs, new Vector2(obj.transform.position.x, obj.transform.position.y + 2f), Quaternion.Euler(0, 0, 0)) as GameObject;
+            m_answer = Instantiate(m_answerPrefabs, new Vector2(obj.transform.position.x, obj.transform.position.y + 2f), Quaternion.Euler(0, 0, 0));
         }
         else
         {
-            m_answer = Instantiate(m_answerPrefabs, new Vector2(obj.transform.position.x, obj.transform.position.y), Quaternion.Euler(0, 0, 0)) as GameObject;
+            m_answer = Instantiate(m_answerPrefabs, new Vector2(obj.transform.position.x, obj.transform.position.y), Quaternion.Euler(0, 0, 0));
         }
         m_answer.name = "answer";
         m_answer.GetComponent<TextMesh>().text = n + "";
