@@ -137,7 +137,7 @@ public class NumberLineMultiplicationManager : SectionManager
 		float fl = 1.5111111f;
 		for (int i = 0; i < 10; i++)
 		{
-			GameObject obj = Instantiate(m_light) as GameObject;
+			GameObject obj = Instantiate(m_light);
 			m_listLight.Add(obj);
 			// Input handlers tell objects apart by the first two characters of the name, and they
 			// recover the stop index by parsing the rest. "LL" + index must keep this form.
@@ -162,7 +162,7 @@ public class NumberLineMultiplicationManager : SectionManager
 		// width past its left stop.
 		for (int i = 0; i < 9; i++)
 		{
-			GameObject obj = Instantiate(m_yellow) as GameObject;
+			GameObject obj = Instantiate(m_yellow);
 			obj.transform.parent = emp2.transform;
 			m_listYellow.Add(obj);
 			obj.transform.position = new Vector2(-6.8f + obj.transform.GetChild(0).GetComponent<SpriteRenderer>().bounds.size.x * (0.5f + i), -0.934f);
@@ -177,7 +177,7 @@ public class NumberLineMultiplicationManager : SectionManager
 		m_listEmpty.Add(emp);
 		for (int i = 0; i < 5; i++)
 		{
-			GameObject obj = Instantiate(m_text) as GameObject;
+			GameObject obj = Instantiate(m_text);
 			obj.transform.position = new Vector2(-2 + i, 4.5f);
 			m_listtext.Add(obj);
 			obj.transform.parent = emp.transform;
@@ -211,7 +211,7 @@ public class NumberLineMultiplicationManager : SectionManager
 		m_listEmpty.Add(emp3);
 		for (int i = 0; i < 10; i++)
 		{
-			GameObject obj = Instantiate(m_number) as GameObject;
+			GameObject obj = Instantiate(m_number);
 			// "NN" + digit. DownKeyBoard reads the typed digit back from this name.
 			obj.name = "NN" + i + "";
 			obj.transform.GetChild(3).GetComponent<TextMesh>().text = "" + i + "";
@@ -223,7 +223,7 @@ public class NumberLineMultiplicationManager : SectionManager
 		{
 			for (int i = 0; i < 2; i++)
 			{
-				GameObject obj = Instantiate(m_bd) as GameObject;
+				GameObject obj = Instantiate(m_bd);
 				obj.transform.parent = emp3.transform;
 				m_listBd.Add(obj);
 			}
@@ -240,7 +240,7 @@ public class NumberLineMultiplicationManager : SectionManager
 		{
 			for (int i = 0; i < 1; i++)
 			{
-				GameObject obj = Instantiate(m_bd) as GameObject;
+				GameObject obj = Instantiate(m_bd);
 				obj.transform.parent = emp3.transform;
 				m_listBd.Add(obj);
 			}
@@ -269,19 +269,19 @@ public class NumberLineMultiplicationManager : SectionManager
 
 		// Templates are instantiated at (100,100), which is off screen. Only their clones are
 		// placed on the line.
-		m_bj = Instantiate(m_bjPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
+		m_bj = Instantiate(m_bjPrefabs, new Vector2(100f, 100f), Quaternion.identity);
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
 
-		m_road = Instantiate(m_roadPrefabs, new Vector2(0, -7), Quaternion.identity) as GameObject;
-		m_yellow = Instantiate(m_yellowPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_light = Instantiate(m_lightPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_bd = Instantiate(m_bdPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_number = Instantiate(m_numberPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_return = Instantiate(m_returnPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_keyboard = Instantiate(m_keyboardPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_text = Instantiate(m_textPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_bjbd = Instantiate(m_bjbdPrefabs, new Vector2(0f, 5.6f), Quaternion.identity) as GameObject;
-		m_circle = Instantiate(m_circlePrfabs, new Vector2(0, 5.68f), Quaternion.identity) as GameObject;
+		m_road = Instantiate(m_roadPrefabs, new Vector2(0, -7), Quaternion.identity);
+		m_yellow = Instantiate(m_yellowPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_light = Instantiate(m_lightPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_bd = Instantiate(m_bdPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_number = Instantiate(m_numberPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_return = Instantiate(m_returnPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_keyboard = Instantiate(m_keyboardPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_text = Instantiate(m_textPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_bjbd = Instantiate(m_bjbdPrefabs, new Vector2(0f, 5.6f), Quaternion.identity);
+		m_circle = Instantiate(m_circlePrfabs, new Vector2(0, 5.68f), Quaternion.identity);
 
 		// InitLight, InitTopic and InitYellow clone the templates created just above, so they must
 		// run after them.
@@ -824,7 +824,7 @@ public class NumberLineMultiplicationManager : SectionManager
 		m_listEmpty.Add(emp);
 		for (int i = 0; i < 2; i++)
 		{
-			GameObject obj = Instantiate(m_text) as GameObject;
+			GameObject obj = Instantiate(m_text);
 			obj.transform.parent = emp.transform;
 			obj.transform.position = new Vector2(m_listvecStop[0].x - 0.5f + i, m_listvecStop[0].y + 0.8f);
 			m_listtext1.Add(obj);
@@ -989,7 +989,7 @@ public class NumberLineMultiplicationManager : SectionManager
 		m_listEmpty.Add(emp);
 		for (int i = 0; i < 2; i++)
 		{
-			GameObject obj = Instantiate(m_text) as GameObject;
+			GameObject obj = Instantiate(m_text);
 			obj.transform.parent = emp.transform;
 			obj.transform.position = new Vector2(m_listvecStop[0].x - 0.5f + i, m_listvecStop[0].y + 0.8f);
 			m_listtext1.Add(obj);
@@ -1039,7 +1039,7 @@ public class NumberLineMultiplicationManager : SectionManager
 			m_listEmpty.Add(emp2);
 			for (int i = 0; i < 5; i++)
 			{
-				GameObject obj = Instantiate(m_text) as GameObject;
+				GameObject obj = Instantiate(m_text);
 				obj.transform.position = new Vector2(-2 + i, 6.8f);
 				m_listtext1.Add(obj);
 				obj.transform.parent = emp2.transform;
