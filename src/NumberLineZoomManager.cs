@@ -91,11 +91,11 @@ public class NumberLineZoomManager : SectionManager {
 		this._duringAnimation = false;  //动画初始设为false
 				
 		//实例化一个数轴Parent
-		this._bgAndGo = (GameObject)Instantiate(this.Prefab3_1);	
+		this._bgAndGo = Instantiate(this.Prefab3_1);	
 		CreateOriginalNum();
 						
 		//头图片长在正中间
-		this._headGo = (GameObject)Instantiate(this.HeadPrefab);
+		this._headGo = Instantiate(this.HeadPrefab);
 		this._headGo.transform.localPosition = new Vector3(-7f, this._headGo.transform.localPosition.y, 0);
 		this._headGo.SetActive(false);
 	}
@@ -247,7 +247,7 @@ public class NumberLineZoomManager : SectionManager {
 	 * gg 是数轴放大前对应的数轴
 	 */
 	private void CreateNumGo(GameObject go, GameObject gg){
-		this._numGo = (GameObject)Instantiate(this.NumberPrefab1);
+		this._numGo = Instantiate(this.NumberPrefab1);
 		
 		string goName = go.transform.parent.name;
 		this._numGo.transform.Find("Num").GetComponent<TextMesh>().text = goName;
@@ -407,8 +407,8 @@ public class NumberLineZoomManager : SectionManager {
 	private IEnumerator FDJAnimation(string name, float time) {
 		//显示出两个大数字
 		this._duringAnimation = true;
-		this._numberGo1 = (GameObject)Instantiate(this.NumberPrefab1);
-		this._numberGo2 = (GameObject)Instantiate(this.NumberPrefab1);
+		this._numberGo1 = Instantiate(this.NumberPrefab1);
+		this._numberGo2 = Instantiate(this.NumberPrefab1);
 		if (name == "LeftFDJ") {
 			this._numberGo1.transform.Find("Num").GetComponent<TextMesh>().text = "0";
 			this._numberGo2.transform.Find("Num").GetComponent<TextMesh>().text = "0";
@@ -500,8 +500,8 @@ public class NumberLineZoomManager : SectionManager {
 		GameObject rulerGO = null;		
 		rulerGO = gg.transform.Find("NumberRuler").gameObject;
 	
-		this._numberGo1 = (GameObject)Instantiate(this.NumberPrefab1);
-		this._numberGo2 = (GameObject)Instantiate(this.NumberPrefab1);
+		this._numberGo1 = Instantiate(this.NumberPrefab1);
+		this._numberGo2 = Instantiate(this.NumberPrefab1);
 		
 		// Tick names are parsed as ints, so every tick under the ruler must have a numeric name.
 		if (int.Parse(obj.transform.parent.name) < 10) {
