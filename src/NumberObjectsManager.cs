@@ -160,22 +160,22 @@ public class NumberObjectsManager : SectionManager {
 			m_ObjectTargetTweenPackageIst.Add(trans.gameObject);
 		}	
 		
-		m_NumberObjectsGround = GameObject.Instantiate(m_NumberObjectsGroundPrefab) as GameObject;
+		m_NumberObjectsGround = GameObject.Instantiate(m_NumberObjectsGroundPrefab);
 		m_NumberObjectsGround.name = "GreenGround";
 		m_NumberObjectsGround.transform.localScale = new Vector3(1f, 1f, 1f);
 		m_NumberObjectsGround.transform.position = new Vector3(0, -Height + m_NumberObjectsGround.GetComponent<Renderer>().bounds.extents.y , 0);
 		
-		m_NumberObjectsTable = GameObject.Instantiate(m_NumberObjectsTablePrefab) as GameObject;
+		m_NumberObjectsTable = GameObject.Instantiate(m_NumberObjectsTablePrefab);
 		m_NumberObjectsTable.name = "Table";
 		m_NumberObjectsTable.transform.localScale = Vector3.one;
 		m_NumberObjectsTable.transform.position = new Vector3(0, m_NumberObjectsGround.GetComponent<Renderer>().bounds.max.y + m_NumberObjectsTable.GetComponent<Renderer>().bounds.extents.y + 0.3f , 0);
 
-		m_NumberObjectsGreenGround = GameObject.Instantiate(m_NumberObjectsGreenGroundPrefab) as GameObject;
+		m_NumberObjectsGreenGround = GameObject.Instantiate(m_NumberObjectsGreenGroundPrefab);
 		m_NumberObjectsGreenGround.name = "GreenGround";
 		m_NumberObjectsGreenGround.transform.localScale = Vector3.one;
 		m_NumberObjectsGreenGround.transform.position = new Vector3(0, m_NumberObjectsGround.GetComponent<Renderer>().bounds.max.y + m_NumberObjectsGreenGround.GetComponent<Renderer>().bounds.extents.y , 0);
 
-		m_numberObjectsFunctionGot = GameObject.Instantiate(m_numberObjectsFunctionGotPrefab) as GameObject;
+		m_numberObjectsFunctionGot = GameObject.Instantiate(m_numberObjectsFunctionGotPrefab);
 		m_numberObjectsFunctionGot.name = "NumberObjectsFunctionGot";
 		m_numberObjectsFunctionGot.transform.position = Vector3.zero;
 	}
@@ -400,7 +400,7 @@ public class NumberObjectsManager : SectionManager {
 	//初始化数字对象
 	private void InitNumTarget()
 	{
-		m_numberObjectsNumTargetPackage = GameObject.Instantiate(m_NumTargetPackageIst[m_objectNumbers[m_currentTest]]) as GameObject;
+		m_numberObjectsNumTargetPackage = GameObject.Instantiate(m_NumTargetPackageIst[m_objectNumbers[m_currentTest]]);
 		m_numberObjectsNumTargetPackage.name = "NumTarget";
 		m_numberObjectsNumTargetPackage.transform.position = m_numberGoalDot.transform.position;
 		m_numberObjectsNumTargetPackage.transform.localScale = Vector3.one;
@@ -418,7 +418,7 @@ public class NumberObjectsManager : SectionManager {
 		m_buttonGroup.transform.position = m_selectButtonGoalDot.transform.position;
 		for(int i=0; i<5; i++)
 		{
-			m_numberObjectsButton = GameObject.Instantiate(m_numberObjectsButtonPrefab) as GameObject;
+			m_numberObjectsButton = GameObject.Instantiate(m_numberObjectsButtonPrefab);
 			m_numberObjectsButton.transform.parent = m_buttonGroup.transform;
 			m_numberObjectsButton.transform.localPosition = Vector3.zero;
 			// Button names are the value plus one, so button text matches the object count, which
@@ -440,7 +440,7 @@ public class NumberObjectsManager : SectionManager {
 			
 			m_numberObjectsButton.AddComponent<OnMouseAction>();
 			
-			m_numberObjectsNumTargetPackage = GameObject.Instantiate(m_NumTargetPackageIst[m_btnTexts[m_currentTest][i]]) as GameObject;
+			m_numberObjectsNumTargetPackage = GameObject.Instantiate(m_NumTargetPackageIst[m_btnTexts[m_currentTest][i]]);
 			m_numberObjectsNumTargetPackage.name = "NumTarget";
 			m_numberObjectsNumTargetPackage.transform.parent = m_numberObjectsButton.transform.Find("Number");
 			m_numberObjectsNumTargetPackage.transform.localPosition = Vector3.zero;
@@ -456,7 +456,7 @@ public class NumberObjectsManager : SectionManager {
 		m_targetGroup = new GameObject("TargetGroup");
 		m_targetGroup.transform.position = m_selectTargetGoalDot.transform.position;
 		
-		m_numberObjectsButtonCance = GameObject.Instantiate(m_numberObjectsButtonCancePrefab) as GameObject;
+		m_numberObjectsButtonCance = GameObject.Instantiate(m_numberObjectsButtonCancePrefab);
 		m_numberObjectsButtonCance.transform.parent = m_targetGroup.transform;
 		m_numberObjectsButtonCance.transform.localPosition = Vector3.zero;
 		// The cancel button is named "0" so the pick handlers parse it as zero objects, and it
@@ -471,7 +471,7 @@ public class NumberObjectsManager : SectionManager {
 		{
 			for(int i=0; i<5; i++)
 			{
-				m_target = GameObject.Instantiate(m_ObjectTargetPackageIst[m_spriteTypes[m_currentTest]]) as GameObject;
+				m_target = GameObject.Instantiate(m_ObjectTargetPackageIst[m_spriteTypes[m_currentTest]]);
 				m_target.transform.parent = m_targetGroup.transform;
 				m_target.transform.localPosition = Vector3.zero;
 				
@@ -487,7 +487,7 @@ public class NumberObjectsManager : SectionManager {
 			// Button levels create exactly index+1 objects, the count the right button must name.
 			for(int i=0; i<m_objectNumbers[m_currentTest] + 1; i++)
 			{
-				m_target = GameObject.Instantiate(m_ObjectTargetPackageIst[m_spriteTypes[m_currentTest]]) as GameObject;
+				m_target = GameObject.Instantiate(m_ObjectTargetPackageIst[m_spriteTypes[m_currentTest]]);
 				m_target.transform.parent = m_targetGroup.transform;
 				m_target.transform.localPosition = Vector3.zero;
 
