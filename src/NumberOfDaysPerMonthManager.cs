@@ -353,11 +353,11 @@ public class NumberOfDaysPerMonthManager : SectionManager
         {
             if ( m_currentTest < 7 )
             {
-                m_bg = (GameObject)Instantiate(m_bgPrefab);
+                m_bg = Instantiate(m_bgPrefab);
                 m_bg.name = "Bg";
                 m_bg.transform.Find("Year").GetComponent<TextMesh>().text = now.Year.ToString();
 
-                m_question = (GameObject)Instantiate(m_questionPrefab);
+                m_question = Instantiate(m_questionPrefab);
                 m_question.name = "Question";
 
                 // Sorting orders the question rows from earliest month to latest. The indices in
@@ -380,7 +380,7 @@ public class NumberOfDaysPerMonthManager : SectionManager
                     m_question.transform.Find(m_showDayNum[m_currentTest][i].ToString() + "/Day/Line").gameObject.SetActive(false);
                 }
 
-                m_choice = (GameObject)Instantiate(m_choicePrefab);
+                m_choice = Instantiate(m_choicePrefab);
                 m_choice.name = "Choice";
 
                 for ( int i = 0; i < m_randomPos[m_currentTest].Count; i++ )
@@ -404,7 +404,7 @@ public class NumberOfDaysPerMonthManager : SectionManager
                 // (June) lands at column 5 % 4 = 1 and row 5 / 4 = 1.
                 for ( int i = 0; i < 12; i++ )
                 {
-                    m_month = (GameObject)Instantiate(m_monthPrefab);
+                    m_month = Instantiate(m_monthPrefab);
                     m_month.name = "Month" + i.ToString();
 
                     m_month.transform.Find("Month").GetComponent<TextMesh>().text = (i + 1).ToString() + "月";
@@ -444,7 +444,7 @@ public class NumberOfDaysPerMonthManager : SectionManager
 
                 for ( int i = 0; i < 12; i++ )
                 {
-                    m_common = (GameObject)Instantiate(m_commonPrefab.transform.Find("0").gameObject);
+                    m_common = Instantiate(m_commonPrefab.transform.Find("0").gameObject);
                     m_common.name = i.ToString();
 
                     m_common.transform.position = new Vector3(i * (m_width+0.1f), 0.0f, 0.0f);
@@ -471,7 +471,7 @@ public class NumberOfDaysPerMonthManager : SectionManager
                 // Centers the 12 columns, whose centers span 11 steps of m_width + 0.1.
                 m_parent.transform.position = new Vector3(-11 * (m_width+0.1f) * 0.5f, 2.5f, 0.0f);
 
-                m_common = (GameObject)Instantiate(m_commonPrefab);
+                m_common = Instantiate(m_commonPrefab);
                 m_common.name = "Common";
 
                 m_common.transform.Find("0").gameObject.SetActive(false);
@@ -486,12 +486,12 @@ public class NumberOfDaysPerMonthManager : SectionManager
         }
         else if ( m_currentLevel == 1 )
         {
-            m_ground = (GameObject)Instantiate(m_groundPrefab);
+            m_ground = Instantiate(m_groundPrefab);
             m_ground.name = "Ground";
 
             if ( m_currentTest < 7 )
             {
-                m_description = (GameObject)Instantiate(m_descriptionPrefab);
+                m_description = Instantiate(m_descriptionPrefab);
                 m_description.name = "Description";
 
                 m_parent = new GameObject("Parent");
@@ -502,7 +502,7 @@ public class NumberOfDaysPerMonthManager : SectionManager
 
                 for ( int i = 0; i < 4; i++ )
                 {
-                    m_twoMonth = (GameObject)Instantiate(m_twoMonthPrefab);
+                    m_twoMonth = Instantiate(m_twoMonthPrefab);
                     m_twoMonth.name = "TwoMonth" + i.ToString();
 
                     m_twoMonth.transform.Find("Year").GetComponent<TextMesh>().text = m_randomYear[m_currentTest][i].ToString();
@@ -527,7 +527,7 @@ public class NumberOfDaysPerMonthManager : SectionManager
                     // in by ShowDifference after the pick.
                     if ( m_dayOfTowMonth == 28 )
                     {
-                        m_showDifference = (GameObject)Instantiate(m_showDifferencePrefab.transform.Find("Circle").gameObject);
+                        m_showDifference = Instantiate(m_showDifferencePrefab.transform.Find("Circle").gameObject);
                         m_showDifference.name = "ShowDifference" + i.ToString();
 
                         m_showDifference.transform.position = 
@@ -537,7 +537,7 @@ public class NumberOfDaysPerMonthManager : SectionManager
                     }
                     else if ( m_dayOfTowMonth == 29 )
                     {
-                        m_showDifference = (GameObject)Instantiate(m_showDifferencePrefab.transform.Find("Show").gameObject);
+                        m_showDifference = Instantiate(m_showDifferencePrefab.transform.Find("Show").gameObject);
                         m_showDifference.name = "ShowDifference" + i.ToString();
 
                         m_showDifference.transform.position = 
@@ -559,7 +559,7 @@ public class NumberOfDaysPerMonthManager : SectionManager
             }
             else if ( m_currentTest == 7 )
             {
-                m_common = (GameObject)Instantiate(m_common0Prefab);
+                m_common = Instantiate(m_common0Prefab);
                 m_common.name = "Common";
 
                 // Lists years counting down from the current one and circles each leap year.
@@ -573,7 +573,7 @@ public class NumberOfDaysPerMonthManager : SectionManager
 
                     if ( m_dayOfTowMonth == 29 )
                     {
-                        m_circleForYear = (GameObject)Instantiate(m_circleForYearPrefab);
+                        m_circleForYear = Instantiate(m_circleForYearPrefab);
                         m_circleForYear.name = m_tmpYear.ToString();
 
                         m_circleForYear.transform.position = m_common.transform.Find("Year/" + i.ToString()).position;
@@ -849,7 +849,7 @@ public class NumberOfDaysPerMonthManager : SectionManager
 
         // The month value is 1 to 12, and the month grid was built in order, so index m_tempMonth
         // - 1 is that month.
-        GameObject m_tempObject = (GameObject)Instantiate(m_monthList[m_tempMonth - 1]);
+        GameObject m_tempObject = Instantiate(m_monthList[m_tempMonth - 1]);
         m_tempObject.name = "TempObject";
 
         m_tempObject.transform.position = m_monthList[m_tempMonth - 1].transform.position;
@@ -958,7 +958,7 @@ public class NumberOfDaysPerMonthManager : SectionManager
                 Destroy(m_bg);
 
                 DateTime now = DateTime.Now;
-                m_bg = (GameObject)Instantiate(m_bgPrefab);
+                m_bg = Instantiate(m_bgPrefab);
                 m_bg.name = "Bg";
                 m_bg.transform.Find("Year").GetComponent<TextMesh>().text = now.Year.ToString();
 
