@@ -200,7 +200,7 @@ public class NumberPettersEvenOrOddManager : SectionManager
         m_rectSize = m_rectPrefab.GetComponent<Renderer>().bounds.size.x;
        
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
-        GameObject bkup = (GameObject)Instantiate(m_BKUpPrefab);
+        GameObject bkup = Instantiate(m_BKUpPrefab);
         bkup.transform.position = new Vector3(0, 5.6f);
 
     }
@@ -212,13 +212,13 @@ public class NumberPettersEvenOrOddManager : SectionManager
         // under m_parent is rebuilt each round.
         if (!m_tipUp)
         {
-            m_tipUp = (GameObject)Instantiate(m_tipUpPrefab);
+            m_tipUp = Instantiate(m_tipUpPrefab);
             m_tipUp.transform.position = new Vector3(0, 4.8f);
 
-            m_downL = (GameObject)Instantiate(m_downLPrefab);
+            m_downL = Instantiate(m_downLPrefab);
             m_downL.transform.position = new Vector3(-8 + m_downL.GetComponent<Renderer>().bounds.size.x, -6);
 
-            m_downR = (GameObject)Instantiate(m_downRPrefab);
+            m_downR = Instantiate(m_downRPrefab);
             m_downR.transform.position = new Vector3(m_downL.transform.position.x + m_rectSize * 2, -6);
 
         }
@@ -243,7 +243,7 @@ public class NumberPettersEvenOrOddManager : SectionManager
 
         for (int i = 0; i < 3; i++)
         {
-            m_gouzi[i] = (GameObject)Instantiate(m_gouziPrefab);
+            m_gouzi[i] = Instantiate(m_gouziPrefab);
             m_gouzi[i].transform.SetParent(m_parent.transform);
         }
 
@@ -285,7 +285,7 @@ public class NumberPettersEvenOrOddManager : SectionManager
 
         for (int i = 0; i < m_Num[m_currentTest]; i++)
         {
-            m_rect.Add((GameObject)Instantiate(m_rectPrefab));
+            m_rect.Add(Instantiate(m_rectPrefab));
             m_rect[i].transform.SetParent(m_parent.transform);
 
             if (m_currentLevel == 0)
@@ -343,7 +343,7 @@ public class NumberPettersEvenOrOddManager : SectionManager
 
         if (m_currentLevel > 0 && m_currentLevel != 3)
         {
-            m_paopao = (GameObject)Instantiate(m_paopaoPrefab);
+            m_paopao = Instantiate(m_paopaoPrefab);
             m_paopao.transform.position = new Vector3(m_downL.transform.position.x + m_rectSize, 0.5f);
             m_paopao.transform.SetParent(m_parent.transform);
             m_paopao.transform.Find("text").GetComponent<TextMesh>().text = m_Num[m_currentTest].ToString();
