@@ -203,7 +203,7 @@ public class NumberPettersHundredsPitManager : SectionManager
 			// count.
 			if(m_hide[m_currentTest]>i)
 			{
-				m_hideRect.Add(Instantiate(m_rectPrefab) as GameObject);
+				m_hideRect.Add(Instantiate(m_rectPrefab));
 				m_hideRect[i].name = (i+1).ToString();
 				m_hideRect[i].transform.Find("text").GetComponent<TextMesh>().text = m_hideRect[i].name;
 				m_hideRect[i].transform.position = new Vector3(-7.5f+i%10*m_rectSizeX, 2.75f-i/10*m_rectSizeX, 0.0f);
@@ -213,14 +213,14 @@ public class NumberPettersHundredsPitManager : SectionManager
 				Destroy(m_hideRect[i].GetComponent<OnMouseAction>());
 			}else
 			{
-				m_rect.Add(Instantiate(m_rectPrefab) as GameObject);
+				m_rect.Add(Instantiate(m_rectPrefab));
 				m_rect[m_rect.Count - 1].name = (i+1).ToString();
 				m_rect[m_rect.Count - 1].transform.Find("text").GetComponent<TextMesh>().text = m_rect[m_rect.Count - 1].name;
 				m_rect[m_rect.Count - 1].transform.position = new Vector3(-7.5f+i%10*m_rectSizeX, 2.75f-i/10*m_rectSizeX, 0.0f);		
 				m_rect[m_rect.Count - 1].transform.SetParent(m_parent.transform);
 			}
 		}
-		m_kuang = Instantiate(m_kuangPrefab) as GameObject;
+		m_kuang = Instantiate(m_kuangPrefab);
 		// Boxes wider than ten tiles start further left so they stay on screen.
 		m_kuang.transform.position = new Vector3(m_Num[m_currentTest][0]>10?-0.6f:0.2f, -3.5f, 0.0f);
 		m_kuang.transform.SetParent(m_parent.transform);
@@ -237,7 +237,7 @@ public class NumberPettersHundredsPitManager : SectionManager
 		m_kuang.transform.Find("R").position = new Vector3(m_kuang.transform.Find("down").position.x+m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x, m_kuang.transform.Find("down").position.y, 0.0f);
 		m_kuang.transform.Find("RD").position = new Vector3(m_kuang.transform.Find("down").position.x+m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x, m_kuang.transform.Find("down").position.y, 0.0f);
 		m_kuang.transform.Find("RU").position = new Vector3(m_kuang.transform.Find("R").position.x, m_kuang.transform.Find("R").position.y+m_kuang.transform.Find("R").GetComponent<Renderer>().bounds.size.y, 0.0f);
-		m_line = Instantiate(m_linePrefab) as GameObject;
+		m_line = Instantiate(m_linePrefab);
 		// The label line is stretched to the base width and set on the top edge, showing the row
 		// length the child must pick.
 		float size = m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x/m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x;
@@ -336,7 +336,7 @@ public class NumberPettersHundredsPitManager : SectionManager
 				m_rect[i].transform.Find("enter").gameObject.SetActive(true);
 				// Copies of the picked tiles fly into the box, and the originals stay in the grid
 				// marked as used.
-				m_clickRect.Add(Instantiate(m_rect[i]) as GameObject);
+				m_clickRect.Add(Instantiate(m_rect[i]));
 				m_clickRect[m_clickRect.Count - 1].transform.Find("enter").gameObject.SetActive(false);
 				m_clickRect[m_clickRect.Count - 1].transform.position = m_rect[i].transform.position;
 				m_clickRect[m_clickRect.Count - 1].transform.SetParent(m_parent.transform);
@@ -540,7 +540,7 @@ public class NumberPettersHundredsPitManager : SectionManager
 			{
 				if(i>m_clickRect.Count-1)
 				{
-					m_clickRect.Add(Instantiate(m_rectPrefab) as GameObject);
+					m_clickRect.Add(Instantiate(m_rectPrefab));
 					m_clickRect[m_clickRect.Count - 1].transform.SetParent(m_parent.transform);
 					m_clickRect[m_clickRect.Count - 1].transform.position = new Vector3(m_clickRect[m_clickRect.Count - 2].transform.position.x+m_rectSizeX, m_clickRect[m_clickRect.Count - 2].transform.position.y, 0.0f);		
 					m_clickRect[m_clickRect.Count - 1].transform.Find("red1").gameObject.SetActive(true);		
@@ -578,7 +578,7 @@ public class NumberPettersHundredsPitManager : SectionManager
 		m_setKuangNum = 1;
 		GameObject pKuang;
 		pKuang = m_kuang;
-		m_kuang = Instantiate(m_kuangPrefab) as GameObject;
+		m_kuang = Instantiate(m_kuangPrefab);
 		m_kuang.transform.position = new Vector3(1.0f, -3.5f, 0.0f);
 		m_kuang.transform.SetParent(m_parent.transform);
 		m_kuang.transform.Find("down").localScale = new Vector3(m_rectSizeX*m_Num[m_currentTest][1]/m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x,1.0f,1.0f);
@@ -590,7 +590,7 @@ public class NumberPettersHundredsPitManager : SectionManager
 		m_kuang.transform.Find("R").position = new Vector3(m_kuang.transform.Find("down").position.x+m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x, m_kuang.transform.Find("down").position.y, 0.0f);
 		m_kuang.transform.Find("RD").position = new Vector3(m_kuang.transform.Find("down").position.x+m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x, m_kuang.transform.Find("down").position.y, 0.0f);
 		m_kuang.transform.Find("RU").position = new Vector3(m_kuang.transform.Find("R").position.x, m_kuang.transform.Find("R").position.y+m_kuang.transform.Find("R").GetComponent<Renderer>().bounds.size.y, 0.0f);
-		m_line = Instantiate(m_linePrefab) as GameObject;
+		m_line = Instantiate(m_linePrefab);
 		float size = m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x/m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x;
 		m_line.transform.Find("line").localScale = new Vector3(size, 1.0f, 1.0f);
 		float posX = m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x/2+m_kuang.transform.Find("down").position.x;
