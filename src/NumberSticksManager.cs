@@ -131,12 +131,12 @@ public class NumberSticksManager : SectionManager
 			
 		}
 		//加载草地
-		m_greenGround = Instantiate (m_greenGroundPrefab) as GameObject;
+		m_greenGround = Instantiate (m_greenGroundPrefab);
 		m_greenGround.name = "GreenGround"; 
 		m_greenGround.transform.localScale = new Vector3(1,1,1);
 		m_greenGround.transform.position = new Vector3 (0, - screenGapHeight + m_greenGround.GetComponent<Renderer>().bounds.extents.y, 0);
 		//加载管理UI
-		m_numberSticksFunctionGot = Instantiate (m_numberSticksFunctionGotPrefab) as GameObject;
+		m_numberSticksFunctionGot = Instantiate (m_numberSticksFunctionGotPrefab);
 		m_numberSticksFunctionGot.name = "NumberSticksFunctionGot";
 		m_numberSticksFunctionGot.transform.position = Vector3.zero;
 		//记录提示框高度
@@ -263,7 +263,7 @@ public class NumberSticksManager : SectionManager
 	/// </summary>
 	private void InitNumTarget()
 	{
-		m_numberSticksNumTargetPackage = Instantiate(m_NumTargetPackageIst[m_objectNumbers[m_currentTest]]) as GameObject;
+		m_numberSticksNumTargetPackage = Instantiate(m_NumTargetPackageIst[m_objectNumbers[m_currentTest]]);
 		m_numberSticksNumTargetPackage.name = "NumTarget";
 		m_numberSticksNumTargetPackage.transform.position = m_numberGoalDot.transform.position;
 		m_numberSticksNumTargetPackage.transform.localScale = Vector3.one;
@@ -283,7 +283,7 @@ public class NumberSticksManager : SectionManager
 		// its number.
 		for(int i=0;i<6;i++)
 		{
-			m_numberSticksButton = Instantiate(m_numberSticksButtonPrefab) as GameObject;
+			m_numberSticksButton = Instantiate(m_numberSticksButtonPrefab);
 			m_numberSticksButton.transform.parent = m_buttonGroup.transform;
 			m_numberSticksButton.transform.localPosition = Vector3.zero;
 			m_numberSticksButton.name = i.ToString();
@@ -301,7 +301,7 @@ public class NumberSticksManager : SectionManager
 			m_numberSticksButton.AddComponent<OnMouseAction>();
 			if(i==0)
 			{
-				m_numberZero = Instantiate(m_numberZeroPrefab) as GameObject;
+				m_numberZero = Instantiate(m_numberZeroPrefab);
 				m_numberZero.name = "NumTarget";
 				m_numberZero.transform.parent = m_numberSticksButton.transform.Find("Number");
 				m_numberZero.transform.localPosition = Vector3.zero;
@@ -311,7 +311,7 @@ public class NumberSticksManager : SectionManager
 			{
 				// The package is named "NumTarget" so ClickButton can find it at
 				// "Number/NumTarget".
-				m_numberSticksNumTargetPackage = Instantiate(m_NumTargetPackageIst[i-1]) as GameObject;
+				m_numberSticksNumTargetPackage = Instantiate(m_NumTargetPackageIst[i-1]);
 				m_numberSticksNumTargetPackage.name = "NumTarget";
 				m_numberSticksNumTargetPackage.transform.parent = m_numberSticksButton.transform.Find("Number");
 				m_numberSticksNumTargetPackage.transform.localPosition = Vector3.zero;
@@ -328,7 +328,7 @@ public class NumberSticksManager : SectionManager
 	{
 		m_fenceGroup = new GameObject("FenceGroup");
 		m_fenceGroup.transform.position = m_selectFenceGoalDot.transform.position;
-		m_numberSticksButtonCance = Instantiate(m_numberSticksButtonCancePrefab) as GameObject;
+		m_numberSticksButtonCance = Instantiate(m_numberSticksButtonCancePrefab);
 		m_numberSticksButtonCance.transform.parent = m_fenceGroup.transform;
 		m_numberSticksButtonCance.transform.localPosition = Vector3.zero;
 		m_numberSticksButtonCance.name = "0";
@@ -340,7 +340,7 @@ public class NumberSticksManager : SectionManager
 			// fence.
 			for(int i=0;i<m_objectNumbers[m_currentTest]+1;i++)
 			{
-				m_numberSticksFence = Instantiate(m_numberSticksFencePrefab) as GameObject;
+				m_numberSticksFence = Instantiate(m_numberSticksFencePrefab);
 				m_numberSticksFence.transform.parent = m_fenceGroup.transform;
 				m_numberSticksFence.transform.localPosition = Vector3.zero;
 				m_numberSticksFence.name = (i+1).ToString();
@@ -352,7 +352,7 @@ public class NumberSticksManager : SectionManager
 		{
 			for(int i=0;i<5;i++)
 			{
-				m_numberSticksFence = Instantiate(m_numberSticksFencePrefab) as GameObject;
+				m_numberSticksFence = Instantiate(m_numberSticksFencePrefab);
 				m_numberSticksFence.transform.parent = m_fenceGroup.transform;
 				m_numberSticksFence.transform.localPosition = Vector3.zero;
 				m_numberSticksFence.name = (i+1).ToString();
