@@ -220,7 +220,7 @@ public class NumberThanTheSizeManager : SectionManager {
 
 		// The upper background is created once per section and is not parented to m_parent, so it
 		// survives NewTest.
-		GameObject tmp = Instantiate (m_BK_Up) as GameObject;
+		GameObject tmp = Instantiate (m_BK_Up);
 		tmp.transform.position = new Vector3 (0, 5.6f, 0);
 	}
 
@@ -237,22 +237,22 @@ public class NumberThanTheSizeManager : SectionManager {
 
 		// Build Button
 		for (int i = 0; i < 3; i++) {
-			m_button.Add (Instantiate (m_buttonPrefab) as GameObject);
+			m_button.Add (Instantiate (m_buttonPrefab));
 			m_button [i].transform.position = new Vector3 (-4.0f + i * 4.0f, 3.5f);
 			m_button [i].transform.SetParent (m_parent.transform);
 			m_button [i].AddComponent<BoxCollider2D> ();
 			m_button [i].AddComponent<OnMouseAction> ();
 			if (m_buttonPos [m_currentTest] [i] == 0) {		
 				m_button[i].name = "DaYu";
-				tmp = Instantiate(m_DaYuPrefab) as GameObject;
+				tmp = Instantiate(m_DaYuPrefab);
 			}
 			else if (m_buttonPos [m_currentTest] [i] == 1) {
 				m_button[i].name = "DengYu";
-				tmp = Instantiate(m_DengYuPrefab) as GameObject;
+				tmp = Instantiate(m_DengYuPrefab);
 			}
 			else {
 				m_button[i].name = "XiaoYu";
-				tmp = Instantiate(m_XiaoYuPrefab) as GameObject;
+				tmp = Instantiate(m_XiaoYuPrefab);
 			}
 			tmp.transform.SetParent (m_button[i].transform);
 			tmp.transform.Find ("enter").gameObject.SetActive (true);
@@ -262,7 +262,7 @@ public class NumberThanTheSizeManager : SectionManager {
 
 		// Build judge
 		if (!m_judge) {
-			m_judge = Instantiate (m_judgePrefab) as GameObject;
+			m_judge = Instantiate (m_judgePrefab);
 			m_judge.transform.position = new Vector3 (0.0f, 0.0f, 0.0f);
 		}
 		m_judge.transform.Find ("textL").GetComponent<TextMesh> ().text = m_Num[m_currentTest][0].ToString();				//text
@@ -272,7 +272,7 @@ public class NumberThanTheSizeManager : SectionManager {
 
 		// Build 数直線
 		if (!m_line) {
-			m_line = Instantiate (m_linePrefab) as GameObject;
+			m_line = Instantiate (m_linePrefab);
 			m_line.transform.position = new Vector3 (0.0f, -2.0f);
 
 			// Eleven ticks, 1.5 apart, from -7.5 to 7.5. Tick 0 is the prefab child, and the
@@ -282,7 +282,7 @@ public class NumberThanTheSizeManager : SectionManager {
 					m_line.transform.Find(i.ToString()).position = new Vector3 (-7.5f, -2.0f);
 				}
 				else{
-					tmp = Instantiate (m_line.transform.Find("0").gameObject) as GameObject;
+					tmp = Instantiate (m_line.transform.Find("0").gameObject);
 					tmp.transform.position = new Vector3 (-7.5f + 1.5f*i, -2.0f);
 					tmp.transform.SetParent (m_line.transform);
 					tmp.name = i.ToString();
@@ -506,10 +506,10 @@ public class NumberThanTheSizeManager : SectionManager {
 	// 判断のアニメーション
 	private IEnumerator Judge()
 	{
-		GameObject MoveTextL = (GameObject)Instantiate (m_judge.transform.Find ("textL").gameObject);
+		GameObject MoveTextL = Instantiate (m_judge.transform.Find ("textL").gameObject);
 		MoveTextL.transform.position = m_judge.transform.Find ("textL").position;
 		MoveTextL.transform.SetParent (m_parent.transform);
-		GameObject MoveTextR = (GameObject)Instantiate (m_judge.transform.Find ("textR").gameObject);
+		GameObject MoveTextR = Instantiate (m_judge.transform.Find ("textR").gameObject);
 		MoveTextR.transform.position = m_judge.transform.Find ("textR").position;
 		MoveTextR.transform.SetParent (m_parent.transform);
 
@@ -541,13 +541,13 @@ public class NumberThanTheSizeManager : SectionManager {
 		// The correct sign comes from the on-screen x order after the move, not from the numbers
 		// themselves. It therefore relies on both texts having found a tick.
 		if (MoveTextL.transform.position.x < MoveTextR.transform.position.x) {
-			MoveSign = (GameObject)Instantiate (m_XiaoYuPrefab);
+			MoveSign = Instantiate (m_XiaoYuPrefab);
 			MoveSign.name = "XiaoYu";
 		} else if (MoveTextL.transform.position.x == MoveTextR.transform.position.x) {
-			MoveSign = (GameObject)Instantiate (m_DengYuPrefab);
+			MoveSign = Instantiate (m_DengYuPrefab);
 			MoveSign.name = "DengYu";
 		} else {
-			MoveSign = (GameObject)Instantiate (m_DaYuPrefab);
+			MoveSign = Instantiate (m_DaYuPrefab);
 			// The greater-than sign is mirrored for display here. RotateTo later turns it back to
 			// 0 as it moves to the judge.
 			MoveSign.transform.eulerAngles =new Vector3(0f,180f,0f);
