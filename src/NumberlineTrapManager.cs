@@ -120,7 +120,7 @@ public class NumberlineTrapManager : SectionManager {
         clickNum = 0;
         p_bomb = Vector3.zero;
         parentGo = new GameObject("Parent");
-        cannonGo = Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject) as GameObject;
+        cannonGo = Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject);
         cannonGo.transform.position = new Vector3(0,-5.46f,0);
         cannonGo.transform.parent = parentGo.transform;
         cannonGo.transform.Find("Up/FullLine").gameObject.SetActive(true);
@@ -132,7 +132,7 @@ public class NumberlineTrapManager : SectionManager {
         }
 
         
-        numberLineGo = Instantiate(Section4_Prefab.transform.Find("NumberLine").gameObject) as GameObject;
+        numberLineGo = Instantiate(Section4_Prefab.transform.Find("NumberLine").gameObject);
         numberLineGo.transform.position = Vector3.zero;
         numberLineGo.transform.parent = parentGo.transform;
 
@@ -140,7 +140,7 @@ public class NumberlineTrapManager : SectionManager {
         // steps of ten; mark 10 already has its own label and only gets its text set.
         for (int i = 1; i <= 9; i++) {
             numberLineGo.transform.Find(i.ToString()).localScale = numberLineGo.transform.Find("0").localScale;
-            var go = Instantiate(numberLineGo.transform.Find("0/Num").gameObject) as GameObject;
+            var go = Instantiate(numberLineGo.transform.Find("0/Num").gameObject);
             go.name = "Num";
             go.transform.parent = numberLineGo.transform.Find(i.ToString());
             go.transform.localPosition = numberLineGo.transform.Find("0/Num").localPosition;
@@ -157,14 +157,14 @@ public class NumberlineTrapManager : SectionManager {
         }
         numberLineGo.transform.parent = parentGo.transform;
 
-        numGo = Instantiate(Section4_Prefab.transform.Find("Num").gameObject) as GameObject;
+        numGo = Instantiate(Section4_Prefab.transform.Find("Num").gameObject);
         // The current target is slot clickNum of the current test; clickNum counts hits already
         // made within this test.
         numGo.GetComponent<TextMesh>().text = numArr[m_currentTest * typeArr[m_currentTest]+clickNum].ToString();
         numGo.transform.position = new Vector3(0,3.25f,0);
         numGo.transform.parent = parentGo.transform;
 
-        bombGo = Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject) as GameObject;
+        bombGo = Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
         bombGo.transform.GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, 0.5f);
         bombGo.transform.position = Vector3.zero;
         bombGo.transform.parent = parentGo.transform;
@@ -423,7 +423,7 @@ public class NumberlineTrapManager : SectionManager {
             // One square per ten, each 1.5 units wide and centred on its ten, e.g. the second
             // square at x = -7.5 + 1.5 * 1.5 = -5.25.
             for (int i = 0; i < (num / 10); i++) {
-                GameObject go = Instantiate(Section4_Prefab.transform.Find("Square").gameObject) as GameObject;
+                GameObject go = Instantiate(Section4_Prefab.transform.Find("Square").gameObject);
                 go.transform.localScale = new Vector3(distance * 10f / go.transform.Find("GameObject").GetComponent<Renderer>().bounds.size.x, 1f, 1f);
                 go.transform.position = new Vector3(-7.5f + (i + 0.5f) * distance * 10f, numberLineGo.transform.position.y + go.transform.Find("GameObject").GetComponent<Renderer>().bounds.size.y / 2f, 0);
                 squareList.Add(go);
@@ -467,7 +467,7 @@ public class NumberlineTrapManager : SectionManager {
                 
                 List<GameObject> squareList1 = new List<GameObject>();
                 for (int i = (num / 10) * 10; i < (num); i++) {
-                    GameObject go = Instantiate(Section4_Prefab.transform.Find("Square").gameObject) as GameObject;
+                    GameObject go = Instantiate(Section4_Prefab.transform.Find("Square").gameObject);
                     go.transform.localScale = new Vector3(distance / go.transform.Find("GameObject").GetComponent<Renderer>().bounds.size.x, 1f, 1f);
                     go.transform.position = new Vector3(-7.5f + (i + 0.5f) * distance, numberLineGo.transform.position.y + go.transform.Find("GameObject").GetComponent<Renderer>().bounds.size.y / 2f, 0);
                     go.transform.Find("Left").localScale = new Vector3(10, 1, 1);
@@ -493,7 +493,7 @@ public class NumberlineTrapManager : SectionManager {
             Destroy(go);
         }
         
-        numBorderGo = Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject) as GameObject;
+        numBorderGo = Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject);
         numBorderGo.transform.position = new Vector3(-7.5f + distance * num,numberLineGo.transform.position.y,1);
         numBorderGo.transform.parent = parentGo.transform;
         numBorderGo.transform.Find("Num").GetComponent<TextMesh>().text = num.ToString();
@@ -568,7 +568,7 @@ public class NumberlineTrapManager : SectionManager {
         }else
         {
             
-            groundGo = Instantiate(Section4_Prefab.transform.Find("Ground").gameObject) as GameObject;
+            groundGo = Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
             groundGo.transform.parent = parentGo.transform;
             iTween.MoveTo(bombGo, iTween.Hash("y", groundGo.transform.position.y+ bombGo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2, "easeType", "Linear", "time", 0.5f));
             yield return new WaitForSeconds(0.5f);
