@@ -98,17 +98,17 @@ public class NumbersToTenNumberBallonCountManager : SectionManager
 		clickNum = 0;
 		parentGo = new GameObject("Parent");
 
-		groundGo = Instantiate (Section_Prefab.transform.Find ("Ground").gameObject) as GameObject;
+		groundGo = Instantiate (Section_Prefab.transform.Find ("Ground").gameObject);
 		groundGo.transform.parent = parentGo.transform;
 
-		GameObject chainGo  = Instantiate (Section_Prefab.transform.Find ("Chain").gameObject) as GameObject;
+		GameObject chainGo  = Instantiate (Section_Prefab.transform.Find ("Chain").gameObject);
 		chainGo.name = "Chain";
 		chainGo.transform.parent = parentGo.transform;
 
 		int num = numArr [m_currentTest];
 		int color = colorArr[m_currentTest];
 		for (int i = 0; i < num; i++) {
-			GameObject balloonGo = Instantiate (Section_Prefab.transform.Find ("Balloon").gameObject) as GameObject;
+			GameObject balloonGo = Instantiate (Section_Prefab.transform.Find ("Balloon").gameObject);
 			// Balloon names are 1-based counts; StartAnimation looks balloons up by these names
 			// and parses the clicked balloon's grandparent name in level 0.
 			balloonGo.name = (i+1).ToString ();
@@ -125,13 +125,13 @@ public class NumbersToTenNumberBallonCountManager : SectionManager
 		}
 
 		if (m_currentLevel != 0) {
-			knifeButtonGo = Instantiate (Section_Prefab.transform.Find ("AllKnifeButton").gameObject) as GameObject;
+			knifeButtonGo = Instantiate (Section_Prefab.transform.Find ("AllKnifeButton").gameObject);
 			knifeButtonGo.transform.parent = parentGo.transform;
 			if (m_currentLevel == 1) {
-				numBorderGo = Instantiate (Section_Prefab.transform.Find ("NumBorder").gameObject) as GameObject;
+				numBorderGo = Instantiate (Section_Prefab.transform.Find ("NumBorder").gameObject);
 				numBorderGo.SetActive (false);
 				for (int i = 0; i < 10; i++) {
-					GameObject knifeGo = Instantiate (knifeButtonGo.transform.Find ("Knife").gameObject) as GameObject;
+					GameObject knifeGo = Instantiate (knifeButtonGo.transform.Find ("Knife").gameObject);
 					knifeGo.name = (i + 1).ToString ();
 					knifeGo.transform.parent = knifeButtonGo.transform;
 					// Ten knife buttons evenly spaced from about -4.09 to 4.09 in the button row's
@@ -150,7 +150,7 @@ public class NumbersToTenNumberBallonCountManager : SectionManager
                 // this loop.
                 int[] currentNumArr = numList[m_currentTest];
                 for (int i = 0; i < 3; i++) {
-					GameObject choiceButtonGo = Instantiate(Section_Prefab.transform.Find("KnifeButton").gameObject) as GameObject;
+					GameObject choiceButtonGo = Instantiate(Section_Prefab.transform.Find("KnifeButton").gameObject);
 					choiceButtonGo.transform.position = new Vector3(-4 + i * 4, knifeButtonGo.transform.position.y, 0);
 					choiceButtonGo.transform.parent = k_parentGo.transform;
 					choiceButtonGo.transform.Find("Num").GetComponent<TextMesh>().text = currentNumArr[i].ToString();
@@ -293,7 +293,7 @@ public class NumbersToTenNumberBallonCountManager : SectionManager
 			// Disabling the collider stops the same balloon being freed and counted twice.
 			sender.transform.GetComponent<BoxCollider2D> ().enabled = false;
 
-			GameObject knife1 = Instantiate (Section_Prefab.transform.Find ("Knife").gameObject) as GameObject;
+			GameObject knife1 = Instantiate (Section_Prefab.transform.Find ("Knife").gameObject);
 
 
 			float length = sender.transform.parent.parent.Find ("Down").GetComponent<SpriteRenderer> ().bounds.size.x;
@@ -391,7 +391,7 @@ public class NumbersToTenNumberBallonCountManager : SectionManager
 			// Builds s_num knives from the template spaced evenly across -5 to 5 in local x; with
 			// s_num = 4 the x values are -3, -1, 1, 3.
 			for (int i = 0; i < s_num; i++) {
-				GameObject knifeGo = Instantiate (knifeButtonGo.transform.Find ("Knife").gameObject) as GameObject;
+				GameObject knifeGo = Instantiate (knifeButtonGo.transform.Find ("Knife").gameObject);
 				knifeGo.GetComponent<SpriteRenderer> ().color = Vector4.one;
 				knifeGo.GetComponent<BoxCollider2D> ().enabled = false;
 				knifeGo.name = (i + 1).ToString ();
