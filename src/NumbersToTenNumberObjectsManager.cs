@@ -211,25 +211,25 @@ public class NumbersToTenNumberObjectsManager : SectionManager
             m_ObjectTargetTweenPackageIst.Add(child.gameObject);
         }
 
-        m_NumberObjectsGround = (GameObject)Instantiate(m_NumberObjectsGroundPrefab);
+        m_NumberObjectsGround = Instantiate(m_NumberObjectsGroundPrefab);
         m_NumberObjectsGround.name = "Ground";
         m_NumberObjectsGround.transform.localScale = Vector3.one;
         m_NumberObjectsGround.transform.position = new Vector3(0, -i2 + m_NumberObjectsGround.GetComponent<Renderer>().bounds.extents.y, 0);
 
 
-        m_NumberObjectsTable = (GameObject)Instantiate(m_NumberObjectsTablePrefab);
+        m_NumberObjectsTable = Instantiate(m_NumberObjectsTablePrefab);
         m_NumberObjectsTable.name = "Table";
         m_NumberObjectsTable.transform.localScale = Vector3.one;
         // The table rests 0.3 units above the top edge of the ground.
         m_NumberObjectsTable.transform.position = new Vector3(0, m_NumberObjectsGround.GetComponent<Renderer>().bounds.max.y + m_NumberObjectsTable.GetComponent<Renderer>().bounds.extents.y + 0.3f, 0);
 
 
-        m_NumberObjectsGreenGround = (GameObject)Instantiate(m_NumberObjectsGreenGroundPrefab);
+        m_NumberObjectsGreenGround = Instantiate(m_NumberObjectsGreenGroundPrefab);
         m_NumberObjectsGreenGround.name = "GreenGround";
         m_NumberObjectsGreenGround.transform.localScale = Vector3.one;
         m_NumberObjectsGreenGround.transform.position = new Vector3(0, m_NumberObjectsGround.GetComponent<Renderer>().bounds.max.y + m_NumberObjectsGreenGround.GetComponent<Renderer>().bounds.extents.y, 0);
 
-        m_numberObjectsFunctionGot = (GameObject)Instantiate(m_numberObjectsFunctionGotPrefab);
+        m_numberObjectsFunctionGot = Instantiate(m_numberObjectsFunctionGotPrefab);
         m_numberObjectsFunctionGot.name = "NumberObjectsFunctionGot";
         m_numberObjectsFunctionGot.transform.position = Vector3.zero;
 
@@ -512,7 +512,7 @@ public class NumbersToTenNumberObjectsManager : SectionManager
     {
         // The numeral prefab index is the drawn number minus one, because the shown count is the
         // index + 1.
-        m_numberObjectsNumTargetPackage = (GameObject)Instantiate(m_NumTargetPackageIst[m_objectNumbers[m_currentTest]]);
+        m_numberObjectsNumTargetPackage = Instantiate(m_NumTargetPackageIst[m_objectNumbers[m_currentTest]]);
 
         m_numberObjectsNumTargetPackage.name = "NumTarget";
 
@@ -538,7 +538,7 @@ public class NumbersToTenNumberObjectsManager : SectionManager
         for (int i = 0; i < 9; i++)
         {
 
-            m_numberObjectsButton = (GameObject)Instantiate(m_numberObjectsButtonPrefab);
+            m_numberObjectsButton = Instantiate(m_numberObjectsButtonPrefab);
             m_numberObjectsButton.transform.parent = m_buttonGroup.transform;
             m_numberObjectsButton.transform.localPosition = Vector3.zero;
             // The button name is the shown number, because mouse handling reads the chosen value
@@ -564,7 +564,7 @@ public class NumbersToTenNumberObjectsManager : SectionManager
 
             // The numeral copy is named "NumTarget" under the button's "Number" child, because the
             // mouse handling looks it up by that path.
-            m_numberObjectsNumTargetPackage = (GameObject)Instantiate(m_NumTargetPackageIst[m_btnTexts[m_currentTest][i]]);
+            m_numberObjectsNumTargetPackage = Instantiate(m_NumTargetPackageIst[m_btnTexts[m_currentTest][i]]);
             m_numberObjectsNumTargetPackage.name = "NumTarget";
             m_numberObjectsNumTargetPackage.transform.parent = m_numberObjectsButton.transform.Find("Number");
             m_numberObjectsNumTargetPackage.transform.localPosition = Vector3.zero;
@@ -585,7 +585,7 @@ public class NumbersToTenNumberObjectsManager : SectionManager
 
         // The zero button always takes slot 0 of m_targetIst, and its name "0" is read as the pick
         // of none.
-        m_numberObjectsButtonCance = (GameObject)Instantiate(m_numberObjectsButtonCancePrefab);
+        m_numberObjectsButtonCance = Instantiate(m_numberObjectsButtonCancePrefab);
         m_numberObjectsButtonCance.transform.parent = m_targetGroup.transform;
         m_numberObjectsButtonCance.transform.localPosition = Vector3.zero;
         m_numberObjectsButtonCance.name = "0";
@@ -596,7 +596,7 @@ public class NumbersToTenNumberObjectsManager : SectionManager
         {
             for (int i = 0; i < 9; i++)
             {
-                m_target = (GameObject)Instantiate(m_ObjectTargetPackageIst[m_spriteTypes[m_currentTest]]);
+                m_target = Instantiate(m_ObjectTargetPackageIst[m_spriteTypes[m_currentTest]]);
                 m_target.transform.parent = m_targetGroup.transform;
                 m_target.transform.localPosition = Vector3.zero;
                 // The object name holds how many objects a pick of it selects, counted from 1.
@@ -614,7 +614,7 @@ public class NumbersToTenNumberObjectsManager : SectionManager
             // Button levels show index + 1 objects, to match the drawn numeral.
             for (int i = 0; i < m_objectNumbers[m_currentTest] + 1; i++)
             {
-                m_target = (GameObject)Instantiate(m_ObjectTargetPackageIst[m_spriteTypes[m_currentTest]]);
+                m_target = Instantiate(m_ObjectTargetPackageIst[m_spriteTypes[m_currentTest]]);
                 m_target.transform.parent = m_targetGroup.transform;
                 m_target.transform.localPosition = Vector3.zero;
                 m_target.name = (i + 1).ToString();
