@@ -145,14 +145,14 @@ public class NumbersToTenNumberSticksManager : SectionManager
 			m_NumTargetTweenPackageIst.Add (child.gameObject);
 		}
 		//创建Ground
-		m_greenGround = (GameObject)Instantiate (m_greenGroundPrefab);
+		m_greenGround = Instantiate (m_greenGroundPrefab);
 		m_greenGround.name = "GreenGround";
 		//调整大小
 		m_greenGround.transform.localScale = new Vector3(16,1,1);
 		//调整位置
 		m_greenGround.transform.position = new Vector3(0,-UnifyBorder + m_greenGround.GetComponent<Renderer>().bounds.extents.y,0);
 		//创建Function提示物
-		m_numberSticksFunctionGot = (GameObject)Instantiate (m_numberSticksFunctionGotPrefab);
+		m_numberSticksFunctionGot = Instantiate (m_numberSticksFunctionGotPrefab);
 		m_numberSticksFunctionGot.name = "NumberSticksFunctionGot";
 		m_numberSticksFunctionGot.transform.position = Vector3.zero;
 		// Height of a post's Enter sprite, used by ErrorDot to set the error mark's height above
@@ -290,7 +290,7 @@ public class NumbersToTenNumberSticksManager : SectionManager
 	/// </summary>
 	void InitNumTarget()
 	{
-		m_numberSticksNumTargetPackage = (GameObject)Instantiate (m_NumTargetPackageIst [m_objectNumbers [m_currentTest]]);
+		m_numberSticksNumTargetPackage = Instantiate (m_NumTargetPackageIst [m_objectNumbers [m_currentTest]]);
 		m_numberSticksNumTargetPackage.name = "NumTarget";
 		m_numberSticksNumTargetPackage.transform.position = m_numberGoalDot.transform.position;
 		m_numberSticksNumTargetPackage.transform.localScale = Vector3.one;
@@ -310,7 +310,7 @@ public class NumbersToTenNumberSticksManager : SectionManager
 		m_buttonGroup.transform.position = m_selectButtonGoalDot.transform.position;
 		for(int i = 0; i < 9; i++)
 		{
-			m_numberSticksButton = (GameObject)Instantiate (m_numberSticksButtonPrefab);
+			m_numberSticksButton = Instantiate (m_numberSticksButtonPrefab);
 			m_numberSticksButton.transform.parent = m_buttonGroup.transform;
 			m_numberSticksButton.transform.localPosition = Vector3.zero;
 			m_numberSticksButton.name = (i + 1).ToString ();
@@ -327,7 +327,7 @@ public class NumbersToTenNumberSticksManager : SectionManager
 			}
 			m_numberSticksButton.AddComponent<OnMouseAction> ();
 			//生成数字箱
-			m_numberSticksNumTargetPackage = (GameObject)Instantiate (m_NumTargetPackageIst[i]);
+			m_numberSticksNumTargetPackage = Instantiate (m_NumTargetPackageIst[i]);
 			m_numberSticksNumTargetPackage.name = "NumTarget";
 			m_numberSticksNumTargetPackage.transform.parent = m_numberSticksButton.transform.Find("Number");
 			m_numberSticksNumTargetPackage.transform.localPosition = Vector3.zero;
@@ -346,7 +346,7 @@ public class NumbersToTenNumberSticksManager : SectionManager
 	{
 		m_fenceGroup = new GameObject ("FenceGroup");
 		m_fenceGroup.transform.position = m_selectFenceGoalDot.transform.position;
-		m_numberSticksButtonCance = (GameObject)Instantiate (m_numberSticksButtonCancePrefab);
+		m_numberSticksButtonCance = Instantiate (m_numberSticksButtonCancePrefab);
 		m_numberSticksButtonCance.transform.parent = m_fenceGroup.transform;
 		m_numberSticksButtonCance.transform.localPosition = Vector3.zero;
 		m_numberSticksButtonCance.name = "0";
@@ -358,7 +358,7 @@ public class NumbersToTenNumberSticksManager : SectionManager
 			// post. For index 3 that is posts "1" to "4" after "0".
 			for(int i = 0; i < m_objectNumbers [m_currentTest] + 1; i++)
 			{
-				m_numberSticksFence = (GameObject)Instantiate (m_numberSticksFencePrefab);
+				m_numberSticksFence = Instantiate (m_numberSticksFencePrefab);
 				m_numberSticksFence.transform.parent = m_fenceGroup.transform;
 				m_numberSticksFence.transform.localPosition = Vector3.zero;
 				m_numberSticksFence.name = (i + 1).ToString ();
@@ -372,7 +372,7 @@ public class NumbersToTenNumberSticksManager : SectionManager
 			// are sticks.
 			for (int i = 0; i < 10; i++) 
 			{
-				m_numberSticksFence = (GameObject)Instantiate (m_numberSticksFencePrefab);
+				m_numberSticksFence = Instantiate (m_numberSticksFencePrefab);
 				m_numberSticksFence.transform.parent = m_fenceGroup.transform;
 				m_numberSticksFence.transform.localPosition = Vector3.zero;
 				m_numberSticksFence.name = (i + 1).ToString ();
