@@ -104,7 +104,7 @@ public class NumbersToTwentyAlienCaptureCountingLIManager : SectionManager {
         isMove = true;
 
         parentGo = new GameObject("Parent");
-        GameObject barGo = GameObject.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject) as GameObject;
+        GameObject barGo = GameObject.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
         barGo.transform.position = new Vector3(0f, 5.625f, 0f);
         barGo.name = "BarBg";
         barGo.transform.parent = parentGo.transform;
@@ -119,7 +119,7 @@ public class NumbersToTwentyAlienCaptureCountingLIManager : SectionManager {
         int button_perColumn = 2;
         for (int i = 1; i <= button_perLine * button_perColumn; i++)
         {
-            GameObject gg = GameObject.Instantiate(Section_Prefab.transform.Find("NumButton").gameObject) as GameObject;
+            GameObject gg = GameObject.Instantiate(Section_Prefab.transform.Find("NumButton").gameObject);
             gg.AddComponent<BoxCollider2D>();
             gg.AddComponent<OnMouseAction>();
             gg.transform.Find("Num").GetComponent<TextMesh>().text = i.ToString();
@@ -141,7 +141,7 @@ public class NumbersToTwentyAlienCaptureCountingLIManager : SectionManager {
         // StartAnimation looks them up by these names.
         for (int i = 0; i < numArr[m_currentTest] % 10; i++)
         {
-            GameObject gg = GameObject.Instantiate(Section_Prefab.transform.Find("Ball").gameObject) as GameObject;
+            GameObject gg = GameObject.Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
             gg.transform.parent = allBallGo.transform;
             gg.name = (i + 1).ToString();
 
@@ -152,7 +152,7 @@ public class NumbersToTwentyAlienCaptureCountingLIManager : SectionManager {
         // rebuilds as i*10.
         for (int i = 0; i < numArr[m_currentTest] / 10; i++)
         {
-            GameObject gg = GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject) as GameObject;
+            GameObject gg = GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
             gg.transform.Find("TextPic").gameObject.SetActive(true);
 
             for (int j = 1; j <= 10; j++)
@@ -417,7 +417,7 @@ public class NumbersToTwentyAlienCaptureCountingLIManager : SectionManager {
 
         for (int i = 1; i <= h_num; i++)
         {
-            GameObject gg = GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject) as GameObject;
+            GameObject gg = GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
 
             if (i != h_num)
             {
@@ -466,14 +466,14 @@ public class NumbersToTwentyAlienCaptureCountingLIManager : SectionManager {
         if (s_num >= 10)
         {
             //Ten's digits
-            GameObject ten_g = GameObject.Instantiate(sender.transform.Find("Num").gameObject) as GameObject;
+            GameObject ten_g = GameObject.Instantiate(sender.transform.Find("Num").gameObject);
             ten_g.transform.position = sender.transform.Find("Num").position;
             ten_g.transform.parent = parentGo.transform;
             // The padding spaces push the tens digit left and the ones digit right inside the same
             // text position, so the number looks split apart.
             ten_g.transform.GetComponent<TextMesh>().text = (s_num / 10).ToString() + "  ";
 
-            GameObject one_g = GameObject.Instantiate(sender.transform.Find("Num").gameObject) as GameObject;
+            GameObject one_g = GameObject.Instantiate(sender.transform.Find("Num").gameObject);
             one_g.transform.position = sender.transform.Find("Num").position;
             one_g.transform.parent = parentGo.transform;
             one_g.transform.GetComponent<TextMesh>().text = "  " + (s_num % 10).ToString();
@@ -482,7 +482,7 @@ public class NumbersToTwentyAlienCaptureCountingLIManager : SectionManager {
 
             // Copies are taken from sender's child after sender is deactivated. Find still works
             // on an inactive hierarchy.
-            GameObject tens = GameObject.Instantiate(sender.transform.Find("Num").gameObject) as GameObject;
+            GameObject tens = GameObject.Instantiate(sender.transform.Find("Num").gameObject);
             tens.transform.position = sender.transform.Find("Num").position;
             tens.transform.GetComponent<TextMesh>().text = (s_num / 10 * 10).ToString();
             tens.transform.GetComponent<TextMesh>().color = new Color(0.2117647f, 0.7058824f, 0.7333333f, 1f);
@@ -498,7 +498,7 @@ public class NumbersToTwentyAlienCaptureCountingLIManager : SectionManager {
                 tubeGo.transform.Find(i.ToString()).gameObject.SetActive(true);
             }
 
-            GameObject ones = GameObject.Instantiate(sender.transform.Find("Num").gameObject) as GameObject;
+            GameObject ones = GameObject.Instantiate(sender.transform.Find("Num").gameObject);
             ones.transform.position = sender.transform.Find("Num").position;
             ones.transform.GetComponent<TextMesh>().text = "  " + (s_num % 10).ToString();
             ones.transform.GetComponent<TextMesh>().color = new Color(0.2117647f, 0.7058824f, 0.7333333f, 1f);
