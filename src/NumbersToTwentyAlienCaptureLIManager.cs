@@ -88,7 +88,7 @@ public class NumbersToTwentyAlienCaptureLIManager : SectionManager
 		
 		parentGo = new GameObject("Parent");
 		
-		GameObject barGo = (GameObject)Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
+		GameObject barGo = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
         barGo.transform.position = new Vector3(0f, 5.625f, 0f);
         barGo.name = "BarBg";
 		barGo.transform.parent = parentGo.transform;
@@ -103,7 +103,7 @@ public class NumbersToTwentyAlienCaptureLIManager : SectionManager
 		// buttons than balls can be drawn for. Button names are their numbers, which
 		// StartAnimation parses back with int.Parse.
 		for(int i = 1; i <= (m_currentLevel + 1) * h_num ; i ++){
-			GameObject gg = (GameObject)Instantiate(Section_Prefab.transform.Find("NumButton").gameObject);
+			GameObject gg = Instantiate(Section_Prefab.transform.Find("NumButton").gameObject);
 			gg.AddComponent<BoxCollider2D>();
 			
         	gg.AddComponent<OnMouseAction>();
@@ -125,7 +125,7 @@ public class NumbersToTwentyAlienCaptureLIManager : SectionManager
         // m_maxTest when the UI is rebuilt.
         for (int i = 0; i < numArr[m_currentTest]; i++)
         {
-			GameObject prefabGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
+			GameObject prefabGo = Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
 			
 			prefabGo.transform.parent = allBallGo.transform;
 			// Balls are named "1".."n" so later code can look them up with Find(i.ToString());
@@ -334,7 +334,7 @@ public class NumbersToTwentyAlienCaptureLIManager : SectionManager
 		int h_num = (s_num - 1) / 10 + 1;
 		float distance = half * 2 / (h_num + 1);
 		for(int i = 1; i <= h_num; i ++){
-			GameObject gg = (GameObject)Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
+			GameObject gg = Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
 			
 			if(i == h_num){
 				// The last tube of a non-round number is shortened to its ones digit. For 13 its
@@ -382,19 +382,19 @@ public class NumbersToTwentyAlienCaptureLIManager : SectionManager
        	if(s_num >= 10){
        		// Copies split the label into a tens part and a ones part; the padding spaces keep
        		// each digit at its side of the original text.
-       		GameObject ten_g = (GameObject)Instantiate(sender.transform.Find("Num").gameObject);
+       		GameObject ten_g = Instantiate(sender.transform.Find("Num").gameObject);
 	       	ten_g.transform.position = sender.transform.Find("Num").position;
 	       	ten_g.transform.parent = parentGo.transform;
 	       	ten_g.transform.GetComponent<TextMesh>().text = (s_num / 10).ToString() + "  ";
 	       	
-			GameObject one_g = (GameObject)Instantiate(sender.transform.Find("Num").gameObject);
+			GameObject one_g = Instantiate(sender.transform.Find("Num").gameObject);
 	       	one_g.transform.position = sender.transform.Find("Num").position;
 	       	one_g.transform.parent = parentGo.transform;
 	       	one_g.transform.GetComponent<TextMesh>().text = "  " + (s_num % 10).ToString();
 	       	
 	       	sender.SetActive(false);
 	       	
-			GameObject tens = (GameObject)Instantiate(sender.transform.Find("Num").gameObject);
+			GameObject tens = Instantiate(sender.transform.Find("Num").gameObject);
 	       	tens.transform.position = sender.transform.Find("Num").position;
 	       	tens.transform.GetComponent<TextMesh>().text = ((s_num / 10) * 10).ToString();
 	       	tens.transform.GetComponent<TextMesh>().color = new Vector4(54f / 255f, 180f / 255f, 187 / 255f, 1);
@@ -413,7 +413,7 @@ public class NumbersToTwentyAlienCaptureLIManager : SectionManager
 				tubeGo.transform.Find(i.ToString()).gameObject.SetActive(true);
 			}
 			
-			GameObject ones = (GameObject)Instantiate(sender.transform.Find("Num").gameObject);
+			GameObject ones = Instantiate(sender.transform.Find("Num").gameObject);
 	       	ones.transform.position = sender.transform.Find("Num").position;
 	       	ones.transform.GetComponent<TextMesh>().text = "  " + (s_num % 10).ToString();
 	       	ones.transform.GetComponent<TextMesh>().color = new Vector4(54f / 255f, 180f / 255f, 187 / 255f, 1);
