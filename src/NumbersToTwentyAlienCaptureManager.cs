@@ -84,7 +84,7 @@ public class NumbersToTwentyAlienCaptureManager : SectionManager
         parentGo = new GameObject("Parent");
 
         //让小怪的滑道Barbg.
-        GameObject barBgGo = Object.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject) as GameObject;
+        GameObject barBgGo = Object.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
         barBgGo.transform.position = new Vector3(0, 5.625f, 0);
         barBgGo.name = "BarBg";
         barBgGo.transform.parent = parentGo.transform;
@@ -104,14 +104,14 @@ public class NumbersToTwentyAlienCaptureManager : SectionManager
         for (int i = 1; i <= tube_num; i++)
         {
             //让滑道Tube克隆体.
-            GameObject tubeClone = Object.Instantiate(Section_Prefab.transform.Find("Tube").gameObject) as GameObject;
+            GameObject tubeClone = Object.Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
             tubeClone.name = "" + i;
             tubeClone.transform.position = new Vector3(-distance_center + distance_avg * i, 2.2f, 0);
             tubeClone.transform.parent = tubeGo.transform;
         }
 
         //让小球Tip里数字的容器.
-        numBorderGo = Object.Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject) as GameObject;
+        numBorderGo = Object.Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
         numBorderGo.transform.parent = parentGo.transform;
         numBorderGo.SetActive(false);
 
@@ -124,7 +124,7 @@ public class NumbersToTwentyAlienCaptureManager : SectionManager
         // name.
         for (int i = 0; i < numArr[m_currentTest]; i++)
         {
-            GameObject ballClone = Object.Instantiate(Section_Prefab.transform.Find("Ball").gameObject) as GameObject;
+            GameObject ballClone = Object.Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
             ballClone.transform.parent = allBallGo.transform;
             ballClone.name = "" + (i + 1);
 
