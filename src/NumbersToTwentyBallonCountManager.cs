@@ -99,9 +99,9 @@ public class NumbersToTwentyBallonCountManager : SectionManager {
 		m_duringAnimation = false;
 		clickNum = 0;
 		parentGo = new GameObject ("Parent");
-		groundGo = Instantiate (Section_Prefab.transform.Find ("Ground").gameObject)as GameObject;
+		groundGo = Instantiate (Section_Prefab.transform.Find ("Ground").gameObject);
 		groundGo.transform.parent = parentGo.transform;
-		GameObject ChainGo = Instantiate (Section_Prefab.transform.Find ("Chain").gameObject)as GameObject;
+		GameObject ChainGo = Instantiate (Section_Prefab.transform.Find ("Chain").gameObject);
 		ChainGo.name = "Chain";
 		ChainGo.transform.parent = parentGo.transform;
 		int balloonCount = numArr [m_currentTest];
@@ -110,9 +110,9 @@ public class NumbersToTwentyBallonCountManager : SectionManager {
 		for (int i = 0; i < balloonCount; i++) {
 			GameObject balloonGo;
 			if (i % 2 == 0)
-				balloonGo = Instantiate (Section_Prefab.transform.Find("Balloon").gameObject) as GameObject;
+				balloonGo = Instantiate (Section_Prefab.transform.Find("Balloon").gameObject);
 			else
-				balloonGo = Instantiate (Section_Prefab.transform.Find ("HightBalloon").gameObject) as GameObject;
+				balloonGo = Instantiate (Section_Prefab.transform.Find ("HightBalloon").gameObject);
 			// Balloon names are 1-based counts; the cut animations find balloons by these names
 			// and level 0 parses them back into numbers.
 			balloonGo.name = (i+1).ToString ();
@@ -130,16 +130,16 @@ public class NumbersToTwentyBallonCountManager : SectionManager {
 		}
 
 		if (m_currentLevel != 0) {
-			knifeButtonGo = Instantiate (Section_Prefab.transform.Find ("AllKnifeButton").gameObject) as GameObject;
+			knifeButtonGo = Instantiate (Section_Prefab.transform.Find ("AllKnifeButton").gameObject);
 			knifeButtonGo.transform.parent = parentGo.transform;
 			if (m_currentLevel == 1) {
-				numBorderGo = Instantiate(Section_Prefab.transform.Find ("NumBorder").gameObject) as GameObject;
+				numBorderGo = Instantiate(Section_Prefab.transform.Find ("NumBorder").gameObject);
 				numBorderGo.SetActive (false);
 				// Level 1 lays out 20 knives named 1..20 at a step of 10/21 from about -4.52 to
 				// 4.52, cloned from the template knife, which is then destroyed so only the
 				// numbered copies stay under the button.
 				for (int i = 0; i < 20; i++) {
-					GameObject gg = Instantiate (knifeButtonGo.transform.Find ("Knife").gameObject)as GameObject;
+					GameObject gg = Instantiate (knifeButtonGo.transform.Find ("Knife").gameObject);
 					gg.transform.eulerAngles=new Vector3(0f, 0f, 40f);
 					gg.name = (i + 1).ToString ();
 					gg.transform.parent = knifeButtonGo.transform;
@@ -152,7 +152,7 @@ public class NumbersToTwentyBallonCountManager : SectionManager {
 				k_parentGo.transform.parent=parentGo.transform;
 				int[] numArray = numList[m_currentTest];
 				for (int i = 0; i < 3; i++) {
-					GameObject gg = Instantiate (Section_Prefab.transform.Find ("KnifeButton").gameObject)as GameObject;
+					GameObject gg = Instantiate (Section_Prefab.transform.Find ("KnifeButton").gameObject);
 					// The three level 2 choice buttons sit at x = -4, 0 and 4.
 					gg.transform.position=new Vector3(-4+i*4,knifeButtonGo.transform.position.y,0f);
 					gg.transform.parent=k_parentGo.transform;
@@ -301,7 +301,7 @@ public class NumbersToTwentyBallonCountManager : SectionManager {
 			m_duringAnimation = true;
 			// The collider is turned off first so the same balloon cannot be cut twice.
 			sender.transform.GetComponent<BoxCollider2D> ().enabled = false;
-			GameObject knife1 = Instantiate (Section_Prefab.transform.Find ("Knife").gameObject)as GameObject;
+			GameObject knife1 = Instantiate (Section_Prefab.transform.Find ("Knife").gameObject);
 			float length = sender.transform.parent.parent.Find ("Down").GetComponent<SpriteRenderer> ().bounds.size.x;
 			knife1.transform.position = new Vector3 (sender.transform.parent.parent.position.x - length / 2f, sender.transform.parent.parent.position.y, 0f);
 			iTween.MoveTo (knife1, iTween.Hash ("x", knife1.transform.position.x + length, "easeType", "Linear", "time", 0.5f));
@@ -382,7 +382,7 @@ public class NumbersToTwentyBallonCountManager : SectionManager {
 				// Rebuilds the knife row with exactly s_num knives spaced evenly over x from -5 to
 				// 5, e.g. 4 knives at -3, -1, 1 and 3, so the chosen count is shown before
 				// cutting.
-				GameObject gg = Instantiate (knifeButtonGo.transform.Find ("Knife").gameObject) as GameObject;
+				GameObject gg = Instantiate (knifeButtonGo.transform.Find ("Knife").gameObject);
 				gg.transform.GetComponent<SpriteRenderer> ().color = Vector4.one;
 				gg.transform.GetComponent<PolygonCollider2D>().enabled = false;
 				gg.transform.eulerAngles=new Vector3(0f, 0f, 40f);
