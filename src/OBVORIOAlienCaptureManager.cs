@@ -104,7 +104,7 @@ public class OBVORIOAlienCaptureManager : SectionManager
 		isMove = true;
 		parentGo = new GameObject ("Parent");
 		//bar
-		GameObject _barBgGo = (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("BarBg").gameObject);
+		GameObject _barBgGo = GameObject.Instantiate (Section_Prefab.transform.Find ("BarBg").gameObject);
 		_barBgGo.transform.position = new Vector3 (0, 5.625f, 0);
 		_barBgGo.name = "BarBg";
 		_barBgGo.transform.parent = parentGo.transform;
@@ -131,14 +131,14 @@ public class OBVORIOAlienCaptureManager : SectionManager
 		float _deltaW = _W *2 / (_numOfTube + 1);
 		for (int i=1;i<=_numOfTube;i++)
 		{
-			GameObject _tubeGo = ((GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject));
+			GameObject _tubeGo = GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
 			_tubeGo.name = i.ToString();
 			_tubeGo.transform.position = new Vector3(-_W + _deltaW * i, 2.2f, 0);
 			_tubeGo.transform.parent = tubeGo.transform;
 		}
 		
 		//numborder
-		numBorderGo = ((GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject));
+		numBorderGo = GameObject.Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
 		numBorderGo.transform.parent = parentGo.transform;
 		numBorderGo.SetActive (false);
 
@@ -153,7 +153,7 @@ public class OBVORIOAlienCaptureManager : SectionManager
 		{
 			for (int i=0;i<numArr[m_currentTest];i++)
 			{
-				GameObject _ballGo =  ((GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Ball").gameObject));
+				GameObject _ballGo =  GameObject.Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
 				_ballGo.transform.parent = allBallGo.transform;
 				_ballGo.name = (i+1).ToString();
 				ball_list.Add(_ballGo);
@@ -165,7 +165,7 @@ public class OBVORIOAlienCaptureManager : SectionManager
 			// that the rod as a whole is the thing that gets hit.
 			for (int i=0;i<numArr[m_currentTest]/10;i++)
 			{
-				GameObject _tubeGo = ((GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject));
+				GameObject _tubeGo = GameObject.Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
 				_tubeGo.transform.Find("TextPic").gameObject.SetActive(true);
 				for(int j=1;j<=10;j++)
 				{
@@ -180,7 +180,7 @@ public class OBVORIOAlienCaptureManager : SectionManager
 			}
 			for(int i=0;i<numArr[m_currentTest]%10;i++)
 			{
-				GameObject _ballGo =  ((GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Ball").gameObject));
+				GameObject _ballGo =  GameObject.Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
 				_ballGo.transform.parent = allBallGo.transform;
 				_ballGo.name = (i+1).ToString();
 				ball_list.Add(_ballGo);
