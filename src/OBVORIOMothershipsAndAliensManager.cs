@@ -94,7 +94,7 @@ public class OBVORIOMothershipsAndAliensManager : SectionManager {
 		parentGo = new GameObject("Parent");
 		
 		// 背景
-		GameObject barGoBg = (GameObject)Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
+		GameObject barGoBg = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
 		barGoBg.transform.position = new Vector3(0f, 5.625f, 0f);
 		barGoBg.name = "BarBg";
 		barGoBg.transform.parent = parentGo.transform;
@@ -117,13 +117,13 @@ public class OBVORIOMothershipsAndAliensManager : SectionManager {
 		float Pos = (1.5f * numOfTub) / 2;
 		float sceneLine = (Pos * 2) / (numOfTub + 1);
 		for(int i = 1; i <= numOfTub; ++i){
-			GameObject tubeObj = (GameObject)Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
+			GameObject tubeObj = Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
 			tubeObj.name = i.ToString();
 			tubeObj.transform.position = new Vector3(-Pos + (sceneLine * i), 2.2f, 0f);
 			tubeObj.transform.parent = tubeGo.transform;
 		}
 		
-		numBorderGo = (GameObject)Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
+		numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
 		numBorderGo.transform.parent = parentGo.transform;
 		numBorderGo.SetActive(false);
 		
@@ -134,7 +134,7 @@ public class OBVORIOMothershipsAndAliensManager : SectionManager {
 
 		if (typeArr[m_currentTest] == "One") {
 			for (int i = 0; i < numArr[m_currentTest]; i++) {
-				GameObject obj = (GameObject)Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
+				GameObject obj = Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
 				obj.transform.parent = allBallGo.transform;
 				obj.name = (i + 1).ToString();
 				
@@ -145,7 +145,7 @@ public class OBVORIOMothershipsAndAliensManager : SectionManager {
 			// The target is shown as value/10 full bundles named 10, 20, … plus loose balls named
 			// 1…value%10. StartAnimation finds them by these names.
 			for (int i = 0; i < (numArr[m_currentTest] / 10); i++) {
-				GameObject obj = (GameObject)Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
+				GameObject obj = Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
 				obj.transform.Find("TextPic").gameObject.SetActive(true);
 				
 				for (int j = 1; j <= 10; j++) {
@@ -164,7 +164,7 @@ public class OBVORIOMothershipsAndAliensManager : SectionManager {
 			}
 			
 			for (int i = 0; i < (numArr[m_currentTest] % 10); i++) {
-				GameObject obj = (GameObject)Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
+				GameObject obj = Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
 				obj.transform.parent = allBallGo.transform;
 				obj.name = (i + 1).ToString();
 				
