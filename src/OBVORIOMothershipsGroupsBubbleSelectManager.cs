@@ -120,17 +120,17 @@ public class OBVORIOMothershipsGroupsBubbleSelectManager : SectionManager
 		// Anything left outside it survives NewTest.
 		parentGo = new GameObject("Parent");
 
-		GameObject barBgGo =  Instantiate (Section_Prefab.transform.Find("BarBg").gameObject) as GameObject;
+		GameObject barBgGo =  Instantiate (Section_Prefab.transform.Find("BarBg").gameObject);
 		barBgGo.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("Sprite_BarBg").GetComponent<SpriteRenderer>().sprite;
 		barBgGo.transform.position = new Vector3 (0f,5.625f,0f);
 		barBgGo.name = "BarBg";
 		barBgGo.transform.parent = parentGo.transform;
 
-		whiteBgGo =  Instantiate (Section_Prefab.transform.Find("WhiteBg").gameObject) as GameObject;
+		whiteBgGo =  Instantiate (Section_Prefab.transform.Find("WhiteBg").gameObject);
 		whiteBgGo.transform.position = new Vector3 (4.9f,2.25f,0f);
 		whiteBgGo.transform.parent = parentGo.transform;
 
-		GameObject tubeTensButton =  Instantiate (Section_Prefab.transform.Find("Tube").gameObject) as GameObject;
+		GameObject tubeTensButton =  Instantiate (Section_Prefab.transform.Find("Tube").gameObject);
 		tubeTensButton.name = "Tens_Button";
 		// The prefab tube's inner balls have their own colliders. They are switched off so that
 		// clicks land on the single collider added to the whole tube.
@@ -149,11 +149,11 @@ public class OBVORIOMothershipsGroupsBubbleSelectManager : SectionManager
 		tubeTensButton.transform.Find("TextPic").gameObject.SetActive(true);
 		tubeTensButton.transform.parent = whiteBgGo.transform;
 
-		numberGo =  Instantiate (Section_Prefab.transform.Find("Number").gameObject) as GameObject;
+		numberGo =  Instantiate (Section_Prefab.transform.Find("Number").gameObject);
 		numberGo.transform.position = new Vector3 (-2f,2.3f,0f);
 		numberGo.transform.parent = parentGo.transform;
 
-		keyboardGo =  Instantiate (Section_Prefab.transform.Find("Keyboard").gameObject) as GameObject;
+		keyboardGo =  Instantiate (Section_Prefab.transform.Find("Keyboard").gameObject);
 		keyboardGo.transform.position = new Vector3(numberGo.transform.Find("1").position.x - 0.1f, 1.1f, 0f);
 		keyboardGo.transform.parent = parentGo.transform;
 
@@ -163,7 +163,7 @@ public class OBVORIOMothershipsGroupsBubbleSelectManager : SectionManager
 		List<GameObject> target_List = new List<GameObject> ();
 		if (typeArr [m_currentTest] == "One") {
 			for (int i = 0; i < numArr[m_currentTest]; i++) {
-				GameObject ball =  Instantiate (Section_Prefab.transform.Find("Ball").gameObject) as GameObject;
+				GameObject ball =  Instantiate (Section_Prefab.transform.Find("Ball").gameObject);
 				ball.transform.parent = allBallGo.transform;
 				// Balls are named by their 1-based index. OneChangeToTen and StartAnimation find
 				// them with transform.Find(i.ToString()), so the names must stay unique and
@@ -173,7 +173,7 @@ public class OBVORIOMothershipsGroupsBubbleSelectManager : SectionManager
 			}
 		} else {
 			for (int i = 0; i < numArr[m_currentTest]/10; i++) {
-				GameObject tube =  Instantiate (Section_Prefab.transform.Find("Tube").gameObject) as GameObject;
+				GameObject tube =  Instantiate (Section_Prefab.transform.Find("Tube").gameObject);
 				tube.transform.Find("TextPic").gameObject.SetActive(true);
 				for (int j = 1;j <= 10; j++) {
 					GameObject target_ball = tube.transform.Find("Ball/"+j).gameObject;
@@ -188,7 +188,7 @@ public class OBVORIOMothershipsGroupsBubbleSelectManager : SectionManager
 				target_List.Add (tube);
 			}
 			for (int i = 0; i < numArr[m_currentTest]%10; i++) {
-				GameObject ball =  Instantiate (Section_Prefab.transform.Find("Ball").gameObject) as GameObject;
+				GameObject ball =  Instantiate (Section_Prefab.transform.Find("Ball").gameObject);
 				ball.transform.parent = allBallGo.transform;
 				ball.name = (i + 1).ToString ();
 				target_List.Add (ball);
@@ -458,7 +458,7 @@ public class OBVORIOMothershipsGroupsBubbleSelectManager : SectionManager
 
 		// The clone of the tens button becomes the filled tube. In the complete case it is kept in
 		// tens_RightList; in the partial case it stays empty under parentGo.
-		GameObject go = Instantiate (sender) as GameObject;
+		GameObject go = Instantiate (sender);
 		go.transform.parent = parentGo.transform;
 		go.GetComponent<BoxCollider2D> ().enabled = false;
 		go.transform.position = sender.transform.position;
@@ -576,7 +576,7 @@ public class OBVORIOMothershipsGroupsBubbleSelectManager : SectionManager
 		float distance = half*2/(h_num+1);
 
 		for (int i = 1; i <= h_num; i++) {
-			GameObject tube = Instantiate (Section_Prefab.transform.Find("Tube").gameObject) as GameObject;
+			GameObject tube = Instantiate (Section_Prefab.transform.Find("Tube").gameObject);
 			if(i != h_num) {
 			} else {
 				if(s_num%10 != 0){
@@ -605,7 +605,7 @@ public class OBVORIOMothershipsGroupsBubbleSelectManager : SectionManager
 		if (s_num >= 10) {
 			iTween.MoveTo(numberGo, iTween.Hash("y", 4.85f, "easeType", "Linear", "time", 0.5f));
 			yield return new WaitForSeconds (0.7f);
-			GameObject tens = Instantiate (numberGo.transform.Find ("1/Num").gameObject) as GameObject;
+			GameObject tens = Instantiate (numberGo.transform.Find ("1/Num").gameObject);
 			tens.transform.position = numberGo.transform.Find ("1/Num").position;
 			tens.transform.GetComponent<TextMesh> ().text = "  " + ((s_num / 10) * 10).ToString ();
 			tens.transform.GetComponent<TextMesh> ().color = new Vector4 (54f / 255f, 180f / 255f, 187f / 255f, 1f);
@@ -616,7 +616,7 @@ public class OBVORIOMothershipsGroupsBubbleSelectManager : SectionManager
 			for(int i = 1; i <= s_num/10; i++){
 				tubeGo.transform.Find(i.ToString()).gameObject.SetActive(true);
 			}
-			GameObject ones = Instantiate (numberGo.transform.Find ("2/Num").gameObject) as GameObject;
+			GameObject ones = Instantiate (numberGo.transform.Find ("2/Num").gameObject);
 			ones.transform.position = numberGo.transform.Find ("2/Num").position;
 			ones.transform.GetComponent<TextMesh> ().text = (s_num % 10).ToString ();
 			ones.transform.GetComponent<TextMesh> ().color = new Vector4 (54f / 255f, 180f / 255f, 187f / 255f, 1f);
