@@ -130,17 +130,17 @@ public class OBVORIOMothershipsGroupsManager : SectionManager {
     parentGo = new GameObject("Parent");
     
     // Init BarBg
-    GameObject barBg_go = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject) as GameObject;
+    GameObject barBg_go = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
     barBg_go.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("Sprite_BarBg").GetComponent<SpriteRenderer>().sprite;
     barBg_go.transform.position = new Vector3(0, 5.625f, 0);
     barBg_go.name = "BarBg";
     barBg_go.transform.parent = parentGo.transform;
     // whiteBgGo_go
-    whiteBgGo = Instantiate(Section_Prefab.transform.Find("WhiteBg").gameObject) as GameObject;
+    whiteBgGo = Instantiate(Section_Prefab.transform.Find("WhiteBg").gameObject);
     whiteBgGo.transform.position = new Vector3(4.9f, 2.25f, 0);
     whiteBgGo.transform.parent = parentGo.transform;
     // Tens_Red button
-    GameObject tens_RedButton_go = Instantiate(Section_Prefab.transform.Find("Tube").gameObject) as GameObject;
+    GameObject tens_RedButton_go = Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
     tens_RedButton_go.name = "Tens_Button";
     // The button tube's own balls must not take clicks, or a click would reach a ball instead of
     // the button's added collider.
@@ -175,7 +175,7 @@ public class OBVORIOMothershipsGroupsManager : SectionManager {
     float tubeBodyLong = 1f * tubeNum / 2f;
     float space = tubeBodyLong *2 / ( tubeNum + 1);
     for(int i = 1;i <= tubeNum; i++){
-      GameObject tube_go = (GameObject)Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
+      GameObject tube_go = Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
       // Tubes are named "1".."tubeNum"; the hover and answer code parse this name to get the tens
       // digit of the chosen number.
       tube_go.name = i.ToString();
@@ -191,7 +191,7 @@ public class OBVORIOMothershipsGroupsManager : SectionManager {
       tube_go.transform.parent = tubeGo.transform;
     }
     // numBorderGo
-    numBorderGo = (GameObject)Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
+    numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
     numBorderGo.transform.parent = parentGo.transform;
     numBorderGo.SetActive(false);
     // allBallGo
@@ -202,7 +202,7 @@ public class OBVORIOMothershipsGroupsManager : SectionManager {
     // Loose balls are named "1".."n" so the packing and answer code can look them up by count.
     if(typeArr[m_currentTest] == "One"){
       for(int i = 0; i < numArr[m_currentTest]; i++){
-        GameObject ball = (GameObject)Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
+        GameObject ball = Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
         
         ball.transform.parent = allBallGo.transform;
         ball.name = (i + 1).ToString();
@@ -213,7 +213,7 @@ public class OBVORIOMothershipsGroupsManager : SectionManager {
       // In "Ten" mode each full tube is named by its running total, e.g. 10, 20, 30, and the
       // remainder balls are again named from "1", so both name sets exist under allBallGo at once.
       for(int i = 0; i < numArr[m_currentTest]/10; i++){
-        GameObject tube = (GameObject)Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
+        GameObject tube = Instantiate(Section_Prefab.transform.Find("Tube").gameObject);
         tube.transform.Find("TextPic").gameObject.SetActive(true);
         for(int j = 1;j<=10; j++){
           GameObject ball = tube.transform.Find("Ball/" + j.ToString()).gameObject;
@@ -227,7 +227,7 @@ public class OBVORIOMothershipsGroupsManager : SectionManager {
       }
       // Remainder balls are n % 10; for 47 that gives four full tubes plus 7 balls.
       for(int i = 0; i < numArr[m_currentTest]%10; i++){
-        GameObject ball = (GameObject)Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
+        GameObject ball = Instantiate(Section_Prefab.transform.Find("Ball").gameObject);
         
         ball.transform.parent = allBallGo.transform;
         ball.name = (i+1).ToString();
@@ -541,7 +541,7 @@ public class OBVORIOMothershipsGroupsManager : SectionManager {
     }
     
     // The button itself stays as a button; the copy becomes the packed tube.
-    GameObject go = Instantiate(sender) as GameObject;
+    GameObject go = Instantiate(sender);
     go.transform.parent = parentGo.transform;
     go.GetComponent<BoxCollider2D>().enabled = false;
     go.transform.position = sender.transform.position;
