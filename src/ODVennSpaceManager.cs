@@ -262,11 +262,11 @@ public class ODVennSpaceManager : SectionManager
 		isMove = false;
 		parentGo = new GameObject ("Parent");
 
-		downGo = Instantiate (Section_Prefab.transform.Find ("DownBg").gameObject) as GameObject;
+		downGo = Instantiate (Section_Prefab.transform.Find ("DownBg").gameObject);
 		downGo.transform.parent = parentGo.transform;
-		upGo = Instantiate (Section_Prefab.transform.Find ("UpBg").gameObject) as GameObject;
+		upGo = Instantiate (Section_Prefab.transform.Find ("UpBg").gameObject);
 		upGo.transform.parent = parentGo.transform;
-		groundGo = Instantiate (Section_Prefab.transform.Find ("Ground").gameObject) as GameObject;//地板圖片
+		groundGo = Instantiate (Section_Prefab.transform.Find ("Ground").gameObject);//地板圖片
 		groundGo.transform.parent = parentGo.transform;
 
 		int c_typeSeed = circleTypeArr [m_currentTest];//圓圈數
@@ -274,7 +274,7 @@ public class ODVennSpaceManager : SectionManager
 
 		// The prefab must contain "Circle_2"/"Circle_3" with children named by region id. Each of
 		// those needs a "GameObject" child used as an anchor point.
-		GameObject circleGo = Instantiate (Section_Prefab.transform.Find ("Circle_" + c_typeSeed.ToString ()).gameObject)as GameObject;
+		GameObject circleGo = Instantiate (Section_Prefab.transform.Find ("Circle_" + c_typeSeed.ToString ()).gameObject);
 		circleGo.transform.name = "Circle";
 		circleGo.transform.parent = downGo.transform;
 		circleGo.transform.localPosition = Vector3.zero;
@@ -299,17 +299,17 @@ public class ODVennSpaceManager : SectionManager
 			if (c_typeSeed == 3) {
 				for (int i = 1; i <= 3; i++) {
 					if (i != c_nameSeed) {
-						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [i - 1].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [i - 1].ToString ()).gameObject);
 						var t_pos = circleGo.transform.Find (i.ToString () + "/GameObject").position;
 						shapeGo.transform.position = t_pos;
 						shapeGo.transform.parent = circleGo.transform.Find (c_nameSeed.ToString ());
 					} else {
 						GameObject tempGo = circleGo.transform.Find ("7/GameObject").gameObject;
-						GameObject shapeGo_1 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [0].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo_1 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [0].ToString ()).gameObject);
 						shapeGo_1.transform.position = new Vector3 (tempGo.transform.position.x - shapeGo_1.transform.GetComponent<SpriteRenderer> ().bounds.size.x / 2, tempGo.transform.position.y + shapeGo_1.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
-						GameObject shapeGo_2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [1].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo_2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [1].ToString ()).gameObject);
 						shapeGo_2.transform.position = new Vector3 (tempGo.transform.position.x + shapeGo_2.transform.GetComponent<SpriteRenderer> ().bounds.size.x / 2, tempGo.transform.position.y + shapeGo_2.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
-						GameObject shapeGo_3 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [2].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo_3 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [2].ToString ()).gameObject);
 						shapeGo_3.transform.position = new Vector3 (tempGo.transform.position.x, tempGo.transform.position.y - shapeGo_3.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
 
 						tempGo = circleGo.transform.Find (c_nameSeed.ToString ()).gameObject;
@@ -321,15 +321,15 @@ public class ODVennSpaceManager : SectionManager
 			} else {
 				for (int i = 1; i <= 2; i++) {
 					if (i != c_nameSeed) {
-						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [i - 1].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [i - 1].ToString ()).gameObject);
 						var t_pos = circleGo.transform.Find (i.ToString () + "/GameObject").position;
 						shapeGo.transform.position = t_pos;
 						shapeGo.transform.parent = circleGo.transform.Find (c_nameSeed.ToString ());
 					} else {
 						GameObject tempGo = circleGo.transform.Find ("3/GameObject").gameObject;
-						GameObject shapeGo_1 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [0].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo_1 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [0].ToString ()).gameObject);
 						shapeGo_1.transform.position = new Vector3 (tempGo.transform.position.x, tempGo.transform.position.y + shapeGo_1.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
-						GameObject shapeGo_2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [1].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo_2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [1].ToString ()).gameObject);
 						shapeGo_2.transform.position = new Vector3 (tempGo.transform.position.x, tempGo.transform.position.y - shapeGo_2.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
 
 						tempGo = circleGo.transform.Find (c_nameSeed.ToString ()).gameObject;
@@ -349,7 +349,7 @@ public class ODVennSpaceManager : SectionManager
 			GameObject goldGo;
 			if (m_currentLevel == 0) {
 				goldGo = Instantiate (Section_Prefab.transform.Find ("Sprite_" + c_typeSeed.ToString () + "/" 
-					+ t_selectionArr [i].ToString ()).gameObject)as GameObject;
+					+ t_selectionArr [i].ToString ()).gameObject);
 				goldGo.transform.localScale = Section_Prefab.transform.Find ("Sprite_" + c_typeSeed.ToString ()).localScale;
 				goldGo.transform.parent = upGo.transform;
 				goldGo.transform.name = t_selectionArr [i].ToString ();
@@ -366,7 +366,7 @@ public class ODVennSpaceManager : SectionManager
 					// Ids 1-3 show one shape. Ids 4 and 5 show shapes (id-3, id-2), so 4 gives 1+2
 					// and 5 gives 2+3. Id 6 shows 1+3, and id 7 shows all three.
 					if (v_shapeOrder <= 3) {
-						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [v_shapeOrder - 1].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [v_shapeOrder - 1].ToString ()).gameObject);
 						shapeGo.transform.parent = goldGo.transform;
 						shapeGo.transform.localPosition = Vector3.zero;
 						// The collider grows with the number of stacked shapes: 0.5 square for
@@ -389,13 +389,13 @@ public class ODVennSpaceManager : SectionManager
 							v_downShapeOrder = v_shapeOrder - 3;
 						}
 
-						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [v_upShapeOrder - 1].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [v_upShapeOrder - 1].ToString ()).gameObject);
 						shapeGo.transform.position = new Vector3 (goldGo.transform.position.x, goldGo.transform.position.y + shapeGo.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
 						shapeGo.transform.parent = goldGo.transform;
 						SpriteRenderer l_spriteRenerer = shapeGo.transform.GetComponent<SpriteRenderer> ();
 						l_spriteRenerer.sortingOrder = l_spriteRenerer.sortingOrder + 1;
 
-						GameObject shapeGo2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [v_downShapeOrder - 1].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [v_downShapeOrder - 1].ToString ()).gameObject);
 						shapeGo2.transform.position = new Vector3 (goldGo.transform.position.x, goldGo.transform.position.y - shapeGo2.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
 						shapeGo2.transform.parent = goldGo.transform;
 
@@ -405,19 +405,19 @@ public class ODVennSpaceManager : SectionManager
 						goldGo.AddComponent<BoxCollider2D> ().size = new Vector2 (0.5f, 1f);
 						goldGo.AddComponent<OnMouseAction> ();
 					} else {
-						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [0].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [0].ToString ()).gameObject);
 						shapeGo.transform.position = new Vector3 (goldGo.transform.position.x - shapeGo.transform.GetComponent<SpriteRenderer> ().bounds.size.x / 2, goldGo.transform.position.y + shapeGo.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
 						shapeGo.transform.parent = goldGo.transform;
 						SpriteRenderer l_spriteRenerer = shapeGo.transform.GetComponent<SpriteRenderer> ();
 						l_spriteRenerer.sortingOrder = l_spriteRenerer.sortingOrder + 1;
 
-						GameObject shapeGo2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [1].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [1].ToString ()).gameObject);
 						shapeGo2.transform.position = new Vector3 (goldGo.transform.position.x + shapeGo2.transform.GetComponent<SpriteRenderer> ().bounds.size.x / 2, goldGo.transform.position.y + shapeGo2.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
 						shapeGo2.transform.parent = goldGo.transform;
 						l_spriteRenerer = shapeGo2.transform.GetComponent<SpriteRenderer> ();
 						l_spriteRenerer.sortingOrder = l_spriteRenerer.sortingOrder + 1;
 
-						GameObject shapeGo3 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [2].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo3 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [2].ToString ()).gameObject);
 						shapeGo3.transform.position = new Vector3 (goldGo.transform.position.x, goldGo.transform.position.y - shapeGo3.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
 
 						l_spriteRenerer = shapeGo3.transform.GetComponent<SpriteRenderer> ();
@@ -429,7 +429,7 @@ public class ODVennSpaceManager : SectionManager
 					}
 				} else {
 					if (v_shapeOrder <= 2) {
-						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [v_shapeOrder - 1].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [v_shapeOrder - 1].ToString ()).gameObject);
 						shapeGo.transform.parent = goldGo.transform;
 						shapeGo.transform.localPosition = Vector3.zero;
 						SpriteRenderer l_spriteRenerer = shapeGo.transform.GetComponent<SpriteRenderer> ();
@@ -438,13 +438,13 @@ public class ODVennSpaceManager : SectionManager
 						goldGo.AddComponent<BoxCollider2D> ().size = new Vector2 (0.5f, 0.5f);
 						goldGo.AddComponent<OnMouseAction> ();
 					} else {
-						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [0].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [0].ToString ()).gameObject);
 						shapeGo.transform.position = new Vector3 (goldGo.transform.position.x, goldGo.transform.position.y + shapeGo.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
 						shapeGo.transform.parent = goldGo.transform;
 						SpriteRenderer l_spriteRenerer = shapeGo.transform.GetComponent<SpriteRenderer> ();
 						l_spriteRenerer.sortingOrder = l_spriteRenerer.sortingOrder + 1;
 
-						GameObject shapeGo2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [1].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [1].ToString ()).gameObject);
 						shapeGo2.transform.position = new Vector3 (goldGo.transform.position.x, goldGo.transform.position.y - shapeGo2.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
 						shapeGo2.transform.parent = goldGo.transform;
 
@@ -464,7 +464,7 @@ public class ODVennSpaceManager : SectionManager
 
 			if (m_currentLevel == 2) {
 				goldGo = Instantiate (Section_Prefab.transform.Find ("Sprite_" + c_typeSeed.ToString ()
-					+ "/" + t_selectionArr [i].ToString ()).gameObject)as GameObject;
+					+ "/" + t_selectionArr [i].ToString ()).gameObject);
 				goldGo.transform.localScale = Section_Prefab.transform.Find ("Sprite_" + c_typeSeed.ToString ()).localScale;
 				goldGo.transform.parent = upGo.transform.Find ("P_g");
 				goldGo.transform.name = t_selectionArr [i].ToString ();
@@ -488,7 +488,7 @@ public class ODVennSpaceManager : SectionManager
 
 				if (c_typeSeed == 3) {
 					if (v_shapeOrder <= 3) {
-						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [v_shapeOrder - 1].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [v_shapeOrder - 1].ToString ()).gameObject);
 						shapeGo.transform.parent = goldGo.transform;
 						shapeGo.transform.localPosition = Vector3.zero;
 						SpriteRenderer l_spriteRenerer = shapeGo.transform.GetComponent<SpriteRenderer> ();
@@ -507,33 +507,33 @@ public class ODVennSpaceManager : SectionManager
 							v_downShapeOrder = v_shapeOrder - 3;
 						}
 
-						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [v_upShapeOrder - 1].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [v_upShapeOrder - 1].ToString ()).gameObject);
 						shapeGo.transform.position = new Vector3 (goldGo.transform.position.x, goldGo.transform.position.y + shapeGo.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
 						shapeGo.transform.parent = goldGo.transform;
 						SpriteRenderer l_spriteRenerer = shapeGo.transform.GetComponent<SpriteRenderer> ();
 						l_spriteRenerer.sortingOrder = l_spriteRenerer.sortingOrder + 3;
 
-						GameObject shapeGo2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [v_downShapeOrder - 1].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [v_downShapeOrder - 1].ToString ()).gameObject);
 						shapeGo2.transform.position = new Vector3 (goldGo.transform.position.x, goldGo.transform.position.y - shapeGo2.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
 						shapeGo2.transform.parent = goldGo.transform;
 
 						l_spriteRenerer = shapeGo2.transform.GetComponent<SpriteRenderer> ();
 						l_spriteRenerer.sortingOrder = l_spriteRenerer.sortingOrder + 3;
 					} else {
-						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [0].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [0].ToString ()).gameObject);
 						shapeGo.transform.position = new Vector3 (goldGo.transform.position.x - shapeGo.transform.GetComponent<SpriteRenderer> ().bounds.size.x / 2, goldGo.transform.position.y + shapeGo.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
 						shapeGo.transform.parent = goldGo.transform;
 						SpriteRenderer l_spriteRenerer = shapeGo.transform.GetComponent<SpriteRenderer> ();
 						l_spriteRenerer.sortingOrder = l_spriteRenerer.sortingOrder + 3;
 
-						GameObject shapeGo2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [1].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [1].ToString ()).gameObject);
 						shapeGo2.transform.position = new Vector3 (goldGo.transform.position.x + shapeGo2.transform.GetComponent<SpriteRenderer> ().bounds.size.x / 2, goldGo.transform.position.y + shapeGo2.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
 						shapeGo2.transform.parent = goldGo.transform;
 
 						l_spriteRenerer = shapeGo2.transform.GetComponent<SpriteRenderer> ();
 						l_spriteRenerer.sortingOrder = l_spriteRenerer.sortingOrder + 3;
 
-						GameObject shapeGo3 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [2].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo3 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [2].ToString ()).gameObject);
 						shapeGo3.transform.position = new Vector3 (goldGo.transform.position.x, goldGo.transform.position.y - shapeGo3.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
 						l_spriteRenerer = shapeGo3.transform.GetComponent<SpriteRenderer> ();
 						l_spriteRenerer.sortingOrder = l_spriteRenerer.sortingOrder + 3;
@@ -542,19 +542,19 @@ public class ODVennSpaceManager : SectionManager
 					}
 				} else {
 					if (v_shapeOrder <= 2) {
-						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [v_shapeOrder - 1].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [v_shapeOrder - 1].ToString ()).gameObject);
 						shapeGo.transform.parent = goldGo.transform;
 						shapeGo.transform.localPosition = Vector3.zero;
 						SpriteRenderer l_spriteRenerer = shapeGo.transform.GetComponent<SpriteRenderer> ();
 						l_spriteRenerer.sortingOrder = l_spriteRenerer.sortingOrder + 3;
 					} else {
-						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [0].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [0].ToString ()).gameObject);
 						shapeGo.transform.position = new Vector3 (goldGo.transform.position.x, goldGo.transform.position.y + shapeGo.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
 						shapeGo.transform.parent = goldGo.transform;
 						SpriteRenderer l_spriteRenerer = shapeGo.transform.GetComponent<SpriteRenderer> ();
 						l_spriteRenerer.sortingOrder = l_spriteRenerer.sortingOrder + 3;
 
-						GameObject shapeGo2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [1].ToString ()).gameObject)as GameObject;
+						GameObject shapeGo2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + t_shapeArr [1].ToString ()).gameObject);
 						shapeGo2.transform.position = new Vector3 (goldGo.transform.position.x, goldGo.transform.position.y - shapeGo2.transform.GetComponent<SpriteRenderer> ().bounds.size.y / 2, 0);
 						shapeGo2.transform.parent = goldGo.transform;
 
