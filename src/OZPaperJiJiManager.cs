@@ -130,11 +130,11 @@ public class OZPaperJiJiManager : SectionManager
 		// m_parent, so they are built only once.
 		if(!m_bg)
 		{
-			m_bg = Instantiate(m_BGPrefab) as GameObject;
+			m_bg = Instantiate(m_BGPrefab);
 			m_bg.transform.position=new Vector3(-3.0f,0.45f);
 			if(m_currentLevel>1)
 			{
-				m_BKLine = Instantiate(m_BKLinePrefab) as GameObject;
+				m_BKLine = Instantiate(m_BKLinePrefab);
 				m_BKLine.transform.position=new Vector3(-7.56f,0.47f,0);
 			}
 		}
@@ -143,7 +143,7 @@ public class OZPaperJiJiManager : SectionManager
 		m_clickW=-1;
 		
 		//Line
-		m_line = Instantiate(m_linePrefab) as GameObject;
+		m_line = Instantiate(m_linePrefab);
 		m_line.transform.position = new Vector3(5.3f,4.0f);
 		m_line.transform.SetParent(m_parent.transform);
 		m_tipRect=m_line.transform.Find("rect").gameObject;		
@@ -156,12 +156,12 @@ public class OZPaperJiJiManager : SectionManager
 		{
 			if(m_currentLevel<2)
 			{
-				m_tipUp.Add(Instantiate(m_upPrefab) as GameObject);
+				m_tipUp.Add(Instantiate(m_upPrefab));
 				m_tipUp[i].transform.Find("1").gameObject.SetActive(true);
 			}
 			else
 			{
-				m_tipUp.Add(Instantiate(m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][i].ToString()).gameObject) as GameObject);
+				m_tipUp.Add(Instantiate(m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][i].ToString()).gameObject));
 				m_tipUp[i].transform.Find("U").gameObject.SetActive(true);
 			}
 
@@ -172,12 +172,12 @@ public class OZPaperJiJiManager : SectionManager
 		{
 			if(m_currentLevel<2)
 			{
-				m_tipDown.Add(Instantiate(m_downPrefab) as GameObject);
+				m_tipDown.Add(Instantiate(m_downPrefab));
 				m_tipDown[i].transform.Find("1").gameObject.SetActive(true);
 			}
 			else
 			{
-				m_tipDown.Add(Instantiate(m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][i].ToString()).gameObject) as GameObject);
+				m_tipDown.Add(Instantiate(m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][i].ToString()).gameObject));
 				m_tipDown[i].transform.Find("D").gameObject.SetActive(true);
 			}
 
@@ -196,7 +196,7 @@ public class OZPaperJiJiManager : SectionManager
 		{
 			for(int j=0;j<width;j++)
 			{
-				m_rect.Add(Instantiate(m_rectPrefab) as GameObject);
+				m_rect.Add(Instantiate(m_rectPrefab));
 				if(width==5)
 				{
 					m_rect[m_rect.Count-1].transform.localScale=new Vector3(0.8f,0.8f);
@@ -231,12 +231,12 @@ public class OZPaperJiJiManager : SectionManager
 					{
 						if(m_currentLevel<2)
 						{
-							number=Instantiate(m_downPrefab) as GameObject;
+							number=Instantiate(m_downPrefab);
 							number.transform.Find("3").gameObject.SetActive(true);
 						}
 						else
 						{
-							number=Instantiate(m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][n].ToString()).gameObject) as GameObject;
+							number=Instantiate(m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][n].ToString()).gameObject);
 							number.transform.Find("D").gameObject.SetActive(true);
 							number.transform.localScale=new Vector3(0.8f,0.8f);
 						}
@@ -255,7 +255,7 @@ public class OZPaperJiJiManager : SectionManager
 
 					if(m_currentLevel==2)
 					{
-						m_buttonDown.Add(Instantiate(m_buttonPrefab) as GameObject);
+						m_buttonDown.Add(Instantiate(m_buttonPrefab));
 						m_buttonDown[m_buttonDown.Count-1].AddComponent<BoxCollider2D>().size=new Vector2(1,1.89f);
 						m_buttonDown[m_buttonDown.Count-1].GetComponent<BoxCollider2D>().offset=new Vector2(0.3f,0);
 						m_buttonDown[m_buttonDown.Count-1].AddComponent<OnMouseAction>();
@@ -276,12 +276,12 @@ public class OZPaperJiJiManager : SectionManager
 					{
 						if(m_currentLevel<2)
 						{
-							number=Instantiate(m_upPrefab) as GameObject;
+							number=Instantiate(m_upPrefab);
 							number.transform.Find("3").gameObject.SetActive(true);
 						}
 						else
 						{
-							number=Instantiate(m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][n].ToString()).gameObject) as GameObject;
+							number=Instantiate(m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][n].ToString()).gameObject);
 							number.transform.Find("U").gameObject.SetActive(true);
 							number.transform.localScale=new Vector3(0.8f,0.8f);
 						}
@@ -300,7 +300,7 @@ public class OZPaperJiJiManager : SectionManager
 
 					if(m_currentLevel==2)
 					{
-						m_buttonUp.Add(Instantiate(m_buttonPrefab) as GameObject);
+						m_buttonUp.Add(Instantiate(m_buttonPrefab));
 						m_buttonUp[m_buttonUp.Count-1].AddComponent<BoxCollider2D>().size=new Vector2(1,1.89f);
 						m_buttonUp[m_buttonUp.Count-1].GetComponent<BoxCollider2D>().offset=new Vector2(0.3f,0);
 						m_buttonUp[m_buttonUp.Count-1].AddComponent<OnMouseAction>();
@@ -333,7 +333,7 @@ public class OZPaperJiJiManager : SectionManager
 			height_y=moveTips.transform.position.y;
 			for(int i=0;i<m_tipUp.Count;i++)
 			{
-				GameObject temp=Instantiate(m_upPrefab) as GameObject;
+				GameObject temp=Instantiate(m_upPrefab);
 				temp.transform.Find("1").gameObject.SetActive(true);
 				temp.transform.position=m_tipUp[i].transform.position;
 				m_moveUp.Add(temp);
@@ -342,7 +342,7 @@ public class OZPaperJiJiManager : SectionManager
 			}
 			for(int i=0;i<m_tipDown.Count;i++)
 			{
-				GameObject temp=Instantiate(m_downPrefab) as GameObject;
+				GameObject temp=Instantiate(m_downPrefab);
 				temp.transform.position=m_tipDown[i].transform.position;
 				temp.transform.Find("1").gameObject.SetActive(true);
 				m_moveDown.Add(temp);
