@@ -170,7 +170,7 @@ public class ObjectToTenBatteryCountingManager : SectionManager
         empty.transform.position = new Vector2(100, 100);
         empty.name = "LL1";
 
-        GameObject border = Instantiate(m_border) as GameObject;
+        GameObject border = Instantiate(m_border);
 
         // Border pieces are aligned relative to child 0. The right segments start one left-piece
         // length (borderlong) to its right, and the bottom pieces sit borderheight lower.
@@ -185,7 +185,7 @@ public class ObjectToTenBatteryCountingManager : SectionManager
 
         border.transform.parent = empty.transform;
 
-        GameObject light = Instantiate(m_light) as GameObject;
+        GameObject light = Instantiate(m_light);
 
         light.transform.GetChild(0).transform.position = new Vector2(border.transform.GetChild(0).transform.position.x,
                   border.transform.GetChild(0).transform.position.y - borderheight / 2);
@@ -204,7 +204,7 @@ public class ObjectToTenBatteryCountingManager : SectionManager
         GameObject child = new GameObject();
         for (int i = 0; i < a; i++)
         {
-            GameObject cell = Instantiate(m_cell.transform.GetChild(0).GetChild(1).gameObject) as GameObject;
+            GameObject cell = Instantiate(m_cell.transform.GetChild(0).GetChild(1).gameObject);
 
             // With more than 8 cells the row is nudged 0.02 units right. Each slot is m_cellW
             // apart after light child 0's right edge.
@@ -231,11 +231,11 @@ public class ObjectToTenBatteryCountingManager : SectionManager
         // There are a+1 tick marks labelled 0..a, one at each cell boundary, including both ends.
         for (int i = 0; i < a + 1; i++)
         {
-            GameObject gan = Instantiate(m_gan) as GameObject;
+            GameObject gan = Instantiate(m_gan);
 
             gan.transform.parent = childt.transform;
 
-            GameObject text = Instantiate(m_text) as GameObject;
+            GameObject text = Instantiate(m_text);
 
             text.transform.parent = gan.transform;
 
@@ -274,7 +274,7 @@ public class ObjectToTenBatteryCountingManager : SectionManager
             case 0:
                 for (int i = 0; i < m_listcellcount[m_currentTest]; i++)
                 {
-                    GameObject cell = Instantiate(m_cell.transform.GetChild(0).gameObject) as GameObject;
+                    GameObject cell = Instantiate(m_cell.transform.GetChild(0).gameObject);
                     cell.transform.position = new Vector2(-6 + cw * i ,-2.6f);
                     // Names must start with the three-character prefix MouseActions dispatches on.
                     // "CC1" marks the tap-one-by-one mode.
@@ -285,7 +285,7 @@ public class ObjectToTenBatteryCountingManager : SectionManager
             case 1:
                 for (int i = 0; i < m_listcellcount[m_currentTest]; i++)
                 {
-                    GameObject cell = Instantiate(m_cell.transform.GetChild(1).gameObject) as GameObject;
+                    GameObject cell = Instantiate(m_cell.transform.GetChild(1).gameObject);
                     cell.transform.position = new Vector2(-6 + cw * i, -2.6f);
                     cell.name = "CC1" + (i + 1);
                     m_listcellY.Add(cell);
@@ -294,7 +294,7 @@ public class ObjectToTenBatteryCountingManager : SectionManager
             case 2:
                 for (int i = 0; i < m_listcellcount[m_currentTest]; i++)
                 {
-                    GameObject cell = Instantiate(m_cell.transform.GetChild(2).gameObject) as GameObject;
+                    GameObject cell = Instantiate(m_cell.transform.GetChild(2).gameObject);
                     cell.transform.position = new Vector2(-6 + cw * i, -2.6f);
                     cell.name = "CC1" + (i + 1);
                     m_listcellY.Add(cell);
@@ -315,7 +315,7 @@ public class ObjectToTenBatteryCountingManager : SectionManager
             case 0:
                 for (int i = 0; i < 10; i++)
                 {
-                    GameObject cell = Instantiate(m_cell.transform.GetChild(0).gameObject) as GameObject;
+                    GameObject cell = Instantiate(m_cell.transform.GetChild(0).gameObject);
                     cell.transform.position = new Vector2(-6 + cw * i, -2.6f);
                     // The suffix after "CC2" is the 1-based position. Input handling parses it as
                     // the size of the group the player picks.
@@ -326,7 +326,7 @@ public class ObjectToTenBatteryCountingManager : SectionManager
             case 1:
                 for (int i = 0; i < 10; i++)
                 {
-                    GameObject cell = Instantiate(m_cell.transform.GetChild(1).gameObject) as GameObject;
+                    GameObject cell = Instantiate(m_cell.transform.GetChild(1).gameObject);
                     cell.transform.position = new Vector2(-6 + cw * i, -2.6f);
                     cell.name = "CC2" + (i + 1);
                     m_listcellY.Add(cell);
@@ -335,7 +335,7 @@ public class ObjectToTenBatteryCountingManager : SectionManager
             case 2:
                 for (int i = 0; i < 10; i++)
                 {
-                    GameObject cell = Instantiate(m_cell.transform.GetChild(2).gameObject) as GameObject;
+                    GameObject cell = Instantiate(m_cell.transform.GetChild(2).gameObject);
                     cell.transform.position = new Vector2(-6 + cw * i, -2.6f);
                     cell.name = "CC2" + (i + 1);
                     m_listcellY.Add(cell);
@@ -350,7 +350,7 @@ public class ObjectToTenBatteryCountingManager : SectionManager
         // Y
         for (int i = 0; i < m_listcellanswer[m_currentTest * 3 + m_listanswernumber[m_currentTest*3]]; i++)
         {
-            GameObject cell = Instantiate(m_cell.transform.GetChild(0).gameObject) as GameObject;
+            GameObject cell = Instantiate(m_cell.transform.GetChild(0).gameObject);
             cell.name = "YY3" + (i + 1);
             m_listcellY.Add(cell);
         }
@@ -358,7 +358,7 @@ public class ObjectToTenBatteryCountingManager : SectionManager
         // P
         for (int i = 0; i < m_listcellanswer[m_currentTest * 3 + m_listanswernumber[m_currentTest * 3+1]]; i++)
         {
-            GameObject cell = Instantiate(m_cell.transform.GetChild(1).gameObject) as GameObject;
+            GameObject cell = Instantiate(m_cell.transform.GetChild(1).gameObject);
             cell.name = "PP3" + (i + 1);
             m_listcellP.Add(cell);
         }
@@ -366,7 +366,7 @@ public class ObjectToTenBatteryCountingManager : SectionManager
         // B
         for (int i = 0; i < m_listcellanswer[m_currentTest * 3 + m_listanswernumber[m_currentTest * 3 + 2]]; i++)
         {
-            GameObject cell = Instantiate(m_cell.transform.GetChild(2).gameObject) as GameObject;
+            GameObject cell = Instantiate(m_cell.transform.GetChild(2).gameObject);
             cell.name = "BB3" + (i + 1);
             m_listcellB.Add(cell);
         }
@@ -393,7 +393,7 @@ public class ObjectToTenBatteryCountingManager : SectionManager
         {
             for (int i = 0; i < 3; i++)
             {
-                GameObject writeborder = Instantiate(m_writeborder) as GameObject;
+                GameObject writeborder = Instantiate(m_writeborder);
                 writeborder.name = "WW4" + (i + 1);
                 // Box i shows answer[t*3 + perm[t*3+i]], so the target sits in a shuffled box
                 // position. The same permutation is used as in InitCell2.
@@ -402,7 +402,7 @@ public class ObjectToTenBatteryCountingManager : SectionManager
 
                 // The sample cell inside the box picks its colour by test index mod 3, like
                 // InitCell0/1. Its collider is off so the box itself receives the clicks.
-                GameObject cell = Instantiate(m_cell.transform.GetChild(m_currentTest % 3).gameObject) as GameObject;
+                GameObject cell = Instantiate(m_cell.transform.GetChild(m_currentTest % 3).gameObject);
                 cell.GetComponent<BoxCollider2D>().enabled = false;
                 cell.transform.parent = writeborder.transform;
                 cell.transform.position = new Vector2(writeborder.transform.position.x, writeborder.transform.position.y);
@@ -421,23 +421,23 @@ public class ObjectToTenBatteryCountingManager : SectionManager
 
         // Template instances are parked at (100,100), outside the view. Across this class that
         // position is how objects get hidden without being destroyed.
-        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity);
         // Only the sprite is copied to the scene's Background object. The m_bj instance itself
         // stays off-screen.
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;//Background画布贴图改变
 
-        m_ground = Instantiate(m_groundPrefabs, new Vector2(0, -7.06f), Quaternion.identity) as GameObject; //地面黑色
+        m_ground = Instantiate(m_groundPrefabs, new Vector2(0, -7.06f), Quaternion.identity); //地面黑色
 
-        m_light = Instantiate(m_lightPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject; //灯图片
+        m_light = Instantiate(m_lightPrefabs, new Vector2(100, 100), Quaternion.identity); //灯图片
 
-        m_border = Instantiate(m_borderPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject; //边框
+        m_border = Instantiate(m_borderPrefabs, new Vector2(100, 100), Quaternion.identity); //边框
 
-        m_cell = Instantiate(m_cellPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_gan = Instantiate(m_ganPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_cell = Instantiate(m_cellPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_gan = Instantiate(m_ganPrefabs, new Vector2(100, 100), Quaternion.identity);
 
-        m_writeborder = Instantiate(m_writeborderPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject; //填写白色框框
+        m_writeborder = Instantiate(m_writeborderPrefabs, new Vector2(100, 100), Quaternion.identity); //填写白色框框
 
-        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity);
 
         // m_cellW is the width of one cell sprite. All row spacing and the battery slot layout
         // depend on it, so it must be set before InitLightBorder.
@@ -1159,7 +1159,7 @@ public class ObjectToTenBatteryCountingManager : SectionManager
     {
         for (int i = 0; i < a; i++)
         {
-            GameObject cell = Instantiate(m_cell.transform.GetChild(m_currentTest % 3).gameObject) as GameObject;
+            GameObject cell = Instantiate(m_cell.transform.GetChild(m_currentTest % 3).gameObject);
             cell.GetComponent<BoxCollider2D>().enabled = false;
             m_listcellY.Add(cell);
         }
