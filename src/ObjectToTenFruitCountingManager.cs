@@ -200,17 +200,17 @@ public class ObjectToTenFruitCountingManager : SectionManager
             m_TargetTweenIst.Add(item.gameObject);
         }
 
-        m_Ground = (GameObject)Instantiate(m_GroundPrefab);
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "Ground";
         // Adding the half height puts the ground's bottom edge at y = -6.
         m_Ground.transform.position = new Vector3(0, -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
-        m_Wall = (GameObject)Instantiate(m_WallPrefab);
+        m_Wall = Instantiate(m_WallPrefab);
         m_Wall.name = "Wall";
         // The wall sits directly on top of the ground.
         m_Wall.transform.position = new Vector3(0, m_Ground.GetComponent<SpriteRenderer>().bounds.max.y + m_Wall.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
-        m_FunctionGot = (GameObject)Instantiate(m_FunctionGotPrefab);
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
     }
@@ -313,7 +313,7 @@ public class ObjectToTenFruitCountingManager : SectionManager
 		for (int i = 0; i < m_objectNumbers[m_currentTest]; i++) 
 		{
 			
-			m_Target = (GameObject)Instantiate(m_TargetPrefab);
+			m_Target = Instantiate(m_TargetPrefab);
 			m_Target.transform.parent = m_TargetGroup.transform;
 			
 			m_Target.transform.localScale = new Vector3(1f*m_TargetSize,1f*m_TargetSize,1f*m_TargetSize);
