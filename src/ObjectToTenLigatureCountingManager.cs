@@ -239,11 +239,11 @@ public class ObjectToTenLigatureCountingManager : SectionManager {
 			m_BoxTweenIst.Add(item.gameObject);
 		}
 
-		m_Wall = GameObject.Instantiate(m_WallPrefab) as GameObject;
+		m_Wall = GameObject.Instantiate(m_WallPrefab);
 		m_Wall.name = "Wall";
 		m_Wall.transform.position = new Vector3(0, -3, 0);
 
-		m_dotCountFunctionGot = GameObject.Instantiate(m_dotCountFunctionGotPrefab) as GameObject;
+		m_dotCountFunctionGot = GameObject.Instantiate(m_dotCountFunctionGotPrefab);
 		m_dotCountFunctionGot.name = "DotCountFunctionGot";
 		m_dotCountFunctionGot.transform.position = Vector3.zero;
 	}
@@ -369,7 +369,7 @@ public class ObjectToTenLigatureCountingManager : SectionManager {
 	//初始化创建目标对象
 	private void InitTarget() {
 		for (int i = 0; i < m_objectNumbers[m_currentTest]; i++) {
-			m_target = GameObject.Instantiate(m_targetTypeIst[m_spirits[m_currentTest]]) as GameObject;
+			m_target = GameObject.Instantiate(m_targetTypeIst[m_spirits[m_currentTest]]);
 			m_target.transform.parent = m_targetGroup.transform;
 			m_target.transform.localScale = new Vector3(1 * m_targetSize, 1 * m_targetSize, 1 * m_targetSize);
 			m_target.transform.localPosition = Vector3.zero;
@@ -377,7 +377,7 @@ public class ObjectToTenLigatureCountingManager : SectionManager {
 			m_target.AddComponent<OnMouseAction>();
 			m_targetIst.Add(m_target);
 
-			m_targetText = GameObject.Instantiate(m_textMeshPrefab) as GameObject;
+			m_targetText = GameObject.Instantiate(m_textMeshPrefab);
 			m_targetText.transform.parent = m_target.transform.Find("Panel");
 			m_targetText.GetComponent<TextMesh>().fontSize = 45;
 			m_targetText.GetComponent<SetSortingOrder>().sortingOrder = 26;
@@ -407,7 +407,7 @@ public class ObjectToTenLigatureCountingManager : SectionManager {
 	
 	//创建机器
 	void InitMachine() {
-		m_Machine = GameObject.Instantiate(m_MachinePrefab) as GameObject;
+		m_Machine = GameObject.Instantiate(m_MachinePrefab);
 		m_Machine.name = "Machine";
 		m_Machine_Wheel = m_Machine.transform.Find("Wheel").gameObject;
 		m_Machine_Conveyor = m_Machine.transform.Find("Conveyor").gameObject;
@@ -417,7 +417,7 @@ public class ObjectToTenLigatureCountingManager : SectionManager {
 	
 	//创建箱子
 	private void InitBox() {
-		m_Box = GameObject.Instantiate(m_BoxPrefab) as GameObject;
+		m_Box = GameObject.Instantiate(m_BoxPrefab);
 		m_Box.name = "Box";
 
 		m_Box.transform.position = m_BoxGoalDot.transform.position;
