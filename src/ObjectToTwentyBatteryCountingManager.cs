@@ -180,7 +180,7 @@ public class ObjectToTwentyBatteryCountingManager : SectionManager {
 		
 		GameObject cell = new GameObject();
 		for (int i = 0; i < a; i++) {
-			GameObject clone = (GameObject)Instantiate(m_cell.transform.GetChild(0).GetChild(1).gameObject);
+			GameObject clone = Instantiate(m_cell.transform.GetChild(0).GetChild(1).gameObject);
 			if(a > 8){
 				clone.transform.position = new Vector2(lightC.transform.GetChild(0).transform.position.x + lightC.transform.GetChild(0).GetComponent<SpriteRenderer>().bounds.size.x + i * m_cellW + 0.02f, lightC.transform.GetChild(0).transform.position.y);
 			}else{
@@ -391,16 +391,16 @@ public class ObjectToTwentyBatteryCountingManager : SectionManager {
 		p_player.transform.position = new Vector2(-9f,-3.8f);
 		// Templates are cloned at (100,100) to keep them out of view; only their copies are placed
 		// on screen.
-		m_bj = Instantiate(m_bjPrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
+		m_bj = Instantiate(m_bjPrefabs, new Vector2(100,100), Quaternion.identity);
 		GameObject.Find("Background").GetComponent<SpriteRenderer> ().sprite = m_bj.GetComponent<SpriteRenderer> ().sprite;
 		
-		m_ground = Instantiate(m_groundPrefabs, new Vector2(0,-7.06f), Quaternion.identity) as GameObject;
-		m_light = Instantiate(m_lightPrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_border = Instantiate(m_borderPrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_cell = Instantiate(m_cellPrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_gan = Instantiate(m_ganPrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_writeborder = Instantiate(m_writeborderPrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_text = Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
+		m_ground = Instantiate(m_groundPrefabs, new Vector2(0,-7.06f), Quaternion.identity);
+		m_light = Instantiate(m_lightPrefabs, new Vector2(100,100), Quaternion.identity);
+		m_border = Instantiate(m_borderPrefabs, new Vector2(100,100), Quaternion.identity);
+		m_cell = Instantiate(m_cellPrefabs, new Vector2(100,100), Quaternion.identity);
+		m_gan = Instantiate(m_ganPrefabs, new Vector2(100,100), Quaternion.identity);
+		m_writeborder = Instantiate(m_writeborderPrefabs, new Vector2(100,100), Quaternion.identity);
+		m_text = Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.identity);
 		
 		// Cell width is taken from the template; all slot, tick and row spacing is measured in it.
 		m_cellW = m_cell.transform.GetChild(0).GetChild(0).GetComponent<SpriteRenderer>().bounds.size.x;
@@ -1006,7 +1006,7 @@ public class ObjectToTwentyBatteryCountingManager : SectionManager {
 	/// </summary>
 	void InitCell4(int a){		
 		for (int i = 0; i < a; i++) {
-			GameObject clone = (GameObject)Instantiate(m_cell.transform.GetChild(m_currentTest%3).gameObject);
+			GameObject clone = Instantiate(m_cell.transform.GetChild(m_currentTest%3).gameObject);
 			clone.GetComponent<BoxCollider2D>().enabled = false;
 			m_listcellY.Add(clone);
 		}		
