@@ -307,12 +307,12 @@ public class ObjectToTwentyLigatureCountingManager : SectionManager
         }
 
         // 初始化BG
-        m_Wall = Instantiate(m_WallPrefab) as GameObject;
+        m_Wall = Instantiate(m_WallPrefab);
         m_Wall.name = "Wall";
         m_Wall.transform.position = new Vector3(0, -3, 0);
 
         // 实例化FunctionGot的对象，内部Prefab写死，所以方便动态代码实例化
-        m_dotCountFunctionGot = Instantiate(m_dotCountFunctionGotPrefab) as GameObject;
+        m_dotCountFunctionGot = Instantiate(m_dotCountFunctionGotPrefab);
         m_dotCountFunctionGot.name = "DotCountFunctionGot";
         m_dotCountFunctionGot.transform.position = Vector3.zero;
     }
@@ -436,14 +436,14 @@ public class ObjectToTwentyLigatureCountingManager : SectionManager
     {
         for (int i = 0; i < m_objectNumbers[m_currentTest]; i++)
         {
-            m_target = Instantiate(m_targetTypeIst[m_spirits[m_currentTest]]) as GameObject;
+            m_target = Instantiate(m_targetTypeIst[m_spirits[m_currentTest]]);
             m_target.transform.parent = m_targetGroup.transform;
             m_target.transform.localScale = new Vector3(1 * m_targetSize, 1 * m_targetSize, 1 * m_targetSize);
             m_target.transform.localPosition = Vector3.zero;
             m_target.name = "target" + i;
             m_target.AddComponent<OnMouseAction>();
             m_targetIst.Add(m_target);
-            m_targetText = Instantiate(m_textMeshPrefab) as GameObject;
+            m_targetText = Instantiate(m_textMeshPrefab);
             m_targetText.transform.parent = m_target.transform.Find("Panel");
             m_targetText.GetComponent<TextMesh>().fontSize = 45;
             m_targetText.GetComponent<SetSortingOrder>().sortingOrder = 26;
@@ -481,7 +481,7 @@ public class ObjectToTwentyLigatureCountingManager : SectionManager
     // 初始化流水线
     private void InitMachine()
     {
-        m_Machine = Instantiate(m_MachinePrefab) as GameObject;
+        m_Machine = Instantiate(m_MachinePrefab);
         m_Machine.name = "Machine";
         m_Machine_Wheel = m_Machine.transform.Find("Wheel").gameObject;
         m_Machine_Conveyor = m_Machine.transform.Find("Conveyor").gameObject;
@@ -492,7 +492,7 @@ public class ObjectToTwentyLigatureCountingManager : SectionManager
     // 初始化盒子
     private void InitBox()
     {
-        m_Box = Instantiate(m_BoxPrefab) as GameObject;
+        m_Box = Instantiate(m_BoxPrefab);
         m_Box.name = "Box";
         m_Box.transform.position = m_BoxGoalDot.transform.position;
 
