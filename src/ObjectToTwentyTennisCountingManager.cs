@@ -155,7 +155,7 @@ public class ObjectToTwentyTennisCountingManager : SectionManager
         // The shared background sprite is swapped in place. The upper strip sits outside m_parent,
         // so it lasts across rounds.
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-        m_BKUp = Instantiate(m_BK_Up) as GameObject;
+        m_BKUp = Instantiate(m_BK_Up);
         m_BKUp.transform.position = new Vector3(0, 5.6f, 0);
     }
 
@@ -172,7 +172,7 @@ public class ObjectToTwentyTennisCountingManager : SectionManager
             // 产生0-20的按钮
             for (int i = 0; i < 20; i++)
             {
-                m_button.Add(Instantiate(m_buttonPrefab) as GameObject);
+                m_button.Add(Instantiate(m_buttonPrefab));
                 m_button[i].transform.localScale = new Vector3(m_rectSc, m_rectSc, 1);
                 // Bars are 0.75 apart and centred on x=0: bar 0 sits at -7.125 and bar 19 at
                 // 7.125.
@@ -190,7 +190,7 @@ public class ObjectToTwentyTennisCountingManager : SectionManager
             // 产生0-20四个不同数
             for (int i = 0; i < 4; i++)
             {
-                m_textButton.Add(Instantiate(m_textButtonPrefab) as GameObject);
+                m_textButton.Add(Instantiate(m_textButtonPrefab));
                 m_textButton[i].transform.position = new Vector3(-3.9f + 2.6f * i, 3.75f, 0);
                 m_textButton[i].AddComponent<BoxCollider2D>();
                 m_textButton[i].AddComponent<OnMouseAction>();
@@ -208,7 +208,7 @@ public class ObjectToTwentyTennisCountingManager : SectionManager
         // the upper strip.
         for(int i = 0; i < 25;i ++)
         {
-            m_qiu.Add(Instantiate(m_qiuPrefab) as GameObject);
+            m_qiu.Add(Instantiate(m_qiuPrefab));
             m_qiu[i].transform.localScale = new Vector3(m_rectSc, m_rectSc, 1);
             YL = m_BKUp.transform.Find("L").position.y + m_BKUp.transform.Find("L").GetComponent<Renderer>().bounds.size.y / 2 + m_qiu[i].GetComponent<Renderer>().bounds.size.y / 2;
             m_qiu[i].transform.position = new Vector3(3.5f + 1.5f * i, YL, 0);
@@ -218,7 +218,7 @@ public class ObjectToTwentyTennisCountingManager : SectionManager
         // 产生盒子
         if (!m_huaLun)
         {
-            m_huaLun = Instantiate(m_huaLunPrefab) as GameObject;
+            m_huaLun = Instantiate(m_huaLunPrefab);
             m_huaLun.transform.position = new Vector3(0, -2.45f, 0);
         }
         
@@ -226,7 +226,7 @@ public class ObjectToTwentyTennisCountingManager : SectionManager
         // MoveButtonLeft uses the same 3-unit offset when dropping a ball.
         for(int i = 0; i < m_Num[m_currentTest]; i++)
         {
-            m_heZi.Add(Instantiate(m_heziPrefab) as GameObject);
+            m_heZi.Add(Instantiate(m_heziPrefab));
             m_heZi[i].transform.localScale = new Vector3(m_rectSc, m_rectSc, 0);
             YL = m_huaLun.transform.position.y + m_huaLun.GetComponent<Renderer>().bounds.size.y/2 + m_heZi[i].GetComponent<Renderer>().bounds.size.y/2;
             m_heZi[i].transform.position = new Vector3(-6.5f + i * (0.3f + m_heZi[i].GetComponent<Renderer>().bounds.size.x), YL, 0);
@@ -487,7 +487,7 @@ public class ObjectToTwentyTennisCountingManager : SectionManager
         int temp = int.Parse(sender.name);
         for (int i = 0 ; i < temp ;i ++)
         {
-            m_button.Add(Instantiate(m_buttonPrefab.transform.Find("enter").gameObject) as GameObject);
+            m_button.Add(Instantiate(m_buttonPrefab.transform.Find("enter").gameObject));
             m_button[i].transform.localScale = new Vector3(m_rectSc, m_rectSc, 1);
             m_button[i].transform.position = new Vector3(-(temp - 1) * 0.75f/2f + 0.75f * i, 5.25f, 0);
             m_button[i].transform.SetParent(m_parent.transform);
