@@ -128,13 +128,13 @@ public partial class OperationRaceManager : SectionManager {
 				// already hold the values written by the earlier steps.
 				int number1 = int.Parse(m_listTextH[4].GetComponent<TextMesh>().text);
 				int number = int.Parse(m_listTextH[9].GetComponent<TextMesh>().text);
-				GameObject Text = Instantiate(m_listTextH[4].gameObject) as GameObject;
+				GameObject Text = Instantiate(m_listTextH[4].gameObject);
 				Text.name = "1111";
 				// Index 4 is moved left and index 9 right, so the operand order matches the
 				// written expression. The mirrored final step below swaps them.
 				iTween.MoveTo(Text, iTween.Hash("x", -2.48f, "y", -1.2f, "time", 0.5f, "easetype", iTween.EaseType.linear));
 				Text.transform.localScale = new Vector2(1, 1);
-				GameObject Text1 = Instantiate(m_listTextH[9].gameObject) as GameObject;
+				GameObject Text1 = Instantiate(m_listTextH[9].gameObject);
 				Text1.name = "1110";
 				iTween.MoveTo(Text1, iTween.Hash("x", 0.88f, "y", -1.2f, "time", 0.5f, "easetype", iTween.EaseType.linear));
 				Text1.transform.localScale = new Vector2(1, 1);
@@ -160,14 +160,14 @@ public partial class OperationRaceManager : SectionManager {
 				
 				yield return new WaitForSeconds(0.6f);
 				
-				GameObject text = Instantiate(m_text) as GameObject;
+				GameObject text = Instantiate(m_text);
 				text.name ="222";
 				text.GetComponent<TextMesh>().text = "=";
 				text.transform.position = new Vector2(5.65f,-3.39f);
 				
 				yield return new WaitForSeconds(0.1f);
 				
-                GameObject text2 = Instantiate(m_listTextH[12].gameObject) as GameObject;
+                GameObject text2 = Instantiate(m_listTextH[12].gameObject);
 				
 				iTween.MoveTo(text2, iTween.Hash("x",6.97f, "y", -3.39f, "time", 0.5f, "easetype", iTween.EaseType.linear));
                 iTween.ScaleTo(text2, iTween.Hash("x", 2.5f, "y", 2.5f, "time", 0.45f, "easetype", iTween.EaseType.linear));
@@ -267,12 +267,12 @@ public partial class OperationRaceManager : SectionManager {
 				int number1 = int.Parse(m_listTextH[4].GetComponent<TextMesh>().text);
 				int number = int.Parse(m_listTextH[9].GetComponent<TextMesh>().text);
 				
-				GameObject Text = Instantiate(m_listTextH[4].gameObject) as GameObject;
+				GameObject Text = Instantiate(m_listTextH[4].gameObject);
 				Text.name = "1111";
 				iTween.MoveTo(Text, iTween.Hash("x",0.88f, "y", -1.2f, "time", 0.5f, "easetype", iTween.EaseType.linear));
 				Text.transform.localScale = new Vector2(1, 1);
 				
-				GameObject Text1 = Instantiate(m_listTextH[9].gameObject) as GameObject;
+				GameObject Text1 = Instantiate(m_listTextH[9].gameObject);
                 Text1.name = "1110";
                 iTween.MoveTo(Text1, iTween.Hash("x", -2.48f, "y", -1.2f, "time", 0.5f, "easetype", iTween.EaseType.linear));
 				Text1.transform.localScale = new Vector2(1, 1);
@@ -298,14 +298,14 @@ public partial class OperationRaceManager : SectionManager {
 				
 				yield return new WaitForSeconds(0.6f);
 				
-				GameObject text = Instantiate(m_text) as GameObject;
+				GameObject text = Instantiate(m_text);
 				text.name ="222";
 				text.GetComponent<TextMesh>().text = "=";
 				// The "=" is placed at x 4.94 here but at 5.65 in the other final steps.
 				text.transform.position = new Vector2(4.94f,-3.39f);
 				
 				yield return new WaitForSeconds(0.1f);
-				GameObject text2 = Instantiate(m_listTextH[12].gameObject) as GameObject;
+				GameObject text2 = Instantiate(m_listTextH[12].gameObject);
 				iTween.MoveTo(text2, iTween.Hash("x",6.97f, "y", -3.39f, "time", 0.5f, "easetype", iTween.EaseType.linear));
                 iTween.ScaleTo(text2, iTween.Hash("x", 2.5f, "y", 2.5f, "time", 0.45f, "easetype", iTween.EaseType.linear));
 				m_listTextH.Add(Text);
@@ -395,7 +395,7 @@ public partial class OperationRaceManager : SectionManager {
 					// the copy and no longer the first row's result.
 					int number =int.Parse(m_listTextH[m_listTextH.Count - 1].GetComponent<TextMesh>().text);
 					
-					GameObject Text = Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject) as GameObject;
+					GameObject Text = Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject);
 					Text.name = "1111";
 					m_listTextH.Add(Text);
 					iTween.MoveTo(Text, iTween.Hash("x", -2.48f, "y", -2f, "time", 0.5f, "easetype", iTween.EaseType.linear));
@@ -444,7 +444,7 @@ public partial class OperationRaceManager : SectionManager {
 				// copy, 6 to 10 second row).
 				int number =int.Parse(m_listTextH[m_listTextH.Count - 1].GetComponent<TextMesh>().text);
 				
-				GameObject Text = Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject) as GameObject;
+				GameObject Text = Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject);
 				Text.name = "1111";
 				m_listTextH.Add(Text);
 				iTween.MoveTo(Text, iTween.Hash("x",-2.48f, "y", -1.2f, "time", 0.5f, "easetype", iTween.EaseType.linear));
@@ -481,13 +481,13 @@ public partial class OperationRaceManager : SectionManager {
 				// copy is added at 11.
 				m_listTextH[13].transform.localScale = new Vector2(1, 1);
 				
-				GameObject text = Instantiate(m_text) as GameObject;
+				GameObject text = Instantiate(m_text);
 				text.name = "222";
 				text.GetComponent<TextMesh>().text = "=";
 				text.transform.position = new Vector2(5.65f,-3.39f);
 				yield return new WaitForSeconds(0.5f);
 				
-				GameObject text2 = Instantiate(m_listTextH[14].gameObject) as GameObject;
+				GameObject text2 = Instantiate(m_listTextH[14].gameObject);
 				
 				iTween.MoveTo(text2, iTween.Hash("x",6.97f, "y", -3.39f, "time", 0.5f, "easetype", iTween.EaseType.linear));
                 iTween.ScaleTo(text2, iTween.Hash("x", 2.5f, "y", 2.5f, "time", 0.45f, "easetype", iTween.EaseType.linear));

@@ -61,7 +61,7 @@ public partial class OperationRaceManager : SectionManager {
 					int lastNumber = System.Int32.Parse (m_listTextH [m_listTextH.Count - 1].GetComponent<TextMesh> ().text);
 					// A copy of the previous result slides down to start the new row; the original
 					// stays on the row above.
-					GameObject obj = Instantiate (m_listTextH [m_listTextH.Count - 1].gameObject) as GameObject;
+					GameObject obj = Instantiate (m_listTextH [m_listTextH.Count - 1].gameObject);
 					obj.name = "1111";
 					m_listTextH.Add (obj);
 					iTween.MoveTo (obj, iTween.Hash ("x", -2.48f, "y", -2f, "time", 0.5f, "easetype", iTween.EaseType.linear));
@@ -90,7 +90,7 @@ public partial class OperationRaceManager : SectionManager {
 				m_direction.transform.position = new Vector2 (-3f, -1.5f);
 				m_duringAnimation = true;
 				int lastNumber = System.Int32.Parse (m_listTextH [m_listTextH.Count - 1].GetComponent<TextMesh> ().text);
-				GameObject obj = Instantiate (m_listTextH [m_listTextH.Count - 1].gameObject) as GameObject;
+				GameObject obj = Instantiate (m_listTextH [m_listTextH.Count - 1].gameObject);
 				obj.name = "1111";
 				m_listTextH.Add (obj);
 				iTween.MoveTo (obj, iTween.Hash ("x", -2.48f, "y", -1.2f, "time", 0.5f, "easetype", iTween.EaseType.linear));
@@ -112,14 +112,14 @@ public partial class OperationRaceManager : SectionManager {
 				// objects; a different number of additions shifts them.
 				m_listTextH [m_listTextH.Count - 1].transform.localScale = new Vector2 (1f, 1f);
 				m_listTextH [13].transform.localScale = new Vector2 (1f, 1f);
-				GameObject text2 = Instantiate (m_text) as GameObject;
+				GameObject text2 = Instantiate (m_text);
 				text2.name = "222";
 				text2.GetComponent<TextMesh> ().text = "=";
 				text2.transform.position = new Vector2 (5.65f, -3.39f);
 				yield return new WaitForSeconds (0.5f);
 				// Copies the final value (slot 14) to the large answer position and scales it to
 				// 2.5 next to the extra "=".
-				GameObject obj3 = Instantiate (m_listTextH [14].gameObject) as GameObject;
+				GameObject obj3 = Instantiate (m_listTextH [14].gameObject);
 				iTween.MoveTo (obj3, iTween.Hash ("x", 6.97f, "y", -3.39f, "time", 0.5f, "easetype", iTween.EaseType.linear));
 				iTween.ScaleTo (obj3, iTween.Hash ("x", 2.5f, "y", 2.5f, "time", 0.45f, "easetype", iTween.EaseType.linear));
 				m_listTextH.Add (obj3);
@@ -176,7 +176,7 @@ public partial class OperationRaceManager : SectionManager {
 				m_bl4 = true;
 				enter6 = 50;
 				int lastNumber = System.Int32.Parse (m_listTextH [m_listTextH.Count - 1].GetComponent<TextMesh> ().text);
-				GameObject obj = Instantiate (m_listTextH [m_listTextH.Count - 1].gameObject) as GameObject;
+				GameObject obj = Instantiate (m_listTextH [m_listTextH.Count - 1].gameObject);
 				obj.name = "1111";
 				m_listTextH.Add (obj);
 				iTween.MoveTo (obj, iTween.Hash ("x", 0.88f, "y", -2f, "time", 0.5f, "easetype", iTween.EaseType.linear));
@@ -210,7 +210,7 @@ public partial class OperationRaceManager : SectionManager {
 				m_duringAnimation = true;
 				m_direction.transform.position = new Vector2 (-3f, -1.5f);
 				int lastNumber = System.Int32.Parse (m_listTextH [m_listTextH.Count - 1].GetComponent<TextMesh> ().text);
-				GameObject obj = Instantiate (m_listTextH [m_listTextH.Count - 1].gameObject) as GameObject;
+				GameObject obj = Instantiate (m_listTextH [m_listTextH.Count - 1].gameObject);
 				obj.name = "1111";
 				m_listTextH.Add (obj);
 				iTween.MoveTo (obj, iTween.Hash ("x", -2.48f, "y", -1.2f, "time", 0.5f, "easetype", iTween.EaseType.linear));
@@ -230,12 +230,12 @@ public partial class OperationRaceManager : SectionManager {
 				yield return new WaitForSeconds (0.6f);
 				m_listTextH [m_listTextH.Count - 1].transform.localScale = new Vector2 (1f, 1f);
 				m_listTextH [13].transform.localScale = new Vector2 (1f, 1f);
-				GameObject text2 = Instantiate (m_text) as GameObject;
+				GameObject text2 = Instantiate (m_text);
 				text2.name = "222";
 				text2.GetComponent<TextMesh> ().text = "=";
 				text2.transform.position = new Vector2 (5.65f, -3.39f);
 				yield return new WaitForSeconds (0.5f);
-				GameObject obj3 = Instantiate (m_listTextH [14].gameObject) as GameObject;
+				GameObject obj3 = Instantiate (m_listTextH [14].gameObject);
 				iTween.MoveTo (obj3, iTween.Hash ("x", 6.97f, "y", -3.39f, "time", 0.5f, "easetype", iTween.EaseType.linear));
 				iTween.ScaleTo (obj3, iTween.Hash ("x", 2.5f, "y", 2.5f, "time", 0.45f, "easetype", iTween.EaseType.linear));
 				m_listTextH.Add (obj3);
@@ -254,7 +254,7 @@ public partial class OperationRaceManager : SectionManager {
 				enter5 = 50;
 				m_direction.transform.position = new Vector2 (-3f, -2.3f);
 				int lastNumber = System.Int32.Parse (m_listTextH [m_listTextH.Count - 1].GetComponent<TextMesh> ().text);
-				GameObject obj = Instantiate (m_listTextH [m_listTextH.Count - 1].gameObject) as GameObject;
+				GameObject obj = Instantiate (m_listTextH [m_listTextH.Count - 1].gameObject);
 				obj.name = "1111";
 				m_listTextH.Add (obj);
 				iTween.MoveTo (obj, iTween.Hash ("x", -2.48f, "y", -2f, "time", 0.5f, "easetype", iTween.EaseType.linear));
@@ -286,7 +286,7 @@ public partial class OperationRaceManager : SectionManager {
 				m_duringAnimation = true;
 				m_direction.transform.position = new Vector2 (-3f, -1.5f);
 				int lastNumber = System.Int32.Parse (m_listTextH [m_listTextH.Count - 1].GetComponent<TextMesh> ().text);
-				GameObject obj = Instantiate (m_listTextH [m_listTextH.Count - 1].gameObject) as GameObject;
+				GameObject obj = Instantiate (m_listTextH [m_listTextH.Count - 1].gameObject);
 				obj.name = "1111";
 				m_listTextH.Add (obj);
 				iTween.MoveTo (obj, iTween.Hash ("x", -2.48f, "y", -1.2f, "time", 0.5f, "easetype", iTween.EaseType.linear));
@@ -306,12 +306,12 @@ public partial class OperationRaceManager : SectionManager {
 				yield return new WaitForSeconds (0.6f);
 				m_listTextH [m_listTextH.Count - 1].transform.localScale = new Vector2 (1f, 1f);
 				m_listTextH [13].transform.localScale = new Vector2 (1f, 1f);
-				GameObject text2 = Instantiate (m_text) as GameObject;
+				GameObject text2 = Instantiate (m_text);
 				text2.name = "222";
 				text2.GetComponent<TextMesh> ().text = "=";
 				text2.transform.position = new Vector2 (5.65f, -3.39f);
 				yield return new WaitForSeconds (0.5f);
-				GameObject obj3 = Instantiate (m_listTextH [14].gameObject) as GameObject;
+				GameObject obj3 = Instantiate (m_listTextH [14].gameObject);
 				iTween.MoveTo (obj3, iTween.Hash ("x", 6.97f, "y", -3.39f, "time", 0.5f, "easetype", iTween.EaseType.linear));
 				iTween.ScaleTo (obj3, iTween.Hash ("x", 2.5f, "y", 2.5f, "time", 0.45f, "easetype", iTween.EaseType.linear));
 				m_listTextH.Add (obj3);

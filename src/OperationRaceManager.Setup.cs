@@ -178,18 +178,18 @@ public partial class OperationRaceManager : SectionManager
 	{
 		// The player waits under the sum, left of where Failing puts the middle beacon
 		p_player.transform.position = new Vector2(-8.62f, -4.9f);
-		m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+		m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity);
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-		m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-		m_symbol = Instantiate(m_symbolPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-		m_cloud = Instantiate(m_cloudPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-		m_direction = Instantiate(m_directionPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+		m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity);
+		m_symbol = Instantiate(m_symbolPrefabs, new Vector2(100, 100), Quaternion.identity);
+		m_cloud = Instantiate(m_cloudPrefabs, new Vector2(100, 100), Quaternion.identity);
+		m_direction = Instantiate(m_directionPrefabs, new Vector2(100, 100), Quaternion.identity);
 
 		int symbolCount = m_currentLevel < 3 ? 2 : 3;
 		float x = (symbolCount == 2 ? 4.94f : 5.65f) - 0.71f * (symbolCount * 2 + 1);
 		for (int i = 0; i <= symbolCount; i++)
 		{
-			GameObject number = Instantiate(m_text) as GameObject;
+			GameObject number = Instantiate(m_text);
 			number.transform.position = new Vector2(x + 1.42f * i, -3.39f);
 			number.GetComponent<TextMesh>().fontSize = 60;
 			number.GetComponent<TextMesh>().text = m_listtopiccount[m_currentTest * (symbolCount + 1) + i].ToString();
@@ -200,13 +200,13 @@ public partial class OperationRaceManager : SectionManager
 			}
 			// The symbol sheet holds the operators in code order: ^ × ÷ + -
 			Vector2 vec = new Vector2(x + 1.42f * i + 0.71f, -3.39f);
-			GameObject symbol = Instantiate(m_symbol.transform.GetChild(m_listtopicgraph[m_currentTest * symbolCount + i] - 1).gameObject, vec, Quaternion.identity) as GameObject;
+			GameObject symbol = Instantiate(m_symbol.transform.GetChild(m_listtopicgraph[m_currentTest * symbolCount + i] - 1).gameObject, vec, Quaternion.identity);
 			m_listSymbolGraph1.Add(symbol);
 			// The copy turns red over a wrongly picked operator (CloudPosition)
-			GameObject symbol2 = Instantiate(symbol, vec, Quaternion.identity) as GameObject;
+			GameObject symbol2 = Instantiate(symbol, vec, Quaternion.identity);
 			symbol2.GetComponent<SpriteRenderer>().enabled = false;
 			m_listSymbolGraph2.Add(symbol2);
-			GameObject graph = Instantiate(m_graphPrefabs, vec, Quaternion.identity) as GameObject;
+			GameObject graph = Instantiate(m_graphPrefabs, vec, Quaternion.identity);
 			graph.transform.GetChild(0).name = ((char)('a' + i)).ToString();
 			m_listGraph.Add(graph);
 		}

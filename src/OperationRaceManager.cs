@@ -258,7 +258,7 @@ public partial class OperationRaceManager : SectionManager {
 				
 				GameObject tempObj;
 				
-				tempObj = Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject) as GameObject;
+				tempObj = Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject);
 				
 				tempObj.name = "1111";
 				iTween.MoveTo(tempObj, iTween.Hash("x", -2.48f, "y", -2f, "time", 0.5f, "easetype", iTween.EaseType.linear));
@@ -296,7 +296,7 @@ public partial class OperationRaceManager : SectionManager {
 				
 				GameObject tempObj1;
 				
-				tempObj1 = Instantiate(m_text) as GameObject;
+				tempObj1 = Instantiate(m_text);
 				
 				tempObj1.name = "222";
 				
@@ -308,7 +308,7 @@ public partial class OperationRaceManager : SectionManager {
 				
 				GameObject tempObj3;
 				
-				tempObj3 = Instantiate(m_listTextH[8].gameObject) as GameObject;
+				tempObj3 = Instantiate(m_listTextH[8].gameObject);
 				
 				iTween.MoveTo(tempObj3, iTween.Hash("x", 6.97f, "y", -3.39f, "time", 0.5f, "easetype", iTween.EaseType.linear));
 				iTween.ScaleTo(tempObj3, iTween.Hash("x", 2.5f, "y", 2.5f, "time", 0.45f, "easetype", iTween.EaseType.linear));
@@ -411,7 +411,7 @@ public partial class OperationRaceManager : SectionManager {
 				
 				GameObject tempObj;
 				
-				tempObj = Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject) as GameObject;
+				tempObj = Instantiate(m_listTextH[m_listTextH.Count - 1].gameObject);
 				
 				tempObj.name = "1111";
 				// The copy moves to the right-operand x (0.88), because the partial result
@@ -447,7 +447,7 @@ public partial class OperationRaceManager : SectionManager {
 				
 				GameObject tempObj1;
 				
-				tempObj1 = Instantiate(m_text) as GameObject;
+				tempObj1 = Instantiate(m_text);
 				
 				tempObj1.name = "222";
 				
@@ -459,7 +459,7 @@ public partial class OperationRaceManager : SectionManager {
 				
 				GameObject tempObj3;
 				
-				tempObj3 = Instantiate(m_listTextH[8].gameObject) as GameObject;
+				tempObj3 = Instantiate(m_listTextH[8].gameObject);
 				
 				iTween.MoveTo(tempObj3, iTween.Hash("x", 6.97f, "y", -3.39f, "time", 0.5f, "easetype", iTween.EaseType.linear));
 				iTween.ScaleTo(tempObj3, iTween.Hash("x", 2.5f, "y", 2.5f, "time", 0.45f, "easetype", iTween.EaseType.linear));
