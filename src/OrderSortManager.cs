@@ -148,7 +148,7 @@ public class OrderSortManager : SectionManager
 
         parentGo = new GameObject("Parent");
 
-        holeGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Hole").gameObject);
+        holeGo = Instantiate(Section_Prefab.transform.Find("Hole").gameObject);
         holeGo.transform.parent = parentGo.transform;
 
         // The wall order in wallList starts as the order in numList, and each wall's name holds
@@ -156,7 +156,7 @@ public class OrderSortManager : SectionManager
         int[] num = numList[m_currentTest];
         for (int i = 0; i < num.Length; i++)
         {
-            GameObject wallGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Wall").gameObject);
+            GameObject wallGo = Instantiate(Section_Prefab.transform.Find("Wall").gameObject);
             wallGo.name = num[i].ToString();
 
             // The Wall prefab's Star children must be named 1 to 10; a count of k shows stars
@@ -194,7 +194,7 @@ public class OrderSortManager : SectionManager
         // swap the walls.
         if (m_currentLevel == 0)
         {
-            GameObject AddGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Screw").gameObject);
+            GameObject AddGo = Instantiate(Section_Prefab.transform.Find("Screw").gameObject);
             AddGo.name = "Left";
 
             AddGo.transform.Find("Head").GetComponent<SpriteRenderer>().color = new Vector4(1f, 1f, 1f, 0.5f);
@@ -212,7 +212,7 @@ public class OrderSortManager : SectionManager
 
             // The copy is taken after the collider, the OnMouseAction and the faded colour are
             // added, so the right-hand character carries them too.
-            GameObject AddGo1 = (GameObject)Instantiate(AddGo);
+            GameObject AddGo1 = Instantiate(AddGo);
 
             AddGo1.name = "Right";
             AddGo1.transform.parent = parentGo.transform;
@@ -230,7 +230,7 @@ public class OrderSortManager : SectionManager
         }
         else if (m_currentLevel != 0)
         {
-            GameObject AddGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Screw").gameObject);
+            GameObject AddGo = Instantiate(Section_Prefab.transform.Find("Screw").gameObject);
             AddGo.name = "Screw";
 
             AddGo.transform.parent = parentGo.transform;
@@ -255,7 +255,7 @@ public class OrderSortManager : SectionManager
 
             isUp.Add(true);
 
-            GameObject arrowGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
+            GameObject arrowGo = Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
 
             // The arrow sits halfway between the two walls' heights, at the far right.
             arrowGo.transform.position = new Vector3(4.7f, (wallList[0].transform.position.y + wallList[1].transform.position.y) / 2f, 0);
