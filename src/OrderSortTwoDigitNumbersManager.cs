@@ -227,21 +227,21 @@ public class OrderSortTwoDigitNumbersManager : SectionManager
 		parentGo = new GameObject("Parent");
 		
 		// 木板的背景
-		GameObject barBg = Object.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject) as GameObject;
+		GameObject barBg = Object.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
 		barBg.transform.parent = parentGo.transform;
 		
 		/**
 		 * 3个方块，1个黑洞，1个螺丝，方块上写数，随机一种正确顺序
 		 */
 		// 黑洞
-		holeGo = Object.Instantiate(Section_Prefab.transform.Find("Hole").gameObject) as GameObject;
+		holeGo = Object.Instantiate(Section_Prefab.transform.Find("Hole").gameObject);
 		holeGo.transform.parent = parentGo.transform;
 		
 		// 地板墙上的数
 		int[] _num = numList[m_currentTest];
 		for(int i = 0; i < _num.Length; i ++)
 		{
-			GameObject go1 = Object.Instantiate(Section_Prefab.transform.Find("Wall").gameObject) as GameObject;			// 地板墙
+			GameObject go1 = Object.Instantiate(Section_Prefab.transform.Find("Wall").gameObject);			// 地板墙
 			go1.name = _num[i].ToString();
 			go1.transform.Find("Num").GetComponent<TextMesh>().text = _num[i].ToString();				// 地板墙上的数显示在Num中
 			float x = 0;
@@ -255,7 +255,7 @@ public class OrderSortTwoDigitNumbersManager : SectionManager
 		}
 		
 		// 螺丝
-		GameObject screwGo = Object.Instantiate(Section_Prefab.transform.Find("Screw").gameObject) as GameObject;
+		GameObject screwGo = Object.Instantiate(Section_Prefab.transform.Find("Screw").gameObject);
 		screwGo.name = "Screw";
 		screwGo.transform.parent = parentGo.transform;
 		screwGo.transform.Find("Head").GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, 0.5f);			// 螺帽颜色淡化
@@ -280,7 +280,7 @@ public class OrderSortTwoDigitNumbersManager : SectionManager
 		isUp.Add(true);
 		
 		// 箭头
-		GameObject arrow1 = Object.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject) as GameObject;
+		GameObject arrow1 = Object.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
 		arrow1.transform.position = new Vector3(4.7f, (wallList[0].transform.position.y + wallList[1].transform.position.y) / 2, 0);
 		arrow1.transform.parent = parentGo.transform;
 		// The name "a_b" is parsed in MoveAnimation as the two wallList indices to swap, so an
@@ -289,7 +289,7 @@ public class OrderSortTwoDigitNumbersManager : SectionManager
 		
 		if(m_currentLevel < 2)		// 如果是整十数，会有两个箭头，个位数相同和不同都只有一个箭头
 		{
-			GameObject arrow2 = Object.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject) as GameObject; 
+			GameObject arrow2 = Object.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject); 
 			arrow2.transform.position = new Vector3(4.7f, (wallList[1].transform.position.y + wallList[2].transform.position.y) / 2, 0);
 			arrow2.transform.parent = parentGo.transform;
 			arrow2.name = "1_2";
@@ -458,7 +458,7 @@ public class OrderSortTwoDigitNumbersManager : SectionManager
 				// partial star.
 				if(num % 10 != 0)
 				{
-					GameObject go1 = Object.Instantiate(Section_Prefab.transform.Find("Star1").gameObject) as GameObject;
+					GameObject go1 = Object.Instantiate(Section_Prefab.transform.Find("Star1").gameObject);
 					go1.transform.name = (num / 10 + 1).ToString();
 					go1.transform.position = gg.transform.Find("Star/" + (num / 10 + 1)).position;
 					
