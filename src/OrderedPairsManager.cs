@@ -145,22 +145,22 @@ public class OrderedPairsManager : SectionManager
 		// single Destroy.
 		parentGo = new GameObject ("Parent");
 
-		barBgGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("BarBg").gameObject);
+		barBgGo = Instantiate (Section4_Prefab.transform.Find ("BarBg").gameObject);
 		barBgGo.transform.parent = parentGo.transform;
 
-		numGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Num").gameObject);
+		numGo = Instantiate (Section4_Prefab.transform.Find ("Num").gameObject);
 		numGo.transform.position = new Vector3 (0f, 4.51f, 0f);
 		numGo.transform.Find("Chinese").gameObject.SetActive(false);
 		numGo.transform.Find("QM").gameObject.SetActive(false);
 		numGo.transform.parent = parentGo.transform;
 		
-		cannonGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Cannon").gameObject);
+		cannonGo = Instantiate (Section4_Prefab.transform.Find ("Cannon").gameObject);
 		cannonGo.transform.position = new Vector3 (0f, -5.6f, 0f);
 
 		cannonGo.transform.parent = parentGo.transform;
 
 
-		bombGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Bomb").gameObject);
+		bombGo = Instantiate (Section4_Prefab.transform.Find ("Bomb").gameObject);
 		bombGo.transform.GetComponent<SpriteRenderer>().color = new Vector4(1f,1f,1f,0.5f);
 		bombGo.transform.position = new Vector3 (cannonGo.transform.Find ("Up/GameObject").position.x, cannonGo.transform.Find ("Up/GameObject").position.y + 1.23f, 0f);
 
@@ -183,11 +183,11 @@ public class OrderedPairsManager : SectionManager
 		numGo.transform.Find("P_X").localPosition = new Vector3(numGo.transform.Find("P_X").localPosition.x+1.6f,0f,0f);
 		numGo.transform.Find("P_Y").localPosition = new Vector3(numGo.transform.Find("P_Y").localPosition.x+1.6f,0f,0f);
 
-		borderGo_x = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Keyboard/Ones").gameObject);
+		borderGo_x = Instantiate (Section4_Prefab.transform.Find ("Keyboard/Ones").gameObject);
 		borderGo_x.transform.position = numGo.transform.Find("P_X").position;
 		borderGo_x.transform.parent = parentGo.transform;
 
-		borderGo_y = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Keyboard/Ones").gameObject);
+		borderGo_y = Instantiate (Section4_Prefab.transform.Find ("Keyboard/Ones").gameObject);
 		borderGo_y.transform.position = numGo.transform.Find("P_Y").position;
 		borderGo_y.transform.parent = parentGo.transform;
 
@@ -220,7 +220,7 @@ public class OrderedPairsManager : SectionManager
 	// Create Number Line stuffs
 	private void CreateNumberLine(Vector3 p, string type,Vector2 p_max, Vector2 p_dis, bool isAppear)
 	{
-		numberLineGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("NumberLine").gameObject);
+		numberLineGo = Instantiate (Section4_Prefab.transform.Find ("NumberLine").gameObject);
 		numberLineGo.transform.parent = parentGo.transform;
 		numberLineGo.transform.position = p;
 
@@ -247,7 +247,7 @@ public class OrderedPairsManager : SectionManager
 			// The 0.5 leaves a margin before the arrow end.
 			distance = (p_dis.x-p.x-0.5f)/p_max.x;
 			for (int i=0; i<=p_max.x; i++) {
-				GameObject lineGo = (GameObject)Instantiate (numberLineGo.transform.Find ("0").gameObject);
+				GameObject lineGo = Instantiate (numberLineGo.transform.Find ("0").gameObject);
 				lineGo.transform.position = new Vector3 (p.x+distance*i, p.y, 0f);
 				// Ticks are named by their value; StartAnimation looks them up as "H_Line/<x>" and
 				// "V_Line/<y>", so the names must match the entered digit text.
@@ -264,7 +264,7 @@ public class OrderedPairsManager : SectionManager
 			}
 			
 			for (int i=0; i<=p_max.y; i++) {
-				GameObject lineGo = (GameObject)Instantiate (numberLineGo.transform.Find ("0").gameObject);
+				GameObject lineGo = Instantiate (numberLineGo.transform.Find ("0").gameObject);
 				// Vertical ticks are the horizontal tick template rotated 90 degrees.
 				lineGo.transform.eulerAngles = new Vector3 (0f, 0f, 90f);
 				lineGo.transform.position = new Vector3 (p.x, p.y+distance*i, 0f);
@@ -302,7 +302,7 @@ public class OrderedPairsManager : SectionManager
 			distance = (p_dis.x-p.x-0.5f)/p_max.x;
 			
 			for (int i=0; i<=p_max.x; i++) {
-				GameObject lineGo = (GameObject)Instantiate (numberLineGo.transform.Find ("0").gameObject);
+				GameObject lineGo = Instantiate (numberLineGo.transform.Find ("0").gameObject);
 				lineGo.transform.position = new Vector3 (p.x+distance*i, p.y, 0f);
 				lineGo.transform.name = i.ToString();
 				lineGo.transform.Find("Num").GetComponent<TextMesh>().text = i.ToString();
@@ -314,7 +314,7 @@ public class OrderedPairsManager : SectionManager
 				}
 
 				if(i!=0){
-					lineGo = (GameObject)Instantiate (numberLineGo.transform.Find ("0").gameObject);
+					lineGo = Instantiate (numberLineGo.transform.Find ("0").gameObject);
 					lineGo.transform.position = new Vector3 (p.x-distance*i, p.y, 0f);
 					// Negative ticks are named with a minus sign, such as "-3"; the keypad only
 					// gives single digits 0 to 9, so these can never be the target of a lookup.
@@ -327,7 +327,7 @@ public class OrderedPairsManager : SectionManager
 			}
 			
 			for (int i=0; i<=p_max.y; i++) {
-				GameObject lineGo = (GameObject)Instantiate (numberLineGo.transform.Find ("0").gameObject);
+				GameObject lineGo = Instantiate (numberLineGo.transform.Find ("0").gameObject);
 				lineGo.transform.eulerAngles = new Vector3 (0f, 0f, 90f);
 				lineGo.transform.position = new Vector3 (p.x, p.y+distance*i, 0f);
 				lineGo.transform.name = i.ToString();
@@ -344,7 +344,7 @@ public class OrderedPairsManager : SectionManager
 				}
 				
 				if(i!=0){
-					lineGo = (GameObject)Instantiate (numberLineGo.transform.Find ("0").gameObject);
+					lineGo = Instantiate (numberLineGo.transform.Find ("0").gameObject);
 					lineGo.transform.eulerAngles = new Vector3 (0f, 0f, 90f);
 					lineGo.transform.position = new Vector3 (p.x, p.y-distance*i, 0f);
 					lineGo.transform.name = (-i).ToString();
@@ -369,7 +369,7 @@ public class OrderedPairsManager : SectionManager
 		// behind the axes (sorting order 0).
 		if (m_currentLevel==2) {
 			for (int i=0; i<=p_max.x; i++) {
-				GameObject longLineGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
+				GameObject longLineGo = Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
 				longLineGo.transform.position = new Vector3 (p.x+distance*i, p.y, 0f);
 				longLineGo.transform.parent = parentGo.transform;
 				longLineGo.transform.GetComponent<SpriteRenderer>().sortingOrder = 0;
@@ -377,7 +377,7 @@ public class OrderedPairsManager : SectionManager
 				longLineGo.transform.GetComponent<SpriteRenderer>().color = new Vector4(0f,0f,0f,0.5f);
 
 				if(i!=0){
-					longLineGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
+					longLineGo = Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
 					longLineGo.transform.position = new Vector3 (p.x-distance*i, p.y, 0f);
 					longLineGo.transform.parent = parentGo.transform;
 					longLineGo.transform.GetComponent<SpriteRenderer>().sortingOrder = 0;
@@ -387,7 +387,7 @@ public class OrderedPairsManager : SectionManager
 			}
 			
 			for (int i=0; i<=p_max.y; i++) {
-				GameObject longLineGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
+				GameObject longLineGo = Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
 				longLineGo.transform.eulerAngles = new Vector3 (0f, 0f, 90f);
 				longLineGo.transform.position = new Vector3 (p.x, p.y+distance*i, 0f);
 				longLineGo.transform.parent = parentGo.transform;
@@ -396,7 +396,7 @@ public class OrderedPairsManager : SectionManager
 				longLineGo.transform.GetComponent<SpriteRenderer>().color = new Vector4(0f,0f,0f,0.5f);
 				
 				if(i!=0){
-					longLineGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
+					longLineGo = Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
 					longLineGo.transform.eulerAngles = new Vector3 (0f, 0f, 90f);
 					longLineGo.transform.position = new Vector3 (p.x, p.y-distance*i, 0f);
 					longLineGo.transform.parent = parentGo.transform;
@@ -422,7 +422,7 @@ public class OrderedPairsManager : SectionManager
 			}
 			
 			for (int i=0; i<=p_max.x; i++) {
-				GameObject longLineGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
+				GameObject longLineGo = Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
 				longLineGo.transform.position = new Vector3 (p.x+distance*i, p.y, 0f);
 				longLineGo.transform.parent = parentGo.transform;
 				longLineGo.transform.GetComponent<SpriteRenderer>().sortingOrder = 0;
@@ -430,7 +430,7 @@ public class OrderedPairsManager : SectionManager
 				longLineGo.transform.GetComponent<SpriteRenderer>().color = new Vector4(0f,0f,0f,0.5f);
 				
 				if(i!=0){
-					longLineGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
+					longLineGo = Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
 					longLineGo.transform.position = new Vector3 (p.x-distance*i, p.y, 0f);
 					longLineGo.transform.parent = parentGo.transform;
 					longLineGo.transform.GetComponent<SpriteRenderer>().sortingOrder = 0;
@@ -440,7 +440,7 @@ public class OrderedPairsManager : SectionManager
 			}
 			
 			for (int i=0; i<=p_max.y; i++) {
-				GameObject longLineGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
+				GameObject longLineGo = Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
 				longLineGo.transform.eulerAngles = new Vector3 (0f, 0f, 90f);
 				longLineGo.transform.position = new Vector3 (p.x, p.y+distance*i, 0f);
 				longLineGo.transform.parent = parentGo.transform;
@@ -449,7 +449,7 @@ public class OrderedPairsManager : SectionManager
 				longLineGo.transform.GetComponent<SpriteRenderer>().color = new Vector4(0f,0f,0f,0.5f);
 				
 				if(i!=0){
-					longLineGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
+					longLineGo = Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
 					longLineGo.transform.eulerAngles = new Vector3 (0f, 0f, 90f);
 					longLineGo.transform.position = new Vector3 (p.x, p.y-distance*i, 0f);
 					longLineGo.transform.parent = parentGo.transform;
@@ -715,7 +715,7 @@ public class OrderedPairsManager : SectionManager
 		borderGo_x.transform.Find("Gray").gameObject.SetActive(false);
 		borderGo_x.transform.Find("White").gameObject.SetActive(true);
 		
-		keyboardGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Keyboard/OnesKeyboard").gameObject);
+		keyboardGo = Instantiate (Section4_Prefab.transform.Find ("Keyboard/OnesKeyboard").gameObject);
 		keyboardGo.transform.position = new Vector3(borderGo_x.transform.position.x,borderGo_x.transform.position.y-borderGo_x.transform.GetComponent<SpriteRenderer>().bounds.size.y-keyboardGo.transform.Find("Arrow").GetComponent<SpriteRenderer>().bounds.size.y,0f);
 		keyboardGo.transform.parent = parentGo.transform;
 
@@ -738,7 +738,7 @@ public class OrderedPairsManager : SectionManager
 		// The slot texts are key names such as "3"; int.Parse depends on them being plain digits.
 		Vector2 po = new Vector2 (int.Parse (numGo.transform.Find ("P_X").GetComponent<TextMesh> ().text), int.Parse (numGo.transform.Find ("P_Y").GetComponent<TextMesh> ().text));
 		
-		GameObject tempGo = (GameObject)Instantiate (numGo.transform.Find ("P_X").gameObject);
+		GameObject tempGo = Instantiate (numGo.transform.Find ("P_X").gameObject);
 		tempGo.transform.parent = parentGo.transform;
 		tempGo.transform.position = numGo.transform.Find ("P_X").position;
 		tempGo.transform.GetComponent<TextMesh> ().color = Section4_Prefab.transform.Find ("Line").GetComponent<SpriteRenderer> ().color;
@@ -751,13 +751,13 @@ public class OrderedPairsManager : SectionManager
 		Destroy (tempGo);
 		numberLineGo.transform.Find ("H_Line/" + po.x.ToString ()+"/Num").GetComponent<TextMesh> ().color = Section4_Prefab.transform.Find ("Line").GetComponent<SpriteRenderer> ().color;
 
-		GameObject line_X = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
+		GameObject line_X = Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
 		line_X.transform.parent = parentGo.transform;
 		line_X.transform.position = new Vector3(numberLineGo.transform.Find("H_Line/" + po.x.ToString()).position.x,numberLineGo.transform.Find("H_Line/" + po.x.ToString()).position.y,0f);
 		iTween.ScaleTo(line_X,iTween.Hash("y",25,"easeType","Linear","time",0.5f));
 		yield return new WaitForSeconds(0.5f);
 		
-		tempGo = (GameObject)Instantiate (numGo.transform.Find ("P_Y").gameObject);
+		tempGo = Instantiate (numGo.transform.Find ("P_Y").gameObject);
 		tempGo.transform.parent = parentGo.transform;
 		tempGo.transform.position = numGo.transform.Find ("P_Y").position;
 		tempGo.transform.GetComponent<TextMesh> ().color = Section4_Prefab.transform.Find ("Line").GetComponent<SpriteRenderer> ().color;
@@ -768,7 +768,7 @@ public class OrderedPairsManager : SectionManager
 		Destroy (tempGo);
 		numberLineGo.transform.Find ("V_Line/" + po.y.ToString () + "/Num").GetComponent<TextMesh> ().color = Section4_Prefab.transform.Find ("Line").GetComponent<SpriteRenderer> ().color;
 
-		GameObject line_Y = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
+		GameObject line_Y = Instantiate (Section4_Prefab.transform.Find ("Line").gameObject);
 		line_Y.transform.parent = parentGo.transform;
 		
 		line_Y.transform.eulerAngles = new Vector3(0f, 0f, 90f);
@@ -776,7 +776,7 @@ public class OrderedPairsManager : SectionManager
 		iTween.ScaleTo(line_Y,iTween.Hash("y",50,"easeType","Linear","time",0.5f));
 		yield return new WaitForSeconds(0.5f);
 
-		GameObject pointGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Point").gameObject);
+		GameObject pointGo = Instantiate (Section4_Prefab.transform.Find ("Point").gameObject);
 		pointGo.transform.parent = parentGo.transform;
 		pointGo.transform.position = new Vector3(line_X.transform.position.x,line_Y.transform.position.y,0f);
 		pointGo.transform.localScale = new Vector3(1.5f,1.5f,0f);
@@ -811,11 +811,11 @@ public class OrderedPairsManager : SectionManager
 			yield return new WaitForSeconds(0.5f);
 			bombGo.SetActive(false);
 
-			groundGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Ground").gameObject);
+			groundGo = Instantiate (Section4_Prefab.transform.Find ("Ground").gameObject);
 			groundGo.transform.parent = parentGo.transform;
 			groundGo.GetComponent<SpriteRenderer>().sortingOrder = 6;
 		} else {
-			groundGo = (GameObject)Instantiate (Section4_Prefab.transform.Find ("Ground").gameObject);
+			groundGo = Instantiate (Section4_Prefab.transform.Find ("Ground").gameObject);
 			groundGo.transform.parent = parentGo.transform;
 			groundGo.GetComponent<SpriteRenderer>().sortingOrder = 6;
 
