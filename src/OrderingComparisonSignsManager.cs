@@ -102,7 +102,7 @@ public class OrderingComparisonSignsManager : SectionManager {
 		// The dish is built once and reused between questions; its position is the slot where the
 		// correct sign appears.
 		if (!m_dish) {
-			m_dish = (GameObject)Instantiate (m_dishPrefab);
+			m_dish = Instantiate (m_dishPrefab);
 		}
 		p_player.transform.position = new Vector3 (-9, -4.5f + p_player.GetComponent<Renderer>().bounds.size.y /2f,0);
 		p_player.SetActive(false);
@@ -229,11 +229,11 @@ public class OrderingComparisonSignsManager : SectionManager {
 		// The sign built here always matches the true answer whichever sign was clicked; it marks
 		// the correct slot, and on a wrong answer it changes places with the chosen sign.
 		if (LNum [m_currentTest] > RNum [m_currentTest]) {
-			MoveSymbol = (GameObject)Instantiate (DaYuPrefab);
+			MoveSymbol = Instantiate (DaYuPrefab);
 		} else if (LNum [m_currentTest] < RNum [m_currentTest]) {
-			MoveSymbol = (GameObject)Instantiate (XiaoYuPrefab);
+			MoveSymbol = Instantiate (XiaoYuPrefab);
 		} else {
-			MoveSymbol = (GameObject)Instantiate (DengYuPrefab);
+			MoveSymbol = Instantiate (DengYuPrefab);
 		}
 		MoveSymbol.transform.position = m_dish.transform.position;
 		MoveSymbol.transform.SetParent (rect.transform);
@@ -307,21 +307,21 @@ public class OrderingComparisonSignsManager : SectionManager {
 
 	void CreateScene(){
 		rect = new GameObject ("rect");
-		kuang = Instantiate (kuangPrefab) as GameObject;
+		kuang = Instantiate (kuangPrefab);
 		kuang.transform.position = new Vector3 (4.55f, 3.3f, 0f);
 		kuang.transform.SetParent (rect.transform);
-		kuang1 = Instantiate (kuangPrefab) as GameObject;
+		kuang1 = Instantiate (kuangPrefab);
 		kuang1.transform.position = new Vector3 (4.55f, 0.3f, 0f);
 		kuang1.transform.SetParent (rect.transform);
-		kuang2 = Instantiate (kuangPrefab) as GameObject;
+		kuang2 = Instantiate (kuangPrefab);
 		kuang2.transform.position = new Vector3 (4.55f, -2.7f, 0f);
 		kuang2.transform.SetParent (rect.transform);
 
-		DaYu = Instantiate (DaYuPrefab) as GameObject;
+		DaYu = Instantiate (DaYuPrefab);
 		DaYu.name = "DaYu";
-		XiaoYu = Instantiate (XiaoYuPrefab) as GameObject;
+		XiaoYu = Instantiate (XiaoYuPrefab);
 		XiaoYu.name = "XiaoYu";
-		DengYu = Instantiate (DengYuPrefab) as GameObject;
+		DengYu = Instantiate (DengYuPrefab);
 		DengYu.name = "DengYu";
 
 		// Range(1, 15) gives 1 to 14: values 1 to 5 put the greater-than sign in the top box, 6 to
@@ -380,7 +380,7 @@ public class OrderingComparisonSignsManager : SectionManager {
 		XiaoYu.transform.SetParent (rect.transform);
 		DengYu.transform.SetParent (rect.transform);
 
-		PanDuanKuang = Instantiate (PanDuanKuangPrefab) as GameObject;
+		PanDuanKuang = Instantiate (PanDuanKuangPrefab);
 		PanDuanKuang.transform.position = new Vector3 (-2f, 1.6f, 0f);
 		PanDuanKuang.transform.SetParent (rect.transform);
 
@@ -391,7 +391,7 @@ public class OrderingComparisonSignsManager : SectionManager {
 
 		if (m_currentLevel == 0) {
 			for (int x = 0; x < LNum [m_currentTest]; x++) {
-				Qiu = Instantiate (QiuPrefab) as GameObject;
+				Qiu = Instantiate (QiuPrefab);
 				// Integer division centres the column on y = 1.6: for 5 balls, 5/2*0.4 = 0.8 and
 				// 5%2*0.2 = 0.2, so the first ball sits at 0.6 and each next one is 0.55 higher.
 				Qiu.transform.position = new Vector3 (-3.9999998f, 1.6f - LNum [m_currentTest] / 2 * 0.4f - LNum [m_currentTest] % 2 * 0.2f + x *0.55f, 0f);
@@ -399,17 +399,17 @@ public class OrderingComparisonSignsManager : SectionManager {
 				LQiu.Add (Qiu);
 			}
 			for (int x = 0; x < RNum [m_currentTest]; x++) {
-				Qiu = Instantiate (QiuPrefab) as GameObject;
+				Qiu = Instantiate (QiuPrefab);
 				Qiu.transform.position = new Vector3 (0f, 1.6f - RNum [m_currentTest] / 2 * 0.4f - RNum [m_currentTest] % 2 * 0.2f + x *0.55f, 0f);
 				Qiu.transform.SetParent (Rrect.transform);
 				RQiu.Add (Qiu);
 			}
 		} else {
-			Llabel = Instantiate (LabelPrefab) as GameObject;
+			Llabel = Instantiate (LabelPrefab);
 			Llabel.GetComponent<TextMesh> ().text = LNum [m_currentTest].ToString ();
 			Llabel.transform.position = new Vector3 (-3.9999998f, 1.6f, 0f);
 			Llabel.transform.SetParent (Lrect.transform);
-			Rlabel = Instantiate (LabelPrefab) as GameObject;
+			Rlabel = Instantiate (LabelPrefab);
 			Rlabel.GetComponent<TextMesh> ().text = RNum [m_currentTest].ToString ();
 			Rlabel.transform.position = new Vector3 (0f, 1.6f, 0f);
 			Rlabel.transform.SetParent (Rrect.transform);
@@ -418,7 +418,7 @@ public class OrderingComparisonSignsManager : SectionManager {
 
 	IEnumerator CreateQiu (){
 		for (int x = 0; x < LNum [m_currentTest]; x++) {
-			Qiu = Instantiate (QiuPrefab) as GameObject;
+			Qiu = Instantiate (QiuPrefab);
 			// In level 1 the balls use a 0.4 step plus 0.2, so 4 balls start at 1.6 - 0.8 + 0.2 =
 			// 1.0 and end at 2.2.
 			Qiu.transform.position = new Vector3 (-3.9999998f, 1.6f - LNum [m_currentTest] / 2 * 0.4f - LNum [m_currentTest] % 2 * 0.2f + x * 0.4f + 0.2f, 0f);
@@ -430,7 +430,7 @@ public class OrderingComparisonSignsManager : SectionManager {
 		iTween.MoveBy (Rlabel, iTween.Hash ("x", -1.5f, "easeType", "linear", "time", 0.5));
 		yield return new WaitForSeconds (0.5f);
 		for (int x = 0; x < RNum [m_currentTest]; x++) {
-			Qiu = Instantiate (QiuPrefab) as GameObject;
+			Qiu = Instantiate (QiuPrefab);
 			Qiu.transform.position = new Vector3 (0f, 1.6f - RNum [m_currentTest] / 2 * 0.4f - RNum [m_currentTest] % 2 * 0.2f + x * 0.4f + 0.2f, 0f);
 			Qiu.transform.SetParent (Rrect.transform);
 			RQiu.Add (Qiu);
