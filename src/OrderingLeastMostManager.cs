@@ -133,7 +133,7 @@ public class OrderingLeastMostManager : SectionManager
 		p_player.transform.localScale = new Vector3(0.6f,0.6f,1);
 		m_parent = new GameObject("Parent");
 
-		Lines = (GameObject)Instantiate(linesPrefab);
+		Lines = Instantiate(linesPrefab);
 		Lines.transform.position = new Vector3(0f, -4.5f, 0f);
 
 		for (int i = 0; i < 11; ++i) {
@@ -153,7 +153,7 @@ public class OrderingLeastMostManager : SectionManager
 		
 		Lines.transform.SetParent(m_parent.transform);
 		
-		ladder = (GameObject)Instantiate(ladderPrefab);
+		ladder = Instantiate(ladderPrefab);
 		if(m_directionNum[m_currentTest] < 5) {
 			dir = direction.R;
 			ladder.transform.position = new Vector3(8f,-1.5f,0f);
@@ -167,7 +167,7 @@ public class OrderingLeastMostManager : SectionManager
 		ladder.transform.SetParent(m_parent.transform);
 		
 		for(int i = 0; i < 5; ++i) {
-			button = (GameObject) Instantiate (ButtonRectPrefab);
+			button = Instantiate (ButtonRectPrefab);
 			button.transform.position = new Vector3(-5.6f + i * 2.8f, 3f, 0f);
 			button.transform.Find("Num").GetComponent<TextMesh>().text = IntToString(m_Num[m_currentTest][i]);
 			button.name = IntToString(m_Num[m_currentTest][i]);
