@@ -209,7 +209,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
         m_currentTestIsCorrect = true;
 
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-        GameObject bkImg = (GameObject)Instantiate(m_BK1);
+        GameObject bkImg = Instantiate(m_BK1);
         bkImg.transform.position = new Vector3(0 ,5.6f, 0);
     }
 
@@ -219,10 +219,10 @@ public class OrderingNumberLineJourneyManager : SectionManager
         // rebuilt under m_parent on each test.
         if (! m_walkingPath)
         {
-            m_upRect = (GameObject)Instantiate(m_upRectPrefab);
+            m_upRect = Instantiate(m_upRectPrefab);
             m_upRect.transform.position = new Vector3(0, 4.7f, 0);
             
-            m_walkingPath = (GameObject)Instantiate(m_walkingPathPrefab);
+            m_walkingPath = Instantiate(m_walkingPathPrefab);
             m_walkingPath.transform.localScale = new Vector3(1, 1, 1);
             m_walkingPath.transform.position = new Vector3(0, -5.3f, 0);
         }
@@ -241,11 +241,11 @@ public class OrderingNumberLineJourneyManager : SectionManager
         {
             m_glideControl = new GameObject("Glide");
 
-            m_middleRect = (GameObject)Instantiate(m_middleRectPrefab);
+            m_middleRect = Instantiate(m_middleRectPrefab);
             m_middleRect.transform.position = new Vector3(0, 4.2f, 0);
             m_middleRect.transform.SetParent(m_glideControl.transform);
 
-            m_leftHand = (GameObject)Instantiate(m_leftHandPrefab);
+            m_leftHand = Instantiate(m_leftHandPrefab);
             m_leftHand.name = "LeftHand";
             m_leftHand.transform.position = new Vector3(-7.35f, 3.6f, 0);
             m_leftHand.transform.SetParent(m_glideControl.transform);
@@ -253,7 +253,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
             m_leftHand.AddComponent<OnMouseAction>();
             m_leftHand.transform.Find("enter").gameObject.SetActive(false);
             
-            m_rightHand = (GameObject)Instantiate(m_rightHandPrefab);
+            m_rightHand = Instantiate(m_rightHandPrefab);
             m_rightHand.name = "RightHand";
             m_rightHand.transform.position = new Vector3(7.35f, 3.6f, 0);
             m_rightHand.transform.SetParent(m_glideControl.transform);
@@ -279,7 +279,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
                 m_state = "100";
             }
 
-            GameObject allLabel = (GameObject)Instantiate(m_labelPrefab.transform.Find("thousand").gameObject);
+            GameObject allLabel = Instantiate(m_labelPrefab.transform.Find("thousand").gameObject);
             allLabel.SetActive(true);
             allLabel.name = "thousand";
             allLabel.transform.position = new Vector3(-1.2f, 0, 0);
@@ -300,7 +300,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
         {
             m_state = "100";
             
-            GameObject allLabel = (GameObject)Instantiate(m_labelPrefab.transform.Find("hundred").gameObject);
+            GameObject allLabel = Instantiate(m_labelPrefab.transform.Find("hundred").gameObject);
             allLabel.SetActive(true);
             allLabel.name = "hundred";
             allLabel.transform.position = new Vector3(-0.56f, 0, 0);
@@ -316,7 +316,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
         {
             m_state = "10";
             
-            GameObject allLabel = (GameObject)Instantiate(m_labelPrefab.transform.Find("ten").gameObject);
+            GameObject allLabel = Instantiate(m_labelPrefab.transform.Find("ten").gameObject);
             allLabel.SetActive(true);
             allLabel.name = "ten";
             allLabel.transform.position = new Vector3(-0.28f, 0, 0);
@@ -330,7 +330,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
         {
             m_state = "1";
             
-            GameObject allLabel = (GameObject)Instantiate(m_labelPrefab.transform.Find("one").gameObject);
+            GameObject allLabel = Instantiate(m_labelPrefab.transform.Find("one").gameObject);
             allLabel.SetActive(true);
             allLabel.name = "one";
             allLabel.transform.position = m_labelPrefab.transform.position;
@@ -340,15 +340,15 @@ public class OrderingNumberLineJourneyManager : SectionManager
         }
         m_labelNum.transform.position = new Vector3(0, 4.7f, 0);
 
-        m_downRect = (GameObject)Instantiate(m_downRectPrefab);
+        m_downRect = Instantiate(m_downRectPrefab);
         m_downRect.transform.position = new Vector3(0, -4.5f, 0);
         m_downRect.transform.SetParent(m_parent.transform);
 
-        m_guide = (GameObject)Instantiate(m_guidePrefab);
+        m_guide = Instantiate(m_guidePrefab);
         m_guide.SetActive(false);
         m_guide.transform.SetParent(m_parent.transform);   
 
-        m_lines = (GameObject)Instantiate(m_linesPrefab);
+        m_lines = Instantiate(m_linesPrefab);
         m_lines.transform.position = new Vector3(0, -3.4f, 0);
         m_lines.GetComponent<SpriteRenderer>().sortingOrder = 3;
 
@@ -400,15 +400,15 @@ public class OrderingNumberLineJourneyManager : SectionManager
 
         if(m_currentLevel == 0)
         {
-            m_spriteBK = (GameObject)Instantiate(m_spritePrefab.transform.Find("spriteBK").gameObject);
+            m_spriteBK = Instantiate(m_spritePrefab.transform.Find("spriteBK").gameObject);
         }
         else if(m_currentLevel < 4)
         {
-            m_spriteBK = (GameObject)Instantiate(m_thousandSpritePrefabs.transform.Find(sI.ToString()).gameObject);
+            m_spriteBK = Instantiate(m_thousandSpritePrefabs.transform.Find(sI.ToString()).gameObject);
         }
         else
         {                
-            m_spriteBK = (GameObject)Instantiate(m_thousandSpritePrefabs.transform.Find("5_0").gameObject);
+            m_spriteBK = Instantiate(m_thousandSpritePrefabs.transform.Find("5_0").gameObject);
         }
         m_spriteBK.transform.localScale = new Vector3(0.88f, 1, 0);
         m_spriteBK.transform.position = new Vector3(0, -2.97f, 0);
@@ -590,7 +590,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
 
             if(m_Num[m_currentTest] >= 1000)
             {
-                GameObject allLabel = (GameObject)Instantiate(m_labelPrefab.transform.Find("thousand").gameObject);
+                GameObject allLabel = Instantiate(m_labelPrefab.transform.Find("thousand").gameObject);
                 allLabel.SetActive(true);
                 allLabel.name = "thousand";
                 allLabel.transform.position = new Vector3(-1.2f, -0.8f, 0);
@@ -610,7 +610,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
             }
             else if (m_Num[m_currentTest] >= 100)
             {
-                GameObject allLabel = (GameObject)Instantiate(m_labelPrefab.transform.Find("hundred").gameObject);
+                GameObject allLabel = Instantiate(m_labelPrefab.transform.Find("hundred").gameObject);
                 allLabel.SetActive(true);
                 allLabel.name = "hundred";
                 allLabel.transform.position = new Vector3(-0.56f, -0.8f, 0);
@@ -627,7 +627,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
             }
             else if (m_Num[m_currentTest] > 10)    
             {
-                GameObject allLabel = (GameObject)Instantiate(m_labelPrefab.transform.Find("ten").gameObject);
+                GameObject allLabel = Instantiate(m_labelPrefab.transform.Find("ten").gameObject);
                 allLabel.SetActive(true);
                 allLabel.name = "ten";
                 allLabel.transform.position = new Vector3(-0.28f, -0.8f, 0);
@@ -1089,7 +1089,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
         }
         m_guide.SetActive(false);
 
-        m_tempLines = (GameObject)Instantiate(m_linesPrefab);
+        m_tempLines = Instantiate(m_linesPrefab);
         m_tempLines.transform.position = m_lines.transform.position;
         m_tempLines.transform.localScale = new Vector3(0.1f,0.1f,0.1f);
         m_tempLines.transform.SetParent(m_parent.transform);     
@@ -1124,7 +1124,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
         {
             if(T == 100)
             {
-                m_tempSprite = (GameObject)Instantiate(m_spritePrefab.transform.Find(m_labelNum.transform.Find("hundred").GetComponent<TextMesh>().text).gameObject);
+                m_tempSprite = Instantiate(m_spritePrefab.transform.Find(m_labelNum.transform.Find("hundred").GetComponent<TextMesh>().text).gameObject);
                 m_tempSprite.transform.localScale = new Vector3(0.1f,0.1f,0.1f);
                 // Each tick is 1.4 units apart, starting at -6.3. The sprite starts over the
                 // tapped hundred, for example digit 3 puts it at -2.1, then grows to centre.
@@ -1143,7 +1143,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
         {
             if(T == 1000)
             {
-                m_tempSprite = (GameObject)Instantiate(m_thousandSpritePrefabs.transform.Find((m_Num[m_currentTest] / 1000).ToString()).gameObject);
+                m_tempSprite = Instantiate(m_thousandSpritePrefabs.transform.Find((m_Num[m_currentTest] / 1000).ToString()).gameObject);
                 m_tempSprite.transform.localScale = new Vector3(0.1f,0.1f,0.1f);
                 // The "000" suffix makes the thousands text parse as, for example, "4,000" → 4000.
                 // Then 4000*1.4/1000 = 5.6, so x = -0.7.
@@ -1155,7 +1155,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
             }
             else if(T == 100)
             {
-                m_tempSprite = (GameObject)Instantiate(m_hundredSpritePrefabs.transform.Find((m_Num[m_currentTest] / 100 * 100).ToString()).gameObject);
+                m_tempSprite = Instantiate(m_hundredSpritePrefabs.transform.Find((m_Num[m_currentTest] / 100 * 100).ToString()).gameObject);
                 m_tempSprite.transform.localScale = new Vector3(0.1f,0.1f,0.1f);
                 m_tempSprite.transform.position = new Vector3(-6.3f + int.Parse(m_labelNum.transform.Find("hundred").GetComponent<TextMesh>().text) * 1.4f,- 2.97f,0);
                 m_tempSprite.transform.SetParent(m_parent.transform);
@@ -1203,7 +1203,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
     /// </summary>
     private void MoveScene(string str)
     {
-        m_tempLines = (GameObject)Instantiate(m_linesPrefab);
+        m_tempLines = Instantiate(m_linesPrefab);
         m_tempLines.transform.localScale = new Vector3(1.02f, 1f, 0.1f);
         m_tempLines.transform.position = new Vector3(str == "RightHand" ? 16 : -16, m_lines.transform.position.y, 0);
         m_tempLines.transform.SetParent(m_parent.transform);
@@ -1230,7 +1230,7 @@ public class OrderingNumberLineJourneyManager : SectionManager
         int sI = (StringToInt(m_lines.transform.Find("0").Find("Num").GetComponent<TextMesh>().text)) / 1000;
         // Assumes the window stays thousand-aligned, so the neighbouring sprite is the thousands
         // digit plus or minus 1.
-        m_tempSpriteBK = (GameObject)Instantiate(m_thousandSpritePrefabs.transform.Find(((str == "RightHand") ? sI + 1 : sI - 1).ToString()).gameObject);
+        m_tempSpriteBK = Instantiate(m_thousandSpritePrefabs.transform.Find(((str == "RightHand") ? sI + 1 : sI - 1).ToString()).gameObject);
         m_tempSpriteBK.transform.SetParent(m_parent.transform);
         m_tempSpriteBK.transform.position = new Vector3(str == "RightHand" ? 16 : -16, m_spriteBK.transform.position.y, 0);
 
