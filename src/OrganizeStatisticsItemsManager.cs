@@ -116,7 +116,7 @@ public class OrganizeStatisticsItemsManager : SectionManager {
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
 
 		GameObject tempO;
-		tempO = Instantiate(m_BK1) as GameObject;
+		tempO = Instantiate(m_BK1);
 		tempO.transform.position = new Vector3(0f, 5.6f, 0f);
 
 	}
@@ -135,7 +135,7 @@ public class OrganizeStatisticsItemsManager : SectionManager {
 		}
 		GameObject tempO = null;
 		if(m_grid == null) {
-			m_grid = Instantiate(m_gridPrefab) as GameObject;
+			m_grid = Instantiate(m_gridPrefab);
 			m_grid.transform.position = new Vector3(0, 2.5f, 0);
 			float gridX = m_grid.GetComponent<Renderer>().bounds.size.x / 2;
 			float gridY = m_grid.GetComponent<Renderer>().bounds.size.y / 2;
@@ -147,7 +147,7 @@ public class OrganizeStatisticsItemsManager : SectionManager {
 			// which the placement below looks up by name.
 			float Y = (gridX - m_grid.transform.Find("line1").position.x) / (m_currentLevel + 2);
 			for(int i = 0;i < m_currentLevel + 1;i ++) {
-				tempO = Instantiate(m_grid.transform.Find("line1").gameObject) as GameObject;
+				tempO = Instantiate(m_grid.transform.Find("line1").gameObject);
 				tempO.transform.SetParent(m_grid.transform);
 				tempO.name = "line" + (i + 2).ToString();
 				tempO.transform.position = new Vector3(m_grid.transform.Find("line1").position.x + (i + 1) * Y, m_grid.transform.Find("line1").position.y);
@@ -158,7 +158,7 @@ public class OrganizeStatisticsItemsManager : SectionManager {
 		float tempX = (m_grid.GetComponent<Renderer>().bounds.size.x / 2 - m_grid.transform.Find("line1").position.x) / (m_currentLevel + 2) / 2;
 		int T = 0;
 		for(int i = 0;i < m_Num[m_currentTest].Length;i ++) {
-			m_inputBox.Add(Instantiate(m_inputBoxPrefab) as GameObject);
+			m_inputBox.Add(Instantiate(m_inputBoxPrefab));
 			// The box takes the true count as its name, while the chosen count is written into its
 			// "text" child.
 			m_inputBox[i].name = m_Num1[m_currentTest][i].ToString();
@@ -174,14 +174,14 @@ public class OrganizeStatisticsItemsManager : SectionManager {
 				m_inputBox[i].transform.Find("input").position = new Vector3(3, m_inputBox[i].transform.Find("input").position.y);
 				m_inputBox[i].transform.Find("input").Find("index").position = new Vector3(m_inputBox[i].transform.position.x, m_inputBox[i].transform.Find("input").Find("index").position.y);
 			}
-			tempO = Instantiate(m_SCPrefab.transform.Find(m_Num[m_currentTest][i].ToString()).gameObject) as GameObject;
+			tempO = Instantiate(m_SCPrefab.transform.Find(m_Num[m_currentTest][i].ToString()).gameObject);
 			tempO.transform.localScale = new Vector3(0.75f, 0.75f);
 			tempO.transform.SetParent(m_parent.transform);
 			tempO.transform.position = new Vector3(m_grid.transform.Find("line" + (i + 1).ToString()).position.x + tempX, m_grid.transform.Find("1_text1").position.y);
 			tempO.GetComponent<SpriteRenderer>().sortingOrder = 6;
 			m_objNum.Add(new List<GameObject>());
 			for(int j = 0;j < m_Num1[m_currentTest][i];j ++) {
-				tempO = Instantiate(m_SCPrefab.transform.Find(m_Num[m_currentTest][i].ToString()).gameObject) as GameObject;
+				tempO = Instantiate(m_SCPrefab.transform.Find(m_Num[m_currentTest][i].ToString()).gameObject);
 				tempO.name = m_Num[m_currentTest][i].ToString();
 				tempO.transform.SetParent(m_parent.transform);
 				if(m_currentLevel > 1) {
@@ -346,7 +346,7 @@ public class OrganizeStatisticsItemsManager : SectionManager {
 			// had a digit set by MouseDown.
 			int tempI = int.Parse(m_inputBox[i].transform.Find("text").GetComponent<TextMesh>().text);
 			for(int j = 0;j < tempI;j ++) {
-				moveObj.Add(Instantiate(m_objNum[i][0]) as GameObject);
+				moveObj.Add(Instantiate(m_objNum[i][0]));
 				moveObj[j].transform.SetParent(m_parent.transform);
 				moveObj[j].transform.localScale = new Vector3(0.75f, 0.75f, 0.75f);
 				// Copies are centred under the box 1.15 apart; for example, 3 copies at box x = 0
