@@ -334,7 +334,7 @@ public class PADOPatternDirectionsManager : SectionManager
 		// The 0.02 trim makes cells sit slightly closer than the sprite width, so neighbouring
 		// cells overlap a little instead of leaving gaps.
 		m_rectSize = m_rectPrefab.GetComponent<Renderer>().bounds.size.x-0.02f;
-		GameObject bottle = Instantiate (m_BK) as GameObject;
+		GameObject bottle = Instantiate (m_BK);
 		bottle.transform.position = new Vector3(0f, 0.0f, 0.0f);
 	}
 	
@@ -342,7 +342,7 @@ public class PADOPatternDirectionsManager : SectionManager
 	{
 		m_parent = new GameObject("Parent");
 
-		m_BKL = Instantiate(m_BKLPrefab) as GameObject;
+		m_BKL = Instantiate(m_BKLPrefab);
 		m_BKL.transform.position = new Vector3 (-6.4f, 0f, 0f);
 		m_BKL.transform.SetParent (m_parent.transform);
 
@@ -350,7 +350,7 @@ public class PADOPatternDirectionsManager : SectionManager
 		{
 			for (int j = 0; j < 10; j++)
 			{
-				m_rect.Add(Instantiate(m_rectPrefab) as GameObject);
+				m_rect.Add(Instantiate(m_rectPrefab));
 				// Cell names encode position as column*10 + row + 1, so +1 is one cell up, -1
 				// down, +10 right and -10 left. Path building, the move check and the start cells
 				// all rely on this numbering.
@@ -367,7 +367,7 @@ public class PADOPatternDirectionsManager : SectionManager
 
 		for (int i = 0; i < 4; i++)
 		{
-			m_Button.Add(Instantiate(m_directionPrefab) as GameObject);
+			m_Button.Add(Instantiate(m_directionPrefab));
 			// Lays the four buttons out as a 2x2 block: i%2 picks the column and i/2 the row.
 			m_Button[i].transform.position = new Vector3(-7.095f + (i % 2) * 1.41f, 0.41f - (i / 2) *1.41f);
 			m_Button[i].transform.SetParent(m_parent.transform);
@@ -384,7 +384,7 @@ public class PADOPatternDirectionsManager : SectionManager
 			m_Button[3].transform.Find("4").gameObject.SetActive(true);
 
 
-		m_play = Instantiate (m_playPrefab) as GameObject;
+		m_play = Instantiate (m_playPrefab);
 		m_play.transform.SetParent (m_parent.transform);
 		m_play.transform.position = m_parent.transform.Find (m_Num1[m_currentTest].ToString()).position;
 		m_path.Add( m_parent.transform.Find (m_Num1[m_currentTest].ToString()).gameObject);
@@ -414,7 +414,7 @@ public class PADOPatternDirectionsManager : SectionManager
 				m_path.Add(m_parent.transform.Find((Num - 1).ToString()).gameObject);
 			}
 		}
-		m_MuBiao = Instantiate (m_HongQiPrefab) as GameObject;
+		m_MuBiao = Instantiate (m_HongQiPrefab);
 		m_MuBiao.transform.position = m_path[m_path.Count - 1].transform.position;
 		m_MuBiao.transform.SetParent (m_path[m_path.Count - 1].transform);
 
@@ -427,7 +427,7 @@ public class PADOPatternDirectionsManager : SectionManager
 			GameObject D = null;
 			for(int i=1;i<=3;i++)
 			{
-				D = Instantiate(m_directionPrefab) as GameObject;
+				D = Instantiate(m_directionPrefab);
 				D.transform.position = new Vector3 (-4.2f, 2.5f-(i-1)*1.0f);
 				D.transform.SetParent(m_parent.transform);
 				D.transform.Find(m_Num[m_currentTest][i-1].ToString()).gameObject.SetActive(true);
@@ -450,20 +450,20 @@ public class PADOPatternDirectionsManager : SectionManager
 				m_clickButton.Add(D);
 				D.transform.localScale = new Vector3(0.6f,0.6f);
 			}
-			m_WenHao = Instantiate (m_WenHaoPrefab) as GameObject;
+			m_WenHao = Instantiate (m_WenHaoPrefab);
 			m_WenHao.transform.SetParent (m_parent.transform);
 			m_WenHao.transform.position = new Vector3 (D.transform.position.x, D.transform.position.y-1f);
 		}
 		else if(m_currentLevel ==0)
 		{
 			m_clickNum = 3;
-			m_WenHao = Instantiate(m_WenHaoPrefab)as GameObject;
+			m_WenHao = Instantiate(m_WenHaoPrefab);
 			m_WenHao.transform.SetParent(m_parent.transform);
 			m_WenHao.transform.position = m_path[4].transform.position;
 			GameObject D = null;
 			for(int i=1;i<=3;i++)
 			{
-				D = Instantiate(m_directionPrefab) as GameObject;
+				D = Instantiate(m_directionPrefab);
 				D.transform.position = m_path[i].transform.position;
 				D.transform.SetParent(m_parent.transform);
 				D.transform.Find(m_Num[m_currentTest][i-1].ToString()).gameObject.SetActive(true);
@@ -474,14 +474,14 @@ public class PADOPatternDirectionsManager : SectionManager
 		{
 			// Other levels ask for every move, one at a time, starting from the first step.
 			m_clickNum=0;
-			m_WenHao = Instantiate (m_WenHaoPrefab) as GameObject;
+			m_WenHao = Instantiate (m_WenHaoPrefab);
 			m_WenHao.transform.SetParent (m_parent.transform);
 			m_WenHao.transform.position = m_path[1].transform.position;
 		}
 
 
 		SetLine (m_Num[m_currentTest]);
-		GameObject Lu = Instantiate (m_LuPrefab) as GameObject;
+		GameObject Lu = Instantiate (m_LuPrefab);
 		Lu.transform.position = new Vector3(0f, -7.55f);
 		Lu.transform.SetParent (m_parent.transform);
 		// The test starts as correct; any wrong move in MoveRect1 clears this flag.
@@ -612,7 +612,7 @@ public class PADOPatternDirectionsManager : SectionManager
 
 		// Clicks clone the pressed button so the original stays in place. The clone loses its
 		// collider and mouse script so it can't be clicked again.
-		m_moveRect = Instantiate (sender) as GameObject;
+		m_moveRect = Instantiate (sender);
 		m_moveRect.name = sender.name;
 		m_moveRect.transform.SetParent (m_parent.transform);
 
