@@ -366,7 +366,7 @@ public class PADOPatternPathManager : SectionManager {
         // The 0.02 taken off leaves a small gap between neighbouring cells.
         m_rectSize = m_rectPrefab.GetComponent<Renderer>().bounds.size.x - 0.02f;
 
-        GameObject BK = (GameObject)Instantiate(m_BK);
+        GameObject BK = Instantiate(m_BK);
         BK.transform.position = new Vector3(0, 0, 0);
     }
     
@@ -378,7 +378,7 @@ public class PADOPatternPathManager : SectionManager {
         m_parent = new GameObject("Parent");
 
         //出発地点
-        m_BKL = (GameObject)Instantiate(m_BKLPrefab);
+        m_BKL = Instantiate(m_BKLPrefab);
         m_BKL.transform.position=new Vector3(-6.4f,0,0);
         m_BKL.transform.SetParent(m_parent.transform);
 
@@ -387,7 +387,7 @@ public class PADOPatternPathManager : SectionManager {
         {
             for ( int j = 0; j < 10; j++ )
             {
-                m_rect.Add((GameObject)Instantiate(m_rectPrefab));
+                m_rect.Add(Instantiate(m_rectPrefab));
                 // A cell's name encodes its grid position as 10*column + row + 1. Neighbour
                 // lookups and the answer check rely on this, e.g. column 4, row 4 gives "45", and
                 // one step right gives "55".
@@ -413,7 +413,7 @@ public class PADOPatternPathManager : SectionManager {
             }
         }
 
-        m_play = (GameObject)Instantiate(m_playPrefab);
+        m_play = Instantiate(m_playPrefab);
         m_play.transform.SetParent(m_parent.transform);
         // "45" is the fixed start cell (column 4, row 4). With at most four steps in one
         // direction, a path from here stays within rows and columns 0..8.
@@ -450,7 +450,7 @@ public class PADOPatternPathManager : SectionManager {
         //クリックボタン
         for (int i = 1; i <= 6; i++)
         {
-            direction = (GameObject)Instantiate(m_directionPrefab);
+            direction = Instantiate(m_directionPrefab);
             // The cards are stacked top to bottom in step order, 1.4 units apart, starting at y =
             // 3.25.
             direction.transform.position = new Vector3(-6.4f, (3.25f-(i-1)*1.4f));
@@ -560,7 +560,7 @@ public class PADOPatternPathManager : SectionManager {
 
         ChangeiOSConfirmButton(false);
 
-        GameObject Lu = (GameObject)Instantiate(m_LuPrefab);
+        GameObject Lu = Instantiate(m_LuPrefab);
         Lu.transform.position=new Vector3(0,-7.55f,0);
         Lu.transform.SetParent(m_parent.transform);
 
@@ -690,7 +690,7 @@ public class PADOPatternPathManager : SectionManager {
         m_duringAnimation = true;
         
         // feedback to user
-        m_MuBiao = (GameObject)Instantiate(m_HongQiPrefab);
+        m_MuBiao = Instantiate(m_HongQiPrefab);
         // The flag is parented to the chosen cell, so the answer check can compare the cell name
         // through m_MuBiao.transform.parent.
         m_MuBiao.transform.SetParent(sender.transform);
