@@ -187,7 +187,7 @@ public class PADOSelectTheDirectionManager : SectionManager
 		// The background sprite is swapped in place. The second background is a separate object
 		// outside m_parent, so it stays across rounds.
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-		GameObject G = GameObject.Instantiate(m_BK_1) as GameObject;
+		GameObject G = GameObject.Instantiate(m_BK_1);
 		G.transform.position = new Vector3(0f,5.6f,0f);
 		
 	}
@@ -340,14 +340,14 @@ public class PADOSelectTheDirectionManager : SectionManager
 	}
 	private void SetSceneLv1()
 	{
-		m_tips = GameObject.Instantiate (m_tipsPrefab) as GameObject;
+		m_tips = GameObject.Instantiate (m_tipsPrefab);
 		m_tips.transform.position = new Vector3(0,4);
 		m_tips.transform.SetParent(m_parent.transform);
 		m_tips.transform.Find("1").Find(m_RootNum[m_currentTest][1]).gameObject.SetActive(true);
 		m_tips.transform.Find("3").Find(m_RootNum[m_currentTest][1]).gameObject.SetActive(true);
 		m_tips.transform.Find("2").Find(m_RootNum[m_currentTest][0]).gameObject.SetActive(true);
 		
-		m_rootTips = GameObject.Instantiate (m_buttonPrefab) as GameObject;
+		m_rootTips = GameObject.Instantiate (m_buttonPrefab);
 		m_rootTips.transform.SetParent(m_parent.transform);
 		m_rootTips.transform.position = new Vector3(0,0);
 		m_rootTips.transform.Find("w").gameObject.SetActive(false);
@@ -369,7 +369,7 @@ public class PADOSelectTheDirectionManager : SectionManager
 		
 		for(int i = 0 ; i < 4 ; i++)
 		{
-			m_button.Add(GameObject.Instantiate (m_buttonPrefab) as GameObject);
+			m_button.Add(GameObject.Instantiate (m_buttonPrefab));
 			m_button[i].transform.SetParent(m_parent.transform);
 			m_button[i].transform.Find("text").gameObject.SetActive(false);
 			m_button[i].AddComponent<BoxCollider2D>().size = new Vector2(2.68f,1.54f);
@@ -432,7 +432,7 @@ public class PADOSelectTheDirectionManager : SectionManager
 		
 		// A copy of the tip's animal is flown onto the correct button, whichever button was
 		// picked.
-		m_moveObj = GameObject.Instantiate(m_tips.transform.Find("1").gameObject) as GameObject;
+		m_moveObj = GameObject.Instantiate(m_tips.transform.Find("1").gameObject);
 		m_moveObj.transform.position = m_tips.transform.Find("1").position;
 		m_moveObj.transform.SetParent(m_parent.transform);
 		
@@ -483,10 +483,10 @@ public class PADOSelectTheDirectionManager : SectionManager
 		// Destroy in NewTest and is reused across rounds.
 		if(!m_kuang)
 		{
-		m_kuang = GameObject.Instantiate(m_KuangPrefab) as GameObject;
+		m_kuang = GameObject.Instantiate(m_KuangPrefab);
 		}
 		
-		m_tips = GameObject.Instantiate (m_tips2Prefab) as GameObject;
+		m_tips = GameObject.Instantiate (m_tips2Prefab);
 		m_tips.transform.position = new Vector3(0,4);
 		m_tips.transform.SetParent(m_parent.transform);
 		m_tips.transform.Find("1").Find(m_RootNum[m_currentTest][0]).gameObject.SetActive(true);
@@ -497,14 +497,14 @@ public class PADOSelectTheDirectionManager : SectionManager
 		
 		for(int i = 0 ;i < 4;i ++)
 		{
-			m_button.Add(GameObject.Instantiate(m_button2Prefab) as GameObject);
+			m_button.Add(GameObject.Instantiate(m_button2Prefab));
 			m_button[i].transform.position = new Vector3(-3.6f + i * 2.4f,2.6f);
 			m_button[i].transform.SetParent(m_parent.transform);
 			m_button[i].name = m_tipsNum[m_currentTest][i].ToString();
 			m_button[i].transform.Find("text").GetComponent<TextMesh>().text = GetDirection(m_tipsNum[m_currentTest][i]);
 		}
 		
-		m_tipsButton = GameObject.Instantiate (m_buttonPrefab) as GameObject;
+		m_tipsButton = GameObject.Instantiate (m_buttonPrefab);
 		m_tipsButton.transform.localScale = new Vector3(0.6f,0.6f);
 		m_tipsButton.transform.Find("w").gameObject.SetActive(false);
 		m_tipsButton.transform.Find("root").gameObject.SetActive(true);
@@ -519,7 +519,7 @@ public class PADOSelectTheDirectionManager : SectionManager
 		m_tipsButton.transform.Find("line").GetComponent<SpriteRenderer>().color = Color.black;
 		m_tipsButton.transform.SetParent(m_parent.transform);
 		
-		m_tipsButton1 = GameObject.Instantiate (m_buttonPrefab) as GameObject;
+		m_tipsButton1 = GameObject.Instantiate (m_buttonPrefab);
 		m_tipsButton1.transform.localScale = new Vector3(0.6f,0.6f);
 		m_tipsButton1.transform.Find("w").gameObject.SetActive(false);
 		m_tipsButton1.transform.Find("root").gameObject.SetActive(true);
@@ -554,7 +554,7 @@ public class PADOSelectTheDirectionManager : SectionManager
 		
 		
 		m_tipsButton.transform.Find("line").gameObject.SetActive(true);
-		m_moveObj = GameObject.Instantiate(m_tipsButton.transform.Find("line").gameObject) as GameObject;
+		m_moveObj = GameObject.Instantiate(m_tipsButton.transform.Find("line").gameObject);
 		m_moveObj.transform.SetParent(m_parent.transform);
 		
 		SpriteRenderer S = m_moveObj.GetComponent<SpriteRenderer>();
