@@ -701,13 +701,13 @@ public class PFFactorsManager : SectionManager {
 
 
 
-        m_Ground = GameObject.Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = GameObject.Instantiate(m_GroundPrefab);
         m_Ground.name = "Gound";
         m_Ground.transform.localScale = new Vector3(16f, 2f, 1f);
         // The ground is 2 units tall after scaling and its bottom edge sits on y = -6.
         m_Ground.transform.position = new Vector3(0f, -6f+m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0f);
 
-        m_FunctionGot = GameObject.Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = GameObject.Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
 
@@ -840,7 +840,7 @@ public class PFFactorsManager : SectionManager {
     void InitIndicatePanel()
     {
         InitBlackCanvas();
-        m_IndicatePanel = Instantiate(m_IndicatePanelPrefab) as GameObject;
+        m_IndicatePanel = Instantiate(m_IndicatePanelPrefab);
         m_IndicatePanel.name = "IndicatePanel";
         m_IndicatePanel.transform.position = m_IndicatePanelGoalDot.transform.position;
 
@@ -908,7 +908,7 @@ public class PFFactorsManager : SectionManager {
 
     void InitBlackCanvas()
     {
-        m_BlackCanvas = Instantiate(m_BlackCanvasPrefab) as GameObject;
+        m_BlackCanvas = Instantiate(m_BlackCanvasPrefab);
         m_BlackCanvas.name = "BlackCanvas";
         m_BlackCanvas.transform.position = Vector3.zero;
     }
@@ -925,7 +925,7 @@ public class PFFactorsManager : SectionManager {
         for(int i=0;i<m_TargetRandomPos[m_currentTest].Count;i++)
         {
 
-            m_GiftBox = Instantiate(m_GiftBoxPrefab) as GameObject;
+            m_GiftBox = Instantiate(m_GiftBoxPrefab);
             m_GiftBox.name = "GiftBox";
             m_GiftBox.transform.parent = m_GiftBoxGroup.transform;
 
@@ -946,7 +946,7 @@ public class PFFactorsManager : SectionManager {
     {
         for (int i = 0; i < Numbers; i++)
         {
-            m_Target = Instantiate(m_TargetPrefab) as GameObject;
+            m_Target = Instantiate(m_TargetPrefab);
             m_Target.name = "Target";
             m_Target.transform.parent = m_TargetGroup.transform;
             m_Target.transform.localScale = new Vector3(Scale, Scale, Scale);
@@ -966,7 +966,7 @@ public class PFFactorsManager : SectionManager {
     {
         for (int i = 0; i < Numbers; i++)
         {
-            m_TargetPos = Instantiate(m_TargetPosPrefab) as GameObject;
+            m_TargetPos = Instantiate(m_TargetPosPrefab);
             m_TargetPos.name = "TargetPos";
             m_TargetPos.transform.parent = m_TargetPosGroup.transform;
             m_TargetPos.transform.position = Pos;
@@ -980,7 +980,7 @@ public class PFFactorsManager : SectionManager {
     {
         for (int i = 0; i < Numbers; i++)
         {
-            m_TargetRim = Instantiate(m_TargetRimPrefab) as GameObject;
+            m_TargetRim = Instantiate(m_TargetRimPrefab);
             m_TargetRim.name = "TargetRim";
             m_TargetRim.transform.parent = m_TargetRimGroup.transform;
             m_TargetRim.transform.localScale = new Vector3(Scale, Scale, Scale);
@@ -998,7 +998,7 @@ public class PFFactorsManager : SectionManager {
        
         for (int i = 0; i < Numbers; i++)
         {
-            m_Base = Instantiate(m_BasePrefab) as GameObject;
+            m_Base = Instantiate(m_BasePrefab);
             m_Base.name = "Base";
             m_Base.transform.parent = m_BaseGroup.transform;
             m_Base.transform.localScale = new Vector3(Scale, Scale,Scale);
@@ -1012,7 +1012,7 @@ public class PFFactorsManager : SectionManager {
 
     void InitLengthOfSide(float SizeX,float SizeY,Vector3 Pos)
     {
-        m_LengthOfSide = Instantiate(m_LengthOfSidePrefab) as GameObject;
+        m_LengthOfSide = Instantiate(m_LengthOfSidePrefab);
         m_LengthOfSide.name = "LengthOfSize";
         m_LengthOfSide.transform.position = Pos;
         m_LengthOfSide_X = m_LengthOfSide.transform.Find("X").gameObject;
@@ -1024,7 +1024,7 @@ public class PFFactorsManager : SectionManager {
 
     void InitText(ref GameObject Obj,string Text, Vector3 Pos)
     {
-        Obj = GameObject.Instantiate(m_TextPerfab) as GameObject;
+        Obj = GameObject.Instantiate(m_TextPerfab);
         Obj.name=Text;
         Obj.transform.parent = m_TextGroup.transform;
         Obj.transform.localPosition = Pos;
@@ -1042,7 +1042,7 @@ public class PFFactorsManager : SectionManager {
     {
         for (int j = 0; j < Number; ++j)
         {
-            m_TargetPos = Instantiate(m_TargetPosPrefab) as GameObject;
+            m_TargetPos = Instantiate(m_TargetPosPrefab);
             m_TargetPos.name = "MoveDot";
             m_TargetPos.transform.parent = m_TargetPosGroup.transform;
             m_TargetPos.transform.position = Pos;
