@@ -180,8 +180,8 @@ public class PFFindThePrimesManager : SectionManager
 	{
 		m_parent = new GameObject ("Parent");
 		m_rectParent = new GameObject("Rect");
-		m_BK = Instantiate (m_BKPrefab) as GameObject;
-		m_downRects = Instantiate (m_downPrefab) as GameObject;
+		m_BK = Instantiate (m_BKPrefab);
+		m_downRects = Instantiate (m_downPrefab);
 		m_downRects.transform.SetParent (m_BK.transform);
 		m_BK.transform.position = new Vector3 (8, 0, 0);
 		m_downRects.transform.position = new Vector3 (0, -5.05f, 0);
@@ -191,7 +191,7 @@ public class PFFindThePrimesManager : SectionManager
 		m_clickNum = 0;
 		int MaxInt = 0;
 		for (int i = 0; i < m_Num[m_currentTest].Length; i++) {
-			GameObject B = Instantiate (m_buttonPrefab)as GameObject;
+			GameObject B = Instantiate (m_buttonPrefab);
 			B.transform.Find ("text").GetComponent<TextMesh> ().text= B.name = m_Num[m_currentTest][i].ToString();
 			B.transform.SetParent(m_parent.transform);
 			B.transform.position = new Vector3(-6.4f+1.6f *i -0.8f ,4,0);
@@ -411,7 +411,7 @@ public class PFFindThePrimesManager : SectionManager
 		// value. This builds one column of that many blocks, placed to the right of the prime
 		// blocks already kept in m_rect.
 		for (int i = 0; i < int.Parse(m_button.name); i++) {
-			R [R.Count - 1].Add (Instantiate (m_rectPrefab) as GameObject);
+			R [R.Count - 1].Add (Instantiate (m_rectPrefab));
 			R[R.Count-1][R [R.Count-1].Count - 1].transform.SetParent(m_rectParent.transform);
 			float Px = m_downRects.transform.Find("L").position.x+ 
 				m_downRects.transform.Find("L").GetComponent<Renderer> ().bounds.size.x+
@@ -426,7 +426,7 @@ public class PFFindThePrimesManager : SectionManager
 			R [R.Count - 1] [R [R.Count - 1].Count - 1].SetActive (false);
 		}
 		
-		GameObject T = Instantiate (m_button.transform.Find ("text").gameObject)as GameObject;
+		GameObject T = Instantiate (m_button.transform.Find ("text").gameObject);
 		T.transform.position = m_button.transform.Find ("text").position;
 		T.GetComponent<TextMesh> ().color = Color.blue;
 		iTween.MoveTo (T, iTween.Hash ("x", R[R.Count-1][R[R.Count-1].Count-1].transform.position.x+m_rectSize/2
@@ -444,7 +444,7 @@ public class PFFindThePrimesManager : SectionManager
 		for (int i = 0; i < Rects[0].Count; i++) {
 			Rects [0] [i].SetActive (true);
 		}
-		m_hand = Instantiate (m_handPrefab)as GameObject;
+		m_hand = Instantiate (m_handPrefab);
 		m_hand.transform.position = Rects [0] [Rects [0].Count - 1].transform.position;
 		m_hand.transform.SetParent (m_parent.transform);
 
@@ -590,7 +590,7 @@ public class PFFindThePrimesManager : SectionManager
 		{
 			m_currentTestIsCorrect = false;
 			p_beaconMiddle.transform.position = new Vector3(Rects[0][0].transform.position.x + 0.5f,0,0);
-			GameObject UpLine = Instantiate (m_UpLinePrefab )as GameObject;
+			GameObject UpLine = Instantiate (m_UpLinePrefab );
 			UpLine.transform.SetParent(m_parent.transform);
 			// The bracket over the rectangle spans from the left edge of the first column to the
 			// right edge of the last.
@@ -602,7 +602,7 @@ public class PFFindThePrimesManager : SectionManager
 			float scX = (UpLine.transform.Find ("R").position.x - UpLine.transform.Find ("L").position.x)/UpLine.transform.Find("line").GetComponent<Renderer> ().bounds.size.x;
 			UpLine.transform.Find ("line").localScale = new Vector3(scX, 1,1);
 			
-			GameObject LLine = Instantiate (m_lLinePrefab)as GameObject;
+			GameObject LLine = Instantiate (m_lLinePrefab);
 			LLine.transform.SetParent(m_parent.transform);
 			PosX = Rects[Rects.Count-1][0].transform.position.x+ LLine.transform.Find ("up").GetComponent<Renderer> ().bounds.size.x +m_rectSize;
 			PosY = Rects[Rects.Count-1][0].transform.position.y + (Rects[Rects.Count-1][Rects[Rects.Count-1].Count-1].transform.position.y-Rects[Rects.Count-1][0].transform.position.y )/2;
@@ -612,7 +612,7 @@ public class PFFindThePrimesManager : SectionManager
 			scX = (LLine.transform.Find ("up").position.y - LLine.transform.Find ("down").position.y)/LLine.transform.Find ("line").GetComponent<Renderer> ().bounds.size.y;
 			LLine.transform.Find ("line").localScale = new Vector3 (1, scX, 1);
 			
-			GameObject CS = Instantiate(m_button.transform.Find ("text").gameObject)as GameObject;
+			GameObject CS = Instantiate(m_button.transform.Find ("text").gameObject);
 			CS.transform.SetParent(m_parent.transform);
 			// This shows the column count. BCS shows the height of the last column. Since all
 			// columns are equal, their product equals the tapped number; for example 9 is 3 × 3 =
@@ -622,7 +622,7 @@ public class PFFindThePrimesManager : SectionManager
 			CS.transform.position = new Vector3(UpLine.transform.position.x ,UpLine.transform.position.y + 0.5f);
 			
 			
-			GameObject BCS = Instantiate(m_button.transform.Find ("text").gameObject)as GameObject;
+			GameObject BCS = Instantiate(m_button.transform.Find ("text").gameObject);
 			BCS.transform.SetParent(m_parent.transform);
 			BCS.GetComponent<TextMesh>().text = Rects[Rects.Count-1].Count.ToString();
 			BCS.GetComponent<TextMesh>().color = Color.black;
@@ -630,26 +630,26 @@ public class PFFindThePrimesManager : SectionManager
 			yield return  new WaitForSeconds(0.05f + 0.5f);
 			iTween.MoveTo (BCS, iTween.Hash ("x", CS.transform.position.x + 1.5f, "y", CS.transform.position.y, "easeType", "Linear", "time", 0.5f));
 			yield return  new WaitForSeconds(0.5f + 0.05f);
-			GameObject CH = Instantiate(m_button.transform.Find ("text").gameObject)as GameObject;
+			GameObject CH = Instantiate(m_button.transform.Find ("text").gameObject);
 			CH.transform.SetParent(m_parent.transform);
 			CH.GetComponent<TextMesh>().text = "×";
 			CH.GetComponent<TextMesh>().color = Color.black;
 			CH.transform.position = new Vector3(CS.transform.position.x + 0.75f,CS.transform.position.y);
 			
-			GameObject DH = Instantiate(m_button.transform.Find ("text").gameObject)as GameObject;
+			GameObject DH = Instantiate(m_button.transform.Find ("text").gameObject);
 			DH.transform.SetParent(m_parent.transform);
 			DH.GetComponent<TextMesh>().text = "=";
 			DH.GetComponent<TextMesh>().color = Color.black;
 			DH.transform.position = new Vector3(CS.transform.position.x + 2.25f,CS.transform.position.y);
 			
-			GameObject Z = Instantiate(m_button.transform.Find ("text").gameObject)as GameObject;
+			GameObject Z = Instantiate(m_button.transform.Find ("text").gameObject);
 			Z.transform.SetParent(m_parent.transform);
 			Z.GetComponent<TextMesh>().text = (Rects.Count * Rects[0].Count).ToString() ;
 			Z.GetComponent<TextMesh>().color = Color.black;
 			Z.transform.position = new Vector3(CS.transform.position.x + 3,CS.transform.position.y);
 			
 			
-			GameObject HS = Instantiate(m_button.transform.Find ("text").gameObject)as GameObject;
+			GameObject HS = Instantiate(m_button.transform.Find ("text").gameObject);
 			HS.transform.SetParent(m_parent.transform);
 			HS.GetComponent<TextMesh>().text = ("合数");
 			HS.GetComponent<TextMesh>().color = Color.red;
@@ -671,7 +671,7 @@ public class PFFindThePrimesManager : SectionManager
 				// and the next column starts after them.
 				m_rect.Add(Rects[i][0]);
 			}
-			MoveText = Instantiate(m_button.transform.Find ("text").gameObject)as GameObject;
+			MoveText = Instantiate(m_button.transform.Find ("text").gameObject);
 			MoveText.GetComponent<TextMesh>().text = ("质数");
 			MoveText.GetComponent<TextMesh>().color = new Color(0,0.5f,0,1);
 			// The label is parented to the button so it is destroyed with m_parent on the next
