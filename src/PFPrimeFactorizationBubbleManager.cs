@@ -118,7 +118,7 @@ public class PFPrimeFactorizationBubbleManager : SectionManager {
 	protected override void InitGameVariables()
 	{
 		m_currentLevel = GameController.Instance.currentLevel;
-		m_bgForMenu = Instantiate (m_bgForMenuPrefab) as GameObject;
+		m_bgForMenu = Instantiate (m_bgForMenuPrefab);
 		m_prime0 = new int[m_maxTest];
 		m_prime1 = new int[m_maxTest];
 		m_prime2 = new int[m_maxTest];
@@ -190,14 +190,14 @@ public class PFPrimeFactorizationBubbleManager : SectionManager {
 		// Rests the player on the floor at y = -5.5, offset by half its width plus a 0.3 gap.
 		p_player.transform.position = new Vector3 (p_player.transform.position.x, -5.5f + p_player.GetComponent<Renderer>().bounds.size.x * 0.5f + 0.3f, 0f);
 		if (m_currentLevel == 0) {
-			m_expression = Instantiate (m_expressionPrefab) as GameObject;
+			m_expression = Instantiate (m_expressionPrefab);
 			m_expression.name = "Expression";
 			// Top shows the full product and Middle0 the product of the first two primes. For
 			// example, 2, 3 and 5 give 30 and 6.
 			m_expression.transform.Find ("Top").GetComponent<TextMesh> ().text = (m_prime0 [m_currentTest] * m_prime1 [m_currentTest] * m_prime2 [m_currentTest]).ToString ();
 			m_expression.transform.Find ("Middle0").GetComponent<TextMesh> ().text = (m_prime0 [m_currentTest] * m_prime1 [m_currentTest]).ToString ();
 		}	
-		m_numExpression = Instantiate (m_numExpressionPrefab) as GameObject;
+		m_numExpression = Instantiate (m_numExpressionPrefab);
 		m_numExpression.name = "NumExpression";
 		// The Sum text copied here is what MyAnimation checks the learner's picks against, so it
 		// must match Top. This line requires m_expression to exist.
@@ -399,7 +399,7 @@ public class PFPrimeFactorizationBubbleManager : SectionManager {
 			GameObject m_tempObject = null;
 			// A clone flies into the tree while the pad copy stays behind greyed out. The clone's
 			// sorting order is replaced with 6 so it draws above the tree.
-			m_tempObject = Instantiate (m_numExpression.transform.Find ("One").Find ("Num").gameObject) as GameObject;
+			m_tempObject = Instantiate (m_numExpression.transform.Find ("One").Find ("Num").gameObject);
 			m_tempObject.name = "Num0";
 			m_tempObject.transform.position = m_numExpression.transform.Find ("One").Find ("Num").position;
 			m_tempObject.GetComponent<TextMesh> ().color = Color.blue;
@@ -418,7 +418,7 @@ public class PFPrimeFactorizationBubbleManager : SectionManager {
 			m_tempObject.transform.SetParent (m_expression.transform.Find ("Bottom0"));
 			m_posList [0].transform.Find ("Num").gameObject.SetActive (false);
 
-			m_tempObject = Instantiate (m_numExpression.transform.Find ("Two").Find ("Num").gameObject) as GameObject;
+			m_tempObject = Instantiate (m_numExpression.transform.Find ("Two").Find ("Num").gameObject);
 			m_tempObject.name = "Num0";
 			m_tempObject.transform.position = m_numExpression.transform.Find ("Two").Find ("Num").position;
 			m_tempObject.GetComponent<TextMesh> ().color = Color.blue;
@@ -435,7 +435,7 @@ public class PFPrimeFactorizationBubbleManager : SectionManager {
 			m_tempObject.transform.SetParent (m_expression.transform.Find ("Bottom1"));
 			m_posList [1].transform.Find ("Num").gameObject.SetActive (false);
 
-			m_tempObject = Instantiate (m_numExpression.transform.Find ("Three").Find ("Num").gameObject) as GameObject;
+			m_tempObject = Instantiate (m_numExpression.transform.Find ("Three").Find ("Num").gameObject);
 			m_tempObject.name = "Num0";
 			m_tempObject.transform.position = m_numExpression.transform.Find ("Three").Find ("Num").position;
 			m_tempObject.GetComponent<TextMesh> ().color = Color.blue;
