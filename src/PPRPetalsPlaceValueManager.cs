@@ -214,25 +214,25 @@ public class PPRPetalsPlaceValueManager : SectionManager
         {
             m_fixedParent = new GameObject("FixedParent");
 
-            m_white = (GameObject)Instantiate(m_whitePrefab);
+            m_white = Instantiate(m_whitePrefab);
             m_white.transform.SetParent(m_fixedParent.transform);
 
-            m_floor = (GameObject)Instantiate(m_floorPrefab);
+            m_floor = Instantiate(m_floorPrefab);
             m_floor.transform.SetParent(m_fixedParent.transform);
 
-            m_text = (GameObject)Instantiate(m_textPrefab);
+            m_text = Instantiate(m_textPrefab);
             m_text.transform.SetParent(m_fixedParent.transform);
 
-            m_tipsOne = (GameObject)Instantiate(m_tipsPrefab);
+            m_tipsOne = Instantiate(m_tipsPrefab);
             m_tipsOne.transform.SetParent(m_fixedParent.transform);
             m_tipsOne.SetActive(false);
-            m_tipsTen = (GameObject)Instantiate(m_tipsPrefab);
+            m_tipsTen = Instantiate(m_tipsPrefab);
             m_tipsTen.transform.SetParent(m_fixedParent.transform);
             m_tipsTen.SetActive(false);
-            m_tipsHundred = (GameObject)Instantiate(m_tipsPrefab);
+            m_tipsHundred = Instantiate(m_tipsPrefab);
             m_tipsHundred.transform.SetParent(m_fixedParent.transform);
             m_tipsHundred.SetActive(false);
-            m_tipsThousand = (GameObject)Instantiate(m_tipsPrefab);
+            m_tipsThousand = Instantiate(m_tipsPrefab);
             m_tipsThousand.transform.SetParent(m_fixedParent.transform);
             m_tipsThousand.SetActive(false);
         }
@@ -277,7 +277,7 @@ public class PPRPetalsPlaceValueManager : SectionManager
         {
             if (i == 0)
             {
-                petal = (GameObject)Instantiate(m_zeroPrefab);
+                petal = Instantiate(m_zeroPrefab);
                 // The column x position is slot*3 - 3.5, so slots 0..3 sit at x = -3.5, -0.5, 2.5
                 // and 5.5. The zero marker sits below the stack at y = -5.
                 petal.transform.position = new Vector3(m_randomPetalPos[m_currentTest, 1] * 3 - 3.5f, -5.0f, 0f);
@@ -285,19 +285,19 @@ public class PPRPetalsPlaceValueManager : SectionManager
                 petal.transform.SetParent(m_petalParent.transform);
                 m_hundredArray.Add(petal);
 
-                petal = (GameObject)Instantiate(m_zeroPrefab);
+                petal = Instantiate(m_zeroPrefab);
                 petal.transform.position = new Vector3(m_randomPetalPos[m_currentTest, 2] * 3 - 3.5f, -5.0f, 0f);
                 petal.transform.SetParent(m_petalParent.transform);
                 petal.name = "00";
                 m_tenArray.Add(petal);
 
-                petal = (GameObject)Instantiate(m_zeroPrefab);
+                petal = Instantiate(m_zeroPrefab);
                 petal.transform.position = new Vector3(m_randomPetalPos[m_currentTest, 3] * 3 - 3.5f, -5.0f, 0);
                 petal.transform.SetParent(m_petalParent.transform);
                 petal.name = "0";
                 m_oneArray.Add(petal);
 
-                petal = (GameObject)Instantiate(m_zeroPrefab);
+                petal = Instantiate(m_zeroPrefab);
                 petal.transform.position = new Vector3(m_randomPetalPos[m_currentTest, 0] * 3 - 3.5f, -5.0f, 0);
                 petal.transform.SetParent(m_petalParent.transform);
                 petal.name = "0000";
@@ -306,7 +306,7 @@ public class PPRPetalsPlaceValueManager : SectionManager
             else
             {
                 ////////////////花苞 fonew bundle///////////////////
-                petal = (GameObject)Instantiate(m_FlowerNurseryPrefab);
+                petal = Instantiate(m_FlowerNurseryPrefab);
                 petal.transform.localScale = new Vector3(0.25f, 0.25f, 0);
 
                 // Items stack upward from y = -3.75 in steps of 142.5/200 = 0.7125. The 9th item
@@ -326,19 +326,19 @@ public class PPRPetalsPlaceValueManager : SectionManager
                 petal.AddComponent<OnMouseAction>();
                 m_thousandArray.Add(petal);
 
-				petal = (GameObject)Instantiate(m_flowerBindPrefab);
+				petal = Instantiate(m_flowerBindPrefab);
 				petal.transform.position = new Vector3(m_randomPetalPos[m_currentTest, 1] *3 - 3.5f , -3.75f + (i - 1) * (142.5f/200), 0);
 				petal.name = (i * 100).ToString();
 				petal.transform.SetParent(m_petalParent.transform);
                 m_hundredArray.Add(petal);
                 
-				petal = (GameObject)Instantiate(m_flowerPrefab);
+				petal = Instantiate(m_flowerPrefab);
 				petal.transform.position = new Vector3(m_randomPetalPos[m_currentTest, 2] *3 - 3.5f , -3.75f + (i - 1) * (142.5f/200), 0);
 				petal.name = (i * 10).ToString();
 				petal.transform.SetParent(m_petalParent.transform);
                 m_tenArray.Add(petal);
 
-				petal = (GameObject)Instantiate(m_petalPrefab);
+				petal = Instantiate(m_petalPrefab);
                 petal.transform.position = new Vector3(m_randomPetalPos[m_currentTest, 3] * 3 - 3.5f, -4.0f + (i - 1) * (142.5f / 200), 0);
 				petal.name = (i).ToString();
 				petal.transform.SetParent(m_petalParent.transform);
@@ -349,7 +349,7 @@ public class PPRPetalsPlaceValueManager : SectionManager
         m_clickNum = 4;
         if (ResourceManager.Instance.p_promptLevel && m_currentLevel == 0)
         {
-            m_jinshouzhi = (GameObject)Instantiate(m_jinshouzhiPrefab);
+            m_jinshouzhi = Instantiate(m_jinshouzhiPrefab);
             // Because index equals digit, value / 1000 picks the bud the pupil should take. For
             // 4507 that is m_thousandArray[4].
             m_jinshouzhi.transform.position = m_thousandArray[m_randomPetal[m_currentTest] / 1000].transform.position;
@@ -979,7 +979,7 @@ public class PPRPetalsPlaceValueManager : SectionManager
         switch (m_status)
         {
             case "thousand":
-                m_moveText = (GameObject)Instantiate(m_text);
+                m_moveText = Instantiate(m_text);
                 m_moveText.transform.Find("Floor").gameObject.SetActive(false);
                 // The counted digit is bright and the trailing zeros are half-transparent, so 3
                 // thousands reads as "3," followed by faded "0","0","0".
@@ -1046,7 +1046,7 @@ public class PPRPetalsPlaceValueManager : SectionManager
                 }
                 break;
             case "hundred":
-                m_moveText = (GameObject)Instantiate(m_text);
+                m_moveText = Instantiate(m_text);
                 m_moveText.transform.Find("Floor").gameObject.SetActive(false);
                 m_moveText.transform.Find("TextThousand").GetComponent<TextMesh>().text = string.Empty;
                 m_moveText.transform.Find("TextHundred").GetComponent<TextMesh>().text = m_composeHundredArray.Count.ToString();
@@ -1109,7 +1109,7 @@ public class PPRPetalsPlaceValueManager : SectionManager
                 }
                 break;
             case "ten":
-                m_moveText = (GameObject)Instantiate(m_text);
+                m_moveText = Instantiate(m_text);
                 m_moveText.transform.Find("Floor").gameObject.SetActive(false);
                 m_moveText.transform.Find("TextThousand").GetComponent<TextMesh>().text = string.Empty;
                 m_moveText.transform.Find("TextHundred").GetComponent<TextMesh>().text = string.Empty;
@@ -1168,7 +1168,7 @@ public class PPRPetalsPlaceValueManager : SectionManager
                 }
                 break;
             case "one":
-                m_moveText = (GameObject)Instantiate(m_text);
+                m_moveText = Instantiate(m_text);
                 m_moveText.transform.Find("Floor").gameObject.SetActive(false);
                 m_moveText.transform.Find("TextThousand").GetComponent<TextMesh>().text = string.Empty;
                 m_moveText.transform.Find("TextHundred").GetComponent<TextMesh>().text = string.Empty;
