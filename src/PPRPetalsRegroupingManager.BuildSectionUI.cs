@@ -22,11 +22,11 @@ public partial class PPRPetalsRegroupingManager : SectionManager
 			
 			p_beaconMiddle.transform.localScale = new Vector3(p_beaconMiddle.transform.localScale.x+0.1f,p_beaconMiddle.transform.localScale.y,p_beaconMiddle.transform.localScale.z);
 			
-			m_rabbitGround = Instantiate (m_rabbitGroundPrefab) as GameObject;
+			m_rabbitGround = Instantiate (m_rabbitGroundPrefab);
 			m_rabbitGround.transform.position = new Vector3(-6.2f,-4.8f,0f);
 			m_rabbitGround.transform.localScale = new Vector3(0.5f,0.5f,1f);
 			
-			m_randomNum = Instantiate (m_randomNumPrefab) as GameObject;
+			m_randomNum = Instantiate (m_randomNumPrefab);
 			m_randomNum.name = "randomnum";
 			m_randomNum.transform.position = new Vector3(m_randomNum.transform.position.x,m_randomNum.transform.position.y-0.8f,0f);
 			// The thousands digit carries the comma that separates it from the hundreds digit.
@@ -41,54 +41,54 @@ public partial class PPRPetalsRegroupingManager : SectionManager
 			p_player.transform.localScale = new Vector3(0.6f,0.6f,0f);
 			p_player.GetComponent<SpriteRenderer>().sortingOrder = 31;
 			
-			m_figureButton = Instantiate (m_figureButtonPrefab) as GameObject;
+			m_figureButton = Instantiate (m_figureButtonPrefab);
 			m_figureButton.transform.Find("White").gameObject.SetActive(false);
 			m_figureButton.transform.position = new Vector3(m_figureButton.transform.position.x,-9.7f,0f);
 			m_figureButton.transform.Find("Purple/Ok/Bg").GetComponent<SpriteRenderer>().sortingOrder = 12;
 			
-			m_randomNum = Instantiate (m_randomNumPrefab) as GameObject;
+			m_randomNum = Instantiate (m_randomNumPrefab);
 			m_randomNum.name = "randomnum";
 			m_randomNum.transform.position = new Vector3(0f,-3.9f,0f);
 			m_randomNum.SetActive(false);
 		}
 		
-		m_greenGround = Instantiate (m_greenGroundPrefab) as GameObject;
+		m_greenGround = Instantiate (m_greenGroundPrefab);
 		m_greenGround.name = "greenground";
 		// Every board piece is moved down by 0.8 so all of them line up with the lowered number
 		// display.
 		m_greenGround.transform.position = new Vector3(m_greenGround.transform.position.x,m_greenGround.transform.position.y-0.8f,0f);
 		
-		m_oneArrow = Instantiate (m_oneArrowPrefab) as GameObject;
+		m_oneArrow = Instantiate (m_oneArrowPrefab);
 		m_oneArrow.name = "onearrow";
 		m_oneArrow.AddComponent<OnMouseAction>();		
 		m_oneArrow.transform.position = new Vector3(m_oneArrow.transform.position.x+1.5f,m_oneArrow.transform.position.y-0.8f,0f);
 		
-		m_tenArrow = Instantiate (m_tenArrowPrefab) as GameObject;
+		m_tenArrow = Instantiate (m_tenArrowPrefab);
 		m_tenArrow.name = "tenarrow";
 		m_tenArrow.AddComponent<OnMouseAction>();	
 		m_tenArrow.transform.position = new Vector3(m_tenArrow.transform.position.x+4.5f-0.38f,m_tenArrow.transform.position.y-0.8f,0f);
 		
-		m_hundredArrow = Instantiate (m_hundredArrowPrefab) as GameObject;
+		m_hundredArrow = Instantiate (m_hundredArrowPrefab);
 		m_hundredArrow.name = "hundredarrow";
 		m_hundredArrow.AddComponent<OnMouseAction>();
 		m_hundredArrow.transform.position = new Vector3(m_hundredArrow.transform.position.x+4.0f-0.77f,m_hundredArrow.transform.position.y-0.7f-0.8f,0f);		
 
 		// This arrow reuses the hundred-arrow prefab and the next one reuses the ten-arrow prefab.
 		// Only the offsets set them apart from the arrows above.
-		m_thousandArrowFromTen = Instantiate (m_hundredArrowPrefab) as GameObject;
+		m_thousandArrowFromTen = Instantiate (m_hundredArrowPrefab);
 		m_thousandArrowFromTen.name = "thousandarrowfromten";
 		m_thousandArrowFromTen.AddComponent<OnMouseAction>();		
 		m_thousandArrowFromTen.transform.localScale = new Vector3(1f,1f,1f);
 		m_thousandArrowFromTen.transform.position = new Vector3(m_thousandArrowFromTen.transform.position.x-0.77f,m_thousandArrowFromTen.transform.position.y+0.2f-0.8f,0f);
 		
-		m_thousandArrowFromHundred = Instantiate (m_tenArrowPrefab) as GameObject;
+		m_thousandArrowFromHundred = Instantiate (m_tenArrowPrefab);
 		m_thousandArrowFromHundred.name = "thousandarrowfromhundred";
 		m_thousandArrowFromHundred.AddComponent<OnMouseAction>();	
 		m_thousandArrowFromHundred.transform.position = new Vector3(m_thousandArrowFromHundred.transform.position.x,m_thousandArrowFromHundred.transform.position.y-0.8f,0f);
 		
 		for(int i=0;i<m_saveThousandNum[m_currentTest];i++)
 		{
-			m_thousandPetals = Instantiate (m_thousandPetalsPrefab) as GameObject;
+			m_thousandPetals = Instantiate (m_thousandPetalsPrefab);
 			m_thousandPetals.name = "thousandpetal";
 			m_thousandPetals.GetComponent<SpriteRenderer>().enabled = false;
 			m_thousandPetals.transform.Find("ThousandFlower").gameObject.SetActive(true);
@@ -105,7 +105,7 @@ public partial class PPRPetalsRegroupingManager : SectionManager
 					
 		for(int i=0;i<m_saveHundredNum[m_currentTest];i++)
 		{
-			m_hundredPetals = Instantiate (m_hundredPetalsPrefab) as GameObject;
+			m_hundredPetals = Instantiate (m_hundredPetalsPrefab);
 			m_hundredPetals.name = "hundredpetal";
 			m_hundredPetals.transform.localScale = new Vector3(0.21f,0.21f,1f);
 			m_hundredPetals.transform.Find("Colour").gameObject.SetActive(true);
@@ -200,7 +200,7 @@ public partial class PPRPetalsRegroupingManager : SectionManager
 		
 		for(int i=0;i<m_saveTenNum[m_currentTest];i++)
 		{
-			m_tenPetals = Instantiate (m_tenPetalsPrefab) as GameObject;
+			m_tenPetals = Instantiate (m_tenPetalsPrefab);
 			m_tenPetals.name = "tenpetal";
 			m_tenPetals.transform.localScale = new Vector3(0.4f,0.4f,0f);
 			m_tenFlowerList.Add(m_tenPetals);
@@ -311,7 +311,7 @@ public partial class PPRPetalsRegroupingManager : SectionManager
 		int m = m_tenFlowerList.Count-1;
 		for(int i=0;i<m_saveOneNum[m_currentTest];i++)
 		{
-			m_onePetals = Instantiate (m_onePetalsPrefab) as GameObject;
+			m_onePetals = Instantiate (m_onePetalsPrefab);
 			m_onePetals.name = "onepetal"+i.ToString();
 			// A random tilt and a random spot inside the ones area make the single petals look
 			// loose rather than bundled.
@@ -423,7 +423,7 @@ public partial class PPRPetalsRegroupingManager : SectionManager
 			float x = 0f;
 			for(int i=0;i<temp;i++)
 			{
-				m_arrow = Instantiate (m_arrowPrefab) as GameObject;
+				m_arrow = Instantiate (m_arrowPrefab);
 				if(temp<5)
 				{
 					x=-5f;
