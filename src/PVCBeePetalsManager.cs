@@ -141,7 +141,7 @@ public class PVCBeePetalsManager : SectionManager {
         m_petalParent = new GameObject ("Parent");
 
 		if (!m_bee) {
-			m_bee = Instantiate(m_beePrefab) as GameObject;
+			m_bee = Instantiate(m_beePrefab);
 		} else {
 			m_bee.SetActive(true);
 		}
@@ -152,7 +152,7 @@ public class PVCBeePetalsManager : SectionManager {
         m_bee.transform.Find("Text").gameObject.SetActive(true);
         m_bee.transform.Find("Text").GetComponent<TextMesh>().text = m_randomTipsNum[m_currentTest].ToString();
 
-        m_hundredButton = Instantiate(m_hundredButtonPrefab) as GameObject;
+        m_hundredButton = Instantiate(m_hundredButtonPrefab);
 		m_hundredButton.name = m_hundredButtonPrefab.name;
 		m_hundredButton.transform.position = new Vector3 (-3.25f, 0.5f, 0);
 		m_hundredButton.transform.Find("Line").transform.localScale = new Vector3(1f, 0.65f, 0);
@@ -163,7 +163,7 @@ public class PVCBeePetalsManager : SectionManager {
         m_hundredButton.transform.Find("text").localPosition = new Vector3(0, -3f, 0);
         m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 
-        GameObject tempHundredbee = Instantiate(m_beePrefab) as GameObject;
+        GameObject tempHundredbee = Instantiate(m_beePrefab);
         tempHundredbee.transform.Find("Enter").gameObject.SetActive(false);
         tempHundredbee.transform.Find("Up").gameObject.SetActive(false);
         tempHundredbee.transform.Find("Text").gameObject.SetActive(false);
@@ -172,7 +172,7 @@ public class PVCBeePetalsManager : SectionManager {
         tempHundredbee.transform.position = new Vector3(m_hundredButton.transform.position.x, 2.5f, 0);
         tempHundredbee.transform.SetParent(m_hundredButton.transform);
 
-        GameObject flower = Instantiate(m_flowerBindPrefab) as GameObject;
+        GameObject flower = Instantiate(m_flowerBindPrefab);
         flower.name = "flower";
         flower.transform.SetParent(m_hundredButton.transform);
         flower.transform.localPosition = new Vector3(0, -1.5f, 0);
@@ -188,7 +188,7 @@ public class PVCBeePetalsManager : SectionManager {
             m_hundredButton.SetActive(false);
         }
 
-        m_tenButton = Instantiate(m_tenButtonPrefab) as GameObject;
+        m_tenButton = Instantiate(m_tenButtonPrefab);
         m_tenButton.name = m_tenButtonPrefab.name;
         // Places the ten button so the two button bounds are 0.3 apart. For example, widths of 3
         // and 3 put it 3.3 right of the hundred button.
@@ -200,7 +200,7 @@ public class PVCBeePetalsManager : SectionManager {
         m_tenButton.transform.Find("text").localPosition = new Vector3(0, -3f, 0);
         m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 
-        GameObject tempTenbee = Instantiate(m_beePrefab) as GameObject;
+        GameObject tempTenbee = Instantiate(m_beePrefab);
         tempTenbee.transform.Find("Enter").gameObject.SetActive(false);
         tempTenbee.transform.Find("Up").gameObject.SetActive(false);
         tempTenbee.transform.Find("Text").gameObject.SetActive(false);
@@ -209,7 +209,7 @@ public class PVCBeePetalsManager : SectionManager {
         tempTenbee.transform.position = new Vector3(m_tenButton.transform.position.x, 2.5f, 0);
         tempTenbee.transform.SetParent(m_tenButton.transform);
 
-        flower = Instantiate(m_flowerPrefab) as GameObject;
+        flower = Instantiate(m_flowerPrefab);
         flower.name = "flower";
         flower.transform.SetParent(m_tenButton.transform);
         flower.transform.localPosition = new Vector3(0, -1.5f ,0);
@@ -220,7 +220,7 @@ public class PVCBeePetalsManager : SectionManager {
         m_tenButton.transform.Find("Flower").transform.localScale = flower.transform.localScale;
         m_tenButton.transform.Find("Flower").gameObject.SetActive(false);
 
-        m_oneButton = Instantiate(m_oneButtonPrefab) as GameObject;
+        m_oneButton = Instantiate(m_oneButtonPrefab);
         m_oneButton.name = m_oneButtonPrefab.name;
         movingDistance = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x)/ 2 + 0.3f;
         m_oneButton.transform.position = new Vector3(movingDistance, 0.5f, 0);
@@ -230,7 +230,7 @@ public class PVCBeePetalsManager : SectionManager {
         m_oneButton.transform.Find("text").localPosition = new Vector3(0, -3f, 0);
         m_oneButton.GetComponent<SpriteRenderer>().enabled = false;
 
-        GameObject tempOnebee = Instantiate(m_beePrefab) as GameObject;
+        GameObject tempOnebee = Instantiate(m_beePrefab);
         tempOnebee.transform.Find("Enter").gameObject.SetActive(false);
         tempOnebee.transform.Find("Up").gameObject.SetActive(false);
         tempOnebee.transform.Find("Text").gameObject.SetActive(false);
@@ -239,7 +239,7 @@ public class PVCBeePetalsManager : SectionManager {
         tempOnebee.transform.position = new Vector3(m_oneButton.transform.position.x, 2.5f, 0);
         tempOnebee.transform.SetParent(m_oneButton.transform);
 
-        flower = Instantiate(m_petalLPrefab) as GameObject;
+        flower = Instantiate(m_petalLPrefab);
         flower.name = "flower";
         flower.transform.SetParent(m_oneButton.transform);
         flower.transform.localPosition = new Vector3(0, -1.5f - flower.GetComponent<Renderer>().bounds.size.y, 0);
@@ -480,7 +480,7 @@ public class PVCBeePetalsManager : SectionManager {
         int MoveCount = 0;
         for (int i = 0; i < petalNum; i++)
         {
-            tempPetal = Instantiate(m_petalPrefab) as GameObject;
+            tempPetal = Instantiate(m_petalPrefab);
             tempPetal.transform.Find("Yellow").GetComponent<SpriteRenderer>().sortingOrder += 1;
             tempPetal.transform.Find("Blue").GetComponent<SpriteRenderer>().sortingOrder += 1;
             tempPetal.transform.Find("Orange").GetComponent<SpriteRenderer>().sortingOrder += 1;
