@@ -214,9 +214,9 @@ public class PVCHowManyPetalsManager : SectionManager
         // 初始化间壳，并实例化
         m_petalParent   = new GameObject("Parent");
 
-        m_figureButton  = Instantiate(m_figureButtonPrefab) as GameObject;
+        m_figureButton  = Instantiate(m_figureButtonPrefab);
 
-        m_hundredButton = Instantiate(m_hundredButtonPrefab) as GameObject;
+        m_hundredButton = Instantiate(m_hundredButtonPrefab);
         m_hundredButton.name = "Hundred";
         
         // The three buttons are laid out left to right. Each centre sits half of both widths plus
@@ -238,7 +238,7 @@ public class PVCHowManyPetalsManager : SectionManager
         // The button highlight sprite stays off until hover.
         m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
         
-        m_tenButton     = Instantiate(m_tenButtonPrefab) as GameObject;
+        m_tenButton     = Instantiate(m_tenButtonPrefab);
         m_tenButton.name = "Ten";
 
         float tenPosX = m_hundredButton.transform.position.x + (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2 + 0.3f;
@@ -258,7 +258,7 @@ public class PVCHowManyPetalsManager : SectionManager
         
         m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
         
-        m_oneButton     = Instantiate(m_oneButtonPrefab) as GameObject;
+        m_oneButton     = Instantiate(m_oneButtonPrefab);
         m_oneButton.name = "One";
 
         float onePosX = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2 + 0.3f;
@@ -1394,7 +1394,7 @@ public class PVCHowManyPetalsManager : SectionManager
 
         for (int i=0; i<petalNum; i++)
         {
-            GameObject temp = Instantiate(m_petalPrefab) as GameObject;
+            GameObject temp = Instantiate(m_petalPrefab);
             SpriteRenderer yellowRenderer = temp.transform.Find("Yellow").GetComponent<SpriteRenderer>();
             yellowRenderer.sortingOrder = yellowRenderer.sortingOrder + 1;
             SpriteRenderer blueRenderer = temp.transform.Find("Blue").GetComponent<SpriteRenderer>();
