@@ -133,7 +133,7 @@ public class PVCMultipleChoicePetalsManager : SectionManager
 		// The path is made once and kept hidden. It is used only to find the landing height.
 		if(!m_walkingPath) 
 		{
-			m_walkingPath = Instantiate(m_walkingPathPrefab) as GameObject;
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 			m_walkingPath.transform.position = new Vector3(0,m_walkingPath.transform.position.y-1,0);
 			m_walkingPath.SetActive(false);
 			m_walkingPathPos = new Vector3(m_walkingPath.transform.position.x,m_walkingPath.transform.position.y+m_walkingPath.GetComponent<Renderer>().bounds.size.y/2,0);
@@ -163,13 +163,13 @@ public class PVCMultipleChoicePetalsManager : SectionManager
 		if (m_currentLevel < 2)
 		{
 
-			m_buttonLevelOneOne = Instantiate(m_buttonLevelOneOnePrefab) as GameObject;
+			m_buttonLevelOneOne = Instantiate(m_buttonLevelOneOnePrefab);
 			m_buttonLevelOneOne.name = "one";
 			GetPetalColor(m_buttonLevelOneOne);
-			m_buttonLevelOneTen = Instantiate(m_buttonLevelOneTenPrefab) as GameObject;
+			m_buttonLevelOneTen = Instantiate(m_buttonLevelOneTenPrefab);
 			m_buttonLevelOneTen.name = "ten";
 			GetPetalColor(m_buttonLevelOneTen);
-			m_buttonLevelOneHundred = Instantiate(m_buttonLevelOneHundredPrefab) as GameObject;
+			m_buttonLevelOneHundred = Instantiate(m_buttonLevelOneHundredPrefab);
 			// The hundred button is not passed to GetPetalColor, which only colours names it
 			// recognises.
 			m_buttonLevelOneHundred.name = "hundred";
@@ -228,7 +228,7 @@ public class PVCMultipleChoicePetalsManager : SectionManager
 				}
 			}
 			
-			m_tipsText = (GameObject)Instantiate(m_tipsTextPrefab);
+			m_tipsText = Instantiate(m_tipsTextPrefab);
 			m_tipsText.transform.position = new Vector3(0, -5 ,0);
 
 			switch (m_randomPetal[m_currentTest])
@@ -264,17 +264,17 @@ public class PVCMultipleChoicePetalsManager : SectionManager
 			switch (m_randomPetal[m_currentTest])
 			{
 			case 1:
-				m_tipsPetal = Instantiate(m_buttonLevelOneOnePrefab.transform.Find("Petal").gameObject) as GameObject;
+				m_tipsPetal = Instantiate(m_buttonLevelOneOnePrefab.transform.Find("Petal").gameObject);
 				m_tipsPetal.name = "Petal";
 				GetPetalColor(m_tipsPetal);
 				break;
 			case 10:
-				m_tipsPetal = Instantiate(m_buttonLevelOneTenPrefab.transform.Find("Flower").gameObject) as GameObject;
+				m_tipsPetal = Instantiate(m_buttonLevelOneTenPrefab.transform.Find("Flower").gameObject);
 				m_tipsPetal.name = "Flower";
 				GetPetalColor(m_tipsPetal);
 				break;
 			case 100:
-				m_tipsPetal = Instantiate(m_buttonLevelOneHundredPrefab.transform.Find("Branch").gameObject) as GameObject;
+				m_tipsPetal = Instantiate(m_buttonLevelOneHundredPrefab.transform.Find("Branch").gameObject);
 				m_tipsPetal.name = "Branch";
 				GetPetalColor(m_tipsPetal);
 				break;
@@ -287,7 +287,7 @@ public class PVCMultipleChoicePetalsManager : SectionManager
 			m_tipsPetal.transform.SetParent(m_petalParent.transform);
 			for (int i = 0; i < 3; i++)
 			{
-				GameObject temp = (GameObject)Instantiate(m_buttonLevelTwoPrefab);
+				GameObject temp = Instantiate(m_buttonLevelTwoPrefab);
 				// Digit labels at level 2 are placed further right than the character labels at
 				// other levels.
 				if(m_currentLevel == 2)
@@ -820,7 +820,7 @@ public class PVCMultipleChoicePetalsManager : SectionManager
 		// they land on.
 		for (int i = 0; i < petalCount; i++)
 		{
-			GameObject temp = Instantiate(m_petalPrefab) as GameObject;
+			GameObject temp = Instantiate(m_petalPrefab);
 			SpriteRenderer sprite1 = temp.transform.Find("Yellow").GetComponent<SpriteRenderer>();
 			sprite1.sortingOrder = sprite1.sortingOrder + 1;
 			SpriteRenderer sprite2 = temp.transform.Find("Blue").GetComponent<SpriteRenderer>();
