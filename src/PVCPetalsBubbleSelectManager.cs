@@ -165,7 +165,7 @@ public class PVCPetalsBubbleSelectManager : SectionManager
     {
         m_petalParent = new GameObject("Parent");
 
-        m_figureButton = (GameObject)Instantiate(m_figureButtonPrefab);
+        m_figureButton = Instantiate(m_figureButtonPrefab);
 
         GameObject petal;
 
@@ -179,7 +179,7 @@ public class PVCPetalsBubbleSelectManager : SectionManager
         }
         for (int i = 0; i < m_randomPetal[m_currentTest] / 100; i++)
         {
-            petal = Instantiate(m_flowerBindPrefab) as GameObject;
+            petal = Instantiate(m_flowerBindPrefab);
             Destroy(petal.GetComponent<BoxCollider2D>());
             Destroy(petal.GetComponent<OnMouseAction>());
             petal.transform.Find("Colour").gameObject.SetActive(true);
@@ -209,7 +209,7 @@ public class PVCPetalsBubbleSelectManager : SectionManager
 
         for (int i = 0; i < (m_randomPetal[m_currentTest]%100)/10; i++)
         {
-            petal = Instantiate(m_flowerPrefab) as GameObject;
+            petal = Instantiate(m_flowerPrefab);
             Destroy(petal.GetComponent<BoxCollider2D>());
             Destroy(petal.GetComponent<OnMouseAction>());
             petal.transform.Find("Colour").gameObject.SetActive(true);
@@ -249,7 +249,7 @@ public class PVCPetalsBubbleSelectManager : SectionManager
 
         for (int i = 0; i < (m_randomPetal[m_currentTest]%10); i++)
         {
-            petal = Instantiate(m_petalLPrefab) as GameObject;
+            petal = Instantiate(m_petalLPrefab);
             Destroy(petal.GetComponent<BoxCollider2D>());
             Destroy(petal.GetComponent<OnMouseAction>());
             petal.transform.Find("Colour").gameObject.SetActive(true);
@@ -693,7 +693,7 @@ public class PVCPetalsBubbleSelectManager : SectionManager
     {
         if (m_status == "Hundred")
         {
-            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2, 0);
         
             m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = m_composeHundredArray.Count.ToString();
@@ -723,11 +723,11 @@ public class PVCPetalsBubbleSelectManager : SectionManager
         {
             if (m_figureButton.transform.Find("Text"))
             {
-                m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+                m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             }
             else
             {
-                m_tipsText = Instantiate(m_figureButtonPrefab.transform.Find("Text").gameObject) as GameObject;
+                m_tipsText = Instantiate(m_figureButtonPrefab.transform.Find("Text").gameObject);
             }
             if (m_currentLevel > 1 || m_composeTenArray.Count < 1)
             {
@@ -763,7 +763,7 @@ public class PVCPetalsBubbleSelectManager : SectionManager
 
         if (m_status == "One")
         {
-            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             if (m_currentLevel > 1 || m_composeOneArray.Count < 1)
             {
 				m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2, 0);
