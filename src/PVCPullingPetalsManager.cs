@@ -141,7 +141,7 @@ public class PVCPullingPetalsManager : SectionManager
             m_petalParent = new GameObject("Parent");
 
             // hundred button
-            m_hundredButton = Instantiate(m_hundredButtonPrefab) as GameObject;
+            m_hundredButton = Instantiate(m_hundredButtonPrefab);
             m_hundredButton.name = m_hundredButtonPrefab.name;
             m_hundredButton.transform.position = new Vector3(-3.25f, 0.5f, 0f);
             // Puts the divider line 0.15 to the left of the button's left edge.
@@ -158,7 +158,7 @@ public class PVCPullingPetalsManager : SectionManager
             m_hundredButton.SetActive(false);
 
             // ten button
-            m_tenButton = Instantiate(m_tenButtonPrefab) as GameObject;
+            m_tenButton = Instantiate(m_tenButtonPrefab);
             m_tenButton.name = m_tenButtonPrefab.name;
             // Each button sits to the right of the previous one with a 0.3 gap between their
             // rendered bounds. Because of this the bounds have to be read before anything changes
@@ -174,7 +174,7 @@ public class PVCPullingPetalsManager : SectionManager
             m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 
             // one button
-            m_oneButton = Instantiate(m_oneButtonPrefab) as GameObject;
+            m_oneButton = Instantiate(m_oneButtonPrefab);
             m_oneButton.name = m_oneButtonPrefab.name;
             tempPosX = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2 + 0.3f;
             m_oneButton.transform.position = new Vector3(tempPosX, 0.5f, 0f);
@@ -193,7 +193,7 @@ public class PVCPullingPetalsManager : SectionManager
             m_arrowsParent = new GameObject("arrowsParent");
             for (int i = 0; i < 30; i++)
             {
-                GameObject temp = Instantiate(m_arrowsPrefab) as GameObject;
+                GameObject temp = Instantiate(m_arrowsPrefab);
                 // Lays the arrows out in a grid 5 wide and 6 high, going left and down from (-5.5,
                 // 0). The 30 arrows cover the largest digit sum possible here, which is 18 for 99.
                 temp.transform.position = new Vector3(-5.5f - 0.5f * (i % 5), - 0.5f * (i / 5), 0f);
@@ -489,7 +489,7 @@ public class PVCPullingPetalsManager : SectionManager
 
         for (int i = 0; i < petalNum; i++)
         {
-            GameObject m_petalTemp = Instantiate(m_petalPrefab) as GameObject;
+            GameObject m_petalTemp = Instantiate(m_petalPrefab);
 
             // Raising every colour child by one sorting order draws the pile petals above the
             // prefab's default layering.
@@ -649,7 +649,7 @@ public class PVCPullingPetalsManager : SectionManager
         switch (temp.name)
         {
             case "Hundred":
-                GameObject tempObject = Instantiate(temp.transform.Find("Branch").gameObject) as GameObject;
+                GameObject tempObject = Instantiate(temp.transform.Find("Branch").gameObject);
                 m_composeHundredArray.Add(tempObject);
                 tempObject.transform.SetParent(temp.transform);
                 // Group slots are found by the child name "Pos" plus the group's 1-based count.
@@ -679,7 +679,7 @@ public class PVCPullingPetalsManager : SectionManager
                 }
                 break;
             case "Ten":
-                tempObject = Instantiate(temp.transform.Find("Flower").gameObject) as GameObject;
+                tempObject = Instantiate(temp.transform.Find("Flower").gameObject);
                 m_composeTenArray.Add(tempObject);
                 tempObject.transform.SetParent(temp.transform);
                 tempObject.transform.position = temp.transform.Find("Pos" + m_composeTenArray.Count).position;
@@ -703,7 +703,7 @@ public class PVCPullingPetalsManager : SectionManager
                 
                 break;
             case "One":
-                tempObject = Instantiate(temp.transform.Find("Petal").gameObject) as GameObject;
+                tempObject = Instantiate(temp.transform.Find("Petal").gameObject);
                 tempObject.SetActive(false);
                 m_composeOneArray.Add(tempObject);
                 tempObject.transform.SetParent(temp.transform);
@@ -927,7 +927,7 @@ public class PVCPullingPetalsManager : SectionManager
         switch (temp.name)
         {
             case "Ten":
-                GameObject tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject) as GameObject;
+                GameObject tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject);
                 m_composeHundredArray.Add(tempIset);
                 tempIset.transform.SetParent(m_hundredButton.transform);
                 tempIset.transform.position = m_hundredButton.transform.Find("Pos" + m_composeHundredArray.Count).position;
@@ -959,7 +959,7 @@ public class PVCPullingPetalsManager : SectionManager
                 m_composeHundredArray[m_composeHundredArray.Count - 1].transform.Find("GreenBranch").gameObject.SetActive(true);
                 break;
             case "One":
-                tempIset = Instantiate(m_tenButton.transform.Find("Flower").gameObject) as GameObject;
+                tempIset = Instantiate(m_tenButton.transform.Find("Flower").gameObject);
                 m_composeTenArray.Add(tempIset);
                 tempIset.transform.SetParent(m_tenButton.transform);
                 tempIset.transform.position = m_tenButton.transform.Find("Pos" + m_composeTenArray.Count).position;
@@ -990,7 +990,7 @@ public class PVCPullingPetalsManager : SectionManager
                 // a branch.
                 if (m_composeTenArray.Count >= 10)
                 {
-                    tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject) as GameObject;
+                    tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject);
                     m_composeHundredArray.Add(tempIset);
                     tempIset.transform.SetParent(m_hundredButton.transform);
                     tempIset.transform.position = m_hundredButton.transform.Find("Pos" + m_composeHundredArray.Count).position;
