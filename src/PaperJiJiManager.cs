@@ -76,18 +76,18 @@ public class PaperJiJiManager : SectionManager {
 		// The background is not parented to m_parent, so it survives NewTest and is only created
 		// once.
 		if (!m_bg) {
-						m_bg = (GameObject)Instantiate (m_BGPrefab);
+						m_bg = Instantiate (m_BGPrefab);
 						m_bg.transform.position = new Vector3 (-3f, 0.45f);
 				}
 		m_clickNum = 0;
 		//创建某种角线
-		m_line = (GameObject)Instantiate (m_linePrefab);
+		m_line = Instantiate (m_linePrefab);
 		m_line.transform.position = new Vector3(5.3f, 4f);
 		m_line.transform.SetParent(m_parent.transform);
 		m_tipRect = m_line.transform.Find ("rect").gameObject;
 		//椎曲提示图形   上
 		for (int i = 0; i < m_Num[m_currentTest]; i++) {
-			m_tipUp.Add ((GameObject)Instantiate (m_upPrefab));	
+			m_tipUp.Add (Instantiate (m_upPrefab));	
 
 			if (m_Num [m_currentTest] >= m_Num1 [m_currentTest]) {
 				// This centres the row on the tip rect: the first shape sits at x - (n-1)*0.2 and
@@ -106,7 +106,7 @@ public class PaperJiJiManager : SectionManager {
 		}
 		//椎曲提示图形   下
 		for (int i = 0; i < m_Num1[m_currentTest]; i++) {
-			m_tipDown.Add ((GameObject)Instantiate (m_downPrefab));	
+			m_tipDown.Add (Instantiate (m_downPrefab));	
 			
 			if (m_Num [m_currentTest] >= m_Num1 [m_currentTest]) {
 				m_tipDown [i].transform.position = new Vector3 (m_tipRect.transform.position.x - (m_Num[m_currentTest] -1) * 0.2f + ( i * 0.4f) , m_tipRect.transform.position.y + 0.2f);
@@ -121,7 +121,7 @@ public class PaperJiJiManager : SectionManager {
 		//创建方格
 		for (int i = 0; i < 4; i++) {
 			for (int j = 0; j < 4; j++) {
-				m_rect.Add((GameObject)Instantiate(m_rectPrefab));
+				m_rect.Add(Instantiate(m_rectPrefab));
 				m_rect[m_rect.Count - 1].transform.position = new Vector3(-5.7f + j * (1.89f), -2.15f + i * (1.89f));
 				// The name is row digit then column digit, for example "21". Later code finds
 				// cells by this name and parses it, using /10 for the row and %10 for the column.
@@ -137,7 +137,7 @@ public class PaperJiJiManager : SectionManager {
 				// i+1 ups and j+1 downs.
 				if(i == 0){
 					for(int m = 0;m < j+1 ;m++){
-						GameObject down = (GameObject)Instantiate(m_downPrefab);
+						GameObject down = Instantiate(m_downPrefab);
 						down.name = "down";
 						down.transform.Find("3").gameObject.SetActive(true);
 						down.transform.SetParent(m_rect[m_rect.Count - 1].transform);
@@ -151,7 +151,7 @@ public class PaperJiJiManager : SectionManager {
 				}
 				if(j == 0){
 					for(int m = 0;m < i+1 ;m++){
-						GameObject up = (GameObject)Instantiate(m_upPrefab);
+						GameObject up = Instantiate(m_upPrefab);
 						up.name = "up";
 						up.transform.Find("3").gameObject.SetActive(true);
 						up.transform.SetParent(m_rect[m_rect.Count - 1].transform);
@@ -180,7 +180,7 @@ public class PaperJiJiManager : SectionManager {
 			move_y = rect.transform.position.y + 0.2f;
 
 			for (int i = 0; i < m_tipUp.Count; i++) {
-				GameObject up = (GameObject)Instantiate(m_upPrefab);
+				GameObject up = Instantiate(m_upPrefab);
 				up.transform.Find("1").gameObject.SetActive(true);
 				up.transform.position = m_tipUp[i].transform.position;
 				m_moveUp.Add(up);
@@ -189,7 +189,7 @@ public class PaperJiJiManager : SectionManager {
 			}
 
 			for (int i = 0; i < m_tipDown.Count; i++) {
-				GameObject down = (GameObject)Instantiate(m_downPrefab);
+				GameObject down = Instantiate(m_downPrefab);
 				down.transform.position = m_tipDown[i].transform.position;
 				down.transform.Find("1").gameObject.SetActive(true);
 				m_moveDown.Add(down);
@@ -225,7 +225,7 @@ public class PaperJiJiManager : SectionManager {
 			move_y = rect.transform.position.y + 0.2f;
 			
 			for (int i = 0; i < m_tipUp.Count; i++) {
-				GameObject up = (GameObject)Instantiate(m_upPrefab);
+				GameObject up = Instantiate(m_upPrefab);
 				up.transform.Find("3").gameObject.SetActive(true);
 				up.transform.position = m_tipUp[i].transform.position;
 				m_moveUp.Add(up);
@@ -234,7 +234,7 @@ public class PaperJiJiManager : SectionManager {
 			}
 			
 			for (int i = 0; i < m_tipDown.Count; i++) {
-				GameObject down = (GameObject)Instantiate(m_downPrefab);
+				GameObject down = Instantiate(m_downPrefab);
 				down.transform.position = m_tipDown[i].transform.position;
 				down.transform.Find("3").gameObject.SetActive(true);
 				m_moveDown.Add(down);
@@ -249,7 +249,7 @@ public class PaperJiJiManager : SectionManager {
 			//再添加一排上下图形
 			//椎曲提示图形   上
 			for (int i = 0; i < 4; i++) {
-				m_tipUp.Add ((GameObject)Instantiate (m_upPrefab));	
+				m_tipUp.Add (Instantiate (m_upPrefab));	
 				m_tipUp[i].AddComponent<BoxCollider2D>().size = new Vector2(0.63f,1f);
 				m_tipUp[i].AddComponent<OnMouseAction>();
 				m_tipUp[i].name = (i+1).ToString();
@@ -259,7 +259,7 @@ public class PaperJiJiManager : SectionManager {
 			}
 			//椎曲提示图形   下
 			for (int i = 0; i < 4; i++) {
-				m_tipDown.Add ((GameObject)Instantiate (m_downPrefab));	
+				m_tipDown.Add (Instantiate (m_downPrefab));	
 				m_tipDown[i].AddComponent<BoxCollider2D>().size = new Vector2(0.63f,1f);
 				// The down shape's graphic hangs below its pivot, so its collider is shifted down
 				// to cover it.
