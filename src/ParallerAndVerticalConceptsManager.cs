@@ -431,24 +431,24 @@ public class ParallerAndVerticalConceptsManager : SectionManager
 		Dictionary<string, string>[] dicArr = lineList[m_currentTest];
 		for (int j = 0; j < posArr.Length; j++)
 		{
-			GameObject button1 = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Button").gameObject);
+			GameObject button1 = GameObject.Instantiate(Section_Prefab.transform.Find("Button").gameObject);
 			button1.transform.parent = selectButtonGo.transform;
 			button1.transform.position = posArr[j];
 			button1.name = j + string.Empty;
-			GameObject line1 = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Line").gameObject);
+			GameObject line1 = GameObject.Instantiate(Section_Prefab.transform.Find("Line").gameObject);
 			line1.name = "Line1";
 			line1.transform.parent = button1.transform;
 			line1.transform.localScale = new Vector3(float.Parse(dicArr[j]["Line1_Scale"]), 1, 1);
 			line1.transform.eulerAngles = new Vector3(0, 0, float.Parse(dicArr[j]["Line1_Angle"]));
 			line1.transform.localPosition = new Vector3(float.Parse(dicArr[j]["Line1_LocalX"]), float.Parse(dicArr[j]["Line1_LocalY"]), 0);
-			GameObject line2 = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Line").gameObject);
+			GameObject line2 = GameObject.Instantiate(Section_Prefab.transform.Find("Line").gameObject);
 			line2.name = "Line2";
 			line2.transform.parent = button1.transform;
 			line2.transform.localScale = new Vector3(float.Parse(dicArr[j]["Line2_Scale"]), 1, 1);
 			line2.transform.eulerAngles = new Vector3(0, 0, float.Parse(dicArr[j]["Line2_Angle"]));
 			line2.transform.localPosition = new Vector3(float.Parse(dicArr[j]["Line2_LocalX"]), float.Parse(dicArr[j]["Line2_LocalY"]), 0);
 		}
-		GameObject question = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Question").gameObject);
+		GameObject question = GameObject.Instantiate(Section_Prefab.transform.Find("Question").gameObject);
 		question.transform.parent = parentGo.transform;
 		question.transform.position = new Vector3(0, 4.44f, 0);
 	}
@@ -775,7 +775,7 @@ public class ParallerAndVerticalConceptsManager : SectionManager
 		clickGoList = new List<GameObject>();
 		clickNum = 0;
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = p_assetBundle.LoadAsset<Sprite>("section1_Bg3");
-		GameObject questionBoard = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("QuestionBoard").gameObject);
+		GameObject questionBoard = GameObject.Instantiate(Section_Prefab.transform.Find("QuestionBoard").gameObject);
 		questionBoard.transform.parent = parentGo.transform;
 		questionBoard.transform.position = new Vector3(-5.97f, 3.63f, 0);
 		typeNum = m_currentTest % 2;
@@ -787,7 +787,7 @@ public class ParallerAndVerticalConceptsManager : SectionManager
 		{
 			questionBoard.transform.Find("Text").GetComponent<TextMesh>().text = "找垂直线";
 		}
-		shapeGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Sprite/" + shapeNameArr[m_currentTest]).gameObject);
+		shapeGo = GameObject.Instantiate(Section_Prefab.transform.Find("Sprite/" + shapeNameArr[m_currentTest]).gameObject);
 		shapeGo.name = shapeNameArr[m_currentTest] + string.Empty;
 		shapeGo.transform.position = new Vector3(-1f, 0f, 0f);
 		shapeGo.transform.parent = parentGo.transform;
@@ -802,7 +802,7 @@ public class ParallerAndVerticalConceptsManager : SectionManager
 		float except_space = (totalSpace - allClickNum * Section_Prefab.transform.Find("AnswerBorder").GetComponent<Renderer>().bounds.size.y) / (allClickNum + 1);
 		for (int i = 0; i < allClickNum; i++)
 		{
-			GameObject anwser_border = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("AnswerBorder").gameObject);
+			GameObject anwser_border = GameObject.Instantiate(Section_Prefab.transform.Find("AnswerBorder").gameObject);
 			anwser_border.transform.parent = answerBorderGo.transform;
 			anwser_border.name = i + string.Empty;
 			anwser_border.transform.position = new Vector3(answerBorderGo.transform.position.x, 5.2f - (i + 1) * except_space - (i + 0.5f) * anwser_border.GetComponent<Renderer>().bounds.size.y, 0);
@@ -982,7 +982,7 @@ public class ParallerAndVerticalConceptsManager : SectionManager
 		float z = 0;
 		// The trail prefab is chosen by plane name, so each plane gets its own color. It is named
 		// by click order for the judging step.
-		colorLineGo = (GameObject)GameObject.Instantiate(PlanePrefab.transform.Find("Line" + sender.name).gameObject);
+		colorLineGo = GameObject.Instantiate(PlanePrefab.transform.Find("Line" + sender.name).gameObject);
 		colorLineGo.name = "Line" + clickNum;
 		colorLineGo.transform.parent = parentGo.transform;
 		if (sender.name == "1")
@@ -1131,7 +1131,7 @@ public class ParallerAndVerticalConceptsManager : SectionManager
 		p_go.transform.position = new Vector3((clickGoList[0].transform.position.x + clickGoList[1].transform.position.x) / 2, (clickGoList[0].transform.position.y + clickGoList[1].transform.position.y) / 2, 0);
 		for (int i = 0; i < clickGoList.Count; i++)
 		{
-			GameObject go1 = (GameObject)GameObject.Instantiate(clickGoList[i]);
+			GameObject go1 = GameObject.Instantiate(clickGoList[i]);
 			go1.transform.position = clickGoList[i].transform.position;
 			go1.name = clickGoList[i].name;
 			go1.transform.parent = p_go.transform;
@@ -1240,7 +1240,7 @@ public class ParallerAndVerticalConceptsManager : SectionManager
 																	, "time", 0.3f));
 					}
 					yield return new WaitForSeconds(0.35f);
-					GameObject pointGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("FalsePoint").gameObject);
+					GameObject pointGo = GameObject.Instantiate(Section_Prefab.transform.Find("FalsePoint").gameObject);
 					pointGo.transform.parent = parentGo.transform;
 					pointGo.transform.position = publicPoint;
 					iTween.ColorFrom(pointGo, iTween.Hash("a", 0
@@ -1344,11 +1344,11 @@ public class ParallerAndVerticalConceptsManager : SectionManager
 					GameObject angleGo = null;
 					if (i == 0)
 					{
-						angleGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("VerticalAngle").gameObject);
+						angleGo = GameObject.Instantiate(Section_Prefab.transform.Find("VerticalAngle").gameObject);
 					}
 					else
 					{
-						angleGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("NormalAngle").gameObject);
+						angleGo = GameObject.Instantiate(Section_Prefab.transform.Find("NormalAngle").gameObject);
 					}
 					angleGo.transform.parent = parentGo.transform;
 					angleGo.transform.position = publicPoint;
@@ -1468,7 +1468,7 @@ public class ParallerAndVerticalConceptsManager : SectionManager
 					iTween.RotateTo(ZJ, iTween.Hash("z", randomNum[m_currentTest][1], "easeType", "Linear", "time", 0.5f));
 					yield return new WaitForSeconds(0.5f);
 					ZJ.transform.parent = parentGo.transform;
-					GameObject text = (GameObject)GameObject.Instantiate(ChinesePrefab);
+					GameObject text = GameObject.Instantiate(ChinesePrefab);
 					text.transform.GetComponent<TextMesh>().text = "垂直";
 					text.transform.position = new Vector3(point.x, point.y - 1.5f, 0);
 					text.transform.parent = parentGo.transform;
@@ -1708,7 +1708,7 @@ public class ParallerAndVerticalConceptsManager : SectionManager
 				{
 					if (subNum == 10)
 					{
-						GameObject verticalAngle = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("VerticalAngle").gameObject);
+						GameObject verticalAngle = GameObject.Instantiate(Section_Prefab.transform.Find("VerticalAngle").gameObject);
 						verticalAngle.transform.position = item.transform.position;
 						verticalAngle.transform.parent = item.transform;
 						if (shapeGo.name == "1")
