@@ -370,7 +370,7 @@ public class PartnersManager : SectionManager
 		p_player.transform.position = new Vector3(p_player.transform.position.x, -3.35f, 0);
 
 		//ground
-		m_ground = Instantiate(m_groundPrefab) as GameObject;
+		m_ground = Instantiate(m_groundPrefab);
 		m_ground.name = "Ground";
 		m_ground.transform.position = new Vector3(m_ground.transform.position.x, m_ground.transform.position.y - 3.5f, 0);
 		m_ground.GetComponent<SpriteRenderer>().sortingOrder = 3;
@@ -396,14 +396,14 @@ public class PartnersManager : SectionManager
 		}
 
 		//arrow
-		m_arrow = Instantiate(m_arrowPrefab) as GameObject;
+		m_arrow = Instantiate(m_arrowPrefab);
 		m_arrow.name = "Arrow";
 		m_arrow.transform.position = new Vector3(m_arrow.transform.position.x, m_ground.transform.position.y - 0.5f, 0);
 		m_arrow.transform.Find("Num").GetComponent<TextMesh>().text = m_randomNum[m_currentTest].ToString();
 		m_arrow.transform.SetParent(m_ground.transform);
 
 		//topWood
-		m_topWood = Instantiate(m_topWoodPrefab) as GameObject;
+		m_topWood = Instantiate(m_topWoodPrefab);
 		m_topWood.name = "TopWood";
 
 		//父物体
@@ -416,7 +416,7 @@ public class PartnersManager : SectionManager
 			{
 				for (int i = 0; i < 6; i++)
 				{
-					m_numSquare = Instantiate(m_numSquarePrefab) as GameObject;
+					m_numSquare = Instantiate(m_numSquarePrefab);
 					// The tile's name is its index in the round, not its value. The tile's value
 					// is shown by activating the child named after that value.
 					m_numSquare.name = (i).ToString();
@@ -429,7 +429,7 @@ public class PartnersManager : SectionManager
 			{
 				for (int i = 0; i < 4; i++)
 				{
-					m_numSquare = Instantiate(m_numSquarePrefab) as GameObject;
+					m_numSquare = Instantiate(m_numSquarePrefab);
 					m_numSquare.name = (i).ToString();
 					// Only some branches add tiles to m_squareList. All tiles are still removed in
 					// NewTest because they are children of m_parent.
@@ -447,7 +447,7 @@ public class PartnersManager : SectionManager
 			{
 				for (int i = 0; i < 4; i++)
 				{
-					m_numSquare = Instantiate(m_numSquarePrefab) as GameObject;
+					m_numSquare = Instantiate(m_numSquarePrefab);
 					m_numSquare.name = (i).ToString();
 					m_numSquare.transform.Find(m_randomSquareNum[m_currentTest][i].ToString()).gameObject.SetActive(true);
 					m_numSquare.transform.SetParent(m_parent.transform);
@@ -458,7 +458,7 @@ public class PartnersManager : SectionManager
 			{
 				for (int i = 0; i < 8; i++)
 				{
-					m_numSquare = Instantiate(m_numSquarePrefab) as GameObject;
+					m_numSquare = Instantiate(m_numSquarePrefab);
 					m_numSquare.name = (i).ToString();
 					m_squareList.Add(m_numSquare);
 					m_numSquare.transform.Find(m_randomSquareNum[m_currentTest][i].ToString()).gameObject.SetActive(true);
@@ -472,7 +472,7 @@ public class PartnersManager : SectionManager
 		{
 			for (int i = 0; i < 10; i++)
 			{
-				m_numSquare = Instantiate(m_numSquarePrefab) as GameObject;
+				m_numSquare = Instantiate(m_numSquarePrefab);
 				m_numSquare.name = (i).ToString();
 				m_squareList.Add(m_numSquare);
 				m_numSquare.transform.Find(m_randomSquareNum[m_currentTest][i].ToString()).gameObject.SetActive(true);
@@ -604,7 +604,7 @@ public class PartnersManager : SectionManager
 			// before it touches m_pinkSquare.
 			if (sender.name != 0.ToString())
 			{
-				m_pinkSquare = Instantiate(m_pinkSquarePrefab) as GameObject;
+				m_pinkSquare = Instantiate(m_pinkSquarePrefab);
 				m_pinkSquare.name = "PinkSquare";
 
 				//初始 x=左墙x
@@ -654,7 +654,7 @@ public class PartnersManager : SectionManager
 
 			if (sender.name != 0.ToString())
 			{
-				m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+				m_yellowSquare = Instantiate(m_yellowSquarePrefab);
 				m_yellowSquare.name = "YellowSquare";
 
 				//如果左边的square值不为0
@@ -987,7 +987,7 @@ public class PartnersManager : SectionManager
 			// Dividing by the prefab's base width gives the scale factor for the Middle child.
 			float m_RedScale = m_redHoleWidht / m_squareWidth;
 
-			m_redSquare = Instantiate(m_pinkSquarePrefab) as GameObject;
+			m_redSquare = Instantiate(m_pinkSquarePrefab);
 
 			//粉色方块
 			m_redSquare.transform.Find("Middle").GetComponent<SpriteRenderer>().color = Color.red;
