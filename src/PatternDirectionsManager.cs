@@ -264,14 +264,14 @@ public class PatternDirectionsManager : SectionManager {
 		// margin.
 		m_rectSize = m_rectPrefab.GetComponent <Renderer>().bounds.size.x-0.02f;
 		
-		GameObject bk = Instantiate (m_BK) as GameObject;
+		GameObject bk = Instantiate (m_BK);
 	}
 	
 	protected override void BuildSectionUI () {
 		
 		m_parent = new GameObject("Parent");
 		
-		m_BKL = Instantiate (m_BKLPrefab) as GameObject;
+		m_BKL = Instantiate (m_BKLPrefab);
 		m_BKL.transform.position = new Vector3 (-6.4f,0);
 		m_BKL.transform.SetParent (m_parent.transform);
 		
@@ -279,7 +279,7 @@ public class PatternDirectionsManager : SectionManager {
 		// all step arithmetic depend on this numbering.
 		for (int j=0;j<10;j++) {
 			for (int i=0;i<10;i++) {
-				m_rect.Add (Instantiate (m_rectPrefab) as GameObject);
+				m_rect.Add (Instantiate (m_rectPrefab));
 				m_rect[m_rect.Count-1].name = ((j*10)+i+1).ToString();
 				m_rect[m_rect.Count-1].transform.position = new Vector3 (-2.95f+(j*m_rectSize),-5.35f+(i*m_rectSize));
 				m_rect[m_rect.Count-1].transform.SetParent (m_parent.transform);
@@ -293,7 +293,7 @@ public class PatternDirectionsManager : SectionManager {
 		}
 		
 		for (int i=0;i<4;i++) {
-			m_Button.Add (Instantiate (m_directionPrefab) as GameObject);
+			m_Button.Add (Instantiate (m_directionPrefab));
 			m_Button[i].transform.position = new Vector3 (-7.095f+((i%2)*1.41f),0.41f-((i/2)*1.41f));
 			m_Button[i].transform.SetParent (m_parent.transform);
 			m_Button[i].AddComponent <BoxCollider2D> ();
@@ -312,7 +312,7 @@ public class PatternDirectionsManager : SectionManager {
 		m_Button[3].transform.Find ("4").gameObject.SetActive (true);
 		
 		
-		m_play = Instantiate (m_playPrefab) as GameObject;
+		m_play = Instantiate (m_playPrefab);
 		
 		m_play.transform.SetParent (m_parent.transform);
 		
@@ -340,7 +340,7 @@ public class PatternDirectionsManager : SectionManager {
 			}
 		}
 		
-		m_MuBiao = Instantiate (m_HongQiPrefab) as GameObject;
+		m_MuBiao = Instantiate (m_HongQiPrefab);
 		m_MuBiao.transform.position = m_path[m_path.Count-1].transform.position;
 		m_MuBiao.transform.SetParent (m_path[m_path.Count-1].transform);
 		
@@ -352,14 +352,14 @@ public class PatternDirectionsManager : SectionManager {
 			// Levels 1 and 2 show the first three steps as small arrows. The child supplies steps
 			// 4 to 6, starting from the question mark at m_path[4].
 			m_clickNum = 3;
-			m_WenHao = Instantiate (m_WenHaoPrefab) as GameObject;
+			m_WenHao = Instantiate (m_WenHaoPrefab);
 			m_WenHao.transform.SetParent (m_parent.transform);
 			m_WenHao.transform.position = m_path[4].transform.position;
 			
 			GameObject temp = null;
 			
 			for (int i=1;i<=3;i++) {
-				temp = Instantiate (m_directionPrefab) as GameObject;
+				temp = Instantiate (m_directionPrefab);
 				temp.transform.position = m_path[i].transform.position;
 				temp.transform.SetParent (m_parent.transform);
 				temp.transform.Find (m_Num[m_currentTest][i-1].ToString()).gameObject.SetActive (true);
@@ -369,7 +369,7 @@ public class PatternDirectionsManager : SectionManager {
 		} else {
 			m_clickNum = 0;
 			
-			m_WenHao = Instantiate (m_WenHaoPrefab) as GameObject;
+			m_WenHao = Instantiate (m_WenHaoPrefab);
 			m_WenHao.transform.SetParent (m_parent.transform);
 			m_WenHao.transform.position = m_path[1].transform.position;
 		}
@@ -385,7 +385,7 @@ public class PatternDirectionsManager : SectionManager {
 			m_path.Add (m_parent.transform.Find ("45").gameObject);
 		}
 		
-		GameObject lu = Instantiate (m_LuPrefab) as GameObject;
+		GameObject lu = Instantiate (m_LuPrefab);
 		lu.transform.position = new Vector3 (0,-7.55f);
 		lu.transform.SetParent (m_parent.transform);
 		
@@ -510,7 +510,7 @@ public class PatternDirectionsManager : SectionManager {
 		m_Button[2].transform.Find ("1").GetComponent <SpriteRenderer> ().color = Color.white;
 		m_Button[3].transform.Find ("4").GetComponent <SpriteRenderer> ().color = Color.white;
 		
-		m_moveRect = Instantiate (sender) as GameObject;
+		m_moveRect = Instantiate (sender);
 		m_moveRect.name = sender.name;
 		m_moveRect.transform.SetParent (m_parent.transform);
 		Destroy (m_moveRect.GetComponent <BoxCollider2D> ());
