@@ -332,7 +332,7 @@ public class PatternMonkey2Manager : SectionManager {
                         // with pattern A,B,C, circle 7 gets colour 7 % 3 = 1, which is B.
                         for (int i = 0; i < 9; i++)
                         {
-                            m_topCircle = (GameObject)Instantiate(m_circlePrefab);
+                            m_topCircle = Instantiate(m_circlePrefab);
                             m_topCircle.name = i.ToString();
                             // The circle sprite is hidden, so only the border, and later the Mesh
                             // and Line, show. The colour is still set, because MyAnimation
@@ -483,7 +483,7 @@ public class PatternMonkey2Manager : SectionManager {
 		// Builds the whole round from nothing. NewTest destroys the previous round before it calls
 		// this again.
 		GameObject.Find("Background").transform.GetComponent<SpriteRenderer>().sprite = m_BGPrefab;
-        m_ground = (GameObject)Instantiate(m_groundPrefab);
+        m_ground = Instantiate(m_groundPrefab);
         m_ground.name = "Ground";
 		p_player.transform.position = new Vector3(p_player.transform.position.x, -3.3f, 0.0f);
         m_topParent = new GameObject("TopParent");
@@ -493,7 +493,7 @@ public class PatternMonkey2Manager : SectionManager {
         {
             for (int i = 0; i < m_colorPrefab.transform.childCount; i++)
             {
-                m_topCircle = (GameObject)Instantiate(m_colorPrefab.transform.GetChild(i).gameObject);
+                m_topCircle = Instantiate(m_colorPrefab.transform.GetChild(i).gameObject);
                 m_topCircle.name = "TopColor" + i;
                 m_topCircle.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
                 m_topCircle.transform.position = new Vector3(i * 2.0f, 3.0f, 0.0f);
@@ -503,11 +503,11 @@ public class PatternMonkey2Manager : SectionManager {
             // Centres the palette: the parent is moved left by half the distance from the first
             // child to the last. For example, 4 children at x = 0, 2, 4, 6 are moved by -3.
             m_topParent.transform.position = new Vector3(-(m_topList[m_topList.Count - 1].transform.position.x - m_topList[0].transform.position.x) * 0.5f, 0.0f, 0.0f);
-            m_pen = (GameObject)Instantiate(m_penPrefab);
+            m_pen = Instantiate(m_penPrefab);
             m_pen.name = "Pen";
             m_update = true;
 
-            m_showColor = (GameObject)Instantiate(m_showColorPrefab);
+            m_showColor = Instantiate(m_showColorPrefab);
             m_showColor.name = "ShowColor";
             m_showColor.transform.position = new Vector3(0.0f, 1.3f, 0.0f);
             if (m_currentLevel == 2)
@@ -532,7 +532,7 @@ public class PatternMonkey2Manager : SectionManager {
 
         for (int i = 0; i < 9; i++)
         {
-            m_bottomCircle = (GameObject)Instantiate(m_circlePrefab);
+            m_bottomCircle = Instantiate(m_circlePrefab);
             m_bottomCircle.name = i.ToString();
             m_bottomCircle.transform.position = new Vector3(i * (m_bottomCircle.GetComponent<Renderer>().bounds.size.x + 0.5f), -4.5f, 0.0f);
             m_bottomCircle.transform.parent = m_parent.transform;
@@ -565,7 +565,7 @@ public class PatternMonkey2Manager : SectionManager {
             // circle. Circles 3 to 8 stay hidden until MyAnimation shows them.
             if (m_currentLevel == 0)
             {
-                m_topCircle = (GameObject)Instantiate(m_circlePrefab);
+                m_topCircle = Instantiate(m_circlePrefab);
                 m_topCircle.name = i.ToString();
                 m_topCircle.transform.position = new Vector3(i * (m_topCircle.GetComponent<Renderer>().bounds.size.x + 0.5f), 3.0f, 0.0f);
                 m_topCircle.transform.parent = m_parent.transform;
@@ -591,7 +591,7 @@ public class PatternMonkey2Manager : SectionManager {
         m_parent.transform.position = new Vector3(-(m_bottomList[m_bottomList.Count - 1].transform.position.x - m_bottomList[0].transform.position.x) * 0.5f, 0.0f, 0.0f);
         if (m_currentLevel == 0)
         {
-            m_color = (GameObject)Instantiate(m_colorPrefab);
+            m_color = Instantiate(m_colorPrefab);
             m_color.name = "ChoiceBoder";
             m_color.transform.position = new Vector3(0.0f, 3.0f, 0.0f);
         }
