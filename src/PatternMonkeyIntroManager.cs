@@ -174,12 +174,12 @@ public class PatternMonkeyIntroManager : SectionManager
 	{
 		GameObject.Find("Background").transform.GetComponent<SpriteRenderer>().sprite = m_BGPrefab;
 
-		m_ground = (GameObject)Instantiate(m_groundPrefab);
+		m_ground = Instantiate(m_groundPrefab);
 		m_ground.name = "Ground";
 
 		p_player.transform.position = new Vector3(p_player.transform.position.x, -3.38f, 0);
 
-		m_bgBorder = (GameObject)Instantiate(m_bgBorderPrefab);
+		m_bgBorder = Instantiate(m_bgBorderPrefab);
 		m_bgBorder.name = "BgBorder";
 		// Moves the palette slots to this round's shuffled positions, so the colour order differs
 		// each round.
@@ -187,7 +187,7 @@ public class PatternMonkeyIntroManager : SectionManager
 			m_bgBorder.transform.Find("Color").Find(i.ToString()).position = m_randomPos[m_currentTest][i];
 		}
 
-		m_pen = (GameObject) Instantiate(m_penPrefab);
+		m_pen = Instantiate(m_penPrefab);
 		m_pen.name = "Pen";
 
 		m_update = true;
@@ -204,7 +204,7 @@ public class PatternMonkeyIntroManager : SectionManager
 		else a = 9;
 
 		for (int i = 0; i < a; i ++) {
-			m_circle = (GameObject)Instantiate(m_circlePrefab);
+			m_circle = Instantiate(m_circlePrefab);
 			m_circle.name = i.ToString();
 			// Circles are spaced by sprite width plus 0.5, starting at x = 0 in parent space.
 			m_circle.transform.position = new Vector3((m_circle.GetComponent<Renderer>().bounds.size.x + 0.5f) * i, 0, 0);
@@ -492,7 +492,7 @@ public class PatternMonkeyIntroManager : SectionManager
 		if(m_currentLevel == 0) {
 			int a = 6;
 			for (int i = 0; i < a; i ++) {
-				m_circle = (GameObject)Instantiate(m_circlePrefab);
+				m_circle = Instantiate(m_circlePrefab);
 				// The extra circles are named 2 to 7 so they follow the two painted ones,
 				// alternating their colours.
 				m_circle.name = (i + 2).ToString();
