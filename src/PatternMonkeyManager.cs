@@ -130,7 +130,7 @@ public class PatternMonkeyManager : SectionManager
 		//Background
 		GameObject.Find("Background").transform.GetComponent<SpriteRenderer>().sprite = m_BGPrefab;
 
-		m_ground = Object.Instantiate (m_groundPrefab) as GameObject;
+		m_ground = Object.Instantiate (m_groundPrefab);
 		m_ground.name = "Ground";
 		p_player.transform.position = new Vector3 (p_player.transform.position.x, -3.3f, 0);
 
@@ -138,7 +138,7 @@ public class PatternMonkeyManager : SectionManager
 		m_topParent = new GameObject ("TopParent");
 		if (m_currentLevel == 1) {
 			for (int i = 0; i < m_colorPrefab.transform.childCount; i++) {
-				m_topCircle = Object.Instantiate (m_colorPrefab.transform.GetChild(i).gameObject) as GameObject;
+				m_topCircle = Object.Instantiate (m_colorPrefab.transform.GetChild(i).gameObject);
 				m_topCircle.name = "TopColor" + i.ToString ();
 				m_topCircle.transform.localScale = new Vector3(1, 1, 1);
 				m_topCircle.transform.position = new Vector3 (i * 2, 3, 0);
@@ -149,11 +149,11 @@ public class PatternMonkeyManager : SectionManager
 			// the parent shifts by -4.
 			m_topParent.transform.position = new Vector3 (-(m_topList [m_topList.Count - 1].transform.position.x - m_topList [0].transform.position.x) * 0.5f, 0, 0);
 
-			m_pen = Object.Instantiate (m_penPrefab) as GameObject;
+			m_pen = Object.Instantiate (m_penPrefab);
 			m_pen.name = "Pen";
 
 			m_update = true;
-			m_showColor = Object.Instantiate (m_showColorPrefab) as GameObject;
+			m_showColor = Object.Instantiate (m_showColorPrefab);
 			m_showColor.name = "ShowColor";
 			m_showColor.transform.position = new Vector3 (0, 1.3f, 0);
 			if (m_currentLevel == 1) {
@@ -168,7 +168,7 @@ public class PatternMonkeyManager : SectionManager
 		// pattern colours (i % 2), while level 1+ shows empty bordered circles with the Mark on
 		// the first one.
 		for (int i = 0; i < 8; i++) {
-			m_bottomCircle = Object.Instantiate (m_circlePrefab) as GameObject;
+			m_bottomCircle = Object.Instantiate (m_circlePrefab);
 			m_bottomCircle.name = i.ToString();
 			m_bottomCircle.transform.position = new Vector3 (i * (m_bottomCircle.GetComponent<Renderer> ().bounds.size.x + 0.5f), -4.5f, 0);
 			m_bottomCircle.transform.SetParent (m_parent.transform);
@@ -186,7 +186,7 @@ public class PatternMonkeyManager : SectionManager
 
 			//Top match blocks
 			if (m_currentLevel == 0) {
-				m_topCircle = Object.Instantiate (m_circlePrefab) as GameObject;
+				m_topCircle = Object.Instantiate (m_circlePrefab);
 				m_topCircle.name = i.ToString();
 				m_topCircle.transform.position = new Vector3 (i * (m_topCircle.GetComponent<Renderer> ().bounds.size.x + 0.5f), 3, 0);
 				m_topCircle.transform.SetParent (m_parent.transform);
@@ -209,7 +209,7 @@ public class PatternMonkeyManager : SectionManager
 		m_parent.transform.position = new Vector3 ((m_bottomList [0].transform.position.x - m_bottomList [m_bottomList.Count - 1].transform.position.x) * 0.5f, 0, 0);
 			
 		if (m_currentLevel == 0) {	
-			m_color = Object.Instantiate (m_colorPrefab) as GameObject;
+			m_color = Object.Instantiate (m_colorPrefab);
 			m_color.name = "ChoiceBoder";
 			m_color.transform.position = new Vector3 (-0.85f, 3, 0);
 		}
@@ -346,7 +346,7 @@ public class PatternMonkeyManager : SectionManager
 						m_topParent.SetActive(false);
 						m_topList.Clear();
 						for (int i = 0; i < 8; i++) {
-							m_topCircle = Object.Instantiate (m_circlePrefab) as GameObject;
+							m_topCircle = Object.Instantiate (m_circlePrefab);
 							m_topCircle.name = i.ToString();
 							m_topCircle.GetComponent <SpriteRenderer>().enabled = false;
 							m_topCircle.transform.Find("Border").gameObject.SetActive(true);
