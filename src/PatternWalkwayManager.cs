@@ -143,7 +143,7 @@ public class PatternWalkwayManager : SectionManager {
 		// Swaps only the sprite, so the scene's existing Background object is kept.
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
 		
-		GameObject BK1 = Instantiate(m_BK1Prefab) as GameObject;
+		GameObject BK1 = Instantiate(m_BK1Prefab);
 		BK1.GetComponent<SpriteRenderer>().sortingOrder = 99;
 		
 		BK1.transform.position = new Vector3(0f, 5.6f, 0f);
@@ -170,10 +170,10 @@ public class PatternWalkwayManager : SectionManager {
 		// each choice with a numbered text sprite tinted like the piece; levels 2 and 3 hide the
 		// piece's "T" part until it is picked.
 		foreach (Transform rect in m_rectInset.transform.Find(m_rectIndex[m_currentTest].ToString())) {
-			randomRect.Add(Instantiate(rect.gameObject) as GameObject);
+			randomRect.Add(Instantiate(rect.gameObject));
 
 			if (m_currentLevel == 4) {
-				GameObject text = Instantiate(m_textPrefab.transform.Find(randomRect.Count.ToString()).gameObject) as GameObject;
+				GameObject text = Instantiate(m_textPrefab.transform.Find(randomRect.Count.ToString()).gameObject);
 				text.GetComponent<SpriteRenderer>().color = randomRect[randomRect.Count-1].transform.Find("T").GetComponent<SpriteRenderer>().color;
 
 				Destroy(randomRect[randomRect.Count-1]);
@@ -227,12 +227,12 @@ public class PatternWalkwayManager : SectionManager {
 			}
 		}
 
-		m_rocket = Instantiate(m_rocketPrefab) as GameObject;
+		m_rocket = Instantiate(m_rocketPrefab);
 
 		if(max < 6) {
-			m_clickRect = Instantiate(m_clickPrefab) as GameObject;
+			m_clickRect = Instantiate(m_clickPrefab);
 		} else {
-			m_clickRect = Instantiate(m_click1Prefab) as GameObject;
+			m_clickRect = Instantiate(m_click1Prefab);
 		}
 		// Slots are named "1".."max". Each slot gets a collider and mouse handler, then is
 		// re-parented under its choice, so a click's sender is the slot and its parent is the
@@ -256,7 +256,7 @@ public class PatternWalkwayManager : SectionManager {
 			randomRect[m_clickRectIndex[i-1]].transform.SetParent(m_clickRect.transform);
 		}
 
-		m_inputRect = Instantiate(m_inputPrefab) as GameObject;
+		m_inputRect = Instantiate(m_inputPrefab);
 		// The fill bar under the rocket starts at zero width and is stretched to full width in
 		// ToFinish once the row is complete.
 		m_inputRect.transform.Find("1").localScale = new Vector3(0f, 1.01f, 1f);
@@ -358,7 +358,7 @@ public class PatternWalkwayManager : SectionManager {
 			t.GetComponent<SpriteRenderer>().material = m_rocket.GetComponent<SpriteRenderer>().material;
 		}
 
-		GameObject r = Instantiate(sender.transform.parent.gameObject) as GameObject;
+		GameObject r = Instantiate(sender.transform.parent.gameObject);
 		r.name = sender.transform.parent.name;
 		r.transform.SetParent(m_rocket.transform);
 		Destroy(r.transform.Find(sender.name).gameObject);
@@ -447,7 +447,7 @@ public class PatternWalkwayManager : SectionManager {
 			foreach (Transform rect in m_rectInset.transform.Find(m_rectIndex[m_currentTest].ToString())) {
 				max++;
 				if (rect.name == m_rectIndex[m_currentTest].ToString() + "-" + max.ToString()) {
-					m_hideRectArray.Add(Instantiate(rect.gameObject) as GameObject);
+					m_hideRectArray.Add(Instantiate(rect.gameObject));
 					m_hideRectArray[m_hideRectArray.Count - 1].name = rect.name;
 					m_hideRectArray[m_hideRectArray.Count - 1].transform.SetParent(m_rocket.transform);
 
@@ -483,7 +483,7 @@ public class PatternWalkwayManager : SectionManager {
 							                                                                            , m_inputRect.transform.position.y - m_hideRectArray[m_hideRectArray.Count - 1].GetComponent<Renderer>().bounds.size.y / 2f);
 						}
 						
-						m_hideRectArray.Add(Instantiate(rect.gameObject) as GameObject);
+						m_hideRectArray.Add(Instantiate(rect.gameObject));
 						m_hideRectArray[m_hideRectArray.Count - 1].name = rect.name;
 						m_hideRectArray[m_hideRectArray.Count - 1].transform.SetParent(m_rocket.transform);
 						
@@ -521,7 +521,7 @@ public class PatternWalkwayManager : SectionManager {
 			for (int i = 0; i < m_hideRectArray.Count; i++) {
 				if (m_setRectNum[m_currentTest] == i) {
 					
-					m_tip = Instantiate(m_tipPrefab) as GameObject;
+					m_tip = Instantiate(m_tipPrefab);
 					m_tip.transform.SetParent(m_rocket.transform);
 					
 					m_tip.transform.position = new Vector3(m_hideRectArray[i].transform.position.x + m_hideRectArray[i].GetComponent<Renderer>().bounds.size.x / 2f,
@@ -802,7 +802,7 @@ public class PatternWalkwayManager : SectionManager {
 
 			for (int i = 0; i < m_clickNum; i++) {
 				if (m_currentLevel < 4) {
-					m_clickRectArray.Add(Instantiate(m_hideRectArray[m_clickRectArray.Count]) as GameObject);
+					m_clickRectArray.Add(Instantiate(m_hideRectArray[m_clickRectArray.Count]));
 					m_clickRectArray[m_clickRectArray.Count - 1].gameObject.SetActive(true);
 					m_clickRectArray[m_clickRectArray.Count - 1].GetComponent<SpriteRenderer>().enabled = true;
 					foreach (Transform child in m_clickRectArray[m_clickRectArray.Count - 1].transform) {
@@ -812,7 +812,7 @@ public class PatternWalkwayManager : SectionManager {
 				}else {
 					// At level 4 the new piece copies the i-th pick, which repeats the first unit
 					// of the pattern.
-					m_clickRectArray.Add(Instantiate(m_clickRectArray[i]) as GameObject);
+					m_clickRectArray.Add(Instantiate(m_clickRectArray[i]));
 
 				}
 				m_clickRectArray[m_clickRectArray.Count - 1].transform.localScale = new Vector3(1f, 1f, 1f);
