@@ -146,7 +146,7 @@ public class PatternWalkwayWithLettersManager : SectionManager {
 		}
 
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_BKPrefab.GetComponent<SpriteRenderer> ().sprite;
-		GameObject BKUp = (GameObject)Instantiate (m_BKUp);
+		GameObject BKUp = Instantiate (m_BKUp);
 		BKUp.transform.position = new Vector3 (0,5.6f);
 
         //如果是女生的，变换火箭
@@ -176,14 +176,14 @@ public class PatternWalkwayWithLettersManager : SectionManager {
 		// The child of the level prefab named after this test's pattern number holds every piece
 		// of the pattern. Each one is cloned here as a clickable choice.
 		foreach (Transform T in m_rectInset.transform.Find(m_rectIndex[m_currentTest].ToString())) { 
-			mrect.Add((GameObject)(Instantiate (T.gameObject)));
+			mrect.Add(Instantiate (T.gameObject));
 			// Levels 0 and 1 show a numbered text sprite in place of the shape. It is tinted with
 			// the colour of the shape's "T" child, so a choice keeps the colour of its slot while
 			// its look changes.
 			if (m_currentLevel < 2) {
 				// Text sprites are looked up by name from "2" upward, because mrect.Count already
 				// includes the piece just added.
-				GameObject txt = (GameObject)Instantiate (m_textPrefab.transform.Find ((mrect.Count + 1).ToString()).gameObject);
+				GameObject txt = Instantiate (m_textPrefab.transform.Find ((mrect.Count + 1).ToString()).gameObject);
 				txt.GetComponent<SpriteRenderer> ().color = mrect[mrect.Count - 1].transform.Find ("T").GetComponent<SpriteRenderer> ().color;
 				Destroy (mrect[mrect.Count - 1]);
 				mrect [mrect.Count - 1] = txt;
@@ -245,12 +245,12 @@ public class PatternWalkwayWithLettersManager : SectionManager {
 		}
 
 
-        m_rocket = (GameObject)Instantiate (m_rocketPrefab);
+        m_rocket = Instantiate (m_rocketPrefab);
 		if (rectNum < 5) {
-			m_clickRect = (GameObject)Instantiate (m_clickPrefab);
+			m_clickRect = Instantiate (m_clickPrefab);
 		}
 		else {
-			m_clickRect = (GameObject)Instantiate (m_click1Prefab);
+			m_clickRect = Instantiate (m_click1Prefab);
 		}
 
 		// Slot objects are named "1" to rectNum in the panel prefab. Each gets a collider and a
@@ -272,7 +272,7 @@ public class PatternWalkwayWithLettersManager : SectionManager {
 			mrect [m_clickRectIndex [i-1]].transform.SetParent (m_clickRect.transform);
 		}
 
-		m_inputRect = (GameObject)Instantiate (m_inputPrefab);
+		m_inputRect = Instantiate (m_inputPrefab);
 		// The progress bar starts at zero width on x. ToFinish grows it back to 1.01 when the
 		// round is won.
 		m_inputRect.transform.Find ("1").localScale = new Vector3 (0, 1.01f, 1);
@@ -351,7 +351,7 @@ public class PatternWalkwayWithLettersManager : SectionManager {
                     {
                         T.GetComponent<SpriteRenderer>().material = m_rocket.GetComponent<SpriteRenderer>().material;
                     }
-                    GameObject bt = (GameObject)Instantiate(m_clickObj.transform.parent.gameObject);
+                    GameObject bt = Instantiate(m_clickObj.transform.parent.gameObject);
                     bt.name = m_clickObj.transform.parent.name;
                     Destroy(bt.transform.Find(m_clickObj.name).gameObject);
                     bt.transform.position = m_clickObj.transform.parent.position;
@@ -418,7 +418,7 @@ public class PatternWalkwayWithLettersManager : SectionManager {
                 {
                     T.GetComponent<SpriteRenderer>().material = m_rocket.GetComponent<SpriteRenderer>().material;
                 }
-                GameObject bt = (GameObject)Instantiate(sender.transform.parent.gameObject);
+                GameObject bt = Instantiate(sender.transform.parent.gameObject);
                 bt.name = sender.transform.parent.name;
                 Destroy(bt.transform.Find(sender.name).gameObject);
                 bt.transform.position = sender.transform.parent.position;
@@ -503,7 +503,7 @@ public class PatternWalkwayWithLettersManager : SectionManager {
                 rectNum ++;
                 if (T.name == (m_rectIndex[m_currentTest]).ToString() + "-" + rectNum.ToString())
                 {
-                    m_hideRectArray.Add((GameObject)Instantiate(T.gameObject));
+                    m_hideRectArray.Add(Instantiate(T.gameObject));
                     m_hideRectArray[m_hideRectArray.Count - 1].name = T.name;
                     m_hideRectArray[m_hideRectArray.Count - 1].transform.SetParent(m_rocket.transform);
                     m_hideRectArray[m_hideRectArray.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
@@ -530,7 +530,7 @@ public class PatternWalkwayWithLettersManager : SectionManager {
                         // at the same x.
                         if (m_currentLevel == 1)
                         {
-                            m_hideRectArray.Add((GameObject)Instantiate(T.gameObject));
+                            m_hideRectArray.Add(Instantiate(T.gameObject));
                             m_hideRectArray[m_hideRectArray.Count - 1].name = T.name;
                             m_hideRectArray[m_hideRectArray.Count - 1].transform.SetParent(m_rocket.transform);
                             m_hideRectArray[m_hideRectArray.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
@@ -556,7 +556,7 @@ public class PatternWalkwayWithLettersManager : SectionManager {
                         // positions qualify.
                         if (m_currentLevel == 3  && m_rectIndex[m_currentTest] != 1 && m_rectIndex[m_currentTest] != 4)
                         {
-                            m_hideRectArray.Add((GameObject)Instantiate(T.gameObject));
+                            m_hideRectArray.Add(Instantiate(T.gameObject));
                             m_hideRectArray[m_hideRectArray.Count - 1].name = T.name;
                             m_hideRectArray[m_hideRectArray.Count - 1].transform.SetParent(m_rocket.transform);
                             m_hideRectArray[m_hideRectArray.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
@@ -578,7 +578,7 @@ public class PatternWalkwayWithLettersManager : SectionManager {
                         if (m_currentLevel == 4 && m_rectIndex[m_currentTest] != 1 && m_rectIndex[m_currentTest] != 3)
                         {
 
-                            m_hideRectArray.Add((GameObject)Instantiate(T.gameObject));
+                            m_hideRectArray.Add(Instantiate(T.gameObject));
                             m_hideRectArray[m_hideRectArray.Count - 1].name = T.name;
                             m_hideRectArray[m_hideRectArray.Count - 1].transform.SetParent(m_rocket.transform);
                             m_hideRectArray[m_hideRectArray.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
@@ -836,7 +836,7 @@ public class PatternWalkwayWithLettersManager : SectionManager {
 					// From level 2 on, the fill copies the gap itself, made visible. At levels 0
 					// and 1 it copies the matching pick from the first repeat,
 					// m_clickRectArray[i].
-					m_clickRectArray.Add((GameObject)Instantiate(m_hideRectArray [m_clickRectArray.Count]));
+					m_clickRectArray.Add(Instantiate(m_hideRectArray [m_clickRectArray.Count]));
 					m_clickRectArray[m_clickRectArray.Count - 1].gameObject.SetActive(true);
 					m_clickRectArray[m_clickRectArray.Count - 1].GetComponent<SpriteRenderer>().enabled = true;
 					foreach (Transform T in m_clickRectArray[m_clickRectArray.Count - 1].transform) {
@@ -845,7 +845,7 @@ public class PatternWalkwayWithLettersManager : SectionManager {
 						}
 					}
 				} else {
-					m_clickRectArray.Add ((GameObject)Instantiate (m_clickRectArray [i]));
+					m_clickRectArray.Add (Instantiate (m_clickRectArray [i]));
 				}
 				m_clickRectArray[m_clickRectArray.Count - 1].transform.localScale = new Vector3 (1,1,1);
 				m_clickRectArray [m_clickRectArray.Count - 1].transform.SetParent (m_rocket.transform);
