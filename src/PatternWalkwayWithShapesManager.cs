@@ -121,7 +121,7 @@ public class PatternWalkwayWithShapesManager : SectionManager {
 		// Only the sprite is copied from the bundle prefab, so the scene's Background object keeps
 		// its own transform.
 		GameObject.Find("Background").GetComponent<SpriteRenderer> ().sprite = m_BKPrefab.GetComponent<SpriteRenderer> ().sprite;//通过代码换背景
-		GameObject pic1 = GameObject.Instantiate (m_BK1Prefab)as GameObject;
+		GameObject pic1 = GameObject.Instantiate (m_BK1Prefab);
 		pic1.transform.position = new Vector3(0, 5.6f);
 
 		if (ResourceManager.Instance.p_isMale) {
@@ -139,15 +139,15 @@ public class PatternWalkwayWithShapesManager : SectionManager {
 		m_duringAnimation = true;
 
 		List<GameObject> firstClickRectArray = new List<GameObject> ();
-		firstClickRectArray.Add (GameObject.Instantiate (m_leftRectPrefab.transform.Find (m_rectIndex [m_currentTest].ToString ()).gameObject) as GameObject);
+		firstClickRectArray.Add (GameObject.Instantiate (m_leftRectPrefab.transform.Find (m_rectIndex [m_currentTest].ToString ()).gameObject));
 		// The names "1" and "2" mark the left and right tile of the pattern; judge compares
 		// against these names, so renaming breaks the correctness check.
 		firstClickRectArray [0].name = "1";
-		firstClickRectArray.Add (GameObject.Instantiate (m_rightRectPrefab.transform.Find (m_rectIndex [m_currentTest].ToString ()).gameObject) as GameObject);
+		firstClickRectArray.Add (GameObject.Instantiate (m_rightRectPrefab.transform.Find (m_rectIndex [m_currentTest].ToString ()).gameObject));
 		firstClickRectArray [1].name = "2";
-		firstClickRectArray.Add (GameObject.Instantiate (m_errorRectPrefab.transform.Find (m_ErrorRectIndex [m_currentTest] [0].ToString ()).gameObject) as GameObject);
+		firstClickRectArray.Add (GameObject.Instantiate (m_errorRectPrefab.transform.Find (m_ErrorRectIndex [m_currentTest] [0].ToString ()).gameObject));
 		firstClickRectArray [2].name = "3";
-		firstClickRectArray.Add (GameObject.Instantiate (m_errorRectPrefab.transform.Find (m_ErrorRectIndex [m_currentTest] [1].ToString ()).gameObject) as GameObject);
+		firstClickRectArray.Add (GameObject.Instantiate (m_errorRectPrefab.transform.Find (m_ErrorRectIndex [m_currentTest] [1].ToString ()).gameObject));
 		firstClickRectArray [3].name = "4";
 	
 		// A fresh shuffle of the four choices happens only after a correct round; after a redo the
@@ -167,9 +167,9 @@ public class PatternWalkwayWithShapesManager : SectionManager {
 				}
 			}
 		}
-		m_rocket = GameObject.Instantiate (m_rocketPrefab) as GameObject;
+		m_rocket = GameObject.Instantiate (m_rocketPrefab);
 		
-		m_clickRect = GameObject.Instantiate (m_clickPrefab) as GameObject;
+		m_clickRect = GameObject.Instantiate (m_clickPrefab);
 		for(int i = 1 ; i < 5; i++ )
 		{
 			// Each slot object gets its collider and mouse handler, then is reparented under its
@@ -183,7 +183,7 @@ public class PatternWalkwayWithShapesManager : SectionManager {
 			firstClickRectArray[m_clickRectIndex[i-1]].transform.SetParent(m_clickRect.transform);
 
 		}
-		m_inputRect = GameObject.Instantiate (m_inputPrefab) as GameObject;
+		m_inputRect = GameObject.Instantiate (m_inputPrefab);
 		// The fill bar starts at zero width and ToFinish scales it to 1.01 to show the gap
 		// closing.
 		m_inputRect.transform.Find ("1").localScale = new Vector3 (0, 1.01f, 1);
@@ -269,7 +269,7 @@ public class PatternWalkwayWithShapesManager : SectionManager {
 					}
 					// The flying tile is a copy; the original stays in the row, faded to half
 					// alpha, and is restored when the pick resolves.
-					GameObject dragObj = GameObject.Instantiate (m_clickObj.transform.parent.gameObject) as GameObject;
+					GameObject dragObj = GameObject.Instantiate (m_clickObj.transform.parent.gameObject);
 					dragObj.name = m_clickObj.transform.parent.name;
 					// The copy drops its clickable slot child so it cannot receive mouse events
 					// itself.
@@ -312,7 +312,7 @@ public class PatternWalkwayWithShapesManager : SectionManager {
 				{
 					child.GetComponent<SpriteRenderer>().material = m_rocket.GetComponent<SpriteRenderer>().material;
 				}
-				GameObject dragObj = GameObject.Instantiate(sender.transform.parent.gameObject) as GameObject;
+				GameObject dragObj = GameObject.Instantiate(sender.transform.parent.gameObject);
 				dragObj.name = sender.transform.parent.name;
 				Destroy(dragObj.transform.Find(sender.name).gameObject);
 				dragObj.transform.position = sender.transform.parent.position;
@@ -371,13 +371,13 @@ public class PatternWalkwayWithShapesManager : SectionManager {
 			{
 				if(i % 2 == 0)
 				{
-					m_clickRectArray.Add (GameObject.Instantiate (m_leftRectPrefab.transform.Find (m_rectIndex [m_currentTest].ToString ()).gameObject) as GameObject);
+					m_clickRectArray.Add (GameObject.Instantiate (m_leftRectPrefab.transform.Find (m_rectIndex [m_currentTest].ToString ()).gameObject));
 					m_clickRectArray [i].name = "1";
 				}
 				
 				else
 				{
-					m_clickRectArray.Add (GameObject.Instantiate (m_rightRectPrefab.transform.Find (m_rectIndex [m_currentTest].ToString ()).gameObject) as GameObject);
+					m_clickRectArray.Add (GameObject.Instantiate (m_rightRectPrefab.transform.Find (m_rectIndex [m_currentTest].ToString ()).gameObject));
 					m_clickRectArray [i].name = "2";
 				}
 				
@@ -394,7 +394,7 @@ public class PatternWalkwayWithShapesManager : SectionManager {
 				//R for correct tile
 				if(m_setRectNum[m_currentTest] == i){
 
-                    m_tip = GameObject.Instantiate(m_tipPrefab) as GameObject;
+                    m_tip = GameObject.Instantiate(m_tipPrefab);
                     m_tip.transform.SetParent(m_rocket.transform);
 
                     m_tip.transform.position = new Vector3(m_clickRectArray[i].transform.position.x + m_clickRectArray[i].GetComponent<Renderer>().bounds.size.x/2,
@@ -563,10 +563,10 @@ public class PatternWalkwayWithShapesManager : SectionManager {
 		while(m_clickRectArray.Count < 8){
 			// Copies the first two tiles, left then right, and flies them in pairs from their
 			// slots in the choice row until eight tiles stand.
-			GameObject T1 = GameObject.Instantiate(m_clickRectArray[0]) as GameObject;
+			GameObject T1 = GameObject.Instantiate(m_clickRectArray[0]);
 			T1.transform.localScale = new Vector3(1, 1, 1);
 			T1.transform.position = m_clickRect.transform.Find(m_clickRectArray[0].name).position;
-			GameObject T2 = GameObject.Instantiate(m_clickRectArray[1]) as GameObject;
+			GameObject T2 = GameObject.Instantiate(m_clickRectArray[1]);
 			T2.transform.localScale = new Vector3(1, 1, 1);
 			T2.transform.position = m_clickRect.transform.Find(m_clickRectArray[1].name).position;
 
