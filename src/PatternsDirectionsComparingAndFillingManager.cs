@@ -229,14 +229,14 @@ public class PatternsDirectionsComparingAndFillingManager : SectionManager {
 		// Cell spacing is the sprite width less 0.02, and both the grid layout and the arrow moves
 		// use it.
 		m_rectSize = m_rectPrefab.GetComponent<Renderer>().bounds.size.x - 0.02f;
-		GameObject b = Instantiate (m_BK) as GameObject;
+		GameObject b = Instantiate (m_BK);
 		
 	}
 	
 	protected override void BuildSectionUI () {
 		
 		m_parent = new GameObject("Parent");
-		m_BKL = Instantiate (m_BKLPrefab) as GameObject;
+		m_BKL = Instantiate (m_BKLPrefab);
 		m_BKL.transform.position = new Vector3 (-6.4f, 0);
 		m_BKL.transform.SetParent(m_parent.transform);
 		// Cell name is j*10 + i + 1, where j is the column (x) and i is the row (y). This gives
@@ -245,7 +245,7 @@ public class PatternsDirectionsComparingAndFillingManager : SectionManager {
 		// together.
 		for (int j = 0; j < 10; j++) {
 			for (int i = 0; i < 10; i++) {
-				m_rect.Add(Instantiate (m_rectPrefab) as GameObject); 
+				m_rect.Add(Instantiate (m_rectPrefab)); 
 				m_rect[m_rect.Count -1].name = (j*10 + i + 1).ToString();
 				m_rect[m_rect.Count -1].transform.position = new Vector3 (-2.95f + j * m_rectSize, -5.35f + i * m_rectSize);
 				m_rect[m_rect.Count -1].transform.SetParent(m_parent.transform);
@@ -257,7 +257,7 @@ public class PatternsDirectionsComparingAndFillingManager : SectionManager {
 		}
 		
 		for (int i = 0; i < 4; i++) {
-			m_Button.Add(Instantiate (m_directionPrefab) as GameObject); 
+			m_Button.Add(Instantiate (m_directionPrefab)); 
 			m_Button[i].transform.position = new Vector3 (-7.095f + i%2 * 1.41f, 0.41f - i/2 * 1.41f);
 			m_Button[i].transform.SetParent(m_parent.transform);
 			m_Button[i].AddComponent<BoxCollider2D>();
@@ -275,7 +275,7 @@ public class PatternsDirectionsComparingAndFillingManager : SectionManager {
 		m_Button[3].name = "D";
 		m_Button[3].transform.Find("4").gameObject.SetActive(true);
 		
-		m_play = Instantiate (m_playPrefab) as GameObject;
+		m_play = Instantiate (m_playPrefab);
 		m_play.transform.SetParent(m_parent.transform);
 		m_play.transform.position = m_parent.transform.Find (m_Num1[m_currentTest].ToString()).position;
 		m_path.Add(m_parent.transform.Find (m_Num1[m_currentTest].ToString()).gameObject);
@@ -295,7 +295,7 @@ public class PatternsDirectionsComparingAndFillingManager : SectionManager {
 			}
 		}
 		
-		m_MuBiao = Instantiate (m_HongQiPrefab) as GameObject;
+		m_MuBiao = Instantiate (m_HongQiPrefab);
 		// The flag is parented to the last path cell. MoveRect1 detects arrival by comparing
 		// against that parent's name.
 		m_MuBiao.transform.position = m_path[m_path.Count -1].transform.position;
@@ -307,7 +307,7 @@ public class PatternsDirectionsComparingAndFillingManager : SectionManager {
 			m_clickNum = 3;
 			GameObject gameButton = null;
 			for (int i = 1; i <= 3; i++) {
-				gameButton = Instantiate (m_directionPrefab) as GameObject; 
+				gameButton = Instantiate (m_directionPrefab); 
 				gameButton.transform.position = new Vector3 (-4.2f, 2.5f - (i-1)*1);
 				gameButton.transform.SetParent(m_parent.transform);
 				gameButton.transform.Find(m_Num[m_currentTest][i-1].ToString()).gameObject.SetActive(true);
@@ -325,7 +325,7 @@ public class PatternsDirectionsComparingAndFillingManager : SectionManager {
 				gameButton.transform.localScale = new Vector3 (0.6f, 0.6f);
 			}
 			
-			m_WenHao = Instantiate (m_WenHaoPrefab) as GameObject; 
+			m_WenHao = Instantiate (m_WenHaoPrefab); 
 			m_WenHao.transform.SetParent(m_parent.transform);
 			m_WenHao.transform.position = new Vector3 (gameButton.transform.position.x, gameButton.transform.position.y - 1);
 			
@@ -333,7 +333,7 @@ public class PatternsDirectionsComparingAndFillingManager : SectionManager {
 		
 		// SetLine must run after m_path is filled, because it walks m_path.
 		SetLine(m_Num[m_currentTest]);
-		GameObject m_Lu = Instantiate (m_LuPrefab) as GameObject;
+		GameObject m_Lu = Instantiate (m_LuPrefab);
 		m_Lu.transform.position = new Vector3 (0, -7.55f);
 		m_Lu.transform.SetParent(m_parent.transform);
 		
@@ -441,7 +441,7 @@ public class PatternsDirectionsComparingAndFillingManager : SectionManager {
 		
 		// The clicked arrow is cloned, and the clone loses its collider and handler so it cannot
 		// be clicked again. The original stays in place for further picks.
-		m_moveRect = Instantiate (sender) as GameObject;
+		m_moveRect = Instantiate (sender);
 		m_moveRect.name = sender.name;
 		m_moveRect.transform.SetParent(m_parent.transform);
 		Destroy(m_moveRect.GetComponent<BoxCollider2D>());
