@@ -139,7 +139,7 @@ public class PerceptionOfTimeManager : SectionManager
 		m_parent=new GameObject("Parent");
 		
 		// first clock
-		m_time1=Instantiate(m_timePrefab)as GameObject;
+		m_time1=Instantiate(m_timePrefab);
 		m_time1.transform.SetParent(m_parent.transform);
 		m_time1.transform.position=new Vector3(-4,2.5f);
 		m_time1.transform.Find("enter").gameObject.SetActive(true);
@@ -147,20 +147,20 @@ public class PerceptionOfTimeManager : SectionManager
 		// hands, stay visible.
 		m_time1.GetComponent<SpriteRenderer>().enabled=false;
 		// second clock
-		m_time2=Instantiate(m_timePrefab)as GameObject;
+		m_time2=Instantiate(m_timePrefab);
 		m_time2.transform.position=new Vector3(4,2.5f);
 		m_time2.transform.SetParent(m_parent.transform);
 		
 		// generate clock hand
 		if(m_currentLevel!=0)
 		{
-			m_time1Minute=Instantiate(m_minutePrefab)as GameObject;
+			m_time1Minute=Instantiate(m_minutePrefab);
 			m_time1Minute.transform.position=m_time1.transform.position;
 			// A clockwise rotation is a negative z. The minute hand turns 6 degrees per minute and
 			// the hour hand 30 degrees per hour.
 			m_time1Minute.transform.eulerAngles=new Vector3(0,0,-m_minutes[m_currentTest]*6);
 			m_time1Minute.transform.SetParent(m_time1.transform);
-			m_time2Minute=Instantiate(m_minutePrefab)as GameObject;
+			m_time2Minute=Instantiate(m_minutePrefab);
 			m_time2Minute.transform.position=m_time2.transform.position;
 			m_time2Minute.transform.eulerAngles=new Vector3(0,0,-m_minutes1[m_currentTest]*6);
 			m_time2Minute.transform.SetParent(m_time2.transform);
@@ -168,11 +168,11 @@ public class PerceptionOfTimeManager : SectionManager
 		}
 		if(m_currentLevel!=1)
 		{
-			m_time1Hour=Instantiate(m_hourPrefab)as GameObject;
+			m_time1Hour=Instantiate(m_hourPrefab);
 			m_time1Hour.transform.position=m_time1.transform.position;
 			m_time1Hour.transform.eulerAngles=new Vector3(0,0,-m_hours[m_currentTest]*30);
 			m_time1Hour.transform.SetParent(m_time1.transform);
-			m_time2Hour=Instantiate(m_hourPrefab)as GameObject;
+			m_time2Hour=Instantiate(m_hourPrefab);
 			m_time2Hour.transform.position=m_time2.transform.position;
 			m_time2Hour.transform.eulerAngles=new Vector3(0,0,-m_hours1[m_currentTest]*30);
 			m_time2Hour.transform.SetParent(m_time2.transform);
@@ -181,13 +181,13 @@ public class PerceptionOfTimeManager : SectionManager
 		// objects for dragging
 		if(m_currentLevel!=1)
 		{
-			m_mouseHour=Instantiate(m_MouseHourPrefab)as GameObject;
+			m_mouseHour=Instantiate(m_MouseHourPrefab);
 			m_mouseHour.transform.position=new Vector3(0.25f,-2.5f);
 			m_mouseHour.transform.SetParent(m_parent.transform);
 		}
 		if(m_currentLevel!=0)
 		{
-			m_mouseMinute=Instantiate(m_MouseMinutePrefab)as GameObject;
+			m_mouseMinute=Instantiate(m_MouseMinutePrefab);
 			m_mouseMinute.transform.position=new Vector3(0.25f,-2.5f);
 			m_mouseMinute.transform.SetParent(m_parent.transform);
 		}
@@ -297,7 +297,7 @@ public class PerceptionOfTimeManager : SectionManager
 	void MouseEnter(GameObject sender)
 	{
 		if(!m_tip)
-			m_tip=Instantiate(m_tipPrefab)as GameObject;
+			m_tip=Instantiate(m_tipPrefab);
 		else
 			m_tip.SetActive(true);
 		if(m_mouseHour)
@@ -378,7 +378,7 @@ public class PerceptionOfTimeManager : SectionManager
 			{
 				// One copy of the clock's "H" marker is made per chosen hour. It is placed under
 				// its bar segment and later flown onto the first clock.
-				m_hoursIndex.Add(Instantiate(m_time1.transform.Find("H").gameObject)as GameObject);
+				m_hoursIndex.Add(Instantiate(m_time1.transform.Find("H").gameObject));
 				m_hoursIndex[m_hoursIndex.Count-1].transform.position=m_mouseHour.transform.Find(i+"").Find("enter").position;
 				m_hoursIndex[m_hoursIndex.Count-1].transform.position=new Vector3(m_hoursIndex[m_hoursIndex.Count-1].transform.position.x,m_hoursIndex[m_hoursIndex.Count-1].transform.position.y-1.15f);
 				m_hoursIndex[m_hoursIndex.Count-1].transform.SetParent(m_parent.transform);
@@ -392,7 +392,7 @@ public class PerceptionOfTimeManager : SectionManager
 		{
 			for(int i=1;i<=int.Parse(sender.name);++i)
 			{
-				m_minutesIndex.Add(Instantiate(m_time1.transform.Find("M").gameObject)as GameObject);
+				m_minutesIndex.Add(Instantiate(m_time1.transform.Find("M").gameObject));
 				m_minutesIndex[m_minutesIndex.Count-1].transform.position=m_mouseMinute.transform.Find(i+"").Find("enter").position;
 				m_minutesIndex[m_minutesIndex.Count-1].transform.position=new Vector3(m_minutesIndex[m_minutesIndex.Count-1].transform.position.x,m_minutesIndex[m_minutesIndex.Count-1].transform.position.y-1.55f);
 				m_minutesIndex[m_minutesIndex.Count-1].transform.SetParent(m_parent.transform);
@@ -593,7 +593,7 @@ public class PerceptionOfTimeManager : SectionManager
 			}
 			if(!m_tip)
 			{
-				m_tip=Instantiate(m_tipPrefab)as GameObject;
+				m_tip=Instantiate(m_tipPrefab);
 				m_tip.transform.SetParent(m_parent.transform);
 			}
 			else
@@ -620,7 +620,7 @@ public class PerceptionOfTimeManager : SectionManager
 			}
 			if(!m_tip1)
 			{
-				m_tip1=Instantiate(m_tipPrefab)as GameObject;
+				m_tip1=Instantiate(m_tipPrefab);
 				m_tip1.transform.SetParent(m_parent.transform);
 			}
 			else
@@ -649,7 +649,7 @@ public class PerceptionOfTimeManager : SectionManager
 		{
 			for(int i=1;i<=int.Parse(m_iosClickObj.name);++i)
 			{
-				m_hoursIndex.Add(Instantiate(m_time1.transform.Find("H").gameObject)as GameObject);
+				m_hoursIndex.Add(Instantiate(m_time1.transform.Find("H").gameObject));
 				m_hoursIndex[m_hoursIndex.Count-1].transform.position=m_mouseHour.transform.Find(i+"").Find("enter").position;
 				m_hoursIndex[m_hoursIndex.Count-1].transform.position=new Vector3(m_hoursIndex[m_hoursIndex.Count-1].transform.position.x,m_hoursIndex[m_hoursIndex.Count-1].transform.position.y-1.15f);
 				m_hoursIndex[m_hoursIndex.Count-1].transform.SetParent(m_parent.transform);
@@ -665,7 +665,7 @@ public class PerceptionOfTimeManager : SectionManager
 		{
 			for(int i=1;i<=int.Parse(m_iosClickObj1.name);++i)
 			{
-				m_minutesIndex.Add(Instantiate(m_time1.transform.Find("M").gameObject)as GameObject);
+				m_minutesIndex.Add(Instantiate(m_time1.transform.Find("M").gameObject));
 				m_minutesIndex[m_minutesIndex.Count-1].transform.position=m_mouseMinute.transform.Find(i+"").Find("enter").position;
 				m_minutesIndex[m_minutesIndex.Count-1].transform.position=new Vector3(m_minutesIndex[m_minutesIndex.Count-1].transform.position.x,m_minutesIndex[m_minutesIndex.Count-1].transform.position.y-1.55f);
 				m_minutesIndex[m_minutesIndex.Count-1].transform.SetParent(m_parent.transform);
