@@ -456,10 +456,10 @@ public class PerimeterSelectManager : SectionManager
         {
             m_MonsterTweenIst.Add(T.gameObject);
         }
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "PerimeterGround";
         m_Ground.transform.localPosition = new Vector3(0, -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y - 1.5f, 0f);
-        m_perimeterFunctionGot = Instantiate(m_perimeterFunctionGotPrefab) as GameObject;
+        m_perimeterFunctionGot = Instantiate(m_perimeterFunctionGotPrefab);
         m_perimeterFunctionGot.name = "PerimeterFunctionGot";
         m_perimeterFunctionGot.transform.position = Vector3.zero;
 
@@ -605,7 +605,7 @@ public class PerimeterSelectManager : SectionManager
         if ((m_Monster == null))
         {
 
-            m_Monster = Instantiate(m_MonsterPrefab) as GameObject;
+            m_Monster = Instantiate(m_MonsterPrefab);
             m_Monster.name = "Monster";
         }
         m_Monster.transform.position = m_measureTarget.transform.position;
@@ -636,7 +636,7 @@ public class PerimeterSelectManager : SectionManager
     }
     void InitTopPanel()
     {
-        m_TopPanel = Instantiate(m_TopPanelPrefab) as GameObject;
+        m_TopPanel = Instantiate(m_TopPanelPrefab);
         m_TopPanel.name = "TopPanel";
         m_TopPanel.transform.position = m_TopPanelGoalDot.transform.position;
         m_TopPanel.transform.Find("Text").localPosition = new Vector3(-0.5f, 0, 0);
@@ -670,7 +670,7 @@ public class PerimeterSelectManager : SectionManager
     /// </summary>
     void InitEquation(Vector3 Pos)
     {
-        m_EquationType = Instantiate(m_EquationTypePrefab) as GameObject;
+        m_EquationType = Instantiate(m_EquationTypePrefab);
         m_EquationType.name = "EquationType";
         m_EquationType.transform.position = Pos;
         switch (m_LevelTypes[m_currentTest])
@@ -757,7 +757,7 @@ public class PerimeterSelectManager : SectionManager
     }
     void InitFill()
     {
-        m_PerimeterFill = Instantiate(m_PerimeterTenFillPrefab) as GameObject;
+        m_PerimeterFill = Instantiate(m_PerimeterTenFillPrefab);
         m_PerimeterFill.transform.position = m_FillGoalDot.transform.position;
         m_PerimeterFill.name = "Fill";
         m_tenFillLift = m_PerimeterFill.transform.Find("LiftFill").gameObject;
@@ -775,7 +775,7 @@ public class PerimeterSelectManager : SectionManager
     /// </summary>
     void InitSelectButton()
     {
-        m_PerimeterSelectButton = Instantiate(m_PerimeterTenSelectButtonPrefab) as GameObject;
+        m_PerimeterSelectButton = Instantiate(m_PerimeterTenSelectButtonPrefab);
         m_PerimeterSelectButton.transform.position = m_SelectButtonGoalDot.transform.position;
         m_PerimeterSelectButton.name = "SelectButton";
         m_selectButtonManager = m_PerimeterSelectButton.transform.Find("ButtonManager").gameObject;
@@ -818,7 +818,7 @@ public class PerimeterSelectManager : SectionManager
 
     void InitFixRuler()
     {
-        m_fixRuler = Instantiate(m_fixRulerPrefab) as GameObject;
+        m_fixRuler = Instantiate(m_fixRulerPrefab);
         m_fixRuler.transform.position = m_FixRulerGoalDot.transform.position;
         m_fixRuler.name = "FixRuler";
     }
@@ -834,14 +834,14 @@ public class PerimeterSelectManager : SectionManager
         // m_fixRulerText, so InitMeasureBall must run first.
         if (m_fixRuler)
         {
-            m_measureFigure = Instantiate(m_perimeterMoveTextMeShPrefab) as GameObject;
+            m_measureFigure = Instantiate(m_perimeterMoveTextMeShPrefab);
             m_measureFigure.SetActive(false);
             m_measureFigure.transform.parent = m_fixRulerText.transform;
             m_measureFigure.transform.localPosition = Vector3.zero;
             m_measureFigure.GetComponent<TextMesh>().fontSize = 35;
         }
 
-        m_targetFirstFigureText = Instantiate(m_perimeterMoveTextMeShPrefab) as GameObject;
+        m_targetFirstFigureText = Instantiate(m_perimeterMoveTextMeShPrefab);
         m_targetFirstFigureText.SetActive(false);
         m_targetFirstFigureText.name = "FirstFigure";
         m_targetFirstFigureText.GetComponent<TextMesh>().color = new Color(0.22f, 0.47f, 0.82f, 1);
@@ -851,7 +851,7 @@ public class PerimeterSelectManager : SectionManager
         m_targetFirstFigureText.GetComponent<TextMesh>().text = m_perimeterFigure.transform.Find("FirstFigure").GetComponent<TextMesh>().text;
         m_targetFirstFigureTextNum = int.Parse(m_targetFirstFigureText.GetComponent<TextMesh>().text);
 
-        m_targetSecondFigureText = Instantiate(m_perimeterMoveTextMeShPrefab) as GameObject;
+        m_targetSecondFigureText = Instantiate(m_perimeterMoveTextMeShPrefab);
         m_targetSecondFigureText.SetActive(false);
         m_targetSecondFigureText.name = "SecondFigure";
         m_targetSecondFigureText.GetComponent<TextMesh>().color = new Color(0.22f, 0.47f, 0.82f, 1);
@@ -861,7 +861,7 @@ public class PerimeterSelectManager : SectionManager
         m_targetSecondFigureText.GetComponent<TextMesh>().text = m_perimeterFigure.transform.Find("SecondFigure").GetComponent<TextMesh>().text;
         m_targetSecondFigureTextNum = int.Parse(m_targetSecondFigureText.GetComponent<TextMesh>().text);
 
-        m_targetThirdFigureText = Instantiate(m_perimeterMoveTextMeShPrefab) as GameObject;
+        m_targetThirdFigureText = Instantiate(m_perimeterMoveTextMeShPrefab);
         m_targetThirdFigureText.SetActive(false);
         m_targetThirdFigureText.name = "ThirdFigure";
         m_targetThirdFigureText.GetComponent<TextMesh>().color = new Color(0.22f, 0.47f, 0.82f, 1);
@@ -873,7 +873,7 @@ public class PerimeterSelectManager : SectionManager
 
         if (m_TargetTypes[m_currentTest] == 4)
         {
-            m_targetFourthFigureText = Instantiate(m_perimeterMoveTextMeShPrefab) as GameObject;
+            m_targetFourthFigureText = Instantiate(m_perimeterMoveTextMeShPrefab);
             m_targetFourthFigureText.SetActive(false);
             m_targetFourthFigureText.name = "FourthFigure";
             m_targetFourthFigureText.GetComponent<TextMesh>().color = new Color(0.22f, 0.47f, 0.82f, 1); ;
@@ -894,7 +894,7 @@ public class PerimeterSelectManager : SectionManager
     }
     void InitMeasureBall()
     {
-        m_measureBall = Instantiate(m_measureBallPrefab) as GameObject;
+        m_measureBall = Instantiate(m_measureBallPrefab);
         m_measureBall.name = "MeasureBall";
         m_ball = m_measureBall.transform.Find("Ball").gameObject;
         m_measureBall.transform.position = new Vector3(m_fixRuler.transform.position.x - 6.25f, m_fixRuler.transform.position.y, m_fixRuler.transform.position.z);
@@ -920,7 +920,7 @@ public class PerimeterSelectManager : SectionManager
     }
     void InitLine(Vector3 Pos, float Size)
     {
-        m_measureLine = Instantiate(m_measureLinePrefab) as GameObject;
+        m_measureLine = Instantiate(m_measureLinePrefab);
         m_measureLine.transform.position = Pos;
         m_measureLine.name = "MeasureLine";
         m_blueLine = m_measureLine.transform.Find("BlueLine").gameObject;
@@ -940,11 +940,11 @@ public class PerimeterSelectManager : SectionManager
 
         if (m_TargetTypes[m_currentTest] == 3)
         {
-            m_measureTarget = Instantiate(m_perimeterThreetypeIst[m_Objects[m_currentTest]]) as GameObject;
+            m_measureTarget = Instantiate(m_perimeterThreetypeIst[m_Objects[m_currentTest]]);
         }
         else if (m_TargetTypes[m_currentTest] == 4)
         {
-            m_measureTarget = Instantiate(m_perimeterFourtypeIst[m_Objects[m_currentTest]]) as GameObject;
+            m_measureTarget = Instantiate(m_perimeterFourtypeIst[m_Objects[m_currentTest]]);
         }
         m_measureTarget.transform.position = m_TargetGoalDot.transform.position;
 
@@ -1326,7 +1326,7 @@ public class PerimeterSelectManager : SectionManager
         {
             m_buttonName.transform.Find("Click").gameObject.SetActive(false);
             m_buttonName.transform.Find("Rim").gameObject.SetActive(false);
-            m_SelectTenText = Instantiate(m_perimeterMoveTextMeShPrefab) as GameObject;
+            m_SelectTenText = Instantiate(m_perimeterMoveTextMeShPrefab);
             // fontSize is still the prefab value here, because it is set to 35 only afterwards.
             // The shift moves the tens digit left of the fill centre to leave room for the units
             // digit.
