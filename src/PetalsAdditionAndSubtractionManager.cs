@@ -135,7 +135,7 @@ public class PetalsAdditionAndSubtractionManager : SectionManager {
 	{
 		// InitGameVariables runs once per section, so all m_maxTest questions are drawn up front.
 		// Later tests only index into these arrays by m_currentTest.
-		m_bgForMenu = Instantiate(m_bgForMenuPrefab) as GameObject;
+		m_bgForMenu = Instantiate(m_bgForMenuPrefab);
 		m_currentLevel = GameController.Instance.currentLevel;
 		m_addendOne = new int[m_maxTest];
 		m_addendTen = new int[m_maxTest];
@@ -237,7 +237,7 @@ public class PetalsAdditionAndSubtractionManager : SectionManager {
 		ChangeiOSConfirmButton(false);
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_BGPrefab;
 		if (!m_walkingPath) {
-			m_walkingPath = Instantiate(m_walkingPathPrefab) as GameObject;
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 		} else {
 			// The walking path is kept between tests. MoveErrorObject and ShowFlowerButton slide
 			// it to y = -5.6, so it is put back to -7.5 here.
@@ -248,14 +248,14 @@ public class PetalsAdditionAndSubtractionManager : SectionManager {
 		m_fixedParent = new GameObject ("Parent");
 		//generate handred,ten and one objects
 		if(m_currentLevel == 0 ||(m_currentLevel==2 && m_tempRandom[m_currentTest] % 2 == 0)||(m_currentLevel ==3 && m_tempRandom[m_currentTest] % 2 != 0)){
-			m_hundred = Instantiate (m_hundredPrefab) as GameObject;	
-			m_ten = Instantiate (m_tenPrefab) as GameObject;	
-			m_one = Instantiate (m_onePrefab) as GameObject;		
+			m_hundred = Instantiate (m_hundredPrefab);	
+			m_ten = Instantiate (m_tenPrefab);	
+			m_one = Instantiate (m_onePrefab);		
 		}
 		else if(m_currentLevel == 1 ||(m_currentLevel==2 && m_tempRandom[m_currentTest]%2 != 0)||(m_currentLevel ==3 && m_tempRandom[m_currentTest]%2 == 0)){
-			m_hundred = Instantiate (m_subHundredPrefab) as GameObject;	
-			m_ten = Instantiate (m_subTenPrefab) as GameObject;	
-			m_one = Instantiate (m_subOnePrefab) as GameObject;		
+			m_hundred = Instantiate (m_subHundredPrefab);	
+			m_ten = Instantiate (m_subTenPrefab);	
+			m_one = Instantiate (m_subOnePrefab);		
 		}
 		// Only the ones column starts active for input. ShowFlowerButton later turns on the tens
 		// column and then the hundreds column, in that order.
@@ -281,12 +281,12 @@ public class PetalsAdditionAndSubtractionManager : SectionManager {
 		m_ten.transform.SetParent (m_fixedParent.transform);
 		m_one.transform.SetParent (m_fixedParent.transform);
 		//generate line and sub signal objects
-		m_line = Instantiate (m_linePrefab) as GameObject;		
+		m_line = Instantiate (m_linePrefab);		
 		if(m_currentLevel == 0 ||(m_currentLevel==2 && m_tempRandom[m_currentTest]%2 == 0)||(m_currentLevel ==3 &&m_tempRandom[m_currentTest] % 2 != 0)){
-			m_addSign = Instantiate(m_addPrefab) as GameObject;
+			m_addSign = Instantiate(m_addPrefab);
 		}
 		else if(m_currentLevel == 1 ||(m_currentLevel==2 && m_tempRandom[m_currentTest]%2 != 0)||(m_currentLevel ==3 && m_tempRandom[m_currentTest]%2 == 0)){
-			m_subSign = Instantiate(m_subPrefab) as GameObject;
+			m_subSign = Instantiate(m_subPrefab);
 		}
 			
 		//the position of parent adjust to have the sense of esthetics
@@ -313,7 +313,7 @@ public class PetalsAdditionAndSubtractionManager : SectionManager {
 			m_subSign.transform.SetParent (m_fixedParent.transform);
 		}
 		//generate tips object in game scene
-		m_tips = Instantiate(m_tipsPrefab) as GameObject;
+		m_tips = Instantiate(m_tipsPrefab);
 		m_tips.transform.SetParent (m_fixedParent.transform);
 		m_tips.SetActive (false);
 		//move Using Object when achieving the condition 
@@ -324,13 +324,13 @@ public class PetalsAdditionAndSubtractionManager : SectionManager {
 		// petals start at its centre. Example: the petal at i = 7 sits in row 1, column 2.
 		for (int i = 0; i < m_addendOne[m_currentTest]; i++) {
 			if(m_currentLevel == 0 ||(m_currentLevel==2 && m_tempRandom[m_currentTest]%2 == 0)||(m_currentLevel ==3 &&m_tempRandom[m_currentTest]%2 != 0)){
-				m_tempObj = Instantiate (m_petalPrefab) as GameObject;
+				m_tempObj = Instantiate (m_petalPrefab);
 				float verIndex = m_one.transform.Find ("TransparentUp").position.y + m_oY / 2 - m_oY / 2 / 2 / 2 - m_oY / 2 / 2 / 2 * (i / 5) - m_tempObj.GetComponent<Renderer>().bounds.size.y / 2+0.2f;
 				float horIndex =m_one.transform.Find ("TransparentUp").position.x-m_oX/2+m_oX/2/2/1.4f*(i%5)+m_tempObj.GetComponent<Renderer>().bounds.size.x*1.4f-0.6f;
 				m_tempObj.transform.position = new Vector3 (horIndex ,verIndex, 0);				
 			}
 			else if(m_currentLevel == 1 ||(m_currentLevel==2 &&m_tempRandom[m_currentTest]%2 != 0)||(m_currentLevel ==3 &&m_tempRandom[m_currentTest]%2 == 0)){
-				m_tempObj = Instantiate (m_subPetalPrefab) as GameObject;
+				m_tempObj = Instantiate (m_subPetalPrefab);
 				// Subtraction petals use a different prefab and are raised by 0.3 instead of the
 				// 0.2 used for addition petals.
 				float verIndex =m_one.transform.Find ("TransparentUp").position.y + 0.3f+ m_oY / 2 - m_oY / 2 / 2 / 2 - m_oY / 2 / 2 / 2 * (i / 5) - m_tempObj.GetComponent<Renderer>().bounds.size.y / 2;
@@ -346,13 +346,13 @@ public class PetalsAdditionAndSubtractionManager : SectionManager {
 		}
 		for (int i = 0; i < m_augendOne[m_currentTest]; i++) {
 			if(m_currentLevel == 0 ||(m_currentLevel==2 && m_tempRandom[m_currentTest]%2 == 0)||(m_currentLevel ==3 &&m_tempRandom[m_currentTest]%2 != 0)){
-				m_tempObj = Instantiate (m_petalPrefab) as GameObject;
+				m_tempObj = Instantiate (m_petalPrefab);
 				float verIndex = m_one.transform.Find ("TransparentUp").position.y - m_oY / 2 / 2 / 2 - m_oY / 2 / 2 / 2 * (i / 5) - m_tempObj.GetComponent<Renderer>().bounds.size.y / 2+0.2f;
 				float horIndex =m_one.transform.Find ("TransparentUp").position.x-m_oX/2+m_oX/2/2/1.4f*(i%5)+m_tempObj.GetComponent<Renderer>().bounds.size.x*1.4f-0.6f;
 				m_tempObj.transform.position = new Vector3 (horIndex,verIndex, 0);				
 			}
 			else if(m_currentLevel == 1 ||(m_currentLevel==2 && m_tempRandom[m_currentTest]%2 != 0)||(m_currentLevel ==3 &&m_tempRandom[m_currentTest]%2 == 0)){
-				m_tempObj = Instantiate (m_subPetalPrefab) as GameObject;
+				m_tempObj = Instantiate (m_subPetalPrefab);
 				float verIndex = m_one.transform.Find ("TransparentUp").position.y + 0.3f- m_oY / 2 / 2 / 2 - m_oY / 2 / 2 / 2 * (i / 5) - m_tempObj.GetComponent<Renderer>().bounds.size.y / 2 ;
 				float horIndex =m_one.transform.Find ("TransparentUp").position.x-m_oX/2+m_oX/2/2/1.4f*(i%5)+m_tempObj.GetComponent<Renderer>().bounds.size.x*1.4f-0.6f;
 				m_tempObj.transform.position = new Vector3 (horIndex ,verIndex, 0);				
@@ -365,7 +365,7 @@ public class PetalsAdditionAndSubtractionManager : SectionManager {
 		// Tens flowers and hundreds bundles are laid out three per row: i % 3 picks the column and
 		// i / 3 the row, with 0.15 padding inside each cell.
 		for (int i = 0; i < m_addendTen[m_currentTest]; i++) {
-			m_tempObj = Instantiate (m_flowerPrefab) as GameObject;
+			m_tempObj = Instantiate (m_flowerPrefab);
 			float verIndex =m_ten.transform.Find ("TransparentUp").position.y + m_tY / 2 - (m_tY / 2 /3/ 2 + 0.15f)-(m_tY / 2/3 - 0.15f)*(i/3);
 			float horIndex =m_ten.transform.Find ("TransparentUp").position.x - m_tX/2+(m_tX / 3/ 2 + 0.15f)+(m_tX / 3 - 0.15f)*(i%3);
 			m_tempObj.transform.position = new Vector3 (horIndex, verIndex, 0);
@@ -374,7 +374,7 @@ public class PetalsAdditionAndSubtractionManager : SectionManager {
 			m_tempObj.transform.SetParent(m_removeParent.transform);
 		}
 		for (int i = 0; i < m_augendTen[m_currentTest]; i++) {
-			m_tempObj = Instantiate (m_flowerPrefab) as GameObject;
+			m_tempObj = Instantiate (m_flowerPrefab);
 			float verIndex =m_ten.transform.Find ("TransparentUp").position.y - (m_tY/2 /3/ 2 +0.15f)-(m_tY / 2/3 - 0.15f)*(i/3);
 			float horIndex =m_ten.transform.Find ("TransparentUp").position.x -m_tX/2+(m_tX / 3/ 2 +0.15f)+(m_tX / 3- 0.15f)*(i%3);
 			m_tempObj.transform.position = new Vector3 (horIndex, verIndex, 0);
@@ -383,7 +383,7 @@ public class PetalsAdditionAndSubtractionManager : SectionManager {
 			m_tempObj.transform.SetParent(m_removeParent.transform);
 		}
 		for (int i = 0; i < m_addendHundred[m_currentTest]; i++) {
-			m_tempObj = Instantiate (m_flowerBindPrefab) as GameObject;
+			m_tempObj = Instantiate (m_flowerBindPrefab);
 			float verIndex = m_hundred.transform.Find ("TransparentUp").position.y  + m_hY / 2 - (m_hY / 2 /3/ 2 + 0.15f)-(m_hY / 2/3 - 0.15f)*(i/3);
 			float horIndex = m_hundred.transform.Find ("TransparentUp").position.x-m_hX/2+(m_hX / 3/ 2 + 0.15f)+(m_hX / 3- 0.15f)*(i%3);
 			m_tempObj.transform.position = new Vector3 (horIndex, verIndex, 0);
@@ -393,7 +393,7 @@ public class PetalsAdditionAndSubtractionManager : SectionManager {
 		}
 		
 		for (int i = 0; i < m_augendHundred[m_currentTest]; i++) {
-			m_tempObj = Instantiate (m_flowerBindPrefab) as GameObject;
+			m_tempObj = Instantiate (m_flowerBindPrefab);
 			float verIndex = m_hundred.transform.Find ("TransparentUp").position.y   - (m_hY / 2 /3/ 2 +0.15f)-(m_hY / 2/3 - 0.15f)*(i/3);
 			float horIndex = m_hundred.transform.Find ("TransparentUp").position.x -m_hX/2+(m_hX / 3/ 2 +0.15f)+(m_hX / 3- 0.15f)*(i%3);
 			m_tempObj.transform.position = new Vector3 (horIndex, verIndex, 0);
