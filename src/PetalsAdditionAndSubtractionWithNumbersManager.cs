@@ -251,7 +251,7 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 	protected override void InitGameVariables() {
 
 		/*------非第8關之後所添加的------*/
-		m_bgForMenu = (GameObject)Instantiate (m_bgForMenuPrefab);
+		m_bgForMenu = Instantiate (m_bgForMenuPrefab);
 
 		// Level decides the operation. Level 0 is always addition and level 1 always subtraction.
 		// Levels 2 and 3 mix the two per question using the parity of m_tempRandom.
@@ -376,7 +376,7 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 
 		//載入步道和裡面的所有物件
 		if ((bool)m_walkingPath == false) {
-			m_walkingPath = (GameObject)Instantiate (m_walkingPathPrefab);
+			m_walkingPath = Instantiate (m_walkingPathPrefab);
 		}
 		else {
 			m_walkingPath.transform.position = new Vector3 (0.0f, -7.5f, 0f);
@@ -386,13 +386,13 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 		// of the question at once.
 		m_fixedParent = new GameObject ("Parent");
 		if (m_currentLevel == 0 || m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 == 0 || m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 != 0) {
-			m_hundred = (GameObject)Instantiate (m_hundredPrefab);	//百
-			m_ten = (GameObject)Instantiate (m_tenPrefab);			//十
-			m_one = (GameObject)Instantiate (m_onePrefab);			//個
+			m_hundred = Instantiate (m_hundredPrefab);	//百
+			m_ten = Instantiate (m_tenPrefab);			//十
+			m_one = Instantiate (m_onePrefab);			//個
 		} else if (m_currentLevel == 1 || m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 != 0 || m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 == 0) {
-			m_hundred = (GameObject)Instantiate (m_subHundredPrefab);	//百
-			m_ten = (GameObject)Instantiate (m_subTenPrefab);			//十
-			m_one = (GameObject)Instantiate (m_subOnePrefab);			//個
+			m_hundred = Instantiate (m_subHundredPrefab);	//百
+			m_ten = Instantiate (m_subTenPrefab);			//十
+			m_one = Instantiate (m_subOnePrefab);			//個
 		}
 		// Only the ones board starts interactive. ShowFlowerButton switches these same children on
 		// for the tens and hundreds boards as each stage is passed.
@@ -417,11 +417,11 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 		m_hundred.transform.SetParent (m_fixedParent.transform);
 		m_ten.transform.SetParent (m_fixedParent.transform);
 		m_one.transform.SetParent (m_fixedParent.transform);
-		m_line = (GameObject)Instantiate (m_linePrefab);						//直線
+		m_line = Instantiate (m_linePrefab);						//直線
 		if (m_currentLevel == 0 || m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 == 0 || m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 != 0) {
-			m_addSign = (GameObject)Instantiate (m_addPrefab);							//加號
+			m_addSign = Instantiate (m_addPrefab);							//加號
 		} else if (m_currentLevel == 1 || m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 != 0 || m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 == 0) {
-			m_subSign = (GameObject)Instantiate (m_subPrefab);							//減號
+			m_subSign = Instantiate (m_subPrefab);							//減號
 		}
 
 		// Y of the dividing line, placed in the gap between the bottom of the upper ones board and
@@ -446,7 +446,7 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 
 		// One tip bubble is shared by all three boards. It is repositioned to the active board's
 		// lower corner each time it is shown.
-		m_tips = (GameObject)Instantiate (m_tipsPrefab);							//Tips
+		m_tips = Instantiate (m_tipsPrefab);							//Tips
 		m_tips.transform.SetParent (m_fixedParent.transform);
 		m_tips.SetActive (false);
 
@@ -459,9 +459,9 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 		// first petal, so a zero digit produces no label.
 		for (int i = 0; i < m_addendOne [m_currentTest]; i++) {
 			if (m_currentLevel == 0 || m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 == 0 || m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 != 0) {
-				temp = (GameObject)Instantiate (m_petalPrefab);
+				temp = Instantiate (m_petalPrefab);
 			} else if (m_currentLevel == 1 || m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 != 0 || m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 == 0) {
-				temp = (GameObject)Instantiate (m_subPetalPrefab);
+				temp = Instantiate (m_subPetalPrefab);
 			}
 			// The first number's petals sit in the upper half of the ones board. The second
 			// number's (below) sit just under its middle.
@@ -472,7 +472,7 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 			m_addendOneArray.Add (temp);
 			temp.transform.SetParent (m_removeParent.transform);
 			if (i == 0) {
-				m_addendOneNum = (GameObject)Instantiate (m_textPrefab);
+				m_addendOneNum = Instantiate (m_textPrefab);
 				m_addendOneNum.transform.SetParent (m_removeParent.transform);
 				m_addendOneNum.GetComponent<TextMesh> ().text = m_addendOne [m_currentTest].ToString ();
 				// Labels use fixed heights: 3.29 for the first number's row and 0.43 for the
@@ -482,9 +482,9 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 		}
 		for (int i = 0; i < m_augendOne [m_currentTest]; i++) {
 			if (m_currentLevel == 0 || m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 == 0 || m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 != 0) {
-				temp = (GameObject)Instantiate (m_petalPrefab);
+				temp = Instantiate (m_petalPrefab);
 			} else if (m_currentLevel == 1 || m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 != 0 || m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 == 0) {
-				temp = (GameObject)Instantiate (m_subPetalPrefab);
+				temp = Instantiate (m_subPetalPrefab);
 			}
 			float MovePosY = m_one.transform.Find ("TransparentUp").position.y - m_oY / 2 / 2 / 2 - temp.GetComponent<Renderer> ().bounds.size.y / 2;
 			float MovePosX = m_one.transform.Find ("TransparentUp").position.x;
@@ -493,14 +493,14 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 			m_augendOneArray.Add (temp);
 			temp.transform.SetParent (m_removeParent.transform);
 			if (i == 0) {
-				m_augendOneNum = (GameObject)Instantiate (m_textPrefab);
+				m_augendOneNum = Instantiate (m_textPrefab);
 				m_augendOneNum.transform.SetParent (m_removeParent.transform);
 				m_augendOneNum.GetComponent<TextMesh> ().text = m_augendOne [m_currentTest].ToString ();
 				m_augendOneNum.transform.position = new Vector3 (temp.transform.position.x - temp.GetComponent<Renderer> ().bounds.size.x * 1.2f + 0.3f, 0.43f, 0f);
 			}
 		}
 		for (int i = 0; i < m_addendTen [m_currentTest]; i++) {
-			temp = (GameObject)Instantiate (m_flowerPrefab);
+			temp = Instantiate (m_flowerPrefab);
 			// Tens are whole flowers on the tens board. The 0.25 nudge is applied to both rows, so
 			// they line up.
 			float MovePosY = m_ten.transform.Find ("TransparentUp").position.y + m_tY / 2 - (m_tY / 2 / 3 / 2 + 0.15f);
@@ -510,14 +510,14 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 			m_addendTenArray.Add (temp);
 			temp.transform.SetParent (m_removeParent.transform);
 			if (i == 0) {
-				m_addendTenNum = (GameObject)Instantiate (m_textPrefab);
+				m_addendTenNum = Instantiate (m_textPrefab);
 				m_addendTenNum.transform.SetParent (m_removeParent.transform);
 				m_addendTenNum.GetComponent<TextMesh> ().text = m_addendTen [m_currentTest].ToString ();
 				m_addendTenNum.transform.position = new Vector3 (temp.transform.position.x - temp.GetComponent<Renderer> ().bounds.size.x / 1.65f, 3.29f, 0f);
 			}
 		}
 		for (int i = 0; i < m_augendTen [m_currentTest]; i++) {
-			temp = (GameObject)Instantiate (m_flowerPrefab);
+			temp = Instantiate (m_flowerPrefab);
 			float MovePosY = m_ten.transform.Find ("TransparentUp").position.y - (m_tY / 2 / 3 / 2 + 0.15f);
 			float MovePosX = m_ten.transform.Find ("TransparentUp").position.x + 0.25f;
 			temp.transform.position = new Vector3 (MovePosX, MovePosY, 0f);
@@ -525,7 +525,7 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 			m_augendTenArray.Add (temp);
 			temp.transform.SetParent (m_removeParent.transform);
 			if (i == 0) {
-				m_augendTenNum = (GameObject)Instantiate (m_textPrefab);
+				m_augendTenNum = Instantiate (m_textPrefab);
 				m_augendTenNum.transform.SetParent (m_removeParent.transform);
 				m_augendTenNum.GetComponent<TextMesh> ().text = m_augendTen [m_currentTest].ToString ();
 				m_augendTenNum.transform.position = new Vector3 (temp.transform.position.x - temp.GetComponent<Renderer> ().bounds.size.x / 1.65f, 0.43f, 0f);
@@ -534,7 +534,7 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 		// Hundreds use the bound-bouquet prefab, raised by 0.2 in both rows. MoveAddendNum and
 		// MoveAugendNum add the same 0.2 when they lay out the grid.
 		for (int i = 0; i < m_addendHundred [m_currentTest]; i++) {
-			temp = (GameObject)Instantiate (m_flowerBindPrefab);
+			temp = Instantiate (m_flowerBindPrefab);
             float MovePosY = m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2 - (m_hY / 2 / 3 / 2 + 0.15f) - 0.25f;
 			float MovePosX = m_hundred.transform.Find ("TransparentUp").position.x;
 			temp.transform.position = new Vector3 (MovePosX, MovePosY + 0.2f, 0f);
@@ -542,14 +542,14 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 			m_addendHundredArray.Add (temp);
 			temp.transform.SetParent (m_removeParent.transform);
 			if (i == 0) {
-				m_addendHundredNum = (GameObject)Instantiate (m_textPrefab);
+				m_addendHundredNum = Instantiate (m_textPrefab);
 				m_addendHundredNum.transform.SetParent (m_removeParent.transform);
 				m_addendHundredNum.GetComponent<TextMesh> ().text = m_addendHundred [m_currentTest].ToString ();
 				m_addendHundredNum.transform.position = new Vector3 (temp.transform.position.x - temp.GetComponent<Renderer> ().bounds.size.x / 1.25f, 3.29f, 0f);
 			}
 		}
 		for (int i = 0; i < m_augendHundred [m_currentTest]; i++) {
-			temp = (GameObject)Instantiate (m_flowerBindPrefab);
+			temp = Instantiate (m_flowerBindPrefab);
 			float MovePosY = m_hundred.transform.Find ("TransparentUp").position.y - (m_hY / 2 / 3 / 2 + 0.15f) - 0.25f;
 			float MovePosX = m_hundred.transform.Find ("TransparentUp").position.x;
 			temp.transform.position = new Vector3 (MovePosX, MovePosY + 0.2f, 0f);
@@ -557,7 +557,7 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 			m_augendHundredArray.Add (temp);
 			temp.transform.SetParent (m_removeParent.transform);
 			if (i == 0) {
-				m_augendHundredNum = (GameObject)Instantiate (m_textPrefab);
+				m_augendHundredNum = Instantiate (m_textPrefab);
 				m_augendHundredNum.transform.SetParent (m_removeParent.transform);
 				m_augendHundredNum.GetComponent<TextMesh> ().text = m_augendHundred [m_currentTest].ToString ();
 				m_augendHundredNum.transform.position = new Vector3 (temp.transform.position.x - temp.GetComponent<Renderer> ().bounds.size.x / 1.25f, 0.43f, 0f);
@@ -1154,13 +1154,13 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 			// renderer off and its colour at 40 % alpha, marking where it came from.
 			for (int i = 0; i < m_addendOneArray.Count; i++) {
 				m_addendOneArray [i].GetComponent<SpriteRenderer> ().enabled = false;
-				m_moveFlowerArray.Add ((GameObject)Instantiate (m_addendOneArray [i]));
+				m_moveFlowerArray.Add (Instantiate (m_addendOneArray [i]));
 				m_addendOneArray [i].transform.Find (m_color [m_currentTest]).GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, 0.4f);
 				m_moveFlowerArray [i].transform.SetParent (m_removeParent.transform);
 			}
 			for (int i = 0; i < m_augendOneArray.Count; i++) {
 				m_augendOneArray [i].GetComponent<SpriteRenderer> ().enabled = false;
-				m_moveFlowerArray.Add ((GameObject)Instantiate (m_augendOneArray [i]));
+				m_moveFlowerArray.Add (Instantiate (m_augendOneArray [i]));
 				m_augendOneArray [i].transform.Find (m_color [m_currentTest]).GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, 0.4f);
 				m_moveFlowerArray [m_moveFlowerArray.Count - 1].transform.SetParent (m_removeParent.transform);
 			}
@@ -1334,13 +1334,13 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 		if (m_currentLevel == 0 || m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 == 0 || m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 != 0) {
 			for (int i = 0; i < m_addendTenArray.Count; i++) {
 				m_addendTenArray [i].GetComponent<SpriteRenderer> ().enabled = false;
-				m_moveFlowerArray.Add ((GameObject)Instantiate (m_addendTenArray [i]));
+				m_moveFlowerArray.Add (Instantiate (m_addendTenArray [i]));
 				m_addendTenArray [i].transform.Find (m_color [m_currentTest]).GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, 0.4f);
 				m_moveFlowerArray [i].transform.SetParent (m_removeParent.transform);
 			}
 			for (int i = 0; i < m_augendTenArray.Count; i++) {
 				m_augendTenArray [i].GetComponent<SpriteRenderer> ().enabled = false;
-				m_moveFlowerArray.Add ((GameObject)Instantiate (m_augendTenArray [i]));
+				m_moveFlowerArray.Add (Instantiate (m_augendTenArray [i]));
 				m_augendTenArray [i].transform.Find (m_color [m_currentTest]).GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, 0.4f);
 				m_moveFlowerArray [m_moveFlowerArray.Count - 1].transform.SetParent (m_removeParent.transform);
 			}
@@ -1499,13 +1499,13 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 		if (m_currentLevel == 0 || m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 == 0 || m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 != 0) {
 			for (int i = 0; i < m_addendHundredArray.Count; i++) {
 				m_addendHundredArray [i].GetComponent<SpriteRenderer> ().enabled = false;
-				m_moveFlowerArray.Add ((GameObject)Instantiate (m_addendHundredArray [i]));
+				m_moveFlowerArray.Add (Instantiate (m_addendHundredArray [i]));
 				m_addendHundredArray [i].transform.Find (m_color [m_currentTest]).GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, 0.4f);
 				m_moveFlowerArray [i].transform.SetParent (m_removeParent.transform);
 			}
 			for (int i = 0; i < m_augendHundredArray.Count; i++) {
 				m_augendHundredArray [i].GetComponent<SpriteRenderer> ().enabled = false;
-				m_moveFlowerArray.Add ((GameObject)Instantiate (m_augendHundredArray [i]));
+				m_moveFlowerArray.Add (Instantiate (m_augendHundredArray [i]));
 				m_augendHundredArray [i].transform.Find (m_color [m_currentTest]).GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, 0.4f);
 				m_moveFlowerArray [m_moveFlowerArray.Count - 1].transform.SetParent (m_removeParent.transform);
 			}
@@ -1651,7 +1651,7 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 					iTween.MoveTo (m_addendTenNum, iTween.Hash ("x", m_ten.transform.position.x + 0.2f, 
 						"y", m_ten.transform.Find ("TransparentUp").position.y + m_tY / 2 + 0.5f, "easeType", "linear", "time", 0.5));
 					yield return new WaitForSeconds (0.5f);
-					m_OneFlowerToZero = (GameObject)Instantiate (m_OneFlowerToZeroPrefab);
+					m_OneFlowerToZero = Instantiate (m_OneFlowerToZeroPrefab);
 					m_OneFlowerToZero.transform.position = new Vector3 (m_ten.transform.position.x, m_ten.transform.Find ("TransparentUp").position.y + m_tY / 2 - 0.5f, 0);
 					for (int i = 0; i < 6; i++) {
 						m_OneFlowerToZero.transform.Find (i.ToString ()).gameObject.SetActive (true);
@@ -1695,7 +1695,7 @@ public class PetalsAdditionAndSubtractionWithNumbersManager : SectionManager {
 				iTween.MoveTo (m_addendHundredNum, iTween.Hash ("x", m_hundred.transform.position.x + 0.2f, 
 					"y", m_hundred.transform.Find ("TransparentUp").position.y + m_tY / 2 + 0.5f, "easeType", "linear", "time", 0.5));
 				yield return new WaitForSeconds (0.5f);
-				m_OneFlowerToZero = (GameObject)Instantiate (m_OneFlowerToZeroPrefab);
+				m_OneFlowerToZero = Instantiate (m_OneFlowerToZeroPrefab);
 				m_OneFlowerToZero.transform.position = new Vector3 (m_hundred.transform.position.x, m_hundred.transform.Find ("TransparentUp").position.y + m_tY / 2 - 0.5f, 0);
 				for (int i = 0; i < 6; i++) {
 					m_OneFlowerToZero.transform.Find (i.ToString ()).gameObject.SetActive (true);
