@@ -120,7 +120,7 @@ public class PetalsAdditionAndSubtractionsManager : SectionManager
 
     protected override void InitGameVariables ()
     {
-        m_bgForMenu = Instantiate (m_bgForMenuPrefab) as GameObject;
+        m_bgForMenu = Instantiate (m_bgForMenuPrefab);
 
         m_currentLevel = GameController.Instance.currentLevel;
         
@@ -240,7 +240,7 @@ public class PetalsAdditionAndSubtractionsManager : SectionManager
         
         // 创建水路
         if (!m_walkingPath) {
-            m_walkingPath = Instantiate (m_walkingPathPrefab) as GameObject;
+            m_walkingPath = Instantiate (m_walkingPathPrefab);
         } else {
             m_walkingPath.transform.position = new Vector3 (0.0f, -7.5f, 0.0f);
         }
@@ -253,14 +253,14 @@ public class PetalsAdditionAndSubtractionsManager : SectionManager
         // Move*Petals coroutines look up.
         if (m_currentLevel == 0 || (m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 == 0) ||
             (m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 != 0)) {
-            m_hundred = Instantiate (m_hundredPrefab) as GameObject;
-            m_ten = Instantiate (m_tenPrefab) as GameObject;
-            m_one = Instantiate (m_onePrefab) as GameObject;
+            m_hundred = Instantiate (m_hundredPrefab);
+            m_ten = Instantiate (m_tenPrefab);
+            m_one = Instantiate (m_onePrefab);
         } else if (m_currentLevel == 1 || (m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 != 0) ||
                    (m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 == 0)) {
-            m_hundred = Instantiate (m_subHundredPrefab) as GameObject;
-            m_ten = Instantiate (m_subTenPrefab) as GameObject;
-            m_one = Instantiate (m_subOnePrefab) as GameObject;
+            m_hundred = Instantiate (m_subHundredPrefab);
+            m_ten = Instantiate (m_subTenPrefab);
+            m_one = Instantiate (m_subOnePrefab);
         }
         
         // Only the ones vase is active for input at the start. ShowFlowerButton enables the tens
@@ -290,14 +290,14 @@ public class PetalsAdditionAndSubtractionsManager : SectionManager
         m_one.transform.SetParent (m_fixedParent.transform);
 
         // 加号与横线
-        m_line = Instantiate (m_linePrefab) as GameObject;
+        m_line = Instantiate (m_linePrefab);
         
         if (m_currentLevel == 0 || (m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 == 0) ||
             (m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 != 0)) {
-            m_addSign = Instantiate (m_addPrefab) as GameObject;
+            m_addSign = Instantiate (m_addPrefab);
         } else if (m_currentLevel == 1 || (m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 != 0) ||
             (m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 == 0)) {
-            m_subSign = Instantiate (m_subPrefab) as GameObject;
+            m_subSign = Instantiate (m_subPrefab);
         }
         
         // 计算每个物体的坐标
@@ -334,7 +334,7 @@ public class PetalsAdditionAndSubtractionsManager : SectionManager
         }
         
         // 提示语
-        m_tips = Instantiate (m_tipsPrefab) as GameObject;
+        m_tips = Instantiate (m_tipsPrefab);
         m_tips.transform.SetParent (m_fixedParent.transform);
         m_tips.SetActive (false);
         
@@ -347,7 +347,7 @@ public class PetalsAdditionAndSubtractionsManager : SectionManager
         for (int i = 0; i < m_addendOne[m_currentTest]; i++) {
             if (m_currentLevel == 0 || (m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 == 0) ||
                 (m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 != 0)) {
-                g = Instantiate (m_petalPrefab) as GameObject;
+                g = Instantiate (m_petalPrefab);
                 float m_oy = (m_one.transform.Find ("TransparentUp").position.y + m_oY / 2) - (m_oY / 2) / 2 / 2 -
                 (m_oY / 2) / 2 / 2 * (i / 5) - g.GetComponent<Renderer> ().bounds.size.y / 2 + 0.2f;
                 float m_ox = m_one.transform.Find ("TransparentUp").position.x - m_oX / 2 + (m_oX / 2) / 2 / 1.4f * (i % 5) +
@@ -356,7 +356,7 @@ public class PetalsAdditionAndSubtractionsManager : SectionManager
             } else if (m_currentLevel == 1 || (m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 != 0) ||
                        (m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 == 0)) {
                 // Subtraction petals are raised by 0.3 compared with addition petals.
-                g = Instantiate (m_subPetalPrefab) as GameObject;
+                g = Instantiate (m_subPetalPrefab);
                 float m_oy = (m_one.transform.Find ("TransparentUp").position.y + 0.3f + m_oY / 2) - (m_oY / 2) / 2 / 2 -
                     (m_oY / 2) / 2 / 2 * (i / 5) -  g.GetComponent<Renderer> ().bounds.size.y / 2;
                 float m_ox = m_one.transform.Find ("TransparentUp").position.x - m_oX / 2 + (m_oX / 2) / 2 / 1.4f * (i % 5) +
@@ -370,7 +370,7 @@ public class PetalsAdditionAndSubtractionsManager : SectionManager
         for (int i = 0; i < m_augendOne[m_currentTest]; i++) {
             if (m_currentLevel == 0 || (m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 == 0) ||
                 (m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 != 0)) {
-                g = Instantiate (m_petalPrefab) as GameObject;
+                g = Instantiate (m_petalPrefab);
                 float m_oy = (m_one.transform.Find ("TransparentUp").position.y) - (m_oY / 2) / 2 / 2 -
                     (m_oY / 2) / 2 / 2 * (i / 5) - g.GetComponent<Renderer> ().bounds.size.y / 2;
                 float m_ox = m_one.transform.Find ("TransparentUp").position.x - m_oX / 2 + (m_oX / 2) / 2 / 1.4f * (i % 5) +
@@ -378,7 +378,7 @@ public class PetalsAdditionAndSubtractionsManager : SectionManager
                 g.transform.position = new Vector3 (m_ox, m_oy, 0.0f);
             } else if (m_currentLevel == 1 || (m_currentLevel == 2 && m_tempRandom [m_currentTest] % 2 != 0) ||
                        (m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 == 0)) {
-                g = Instantiate (m_subPetalPrefab) as GameObject;
+                g = Instantiate (m_subPetalPrefab);
                 float m_oy = m_one.transform.Find ("TransparentUp").position.y + 0.3f - (m_oY / 2) / 2 / 2 -
                     (m_oY / 2) / 2 / 2 * (i / 5) - g.GetComponent<Renderer> ().bounds.size.y / 2;
                 float m_ox = m_one.transform.Find ("TransparentUp").position.x - m_oX / 2 + (m_oX / 2) / 2 / 1.4f * (i % 5) +
@@ -393,7 +393,7 @@ public class PetalsAdditionAndSubtractionsManager : SectionManager
         // Tens flowers and hundreds binds use a three-column grid: column i % 3, row i / 3. For
         // example, the 4th flower (i = 3) goes to row 1, column 0.
         for (int i = 0; i < m_addendTen[m_currentTest]; i++) {
-            g = Instantiate (m_flowerPrefab) as GameObject;
+            g = Instantiate (m_flowerPrefab);
             float m_ty = (m_ten.transform.Find ("TransparentUp").position.y + m_tY / 2) - (m_tY / 2 / 3 / 2 + 0.15f) - 
                 (m_tY / 6 - 0.15f) * (i / 3);
             float m_tx = m_ten.transform.Find ("TransparentUp").position.x - m_tX / 2 + (m_tX / 6 + 0.15f) +
@@ -404,7 +404,7 @@ public class PetalsAdditionAndSubtractionsManager : SectionManager
             g.transform.SetParent (m_removeParent.transform);
         }
         for (int i = 0; i < m_augendTen[m_currentTest]; i++) {
-            g = Instantiate (m_flowerPrefab) as GameObject;
+            g = Instantiate (m_flowerPrefab);
             float m_ty = (m_ten.transform.Find ("TransparentUp").position.y) - (m_tY / 2 / 3 / 2 + 0.15f) - 
                 (m_tY / 6 - 0.15f) * (i / 3);
             float m_tx = m_ten.transform.Find ("TransparentUp").position.x - m_tX / 2 + (m_tX / 6 + 0.15f) +
@@ -416,7 +416,7 @@ public class PetalsAdditionAndSubtractionsManager : SectionManager
         }
         
         for (int i = 0; i < m_addendHundred[m_currentTest]; i++) {
-            g = Instantiate (m_flowerBindPrefab) as GameObject;
+            g = Instantiate (m_flowerBindPrefab);
             float m_hy = (m_hundred.transform.Find ("TransparentUp").position.y + m_hY / 2) - (m_hY / 2 / 3 / 2 + 0.15f) - 
             (m_hY / 6 - 0.15f) * (i / 3);
             float m_hx = m_hundred.transform.Find ("TransparentUp").position.x - m_hX / 2 + (m_hX / 6 + 0.15f) + 
@@ -427,7 +427,7 @@ public class PetalsAdditionAndSubtractionsManager : SectionManager
             g.transform.SetParent (m_removeParent.transform);
         }
         for (int i = 0; i < m_augendHundred[m_currentTest]; i++) {
-            g = Instantiate (m_flowerBindPrefab) as GameObject;
+            g = Instantiate (m_flowerBindPrefab);
             float m_hy = (m_hundred.transform.Find ("TransparentUp").position.y) - (m_hY / 2 / 3 / 2 + 0.15f) - 
             (m_hY / 6 - 0.15f) * (i / 3);
             float m_hx = m_hundred.transform.Find ("TransparentUp").position.x - m_hX / 2 + (m_hX / 6 + 0.15f) + 
@@ -1069,14 +1069,14 @@ public class PetalsAdditionAndSubtractionsManager : SectionManager
             (m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 != 0)) {
             for (int i = 0; i < m_addendOneArray.Count; i++) {
                 m_addendOneArray [i].GetComponent<SpriteRenderer> ().enabled = false;
-                m_moveFlowerArray.Add (Instantiate (m_addendOneArray [i]) as GameObject);
+                m_moveFlowerArray.Add (Instantiate (m_addendOneArray [i]));
                 m_addendOneArray [i].transform.Find (m_color [m_currentTest]).GetComponent<SpriteRenderer> ().color = new Color (1.0f, 1.0f, 1.0f, 0.4f);
                 m_moveFlowerArray [i].transform.SetParent (m_removeParent.transform);
             }
             
             for (int i = 0; i < m_augendOneArray.Count; i++) {
                 m_augendOneArray [i].GetComponent<SpriteRenderer> ().enabled = false;
-                m_moveFlowerArray.Add (Instantiate (m_augendOneArray [i]) as GameObject);
+                m_moveFlowerArray.Add (Instantiate (m_augendOneArray [i]));
                 m_augendOneArray [i].transform.Find (m_color [m_currentTest]).GetComponent<SpriteRenderer> ().color = new Color (1.0f, 1.0f, 1.0f, 0.4f);
                 m_moveFlowerArray [m_moveFlowerArray.Count - 1].transform.SetParent (m_removeParent.transform);
             }
@@ -1245,14 +1245,14 @@ public class PetalsAdditionAndSubtractionsManager : SectionManager
             (m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 != 0)) {
             for (int i = 0; i < m_addendTenArray.Count; i++) {
                 m_addendTenArray [i].GetComponent<SpriteRenderer> ().enabled = false;
-                m_moveFlowerArray.Add (Instantiate (m_addendTenArray [i]) as GameObject);
+                m_moveFlowerArray.Add (Instantiate (m_addendTenArray [i]));
                 m_addendTenArray [i].transform.Find (m_color [m_currentTest]).GetComponent<SpriteRenderer> ().color = new Color (1.0f, 1.0f, 1.0f, 0.4f);
                 m_moveFlowerArray [i].transform.SetParent (m_removeParent.transform);
             }
             
             for (int i = 0; i < m_augendTenArray.Count; i++) {
                 m_augendTenArray [i].GetComponent<SpriteRenderer> ().enabled = false;
-                m_moveFlowerArray.Add (Instantiate (m_augendTenArray [i]) as GameObject);
+                m_moveFlowerArray.Add (Instantiate (m_augendTenArray [i]));
                 m_augendTenArray [i].transform.Find (m_color [m_currentTest]).GetComponent<SpriteRenderer> ().color = new Color (1.0f, 1.0f, 1.0f, 0.4f);
                 m_moveFlowerArray [m_moveFlowerArray.Count - 1].transform.SetParent (m_removeParent.transform);
             }
@@ -1401,14 +1401,14 @@ public class PetalsAdditionAndSubtractionsManager : SectionManager
             (m_currentLevel == 3 && m_tempRandom [m_currentTest] % 2 != 0)) {
             for (int i = 0; i < m_addendHundredArray.Count; i++) {
                 m_addendHundredArray [i].GetComponent<SpriteRenderer> ().enabled = false;
-                m_moveFlowerArray.Add (Instantiate (m_addendHundredArray [i]) as GameObject);
+                m_moveFlowerArray.Add (Instantiate (m_addendHundredArray [i]));
                 m_addendHundredArray [i].transform.Find (m_color [m_currentTest]).GetComponent<SpriteRenderer> ().color = new Color (1.0f, 1.0f, 1.0f, 0.4f);
                 m_moveFlowerArray [i].transform.SetParent (m_removeParent.transform);
             }
             
             for (int i = 0; i < m_augendHundredArray.Count; i++) {
                 m_augendHundredArray [i].GetComponent<SpriteRenderer> ().enabled = false;
-                m_moveFlowerArray.Add (Instantiate (m_augendHundredArray [i]) as GameObject);
+                m_moveFlowerArray.Add (Instantiate (m_augendHundredArray [i]));
                 m_augendHundredArray [i].transform.Find (m_color [m_currentTest]).GetComponent<SpriteRenderer> ().color = new Color (1.0f, 1.0f, 1.0f, 0.4f);
                 m_moveFlowerArray [m_moveFlowerArray.Count - 1].transform.SetParent (m_removeParent.transform);
             }
