@@ -171,7 +171,7 @@ public class PetalsBubbleSelectManager : SectionManager
     protected override void BuildSectionUI()
     {
         m_petalParent = new GameObject("Parent");
-        m_figureButton = Instantiate(m_figureButtonPrefab) as GameObject;
+        m_figureButton = Instantiate(m_figureButtonPrefab);
         GameObject flower;
         List<Vector3> tempArray = new List<Vector3>();
         for (int i = 0; i < m_PosArray.Count; ++i)
@@ -182,7 +182,7 @@ public class PetalsBubbleSelectManager : SectionManager
         // 4.
         for (int i = 0; i < m_randomPetal[m_currentTest] / 100; ++i)
         {
-            flower = Instantiate(m_flowerBindPrefab) as GameObject;
+            flower = Instantiate(m_flowerBindPrefab);
             // The collider and OnMouseAction are removed so these display copies never take clicks
             // meant for the digit pad.
             Destroy(flower.GetComponent<BoxCollider2D>());
@@ -215,7 +215,7 @@ public class PetalsBubbleSelectManager : SectionManager
         // appear.
         for (int i = 0; i < m_randomPetal[m_currentTest] % 100 / 10; ++i)
         {
-            flower = Instantiate(m_flowerPrefab) as GameObject;
+            flower = Instantiate(m_flowerPrefab);
             Destroy(flower.GetComponent<BoxCollider2D>());
             Destroy(flower.GetComponent<OnMouseAction>());
             flower.transform.Find("Colour").gameObject.SetActive(true);
@@ -240,7 +240,7 @@ public class PetalsBubbleSelectManager : SectionManager
         }
         for (int i = 0; i < m_randomPetal[m_currentTest] % 10; ++i)
         {
-            flower = Instantiate(m_petalLPrefab) as GameObject;
+            flower = Instantiate(m_petalLPrefab);
             Destroy(flower.GetComponent<BoxCollider2D>());
             Destroy(flower.GetComponent<OnMouseAction>());
             flower.transform.Find("Colour").gameObject.SetActive(true);
@@ -591,7 +591,7 @@ public class PetalsBubbleSelectManager : SectionManager
         {
             // The tip is a copy of the answer's Text group, set to the true count for the current
             // place. Its text starts fully transparent and is revealed after the lines reach it.
-            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2f, 0);
             m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = m_composeHundredArray.Count.ToString();
             m_tipsText.transform.Find("TextTen").GetComponent<TextMesh>().text = "0";
@@ -611,7 +611,7 @@ public class PetalsBubbleSelectManager : SectionManager
         }
         if (m_status == "Ten")
         {
-            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2f, 0);
             m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = string.Empty;
             m_tipsText.transform.Find("TextTen").GetComponent<TextMesh>().text = m_composeTenArray.Count.ToString();
@@ -628,7 +628,7 @@ public class PetalsBubbleSelectManager : SectionManager
         }
         if (m_status == "One")
         {
-            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2f, 0);
             m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = string.Empty;
             m_tipsText.transform.Find("TextTen").GetComponent<TextMesh>().text = string.Empty;
