@@ -199,7 +199,7 @@ public class PetalsMultipleChoiceManager : SectionManager
 		// landing height.
 		if (!m_walkingPath) 
 		{
-			m_walkingPath					= Instantiate (m_walkingPathPrefab) as GameObject;
+			m_walkingPath					= Instantiate (m_walkingPathPrefab);
 			m_walkingPath.transform.position = new Vector3(0f, m_walkingPath.transform.position.y-1f, 0f);
 			m_walkingPath.SetActive(false);
 			// Centre y plus half the renderer height gives the top edge. For example, a centre at
@@ -223,21 +223,21 @@ public class PetalsMultipleChoiceManager : SectionManager
 		
 		if (m_currentLevel == 0) 
 		{
-			m_buttonLevelOneOne = Instantiate (m_buttonLevelOneOnePrefab) as GameObject;
+			m_buttonLevelOneOne = Instantiate (m_buttonLevelOneOnePrefab);
 			m_buttonLevelOneOne.name = "one";
 			// Only "one" and "ten" are recoloured, in that order, because GetPetalColor stores
 			// colour 0 and then colour 1. "hundred" and "thousand" keep the colours from their
 			// prefabs.
 			GetPetalColor (m_buttonLevelOneOne);
 
-			m_buttonLevelOneTen = Instantiate (m_buttonLevelOneTenPrefab) as GameObject;
+			m_buttonLevelOneTen = Instantiate (m_buttonLevelOneTenPrefab);
 			m_buttonLevelOneTen.name = "ten";
 			GetPetalColor (m_buttonLevelOneTen);
 
-			m_buttonLevelOneHundred	= Instantiate (m_buttonLevelOneHundredPrefab) as GameObject;
+			m_buttonLevelOneHundred	= Instantiate (m_buttonLevelOneHundredPrefab);
 			m_buttonLevelOneHundred.name = "hundred";
 
-			m_buttonLevelOneThousand = Instantiate (m_buttonLevelOneThousandPrefab) as GameObject;
+			m_buttonLevelOneThousand = Instantiate (m_buttonLevelOneThousandPrefab);
 			m_buttonLevelOneThousand.name = "thousand";
 
 			// set buttons position
@@ -304,7 +304,7 @@ public class PetalsMultipleChoiceManager : SectionManager
 				}
 			}
 
-			m_tipsText = Instantiate (m_tipsTextPrefab) as GameObject;
+			m_tipsText = Instantiate (m_tipsTextPrefab);
 			m_tipsText.transform.position = new Vector3(0, -5, 0);
 			
 			switch (m_randomPetal[m_currentTest])
@@ -346,22 +346,22 @@ public class PetalsMultipleChoiceManager : SectionManager
 			switch (m_randomPetal[m_currentTest])
 			{
 			case 1:
-				m_tipsPetal = Instantiate (m_buttonLevelOneOnePrefab.transform.Find ("Petal").gameObject) as GameObject;
+				m_tipsPetal = Instantiate (m_buttonLevelOneOnePrefab.transform.Find ("Petal").gameObject);
 				m_tipsPetal.name = "Petal";				
 				GetPetalColor(m_tipsPetal);
 				break;
 			case 10:
-				m_tipsPetal = Instantiate (m_buttonLevelOneTenPrefab.transform.Find ("Flower").gameObject) as GameObject;
+				m_tipsPetal = Instantiate (m_buttonLevelOneTenPrefab.transform.Find ("Flower").gameObject);
 				m_tipsPetal.name = "Flower";				
 				GetPetalColor(m_tipsPetal);			
 				break;
 			case 100:
-				m_tipsPetal = Instantiate (m_buttonLevelOneHundredPrefab.transform.Find ("Branch").gameObject) as GameObject;
+				m_tipsPetal = Instantiate (m_buttonLevelOneHundredPrefab.transform.Find ("Branch").gameObject);
 				m_tipsPetal.name = "Branch";				
 				GetPetalColor(m_tipsPetal);
 				break;
 			case 1000:
-				m_tipsPetal = Instantiate (m_buttonLevelOneThousandPrefab.transform.Find ("FlowerNursery").gameObject) as GameObject;
+				m_tipsPetal = Instantiate (m_buttonLevelOneThousandPrefab.transform.Find ("FlowerNursery").gameObject);
 				m_tipsPetal.name = "FlowerNursery";				
 				GetPetalColor(m_tipsPetal);
 				break;
@@ -378,7 +378,7 @@ public class PetalsMultipleChoiceManager : SectionManager
 			// m_randomPos.
 			for (int i=0; i<4; i++)
 			{
-				m_buttonLevelTwo = Instantiate (m_buttonLevelTwoPrefab) as GameObject;
+				m_buttonLevelTwo = Instantiate (m_buttonLevelTwoPrefab);
 				
 				if (m_currentTest <= m_maxTest / 2) 
 				{
@@ -915,7 +915,7 @@ public class PetalsMultipleChoiceManager : SectionManager
 
 		for (int i = 0; i < petal; i ++)
 		{
-			m_obj							= Instantiate (m_petalPrefab) as GameObject;
+			m_obj							= Instantiate (m_petalPrefab);
 			
 			// Raises each colour layer by one so that the new petals draw above the white target
 			// petals they cover.
