@@ -236,19 +236,19 @@ public class PetalsPlaceValueManager : SectionManager
 		if(!m_fixedParent)
 		{
 			m_fixedParent = new GameObject("FixedParent");
-			m_white = Instantiate(m_whitePrefab) as GameObject;
+			m_white = Instantiate(m_whitePrefab);
 			m_white.transform.SetParent(m_fixedParent.transform);
-			m_floor = Instantiate(m_floorPrefab) as GameObject;
+			m_floor = Instantiate(m_floorPrefab);
 			m_floor.transform.SetParent(m_fixedParent.transform);
-			m_text = Instantiate(m_textPrefab) as GameObject;
+			m_text = Instantiate(m_textPrefab);
 			m_text.transform.SetParent(m_fixedParent.transform);
-			m_tipsOne = Instantiate(m_tipsPrefab) as GameObject;
+			m_tipsOne = Instantiate(m_tipsPrefab);
 			m_tipsOne.transform.SetParent(m_fixedParent.transform);
 			m_tipsOne.SetActive(false);
-			m_tipsTen = Instantiate(m_tipsPrefab) as GameObject;
+			m_tipsTen = Instantiate(m_tipsPrefab);
 			m_tipsTen.transform.SetParent(m_fixedParent.transform);
 			m_tipsTen.SetActive(false);
-			m_tipsHundred = Instantiate(m_tipsPrefab) as GameObject;
+			m_tipsHundred = Instantiate(m_tipsPrefab);
 			m_tipsHundred.transform.SetParent(m_fixedParent.transform);
 			m_tipsHundred.SetActive(false);
 		}
@@ -291,19 +291,19 @@ public class PetalsPlaceValueManager : SectionManager
 			GameObject temp;
 			if(i == 0)
 			{
-				temp = Instantiate(m_zeroPrefab) as GameObject;
+				temp = Instantiate(m_zeroPrefab);
 				temp.transform.position = new Vector3(m_randomPetalPos[m_currentTest, 0] * 2.5f - 2.5f, -5, 0);
 				// Names hold the value a choice stands for: "000", "00" and "0" for zero, then i *
 				// 100, i * 10 and i. The tips read these names back.
 				temp.name = "000";
 				temp.transform.SetParent(m_petalParent.transform);
 				m_hundredArray.Add(temp);
-				temp = Instantiate(m_zeroPrefab) as GameObject;
+				temp = Instantiate(m_zeroPrefab);
 				temp.transform.position = new Vector3(m_randomPetalPos[m_currentTest, 1] * 2.5f - 2.5f, -5, 0);
 				temp.transform.SetParent(m_petalParent.transform);
 				temp.name = "00";
 				m_tenArray.Add(temp);
-				temp = Instantiate(m_zeroPrefab) as GameObject;
+				temp = Instantiate(m_zeroPrefab);
 				temp.transform.position = new Vector3(m_randomPetalPos[m_currentTest, 2] * 2.5f - 2.5f, -5, 0);
 				temp.transform.SetParent(m_petalParent.transform);
 				temp.name = "0";
@@ -311,19 +311,19 @@ public class PetalsPlaceValueManager : SectionManager
 			}
 			else
 			{
-				temp = Instantiate(m_flowerBindPrefab) as GameObject;
+				temp = Instantiate(m_flowerBindPrefab);
 				temp.transform.position = new Vector3(m_randomPetalPos[m_currentTest, 0] * 2.5f - 2.5f, -3.75F + (i - 1) * 0.8F, 0);
 				// E.g. index 3 in the hundreds column is named "300", which the tip turns into 3
 				// by dividing by 100.
 				temp.name = (i * 100).ToString();
 				temp.transform.SetParent(m_petalParent.transform);
 				m_hundredArray.Add(temp);
-				temp = Instantiate(m_flowerPrefab) as GameObject;
+				temp = Instantiate(m_flowerPrefab);
 				temp.transform.position = new Vector3(m_randomPetalPos[m_currentTest, 1] * 2.5f - 2.5f, -3.75F + (i - 1) * 0.8F, 0);
 				temp.name = (i * 10).ToString();
 				temp.transform.SetParent(m_petalParent.transform);
 				m_tenArray.Add(temp);
-				temp = Instantiate(m_petalPrefab) as GameObject;
+				temp = Instantiate(m_petalPrefab);
 				temp.transform.position = new Vector3(m_randomPetalPos[m_currentTest, 2] * 2.5f - 2.5f, -4 + (i - 1) * 0.8F, 0);
 				temp.name = i.ToString();
 				temp.transform.SetParent(m_petalParent.transform);
@@ -913,7 +913,7 @@ public class PetalsPlaceValueManager : SectionManager
 		switch(m_status)
 		{
 		case "hundred":
-			m_moveText = Instantiate(m_text) as GameObject;
+			m_moveText = Instantiate(m_text);
 			m_moveText.transform.Find("Floor").gameObject.SetActive(false);
 			// The moving number shows the count of picked items as this place's digit, with lower
 			// places as faded zeros; e.g. 3 bundles of hundreds read "300".
@@ -979,7 +979,7 @@ public class PetalsPlaceValueManager : SectionManager
 			}
 			break;
 		case "ten":
-			m_moveText = Instantiate(m_text) as GameObject;
+			m_moveText = Instantiate(m_text);
 			m_moveText.transform.Find("Floor").gameObject.SetActive(false);
 			m_moveText.transform.Find("TextHundred").GetComponent<TextMesh>().text = string.Empty;
 			m_moveText.transform.Find("TextTen").GetComponent<TextMesh>().text = m_composeTenArray.Count.ToString();
@@ -1036,7 +1036,7 @@ public class PetalsPlaceValueManager : SectionManager
 			}
 			break;
 		case "one":
-			m_moveText = Instantiate(m_text) as GameObject;
+			m_moveText = Instantiate(m_text);
 			m_moveText.transform.Find("Floor").gameObject.SetActive(false);
 			m_moveText.transform.Find("TextHundred").GetComponent<TextMesh>().text = string.Empty;
 			m_moveText.transform.Find("TextTen").GetComponent<TextMesh>().text = string.Empty;
