@@ -189,12 +189,12 @@ public class PetalsRandomRegroupingOnesManager : SectionManager
         // for each test.
         if (!m_walkingPath)
         {
-            m_walkingPath = (GameObject)Instantiate(m_walkingPathPrefab);
+            m_walkingPath = Instantiate(m_walkingPathPrefab);
             m_walkingPath.transform.position = new Vector3(m_walkingPath.transform.position.x, m_walkingPath.transform.position.y - 0.7f, 0);
         }
         m_petalParent = new GameObject("Parent");
 
-        m_figureButton = (GameObject)Instantiate(m_figureButtonPrefab);
+        m_figureButton = Instantiate(m_figureButtonPrefab);
         m_figureButton.transform.position = new Vector3(m_figureButton.transform.position.x, m_figureButton.transform.position.y - 0.8f, 0);
         // Keeps the Ok button above the scattered objects. The line canvas is later raised to 15
         // so the counting lines draw above this.
@@ -213,7 +213,7 @@ public class PetalsRandomRegroupingOnesManager : SectionManager
         // nothing in practice.
         for (int i = 0; i < m_randomPetal[m_currentTest] / 100; i++)
         {
-            temp = (GameObject)Instantiate(m_flowerBindPrefab);
+            temp = Instantiate(m_flowerBindPrefab);
             Destroy(temp.GetComponent<BoxCollider2D>());
             Destroy(temp.GetComponent<OnMouseAction>());
             temp.transform.Find("Colour").gameObject.SetActive(true);
@@ -244,7 +244,7 @@ public class PetalsRandomRegroupingOnesManager : SectionManager
             // Tens digit of the two-digit number. For example, 47 % 100 / 10 = 4 flowers.
             for (int i = 0; i < m_randomPetal[m_currentTest] % 100 / 10; i++)
             {
-                temp = (GameObject)Instantiate(m_flowerPrefab);
+                temp = Instantiate(m_flowerPrefab);
                 Destroy(temp.GetComponent<BoxCollider2D>());
                 Destroy(temp.GetComponent<OnMouseAction>());
                 temp.transform.Find("Colour").gameObject.SetActive(true);
@@ -271,7 +271,7 @@ public class PetalsRandomRegroupingOnesManager : SectionManager
             // Ones digit. For example, 47 % 10 = 7 petals.
             for (int i = 0; i < m_randomPetal[m_currentTest] % 10; i++)
             {
-                temp = (GameObject)Instantiate(m_petalLPrefab);
+                temp = Instantiate(m_petalLPrefab);
                 Destroy(temp.GetComponent<BoxCollider2D>());
                 Destroy(temp.GetComponent<OnMouseAction>());
                 temp.transform.Find("Colour").gameObject.SetActive(true);
@@ -297,7 +297,7 @@ public class PetalsRandomRegroupingOnesManager : SectionManager
         {
             for (int i = 0; i < m_randomTenPetal[m_currentTest]; i++)
             {
-                temp = (GameObject)Instantiate(m_flowerPrefab);
+                temp = Instantiate(m_flowerPrefab);
                 Destroy(temp.GetComponent<BoxCollider2D>());
                 Destroy(temp.GetComponent<OnMouseAction>());
                 temp.transform.Find("Colour").gameObject.SetActive(true);
@@ -321,7 +321,7 @@ public class PetalsRandomRegroupingOnesManager : SectionManager
 
             for (int i = 0; i < m_randomOnePetal[m_currentTest]; i++)
             {
-                temp = (GameObject)Instantiate(m_petalLPrefab);
+                temp = Instantiate(m_petalLPrefab);
                 Destroy(temp.GetComponent<BoxCollider2D>());
                 Destroy(temp.GetComponent<OnMouseAction>());
                 temp.transform.Find("Colour").gameObject.SetActive(true);
@@ -354,7 +354,7 @@ public class PetalsRandomRegroupingOnesManager : SectionManager
     {
         // Target flower for the regrouping. It starts hidden and without colour, and is added to
         // the tens now, so its count already includes it when the tens are checked.
-        var temp = (GameObject)Instantiate(m_flowerPrefab);
+        var temp = Instantiate(m_flowerPrefab);
         Destroy(temp.GetComponent<BoxCollider2D>());
         Destroy(temp.GetComponent<OnMouseAction>());
         temp.transform.Find("Colour").gameObject.SetActive(false);
@@ -735,7 +735,7 @@ public class PetalsRandomRegroupingOnesManager : SectionManager
         {
             // The hint number is a copy of the typed-number display, with the counted value in the
             // current place and zeros below it.
-            m_tipsText = (GameObject)Instantiate(m_figureButton.transform.Find("Text").gameObject);
+            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2, 0);
             m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = m_composeHundredArray.Count.ToString();
             m_tipsText.transform.Find("TextTen").GetComponent<TextMesh>().text = "0";
@@ -761,7 +761,7 @@ public class PetalsRandomRegroupingOnesManager : SectionManager
 
         if (m_status == "Ten")
         {
-            m_tipsText = (GameObject)Instantiate(m_figureButton.transform.Find("Text").gameObject);
+            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2, 0);
             m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = string.Empty;
             m_tipsText.transform.Find("TextTen").GetComponent<TextMesh>().text = m_composeTenArray.Count.ToString();
@@ -781,7 +781,7 @@ public class PetalsRandomRegroupingOnesManager : SectionManager
 
         if (m_status == "One")
         {
-            m_tipsText = (GameObject)Instantiate(m_figureButton.transform.Find("Text").gameObject);
+            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2, 0);
             m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = string.Empty;
             m_tipsText.transform.Find("TextTen").GetComponent<TextMesh>().text = string.Empty;
