@@ -222,13 +222,13 @@ public class PetalsRandomRegroupingTensManager : SectionManager
         //create and position the walking path
 		if (!m_walkingPath) 
 		{
-			m_walkingPath = (GameObject)Instantiate(m_walkingPathPrefab);
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 			m_walkingPath.transform.position = new Vector3(m_walkingPath.transform.position.x, m_walkingPath.transform.position.y - 0.7f, 0.0f);
 		}
 
 		m_petalParent = new GameObject ("Parent");
         //create and position the figure button
-        m_figureButton = (GameObject)Instantiate(m_figureButtonPrefab);   
+        m_figureButton = Instantiate(m_figureButtonPrefab);   
 		m_figureButton.transform.position = new Vector3(m_figureButton.transform.position.x, m_figureButton.transform.position.y - 0.8f, 0.0f);
 
 		m_figureButton.transform.Find ("Purple/Ok/Bg").GetComponent<SpriteRenderer> ().sortingOrder = 12;
@@ -245,7 +245,7 @@ public class PetalsRandomRegroupingTensManager : SectionManager
 		if (m_currentLevel == 0) {
             for (int i = 0; i < m_randomHundredPetal[m_currentTest]; i++)
             {
-				go = (GameObject)Instantiate (m_flowerBindPrefab);
+				go = Instantiate (m_flowerBindPrefab);
 				// The collider and click handler are removed so the scattered items never take
 				// clicks. Only the figure button reacts to input.
 				Destroy (go.GetComponent<BoxCollider2D> ());
@@ -275,7 +275,7 @@ public class PetalsRandomRegroupingTensManager : SectionManager
             }
             for (int i = 0; i < m_randomTenPetal[m_currentTest]; i++)
             {
-				go = (GameObject)Instantiate (m_flowerPrefab);
+				go = Instantiate (m_flowerPrefab);
 				Destroy (go.GetComponent<BoxCollider2D>());
 				Destroy (go.GetComponent<OnMouseAction>());
 				go.transform.Find ("Colour").gameObject.SetActive (true);
@@ -298,7 +298,7 @@ public class PetalsRandomRegroupingTensManager : SectionManager
             }
             for (int i = 0; i < m_randomOnePetal[m_currentTest]; i++)
             {
-				go = (GameObject)Instantiate (m_petalLPrefab);
+				go = Instantiate (m_petalLPrefab);
 				Destroy (go.GetComponent<BoxCollider2D>());
 				Destroy (go.GetComponent<OnMouseAction>());
 				go.transform.Find ("Colour").gameObject.SetActive (true);
@@ -323,7 +323,7 @@ public class PetalsRandomRegroupingTensManager : SectionManager
 				  
             for (int i = 0; i < m_randomHundredPetal[m_currentTest]; i++)
             {
-				go = (GameObject)Instantiate (m_flowerBindPrefab);
+				go = Instantiate (m_flowerBindPrefab);
 				Destroy (go.GetComponent<BoxCollider2D>());
 				Destroy (go.GetComponent<OnMouseAction>());
 				go.transform.Find ("Colour").gameObject.SetActive (true);
@@ -346,7 +346,7 @@ public class PetalsRandomRegroupingTensManager : SectionManager
             }
             for (int i = 0; i < m_randomTenPetal[m_currentTest]; i++)
             {
-				go = (GameObject)Instantiate (m_flowerPrefab);
+				go = Instantiate (m_flowerPrefab);
 				Destroy (go.GetComponent<BoxCollider2D>());
 				Destroy (go.GetComponent<OnMouseAction>());
 				go.transform.Find ("Colour").gameObject.SetActive (true);
@@ -369,7 +369,7 @@ public class PetalsRandomRegroupingTensManager : SectionManager
             }
             for (int i = 0; i < m_randomOnePetal[m_currentTest]; i++)
             {
-				go = (GameObject)Instantiate (m_petalLPrefab);
+				go = Instantiate (m_petalLPrefab);
 				Destroy (go.GetComponent<BoxCollider2D>());
 				Destroy (go.GetComponent<OnMouseAction>());
 				go.transform.Find ("Colour").gameObject.SetActive (true);
@@ -408,7 +408,7 @@ public class PetalsRandomRegroupingTensManager : SectionManager
 		{
 			// The new ten is added to m_composeTenArray before the tens check. Nine tens plus this
 			// one can then reach ten and trigger a hundred.
-			GameObject inset = (GameObject)Instantiate (m_flowerPrefab);
+			GameObject inset = Instantiate (m_flowerPrefab);
 			Destroy (inset.GetComponent<BoxCollider2D>());
 			Destroy (inset.GetComponent<OnMouseAction>());
 			// The target stays hidden while ones fly to its Pos0 to Pos9 child markers, and is
@@ -454,7 +454,7 @@ public class PetalsRandomRegroupingTensManager : SectionManager
 
 		if(m_composeTenArray.Count >= 10)
 		{
-			GameObject inset = (GameObject)Instantiate (m_flowerBindPrefab);
+			GameObject inset = Instantiate (m_flowerBindPrefab);
 			Destroy (inset.GetComponent<BoxCollider2D>());
 			Destroy (inset.GetComponent<OnMouseAction>());
 			inset.transform.localScale = new Vector3 (0.5f, 0.5f, 1.0f);
@@ -846,7 +846,7 @@ public class PetalsRandomRegroupingTensManager : SectionManager
 		
 		
 		if (m_status == "Hundred") {
-			m_tipsText = (GameObject)Instantiate (m_figureButton.transform.Find ("Text").gameObject);
+			m_tipsText = Instantiate (m_figureButton.transform.Find ("Text").gameObject);
 			m_tipsText.transform.position = new Vector3 (m_tipsText.transform.position.x, 2f, 0);
 			m_tipsText.transform.Find ("TextHundred").GetComponent<TextMesh> ().text = m_composeHundredArray.Count.ToString ();
 			m_tipsText.transform.Find ("TextTen").GetComponent<TextMesh> ().text = 0.ToString ();
@@ -868,7 +868,7 @@ public class PetalsRandomRegroupingTensManager : SectionManager
 			}
 		}
 		if (m_status == "Ten") {
-			m_tipsText = (GameObject)Instantiate (m_figureButton.transform.Find ("Text").gameObject);
+			m_tipsText = Instantiate (m_figureButton.transform.Find ("Text").gameObject);
 			m_tipsText.transform.position = new Vector3 (m_tipsText.transform.position.x, 2f, 0);
 			m_tipsText.transform.Find ("TextHundred").GetComponent<TextMesh> ().text = string.Empty;
 			m_tipsText.transform.Find ("TextTen").GetComponent<TextMesh> ().text = m_composeTenArray.Count.ToString ();
@@ -884,7 +884,7 @@ public class PetalsRandomRegroupingTensManager : SectionManager
 			}
 		}
 		if (m_status == "One") {
-			m_tipsText = (GameObject)Instantiate (m_figureButton.transform.Find ("Text").gameObject);
+			m_tipsText = Instantiate (m_figureButton.transform.Find ("Text").gameObject);
 			m_tipsText.transform.position = new Vector3 (m_tipsText.transform.position.x, 2f, 0);
 			m_tipsText.transform.Find ("TextHundred").GetComponent<TextMesh> ().text = string.Empty;
 			m_tipsText.transform.Find ("TextTen").GetComponent<TextMesh> ().text = string.Empty;
