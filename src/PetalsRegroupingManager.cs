@@ -264,11 +264,11 @@ public class PetalsRegroupingManager : SectionManager
             p_player.GetComponent<BoxCollider2D>().size = new Vector2(3.5f, 2.97f);
             p_player.GetComponent<BoxCollider2D>().offset = new Vector2(1.2f, 0.05f);
 
-            m_rabbitGround = Instantiate(m_rabbitGroundPrefab) as GameObject;
+            m_rabbitGround = Instantiate(m_rabbitGroundPrefab);
             m_rabbitGround.transform.position = new Vector3(-6f, -4.6f,0);
 
 
-            m_randomNum = Instantiate(m_randomNumPrefab) as GameObject;
+            m_randomNum = Instantiate(m_randomNumPrefab);
             m_randomNum.name = "randomnum";
             m_randomNum.transform.Find("Hundred").GetComponent<TextMesh>().text = m_tempSaveHundredTest[m_currentTest].ToString();
             m_randomNum.transform.Find("Ten").GetComponent<TextMesh>().text = m_tempSaveTenTest[m_currentTest].ToString();
@@ -279,28 +279,28 @@ public class PetalsRegroupingManager : SectionManager
             p_player.transform.position = new Vector3(-8.6f, -4.6f,0f);
             p_player.transform.localScale = new Vector3(0.6f, 0.6f, 0f);
             p_player.GetComponent<SpriteRenderer>().sortingOrder = 31;
-            m_figureButton = Instantiate(m_figureButtonPrefab) as GameObject;
+            m_figureButton = Instantiate(m_figureButtonPrefab);
             m_figureButton.transform.Find("White").gameObject.SetActive(false);
             m_figureButton.transform.position = new Vector3(m_figureButton.transform.position.x, -9.7f, 0f);
             m_figureButton.transform.Find("Purple/Ok/Bg").GetComponent<SpriteRenderer>().sortingOrder = 12;
-            m_randomNum = Instantiate(m_randomNumPrefab) as GameObject;
+            m_randomNum = Instantiate(m_randomNumPrefab);
             m_randomNum.name = "randomnum";
             m_randomNum.transform.position = new Vector3(0f, -3.9f, 0f);
             m_randomNum.SetActive(false);
         }
-        m_greenGround = Instantiate(m_greenGroundPrefab) as GameObject;
+        m_greenGround = Instantiate(m_greenGroundPrefab);
         m_greenGround.name = "greenground";
         m_greenGround.transform.position = new Vector3(m_greenGround.transform.position.x, m_greenGround.transform.position.y - 0.8f, 0f);
 
-        m_oneArrow = Instantiate(m_oneArrowPrefab) as GameObject;
+        m_oneArrow = Instantiate(m_oneArrowPrefab);
         m_oneArrow.name = "onearrow";
         m_oneArrow.transform.position = new Vector3(m_oneArrow.transform.position.x, m_oneArrow.transform.position.y - 0.8f, 0f);
         m_oneArrow.AddComponent<OnMouseAction>();
-        m_tenArrow = Instantiate(m_tenArrowPrefab) as GameObject;
+        m_tenArrow = Instantiate(m_tenArrowPrefab);
         m_tenArrow.name = "tenarrow";
         m_tenArrow.transform.position = new Vector3(m_tenArrow.transform.position.x, m_tenArrow.transform.position.y - 0.8f, 0f);
         m_tenArrow.AddComponent<OnMouseAction>();
-        m_hundredArrow = Instantiate(m_hundredArrowPrefab) as GameObject;
+        m_hundredArrow = Instantiate(m_hundredArrowPrefab);
         m_hundredArrow.name = "hundredarrow";
         m_hundredArrow.transform.position = new Vector3(m_hundredArrow.transform.position.x, m_hundredArrow.transform.position.y - 0.8f, 0f);
         m_hundredArrow.AddComponent<OnMouseAction>();
@@ -309,7 +309,7 @@ public class PetalsRegroupingManager : SectionManager
         // finished bundle shows.
         for (int i = 0; i < m_saveHundredNum[m_currentTest]; i++)
         {
-            m_hundredPetals = Instantiate(m_hundredPetalsPrefab) as GameObject;
+            m_hundredPetals = Instantiate(m_hundredPetalsPrefab);
             m_hundredPetals.name = "hundredpetal";
             m_hundredPetals.transform.Find("Colour").gameObject.SetActive(true);
             for (int j = 0; j < 10; j++)
@@ -342,7 +342,7 @@ public class PetalsRegroupingManager : SectionManager
         {
             for (int i = 0; i < m_saveTenNum[m_currentTest]; i++)
             {
-                m_tenPetals = Instantiate(m_tenPetalsPrefab) as GameObject;
+                m_tenPetals = Instantiate(m_tenPetalsPrefab);
                 m_tenPetals.name = "tenpetal";
                 m_tenPetals.transform.localScale = new Vector3(0.5f, 0.5f, 0);
                 m_tenFlowerList.Add(m_tenPetals);
@@ -386,7 +386,7 @@ public class PetalsRegroupingManager : SectionManager
                 // target tens 5 with 3 placed gives two runs of ten.
                 if (i < (m_tempSaveTenTest[m_currentTest] - m_saveTenNum[m_currentTest]) * 10)
                 {
-                    m_onePetals = Instantiate(m_onePetalsPrefab) as GameObject;
+                    m_onePetals = Instantiate(m_onePetalsPrefab);
                     m_onePetals.name = "onepetal" + i.ToString();
                     m_onePetals.transform.eulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(-90f, 90f));
                     m_onePetals.transform.position = new Vector3(UnityEngine.Random.Range(3.5f, 7.5f), UnityEngine.Random.Range(0.5f, 4.5f) - 0.8f, 0f);
@@ -418,7 +418,7 @@ public class PetalsRegroupingManager : SectionManager
                 }
                 else
                 {
-                    m_onePetals = Instantiate(m_onePetalsPrefab) as GameObject;
+                    m_onePetals = Instantiate(m_onePetalsPrefab);
                     m_onePetals.name = "onepetal" + i.ToString();
                     m_onePetals.transform.eulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(-90f, 90f));
                     m_onePetals.transform.position = new Vector3(UnityEngine.Random.Range(3.5f, 7.5f), UnityEngine.Random.Range(0.5f, 4.5f) - 0.8f, 0f);
@@ -455,7 +455,7 @@ public class PetalsRegroupingManager : SectionManager
         {
             for (int i = 0; i < m_saveTenNum[m_currentTest]; i++)
             {
-                m_tenPetals = Instantiate(m_tenPetalsPrefab) as GameObject;
+                m_tenPetals = Instantiate(m_tenPetalsPrefab);
                 m_tenPetals.name = "tenpetal";
                 m_tenPetals.transform.localScale = new Vector3(0.5f, 0.5f, 0);
                 m_tenFlowerList.Add(m_tenPetals);
@@ -612,7 +612,7 @@ public class PetalsRegroupingManager : SectionManager
                     // ten. The rest share one further colour.
                     if (i < (m_tempSaveHundredTest[m_currentTest] - m_hundredFlowersList.Count) * 100 + (m_tempSaveTenTest[m_currentTest] - m_saveTenNum[m_currentTest]) * 10)
                     {
-                        m_onePetals = Instantiate(m_onePetalsPrefab) as GameObject;
+                        m_onePetals = Instantiate(m_onePetalsPrefab);
                         m_onePetals.name = "onepetal" + i.ToString();
                         m_onePetals.transform.eulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(-90f, 90f));
                         m_onePetals.transform.position = new Vector3(UnityEngine.Random.Range(3.5f, 7.5f), UnityEngine.Random.Range(0.5f, 4.5f) - 0.8f, 0f);
@@ -644,7 +644,7 @@ public class PetalsRegroupingManager : SectionManager
                     }
                     else
                     {
-                        m_onePetals = Instantiate(m_onePetalsPrefab) as GameObject;
+                        m_onePetals = Instantiate(m_onePetalsPrefab);
                         m_onePetals.name = "onepetal" + i.ToString();
                         m_onePetals.transform.eulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(-90f, 90f));
                         m_onePetals.transform.position = new Vector3(UnityEngine.Random.Range(3.5f, 7.5f), UnityEngine.Random.Range(0.5f, 4.5f) - 0.8f, 0f);
@@ -679,7 +679,7 @@ public class PetalsRegroupingManager : SectionManager
                 {
                     if (i < m_saveHundredNum[m_currentTest] * 100 + m_saveTenNum[m_currentTest] * 10)
                     {
-                        m_onePetals = Instantiate(m_onePetalsPrefab) as GameObject;
+                        m_onePetals = Instantiate(m_onePetalsPrefab);
                         m_onePetals.name = "onepetal" + i.ToString();
                         m_onePetals.transform.eulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(-90f, 90f));
                         m_onePetals.transform.position = new Vector3(UnityEngine.Random.Range(3.5f, 7.5f), UnityEngine.Random.Range(0.5f, 4.5f) - 0.8f, 0f);
@@ -711,7 +711,7 @@ public class PetalsRegroupingManager : SectionManager
                     }
                     else
                     {
-                        m_onePetals = Instantiate(m_onePetalsPrefab) as GameObject;
+                        m_onePetals = Instantiate(m_onePetalsPrefab);
                         m_onePetals.name = "onepetal" + i.ToString();
                         m_onePetals.transform.eulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(-90f, 90f));
                         m_onePetals.transform.position = new Vector3(UnityEngine.Random.Range(3.5f, 7.5f), UnityEngine.Random.Range(0.5f, 4.5f), 0f);
@@ -761,7 +761,7 @@ public class PetalsRegroupingManager : SectionManager
             float startPosX = 0;
             for (int i = 0; i < arrowNum; i++)
             {
-                m_arrow = Instantiate(m_arrowPrefab) as GameObject;
+                m_arrow = Instantiate(m_arrowPrefab);
                 if (arrowNum < 5)
                 {
                     startPosX = -5f;
@@ -1341,7 +1341,7 @@ public class PetalsRegroupingManager : SectionManager
     {
         if (m_onePetalList.Count >= 10)
         {
-            m_tenPetals = Instantiate(m_tenPetalsPrefab) as GameObject;
+            m_tenPetals = Instantiate(m_tenPetalsPrefab);
             if (m_tenFlowerList.Count == 0)
             {
                 m_tenPetals.transform.localScale = new Vector3(0.5f, 0.5f, 0);
@@ -1577,7 +1577,7 @@ public class PetalsRegroupingManager : SectionManager
         {
             // Shortfall preview: a temporary tens flower is built so the learner can see how many
             // petals are missing.
-            m_tenPetals = Instantiate(m_tenPetalsPrefab) as GameObject;
+            m_tenPetals = Instantiate(m_tenPetalsPrefab);
             m_tenPetals.transform.localScale = new Vector3(0.5f, 0.5f, 1);
 
             if (m_tenFlowerList.Count != 0)
@@ -1771,7 +1771,7 @@ public class PetalsRegroupingManager : SectionManager
     {
         if (m_onePetalList.Count >= 100)
         {
-            m_hundredPetals = Instantiate(m_hundredPetalsPrefab) as GameObject;
+            m_hundredPetals = Instantiate(m_hundredPetalsPrefab);
             if (m_hundredFlowersList.Count != 0)
             {
                 m_hundredPetals.transform.position = new Vector3(-7.0f + m_hundredFlowersList.Count % 2 * m_hundredFlowersList[0].GetComponent<Renderer>().bounds.size.x, 4.0f - m_hundredFlowersList.Count / 2 * m_hundredFlowersList[0].GetComponent<Renderer>().bounds.size.y - 0.5f, 0);
@@ -1900,7 +1900,7 @@ public class PetalsRegroupingManager : SectionManager
         }
         else
         {
-            m_hundredPetals = Instantiate(m_hundredPetalsPrefab) as GameObject;
+            m_hundredPetals = Instantiate(m_hundredPetalsPrefab);
             if (m_hundredFlowersList.Count != 0)
             {
                 if (m_hundredFlowersList.Count <= 10)
@@ -2048,7 +2048,7 @@ public class PetalsRegroupingManager : SectionManager
     {
         if (m_tenFlowerList.Count >= 10)
         {
-            m_hundredPetals = Instantiate(m_hundredPetalsPrefab) as GameObject;
+            m_hundredPetals = Instantiate(m_hundredPetalsPrefab);
             if (m_hundredFlowersList.Count != 0)
             {
 
@@ -2169,7 +2169,7 @@ public class PetalsRegroupingManager : SectionManager
         }
         else
         {
-            m_hundredPetals = Instantiate(m_hundredPetalsPrefab) as GameObject;
+            m_hundredPetals = Instantiate(m_hundredPetalsPrefab);
             if (m_hundredFlowersList.Count != 0)
             {
                 if (m_hundredFlowersList.Count <= 10)
