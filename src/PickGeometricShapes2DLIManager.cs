@@ -278,12 +278,12 @@ public class PickGeometricShapes2DLIManager : SectionManager
 			m_m_ELASNumberButtonTextIst.Add(m_ELASNumberButtonTextPackagePrefab.transform.GetChild(i).gameObject);
 		}
 		
-		m_ELASGround=(GameObject)Instantiate(m_ELASGroundPrefab);
+		m_ELASGround=Instantiate(m_ELASGroundPrefab);
 		m_ELASGround.name="Ground";
 		// Puts the ground's lower edge at y=-6.
 		m_ELASGround.transform.position=new Vector3(0,-h+m_ELASGround.GetComponent<SpriteRenderer>().bounds.extents.y,0);
 		
-		m_ELASFunctionGot=(GameObject)Instantiate(m_ELASFunctionGotPrefab);
+		m_ELASFunctionGot=Instantiate(m_ELASFunctionGotPrefab);
 		m_ELASFunctionGot.name="ELASFunctionGot";
 		m_ELASFunctionGot.transform.position=Vector3.zero;
 		
@@ -483,7 +483,7 @@ public class PickGeometricShapes2DLIManager : SectionManager
 	void InitTarget(int Index,bool IsRotation)
 	{
 		// Index must fall within the target package's children, which are 0 to 3 here.
-		m_ELASTargetObject=(GameObject)Instantiate(m_ELASTargetObjectIst[Index]);
+		m_ELASTargetObject=Instantiate(m_ELASTargetObjectIst[Index]);
 		m_ELASTargetObject.name="CurrentTarget";
 		m_ELASTargetObject.transform.position=m_TargetGoalDot.transform.position;
 		//使目标转到随机的角度，来便于玩家游戏体验
@@ -535,7 +535,7 @@ public class PickGeometricShapes2DLIManager : SectionManager
 	/// </summary>
 	void InitSelectTargetPanel()
 	{
-		m_ELASelectTargetPanel=(GameObject)Instantiate(m_ELASelectTargetPanelPrefab);
+		m_ELASelectTargetPanel=Instantiate(m_ELASelectTargetPanelPrefab);
 		m_ELASelectTargetPanel.name="ELASelectTargetPanel";
 		m_ELASelectTargetPanel.transform.position=m_PanelGoalDot.transform.position;
 	}
@@ -547,7 +547,7 @@ public class PickGeometricShapes2DLIManager : SectionManager
 	/// </summary>
 	void InitSelectTarget(int TargetNum,GameObject Pos,bool IsSelect)
 	{
-		m_ELASCancelButton=(GameObject)Instantiate(m_ELASCancelButtonPrefab);
+		m_ELASCancelButton=Instantiate(m_ELASCancelButtonPrefab);
 		// The button names are parsed as the selected count, so cancel is "0" and the others are
 		// "1" to "n".
 		m_ELASCancelButton.name="0";
@@ -560,11 +560,11 @@ public class PickGeometricShapes2DLIManager : SectionManager
 		{
 			if(m_CurrentType[m_currentTest]==0)
 			{
-				m_SelectTarget=(GameObject)Instantiate(m_ELASSideButtonPrefab);
+				m_SelectTarget=Instantiate(m_ELASSideButtonPrefab);
 			}
 			else if(m_CurrentType[m_currentTest]==1)
 			{
-				m_SelectTarget=(GameObject)Instantiate(m_ELASAngleButtonPrefab);
+				m_SelectTarget=Instantiate(m_ELASAngleButtonPrefab);
 			}
 			m_SelectTarget.name=(i+1).ToString();
 			m_SelectTarget.transform.parent=m_SelectTargetGroup.transform;
@@ -605,7 +605,7 @@ public class PickGeometricShapes2DLIManager : SectionManager
 	{
 		for(int i=0;i<Num;i++)
 		{
-			m_AngleTarget=(GameObject)Instantiate(m_ELASAngleIst[Index]);
+			m_AngleTarget=Instantiate(m_ELASAngleIst[Index]);
 			m_AngleTarget.name="AngleTarget";
 			m_AngleTarget.transform.parent=Parent[i].transform.Find("Target").transform;
 			m_AngleTarget.transform.localPosition=Vector3.zero;
@@ -622,7 +622,7 @@ public class PickGeometricShapes2DLIManager : SectionManager
 	{
 		for(int i=0;i<3;i++)
 		{
-			m_ELASTargetButton=(GameObject)Instantiate(m_ELASTargetButtonPrefab);
+			m_ELASTargetButton=Instantiate(m_ELASTargetButtonPrefab);
 			InitTarget(m_TargetIndex[m_currentTest][i],false);
 			m_ELASTargetObject.transform.parent=m_ELASTargetButton.transform.Find("Target");
 			m_ELASTargetObject.transform.localPosition=Vector3.zero;
@@ -653,7 +653,7 @@ public class PickGeometricShapes2DLIManager : SectionManager
 	/// <param name="Index">Index.</param>
 	void InitButtonText(int Index)
 	{
-		m_TargetText=(GameObject)Instantiate(m_m_ELASNumberButtonTextIst[Index]);
+		m_TargetText=Instantiate(m_m_ELASNumberButtonTextIst[Index]);
 		m_TargetText.name="TargetText";
 		m_TargetText.transform.position=m_TargetGoalDot.transform.position;
 	}
