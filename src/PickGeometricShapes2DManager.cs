@@ -191,10 +191,10 @@ public class PickGeometricShapes2DManager : SectionManager
 		{
 			m_ELASTargetObjectIst.Add (m_ELASTargetObjectPackagePrefab.transform.GetChild (i).gameObject);
 		}
-		m_ELASGround = Instantiate (m_ELASGroundPrefab) as GameObject;
+		m_ELASGround = Instantiate (m_ELASGroundPrefab);
 		m_ELASGround.name = "Ground";
 		m_ELASGround.transform.position = new Vector3 (0, -orthographicSize + m_ELASGround.GetComponent<SpriteRenderer> ().bounds.extents.y, 0);
-		m_ELASFunctionGot = Instantiate (m_ELASFunctionGotPrefab) as GameObject;
+		m_ELASFunctionGot = Instantiate (m_ELASFunctionGotPrefab);
 		m_ELASFunctionGot.name = "ELASFunctionGot";
 		m_ELASFunctionGot.transform.position = Vector3.zero;
 	}
@@ -352,7 +352,7 @@ public class PickGeometricShapes2DManager : SectionManager
 
 	private void InitTarget(int Index)
 	{		
-		m_ELASTargetObject = Instantiate (m_ELASTargetObjectIst [Index]) as GameObject;
+		m_ELASTargetObject = Instantiate (m_ELASTargetObjectIst [Index]);
 		m_ELASTargetObject.name = "CurrentTarget";
 		m_ELASTargetObject.transform.position = m_TargetGoalDot.transform.position;
 	}
@@ -387,14 +387,14 @@ public class PickGeometricShapes2DManager : SectionManager
 
 	private void InitSelectTargetPanel()
 	{
-		m_ELASelectTargetPanel = Instantiate (m_ELASelectTargetPanelPrefab) as GameObject;
+		m_ELASelectTargetPanel = Instantiate (m_ELASelectTargetPanelPrefab);
 		m_ELASelectTargetPanel.name = "ELASelectTargetPanel";
 		m_ELASelectTargetPanel.transform.position = m_PanelGoalDot.transform.position;
 	}
 
 	private void InitSelectTarget(int TargetNum, GameObject Pos,bool IsSelect)
 	{
-		m_ELASCancelButton = Instantiate (m_ELASCancelButtonPrefab) as GameObject;
+		m_ELASCancelButton = Instantiate (m_ELASCancelButtonPrefab);
 		m_ELASCancelButton.name = "0";
 		m_ELASCancelButton.transform.parent = m_SelectTargetGroup.transform;
 		m_ELASCancelButton.transform.localPosition = Pos.transform.position;
@@ -403,9 +403,9 @@ public class PickGeometricShapes2DManager : SectionManager
 		for (int i = 0; i < TargetNum; i++) 
 		{
 			if (m_CurrentType [m_currentTest] == 0) {
-				m_SelectTarget = Instantiate (m_ELASSideButtonPrefab) as GameObject;
+				m_SelectTarget = Instantiate (m_ELASSideButtonPrefab);
 			} else if (m_CurrentType [m_currentTest] == 1) {
-				m_SelectTarget = Instantiate (m_ELASAngleButtonPrefab) as GameObject;
+				m_SelectTarget = Instantiate (m_ELASAngleButtonPrefab);
 			}
 			m_SelectTarget.name = (i + 1).ToString ();
 			m_SelectTarget.transform.parent = m_SelectTargetGroup.transform;
@@ -440,7 +440,7 @@ public class PickGeometricShapes2DManager : SectionManager
 	{
 		for (int i = 0; i < Num; i++) 
 		{		
-			m_AngleTarget = Instantiate (m_ELASAngleIst [Index]) as GameObject;
+			m_AngleTarget = Instantiate (m_ELASAngleIst [Index]);
 			m_AngleTarget.name = "AngleTarget";
 			m_AngleTarget.transform.parent = Parent [i].transform.Find("Target").transform;
 			m_AngleTarget.transform.localPosition = Vector3.zero;
@@ -451,7 +451,7 @@ public class PickGeometricShapes2DManager : SectionManager
 	{
 		for (int i = 0; i < 3; i++) 
 		{
-			m_ELASTargetButton = Instantiate (m_ELASTargetButtonPrefab) as GameObject;
+			m_ELASTargetButton = Instantiate (m_ELASTargetButtonPrefab);
 			InitTarget (m_TargetIndex [m_currentTest] [i]);
 			m_ELASTargetObject.transform.parent = m_ELASTargetButton.transform.Find ("Target");
 			m_ELASTargetObject.transform.localPosition = Vector3.zero;
@@ -466,7 +466,7 @@ public class PickGeometricShapes2DManager : SectionManager
 
 	private void InitNumberPanel()
 	{
-		m_ELASNumberPanel = Instantiate (m_ELASNumberPanelPrefab) as GameObject;
+		m_ELASNumberPanel = Instantiate (m_ELASNumberPanelPrefab);
 		m_ELASNumberPanel.transform.position = m_NumberPanelGoalDot.transform.position;
 		m_ELASNumberPanelText = m_ELASNumberPanel.transform.Find ("Text").gameObject;
 	}
