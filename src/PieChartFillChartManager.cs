@@ -374,7 +374,7 @@ public class PieChartFillChartManager : SectionManager {
         p_player.transform.position = new Vector3(-4.7f, -3.68f, 0f);
         p_beaconLeft.transform.position = new Vector3(-10f, 0f, 0f);
 
-        m_bg = Instantiate(m_bgPrefab) as GameObject;
+        m_bg = Instantiate(m_bgPrefab);
         m_bg.name = "Bg";
         // Picture levels: the positions for round m_currentTest are consumed in slices, in the
         // order umbrella, leaf, water, butterfly. Each loop's index offset is the sum of the
@@ -386,7 +386,7 @@ public class PieChartFillChartManager : SectionManager {
                 // Child "2" is the umbrella sprite. Colliders and mouse handling start disabled
                 // and are only switched on by ChangeCollider, after the player has committed a set
                 // of sectors.
-                m_choiceObj = Instantiate(m_choiceObjPrefab.transform.Find(2.ToString()).gameObject) as GameObject;
+                m_choiceObj = Instantiate(m_choiceObjPrefab.transform.Find(2.ToString()).gameObject);
                 m_choiceObj.name = "Umbrella" + i.ToString();
                 m_choiceObj.transform.position = m_randomPos[m_currentTest][i];
                 m_choiceObj.transform.SetParent(m_bg.transform);
@@ -397,7 +397,7 @@ public class PieChartFillChartManager : SectionManager {
 
             for (int i = 0; i < m_leafNum[m_currentTest]; i++)
             {
-                m_choiceObj = Instantiate(m_choiceObjPrefab.transform.Find(1.ToString()).gameObject) as GameObject;
+                m_choiceObj = Instantiate(m_choiceObjPrefab.transform.Find(1.ToString()).gameObject);
                 m_choiceObj.name = "Leaf" + i.ToString();
                 // Leaf pictures take the slice right after the umbrellas. With 2 umbrellas and 1
                 // leaf, the leaf uses position 2.
@@ -410,7 +410,7 @@ public class PieChartFillChartManager : SectionManager {
 
             for (int i = 0; i < m_waterNum[m_currentTest]; i++)
             {
-                m_choiceObj = Instantiate(m_choiceObjPrefab.transform.Find(3.ToString()).gameObject) as GameObject;
+                m_choiceObj = Instantiate(m_choiceObjPrefab.transform.Find(3.ToString()).gameObject);
                 m_choiceObj.name = "Water" + i.ToString();
                 m_choiceObj.transform.position = m_randomPos[m_currentTest][i + m_umbrellaNum[m_currentTest] + m_leafNum[m_currentTest]];
                 m_choiceObj.transform.SetParent(m_bg.transform);
@@ -421,7 +421,7 @@ public class PieChartFillChartManager : SectionManager {
 
             for (int i = 0; i < m_butterflyNum[m_currentTest]; i++)
             {
-                m_choiceObj = Instantiate(m_choiceObjPrefab.transform.Find(0.ToString()).gameObject) as GameObject;
+                m_choiceObj = Instantiate(m_choiceObjPrefab.transform.Find(0.ToString()).gameObject);
                 m_choiceObj.name = "Butterfly" + i.ToString();
                 // Butterflies come last, so their slice starts at umbrella + leaf + water.
                 // Together the four slices use exactly m_sum positions.
@@ -448,7 +448,7 @@ public class PieChartFillChartManager : SectionManager {
                     case 0:
                         if (m_butterflyNum[m_currentTest] != 0)
                         {
-                            m_choiceObj = Instantiate(m_choiceObjPrefab.transform.Find(0.ToString()).gameObject) as GameObject;
+                            m_choiceObj = Instantiate(m_choiceObjPrefab.transform.Find(0.ToString()).gameObject);
                             // The card name is the kind digit. CreateSector and MoveNum read it
                             // back to decide which list and which animation to use.
                             m_choiceObj.name = "0";
@@ -491,7 +491,7 @@ public class PieChartFillChartManager : SectionManager {
                     case 1:
                         if (m_leafNum[m_currentTest] != 0)
                         {
-                            m_choiceObj = Instantiate(m_choiceObjPrefab.transform.Find(1.ToString()).gameObject) as GameObject;
+                            m_choiceObj = Instantiate(m_choiceObjPrefab.transform.Find(1.ToString()).gameObject);
                             m_choiceObj.name = "1";
                             if (m_currentLevel == 2)
                             {
@@ -521,7 +521,7 @@ public class PieChartFillChartManager : SectionManager {
                     case 2:
                         if (m_umbrellaNum[m_currentTest] != 0)
                         {
-                            m_choiceObj = Instantiate(m_choiceObjPrefab.transform.Find(2.ToString()).gameObject) as GameObject;
+                            m_choiceObj = Instantiate(m_choiceObjPrefab.transform.Find(2.ToString()).gameObject);
                             m_choiceObj.name = "2";
                             if (m_currentLevel == 2)
                             {
@@ -551,7 +551,7 @@ public class PieChartFillChartManager : SectionManager {
                     case 3:
                         if (m_waterNum[m_currentTest] != 0)
                         {
-                            m_choiceObj = Instantiate(m_choiceObjPrefab.transform.Find(3.ToString()).gameObject) as GameObject;
+                            m_choiceObj = Instantiate(m_choiceObjPrefab.transform.Find(3.ToString()).gameObject);
                             m_choiceObj.name = "3";
                             if (m_currentLevel == 2)
                             {
@@ -588,7 +588,7 @@ public class PieChartFillChartManager : SectionManager {
             // a non-zero count.
             m_parent.transform.position = new Vector3(0f, -(m_choiceList[m_choiceList.Count - 1].transform.position.y - m_choiceList[0].transform.position.y) * 0.5f, 0f);
         }
-        m_circle = Instantiate(m_circlePrefab) as GameObject;
+        m_circle = Instantiate(m_circlePrefab);
         m_circle.name = "Cicle";
         // Tints the base circle sprite light blue at low alpha. It is the empty pie the sectors
         // are drawn over.
@@ -600,7 +600,7 @@ public class PieChartFillChartManager : SectionManager {
         for (int i = 0; i < m_sum[m_currentTest]; i++)
         {
             m_circleMesh = new CircleMesh();
-            m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+            m_drawCircle = Instantiate(m_drawCirclePrefab);
             // The name holds the sector's negative start angle as text (for 4 sectors: 0, -90,
             // -180, -270). The failure animations parse it with float.Parse to spin a dropped
             // sector back upright, so the name must stay numeric.
@@ -625,7 +625,7 @@ public class PieChartFillChartManager : SectionManager {
             m_drawCircle.transform.localPosition = new Vector3(0.03f, 0f, 0f);
             m_circleList.Add(m_drawCircle);
 
-            m_hideLine = Instantiate(m_circlePrefab) as GameObject;
+            m_hideLine = Instantiate(m_circlePrefab);
             m_hideLine.name = "HideLine";
             m_hideLine.SetActive(false);
             // Radius2 of this hidden helper points at the middle of sector i, at -(2i+1)*180/m_sum
@@ -642,7 +642,7 @@ public class PieChartFillChartManager : SectionManager {
         for (int i = 0; i < m_sum[m_currentTest]; i++)
         {
             m_circleMesh = new CircleMesh();
-            m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+            m_drawCircle = Instantiate(m_drawCirclePrefab);
             m_drawCircle.name = (-(360f / m_sum[m_currentTest]) * i).ToString();
             m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_circlePrefab.GetComponent<SpriteRenderer>().sprite.texture;
             m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -653,7 +653,7 @@ public class PieChartFillChartManager : SectionManager {
             m_drawCircle.transform.SetParent(m_circle.transform);
             m_hideCircleList.Add(m_drawCircle);
 
-            m_hideCircle = Instantiate(m_hideCirclePrefab) as GameObject;
+            m_hideCircle = Instantiate(m_hideCirclePrefab);
             m_hideCircle.name = "Line";
             m_hideCircle.GetComponent<SpriteRenderer>().enabled = false;
             // Radius0 and Radius1 outline the two edges of sector i, and Radius2 marks its middle.
@@ -671,7 +671,7 @@ public class PieChartFillChartManager : SectionManager {
             m_drawCircle.transform.Find("Line").localPosition = Vector3.zero;
             m_drawCircle.SetActive(false);
         }
-        m_showNum = Instantiate(m_showNumPrefab) as GameObject;
+        m_showNum = Instantiate(m_showNumPrefab);
         m_showNum.name = "ShowNum";
 	}
 
@@ -1611,7 +1611,7 @@ public class PieChartFillChartManager : SectionManager {
             for (int i = 0; i < m_sum[m_currentTest]; i++)
             {
                 m_circleMesh = new CircleMesh();
-                m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+                m_drawCircle = Instantiate(m_drawCirclePrefab);
                 m_drawCircle.name = (-(360f / m_sum[m_currentTest]) * i).ToString();
                 m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_circlePrefab.GetComponent<SpriteRenderer>().sprite.texture;
                 m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -1623,7 +1623,7 @@ public class PieChartFillChartManager : SectionManager {
                 m_drawCircle.transform.SetParent(m_circle.transform);
                 m_tempCircleList.Add(m_drawCircle);
 
-                m_hideCircle = Instantiate(m_hideCirclePrefab) as GameObject;
+                m_hideCircle = Instantiate(m_hideCirclePrefab);
                 m_hideCircle.name = "Line";
                 m_hideCircle.GetComponent<SpriteRenderer>().enabled = false;
                 // Their outlines are drawn at 12 and the card copies at 13, so each copy sits on
@@ -1652,7 +1652,7 @@ public class PieChartFillChartManager : SectionManager {
         // which rounds to 1. Without the rounding, the f1 text would lose one item.
         for (int i = 0; i < Mathf.Round(float.Parse(m_choiceList[temp].transform.Find("Num").GetComponent<TextMesh>().text.Replace("%", string.Empty)) * m_sum[m_currentTest] * 0.01f); i++)
         {
-            m_tempObj = Instantiate(m_choiceList[temp]) as GameObject;
+            m_tempObj = Instantiate(m_choiceList[temp]);
             m_tempObj.name = i.ToString();
             m_tempObj.transform.SetParent(m_parent.transform);
             m_tempObj.transform.localScale = new Vector3(0.6f, 0.6f, 1f);
@@ -1711,7 +1711,7 @@ public class PieChartFillChartManager : SectionManager {
     {
         // Level 2: a floating copy of the card's count moves to (-6, 4.2), and the card itself
         // moves up to y = 3 and is replaced by that many copies.
-        m_number = Instantiate(m_numberPrefab) as GameObject;
+        m_number = Instantiate(m_numberPrefab);
         m_number.GetComponent<TextMesh>().text = m_choiceList[temp].transform.Find("Num").GetComponent<TextMesh>().text;
         m_number.transform.position = m_choiceList[temp].transform.Find("Num").position;
         m_choiceList[temp].transform.Find("Num").GetComponent<TextMesh>().text = string.Empty;
@@ -1725,7 +1725,7 @@ public class PieChartFillChartManager : SectionManager {
         // plain integer.
         for (int i = 0; i < int.Parse(m_number.GetComponent<TextMesh>().text) ; i++)
         {
-            m_tempObj = Instantiate(m_choiceList[temp]) as GameObject;
+            m_tempObj = Instantiate(m_choiceList[temp]);
             m_tempObj.name = i.ToString();
             m_tempObj.transform.SetParent(m_parent.transform);
             m_tempObj.transform.position = m_choiceList[temp].transform.position;
