@@ -415,7 +415,7 @@ public class PlaceValueAlignManager : SectionManager {
 		// MyAnimation later moves the player to x 9 on this same y.
 		p_player.transform.position = new Vector3( p_player.transform.position.x, -4.3f, 0);
 		
-		m_moveSquare = Instantiate (m_moveSquarePrefab) as GameObject;
+		m_moveSquare = Instantiate (m_moveSquarePrefab);
 		m_moveSquare.name = "MoveSquare";
 		// Level 1 shifts the square one 0.6 column right. It is later parented to RightNum and
 		// moves with it.
@@ -423,7 +423,7 @@ public class PlaceValueAlignManager : SectionManager {
 			m_moveSquare.transform.position=new Vector3(m_moveSquare.transform.position.x+0.6f,m_moveSquare.transform.position.y,0);
 		}
 		
-		m_sign = Instantiate (m_signPrefab) as GameObject;
+		m_sign = Instantiate (m_signPrefab);
 		m_sign.name = "Sign";
 		// For addition the free-standing sign shows Add; otherwise the prefab's sprite is left as
 		// it is.
@@ -434,14 +434,14 @@ public class PlaceValueAlignManager : SectionManager {
 
 
 		// The collider stays inactive so it receives no input until ShowWhitBg activates it.
-		m_collider = Instantiate (m_colliderPrefab) as GameObject;
+		m_collider = Instantiate (m_colliderPrefab);
 		m_collider.name = "Collider";
 		m_collider.SetActive (false);
 		
 		// Both passes read the same test data, so the copy gets the same text and layout as the
 		// interactive expression.
 		for (int i=0; i<2; i++) {
-			m_expression = Instantiate(m_expressionPrefab) as GameObject;
+			m_expression = Instantiate(m_expressionPrefab);
 			m_expression.name = "Expression"+i;
 			// Background pieces 0 to 2 start fully transparent, and ShowWhitBg later fades the
 			// chosen pieces to alpha 1. The higher places are cleared only on level 1, the only
