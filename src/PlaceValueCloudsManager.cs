@@ -212,7 +212,7 @@ public class PlaceValueCloudsManager : SectionManager
         x.transform.position=new Vector3(compareGo.transform.position.x,-1.6f,0);
         x.transform.parent=compareGo.transform;
 
-        upBlockGo = Instantiate(UpBlocksPrefab) as GameObject;
+        upBlockGo = Instantiate(UpBlocksPrefab);
         for (int i = 0; i < 7; i++)
         {
             if (m_currentLevel == 0 || m_currentLevel == 2)
@@ -275,7 +275,7 @@ public class PlaceValueCloudsManager : SectionManager
         Destroy(upBlockGo);
 
         yield return new WaitForSeconds(0.2f);
-        BlockNumGo = Instantiate(DownNumPrefab) as GameObject;
+        BlockNumGo = Instantiate(DownNumPrefab);
         // Shifts the copy so that its slot for the picked place lines up under the lifted digit's
         // x position.
         BlockNumGo.transform.position = new Vector3(downNumGo.transform.position.x - (downNumGo.transform.Find(sender.name).position.x - compareGo.transform.position.x), -2.4f, 0);
