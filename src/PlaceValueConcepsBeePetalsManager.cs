@@ -201,7 +201,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
 		m_petalParent = new GameObject("Parent");
 		// Uses Unity's overloaded bool test, so a destroyed bee also counts as missing.
 		if (m_bee == false) {
-			m_bee = Instantiate(m_beePrefab) as GameObject;
+			m_bee = Instantiate(m_beePrefab);
 		}
 		else {
 			m_bee.SetActive(true);
@@ -213,7 +213,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
 		m_bee.transform.Find("Text").gameObject.SetActive(true);
 		m_bee.transform.Find("Text").GetComponent<TextMesh>().text = m_randomTipsNum[m_currentTest].ToString();
 
-		m_hundredButton = Instantiate(m_hundredButtonPrefab) as GameObject;
+		m_hundredButton = Instantiate(m_hundredButtonPrefab);
         m_hundredButton.name = m_hundredButtonPrefab.name;
         m_hundredButton.transform.position = new Vector3(-1.5f, 0.5f, 0.0f);
 
@@ -228,7 +228,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
 		// The button sprite only shows while hovered (see MouseEnter).
 		m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 
-		GameObject tempBee = Instantiate(m_beePrefab) as GameObject;
+		GameObject tempBee = Instantiate(m_beePrefab);
 		tempBee.transform.Find("Enter").gameObject.SetActive(false);
 		tempBee.transform.Find("Exit").gameObject.SetActive(false);
 		tempBee.transform.Find("Up").gameObject.SetActive(false);
@@ -240,7 +240,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
         // flies it.
         tempBee.transform.SetParent(m_hundredButton.transform);
 
-		GameObject tempFlower = Instantiate(m_flowerBindPrefab) as GameObject;
+		GameObject tempFlower = Instantiate(m_flowerBindPrefab);
 		tempFlower.name = "flower";
 		tempFlower.transform.SetParent(m_hundredButton.transform);
 		tempFlower.transform.localPosition = new Vector3(0.0f, -1.5f, 0.0f);
@@ -259,7 +259,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
 			m_hundredButton.SetActive(false);
 		}
 
-		m_thousandButton = Instantiate(m_thousandPrefab) as GameObject;
+		m_thousandButton = Instantiate(m_thousandPrefab);
         m_thousandButton.name = m_thousandPrefab.name;
 
         // Buttons are laid out edge to edge with 0.3 gaps, working outward from the hundred button
@@ -277,7 +277,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
 		
 		m_thousandButton.GetComponent<SpriteRenderer>().enabled = false;
 
-		tempBee = Instantiate(m_beePrefab) as GameObject;
+		tempBee = Instantiate(m_beePrefab);
 		tempBee.transform.Find("Enter").gameObject.SetActive(false);
 		tempBee.transform.Find("Exit").gameObject.SetActive(false);
 		tempBee.transform.Find("Up").gameObject.SetActive(false);
@@ -287,7 +287,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
         tempBee.transform.position = new Vector3(m_thousandButton.transform.position.x, 2.5f, 0.0f);
         tempBee.transform.SetParent(m_thousandButton.transform);
 
-		tempFlower = Instantiate(m_flowerNurseryPrefab) as GameObject;
+		tempFlower = Instantiate(m_flowerNurseryPrefab);
 		tempFlower.name = "flower";
 		Destroy(tempFlower.GetComponent<BoxCollider2D>());
 		tempFlower.transform.SetParent(m_thousandButton.transform);
@@ -304,7 +304,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
 			m_thousandButton.SetActive(false);
 		}
 
-		m_tenButton = Instantiate(m_tenButtonPrefab) as GameObject;
+		m_tenButton = Instantiate(m_tenButtonPrefab);
         m_tenButton.name = m_tenButtonPrefab.name;
 
         float tenPos = m_hundredButton.transform.position.x + (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2.0f + 0.3f;
@@ -319,7 +319,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
 		
 		m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 		
-		tempBee = Instantiate(m_beePrefab) as GameObject;
+		tempBee = Instantiate(m_beePrefab);
 		tempBee.transform.Find("Enter").gameObject.SetActive(false);
 		tempBee.transform.Find("Exit").gameObject.SetActive(false);
 		tempBee.transform.Find("Up").gameObject.SetActive(false);
@@ -329,7 +329,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
         tempBee.transform.position = new Vector3(m_tenButton.transform.position.x, 2.5f, 0.0f);
         tempBee.transform.SetParent(m_tenButton.transform);
 		
-		tempFlower = Instantiate(m_flowerPrefab) as GameObject;
+		tempFlower = Instantiate(m_flowerPrefab);
 		tempFlower.name = "flower";
         tempFlower.transform.SetParent(m_tenButton.transform);
 		tempFlower.transform.localPosition = new Vector3(0.0f, -1.5f, 0.0f);
@@ -340,7 +340,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
 		m_tenButton.transform.Find("Flower").transform.localScale = tempFlower.transform.localScale;
 		m_tenButton.transform.Find("Flower").gameObject.SetActive(false);
 		
-		m_oneButton = Instantiate(m_oneButtonPrefab) as GameObject;
+		m_oneButton = Instantiate(m_oneButtonPrefab);
         m_oneButton.name = m_oneButtonPrefab.name;
 
         float onePos = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2.0f + 0.3f;
@@ -355,7 +355,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
 		
 		m_oneButton.GetComponent<SpriteRenderer>().enabled = false;
 
-		tempBee = Instantiate(m_beePrefab) as GameObject;
+		tempBee = Instantiate(m_beePrefab);
 		tempBee.transform.Find("Enter").gameObject.SetActive(false);
 		tempBee.transform.Find("Exit").gameObject.SetActive(false);
 		tempBee.transform.Find("Up").gameObject.SetActive(false);
@@ -365,7 +365,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
         tempBee.transform.position = new Vector3(m_oneButton.transform.position.x, 2.5f, 0.0f);
         tempBee.transform.SetParent(m_oneButton.transform);
 		
-		tempFlower = Instantiate(m_petalLPrefab) as GameObject;
+		tempFlower = Instantiate(m_petalLPrefab);
 		tempFlower.name = "flower";
         tempFlower.transform.SetParent(m_oneButton.transform);
 		// The petal is lowered by its own height so its tip, not its centre, lines up with the
@@ -485,7 +485,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
 		for (int i = 0; i < m_randomTipsNum[m_currentTest]; i++) {
 			// 生成1000-0 0-100组合体
 			if (sender.name == "Thousand") {
-				m_composeThousandArray.Add(Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject) as GameObject);
+				m_composeThousandArray.Add(Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject));
 				m_composeThousandArray[i].transform.SetParent(m_petalParent.transform);
 				m_composeThousandArray[i].transform.position = sender.transform.Find("flower").position;
 				m_composeThousandArray[i].SetActive(true);
@@ -495,7 +495,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
 				SetFlowerColorToAshen(m_composeThousandArray[i]);
 			}
 			else if (sender.name == "Hundred") {
-				m_composeHundredArray.Add(Instantiate(m_hundredButton.transform.Find("Branch").gameObject) as GameObject);
+				m_composeHundredArray.Add(Instantiate(m_hundredButton.transform.Find("Branch").gameObject));
 				m_composeHundredArray[i].transform.SetParent(m_petalParent.transform);
 				m_composeHundredArray[i].transform.position = sender.transform.Find("flower").position;
 				m_composeHundredArray[i].SetActive(true);
@@ -504,7 +504,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
 			}
 			// 生成 1 - 10 的组合体
 			else if (sender.name == "Ten") {
-				m_composeTenArray.Add(Instantiate(m_tenButton.transform.Find("Flower").gameObject) as GameObject);
+				m_composeTenArray.Add(Instantiate(m_tenButton.transform.Find("Flower").gameObject));
 				m_composeTenArray[i].transform.SetParent(m_petalParent.transform);
 				m_composeTenArray[i].transform.position = sender.transform.Find("flower").position;
 				m_composeTenArray[i].transform.localScale = new Vector3(0.6f, 0.6f, 0.0f);
@@ -513,7 +513,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
 				SetFlowerColorToAshen(m_composeTenArray[i]);
 			}
 			else {
-				m_composeOneArray.Add(Instantiate(m_oneButton.transform.Find("Petal").gameObject) as GameObject);
+				m_composeOneArray.Add(Instantiate(m_oneButton.transform.Find("Petal").gameObject));
 				m_composeOneArray[i].transform.SetParent(m_petalParent.transform);
 				m_composeOneArray[i].transform.position = sender.transform.Find("flower").position;
 				m_composeOneArray[i].SetActive(true);
@@ -614,7 +614,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
 		GameObject petalObject;
 		int i1 = 0;
 		for (int i = 0; i < petalNum; i++) {
-			petalObject = Instantiate(m_petalPrefab) as GameObject;
+			petalObject = Instantiate(m_petalPrefab);
 			// 定义花瓣颜色
 			petalObject.transform.Find("Yellow").GetComponent<SpriteRenderer>().sortingOrder = 8;
 			petalObject.transform.Find("Blue").GetComponent<SpriteRenderer>().sortingOrder = 8;
