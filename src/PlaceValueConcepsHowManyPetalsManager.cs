@@ -202,9 +202,9 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
         m_isClick = false;
         m_petalParent = new GameObject("Parent");
 
-        m_figureButton = Instantiate(m_figureButtonPrefab) as GameObject;
+        m_figureButton = Instantiate(m_figureButtonPrefab);
 
-        m_hundredButton = Instantiate(m_hundredButtonPrefab) as GameObject;
+        m_hundredButton = Instantiate(m_hundredButtonPrefab);
         m_hundredButton.name = "Hundred";
         m_hundredButton.transform.position = new Vector3(-1.5f, -0.4f, 0);
         m_hundredButton.transform.Find("Line").transform.position = new Vector3(m_hundredButton.transform.position.x - m_hundredButton.GetComponent<Renderer>().bounds.size.x / 2 - 0.15f, -0.32f, 0);
@@ -214,7 +214,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
         m_hundredButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
         m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 
-        m_tenButton = Instantiate(m_tenButtonPrefab) as GameObject;
+        m_tenButton = Instantiate(m_tenButtonPrefab);
         m_tenButton.name = "Ten";
         // The ten button sits to the right of the hundred button, edge to edge with a 0.3 gap. The
         // one button follows the same rule, and the thousand button is placed to the left.
@@ -227,7 +227,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
         m_tenButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
         m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 
-        m_oneButton = Instantiate(m_oneButtonPrefab) as GameObject;
+        m_oneButton = Instantiate(m_oneButtonPrefab);
         m_oneButton.name = "One";
         addX = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2 + 0.3f;
         m_oneButton.transform.position = new Vector3(addX, -0.4f, 0);
@@ -238,7 +238,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
         m_oneButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
         m_oneButton.GetComponent<SpriteRenderer>().enabled = false;
 
-        m_thousandButton = Instantiate(m_thousandButtonPrefab) as GameObject;
+        m_thousandButton = Instantiate(m_thousandButtonPrefab);
         m_thousandButton.name = "Thousand";
         addX = m_hundredButton.transform.position.x - (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_thousandButton.GetComponent<Renderer>().bounds.size.x) / 2 - 0.3f;
         m_thousandButton.transform.position = new Vector3(addX, -0.4f, 0);
@@ -739,7 +739,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
             int tempNum;
             for (int k = 0; k < loop; k++)
             {
-                tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject) as GameObject;
+                tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject);
                 m_composeThousandArray.Add(tempIset);
                 tempIset.transform.SetParent(m_thousandButton.transform);
                 tempIset.transform.position = m_thousandButton.transform.Find("Pos" + m_composeThousandArray.Count.ToString()).position;
@@ -806,7 +806,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
             int loop1 = m_petalObject.Count % 1000 / 100;
             for (int k = 0; k < loop1; k++)
             {
-                tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject) as GameObject;
+                tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject);
                 m_composeHundredArray.Add(tempIset);
                 tempIset.transform.SetParent(m_hundredButton.transform);
                 tempIset.transform.localScale = m_hundredButton.transform.Find("Branch").localScale;
@@ -856,7 +856,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
             int loop2 = m_petalObject.Count % 100 / 10;
             for (int k = 0; k < loop2; k++)
             {
-                tempIset = Instantiate(m_tenButton.transform.Find("Flower").gameObject) as GameObject;
+                tempIset = Instantiate(m_tenButton.transform.Find("Flower").gameObject);
                 m_composeTenArray.Add(tempIset);
                 tempIset.transform.SetParent(m_tenButton.transform);
                 tempIset.transform.localScale = m_tenButton.transform.Find("Flower").localScale;
@@ -901,7 +901,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
             int loop3 = m_petalObject.Count % 10;
             for (int k = 0; k < loop3; k++)
             {
-                tempIset = Instantiate(m_oneButton.transform.Find("Petal").gameObject) as GameObject;
+                tempIset = Instantiate(m_oneButton.transform.Find("Petal").gameObject);
                 tempIset.SetActive(false);
                 m_composeOneArray.Add(tempIset);
                 tempIset.transform.SetParent(m_oneButton.transform);
@@ -1087,7 +1087,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
             // The tip text is a clone of the answer text and is raised to y = 2. It shows the
             // count of the current place followed by zeros, for example "3" "0" "0" for three
             // hundreds.
-            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2, 0);
             m_tipsText.transform.Find("TextThousand").GetComponent<TextMesh>().text = m_composeThousandArray.Count.ToString() + ", ";//千
             m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = "0";
@@ -1114,7 +1114,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
         }
         if (m_status == "Hundred")
         {
-            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2, 0);
             m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = m_composeHundredArray.Count.ToString();
             m_tipsText.transform.Find("TextThousand").GetComponent<TextMesh>().text = string.Empty;
@@ -1135,7 +1135,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
         }
         if (m_status == "Ten")
         {
-            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2, 0);
             m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = string.Empty;
             m_tipsText.transform.Find("TextThousand").GetComponent<TextMesh>().text = string.Empty;
@@ -1154,7 +1154,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
         }
         if (m_status == "One")
         {
-            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2, 0);
             m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = string.Empty;
             m_tipsText.transform.Find("TextTen").GetComponent<TextMesh>().text = string.Empty;
@@ -1478,7 +1478,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
 
         for (int i = 0; i < petalNum; i++)
         {
-            tempIset = Instantiate(m_petalPrefab) as GameObject;
+            tempIset = Instantiate(m_petalPrefab);
             SpriteRenderer temp = tempIset.transform.Find("Yellow").GetComponent<SpriteRenderer>();
             // Each colour layer is raised by one, which keeps loose petals drawn above the button
             // art.
@@ -1695,7 +1695,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
                 // The bundle is a hidden clone of the button's preview child, placed at Pos1, Pos2
                 // and so on by bundle count. Each button needs one Pos child for each bundle it
                 // can hold.
-                GameObject tempIset = Instantiate(temp.transform.Find("FlowerNursery").gameObject) as GameObject;
+                GameObject tempIset = Instantiate(temp.transform.Find("FlowerNursery").gameObject);
                 m_composeThousandArray.Add(tempIset);
                 tempIset.transform.SetParent(temp.transform);
                 tempIset.transform.position = temp.transform.Find("Pos" + m_composeThousandArray.Count.ToString()).position;
@@ -1707,7 +1707,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
                 break;
             case "Hundred":
                 #region Hundred
-                tempIset = Instantiate(temp.transform.Find("Branch").gameObject) as GameObject;
+                tempIset = Instantiate(temp.transform.Find("Branch").gameObject);
                 m_composeHundredArray.Add(tempIset);
                 tempIset.transform.SetParent(temp.transform);
                 tempIset.transform.localScale = temp.transform.Find("Branch").localScale;
@@ -1748,7 +1748,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
                 break;
             case "Ten":
                 #region Ten
-                tempIset = Instantiate(temp.transform.Find("Flower").gameObject) as GameObject;
+                tempIset = Instantiate(temp.transform.Find("Flower").gameObject);
                 m_composeTenArray.Add(tempIset);
                 tempIset.transform.SetParent(temp.transform);
                 tempIset.transform.position = temp.transform.Find("Pos" + m_composeTenArray.Count.ToString()).position;
@@ -1783,7 +1783,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
                 break;
             case "One":
                 #region One
-                tempIset = Instantiate(temp.transform.Find("Petal").gameObject) as GameObject;
+                tempIset = Instantiate(temp.transform.Find("Petal").gameObject);
                 tempIset.SetActive(false);
                 m_composeOneArray.Add(tempIset);
                 tempIset.transform.SetParent(temp.transform);
@@ -2010,7 +2010,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
         switch(temp.name)
         {
             case "Hundred":
-                tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject) as GameObject;
+                tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject);
                 m_composeThousandArray.Add(tempIset);
                 tempIset.transform.SetParent(m_thousandButton.transform);
                 tempIset.transform.position = m_thousandButton.transform.Find("Pos" + m_composeThousandArray.Count.ToString()).position;
@@ -2079,7 +2079,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
                 m_composeHundredArray.Clear();
                 break;
             case "Ten":
-                tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject) as GameObject;
+                tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject);
                 m_composeHundredArray.Add(tempIset);
                 tempIset.transform.SetParent(m_hundredButton.transform);
                 tempIset.transform.position = m_hundredButton.transform.Find("Pos" + m_composeHundredArray.Count.ToString()).position;
@@ -2121,7 +2121,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
                 yield return new WaitForSeconds(0.25f);
                 if(m_composeHundredArray.Count >= 10)
                 {
-                    tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject) as GameObject;
+                    tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject);
                     m_composeThousandArray.Add(tempIset);
                     tempIset.transform.SetParent(m_thousandButton.transform);
                     tempIset.transform.position = m_thousandButton.transform.Find("Pos" + m_composeThousandArray.Count.ToString()).position;
@@ -2185,7 +2185,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
                 }
                 break;
             case "One":
-                tempIset = Instantiate(m_tenButton.transform.Find("Flower").gameObject) as GameObject;
+                tempIset = Instantiate(m_tenButton.transform.Find("Flower").gameObject);
                 m_composeTenArray.Add(tempIset);
                 tempIset.transform.SetParent(m_tenButton.transform);
                 tempIset.transform.position = m_tenButton.transform.Find("Pos" + m_composeTenArray.Count.ToString()).position;
@@ -2222,7 +2222,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
                 // thousand.
                 if (m_composeTenArray.Count >= 10)
                 {
-                    tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject) as GameObject;
+                    tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject);
                     m_composeHundredArray.Add(tempIset);
                     tempIset.transform.SetParent(m_hundredButton.transform);
                     tempIset.transform.position = m_hundredButton.transform.Find("Pos" + m_composeHundredArray.Count.ToString()).position;
@@ -2259,7 +2259,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
                 yield return new WaitForSeconds(0.25f);
                 if (m_composeHundredArray.Count >= 10)
                 {
-                    tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject) as GameObject;
+                    tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject);
                     m_composeThousandArray.Add(tempIset);
                     tempIset.transform.SetParent(m_thousandButton.transform);
                     tempIset.transform.position = m_thousandButton.transform.Find("Pos" + m_composeThousandArray.Count.ToString()).position;
