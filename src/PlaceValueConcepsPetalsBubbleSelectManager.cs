@@ -214,7 +214,7 @@ public class PlaceValueConcepsPetalsBubbleSelectManager : SectionManager
     protected override void BuildSectionUI()
     {
         m_petalParent = new GameObject("Parent");
-        m_figureButton = (GameObject)Instantiate(m_figureButtonPrefab);
+        m_figureButton = Instantiate(m_figureButtonPrefab);
         GameObject tempObj;
         // This is a copy, so that positions can be removed once used without emptying m_PosArray.
         // Removal keeps two objects from sharing a slot.
@@ -227,7 +227,7 @@ public class PlaceValueConcepsPetalsBubbleSelectManager : SectionManager
         // below depend on this order.
         for (int i = 0; i < m_randomPetal[m_currentTest] / 1000; i++)
         {
-            tempObj = (GameObject)Instantiate(m_flowerNurseryPrefab);
+            tempObj = Instantiate(m_flowerNurseryPrefab);
             tempObj.transform.Find("Colour").gameObject.SetActive(true);
             tempObj.transform.localScale = new Vector3(0.5f, 0.5f, 1);
             if (m_currentTestIsCorrect)
@@ -247,7 +247,7 @@ public class PlaceValueConcepsPetalsBubbleSelectManager : SectionManager
         }
         for (int i = 0; i < m_randomPetal[m_currentTest] % 1000 / 100; i++)
         {
-            tempObj = (GameObject)Instantiate(m_flowerBindPrefab);
+            tempObj = Instantiate(m_flowerBindPrefab);
             // The collider and mouse component are removed so that the shown objects cannot be
             // clicked. Only the keypad reacts.
             Destroy(tempObj.GetComponent<BoxCollider2D>());
@@ -276,7 +276,7 @@ public class PlaceValueConcepsPetalsBubbleSelectManager : SectionManager
         }
         for (int i = 0; i < m_randomPetal[m_currentTest] % 100 / 10; i++)
         {
-            tempObj = (GameObject)Instantiate(m_flowerPrefab);
+            tempObj = Instantiate(m_flowerPrefab);
             Destroy(tempObj.GetComponent<BoxCollider2D>());
             Destroy(tempObj.GetComponent<OnMouseAction>());
             tempObj.transform.Find("Colour").gameObject.SetActive(true);
@@ -303,7 +303,7 @@ public class PlaceValueConcepsPetalsBubbleSelectManager : SectionManager
         }
         for (int i = 0; i < m_randomPetal[m_currentTest] % 10; i++)
         {
-            tempObj = (GameObject)Instantiate(m_petalLPrefab);
+            tempObj = Instantiate(m_petalLPrefab);
             Destroy(tempObj.GetComponent<BoxCollider2D>());
             Destroy(tempObj.GetComponent<OnMouseAction>());
             tempObj.transform.Find("Colour").gameObject.SetActive(true);
@@ -756,7 +756,7 @@ public class PlaceValueConcepsPetalsBubbleSelectManager : SectionManager
         // drawn.
         if (m_status == "Thousand")
         {
-            m_tipsText = (GameObject)Instantiate(m_figureButton.transform.Find("Text").gameObject);
+            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2, 0);
             // The ", " suffix matches the format MouseDown writes into TextThousand, because
             // MoveText compares these strings exactly.
@@ -786,7 +786,7 @@ public class PlaceValueConcepsPetalsBubbleSelectManager : SectionManager
         }
         if (m_status == "Hundred")
         {
-            m_tipsText = (GameObject)Instantiate(m_figureButton.transform.Find("Text").gameObject);
+            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2, 0);
             m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = m_composeHundredArray.Count.ToString();
             m_tipsText.transform.Find("TextThousand").GetComponent<TextMesh>().text = string.Empty;
@@ -809,7 +809,7 @@ public class PlaceValueConcepsPetalsBubbleSelectManager : SectionManager
         }
         if (m_status == "Ten")
         {
-            m_tipsText = (GameObject)Instantiate(m_figureButton.transform.Find("Text").gameObject);
+            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2, 0);
             m_tipsText.transform.Find("TextThousand").GetComponent<TextMesh>().text = string.Empty;
             m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = string.Empty;
@@ -829,7 +829,7 @@ public class PlaceValueConcepsPetalsBubbleSelectManager : SectionManager
         }
         if (m_status == "One")
         {
-            m_tipsText = (GameObject)Instantiate(m_figureButton.transform.Find("Text").gameObject);
+            m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
             m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2, 0);
             m_tipsText.transform.Find("TextThousand").GetComponent<TextMesh>().text = string.Empty;
             m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = string.Empty;
