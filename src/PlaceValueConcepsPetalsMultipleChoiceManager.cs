@@ -142,7 +142,7 @@ public class PlaceValueConcepsPetalsMultipleChoiceManager : SectionManager
         // m_walkingPathPos is its top edge: the centre y plus half the rendered height.
         if (!m_walkingPath)
         {
-            m_walkingPath = (GameObject)Instantiate(m_walkingPathPrefab);
+            m_walkingPath = Instantiate(m_walkingPathPrefab);
             m_walkingPath.transform.position = new Vector3(0f, m_walkingPath.transform.position.y - 1f, 0f);
             m_walkingPath.SetActive(false);
             m_walkingPathPos = new Vector3(m_walkingPath.transform.position.x, m_walkingPath.transform.position.y + m_walkingPath.GetComponent<Renderer>().bounds.size.y / 2f, 0f);
@@ -169,20 +169,20 @@ public class PlaceValueConcepsPetalsMultipleChoiceManager : SectionManager
         }
         if (m_currentLevel == 0)
         {
-            m_buttonLevelOneOne = (GameObject)Instantiate(m_buttonLevelOneOnePrefab);
+            m_buttonLevelOneOne = Instantiate(m_buttonLevelOneOnePrefab);
             m_buttonLevelOneOne.name = "one";
             // Only the ones and tens buttons get a colour. GetPetalColor stores at most two names:
             // index 0 for ones, index 1 for tens.
             GetPetalColor(m_buttonLevelOneOne);
 
-            m_buttonLevelOneTen = (GameObject)Instantiate(m_buttonLevelOneTenPrefab);
+            m_buttonLevelOneTen = Instantiate(m_buttonLevelOneTenPrefab);
             m_buttonLevelOneTen.name = "ten";
             GetPetalColor(m_buttonLevelOneTen);
 
-            m_buttonLevelOneHundred = (GameObject)Instantiate(m_buttonLevelOneHundredPrefab);
+            m_buttonLevelOneHundred = Instantiate(m_buttonLevelOneHundredPrefab);
             m_buttonLevelOneHundred.name = "hundred";
 
-            m_buttonLevelOneThousand = (GameObject)Instantiate(m_buttonLevelOneThousandPrefab);
+            m_buttonLevelOneThousand = Instantiate(m_buttonLevelOneThousandPrefab);
             m_buttonLevelOneThousand.name = "thousand";
 
             float size = m_buttonLevelOneOne.GetComponent<Renderer>().bounds.size.x;
@@ -277,7 +277,7 @@ public class PlaceValueConcepsPetalsMultipleChoiceManager : SectionManager
                 }
             }
 
-            m_tipsText = (GameObject)Instantiate(m_tipsTextPrefab);
+            m_tipsText = Instantiate(m_tipsTextPrefab);
             m_tipsText.transform.position = new Vector3(0f, -5f, 0f);
 
             // m_maxTest / 2 is integer division, 7 / 2 = 3. Questions 0 to 3 show digits and
@@ -326,22 +326,22 @@ public class PlaceValueConcepsPetalsMultipleChoiceManager : SectionManager
                     // The prompt picture is a copy of the matching child of the level-one button
                     // prefab. Its name is set to the exact strings that MouseDown and
                     // SetFlowerColorToAshen switch on.
-                    m_tipsPetal = (GameObject)Instantiate(m_buttonLevelOneOnePrefab.transform.Find("Petal").gameObject);
+                    m_tipsPetal = Instantiate(m_buttonLevelOneOnePrefab.transform.Find("Petal").gameObject);
                     m_tipsPetal.name = "Petal";
                     GetPetalColor(m_tipsPetal);
                     break;
                 case 10:
-                    m_tipsPetal = (GameObject)Instantiate(m_buttonLevelOneTenPrefab.transform.Find("Flower").gameObject);
+                    m_tipsPetal = Instantiate(m_buttonLevelOneTenPrefab.transform.Find("Flower").gameObject);
                     m_tipsPetal.name = "Flower";
                     GetPetalColor(m_tipsPetal);
                     break;
                 case 100:
-                    m_tipsPetal = (GameObject)Instantiate(m_buttonLevelOneHundredPrefab.transform.Find("Branch").gameObject);
+                    m_tipsPetal = Instantiate(m_buttonLevelOneHundredPrefab.transform.Find("Branch").gameObject);
                     m_tipsPetal.name = "Branch";
                     GetPetalColor(m_tipsPetal);
                     break;
                 case 1000:
-                    m_tipsPetal = (GameObject)Instantiate(m_buttonLevelOneThousandPrefab.transform.Find("FlowerNursery").gameObject);
+                    m_tipsPetal = Instantiate(m_buttonLevelOneThousandPrefab.transform.Find("FlowerNursery").gameObject);
                     m_tipsPetal.name = "FlowerNursery";
                     GetPetalColor(m_tipsPetal);
                     break;
@@ -355,7 +355,7 @@ public class PlaceValueConcepsPetalsMultipleChoiceManager : SectionManager
             m_tipsPetal.transform.SetParent(m_petalParent.transform);
             for (int i = 0; i < 4; i++)
             {
-                GameObject tempButton = (GameObject)Instantiate(m_buttonLevelTwoPrefab);
+                GameObject tempButton = Instantiate(m_buttonLevelTwoPrefab);
                 if (m_currentTest <= m_maxTest / 2)
                 {
                     // The same digit-or-character split as level 0. A single character is shorter,
@@ -871,7 +871,7 @@ public class PlaceValueConcepsPetalsMultipleChoiceManager : SectionManager
         for (int i = 0; i < petalNumInt; i++)
         {
             GameObject temp;
-            temp = (GameObject)Instantiate(m_petalPrefab);
+            temp = Instantiate(m_petalPrefab);
             // Raising every colour layer one sorting step draws the spawned petals above the white
             // slots they fly into.
             temp.transform.Find("Yellow").GetComponent<SpriteRenderer>().sortingOrder += 1;
