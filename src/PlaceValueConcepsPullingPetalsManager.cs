@@ -225,7 +225,7 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
 
         m_petalParent = new GameObject("Parent");
 
-        m_hundredButton = Instantiate(m_hundredButtonPrefab) as GameObject;
+        m_hundredButton = Instantiate(m_hundredButtonPrefab);
         m_hundredButton.name = m_hundredButtonPrefab.name;
         m_hundredButton.transform.position = new Vector3(-1.5f, 0.5f, 0.0f);
         // The divider line sits 0.15 to the left of each button's left edge. Buttons are spaced
@@ -237,7 +237,7 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
         m_hundredButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
         m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 
-        m_thousandButton = Instantiate(m_thousandPrefab) as GameObject;
+        m_thousandButton = Instantiate(m_thousandPrefab);
         m_thousandButton.name = m_thousandPrefab.name;
         float xPos = m_hundredButton.transform.position.x - (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_thousandButton.GetComponent<Renderer>().bounds.size.x) / 2.0f - 0.3f;
         m_thousandButton.transform.position = new Vector3(xPos, 0.5f, 0.0f);
@@ -248,7 +248,7 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
         m_thousandButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
         m_thousandButton.GetComponent<SpriteRenderer>().enabled = false;
 
-        m_tenButton = Instantiate(m_tenButtonPrefab) as GameObject;
+        m_tenButton = Instantiate(m_tenButtonPrefab);
         m_tenButton.name = m_tenButtonPrefab.name;
         xPos = m_hundredButton.transform.position.x + (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2.0f + 0.3f;
         m_tenButton.transform.position = new Vector3(xPos, 0.5f, 0.0f);
@@ -259,7 +259,7 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
         m_tenButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
         m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 
-        m_oneButton = Instantiate(m_oneButtonPrefab) as GameObject;
+        m_oneButton = Instantiate(m_oneButtonPrefab);
         m_oneButton.name = m_oneButtonPrefab.name;
         xPos = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2.0f + 0.3f;
         m_oneButton.transform.position = new Vector3(xPos, 0.5f, 0.0f);
@@ -282,7 +282,7 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
 
                 for (int i = 0; i < 30; ++i)
                 {
-                    temp = Instantiate(m_arrowsPrefab) as GameObject;
+                    temp = Instantiate(m_arrowsPrefab);
                     // Grid of 5 columns, stepping 0.5 to the left and 0.5 down. Thirty arrows fill
                     // 6 rows.
                     temp.transform.position = new Vector3((-3.0f - 0.5f * (i % 5)), -0.5f * (i / 5), 0.0f);
@@ -628,7 +628,7 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
 
         for (int i = 0; i < petalNum; ++i)
         {
-            petal = Instantiate(m_petalPrefab) as GameObject;
+            petal = Instantiate(m_petalPrefab);
             SpriteRenderer tempSprite1 = petal.transform.Find("Yellow").GetComponent<SpriteRenderer>();
             // Every color layer is raised one sorting step, so loose pile petals draw above the
             // button art.
@@ -826,7 +826,7 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
         switch (temp.name)
         {
             case "Thousand":
-                GameObject thousandIset = Instantiate(temp.transform.Find("FlowerNursery").gameObject) as GameObject;
+                GameObject thousandIset = Instantiate(temp.transform.Find("FlowerNursery").gameObject);
                 m_composeThousandArray.Add(thousandIset);
                 thousandIset.transform.SetParent(temp.transform);
                 thousandIset.transform.position = temp.transform.Find("Pos" + m_composeThousandArray.Count.ToString()).position;
@@ -836,7 +836,7 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
                 break;
 
             case "Hundred":
-                GameObject hundredIset = Instantiate(temp.transform.Find("Branch").gameObject) as GameObject;
+                GameObject hundredIset = Instantiate(temp.transform.Find("Branch").gameObject);
                 m_composeHundredArray.Add(hundredIset);
                 hundredIset.transform.SetParent(temp.transform);
                 hundredIset.transform.position = temp.transform.Find("Pos" + m_composeHundredArray.Count.ToString()).position;
@@ -865,7 +865,7 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
                 }
                 break;
             case "Ten":
-                GameObject tenIset = Instantiate(temp.transform.Find("Flower").gameObject) as GameObject;
+                GameObject tenIset = Instantiate(temp.transform.Find("Flower").gameObject);
                 m_composeTenArray.Add(tenIset);
                 tenIset.transform.SetParent(temp.transform);
                 tenIset.transform.position = temp.transform.Find("Pos" + m_composeTenArray.Count.ToString()).position;
@@ -892,7 +892,7 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
                 break;
 
             case "One":
-                GameObject oneIset = Instantiate(temp.transform.Find("Petal").gameObject) as GameObject;
+                GameObject oneIset = Instantiate(temp.transform.Find("Petal").gameObject);
                 oneIset.SetActive(false);
                 m_composeOneArray.Add(oneIset);
                 oneIset.transform.SetParent(temp.transform);
@@ -1261,7 +1261,7 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
         switch (temp.name)
         {
             case "Hundred":
-                tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject) as GameObject;
+                tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject);
                 m_composeThousandArray.Add(tempIset);
                 tempIset.transform.SetParent(m_thousandButton.transform);
                 tempIset.transform.position = m_thousandButton.transform.Find("Pos" + m_composeThousandArray.Count.ToString()).position;
@@ -1314,7 +1314,7 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
                 m_composeHundredArray.Clear();
                 break;
             case "Ten":
-                tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject) as GameObject;
+                tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject);
                 m_composeHundredArray.Add(tempIset);
                 tempIset.transform.SetParent(m_hundredButton.transform);
                 tempIset.transform.position = m_hundredButton.transform.Find("Pos" + m_composeHundredArray.Count.ToString()).position;
@@ -1354,7 +1354,7 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
                 yield return new WaitForSeconds(0.25f);
                 if (m_composeHundredArray.Count >= 10)
                 {
-                    tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject) as GameObject;
+                    tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject);
                     m_composeThousandArray.Add(tempIset);
                     tempIset.transform.SetParent(m_thousandButton.transform);
                     tempIset.transform.position = m_thousandButton.transform.Find("Pos" + m_composeThousandArray.Count.ToString()).position;
@@ -1403,7 +1403,7 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
                 }
                 break;
             case "One":
-                tempIset = Instantiate(m_tenButton.transform.Find("Flower").gameObject) as GameObject;
+                tempIset = Instantiate(m_tenButton.transform.Find("Flower").gameObject);
                 m_composeTenArray.Add(tempIset);
                 tempIset.transform.SetParent(m_tenButton.transform);
                 tempIset.transform.position = m_tenButton.transform.Find("Pos" + m_composeTenArray.Count.ToString()).position;
@@ -1435,7 +1435,7 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
                 m_composeTenArray[m_composeTenArray.Count - 1].transform.Find("Yellow").gameObject.SetActive(true);
                 if (m_composeTenArray.Count >= 10)
                 {
-                    tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject) as GameObject;
+                    tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject);
                     m_composeHundredArray.Add(tempIset);
                     tempIset.transform.SetParent(m_hundredButton.transform);
                     tempIset.transform.position = m_hundredButton.transform.Find("Pos" + m_composeHundredArray.Count.ToString()).position;
@@ -1471,7 +1471,7 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
                 yield return new WaitForSeconds(0.25f);
                 if (m_composeHundredArray.Count >= 10)
                 {
-                    tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject) as GameObject;
+                    tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject);
                     m_composeThousandArray.Add(tempIset);
                     tempIset.transform.SetParent(m_thousandButton.transform);
                     tempIset.transform.position = m_thousandButton.transform.Find("Pos" + m_composeThousandArray.Count.ToString()).position;
