@@ -153,12 +153,12 @@ public class PlaceValueIntroToBuildingManager : SectionManager {
 		ChangeiOSConfirmButton (false);
 		GameObject.Find ("Background").GetComponent<SpriteRenderer>().sprite = m_bgPrefab;
 
-		m_bgForMenu = Instantiate (m_bgForMenuPrefab) as GameObject;
+		m_bgForMenu = Instantiate (m_bgForMenuPrefab);
 		m_bgForMenu.name = "BgForMenu";
 		p_player.transform.position = new Vector3 (p_player.transform.position.x, -3.4f, 0f);
 
 		//Build plus buttom
-		m_plus = Instantiate(m_plusPrefab) as GameObject;
+		m_plus = Instantiate(m_plusPrefab);
 		m_plus.name = "Plus";
 		m_plus.transform.position = new Vector3(-4f,0f,0f);
 		// Choice, yellow, brown and error pieces are parented here so that NewTest can remove them
@@ -168,7 +168,7 @@ public class PlaceValueIntroToBuildingManager : SectionManager {
 		//Build yellowSquare
 		for (int i = 0; i < 10; i++) {
 			if (m_currentLevel == 0 || (m_currentLevel == 3 && m_randomNum[m_currentTest] % 3 == 0)) {
-				m_choiceSquare = Instantiate (m_choiceSquarePrefab) as GameObject;
+				m_choiceSquare = Instantiate (m_choiceSquarePrefab);
 				m_choiceSquare.name = i.ToString ();
 				m_choiceSquare.transform.position = new Vector3 (i * m_squareWidth - 5.5f, -2f, 0f);
 				// Choice slots take odd sorting orders and their yellow twins the even order just
@@ -178,7 +178,7 @@ public class PlaceValueIntroToBuildingManager : SectionManager {
 				m_choiceList.Add (m_choiceSquare);
 				m_choiceSquare.transform.SetParent (m_parent.transform);
 
-				m_yellowSquare = Instantiate (m_yellowSquarePrefab) as GameObject;
+				m_yellowSquare = Instantiate (m_yellowSquarePrefab);
 				m_yellowSquare.name = "YellowSquare"+ i.ToString ();
 				m_yellowSquare.transform.position = new Vector3 (i * m_squareWidth - 5.5f, -2f, 0f);
 				m_yellowSquare.GetComponent<SpriteRenderer> ().sortingOrder = i*2+1+1;
@@ -188,14 +188,14 @@ public class PlaceValueIntroToBuildingManager : SectionManager {
 			} 
 
 			else if (m_currentLevel == 1 || (m_currentLevel == 3 && m_randomNum[m_currentTest] % 3 == 1)) {
-				m_choiceBar = Instantiate (m_choiceBarPrefab) as GameObject;
+				m_choiceBar = Instantiate (m_choiceBarPrefab);
 				m_choiceBar.name = i.ToString ();
 				m_choiceBar.transform.position = new Vector3 (-2f, i * m_barHeight - 4f, 0f);
 				m_choiceBar.GetComponent<SpriteRenderer> ().sortingOrder = i*2+1;
 				m_choiceList.Add (m_choiceBar);
 				m_choiceBar.transform.SetParent (m_parent.transform);
 
-				m_yellowBar = Instantiate (m_yellowBarPrefab) as GameObject;
+				m_yellowBar = Instantiate (m_yellowBarPrefab);
 				m_yellowBar.name = "YellowSquare"+ i.ToString ();
 				m_yellowBar.transform.position = new Vector3 (-2f, i * m_barHeight - 4f, 0f);
 				m_yellowBar.GetComponent<SpriteRenderer> ().sortingOrder = i*2+1+1;
@@ -205,7 +205,7 @@ public class PlaceValueIntroToBuildingManager : SectionManager {
 			}
 
 			else if (m_currentLevel == 2 || (m_currentLevel == 3 && m_randomNum[m_currentTest] % 3 == 2)) {
-				m_choiceThousandSquare = Instantiate (m_choiceThousandSquarePrefab) as GameObject;
+				m_choiceThousandSquare = Instantiate (m_choiceThousandSquarePrefab);
 				m_choiceThousandSquare.name = i.ToString ();
 				m_choiceThousandSquare.transform.position = new Vector3 (i * m_squareWidth - 4.5f, -2.75f, 0f);
 				m_choiceThousandSquare.GetComponent<SpriteRenderer> ().sortingOrder = i*2+1;
@@ -217,7 +217,7 @@ public class PlaceValueIntroToBuildingManager : SectionManager {
 					Destroy (m_choiceThousandSquare.GetComponent<PolygonCollider2D>());
 				}
 
-				m_thousandYellowSquare = Instantiate (m_thousandYellowSquarePrefab) as GameObject;
+				m_thousandYellowSquare = Instantiate (m_thousandYellowSquarePrefab);
 				m_thousandYellowSquare.name = "ThousandYellowSquare"+ i.ToString ();
 				m_thousandYellowSquare.transform.position = new Vector3 (i * m_squareWidth - 4.5f, -2.75f, 0f);
 				m_thousandYellowSquare.GetComponent<SpriteRenderer> ().sortingOrder = i*2+1+1;
@@ -230,7 +230,7 @@ public class PlaceValueIntroToBuildingManager : SectionManager {
 		//Build brownSquare
 		if (m_currentLevel == 0 || (m_currentLevel == 3 && m_randomNum[m_currentTest] % 3 == 0)) {
 			for (int i = 0; i < m_brownNum [m_currentTest]; i++) {
-				m_brownSquare = Instantiate (m_brownSquarePrefab) as GameObject;
+				m_brownSquare = Instantiate (m_brownSquarePrefab);
 				m_brownSquare.name = "BrowSquare" + i.ToString ();
 				m_brownSquare.transform.position = new Vector3 (i * m_squareWidth - 5.5f, 2f, 0f);
 				m_brownSquare.GetComponent<SpriteRenderer> ().sortingOrder = i + 1;
@@ -247,7 +247,7 @@ public class PlaceValueIntroToBuildingManager : SectionManager {
 		} 
 		else if (m_currentLevel == 1 || (m_currentLevel == 3 && m_randomNum[m_currentTest] % 3 == 1)) {
 			for (int i = 0; i < m_brownNum [m_currentTest]; i++) {
-				m_brownBar = Instantiate (m_brownBarPrefab) as GameObject;
+				m_brownBar = Instantiate (m_brownBarPrefab);
 				m_brownBar.name = "BrowSquare" + i.ToString ();
 				m_brownBar.transform.position = new Vector3 (-6f, i * m_barHeight + 1f, 0f);
 				m_brownBar.GetComponent<SpriteRenderer> ().sortingOrder = i + 1;
@@ -263,7 +263,7 @@ public class PlaceValueIntroToBuildingManager : SectionManager {
 		}
 		else if (m_currentLevel == 2 || (m_currentLevel == 3 && m_randomNum[m_currentTest] % 3 == 2)) {
 			for (int i = 0; i < m_brownNum [m_currentTest]; i++) {
-				m_thousandBrownSquare = Instantiate (m_thousandBrownSquarePrefab) as GameObject;
+				m_thousandBrownSquare = Instantiate (m_thousandBrownSquarePrefab);
 				m_thousandBrownSquare.name = "ThousandBrownSquare" + i.ToString ();
 				m_thousandBrownSquare.transform.position = new Vector3 (-6f + i * m_squareWidth, 2.75f, 0f);
 				// The order counts down from the left, so with 5 squares the leftmost gets 6 and
@@ -280,11 +280,11 @@ public class PlaceValueIntroToBuildingManager : SectionManager {
 			}
 		}
 		//Build sepLine
-		m_sepLine = Instantiate (m_sepLinePrefab) as GameObject;
+		m_sepLine = Instantiate (m_sepLinePrefab);
 		m_sepLine.name = "SepLine";
 
 		//Build rightBalloon
-		m_rightBalloon = Instantiate (m_rightBalloonPrefab) as GameObject;
+		m_rightBalloon = Instantiate (m_rightBalloonPrefab);
 		m_rightBalloon.name = "RightBalloon";
 		// Only the child objects that match the current piece kind are switched on. The thousand
 		// layout also moves the balloon up by 0.5.
@@ -305,7 +305,7 @@ public class PlaceValueIntroToBuildingManager : SectionManager {
 		}
 
 		//Build zeroButton
-		m_zeroButton = Instantiate (m_zeroButtonPrefab) as GameObject;
+		m_zeroButton = Instantiate (m_zeroButtonPrefab);
 		m_zeroButton.name = "ZeroButton";
 		// The zero button sits just before the first slot, so it reads as choosing no pieces.
 		if (m_currentLevel == 0 || (m_currentLevel == 3 && m_randomNum[m_currentTest] % 3 == 0)) {
@@ -724,21 +724,21 @@ public class PlaceValueIntroToBuildingManager : SectionManager {
 			for (int i = 0; i < 10-m_sumList.Count; i++) {
 				//放大框
 				if (m_currentLevel == 0 || (m_currentLevel == 3 && m_randomNum [m_currentTest] % 3 == 0)) {
-					m_errorSquare = Instantiate (m_choiceSquarePrefab) as GameObject;
+					m_errorSquare = Instantiate (m_choiceSquarePrefab);
 					m_errorSquare.name = i.ToString ();
 					m_errorSquare.transform.position = new Vector3 (m_sumList [m_sumList.Count-1].transform.position.x + (i+1) * m_squareWidth, m_sumList [m_sumList.Count-1].transform.position.y, 0f);
 					m_errorSquare.GetComponent<BoxCollider2D> ().enabled = false;
 					m_errorSquare.GetComponent<OnMouseAction> ().enabled = false;
 				}
 				else if (m_currentLevel == 1 || (m_currentLevel == 3 && m_randomNum [m_currentTest] % 3 == 1)) {
-					m_errorSquare = Instantiate (m_choiceBarPrefab) as GameObject;
+					m_errorSquare = Instantiate (m_choiceBarPrefab);
 					m_errorSquare.name = i.ToString ();
 					m_errorSquare.transform.position = new Vector3 (m_sumList [m_sumList.Count-1].transform.position.x, m_sumList [m_sumList.Count-1].transform.position.y + (i+1) * m_barHeight, 0f);
 					m_errorSquare.GetComponent<PolygonCollider2D> ().enabled = false;
 					m_errorSquare.GetComponent<OnMouseAction> ().enabled = false;
 				}
 				else if (m_currentLevel == 2 || (m_currentLevel == 3 && m_randomNum [m_currentTest] % 3 == 2)) {
-					m_errorSquare = Instantiate (m_choiceThousandSquarePrefab) as GameObject;
+					m_errorSquare = Instantiate (m_choiceThousandSquarePrefab);
 					m_errorSquare.name = i.ToString ();
 					m_errorSquare.transform.position = new Vector3 (m_sumList [m_sumList.Count-1].transform.position.x + (i+1) * (m_squareWidth-0.015f), m_sumList [m_sumList.Count-1].transform.position.y, 0f);
 					Destroy (m_errorSquare.GetComponent<PolygonCollider2D> ());
