@@ -225,30 +225,30 @@ public class PlaceValueRiverManager : SectionManager
 		p_player.transform.position = new Vector2(-6.7f, -8.5f);
 		
 		p_beaconMiddle.transform.localScale = new Vector2(0.1f, 12);
-		m_bj = Instantiate(m_bjPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_bj = Instantiate(m_bjPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
 		// The section shows its art through the shared "Background" renderer. The instance's own
 		// renderer is hidden so the image is not drawn twice.
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
 		m_bj.GetComponent<SpriteRenderer>().enabled = false;
 		
-		m_pipeline = Instantiate(m_pipelinePrefabs, new Vector2(2, 0), Quaternion.identity) as GameObject;
+		m_pipeline = Instantiate(m_pipelinePrefabs, new Vector2(2, 0), Quaternion.identity);
 		// Working copies are parked at (100, 100), off screen. Later objects are cloned from these
 		// copies rather than from the prefabs.
-		m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-		m_dot = Instantiate(m_text, new Vector2(100, 100), Quaternion.identity) as GameObject;
+		m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity);
+		m_dot = Instantiate(m_text, new Vector2(100, 100), Quaternion.identity);
 		
-		m_commma = Instantiate(m_text, new Vector2(100, 100), Quaternion.identity) as GameObject;
+		m_commma = Instantiate(m_text, new Vector2(100, 100), Quaternion.identity);
 		
-		m_symboladd = Instantiate(m_text, new Vector2(100, 100), Quaternion.identity) as GameObject;
+		m_symboladd = Instantiate(m_text, new Vector2(100, 100), Quaternion.identity);
 		m_symboladd.GetComponent<TextMesh>().text = "+";
 		m_symboladd.name = "add";
 		
-		m_symbolmul = Instantiate(m_text, new Vector2(100, 100), Quaternion.identity) as GameObject;
+		m_symbolmul = Instantiate(m_text, new Vector2(100, 100), Quaternion.identity);
 		m_symbolmul.GetComponent<TextMesh>().text = "-";
 		
-		m_click = Instantiate(m_clickPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+		m_click = Instantiate(m_clickPrefabs, new Vector2(100, 100), Quaternion.identity);
 		
-		m_cloud = Instantiate(m_cloudPrefabs, new Vector2(-2.38f, 4.3f), Quaternion.identity) as GameObject;
+		m_cloud = Instantiate(m_cloudPrefabs, new Vector2(-2.38f, 4.3f), Quaternion.identity);
 		//typetest==0||有時候為0||之後全部為0
 		if (m_currentLevel == 0 || (m_currentLevel == 2 && m_currentTest % 2 == 0)) {
 			InitInterface(m_listadd[m_currentTest], m_listmul[m_currentTest], false);
@@ -347,11 +347,11 @@ public class PlaceValueRiverManager : SectionManager
 	private void InitClick()
 	{
 		for (int i=0; i<7; i++) {
-			GameObject obj1 = Instantiate(m_click) as GameObject;
+			GameObject obj1 = Instantiate(m_click);
 			obj1.name = "C1" + (i + 1);
 			m_listclick1.Add(obj1);
 			
-			GameObject obj2 = Instantiate(m_click) as GameObject;
+			GameObject obj2 = Instantiate(m_click);
 			obj2.name = "C2" + (i + 1);
 			m_listclick2.Add(obj2);
 		}
@@ -361,7 +361,7 @@ public class PlaceValueRiverManager : SectionManager
 			m_listclick1[i].transform.position = new Vector2(-0.62f - 0.7f * (m_listclick1.Count - 1 - i), -3.04f);
 		}
 		//InitDot
-		GameObject dot = Instantiate(m_dot) as GameObject;
+		GameObject dot = Instantiate(m_dot);
 		dot.GetComponent<TextMesh>().text = ".";
 		dot.transform.position = new Vector2(m_vecdot.x, -3.04f);
 		m_listdot.Add(dot);
@@ -372,7 +372,7 @@ public class PlaceValueRiverManager : SectionManager
 			m_listclick2[i].transform.position = new Vector2(-0.62f - 0.7f * (m_listclick2.Count - 1 - i), -3.86f);
 		}
 		//InitDot
-		GameObject dot1 = Instantiate(m_dot) as GameObject;
+		GameObject dot1 = Instantiate(m_dot);
 		dot1.GetComponent<TextMesh>().text = ".";
 		dot1.transform.position = new Vector2(m_vecdot.x, -3.86f);
 		m_listdot.Add(dot1);
@@ -386,14 +386,14 @@ public class PlaceValueRiverManager : SectionManager
 	/// </summary>
 	private void InitDot(List<GameObject> list)
 	{
-		GameObject dot = Instantiate(m_dot) as GameObject;
+		GameObject dot = Instantiate(m_dot);
 		dot.GetComponent<TextMesh>().text = ".";
 		dot.transform.position = new Vector2(list[list.Count - 1 - m_listdotnumber[m_currentTest]].transform.position.x - 0.35f, list[list.Count - 1 - m_listdotnumber[m_currentTest]].transform.position.y);
 		dot.transform.parent = list[list.Count - 1 - m_listdotnumber[m_currentTest]].transform;
 		m_listdot1.Add(dot);
 		
 		//InitComma
-		GameObject comma1 = Instantiate(m_dot) as GameObject;
+		GameObject comma1 = Instantiate(m_dot);
 		comma1.GetComponent<TextMesh>().text = ",";
 		// The comma sits 2.1 units, three columns, left of the point, separating the thousands.
 		comma1.transform.position = new Vector2(dot.transform.position.x - 2.1f, dot.transform.position.y);
@@ -401,7 +401,7 @@ public class PlaceValueRiverManager : SectionManager
 		m_listcomma1.Add(comma1);
 		// The free comma is reused by MouseEnter as the moving preview comma. It starts off
 		// screen.
-		GameObject comma = Instantiate(m_dot) as GameObject;
+		GameObject comma = Instantiate(m_dot);
 		comma.GetComponent<TextMesh>().text = ",";
 		comma.transform.position = new Vector2(100, 100);
 		m_listcomma.Add(comma);
@@ -424,7 +424,7 @@ public class PlaceValueRiverManager : SectionManager
 	{
 		string b = a + "";
 		for (int i=0; i<b.Length; i++) {
-			GameObject text = Instantiate(m_text) as GameObject;
+			GameObject text = Instantiate(m_text);
 			
 			list.Add(text);
 		}
