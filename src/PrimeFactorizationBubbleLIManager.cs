@@ -79,7 +79,7 @@ public class PrimeFactorizationBubbleLIManager : SectionManager {
 
 	protected override void InitGameVariables() {
 		m_currentLevel = GameController.Instance.currentLevel;
-		m_bgForMenu = Instantiate (m_bgForMenuPrefab) as GameObject;
+		m_bgForMenu = Instantiate (m_bgForMenuPrefab);
 
 		m_prime0 = new int[m_maxTest];
 		m_prime1 = new int[m_maxTest];
@@ -211,7 +211,7 @@ public class PrimeFactorizationBubbleLIManager : SectionManager {
 
 		//產生第1題的表達式，第1題為3個質數相乘，因此產生出式子為兩個數字相乘再乘上一個數
 		if (m_currentLevel == 0) {
-			m_expression = Instantiate (m_expressionPrefab) as GameObject;		
+			m_expression = Instantiate (m_expressionPrefab);		
 			m_expression.name = "Expression";
 			m_expression.transform.Find ("Top").GetComponent <TextMesh> ().text = (m_prime0[m_currentTest] * m_prime1[m_currentTest] * m_prime2[m_currentTest]).ToString();
 			m_expression.transform.Find ("Middle0").GetComponent <TextMesh> ().text = (m_prime0[m_currentTest] * m_prime1[m_currentTest]).ToString();
@@ -219,13 +219,13 @@ public class PrimeFactorizationBubbleLIManager : SectionManager {
 			// In the four-factor tree, Middle0 = p0*p1 and Middle1 = p2*p3. For example, 2, 3, 5,
 			// 7 gives Top 210, Middle0 6 and Middle1 35.
 			if (m_currentTest < 4) {//進階題的前4題有4個數相乘的表達式
-				m_expression = Instantiate (m_expressionPrefab1) as GameObject;		
+				m_expression = Instantiate (m_expressionPrefab1);		
 				m_expression.name = "Expression";
 				m_expression.transform.Find ("Top").GetComponent <TextMesh> ().text = (m_prime0[m_currentTest] * m_prime1[m_currentTest] * m_prime2[m_currentTest] * m_prime3[m_currentTest]).ToString();
 				m_expression.transform.Find ("Middle0").GetComponent <TextMesh> ().text = (m_prime0[m_currentTest] * m_prime1[m_currentTest]).ToString();
 				m_expression.transform.Find ("Middle1").GetComponent <TextMesh> ().text = (m_prime2[m_currentTest] * m_prime3[m_currentTest]).ToString();
 			} else {//進階題的最後3題有5個數相乘的表達式
-				m_expression = Instantiate (m_expressionPrefab2) as GameObject;		
+				m_expression = Instantiate (m_expressionPrefab2);		
 				m_expression.name = "Expression";
 				m_expression.transform.Find ("Top").GetComponent <TextMesh> ().text = (m_prime0[m_currentTest] * m_prime1[m_currentTest] * m_prime2[m_currentTest] * m_prime3[m_currentTest] * m_prime4[m_currentTest]).ToString();
 				m_expression.transform.Find ("Middle0").GetComponent <TextMesh> ().text = (m_prime0[m_currentTest] * m_prime1[m_currentTest] * m_prime2[m_currentTest]).ToString();
@@ -235,7 +235,7 @@ public class PrimeFactorizationBubbleLIManager : SectionManager {
 		}
 
 		//產生所有數字及乘法符號按鈕
-		m_numExpression = Instantiate (m_numExpressionPrefab) as GameObject;	
+		m_numExpression = Instantiate (m_numExpressionPrefab);	
 		m_numExpression.name = "NumExpression";
 		// Sum mirrors Top's text. MyAnimation later parses this text as the target product, so
 		// both must stay plain integers.
@@ -911,7 +911,7 @@ public class PrimeFactorizationBubbleLIManager : SectionManager {
 			GameObject m_tempObject = null;
 			// A copy of the picked number flies into the tree. The original stays in the row,
 			// greyed out. The copy gets sorting order 6 so it draws above the tree while moving.
-			m_tempObject = Instantiate (m_numExpression.transform.Find ("One").Find ("Num").gameObject) as GameObject;		
+			m_tempObject = Instantiate (m_numExpression.transform.Find ("One").Find ("Num").gameObject);		
 			m_tempObject.name = "Num0";
 			m_tempObject.transform.position = m_numExpression.transform.Find ("One").Find ("Num").position;
 			m_tempObject.GetComponent<TextMesh> ().color = Color.blue;
@@ -933,7 +933,7 @@ public class PrimeFactorizationBubbleLIManager : SectionManager {
 
 
 			//把第二個按鈕移動至正確的位置
-			m_tempObject = Instantiate (m_numExpression.transform.Find ("Two").Find ("Num").gameObject) as GameObject;		
+			m_tempObject = Instantiate (m_numExpression.transform.Find ("Two").Find ("Num").gameObject);		
 			m_tempObject.name = "Num0";
 			m_tempObject.transform.position = m_numExpression.transform.Find ("Two").Find ("Num").position;
 			m_tempObject.GetComponent<TextMesh> ().color = Color.blue;
@@ -951,7 +951,7 @@ public class PrimeFactorizationBubbleLIManager : SectionManager {
 			m_posList[1].transform.Find ("Num").gameObject.SetActive (false);
 
 			//把第三個按鈕移動至正確的位置
-			m_tempObject = Instantiate (m_numExpression.transform.Find ("Three").Find ("Num").gameObject) as GameObject;		
+			m_tempObject = Instantiate (m_numExpression.transform.Find ("Three").Find ("Num").gameObject);		
 			m_tempObject.name = "Num0";
 			m_tempObject.transform.position = m_numExpression.transform.Find ("Three").Find ("Num").position;
 			m_tempObject.GetComponent<TextMesh> ().color = Color.blue;
@@ -980,7 +980,7 @@ public class PrimeFactorizationBubbleLIManager : SectionManager {
 				m_posList[2].transform.Find ("Num").gameObject.SetActive (false);
 
 				//把第四個按鈕移動至正確的位置
-				m_tempObject = Instantiate (m_numExpression.transform.Find ("Four").Find ("Num").gameObject) as GameObject;		
+				m_tempObject = Instantiate (m_numExpression.transform.Find ("Four").Find ("Num").gameObject);		
 				m_tempObject.name = "Num0";
 				m_tempObject.transform.position = m_numExpression.transform.Find ("Four").Find ("Num").position;
 				m_tempObject.GetComponent<TextMesh> ().color = Color.blue;
@@ -999,7 +999,7 @@ public class PrimeFactorizationBubbleLIManager : SectionManager {
 
 				if (m_currentTest > 3) {
 					//把第五個按鈕移動至正確的位置
-					m_tempObject = Instantiate (m_numExpression.transform.Find ("Five").Find ("Num").gameObject) as GameObject;		
+					m_tempObject = Instantiate (m_numExpression.transform.Find ("Five").Find ("Num").gameObject);		
 					m_tempObject.name = "Num0";
 					m_tempObject.transform.position = m_numExpression.transform.Find ("Five").Find ("Num").position;
 					m_tempObject.GetComponent<TextMesh> ().color = Color.blue;
