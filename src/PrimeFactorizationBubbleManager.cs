@@ -186,7 +186,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
 
         m_parentNumber = new GameObject("ParentNumber");
 
-        m_number = Instantiate(m_numberPrefab) as GameObject;
+        m_number = Instantiate(m_numberPrefab);
         m_number.name = "NumberParent";
         m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_randomNum[m_currentTest].ToString();
         if (m_randomNum[m_currentTest] < 10)
@@ -359,14 +359,14 @@ public class PrimeFactorizationBubbleManager : SectionManager {
                     // cloned.
                     m_squareWidth = m_choiceSquarePrefab.GetComponent<SpriteRenderer>().bounds.size.x;
 
-                    m_choiceNum = Instantiate(m_choiceNumPrefab) as GameObject;
+                    m_choiceNum = Instantiate(m_choiceNumPrefab);
                     m_choiceNum.name = "ChoiceNum";
                     m_choiceNum.transform.position = sender.transform.parent.position - new Vector3(0.0f, 0.8f, 0.0f);
 
                     m_buttonParent = new GameObject("ButtonParent");
                     for (int i = 0; i < m_numList.Count; ++i)
                     {
-                        m_numButton = Instantiate(m_numButtonPrefab) as GameObject;
+                        m_numButton = Instantiate(m_numButtonPrefab);
                         m_numButton.name = m_numList[i].ToString();
                         m_numButton.transform.Find("Num").GetComponent<TextMesh>().text = m_numList[i].ToString();
                         m_numButton.AddComponent<BoxCollider2D>();
@@ -396,7 +396,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
 
                     m_buttonParent.transform.position = new Vector3(m_choiceNum.transform.Find("Left").position.x - (m_numButtonList.Count - 1) * 0.5f * (m_numButton.GetComponent<Renderer>().bounds.size.x + 0.15f), 0.0f, 0.0f);
 
-                    m_point = Instantiate(m_pointPrefab) as GameObject;
+                    m_point = Instantiate(m_pointPrefab);
                     m_point.name = "Point";
                     m_point.transform.position = new Vector3(m_choiceNum.transform.Find("Left").position.x, m_choiceNum.transform.position.y - 0.5f, 0.0f);
 
@@ -448,7 +448,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
 					m_choiceNum.transform.Find("Left").gameObject.SetActive(false);
 					m_choiceNum.transform.Find("Right").Find("0").gameObject.SetActive(true);
 
-					m_bottomNum = Instantiate(m_bandrNumPrefab) as GameObject;
+					m_bottomNum = Instantiate(m_bandrNumPrefab);
 					m_bottomNum.name = "BottomNum";
 					m_bottomNum.GetComponent<TextMesh>().text = sender.name;
 					m_bottomNum.transform.position = m_choiceNum.transform.Find("Left").position;
@@ -464,7 +464,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
 
 					m_choiceNum.transform.Find("Right").gameObject.SetActive(false);
 
-					m_rightNum = Instantiate(m_bandrNumPrefab) as GameObject;
+					m_rightNum = Instantiate(m_bandrNumPrefab);
 					m_rightNum.name = "RightNum";
 					m_rightNum.GetComponent<TextMesh>().text = sender.name;
 					m_rightNum.transform.position = m_choiceNum.transform.Find("Right").position;
@@ -476,7 +476,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
 
 					// The clone keeps its Red child but loses the sprite and borders, so it serves
 					// only as a container for the grid cells.
-					m_parent = Instantiate(m_choiceSquarePrefab) as GameObject;
+					m_parent = Instantiate(m_choiceSquarePrefab);
 					m_parent.name = "Parent";
 
 					m_parent.GetComponent<SpriteRenderer>().enabled = false;
@@ -494,7 +494,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
 					// column 0, Top for row 0, Right for the last column, Bottom for the last row.
 					for (int i = 0; i < m_posX * m_posY; ++i)
 					{
-						m_choiceSquare = Instantiate(m_choiceSquarePrefab) as GameObject;
+						m_choiceSquare = Instantiate(m_choiceSquarePrefab);
 						m_choiceSquare.name = i.ToString();
 						m_choiceSquare.transform.position = new Vector3(m_tempNumber.transform.position.x + (i / m_posY) * m_squareWidth, m_tempNumber.transform.position.y - 0.5f - (i % m_posY) * m_squareWidth, 0.0f);
 						m_choiceSquare.transform.SetParent(m_parent.transform);
@@ -677,7 +677,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
 
         for (int i = 0; i < 2; ++i)
         {
-            GameObject m_tempObject = Instantiate(m_number.transform.Find("Num").gameObject) as GameObject;
+            GameObject m_tempObject = Instantiate(m_number.transform.Find("Num").gameObject);
             m_tempObject.GetComponent<TextMesh>().color = Color.black;
             m_tempObject.transform.SetParent(m_number.transform);
             m_tempObject.transform.localPosition = Vector3.zero;
@@ -687,17 +687,17 @@ public class PrimeFactorizationBubbleManager : SectionManager {
             m_tempList.Add(m_tempObject);
         }
 
-        m_multSign = Instantiate(m_multSignPrefab) as GameObject;
+        m_multSign = Instantiate(m_multSignPrefab);
         m_multSign.name = "Mult";
         m_multSign.transform.position = new Vector3(1.0f, m_number.transform.position.y - 2.0f, 0.0f);
         m_multSign.transform.SetParent(m_expression.transform);
 
-        m_equalSign = Instantiate(m_equalSignPrefab) as GameObject;
+        m_equalSign = Instantiate(m_equalSignPrefab);
         m_equalSign.name = "Equal";
         m_equalSign.transform.position = new Vector3(-1.0f, m_number.transform.position.y - 2.0f, 0.0f);
         m_equalSign.transform.SetParent(m_expression.transform);
 
-        GameObject m_tempObject1 = Instantiate(m_number.transform.Find("Num").gameObject) as GameObject;
+        GameObject m_tempObject1 = Instantiate(m_number.transform.Find("Num").gameObject);
         m_tempObject1.name = 1.ToString();
         m_tempObject1.GetComponent<TextMesh>().text = 1.ToString();
         m_tempObject1.transform.position = new Vector3(2.0f, m_number.transform.position.y - 2.0f, 0.0f);
@@ -938,7 +938,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
 
         for (int i = 0; i < m_primeList.Count; ++i)
         {
-            GameObject m_tempObject = Instantiate(m_number.transform.Find("Num").gameObject) as GameObject;
+            GameObject m_tempObject = Instantiate(m_number.transform.Find("Num").gameObject);
             m_tempObject.transform.localScale = new Vector3(1.25f, 1.25f, 1.0f);
             m_tempObject.GetComponent<TextMesh>().color = Color.black;
             m_tempObject.transform.position = m_primeList[i].transform.position;
@@ -951,19 +951,19 @@ public class PrimeFactorizationBubbleManager : SectionManager {
         {
             for (int i = 0; i < m_primeList.Count - 1; ++i)
             {
-                m_multSign = Instantiate(m_multSignPrefab) as GameObject;
+                m_multSign = Instantiate(m_multSignPrefab);
                 m_multSign.name = "Mult";
                 m_multSign.transform.position = new Vector3(3 + 2 * i, m_tempNumber.transform.position.y - 3.0f, 0.0f);
                 m_multSign.transform.SetParent(m_expression.transform);
             }
         }
 
-        m_equalSign = Instantiate(m_equalSignPrefab) as GameObject;
+        m_equalSign = Instantiate(m_equalSignPrefab);
         m_equalSign.name = "Equal";
         m_equalSign.transform.position = new Vector3(1.0f, m_tempNumber.transform.position.y - 3.0f, 0.0f);
         m_equalSign.transform.SetParent(m_expression.transform);
 
-        GameObject m_tempObject1 = Instantiate(m_number.transform.Find("Num").gameObject) as GameObject;
+        GameObject m_tempObject1 = Instantiate(m_number.transform.Find("Num").gameObject);
         m_tempObject1.name = "Sum";
         m_tempObject1.transform.localScale = new Vector3(1.25f, 1.25f, 1.0f);
         m_tempObject1.GetComponent<TextMesh>().text = m_parentNumber.transform.Find("NumberParent").Find("Num").GetComponent<TextMesh>().text;
@@ -1030,7 +1030,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
         m_squareX = m_posX;
         m_squareY = m_posY;
 
-        GameObject m_tempObject = Instantiate(m_tempNumber.transform.Find("Num").gameObject) as GameObject;
+        GameObject m_tempObject = Instantiate(m_tempNumber.transform.Find("Num").gameObject);
         m_tempObject.GetComponent<TextMesh>().color = Color.blue;
         m_tempObject.transform.SetParent(m_tempNumber.transform);
         m_tempObject.transform.localPosition = Vector3.zero;
@@ -1069,7 +1069,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
 
         for (int i = 0; i < temp; ++i)
         {
-            m_yellowSquare = Instantiate(m_choiceSquarePrefab.transform.Find("Red").gameObject) as GameObject;
+            m_yellowSquare = Instantiate(m_choiceSquarePrefab.transform.Find("Red").gameObject);
             m_yellowSquare.name = i.ToString();
             // Same layout as the grid: i / posY is the column and i % posY the row. Example with
             // posY 4: square 5 sits in column 1, row 1.
@@ -1172,7 +1172,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
         }
         else
         {
-            m_line = Instantiate(m_linePrefab) as GameObject;
+            m_line = Instantiate(m_linePrefab);
             m_line.name = "Line";
 
             float m_tempWidth = m_line.transform.Find("0").GetComponent<Renderer>().bounds.size.x;
@@ -1259,7 +1259,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
                     m_yellowSquareList.Clear();
                     m_squareList.Clear();
 
-                    m_number = Instantiate(m_numberPrefab) as GameObject;
+                    m_number = Instantiate(m_numberPrefab);
                     m_number.name = "BottomNum";
                     m_number.transform.position = m_bottomNum.transform.position;
                     m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_bottomNum.GetComponent<TextMesh>().text;
@@ -1277,7 +1277,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
 
                     
                     
-                    m_number = Instantiate(m_numberPrefab) as GameObject;
+                    m_number = Instantiate(m_numberPrefab);
                     m_number.name = "RightNum";
                     m_number.transform.position = m_rightNum.transform.position;
                     m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_rightNum.GetComponent<TextMesh>().text;
@@ -1450,7 +1450,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
                     m_yellowSquareList.Clear();
                     m_squareList.Clear();
 
-                    m_number = Instantiate(m_numberPrefab) as GameObject;
+                    m_number = Instantiate(m_numberPrefab);
                     m_number.name = "BottomNum";
                     m_number.transform.position = m_bottomNum.transform.position;
                     m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_bottomNum.GetComponent<TextMesh>().text;
@@ -1468,7 +1468,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
                     
 
 
-                    m_number = Instantiate(m_numberPrefab) as GameObject;
+                    m_number = Instantiate(m_numberPrefab);
                     m_number.name = "RightNum";
                     m_number.transform.position = m_rightNum.transform.position;
                     m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_rightNum.GetComponent<TextMesh>().text;
@@ -1614,7 +1614,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
         m_yellowSquareList.Clear();
         m_squareList.Clear();
 
-        m_number = Instantiate(m_numberPrefab) as GameObject;
+        m_number = Instantiate(m_numberPrefab);
         m_number.name = "BottomNum";
         m_number.transform.position = m_bottomNum.transform.position;
         m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_bottomNum.GetComponent<TextMesh>().text;
@@ -1628,7 +1628,7 @@ public class PrimeFactorizationBubbleManager : SectionManager {
 
 
 
-        m_number = Instantiate(m_numberPrefab) as GameObject;
+        m_number = Instantiate(m_numberPrefab);
         m_number.name = "RightNum";
         m_number.transform.position = m_rightNum.transform.position;
         m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_rightNum.GetComponent<TextMesh>().text;
