@@ -218,7 +218,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 		
 		m_parentNumber = new GameObject("ParentNumber");
 		
-		m_number = (GameObject)Instantiate(m_numberPrefab);
+		m_number = Instantiate(m_numberPrefab);
 		m_number.name = "NumberParent";
 		m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_randomNum[m_currentTest].ToString();
 		
@@ -361,7 +361,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 					
 					m_squareWidth = m_choiceSquarePrefab.GetComponent<SpriteRenderer>().bounds.size.x;
 					
-					m_choiceNum = (GameObject)Instantiate(m_choiceNumPrefab);
+					m_choiceNum = Instantiate(m_choiceNumPrefab);
 					m_choiceNum.name = "ChoiceNum";
 					m_choiceNum.transform.position = sender.transform.parent.position - new Vector3(0, 0.8f, 0);
 					
@@ -369,7 +369,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 
 					for(int i=0;i<m_numList.Count;i++){
 						
-						m_numButton = (GameObject)Instantiate(m_numButtonPrefab);
+						m_numButton = Instantiate(m_numButtonPrefab);
 						
 						m_numButton.name = m_numList[i].ToString();
 						
@@ -402,7 +402,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 					// half the total span of (count-1) button pitches.
 					m_buttonParent.transform.position = new Vector3(m_choiceNum.transform.Find("Left").position.x - (m_numButtonList.Count-1)*0.5f*(m_numButton.GetComponent<Renderer>().bounds.size.x+0.15f), 0, 0);
 					
-					m_point = (GameObject)Instantiate(m_pointPrefab);
+					m_point = Instantiate(m_pointPrefab);
 					m_point.name = "Point";
 					m_point.transform.position = new Vector3(m_choiceNum.transform.Find("Left").position.x, m_choiceNum.transform.position.y-0.5f, 0);
 					
@@ -447,7 +447,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 					m_choiceNum.transform.Find("Left").gameObject.SetActive(false);
 					m_choiceNum.transform.Find("Right").Find("0").gameObject.SetActive(true);
 					
-					m_bottomNum = (GameObject)Instantiate(m_bandrNumPrefab);
+					m_bottomNum = Instantiate(m_bandrNumPrefab);
 					m_bottomNum.name = "BottomNum";
 					
 					m_bottomNum.GetComponent<TextMesh>().text = sender.name;
@@ -464,7 +464,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 					
 					m_choiceNum.transform.Find("Right").gameObject.SetActive(false);
 					
-					m_rightNum = (GameObject)Instantiate(m_bandrNumPrefab);
+					m_rightNum = Instantiate(m_bandrNumPrefab);
 					m_rightNum.name = "RightNum";
 					
 					m_rightNum.GetComponent<TextMesh>().text = sender.name;
@@ -476,7 +476,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 					
 					// An empty copy of the square prefab serves as the grid container, so that the
 					// whole grid can later be rotated as one object.
-					m_parent= (GameObject)Instantiate(m_choiceSquarePrefab);
+					m_parent= Instantiate(m_choiceSquarePrefab);
 					m_parent.name = "Parent";
 					m_parent.GetComponent<SpriteRenderer>().enabled = false;
 					Destroy(m_parent.transform.Find("Top").gameObject);
@@ -494,7 +494,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 					// 1, row 1. Only the outer edges get border pieces.
 					for(int i=0;i<m_number1*m_number2;i++){
 						
-						m_choiceSquare = (GameObject)Instantiate(m_choiceSquarePrefab);
+						m_choiceSquare = Instantiate(m_choiceSquarePrefab);
 						m_choiceSquare.name = i.ToString();
 						
 						m_choiceSquare.transform.position = new Vector3(m_tempNumber.transform.position.x + i/m_number2*m_squareWidth, m_tempNumber.transform.position.y - 0.5f - i%m_number2*m_squareWidth, 0);
@@ -670,7 +670,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 		m_expression = new GameObject("Expression");
 		
 		for(int i=0;i<2;i++){
-			GameObject tempObject = (GameObject)Instantiate(m_number.transform.Find("Num").gameObject);
+			GameObject tempObject = Instantiate(m_number.transform.Find("Num").gameObject);
 			tempObject.GetComponent<TextMesh>().color = Color.black;
 			tempObject.transform.SetParent(m_number.transform);
 			tempObject.transform.localPosition = Vector3.zero;
@@ -679,17 +679,17 @@ public class PrimeFactorizationFilliInManager : SectionManager
 			m_tempList.Add(tempObject);
 		}
 		
-		m_multSign = (GameObject)Instantiate(m_multSignPrefab);
+		m_multSign = Instantiate(m_multSignPrefab);
 		m_multSign.name = "Mult";
 		m_multSign.transform.position = new Vector3(1, m_number.transform.position.y - 2, 0);
 		m_multSign.transform.SetParent(m_expression.transform);
 		
-		m_equalSign = (GameObject)Instantiate(m_equalSignPrefab);
+		m_equalSign = Instantiate(m_equalSignPrefab);
 		m_equalSign.name = "Equal";
 		m_equalSign.transform.position = new Vector3(-1, m_number.transform.position.y - 2, 0);
 		m_equalSign.transform.SetParent(m_expression.transform);
 		
-		GameObject tempObject1 = (GameObject)Instantiate(m_number.transform.Find("Num").gameObject);
+		GameObject tempObject1 = Instantiate(m_number.transform.Find("Num").gameObject);
 		tempObject1.name = 1.ToString();
 		tempObject1.GetComponent<TextMesh>().text = 1.ToString();
 		tempObject1.transform.position = new Vector3(2, m_number.transform.position.y - 2, 0);
@@ -899,7 +899,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 		m_expression = new GameObject("Expression");
 		
 		for(int i=0;i<m_primeList.Count;i++){
-			GameObject tempObject = (GameObject)Instantiate(m_number.transform.Find("Num").gameObject);
+			GameObject tempObject = Instantiate(m_number.transform.Find("Num").gameObject);
 			tempObject.transform.localScale = new Vector3(1.25f, 1.25f, 1);
 			tempObject.GetComponent<TextMesh>().color = Color.black;
 			tempObject.transform.position = m_primeList[i].transform.position;
@@ -910,19 +910,19 @@ public class PrimeFactorizationFilliInManager : SectionManager
 		
 		if(m_primeList.Count>1){
 			for(int i=0;i<m_primeList.Count-1;i++){
-				m_multSign = (GameObject)Instantiate(m_multSignPrefab);
+				m_multSign = Instantiate(m_multSignPrefab);
 				m_multSign.name = "Mult";
 				m_multSign.transform.position = new Vector3(3+2*i, m_tempNumber.transform.position.y-3, 0);
 				m_multSign.transform.SetParent(m_expression.transform);
 			}
 		}
 
-		m_equalSign = (GameObject)Instantiate(m_equalSignPrefab);
+		m_equalSign = Instantiate(m_equalSignPrefab);
 		m_equalSign.name = "Equal";
 		m_equalSign.transform.position = new Vector3(1, m_tempNumber.transform.position.y-3, 0);
 		m_equalSign.transform.SetParent(m_expression.transform);
 	
-		GameObject tempObject1 = (GameObject)Instantiate(m_number.transform.Find("Num").gameObject);
+		GameObject tempObject1 = Instantiate(m_number.transform.Find("Num").gameObject);
 		tempObject1.name = "Sum";
 		tempObject1.transform.localScale = new Vector3(1.25f, 1.25f, 1);
 		tempObject1.GetComponent<TextMesh>().text = m_parentNumber.transform.Find("NumberParent").Find("Num").GetComponent<TextMesh>().text;
@@ -986,7 +986,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 		m_squareX = m_posX;
 		m_squareY = m_posY;
 
-		GameObject tempObject = (GameObject)Instantiate(m_tempNumber.transform.Find("Num").gameObject);
+		GameObject tempObject = Instantiate(m_tempNumber.transform.Find("Num").gameObject);
 		tempObject.GetComponent<TextMesh>().color = Color.blue;
 		tempObject.transform.SetParent(m_tempNumber.transform);
 		tempObject.transform.localPosition = Vector3.zero;
@@ -1015,7 +1015,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 			m_choiceSquarePrefab.transform.Find("Red").localScale = new Vector3(1, 1, 1);
 		
 		for(int i=0;i<temp;i++){
-			m_yellowSquare = (GameObject)Instantiate(m_choiceSquarePrefab.transform.Find("Red").gameObject);
+			m_yellowSquare = Instantiate(m_choiceSquarePrefab.transform.Find("Red").gameObject);
 			m_yellowSquare.name = i.ToString();
 			
 			// Uses m_posY (number2) as the column height, matching the grid, so overlay square i
@@ -1112,7 +1112,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 		}
 		else{
 			
-			m_line = (GameObject)Instantiate(m_linePrefab);
+			m_line = Instantiate(m_linePrefab);
 			m_line.name = "Line";
 			
 			float m_tempWidth = m_line.transform.Find("0").GetComponent<Renderer>().bounds.size.x;
@@ -1190,7 +1190,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 					Destroy(m_yellowParent);
 					m_yellowSquareList.Clear();
 					m_squareList.Clear();
-					m_number = (GameObject)Instantiate(m_numberPrefab);
+					m_number = Instantiate(m_numberPrefab);
 					m_number.name = "BottomNum";
 					m_number.transform.position = m_bottomNum.transform.position;
 					m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_bottomNum.GetComponent<TextMesh>().text;
@@ -1204,7 +1204,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 					m_number.transform.SetParent(m_tempNumber.transform);
 					m_childtempList.Add(m_number);
 					
-					m_number = (GameObject)Instantiate(m_numberPrefab);
+					m_number = Instantiate(m_numberPrefab);
 					m_number.name = "RightNum";
 					m_number.transform.position = m_rightNum.transform.position;
 					m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_rightNum.GetComponent<TextMesh>().text;
@@ -1345,7 +1345,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 					Destroy(m_yellowParent);
 					m_yellowSquareList.Clear();
 					m_squareList.Clear();
-					m_number = (GameObject)Instantiate(m_numberPrefab);
+					m_number = Instantiate(m_numberPrefab);
 					m_number.name = "BottomNum";
 					m_number.transform.position = m_bottomNum.transform.position;
 					m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_bottomNum.GetComponent<TextMesh>().text;
@@ -1359,7 +1359,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 					m_number.transform.SetParent(m_tempNumber.transform);
 					m_childtempList.Add(m_number);
 					
-					m_number = (GameObject)Instantiate(m_numberPrefab);
+					m_number = Instantiate(m_numberPrefab);
 					m_number.name = "RightNum";
 					m_number.transform.position = m_rightNum.transform.position;
 					m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_rightNum.GetComponent<TextMesh>().text;
@@ -1496,7 +1496,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 		Destroy(m_yellowParent);
 		m_yellowSquareList.Clear();
 		m_squareList.Clear();
-		m_number = (GameObject)Instantiate(m_numberPrefab);
+		m_number = Instantiate(m_numberPrefab);
 		m_number.name = "BottomNum";
 		m_number.transform.position = m_bottomNum.transform.position;
 		m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_bottomNum.GetComponent<TextMesh>().text;
@@ -1508,7 +1508,7 @@ public class PrimeFactorizationFilliInManager : SectionManager
 		m_childList.Add(m_number);
 		
 		
-		m_number = (GameObject)Instantiate(m_numberPrefab);
+		m_number = Instantiate(m_numberPrefab);
 		m_number.name = "RightNum";
 		m_number.transform.position = m_rightNum.transform.position;
 		m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_rightNum.GetComponent<TextMesh>().text;
