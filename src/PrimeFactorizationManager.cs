@@ -198,7 +198,7 @@ public class PrimeFactorizationManager : SectionManager {
 					// sits in column 2, row 0.
 					for(int i=0;i<m_width*m_height;i++) {
 						
-						m_choiceSquare = Instantiate(m_choiceSquarePrefab) as GameObject;
+						m_choiceSquare = Instantiate(m_choiceSquarePrefab);
 						m_choiceSquare.name = i.ToString();
 						m_choiceSquare.transform.position = new Vector3(m_tempNumber.transform.position.x + i/m_height*m_squareWidth,m_tempNumber.transform.position.y - 0.5f - i%m_height*m_squareWidth,0);
 						m_choiceSquare.transform.SetParent(m_parent.transform);
@@ -218,7 +218,7 @@ public class PrimeFactorizationManager : SectionManager {
 						
 					}
 					
-					m_bottomNum = Instantiate(m_bandrNumPrefab) as GameObject;
+					m_bottomNum = Instantiate(m_bandrNumPrefab);
 					m_bottomNum.name = "BottomNum";
 					m_bottomNum.transform.SetParent(m_parent.transform);
 					// The width label is centred under the grid, and the height label is centred
@@ -226,7 +226,7 @@ public class PrimeFactorizationManager : SectionManager {
 					m_bottomNum.transform.position = new Vector3(m_tempNumber.transform.position.x + m_width*m_squareWidth*0.5f,m_tempNumber.transform.position.y - 0.5f - m_height*m_squareWidth - 0.3f,0);
 					m_bottomNum.GetComponent<TextMesh>().text = m_width.ToString();
 					
-					m_rightNum = Instantiate(m_bandrNumPrefab) as GameObject;
+					m_rightNum = Instantiate(m_bandrNumPrefab);
 					m_rightNum.name = "RightNum";
 					m_rightNum.transform.SetParent(m_parent.transform);
 					m_rightNum.transform.position = new Vector3(m_tempNumber.transform.position.x + m_width*m_squareWidth + 0.3f,m_tempNumber.transform.position.y - 0.5f - m_height*m_squareWidth*0.5f,0);
@@ -254,7 +254,7 @@ public class PrimeFactorizationManager : SectionManager {
 					
 					for(int i=0;i<4;i++) {
 						
-						m_choiceSquare = Instantiate(m_choiceSquarePrefab) as GameObject;
+						m_choiceSquare = Instantiate(m_choiceSquarePrefab);
 						m_choiceSquare.name = i.ToString();
 						m_parent.transform.position = new Vector3(m_tempNumber.transform.position.x,m_tempNumber.transform.position.y - 0.5f,0);
 						m_choiceSquare.transform.position = new Vector3(m_tempNumber.transform.position.x + i/2*m_squareWidth,m_tempNumber.transform.position.y - 0.5f - i%2*m_squareWidth,0);
@@ -273,12 +273,12 @@ public class PrimeFactorizationManager : SectionManager {
 						
 					}
 					
-					m_bottomNum = Instantiate(m_bandrNumPrefab) as GameObject;
+					m_bottomNum = Instantiate(m_bandrNumPrefab);
 					m_bottomNum.name = "BottomNum";
 					m_bottomNum.transform.SetParent(m_parent.transform);
 					m_bottomNum.transform.position = new Vector3(m_tempNumber.transform.position.x + 2*m_squareWidth*0.5f,m_tempNumber.transform.position.y - 0.5f - 2*m_squareWidth - 0.3f,0);
 					
-					m_rightNum = Instantiate(m_bandrNumPrefab) as GameObject;
+					m_rightNum = Instantiate(m_bandrNumPrefab);
 					m_rightNum.name = "RightNum";
 					m_rightNum.transform.SetParent(m_parent.transform);
 					m_rightNum.transform.position = new Vector3(m_tempNumber.transform.position.x + 2*m_squareWidth + 0.3f,m_tempNumber.transform.position.y - 0.5f - 2*m_squareWidth*0.5f,0);
@@ -387,7 +387,7 @@ public class PrimeFactorizationManager : SectionManager {
 		
 		m_parentNumber = new GameObject("ParentNumber");
 		
-		m_number = Instantiate(m_numberPrefab) as GameObject;
+		m_number = Instantiate(m_numberPrefab);
 		m_number.name = "NumberParent";
 		m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_randomNum[m_currentTest].ToString();
 
@@ -398,7 +398,7 @@ public class PrimeFactorizationManager : SectionManager {
 		
 		m_number.transform.SetParent(m_parentNumber.transform);
 
-		m_bgCollider = Instantiate(m_bgColliderPrefab) as GameObject;
+		m_bgCollider = Instantiate(m_bgColliderPrefab);
 		m_bgCollider.name = "BgCollider";
 		// The full-screen collider catches the click that confirms a grid on desktop. It stays
 		// inactive until Composite is chosen.
@@ -541,7 +541,7 @@ public class PrimeFactorizationManager : SectionManager {
 						sender.SetActive(false);
 						sender.transform.parent.Find("Prime").gameObject.SetActive(false);
 						
-						m_parent = Instantiate(m_choiceSquarePrefab) as GameObject;
+						m_parent = Instantiate(m_choiceSquarePrefab);
 						m_parent.name = "Parent";
 						m_parent.GetComponent<SpriteRenderer>().enabled = false;
 						Destroy(m_parent.transform.Find("Top").gameObject);
@@ -578,7 +578,7 @@ public class PrimeFactorizationManager : SectionManager {
 						// the pointer moves.
 						for(int i=0;i<4;i++) {
 							
-							m_choiceSquare = Instantiate(m_choiceSquarePrefab) as GameObject;
+							m_choiceSquare = Instantiate(m_choiceSquarePrefab);
 							m_choiceSquare.name = i.ToString();
 							m_parent.transform.position = new Vector3(sender.transform.parent.position.x,sender.transform.parent.position.y - 0.5f,0);
 							m_choiceSquare.transform.position = new Vector3(sender.transform.parent.position.x + i/2*m_squareWidth,sender.transform.parent.position.y - 0.5f - i%2*m_squareWidth,0);
@@ -597,12 +597,12 @@ public class PrimeFactorizationManager : SectionManager {
 							
 						}
 						
-						m_bottomNum = Instantiate(m_bandrNumPrefab) as GameObject;
+						m_bottomNum = Instantiate(m_bandrNumPrefab);
 						m_bottomNum.name = "BottomNum";
 						m_bottomNum.transform.SetParent(m_parent.transform);
 						m_bottomNum.transform.position = new Vector3(sender.transform.parent.position.x + 2*m_squareWidth*0.5f,sender.transform.parent.position.y - 0.5f - 2*m_squareWidth - 0.3f,0);
 						
-						m_rightNum = Instantiate(m_bandrNumPrefab) as GameObject;
+						m_rightNum = Instantiate(m_bandrNumPrefab);
 						m_rightNum.name = "RightNum";
 						m_rightNum.transform.SetParent(m_parent.transform);
 						m_rightNum.transform.position = new Vector3(sender.transform.parent.position.x + 2*m_squareWidth + 0.3f,sender.transform.parent.position.y - 0.5f - 2*m_squareWidth*0.5f,0);
@@ -765,7 +765,7 @@ public class PrimeFactorizationManager : SectionManager {
 		//show parent
 		for(int i=0;i<2;i++) {
 			
-			GameObject m_tempObject = Instantiate(m_number.transform.Find("Num").gameObject) as GameObject;
+			GameObject m_tempObject = Instantiate(m_number.transform.Find("Num").gameObject);
 			m_tempObject.GetComponent<TextMesh>().color = Color.black;
 			m_tempObject.transform.SetParent(m_number.transform);
 			m_tempObject.transform.localPosition = Vector3.zero;
@@ -776,17 +776,17 @@ public class PrimeFactorizationManager : SectionManager {
 			
 		}
 		
-		m_multSign = Instantiate(m_multSignPrefab) as GameObject;
+		m_multSign = Instantiate(m_multSignPrefab);
 		m_multSign.name = "Mult";
 		m_multSign.transform.position = new Vector3(1,m_number.transform.position.y - 2f,0);
 		m_multSign.transform.SetParent(m_expression.transform);
 		
-		m_equalSign = Instantiate(m_equalSignPrefab) as GameObject;
+		m_equalSign = Instantiate(m_equalSignPrefab);
 		m_equalSign.name = "Equal";
 		m_equalSign.transform.position = new Vector3(-1,m_number.transform.position.y - 2f,0);
 		m_equalSign.transform.SetParent(m_expression.transform);
 		
-		GameObject m_tempObject1 = Instantiate(m_number.transform.Find("Num").gameObject) as GameObject;
+		GameObject m_tempObject1 = Instantiate(m_number.transform.Find("Num").gameObject);
 		m_tempObject1.name = "1";
 		m_tempObject1.GetComponent<TextMesh>().text = 1.ToString();
 		m_tempObject1.transform.position = new Vector3(2,m_number.transform.position.y - 2f,0);
@@ -1007,7 +1007,7 @@ public class PrimeFactorizationManager : SectionManager {
 		
 		for(int i=0;i<m_primeList.Count;i++) {
 			
-			GameObject m_tempObject = Instantiate(m_number.transform.Find("Num").gameObject) as GameObject;
+			GameObject m_tempObject = Instantiate(m_number.transform.Find("Num").gameObject);
 			m_tempObject.transform.localScale = new Vector3(1.25f,1.25f,1);
 			m_tempObject.GetComponent<TextMesh>().color = Color.black;
 			m_tempObject.transform.position = m_primeList[i].transform.position;
@@ -1022,7 +1022,7 @@ public class PrimeFactorizationManager : SectionManager {
 			
 			for(int i=0;i<m_primeList.Count-1;i++) {
 				
-				m_multSign = Instantiate(m_multSignPrefab) as GameObject;
+				m_multSign = Instantiate(m_multSignPrefab);
 				m_multSign.name = "Mult";
 				m_multSign.transform.position = new Vector3(3 + 2*i,m_tempNumber.transform.position.y - 3f,0);
 				m_multSign.transform.SetParent(m_expression.transform);
@@ -1031,12 +1031,12 @@ public class PrimeFactorizationManager : SectionManager {
 			
 		}
 		
-		m_equalSign = Instantiate(m_equalSignPrefab) as GameObject;
+		m_equalSign = Instantiate(m_equalSignPrefab);
 		m_equalSign.name = "Equal";
 		m_equalSign.transform.position = new Vector3(1,m_tempNumber.transform.position.y - 3f,0);
 		m_equalSign.transform.SetParent(m_expression.transform);
 		
-		GameObject m_TempObject = Instantiate(m_number.transform.Find("Num").gameObject) as GameObject;
+		GameObject m_TempObject = Instantiate(m_number.transform.Find("Num").gameObject);
 		m_TempObject.name = "Sum";
 		m_TempObject.transform.localScale = new Vector3(1.25f,1.25f,1);
 		m_TempObject.GetComponent<TextMesh>().text = m_parentNumber.transform.Find("NumberParent").Find("Num").GetComponent<TextMesh>().text;
@@ -1103,7 +1103,7 @@ public class PrimeFactorizationManager : SectionManager {
 	/// </summary>
 	private IEnumerator BuildColorSquare() {
 		
-		GameObject m_tempObject = Instantiate(m_tempNumber.transform.Find("Num").gameObject) as GameObject;
+		GameObject m_tempObject = Instantiate(m_tempNumber.transform.Find("Num").gameObject);
 		m_tempObject.GetComponent<TextMesh>().color = Color.blue;
 		m_tempObject.transform.SetParent(m_tempNumber.transform);
 		m_tempObject.transform.localScale = new Vector3(1.25f,1.25f,1);
@@ -1124,7 +1124,7 @@ public class PrimeFactorizationManager : SectionManager {
 		// One yellow square per unit. For 12, there are 12 squares.
 		for(int i=0;i<temp;i++) {
 			
-			m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+			m_yellowSquare = Instantiate(m_yellowSquarePrefab);
 			m_yellowSquare.name = i.ToString();
 			m_yellowSquare.transform.position = new Vector3(3.35f,m_tempNumber.transform.position.y,0);
 			m_yellowSquare.transform.SetParent(m_yellowParent.transform);
@@ -1260,7 +1260,7 @@ public class PrimeFactorizationManager : SectionManager {
 			
 			// An exact fit means the split is accepted. Two line segments are scaled to the grid's
 			// width and height in cells. They become the branches leading to the two factors.
-			m_line = Instantiate(m_linePrefab) as GameObject;
+			m_line = Instantiate(m_linePrefab);
 			m_line.name = "Line";
 			
 			float m_tempWidth = m_line.transform.Find("0").GetComponent<Renderer>().bounds.size.x;
@@ -1354,7 +1354,7 @@ public class PrimeFactorizationManager : SectionManager {
 					
 					m_bgCollider.SetActive(false);
 					
-					m_number = Instantiate(m_numberPrefab) as GameObject;
+					m_number = Instantiate(m_numberPrefab);
 					m_number.name = "BottomNum";
 					m_number.transform.position = m_bottomNum.transform.position;
 					m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_bottomNum.GetComponent<TextMesh>().text;
@@ -1370,7 +1370,7 @@ public class PrimeFactorizationManager : SectionManager {
 					
 					m_childtempList.Add(m_number);
 				
-					m_number = Instantiate(m_numberPrefab) as GameObject;
+					m_number = Instantiate(m_numberPrefab);
 					m_number.name = "RightNum";
 					m_number.transform.position = m_rightNum.transform.position;
 					m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_rightNum.GetComponent<TextMesh>().text;
@@ -1541,7 +1541,7 @@ public class PrimeFactorizationManager : SectionManager {
 					
 					m_bgCollider.SetActive(false);
 					
-					m_number = Instantiate(m_numberPrefab) as GameObject;
+					m_number = Instantiate(m_numberPrefab);
 					m_number.name = "BottomNum";
 					m_number.transform.position = m_bottomNum.transform.position;
 					m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_bottomNum.GetComponent<TextMesh>().text;
@@ -1555,7 +1555,7 @@ public class PrimeFactorizationManager : SectionManager {
 				
 					m_childtempList.Add(m_number);
 
-                    m_number = Instantiate(m_numberPrefab) as GameObject;
+                    m_number = Instantiate(m_numberPrefab);
                     m_number.name = "RightNum";
 					m_number.transform.position = m_rightNum.transform.position;
 					m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_rightNum.GetComponent<TextMesh>().text;
@@ -1694,7 +1694,7 @@ public class PrimeFactorizationManager : SectionManager {
 		
 		m_bgCollider.SetActive(false);
 		
-		m_number = Instantiate(m_numberPrefab) as GameObject;
+		m_number = Instantiate(m_numberPrefab);
 		m_number.name = "BottomNum";
 		m_number.transform.position = m_bottomNum.transform.position;
 		m_number.transform.Find("Num").GetComponent<TextMesh>().text = m_bottomNum.GetComponent<TextMesh>().text;
@@ -1705,7 +1705,7 @@ public class PrimeFactorizationManager : SectionManager {
 		
 		m_childList.Add(m_number);
 		
-		m_number = Instantiate(m_numberPrefab) as GameObject;
+		m_number = Instantiate(m_numberPrefab);
 		m_number.name = "RightNum";
 		
 		m_number.transform.position = m_rightNum.transform.position;
