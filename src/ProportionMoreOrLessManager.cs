@@ -150,12 +150,12 @@ public class ProportionMoreOrLessManager : SectionManager {
 		SelectButtonGo = new GameObject ("SelectButton");
 		SelectButtonGo.transform.parent = parentGo.transform;
 		if (m_currentLevel == 0) {
-			GameObject RatioBg = GameObject.Instantiate (Section_Prefab.transform.Find ("RatioBg").gameObject) as GameObject;
+			GameObject RatioBg = GameObject.Instantiate (Section_Prefab.transform.Find ("RatioBg").gameObject);
 			RatioBg.transform.name = "RatioBg";
 			RatioBg.transform.parent = parentGo.transform;
 			RatioBg.transform.position = new Vector3 (0f, -0.68f, -0f);
 		}else{
-			GameObject Question = GameObject.Instantiate (Section_Prefab.transform.Find ("Question").gameObject) as GameObject;
+			GameObject Question = GameObject.Instantiate (Section_Prefab.transform.Find ("Question").gameObject);
 			Question.transform.parent = parentGo.transform;
 			Question.transform.name = "Question";
 			if (m_currentTest % 2 == 0) {
@@ -164,10 +164,10 @@ public class ProportionMoreOrLessManager : SectionManager {
 				Question.GetComponent<TextMesh> ().text = "下面比值最小的一组是?";
 			}
 		}
-		GameObject Ground = GameObject.Instantiate (Section_Prefab.transform.Find ("Ground").gameObject) as GameObject;
+		GameObject Ground = GameObject.Instantiate (Section_Prefab.transform.Find ("Ground").gameObject);
 		Ground.transform.name = "Ground";
 		Ground.transform.parent = parentGo.transform;
-		MiddleGo = GameObject.Instantiate (Section_Prefab.transform.Find ("Middle").gameObject) as GameObject;
+		MiddleGo = GameObject.Instantiate (Section_Prefab.transform.Find ("Middle").gameObject);
 		MiddleGo.transform.position = new Vector3 (0f, -0.56f, 0f);
 		MiddleGo.transform.parent = parentGo.transform;
 		MiddleGo.transform.Find ("Square").gameObject.SetActive (false);
@@ -184,14 +184,14 @@ public class ProportionMoreOrLessManager : SectionManager {
 				} else {
 					type = "Less";
 				}
-				GameObject cgo = GameObject.Instantiate (Section_Prefab.transform.Find ("CircleButton").gameObject) as GameObject;
+				GameObject cgo = GameObject.Instantiate (Section_Prefab.transform.Find ("CircleButton").gameObject);
 				cgo.transform.position = new Vector3 (-4f + i * 4f, 3.96f, 1f);
 				cgo.transform.parent = SelectButtonGo.transform;
 				// The button is named after its answer. StartAnimation copies this name onto the
 				// moved symbol and compares it with typeArr.
 				cgo.transform.name = type;
 				
-				GameObject sgo = GameObject.Instantiate (Section_Prefab.transform.Find (type.ToString ()).gameObject) as GameObject;
+				GameObject sgo = GameObject.Instantiate (Section_Prefab.transform.Find (type.ToString ()).gameObject);
 				sgo.transform.parent = cgo.transform;
 				sgo.transform.localPosition = cgo.transform.Find ("Symbol").localPosition;
 				// The placeholder "Symbol" is swapped for the prefab symbol of this type. The new
@@ -216,7 +216,7 @@ public class ProportionMoreOrLessManager : SectionManager {
 					ratio = rightRatioArr [m_currentTest];
 				}
 				string[] cs = ratio.Split (new char[] {'/'});
-				GameObject go = GameObject.Instantiate (Section_Prefab.transform.Find ("Stage").gameObject) as GameObject;
+				GameObject go = GameObject.Instantiate (Section_Prefab.transform.Find ("Stage").gameObject);
 				// Sits the stage on top of the ground: half the ground's height plus half the
 				// stage's height above the ground's centre, sunk 0.005 so no gap shows between
 				// them.
@@ -242,7 +242,7 @@ public class ProportionMoreOrLessManager : SectionManager {
 					ratio = rightRatioArr [m_currentTest];
 				}
 				string[] cs = ratio.Split (new char[] {'/'});
-				GameObject go = GameObject.Instantiate (Section_Prefab.transform.Find ("Stage").gameObject) as GameObject;
+				GameObject go = GameObject.Instantiate (Section_Prefab.transform.Find ("Stage").gameObject);
 				go.transform.position = new Vector3 (-4f + i * 4f, Ground.transform.position.y + Ground.GetComponent<SpriteRenderer> ().bounds.size.y / 2f + go.GetComponent<SpriteRenderer> ().bounds.size.y / 2f - 0.005f, 1f);
 				go.transform.parent = StageGo.transform;
 				go.transform.name = name;
@@ -388,7 +388,7 @@ public class ProportionMoreOrLessManager : SectionManager {
 				} else {
 					type = "Right";
 				}
-				GameObject go = GameObject.Instantiate (MiddleGo.transform.Find ("Square").gameObject) as GameObject;
+				GameObject go = GameObject.Instantiate (MiddleGo.transform.Find ("Square").gameObject);
 				go.transform.parent = MiddleGo.transform;
 				go.SetActive (true);
 				go.transform.name = type;
@@ -398,7 +398,7 @@ public class ProportionMoreOrLessManager : SectionManager {
 				// five equal parts need the four dividers at j = 1..4.
 				float distance = (MiddleGo.transform.Find ("Up").position.y - go.transform.position.y) / (float)count;
 				for (int j = 1; j < count; j++){
-					GameObject line = GameObject.Instantiate (Section_Prefab.transform.Find ("Line").gameObject) as GameObject;
+					GameObject line = GameObject.Instantiate (Section_Prefab.transform.Find ("Line").gameObject);
 					line.transform.position = new Vector3 (go.transform.position.x, go.transform.position.y + j * distance, 0f);
 					line.transform.parent = go.transform;
 					line.transform.name = j.ToString();
@@ -409,7 +409,7 @@ public class ProportionMoreOrLessManager : SectionManager {
 			GameObject leftShieldGo = null;
 			GameObject rightShieldGo = null;
 			for (int i = 0; i < 2; i++) {
-				GameObject go = GameObject.Instantiate (MiddleGo.transform.Find ("Square").gameObject) as GameObject;
+				GameObject go = GameObject.Instantiate (MiddleGo.transform.Find ("Square").gameObject);
 				go.SetActive (true);
 				string type = null;
 				if (i == 0) {
@@ -427,7 +427,7 @@ public class ProportionMoreOrLessManager : SectionManager {
 				go.transform.Find ("0").GetComponent<SpriteRenderer> ().color = new Vector4 (230.0f / 255.0f, 245.0f / 255.0f, 184.0f / 255.0f, 1f);
 			}
 			
-			GameObject compareLineGo = GameObject.Instantiate (MiddleGo.transform.Find ("Up").gameObject) as GameObject;
+			GameObject compareLineGo = GameObject.Instantiate (MiddleGo.transform.Find ("Up").gameObject);
 			compareLineGo.transform.name = "Up";
 			compareLineGo.transform.position = MiddleGo.transform.Find ("Up").position;
 			compareLineGo.transform.parent = parentGo.transform;
@@ -459,7 +459,7 @@ public class ProportionMoreOrLessManager : SectionManager {
 
 			// The correct symbol is taken from the prefab by typeArr, independent of what the
 			// learner chose.
-			GameObject symbol_go = GameObject.Instantiate (Section_Prefab.transform.Find (typeArr [m_currentTest] + "/Enter").gameObject) as GameObject;
+			GameObject symbol_go = GameObject.Instantiate (Section_Prefab.transform.Find (typeArr [m_currentTest] + "/Enter").gameObject);
 			symbol_go.SetActive (true);
 			symbol_go.transform.parent = parentGo.transform;
 			symbol_go.transform.position = new Vector3 (-6.8f, -2.35f, 0f);
@@ -503,7 +503,7 @@ public class ProportionMoreOrLessManager : SectionManager {
 				}else{
 					type = "Right";
 				}
-				GameObject go = GameObject.Instantiate (MiddleGo.transform.Find ("Square").gameObject) as GameObject;
+				GameObject go = GameObject.Instantiate (MiddleGo.transform.Find ("Square").gameObject);
 				go.transform.parent = MiddleGo.transform;
 				go.SetActive (true);
 				go.transform.name = type;
@@ -524,7 +524,7 @@ public class ProportionMoreOrLessManager : SectionManager {
 				GameObject del = MiddleGo.transform.Find (type).gameObject;
 				float distance = (MiddleGo.transform.Find ("Up").position.y - del.transform.position.y) / (float)count;
 				for (int j = 1; j < count; j++){
-					GameObject line = GameObject.Instantiate (Section_Prefab.transform.Find ("Line").gameObject) as GameObject;
+					GameObject line = GameObject.Instantiate (Section_Prefab.transform.Find ("Line").gameObject);
 					line.transform.position = new Vector3 (del.transform.position.x, del.transform.position.y + j * distance, 0f);
 					line.transform.parent = del.transform;
 					line.transform.name = j.ToString();
@@ -536,7 +536,7 @@ public class ProportionMoreOrLessManager : SectionManager {
 			GameObject rightShieldGo = null;
 			GameObject middleShieldGo = null;
 			for (int i = 0; i < 3; i++) {
-				GameObject go = GameObject.Instantiate (MiddleGo.transform.Find ("Square").gameObject) as GameObject;
+				GameObject go = GameObject.Instantiate (MiddleGo.transform.Find ("Square").gameObject);
 				go.SetActive (true);
 				string type = null;
 				if (i == 0) {
@@ -555,7 +555,7 @@ public class ProportionMoreOrLessManager : SectionManager {
 				go.transform.Find ("0").GetComponent<SpriteRenderer> ().color = new Vector4 (230.0f / 255.0f, 245.0f / 255.0f, 184.0f / 255.0f, 1f);
 				// A hidden "Compare" marker at the shield's top edge. The dashed line and the
 				// wrong-answer bar take their heights from it.
-				GameObject go1 = GameObject.Instantiate (MiddleGo.transform.Find ("Up").gameObject) as GameObject;
+				GameObject go1 = GameObject.Instantiate (MiddleGo.transform.Find ("Up").gameObject);
 				go1.transform.position = new Vector3 (0f, go.transform.position.y + go.transform.Find ("0").GetComponent<SpriteRenderer> ().bounds.size.y, 0f);
 				go1.transform.name = "Compare";
 				go1.transform.parent = go.transform;
@@ -596,12 +596,12 @@ public class ProportionMoreOrLessManager : SectionManager {
 				for (int i = 0; i < 100; i++) {
 					float line_x = FullGo.transform.position.x + (Section_Prefab.transform.Find("FullLine").GetComponent<SpriteRenderer>().bounds.size.x + distance_l) * i;
 					if(line_x < (rightShieldGo.transform.position.x + rightShieldGo.transform.Find("0").GetComponent<SpriteRenderer>().bounds.size.x/2f)){
-						GameObject gg = GameObject.Instantiate (Section_Prefab.transform.Find("FullLine").gameObject) as GameObject;
+						GameObject gg = GameObject.Instantiate (Section_Prefab.transform.Find("FullLine").gameObject);
 						gg.transform.parent = FullGo.transform;
 						gg.transform.position = new Vector3 (line_x, FullGo.transform.position.y, 0f);
 						yield return new WaitForSeconds (0.05f);
 					}else{
-						GameObject gg = GameObject.Instantiate (Section_Prefab.transform.Find("FullLine").gameObject) as GameObject;
+						GameObject gg = GameObject.Instantiate (Section_Prefab.transform.Find("FullLine").gameObject);
 						gg.transform.parent = FullGo.transform;
 						gg.transform.position = new Vector3 (line_x, FullGo.transform.position.y, 0f);
 						break;
@@ -612,12 +612,12 @@ public class ProportionMoreOrLessManager : SectionManager {
 				for (int i = 0; i < 100; i++) {
 					float line_x = FullGo.transform.position.x - (Section_Prefab.transform.Find("FullLine").GetComponent<SpriteRenderer>().bounds.size.x + distance_l) * i;
 					if(line_x > (leftShieldGo.transform.position.x - rightShieldGo.transform.Find("0").GetComponent<SpriteRenderer>().bounds.size.x/2f)){
-						GameObject gg = GameObject.Instantiate (Section_Prefab.transform.Find("FullLine").gameObject) as GameObject;
+						GameObject gg = GameObject.Instantiate (Section_Prefab.transform.Find("FullLine").gameObject);
 						gg.transform.parent = FullGo.transform;
 						gg.transform.position = new Vector3 (line_x, FullGo.transform.position.y, 0f);
 						yield return new WaitForSeconds (0.05f);
 					}else{
-						GameObject gg = GameObject.Instantiate (Section_Prefab.transform.Find("FullLine").gameObject) as GameObject;
+						GameObject gg = GameObject.Instantiate (Section_Prefab.transform.Find("FullLine").gameObject);
 						gg.transform.parent = FullGo.transform;
 						gg.transform.position = new Vector3 (line_x, FullGo.transform.position.y, 0f);
 						break;
@@ -632,19 +632,19 @@ public class ProportionMoreOrLessManager : SectionManager {
 					float line_x2 = FullGo.transform.position.x + (Section_Prefab.transform.Find("FullLine").GetComponent<SpriteRenderer>().bounds.size.x + distance_l) * i;
 				
 					if(line_x1 > (leftShieldGo.transform.position.x - rightShieldGo.transform.Find("0").GetComponent<SpriteRenderer>().bounds.size.x/2f)){
-						GameObject gg = GameObject.Instantiate (Section_Prefab.transform.Find("FullLine").gameObject) as GameObject;
+						GameObject gg = GameObject.Instantiate (Section_Prefab.transform.Find("FullLine").gameObject);
 						gg.transform.parent = FullGo.transform;
 						gg.transform.position = new Vector3 (line_x1, FullGo.transform.position.y, 0f);
-						gg = GameObject.Instantiate (gg) as GameObject;
+						gg = GameObject.Instantiate (gg);
 						gg.transform.parent = FullGo.transform;
 						gg.transform.position = new Vector3 (line_x2, FullGo.transform.position.y, 0f);
 
 						yield return new WaitForSeconds (0.05f);
 					}else{
-						GameObject gg = GameObject.Instantiate (Section_Prefab.transform.Find("FullLine").gameObject) as GameObject;
+						GameObject gg = GameObject.Instantiate (Section_Prefab.transform.Find("FullLine").gameObject);
 						gg.transform.parent = FullGo.transform;
 						gg.transform.position = new Vector3 (line_x1, FullGo.transform.position.y, 0f);
-						gg = GameObject.Instantiate (gg) as GameObject;
+						gg = GameObject.Instantiate (gg);
 						gg.transform.parent = FullGo.transform;
 						gg.transform.position = new Vector3 (line_x2, FullGo.transform.position.y, 0f);
 						break;
@@ -662,7 +662,7 @@ public class ProportionMoreOrLessManager : SectionManager {
 				// "smallest" tests it is negative. For 3/5 against 1/2 it is 0.1, which becomes
 				// the height of the red gap bar.
 				float difference = float.Parse(StageGo.transform.Find(typeArr[m_currentTest]+"/Left").GetComponent<TextMesh>().text)/float.Parse(StageGo.transform.Find(typeArr[m_currentTest]+"/Right").GetComponent<TextMesh>().text) - float.Parse(sender.transform.parent.Find("Left").GetComponent<TextMesh>().text)/float.Parse(sender.transform.parent.Find("Right").GetComponent<TextMesh>().text);
-				GameObject falseGo = GameObject.Instantiate (MiddleGo.transform.Find ("Square").gameObject) as GameObject;
+				GameObject falseGo = GameObject.Instantiate (MiddleGo.transform.Find ("Square").gameObject);
 				falseGo.SetActive (true);
 				falseGo.transform.parent = parentGo.transform;
 				falseGo.transform.localScale = new Vector3 (1f, difference, 0f);
