@@ -123,7 +123,7 @@ public class PullingPetalsManager : SectionManager {
 		m_petalParent = new GameObject("Parent");
 
 		// hundredFrame
-		m_hundredButton = Instantiate(m_hundredButtonPrefab) as GameObject;
+		m_hundredButton = Instantiate(m_hundredButtonPrefab);
 		m_hundredButton.name = m_hundredButtonPrefab.name;
 		m_hundredButton.transform.position = new Vector3(-3.25f, 0.5f,0f);
 		// The divider line sits just left of each frame, half the frame width plus a 0.15 gap from
@@ -137,7 +137,7 @@ public class PullingPetalsManager : SectionManager {
 		m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 
 		// tenFrame
-		m_tenButton = Instantiate(m_tenButtonPrefab) as GameObject;
+		m_tenButton = Instantiate(m_tenButtonPrefab);
 		m_tenButton.name = m_tenButtonPrefab.name;
 		// Frames are placed edge to edge with a 0.3 gap: centre distance is half of each width
 		// added together plus 0.3.
@@ -151,7 +151,7 @@ public class PullingPetalsManager : SectionManager {
 		m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 
 		// onePetal
-		m_oneButton = Instantiate(m_oneButtonPrefab) as GameObject;
+		m_oneButton = Instantiate(m_oneButtonPrefab);
 		m_oneButton.name = m_oneButtonPrefab.name;
 		posX = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2 + 0.3f;
 		m_oneButton.transform.position = new Vector3(posX, 0.5f, 0f);
@@ -168,7 +168,7 @@ public class PullingPetalsManager : SectionManager {
 		if(m_currentLevel != 0 && m_arrows.Count < 1){
 			m_arrowsParent = new GameObject("arrowsParent");
 			for(int i = 0; i < 30; i++){
-				GameObject tempArrows = Instantiate(m_arrowsPrefab) as GameObject;
+				GameObject tempArrows = Instantiate(m_arrowsPrefab);
 				// Arrows are laid out five per row, each row 0.5 lower, starting at x = -5.5 and
 				// stepping left.
 				tempArrows.transform.position = new Vector3(-5.5f - 0.5f * (i % 5), 0 - 0.5f * (i / 5), 0);
@@ -407,7 +407,7 @@ public class PullingPetalsManager : SectionManager {
 		GameObject petal;
 		int colorIndex = 0;
 		for(int i = 0; i < petalNum; i++){
-			petal = Instantiate(m_petalPrefab) as GameObject;
+			petal = Instantiate(m_petalPrefab);
 
 			// Petals in the pile draw one order above the prefab default so they cover the grey
 			// frame art they fly onto.
@@ -512,7 +512,7 @@ public class PullingPetalsManager : SectionManager {
 	private void MovePetal(GameObject temp){
 		switch(temp.name){
 		case "Hundred":
-			GameObject tempBranch = Instantiate(temp.transform.Find("Branch").gameObject) as GameObject;
+			GameObject tempBranch = Instantiate(temp.transform.Find("Branch").gameObject);
 			m_composeHundredArray.Add(tempBranch);
 			tempBranch.transform.SetParent(temp.transform);
 			tempBranch.transform.position = temp.transform.Find("Pos" + m_composeHundredArray.Count.ToString()).position;
@@ -533,7 +533,7 @@ public class PullingPetalsManager : SectionManager {
 			}
 			break;
 		case "Ten":
-			GameObject tempFlower = Instantiate(temp.transform.Find("Flower").gameObject) as GameObject;
+			GameObject tempFlower = Instantiate(temp.transform.Find("Flower").gameObject);
 			m_composeTenArray.Add(tempFlower);
 			tempFlower.transform.SetParent(temp.transform);
 			tempFlower.transform.position = temp.transform.Find("Pos" + m_composeTenArray.Count.ToString()).position;
@@ -549,7 +549,7 @@ public class PullingPetalsManager : SectionManager {
 			}
 			break;
 		case "One":
-			GameObject tempPetal = Instantiate(temp.transform.Find("Petal").gameObject) as GameObject;
+			GameObject tempPetal = Instantiate(temp.transform.Find("Petal").gameObject);
 			tempPetal.SetActive(false);
 			m_composeOneArray.Add(tempPetal);
 			tempPetal.transform.SetParent(temp.transform);
@@ -715,7 +715,7 @@ public class PullingPetalsManager : SectionManager {
 		int k;
 		switch(temp.name){
 		case "Ten":
-			tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject) as GameObject;
+			tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject);
 			m_composeHundredArray.Add(tempIset);
 			tempIset.transform.SetParent(m_hundredButton.transform);
 			tempIset.transform.position = m_hundredButton.transform.Find("Pos" + m_composeHundredArray.Count.ToString()).position;
@@ -745,7 +745,7 @@ public class PullingPetalsManager : SectionManager {
 			m_composeHundredArray[m_composeHundredArray.Count - 1].transform.Find("GreenBranch").gameObject.SetActive(true);
 			break;
 		case "One":
-			tempIset = Instantiate(m_tenButton.transform.Find("Flower").gameObject) as GameObject;
+			tempIset = Instantiate(m_tenButton.transform.Find("Flower").gameObject);
 			m_composeTenArray.Add(tempIset);
 			tempIset.transform.SetParent(m_tenButton.transform);
 			tempIset.transform.position = m_tenButton.transform.Find("Pos" + m_composeTenArray.Count.ToString()).position;
@@ -770,7 +770,7 @@ public class PullingPetalsManager : SectionManager {
 			m_composeTenArray[m_composeTenArray.Count - 1].transform.Find("Yellow").gameObject.SetActive(true);
 			
 			if(m_composeTenArray.Count >= 10){
-				tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject) as GameObject;
+				tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject);
 				m_composeHundredArray.Add(tempIset);
 				tempIset.transform.SetParent(m_hundredButton.transform);
 				tempIset.transform.position = m_hundredButton.transform.Find("Pos" + m_composeHundredArray.Count.ToString()).position;
