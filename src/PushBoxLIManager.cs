@@ -185,11 +185,11 @@ public class PushBoxLIManager : SectionManager {
 		if (typeArr[m_currentTest] == "subtraction2") {
 			borderGo = new GameObject("Border");
 			borderGo.transform.parent = parentGo.transform;
-			GameObject upBo = (GameObject)Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
+			GameObject upBo = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			upBo.name = "Up";
 			upBo.transform.position = new Vector3(0,1,0);
 			upBo.transform.parent = borderGo.transform;
-			GameObject downBo = (GameObject)Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
+			GameObject downBo = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			downBo.name = "Down";
 			downBo.transform.position = new Vector3(0,-1,0);
 			downBo.transform.eulerAngles = new Vector3(180,0,0);
@@ -201,7 +201,7 @@ public class PushBoxLIManager : SectionManager {
 			GameObject oneFishGo = new GameObject("OneFish");
 			oneFishGo.transform.parent = parentGo.transform;
 			for (int i=0;i<oneNumArr[m_currentTest];i++) {
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				go.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").GetComponent<SpriteRenderer>().sprite;
 				// Fish are laid out in two columns mirrored to the left of pos_x; row index is
 				// i/2, giving one row per 0.9 units down from y = 2.
@@ -216,7 +216,7 @@ public class PushBoxLIManager : SectionManager {
 			GameObject twoFishGo = new GameObject("TwoFish");
 			twoFishGo.transform.parent = parentGo.transform;
 			for (int i=0;i<twoNumArr[m_currentTest];i++) {
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject);
 				go.name = (i+1).ToString();
 				go.transform.eulerAngles = new Vector3(0,180,0);
 				go.transform.position = new Vector3(-3.5f,(-1.1f-i*0.9f),0);
@@ -226,7 +226,7 @@ public class PushBoxLIManager : SectionManager {
 			GameObject threeFishGo = new GameObject("ThreeFish");
 			threeFishGo.transform.parent = parentGo.transform;
 			for (int i=0;i<threeNumArr[m_currentTest];i++) {
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject);
 				go.name = (i+1).ToString();
 				go.transform.eulerAngles = new Vector3(0,180,0);
 				go.transform.position = new Vector3(3.7f,(-1.1f-i*0.9f),0);
@@ -240,7 +240,7 @@ public class PushBoxLIManager : SectionManager {
 			// are the only objects given colliders and OnMouseAction, so they are the clickable
 			// answers.
 			for (int i=0;i<10;i++) {
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				go.transform.position = new Vector3(pos_x-((col_num-1)*col_width/2)+(i%col_num)*col_width,2f-(i/col_num)*0.9f);
 				go.transform.parent = fourFishGo.transform;
 				go.name = (i+1).ToString();
@@ -253,7 +253,7 @@ public class PushBoxLIManager : SectionManager {
 			// Twenty hidden slots hold the fish left after subtraction; StartAnimation turns them
 			// on one by one. The layout is four per column, with columns stepping left.
 			for (int i=0;i<20;i++) {
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				go.transform.GetComponent<SpriteRenderer>().sortingOrder+=1;
 				go.name = (i+1).ToString();
 				go.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").GetComponent<SpriteRenderer>().sprite;
@@ -264,11 +264,11 @@ public class PushBoxLIManager : SectionManager {
 		} else if (typeArr[m_currentTest] == "addition2") {
 			borderGo = new GameObject("Border");
 			borderGo.transform.parent = parentGo.transform;
-			GameObject upBo = (GameObject)Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
+			GameObject upBo = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			upBo.name = "Up";
 			upBo.transform.position = new Vector3(-1,1,0);
 			upBo.transform.parent = borderGo.transform;
-			GameObject downBo = (GameObject)Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
+			GameObject downBo = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			downBo.name = "Down";
 			downBo.transform.position = new Vector3(-1,-1,0);
 			downBo.transform.eulerAngles = new Vector3(180,0,0);
@@ -277,7 +277,7 @@ public class PushBoxLIManager : SectionManager {
 			GameObject oneFishGo = new GameObject("OneFish");
 			oneFishGo.transform.parent = parentGo.transform;
 			for (int i=0;i<oneNumArr[m_currentTest];i++) {
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				go.transform.GetComponent<SpriteRenderer>().sortingOrder+=1;
 				go.name = (i+1).ToString();
 				go.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").GetComponent<SpriteRenderer>().sprite;
@@ -293,7 +293,7 @@ public class PushBoxLIManager : SectionManager {
 			// total.
 			for (int i=0;i<20;i++) {
 				
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				go.transform.GetComponent<SpriteRenderer>().sortingOrder+=1;
 				go.name = (i+1).ToString();
 				go.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").GetComponent<SpriteRenderer>().sprite;
@@ -315,7 +315,7 @@ public class PushBoxLIManager : SectionManager {
 			// Ten slots for the running total; the first threeNum are visible, and the rest are
 			// filled as fish arrive from the middle group.
 			for (int i=0;i<10;i++) {
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				go.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").GetComponent<SpriteRenderer>().sprite;
 				go.transform.position = new Vector3(pos_x-((col_num-1)*col_width/2)+(i%col_num)*col_width,2f-(i/col_num)*0.9f);
 				go.transform.parent = threeFishGo.transform;
@@ -329,7 +329,7 @@ public class PushBoxLIManager : SectionManager {
 			GameObject fourFishGo = new GameObject("FourFish");
 			fourFishGo.transform.parent = parentGo.transform;
 			for (int i=0;i<10;i++) {
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				go.transform.position = new Vector3(pos_x-((col_num-1)*col_width/2)+(i%col_num)*col_width,2f-(i/col_num)*0.9f);
 				go.transform.parent = fourFishGo.transform;
 				go.name = (i+1).ToString();
@@ -339,11 +339,11 @@ public class PushBoxLIManager : SectionManager {
 		} else {
 			borderGo = new GameObject("Border");
 			borderGo.transform.parent = parentGo.transform;
-			GameObject upBo = (GameObject)Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
+			GameObject upBo = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			upBo.name = "Up";
 			upBo.transform.position = new Vector3(-1,1,0);
 			upBo.transform.parent = borderGo.transform;
-			GameObject downBo = (GameObject)Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
+			GameObject downBo = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			downBo.name = "Down";
 			downBo.transform.position = new Vector3(-1,-1,0);
 			downBo.transform.eulerAngles = new Vector3(180,0,0);
@@ -352,7 +352,7 @@ public class PushBoxLIManager : SectionManager {
 			GameObject oneFishGo = new GameObject("OneFish");
 			oneFishGo.transform.parent = parentGo.transform;
 			for (int i=0;i<oneNumArr[m_currentTest];i++) {
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				go.transform.GetComponent<SpriteRenderer>().sortingOrder+=1;
 				go.name = (i+1).ToString();
 				go.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").GetComponent<SpriteRenderer>().sprite;
@@ -365,7 +365,7 @@ public class PushBoxLIManager : SectionManager {
 			twoFishGo.transform.parent = parentGo.transform;
 			for (int i=0;i<20;i++) {
 				
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				go.transform.GetComponent<SpriteRenderer>().sortingOrder+=1;
 				go.name = (i+1).ToString();
 				go.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").GetComponent<SpriteRenderer>().sprite;
@@ -380,7 +380,7 @@ public class PushBoxLIManager : SectionManager {
 			GameObject threeFishGo = new GameObject("ThreeFish");
 			threeFishGo.transform.parent = parentGo.transform;
 			for (int i=0;i<threeNumArr[m_currentTest];i++) {
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject);
 				go.name = (i+1).ToString();
 				go.transform.eulerAngles = new Vector3(0,180,0);
 				go.transform.position = new Vector3(2.7f+(i%2)*1.3f,(-1.1f-(i/2)*0.9f),0);
@@ -394,7 +394,7 @@ public class PushBoxLIManager : SectionManager {
 			GameObject fourFishGo = new GameObject("FourFish");
 			fourFishGo.transform.parent = parentGo.transform;
 			for (int i=0;i<10;i++) {
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				go.transform.position = new Vector3(pos_x-((col_num-1)*col_width/2)+(i%col_num)*col_width,2f-(i/col_num)*0.9f);
 				go.transform.parent = fourFishGo.transform;
 				go.name = (i+1).ToString();
@@ -406,7 +406,7 @@ public class PushBoxLIManager : SectionManager {
 		// The first group is hidden and shown as a numeral instead; StartAnimation swaps them back
 		// when an answer is picked.
 		parentGo.transform.Find("OneFish").gameObject.SetActive(false);
-		GameObject oneNum = (GameObject)Instantiate(Section_Prefab.transform.Find ("Num").gameObject);
+		GameObject oneNum = Instantiate(Section_Prefab.transform.Find ("Num").gameObject);
 		oneNum.transform.parent = parentGo.transform;
 		oneNum.name = "OneNum";
 		oneNum.GetComponent<TextMesh>().text = oneNumArr[m_currentTest].ToString();
