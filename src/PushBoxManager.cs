@@ -163,12 +163,12 @@ public class PushBoxManager : SectionManager {
 		// The same border piece is used twice, with the lower copy flipped 180 degrees around x.
 		// Both must have children named Point/1 to Point/56, each with a Yellow child, for the
 		// correct-answer effect.
-		GameObject border1 = (GameObject)Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
+		GameObject border1 = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 		border1.name = "Up";
 		border1.transform.position = new Vector3(0,1,0);
 		border1.transform.parent = borderGo.transform;
 		
-		GameObject border2 = (GameObject)Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
+		GameObject border2 = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 		border2.name = "Down";
 		border2.transform.position = new Vector3(0,-1,0);
 		border2.transform.eulerAngles = new Vector3(180,0,0);
@@ -187,7 +187,7 @@ public class PushBoxManager : SectionManager {
 			leftGo.transform.parent = parentGo.transform;
 			
 			for(int i=0;i<leftNumArr[m_currentTest];i++){
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				go.GetComponent<Transform>().GetComponent<SpriteRenderer>().sortingOrder += 1;
 				
 				// Every fish and slot is named by its 1-based index. StartAnimation, MouseEnter
@@ -206,7 +206,7 @@ public class PushBoxManager : SectionManager {
 			rightGo.transform.parent = parentGo.transform;
 			
 			for(int i=0;i<10;i++){
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				go.GetComponent<Transform>().GetComponent<SpriteRenderer>().sortingOrder += 1;
 				
 				go.name = (i+1).ToString();	
@@ -232,7 +232,7 @@ public class PushBoxManager : SectionManager {
 
 			//按钮
 			for(int i=0;i<allfish_num;i++){			
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				go.GetComponent<Transform>().GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").GetComponent<SpriteRenderer>().sprite;
 				go.transform.position = new Vector3( mid_x - width*(space_x-1)/2 + i%space_x*width , 1.05f - i/5*0.7f);
 
@@ -251,7 +251,7 @@ public class PushBoxManager : SectionManager {
 			leftGo.transform.parent = parentGo.transform;
 			
 			for(int i=0;i<leftNumArr[m_currentTest];i++){
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				go.GetComponent<Transform>().GetComponent<SpriteRenderer>().sortingOrder += 1;
 				
 				go.name = (i+1).ToString();
@@ -266,7 +266,7 @@ public class PushBoxManager : SectionManager {
 			rightGo.transform.parent = parentGo.transform;
 			
 			for(int i=0;i<rightNumArr[m_currentTest];i++){
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				go.GetComponent<Transform>().GetComponent<SpriteRenderer>().sortingOrder += 1;
 				
 				go.name = (i+1).ToString();	
@@ -289,7 +289,7 @@ public class PushBoxManager : SectionManager {
 			
 			//按钮
 			for(int i=0;i<allfish_num;i++){			
-				GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject go = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				if(allfish_num == 10){
 					// With only 10 slots, the two rows sit further apart, at y = 0.6 and y = -0.6.
 					go.transform.position = new Vector3( mid_x - width*(space_x-1)/2 + i%space_x*width , 0.6f - i/5*1.2f);
