@@ -218,11 +218,11 @@ public class PushBoxMissingQuantityManager : SectionManager {
 			//减2
 			borderGo = new GameObject ("Border");
 			borderGo.transform.parent = parentGo.transform;
-			GameObject up = Instantiate(Section_Prefab.transform.Find("Border1").gameObject) as GameObject;
+			GameObject up = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			up.name = "Up";
 			up.transform.position = new Vector3(0,1,0);
 			up.transform.parent = borderGo.transform;
-			GameObject down = Instantiate(Section_Prefab.transform.Find("Border1").gameObject) as GameObject;
+			GameObject down = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			down.name = "Down";
 			down.transform.position = new Vector3(0,-1,0);
 			down.transform.eulerAngles = new Vector3(180,0,0);
@@ -242,7 +242,7 @@ public class PushBoxMissingQuantityManager : SectionManager {
 			
 			for (int i = 0; i<oneNumArr[m_currentTest] ; i++)
 			{
-				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				kv.transform.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").GetComponent<SpriteRenderer>().sprite;
 				// Mirrored grid: i % colNum picks the column, growing leftward, and i / colNum
 				// picks the row. Fish 0 sits at (-6.1, 4) and fish 1 at (-7.1, 4).
@@ -260,7 +260,7 @@ public class PushBoxMissingQuantityManager : SectionManager {
 			
 			for (int i = 0; i<twoNumArr[m_currentTest] ; i++)
 			{
-				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject) as GameObject;
+				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject);
 				kv.name = (i+1).ToString();
 				kv.transform.eulerAngles = new Vector3(0,180,0);
 				kv.transform.position = new Vector3(-3.5f, -1.1f-i*0.9f, 0);
@@ -275,7 +275,7 @@ public class PushBoxMissingQuantityManager : SectionManager {
 			// Exactly five clickable nets, one for each possible subtraction answer of 1..5.
 			for (int i = 0; i<5; i++)
 			{
-				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject) as GameObject;
+				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject);
 				kv.name = (i+1).ToString();
 				kv.transform.eulerAngles = new Vector3(0,180,0);
 				kv.transform.position = new Vector3(3.7f, -1.1f-i*0.9f, 0);
@@ -293,7 +293,7 @@ public class PushBoxMissingQuantityManager : SectionManager {
 			// be found later; only the first fourNum slots show the target count.
 			for (int i = 0; i<20; i++)
 			{
-				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				kv.transform.position = new Vector3(starX-per_x*(colNum-1)/2 + i%colNum*per_x, 4f - i/colNum*0.9f);
 				kv.transform.parent = fishd.transform;
 				kv.name = (i+1).ToString();
@@ -311,7 +311,7 @@ public class PushBoxMissingQuantityManager : SectionManager {
 			// one arrives there. Its raised sortingOrder keeps it drawn above its neighbours.
 			for (int i = 0; i<20; i++)
 			{
-				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				SpriteRenderer sprite = kv.transform.GetComponent<SpriteRenderer>();
 				sprite.sortingOrder += 1;
 				kv.name = (i+1).ToString();
@@ -328,11 +328,11 @@ public class PushBoxMissingQuantityManager : SectionManager {
 			//加
 			borderGo = new GameObject ("Border");
 			borderGo.transform.parent = parentGo.transform;
-			GameObject up = Instantiate(Section_Prefab.transform.Find("Border1").gameObject) as GameObject;
+			GameObject up = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			up.name = "Up";
 			up.transform.position = new Vector3(-1,1,0);
 			up.transform.parent = borderGo.transform;
-			GameObject down = Instantiate(Section_Prefab.transform.Find("Border1").gameObject) as GameObject;
+			GameObject down = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			down.name = "Down";
 			down.transform.position = new Vector3(-1,-1,0);
 			down.transform.eulerAngles = new Vector3(180,0,0);
@@ -344,7 +344,7 @@ public class PushBoxMissingQuantityManager : SectionManager {
 			
 			for (int i = 0; i<oneNumArr[m_currentTest] ; i++)
 			{
-				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				SpriteRenderer sprite = kv.transform.GetComponent<SpriteRenderer>();
 				sprite.sortingOrder += 1;
 				kv.name = (i+1).ToString();
@@ -361,7 +361,7 @@ public class PushBoxMissingQuantityManager : SectionManager {
 			// the first row land in slots twoNum + 1 onward.
 			for (int i = 0; i<20 ; i++)
 			{
-				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				SpriteRenderer sprite = kv.transform.GetComponent<SpriteRenderer>();
 				sprite.sortingOrder += 1;
 				kv.name = (i+1).ToString();
@@ -387,7 +387,7 @@ public class PushBoxMissingQuantityManager : SectionManager {
 			// spots, since the animation fills slot threeNum + i and that index can pass 10.
 			for (int i = 0; i<20; i++)
 			{
-				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				kv.transform.position = new Vector3(starX-per_x*(colNum-1)/2 + i%colNum*per_x, 4f - i/colNum*0.9f);
 				kv.transform.parent = fishc.transform;
 				kv.name = (i+1).ToString();
@@ -410,7 +410,7 @@ public class PushBoxMissingQuantityManager : SectionManager {
 			
 			for (int i = 0; i<20; i++)
 			{
-				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				kv.transform.position = new Vector3(starX-per_x*(colNum-1)/2 + i%colNum*per_x, 4f - i/colNum*0.9f);
 				kv.transform.parent = fishd.transform;
 				kv.name = (i+1).ToString();
@@ -424,11 +424,11 @@ public class PushBoxMissingQuantityManager : SectionManager {
 		{
 			borderGo = new GameObject ("Border");
 			borderGo.transform.parent = parentGo.transform;
-			GameObject up = Instantiate(Section_Prefab.transform.Find("Border1").gameObject) as GameObject;
+			GameObject up = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			up.name = "Up";
 			up.transform.position = new Vector3(-1,1,0);
 			up.transform.parent = borderGo.transform;
-			GameObject down = Instantiate(Section_Prefab.transform.Find("Border1").gameObject) as GameObject;
+			GameObject down = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			down.name = "Down";
 			down.transform.position = new Vector3(-1,-1,0);
 			down.transform.eulerAngles = new Vector3(180,0,0);
@@ -440,7 +440,7 @@ public class PushBoxMissingQuantityManager : SectionManager {
 			
 			for (int i = 0; i<oneNumArr[m_currentTest] ; i++)
 			{
-				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				SpriteRenderer sprite = kv.transform.GetComponent<SpriteRenderer>();
 				sprite.sortingOrder += 1;
 				kv.name = (i+1).ToString();
@@ -458,7 +458,7 @@ public class PushBoxMissingQuantityManager : SectionManager {
 			// for fish that arrive from the first row.
 			for (int i = 0; i<20 ; i++)
 			{
-				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				SpriteRenderer sprite = kv.transform.GetComponent<SpriteRenderer>();
 				sprite.sortingOrder += 1;
 				kv.name = (i+1).ToString();
@@ -486,7 +486,7 @@ public class PushBoxMissingQuantityManager : SectionManager {
 			// columns 1.3 units apart.
 			for (int i = 0; i<threeNumArr[m_currentTest]; i++)
 			{
-				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject) as GameObject;
+				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject);
 				kv.name = (i+1).ToString();
 				kv.transform.eulerAngles = new Vector3(0,180,0);
 				kv.transform.position = new Vector3(2.7f + i%2*1.3f, -1.1f-i/2*0.9f, 0);
@@ -503,7 +503,7 @@ public class PushBoxMissingQuantityManager : SectionManager {
 			
 			for (int i = 0; i<20; i++)
 			{
-				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+				GameObject kv = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				kv.transform.position = new Vector3(starX-per_x*(colNum-1)/2 + i%colNum*per_x, 4f - i/colNum*0.9f);
 				kv.transform.parent = fishd.transform;
 				kv.name = (i+1).ToString();
