@@ -176,7 +176,7 @@ public class PushBoxSubtractionManager : SectionManager
         // pre-shown.
         if (typeArr [m_currentTest] == "middle") {
             #region Border
-            borderGo = Instantiate (Section_Prefab.transform.Find ("Border").gameObject) as GameObject;
+            borderGo = Instantiate (Section_Prefab.transform.Find ("Border").gameObject);
             borderGo.name = "Border";
             borderGo.transform.parent = parentGo.transform;
             borderGo.transform.position = new Vector3 (-3f, 0, 0);
@@ -185,7 +185,7 @@ public class PushBoxSubtractionManager : SectionManager
             GameObject leftFish = new GameObject ("LeftFish");
             leftFish.transform.parent = parentGo.transform;
             for (int i = 0; i < leftNumArr [m_currentTest]; i++) {
-                GameObject fish = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject) as GameObject;
+                GameObject fish = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
                 // The sorting order is raised by one so the red fish draw above the plain slot
                 // fish they later land on.
                 fish.GetComponent<SpriteRenderer> ().sortingOrder = fish.GetComponent<SpriteRenderer> ().sortingOrder + 1;
@@ -203,7 +203,7 @@ public class PushBoxSubtractionManager : SectionManager
             // Five nets are always built here because the child may choose any count from 1 to 5.
             // Nets above the chosen one are hidden when the animation starts.
             for (int i = 0; i < 5; i++) {
-                GameObject fish = Instantiate (Section_Prefab.transform.Find ("Fishnet").gameObject) as GameObject;
+                GameObject fish = Instantiate (Section_Prefab.transform.Find ("Fishnet").gameObject);
                 fish.name = (i + 1).ToString ();
                 fish.AddComponent<BoxCollider2D> ();
                 fish.AddComponent<OnMouseAction> ();
@@ -226,7 +226,7 @@ public class PushBoxSubtractionManager : SectionManager
             // right stay active, which shows the known remainder. The slots have no colliders and
             // so cannot be clicked.
             for (int i = 0; i < 15; i++) {
-                GameObject fish = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject) as GameObject;
+                GameObject fish = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
                 fish.transform.position = new Vector3 (startX - offsetX * (numX - 1) / 2f + i % numX * offsetX, 1.5f - i / numX * 0.9f);
                 fish.transform.parent = buttonGo.transform;
                 fish.name = (i + 1).ToString ();
@@ -237,7 +237,7 @@ public class PushBoxSubtractionManager : SectionManager
             #endregion
         } else {
             #region Border
-            borderGo = Instantiate (Section_Prefab.transform.Find ("Border").gameObject) as GameObject;
+            borderGo = Instantiate (Section_Prefab.transform.Find ("Border").gameObject);
             borderGo.name = "Border";
             borderGo.transform.parent = parentGo.transform;
             borderGo.transform.position = new Vector3 (-3f, 0, 0);
@@ -246,7 +246,7 @@ public class PushBoxSubtractionManager : SectionManager
             GameObject leftFish = new GameObject ("LeftFish");
             leftFish.transform.parent = parentGo.transform;
             for (int i = 0; i < leftNumArr [m_currentTest]; i++) {
-                GameObject fish = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject) as GameObject;
+                GameObject fish = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
                 fish.GetComponent<SpriteRenderer> ().sortingOrder = fish.GetComponent<SpriteRenderer> ().sortingOrder + 1;
                 fish.name = (i + 1).ToString ();
                 fish.GetComponent<SpriteRenderer> ().sprite = Section_Prefab.transform.Find ("RedFish").GetComponent<SpriteRenderer> ().sprite;
@@ -260,7 +260,7 @@ public class PushBoxSubtractionManager : SectionManager
             // Only the fixed number of nets is built. They get no collider and no OnMouseAction,
             // so they cannot be clicked.
             for (int i = 0; i < rightNumArr [m_currentTest]; i++) {
-                GameObject fish = Instantiate (Section_Prefab.transform.Find ("Fishnet").gameObject) as GameObject;
+                GameObject fish = Instantiate (Section_Prefab.transform.Find ("Fishnet").gameObject);
                 fish.name = (i + 1).ToString ();
                 fish.transform.eulerAngles = new Vector3 (0f, 180f, 0f);
                 fish.transform.position = new Vector3 (0.5f + i % 2 * 1.5f, -1.1f - i / 2 * 0.9f, 0);
@@ -280,7 +280,7 @@ public class PushBoxSubtractionManager : SectionManager
             // Ten clickable slots cover every possible remainder (1..9) plus one extra. Slots
             // above the picked one are hidden when the animation starts.
             for (int i = 0; i < 10; i++) {
-                GameObject fish = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject) as GameObject;
+                GameObject fish = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
                 fish.transform.position = new Vector3 (startX - offsetX * (numX - 1) / 2f + i % numX * offsetX, 1.5f - i / numX * 0.9f);
                 fish.AddComponent<BoxCollider2D> ();
                 fish.AddComponent<OnMouseAction> ();
