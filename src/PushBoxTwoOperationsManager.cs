@@ -207,11 +207,11 @@ public class PushBoxTwoOperationsManager : SectionManager
 		if(typeArr[m_currentTest] == "subtraction2"){
 			borderGo = new GameObject ("Border");
 			borderGo.transform.parent = parentGo.transform;
-			GameObject borderGo1 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Border1").gameObject);
+			GameObject borderGo1 = Instantiate (Section_Prefab.transform.Find ("Border1").gameObject);
 			borderGo1.name = "Up";
 			borderGo1.transform.position = new Vector3 (0, 1, 0);
 			borderGo1.transform.parent = borderGo.transform;
-			GameObject borderGo2 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Border1").gameObject);
+			GameObject borderGo2 = Instantiate (Section_Prefab.transform.Find ("Border1").gameObject);
 			borderGo2.name = "Down";
 			borderGo2.transform.position = new Vector3 (0, -1, 0);
 			borderGo2.transform.eulerAngles = new Vector3 (180, 0, 0);
@@ -228,7 +228,7 @@ public class PushBoxTwoOperationsManager : SectionManager
 			GameObject oneFishGo = new GameObject ("OneFish");
 			oneFishGo.transform.parent = parentGo.transform;
 			for(int i = 0; i < oneNumArr[m_currentTest]; i++){
-				GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
+				GameObject go = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
 				go.transform.GetComponent<SpriteRenderer> ().sprite = Section_Prefab.transform.Find ("RedFish").GetComponent<SpriteRenderer> ().sprite;
                 // This layout is mirrored: the column offset is subtracted, so slot 1 is on the
                 // right of the pair.
@@ -240,7 +240,7 @@ public class PushBoxTwoOperationsManager : SectionManager
 			GameObject twoFishGo = new GameObject ("TwoFish");
 			twoFishGo.transform.parent = parentGo.transform;
 			for(int i = 0; i < twoNumArr[m_currentTest]; i++){
-				GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Fishnet").gameObject);
+				GameObject go = Instantiate (Section_Prefab.transform.Find ("Fishnet").gameObject);
 				go.name = (i + 1).ToString ();
 				go.transform.eulerAngles = new Vector3 (0, 180, 0);
 				go.transform.position = new Vector3 (-3.5f, -1.1f - i * 0.9f, 0);
@@ -249,7 +249,7 @@ public class PushBoxTwoOperationsManager : SectionManager
 			GameObject threeFishGo = new GameObject ("ThreeFish");
 			threeFishGo.transform.parent = parentGo.transform;
 			for(int i = 0; i < threeNumArr[m_currentTest]; i++){
-				GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Fishnet").gameObject);
+				GameObject go = Instantiate (Section_Prefab.transform.Find ("Fishnet").gameObject);
 				go.name = (i + 1).ToString ();
 				go.transform.eulerAngles = new Vector3 (0, 180, 0);
 				go.transform.position = new Vector3 (3.7f, -1.1f - i * 0.9f, 0);
@@ -263,7 +263,7 @@ public class PushBoxTwoOperationsManager : SectionManager
 			// These ten slots are the answer row. Only they get a collider and OnMouseAction, and
 			// the slot picked gives the answer through its name.
 			for(int i = 0; i < 10; i++){
-				GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
+				GameObject go = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
                 go.transform.position = new Vector3 (start_x - change_s * (change_n - 1) / 2.0f + i % change_n * change_s, 2 - (i / change_n) * 0.9f);
 				go.transform.parent = fourFishGo.transform;
 				go.name = (i + 1).ToString ();
@@ -277,7 +277,7 @@ public class PushBoxTwoOperationsManager : SectionManager
 			// column of four and y 0.7 down within it. The animation switches on slot i-twoNum as
 			// each figure that got past the nets arrives.
 			for(int i = 0; i < 20; i++){
-				GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
+				GameObject go = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
                 go.GetComponent<SpriteRenderer> ().sortingOrder+=1;
                 go.name = (i + 1).ToString ();
 				go.transform.GetComponent<SpriteRenderer> ().sprite = Section_Prefab.transform.Find ("RedFish").GetComponent<SpriteRenderer> ().sprite;
@@ -290,11 +290,11 @@ public class PushBoxTwoOperationsManager : SectionManager
 		}else if(typeArr[m_currentTest] == "addition2"){
 			borderGo = new GameObject ("Border");
 			borderGo.transform.parent = parentGo.transform;
-			GameObject borderGo1 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Border1").gameObject);
+			GameObject borderGo1 = Instantiate (Section_Prefab.transform.Find ("Border1").gameObject);
 			borderGo1.name = "Up";
 			borderGo1.transform.position = new Vector3 (-1, 1, 0);
 			borderGo1.transform.parent = borderGo.transform;
-			GameObject borderGo2 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Border1").gameObject);
+			GameObject borderGo2 = Instantiate (Section_Prefab.transform.Find ("Border1").gameObject);
 			borderGo2.name = "Down";
 			borderGo2.transform.position = new Vector3 (-1, -1, 0);
 			borderGo2.transform.eulerAngles = new Vector3 (180, 0, 0);
@@ -303,7 +303,7 @@ public class PushBoxTwoOperationsManager : SectionManager
 			GameObject oneFishGo = new GameObject ("OneFish");
 			oneFishGo.transform.parent = parentGo.transform;
 			for(int i = 0; i < oneNumArr[m_currentTest]; i++){
-				GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
+				GameObject go = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
                 go.GetComponent<SpriteRenderer> ().sortingOrder+=1;
                 go.name = (i + 1).ToString ();
 				go.transform.GetComponent<SpriteRenderer> ().sprite = Section_Prefab.transform.Find ("RedFish").GetComponent<SpriteRenderer> ().sprite;
@@ -314,7 +314,7 @@ public class PushBoxTwoOperationsManager : SectionManager
 			GameObject twoFishGo = new GameObject ("TwoFish");
 			twoFishGo.transform.parent = parentGo.transform;
 			for(int i = 0; i < 20; i++){
-				GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
+				GameObject go = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
                 go.GetComponent<SpriteRenderer> ().sortingOrder+=1;
                 go.name = (i + 1).ToString ();
 				go.transform.GetComponent<SpriteRenderer> ().sprite = Section_Prefab.transform.Find ("RedFish").GetComponent<SpriteRenderer> ().sprite;
@@ -337,7 +337,7 @@ public class PushBoxTwoOperationsManager : SectionManager
 			GameObject threeFishGo = new GameObject ("ThreeFish");
 			threeFishGo.transform.parent = parentGo.transform;
 			for(int i = 0; i < 10; i++){
-				GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
+				GameObject go = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
 				go.transform.GetComponent<SpriteRenderer> ().sprite = Section_Prefab.transform.Find ("RedFish").GetComponent<SpriteRenderer> ().sprite;
 				go.transform.position = new Vector3 (start_x - change_s * (change_n - 1) / 2.0f + (i % change_n) * change_s, 2 - (i / change_n) * 0.9f);
 				go.transform.parent = threeFishGo.transform;
@@ -353,7 +353,7 @@ public class PushBoxTwoOperationsManager : SectionManager
 			GameObject fourFishGo = new GameObject ("FourFish");
 			fourFishGo.transform.parent = parentGo.transform;
 			for(int i = 0; i < 10; i++){
-				GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
+				GameObject go = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
 				go.transform.position = new Vector3 (start_x - change_s * (change_n - 1) / 2.0f + (i % change_n) * change_s , 2 - (i / change_n) * 0.9f);
 				go.transform.parent = fourFishGo.transform;
 				go.name = (i + 1).ToString ();
@@ -363,11 +363,11 @@ public class PushBoxTwoOperationsManager : SectionManager
 		}else{
 			borderGo = new GameObject ("Border");
 			borderGo.transform.parent = parentGo.transform;
-			GameObject borderGo1 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Border1").gameObject);
+			GameObject borderGo1 = Instantiate (Section_Prefab.transform.Find ("Border1").gameObject);
 			borderGo1.name = "Up";
 			borderGo1.transform.position = new Vector3 (-1, 1, 0);
 			borderGo1.transform.parent = borderGo.transform;
-			GameObject borderGo2 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Border1").gameObject);
+			GameObject borderGo2 = Instantiate (Section_Prefab.transform.Find ("Border1").gameObject);
 			borderGo2.name = "Down";
 			borderGo2.transform.position = new Vector3 (-1, -1, 0);
 			borderGo2.transform.eulerAngles = new Vector3 (180, 0, 0);
@@ -376,7 +376,7 @@ public class PushBoxTwoOperationsManager : SectionManager
 			GameObject oneFishGo = new GameObject ("OneFish");
 			oneFishGo.transform.parent = parentGo.transform;
 			for(int i = 0; i < oneNumArr[m_currentTest]; i++){
-				GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
+				GameObject go = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
                 go.GetComponent<SpriteRenderer> ().sortingOrder+=1;
                 go.name = (i + 1).ToString ();
 				go.transform.GetComponent<SpriteRenderer> ().sprite = Section_Prefab.transform.Find ("RedFish").GetComponent<SpriteRenderer> ().sprite;
@@ -387,7 +387,7 @@ public class PushBoxTwoOperationsManager : SectionManager
 			GameObject twoFishGo = new GameObject ("TwoFish");
 			twoFishGo.transform.parent = parentGo.transform;
 			for(int i = 0; i < 20; i++){
-				GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
+				GameObject go = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
                 go.GetComponent<SpriteRenderer> ().sortingOrder+=1;
                 go.name = (i + 1).ToString ();
 				go.transform.GetComponent<SpriteRenderer> ().sprite = Section_Prefab.transform.Find ("RedFish").GetComponent<SpriteRenderer> ().sprite;
@@ -402,7 +402,7 @@ public class PushBoxTwoOperationsManager : SectionManager
 			GameObject threeFishGo = new GameObject ("ThreeFish");
 			threeFishGo.transform.parent = parentGo.transform;
 			for(int i = 0; i < threeNumArr[m_currentTest]; i++){
-				GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Fishnet").gameObject);
+				GameObject go = Instantiate (Section_Prefab.transform.Find ("Fishnet").gameObject);
 				go.name = (i + 1).ToString ();
 				go.transform.eulerAngles = new Vector3 (0, 180, 0);
 				// The nets are laid out two per row, 1.3 apart. In the animation, net i captures
@@ -419,7 +419,7 @@ public class PushBoxTwoOperationsManager : SectionManager
 			GameObject fourFishGo = new GameObject ("FourFish");
 			fourFishGo.transform.parent = parentGo.transform;
 			for(int i = 0; i < 10; i++){
-				GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
+				GameObject go = Instantiate (Section_Prefab.transform.Find ("Fish").gameObject);
                 go.transform.position = new Vector3 (start_x - change_s * (change_n - 1) / 2.0f + (i % change_n) * change_s , 2 - (i / change_n) * 0.9f);
 				go.transform.parent = fourFishGo.transform;
 				go.name = (i + 1).ToString ();
