@@ -182,7 +182,7 @@ public class RCIAWIntroToRegroupingManager : SectionManager
 	protected override void InitGameVariables()
 	{
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bgPrefab;
-		m_bgForMenu = Instantiate(m_bgForMenuPrefab) as GameObject;
+		m_bgForMenu = Instantiate(m_bgForMenuPrefab);
 		m_currentLevel = GameController.Instance.currentLevel;
 		// One slot per test, so all seven problems are drawn up front and Redo rebuilds the same
 		// numbers.
@@ -325,7 +325,7 @@ public class RCIAWIntroToRegroupingManager : SectionManager
 		//Make action objects
 		if(!m_walkingPath)
 		{
-			m_walkingPath = Instantiate(m_walkingPathPrefab) as GameObject;
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 		}
 		else
 		{
@@ -336,9 +336,9 @@ public class RCIAWIntroToRegroupingManager : SectionManager
 		// which NewTest destroys as a unit.
 		m_fixedParent = new GameObject("Parent");
 		//数位板
-		m_hundred = Instantiate(m_hundredPrefab) as GameObject;
-		m_ten = Instantiate(m_tenPrefab) as GameObject;
-		m_one = Instantiate(m_onePrefab) as GameObject;
+		m_hundred = Instantiate(m_hundredPrefab);
+		m_ten = Instantiate(m_tenPrefab);
+		m_one = Instantiate(m_onePrefab);
 		// Only the ones column starts interactive. Tens and hundreds open later in
 		// ShowFlowerButton.
 		m_one.transform.Find("Up").gameObject.SetActive(true);
@@ -389,7 +389,7 @@ public class RCIAWIntroToRegroupingManager : SectionManager
 		m_tips.SetActive(false);
 
 		//十凑百 按钮
-		m_composeTen = Instantiate(m_composeTenPrefab) as GameObject;
+		m_composeTen = Instantiate(m_composeTenPrefab);
 		m_composeTen.name = "ComposeTen";
 		m_composeTen.AddComponent<BoxCollider2D>();
 		m_composeTen.AddComponent<OnMouseAction>();
@@ -397,7 +397,7 @@ public class RCIAWIntroToRegroupingManager : SectionManager
 		                                               m_oY / 2 + m_composeTen.GetComponent<Renderer>().bounds.size.y / 2 + 0.1f, 0.0f);
 		m_composeTen.transform.SetParent (m_fixedParent.transform);
 		//百凑千  按钮
-		m_composeHundred = Instantiate (m_composeHundredPrefab) as GameObject;
+		m_composeHundred = Instantiate (m_composeHundredPrefab);
 		m_composeHundred.name = "ComposeHundred";
 		m_composeHundred.AddComponent<BoxCollider2D> ();
 		m_composeHundred.AddComponent<OnMouseAction> ();
@@ -409,7 +409,7 @@ public class RCIAWIntroToRegroupingManager : SectionManager
 		m_composeHundred.SetActive (false);
 
 		//三级科目 千
-		m_composeThousand = Instantiate(m_composeThousandPrefab) as GameObject;
+		m_composeThousand = Instantiate(m_composeThousandPrefab);
 		m_composeThousand.name = "ComposeThousand";
 		m_composeThousand.transform.position = new Vector3(m_hundred.transform.position.x - m_hX / 2, m_hundred.transform.Find("TransparentUp").position.y +
 		                                                 m_hY / 2 + m_composeThousand.GetComponent<Renderer>().bounds.size.y / 2 + 0.1f, 0.0f);
@@ -421,7 +421,7 @@ public class RCIAWIntroToRegroupingManager : SectionManager
 		GameObject m_temp;
 		for(int i = 0; i < m_addendOne[m_currentTest]; i++)
 		{
-			m_temp = Instantiate(m_petalPrefab) as GameObject;
+			m_temp = Instantiate(m_petalPrefab);
 			// Petals are laid out 5 per row. i / 5 is the row and i % 5 the column. For example,
 			// petal 7 is in row 1, column 2. The upper half of the ones board holds the addend,
 			// and the lower loop places the augend starting from the board centre.
@@ -437,7 +437,7 @@ public class RCIAWIntroToRegroupingManager : SectionManager
 		
 		for(int i = 0; i < m_augendOne[m_currentTest]; i++)
 		{
-			m_temp = Instantiate(m_petalPrefab) as GameObject;
+			m_temp = Instantiate(m_petalPrefab);
 			float m_tempFloaerY = m_one.transform.Find("TransparentUp").position.y - (m_oY / 2 / 2 / 2) - (m_oY / 2 / 2 / 2) * (i / 5) - 
 				m_temp.GetComponent<Renderer>().bounds.size.y / 2 + 0.3f;
 			float m_tempFloaerX = m_one.transform.Find("TransparentUp").position.x - (m_oX / 2) + (m_oX / 2 / 2 / 1.5f) * (i % 5) + 
@@ -454,7 +454,7 @@ public class RCIAWIntroToRegroupingManager : SectionManager
 		// Flowers and bundles use 3 per row, so 9 pieces fill three rows.
 		for(int i = 0; i < m_addendTen[m_currentTest]; i++)
 		{
-			m_temp = Instantiate(m_flowerPrefab) as GameObject;
+			m_temp = Instantiate(m_flowerPrefab);
 			float m_tempFloaerY = m_ten.transform.Find("TransparentUp").position.y + m_tY / 2 -
 				(m_tY / 2 / 3 / 2 + 0.15f) - (m_tY / 2 / 3 - 0.15f) * (i / 3);
 			float m_tempFloaerX = m_ten.transform.Find("TransparentUp").position.x - (m_tX / 2) + (m_tX / 3 / 2 + 0.15f) + 
@@ -467,7 +467,7 @@ public class RCIAWIntroToRegroupingManager : SectionManager
 		
 		for(int i = 0; i < m_augendTen[m_currentTest]; i++)
 		{
-			m_temp = Instantiate(m_flowerPrefab) as GameObject;
+			m_temp = Instantiate(m_flowerPrefab);
 			float m_tempFloaerY = m_ten.transform.Find("TransparentUp").position.y - (m_tY / 2 / 3 / 2 + 0.15f) - (m_tY / 2 / 3 - 0.15f) * (i / 3);
 			float m_tempFloaerX = m_ten.transform.Find("TransparentUp").position.x - (m_tX / 2) + (m_tX / 3 / 2 + 0.15f) + (m_tX / 3 - 0.15f) * (i % 3);
 			m_temp.transform.position = new Vector3(m_tempFloaerX, m_tempFloaerY, 0.0f);
@@ -479,7 +479,7 @@ public class RCIAWIntroToRegroupingManager : SectionManager
 		m_flowerBindPrefab.GetComponent<SpriteRenderer>().enabled = true;
 		for(int i = 0; i < m_addendHundred[m_currentTest]; i++)
 		{
-			m_temp = Instantiate(m_flowerBindPrefab) as GameObject;
+			m_temp = Instantiate(m_flowerBindPrefab);
 			float m_tempFloaerY = m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2 -
 				(m_hY / 2 / 3 / 2 + 0.15f) - (m_hY / 2 / 3 - 0.15f) * (i / 3);
 			float m_tempFloaerX = m_hundred.transform.Find("TransparentUp").position.x - (m_hX / 2) + (m_hX / 3 / 2 + 0.15f) + (m_hX / 3 - 0.15f) * (i % 3);
@@ -491,7 +491,7 @@ public class RCIAWIntroToRegroupingManager : SectionManager
 		
 		for(int i = 0; i < m_augendHundred[m_currentTest]; i++)
 		{
-			m_temp = Instantiate(m_flowerBindPrefab) as GameObject;
+			m_temp = Instantiate(m_flowerBindPrefab);
 			float m_tempFloaerY = m_hundred.transform.Find("TransparentUp").position.y - (m_hY / 2 / 3 / 2 + 0.15f) - (m_hY / 2 / 3 - 0.15f) * (i / 3);
 			float m_tempFloaerX = m_hundred.transform.Find("TransparentUp").position.x - (m_hX / 2) + (m_hX / 3 / 2 + 0.15f) + (m_hX / 3 - 0.15f) * (i % 3);
 			m_temp.transform.position = new Vector3(m_tempFloaerX, m_tempFloaerY + 0.1f, 0.0f);
