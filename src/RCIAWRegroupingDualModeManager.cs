@@ -141,7 +141,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 	protected override void InitGameVariables()
 	{
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bgPrefab;
-		m_bgForMenu = (GameObject)Instantiate(m_bgForMenuPrefab);
+		m_bgForMenu = Instantiate(m_bgForMenuPrefab);
 
 		m_currentLevel = GameController.Instance.currentLevel;
 		m_addendOne = new int[m_maxTest];
@@ -293,7 +293,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 		// ShowFlowerButton raise it.
 		if( m_walkingPath == null )
 		{
-			m_walkingPath = (GameObject)Instantiate(m_walkingPathPrefab);
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 		}
 		else
 		{
@@ -301,7 +301,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 		}
 
 		m_fixedParent = new GameObject("Parent");
-		m_whiteBox = (GameObject)Instantiate(m_whiteBoxPrefab);
+		m_whiteBox = Instantiate(m_whiteBoxPrefab);
 		m_YellowBoxSizeX = m_whiteBox.transform.Find("YellowBox").GetComponent<Renderer>().bounds.size.x;
 		// The yellow highlight starts over the ones column, one and a half box widths right of the
 		// white box's centre. The ten and hundred columns are placed one and two box widths to its
@@ -443,9 +443,9 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 		m_whiteBox.transform.Find("ButtonBoxDown").localPosition = new Vector3(0, -3.95f, 0);
 		m_whiteBox.transform.Find("ButtonBoxDown").gameObject.SetActive(false);
 
-		m_hundred = (GameObject)Instantiate(m_hundredPrefab);
-		m_ten = (GameObject)Instantiate(m_tenPrefab);
-		m_one = (GameObject)Instantiate(m_onePrefab);
+		m_hundred = Instantiate(m_hundredPrefab);
+		m_ten = Instantiate(m_tenPrefab);
+		m_one = Instantiate(m_onePrefab);
 		m_one.transform.Find("Up").gameObject.SetActive(true);
 		m_one.transform.Find("Down").gameObject.SetActive(true);
 		m_one.transform.Find("Zero").gameObject.SetActive(true);
@@ -469,8 +469,8 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 		m_ten.transform.parent = m_fixedParent.transform;
 		m_one.transform.parent = m_fixedParent.transform;
 
-		m_line = (GameObject)Instantiate(m_linePrefab);
-		m_addSign = (GameObject)Instantiate(m_addPrefab);
+		m_line = Instantiate(m_linePrefab);
+		m_addSign = Instantiate(m_addPrefab);
 
 		// The answer line sits between the addend's half and the augend's half of the ones column,
 		// at the gap beneath the upper area.
@@ -485,18 +485,18 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 		m_line.transform.parent = m_fixedParent.transform;
 		m_addSign.transform.parent = m_fixedParent.transform;
 
-		m_tips = (GameObject)Instantiate(m_tipsPrefab);
+		m_tips = Instantiate(m_tipsPrefab);
 		m_tips.transform.parent = m_fixedParent.transform;
 		m_tips.SetActive(false);
 
-		m_composeTen = (GameObject)Instantiate(m_composeTenPrefab);
+		m_composeTen = Instantiate(m_composeTenPrefab);
 		m_composeTen.name = "ComposeTen";
 		m_composeTen.AddComponent<BoxCollider2D>();
 		m_composeTen.AddComponent<OnMouseAction>();
 		m_composeTen.transform.position = new Vector3(m_one.transform.position.x - m_oX / 2, 
 		                                              m_one.transform.Find("TransparentUp").position.y + m_oY / 2 + m_composeTen.GetComponent<Renderer>().bounds.size.y /2 + 0.1f, 0);
 		m_composeTen.transform.parent = m_fixedParent.transform;
-		m_composeHundred = (GameObject)Instantiate(m_composeHundredPrefab);
+		m_composeHundred = Instantiate(m_composeHundredPrefab);
 		m_composeHundred.name = "ComposeHundred";
 		m_composeHundred.AddComponent<BoxCollider2D>();
 		m_composeHundred.AddComponent<OnMouseAction>();
@@ -504,7 +504,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 		                                                  m_ten.transform.Find("TransparentUp").position.y + m_tY / 2 + m_composeHundred.GetComponent<Renderer>().bounds.size.y /2 + 0.1f, 0);
 		m_composeHundred.transform.parent = m_fixedParent.transform;
 		m_composeHundred.SetActive(false);
-		m_composeThousand = (GameObject)Instantiate(m_composeThousandPrefab);
+		m_composeThousand = Instantiate(m_composeThousandPrefab);
 		m_composeThousand.name = "ComposeThousand";
 		m_composeThousand.transform.position = new Vector3(m_hundred.transform.position.x - m_hX / 2, 
 		                                                   m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2 + m_composeThousand.GetComponent<Renderer>().bounds.size.y /2 + 0.1f, 0);
@@ -531,7 +531,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 		// the upper half and the augend's the lower.
 		for(int i = 0; i < m_addendOne[m_currentTest]; i++)
 		{
-			m_mouse = (GameObject)Instantiate(m_petalPrefab);
+			m_mouse = Instantiate(m_petalPrefab);
 			float tempY = m_one.transform.Find("TransparentUp").position.y + m_oY / 2 -
 							m_oY / 2 / 2 / 2 -
 							m_oY / 2 / 2 / 2 * (i / 5) - 
@@ -547,7 +547,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 
 		for(int i = 0; i < m_augendOne[m_currentTest]; i++)
 		{
-			m_mouse = (GameObject)Instantiate(m_petalPrefab);
+			m_mouse = Instantiate(m_petalPrefab);
 			float tempY = m_one.transform.Find("TransparentUp").position.y - m_oY / 2/ 2/ 2 -
 							m_oY / 2 / 2 / 2 * (i / 5)- 
 							m_mouse.GetComponent<Renderer>().bounds.size.y / 2+ 0.3f;
@@ -565,7 +565,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 		// Ten flowers and hundred bundles are laid in rows of three.
 		for(int i = 0; i < m_addendTen[m_currentTest]; i++)
 		{
-			m_mouse = (GameObject)Instantiate(m_flowerPrefab);
+			m_mouse = Instantiate(m_flowerPrefab);
 			float tempY = m_ten.transform.Find("TransparentUp").position.y + m_tY / 2 -                            
 							(m_tY / 2 / 3 / 2 + 0.15f) - 
 							(m_tY / 2 / 3 - 0.15f) * (i / 3);
@@ -580,7 +580,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 
 		for(int i = 0; i < m_augendTen[m_currentTest]; i++)
 		{
-			m_mouse = (GameObject)Instantiate(m_flowerPrefab);
+			m_mouse = Instantiate(m_flowerPrefab);
 			float tempY = m_ten.transform.Find("TransparentUp").position.y - 
 							(m_tY / 2 / 3 / 2 + 0.15f) - 
 							(m_tY / 2 / 3 - 0.15f) * (i / 3);
@@ -597,7 +597,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 		m_flowerBindPrefab.GetComponent<SpriteRenderer>().enabled = true;
 		for(int i = 0; i < m_addendHundred[m_currentTest]; i++)
 		{
-			m_mouse = (GameObject)Instantiate(m_flowerBindPrefab);
+			m_mouse = Instantiate(m_flowerBindPrefab);
 			float tempY = m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2 -                            
 				(m_hY / 2 / 3 / 2 + 0.15f) - 
 				(m_hY / 2 / 3 - 0.15f) * (i / 3);
@@ -612,7 +612,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 
 		for(int i = 0; i < m_augendHundred[m_currentTest]; i++)
 		{
-			m_mouse = (GameObject)Instantiate(m_flowerBindPrefab);
+			m_mouse = Instantiate(m_flowerBindPrefab);
 			float tempY = m_hundred.transform.Find("TransparentUp").position.y - 
 				(m_hY / 2 / 3 / 2 + 0.15f) - 
 				(m_hY / 2 / 3 - 0.15f) * (i / 3);
@@ -835,7 +835,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 						// is how the carry count is derived later.
 						m_clickFlowerArray.Remove(m_one.transform.Find("Flower").Find(i.ToString()).gameObject);
 					}
-					m_addendTenArray.Add(((GameObject)Instantiate(m_flowerPrefab)));
+					m_addendTenArray.Add(Instantiate(m_flowerPrefab));
 					m_addendTenArray[m_addendTenArray.Count - 1].transform.position = m_one.transform.Find("pos").position;
 					m_addendTenArray[m_addendTenArray.Count - 1].transform.localScale = new Vector3(0.45f, 0.45f, 0);
 					m_addendTenArray[m_addendTenArray.Count - 1].transform.parent = m_removeParent.transform;
@@ -865,7 +865,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 						m_ten.transform.Find("Flower").Find(i.ToString()).gameObject.SetActive(false);
 						m_clickFlowerArray.Remove(m_ten.transform.Find("Flower").Find(i.ToString()).gameObject);
 					}
-					m_addendHundredArray.Add(((GameObject)Instantiate(m_flowerBindPrefab)));
+					m_addendHundredArray.Add(Instantiate(m_flowerBindPrefab));
 					m_addendHundredArray[m_addendHundredArray.Count - 1].transform.position = m_ten.transform.Find("Down").position;
 					m_addendHundredArray[m_addendHundredArray.Count - 1].transform.localScale = new Vector3(0.6f, 0.6f, 0);
 					m_addendHundredArray[m_addendHundredArray.Count - 1].transform.parent = m_removeParent.transform;
@@ -1593,7 +1593,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 		for(int i = 0; i < m_addendOneArray.Count; i++)
 		{
 			m_addendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
-			m_moveFlowerArray.Add((GameObject)Instantiate(m_addendOneArray[i]));
+			m_moveFlowerArray.Add(Instantiate(m_addendOneArray[i]));
 			m_addendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 			m_moveFlowerArray[i].transform.parent = m_removeParent.transform;
 		}
@@ -1601,7 +1601,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 		for(int i = 0; i < m_augendOneArray.Count; i++)
 		{
 			m_augendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
-			m_moveFlowerArray.Add((GameObject)Instantiate(m_augendOneArray[i]));
+			m_moveFlowerArray.Add(Instantiate(m_augendOneArray[i]));
 			m_augendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 			m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.parent = m_removeParent.transform;
 		}
@@ -1933,7 +1933,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 		for(int i = 0; i < m_addendTenArray.Count; i++)
 		{
 			m_addendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
-			m_moveFlowerArray.Add((GameObject)Instantiate(m_addendTenArray[i]));
+			m_moveFlowerArray.Add(Instantiate(m_addendTenArray[i]));
 			m_addendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 			m_moveFlowerArray[i].transform.parent = m_removeParent.transform;
 		}
@@ -1941,7 +1941,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 		for(int i = 0; i < m_augendTenArray.Count; i++)
 		{
 			m_augendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
-			m_moveFlowerArray.Add((GameObject)Instantiate(m_augendTenArray[i]));
+			m_moveFlowerArray.Add(Instantiate(m_augendTenArray[i]));
 			m_augendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 			m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.parent = m_removeParent.transform;
 		}
@@ -2277,7 +2277,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 		for(int i = 0; i < m_addendHundredArray.Count; i++)
 		{
 			m_addendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
-			m_moveFlowerArray.Add((GameObject)Instantiate(m_addendHundredArray[i]));
+			m_moveFlowerArray.Add(Instantiate(m_addendHundredArray[i]));
 			m_addendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 			m_moveFlowerArray[i].transform.parent = m_removeParent.transform;
 		}
@@ -2285,7 +2285,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 		for(int i = 0; i < m_augendHundredArray.Count; i++)
 		{
 			m_augendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
-			m_moveFlowerArray.Add((GameObject)Instantiate(m_augendHundredArray[i]));
+			m_moveFlowerArray.Add(Instantiate(m_augendHundredArray[i]));
 			m_augendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 			m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.parent = m_removeParent.transform;
 		}
@@ -2949,7 +2949,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 		List<GameObject> m_tempCarryObj = new List<GameObject>();
 		// The correct sum is made by cloning the sum text so that it keeps the same font and size.
 		// It starts hidden while the bundle lines draw and is shown by ShowErrorNum.
-		m_sumNum = (GameObject)Instantiate(m_whiteBox.transform.Find("SumOneNum").gameObject);
+		m_sumNum = Instantiate(m_whiteBox.transform.Find("SumOneNum").gameObject);
 		m_sumNum.name = "SumNum";
 		m_sumNum.GetComponent<TextMesh>().text = m_clickFlowerArray.Count.ToString();
 		m_sumNum.GetComponent<TextMesh>().color = Color.blue;
@@ -2969,7 +2969,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 			{
 				m_sumNum.transform.position = new Vector3(m_one.transform.Find("Up").position.x, m_one.transform.Find("Down").position.y, 0);
 			}
-			m_carryNum = (GameObject)Instantiate(m_whiteBox.transform.Find("CarryNumOne").gameObject);
+			m_carryNum = Instantiate(m_whiteBox.transform.Find("CarryNumOne").gameObject);
 			m_carryNum.name = "CarryNum";
 			m_carryNum.GetComponent<TextMesh>().text = (m_addendTenArray.Count - m_addendTen[m_currentTest]).ToString();
 			m_carryNum.GetComponent<TextMesh>().color = Color.blue;
@@ -3000,7 +3000,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 			}
 
 			m_whiteBox.transform.Find("InputBoxTen").gameObject.SetActive(false);
-			m_carryNum = (GameObject)Instantiate(m_whiteBox.transform.Find("CarryNumOne").gameObject);
+			m_carryNum = Instantiate(m_whiteBox.transform.Find("CarryNumOne").gameObject);
 			m_carryNum.name = "CarryNum";
 			m_carryNum.GetComponent<TextMesh>().text = (m_addendHundredArray.Count - m_addendHundred[m_currentTest]).ToString();
 			m_carryNum.GetComponent<TextMesh>().color = Color.blue;
@@ -3043,7 +3043,7 @@ public class RCIAWRegroupingDualModeManager : SectionManager
 	{
 		m_currentTestIsCorrect = false;
 		List<GameObject> m_tempStartObj = new List<GameObject>();
-		m_sumNum = (GameObject)Instantiate(m_whiteBox.transform.Find("SumOneNum").gameObject);
+		m_sumNum = Instantiate(m_whiteBox.transform.Find("SumOneNum").gameObject);
 		m_sumNum.name = "SumNum";
 		m_sumNum.GetComponent<TextMesh>().color = Color.blue;
 		m_sumNum.transform.localScale = new Vector3(1, 1, 1);
