@@ -125,7 +125,7 @@ public class RCIAWRegroupingSymbolicModeManager : SectionManager
 	protected override void InitGameVariables()
 	{
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bgPrefab;
-		m_bgForMenu = Instantiate(m_bgForMenuPrefab) as GameObject;
+		m_bgForMenu = Instantiate(m_bgForMenuPrefab);
 		m_currentLevel = GameController.Instance.currentLevel;
 		m_oneAugend = new int[m_maxTest] ;
 		m_oneAddend = new int[m_maxTest] ;
@@ -223,7 +223,7 @@ public class RCIAWRegroupingSymbolicModeManager : SectionManager
 		// = -7.5, because the end-of-test moves raise it to -5.6.
 		if(!m_walkingPath)
 		{
-			m_walkingPath = Instantiate(m_walkingPathPrefab) as GameObject;
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 		}
 		else
 		{
@@ -233,10 +233,10 @@ public class RCIAWRegroupingSymbolicModeManager : SectionManager
 		// This stands the player on top of the path: the path's y plus its rendered height.
 		p_player.transform.position = new Vector3(p_player.transform.position.x, m_walkingPath.transform.position.y + m_walkingPath.GetComponent<Renderer>().bounds.size.y ,0f);
 
-		m_backGround = Instantiate(m_backGroundPrefab) as GameObject;
+		m_backGround = Instantiate(m_backGroundPrefab);
 		m_backGround.name = "BackGround";
 
-		m_SymbolicAdd = Instantiate(m_SymbolicAddPrefab) as GameObject;
+		m_SymbolicAdd = Instantiate(m_SymbolicAddPrefab);
 		m_SymbolicAdd.name = "SymbolicAdd";
 
 		m_SymbolicAdd.transform.Find("OneAugend").GetComponent<TextMesh>().text = m_oneAugend[m_currentTest].ToString();
@@ -263,7 +263,7 @@ public class RCIAWRegroupingSymbolicModeManager : SectionManager
 		// this offset is kept until the end-of-test lift.
 		m_SymbolicAdd.transform.position = new Vector3(m_SymbolicAdd.transform.position.x, m_SymbolicAdd.transform.position.y - 0.8f, 0f);
 
-		m_longSepLine = Instantiate(m_longSepLinePrefab) as GameObject;
+		m_longSepLine = Instantiate(m_longSepLinePrefab);
 		m_longSepLine.name = "Line";
 		m_longSepLine.transform.localScale = new Vector3(2.4f,1f,1f);
 		m_longSepLine.transform.position = new Vector3(2.85f,-2.3f,0f);
@@ -515,7 +515,7 @@ public class RCIAWRegroupingSymbolicModeManager : SectionManager
 		{
 			for(int i = 0 ; i < temp ; i++)
 			{
-				m_petal = Instantiate(m_petalPrefab) as GameObject;
+				m_petal = Instantiate(m_petalPrefab);
 				m_petal.SetActive(false);
 				m_petal.transform.Find(m_color[m_currentTest].ToString()).gameObject.SetActive(true);
 				if(i < 5)
@@ -612,7 +612,7 @@ public class RCIAWRegroupingSymbolicModeManager : SectionManager
 		{
 			for(int i = 0 ; i < temp ; i++)
 			{
-				m_petal = Instantiate(m_petalPrefab) as GameObject;
+				m_petal = Instantiate(m_petalPrefab);
 				m_petal.SetActive(false);
 				m_petal.transform.Find(m_color[m_currentTest].ToString()).gameObject.SetActive(true);
 				if(temp > 5)
@@ -703,7 +703,7 @@ public class RCIAWRegroupingSymbolicModeManager : SectionManager
 
 		yield return new WaitForSeconds(0.6f);
 
-		m_answer = Instantiate(m_answerPrefab) as GameObject;
+		m_answer = Instantiate(m_answerPrefab);
 		m_answer.name = "Answer";
 		m_answer.transform.position = new Vector3(-3f,-5.3f,0);
 
@@ -914,7 +914,7 @@ public class RCIAWRegroupingSymbolicModeManager : SectionManager
 			// addend 4 with carry 1 gives 5 flowers, and the fifth is coloured later.
 			for( int i = 0 ; i < temp + m_oneCarryNum ; i++)
 			{
-				m_flower = Instantiate(m_flowerPrefab) as GameObject;
+				m_flower = Instantiate(m_flowerPrefab);
 				m_flower.SetActive(false);
 				// Only the first temp flowers get their colour now. Flowers from index temp onward
 				// are coloured at the carry step.
@@ -983,7 +983,7 @@ public class RCIAWRegroupingSymbolicModeManager : SectionManager
 			// the carry animation has a target. If the carry is also 0, nothing is built.
 			for(int i = 0 ; i < temp + m_oneCarryNum ; i++)
 			{
-				m_flower = Instantiate(m_flowerPrefab) as GameObject;
+				m_flower = Instantiate(m_flowerPrefab);
 				m_flower.SetActive(false);
 				if(i < temp)
 				{
@@ -1055,7 +1055,7 @@ public class RCIAWRegroupingSymbolicModeManager : SectionManager
 		{
 			for( int i = 0 ; i < temp  ; i++)
 			{
-				m_flower = Instantiate(m_flowerPrefab) as GameObject;
+				m_flower = Instantiate(m_flowerPrefab);
 				m_flower.SetActive(false);
 				m_flower.transform.Find(m_color[m_currentTest].ToString()).gameObject.SetActive(true);
 				if(temp > 5)
@@ -1146,7 +1146,7 @@ public class RCIAWRegroupingSymbolicModeManager : SectionManager
 		
 		yield return new WaitForSeconds(0.6f);
 
-		m_answer = Instantiate(m_answerPrefab) as GameObject;
+		m_answer = Instantiate(m_answerPrefab);
 		m_answer.name = "Answer1";
 		m_answer.transform.position = new Vector3(-3f,-5.3f,0);
 
@@ -1334,7 +1334,7 @@ public class RCIAWRegroupingSymbolicModeManager : SectionManager
 			// and they are coloured when the carry arrives.
 			for( int i = 0 ; i < temp + m_tenCarryNum ; i++)
 			{
-				m_moreFlowers = Instantiate(m_moreFlowersPrefab) as GameObject;
+				m_moreFlowers = Instantiate(m_moreFlowersPrefab);
 				m_moreFlowers.SetActive(false);
 				if(i < temp)
 				{
@@ -1442,7 +1442,7 @@ public class RCIAWRegroupingSymbolicModeManager : SectionManager
 		{
 			for(int i = 0 ; i < temp ; i++)
 			{
-				m_moreFlowers = Instantiate(m_moreFlowersPrefab) as GameObject;
+				m_moreFlowers = Instantiate(m_moreFlowersPrefab);
 				m_moreFlowers.SetActive(false);
 				m_moreFlowers.transform.Find(m_color[m_currentTest].ToString()).gameObject.SetActive(true);
 				m_moreFlowers.transform.position = new Vector3(-6f+  i*(m_petalWidth*1.05f - 0.02f*m_oneAddend[m_currentTest]),-0.8f,0f);
@@ -1522,7 +1522,7 @@ public class RCIAWRegroupingSymbolicModeManager : SectionManager
 		
 		yield return new WaitForSeconds(0.6f);
 		
-		m_answer = Instantiate(m_answerPrefab) as GameObject;
+		m_answer = Instantiate(m_answerPrefab);
 		m_answer.name = "Answer2";
 		// The hundreds result has a single digit place. The Ten child is hidden and One is centred
 		// on the answer object. The level ranges keep the hundreds sum below 10, for example 4 + 4
