@@ -352,9 +352,9 @@ public class RCISWIntroToBorrowingManager : SectionManager
 
         m_fixedParent = new GameObject("Parent");
 
-        m_hundred = Instantiate(m_hundredPrefab) as GameObject;
-        m_ten = Instantiate(m_tenPrefab) as GameObject;
-        m_one = Instantiate(m_onePrefab) as GameObject;
+        m_hundred = Instantiate(m_hundredPrefab);
+        m_ten = Instantiate(m_tenPrefab);
+        m_one = Instantiate(m_onePrefab);
 
         // Only the ones column starts interactive. The tens and hundreds controls are switched on
         // column by column in ShowFlowerButton.
@@ -383,8 +383,8 @@ public class RCISWIntroToBorrowingManager : SectionManager
         m_ten.transform.SetParent(m_fixedParent.transform);
         m_one.transform.SetParent(m_fixedParent.transform);
 
-        m_line = Instantiate(m_linePrefab) as GameObject;
-        m_subSign = Instantiate(m_subPrefab) as GameObject;
+        m_line = Instantiate(m_linePrefab);
+        m_subSign = Instantiate(m_subPrefab);
 
         // The line's y is the middle of the gap between the bottom edge of "TransparentUp" and the
         // top edge of "TransparentDown" in the ones column.
@@ -406,14 +406,14 @@ public class RCISWIntroToBorrowingManager : SectionManager
 
         // A single tip is reused for every column and moved next to whichever column is being
         // answered.
-        m_tips = Instantiate(m_tipsPrefab) as GameObject;
+        m_tips = Instantiate(m_tipsPrefab);
         m_tips.transform.SetParent(m_fixedParent.transform);
 
         m_tips.SetActive(false);
 
         // The break button sits just above the top-left corner of the ones column, 0.1 clear of
         // it.
-        m_composeTen = Instantiate(m_composeTenPrefab) as GameObject;
+        m_composeTen = Instantiate(m_composeTenPrefab);
         m_composeTen.name = "ComposeTen";
         // Collider and OnMouseAction are added here at runtime, so that the buttons report events
         // to MouseActions.
@@ -429,7 +429,7 @@ public class RCISWIntroToBorrowingManager : SectionManager
         if (m_currentLevel == 0)
             m_composeTen.SetActive(false);
 
-        m_composeHundred = Instantiate(m_composeHundredPrefab) as GameObject;
+        m_composeHundred = Instantiate(m_composeHundredPrefab);
         m_composeHundred.name = "ComposeHundred";
         m_composeHundred.AddComponent<BoxCollider2D>();
         m_composeHundred.AddComponent<OnMouseAction>();
@@ -441,7 +441,7 @@ public class RCISWIntroToBorrowingManager : SectionManager
         m_composeHundred.SetActive(false);
 
         // This button gets no collider or OnMouseAction, so it never produces clicks.
-        m_composeThousand = Instantiate(m_composeThousandPrefab) as GameObject;
+        m_composeThousand = Instantiate(m_composeThousandPrefab);
         m_composeThousand.name = "ComposeThousand";
         m_composeThousand.transform.position = new Vector3(
             m_hundred.transform.position.x - m_hX / 2.0f,
@@ -456,7 +456,7 @@ public class RCISWIntroToBorrowingManager : SectionManager
         // column. Example: petal 7 goes to row 1, column 2.
         for (int i = 0; i < m_addendOne[m_currentTest]; i++)
         {
-            GameObject tempObj = Instantiate(m_petalPrefab) as GameObject;
+            GameObject tempObj = Instantiate(m_petalPrefab);
 
             float tempY = m_one.transform.Find("TransparentUp").position.y + 0.3f + m_oY / 2.0f - m_oY / 2.0f / 2.0f / 2.0f - (m_oY / 2.0f / 2.0f / 2.0f) * (i / 5) - tempObj.GetComponent<Renderer>().bounds.size.y / 2.0f;
             float tempX = m_one.transform.Find("TransparentUp").position.x - m_oX / 2.0f + (m_oX / 2.0f / 2.0f / 1.5f) * (i % 5) + tempObj.GetComponent<Renderer>().bounds.size.x * 1.7f - 0.68f;
@@ -474,7 +474,7 @@ public class RCISWIntroToBorrowingManager : SectionManager
         // edge, so the lower-row petals sit under the upper ones.
         for(int i = 0;i<m_augendOne[m_currentTest];i++)
         {
-            GameObject tempObj = Instantiate(m_petalPrefab) as GameObject;
+            GameObject tempObj = Instantiate(m_petalPrefab);
 
             float tempY = m_one.transform.Find("TransparentUp").position.y + 0.3f - m_oY / 2.0f / 2.0f / 2.0f - (m_oY / 2.0f / 2.0f / 2.0f) * (i / 5) - tempObj.GetComponent<Renderer>().bounds.size.y / 2.0f;
             float tempX = m_one.transform.Find("TransparentUp").position.x - m_oX / 2.0f + (m_oX / 2.0f / 2.0f / 1.5f) * (i % 5) + tempObj.GetComponent<Renderer>().bounds.size.x * 1.7f - 0.68f;
@@ -491,7 +491,7 @@ public class RCISWIntroToBorrowingManager : SectionManager
         // Tens flowers are laid out three per row, in thirds of the column width.
         for(int i = 0;i < m_addendTen[m_currentTest];i ++)
         {
-            GameObject tempObj = Instantiate(m_flowerPrefab) as GameObject;
+            GameObject tempObj = Instantiate(m_flowerPrefab);
 
             float tempY = m_ten.transform.Find("TransparentUp").position.y + m_tY / 2.0f - (m_tY / 2.0f / 3.0f / 2.0f + 0.15f) - (m_tY / 2.0f / 3.0f - 0.15f) * (i / 3);
             float tempX = m_ten.transform.Find("TransparentUp").position.x - m_tX / 2.0f + (m_tX / 3.0f / 2.0f + 0.15f) + (m_tX / 3.0f - 0.15f) * (i % 3);
@@ -507,7 +507,7 @@ public class RCISWIntroToBorrowingManager : SectionManager
 
         for(int i = 0;i<m_augendTen[m_currentTest];i++)
         {
-            GameObject tempObj = Instantiate(m_flowerPrefab) as GameObject;
+            GameObject tempObj = Instantiate(m_flowerPrefab);
 
             float tempY = m_ten.transform.Find("TransparentUp").position.y - (m_tY / 2.0f / 3.0f / 2.0f + 0.15f) - (m_tY / 2.0f / 3.0f - 0.15f) * (i / 3);
             float tempX = m_ten.transform.Find("TransparentUp").position.x - m_tX / 2.0f + (m_tX / 3.0f / 2.0f + 0.15f) + (m_tX / 3.0f - 0.15f) * (i % 3);
@@ -524,7 +524,7 @@ public class RCISWIntroToBorrowingManager : SectionManager
         // Hundreds use the bound-flower prefab and the same three-per-row grid, raised by 0.2.
         for(int i = 0; i< m_addendHundred[m_currentTest];i++)
         {
-            GameObject tempObj = Instantiate(m_flowerBindPrefab) as GameObject;
+            GameObject tempObj = Instantiate(m_flowerBindPrefab);
 
             float tempY = m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2.0f - (m_hY / 2.0f / 3.0f / 2.0f + 0.15f) - (m_hY / 2.0f / 3.0f - 0.15f) * (i / 3);
             float tempX = m_hundred.transform.Find("TransparentUp").position.x - m_hX / 2.0f + (m_hX / 3.0f / 2.0f + 0.15f) + (m_hX / 3.0f - 0.15f) * (i % 3);
@@ -539,7 +539,7 @@ public class RCISWIntroToBorrowingManager : SectionManager
 
         for(int i = 0; i < m_augendHundred[m_currentTest];i++)
         {
-            GameObject tempObj = Instantiate(m_flowerBindPrefab) as GameObject;
+            GameObject tempObj = Instantiate(m_flowerBindPrefab);
 
             float tempY = m_hundred.transform.Find("TransparentUp").position.y - (m_hY / 2.0f / 3.0f / 2.0f + 0.15f) - (m_hY / 2.0f / 3.0f - 0.15f) * (i / 3);
             float tempX = m_hundred.transform.Find("TransparentUp").position.x - m_hX / 2.0f + (m_hX / 3.0f / 2.0f + 0.15f) + (m_hX / 3.0f - 0.15f) * (i % 3);
@@ -1222,7 +1222,7 @@ public class RCISWIntroToBorrowingManager : SectionManager
         {
             for (int i = 0; i < 10; i++)
             {
-                GameObject tempObj = Instantiate(m_petalPrefab) as GameObject;
+                GameObject tempObj = Instantiate(m_petalPrefab);
                 // Each new petal starts exactly on the matching "Pos" child of the flower, so it
                 // appears to come apart from it.
                 tempObj.transform.position = m_addendTenArray[m_addendTenArray.Count - 1].transform.Find("Pos" + (i + 1).ToString()).position;
@@ -1270,7 +1270,7 @@ public class RCISWIntroToBorrowingManager : SectionManager
         {
             for (int i = 0; i < 10; i++)
             {
-                GameObject tempObj = Instantiate(m_flowerPrefab) as GameObject;
+                GameObject tempObj = Instantiate(m_flowerPrefab);
                 tempObj.transform.position = m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("Pos" + (i + 1).ToString()).position;
                 tempObj.transform.eulerAngles = m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("Pos" + (i + 1).ToString()).eulerAngles;
                 tempObj.transform.localScale = m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("Pos" + (i + 1).ToString()).localScale;
