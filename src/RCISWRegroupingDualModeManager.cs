@@ -244,7 +244,7 @@ public class RCISWRegroupingDualModeManager : SectionManager
 	protected override void InitGameVariables()
 	{
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bgPrefab;
-		m_bgForMenu = Instantiate(m_bgForMenuPrefab) as GameObject;
+		m_bgForMenu = Instantiate(m_bgForMenuPrefab);
 		m_currentLevel = GameController.Instance.currentLevel;
 		m_addendOne = new int[m_maxTest];
 		m_addendTen = new int[m_maxTest];
@@ -352,14 +352,14 @@ public class RCISWRegroupingDualModeManager : SectionManager
 		ChangeiOSConfirmButton( false );
 		if(!m_walkingPath)
 		{
-			m_walkingPath = Instantiate( m_walkingPathPrefab ) as GameObject;
+			m_walkingPath = Instantiate( m_walkingPathPrefab );
 		}
 		else
 		{
 			m_walkingPath.transform.position = new Vector3(0,-7.5f,0);
 		}
 		m_fixedParent = new GameObject("Parent");
-		m_whiteBox = Instantiate(m_whiteBoxPrefab) as GameObject;
+		m_whiteBox = Instantiate(m_whiteBoxPrefab);
 		m_YellowBoxSizeX = m_whiteBox.transform.Find("YellowBox").GetComponent<Renderer>().bounds.size.x;
 		// Places the yellow highlight box one and a half box widths to the right of the white
 		// box's origin, over the ones column. Every later column position is measured from this
@@ -551,11 +551,11 @@ public class RCISWRegroupingDualModeManager : SectionManager
 		m_whiteBox.transform.Find("ButtonBoxDown").localPosition = new Vector3(0
 		                                                                       ,-3.95f,0);
 		m_whiteBox.transform.Find("ButtonBoxDown").gameObject.SetActive(false);
-		m_hundred = Instantiate( m_hundredPrefab ) as GameObject;
+		m_hundred = Instantiate( m_hundredPrefab );
 		
-		m_ten = Instantiate( m_tenPrefab ) as GameObject;
+		m_ten = Instantiate( m_tenPrefab );
 		
-		m_one = Instantiate( m_onePrefab  ) as GameObject;
+		m_one = Instantiate( m_onePrefab  );
 		m_one.transform.Find("Up").gameObject.SetActive(true);
 		m_one.transform.Find("Down").gameObject.SetActive(true);
 		m_one.transform.Find("Zero").gameObject.SetActive(true);
@@ -587,10 +587,10 @@ public class RCISWRegroupingDualModeManager : SectionManager
 		m_ten.transform.SetParent(m_fixedParent.transform);
 		m_one.transform.SetParent(m_fixedParent.transform);
 
-		m_line = Instantiate( m_linePrefab ) as GameObject;
-		m_subSign = Instantiate( m_addPrefab ) as GameObject;
+		m_line = Instantiate( m_linePrefab );
+		m_subSign = Instantiate( m_addPrefab );
 		
-		m_tips = Instantiate( m_tipsPrefab ) as GameObject;
+		m_tips = Instantiate( m_tipsPrefab );
 		
 		// Y halfway across the gap between the bottom edge of the upper ones area and the top edge
 		// of the lower one. The line and the minus sign are placed on this y.
@@ -616,7 +616,7 @@ public class RCISWRegroupingDualModeManager : SectionManager
 		m_tips.transform.SetParent(m_fixedParent.transform);
 		m_tips.SetActive(false);
 
-		m_composeTen = Instantiate( m_composeTenPrefab ) as GameObject;
+		m_composeTen = Instantiate( m_composeTenPrefab );
 		m_composeTen.name = "ComposeTen";
 		m_composeTen.AddComponent<BoxCollider2D>();
 		m_composeTen.AddComponent<OnMouseAction>();
@@ -625,7 +625,7 @@ public class RCISWRegroupingDualModeManager : SectionManager
 		                                              ,m_one.transform.Find( "TransparentUp" ).position.y + m_oY/2 + m_composeTen.GetComponent<Renderer>().bounds.size.y/2 + 0.1f
 		                                              ,0);
 		m_composeTen.transform.SetParent(m_fixedParent.transform);
-		m_composeHundred = Instantiate( m_composeHundredPrefab ) as GameObject;
+		m_composeHundred = Instantiate( m_composeHundredPrefab );
 		m_composeHundred.name = "ComposeHundred";
 		m_composeHundred.AddComponent<BoxCollider2D>();
 		m_composeHundred.AddComponent<OnMouseAction>();
@@ -634,7 +634,7 @@ public class RCISWRegroupingDualModeManager : SectionManager
 		                                                  ,0);
 		m_composeHundred.transform.SetParent(m_fixedParent.transform);
 		m_composeHundred.SetActive(false);
-		m_composeThousand = Instantiate(m_composeThousandPrefab) as GameObject;
+		m_composeThousand = Instantiate(m_composeThousandPrefab);
 		m_composeThousand.name = "ComposeThousand";
 		m_composeThousand.transform.position = new Vector3(m_hundred.transform.position.x - m_hX/2
 		                                                   ,m_hundred.transform.Find( "TransparentUp" ).position.y + m_hY/2 + m_composeThousand.GetComponent<Renderer>().bounds.size.y/2 + 0.1f
@@ -661,7 +661,7 @@ public class RCISWRegroupingDualModeManager : SectionManager
 		// For example, petal 7 goes to row 1, column 2.
 		for(int i = 0;i < m_addendOne[m_currentTest];i++)
 		{
-			tempPetal = Instantiate(m_petalPrefab) as GameObject;
+			tempPetal = Instantiate(m_petalPrefab);
 			float addedY = m_one.transform.Find("TransparentUp").position.y + 0.3f + m_oY/2 
 				- m_oY/2/2/2 - m_oY/2/2/2 * (i/5)
 					- tempPetal.GetComponent<Renderer>().bounds.size.y / 2;
@@ -679,7 +679,7 @@ public class RCISWRegroupingDualModeManager : SectionManager
 		// instead of its top edge, so they sit lower.
 		for(int i = 0;i < m_augendOne[m_currentTest];i++)
 		{
-			tempPetal = Instantiate(m_petalPrefab) as GameObject;
+			tempPetal = Instantiate(m_petalPrefab);
 			float addedY = m_one.transform.Find("TransparentUp").position.y + 0.3f
 				- m_oY/2/2/2 - m_oY/2/2/2 * (i/5)
 					- tempPetal.GetComponent<Renderer>().bounds.size.y / 2;
@@ -696,7 +696,7 @@ public class RCISWRegroupingDualModeManager : SectionManager
 		// Ten-flowers and hundred-bundles are laid out three to a row.
 		for(int i = 0;i < m_addendTen[m_currentTest];i++)
 		{
-			tempPetal = Instantiate(m_flowerPrefab) as GameObject;
+			tempPetal = Instantiate(m_flowerPrefab);
 			float addedY = m_ten.transform.Find("TransparentUp").position.y + m_tY/2
 				- (m_tY/2/3/2 + 0.15f) - (m_tY/2/3 - 0.15f) * (i/3);
 			float addedX = m_ten.transform.Find("TransparentUp").position.x - m_tX/2
@@ -711,7 +711,7 @@ public class RCISWRegroupingDualModeManager : SectionManager
 		}
 		for(int i = 0;i < m_augendTen[m_currentTest];i++)
 		{
-			tempPetal = Instantiate(m_flowerPrefab) as GameObject;
+			tempPetal = Instantiate(m_flowerPrefab);
 			float addedY = m_ten.transform.Find("TransparentUp").position.y
 				- (m_tY/2/3/2 + 0.15f) - (m_tY/2/3 - 0.15f) * (i/3);
 			float addedX = m_ten.transform.Find("TransparentUp").position.x - m_tX/2
@@ -725,7 +725,7 @@ public class RCISWRegroupingDualModeManager : SectionManager
 		}
 		for(int i = 0;i < m_addendHundred[m_currentTest];i++)
 		{
-			tempPetal = Instantiate(m_flowerBindPrefab) as GameObject;
+			tempPetal = Instantiate(m_flowerBindPrefab);
 			float addedY = m_hundred.transform.Find("TransparentUp").position.y + m_hY/2
 				- (m_hY/2/3/2 + 0.15f) - (m_hY/2/3 - 0.15f) * (i/3);
 			float addedX = m_hundred.transform.Find("TransparentUp").position.x - m_hX/2
@@ -739,7 +739,7 @@ public class RCISWRegroupingDualModeManager : SectionManager
 		}
 		for(int i = 0;i < m_augendHundred[m_currentTest];i++)
 		{
-			tempPetal = Instantiate(m_flowerBindPrefab) as GameObject;
+			tempPetal = Instantiate(m_flowerBindPrefab);
 			float addedY = m_hundred.transform.Find("TransparentUp").position.y
 				- (m_hY/2/3/2 + 0.15f) - (m_hY/2/3 - 0.15f) * (i/3);
 			float addedX = m_hundred.transform.Find("TransparentUp").position.x - m_hX/2
@@ -977,7 +977,7 @@ public class RCISWRegroupingDualModeManager : SectionManager
 						m_composeHundred.SetActive(true);
 						m_composeTen.GetComponent<BoxCollider2D>().enabled = false;
 						m_composeHundred.GetComponent<BoxCollider2D>().enabled = false;
-						m_flowerIsZero = Instantiate(m_flowerIsZeroPrefab) as GameObject;
+						m_flowerIsZero = Instantiate(m_flowerIsZeroPrefab);
 						m_flowerIsZero.transform.position = new Vector3(m_ten.transform.Find("TransparentUp").position.x
 						                                                ,m_ten.transform.Find("TransparentUp").position.y * 2 - 0.5f
 						                                                ,0);
@@ -1039,7 +1039,7 @@ public class RCISWRegroupingDualModeManager : SectionManager
 						{
 							m_composeHundred.SetActive(true);
 							m_composeHundred.GetComponent<BoxCollider2D>().enabled = false;
-							m_hundredFlowerIsZero = Instantiate(m_hundredFlowerIsZeroPrefab) as GameObject;
+							m_hundredFlowerIsZero = Instantiate(m_hundredFlowerIsZeroPrefab);
 							m_hundredFlowerIsZero.transform.position = new Vector3(m_hundred.transform.Find("TransparentUp").position.x
 							                                                       ,m_hundred.transform.Find("TransparentUp").position.y * 2
 							                                                       ,0);
@@ -1610,7 +1610,7 @@ public class RCISWRegroupingDualModeManager : SectionManager
 			for(int i = 0;i < 10;i++)
 			{
 				GameObject tempPetal;
-				tempPetal = Instantiate( m_petalPrefab ) as GameObject;
+				tempPetal = Instantiate( m_petalPrefab );
 				// The new petals start at the borrowed flower's Pos1 to Pos10 markers, so they
 				// seem to fall out of the flower.
 				tempPetal.transform.position = m_addendTenArray[m_addendTenArray.Count-1].transform.Find("Pos"+(i+1).ToString()).position;
@@ -1669,7 +1669,7 @@ public class RCISWRegroupingDualModeManager : SectionManager
 			for(int i = 0;i < 10;i++)
 			{
 				GameObject tempPetal;
-				tempPetal = Instantiate( m_flowerPrefab ) as GameObject;
+				tempPetal = Instantiate( m_flowerPrefab );
 				tempPetal.transform.position = m_addendHundredArray[m_addendHundredArray.Count-1].transform.position;
 				tempPetal.transform.localScale = new Vector3(0.25f, 0.25f, 0);
 				tempPetal.transform.Find(m_color[m_currentTest]).gameObject.SetActive(true);
@@ -2994,7 +2994,7 @@ public class RCISWRegroupingDualModeManager : SectionManager
 		m_currentTestIsCorrect = false;
 		List<GameObject> tempArray = new List<GameObject>();
 		// Copied from the answer digit so that it uses the same font and style.
-		m_sumNum = Instantiate(m_whiteBox.transform.Find("SumOneNum").gameObject) as GameObject;
+		m_sumNum = Instantiate(m_whiteBox.transform.Find("SumOneNum").gameObject);
 		m_sumNum.name = "SumNum";
 		m_sumNum.GetComponent<TextMesh>().text = m_clickFlowerArray.Count.ToString();
 		m_sumNum.GetComponent<TextMesh>().color = Color.blue;
@@ -3073,7 +3073,7 @@ public class RCISWRegroupingDualModeManager : SectionManager
 	{
 		m_currentTestIsCorrect = false;
 		List<GameObject> tempArray = new List<GameObject>();
-		m_sumNum = Instantiate(m_whiteBox.transform.Find("SumOneNum").gameObject) as GameObject;
+		m_sumNum = Instantiate(m_whiteBox.transform.Find("SumOneNum").gameObject);
 		m_sumNum.name = "SumNum";
 		m_sumNum.GetComponent<TextMesh>().color = Color.blue;
 		m_sumNum.transform.localScale = new Vector3(1,1,1);
