@@ -152,7 +152,7 @@ public class RCISWRegroupingSymbolicManager : SectionManager
 	protected override void InitGameVariables()
 	{	
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bgPrefab;
-		m_bgForMenu = Instantiate(m_bgForMenuPrefab) as GameObject;
+		m_bgForMenu = Instantiate(m_bgForMenuPrefab);
 		m_currentLevel = GameController.Instance.currentLevel;
 		m_oneSubtrahend = new int[m_maxTest];
 		m_oneMinuend = new int[m_maxTest];
@@ -246,7 +246,7 @@ public class RCISWRegroupingSymbolicManager : SectionManager
 		// the success path raise it to -5.6.
 		if(!m_walkingPath)
 		{
-			m_walkingPath = Instantiate(m_walkingPathPrefab) as GameObject;
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 		}
 		else
 		{
@@ -256,9 +256,9 @@ public class RCISWRegroupingSymbolicManager : SectionManager
 		// The player stands on the top edge of the path sprite.
 		p_player.transform.position = new Vector3(p_player.transform.position.x, m_walkingPath.transform.position.y + m_walkingPath.GetComponent<Renderer>().bounds.size.y, 0);
 
-		m_backGround = Instantiate(m_backGroundPrefab) as GameObject;
+		m_backGround = Instantiate(m_backGroundPrefab);
 		m_backGround.name = "BackGround";
-		m_SymbolicNum = Instantiate(m_SymbolicNumPrefab) as GameObject;
+		m_SymbolicNum = Instantiate(m_SymbolicNumPrefab);
 		m_SymbolicNum.name = "SymbolicNum";
 		// The number display is lowered by 0.8 from the prefab's position on each build.
 		m_SymbolicNum.transform.position = new Vector3(m_SymbolicNum.transform.position.x, m_SymbolicNum.transform.position.y - 0.8f, 0f);
@@ -312,7 +312,7 @@ public class RCISWRegroupingSymbolicManager : SectionManager
 			m_SymbolicNum.transform.Find("HundredMinuend").GetComponent<TextMesh>().text = string.Empty;
 		}
 
-		m_longSepLine = Instantiate(m_longSepLinePrefab) as GameObject;
+		m_longSepLine = Instantiate(m_longSepLinePrefab);
 		m_longSepLine.name = "Line";
 		m_longSepLine.transform.localScale = new Vector3(2.4f, 1f, 1f);
 		m_longSepLine.transform.position = new Vector3(2.85f, -2.3f, 0f);
@@ -659,7 +659,7 @@ public class RCISWRegroupingSymbolicManager : SectionManager
 		{
 			for(int i = 0; i < m_tempMinuend; i++)
 			{
-				m_petal = Instantiate(m_petalPrefab) as GameObject;
+				m_petal = Instantiate(m_petalPrefab);
 				m_petal.SetActive(false);
 				m_petal.transform.Find(m_color[m_currentTest].ToString()).gameObject.SetActive(true);
 				// Petals wrap after ten. Petals 0 to 9 sit in the row at y 2.7 and petals 10 and
@@ -729,7 +729,7 @@ public class RCISWRegroupingSymbolicManager : SectionManager
 			m_tempMinuend = int.Parse(m_SymbolicNum.transform.Find("OneSubtrahend").Find("BlueText").GetComponent<TextMesh>().text);
 			for(int i = 0; i < m_tempMinuend; i++)
 			{
-				m_petal = Instantiate(m_petalPrefab) as GameObject;
+				m_petal = Instantiate(m_petalPrefab);
 				m_petal.SetActive(false);
 				m_petal.transform.Find(m_color[m_currentTest].ToString()).gameObject.SetActive(true);
 				// Subtrahend petals use a single row at y -1.3. They are counted in the same
@@ -840,7 +840,7 @@ public class RCISWRegroupingSymbolicManager : SectionManager
 					iTween.MoveTo(m_petalList[i], iTween.Hash("x", - 7f + ((i - m_petalSubList.Count) * (m_petalWidth - 0.25f)), "y", -3.8f, "time", 0.5f, "easeType", "linear"));
 				}
 			}
-			m_answer = Instantiate(m_answerPrefab) as GameObject;
+			m_answer = Instantiate(m_answerPrefab);
 			m_answer.name = "Answer1";
 			m_answer.transform.position = new Vector3(-3f, -5.3f, 0f);
 			if(m_petalList.Count - m_petalSubList.Count != 0)
@@ -1061,7 +1061,7 @@ public class RCISWRegroupingSymbolicManager : SectionManager
 		{
 			for(int i = 0; i < m_tempMinuend; i++)
 			{
-				m_flower = Instantiate(m_flowerPrefab) as GameObject;
+				m_flower = Instantiate(m_flowerPrefab);
 				m_flower.SetActive(false);
 				m_flower.transform.Find(m_color[m_currentTest].ToString()).gameObject.SetActive(true);
 				if(i < 10)
@@ -1132,7 +1132,7 @@ public class RCISWRegroupingSymbolicManager : SectionManager
 		{
 			for(int i = 0; i < m_tempMinuend; i++)
 			{
-				m_flower = Instantiate(m_flowerPrefab) as GameObject;
+				m_flower = Instantiate(m_flowerPrefab);
 				m_flower.SetActive(false);
 				m_flower.transform.Find(m_color[m_currentTest].ToString()).gameObject.SetActive(true);
 				m_flower.transform.position = new Vector3(-7f + (i * (m_petalWidth * 0.85f - 0.005f * m_tenMinuend[m_currentTest])), -0.8f, 0f);
@@ -1245,7 +1245,7 @@ public class RCISWRegroupingSymbolicManager : SectionManager
 				}
 			}
 
-			m_answer = Instantiate(m_answerPrefab) as GameObject;
+			m_answer = Instantiate(m_answerPrefab);
 			m_answer.name = "Answer2";
 			m_answer.transform.position = new Vector3(-3f, -5.3f, 0f);
 
@@ -1432,7 +1432,7 @@ public class RCISWRegroupingSymbolicManager : SectionManager
 		{
 			for(int i = 0; i < m_tempMinuend; i++)
 			{
-				m_moreFlowers = Instantiate(m_moreFlowersPrefab) as GameObject;
+				m_moreFlowers = Instantiate(m_moreFlowersPrefab);
 				m_moreFlowers.SetActive(false);
 				m_moreFlowers.transform.Find(m_color[m_currentTest].ToString()).gameObject.SetActive(true);
 				if(i < 10)
@@ -1506,7 +1506,7 @@ public class RCISWRegroupingSymbolicManager : SectionManager
 		{
 			for(int i = 0; i < m_tempMinuend; i++)
 			{
-				m_moreFlowers = Instantiate(m_moreFlowersPrefab) as GameObject;
+				m_moreFlowers = Instantiate(m_moreFlowersPrefab);
 				m_moreFlowers.SetActive(false);
 				m_moreFlowers.transform.Find(m_color[m_currentTest].ToString()).gameObject.SetActive(true);
 				m_moreFlowers.transform.position = new Vector3(-7f + (i * (m_petalWidth - 0.02f * m_oneMinuend[m_currentTest])), -0.8f, 0f);
@@ -1621,7 +1621,7 @@ public class RCISWRegroupingSymbolicManager : SectionManager
 				}
 			}
 
-			m_answer = Instantiate(m_answerPrefab) as GameObject;
+			m_answer = Instantiate(m_answerPrefab);
 			m_answer.name = "Answer2";
 			m_answer.transform.position = new Vector3(-3f, -5.3f, 0f);
 
