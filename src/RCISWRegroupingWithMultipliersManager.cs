@@ -162,25 +162,25 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
     #region LOADASSET
     protected override void LoadAssetBundle()
 	{
-		m_walkingPathPrefab = p_assetBundle.LoadAsset<GameObject>("WalkingPath") as GameObject;
-		m_hundredPrefab = p_assetBundle.LoadAsset<GameObject>("SubHundred") as GameObject;
-		m_tenPrefab = p_assetBundle.LoadAsset<GameObject>("SubTen") as GameObject;
-		m_onePrefab = p_assetBundle.LoadAsset<GameObject>("SubOne") as GameObject;
-		m_linePrefab = p_assetBundle.LoadAsset<GameObject>("Line") as GameObject;
-		m_subPrefab = p_assetBundle.LoadAsset<GameObject>("Sub") as GameObject;
-		m_flowerBindPrefab = p_assetBundle.LoadAsset<GameObject>("FlowerBind") as GameObject;
-		m_flowerPrefab = p_assetBundle.LoadAsset<GameObject>("Flower") as GameObject;
-		m_petalPrefab = p_assetBundle.LoadAsset<GameObject>("SubPetal") as GameObject;
-		m_composeThousandPrefab = p_assetBundle.LoadAsset<GameObject>("ComposeThousand") as GameObject;
-		m_composeHundredPrefab = p_assetBundle.LoadAsset<GameObject>("ComposeHundred") as GameObject;
-		m_composeTenPrefab = p_assetBundle.LoadAsset<GameObject>("Composeten") as GameObject;
-		m_tipsPrefab = p_assetBundle.LoadAsset<GameObject>("Tips") as GameObject;
-		m_textPrefab = p_assetBundle.LoadAsset<GameObject>("Text") as GameObject;
-		m_flowerIsZeroPrefab = p_assetBundle.LoadAsset<GameObject>("FlowerIsZeroBg") as GameObject;
-		m_hundredFlowerIsZeroPrefab = p_assetBundle.LoadAsset<GameObject>("HundredFlowerIsZeroBg") as GameObject;
-		m_OneFlowerToZeroPrefab = p_assetBundle.LoadAsset<GameObject>("TenCircleAnimation") as GameObject;
-		m_bgForMenuPrefab = p_assetBundle.LoadAsset<GameObject>("BgForMenu") as GameObject;
-		m_bgPrefab = p_assetBundle.LoadAsset<Sprite>("BG") as Sprite;
+		m_walkingPathPrefab = p_assetBundle.LoadAsset<GameObject>("WalkingPath");
+		m_hundredPrefab = p_assetBundle.LoadAsset<GameObject>("SubHundred");
+		m_tenPrefab = p_assetBundle.LoadAsset<GameObject>("SubTen");
+		m_onePrefab = p_assetBundle.LoadAsset<GameObject>("SubOne");
+		m_linePrefab = p_assetBundle.LoadAsset<GameObject>("Line");
+		m_subPrefab = p_assetBundle.LoadAsset<GameObject>("Sub");
+		m_flowerBindPrefab = p_assetBundle.LoadAsset<GameObject>("FlowerBind");
+		m_flowerPrefab = p_assetBundle.LoadAsset<GameObject>("Flower");
+		m_petalPrefab = p_assetBundle.LoadAsset<GameObject>("SubPetal");
+		m_composeThousandPrefab = p_assetBundle.LoadAsset<GameObject>("ComposeThousand");
+		m_composeHundredPrefab = p_assetBundle.LoadAsset<GameObject>("ComposeHundred");
+		m_composeTenPrefab = p_assetBundle.LoadAsset<GameObject>("Composeten");
+		m_tipsPrefab = p_assetBundle.LoadAsset<GameObject>("Tips");
+		m_textPrefab = p_assetBundle.LoadAsset<GameObject>("Text");
+		m_flowerIsZeroPrefab = p_assetBundle.LoadAsset<GameObject>("FlowerIsZeroBg");
+		m_hundredFlowerIsZeroPrefab = p_assetBundle.LoadAsset<GameObject>("HundredFlowerIsZeroBg");
+		m_OneFlowerToZeroPrefab = p_assetBundle.LoadAsset<GameObject>("TenCircleAnimation");
+		m_bgForMenuPrefab = p_assetBundle.LoadAsset<GameObject>("BgForMenu");
+		m_bgPrefab = p_assetBundle.LoadAsset<Sprite>("BG");
 	}
 	#endregion
 	#region UIBUILDING
@@ -204,7 +204,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 	protected override void InitGameVariables()
 	{
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bgPrefab;
-		m_bgForMenu = Instantiate(m_bgForMenuPrefab) as GameObject;
+		m_bgForMenu = Instantiate(m_bgForMenuPrefab);
 		m_currentLevel = GameController.Instance.currentLevel;
 		m_addendOne = new int[m_maxTest];
 		m_addendTen = new int[m_maxTest];
@@ -328,15 +328,15 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
         ChangeiOSConfirmButton(false);
 
         if (m_walkingPath == null)
-			m_walkingPath = Instantiate(m_walkingPathPrefab) as GameObject;
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 		else
 			m_walkingPath.transform.position = new Vector3(0, -7.5f, 0);
 
 		m_fixedParent = new GameObject("Parent");
 
-		m_hundred = Instantiate(m_hundredPrefab) as GameObject;
-		m_ten = Instantiate(m_tenPrefab) as GameObject;
-		m_one = Instantiate(m_onePrefab) as GameObject;
+		m_hundred = Instantiate(m_hundredPrefab);
+		m_ten = Instantiate(m_tenPrefab);
+		m_one = Instantiate(m_onePrefab);
 
 		m_one.transform.Find("Up").gameObject.SetActive(true);
 		m_one.transform.Find("Down").gameObject.SetActive(true);
@@ -360,8 +360,8 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 		m_ten.transform.SetParent(m_fixedParent.transform);
 		m_one.transform.SetParent(m_fixedParent.transform);
 
-		m_line = Instantiate(m_linePrefab) as GameObject;
-		m_subSign = Instantiate(m_subPrefab) as GameObject;
+		m_line = Instantiate(m_linePrefab);
+		m_subSign = Instantiate(m_subPrefab);
 		// Midpoint of the gap between the bottom of the upper half and the top of the lower half.
 		// The rule line sits there, and the minus sign sits 1 unit above it.
 		float temp = m_one.transform.Find("TransparentUp").position.y - m_oY / 2 - ((m_one.transform.Find("TransparentUp").position.y - m_one.transform.Find("TransparentDown").position.y - m_oY / 2 - m_one.transform.Find("TransparentDown").GetComponent<Renderer>().bounds.size.y / 2) / 2);
@@ -374,11 +374,11 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 		m_line.transform.SetParent(m_fixedParent.transform);
 		m_subSign.transform.SetParent(m_fixedParent.transform);
 
-		m_tips = Instantiate(m_tipsPrefab) as GameObject;
+		m_tips = Instantiate(m_tipsPrefab);
 		m_tips.transform.SetParent(m_fixedParent.transform);
 		m_tips.SetActive(false);
 
-		m_composeTen = Instantiate(m_composeTenPrefab) as GameObject;
+		m_composeTen = Instantiate(m_composeTenPrefab);
 		m_composeTen.name = "ComposeTen";
 		m_composeTen.AddComponent<BoxCollider2D>();
 		m_composeTen.AddComponent<OnMouseAction>();
@@ -386,7 +386,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 		m_composeTen.transform.position = new Vector3(m_one.transform.position.x - m_oX / 2, m_one.transform.Find("TransparentUp").position.y + m_oY / 2 + m_composeTen.GetComponent<Renderer>().bounds.size.y / 2 + 0.1f, 0);
 		m_composeTen.transform.SetParent(m_fixedParent.transform);
 
-		m_composeHundred = Instantiate(m_composeHundredPrefab) as GameObject;
+		m_composeHundred = Instantiate(m_composeHundredPrefab);
 		m_composeHundred.name = "ComposeHundred";
 		m_composeHundred.AddComponent<BoxCollider2D>();
 		m_composeHundred.AddComponent<OnMouseAction>();
@@ -394,7 +394,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 		m_composeHundred.transform.SetParent(m_fixedParent.transform);
 		m_composeHundred.SetActive(false);
 
-		m_composeThousand = Instantiate(m_composeThousandPrefab) as GameObject;
+		m_composeThousand = Instantiate(m_composeThousandPrefab);
 		m_composeThousand.name = "ComposeThousand";
 		m_composeThousand.transform.position = new Vector3(m_hundred.transform.position.x - m_hX / 2, m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2 + m_composeThousand.GetComponent<Renderer>().bounds.size.y / 2 + 0.1f, 0);
 		m_composeThousand.transform.SetParent(m_fixedParent.transform);
@@ -406,7 +406,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 		GameObject temp1;
 		for (int i = 0; i < m_addendOne[m_currentTest]; i++)
 		{
-			temp1 = Instantiate(m_petalPrefab) as GameObject;
+			temp1 = Instantiate(m_petalPrefab);
 			// Places the petals one eighth of the column height below the top of the upper half.
 			// All of them stack at one point until MoveAddendNum spreads them.
 			float Y = m_one.transform.Find("TransparentUp").position.y + m_oY / 2 - m_oY / 2 / 2 / 2 - temp1.GetComponent<Renderer>().bounds.size.y / 2;
@@ -419,7 +419,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 			// count of 0 gets no label. Later code tests the label fields before using them.
 			if(i==0)
 			{
-				m_addendOneNum = Instantiate(m_textPrefab) as GameObject;
+				m_addendOneNum = Instantiate(m_textPrefab);
 				m_addendOneNum.transform.SetParent(m_removeParent.transform);
 				m_addendOneNum.GetComponent<TextMesh>().text = m_addendOne[m_currentTest].ToString();
 				// Labels sit at fixed heights: 3.29 for the top number and 0.43 for the bottom.
@@ -428,7 +428,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 		}
 		for (int i = 0; i < m_augendOne[m_currentTest]; i++)
 		{
-			temp1 = Instantiate(m_petalPrefab) as GameObject;
+			temp1 = Instantiate(m_petalPrefab);
 			float Y = m_one.transform.Find("TransparentUp").position.y - m_oY / 2  / 2 / 2 - temp1.GetComponent<Renderer>().bounds.size.y / 2;
 			float X = m_one.transform.Find("TransparentUp").position.x;
 			temp1.transform.position = new Vector3(X,Y,0);
@@ -437,7 +437,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 			temp1.transform.SetParent(m_removeParent.transform);
 			if(i==0)
 			{
-				m_augendOneNum = Instantiate(m_textPrefab) as GameObject;
+				m_augendOneNum = Instantiate(m_textPrefab);
 				m_augendOneNum.transform.SetParent(m_removeParent.transform);
 				m_augendOneNum.GetComponent<TextMesh>().text = m_augendOne[m_currentTest].ToString();
 				m_augendOneNum.transform.position = new Vector3(temp1.transform.position.x -temp1.GetComponent<Renderer>().bounds.size.x *1.2f + 0.3f, 0.43f, 0);
@@ -445,7 +445,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 		}
 		for (int i = 0; i < m_addendTen[m_currentTest]; i++)
 		{
-			temp1 = Instantiate(m_flowerPrefab) as GameObject;
+			temp1 = Instantiate(m_flowerPrefab);
 			float Y = m_ten.transform.Find("TransparentUp").position.y + m_tY / 2 - (m_tY / 2 / 3 / 2 + 0.15f);
 			float X = m_ten.transform.Find("TransparentUp").position.x+0.25f;
 			temp1.transform.position = new Vector3(X,Y,0);
@@ -454,7 +454,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 			temp1.transform.SetParent(m_removeParent.transform);
 			if (i == 0)
 			{
-				m_addendTenNum = Instantiate(m_textPrefab) as GameObject;
+				m_addendTenNum = Instantiate(m_textPrefab);
 				m_addendTenNum.transform.SetParent(m_removeParent.transform);
 				m_addendTenNum.GetComponent<TextMesh>().text = m_addendTen[m_currentTest].ToString();
 				m_addendTenNum.transform.position = new Vector3(temp1.transform.position.x -temp1.GetComponent<Renderer>().bounds.size.x / 1.65f, 3.29f, 0);
@@ -462,7 +462,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 		}
 		for (int i = 0; i < m_augendTen[m_currentTest]; i++)
 		{
-			temp1 = Instantiate(m_flowerPrefab) as GameObject;
+			temp1 = Instantiate(m_flowerPrefab);
 			float Y = m_ten.transform.Find("TransparentUp").position.y - ( m_tY / 2 / 3 / 2 + 0.15f);
 			float X = m_ten.transform.Find("TransparentUp").position.x + 0.25f;
 			temp1.transform.position = new Vector3(X,Y,0);
@@ -471,7 +471,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 			temp1.transform.SetParent(m_removeParent.transform);
 			if (i == 0)
 			{
-				m_augendTenNum = Instantiate(m_textPrefab) as GameObject;
+				m_augendTenNum = Instantiate(m_textPrefab);
 				m_augendTenNum.transform.SetParent(m_removeParent.transform);
 				m_augendTenNum.GetComponent<TextMesh>().text = m_augendTen[m_currentTest].ToString();
 				m_augendTenNum.transform.position = new Vector3(temp1.transform.position.x -temp1.GetComponent<Renderer>().bounds.size.x / 1.65f, 0.43f, 0);
@@ -479,7 +479,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 		}
 		for (int i = 0; i < m_addendHundred[m_currentTest]; i++)
 		{
-			temp1 = Instantiate(m_flowerBindPrefab) as GameObject;
+			temp1 = Instantiate(m_flowerBindPrefab);
 			float Y = m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2 - (m_hY / 2 / 3 / 2 + 0.15f);
 			float X = m_hundred.transform.Find("TransparentUp").position.x;
 			temp1.transform.position = new Vector3(X,Y ,0);
@@ -488,7 +488,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 			temp1.transform.SetParent(m_removeParent.transform);
 			if (i == 0)
 			{
-				m_addendHundredNum = Instantiate(m_textPrefab) as GameObject;
+				m_addendHundredNum = Instantiate(m_textPrefab);
 				m_addendHundredNum.transform.SetParent(m_removeParent.transform);
 				m_addendHundredNum.GetComponent<TextMesh>().text = m_addendHundred[m_currentTest].ToString();
 				m_addendHundredNum.transform.position = new Vector3(temp1.transform.position.x -temp1.GetComponent<Renderer>().bounds.size.x / 1.25f, 3.29f, 0);
@@ -496,7 +496,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 		}
 		for (int i = 0; i < m_augendHundred[m_currentTest]; i++)
 		{
-			temp1 = Instantiate(m_flowerBindPrefab) as GameObject;
+			temp1 = Instantiate(m_flowerBindPrefab);
 			float Y = m_hundred.transform.Find("TransparentUp").position.y - (m_hY / 2 / 3 / 2 + 0.15f);
 			float X = m_hundred.transform.Find("TransparentUp").position.x;
 			temp1.transform.position = new Vector3(X,Y,0);
@@ -505,7 +505,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 			temp1.transform.SetParent(m_removeParent.transform);
 			if (i == 0)
 			{
-				m_augendHundredNum = Instantiate(m_textPrefab) as GameObject;
+				m_augendHundredNum = Instantiate(m_textPrefab);
 				m_augendHundredNum.transform.SetParent(m_removeParent.transform);
 				m_augendHundredNum.GetComponent<TextMesh>().text = m_augendHundred[m_currentTest].ToString();
 				m_augendHundredNum.transform.position = new Vector3(temp1.transform.position.x - temp1.GetComponent<Renderer>().bounds.size.x / 1.25f, 0.43f, 0);
@@ -669,7 +669,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
                         m_composeHundred.SetActive(true);
                         m_composeTen.GetComponent<BoxCollider2D>().enabled = false;
                         m_composeHundred.GetComponent<BoxCollider2D>().enabled = false;
-                        m_flowerIsZero = Instantiate(m_flowerIsZeroPrefab) as GameObject;
+                        m_flowerIsZero = Instantiate(m_flowerIsZeroPrefab);
                         m_flowerIsZero.transform.position = new Vector3(m_ten.transform.Find("TransparentUp").position.x, m_ten.transform.Find("TransparentUp").position.y * 2 - 0.5f, 0);
                         m_flowerIsZero.transform.Find("FlowerIsZero").position = new Vector3(m_ten.transform.Find("TransparentUp").position.x+0.5f,m_ten.transform.Find("TransparentUp").position.y * 2,0);
                         iTween.MoveTo(m_flowerIsZero.transform.Find("FlowerIsZero").gameObject, iTween.Hash("x", m_ten.transform.Find("TransparentUp").position.x, "y", m_ten.transform.Find("TransparentUp").position.y * 2 -0.5f, "easeType", "linear", "time", 0.5f, "oncomplete", "TenFlowerIsZero", "onCompleteTarget", this.gameObject));
@@ -701,7 +701,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
                         {
                             m_composeHundred.SetActive(true);
                             m_composeHundred.GetComponent<BoxCollider2D>().enabled = false;
-                            m_hundredFlowerIsZero = Instantiate(m_hundredFlowerIsZeroPrefab) as GameObject;
+                            m_hundredFlowerIsZero = Instantiate(m_hundredFlowerIsZeroPrefab);
                             m_hundredFlowerIsZero.transform.position = new Vector3(m_hundred.transform.Find("TransparentUp").position.x, m_hundred.transform.Find("TransparentUp").position.y * 2, 0);
                             m_hundredFlowerIsZero.transform.Find("HundredFlowerIsZero").position = new Vector3(m_hundred.transform.Find("TransparentUp").position.x + 0.5f, m_hundred.transform.Find("TransparentUp").position.y * 2 + 0.5f, 0);
                             iTween.MoveTo(m_hundredFlowerIsZero.transform.Find("HundredFlowerIsZero").gameObject, iTween.Hash("x", m_hundred.transform.Find("TransparentUp").position.x, "y", m_hundred.transform.Find("TransparentUp").position.y * 2, "easeType", "linear", "time", 0.5f, "oncomplete", "HundredFlowerIsZero", "onCompleteTarget", this.gameObject));
@@ -1200,7 +1200,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 			m_addendOneNum.GetComponent<TextMesh>().text = (int.Parse(m_addendOneNum.GetComponent<TextMesh>().text) + 10).ToString();
 			for (int i = 0; i < 10; i++)
 			{
-				GameObject temp1 = Instantiate(m_petalPrefab) as GameObject;
+				GameObject temp1 = Instantiate(m_petalPrefab);
 				float Y = m_one.transform.Find("TransparentUp").position.y + m_oY / 2 - m_oY /2 / 2 / 2 - temp1.GetComponent<Renderer>().bounds.size.y / 2;
 				float X = m_one.transform.Find("TransparentUp").position.x;
 				temp1.transform.position = new Vector3(X, Y, 0);
@@ -1232,7 +1232,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 			m_addendTenNum.GetComponent<TextMesh>().text = (int.Parse(m_addendTenNum.GetComponent<TextMesh>().text) + 10).ToString();
 			for (int i = 0; i < 10; i++)
 			{
-				GameObject temp1 = Instantiate(m_flowerPrefab) as GameObject;
+				GameObject temp1 = Instantiate(m_flowerPrefab);
 				float Y = m_ten.transform.Find("TransparentUp").position.y + m_tY / 2 - (m_tY / 2 / 3 / 2 + 0.15f);
 				float X = m_ten.transform.Find("TransparentUp").position.x + 0.25f;
 				temp1.transform.position = new Vector3(X, Y, 0);
@@ -1267,7 +1267,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 		{
 			for (int i = 0; i < 10; i++)
 			{
-				GameObject temp1 = Instantiate(m_petalPrefab) as GameObject;
+				GameObject temp1 = Instantiate(m_petalPrefab);
 				temp1.transform.position = m_addendTenArray[m_addendTenArray.Count-1].transform.position;
 				// 10 × 36° spreads the new petals round a full circle.
 				temp1.transform.eulerAngles = new Vector3(0, 0, i * 36);
@@ -1350,7 +1350,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 		{
 			for (int i = 0; i < 10; i++)
 			{
-				GameObject temp1 = Instantiate(m_flowerPrefab) as GameObject;
+				GameObject temp1 = Instantiate(m_flowerPrefab);
 				temp1.transform.position = m_addendHundredArray[m_addendHundredArray.Count - 1].transform.position;
 				temp1.transform.localScale = new Vector3(0.25f, 0.25f, 0);
 				temp1.transform.Find(m_color[m_currentTest]).gameObject.SetActive(true);
@@ -2053,7 +2053,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
                     m_addendTenNum.GetComponent<TextMesh>().color = Color.blue;
                     iTween.MoveTo(m_addendTenNum, iTween.Hash("x", m_ten.transform.position.x + 0.2f, "y", m_ten.transform.Find("TransparentUp").position.y + m_tY / 2 + 0.5f, "easeType", "linear", "time", 0.5f));
                     yield return new WaitForSeconds(0.5f);
-                    m_OneFlowerToZero = Instantiate(m_OneFlowerToZeroPrefab) as GameObject;
+                    m_OneFlowerToZero = Instantiate(m_OneFlowerToZeroPrefab);
                     m_OneFlowerToZero.transform.position = new Vector3(m_ten.transform.position.x, m_ten.transform.Find("TransparentUp").position.y + m_tY / 2 - 0.5f, 0);
                     // The circle animation's children "0" to "5" appear one every 0.1 s.
                     for (int i = 0; i < 6; i++)
@@ -2098,7 +2098,7 @@ public class RCISWRegroupingWithMultipliersManager: SectionManager
 				m_addendHundredNum.GetComponent<TextMesh>().color = Color.blue;
 				iTween.MoveTo(m_addendHundredNum, iTween.Hash("x", m_hundred.transform.position.x + 0.2f, "y", m_hundred.transform.Find("TransparentUp").position.y + m_tY / 2 + 0.5f, "easeType", "linear", "time", 0.5f));
 				yield return new WaitForSeconds(0.5f);
-				m_OneFlowerToZero = Instantiate(m_OneFlowerToZeroPrefab) as GameObject;
+				m_OneFlowerToZero = Instantiate(m_OneFlowerToZeroPrefab);
 				m_OneFlowerToZero.transform.position = new Vector3(m_hundred.transform.position.x, m_hundred.transform.Find("TransparentUp").position.y + m_tY / 2 - 0.5f, 0);
 				for (int i = 0; i < 6; i++)
 				{
