@@ -94,10 +94,10 @@ public class RDNumberFunnelsManager : SectionManager
 
 		m_duringAnimation = false;
 
-		groundGo = Instantiate(GroundPrefab) as GameObject;
+		groundGo = Instantiate(GroundPrefab);
 		groundGo.transform.Find("Dashed").gameObject.SetActive(true);
-		numGo = Instantiate(NumPrefab) as GameObject;
-		upTextGo = Instantiate(UpTextPrefab) as GameObject;
+		numGo = Instantiate(NumPrefab);
+		upTextGo = Instantiate(UpTextPrefab);
 
 		numGo.transform.GetComponent<TextMesh>().text = numArr[m_currentTest].ToString();
 
@@ -256,7 +256,7 @@ public class RDNumberFunnelsManager : SectionManager
 
 		// A copy of the number line rises to y = 0 to sit under the shown number. Its colliders
 		// are turned off so it can't be picked.
-		GameObject go = Instantiate(groundGo.transform.Find("NumberOfLine").gameObject) as GameObject;
+		GameObject go = Instantiate(groundGo.transform.Find("NumberOfLine").gameObject);
 		go.transform.position = groundGo.transform.Find("NumberOfLine").position;
 		for (int i = 0; i < 7; i++)
 		{
@@ -269,7 +269,7 @@ public class RDNumberFunnelsManager : SectionManager
 		yield return new WaitForSeconds(1);
 
 		go.transform.parent = upTextGo.transform;
-		GameObject go2 = Instantiate(numGo) as GameObject;
+		GameObject go2 = Instantiate(numGo);
 		numGo.transform.GetComponent<TextMesh>().color = Color.gray;
 		go2.transform.parent = upTextGo.transform;
 		go2.transform.position = numGo.transform.position;
@@ -284,7 +284,7 @@ public class RDNumberFunnelsManager : SectionManager
 		// true spot.
 		go2.transform.position = new Vector3((go.transform.Find((positionNum + 1).ToString()).position.x - go.transform.Find(positionNum.ToString()).position.x) * (numArr[m_currentTest] - (int)numArr[m_currentTest]) + go.transform.Find(positionNum.ToString()).position.x, 
 		                                     go.transform.Find((positionNum + 1).ToString()).position.y + 0.6f, 0);
-		redSquareGo = Instantiate(RedSquarePrefab) as GameObject;
+		redSquareGo = Instantiate(RedSquarePrefab);
 		redSquareGo.transform.position = new Vector3(go2.transform.position.x, go.transform.Find((positionNum + 1).ToString()).position.y + 0.06f, 0);
 		
 		// Turns off every original slot so no second answer can be given during the animation.
@@ -298,7 +298,7 @@ public class RDNumberFunnelsManager : SectionManager
 		groundGo.transform.GetComponent<SpriteRenderer>().sortingOrder = 5;
 		
 
-		GameObject yellowBowl = Instantiate(YellowBowlPrefab) as GameObject;
+		GameObject yellowBowl = Instantiate(YellowBowlPrefab);
 		// The bowl only catches the square on a correct answer. Otherwise it stays a visual.
 		yellowBowl.transform.GetComponent<PolygonCollider2D>().enabled = false;
 		yellowBowl.transform.position = new Vector3(sender.transform.position.x, -2f, 0);
@@ -395,7 +395,7 @@ public class RDNumberFunnelsManager : SectionManager
 
 		if (m_currentTestIsCorrect)
 		{
-			GameObject go = Instantiate(upTextGo.transform.Find("Num").gameObject) as GameObject;
+			GameObject go = Instantiate(upTextGo.transform.Find("Num").gameObject);
 			go.transform.position = upTextGo.transform.Find("Num").position;
 			go.transform.GetComponent<TextMesh>().color = new Vector4(0f / 255f, 92f / 255f, 143f / 255f, 255f / 255f);
 			
@@ -407,7 +407,7 @@ public class RDNumberFunnelsManager : SectionManager
 			upTextGo.transform.Find("Num").GetComponent<TextMesh>().color = Color.gray;
 			Destroy(go);
 			
-			go = Instantiate(groundGo.transform.Find("NumberOfLine").gameObject) as GameObject;
+			go = Instantiate(groundGo.transform.Find("NumberOfLine").gameObject);
 			go.transform.position = groundGo.transform.Find("NumberOfLine").position;
 			for (int i = 0; i < 7; i++)
 			{
@@ -421,7 +421,7 @@ public class RDNumberFunnelsManager : SectionManager
 			
 			go.transform.parent = upTextGo.transform;
 			numGo.transform.Find((4 - m_currentTest).ToString()).GetComponent<MeshRenderer>().enabled = false;
-			GameObject go2 = Instantiate(numGo) as GameObject;
+			GameObject go2 = Instantiate(numGo);
 			numGo.transform.GetComponent<TextMesh>().color = Color.gray;
 			go2.transform.parent = upTextGo.transform;
 			go2.transform.position = numGo.transform.position;
@@ -438,7 +438,7 @@ public class RDNumberFunnelsManager : SectionManager
 			                              		 Mathf.Pow(10, 4 - m_currentTest)) + 
 			                              		 go.transform.Find(positionNum.ToString()).position.x, 
 			                                     go.transform.Find((positionNum + 1).ToString()).position.y + 0.6f, 0);
-			redSquareGo = Instantiate(RedSquarePrefab) as GameObject;
+			redSquareGo = Instantiate(RedSquarePrefab);
 			redSquareGo.transform.position = new Vector3(go2.transform.position.x, go.transform.Find((positionNum + 1).ToString()).position.y + 0.06f, 0);
 			
 			groundGo.transform.Find("Dashed").gameObject.SetActive(true);
@@ -446,7 +446,7 @@ public class RDNumberFunnelsManager : SectionManager
 		}
 		else
 		{
-			GameObject go = Instantiate(upTextGo.transform.Find("Num").gameObject) as GameObject;
+			GameObject go = Instantiate(upTextGo.transform.Find("Num").gameObject);
 			go.transform.position = upTextGo.transform.Find("Num").position;
 			go.transform.GetComponent<TextMesh>().color = new Vector4(0f / 255f, 92f / 255f, 143f / 255f, 255f / 255f);
 			
