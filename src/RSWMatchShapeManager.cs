@@ -226,23 +226,23 @@ public class RSWMatchShapeManager : SectionManager {
         // ends.
         p_player.transform.position = new Vector2(100, 100);
         p_player.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-        m_back = Instantiate(m_backPrefab, new Vector2(0f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_back = Instantiate(m_backPrefab, new Vector2(0f, 0f), Quaternion.Euler(0f, 0f, 0f));
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_back.GetComponent<SpriteRenderer>().sprite;
-        m_tree = Instantiate(m_treePrefab, new Vector2(0f, -0.2f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-        m_bj = Instantiate(m_bjPrefabs, new Vector2(0f, 5.68f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_tree = Instantiate(m_treePrefab, new Vector2(0f, -0.2f), Quaternion.Euler(0f, 0f, 0f));
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(0f, 5.68f), Quaternion.Euler(0f, 0f, 0f));
 
         // Outlines are created at (100,100), off screen, and then moved to their slots below.
-        m_deltaBorder = Instantiate(m_deltaBorderPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_deltaBorder = Instantiate(m_deltaBorderPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_listGraphBorder.Add(m_deltaBorder);
-        m_circleBorder = Instantiate(m_circleBorderPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_circleBorder = Instantiate(m_circleBorderPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_listGraphBorder.Add(m_circleBorder);
-        m_cubeBorder = Instantiate(m_cubeBorderPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_cubeBorder = Instantiate(m_cubeBorderPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_listGraphBorder.Add(m_cubeBorder);
-        m_pentagonBorder = Instantiate(m_pentagonBorderPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_pentagonBorder = Instantiate(m_pentagonBorderPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_listGraphBorder.Add(m_pentagonBorder);
-        m_fivePointStarBorder = Instantiate(m_fivePointStarBorderPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_fivePointStarBorder = Instantiate(m_fivePointStarBorderPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_listGraphBorder.Add(m_fivePointStarBorder);
-        m_ellipseBorder = Instantiate(m_ellipseBorderPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_ellipseBorder = Instantiate(m_ellipseBorderPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_listGraphBorder.Add(m_ellipseBorder);
         for (int i = 0; i < m_listGraphBorder.Count; i++) {
             m_listGraphBorder[i].transform.localScale = new Vector2(1.2f, 1.2f);
@@ -277,19 +277,19 @@ public class RSWMatchShapeManager : SectionManager {
         // New shapes are built only for a fresh round. On a redo, or after a failure, the shapes
         // saved in m_listJ and m_pos are reused instead.
         if (!m_isShuaXin && m_currerroy) {
-            m_delta = Instantiate(m_deltaPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            m_delta = Instantiate(m_deltaPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
             m_listGraph.Add(m_delta);
-            m_circle = Instantiate(m_circlePrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            m_circle = Instantiate(m_circlePrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
             m_circle.transform.localScale = new Vector2(1.2f, 1.2f);
             m_listGraph.Add(m_circle);
-            m_cube = Instantiate(m_cubePrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            m_cube = Instantiate(m_cubePrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
             m_cube.transform.localScale = new Vector2(1.5f, 1.5f);
             m_listGraph.Add(m_cube);
-            m_pentagon = Instantiate(m_pentagonPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            m_pentagon = Instantiate(m_pentagonPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
             m_listGraph.Add(m_pentagon);
-            m_fivePointStar = Instantiate(m_fivePointStarPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            m_fivePointStar = Instantiate(m_fivePointStarPrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
             m_listGraph.Add(m_fivePointStar);
-            m_ellipse = Instantiate(m_ellipsePrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            m_ellipse = Instantiate(m_ellipsePrefab, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
             m_listGraph.Add(m_ellipse);
 
             // Draws shapes without replacement. Each pick is taken out of m_listGraph, so the next
@@ -355,7 +355,7 @@ public class RSWMatchShapeManager : SectionManager {
     }
 
     private void InitPermanentGraph(GameObject obj, GameObject objPrefabs, string name, List<GameObject> m_list) {
-        obj = Instantiate(objPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        obj = Instantiate(objPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         obj.name = name;
         m_list.Add(obj);
     }
