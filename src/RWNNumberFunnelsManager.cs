@@ -79,9 +79,9 @@ public class RWNNumberFunnelsManager : SectionManager
         p_player.transform.GetComponent<SpriteRenderer>().sortingOrder = 15;
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = p_assetBundle.LoadAsset<Sprite>("BG_section2");
         m_duringAnimation = false;
-        groundGo = GameObject.Instantiate(GroundPrefab) as GameObject;
-        numGo = GameObject.Instantiate(NumPrefab) as GameObject;
-        upTextGo = GameObject.Instantiate(UpTextPrefab) as GameObject;
+        groundGo = GameObject.Instantiate(GroundPrefab);
+        numGo = GameObject.Instantiate(NumPrefab);
+        upTextGo = GameObject.Instantiate(UpTextPrefab);
 
         if (m_currentTest < 2)
         {
@@ -175,7 +175,7 @@ public class RWNNumberFunnelsManager : SectionManager
         else
         {
             groundGo.SetActive(false);
-            numButtonGo = GameObject.Instantiate(NumButtonPrefab) as GameObject;
+            numButtonGo = GameObject.Instantiate(NumButtonPrefab);
             numButtonGo.transform.position = new Vector3(0, -2.7f, 0);
 
             int[] listnum = new int[4];
@@ -405,7 +405,7 @@ public class RWNNumberFunnelsManager : SectionManager
     IEnumerator MoveNum()
     {
         m_duringAnimation = true;
-        GameObject tempUpNum = GameObject.Instantiate(upTextGo.transform.Find("Num").gameObject) as GameObject;
+        GameObject tempUpNum = GameObject.Instantiate(upTextGo.transform.Find("Num").gameObject);
         tempUpNum.transform.position = upTextGo.transform.Find("Num").position;
         iTween.ScaleTo(tempUpNum, iTween.Hash("x", 1.3f, "y", 1.3f, "easeType", "Linear", "time", 0.2f));
         yield return new WaitForSeconds(0.2f);
@@ -421,7 +421,7 @@ public class RWNNumberFunnelsManager : SectionManager
             tempUpNum.transform.GetComponent<TextMesh>().text = "  " + tempUpNum.transform.GetComponent<TextMesh>().text;
         }
 
-        GameObject tempAns = GameObject.Instantiate(numGo) as GameObject;
+        GameObject tempAns = GameObject.Instantiate(numGo);
         numGo.SetActive(false);
         tempAns.transform.position = numGo.transform.position;
         tempAns.transform.Find("SelectSprite").gameObject.SetActive(true);
@@ -496,7 +496,7 @@ public class RWNNumberFunnelsManager : SectionManager
         groundGo.SetActive(true);
         // The number line is copied and moved to y = 0 as a non-clickable backdrop: blue squares
         // hidden, colliders off. The real groundGo stays clickable beneath it.
-        tempAns = GameObject.Instantiate(groundGo.transform.Find("NumberOfLine").gameObject) as GameObject;
+        tempAns = GameObject.Instantiate(groundGo.transform.Find("NumberOfLine").gameObject);
         tempAns.transform.position = groundGo.transform.Find("NumberOfLine").position;
         
         for (int i = 0; i < 7; i++)
@@ -510,7 +510,7 @@ public class RWNNumberFunnelsManager : SectionManager
         tempAns.transform.parent = upTextGo.transform;
 
         //印上Num
-        GameObject tempDownNum = GameObject.Instantiate(numGo) as GameObject;
+        GameObject tempDownNum = GameObject.Instantiate(numGo);
         numGo.transform.GetComponent<TextMesh>().color = Color.gray;
         tempDownNum.transform.parent = upTextGo.transform;
         tempDownNum.transform.position = numGo.transform.position;
@@ -531,7 +531,7 @@ public class RWNNumberFunnelsManager : SectionManager
 
 
         //Red Square
-        redSquareGo = GameObject.Instantiate(RedSquarePrefab) as GameObject;
+        redSquareGo = GameObject.Instantiate(RedSquarePrefab);
         redSquareGo.transform.position = new Vector3(tempDownNum.transform.position.x, tempAns.transform.Find((positionNum + 1).ToString()).position.y+ 0.06f, 0);
         groundGo.transform.Find("Dashed").gameObject.SetActive(true);
         m_duringAnimation = m_currentLevel > 2;
@@ -575,7 +575,7 @@ public class RWNNumberFunnelsManager : SectionManager
         sender.transform.Find("BlueSquare").GetComponent<SpriteRenderer>().sortingOrder = 6;
         groundGo.transform.GetComponent<SpriteRenderer>().sortingOrder = 5;
         //黃色水盆坐標
-        GameObject yellowBowl = GameObject.Instantiate(YellowBowlPrefab) as GameObject;
+        GameObject yellowBowl = GameObject.Instantiate(YellowBowlPrefab);
         // The bowl collider is enabled only on a correct answer, letting the physics ball fall in.
         // A wrong answer is animated by hand instead.
         yellowBowl.transform.GetComponent<PolygonCollider2D>().enabled = false;
@@ -677,7 +677,7 @@ public class RWNNumberFunnelsManager : SectionManager
         }
         if (m_currentTestIsCorrect)
         {
-            GameObject tempUpNum = GameObject.Instantiate(upTextGo.transform.Find("Num").gameObject) as GameObject;
+            GameObject tempUpNum = GameObject.Instantiate(upTextGo.transform.Find("Num").gameObject);
             tempUpNum.transform.position = upTextGo.transform.Find("Num").position;
             tempUpNum.transform.GetComponent<TextMesh>().color = new Color(0f/255f,92f/255f,143f/255f);
             iTween.ScaleTo(tempUpNum, iTween.Hash("x", 1.3f, "y", 1.3f, "easeType", "Linear", "time", 0.2f));
@@ -688,7 +688,7 @@ public class RWNNumberFunnelsManager : SectionManager
             upTextGo.transform.Find("Num").GetComponent<TextMesh>().color = Color.gray;
             GameObject.Destroy(tempUpNum);
 
-            tempUpNum = GameObject.Instantiate(groundGo.transform.Find("NumberOfLine").gameObject) as GameObject;
+            tempUpNum = GameObject.Instantiate(groundGo.transform.Find("NumberOfLine").gameObject);
             tempUpNum.transform.position = groundGo.transform.Find("NumberOfLine").position;
             for (int i = 0; i < 7; i++)
             {
@@ -704,7 +704,7 @@ public class RWNNumberFunnelsManager : SectionManager
             // from numGo afterwards.
             numGo.transform.Find((4 - m_currentTest).ToString()).GetComponent<MeshRenderer>().enabled = false;
             //印上Num
-            GameObject tempDownNum = GameObject.Instantiate(numGo) as GameObject;
+            GameObject tempDownNum = GameObject.Instantiate(numGo);
             numGo.transform.GetComponent<TextMesh>().color = Color.gray;
             tempDownNum.transform.parent = upTextGo.transform;
             tempDownNum.transform.position = numGo.transform.position;
@@ -718,14 +718,14 @@ public class RWNNumberFunnelsManager : SectionManager
                                                         + tempUpNum.transform.Find(positionNum.ToString()).position.x, tempUpNum.transform.Find((positionNum + 1).ToString()).position.y + 0.6f, 0);
 
             //Red Square
-            redSquareGo = GameObject.Instantiate(RedSquarePrefab) as GameObject;
+            redSquareGo = GameObject.Instantiate(RedSquarePrefab);
             redSquareGo.transform.position = new Vector3(tempDownNum.transform.position.x, tempUpNum.transform.Find((positionNum + 1).ToString()).position.y + 0.06f, 0);
             groundGo.transform.Find("Dashed").gameObject.SetActive(true);
             m_duringAnimation = false;
         }
         else
         {
-            GameObject tempUpNum = GameObject.Instantiate(upTextGo.transform.Find("Num").gameObject) as GameObject;
+            GameObject tempUpNum = GameObject.Instantiate(upTextGo.transform.Find("Num").gameObject);
             tempUpNum.transform.position = upTextGo.transform.Find("Num").position;
             tempUpNum.transform.GetComponent<TextMesh>().color = new Color(0f/255f,92f/255f,143f/255f);
             iTween.ScaleTo(tempUpNum, iTween.Hash("x", 1.3f, "y", 1.3f, "easeType", "Linear", "time", 0.2f));
