@@ -158,7 +158,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 		m_currentTestIsCorrect = true;
 		//BK
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-		GameObject tempBK = (GameObject)UnityEngine.Object.Instantiate(m_BK1);
+		GameObject tempBK = UnityEngine.Object.Instantiate(m_BK1);
 		tempBK.transform.position = new Vector3(0f, 5.6f, 0f);
 	}
 	
@@ -173,10 +173,10 @@ public class RWNNumberLineJourneyManager : SectionManager
 		if(!m_walkingPath)
 		{
 			//Up White
-			m_upRect = (GameObject)GameObject.Instantiate(m_upRectPrefab);
+			m_upRect = GameObject.Instantiate(m_upRectPrefab);
 			m_upRect.transform.position = new Vector3(0f, 4.7f, 0f);
 			//WalkingPath
-			m_walkingPath = (GameObject)GameObject.Instantiate(m_walkingPathPrefab);				
+			m_walkingPath = GameObject.Instantiate(m_walkingPathPrefab);				
 			m_walkingPath.transform.localScale = new Vector3(1f, 1f, 1f);
 			m_walkingPath.transform.position = new Vector3(0f, -5.3f, 0f);
 		}
@@ -201,11 +201,11 @@ public class RWNNumberLineJourneyManager : SectionManager
 			m_glideControl = new GameObject("Glide");
 
 			//middle rect
-			m_middleRect = (GameObject)UnityEngine.Object.Instantiate(m_middleRectPrefab);
+			m_middleRect = UnityEngine.Object.Instantiate(m_middleRectPrefab);
 			m_middleRect.transform.position = new Vector3(0f, 4.2f, 0f);
 			m_middleRect.transform.SetParent(m_glideControl.transform);
 			//LeftHand
-			m_leftHand = (GameObject)UnityEngine.Object.Instantiate(m_leftHandPrefab);
+			m_leftHand = UnityEngine.Object.Instantiate(m_leftHandPrefab);
 			m_leftHand.name = "LeftHand";
 			m_leftHand.transform.position = new Vector3(-7.35f, 3.6f, 0f);
 			m_leftHand.transform.SetParent(m_glideControl.transform);
@@ -213,7 +213,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 			m_leftHand.AddComponent<OnMouseAction>();
 			m_leftHand.transform.Find("enter").gameObject.SetActive(false);
 			//RigntHand
-			m_rightHand = (GameObject)UnityEngine.Object.Instantiate(m_rightHandPrefab);
+			m_rightHand = UnityEngine.Object.Instantiate(m_rightHandPrefab);
 			m_rightHand.name = "RightHand";
 			m_rightHand.transform.position = new Vector3(7.35f, 3.6f, 0f);
 			m_rightHand.transform.SetParent(m_glideControl.transform);
@@ -238,7 +238,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 			{//1000
 				m_state = "1000";
 			}
-			label = (GameObject)GameObject.Instantiate(m_labelPrefab.transform.Find("hundredthousand").gameObject);
+			label = GameObject.Instantiate(m_labelPrefab.transform.Find("hundredthousand").gameObject);
 			label.SetActive(true);
 			label.name = "hundredthousand";
 			label.transform.position = new Vector3(-1.4f, 0f, 0f);
@@ -267,7 +267,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 			{//1000
 				m_state = "1000";
 			}
-			label = (GameObject)GameObject.Instantiate(m_labelPrefab.transform.Find("tenthousand").gameObject);
+			label = GameObject.Instantiate(m_labelPrefab.transform.Find("tenthousand").gameObject);
 			label.SetActive(true);
 			label.name = "tenthousand";
 			label.transform.position = new Vector3(-1.12f, 0f, 0f);
@@ -285,7 +285,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 		else if(m_Num[m_currentTest] >= 1000)
 		{
 			m_state = "1000";
-			label = (GameObject)GameObject.Instantiate(m_labelPrefab.transform.Find("thousand").gameObject);
+			label = GameObject.Instantiate(m_labelPrefab.transform.Find("thousand").gameObject);
 			label.SetActive(true);
 			label.name = "thousand";
 			label.transform.position = new Vector3(-0.84f, 0f, 0f);
@@ -301,7 +301,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 		else if(m_Num[m_currentTest] >= 100)
 		{
 			m_state = "100";
-			label = (GameObject)GameObject.Instantiate(m_labelPrefab.transform.Find("hundred").gameObject);
+			label = GameObject.Instantiate(m_labelPrefab.transform.Find("hundred").gameObject);
 			label.SetActive(true);
 			label.name = "hundred";
 			label.transform.position = new Vector3(-0.56f, 0f, 0f);
@@ -315,7 +315,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 		else if(m_Num[m_currentTest] >= 10)
 		{
 			m_state = "10";
-			label = (GameObject)GameObject.Instantiate(m_labelPrefab.transform.Find("ten").gameObject);
+			label = GameObject.Instantiate(m_labelPrefab.transform.Find("ten").gameObject);
 			label.SetActive(true);
 			label.name = "ten";
 			label.transform.position = new Vector3(-0.28f, 0f, 0f);
@@ -327,7 +327,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 		else
 		{
 			m_state = "1";
-			label = (GameObject)GameObject.Instantiate(m_labelPrefab.transform.Find("one").gameObject);
+			label = GameObject.Instantiate(m_labelPrefab.transform.Find("one").gameObject);
 			label.SetActive(true);
 			label.name = "one";
 			label.transform.position = m_labelPrefab.transform.position;
@@ -339,15 +339,15 @@ public class RWNNumberLineJourneyManager : SectionManager
 		
 		
 		//Down White
-		m_downRect = (GameObject)GameObject.Instantiate(m_downRectPrefab);
+		m_downRect = GameObject.Instantiate(m_downRectPrefab);
 		m_downRect.transform.position = new Vector3(0f, -4.5f, 0f);
 		m_downRect.transform.SetParent(m_parent.transform);
 		//Guide
-		m_guide = (GameObject)GameObject.Instantiate(m_guidePrefab);
+		m_guide = GameObject.Instantiate(m_guidePrefab);
 		m_guide.SetActive(false);
 		m_guide.transform.SetParent(m_parent.transform);
 		//lines
-		m_lines = (GameObject)GameObject.Instantiate(m_linesPrefab);
+		m_lines = GameObject.Instantiate(m_linesPrefab);
 		m_lines.transform.position = new Vector3(0f, -3.4f, 0f);
 		m_lines.GetComponent<SpriteRenderer>().sortingOrder = 3;
 		// The first row is labelled by whole thousands (or by 100000 at other levels), so 11 ticks
@@ -388,11 +388,11 @@ public class RWNNumberLineJourneyManager : SectionManager
 		//Khung mau
 		if(m_currentLevel == 0)
 		{//1000,5_0
-			m_spriteBK = (GameObject)GameObject.Instantiate(m_thousandSpritePrefabs.transform.Find("5_0").gameObject);
+			m_spriteBK = GameObject.Instantiate(m_thousandSpritePrefabs.transform.Find("5_0").gameObject);
 		}
 		else
 		{
-			m_spriteBK = (GameObject)GameObject.Instantiate(m_thousandSpritePrefabs.transform.Find("5_0").gameObject);
+			m_spriteBK = GameObject.Instantiate(m_thousandSpritePrefabs.transform.Find("5_0").gameObject);
 		}
 		m_spriteBK.transform.localScale = new Vector3(0.88f, 1, 0f);
 		m_spriteBK.transform.position = new Vector3(0f, -2.97f, 0f);
@@ -552,7 +552,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 			// m_labelNum's, because comparison and AddError look the digits up by name.
 			if(m_Num[m_currentTest] >= 100000)
 			{		
-				tempLabel = (GameObject)GameObject.Instantiate(m_labelPrefab.transform.Find("hundredthousand").gameObject);
+				tempLabel = GameObject.Instantiate(m_labelPrefab.transform.Find("hundredthousand").gameObject);
 				tempLabel.SetActive(true);
 				tempLabel.name = "hundredthousand";
 				tempLabel.transform.position = new Vector3(-1.47f, 0f, 0f);
@@ -590,7 +590,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 			}
 			else if(m_Num[m_currentTest] >= 10000)
 			{		
-				tempLabel = (GameObject)GameObject.Instantiate(m_labelPrefab.transform.Find("tenthousand").gameObject);
+				tempLabel = GameObject.Instantiate(m_labelPrefab.transform.Find("tenthousand").gameObject);
 				tempLabel.SetActive(true);
 				tempLabel.name = "tenthousand";
 				tempLabel.transform.position = new Vector3(-1.18f, 0f, 0f);
@@ -622,7 +622,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 			}
 			else if(m_Num[m_currentTest] >= 1000)
 			{
-				tempLabel = (GameObject)GameObject.Instantiate(m_labelPrefab.transform.Find("thousand").gameObject);
+				tempLabel = GameObject.Instantiate(m_labelPrefab.transform.Find("thousand").gameObject);
 				tempLabel.SetActive(true);
 				tempLabel.name = "thousand";
 				tempLabel.transform.position = new Vector3(-0.84f, -0.8f, 0f);
@@ -653,7 +653,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 			}
 			else if(m_Num[m_currentTest] > 100)
 			{
-				tempLabel = (GameObject)GameObject.Instantiate(m_labelPrefab.transform.Find("hundred").gameObject);
+				tempLabel = GameObject.Instantiate(m_labelPrefab.transform.Find("hundred").gameObject);
 				tempLabel.SetActive(true);
 				tempLabel.name = "hundred";
 				tempLabel.transform.position = new Vector3(-0.56f, -0.8f, 0f);
@@ -679,7 +679,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 			}
 			else if(m_Num[m_currentTest] > 10)
 			{
-				tempLabel = (GameObject)GameObject.Instantiate(m_labelPrefab.transform.Find("ten").gameObject);
+				tempLabel = GameObject.Instantiate(m_labelPrefab.transform.Find("ten").gameObject);
 				tempLabel.SetActive(true);
 				tempLabel.name = "ten";
 				tempLabel.transform.position = new Vector3(-0.28f, -0.8f, 0f);
@@ -1597,7 +1597,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 		
 		m_guide.SetActive(false);
 		
-		m_tempLines = (GameObject)GameObject.Instantiate(m_linesPrefab);
+		m_tempLines = GameObject.Instantiate(m_linesPrefab);
 		m_tempLines.transform.position = m_lines.transform.position;
 		m_tempLines.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
 		m_tempLines.transform.SetParent(m_parent.transform);
@@ -1639,7 +1639,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 			// 4 gives child "4". The sprite starts at the x of that digit's tick (-6.3 plus 1.4
 			// per thousand) and grows toward the centre, so it looks as if the chosen block is
 			// being zoomed.
-			m_tempSprite = (GameObject)GameObject.Instantiate(m_thousandSpritePrefabs.transform.Find((m_Num[m_currentTest] % 10000 / 1000).ToString()).gameObject);			
+			m_tempSprite = GameObject.Instantiate(m_thousandSpritePrefabs.transform.Find((m_Num[m_currentTest] % 10000 / 1000).ToString()).gameObject);			
 			m_tempSprite.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
 			// The thousands label still ends in "," (for example "4,"), so "000" is appended to
 			// get "4,000". StringToInt then reads that as 4000, which is divided back down to 4,
@@ -1653,7 +1653,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 		{//1_0_0~9_0_0
 			// Child names for the hundred sprites are the hundreds value of the lower four digits.
 			// For example 4372 % 10000 / 100 * 100 = 300 gives child "300".
-			m_tempSprite = (GameObject)GameObject.Instantiate(m_hundredSpritePrefabs.transform.Find((m_Num[m_currentTest] % 10000 / 100 * 100).ToString()).gameObject);			
+			m_tempSprite = GameObject.Instantiate(m_hundredSpritePrefabs.transform.Find((m_Num[m_currentTest] % 10000 / 100 * 100).ToString()).gameObject);			
 			m_tempSprite.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
 			m_tempSprite.transform.position = new Vector3(-6.3f + (int.Parse(m_labelNum.transform.Find("hundred").GetComponent<TextMesh>().text) * 1.4f), -2.97f, 0f);
 			m_tempSprite.transform.SetParent(m_parent.transform);
@@ -1712,7 +1712,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 	/// </summary>
 	void MoveScene(string str)
 	{
-		m_tempLines = (GameObject)GameObject.Instantiate(m_linesPrefab);
+		m_tempLines = GameObject.Instantiate(m_linesPrefab);
 		m_tempLines.transform.localScale = new Vector3(1.02f, 1f, 0.1f);
 		m_tempLines.transform.position = new Vector3((str == "RightHand" ? 16f : -16f), m_lines.transform.position.y, 0f);
 		m_tempLines.transform.SetParent(m_parent.transform);
@@ -1744,7 +1744,7 @@ public class RWNNumberLineJourneyManager : SectionManager
 		}
 		m_tempLines.transform.Find("10.5").gameObject.SetActive(false);
 		
-		m_tempSpriteBK = (GameObject)GameObject.Instantiate(m_thousandSpritePrefabs.transform.Find("5_0").gameObject);
+		m_tempSpriteBK = GameObject.Instantiate(m_thousandSpritePrefabs.transform.Find("5_0").gameObject);
 		m_tempSpriteBK.transform.SetParent(m_parent.transform);
 		m_tempSpriteBK.transform.position = new Vector3((str == "RightHand" ? 16f : -16f), m_spriteBK.transform.position.y, 0f);
 		
