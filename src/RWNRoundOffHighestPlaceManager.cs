@@ -148,7 +148,7 @@ public class RWNRoundOffHighestPlaceManager : SectionManager
       	
       	// Build the Number Label
       	
-      	m_labelNum = (GameObject)Instantiate(m_labelPrefab);
+      	m_labelNum = Instantiate(m_labelPrefab);
       	m_labelNum.transform.localPosition = new Vector3(0f, 4f, 0f);
       	// Puts in the thousands separator by hand. An exact multiple of 1000 is caught first
       	// because % 1000 would print "0" rather than "000". The middle branch does not pad, so it
@@ -168,7 +168,7 @@ public class RWNRoundOffHighestPlaceManager : SectionManager
       	m_labelNum.GetComponent<TextMesh>().color = Color.black;
       	
       	// Build the Round Off Line
-      	m_roundOffLine = (GameObject)Instantiate(m_roundOffLinePrefab);
+      	m_roundOffLine = Instantiate(m_roundOffLinePrefab);
       	m_roundOffLine.transform.position = new Vector3(0f, -1f, 0f);
       	for (int i = 0; i < 11; i++)
 	  	{
@@ -260,7 +260,7 @@ public class RWNRoundOffHighestPlaceManager : SectionManager
 	  	}
 		
 		// Build Round Off Rect
-      	m_roundOffRect = (GameObject)Instantiate(m_roundOffRectPrefab);
+      	m_roundOffRect = Instantiate(m_roundOffRectPrefab);
       	m_roundOffRect.transform.position = new Vector3(0f, -5.07f, 0f);
       	
       	// Build Round Off Index
@@ -269,7 +269,7 @@ public class RWNRoundOffHighestPlaceManager : SectionManager
       	// m_state as the line's full length. Example: m_state "1000" and 430 put the index 43% of
       	// the way from mark 0 to mark 10.
       	realx = m_roundOffLine.transform.Find("0").position.x + (m_roundOffLine.transform.Find("10").position.x - m_roundOffLine.transform.Find("0").position.x) / float.Parse(m_state) * m_Num[m_currentTest];
-		m_roundOffIndex = (GameObject)Instantiate(m_roundOffIndexPrefab);
+		m_roundOffIndex = Instantiate(m_roundOffIndexPrefab);
 		m_roundOffIndex.transform.position = new Vector3(realx + m_roundOffIndex.GetComponent<Renderer>().bounds.size.x / 2 - 0.045f, m_roundOffLine.transform.position.y + m_roundOffIndex.GetComponent<Renderer>().bounds.size.y / 2 - 0.05f, 0f);
 		m_roundOffIndex.SetActive(false);
       }
