@@ -115,7 +115,7 @@ public class RWNRoundOffOsAnd9sManager : SectionManager
         ChangeiOSConfirmButton(false);
 
         if(!m_walkingPath){
-            m_walkingPath=Instantiate(m_walkingPathPrefab) as GameObject;
+            m_walkingPath=Instantiate(m_walkingPathPrefab);
             m_walkingPath.transform.Find("walking").gameObject.SetActive(false);
 
             m_walkingPath.transform.localScale=new Vector3 (1f,1f,1f);
@@ -129,7 +129,7 @@ public class RWNRoundOffOsAnd9sManager : SectionManager
 
         p_player.SetActive(false);
 
-        m_labelNum=Instantiate(m_labelPrefab) as GameObject;
+        m_labelNum=Instantiate(m_labelPrefab);
         m_labelNum.transform.localPosition=new Vector3(0,4f,0);
 
         // Pads the last three digits to keep the thousands group at three digits. 347,005 gives
@@ -147,7 +147,7 @@ public class RWNRoundOffOsAnd9sManager : SectionManager
         m_labelNum.GetComponent<TextMesh>().color=Color.black;
 
         //Init RoundOffLine
-        m_roundOffLine=Instantiate(m_roundOffLinePrefab) as GameObject;
+        m_roundOffLine=Instantiate(m_roundOffLinePrefab);
         m_roundOffLine.transform.position=new Vector3(0f,-1f,0f);
 
         for (int i=0;i<11;i++){
@@ -183,7 +183,7 @@ public class RWNRoundOffOsAnd9sManager : SectionManager
         }
 
         //Init RoundOffRect
-        m_roundOffRect=Instantiate(m_roundOffRectPrefab) as GameObject;
+        m_roundOffRect=Instantiate(m_roundOffRectPrefab);
         m_roundOffRect.transform.position=new Vector3(0f,-5.07f,0f);
 
         //Init Index
@@ -192,7 +192,7 @@ public class RWNRoundOffOsAnd9sManager : SectionManager
         // mark "10". The line spans 10^(4+level). Level 0, number 347,620: 347620 % 10000 = 7620,
         // so x = x0 + (x10 - x0) * 0.762, between marks 7 and 8.
         rectOffsetPosX=m_roundOffLine.transform.Find("0").position.x+(m_roundOffLine.transform.Find("10").position.x-m_roundOffLine.transform.Find("0").position.x)/Mathf.Pow(10f,4+m_currentLevel)*(m_Num[m_currentTest]%Mathf.Pow(10f,4+m_currentLevel));
-        m_roundOffIndex=Instantiate(m_roundOffIndexPrefab) as GameObject;
+        m_roundOffIndex=Instantiate(m_roundOffIndexPrefab);
         m_roundOffIndex.transform.position=new Vector3(rectOffsetPosX+m_roundOffIndex.GetComponent<Renderer>().bounds.size.x/2-0.045f,m_roundOffLine.transform.position.y+m_roundOffIndex.GetComponent<Renderer>().bounds.size.y/2-0.05f,0f);
         // The marker stays hidden until ShowIndex runs after the label animation.
         m_roundOffIndex.SetActive(false);
