@@ -105,7 +105,7 @@ public class RWNRoundToMultiplePlacesManager : SectionManager {
 		ChangeiOSConfirmButton(false);
 
 		if (!m_walkingPath){
-			m_walkingPath = (GameObject) Instantiate(m_walkingPathPrefab);
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 			m_walkingPath.transform.Find("walking").gameObject.SetActive(false);
 			m_walkingPath.transform.localScale = new Vector3(1, 1, 1);
 			m_walkingPath.transform.position = new Vector3(0.0f, -5.4f, 0.0f);
@@ -113,12 +113,12 @@ public class RWNRoundToMultiplePlacesManager : SectionManager {
 		p_player.transform.position = new Vector3(-9.0f, m_walkingPath.transform.position.y + p_player.GetComponent<Renderer>().bounds.size.y / 2.0f, 0.0f);
 		p_player.SetActive(false);
 
-		m_labelNum = (GameObject) Instantiate(m_labelPrefab);
+		m_labelNum = Instantiate(m_labelPrefab);
 		m_labelNum.transform.localPosition = new Vector3(0.0f, 4.0f, 0.0f);
 		m_labelNum.GetComponent<TextMesh>().text = (m_Num / 1000).ToString() + "," + (m_Num % 1000).ToString();
 		m_labelNum.GetComponent<TextMesh>().color = Color.black;
 
-		m_roundOffLine = (GameObject) Instantiate(m_roundOffLinePrefab);
+		m_roundOffLine = Instantiate(m_roundOffLinePrefab);
 		m_roundOffLine.transform.position = new Vector3(0.0f, -1.0f, 0.0f);
 		for (int count = 0; count < 11; count++){
 			// Each tick value is m_Num truncated to 10^(6-t) plus count * 10^(5-t). For example,
@@ -169,13 +169,13 @@ public class RWNRoundToMultiplePlacesManager : SectionManager {
 			}
 		}
 
-		m_roundOffRect = (GameObject) Instantiate(m_roundOffRectPrefab);
+		m_roundOffRect = Instantiate(m_roundOffRectPrefab);
 		m_roundOffRect.transform.position = new Vector3(0.0f, -5.07f, 0.0f);
 		float indexOffsetX = 0.0f;
 		// The marker sits at the fraction m_Num % 10^(6-t) / 10^(6-t) along the line. With 472815
 		// and t = 1 that is 72815 / 100000 = 0.728 of the span from tick "0" to tick "10".
 		indexOffsetX = m_roundOffLine.transform.Find("0").transform.position.x + (m_roundOffLine.transform.Find("10").transform.position.x - m_roundOffLine.transform.Find("0").transform.position.x) / Mathf.Pow(10, 6 - m_currentTest) * (m_Num % (int)Mathf.Pow(10, 6 - m_currentTest));
-		m_roundOffIndex = (GameObject) Instantiate(m_roundOffIndexPrefab);
+		m_roundOffIndex = Instantiate(m_roundOffIndexPrefab);
 		m_roundOffIndex.transform.position = new Vector3(indexOffsetX + m_roundOffIndex.GetComponent<Renderer>().bounds.size.x / 2.0f - 0.045f, m_roundOffLine.transform.position.y + m_roundOffIndex.GetComponent<Renderer>().bounds.size.y / 2.0f - 0.05f, 0.0f);
 		m_roundOffIndex.SetActive(false);
 	}
