@@ -226,8 +226,8 @@ public class RatioCognitionManager : SectionManager {
         Transform downSprite = SpritePrefab.transform.Find(downType.ToString());
 
         if (m_currentLevel == 0) {
-            woodBgGo = Instantiate(WoodBgPrefab) as GameObject;
-            optionsGo = Instantiate(OptionsPrefab) as GameObject;
+            woodBgGo = Instantiate(WoodBgPrefab);
+            optionsGo = Instantiate(OptionsPrefab);
             optionsGo.transform.position = new Vector3(optionsGo.transform.position.x, -3.4f, 0);
 
             for (int i = 0; i < 10; i++) {
@@ -250,14 +250,14 @@ public class RatioCognitionManager : SectionManager {
             }
 
             for (int i = 0; i < upCount; i++) {
-                GameObject item = Instantiate(upSprite.Find("Sprite").gameObject) as GameObject;
+                GameObject item = Instantiate(upSprite.Find("Sprite").gameObject);
                 item.transform.parent = woodBgGo.transform;
                 item.transform.localScale = upSprite.localScale;
                 upGoList.Add(item);
                 allGoList.Add(item);
             }
             for (int i = 0; i < downCount; i++) {
-                GameObject item = Instantiate(downSprite.Find("Sprite").gameObject) as GameObject;
+                GameObject item = Instantiate(downSprite.Find("Sprite").gameObject);
                 item.transform.parent = woodBgGo.transform;
                 item.transform.localScale = downSprite.localScale;
                 downGoList.Add(item);
@@ -268,23 +268,23 @@ public class RatioCognitionManager : SectionManager {
         } else {
             parentGo = new GameObject("Parent");
 
-            woodBgGo = Instantiate(Lv2Prefab.transform.Find("WoodBg").gameObject) as GameObject;
+            woodBgGo = Instantiate(Lv2Prefab.transform.Find("WoodBg").gameObject);
             woodBgGo.transform.position = Vector3.zero;
             woodBgGo.transform.parent = parentGo.transform;
 
-            barBgGo = Instantiate(Lv2Prefab.transform.Find("BarBg").gameObject) as GameObject;
+            barBgGo = Instantiate(Lv2Prefab.transform.Find("BarBg").gameObject);
             barBgGo.transform.position = new Vector3(0, 5.613f, 0);
 
-            ratioNumGo = Instantiate(Lv2Prefab.transform.Find("NumRatio").gameObject) as GameObject;
+            ratioNumGo = Instantiate(Lv2Prefab.transform.Find("NumRatio").gameObject);
             ratioNumGo.transform.position = new Vector3(0, -3.5f, 0);
             ratioNumGo.transform.parent = parentGo.transform;
 
-            keyboardGo = Instantiate(Lv2Prefab.transform.Find("Keyboard").gameObject) as GameObject;
+            keyboardGo = Instantiate(Lv2Prefab.transform.Find("Keyboard").gameObject);
             Transform currentNum = ratioNumGo.transform.Find(clickNum.ToString());
             keyboardGo.transform.position = new Vector3(currentNum.position.x + 3.2f, currentNum.position.y, 0);
             keyboardGo.transform.parent = parentGo.transform;
 
-            ratioGo = Instantiate(Lv2Prefab.transform.Find("Ratio").gameObject) as GameObject;
+            ratioGo = Instantiate(Lv2Prefab.transform.Find("Ratio").gameObject);
             ratioGo.transform.position = new Vector3(0, 1.2f, 0);
             ratioGo.transform.parent = parentGo.transform;
 
@@ -320,7 +320,7 @@ public class RatioCognitionManager : SectionManager {
                 // down one row.
                 float posX = centerX - (columns / 2f - 0.5f) * cellWidth + i % columns * cellWidth;
                 float posY = centerY + (leftRows / 2f - 0.5f) * cellHeight - i / columns * cellHeight;
-                GameObject item = Instantiate(upSprite.Find("Sprite").gameObject) as GameObject;
+                GameObject item = Instantiate(upSprite.Find("Sprite").gameObject);
                 // Items are named 1..count in layout order. StartAnimation looks up "Left/n" and
                 // "Right/n" by these names to frame consecutive groups, and "Left/1" to measure
                 // the sprite size.
@@ -347,7 +347,7 @@ public class RatioCognitionManager : SectionManager {
             for (int i = 0; i < downCount; i++) {
                 float posX = centerX - (columns / 2f - 0.5f) * cellWidth + i % columns * cellWidth;
                 float posY = centerY + (rightRows / 2f - 0.5f) * cellHeight - i / columns * cellHeight;
-                GameObject item = Instantiate(downSprite.Find("Sprite").gameObject) as GameObject;
+                GameObject item = Instantiate(downSprite.Find("Sprite").gameObject);
                 item.name = (i + 1).ToString();
                 item.transform.localScale = downSprite.localScale;
                 item.transform.position = new Vector3(posX, posY, 0);
@@ -620,7 +620,7 @@ public class RatioCognitionManager : SectionManager {
                     yield return new WaitForSeconds(0.2f);
                     // A copy of the options row becomes the group container. The board objects are
                     // reparented into it and flown onto the matching slot positions.
-                    GameObject tempGo = Instantiate(optionsGo) as GameObject;
+                    GameObject tempGo = Instantiate(optionsGo);
                     tempGo.transform.parent = woodBgGo.transform;
 
                     for (int j = 0;j < clickUpNum; j++) {
@@ -648,7 +648,7 @@ public class RatioCognitionManager : SectionManager {
 
                     }
 
-                    GameObject tempGo1 = Instantiate(SpritePrefab.transform.Find("SmallPaper").gameObject) as GameObject;
+                    GameObject tempGo1 = Instantiate(SpritePrefab.transform.Find("SmallPaper").gameObject);
                     // With fewer than 4 groups, the papers stack vertically at y = 3, 0, -3. With
                     // more, they shrink to half size and fill columns of three, 1.8 apart.
                     if (upGoList.Count / clickUpNum < 4) {
@@ -828,12 +828,12 @@ public class RatioCognitionManager : SectionManager {
                 float max_length = max_x - min_x + parentGo.transform.Find("Left/1").GetComponent<SpriteRenderer>().bounds.size.x + d;
                 float max_hight = max_y - min_y + parentGo.transform.Find("Left/1").GetComponent<SpriteRenderer>().bounds.size.y + d;
 
-                GameObject frameGo = Instantiate(Lv2Prefab.transform.Find("Frame").gameObject) as GameObject;
+                GameObject frameGo = Instantiate(Lv2Prefab.transform.Find("Frame").gameObject);
                 frameGo.transform.position = parentGo.transform.Find("Left").position;
                 frameGo.transform.parent = parentGo.transform;
                 InitFrameGo(frameGo,max_length,max_hight,max_x,max_y,min_x,min_y,d,"Left");
 
-                GameObject left_num = Instantiate(ratioNumGo.transform.Find("0" + "/" + "Num").gameObject) as GameObject;
+                GameObject left_num = Instantiate(ratioNumGo.transform.Find("0" + "/" + "Num").gameObject);
                 left_num.GetComponent<TextMesh>().text = upTypeNum.ToString();
                 left_num.transform.parent = parentGo.transform;
                 // The total is placed centred under the frame's bottom edge before it flies to its
@@ -864,12 +864,12 @@ public class RatioCognitionManager : SectionManager {
                 max_length = max_x - min_x + parentGo.transform.Find("Right/1").GetComponent<SpriteRenderer>().bounds.size.x + d;
                 max_hight = max_y - min_y + parentGo.transform.Find("Right/1").GetComponent<SpriteRenderer>().bounds.size.y + d;
 
-                frameGo = Instantiate(Lv2Prefab.transform.Find("Frame").gameObject) as GameObject;                       
+                frameGo = Instantiate(Lv2Prefab.transform.Find("Frame").gameObject);                       
                 frameGo.transform.position = parentGo.transform.Find("Right").position;
                 frameGo.transform.parent = parentGo.transform;
                 InitFrameGo(frameGo,max_length,max_hight,max_x,max_y,min_x,min_y,d,"Right");
 
-                GameObject right_num = Instantiate(ratioNumGo.transform.Find("1" + "/" + "Num").gameObject) as GameObject;
+                GameObject right_num = Instantiate(ratioNumGo.transform.Find("1" + "/" + "Num").gameObject);
                 right_num.GetComponent<TextMesh>().text = downTypeNum.ToString();
                 right_num.transform.parent = parentGo.transform;
                 right_num.transform.position = new Vector3((max_x + min_x) / 2,frameGo.transform.Find("D").position.y - 0.5f,0);
@@ -880,7 +880,7 @@ public class RatioCognitionManager : SectionManager {
                 iTween.MoveTo(left_num,iTween.Hash("x",ratioNumGo.transform.Find("0" + "/" + "Num").position.x - 0.7f ,"y",ratioNumGo.transform.Find("0" + "/" + "Num").position.y,"easeType","Linear","time",0.8f));
                 iTween.MoveTo(right_num,iTween.Hash("x",ratioNumGo.transform.Find("1"  + "/" + "Num").position.x + 0.7f ,"y",ratioNumGo.transform.Find("1"+ "/" + "Num").position.y,"easeType","Linear","time",0.8f));
 
-                GameObject r_go = Instantiate(ratioGo) as GameObject;
+                GameObject r_go = Instantiate(ratioGo);
                 iTween.MoveTo(r_go,iTween.Hash("position" , ratioNumGo.transform.Find("Line").position ,"easeType","Linear","time",0.8f));
                 iTween.RotateTo(r_go , iTween.Hash("z" , -90 ,"easeType","Linear","time",0.8f));
                 yield return new WaitForSeconds(0.8f);
@@ -1008,12 +1008,12 @@ public class RatioCognitionManager : SectionManager {
                     float max_length = max_x - min_x + parentGo.transform.Find("Left/1").GetComponent<SpriteRenderer>().bounds.size.x + d;
                     float max_hight = max_y - min_y + parentGo.transform.Find("Left/1").GetComponent<SpriteRenderer>().bounds.size.y + d;
 
-                    GameObject frameGo = Instantiate(Lv2Prefab.transform.Find("Frame").gameObject) as GameObject;
+                    GameObject frameGo = Instantiate(Lv2Prefab.transform.Find("Frame").gameObject);
                     frameGo.transform.position = parentGo.transform.Find("Left").position;
                     frameGo.transform.parent = parentGo.transform;
                     InitFrameGo(frameGo,max_length,max_hight,max_x,max_y,min_x,min_y,d,"Left");
 
-                    GameObject left_num = Instantiate(ratioNumGo.transform.Find("0" + "/" + "Num").gameObject) as GameObject;
+                    GameObject left_num = Instantiate(ratioNumGo.transform.Find("0" + "/" + "Num").gameObject);
                     left_num.GetComponent<TextMesh>().text = u_n.ToString();
                     left_num.transform.parent = parentGo.transform;
                     left_num.transform.position = new Vector3(frameGo.transform.Find("L").position.x - 0.5f,(max_y + min_y)/2 ,0);
@@ -1050,12 +1050,12 @@ public class RatioCognitionManager : SectionManager {
                     max_length = max_x - min_x + parentGo.transform.Find("Right/1").GetComponent<SpriteRenderer>().bounds.size.x + d;
                     max_hight = max_y - min_y + parentGo.transform.Find("Right/1").GetComponent<SpriteRenderer>().bounds.size.y + d;
 
-                    frameGo = Instantiate(Lv2Prefab.transform.Find("Frame").gameObject) as GameObject;                       
+                    frameGo = Instantiate(Lv2Prefab.transform.Find("Frame").gameObject);                       
                     frameGo.transform.position = parentGo.transform.Find("Right").position;
                     frameGo.transform.parent = parentGo.transform;
                     InitFrameGo(frameGo,max_length,max_hight,max_x,max_y,min_x,min_y,d,"Right");
 
-                    GameObject right_num = Instantiate(ratioNumGo.transform.Find("1" + "/" + "Num").gameObject) as GameObject;
+                    GameObject right_num = Instantiate(ratioNumGo.transform.Find("1" + "/" + "Num").gameObject);
                     right_num.GetComponent<TextMesh>().text = d_n.ToString();
                     right_num.transform.parent = parentGo.transform;
                     right_num.transform.position = new Vector3(frameGo.transform.Find("R").position.x + 0.5f,(max_y + min_y)/2 ,0);
@@ -1068,7 +1068,7 @@ public class RatioCognitionManager : SectionManager {
                     iTween.MoveTo(left_num,iTween.Hash("x",ratioNumGo.transform.Find("0" + "/" + "Num").position.x - 0.7f ,"y",ratioNumGo.transform.Find("0" + "/" + "Num").position.y,"easeType","Linear","time",0.8f));
                     iTween.MoveTo(right_num,iTween.Hash("x",ratioNumGo.transform.Find("1"  + "/" + "Num").position.x + 0.7f ,"y",ratioNumGo.transform.Find("1"+ "/" + "Num").position.y,"easeType","Linear","time",0.8f));
 
-                    GameObject r_go = Instantiate(ratioGo) as GameObject;
+                    GameObject r_go = Instantiate(ratioGo);
 
                     // The source ratio symbol is greyed while its copy flies to the answer line,
                     // and turned black again after each group.
