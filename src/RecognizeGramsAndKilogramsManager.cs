@@ -245,7 +245,7 @@ public class RecognizeGramsAndKilogramsManager : SectionManager
 		leftSelectGo = new GameObject ("LeftSelect");
 		leftSelectGo.transform.parent = parentGo.transform;
 		for (int i = 0; i < typeNum; i++) {
-			GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Button").gameObject);
+			GameObject go = Instantiate (Section_Prefab.transform.Find ("Button").gameObject);
 			go.transform.parent = leftSelectGo.transform;
 			go.name = i.ToString ();
 			go.transform.Find ("Num").GetComponent<TextMesh> ().text = leftArr [i];
@@ -257,7 +257,7 @@ public class RecognizeGramsAndKilogramsManager : SectionManager
 		rightSelectGo = new GameObject ("RightSelect");
 		rightSelectGo.transform.parent = parentGo.transform;
 		for (int i = 0; i < 3; i++) {
-			GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Button").gameObject);
+			GameObject go = Instantiate (Section_Prefab.transform.Find ("Button").gameObject);
 			// In matching mode the right cards are smaller and have no collider, since only drags
 			// that start on the left register.
 			if (typeNum != 0)
@@ -276,7 +276,7 @@ public class RecognizeGramsAndKilogramsManager : SectionManager
 		lineGo.transform.parent = parentGo.transform;
 
 		if (typeNum == 0) {
-			GameObject textGo = (GameObject)Instantiate (Section_Prefab.transform.Find ("Text").gameObject);
+			GameObject textGo = Instantiate (Section_Prefab.transform.Find ("Text").gameObject);
 			textGo.transform.parent = parentGo.transform;
 			textGo.transform.position = new Vector3 (0, 3.26f, 0);
 		}
@@ -421,7 +421,7 @@ public class RecognizeGramsAndKilogramsManager : SectionManager
 			_moveGo = new GameObject (sender.name);
 			_moveGo.transform.parent = parentGo.transform;
 			_moveGo.transform.position = sender.transform.position;
-			GameObject lineChild = (GameObject)Instantiate (Section_Prefab.transform.Find ("Line").gameObject);
+			GameObject lineChild = Instantiate (Section_Prefab.transform.Find ("Line").gameObject);
 			lineChild.name = "Line";
 			lineChild.transform.parent = _moveGo.transform;
 			// Moves the line sprite right by half its width so its left end sits on the card
@@ -494,7 +494,7 @@ public class RecognizeGramsAndKilogramsManager : SectionManager
 			}
 
 			for (int i = 0; i < typeNum; i++) {
-				GameObject circleGo = (GameObject)Instantiate (Section_Prefab.transform.Find ("Circle").gameObject);
+				GameObject circleGo = Instantiate (Section_Prefab.transform.Find ("Circle").gameObject);
 				circleGo.transform.localScale = new Vector3 (0.3f, 0.3f, 0);
 				circleGo.transform.parent = parentGo.transform;
 
