@@ -150,14 +150,14 @@ public class RecognizeTheWeightOfTheBalanceManager : SectionManager
 		p_player.transform.position = new Vector3( p_player.transform.position.x, -3.4f, 0.0f );
 		
 		/*Build section*/
-		m_call = (GameObject)Instantiate(m_callPrefab);
+		m_call = Instantiate(m_callPrefab);
 		m_call.name = "Call";
 		// The right pan label starts fully transparent and is faded in by MoveNum after a sign is
 		// chosen.
 		m_call.transform.Find("0/Right/Num").GetComponent<MeshRenderer>().material.color = new Vector4( 1f, 1f, 1f, 0f);
 		
 		
-		m_choice = (GameObject)Instantiate(m_choicePrefab);
+		m_choice = Instantiate(m_choicePrefab);
 		m_choice.name = "Choice";
 		m_choice.transform.position = new Vector3( -3.5f, 1.35f, 0 );
 		for( int i = 0; i < m_choice.transform.childCount; i++ )
@@ -166,7 +166,7 @@ public class RecognizeTheWeightOfTheBalanceManager : SectionManager
 			m_choiceList.Add( m_choice.transform.GetChild(i).gameObject );
 		}
 		
-		m_expression = (GameObject)Instantiate(m_expressionPrefab);
+		m_expression = Instantiate(m_expressionPrefab);
 		m_expression.name = "Expression";
 		m_expression.transform.position = new Vector3( 0, 3.5f, 0 );
 		
@@ -184,7 +184,7 @@ public class RecognizeTheWeightOfTheBalanceManager : SectionManager
 		float l = m_objectPrefab.transform.GetChild(m_leftNum[m_currentTest]).GetComponent<Renderer>().bounds.size.y;
 		float r = m_objectPrefab.transform.GetChild(m_rightNum[m_currentTest]).GetComponent<Renderer>().bounds.size.y;
 		
-		m_object = (GameObject)Instantiate(m_objectPrefab);
+		m_object = Instantiate(m_objectPrefab);
 		m_object.name = "Object";
 		m_call.transform.Find("0/Left/Num").GetComponent<TextMesh>().text = ( m_object.transform.GetChild(m_leftNum[m_currentTest]).name ) + "g";
 		m_call.transform.Find("0/Right/Num").GetComponent<TextMesh>().text = ( m_object.transform.GetChild(m_rightNum[m_currentTest]).name ) + "g";
@@ -214,7 +214,7 @@ public class RecognizeTheWeightOfTheBalanceManager : SectionManager
 		
 		// m_object is reassigned to a lone copy of the right object placed at Point0, so NewTest
 		// destroys only this copy; the first instance goes with m_call as its child.
-		m_object = (GameObject)Instantiate(m_object.transform.GetChild(m_rightNum[m_currentTest]).gameObject);
+		m_object = Instantiate(m_object.transform.GetChild(m_rightNum[m_currentTest]).gameObject);
 		m_object.transform.position = m_expression.transform.Find("Point0").position;
 		m_object.transform.SetParent(m_expression.transform);
 	}
