@@ -252,8 +252,8 @@ public class ReductionRatioManager : SectionManager {
 			}
 
 			//创建木版和选项卡
-			woodBgGo = Instantiate(WoodBgPrefab) as GameObject;
-			optionsGo = Instantiate(OptionsPrefab) as GameObject;
+			woodBgGo = Instantiate(WoodBgPrefab);
+			optionsGo = Instantiate(OptionsPrefab);
 			optionsGo.transform.position = new Vector3(optionsGo.transform.position.x, -3.4f, 0f);
 			
 			//创建可点击的选择框
@@ -277,14 +277,14 @@ public class ReductionRatioManager : SectionManager {
 			//创建放置的底物
 			if(m_currentLevel == 0) {
 				for(int i = 0; i < data_num1; i++) {
-					GameObject firstGo = Instantiate(SpritePrefab.transform.Find(typeName_level1.ToString() + "/Sprite").gameObject) as GameObject;
+					GameObject firstGo = Instantiate(SpritePrefab.transform.Find(typeName_level1.ToString() + "/Sprite").gameObject);
 					firstGo.transform.parent = woodBgGo.transform;
 					firstGo.transform.localScale = SpritePrefab.transform.Find(typeName_level1.ToString()).localScale;
 					upGoList.Add(firstGo);
 					allGoList.Add(firstGo);
 				}
 				for(int i = 0; i < data_num2; i++) {
-					GameObject secondGo = Instantiate(SpritePrefab.transform.Find(typeName_level2.ToString() + "/Sprite").gameObject) as GameObject;
+					GameObject secondGo = Instantiate(SpritePrefab.transform.Find(typeName_level2.ToString() + "/Sprite").gameObject);
 					secondGo.transform.parent = woodBgGo.transform;
 					secondGo.transform.localScale = SpritePrefab.transform.Find(typeName_level2.ToString()).localScale;
 					downGoList.Add(secondGo);
@@ -328,23 +328,23 @@ public class ReductionRatioManager : SectionManager {
 			//这个容器用来整合场景
 			parentGo = new GameObject("Parent");
 			//创建场景
-			GameObject ground = Instantiate(Lv2Prefab.transform.Find("Ground").gameObject) as GameObject;
+			GameObject ground = Instantiate(Lv2Prefab.transform.Find("Ground").gameObject);
 			ground.name = "Ground";
 			ground.transform.parent = parentGo.transform;
-			whitePillarGo = Instantiate(Lv2Prefab.transform.Find("WhitePillar").gameObject) as GameObject;
+			whitePillarGo = Instantiate(Lv2Prefab.transform.Find("WhitePillar").gameObject);
 			whitePillarGo.transform.parent = parentGo.transform;
 			//创建格子和底部
-			numBorder = Instantiate(Lv2Prefab.transform.Find("NumBorder").gameObject) as GameObject;
+			numBorder = Instantiate(Lv2Prefab.transform.Find("NumBorder").gameObject);
 			numBorder.transform.parent = parentGo.transform;
 
 			//创建键盘
-			keyboardGo = Instantiate(Lv2Prefab.transform.Find("Keyboard").gameObject) as GameObject;
+			keyboardGo = Instantiate(Lv2Prefab.transform.Find("Keyboard").gameObject);
 			// The keyboard starts above the first digit box, which is the tens digit.
 			keyboardGo.transform.position = new Vector3(numBorder.transform.Find("0").position.x, numBorder.transform.position.y + 1.5f, 0f);
 			keyboardGo.transform.parent = parentGo.transform;
 
 			//创建比例框
-			GameObject ratioBgGo = Instantiate(Lv2Prefab.transform.Find("RatioBg").gameObject) as GameObject;
+			GameObject ratioBgGo = Instantiate(Lv2Prefab.transform.Find("RatioBg").gameObject);
 			ratioBgGo.name = "RatioBg";
 			ratioBgGo.transform.parent = parentGo.transform;
 			ratioBgGo.transform.Find("Fraction").gameObject.SetActive(true);
@@ -636,7 +636,7 @@ public class ReductionRatioManager : SectionManager {
 				// that it is only shown or hidden.
 				if(sureButtonGo == null) {
 					if(left_selectNum != 0 && right_selectNum != 0) {
-						sureButtonGo = Instantiate(Lv2Prefab.transform.Find("SureButton").gameObject) as GameObject;
+						sureButtonGo = Instantiate(Lv2Prefab.transform.Find("SureButton").gameObject);
 						sureButtonGo.name = "Sure";
 						sureButtonGo.transform.parent = parentGo.transform;
 						sureButtonGo.transform.position = new Vector3(0, -4, 0);
@@ -748,7 +748,7 @@ public class ReductionRatioManager : SectionManager {
 			// "LeftLine/n" and "RightLine/n" depend on these names. No line named 0 or num exists,
 			// which is why the full bar uses the "Up" marker instead.
 			for(int i=1; i<num; i++) {
-				GameObject lineGo = Instantiate(Lv2Prefab.transform.Find("Line").gameObject) as GameObject;
+				GameObject lineGo = Instantiate(Lv2Prefab.transform.Find("Line").gameObject);
 				lineGo.transform.position = new Vector3(p_go.transform.position.x, p_go.transform.position.y + i * distance, 0f);
 				lineGo.transform.parent = go.transform;
 				lineGo.name = i.ToString();
@@ -761,7 +761,7 @@ public class ReductionRatioManager : SectionManager {
 		yield return new WaitForSeconds(1f);
 
 		//创建选择框等
-		selectButtonGo = Instantiate(Lv2Prefab.transform.Find("SelectButton").gameObject) as GameObject;
+		selectButtonGo = Instantiate(Lv2Prefab.transform.Find("SelectButton").gameObject);
 		selectButtonGo.transform.parent = parentGo.transform;
 		// With a bar of fewer than 10 units, the tens counters are never needed.
 		if(allOfNum < 10) {
@@ -774,12 +774,12 @@ public class ReductionRatioManager : SectionManager {
 		selectButtonGo.transform.Find ("Right/1/Sub").gameObject.SetActive(false);
 
 		//创建遮罩
-		leftShieldGo = Instantiate(Lv2Prefab.transform.Find("Square").gameObject) as GameObject;
+		leftShieldGo = Instantiate(Lv2Prefab.transform.Find("Square").gameObject);
 		leftShieldGo.transform.parent = parentGo.transform;
 		leftShieldGo.transform.position = whitePillarGo.transform.Find ("Left").position;
 		// Shields start with zero height and grow as the learner chooses units.
 		leftShieldGo.transform.localScale = new Vector3(1, 0, 1);
-		rightShieldGo = Instantiate(Lv2Prefab.transform.Find("Square").gameObject) as GameObject;
+		rightShieldGo = Instantiate(Lv2Prefab.transform.Find("Square").gameObject);
 		rightShieldGo.transform.parent = parentGo.transform;
 		rightShieldGo.transform.position = whitePillarGo.transform.Find ("Right").position;
 		rightShieldGo.transform.localScale = new Vector3(1, 0, 1);
@@ -833,7 +833,7 @@ public class ReductionRatioManager : SectionManager {
 				for(int j=0; j<upGoList.Count/clickUpNum; j++) {
 					optionsGo.transform.Find("Line").GetComponent<SpriteRenderer>().color = new Vector4(1f, 1f, 1f, 1f);
 					yield return new WaitForSeconds(0.2f);
-					GameObject go = Instantiate(optionsGo) as GameObject;
+					GameObject go = Instantiate(optionsGo);
 					go.transform.parent = woodBgGo.transform;
 					for(int i=0; i<clickUpNum; i++) {
 						upGoList[j*clickUpNum + i].transform.parent = go.transform;
@@ -853,7 +853,7 @@ public class ReductionRatioManager : SectionManager {
 						optionsGo.transform.Find("Line").GetComponent<SpriteRenderer>().color = new Vector4(1f, 1f, 1f, 0.5f);
 					}
 					//小纸片
-					GameObject go1 = Instantiate(SpritePrefab.transform.Find("SmallPaper").gameObject) as GameObject;
+					GameObject go1 = Instantiate(SpritePrefab.transform.Find("SmallPaper").gameObject);
 					// Fewer than 4 bundles are stacked in one column at y 3, 0 and -3. More
 					// bundles are laid out at half size, three per column.
 					if(upGoList.Count/clickUpNum < 4) {
@@ -973,12 +973,12 @@ public class ReductionRatioManager : SectionManager {
 			}
 
 			//创建数字
-			GameObject leftNumGo = Instantiate(Lv2Prefab.transform.Find("RatioBg/Fraction/Left").gameObject) as GameObject;
+			GameObject leftNumGo = Instantiate(Lv2Prefab.transform.Find("RatioBg/Fraction/Left").gameObject);
 			leftNumGo.transform.Find("Up").GetComponent<TextMesh>().text = a_leftNum.ToString();
 			leftNumGo.transform.Find("Down").GetComponent<TextMesh>().text = allOfNum.ToString();
 			leftNumGo.transform.parent = parentGo.transform;
 			leftNumGo.transform.position = new Vector3(-6.6f, -4.05f, 0f);
-			GameObject rightNumGo = Instantiate(leftNumGo) as GameObject;
+			GameObject rightNumGo = Instantiate(leftNumGo);
 			rightNumGo.transform.Find("Up").GetComponent<TextMesh>().text = a_rightNum.ToString();
 			rightNumGo.transform.Find("Down").GetComponent<TextMesh>().text = allOfNum.ToString();
 			rightNumGo.transform.parent = parentGo.transform;
@@ -1014,10 +1014,10 @@ public class ReductionRatioManager : SectionManager {
 			yield return new WaitForSeconds(0.6f);
 
 			//创建正确的柱子
-			GameObject left_correctGo = Instantiate(Lv2Prefab.transform.Find("WhitePillar/Left").gameObject) as GameObject;
+			GameObject left_correctGo = Instantiate(Lv2Prefab.transform.Find("WhitePillar/Left").gameObject);
 			left_correctGo.transform.parent = parentGo.transform;
 			left_correctGo.transform.position = new Vector3(-3.3f, left_correctGo.transform.position.y, 0f);
-			GameObject right_correctGo = Instantiate(Lv2Prefab.transform.Find("WhitePillar/Right").gameObject) as GameObject;
+			GameObject right_correctGo = Instantiate(Lv2Prefab.transform.Find("WhitePillar/Right").gameObject);
 			right_correctGo.transform.parent = parentGo.transform;
 			right_correctGo.transform.position = new Vector3(3.3f, right_correctGo.transform.position.y, 0f);
 			for(int j=0; j<2; j++) {
@@ -1038,7 +1038,7 @@ public class ReductionRatioManager : SectionManager {
 				// denominator's number of parts.
 				float distance = (whitePillarGo.transform.Find ("Up").position.y - p_go.transform.position.y) / num;
 				for(int i=1; i<num; i++) {
-					GameObject lineGo = Instantiate(Lv2Prefab.transform.Find("Line").gameObject) as GameObject;
+					GameObject lineGo = Instantiate(Lv2Prefab.transform.Find("Line").gameObject);
 					lineGo.transform.position = new Vector3(p_go.transform.position.x, p_go.transform.position.y + i * distance, 0f);
 					lineGo.transform.parent = go.transform;
 					lineGo.name = i.ToString();
@@ -1087,11 +1087,11 @@ public class ReductionRatioManager : SectionManager {
 			yield return new WaitForSeconds(0.3f);
 
 			//创建对比线
-			GameObject compare_leftLine = Instantiate(Lv2Prefab.transform.Find("WhitePillar/Up").gameObject) as GameObject;
+			GameObject compare_leftLine = Instantiate(Lv2Prefab.transform.Find("WhitePillar/Up").gameObject);
 			compare_leftLine.transform.parent = parentGo.transform;
 			compare_leftLine.transform.localScale = new Vector3(0.21f, 1, 1);
 			compare_leftLine.transform.position = new Vector3(-4.45f, ratioBgGo.transform.Find("Fraction/Left").position.y, 0f);
-			GameObject compare_rightLine = Instantiate(compare_leftLine) as GameObject;
+			GameObject compare_rightLine = Instantiate(compare_leftLine);
 			compare_rightLine.transform.parent = parentGo.transform;
 			compare_rightLine.transform.position = new Vector3(4.45f, ratioBgGo.transform.Find("Fraction/Right").position.y, 0f);
 			yield return new WaitForSeconds(1f);
@@ -1161,14 +1161,14 @@ public class ReductionRatioManager : SectionManager {
 					Finish();
 				}else {
 					//创建柱子
-					GameObject left_g = Instantiate(Lv2Prefab.transform.Find("WhitePillar/Left").gameObject) as GameObject;
+					GameObject left_g = Instantiate(Lv2Prefab.transform.Find("WhitePillar/Left").gameObject);
 					left_g.transform.parent = parentGo.transform;
 					left_g.transform.position = new Vector3(left_g.transform.position.x + 2f, left_g.transform.position.y, 0f);
 					// A reusable block gys_n units tall, measured against the full bar size.
 					left_g.transform.localScale = new Vector3(1, (float)gys_n /(float)allOfNum, 1);
 					left_g.transform.Find("0").GetComponent<SpriteRenderer>().color = new Vector4(230f/255f, 245f/255f, 184f/255f, 1f);
 					left_g.SetActive(false);
-					GameObject right_g = Instantiate(Lv2Prefab.transform.Find("WhitePillar/Right").gameObject) as GameObject;
+					GameObject right_g = Instantiate(Lv2Prefab.transform.Find("WhitePillar/Right").gameObject);
 					right_g.transform.parent = parentGo.transform;
 					right_g.transform.position = new Vector3(right_g.transform.position.x - 2f, right_g.transform.position.y, 0f);
 					right_g.transform.localScale = new Vector3(1, (float)gys_n /(float)allOfNum, 1);
@@ -1188,7 +1188,7 @@ public class ReductionRatioManager : SectionManager {
 						// Lines 0..gys_n inclusive mark both ends of the block as well as the
 						// inner units.
 						for(int i=0; i<=gys_n; i++) {
-							GameObject lineGo = Instantiate(Lv2Prefab.transform.Find("Line").gameObject) as GameObject;
+							GameObject lineGo = Instantiate(Lv2Prefab.transform.Find("Line").gameObject);
 							lineGo.transform.position = new Vector3(p_go.transform.position.x, p_go.transform.position.y + i * distance, 0f);
 							lineGo.transform.parent = go.transform;
 							lineGo.name = i.ToString();
@@ -1196,11 +1196,11 @@ public class ReductionRatioManager : SectionManager {
 					}
 
 					//创建最大公约数标
-					GameObject left_NumGo = Instantiate(leftNumGo.transform.Find("Up").gameObject) as GameObject;
+					GameObject left_NumGo = Instantiate(leftNumGo.transform.Find("Up").gameObject);
 					left_NumGo.transform.parent = parentGo.transform;
 					left_NumGo.GetComponent<TextMesh>().text = null;
 					left_NumGo.transform.position = new Vector3(-2.7f, -4.3f, 0f);
-					GameObject right_NumGo = Instantiate(left_NumGo) as GameObject;
+					GameObject right_NumGo = Instantiate(left_NumGo);
 					right_NumGo.transform.parent = parentGo.transform;
 					right_NumGo.transform.position = new Vector3(2.7f, -4.3f, 0f);
 
@@ -1228,7 +1228,7 @@ public class ReductionRatioManager : SectionManager {
 					for(int i=1; i<=max_n/gys_n; i++) {
 						GameObject maxgo = null;
 						GameObject mingo = null;
-						maxgo = Instantiate(left_g) as GameObject;
+						maxgo = Instantiate(left_g);
 						maxgo.transform.parent = parentGo.transform;
 						maxgo.SetActive(true);
 
@@ -1270,7 +1270,7 @@ public class ReductionRatioManager : SectionManager {
 						// only the larger bar keeps moving, and mingo stays null.
 						if(i <= min_n/gys_n) {
 							//the other pillar
-							mingo = Instantiate(left_g) as GameObject;
+							mingo = Instantiate(left_g);
 							mingo.transform.parent = parentGo.transform;
 							mingo.SetActive(true);
 
@@ -1334,7 +1334,7 @@ public class ReductionRatioManager : SectionManager {
 				GameObject go_leftFalse = null; 
 				GameObject go_rightFalse = null;
 				if((float)a_leftNum/(float)allOfNum != (float)left_up/(float)left_down) {
-					go_leftFalse = Instantiate(Lv2Prefab.transform.Find("Square").gameObject) as GameObject;
+					go_leftFalse = Instantiate(Lv2Prefab.transform.Find("Square").gameObject);
 					// The block's height is the target minus the chosen share. It comes out
 					// negative when too much was chosen, which flips the block the other way.
 					go_leftFalse.transform.localScale = new Vector3(1, (float)left_up/(float)left_down - (float)a_leftNum/(float)allOfNum, 0f);
@@ -1343,7 +1343,7 @@ public class ReductionRatioManager : SectionManager {
 					go_leftFalse.transform.parent = parentGo.transform;
 				}
 				if((float)a_rightNum/(float)allOfNum != (float)right_up/(float)right_down) {
-					go_rightFalse = Instantiate(Lv2Prefab.transform.Find("Square").gameObject) as GameObject;
+					go_rightFalse = Instantiate(Lv2Prefab.transform.Find("Square").gameObject);
 					go_rightFalse.transform.localScale = new Vector3(1, (float)right_up/(float)right_down - (float)a_rightNum/(float)allOfNum, 0f);
 					go_rightFalse.transform.position = new Vector3(whitePillarGo.transform.Find("Right").position.x, rightNumGo.transform.position.y, 0f);
 					go_rightFalse.transform.Find("0").GetComponent<SpriteRenderer>().sortingOrder = 15;
