@@ -250,20 +250,20 @@ public class RegroupingDualModeAdditionManager : SectionManager {
         }
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
 
-        GameObject BK = (GameObject)Instantiate(m_BK1);
+        GameObject BK = Instantiate(m_BK1);
         BK.transform.position = new Vector3(0, 5.6f, 0);
 
     }
 
     protected override void BuildSectionUI(){
         if (!m_walkingPath){
-            m_walkingPath = (GameObject)Instantiate(m_walkingPathPrefab);
+            m_walkingPath = Instantiate(m_walkingPathPrefab);
         } else {
             m_walkingPath.transform.position = new Vector3(0, -7.5f, 0);
         }
         // Create Object
         m_fixedParent = new GameObject("Parent");
-        m_whiteBox = (GameObject)Instantiate(m_whiteBoxPrefab);
+        m_whiteBox = Instantiate(m_whiteBoxPrefab);
         // Calculate the width of the whiteBox's YellowBox
         m_YellowBoxSizeX = m_whiteBox.transform.Find("YellowBox").GetComponent<Renderer>().bounds.size.x;
 
@@ -362,12 +362,12 @@ public class RegroupingDualModeAdditionManager : SectionManager {
         m_whiteBox.transform.Find("ButtonBoxDown").localPosition = new Vector3(0, -3.95f, 0);
         m_whiteBox.transform.Find("ButtonBoxUp").gameObject.SetActive(false);
         m_whiteBox.transform.Find("ButtonBoxDown").gameObject.SetActive(false);
-        m_hundred = (GameObject)Instantiate(m_hundredPrefab);
+        m_hundred = Instantiate(m_hundredPrefab);
         m_hundred.transform.Find("Flower").Find("Nursery1").gameObject.SetActive(false);
         m_hundred.transform.Find("Flower").Find("Nursery2").gameObject.SetActive(false);
 
-        m_ten = (GameObject)Instantiate(m_tenPrefab);
-        m_one = (GameObject)Instantiate(m_onePrefab);
+        m_ten = Instantiate(m_tenPrefab);
+        m_one = Instantiate(m_onePrefab);
         m_one.transform.Find("Up").gameObject.SetActive(true);
         m_one.transform.Find("Down").gameObject.SetActive(true);
         m_one.transform.Find("Zero").gameObject.SetActive(true);
@@ -390,8 +390,8 @@ public class RegroupingDualModeAdditionManager : SectionManager {
         m_ten.transform.SetParent(m_fixedParent.transform);
         m_one.transform.SetParent(m_fixedParent.transform);
 
-        m_line = (GameObject)Instantiate(m_linePrefab);
-        m_addSign = (GameObject)Instantiate(m_addPrefab);
+        m_line = Instantiate(m_linePrefab);
+        m_addSign = Instantiate(m_addPrefab);
         float tempPositionY = m_one.transform.Find("TransparentUp").position.y - m_oY/2 - (
             m_one.transform.Find("TransparentUp").position.y - m_one.transform.Find("TransparentDown").position.y - m_oY/2 - 
             m_one.transform.Find("TransparentDown").GetComponent<Renderer>().bounds.size.y/2)/2;
@@ -411,12 +411,12 @@ public class RegroupingDualModeAdditionManager : SectionManager {
         m_line.transform.SetParent(m_fixedParent.transform);
         m_addSign.transform.SetParent(m_fixedParent.transform);
 
-        m_tips = (GameObject)Instantiate(m_tipsPrefab);
+        m_tips = Instantiate(m_tipsPrefab);
         m_tips.transform.SetParent(m_fixedParent.transform);
         m_tips.SetActive(false);
 
         // composeTen
-        m_composeTen = (GameObject)Instantiate(m_composeTenPrefab);
+        m_composeTen = Instantiate(m_composeTenPrefab);
         m_composeTen.name = "ComposeTen";
         m_composeTen.AddComponent<BoxCollider2D>();
         m_composeTen.AddComponent<OnMouseAction>();
@@ -425,7 +425,7 @@ public class RegroupingDualModeAdditionManager : SectionManager {
         m_composeTen.transform.SetParent(m_fixedParent.transform);
 
         // composeHundred
-        m_composeHundred = (GameObject)Instantiate(m_composeHundredPrefab);
+        m_composeHundred = Instantiate(m_composeHundredPrefab);
         m_composeHundred.name = "ComposeHundred";
         if (m_currentLevel > 1){
             m_composeHundred.AddComponent<BoxCollider2D>();
@@ -436,7 +436,7 @@ public class RegroupingDualModeAdditionManager : SectionManager {
         m_composeHundred.transform.SetParent(m_fixedParent.transform);
         m_composeHundred.SetActive(false);
 
-        m_composeThousand = (GameObject)Instantiate(m_composeThousandPrefab);
+        m_composeThousand = Instantiate(m_composeThousandPrefab);
         m_composeThousand.name = "ComposeThousand";
         m_composeThousand.transform.position = new Vector3(m_hundred.transform.position.x - m_hX/2, m_hundred.transform.Find("TransparentUp").position.y + m_hY/2 + 
                                                            m_composeThousand.GetComponent<Renderer>().bounds.size.y/2 + 0.1f, 0);
@@ -448,7 +448,7 @@ public class RegroupingDualModeAdditionManager : SectionManager {
         // OneFlower
         for (int i = 0; i < m_addendOne[m_currentTest]; i++)
         {
-            temp = (GameObject)Instantiate(m_petalPrefab);
+            temp = Instantiate(m_petalPrefab);
             // Ones flowers are laid out 5 per row (i%5 column, i/5 row). Addends go in the upper
             // half of the ones box, augends in the lower half.
             float tempY = m_one.transform.Find("TransparentUp").position.y + m_oY/2 - m_oY/2/2/2 - m_oY/2/2/2 * (i/5) - temp.GetComponent<Renderer>().bounds.size.y/2;
@@ -460,7 +460,7 @@ public class RegroupingDualModeAdditionManager : SectionManager {
         }
         for (int i = 0; i < m_augendOne[m_currentTest]; i++)
         {
-            temp = (GameObject)Instantiate(m_petalPrefab);
+            temp = Instantiate(m_petalPrefab);
             float tempY = m_one.transform.Find("TransparentUp").position.y - m_oY/2/2/2 - m_oY/2/2/2 * (i/5) - temp.GetComponent<Renderer>().bounds.size.y/2;
             float tempX = m_one.transform.Find("TransparentUp").position.x - m_oX/2 + m_oX/2/2/1.5f * (i%5) + temp.GetComponent<Renderer>().bounds.size.x/2;
             temp.transform.position = new Vector3(tempX, tempY, 0);
@@ -471,7 +471,7 @@ public class RegroupingDualModeAdditionManager : SectionManager {
         // TenFlower
         for (int i = 0; i < m_addendTen[m_currentTest]; i++)
         {
-            temp = (GameObject)Instantiate(m_flowerPrefab);
+            temp = Instantiate(m_flowerPrefab);
             // Ten-bundles are laid out 3 per row, with a 0.15 inset from the cell edges.
             float tempY = m_ten.transform.Find("TransparentUp").position.y + m_tY/2 - (m_tY/2/3/2 + 0.15f) - (m_tY/2/3 - 0.15f)*(i/3);
             float tempX = m_ten.transform.Find("TransparentUp").position.x - m_tX/2 + (m_tX/3/2 + 0.15f) + (m_tX/3 - 0.15f) * (i%3);
@@ -482,7 +482,7 @@ public class RegroupingDualModeAdditionManager : SectionManager {
         }
         for (int i = 0; i < m_augendTen[m_currentTest]; i++)
         {
-            temp = (GameObject)Instantiate(m_flowerPrefab);
+            temp = Instantiate(m_flowerPrefab);
             float tempY = m_ten.transform.Find("TransparentUp").position.y - (m_tY/2/3/2 + 0.15f) - (m_tY/2/3 - 0.15f)*(i/3);
             float tempX = m_ten.transform.Find("TransparentUp").position.x - m_tX/2 + (m_tX/3/2 + 0.15f) + (m_tX/3 - 0.15f) * (i%3);
             temp.transform.position = new Vector3(tempX, tempY, 0);
@@ -494,7 +494,7 @@ public class RegroupingDualModeAdditionManager : SectionManager {
         if (m_currentLevel > 1) {
             for (int i = 0; i < m_addendHundred[m_currentTest]; i++)
             {
-                temp = (GameObject)Instantiate(m_flowerBindPrefab);
+                temp = Instantiate(m_flowerBindPrefab);
                 float tempY = m_hundred.transform.Find("TransparentUp").position.y + m_hY/2 - (m_hY/2/3/2 + 0.15f) - (m_hY/2/3 - 0.15f)*(i/3);
                 float tempX = m_hundred.transform.Find("TransparentUp").position.x - m_hX/2 + (m_hX/3/2 + 0.15f) + (m_hX/3 - 0.15f) * (i%3);
                 temp.transform.position = new Vector3(tempX, tempY + 0.2f, 0);
@@ -504,7 +504,7 @@ public class RegroupingDualModeAdditionManager : SectionManager {
             }
             for (int i = 0; i < m_augendHundred[m_currentTest]; i++)
             {
-                temp = (GameObject)Instantiate(m_flowerBindPrefab);
+                temp = Instantiate(m_flowerBindPrefab);
                 float tempY = m_hundred.transform.Find("TransparentUp").position.y - (m_hY/2/3/2 + 0.15f) - (m_hY/2/3 - 0.15f)*(i/3);
                 float tempX = m_hundred.transform.Find("TransparentUp").position.x - m_hX/2 + (m_hX/3/2 + 0.15f) + (m_hX/3 - 0.15f) * (i%3);
                 temp.transform.position = new Vector3(tempX, tempY + 0.2f, 0);
@@ -713,7 +713,7 @@ public class RegroupingDualModeAdditionManager : SectionManager {
                 for (int i = 1; i <= 10; i++){
                     m_one.transform.Find("Flower").Find(i.ToString()).gameObject.SetActive(false);
                 }
-                m_addendTenArray.Add((GameObject)Instantiate(m_flowerPrefab));
+                m_addendTenArray.Add(Instantiate(m_flowerPrefab));
                 m_addendTenArray[m_addendTenArray.Count - 1].transform.position = m_one.transform.Find("pos").position;
                 m_addendTenArray[m_addendTenArray.Count - 1].transform.localScale = new Vector3(0.4f, 0.4f, 0);
                 m_addendTenArray[m_addendTenArray.Count - 1].transform.SetParent(m_removeParent.transform);
@@ -736,7 +736,7 @@ public class RegroupingDualModeAdditionManager : SectionManager {
                 for (int i = 1; i <= 10; i++){
                     m_ten.transform.Find("Flower").Find(i.ToString()).gameObject.SetActive(false);
                 }
-                m_addendHundredArray.Add((GameObject)Instantiate(m_flowerBindPrefab));
+                m_addendHundredArray.Add(Instantiate(m_flowerBindPrefab));
                 m_addendHundredArray[m_addendHundredArray.Count - 1].transform.position = m_ten.transform.Find("Down").position;
                 m_addendHundredArray[m_addendHundredArray.Count - 1].transform.localScale = new Vector3(0.6f, 0.6f, 0);
                 m_addendHundredArray[m_addendHundredArray.Count - 1].transform.SetParent(m_removeParent.transform);
@@ -914,14 +914,14 @@ public class RegroupingDualModeAdditionManager : SectionManager {
             m_addendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
             // Each original flower leaves a faded 0.4-alpha ghost behind, and a copy of it flies
             // to its target.
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_addendOneArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_addendOneArray[i]));
             m_addendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
         }
         for (int i = 0; i < m_augendOneArray.Count; i++)
         {
             m_augendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_augendOneArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_augendOneArray[i]));
             m_augendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.SetParent(m_removeParent.transform);
         }
@@ -1065,14 +1065,14 @@ public class RegroupingDualModeAdditionManager : SectionManager {
         for (int i = 0; i < m_addendTenArray.Count; i++)
         {
             m_addendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_addendTenArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_addendTenArray[i]));
             m_addendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
         }
         for (int i = 0; i < m_augendTenArray.Count; i++)
         {
             m_augendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_augendTenArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_augendTenArray[i]));
             m_augendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.SetParent(m_removeParent.transform);
         }
@@ -1205,14 +1205,14 @@ public class RegroupingDualModeAdditionManager : SectionManager {
         for (int i = 0; i < m_addendHundredArray.Count; i++)
         {
             m_addendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_addendHundredArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_addendHundredArray[i]));
             m_addendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
         }
         for (int i = 0; i < m_augendHundredArray.Count; i++)
         {
             m_augendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_augendHundredArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_augendHundredArray[i]));
             m_augendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.SetParent(m_removeParent.transform);
         }
@@ -1514,7 +1514,7 @@ public class RegroupingDualModeAdditionManager : SectionManager {
         List<GameObject> tempEnd = new List<GameObject>();
         // Builds the correct digits as blue clones and links them with lines to the flowers they
         // count, so the child can compare them with what they entered.
-        m_sumNum = (GameObject)Instantiate(m_whiteBox.transform.Find("SumOneNum").gameObject);
+        m_sumNum = Instantiate(m_whiteBox.transform.Find("SumOneNum").gameObject);
         m_sumNum.name = "SumNum";
         m_sumNum.GetComponent<TextMesh>().text = m_clickFlowerArray.Count.ToString();
         m_sumNum.GetComponent<TextMesh>().color = Color.blue;
@@ -1530,7 +1530,7 @@ public class RegroupingDualModeAdditionManager : SectionManager {
                 m_sumNum.transform.position = new Vector3(m_one.transform.Find("Up").position.x, 
                                                           m_one.transform.Find("Down").position.y, 0);
             }
-            m_carryNum = (GameObject)Instantiate(m_whiteBox.transform.Find("CarryNumOne").gameObject);
+            m_carryNum = Instantiate(m_whiteBox.transform.Find("CarryNumOne").gameObject);
             m_carryNum.name = "CarryNum";
             // The correct carry is derived the same way it is checked in JudgeInputNun.
             m_carryNum.GetComponent<TextMesh>().text = (m_addendTenArray.Count - m_addendTen[m_currentTest]).ToString();
@@ -1555,7 +1555,7 @@ public class RegroupingDualModeAdditionManager : SectionManager {
             }
             m_whiteBox.transform.Find("InputBoxTen").gameObject.SetActive(false);
             if (m_currentLevel > 1){
-                m_carryNum = (GameObject)Instantiate(m_whiteBox.transform.Find("CarryNumOne").gameObject);
+                m_carryNum = Instantiate(m_whiteBox.transform.Find("CarryNumOne").gameObject);
                 m_carryNum.name = "CarryNum";
                 m_carryNum.GetComponent<TextMesh>().text = (m_addendHundredArray.Count - m_addendHundred[m_currentTest]).ToString();
                 m_carryNum.GetComponent<TextMesh>().color = Color.blue;
