@@ -189,7 +189,7 @@ public class RegroupingDualModeManager : SectionManager {
 	{
 		GameObject.Find ("Background").GetComponent <SpriteRenderer> ().sprite = m_bgPrefab;
 
-		m_bgForMenu = Instantiate (m_bgForMenuPrefab) as  GameObject;
+		m_bgForMenu = Instantiate (m_bgForMenuPrefab);
 		m_currentLevel = GameController.Instance.currentLevel;
 		m_addendOne = new int [m_maxTest];
 		m_addendTen = new int [m_maxTest];
@@ -281,13 +281,13 @@ public class RegroupingDualModeManager : SectionManager {
 		//////////////////////////////High//////////////////////////////
 		ChangeiOSConfirmButton (false);
 		if (!m_walkingPath) {
-			m_walkingPath = Instantiate (m_walkingPathPrefab) as GameObject;
+			m_walkingPath = Instantiate (m_walkingPathPrefab);
 		} else {
 			m_walkingPath.transform.position = new Vector3 (0, -7.5f, 0);
 		}
 		m_fixedParent = new GameObject ("Parent");
 		//white box
-		m_whiteBox = Instantiate (m_whiteBoxPrefab) as GameObject;
+		m_whiteBox = Instantiate (m_whiteBoxPrefab);
 		m_YellowBoxSizeX = m_whiteBox.transform.Find ("YellowBox").GetComponent <Renderer> ().bounds.size.x;
 		m_whiteBox.transform.Find ("YellowBox").position = new Vector3 (m_whiteBox.transform.position.x + m_YellowBoxSizeX / 2 + m_YellowBoxSizeX, m_whiteBox.transform.Find ("YellowBox").position.y, 0);
 		m_whiteBox.transform.Find ("Line").position = new Vector3 (m_whiteBox.transform.Find ("YellowBox").position.x + m_YellowBoxSizeX / 2, -1.5f, 0);
@@ -396,9 +396,9 @@ public class RegroupingDualModeManager : SectionManager {
 		m_whiteBox.transform.Find ("ButtonBoxDown").localPosition = new Vector3 (0, -3.95f, 0);
 		m_whiteBox.transform.Find ("ButtonBoxDown").gameObject.SetActive (false);
 
-		m_hundred = Instantiate (m_hundredPrefab) as GameObject;
-		m_ten = Instantiate (m_tenPrefab) as GameObject;
-		m_one = Instantiate (m_onePrefab) as GameObject;
+		m_hundred = Instantiate (m_hundredPrefab);
+		m_ten = Instantiate (m_tenPrefab);
+		m_one = Instantiate (m_onePrefab);
 
 		m_one.transform.Find ("Up").gameObject.SetActive (true);
 		m_one.transform.Find ("Down").gameObject.SetActive (true);
@@ -423,8 +423,8 @@ public class RegroupingDualModeManager : SectionManager {
 		m_one.transform.SetParent (m_fixedParent.transform);
 
 
-		m_line = Instantiate (m_linePrefab) as GameObject;
-		m_subSign = Instantiate (m_addPrefab) as GameObject;
+		m_line = Instantiate (m_linePrefab);
+		m_subSign = Instantiate (m_addPrefab);
 		float position = m_one.transform.Find ("TransparentUp").position.y - m_oY / 2 - (m_one.transform.Find ("TransparentUp").position.y - m_one.transform.Find ("TransparentDown").position.y - m_oY / 2 - m_one.transform.Find ("TransparentDown").GetComponent<Renderer> ().bounds.size.y / 2) / 2;
 		m_fixedParent.transform.position = new Vector3 (-m_tX / 2 - m_oX / 2, 0, 0);
 		m_line.transform.localScale = new Vector3 (2.4f, 1, 1);
@@ -433,18 +433,18 @@ public class RegroupingDualModeManager : SectionManager {
 		m_line.transform.SetParent (m_fixedParent.transform);
 		m_subSign.transform.SetParent (m_fixedParent.transform);
 		//Verification key
-		m_tips = Instantiate (m_tipsPrefab) as GameObject;
+		m_tips = Instantiate (m_tipsPrefab);
 		m_tips.transform.SetParent (m_fixedParent.transform);
 		m_tips.SetActive (false);
 		//Compose key
-		m_composeTen = Instantiate (m_composeTenPrefab) as GameObject;
+		m_composeTen = Instantiate (m_composeTenPrefab);
 		m_composeTen.name = "ComposeTen";
 		m_composeTen.AddComponent<BoxCollider2D>();
 		m_composeTen.AddComponent<OnMouseAction>();
 		m_composeTen.transform.position = new Vector3 (m_one.transform.position.x - m_oX / 2, m_one.transform.Find ("TransparentUp").position.y + m_oY / 2 + m_composeTen.GetComponent<Renderer> ().bounds.size.y / 2 + 0.1f, 0);
 		m_composeTen.transform.SetParent (m_fixedParent.transform);
 
-		m_composeHundred = Instantiate (m_composeHundredPrefab) as GameObject;
+		m_composeHundred = Instantiate (m_composeHundredPrefab);
 		m_composeHundred.name = "ComposeHundred";
 		m_composeHundred.AddComponent<BoxCollider2D>();
 		m_composeHundred.AddComponent<OnMouseAction>();
@@ -452,7 +452,7 @@ public class RegroupingDualModeManager : SectionManager {
 		m_composeHundred.transform.SetParent (m_fixedParent.transform);
 		m_composeHundred.SetActive (false);
 
-		m_composeThousand = Instantiate (m_composeThousandPrefab) as GameObject;
+		m_composeThousand = Instantiate (m_composeThousandPrefab);
 		m_composeThousand.name = "ComposeThousand";
 		m_composeThousand.transform.position = new Vector3 (m_hundred.transform.position.x - m_hX / 2, m_hundred.transform.Find ("TransparentUp").position.y + m_hY / 2 + m_composeThousand.GetComponent<Renderer> ().bounds.size.y / 2 + 0.1f, 0);
 		m_composeThousand.transform.SetParent (m_fixedParent.transform);
@@ -473,7 +473,7 @@ public class RegroupingDualModeManager : SectionManager {
 		m_removeParent = new GameObject ("RemoveObj");
 		GameObject petals;
 		for (int i = 0; i < m_addendOne [m_currentTest]; i++) {
-			petals = Instantiate (m_petalPrefab) as GameObject;
+			petals = Instantiate (m_petalPrefab);
 			float petalsCoordinatesY = m_one.transform.Find ("TransparentUp").position.y + 0.3f + m_oY / 2 - m_oY / 2 / 2 / 2 - m_oY / 2 / 2 / 2 * (i / 5) - petals.GetComponent <Renderer> ().bounds.size.y / 2;
 			float petalsCoordinatesX = m_one.transform.Find ("TransparentUp").position.x - m_oX / 2 + m_oX / 2 / 2 / 1.5f * (i % 5) + petals.GetComponent <Renderer> ().bounds.size.x / 2;
 			petals.transform.position = new Vector3 (petalsCoordinatesX, petalsCoordinatesY, 0);
@@ -484,7 +484,7 @@ public class RegroupingDualModeManager : SectionManager {
 		}
 		//augend
 		for (int i = 0; i < m_augendOne [m_currentTest]; i++) {
-			petals = Instantiate (m_petalPrefab) as GameObject;
+			petals = Instantiate (m_petalPrefab);
 			float petalsCoordinatesY = m_one.transform.Find ("TransparentUp").position.y + 0.3f - m_oY / 2 / 2 / 2 - m_oY / 2 / 2 / 2 * (i / 5) - petals.GetComponent <Renderer> ().bounds.size.y / 2;
 			float petalsCoordinatesX = m_one.transform.Find ("TransparentUp").position.x - m_oX / 2 + m_oX / 2 / 2 / 1.5f * (i % 5) + petals.GetComponent <Renderer> ().bounds.size.x / 2;
 			petals.transform.position = new Vector3 (petalsCoordinatesX, petalsCoordinatesY, 0);
@@ -495,7 +495,7 @@ public class RegroupingDualModeManager : SectionManager {
 		}
 		//tenAddend
 		for (int i = 0; i < m_addendTen [m_currentTest]; i++) {
-			petals = Instantiate (m_flowerPrefab) as GameObject;
+			petals = Instantiate (m_flowerPrefab);
 			float petalsCoordinatesY = m_ten.transform.Find ("TransparentUp").position.y + m_tY / 2 - (m_tY / 2 / 3 / 2 + 0.15f) - (m_tY / 2 / 3 - 0.15f) * (i / 3);
 			float petalsCoordinatesX = m_ten.transform.Find ("TransparentUp").position.x - m_tX / 2 + (m_tX / 3 / 2 + 0.15f) + (m_tX / 3 - 0.15f) * (i % 3);
 			petals.transform.position = new Vector3 (petalsCoordinatesX, petalsCoordinatesY, 0);
@@ -506,7 +506,7 @@ public class RegroupingDualModeManager : SectionManager {
 		}
 		//tenAugend
 		for (int i = 0; i < m_augendTen [m_currentTest]; i++) {
-			petals = Instantiate (m_flowerPrefab) as GameObject;
+			petals = Instantiate (m_flowerPrefab);
 			float petalsCoordinatesY = m_ten.transform.Find ("TransparentUp").position.y - (m_tY / 2 / 3 / 2 + 0.15f) - (m_tY / 2 / 3 - 0.15f) * (i / 3);
 			float petalsCoordinatesX = m_ten.transform.Find ("TransparentUp").position.x - m_tX / 2 + (m_tX / 3 / 2 + 0.15f) + (m_tX / 3 - 0.15f) * (i % 3);
 			petals.transform.position = new Vector3 (petalsCoordinatesX, petalsCoordinatesY, 0);
@@ -517,7 +517,7 @@ public class RegroupingDualModeManager : SectionManager {
 		}
 		//hundredAddend
 		for (int i = 0; i < m_addendHundred [m_currentTest]; i++) {
-			petals = Instantiate (m_flowerBindPrefab) as GameObject;
+			petals = Instantiate (m_flowerBindPrefab);
 			float petalsCoordinatesY = m_hundred.transform.Find ("TransparentUp").position.y + m_hY / 2 - (m_hY / 2 / 3 / 2 + 0.15f) - (m_hY / 2 / 3 - 0.15f) * (i / 3);
 			float petalsCoordinatesX = m_hundred.transform.Find ("TransparentUp").position.x - m_hX / 2 + (m_hX / 3 / 2 + 0.15f) + (m_hX / 3 - 0.15f) * (i % 3);
 			petals.transform.position = new Vector3 (petalsCoordinatesX, petalsCoordinatesY, 0);
@@ -528,7 +528,7 @@ public class RegroupingDualModeManager : SectionManager {
 		}
 		//hundredAugend
 		for (int i = 0; i < m_augendHundred [m_currentTest]; i++) {
-			petals = Instantiate (m_flowerBindPrefab) as GameObject;
+			petals = Instantiate (m_flowerBindPrefab);
 			float petalsCoordinatesY = m_hundred.transform.Find ("TransparentUp").position.y - (m_hY / 2 / 3 / 2 + 0.15f) - (m_hY / 2 / 3 - 0.15f) * (i / 3);
 			float petalsCoordinatesX = m_hundred.transform.Find ("TransparentUp").position.x - m_hX / 2 + (m_hX / 3 / 2 + 0.15f) + (m_hX / 3 - 0.15f) * (i % 3);
 			petals.transform.position = new Vector3 (petalsCoordinatesX, petalsCoordinatesY, 0);
@@ -664,7 +664,7 @@ public class RegroupingDualModeManager : SectionManager {
 						m_composeHundred.SetActive (true);
 						m_composeTen.GetComponent <BoxCollider2D> ().enabled = false;
 						m_composeHundred.GetComponent <BoxCollider2D> ().enabled = false;
-						m_flowerIsZero = (GameObject)Instantiate (m_flowerIsZeroPrefab);
+						m_flowerIsZero = Instantiate (m_flowerIsZeroPrefab);
 						m_flowerIsZero.transform.position = new Vector3 (m_ten.transform.Find ("TransparentUp").position.x, m_ten.transform.Find ("TransparentUp").position.y * 2 - 0.5f, 0);
 						m_flowerIsZero.transform.Find ("FlowerIsZero").position = new Vector3 (m_ten.transform.Find ("TransparentUp").position.x + 0.5f, m_ten.transform.Find ("TransparentUp").position.y * 2, 0);
 						iTween.MoveTo (m_flowerIsZero.transform.Find ("FlowerIsZero").gameObject, iTween.Hash ("x", m_ten.transform.Find ("TransparentUp").position.x, "y", m_ten.transform.Find ("TransparentUp").position.y * 2 - 0.5f, "easeType", "linear", "time", 0.5f, "oncomplete", "TenFlowerIsZero", "onCompleteTarget", this.gameObject));
@@ -690,7 +690,7 @@ public class RegroupingDualModeManager : SectionManager {
 							// Breaking a column that has no addend flowers plays the "is zero"
 							// animation, and the compose button is then counted as an error.
 							m_composeHundred.GetComponent <BoxCollider2D> ().enabled = false;
-							m_hundredFlowerIsZero = (GameObject)Instantiate (m_hundredFlowerIsZeroPrefab);
+							m_hundredFlowerIsZero = Instantiate (m_hundredFlowerIsZeroPrefab);
 							m_hundredFlowerIsZero.transform.position = new Vector3 (m_hundred.transform.Find ("TransparentUp").position.x, m_hundred.transform.Find ("TransparentUp").position.y * 2, 0);
 							m_hundredFlowerIsZero.transform.Find ("HundredFlowerIsZero").position = new Vector3 (m_hundred.transform.Find ("TransparentUp").position.x + 0.5f, m_hundred.transform.Find ("TransparentUp").position.y * 2 + 0.5f, 0);
 							iTween.MoveTo (m_hundredFlowerIsZero.transform.Find ("HundredFlowerIsZero").gameObject, iTween.Hash ("x", m_hundred.transform.Find ("TransparentUp").position.x, "y", m_hundred.transform.Find ("TransparentUp").position.y * 2, "easeType", "linear", "time", 0.5f, "oncomplete", "HundredFlowerIsZero", "onCompleteTarget", this.gameObject));
@@ -1046,7 +1046,7 @@ public class RegroupingDualModeManager : SectionManager {
 		// list grows by ten.
 		if (str == m_composeTen.name || str == m_whiteBox.transform.Find ("TenToOneBorrowBg").gameObject.name) {
 			for (int j = 0; j < 10; j++) {
-				GameObject tempFlower = (GameObject)Instantiate (m_petalPrefab);
+				GameObject tempFlower = Instantiate (m_petalPrefab);
 				tempFlower.transform.position = m_addendTenArray [m_addendTenArray.Count - 1].transform.Find ("Pos" + (j + 1).ToString ()).position;
 				tempFlower.transform.eulerAngles = m_addendTenArray [m_addendTenArray.Count - 1].transform.Find ("Pos" + (j + 1).ToString ()).eulerAngles;
 				tempFlower.transform.localScale = m_addendTenArray [m_addendTenArray.Count - 1].transform.Find ("Pos" + (j + 1).ToString ()).localScale;
@@ -1078,7 +1078,7 @@ public class RegroupingDualModeManager : SectionManager {
 		}
 		else if (str == m_composeHundred.name || str == m_whiteBox.transform.Find ("HundredToTenBorrowBg").gameObject.name) {
 			for (int j = 0; j < 10; j++) {
-				GameObject tempFlower = (GameObject)Instantiate (m_flowerPrefab);
+				GameObject tempFlower = Instantiate (m_flowerPrefab);
 				tempFlower.transform.position = m_addendHundredArray [m_addendHundredArray.Count - 1].transform.position;
 				tempFlower.transform.localScale = new Vector3 (0.25f, 0.25f, 0);
 				tempFlower.transform.Find (m_color [m_currentTest]).gameObject.SetActive (true);
@@ -1843,7 +1843,7 @@ public class RegroupingDualModeManager : SectionManager {
 	{
 		m_currentTestIsCorrect = false;
 		List<GameObject> tempListFlower = new List<GameObject> ();
-		m_sumNum = Instantiate (m_whiteBox.transform.Find ("SumOneNum").gameObject) as GameObject;
+		m_sumNum = Instantiate (m_whiteBox.transform.Find ("SumOneNum").gameObject);
 		m_sumNum.name = "SumNum";
 		m_sumNum.GetComponent <TextMesh> ().text = m_clickFlowerArray.Count.ToString ();
 		m_sumNum.GetComponent <TextMesh> ().color = Color.blue;
@@ -1888,7 +1888,7 @@ public class RegroupingDualModeManager : SectionManager {
 	{
 		m_currentTestIsCorrect = false;
 		List<GameObject> tempListFlower = new List<GameObject> ();
-		m_sumNum = Instantiate (m_whiteBox.transform.Find ("SumOneNum").gameObject) as GameObject;
+		m_sumNum = Instantiate (m_whiteBox.transform.Find ("SumOneNum").gameObject);
 		m_sumNum.name = "SumNum";
 		m_sumNum.GetComponent <TextMesh> ().color = Color.blue;
 		m_sumNum.transform.localScale = new Vector3 (1, 1, 1);
