@@ -244,7 +244,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
     protected override void InitGameVariables ()
 	{
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bgPrefab;
-		m_bgForMenu = Instantiate(m_bgForMenuPrefab) as GameObject;
+		m_bgForMenu = Instantiate(m_bgForMenuPrefab);
 		
 		//check the game level
 		m_currentLevel = GameController.Instance.currentLevel;
@@ -389,7 +389,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
 
 		if(!m_walkingPath)
 		{
-			m_walkingPath = Instantiate(m_walkingPathPrefab) as GameObject;
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 		}
 		else
 		{
@@ -398,7 +398,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
 
 		m_fixedParent = new GameObject("Parent");
 
-		m_whiteBox = Instantiate(m_whiteBoxPrefab) as GameObject;
+		m_whiteBox = Instantiate(m_whiteBoxPrefab);
 		m_YellowBoxSizeX = m_whiteBox.transform.Find("YellowBox").GetComponent<Renderer>().bounds.size.x;
 		// The yellow column marker starts 1.5 widths right of the pad's center, over the ones
 		// column. Its width sets the column spacing: tens sit one width left, hundreds two, and
@@ -560,9 +560,9 @@ public class RegroupingDualMultipliersManager : SectionManager {
 		m_whiteBox.transform.Find("ButtonBoxDown").localPosition = new Vector3(0f,-3.95f,0f);
 		m_whiteBox.transform.Find("ButtonBoxDown").gameObject.SetActive(false);
 
-		m_hundred = Instantiate(m_hundredPrefab) as GameObject;
-		m_ten = Instantiate(m_tenPrefab) as GameObject;
-		m_one = Instantiate(m_onePrefab) as GameObject;
+		m_hundred = Instantiate(m_hundredPrefab);
+		m_ten = Instantiate(m_tenPrefab);
+		m_one = Instantiate(m_onePrefab);
 		
 		m_one.transform.Find("Up").gameObject.SetActive(true);
 		m_one.transform.Find("Down").gameObject.SetActive(true);
@@ -589,8 +589,8 @@ public class RegroupingDualMultipliersManager : SectionManager {
 		m_ten.transform.SetParent(m_fixedParent.transform);
 		m_one.transform.SetParent(m_fixedParent.transform);
 
-        m_line = Instantiate(m_linePrefab) as GameObject;
-		m_addSign = Instantiate(m_addPrefab) as GameObject;
+        m_line = Instantiate(m_linePrefab);
+		m_addSign = Instantiate(m_addPrefab);
 
 		// y is the midpoint of the gap between the upper and lower item areas of the ones column.
 		// The sum line and the plus sign are placed from it.
@@ -611,11 +611,11 @@ public class RegroupingDualMultipliersManager : SectionManager {
 		m_line.transform.SetParent(m_fixedParent.transform);
 		m_addSign.transform.SetParent(m_fixedParent.transform);
 
-        m_tips = Instantiate(m_tipsPrefab) as GameObject;
+        m_tips = Instantiate(m_tipsPrefab);
 		m_tips.transform.SetParent(m_fixedParent.transform);
 		m_tips.SetActive(false);
 
-        m_composeTen = Instantiate(m_composeTenPrefab) as GameObject;
+        m_composeTen = Instantiate(m_composeTenPrefab);
         m_composeTen.name = "ComposeTen";
         m_composeTen.AddComponent<BoxCollider2D>();
         m_composeTen.AddComponent<OnMouseAction>();
@@ -625,7 +625,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
                                                         0f);
         m_composeTen.transform.SetParent(m_fixedParent.transform);
 
-        m_composeHundred = Instantiate(m_composeHundredPrefab) as GameObject;
+        m_composeHundred = Instantiate(m_composeHundredPrefab);
         m_composeHundred.name = "ComposeHundred";
         m_composeHundred.AddComponent<BoxCollider2D>();
         m_composeHundred.AddComponent<OnMouseAction>();
@@ -636,7 +636,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
         m_composeHundred.transform.SetParent(m_fixedParent.transform);
         m_composeHundred.SetActive(false);
 
-        m_composeThousand = Instantiate(m_composeThousandPrefab) as GameObject;
+        m_composeThousand = Instantiate(m_composeThousandPrefab);
         m_composeThousand.name = "ComposeThousand";
         
         m_composeThousand.transform.position = new Vector3(m_hundred.transform.position.x - (m_hX / 2),
@@ -669,7 +669,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
 		// example, petal 7 is in column 2, row 1.
 		for(int i=0; i < m_addendOne[m_currentTest]; i++)
 		{
-            GameObject m_tempPetal = Instantiate(m_petalPrefab) as GameObject;
+            GameObject m_tempPetal = Instantiate(m_petalPrefab);
 
             float tempY = m_one.transform.Find("TransparentUp").position.y + (m_oY / 2) - (m_oY / 2 / 2 / 2) - ((m_oY / 2 / 2 / 2) * (i / 5)) - (m_tempPetal.GetComponent<Renderer>().bounds.size.y / 2) + 0.3f;
             float tempX = m_one.transform.Find("TransparentUp").position.x - (m_oX / 2) + (m_oX / 2 / 2 / 1.5f) * (i%5) + (m_tempPetal.GetComponent<Renderer>().bounds.size.x / 2);
@@ -682,7 +682,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
 
 		for(int i=0; i < m_augendOne[m_currentTest]; i++)
 		{
-            GameObject m_tempPetal = Instantiate(m_petalPrefab) as GameObject;
+            GameObject m_tempPetal = Instantiate(m_petalPrefab);
 
             float tempY = m_one.transform.Find("TransparentUp").position.y - (m_oY / 2 / 2 / 2) - ((m_oY / 2 / 2 / 2) * (i / 5)) - (m_tempPetal.GetComponent<Renderer>().bounds.size.y / 2) + 0.3f;
             float tempX = m_one.transform.Find("TransparentUp").position.x - (m_oX / 2) + (m_oX / 2 / 2 / 1.5f) * (i%5) + (m_tempPetal.GetComponent<Renderer>().bounds.size.x / 2);
@@ -699,7 +699,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
 		// gaps.
 		for(int i=0; i < m_addendTen[m_currentTest]; i++)
 		{
-            GameObject m_tempFlower = Instantiate(m_flowerPrefab) as GameObject;
+            GameObject m_tempFlower = Instantiate(m_flowerPrefab);
 			
             float tempY = m_ten.transform.Find("TransparentUp").position.y + (m_tY / 2) - ((m_tY / 2 / 3 / 2) + 0.15f) - (((m_tY / 2 / 3) - 0.15f) * (i / 3));
             float tempX = m_ten.transform.Find("TransparentUp").position.x - (m_tX / 2) + ((m_tX / 3 / 2) + 0.15f) + ((m_tX / 3) - 0.15f) * (i%3);
@@ -712,7 +712,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
 
 		for(int i=0; i < m_augendTen[m_currentTest]; i++)
 		{
-            GameObject m_tempFlower = Instantiate(m_flowerPrefab) as GameObject;
+            GameObject m_tempFlower = Instantiate(m_flowerPrefab);
 			
             float tempY = m_ten.transform.Find("TransparentUp").position.y - ((m_tY / 2 / 3 / 2) + 0.15f) - (((m_tY / 2 / 3) - 0.15f) * (i / 3));
             float tempX = m_ten.transform.Find("TransparentUp").position.x - (m_tX / 2) + ((m_tX / 3 / 2) + 0.15f) + ((m_tX / 3) - 0.15f) * (i%3);
@@ -727,7 +727,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
 
 		for(int i=0; i < m_addendHundred[m_currentTest]; i++)
 		{
-            GameObject m_tempFlowerBind = Instantiate(m_flowerBindPrefab) as GameObject;
+            GameObject m_tempFlowerBind = Instantiate(m_flowerBindPrefab);
 			
             float tempY = m_hundred.transform.Find("TransparentUp").position.y + (m_hY / 2) - ((m_hY / 2 / 3 / 2) + 0.15f) - (((m_hY / 2 / 3) - 0.15f) * (i / 3));
             float tempX = m_hundred.transform.Find("TransparentUp").position.x - (m_hX / 2) + ((m_hX / 3 / 2) + 0.15f) + ((m_hX / 3) - 0.15f) * (i%3);
@@ -740,7 +740,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
 
 		for(int i=0; i < m_augendHundred[m_currentTest]; i++)
 		{
-			GameObject m_tempFlowerBind = Instantiate(m_flowerBindPrefab) as GameObject;
+			GameObject m_tempFlowerBind = Instantiate(m_flowerBindPrefab);
 
             float tempY = m_hundred.transform.Find("TransparentUp").position.y - ((m_hY / 2 / 3 / 2) + 0.15f) - (((m_hY / 2 / 3) - 0.15f) * (i / 3));
             float tempX = m_hundred.transform.Find("TransparentUp").position.x - (m_hX / 2) + ((m_hX / 3 / 2) + 0.15f) + ((m_hX / 3) - 0.15f) * (i%3);
@@ -971,7 +971,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
 					
 					// The new flower is added to the addend tens list on purpose. How far that
 					// list has grown past the generated digit is how the carry is counted later.
-					m_addendTenArray.Add(Instantiate(m_flowerPrefab) as GameObject);
+					m_addendTenArray.Add(Instantiate(m_flowerPrefab));
 					m_addendTenArray[m_addendTenArray.Count - 1].transform.position = m_one.transform.Find("pos").position;
 					m_addendTenArray[m_addendTenArray.Count - 1].transform.localScale = new Vector3(0.45f, 0.45f, 0f);
 					m_addendTenArray[m_addendTenArray.Count - 1].transform.SetParent(m_removeParent.transform);
@@ -998,7 +998,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
 					
 					// Bundling ten tens into a hundred works the same way, one column up, and is
 					// counted by how far the hundreds list has grown.
-					m_addendHundredArray.Add(Instantiate(m_flowerBindPrefab) as GameObject);
+					m_addendHundredArray.Add(Instantiate(m_flowerBindPrefab));
 					m_addendHundredArray[m_addendHundredArray.Count - 1].transform.position = m_ten.transform.Find("Down").position;
 					m_addendHundredArray[m_addendHundredArray.Count - 1].transform.localScale = new Vector3(0.6f, 0.6f, 0f);
 					m_addendHundredArray[m_addendHundredArray.Count - 1].transform.SetParent(m_removeParent.transform);
@@ -1742,7 +1742,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
             m_addendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
             // m_moveFlowerArray is empty before this loop, so index i of the addend list is also
             // the clone's index.
-            m_moveFlowerArray.Add(Instantiate(m_addendOneArray[i]) as GameObject);
+            m_moveFlowerArray.Add(Instantiate(m_addendOneArray[i]));
             m_addendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,0.4f);
             m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
         }
@@ -1750,7 +1750,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
         for(int j=0 ;j < m_augendOneArray.Count; j++)
         {
             m_augendOneArray[j].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add(Instantiate(m_augendOneArray[j]) as GameObject);
+            m_moveFlowerArray.Add(Instantiate(m_augendOneArray[j]));
             m_augendOneArray[j].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,0.4f);
             m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.SetParent(m_removeParent.transform);
         }
@@ -2000,7 +2000,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
         for(int i=0; i < m_addendTenArray.Count; i++)
         {
             m_addendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add(Instantiate(m_addendTenArray[i]) as GameObject);
+            m_moveFlowerArray.Add(Instantiate(m_addendTenArray[i]));
             m_addendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,0.4f);
             m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
         }
@@ -2008,7 +2008,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
         for(int j=0; j < m_augendTenArray.Count; j++)
         {
             m_augendTenArray[j].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add(Instantiate(m_augendTenArray[j]) as GameObject);
+            m_moveFlowerArray.Add(Instantiate(m_augendTenArray[j]));
             m_augendTenArray[j].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,0.4f);
             m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.SetParent(m_removeParent.transform);
         }
@@ -2263,7 +2263,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
         for(int i=0; i < m_addendHundredArray.Count; i++)
         {
             m_addendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add(Instantiate(m_addendHundredArray[i]) as GameObject);
+            m_moveFlowerArray.Add(Instantiate(m_addendHundredArray[i]));
             m_addendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,0.4f);
             m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
         }
@@ -2271,7 +2271,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
         for(int j=0 ;j < m_augendHundredArray.Count; j++)
         {
             m_augendHundredArray[j].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add(Instantiate(m_augendHundredArray[j]) as GameObject);
+            m_moveFlowerArray.Add(Instantiate(m_augendHundredArray[j]));
             m_augendHundredArray[j].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,0.4f);
             m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.SetParent(m_removeParent.transform);
         }
@@ -2957,7 +2957,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
 		List<GameObject> tempf = new List<GameObject>();
 		
 		/////////////get the NUM ready
-		m_sumNum = Instantiate(m_whiteBox.transform.Find("SumOneNum").gameObject) as GameObject;
+		m_sumNum = Instantiate(m_whiteBox.transform.Find("SumOneNum").gameObject);
 		m_sumNum.name = "SumNum";
 		m_sumNum.GetComponent<TextMesh>().text = m_clickFlowerArray.Count.ToString();
 		m_sumNum.GetComponent<TextMesh>().color = Color.blue;
@@ -2982,7 +2982,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
                                                         0f);
 			}
 
-			m_carryNum = Instantiate(m_whiteBox.transform.Find("CarryNumOne").gameObject) as GameObject;
+			m_carryNum = Instantiate(m_whiteBox.transform.Find("CarryNumOne").gameObject);
 			m_carryNum.name = "CarryNum";
 			// The carry shown is the number of tens actually bundled, the same value the check
 			// used.
@@ -3023,7 +3023,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
 
 			// The CarryNumOne object is copied again for the tens carry, only as a text template.
 			// Its position is set just below.
-			m_carryNum = Instantiate(m_whiteBox.transform.Find("CarryNumOne").gameObject) as GameObject;
+			m_carryNum = Instantiate(m_whiteBox.transform.Find("CarryNumOne").gameObject);
 			m_carryNum.name = "CarryNum";
 			m_carryNum.GetComponent<TextMesh>().text = (m_addendHundredArray.Count - m_addendHundred[m_currentTest]).ToString();
 			m_carryNum.GetComponent<TextMesh>().color = Color.blue;
@@ -3077,7 +3077,7 @@ public class RegroupingDualMultipliersManager : SectionManager {
 
 
 		/////////////get the NUM ready
-		m_sumNum = Instantiate(m_whiteBox.transform.Find("SumOneNum").gameObject) as GameObject;
+		m_sumNum = Instantiate(m_whiteBox.transform.Find("SumOneNum").gameObject);
 		m_sumNum.name = "SumNum";
 		m_sumNum.GetComponent<TextMesh>().color = Color.blue;
 		m_sumNum.transform.localScale = new Vector3(1,1,1);
