@@ -146,7 +146,7 @@ public class RegroupingSymbolicManager : SectionManager
 	{
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bgPrefab;
 
-		m_bgForMenu = Instantiate(m_bgForMenuPrefab) as GameObject;
+		m_bgForMenu = Instantiate(m_bgForMenuPrefab);
 
 		m_currentLevel = GameController.Instance.currentLevel;
 
@@ -252,7 +252,7 @@ public class RegroupingSymbolicManager : SectionManager
 	{
 		if(!m_walkingPath)
 		{
-			m_walkingPath = Instantiate(m_walkingPathPrefab) as GameObject;
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 		}
 		else
 		{
@@ -265,10 +265,10 @@ public class RegroupingSymbolicManager : SectionManager
 		// The player stands on top of the walking path: its y position plus its rendered height.
 		p_player.transform.position = new Vector3(p_player.transform.position.x, m_walkingPath.transform.position.y + m_walkingPath.GetComponent<Renderer>().bounds.size.y, 0);
 
-		m_backGround = Instantiate(m_backGroundPrefab) as GameObject;
+		m_backGround = Instantiate(m_backGroundPrefab);
 		m_backGround.name = "BackGround";
 
-		m_SymbolicNum = Instantiate(m_SymbolicNumPrefab) as GameObject;
+		m_SymbolicNum = Instantiate(m_SymbolicNumPrefab);
 		m_SymbolicNum.name = "SymbolicNum";
 		m_SymbolicNum.transform.position = new Vector3(m_SymbolicNum.transform.position.x, m_SymbolicNum.transform.position.y - 0.8f, 0);
 
@@ -300,7 +300,7 @@ public class RegroupingSymbolicManager : SectionManager
 		else
 			m_SymbolicNum.transform.Find("HundredMinuend").GetComponent<TextMesh>().text = string.Empty;
 
-		m_longSepLine = Instantiate(m_longSepLinePrefab) as GameObject;
+		m_longSepLine = Instantiate(m_longSepLinePrefab);
 		m_longSepLine.name = "Line";
 		m_longSepLine.transform.localScale = new Vector3(2.4f, 1, 1);
 		m_longSepLine.transform.position = new Vector3(2.85f, -2.3f, 0);
@@ -680,7 +680,7 @@ public class RegroupingSymbolicManager : SectionManager
 		{
 			for(int i=0; i<temp; i++)
 			{
-				m_petal = Instantiate(m_petalPrefab) as GameObject;
+				m_petal = Instantiate(m_petalPrefab);
 				m_petal.SetActive(false);
 				m_petal.transform.Find(m_color[m_currentTest].ToString()).gameObject.SetActive(true);
 
@@ -760,7 +760,7 @@ public class RegroupingSymbolicManager : SectionManager
 			temp = int.Parse(m_SymbolicNum.transform.Find("OneSubtrahend/BlueText").GetComponent<TextMesh>().text);
 			for(int i=0; i<temp; i++)
 			{
-				m_petal = Instantiate(m_petalPrefab) as GameObject;
+				m_petal = Instantiate(m_petalPrefab);
 				m_petal.SetActive(false);
 				m_petal.transform.Find(m_color[m_currentTest].ToString()).gameObject.SetActive(true);
 				m_petal.transform.position = new Vector3(-7f + (i)*(m_petalWidth-0.02f*m_oneMinuend[m_currentTest]), -1.3f, 0);
@@ -902,7 +902,7 @@ public class RegroupingSymbolicManager : SectionManager
 				}
 			}
 
-			m_answer = Instantiate(m_answerPrefab) as GameObject;
+			m_answer = Instantiate(m_answerPrefab);
 			m_answer.name = "Answer1";
 			m_answer.transform.position = new Vector3(-3, -5.3f, 0);
 
@@ -1166,7 +1166,7 @@ public class RegroupingSymbolicManager : SectionManager
 		{
 			for(int i=0; i<temp; i++)
 			{
-				m_flower = Instantiate(m_flowerPrefab) as GameObject;
+				m_flower = Instantiate(m_flowerPrefab);
 				m_flower.SetActive(false);
 				m_flower.transform.Find(m_color[m_currentTest].ToString()).gameObject.SetActive(true);
 				
@@ -1251,7 +1251,7 @@ public class RegroupingSymbolicManager : SectionManager
 		{
 			for(int i=0; i<temp; i++)
 			{
-				m_flower = Instantiate(m_flowerPrefab) as GameObject;
+				m_flower = Instantiate(m_flowerPrefab);
 				m_flower.SetActive(false);
 				m_flower.transform.Find(m_color[m_currentTest].ToString()).gameObject.SetActive(true);
 				m_flower.transform.position = new Vector3(-7f + i*(m_petalWidth*0.85f-0.005f*m_tenMinuend[m_currentTest]), -0.8f, 0);
@@ -1400,7 +1400,7 @@ public class RegroupingSymbolicManager : SectionManager
 				}
 			}
 			
-			m_answer = Instantiate(m_answerPrefab) as GameObject;
+			m_answer = Instantiate(m_answerPrefab);
 			m_answer.name = "Answer2";
 			m_answer.transform.position = new Vector3(-3, -5.3f, 0);
 			
@@ -1628,7 +1628,7 @@ public class RegroupingSymbolicManager : SectionManager
 		{
 			for(int i=0; i<temp; i++)
 			{
-				m_moreFlowers = Instantiate(m_moreFlowersPrefab) as GameObject;
+				m_moreFlowers = Instantiate(m_moreFlowersPrefab);
 				m_moreFlowers.SetActive(false);
 				m_moreFlowers.transform.Find(m_color[m_currentTest].ToString()).gameObject.SetActive(true);
 				
@@ -1716,7 +1716,7 @@ public class RegroupingSymbolicManager : SectionManager
 		{
 			for(int i=0; i<temp; i++)
 			{
-				m_moreFlowers = Instantiate(m_moreFlowersPrefab) as GameObject;
+				m_moreFlowers = Instantiate(m_moreFlowersPrefab);
 				m_moreFlowers.SetActive(false);
 				m_moreFlowers.transform.Find(m_color[m_currentTest].ToString()).gameObject.SetActive(true);
 				m_moreFlowers.transform.position = new Vector3(-7f + i*(m_petalWidth-0.02f*m_oneMinuend[m_currentTest]), -0.8f, 0);
@@ -1866,7 +1866,7 @@ public class RegroupingSymbolicManager : SectionManager
 				}
 			}
 			
-			m_answer = Instantiate(m_answerPrefab) as GameObject;
+			m_answer = Instantiate(m_answerPrefab);
 			m_answer.name = "Answer2";
 			m_answer.transform.position = new Vector3(-3, -5.3f, 0);
 			
