@@ -246,7 +246,7 @@ public class RegroupingSymbolicModeManager : SectionManager {
 		// because the end-of-round animations slide it to -5.6.
 		if(!m_walkingPath)
 		{
-			m_walkingPath = UnityEngine.Object.Instantiate(m_walkingPathPrefab) as GameObject;
+			m_walkingPath = UnityEngine.Object.Instantiate(m_walkingPathPrefab);
 		}
 		else
 		{
