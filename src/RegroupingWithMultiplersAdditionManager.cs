@@ -375,7 +375,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		// at y = 5.6.
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
 		
-		GameObject o = Instantiate(m_BK1) as GameObject;
+		GameObject o = Instantiate(m_BK1);
 		
 		o.transform.position = new Vector3(0, 5.6f, 0);
 	}
@@ -392,7 +392,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		// path is put back at y = -7.5.
 		if(!m_walkingPath)
 		{
-			m_walkingPath = Instantiate(m_walkingPathPrefab) as GameObject;
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 		}
 		else
 		{
@@ -403,15 +403,15 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 
 		// Nursery1 and Nursery2 start hidden. MouseEnter shows them when the highlight reaches the
 		// 10th and the 20th hundreds choice.
-		m_hundred = Instantiate(m_hundredPrefab) as GameObject;
+		m_hundred = Instantiate(m_hundredPrefab);
 
 		m_hundred.transform.Find("Flower").Find("Nursery1").gameObject.SetActive(false);
 
 		m_hundred.transform.Find("Flower").Find("Nursery2").gameObject.SetActive(false);
 		
-		m_ten = Instantiate(m_tenPrefab) as GameObject;
+		m_ten = Instantiate(m_tenPrefab);
 
-		m_one = Instantiate(m_onePrefab) as GameObject;
+		m_one = Instantiate(m_onePrefab);
 		
 		m_one.transform.Find("Up").gameObject.SetActive(true);
 		
@@ -450,9 +450,9 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		
 		m_one.transform.SetParent(m_fixedParent.transform);
 		
-		m_line = Instantiate(m_linePrefab) as GameObject;
+		m_line = Instantiate(m_linePrefab);
 		
-		m_addSign = Instantiate(m_addPrefab) as GameObject;
+		m_addSign = Instantiate(m_addPrefab);
 		
 		// The y of the divider line: the midpoint of the gap between the bottom of TransparentUp
 		// and the top of TransparentDown on the ones column.
@@ -485,7 +485,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		
 		m_addSign.transform.SetParent(m_fixedParent.transform);
 		
-		m_tips = Instantiate(m_tipsPrefab) as GameObject;
+		m_tips = Instantiate(m_tipsPrefab);
 		
 		m_tips.transform.SetParent(m_fixedParent.transform);
 		
@@ -494,7 +494,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		// The ComposeTen button sits above the left edge of the ones column, 0.1 units over its
 		// top. Its name is set explicitly because MouseDown and MoveComposeFloaer dispatch on the
 		// name string.
-		m_composeTen = Instantiate(m_composeTenPrefab) as GameObject;
+		m_composeTen = Instantiate(m_composeTenPrefab);
 		
 		m_composeTen.name = "ComposeTen";
 		
@@ -506,7 +506,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		
 		m_composeTen.transform.SetParent(m_fixedParent.transform);
 		
-		m_composeHundred = Instantiate(m_composeHundredPrefab) as GameObject;
+		m_composeHundred = Instantiate(m_composeHundredPrefab);
 		
 		m_composeHundred.name = "ComposeHundred";
 		
@@ -525,7 +525,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		
 		m_composeHundred.SetActive(false);
 		
-		m_composeThousand = Instantiate(m_composeThousandPrefab) as GameObject;
+		m_composeThousand = Instantiate(m_composeThousandPrefab);
 		
 		m_composeThousand.name = "ComposeThousand";
 		
@@ -545,7 +545,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		// column. The addend row goes in the upper half and the augend row in the lower half.
 		for(int i = 0 ; i < m_addendOne[m_currentTest] ; i++)
 		{
-			GameObject tempObj = Instantiate(m_petalPrefab) as GameObject;
+			GameObject tempObj = Instantiate(m_petalPrefab);
 			
 			float tempY = m_one.transform.Find("TransparentUp").position.y + m_oY / 2 - m_oY / 2 / 2 / 2 - tempObj.GetComponent<Renderer>().bounds.size.y / 2;
 			
@@ -573,7 +573,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 			// not 1.
 			if(i == 0 && m_currentLevel != 1)
 			{
-				m_addendOneNum = Instantiate(m_textPrefab) as GameObject;
+				m_addendOneNum = Instantiate(m_textPrefab);
 				
 				m_addendOneNum.transform.SetParent(m_removeParent.transform);
 				
@@ -586,7 +586,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		
 		for(int i = 0 ; i < m_augendOne[m_currentTest] ; i++)
 		{
-			GameObject tempObj = Instantiate(m_petalPrefab) as GameObject;
+			GameObject tempObj = Instantiate(m_petalPrefab);
 			
 			float tempY = m_one.transform.Find("TransparentUp").position.y - m_oY / 2 / 2 / 2 - tempObj.GetComponent<Renderer>().bounds.size.y / 2;
 			
@@ -609,7 +609,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 			
 			if(i == 0 && m_currentLevel != 1)
 			{
-				m_augendOneNum = Instantiate(m_textPrefab) as GameObject;
+				m_augendOneNum = Instantiate(m_textPrefab);
 				
 				m_augendOneNum.transform.SetParent(m_removeParent.transform);
 				
@@ -623,7 +623,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		// with 0.15 padding taken off each cell.
 		for(int i = 0 ; i < m_addendTen[m_currentTest] ; i++)
 		{
-			GameObject tempObj = Instantiate(m_flowerPrefab) as GameObject;
+			GameObject tempObj = Instantiate(m_flowerPrefab);
 			
 			float tempY = m_ten.transform.Find("TransparentUp").position.y + m_tY / 2 - (m_tY / 2 / 3 / 2 + 0.15f);
 			
@@ -646,7 +646,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 			
 			if(i == 0 && m_currentLevel != 1)
 			{
-				m_addendTenNum = Instantiate(m_textPrefab) as GameObject;
+				m_addendTenNum = Instantiate(m_textPrefab);
 				
 				m_addendTenNum.transform.SetParent(m_removeParent.transform);
 				
@@ -658,7 +658,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		
 		for(int i = 0 ; i < m_augendTen[m_currentTest] ; i++)
 		{
-			GameObject tempObj = Instantiate(m_flowerPrefab) as GameObject;
+			GameObject tempObj = Instantiate(m_flowerPrefab);
 			
 			float tempY = m_ten.transform.Find("TransparentUp").position.y - (m_tY / 2 / 3 / 2 + 0.15f);
 			
@@ -681,7 +681,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 			
 			if(i == 0 && m_currentLevel != 1)
 			{
-				m_augendTenNum = Instantiate(m_textPrefab) as GameObject;
+				m_augendTenNum = Instantiate(m_textPrefab);
 				
 				m_augendTenNum.transform.SetParent(m_removeParent.transform);
 				
@@ -697,7 +697,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		{
 			for(int i = 0 ; i < m_addendHundred[m_currentTest] ; i++)
 			{
-				GameObject tempObj = Instantiate(m_flowerBindPrefab) as GameObject;
+				GameObject tempObj = Instantiate(m_flowerBindPrefab);
 				
 				float tempY = m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2 - (m_hY / 2 / 3 / 2 + 0.15f);
 				
@@ -720,7 +720,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 				
 				if(i == 0 && m_currentLevel != 1)
 				{
-					m_addendHundredNum = Instantiate(m_textPrefab) as GameObject;
+					m_addendHundredNum = Instantiate(m_textPrefab);
 					
 					m_addendHundredNum.transform.SetParent(m_removeParent.transform);
 					
@@ -732,7 +732,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 			
 			for(int i = 0 ; i < m_augendHundred[m_currentTest] ; i++)
 			{
-				GameObject tempObj = Instantiate(m_flowerBindPrefab) as GameObject;
+				GameObject tempObj = Instantiate(m_flowerBindPrefab);
 				
 				float tempY = m_hundred.transform.Find("TransparentUp").position.y - (m_hY / 2 / 3 / 2 + 0.15f);
 				
@@ -755,7 +755,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 				
 				if(i == 0 && m_currentLevel != 1)
 				{
-					m_augendHundredNum = Instantiate(m_textPrefab) as GameObject;
+					m_augendHundredNum = Instantiate(m_textPrefab);
 					
 					m_augendHundredNum.transform.SetParent(m_removeParent.transform);
 					
@@ -1081,7 +1081,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 					m_one.transform.Find("Flower").Find(i.ToString()).gameObject.SetActive(false);
 				}
 				
-				m_addendTenArray.Add(Instantiate(m_flowerPrefab) as GameObject);
+				m_addendTenArray.Add(Instantiate(m_flowerPrefab));
 				
 				m_addendTenArray[m_addendTenArray.Count - 1].transform.position = m_one.transform.Find("pos").position;
 				
@@ -1122,7 +1122,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 				
 				// Same as composing ten, one column up: a bound flower is made at the tens Down
 				// marker and tracked as a carry in m_addendHundredArray.
-				m_addendHundredArray.Add(Instantiate(m_flowerBindPrefab) as GameObject);
+				m_addendHundredArray.Add(Instantiate(m_flowerBindPrefab));
 				
 				m_addendHundredArray[m_addendHundredArray.Count - 1].transform.position = m_ten.transform.Find("Down").position;
 				
@@ -1469,7 +1469,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 			// outline where each flower came from.
 			m_addendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
 			
-			m_moveFlowerArray.Add(Instantiate(m_addendOneArray[i]) as GameObject);
+			m_moveFlowerArray.Add(Instantiate(m_addendOneArray[i]));
 			
 			m_addendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 			
@@ -1480,7 +1480,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		{
 			m_augendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
 			
-			m_moveFlowerArray.Add(Instantiate(m_augendOneArray[i]) as GameObject);
+			m_moveFlowerArray.Add(Instantiate(m_augendOneArray[i]));
 			
 			m_augendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 			
@@ -1708,7 +1708,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		{
 			m_addendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
 			
-			m_moveFlowerArray.Add(Instantiate(m_addendTenArray[i]) as GameObject);
+			m_moveFlowerArray.Add(Instantiate(m_addendTenArray[i]));
 			
 			m_addendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 			
@@ -1719,7 +1719,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		{
 			m_augendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
 			
-			m_moveFlowerArray.Add(Instantiate(m_augendTenArray[i]) as GameObject);
+			m_moveFlowerArray.Add(Instantiate(m_augendTenArray[i]));
 			
 			m_augendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 			
@@ -1938,7 +1938,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		{
 			m_addendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
 			
-			m_moveFlowerArray.Add(Instantiate(m_addendHundredArray[i]) as GameObject);
+			m_moveFlowerArray.Add(Instantiate(m_addendHundredArray[i]));
 			
 			m_addendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 			
@@ -1949,7 +1949,7 @@ public class RegroupingWithMultiplersAdditionManager : SectionManager
 		{
 			m_augendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
 			
-			m_moveFlowerArray.Add(Instantiate(m_augendHundredArray[i]) as GameObject);
+			m_moveFlowerArray.Add(Instantiate(m_augendHundredArray[i]));
 			
 			m_augendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
 			
