@@ -309,7 +309,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 	{
 		if (m_walkingPath == null)
 		{
-			m_walkingPath = (GameObject)Instantiate(m_walkingPathPrefab);
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 		}
 		else
 		{
@@ -318,15 +318,15 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 		ChangeiOSConfirmButton(false);
 
 		// BackGround.
-		m_backGround = (GameObject)Instantiate(m_backGroundPrefab);
+		m_backGround = Instantiate(m_backGroundPrefab);
 		m_backGround.name = "BackGround";
 
 		// FixedParent.
 		m_fixedParent = new GameObject("Parent");
 
-		m_hundred = (GameObject)Instantiate(m_hundredPrefab);
-		m_ten = (GameObject)Instantiate(m_tenPrefab);
-		m_one = (GameObject)Instantiate(m_onePrefab);
+		m_hundred = Instantiate(m_hundredPrefab);
+		m_ten = Instantiate(m_tenPrefab);
+		m_one = Instantiate(m_onePrefab);
 
 		// Only the ones column starts with its answer controls visible. The tens and hundreds are
 		// switched on as columns are finished.
@@ -351,8 +351,8 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 		m_ten.transform.SetParent(m_fixedParent.transform);
 		m_one.transform.SetParent(m_fixedParent.transform);
 
-		m_line = (GameObject)Instantiate(m_linePrefab);
-		m_subSign = (GameObject)Instantiate(m_subPrefab);
+		m_line = Instantiate(m_linePrefab);
+		m_subSign = Instantiate(m_subPrefab);
 
 		// This is the y halfway between the bottom of the ones column's upper area and the top of
 		// its lower area. The rule line sits in that gap, and the minus sign is placed 1 unit
@@ -384,11 +384,11 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 		m_line.transform.SetParent(m_fixedParent.transform);
 		m_subSign.transform.SetParent(m_fixedParent.transform);
 
-		m_tips = (GameObject)Instantiate(m_tipsPrefab);
+		m_tips = Instantiate(m_tipsPrefab);
 		m_tips.transform.SetParent(m_fixedParent.transform);
 		m_tips.SetActive(false);
 
-		m_composeTen = (GameObject)Instantiate(m_composeTenPrefab);
+		m_composeTen = Instantiate(m_composeTenPrefab);
 		m_composeTen.name = "ComposeTen";
 		m_composeTen.AddComponent<BoxCollider2D>();
 		m_composeTen.AddComponent<OnMouseAction>();
@@ -396,7 +396,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 			m_one.transform.Find("TransparentUp").position.y + m_oY / 2.0f + m_composeTen.GetComponent<Renderer>().bounds.size.y / 2.0f + 0.1f, 0.0f);
 		m_composeTen.transform.SetParent(m_fixedParent.transform);
 
-		m_composeHundred = (GameObject)Instantiate(m_composeHundredPrefab);
+		m_composeHundred = Instantiate(m_composeHundredPrefab);
 		m_composeHundred.name = "ComposeHundred";
 		// The hundreds compose button only gets a collider and a mouse handler above level 0. At
 		// level 0 it can be shown but never clicked.
@@ -410,7 +410,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 		m_composeHundred.transform.SetParent(m_fixedParent.transform);
 		m_composeHundred.SetActive(false);
 
-		m_composeThousand = (GameObject)Instantiate(m_composeThousandPrefab);
+		m_composeThousand = Instantiate(m_composeThousandPrefab);
 		m_composeThousand.name = "ComposeThousand";
 		m_composeThousand.transform.position = new Vector3(m_hundred.transform.position.x - m_hX / 2.0f,
 			m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2.0f + m_composeThousand.GetComponent<Renderer>().bounds.size.y / 2.0f + 0.1f, 0.0f);
@@ -426,7 +426,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 		// with the first piece, so a digit of 0 leaves no label.
 		for (int i = 0; i < m_addendOne[m_currentTest]; i++)
 		{
-			Inset = (GameObject)Instantiate(m_petalPrefab);
+			Inset = Instantiate(m_petalPrefab);
 			float myY = m_one.transform.Find("TransparentUp").position.y + m_oY / 2.0f - m_oY / 2.0f / 2.0f / 2.0f - Inset.GetComponent<Renderer>().bounds.size.y / 2.0f + 0.1f;
 			float myX = m_one.transform.Find("TransparentUp").position.x;
 			Inset.transform.position = new Vector3(myX, myY, 0.0f);
@@ -438,7 +438,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 			if (i == 0)
 			{
 				// AddendOneNum
-				m_addendOneNum = (GameObject)Instantiate(m_textPrefab);
+				m_addendOneNum = Instantiate(m_textPrefab);
 				m_addendOneNum.transform.SetParent(m_removeParent.transform);
 				m_addendOneNum.GetComponent<TextMesh>().text = m_addendOne[m_currentTest].ToString();
 				m_addendOneNum.transform.position = new Vector3(Inset.transform.position.x - Inset.GetComponent<Renderer>().bounds.size.x * 1.2f + 0.3f,
@@ -448,7 +448,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 
 		for (int i = 0; i < m_augendOne[m_currentTest]; i++)
 		{
-			Inset = (GameObject)Instantiate(m_petalPrefab);
+			Inset = Instantiate(m_petalPrefab);
 			float myY = m_one.transform.Find("TransparentUp").position.y - m_oY / 2.0f / 2.0f / 2.0f - Inset.GetComponent<Renderer>().bounds.size.y / 2.0f;
 			float myX = m_one.transform.Find("TransparentUp").position.x;
 			Inset.transform.position = new Vector3(myX, myY, 0.0f);
@@ -460,7 +460,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 			if (i == 0)
 			{
 				// AugendOneNum
-				m_augendOneNum = (GameObject)Instantiate(m_textPrefab);
+				m_augendOneNum = Instantiate(m_textPrefab);
 				m_augendOneNum.transform.SetParent(m_removeParent.transform);
 				m_augendOneNum.GetComponent<TextMesh>().text = m_augendOne[m_currentTest].ToString();
 				m_augendOneNum.transform.position = new Vector3(Inset.transform.position.x - Inset.GetComponent<Renderer>().bounds.size.x * 1.2f + 0.3f,
@@ -470,7 +470,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 
 		for (int i = 0; i < m_addendTen[m_currentTest]; i++)
 		{
-			Inset = (GameObject)Instantiate(m_flowerPrefab);
+			Inset = Instantiate(m_flowerPrefab);
 			float myY = m_ten.transform.Find("TransparentUp").position.y + m_tY / 2.0f - (m_tY / 2.0f / 3.0f / 2.0f + 0.15f);
 			float myX = m_ten.transform.Find("TransparentUp").position.x + 0.25f;
 			Inset.transform.position = new Vector3(myX, myY, 0.0f);
@@ -482,7 +482,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 			if (i == 0)
 			{
 				// AddendTenNum
-				m_addendTenNum = (GameObject)Instantiate(m_textPrefab);
+				m_addendTenNum = Instantiate(m_textPrefab);
 				m_addendTenNum.transform.SetParent(m_removeParent.transform);
 				m_addendTenNum.GetComponent<TextMesh>().text = m_addendTen[m_currentTest].ToString();
 				m_addendTenNum.transform.position = new Vector3(Inset.transform.position.x - Inset.GetComponent<Renderer>().bounds.size.x / 1.65f,
@@ -492,7 +492,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 
 		for (int i = 0; i < m_augendTen[m_currentTest]; i++)
 		{
-			Inset = (GameObject)Instantiate(m_flowerPrefab);
+			Inset = Instantiate(m_flowerPrefab);
 			float myY = m_ten.transform.Find("TransparentUp").position.y - (m_tY / 2.0f / 3.0f / 2.0f + 0.15f);
 			float myX = m_ten.transform.Find("TransparentUp").position.x + 0.25f;
 			Inset.transform.position = new Vector3(myX, myY, 0.0f);
@@ -504,7 +504,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 			if (i == 0)
 			{
 				// AugendTenNum
-				m_augendTenNum = (GameObject)Instantiate(m_textPrefab);
+				m_augendTenNum = Instantiate(m_textPrefab);
 				m_augendTenNum.transform.SetParent(m_removeParent.transform);
 				m_augendTenNum.GetComponent<TextMesh>().text = m_augendTen[m_currentTest].ToString();
 				m_augendTenNum.transform.position = new Vector3(Inset.transform.position.x - Inset.GetComponent<Renderer>().bounds.size.x / 1.65f,
@@ -516,7 +516,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 		{
 			for (int i = 0; i < m_addendHundred[m_currentTest]; i++)
 			{
-				Inset = (GameObject)Instantiate(m_flowerBindPrefab);
+				Inset = Instantiate(m_flowerBindPrefab);
 				float myY = m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2.0f - (m_hY / 2.0f / 3.0f / 2.0f + 0.15f) - 0.25f;
 				float myX = m_hundred.transform.Find("TransparentUp").position.x;
 				Inset.transform.position = new Vector3(myX, myY + 0.2f, 0.0f);
@@ -528,7 +528,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 				if (i == 0)
 				{
 					// AddendHundredNum
-					m_addendHundredNum = (GameObject)Instantiate(m_textPrefab);
+					m_addendHundredNum = Instantiate(m_textPrefab);
 					m_addendHundredNum.transform.SetParent(m_removeParent.transform);
 					m_addendHundredNum.GetComponent<TextMesh>().text = m_addendHundred[m_currentTest].ToString();
 					m_addendHundredNum.transform.position = new Vector3(Inset.transform.position.x - Inset.GetComponent<Renderer>().bounds.size.x / 1.25f,
@@ -538,7 +538,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 
 			for (int i = 0; i < m_augendHundred[m_currentTest]; i++)
 			{
-				Inset = (GameObject)Instantiate(m_flowerBindPrefab);
+				Inset = Instantiate(m_flowerBindPrefab);
 				float myY = m_hundred.transform.Find("TransparentUp").position.y - (m_hY / 2.0f / 3.0f / 2.0f + 0.15f) - 0.25f;
 				float myX = m_hundred.transform.Find("TransparentUp").position.x;
 				Inset.transform.position = new Vector3(myX, myY + 0.2f, 0.0f);
@@ -550,7 +550,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 				if (i == 0)
 				{
 					// AugendHundredNum
-					m_augendHundredNum = (GameObject)Instantiate(m_textPrefab);
+					m_augendHundredNum = Instantiate(m_textPrefab);
 					m_augendHundredNum.transform.SetParent(m_removeParent.transform);
 					m_augendHundredNum.GetComponent<TextMesh>().text = m_augendHundred[m_currentTest].ToString();
 					m_augendHundredNum.transform.position = new Vector3(Inset.transform.position.x - Inset.GetComponent<Renderer>().bounds.size.x / 1.25f,
@@ -694,7 +694,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 						m_composeHundred.SetActive(true);
 						m_composeTen.GetComponent<BoxCollider2D>().enabled = false;
 						m_composeHundred.GetComponent<BoxCollider2D>().enabled = false;
-						m_flowerIsZero = (GameObject)Instantiate(m_flowerIsZeroPrefab);
+						m_flowerIsZero = Instantiate(m_flowerIsZeroPrefab);
 						m_flowerIsZero.transform.position = new Vector3(m_ten.transform.Find("TransparentUp").position.x, m_ten.transform.Find("TransparentUp").position.y * 2.0f - 0.5f, 0.0f);
 						m_flowerIsZero.transform.Find("FlowerIsZero").position = new Vector3(m_ten.transform.Find("TransparentUp").position.x + 0.5f, m_ten.transform.Find("TransparentUp").position.y * 2.0f, 0.0f);
 						iTween.MoveTo(m_flowerIsZero.transform.Find("FlowerIsZero").gameObject, iTween.Hash("x", m_ten.transform.Find("TransparentUp").position.x, "y", m_ten.transform.Find("TransparentUp").position.y * 2.0f - 0.5f,
@@ -728,7 +728,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 					{
 						m_composeHundred.SetActive(true);
 						m_composeHundred.GetComponent<BoxCollider2D>().enabled = false;
-						m_hundredFlowerIsZero = (GameObject)Instantiate(m_hundredFlowerIsZeroPrefab);
+						m_hundredFlowerIsZero = Instantiate(m_hundredFlowerIsZeroPrefab);
 						m_hundredFlowerIsZero.transform.position = new Vector3(m_hundred.transform.Find("TransparentUp").position.x, m_hundred.transform.Find("TransparentUp").position.y * 2.0f, 0.0f);
 						m_hundredFlowerIsZero.transform.Find("HundredFlowerIsZero").position = new Vector3(m_hundred.transform.Find("TransparentUp").position.x + 0.5f, m_hundred.transform.Find("TransparentUp").position.y * 2.0f + 0.5f, 0.0f);
 						iTween.MoveTo(m_hundredFlowerIsZero.transform.Find("HundredFlowerIsZero").gameObject, iTween.Hash("x", m_hundred.transform.Find("TransparentUp").position.x, "y", m_hundred.transform.Find("TransparentUp").position.y * 2.0f,
@@ -1206,7 +1206,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 			GameObject Inset;
 			for (int i = 0; i < 10; i++)
 			{
-				Inset = (GameObject)Instantiate(m_petalPrefab);
+				Inset = Instantiate(m_petalPrefab);
 				float myY = m_one.transform.Find("TransparentUp").position.y + m_oY / 2.0f - m_oY / 2.0f / 2.0f / 2.0f - Inset.GetComponent<Renderer>().bounds.size.y / 2.0f + 0.1f;
 				float myX = m_one.transform.Find("TransparentUp").position.x;
 				Inset.transform.position = new Vector3(myX, myY, 0.0f);
@@ -1243,7 +1243,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 			GameObject Inset;
 			for (int i = 0; i < 10; i++)
 			{
-				Inset = (GameObject)Instantiate(m_flowerPrefab);
+				Inset = Instantiate(m_flowerPrefab);
 				// Set the position.
 				float myY = m_ten.transform.Find("TransparentUp").position.y + m_tY / 2.0f - (m_tY / 2.0f / 3.0f / 2.0f + 0.15f);
 				float myX = m_ten.transform.Find("TransparentUp").position.x + 0.25f;
@@ -1285,7 +1285,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 			// Compose ten petals to addendOne.
 			for (int i = 0; i < 10; i++)
 			{
-				Inset = (GameObject)Instantiate(m_petalPrefab);
+				Inset = Instantiate(m_petalPrefab);
 				// Set the position.
 				Inset.transform.position = m_addendTenArray[m_addendTenArray.Count - 1].transform.position;
 				// Set the rotation.
@@ -1389,7 +1389,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 			// Compose ten flowers to addendTen.
 			for (int i = 0; i < 10; i++)
 			{
-				Inset = (GameObject)Instantiate(m_flowerPrefab);
+				Inset = Instantiate(m_flowerPrefab);
 				// Set the position.
 				Inset.transform.position = m_addendHundredArray[m_addendHundredArray.Count - 1].transform.position;
 				// Set the size.
@@ -2194,7 +2194,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 					              iTween.Hash("x", m_ten.transform.position.x + 0.2f, "y", m_ten.transform.Find("TransparentUp").position.y + m_tY / 2.0f + 0.5f, "easeType", "linear", "time", 0.5));
 					yield return new WaitForSeconds(0.5f);
 
-					m_OneFlowerToZero = (GameObject)Instantiate(m_OneFlowerToZeroPrefab);
+					m_OneFlowerToZero = Instantiate(m_OneFlowerToZeroPrefab);
 					m_OneFlowerToZero.transform.position = new Vector3(m_ten.transform.position.x, m_ten.transform.Find("TransparentUp").position.y + m_tY / 2.0f - 0.5f, 0.0f);
 					for (int i = 0; i < 6; i++)
 					{
@@ -2248,7 +2248,7 @@ public class RegroupingWithMultiplersSubtractionManager : SectionManager
 				              iTween.Hash("x", m_hundred.transform.position.x + 0.2f, "y", m_hundred.transform.Find("TransparentUp").position.y + m_tY / 2.0f + 0.5f, "easeType", "linear", "time", 0.5));
 				yield return new WaitForSeconds(0.5f);
 
-				m_OneFlowerToZero = (GameObject)Instantiate(m_OneFlowerToZeroPrefab);
+				m_OneFlowerToZero = Instantiate(m_OneFlowerToZeroPrefab);
 				m_OneFlowerToZero.transform.position = new Vector3(m_hundred.transform.position.x, m_hundred.transform.Find("TransparentUp").position.y + m_tY / 2.0f - 0.5f, 0.0f);
 				for (int i = 0; i < 6; i++)
 				{
