@@ -203,11 +203,11 @@ public class RepeatedExpressionsManager : SectionManager
             m_NumbersIst.Add(PrefabNumberTarget.gameObject);
         }
 
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "Ground";
         m_Ground.transform.position = new Vector3(0f, -topLine + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0f);
 
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGotPrefab";
         m_FunctionGot.transform.position = Vector3.zero;
 
@@ -515,14 +515,14 @@ public class RepeatedExpressionsManager : SectionManager
 
     void InitBackgroundPaper()
     {
-        m_BackgroundPaper = Instantiate(m_BackgroundPaperPrefab) as GameObject;
+        m_BackgroundPaper = Instantiate(m_BackgroundPaperPrefab);
         m_BackgroundPaper.transform.position = m_BackgroundPaperGoalDot.transform.position;
         m_BackgroundPaper.name = "BackgroundPaper";
     }
 
     void InitPanel()
     {
-        m_Panel = Instantiate(m_PanelPrefab) as GameObject;
+        m_Panel = Instantiate(m_PanelPrefab);
         m_Panel.transform.parent = m_PanelGroup.transform;
         m_Panel.transform.localPosition = m_PanelGoalDot.transform.position;
         m_Panel.name = "Panel";
@@ -533,21 +533,21 @@ public class RepeatedExpressionsManager : SectionManager
         #region 静止显示
 
         #region 第一个数字
-        m_PanelFristNumbers = Instantiate(m_NumbersIst[m_fristNumbers[m_currentTest]]) as GameObject;
+        m_PanelFristNumbers = Instantiate(m_NumbersIst[m_fristNumbers[m_currentTest]]);
         m_PanelFristNumbers.name = "PanelFristNumbers";
         m_PanelFristNumbers.transform.parent = m_PanelGroup.transform;
         m_PanelFristNumbers.transform.localPosition = m_FristNumGoalDot.transform.position;
         m_PanelFristNumbers.transform.Find("Target").gameObject.SetActive(true);
         #endregion
         #region 第二个数字
-        m_PanelSecondNumbers = Instantiate(m_NumbersIst[m_secondNumbers[m_currentTest]]) as GameObject;
+        m_PanelSecondNumbers = Instantiate(m_NumbersIst[m_secondNumbers[m_currentTest]]);
         m_PanelSecondNumbers.name = "PanelSecondNumbers";
         m_PanelSecondNumbers.transform.parent = m_PanelGroup.transform;
         m_PanelSecondNumbers.transform.localPosition = m_SecondNumGoalDot.transform.position;
         m_PanelSecondNumbers.transform.Find("Target").gameObject.SetActive(true);
         #endregion
         #region 操作符
-        m_PanelOperator = Instantiate(m_OperatorPrefab) as GameObject;
+        m_PanelOperator = Instantiate(m_OperatorPrefab);
         m_PanelOperator.name = "PanelOperator";
         m_PanelOperator.transform.parent = m_PanelGroup.transform;
         m_PanelOperator.transform.Find("Mul").gameObject.SetActive(true);
@@ -557,14 +557,14 @@ public class RepeatedExpressionsManager : SectionManager
         #endregion
         #region 可移动数字
         #region 第一个数字
-        m_MovePanelFristNumbers = Instantiate(m_NumbersIst[m_fristNumbers[m_currentTest]]) as GameObject;
+        m_MovePanelFristNumbers = Instantiate(m_NumbersIst[m_fristNumbers[m_currentTest]]);
         m_MovePanelFristNumbers.name = "MovePanelFristNumbers";
         m_MovePanelFristNumbers.transform.parent = m_PanelGroup.transform;
         m_MovePanelFristNumbers.transform.localPosition = m_FristNumGoalDot.transform.position;
         m_MovePanelFristNumbers.transform.Find("Rim").gameObject.SetActive(true);
         #endregion
         #region 第二个数字
-        m_MovePanelSecondNumbers = Instantiate(m_NumbersIst[m_secondNumbers[m_currentTest]]) as GameObject;
+        m_MovePanelSecondNumbers = Instantiate(m_NumbersIst[m_secondNumbers[m_currentTest]]);
         m_MovePanelSecondNumbers.name = "MovePanelSecondNumbers";
         m_MovePanelSecondNumbers.transform.parent = m_PanelGroup.transform;
         m_MovePanelSecondNumbers.transform.localPosition = m_SecondNumGoalDot.transform.position;
@@ -572,7 +572,7 @@ public class RepeatedExpressionsManager : SectionManager
 
         #endregion
         #region 操作符
-        m_MovePanelOperator = Instantiate(m_OperatorPrefab) as GameObject;
+        m_MovePanelOperator = Instantiate(m_OperatorPrefab);
         m_MovePanelOperator.name = "MovePanelOperator";
         m_MovePanelOperator.transform.parent = m_PanelGroup.transform;
         m_MovePanelOperator.transform.Find("Mul").gameObject.SetActive(true);
@@ -590,7 +590,7 @@ public class RepeatedExpressionsManager : SectionManager
     {
         for (int i = 0; i < NumType; i++)
         {
-            m_Operator = Instantiate(m_OperatorPrefab) as GameObject;
+            m_Operator = Instantiate(m_OperatorPrefab);
             m_Operator.transform.parent = m_OperatorGroup.transform;
             m_Operator.name = i.ToString();
             m_Operator.transform.localPosition = OperatorPos.transform.position;
@@ -617,7 +617,7 @@ public class RepeatedExpressionsManager : SectionManager
     {
         for (int i = 0; i < Num; i++)
         {
-            m_FillOperatorTargetPanel = Instantiate(m_FillOperatorTargetPanelPrefab) as GameObject;
+            m_FillOperatorTargetPanel = Instantiate(m_FillOperatorTargetPanelPrefab);
             m_FillOperatorTargetPanel.transform.parent = m_OperatorGroup.transform;
             m_FillOperatorTargetPanel.name = i.ToString();
             m_FillOperatorTargetPanel.transform.localPosition = OperatorPos.transform.position;
@@ -634,7 +634,7 @@ public class RepeatedExpressionsManager : SectionManager
     {
         for (int i = 0; i < Num; i++)
         {
-            m_Numbers = Instantiate(TargetObj) as GameObject;
+            m_Numbers = Instantiate(TargetObj);
             m_Numbers.transform.parent = m_NumberTargetGroup.transform;
             m_Numbers.name = "NumberTarget";
             m_Numbers.transform.localPosition = TargetPos.transform.position;
@@ -654,7 +654,7 @@ public class RepeatedExpressionsManager : SectionManager
     {
         for (int i = 0; i < Num; i++)
         {
-            m_FillNumberTargetPanel = Instantiate(m_FillNumberTargetPanelPrefab) as GameObject;
+            m_FillNumberTargetPanel = Instantiate(m_FillNumberTargetPanelPrefab);
             m_FillNumberTargetPanel.transform.parent = m_NumberTargetGroup.transform;
             m_FillNumberTargetPanel.name = i.ToString();
             m_FillNumberTargetPanel.transform.localPosition = TargetPos.transform.position;
@@ -688,7 +688,7 @@ public class RepeatedExpressionsManager : SectionManager
     {
         for (int i = 0; i < 2; i++)
         {
-            m_SelectButton = Instantiate(m_SelectButtonPrefab) as GameObject;
+            m_SelectButton = Instantiate(m_SelectButtonPrefab);
             m_SelectButton.transform.parent = m_SelectButtonGroup.transform;
             m_SelectButton.transform.localPosition = m_SelectButtonGoalDot.transform.position;
             m_SelectButton.AddComponent<OnMouseAction>();
@@ -701,7 +701,7 @@ public class RepeatedExpressionsManager : SectionManager
                 m_SelectButton.name = m_SelectButtonNumIst[m_btnTexts[m_currentTest][i]].ToString();
                 // m_NumbersIst is indexed by a number's value, so its children must stay in value
                 // order in the prefab.
-                m_Numbers = Instantiate(m_NumbersIst[m_SelectButtonNumIst[m_btnTexts[m_currentTest][i]]]) as GameObject;
+                m_Numbers = Instantiate(m_NumbersIst[m_SelectButtonNumIst[m_btnTexts[m_currentTest][i]]]);
                 m_Numbers.transform.parent = m_SelectButton.transform.Find("Target");
                 m_Numbers.name = m_SelectButtonNumIst[m_btnTexts[m_currentTest][i]].ToString();
                 m_Numbers.transform.localPosition = Vector3.zero;
@@ -715,7 +715,7 @@ public class RepeatedExpressionsManager : SectionManager
 
                 m_SelectButton.name = m_SelectButtonNumIst[m_btnTexts[m_currentTest][i]].ToString();
 				
-                m_Operator = Instantiate(m_OperatorPrefab) as GameObject;  
+                m_Operator = Instantiate(m_OperatorPrefab);  
                 m_Operator.transform.parent = m_SelectButton.transform.Find("Target");
                 m_Operator.transform.localPosition = Vector3.zero;
 
