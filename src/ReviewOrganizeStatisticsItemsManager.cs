@@ -143,7 +143,7 @@ public class ReviewOrganizeStatisticsItemsManager : SectionManager {
 		m_currentTestIsCorrect = true;
 		
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_BK.GetComponent<SpriteRenderer> ().sprite;
-		GameObject temp = Instantiate (m_BK1) as GameObject;
+		GameObject temp = Instantiate (m_BK1);
 		temp.transform.position = new Vector3 (0f, 5.6f, 0f);
 	}
 	
@@ -161,7 +161,7 @@ public class ReviewOrganizeStatisticsItemsManager : SectionManager {
 
 		GameObject temp = null;
 		if (!m_grid) {
-			m_grid = Instantiate (m_gridPrefab) as GameObject;
+			m_grid = Instantiate (m_gridPrefab);
 			m_grid.transform.position = new Vector3 (0f, 2.5f);
 
 			float x1 = m_grid.GetComponent<Renderer>().bounds.size.x / 2f;
@@ -173,7 +173,7 @@ public class ReviewOrganizeStatisticsItemsManager : SectionManager {
 			// 2 data columns, one per picture kind.
 			float w1 = (x1 - m_grid.transform.Find ("line1").position.x) / (m_currentLevel + 2);
 			for(int i = 0;i < m_currentLevel + 1;i ++) {
-				temp = Instantiate (m_grid.transform.Find ("line1").gameObject) as GameObject;
+				temp = Instantiate (m_grid.transform.Find ("line1").gameObject);
 				temp.transform.SetParent(m_grid.transform);
 				temp.name = "line" + (i + 2);
 				temp.transform.position = new Vector3 (m_grid.transform.Find ("line1").position.x + (i + 1) * w1, m_grid.transform.Find ("line1").position.y, 0f);
@@ -184,7 +184,7 @@ public class ReviewOrganizeStatisticsItemsManager : SectionManager {
 		
 		int tempT = 0;
 		for (int i = 0; i < m_Num [m_currentTest].Length; i++) {
-			m_inputBox.Add(Instantiate (m_inputBoxPrefab) as GameObject);
+			m_inputBox.Add(Instantiate (m_inputBoxPrefab));
 			// The box's name holds the real count. The chosen count is kept separately in its
 			// "text" child.
 			m_inputBox[i].name = m_Num1 [m_currentTest] [i].ToString ();
@@ -201,7 +201,7 @@ public class ReviewOrganizeStatisticsItemsManager : SectionManager {
 				m_inputBox[i].transform.Find ("input").Find ("index").position = new Vector3 (m_inputBox[i].transform.position.x, m_inputBox[i].transform.Find ("input").Find ("index").position.y);
 			}
 			
-			temp = Instantiate (m_SCPrefab.transform.Find ((m_Num [m_currentTest] [i]).ToString ()).gameObject) as GameObject;
+			temp = Instantiate (m_SCPrefab.transform.Find ((m_Num [m_currentTest] [i]).ToString ()).gameObject);
 			temp.transform.localScale = new Vector3 (0.75f, 0.75f);
 			temp.transform.SetParent(m_parent.transform);
 			temp.transform.position = new Vector3 (m_grid.transform.Find ("line" + (i + 1)).position.x + w2, m_grid.transform.Find ("1_text1").position.y);
@@ -209,7 +209,7 @@ public class ReviewOrganizeStatisticsItemsManager : SectionManager {
 			temp.GetComponent<SpriteRenderer>().sortingOrder = 6;
 			m_objNum.Add(new List<GameObject>());
 			for(int j = 0;j < m_Num1[m_currentTest][i];j++){
-				temp = Instantiate (m_SCPrefab.transform.Find ((m_Num [m_currentTest] [i]).ToString ()).gameObject) as GameObject;
+				temp = Instantiate (m_SCPrefab.transform.Find ((m_Num [m_currentTest] [i]).ToString ()).gameObject);
 				temp.name = m_Num [m_currentTest] [i].ToString();
 				temp.transform.SetParent(m_parent.transform);
 				if(m_currentLevel > 1){
@@ -399,7 +399,7 @@ public class ReviewOrganizeStatisticsItemsManager : SectionManager {
 				// The answered count is shown as copies of the column's first real picture, spaced
 				// 1.15 apart under the box. Copies that would run past x = ±6 are shifted back
 				// inside.
-				moveObj.Add(Instantiate(m_objNum[j][0])as GameObject);
+				moveObj.Add(Instantiate(m_objNum[j][0]));
 				moveObj[i].transform.SetParent(m_parent.transform);
 				moveObj[i].transform.localScale = new Vector3(0.75f,0.75f,0.75f);
 				moveObj[i].transform.position = new Vector3(m_inputBox[j].transform.position.x - 1.15f * (T - 1)/2f + 1.15f * i,m_inputBox[j].transform.position.y - 1.6f);
