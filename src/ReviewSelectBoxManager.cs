@@ -122,7 +122,7 @@ public class ReviewSelectBoxManager : SectionManager {
 
 	override protected void InitGameVariables(){
 		m_currentLevel = GameController.Instance.currentLevel;
-		m_bgForMenu = Instantiate (m_bgForMenuPrefab) as GameObject;
+		m_bgForMenu = Instantiate (m_bgForMenuPrefab);
 
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_BGPrefab;
 
@@ -187,10 +187,10 @@ public class ReviewSelectBoxManager : SectionManager {
 		ChangeiOSConfirmButton (false);
 		GameObject.Find ("Background").transform.GetComponent<SpriteRenderer> ().sprite = m_BGPrefab;
 		p_player.transform.position = new Vector3(p_player.transform.position.x, -4.3f, 0f);
-		m_bg = Instantiate (m_bgPrefab) as GameObject;
+		m_bg = Instantiate (m_bgPrefab);
 		m_bg.name = "Bg";
 
-		m_choiceBorder = Instantiate (m_choiceBorderPrefab) as GameObject;
+		m_choiceBorder = Instantiate (m_choiceBorderPrefab);
 		m_choiceBorder.name = "ChoiceBorder";
 		// Multiplication layout. The multiplier stays blank until the child picks one.
 		if (m_currentLevel == 0 || (m_currentLevel == 2 && m_currentTest % 2 == 0) || (m_currentLevel == 3 && m_currentTest % 2 == 0)) {
@@ -510,7 +510,7 @@ public class ReviewSelectBoxManager : SectionManager {
 		m_parent = new GameObject ("Parent");
 		for (int j = 0; j < m_multDNum [m_currentTest]; j++) {
 			for (int i = 0; i < m_tempNum; i++) {
-				m_square = Instantiate (m_squarePrefab) as GameObject;
+				m_square = Instantiate (m_squarePrefab);
 				m_square.name = i.ToString ();
 				// Centres a row of m_tempNum squares around x = 0. Integer division keeps odd
 				// counts symmetric with the middle square at 0; the 0.375 offset shifts even
@@ -731,7 +731,7 @@ public class ReviewSelectBoxManager : SectionManager {
 		float m_squareWidth = m_squarePrefab.GetComponent<Renderer> ().bounds.size.x;
 		m_parent = new GameObject ("Parent");
 		for (int i = 0; i < m_divisorNum [m_currentTest]; i++) {
-			m_square = Instantiate (m_squarePrefab) as GameObject;
+			m_square = Instantiate (m_squarePrefab);
 			m_square.name = i.ToString ();
 			if (m_divisorNum [m_currentTest] % 2 == 0) {
 				m_square.transform.position = new Vector3 (-m_divisorNum [m_currentTest] / 2 * (m_squareWidth + 0.05f) + 0.375f + i * (m_squareWidth + 0.05f), -4f, 0f);
@@ -838,7 +838,7 @@ public class ReviewSelectBoxManager : SectionManager {
 		// flies to the position of template square j % quotient, so the groups stack into a single
 		// row.
 		for (int i = 0; i < m_divisorNum[m_currentTest] / m_diviendNum[m_currentTest]; i++) {
-			m_square = Instantiate (m_squarePrefab) as GameObject;
+			m_square = Instantiate (m_squarePrefab);
 			m_square.name = i.ToString();
 			if (m_divisorNum[m_currentTest] / m_diviendNum[m_currentTest] % 2 == 0) {
 				m_square.transform.position = new Vector3(-(m_divisorNum[m_currentTest] / m_diviendNum[m_currentTest]) / 2 * (m_squareWidth + 0.05f) + 0.375f + i * (m_squareWidth + 0.05f), -4f, 0f);
