@@ -428,7 +428,7 @@ public class ReviewSelectCoordinatesManager : SectionManager {
 			// The first click on two-leg levels only fixes leg one's answer and spawns a dot for
 			// leg two. The second click starts the animation.
 			if (m_inputDot.Count == 1) {
-				m_inputDot.Add (Instantiate (m_dotPrefab)as GameObject);
+				m_inputDot.Add (Instantiate (m_dotPrefab));
 				m_inputDot [m_inputDot.Count - 1].transform.SetParent (m_parent.transform);
 				m_inputDot [m_inputDot.Count - 1].transform.Find ("enter").gameObject.SetActive (true);
 				m_inputDot [m_inputDot.Count - 1].name = sender.name;
