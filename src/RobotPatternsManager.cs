@@ -106,10 +106,10 @@ public class RobotPatternsManager : SectionManager
     {
         m_parent = new GameObject("Parent");
 
-        m_renTou = Object.Instantiate(m_RenTouPrefab) as GameObject ;
+        m_renTou = Object.Instantiate(m_RenTouPrefab) ;
         m_renTou.transform.position = Vector3.zero;
         m_renTou.transform.parent = m_parent.transform; 
-        m_go = Object.Instantiate(m_goPrefab) as GameObject ;
+        m_go = Object.Instantiate(m_goPrefab) ;
         m_go.transform.position = new Vector3(-7f, -5.4f, 0f); 
         m_go.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.5f);
         m_go.transform.parent = m_parent.transform;
@@ -129,22 +129,22 @@ public class RobotPatternsManager : SectionManager
             {
                 if (i%2 == 0 )
                 {
-                    rect = Object.Instantiate(m_rect1Prefab) as GameObject;
+                    rect = Object.Instantiate(m_rect1Prefab);
                 }
                 else
                 {
-                    rect = Object.Instantiate(m_rect2Prefab) as GameObject;
+                    rect = Object.Instantiate(m_rect2Prefab);
                 }
             }
             else
             {
                 if (i%2 == 0)
                 {
-                    rect = Object.Instantiate(m_rect2Prefab) as GameObject; 
+                    rect = Object.Instantiate(m_rect2Prefab); 
                 }
                 else
                 {
-                    rect = Object.Instantiate(m_rect1Prefab) as GameObject;
+                    rect = Object.Instantiate(m_rect1Prefab);
                 }
             }
 
