@@ -203,12 +203,12 @@ public class RollingEquationsManager : SectionManager
         // Aligns the top edge of the status bar with y = 6. The ground below is aligned with y =
         // -6.
         p_statusBar.transform.position = new Vector3(0, marginY - p_statusBar.GetComponent<Renderer>().bounds.extents.y, 0);
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "GreenGround";
         m_Ground.transform.localScale = new Vector3(1, 1, 1);
         m_Ground.transform.position = new Vector3(0, -marginY + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
-        m_equation = Instantiate(m_equationPrefab) as GameObject;
+        m_equation = Instantiate(m_equationPrefab);
         m_equation.transform.position = new Vector3(-3, 3.5f, 0);
         m_equation.name = "Equation";
     }
@@ -395,7 +395,7 @@ public class RollingEquationsManager : SectionManager
 
     void InitRollingLine()
     {
-        m_rollingLine = Instantiate(m_rollingLinePrefab) as GameObject;
+        m_rollingLine = Instantiate(m_rollingLinePrefab);
         m_rollingLine.name = "RollingLine";
         m_rollingLine.transform.position = new Vector3(-7.5f, -1.5f, 0);
     }
@@ -403,7 +403,7 @@ public class RollingEquationsManager : SectionManager
     void InitBlackDot()
     {
         //gf 展示时间半圆上的小点.......................................................................
-        m_frontBlackDot = Instantiate(m_blackDotPrefab) as GameObject;
+        m_frontBlackDot = Instantiate(m_blackDotPrefab);
         // The front dot marks where the placeholder arc ends. For a hidden sum that is 5 units
         // from zero, since placeholder child 4 spans 5 units.
         if (m_randomPositions[m_currentTest] == 0)                     //和发生变化
@@ -438,7 +438,7 @@ public class RollingEquationsManager : SectionManager
         }
 
         //gf 展示时间半圆末尾多出的的小点.......................................................................
-        m_endBlackDot = Instantiate(m_blackDotPrefab) as GameObject;
+        m_endBlackDot = Instantiate(m_blackDotPrefab);
         // m_maxDot is the end of the sum arc on the number line.
         m_endBlackDot.transform.position = m_maxDot;
 
@@ -454,7 +454,7 @@ public class RollingEquationsManager : SectionManager
 
         for (int i = 0; i < m_buttonMax; i++)
         {
-            m_rollingButton = Instantiate(m_rollingButtonPrefab) as GameObject;
+            m_rollingButton = Instantiate(m_rollingButtonPrefab);
             m_rollingButton.transform.parent = m_rollingButtonGroup.transform;
             m_rollingButton.AddComponent<OnMouseAction>();                        //为按钮添加脚本
 
@@ -484,7 +484,7 @@ public class RollingEquationsManager : SectionManager
         m_zoreDot = m_rollingLine.transform.Find("Mark").position;                 //取小方块的位置--即数轴的起点0点
 
         //放置于起点   
-        m_sumArcLine = Instantiate(m_arcLinePrefab) as GameObject;
+        m_sumArcLine = Instantiate(m_arcLinePrefab);
         m_sumArcLine.transform.position = m_zoreDot;
         // The sum arc is rotated 180° about X so that it bulges on the opposite side of the line
         // from the addend arcs.
@@ -500,7 +500,7 @@ public class RollingEquationsManager : SectionManager
         m_sumArcLineIst[m_sums[m_currentTest] - 1].gameObject.SetActive(true);
         m_maxDot = new Vector3(m_zoreDot.x + m_sumArcLineIst[m_sums[m_currentTest] - 1].GetComponent<Renderer>().bounds.size.x, m_zoreDot.y, m_zoreDot.z);
 
-        m_addendFirstArcLine = Instantiate(m_arcLinePrefab) as GameObject;
+        m_addendFirstArcLine = Instantiate(m_arcLinePrefab);
         m_addendFirstArcLine.transform.position = m_zoreDot;
         m_addendFirstArcLine.name = "AddendFirstArcLine";
         m_addendFirstArcLine.transform.parent = m_arcLineGroup.transform;
@@ -510,7 +510,7 @@ public class RollingEquationsManager : SectionManager
         }
         m_addendFirstIst[m_addendFirsts[m_currentTest] - 1].gameObject.SetActive(true);
 
-        m_addendSecondArcLine = Instantiate(m_arcLinePrefab) as GameObject;
+        m_addendSecondArcLine = Instantiate(m_arcLinePrefab);
         //放到第一个的后面
         m_addendSecondArcLine.transform.position = new Vector3(m_zoreDot.x + m_addendFirstIst[m_addendFirsts[m_currentTest] - 1].gameObject.GetComponent<Renderer>().bounds.size.x, m_zoreDot.y, m_zoreDot.z);
         m_addendSecondArcLine.name = "AddendSecondArcLine";
@@ -523,7 +523,7 @@ public class RollingEquationsManager : SectionManager
 
         if (m_currentLevel == 3)
         {
-            m_addendThirdArcLine = Instantiate(m_arcLinePrefab) as GameObject;
+            m_addendThirdArcLine = Instantiate(m_arcLinePrefab);
             //放到第一个和第二个的后面
             m_addendThirdArcLine.transform.position = new Vector3(
                 m_zoreDot.x + m_addendFirstIst[m_addendFirsts[m_currentTest] - 1].gameObject.GetComponent<Renderer>().bounds.size.x + m_addendSecondIst[m_addendSeconds[m_currentTest] - 1].gameObject.GetComponent<Renderer>().bounds.size.x,
@@ -546,7 +546,7 @@ public class RollingEquationsManager : SectionManager
 
         // This has to run before the hidden slot in m_allArcLine is swapped out, because the
         // placeholder copies the position and rotation of the original arc.
-        m_variableArcLine = Instantiate(m_arcLinePrefab) as GameObject;                       //变量的弧线要在数组转换之前
+        m_variableArcLine = Instantiate(m_arcLinePrefab);                       //变量的弧线要在数组转换之前
         m_variableArcLine.transform.position = m_allArcLine[m_randomPositions[m_currentTest]].transform.position;
         m_variableArcLine.transform.rotation = m_allArcLine[m_randomPositions[m_currentTest]].transform.rotation;
         m_variableArcLine.name = "VariableArcLine";
@@ -585,19 +585,19 @@ public class RollingEquationsManager : SectionManager
     {
         //gf 弧线上的文字**********************************************************************************
         //sum
-        m_sumFigure = Instantiate(m_textMeshPrefab) as GameObject;
+        m_sumFigure = Instantiate(m_textMeshPrefab);
         m_sumFigure.GetComponent<TextMesh>().text = "+" + m_sums[m_currentTest].ToString();
         m_sumFigure.GetComponent<TextMesh>().fontSize = 60;
         m_sumFigure.transform.parent = m_textMeshGroup.transform;
 
         //第一个加数
-        m_addendFirstFigure = Instantiate(m_textMeshPrefab) as GameObject;
+        m_addendFirstFigure = Instantiate(m_textMeshPrefab);
         m_addendFirstFigure.GetComponent<TextMesh>().text = "+" + m_addendFirsts[m_currentTest].ToString();
         m_addendFirstFigure.GetComponent<TextMesh>().fontSize = 60;
         m_addendFirstFigure.transform.parent = m_textMeshGroup.transform;
 
         //第二个加数
-        m_addendSecondFigure = Instantiate(m_textMeshPrefab) as GameObject;
+        m_addendSecondFigure = Instantiate(m_textMeshPrefab);
         m_addendSecondFigure.GetComponent<TextMesh>().text = "+" + m_addendSeconds[m_currentTest].ToString();
         m_addendSecondFigure.GetComponent<TextMesh>().fontSize = 60;
         m_addendSecondFigure.transform.parent = m_textMeshGroup.transform;
@@ -605,14 +605,14 @@ public class RollingEquationsManager : SectionManager
         //第三个加数
         if (m_currentLevel == 3)
         {
-            m_addendThirdFigure = Instantiate(m_textMeshPrefab) as GameObject;
+            m_addendThirdFigure = Instantiate(m_textMeshPrefab);
             m_addendThirdFigure.GetComponent<TextMesh>().text = "+" + m_addendThirds[m_currentTest].ToString();
             m_addendThirdFigure.GetComponent<TextMesh>().fontSize = 60;
             m_addendThirdFigure.transform.parent = m_textMeshGroup.transform;
         }
 
         //需要被求出的"变量"运算式
-        m_variableFigure = Instantiate(m_textMeshPrefab) as GameObject;
+        m_variableFigure = Instantiate(m_textMeshPrefab);
         m_variableFigure.GetComponent<TextMesh>().text = "+" + "?";
         m_variableFigure.GetComponent<TextMesh>().fontSize = 60;
         m_variableFigure.GetComponent<TextMesh>().color = m_ChangeColor;
