@@ -181,23 +181,23 @@ public class RotationAndTranslationManager : SectionManager
 		// Levels 0, 1 and 2 give types 0–1, 2–3 and 4–5. The Picture/<picType> child must exist in
 		// the prefab.
 		picType = m_currentLevel % 3 * 2 + m_currentTest;
-		GameObject ground = (GameObject)Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
+		GameObject ground = Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
 		ground.transform.parent = parentGo.transform;
 		ground.transform.position = new Vector3(0, -5.34f);
 		ground.name = "Ground";
-		GameObject upBg = (GameObject)Instantiate(Section_Prefab.transform.Find("UpBg").gameObject);
+		GameObject upBg = Instantiate(Section_Prefab.transform.Find("UpBg").gameObject);
 		upBg.transform.parent = parentGo.transform;
 		upBg.transform.position = new Vector3(0, 4.21f);
 		upBg.name = "UpBg";
 
-		allButtonGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Button").gameObject);
+		allButtonGo = Instantiate(Section_Prefab.transform.Find("Button").gameObject);
 		allButtonGo.transform.position = new Vector3(-11.7f, -3.8f);
 		allButtonGo.transform.parent = parentGo.transform;
 		GameObject allSprite = new GameObject("AllSprite");
 		allSprite.transform.parent = parentGo.transform;
 		for (int i = 0; i < 5; i++)
 		{
-			GameObject go = (GameObject)Instantiate(Section_Prefab.transform.Find("Sprite/" + i).gameObject);
+			GameObject go = Instantiate(Section_Prefab.transform.Find("Sprite/" + i).gameObject);
 			go.name = i.ToString();
 			// Pieces are laid out in a row along UpBg with 2 units between them, x from -6 to 2.
 			// Pieces 2 and 4 get a second copy, rotated 180°, at x 4 and 6.
@@ -205,7 +205,7 @@ public class RotationAndTranslationManager : SectionManager
 			go.transform.parent = allSprite.transform;
 			if (i == 2 || i == 4)
 			{
-				go = (GameObject)Instantiate(Section_Prefab.transform.Find("Sprite/" + i).gameObject);
+				go = Instantiate(Section_Prefab.transform.Find("Sprite/" + i).gameObject);
 				go.name = i.ToString();
 				go.transform.position = new Vector3(2 + (i / 2) * 2, upBg.transform.position.y);
 				go.transform.parent = allSprite.transform;
@@ -224,7 +224,7 @@ public class RotationAndTranslationManager : SectionManager
 		picGo.GetComponent<SpriteRenderer>().sortingOrder = 1;
 		picGo.transform.position = Vector3.zero;
 		// compareGo keeps the target layouts out of view at x -20 and is only used for comparison.
-		compareGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Picture/" + picType).gameObject);
+		compareGo = Instantiate(Section_Prefab.transform.Find("Picture/" + picType).gameObject);
 		compareGo.transform.position = new Vector3(-20, 0, 0);
 		compareGo.transform.parent = parentGo.transform;
 	}
