@@ -171,17 +171,17 @@ public class RotationOfTheFiguresIIManager : SectionManager {
 		clickNum = 0;
 		Debug.Log(numArr[m_currentTest]);
 
-		rightGo = Instantiate(Section_Prefab.transform.Find("RightBg").gameObject) as GameObject;
+		rightGo = Instantiate(Section_Prefab.transform.Find("RightBg").gameObject);
 		rightGo.transform.parent = parentGo.transform;
 		rightGo.transform.position = new Vector3(2.64f,0.03f,0);
 
-		GameObject t_showGo = Instantiate(Section_Prefab.transform.Find("Sprite/"+shapeArr[m_currentTest]).gameObject) as GameObject;
+		GameObject t_showGo = Instantiate(Section_Prefab.transform.Find("Sprite/"+shapeArr[m_currentTest]).gameObject);
 		t_showGo.transform.parent = rightGo.transform;
 
 		t_showGo.transform.localPosition = Vector3.zero;
 		t_showGo.name = "Rotate";
 		if(m_currentLevel == 0) {
-			pointGo = Instantiate(Section_Prefab.transform.Find("Point").gameObject) as GameObject;
+			pointGo = Instantiate(Section_Prefab.transform.Find("Point").gameObject);
 			pointGo.name = "Point";
 			pointGo.transform.parent = rightGo.transform;
 			pointGo.transform.position = t_showGo.transform.Find(pointNumArr[m_currentTest].ToString()).position;
@@ -193,12 +193,12 @@ public class RotationOfTheFiguresIIManager : SectionManager {
 			rotateGo.transform.parent = rightGo.transform;
 		}
 
-		leftGo = Instantiate(Section_Prefab.transform.Find("Left").gameObject) as GameObject;
+		leftGo = Instantiate(Section_Prefab.transform.Find("Left").gameObject);
 		leftGo.transform.parent = parentGo.transform;
 		leftGo.transform.position = new Vector3(-12.5f,0,0);
 		// The scaled-down copy on the left is cloned from the right panel after the pivot is set
 		// up. At level 0 it therefore already contains a RotateTarget to turn.
-		GameObject t_target = Instantiate(rightGo) as GameObject;
+		GameObject t_target = Instantiate(rightGo);
 		t_target.name = "t_Bg";
 		t_target.transform.parent = leftGo.transform.Find("Target");
 		t_target.transform.position = leftGo.transform.Find("Target/Bg").position;
@@ -222,7 +222,7 @@ public class RotationOfTheFiguresIIManager : SectionManager {
 			GameObject t_pointParent = new GameObject("PointParent");
 			t_pointParent.transform.parent = rightGo.transform;
 			foreach(Transform a in t_showGo.transform) {
-				GameObject go = Instantiate(Section_Prefab.transform.Find("PointButton").gameObject) as GameObject;
+				GameObject go = Instantiate(Section_Prefab.transform.Find("PointButton").gameObject);
 				go.transform.parent = t_pointParent.transform;
 				go.transform.position = a.position;
 				// Child names "0".."3" map to labels a..d through the enum. Any other index would
@@ -246,7 +246,7 @@ public class RotationOfTheFiguresIIManager : SectionManager {
 		else {
 			t_target.transform.Find("RotateTarget").eulerAngles = new Vector3(0,0,numArr[m_currentTest]);
 		}
-		GameObject tG = leftGo.transform.Find("Text/"+m_currentLevel).gameObject as GameObject;
+		GameObject tG = leftGo.transform.Find("Text/"+m_currentLevel).gameObject;
 		tG.SetActive(true);
 		tG.transform.Find("0/Border").gameObject.SetActive(true);
 		if(m_currentLevel == 0) {
