@@ -157,14 +157,14 @@ public class RotationOfTheFiguresManager : SectionManager
         isAdd = false;
         isDown = false;
        
-        rightGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("RightBg").gameObject);
+        rightGo = GameObject.Instantiate(Section_Prefab.transform.Find("RightBg").gameObject);
         rightGo.transform.parent = parentGo.transform;
         rightGo.transform.position = new Vector3(2.64f, 0.03f, 0f);
-        GameObject shape = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Sprite/" + shapeArr[m_currentTest]).gameObject);
+        GameObject shape = GameObject.Instantiate(Section_Prefab.transform.Find("Sprite/" + shapeArr[m_currentTest]).gameObject);
         shape.transform.parent = rightGo.transform;
         shape.transform.localPosition = Vector3.zero;
         shape.name = "Rotate";
-        pointGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Point").gameObject);
+        pointGo = GameObject.Instantiate(Section_Prefab.transform.Find("Point").gameObject);
         pointGo.transform.parent = rightGo.transform;
         // The pivot is placed first, and RotateTarget is then created at that spot. Reparenting
         // the shape under it makes rotating RotateTarget turn the shape about the blinking point.
@@ -176,7 +176,7 @@ public class RotationOfTheFiguresManager : SectionManager
         shape.transform.parent = rotateGo.transform;
         rotateGo.transform.parent = parentGo.transform;
 
-        leftGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Left").gameObject);
+        leftGo = GameObject.Instantiate(Section_Prefab.transform.Find("Left").gameObject);
         if (m_currentLevel == 0)
         {
             // Level 0 is free practice. There is no target or confirm button, and any confirmation
@@ -187,7 +187,7 @@ public class RotationOfTheFiguresManager : SectionManager
         }
         else
         {
-            GameObject temp = (GameObject)GameObject.Instantiate(shape);
+            GameObject temp = GameObject.Instantiate(shape);
             temp.name = "Target";
             // This draws the target copy above the shape it was copied from.
             temp.GetComponent<SpriteRenderer>().sortingOrder  = 3;
