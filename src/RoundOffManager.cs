@@ -102,7 +102,7 @@ public class RoundOffManager : SectionManager {
 				else{
 					// Odd questions on level 3 reuse the previous number, so the same value is
 					// rounded first to the nearest hundred and then to the nearest ten.
-					m_Num[i] = (int)m_Num[i-1];
+					m_Num[i] = m_Num[i-1];
 				}
 			}
 		}
@@ -118,7 +118,7 @@ public class RoundOffManager : SectionManager {
 		
 		//Input WalkingPath
 		if(!m_walkingPath){
-			m_walkingPath = Instantiate(m_walkingPathPrefab) as GameObject;
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 			m_walkingPath.transform.Find("walking").gameObject.SetActive(false);
 			m_walkingPath.transform.localScale = new Vector3(1f, 1f, 1f);
 			m_walkingPath.transform.position = new Vector3(0f, -5.4f, 0f);
@@ -128,12 +128,12 @@ public class RoundOffManager : SectionManager {
 		p_player.transform.position = new Vector3(-9, m_walkingPath.transform.position.y + p_player.GetComponent<Renderer>().bounds.size.y / 2, 0f);
 		p_player.SetActive(false);
 
-		m_labelNum = Instantiate(m_labelPrefab) as GameObject;
+		m_labelNum = Instantiate(m_labelPrefab);
 		m_labelNum.transform.localPosition = new Vector3(0, 4, 0);
 		m_labelNum.GetComponent<TextMesh>().text = m_Num[m_currentTest].ToString();
 		m_labelNum.GetComponent<TextMesh>().color = Color.black;
 
-		m_roundOffLine = Instantiate(m_roundOffLinePrefab) as GameObject;
+		m_roundOffLine = Instantiate(m_roundOffLinePrefab);
 		m_roundOffLine.transform.position = new Vector3(0f, -1f, 0f);
 		for(int i = 0 ; i < 11; i++){
 			if(m_Num[m_currentTest] < 100)
@@ -155,7 +155,7 @@ public class RoundOffManager : SectionManager {
 		else
 			m_state = "hundred";
 
-		m_roundOffRect = Instantiate(m_roundOffRectPrefab) as GameObject;
+		m_roundOffRect = Instantiate(m_roundOffRectPrefab);
 		m_roundOffRect.transform.position = new Vector3(0, -5.07f, 0);
 		float newPos = 0;
 		if(m_state == "ten")
@@ -163,7 +163,7 @@ public class RoundOffManager : SectionManager {
 		else
 			newPos = m_roundOffLine.transform.Find("0").position.x + ((m_roundOffLine.transform.Find("10").position.x - m_roundOffLine.transform.Find("0").position.x) / 1000 * m_Num[m_currentTest]);
 
-		m_roundOffIndex = Instantiate(m_roundOffIndexPrefab) as GameObject;
+		m_roundOffIndex = Instantiate(m_roundOffIndexPrefab);
 		// The half-width and small offsets put the pointer's tip on the computed x. They also seat
 		// it on the number line.
 		m_roundOffIndex.transform.position = new Vector3(newPos + m_roundOffIndex.GetComponent<Renderer>().bounds.size.x / 2 - 0.045f, m_roundOffLine.transform.position.y + m_roundOffIndex.GetComponent<Renderer>().bounds.size.y / 2 - 0.05f, 0);
