@@ -152,9 +152,9 @@ public class RoundingThreeDigitNumbersNumberFunnlsHighestPlaceManager : SectionM
 		
 		clickNum = 0;
 		
-		groundGo = Instantiate(GroundPrefab) as GameObject;
-		numGo = Instantiate(NumPrefab) as GameObject;
-		upTextGo = Instantiate(UpTextPrefab) as GameObject;
+		groundGo = Instantiate(GroundPrefab);
+		numGo = Instantiate(NumPrefab);
+		upTextGo = Instantiate(UpTextPrefab);
 		upTextGo.transform.Find("Num").GetComponent<TextMesh>().text = Mathf.Pow(10, decimalArr[m_currentTest] + 3).ToString();
 		
 		for (int i = 0; i < 4; i++) 
@@ -272,12 +272,12 @@ public class RoundingThreeDigitNumbersNumberFunnlsHighestPlaceManager : SectionM
 		if (m_currentLevel > 2) 
 		{		
 			groundGo.SetActive(false);
-			keyboardGo = Instantiate(KeyboardPrefab.transform.Find("TensKeyboard").gameObject) as GameObject;
+			keyboardGo = Instantiate(KeyboardPrefab.transform.Find("TensKeyboard").gameObject);
 			if (decimalArr[m_currentTest] == -2) {
-				k_numGo = Instantiate(KeyboardPrefab.transform.Find("Tens").gameObject) as GameObject;
+				k_numGo = Instantiate(KeyboardPrefab.transform.Find("Tens").gameObject);
 			}
 			else {
-				k_numGo = Instantiate(KeyboardPrefab.transform.Find("Hundreds").gameObject) as GameObject;
+				k_numGo = Instantiate(KeyboardPrefab.transform.Find("Hundreds").gameObject);
 			}
 			k_numGo.transform.position = new Vector3(0f, -3f, 0f);
 			keyboardGo.transform.position = new Vector3(k_numGo.transform.Find(clickNum.ToString()).position.x, -1.4f, 0);
@@ -600,7 +600,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsHighestPlaceManager : SectionM
 		
 		if (m_currentLevel > 2) 
 		{
-			go = Instantiate(upTextGo.transform.Find ("Num").gameObject) as GameObject;
+			go = Instantiate(upTextGo.transform.Find ("Num").gameObject);
 			go.transform.position = upTextGo.transform.Find("Num").position;
 			
 			iTween.ScaleTo(go, iTween.Hash(
@@ -622,7 +622,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsHighestPlaceManager : SectionM
 				go.GetComponent<TextMesh>().text = "  " + go.GetComponent<TextMesh>().text;
 			}	
 			
-			GameObject go1 = Instantiate(numGo) as GameObject;
+			GameObject go1 = Instantiate(numGo);
 			go1.transform.position = numGo.transform.position;
 			
 			go1.transform.Find("SelectSprite").gameObject.SetActive(true);
@@ -662,7 +662,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsHighestPlaceManager : SectionM
 			numGo.transform.Find ((decimalArr[m_currentTest] * -1).ToString ()).GetComponent<MeshRenderer>().enabled = false;
 		}
 		
-		go = Instantiate (groundGo.transform.Find ("NumberOfLine").gameObject) as GameObject;
+		go = Instantiate (groundGo.transform.Find ("NumberOfLine").gameObject);
 		go.transform.position = groundGo.transform.Find("NumberOfLine").position;
 		
 		for (int i = 0; i < 7; i++)
@@ -684,7 +684,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsHighestPlaceManager : SectionM
 		
 		go.transform.parent = upTextGo.transform;
 		
-		GameObject go2 = Instantiate(numGo) as GameObject;
+		GameObject go2 = Instantiate(numGo);
 		numGo.transform.GetComponent<TextMesh>().color = Color.gray;
 		go2.transform.parent = upTextGo.transform;
 		go2.transform.position = numGo.transform.position;
@@ -712,7 +712,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsHighestPlaceManager : SectionM
 			go.transform.Find((positionNum + 1).ToString()).position.y + 0.6f, 0
 			);
 		
-		redSquareGo = Instantiate(RedSquarePrefab) as GameObject;
+		redSquareGo = Instantiate(RedSquarePrefab);
 		redSquareGo.transform.position = new Vector3(go2.transform.position.x, go.transform.Find((positionNum + 1).ToString()).position.y + 0.06f, 0);
 		
 		groundGo.transform.Find ("Dashed").gameObject.SetActive(true);
@@ -780,7 +780,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsHighestPlaceManager : SectionM
 			sender.transform.Find("BlueSquare").GetComponent<SpriteRenderer>().sortingOrder = 6;
 			groundGo.GetComponent<SpriteRenderer>().sortingOrder = 5;
 			
-			GameObject yellowBowl = Instantiate(YellowBowlPrefab) as GameObject;
+			GameObject yellowBowl = Instantiate(YellowBowlPrefab);
 			yellowBowl.transform.GetComponent<PolygonCollider2D>().enabled = false;
 			yellowBowl.transform.position = new Vector3(sender.transform.position.x, -2f, 0f);
 			
@@ -964,7 +964,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsHighestPlaceManager : SectionM
 			
 			yield return new WaitForSeconds(0.5f);
 			
-			GameObject fullSquare = Instantiate(groundGo.transform.Find("NumberOfLine/1/BlueSquare").gameObject) as GameObject;
+			GameObject fullSquare = Instantiate(groundGo.transform.Find("NumberOfLine/1/BlueSquare").gameObject);
 			fullSquare.gameObject.SetActive(true);
 			fullSquare.GetComponent<SpriteRenderer>().sortingOrder = 6;
 			fullSquare.transform.position = new Vector3(arrp_x, -4.419f, 0);
@@ -1007,7 +1007,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsHighestPlaceManager : SectionM
 			}
 			groundGo.transform.GetComponent<SpriteRenderer>().sortingOrder = 5;
 			
-			GameObject yellowBowl = Instantiate(YellowBowlPrefab) as GameObject;
+			GameObject yellowBowl = Instantiate(YellowBowlPrefab);
 			yellowBowl.transform.GetComponent<PolygonCollider2D>().enabled = false;
 			yellowBowl.transform.position = new Vector3(numberOfLine.transform.Find(rightNum.ToString()).position.x, -2f, 0f);
 			
@@ -1112,7 +1112,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsHighestPlaceManager : SectionM
 		}
 		else 
 		{
-			GameObject go = Instantiate(upTextGo.transform.Find ("Num").gameObject) as GameObject;
+			GameObject go = Instantiate(upTextGo.transform.Find ("Num").gameObject);
 			go.transform.position = upTextGo.transform.Find("Num").position;
 			go.transform.GetComponent<TextMesh>().color = new Vector4(0f, 92f/255f, 143f/255f, 1f);
 		
