@@ -151,9 +151,9 @@ public class RoundingThreeDigitNumbersNumberFunnlsTensPlaceManager : SectionMana
 
 		clickNum=0;
 
-		groundGo=(GameObject)(Instantiate(GroundPrefab));
-		numGo=(GameObject)(Instantiate(NumPrefab));
-		upTextGo=(GameObject)(Instantiate(UpTextPrefab));
+		groundGo=Instantiate(GroundPrefab);
+		numGo=Instantiate(NumPrefab);
+		upTextGo=Instantiate(UpTextPrefab);
 
 		// Step between number-line ticks is 10^(decimalArr+3): -2 gives 10 (round to the nearest
 		// ten) and -1 gives 100 (round to the nearest hundred). The top label shows this step.
@@ -253,16 +253,16 @@ public class RoundingThreeDigitNumbersNumberFunnlsTensPlaceManager : SectionMana
 		// typed.
 		if(m_currentLevel>3){
 			groundGo.SetActive(false);
-			keyboardGo=(GameObject)(Instantiate(KeyboardPrefab.transform.Find("TensKeyboard").gameObject));
+			keyboardGo=Instantiate(KeyboardPrefab.transform.Find("TensKeyboard").gameObject);
 
 			// Two-digit numbers type into the tens-starting box set. Others type into the
 			// hundreds-starting set, and the label shows the place of the first box.
 			if(numArr[m_currentTest]<100){
-				k_numGo=(GameObject)(Instantiate(KeyboardPrefab.transform.Find("Tens").gameObject));
+				k_numGo=Instantiate(KeyboardPrefab.transform.Find("Tens").gameObject);
 				keyboardGo.transform.Find("Chinese").GetComponent<TextMesh>().text=k_Chinese.十位.ToString();
 			}
 			else{
-				k_numGo=(GameObject)(Instantiate(KeyboardPrefab.transform.Find("Hundreds").gameObject));
+				k_numGo=Instantiate(KeyboardPrefab.transform.Find("Hundreds").gameObject);
 				keyboardGo.transform.Find("Chinese").GetComponent<TextMesh>().text=k_Chinese.百位.ToString();
 			}
 
@@ -574,7 +574,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsTensPlaceManager : SectionMana
 
 		GameObject go;
 		if(m_currentLevel>3){
-			go=(GameObject)(Instantiate(upTextGo.transform.Find("Num").gameObject)); //複製字
+			go=Instantiate(upTextGo.transform.Find("Num").gameObject); //複製字
 			go.transform.position=upTextGo.transform.Find("Num").position;
 
 			iTween.ScaleTo(go,iTween.Hash("x",1.3f,"y",1.3f,"easeType","Linear","time",0.2f));
@@ -592,7 +592,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsTensPlaceManager : SectionMana
 			for(int i=0;i<Mathf.Abs(decimalArr[m_currentTest]);i++){
 				go.transform.GetComponent<TextMesh>().text="  "+go.transform.GetComponent<TextMesh>().text;
 			}
-			GameObject go1=(GameObject)(Instantiate(numGo));
+			GameObject go1=Instantiate(numGo);
 			go1.transform.position=numGo.transform.position;
 			go1.transform.Find("SelectSprite").gameObject.SetActive(true);
 			go1.transform.Find("SelectSprite").position=new Vector3(numGo.transform.Find(Mathf.Abs(decimalArr[m_currentTest]).ToString()).position.x,numGo.transform.Find("SelectSprite").position.y,0);
@@ -620,7 +620,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsTensPlaceManager : SectionMana
 			numGo.transform.Find((decimalArr[m_currentTest]*-1).ToString()).GetComponent<MeshRenderer>().enabled=false;
 		}
 
-		go=(GameObject)Instantiate(groundGo.transform.Find("NumberOfLine").gameObject);
+		go=Instantiate(groundGo.transform.Find("NumberOfLine").gameObject);
 		go.transform.position=groundGo.transform.Find("NumberOfLine").position;
 		for(int i=0;i<7;i++){
 			go.transform.Find(i.ToString()+"/BlueSquare").gameObject.SetActive(false);
@@ -634,7 +634,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsTensPlaceManager : SectionMana
 
 
 		go.transform.parent=upTextGo.transform;
-		GameObject go2=(GameObject)(Instantiate(numGo));
+		GameObject go2=Instantiate(numGo);
 		numGo.transform.GetComponent<TextMesh>().color=Color.gray;
 		go2.transform.parent=upTextGo.transform;
 		go2.transform.position=numGo.transform.position;
@@ -647,7 +647,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsTensPlaceManager : SectionMana
 		// Snap to the tween target so the red square below is placed from the final position, not
 		// a mid-tween one.
 		go2.transform.position=new Vector3((go.transform.Find((positionNum+1).ToString()).position.x-go.transform.Find((positionNum).ToString()).position.x)*(((int)numArr[m_currentTest]%(int)Mathf.Pow(10,decimalArr[m_currentTest]+3)/Mathf.Pow(10,decimalArr[m_currentTest]+3)))+go.transform.Find(positionNum.ToString()).position.x,go.transform.Find((positionNum+1).ToString()).position.y+0.6f,0);
-		redSquareGo=(GameObject)(Instantiate(RedSquarePrefab));
+		redSquareGo=Instantiate(RedSquarePrefab);
 		redSquareGo.transform.position=new Vector3(go2.transform.position.x,go.transform.Find((positionNum+1).ToString()).position.y+0.06f,0);
 
 		groundGo.transform.Find("Dashed").gameObject.SetActive(true);
@@ -700,7 +700,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsTensPlaceManager : SectionMana
 			sender.transform.Find("BlueSquare").GetComponent<SpriteRenderer>().sortingOrder = 6;
 			groundGo.transform.GetComponent<SpriteRenderer>().sortingOrder = 5;
 
-			GameObject yellowBowl=(GameObject)(Instantiate(YellowBowlPrefab));
+			GameObject yellowBowl=Instantiate(YellowBowlPrefab);
 			yellowBowl.transform.GetComponent<PolygonCollider2D>().enabled=false;
 			yellowBowl.transform.position=new Vector3(sender.transform.position.x,-2,0);
 			// When correct, physics is enabled for 2 seconds so the red square falls into the
@@ -812,7 +812,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsTensPlaceManager : SectionMana
 
 			yield return new WaitForSeconds(0.5f);
 
-			GameObject fullSquare=(GameObject)(Instantiate(groundGo.transform.Find("NumberOfLine/1/BlueSquare").gameObject));
+			GameObject fullSquare=Instantiate(groundGo.transform.Find("NumberOfLine/1/BlueSquare").gameObject);
 			fullSquare.gameObject.SetActive(true);
 			fullSquare.transform.GetComponent<SpriteRenderer>().sortingOrder = 6;
 			fullSquare.transform.position=new Vector3(arrp_x,-4.419f,0);
@@ -844,7 +844,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsTensPlaceManager : SectionMana
 
 			groundGo.transform.GetComponent<SpriteRenderer>().sortingOrder = 5;
 
-			GameObject yellowBowl=(GameObject)(Instantiate(YellowBowlPrefab));
+			GameObject yellowBowl=Instantiate(YellowBowlPrefab);
 			yellowBowl.transform.GetComponent<PolygonCollider2D>().enabled=false;
 			yellowBowl.transform.position=new Vector3(numberOfLine.transform.Find(rightNum.ToString()).position.x,-2,0);
 			yellowBowl.transform.GetComponent<PolygonCollider2D>().enabled=true;
@@ -930,7 +930,7 @@ public class RoundingThreeDigitNumbersNumberFunnlsTensPlaceManager : SectionMana
 			m_duringAnimation=false;
 		}
 		else{
-			GameObject go=(GameObject)(Instantiate(upTextGo.transform.Find("Num").gameObject)); //複製字
+			GameObject go=Instantiate(upTextGo.transform.Find("Num").gameObject); //複製字
 			go.transform.position=upTextGo.transform.Find("Num").position;
 			go.transform.GetComponent<TextMesh>().color=new Vector4(0,(float)92/255,(float)143/255,1);
 
