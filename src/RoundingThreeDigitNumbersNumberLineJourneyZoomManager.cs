@@ -149,15 +149,15 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 		
 		ChangeiOSConfirmButton(false);
 		
-		m_barBg = GameObject.Instantiate(m_barBgPrefab) as GameObject;
+		m_barBg = GameObject.Instantiate(m_barBgPrefab);
 		
 		// 设置小女孩行走的路
 		if(m_walkingPath == null) {
 			// 顶端白色
-			m_upRect = GameObject.Instantiate(m_upRectPrefab) as GameObject;
+			m_upRect = GameObject.Instantiate(m_upRectPrefab);
 			m_upRect.transform.position = new Vector3(0.0f, 4.3f, 0.0f);
 			
-			m_walkingPath = GameObject.Instantiate(m_walkingPathPrefab) as GameObject;
+			m_walkingPath = GameObject.Instantiate(m_walkingPathPrefab);
 			m_walkingPath.transform.Find("walking").gameObject.SetActive(false);
 			m_walkingPath.transform.localScale = new Vector3(1f, 1f, 1f);
 			m_walkingPath.transform.position = new Vector3(0, -4.95f, 0);
@@ -188,12 +188,12 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 			m_glideControl = new GameObject("Glide");
 			
 			//滑动控制条中间白矩形
-			m_middleRect = GameObject.Instantiate(m_middleRectPrefab) as GameObject;
+			m_middleRect = GameObject.Instantiate(m_middleRectPrefab);
 			m_middleRect.transform.position = new Vector3(0, 4.2f, 0);
 			m_middleRect.transform.SetParent(m_glideControl.transform);
 			
 			// 创建左手
-			m_leftHand = GameObject.Instantiate(m_leftHandPrefab) as GameObject;
+			m_leftHand = GameObject.Instantiate(m_leftHandPrefab);
 			m_leftHand.name = "LeftHand";
 			m_leftHand.transform.position = new Vector3(-8f, 3.75f, 0f);
 			m_leftHand.transform.SetParent(m_glideControl.transform);
@@ -202,7 +202,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 			m_leftHand.transform.Find("enter").gameObject.SetActive(false);
 			
 			// 创建右手
-			m_rightHand = GameObject.Instantiate(m_rightHandPrefab) as GameObject;
+			m_rightHand = GameObject.Instantiate(m_rightHandPrefab);
 			m_rightHand.name = "RightHand";
 			m_rightHand.transform.position = new Vector3(8f, 3.75f, 0f);
 			m_rightHand.transform.SetParent(m_glideControl.transform);
@@ -225,7 +225,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 				m_state = "100";
 			}
 			
-			GameObject tempThousand = GameObject.Instantiate(m_labelPrefab.transform.Find("thousand").gameObject) as GameObject;
+			GameObject tempThousand = GameObject.Instantiate(m_labelPrefab.transform.Find("thousand").gameObject);
 			tempThousand.SetActive(true);
 			tempThousand.name = "thousand";
 			tempThousand.transform.position = new Vector3(-1.2f, 0, 0);
@@ -241,7 +241,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 			m_state = "100";
 			
 			// 创造百位数label
-			GameObject tempHundred = GameObject.Instantiate(m_labelPrefab.transform.Find("hundred").gameObject) as GameObject;
+			GameObject tempHundred = GameObject.Instantiate(m_labelPrefab.transform.Find("hundred").gameObject);
 			tempHundred.SetActive(true);
 			tempHundred.name = "hundred";
 			tempHundred.transform.position = new Vector3(-0.56f, 0, 0);
@@ -255,7 +255,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 			m_state = "10";
 			
 			// 创造十位数label
-			GameObject tempTen = GameObject.Instantiate(m_labelPrefab.transform.Find("ten").gameObject) as GameObject;
+			GameObject tempTen = GameObject.Instantiate(m_labelPrefab.transform.Find("ten").gameObject);
 			tempTen.SetActive(true);
 			tempTen.name = "ten";
 			tempTen.transform.position = new Vector3(-0.28f, 0, 0);
@@ -270,7 +270,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 			m_state = "10";
 			
 			// 创造个位数label，直接从10开始初始化
-			GameObject tempOne = GameObject.Instantiate(m_labelPrefab.transform.Find("one").gameObject) as GameObject;
+			GameObject tempOne = GameObject.Instantiate(m_labelPrefab.transform.Find("one").gameObject);
 			tempOne.SetActive(true);
 			tempOne.name = "one";
 			tempOne.transform.position = new Vector3(0.28f, 0, 0);
@@ -280,17 +280,17 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 		m_labelNum.transform.position = new Vector3(0, 4.3f, 0);
 		
 		// 底端白条
-		m_downRect = GameObject.Instantiate(m_downRectPrefab) as GameObject;
+		m_downRect = GameObject.Instantiate(m_downRectPrefab);
 		m_downRect.transform.position = new Vector3(0, -3.7f, 0);
 		m_downRect.transform.SetParent(m_parent.transform);
 		
 		// guide，即指示数轴附近的详细数值的绿色矩形块
- 		m_guide = GameObject.Instantiate(m_guidePrefab) as GameObject;
+ 		m_guide = GameObject.Instantiate(m_guidePrefab);
 		m_guide.SetActive(false);
 		m_guide.transform.SetParent(m_parent.transform);
 		
 		// 创造一组线段，用以放大
-		m_lines = GameObject.Instantiate(m_linesPrefab) as GameObject;
+		m_lines = GameObject.Instantiate(m_linesPrefab);
 		m_lines.transform.position = new Vector3(0,-2.6f, 0);
 		m_lines.GetComponent<SpriteRenderer>().sortingOrder = 3;
 		
@@ -330,13 +330,13 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 		// 这里解决的是选择10的时候，到100时设置相应的标底照片
 		int temp = StringToInt(m_lines.transform.Find("0").Find("Num").GetComponent<TextMesh>().text) / 1000;
 		if(m_currentLevel == 0) 
-			m_spriteBK = GameObject.Instantiate(m_spritePrefab.transform.Find("0").gameObject) as GameObject;
+			m_spriteBK = GameObject.Instantiate(m_spritePrefab.transform.Find("0").gameObject);
 		else if (m_currentLevel == 1)
-			m_spriteBK = GameObject.Instantiate(m_spritePrefab.transform.Find("spriteBK").gameObject) as GameObject;
+			m_spriteBK = GameObject.Instantiate(m_spritePrefab.transform.Find("spriteBK").gameObject);
 		else if(m_currentLevel < 4)
-			m_spriteBK = GameObject.Instantiate(m_thousandSpritePrefabs.transform.Find(temp.ToString()).gameObject) as GameObject;
+			m_spriteBK = GameObject.Instantiate(m_thousandSpritePrefabs.transform.Find(temp.ToString()).gameObject);
 		else
-			m_spriteBK = GameObject.Instantiate(m_thousandSpritePrefabs.transform.Find("5_0").gameObject) as GameObject;
+			m_spriteBK = GameObject.Instantiate(m_thousandSpritePrefabs.transform.Find("5_0").gameObject);
 		m_spriteBK.transform.localScale = new Vector3(1, 1, 0);
 		m_spriteBK.transform.position = new Vector3(0, 0.8f, 0);
 		m_spriteBK.transform.SetParent(m_parent.transform);
@@ -510,7 +510,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 			m_moveText = new GameObject("MoveText");
 			
 			if(m_Num[m_currentTest] > 1000) {
-				GameObject tempThousand = GameObject.Instantiate(m_labelPrefab.transform.Find("thousand").gameObject) as GameObject;
+				GameObject tempThousand = GameObject.Instantiate(m_labelPrefab.transform.Find("thousand").gameObject);
 				tempThousand.SetActive(true);
 				tempThousand.name = "thousand";
 				tempThousand.transform.position = new Vector3(-1.2f, 0, 0);
@@ -527,7 +527,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 				tempThousand.transform.Find("ten").SetParent(m_moveText.transform);
 				tempThousand.transform.Find("one").SetParent(m_moveText.transform);
 			} else if(m_Num[m_currentTest] >= 100) {
-				GameObject tempHundred = GameObject.Instantiate(m_labelPrefab.transform.Find("hundred").gameObject) as GameObject;
+				GameObject tempHundred = GameObject.Instantiate(m_labelPrefab.transform.Find("hundred").gameObject);
 				tempHundred.SetActive(true);
 				tempHundred.name = "hundred";
 				tempHundred.transform.position = new Vector3(-0.56f, 0, 0);
@@ -541,7 +541,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 				tempHundred.transform.Find("ten").SetParent(m_moveText.transform);
 				tempHundred.transform.Find("one").SetParent(m_moveText.transform);
 			} else if(m_Num[m_currentTest] > 10) {
-				GameObject tempTen = GameObject.Instantiate(m_labelPrefab.transform.Find("ten").gameObject) as GameObject;
+				GameObject tempTen = GameObject.Instantiate(m_labelPrefab.transform.Find("ten").gameObject);
 				tempTen.SetActive(true);
 				tempTen.name = "ten";
 				tempTen.transform.position = new Vector3(-0.28f, 0, 0);
@@ -553,7 +553,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 				tempTen.transform.Find("one").SetParent(m_moveText.transform);
 			} else {
 				// 直接从10开始初始化，因此对于小于10的，在第一次判断时使用两位数的格式进行判断
-				GameObject tempTen = GameObject.Instantiate(m_labelPrefab.transform.Find("ten").gameObject) as GameObject;
+				GameObject tempTen = GameObject.Instantiate(m_labelPrefab.transform.Find("ten").gameObject);
 				tempTen.SetActive(true);
 				tempTen.name = "ten";
 				tempTen.transform.position = new Vector3(-0.28f, 0, 0);
@@ -917,7 +917,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 		else {
 			// 由于从10开始的数轴，会造成时序上的问题，因此这里通过复制相应操作保证和m_Num_...数目相同
 			if(!m_labelNum.transform.Find("ten")) {
-				GameObject temp = GameObject.Instantiate(m_labelPrefab.transform.Find("ten").gameObject) as GameObject;
+				GameObject temp = GameObject.Instantiate(m_labelPrefab.transform.Find("ten").gameObject);
 				temp.SetActive(false);
 				temp.name = "ten";
 				temp.GetComponent<TextMesh>().text = (m_Num[m_currentTest] / 10).ToString();
@@ -1110,7 +1110,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 		m_guide.SetActive(false);
 
 		// 重新复制一个用来做改变
-		m_tempLines = GameObject.Instantiate(m_linesPrefab) as GameObject;
+		m_tempLines = GameObject.Instantiate(m_linesPrefab);
 		m_tempLines.transform.position = m_lines.transform.position;
 		// The new line starts at a tenth of the size, in the same place as the old one, then grows
 		// to full size while the old line fades. This is how one tenth of the old line appears to
@@ -1162,7 +1162,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 		if(m_currentLevel < 2) {
 			if(T == 100) {
 				// 设置sprite信息
-				m_tempSprite = GameObject.Instantiate(m_spritePrefab.transform.Find(m_labelNum.transform.Find("hundred").GetComponent<TextMesh>().text).gameObject) as GameObject;
+				m_tempSprite = GameObject.Instantiate(m_spritePrefab.transform.Find(m_labelNum.transform.Find("hundred").GetComponent<TextMesh>().text).gameObject);
 				m_tempSprite.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
 				// Ticks are 1.4 units apart starting at -6.3, so the sprite starts over the tick
 				// for the hundreds digit. Example: digit 3 gives -6.3 + 4.2 = -2.1.
@@ -1189,7 +1189,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 		} else {
 			if(T == 1000) {
 				// 设置sprite信息
-				m_tempSprite = GameObject.Instantiate(m_thousandSpritePrefabs.transform.Find((m_Num[m_currentTest]/1000).ToString()).gameObject) as GameObject;
+				m_tempSprite = GameObject.Instantiate(m_thousandSpritePrefabs.transform.Find((m_Num[m_currentTest]/1000).ToString()).gameObject);
 				m_tempSprite.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
 				// Appending "000" and dividing by 1000 after multiplying by 1.4 places the sprite
 				// over the thousands tick. Example: "2" gives 2000*1.4/1000 = 2.8, so x = -3.5.
@@ -1203,7 +1203,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 				iTween.ScaleTo(m_tempSprite, iTween.Hash("x",1,"y", 1,"easeType", "linear", "time", 0.5f));
 			} else if(T == 100) {
 				// 设置sprite信息
-				m_tempSprite = GameObject.Instantiate(m_hundredSpritePrefabs.transform.Find((m_Num[m_currentTest]/100*100).ToString()).gameObject) as GameObject;
+				m_tempSprite = GameObject.Instantiate(m_hundredSpritePrefabs.transform.Find((m_Num[m_currentTest]/100*100).ToString()).gameObject);
 				m_tempSprite.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
 				m_tempSprite.transform.position = new Vector3(-6.3f + (int.Parse(m_labelNum.transform.Find("hundred").GetComponent<TextMesh>().text))*1.4f,  -2.97f, 0);
 				m_tempSprite.transform.SetParent(m_parent.transform);
@@ -1272,7 +1272,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 	/// </param>
 	private void MoveScene(string str) {
 		// 重新复制一个用来做改变
-		m_tempLines = GameObject.Instantiate(m_linesPrefab) as GameObject;
+		m_tempLines = GameObject.Instantiate(m_linesPrefab);
 		// The incoming line starts at full zoom scale 1.02 in x, matching the scale ResetScene
 		// tweens to, so a slid line lines up with a zoomed one.
 		m_tempLines.transform.localScale = new Vector3(1.02f, 1f, 0.1f);
@@ -1323,7 +1323,7 @@ public class RoundingThreeDigitNumbersNumberLineJourneyZoomManager : SectionMana
 		// The sprite name must exist under the Thousand prefab; SetGlideControl hides the left
 		// hand below 1000 and the right hand at 10000, which keeps temp-1 and temp+1 in the range
 		// the hands allow.
-		m_tempSpriteBK = GameObject.Instantiate(m_thousandSpritePrefabs.transform.Find((str == "RightHand"? temp+1:temp-1).ToString()).gameObject) as GameObject;
+		m_tempSpriteBK = GameObject.Instantiate(m_thousandSpritePrefabs.transform.Find((str == "RightHand"? temp+1:temp-1).ToString()).gameObject);
 		m_tempSpriteBK.transform.SetParent(m_parent.transform);
 		if(str == "RightHand") {
 			m_tempSpriteBK.transform.position = new Vector3(16.0f, m_spriteBK.transform.position.y, 0.0f);
