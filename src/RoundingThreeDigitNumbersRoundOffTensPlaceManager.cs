@@ -128,7 +128,7 @@ public class RoundingThreeDigitNumbersRoundOffTensPlaceManager : SectionManager
         // and rebuilt for each test.
         if(!m_walkingPath)
         {
-            m_walkingPath = (GameObject)GameObject.Instantiate(m_walkingPathPrefab);
+            m_walkingPath = GameObject.Instantiate(m_walkingPathPrefab);
             m_walkingPath.transform.Find("walking").gameObject.SetActive(false);
             m_walkingPath.transform.localScale = new Vector3(1, 1, 1);
             m_walkingPath.transform.position = new Vector3(0, -5.4f, 0);
@@ -139,12 +139,12 @@ public class RoundingThreeDigitNumbersRoundOffTensPlaceManager : SectionManager
         p_player.transform.position = new Vector3(-8.6f , m_walkingPath.transform.position.y + p_player.GetComponent<Renderer>().bounds.size.y / 2, 0);
         p_player.SetActive(false);
 
-        m_labelNum = (GameObject)Instantiate(m_labelPrefab);
+        m_labelNum = Instantiate(m_labelPrefab);
         m_labelNum.transform.localPosition = new Vector3(0, 4, 0);
         m_labelNum.GetComponent<TextMesh>().text = m_Num[m_currentTest].ToString();
         m_labelNum.GetComponent<TextMesh>().color = Color.black;
 
-        m_roundOffLine = (GameObject)Instantiate(m_roundOffLinePrefab);
+        m_roundOffLine = Instantiate(m_roundOffLinePrefab);
         m_roundOffLine.transform.position = new Vector3(0, -1, 0);
         for (int i = 0; i < 11; i++)
         {
@@ -173,7 +173,7 @@ public class RoundingThreeDigitNumbersRoundOffTensPlaceManager : SectionManager
             m_state = "ten";
 
 
-        m_roundOffRect = (GameObject)Instantiate(m_roundOffRectPrefab);
+        m_roundOffRect = Instantiate(m_roundOffRectPrefab);
         m_roundOffRect.transform.position = new Vector3(0, -5.07f, 0);
         var endX = 0f;
         // In tens mode the index sits at the fraction of the line given by the last two digits:
@@ -183,7 +183,7 @@ public class RoundingThreeDigitNumbersRoundOffTensPlaceManager : SectionManager
             endX = m_roundOffLine.transform.Find("0").position.x + (m_roundOffLine.transform.Find("10").position.x - m_roundOffLine.transform.Find("0").position.x) / 100 * (m_Num[m_currentTest] % 100);
         else
             endX = m_roundOffLine.transform.Find("0").position.x + (m_roundOffLine.transform.Find("10").position.x - m_roundOffLine.transform.Find("0").position.x) / 1000 * m_Num[m_currentTest];
-        m_roundOffIndex = (GameObject)Instantiate(m_roundOffIndexPrefab);
+        m_roundOffIndex = Instantiate(m_roundOffIndexPrefab);
         // The index is placed by its left edge at endX and rests on the line. MouseDown repeats
         // the same x offset, so the two must change together.
         m_roundOffIndex.transform.position = new Vector3(endX + m_roundOffIndex.GetComponent<Renderer>().bounds.size.x / 2 - 0.045f, m_roundOffLine.transform.position.y + m_roundOffIndex.GetComponent<Renderer>().bounds.size.y / 2 - 0.05f, 0);
