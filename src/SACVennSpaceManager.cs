@@ -371,13 +371,13 @@ public class SACVennSpaceManager : SectionManager
 		parentGo = new GameObject("Parent");
 		//---------------------
 
-		downGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("DownBg").gameObject);
+		downGo = GameObject.Instantiate(Section_Prefab.transform.Find("DownBg").gameObject);
 		downGo.transform.parent = parentGo.transform;
 
-		upGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("UpBg").gameObject);
+		upGo = GameObject.Instantiate(Section_Prefab.transform.Find("UpBg").gameObject);
 		upGo.transform.parent = parentGo.transform;
 
-		groundGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
+		groundGo = GameObject.Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
 		groundGo.transform.parent = parentGo.transform;
 
 
@@ -386,7 +386,7 @@ public class SACVennSpaceManager : SectionManager
 		int circleType = circleTypeArr[m_currentTest];
 		int rightName = rightNameArr[m_currentTest];
 		//生成圈圈
-		GameObject circleGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Circle_"+circleType).gameObject);
+		GameObject circleGo = GameObject.Instantiate(Section_Prefab.transform.Find("Circle_"+circleType).gameObject);
 		circleGo.name = "Circle";
 		circleGo.transform.parent = downGo.transform;
 		circleGo.transform.localPosition = Vector3.zero;
@@ -420,7 +420,7 @@ public class SACVennSpaceManager : SectionManager
 					// parented to the highlighted region.
 					if(i != rightName) //是否在交叉部分直接生成 否为空格
 					{
-						GameObject go = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[i-1]).gameObject);
+						GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[i-1]).gameObject);
 						Vector3 vv = circleGo.transform.Find(i.ToString()+"/GameObject").position;
 						go.transform.position = vv;
 						go.transform.parent = circleGo.transform.Find(rightName.ToString());
@@ -430,15 +430,15 @@ public class SACVennSpaceManager : SectionManager
 						//交叉中位置
 						GameObject pGo = circleGo.transform.Find("7/GameObject").gameObject;
 						//交叉图片
-						GameObject go = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[0]).gameObject);
+						GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[0]).gameObject);
 						// Half-size offsets arrange the three shapes in a triangle around the
 						// anchor: two on top, one below.
 						go.transform.position = new Vector3(pGo.transform.position.x - go.transform.GetComponent<SpriteRenderer>().bounds.size.x/2
 						                                    , pGo.transform.position.y + go.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
-						GameObject go1 = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[1]).gameObject);
+						GameObject go1 = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[1]).gameObject);
 						go1.transform.position = new Vector3(pGo.transform.position.x + go1.transform.GetComponent<SpriteRenderer>().bounds.size.x/2
 						                                     , pGo.transform.position.y + go1.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
-						GameObject go2 = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[2]).gameObject);
+						GameObject go2 = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[2]).gameObject);
 						go2.transform.position = new Vector3(pGo.transform.position.x 
 						                                     , pGo.transform.position.y - go2.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
 						pGo = circleGo.transform.Find(rightName.ToString()).gameObject;
@@ -453,7 +453,7 @@ public class SACVennSpaceManager : SectionManager
 				{
 					if(i != rightName) 
 					{
-						GameObject go = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[i-1]).gameObject);
+						GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[i-1]).gameObject);
 						Vector3 vv = circleGo.transform.Find(i.ToString()+"/GameObject").position;
 						go.transform.position = vv;
 						go.transform.parent = circleGo.transform.Find(rightName.ToString());
@@ -463,10 +463,10 @@ public class SACVennSpaceManager : SectionManager
 						//交叉中位置
 						GameObject pGo = circleGo.transform.Find("3/GameObject").gameObject;
 						//交叉图片
-						GameObject go = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[0]).gameObject);
+						GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[0]).gameObject);
 						go.transform.position = new Vector3(pGo.transform.position.x
 						                                    , pGo.transform.position.y + go.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
-						GameObject go2 = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[1]).gameObject);
+						GameObject go2 = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[1]).gameObject);
 						go2.transform.position = new Vector3(pGo.transform.position.x 
 						                                     , pGo.transform.position.y - go2.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
 						pGo = circleGo.transform.Find(rightName.ToString()).gameObject;
@@ -489,7 +489,7 @@ public class SACVennSpaceManager : SectionManager
 			//获取选项图片
 			if(m_currentLevel ==0)
 			{
-				openGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Sprite_"+circleType+"/"+selectionArr[i]).gameObject);
+				openGo = GameObject.Instantiate(Section_Prefab.transform.Find("Sprite_"+circleType+"/"+selectionArr[i]).gameObject);
 				openGo.transform.localScale = Section_Prefab.transform.Find("Sprite_"+circleType).localScale;
 				openGo.transform.parent = upGo.transform;
 				openGo.name = selectionArr[i].ToString();
@@ -509,7 +509,7 @@ public class SACVennSpaceManager : SectionManager
 					// gives (1,3). Id 7 gives all three.
 					if(sint <=3)//最里面
 					{
-						GameObject go = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[sint-1]).gameObject);
+						GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[sint-1]).gameObject);
 						go.transform.parent = openGo.transform;
 						go.transform.localPosition = Vector3.zero;
 						// Generated card objects have no sprite of their own, so a collider is
@@ -528,13 +528,13 @@ public class SACVennSpaceManager : SectionManager
 						else
 						{first = sint-3;second = sint-2;}
 						
-						GameObject go = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[first-1]).gameObject);
+						GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[first-1]).gameObject);
 						go.transform.position = new Vector3(openGo.transform.position.x, 
 						                                    openGo.transform.position.y+ go.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
 						go.transform.parent = openGo.transform;
 						SpriteRenderer c= go.transform.GetComponent<SpriteRenderer>();
 						c.sortingOrder +=1;
-						GameObject go1 = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[second-1]).gameObject);
+						GameObject go1 = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[second-1]).gameObject);
 						go1.transform.position = new Vector3(openGo.transform.position.x , 
 						                                    openGo.transform.position.y- go1.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
 						go1.transform.parent = openGo.transform;
@@ -544,19 +544,19 @@ public class SACVennSpaceManager : SectionManager
 						openGo.AddComponent<OnMouseAction>();
 					}else
 					{
-						GameObject go = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[0]).gameObject);
+						GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[0]).gameObject);
 						go.transform.position = new Vector3(openGo.transform.position.x - go.transform.GetComponent<SpriteRenderer>().bounds.size.x/2
 						                                    , openGo.transform.position.y + go.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
 						go.transform.parent = openGo.transform;
 						SpriteRenderer c= go.transform.GetComponent<SpriteRenderer>();
 						c.sortingOrder +=1;						
-						GameObject go1 = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[1]).gameObject);
+						GameObject go1 = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[1]).gameObject);
 						go1.transform.position = new Vector3(openGo.transform.position.x + go1.transform.GetComponent<SpriteRenderer>().bounds.size.x/2
 						                                     , openGo.transform.position.y + go1.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
 						go1.transform.parent = openGo.transform;
 						SpriteRenderer c1= go1.transform.GetComponent<SpriteRenderer>();
 						c1.sortingOrder +=1;						
-						GameObject go2 = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[2]).gameObject);
+						GameObject go2 = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[2]).gameObject);
 						go2.transform.position = new Vector3(openGo.transform.position.x 
 						                                     , openGo.transform.position.y - go2.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
 						SpriteRenderer c2= go2.transform.GetComponent<SpriteRenderer>();
@@ -570,7 +570,7 @@ public class SACVennSpaceManager : SectionManager
 					// With two circles, ids 1 and 2 show a single shape and id 3 shows both.
 					if(sint <=2)//两个图片
 					{
-						GameObject go = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[sint-1]).gameObject);
+						GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[sint-1]).gameObject);
 						go.transform.parent = openGo.transform;
 						go.transform.localPosition = Vector3.zero;
 						SpriteRenderer c= go.transform.GetComponent<SpriteRenderer>();
@@ -579,13 +579,13 @@ public class SACVennSpaceManager : SectionManager
 						openGo.AddComponent<OnMouseAction>();
 					}else
 					{
-						GameObject go = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[0]).gameObject);
+						GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[0]).gameObject);
 						go.transform.position = new Vector3(openGo.transform.position.x, 
 						                                    openGo.transform.position.y+ go.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
 						go.transform.parent = openGo.transform;
 						SpriteRenderer c= go.transform.GetComponent<SpriteRenderer>();
 						c.sortingOrder +=1;
-						GameObject go2 = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[1]).gameObject);
+						GameObject go2 = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[1]).gameObject);
 						go2.transform.position = new Vector3(openGo.transform.position.x , 
 						                                     openGo.transform.position.y- go2.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
 						go2.transform.parent = openGo.transform;
@@ -600,7 +600,7 @@ public class SACVennSpaceManager : SectionManager
 				openGo.transform.localScale = new Vector3(1.6f, 1.6f, 0);
 			}else if(m_currentLevel == 2)
 			{
-				openGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Sprite_"+circleType+"/"+selectionArr[i]).gameObject);
+				openGo = GameObject.Instantiate(Section_Prefab.transform.Find("Sprite_"+circleType+"/"+selectionArr[i]).gameObject);
 				openGo.transform.localScale = Section_Prefab.transform.Find("Sprite_"+circleType).localScale;
 				openGo.transform.parent = upGo.transform.Find("P_g");
 				openGo.name = selectionArr[i].ToString();
@@ -624,7 +624,7 @@ public class SACVennSpaceManager : SectionManager
 				{
 					if(sint <=3)//最里面
 					{
-						GameObject goo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[sint-1]).gameObject);
+						GameObject goo = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[sint-1]).gameObject);
 						goo.transform.parent = openGo.transform;
 						goo.transform.localPosition = Vector3.zero;
 						SpriteRenderer c2= goo.transform.GetComponent<SpriteRenderer>();
@@ -638,13 +638,13 @@ public class SACVennSpaceManager : SectionManager
 						else
 						{first = sint-3;second = sint-2;}
 						
-						GameObject goo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[first-1]).gameObject);
+						GameObject goo = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[first-1]).gameObject);
 						goo.transform.position = new Vector3(openGo.transform.position.x, 
 						                                     openGo.transform.position.y+ goo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
 						goo.transform.parent = openGo.transform;
 						SpriteRenderer c2= goo.transform.GetComponent<SpriteRenderer>();
 						c2.sortingOrder +=3;						
-						GameObject goo1 = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[second-1]).gameObject);
+						GameObject goo1 = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[second-1]).gameObject);
 						goo1.transform.position = new Vector3(openGo.transform.position.x , 
 						                                     openGo.transform.position.y- goo1.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
 						SpriteRenderer c3= goo1.transform.GetComponent<SpriteRenderer>();
@@ -652,19 +652,19 @@ public class SACVennSpaceManager : SectionManager
 						goo1.transform.parent = openGo.transform;
 					}else
 					{
-						GameObject goo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[0]).gameObject);
+						GameObject goo = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[0]).gameObject);
 						goo.transform.position = new Vector3(openGo.transform.position.x - goo.transform.GetComponent<SpriteRenderer>().bounds.size.x/2
 						                                    , openGo.transform.position.y + goo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
 						goo.transform.parent = openGo.transform;
 						SpriteRenderer c2= goo.transform.GetComponent<SpriteRenderer>();
 						c2.sortingOrder +=3;
-						GameObject goo1 = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[1]).gameObject);
+						GameObject goo1 = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[1]).gameObject);
 						goo1.transform.position = new Vector3(openGo.transform.position.x + goo1.transform.GetComponent<SpriteRenderer>().bounds.size.x/2
 						                                     , openGo.transform.position.y + goo1.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
 						goo1.transform.parent = openGo.transform;
 						SpriteRenderer c21= goo1.transform.GetComponent<SpriteRenderer>();
 						c21.sortingOrder +=3;
-						GameObject goo2 = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[2]).gameObject);
+						GameObject goo2 = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[2]).gameObject);
 						goo2.transform.position = new Vector3(openGo.transform.position.x 
 						                                     , openGo.transform.position.y - goo2.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
 						SpriteRenderer c3= goo2.transform.GetComponent<SpriteRenderer>();
@@ -675,20 +675,20 @@ public class SACVennSpaceManager : SectionManager
 				{
 					if(sint <=2)//两个图片
 					{
-						GameObject goo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[sint-1]).gameObject);
+						GameObject goo = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[sint-1]).gameObject);
 						goo.transform.parent = openGo.transform;
 						goo.transform.localPosition = Vector3.zero;
 						SpriteRenderer c2= goo.transform.GetComponent<SpriteRenderer>();
 						c2.sortingOrder +=3;
 					}else
 					{
-						GameObject goo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[0]).gameObject);
+						GameObject goo = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[0]).gameObject);
 						goo.transform.position = new Vector3(openGo.transform.position.x, 
 						                                    openGo.transform.position.y+ goo.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
 						goo.transform.parent = openGo.transform;
 						SpriteRenderer c2= goo.transform.GetComponent<SpriteRenderer>();
 						c2.sortingOrder +=3;
-						GameObject goo1 = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[1]).gameObject);
+						GameObject goo1 = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/"+shapeArr[1]).gameObject);
 						goo1.transform.position = new Vector3(openGo.transform.position.x , 
 						                                      openGo.transform.position.y- goo1.transform.GetComponent<SpriteRenderer>().bounds.size.y/2,0);
 						goo1.transform.parent = openGo.transform;
