@@ -263,12 +263,12 @@ public class SAPPickGeometricShapes2DLIManager : SectionManager {
 		for (int i = 0; i < m_ELASNumberButtonTextPackagePrefab.transform.childCount; i++) {
 			m_m_ELASNumberButtonTextIst.Add(m_ELASNumberButtonTextPackagePrefab.transform.GetChild(i).gameObject);
 		}
-		m_ELASGround = Instantiate (m_ELASGroundPrefab)as GameObject;
+		m_ELASGround = Instantiate (m_ELASGroundPrefab);
 		m_ELASGround.name = "Ground";
 		// Places the ground so its bottom edge sits at y = -6. The player and dropped pieces are
 		// later aligned to this ground's position.
 		m_ELASGround.transform.position = new Vector3 (0f, - width + m_ELASGround.GetComponent <SpriteRenderer> ().bounds.extents.y, 0f);
-		m_ELASFunctionGot = Instantiate (m_ELASFunctionGotPrefab) as GameObject;
+		m_ELASFunctionGot = Instantiate (m_ELASFunctionGotPrefab);
 		m_ELASFunctionGot.name = "ELASFunctionGot";
 		m_ELASFunctionGot.transform.position = Vector3.zero;
 	}
@@ -405,7 +405,7 @@ public class SAPPickGeometricShapes2DLIManager : SectionManager {
 	//当前操作目标
 	private void InitTarget(int Index){
 		//当前指针管卡目标
-		m_ELASTargetObject = Instantiate(m_ELASTargetObjectIst[Index])as GameObject;
+		m_ELASTargetObject = Instantiate(m_ELASTargetObjectIst[Index]);
 		m_ELASTargetObject.name = "CurrentTarget";
 		m_ELASTargetObject.transform.position = m_TargetGoalDot.transform.position;
 	}
@@ -431,14 +431,14 @@ public class SAPPickGeometricShapes2DLIManager : SectionManager {
 	}
 	//创建一个按钮板
 	private void InitSelectTargetPanel(){
-		m_ELASelectTargetPanel = Instantiate(m_ELASelectTargetPanelPrefab) as GameObject;
+		m_ELASelectTargetPanel = Instantiate(m_ELASelectTargetPanelPrefab);
 		m_ELASelectTargetPanel.name = "ELASelectTargetPanel";
 		m_ELASelectTargetPanel.transform.position = m_PanelGoalDot.transform.position;
 	}
 	//创建cancelbutton 并调用arrangeTarget造出选择按钮阵列 m_SelectTargetGroup层坐标只会是（0，0，0）默认作为父级
 	private void InitSelectTarget(int TargetNum, GameObject Pos, bool IsSelect){
 		//创建一个取消按钮，命名为0 ，赋值给m_SelectTargetGroup父级，添加控件onmouseaciton
-		m_ELASCancelButton = Instantiate (m_ELASCancelButtonPrefab)as GameObject;
+		m_ELASCancelButton = Instantiate (m_ELASCancelButtonPrefab);
 		// The cancel button is named "0" so int.Parse on its name yields a chosen count of zero.
 		m_ELASCancelButton.name = "0";
 		m_ELASCancelButton.transform.parent = m_SelectTargetGroup.transform;
@@ -449,9 +449,9 @@ public class SAPPickGeometricShapes2DLIManager : SectionManager {
 		//生成各种按钮，并赋值给m_SelectTargetGroup父级，添加控件onmouseaciton
 		for(int i=0;i<TargetNum;i++){
 			if(m_CurrentType[m_currentTest] == 0){
-				m_SelectTarget = Instantiate(m_ELASSideButtonPrefab) as GameObject;
+				m_SelectTarget = Instantiate(m_ELASSideButtonPrefab);
 			}else if(m_CurrentType[m_currentTest] == 1){
-				m_SelectTarget = Instantiate(m_ELASAngleButtonPrefab) as GameObject;
+				m_SelectTarget = Instantiate(m_ELASAngleButtonPrefab);
 			}
 			// Buttons are named 1..TargetNum. The hover and click code parses this name as the
 			// count being chosen, so names and list order must stay in step.
@@ -488,7 +488,7 @@ public class SAPPickGeometricShapes2DLIManager : SectionManager {
 		// Parent must hold at least Num entries, each with a "Target" child. Index selects the
 		// angle prefab from the shape's dot count (see m_FinalTarget).
 		for(int i = 0;i<Num;i++){
-			m_AngleTarget = Instantiate(m_ELASAngleIst[Index])as GameObject;
+			m_AngleTarget = Instantiate(m_ELASAngleIst[Index]);
 			m_AngleTarget.name = "AngleTarget";
 			m_AngleTarget.transform.parent = Parent[i].transform.Find("Target").transform;
 			m_AngleTarget.transform.localPosition = Vector3.zero;
@@ -497,7 +497,7 @@ public class SAPPickGeometricShapes2DLIManager : SectionManager {
 	//触发创建button文本 数字button文本 
 	private void InitTargetButton(){
 		for(int i=0;i<3;i++){
-			m_ELASTargetButton = Instantiate(m_ELASTargetButtonPrefab)as GameObject;
+			m_ELASTargetButton = Instantiate(m_ELASTargetButtonPrefab);
 			InitTarget(m_TargetIndex[m_currentTest][i]);
 			m_ELASTargetObject.transform.parent = m_ELASTargetButton.transform.Find("Target");
 			m_ELASTargetObject.transform.localPosition = Vector3.zero;
@@ -520,13 +520,13 @@ public class SAPPickGeometricShapes2DLIManager : SectionManager {
 	private void InitButtonText(int Index){
 		// The text prefab is indexed by the same shape index as the target prefab, so both package
 		// orders must match.
-		m_TargetText = Instantiate(m_m_ELASNumberButtonTextIst[Index]) as GameObject;
+		m_TargetText = Instantiate(m_m_ELASNumberButtonTextIst[Index]);
 		m_TargetText.name = "TargetText";
 		m_TargetText.transform.position = m_TargetGoalDot.transform.position;
 	}
 	//创建一个提示框
 	private void InitNumberPanel() {
-		m_ELASNumberPanel = Instantiate (m_ELASNumberPanelPrefab) as GameObject;
+		m_ELASNumberPanel = Instantiate (m_ELASNumberPanelPrefab);
 		m_ELASNumberPanel.transform.position = m_NumberPanelGoalDot.transform.position;
 		m_ELASNumberPanelText = m_ELASNumberPanel.transform.Find ("Text").gameObject;
 	}
