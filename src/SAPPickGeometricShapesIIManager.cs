@@ -306,11 +306,11 @@ Find("Text/BGText").GetComponent<MeshRenderer>().material = ResourceManager.Inst
         }
 
 
-        m_ELASGround = Instantiate(m_ELASGroundPrefab) as GameObject;       // 实例化地平线预设
+        m_ELASGround = Instantiate(m_ELASGroundPrefab);       // 实例化地平线预设
         m_ELASGround.name = "Ground";
         m_ELASGround.transform.position = new Vector3(0, -HeightScreen + m_ELASGround.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
-        m_ELASFunctionGot = Instantiate(m_ELASFunctionGotPrefab) as GameObject;    // 实例化功能获取
+        m_ELASFunctionGot = Instantiate(m_ELASFunctionGotPrefab);    // 实例化功能获取
         m_ELASFunctionGot.name = "ELASFunctionGot";
         m_ELASFunctionGot.transform.position = Vector3.zero;
     }
@@ -514,10 +514,10 @@ Find("Text/BGText").GetComponent<MeshRenderer>().material = ResourceManager.Inst
     {
         // Picks the prefab by family (the shape index) and variant (the type index) of the current
         // test.
-        m_ELASTargetObject = Instantiate(m_ELASTargetObjectIst[m_TargetIndex[m_currentTest][0]][m_TargetTypeIndex[m_currentTest]]) as GameObject;
+        m_ELASTargetObject = Instantiate(m_ELASTargetObjectIst[m_TargetIndex[m_currentTest][0]][m_TargetTypeIndex[m_currentTest]]);
         m_ELASTargetObject.name = "Target";
         m_ELASTargetObject.transform.position = m_TargetGoalDot.transform.position;
-        m_ELASTargetObjectBG = Instantiate(m_ELASTargetButtonPrefab) as GameObject;
+        m_ELASTargetObjectBG = Instantiate(m_ELASTargetButtonPrefab);
         m_ELASTargetObjectBG.name = "TargetBG";
         m_ELASTargetObjectBG.transform.position = m_TargetGoalDot.transform.position;
         m_ELASTargetObjectBG.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
@@ -559,7 +559,7 @@ Find("Text/BGText").GetComponent<MeshRenderer>().material = ResourceManager.Inst
 
     private void InitSelectTargetPanel()
     {
-        m_ELASelectTargetPanel = Instantiate(m_ELASelectTargetPanelPrefab) as GameObject;
+        m_ELASelectTargetPanel = Instantiate(m_ELASelectTargetPanelPrefab);
         m_ELASelectTargetPanel.name = "ELASelectTargetPanel";
         m_ELASelectTargetPanel.transform.position = m_PanelGoalDot.transform.position;
     }
@@ -575,17 +575,17 @@ Find("Text/BGText").GetComponent<MeshRenderer>().material = ResourceManager.Inst
         {
             if (m_CurrentType[m_currentTest] == 0)
             {
-                m_SelectTarget = Instantiate(m_ELASSideButtonPrefab) as GameObject;
+                m_SelectTarget = Instantiate(m_ELASSideButtonPrefab);
                 // Side markers are turned 90 degrees so they stand upright before they fly to the
                 // shape's sides.
                 m_SelectTarget.transform.localEulerAngles = new Vector3(0, 0, 90);  // 竖
             }
             else if (m_CurrentType[m_currentTest] == 1)
             {
-                m_SelectTarget = Instantiate(m_ELASAngleButtonPrefab) as GameObject;
+                m_SelectTarget = Instantiate(m_ELASAngleButtonPrefab);
                 // The angle graphic follows the shape family, so angle markers always match the
                 // current shape.
-                m_AngleTarget = Instantiate(m_ELASAngleIst[m_TargetIndex[m_currentTest][0]]) as GameObject;
+                m_AngleTarget = Instantiate(m_ELASAngleIst[m_TargetIndex[m_currentTest][0]]);
                 m_AngleTarget.name = "AngleTarget";
                 m_AngleTarget.transform.parent = m_SelectTarget.transform.Find("Target").transform;
                 m_AngleTarget.transform.localPosition = Vector3.zero;
@@ -629,7 +629,7 @@ Find("Text/BGText").GetComponent<MeshRenderer>().material = ResourceManager.Inst
     {
         for (int i = 0; i < m_buttonMax; i++)
         {
-            m_ELASNumberButton = Instantiate(m_ELASNumberButtonIst[m_NumberButtonIndex[m_currentTest][i]]) as GameObject;
+            m_ELASNumberButton = Instantiate(m_ELASNumberButtonIst[m_NumberButtonIndex[m_currentTest][i]]);
             m_ELASNumberButton.name = (m_NumberButtonIndex[m_currentTest][i] + m_IndexOffset).ToString();         // 右侧按钮
             m_ELASNumberButton.transform.parent = m_NumberButtonGroup.transform;
             // A world position is assigned to a local position. This works only because the group
