@@ -866,36 +866,36 @@ public class SAPShapeNamesManager : SectionManager
         //Choice Border 选择框
         if(m_currentLevel < 2)
         {
-            m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+            m_choiceBorder = Instantiate(m_choiceBorderPrefab);
             m_choiceBorder.name = "ChoiceBorder";
         }
         //Choice Angle 选择角度
         else if (m_currentLevel == 2)
         {
-            m_choiceAngle = Instantiate(m_choiceAnglePrefab) as GameObject;
+            m_choiceAngle = Instantiate(m_choiceAnglePrefab);
             m_choiceAngle.name = "ChoiceAngle";
         }
         //Choice IsoOrEquil 选择等边或等腰
         else if(m_currentLevel == 3|| m_currentLevel == 4)
         {
-            m_choiceIsoOrEquil = Instantiate(m_choiceIsoOrEquilPrefab) as GameObject;
+            m_choiceIsoOrEquil = Instantiate(m_choiceIsoOrEquilPrefab);
             m_choiceIsoOrEquil.name = "ChoiceIsoEquil";
         }
         //Background Collider,可以点击，放在下面
-        m_bgCollider = Instantiate(m_bgColliderPrefab) as GameObject;
+        m_bgCollider = Instantiate(m_bgColliderPrefab);
         m_bgCollider.name = "BgCollider";
         //隐藏
         m_bgCollider.SetActive(false);
 
         //Consult 会诊处
-        m_consult = Instantiate(m_consultPrefab) as GameObject;
+        m_consult = Instantiate(m_consultPrefab);
         m_consult.name = "Consult";
 
         //Random Quadrilateral 随机四边形
         if(m_currentLevel < 2)
         {
             //Quadrilateral 四边形
-            m_quadrilateral = Instantiate(m_quadrilateralPrefab) as GameObject;
+            m_quadrilateral = Instantiate(m_quadrilateralPrefab);
             m_quadrilateral.name = "Quadrilateral";
             // The board is parented to Consult, so it moves and fades with it. Consult stays
             // hidden until a choice is made.
@@ -903,7 +903,7 @@ public class SAPShapeNamesManager : SectionManager
             m_quadrilateral.transform.SetParent(m_consult.transform);
             m_consult.SetActive(false);
             //随机图形容器
-            m_randomQuadrilateral = Instantiate(m_randomQuadrilateralPrefab) as GameObject;
+            m_randomQuadrilateral = Instantiate(m_randomQuadrilateralPrefab);
             m_randomQuadrilateral.name = "RandomQuadrilateral";
             m_randomQuadrilateral.transform.position = new Vector3(-3,0,0);
             //只显示第一个随机数
@@ -959,7 +959,7 @@ public class SAPShapeNamesManager : SectionManager
                 m_tri.m_leftLength = float.Parse(nameSplit[4], CultureInfo.InvariantCulture);
             }
             //其他图形
-            m_otherQuad = Instantiate(m_otherQuadPrefab) as GameObject;
+            m_otherQuad = Instantiate(m_otherQuadPrefab);
             m_otherQuad.name = "OtherQuad";
             // The "other" strip lines up under the Otherquadrilateral button, wherever the layout
             // above placed it.
@@ -968,14 +968,14 @@ public class SAPShapeNamesManager : SectionManager
         else
         {
             //Triangle 三角形
-            m_triangle = Instantiate(m_trianglePrefab) as GameObject;
+            m_triangle = Instantiate(m_trianglePrefab);
             m_triangle.name = "Triangle";
             m_triangle.transform.position = m_consult.transform.position + new Vector3(0, 0.2f, 0);
             m_triangle.transform.SetParent(m_consult.transform);
             m_consult.SetActive(false);            
             if (m_currentLevel == 2) 
             {
-                m_randomTriangle = Instantiate(m_randomTrianglePrefab) as GameObject;
+                m_randomTriangle = Instantiate(m_randomTrianglePrefab);
                 m_randomTriangle.name = "RandomTriangle";
                 m_randomTriangle.transform.Find(m_randomTriNum[m_currentTest].ToString()).gameObject.SetActive(true);
                 m_randomTriangle.transform.position = new Vector3(-4, -1, 0);
@@ -989,7 +989,7 @@ public class SAPShapeNamesManager : SectionManager
             }
             else
             {
-                m_randomIsoOrEquilTriangle = Instantiate(m_randomIsoOrEquilTrianglePrefab) as GameObject;
+                m_randomIsoOrEquilTriangle = Instantiate(m_randomIsoOrEquilTrianglePrefab);
                 m_randomIsoOrEquilTriangle.name = "RandomTriangle";
                 m_randomIsoOrEquilTriangle.transform.Find(m_randomTriNum[m_currentTest].ToString()).gameObject.SetActive(true);
                 m_randomIsoOrEquilTriangle.transform.position = new Vector3(-4, -1, 0);
@@ -1818,12 +1818,12 @@ public class SAPShapeNamesManager : SectionManager
                     m_choiceIsoOrEquil.transform.Find("Isosceles").Find("Description").GetComponent<TextMesh>().color = new Vector4(107 / 255f, 57 / 255f, 0, 1);
 
                     //Triangle 三角形
-                    m_triangle = Instantiate(m_trianglePrefab) as GameObject;
+                    m_triangle = Instantiate(m_trianglePrefab);
                     m_triangle.name = "Triangle";
                     m_triangle.transform.position = m_consult.transform.position + new Vector3(0, 0.2f, 0);
                     m_triangle.transform.SetParent(m_consult.transform);
 
-                    m_randomIsoOrEquilTriangle = Instantiate(m_randomIsoOrEquilTrianglePrefab) as GameObject;
+                    m_randomIsoOrEquilTriangle = Instantiate(m_randomIsoOrEquilTrianglePrefab);
                     m_randomIsoOrEquilTriangle.name = "RandomTriangle";
                     m_randomIsoOrEquilTriangle.transform.Find(m_randomTriNum[m_currentTest].ToString()).gameObject.SetActive(true);
                     m_randomIsoOrEquilTriangle.transform.position = new Vector3(-4, -1, 0);
@@ -1911,12 +1911,12 @@ public class SAPShapeNamesManager : SectionManager
                     m_choiceIsoOrEquil.transform.Find("Equilateral").Find("Description").GetComponent<TextMesh>().color = new Vector4(107 / 255f, 57 / 255f, 0, 1);
 
                     //Triangle 三角形
-                    m_triangle = Instantiate(m_trianglePrefab) as GameObject;
+                    m_triangle = Instantiate(m_trianglePrefab);
                     m_triangle.name = "Triangle";
                     m_triangle.transform.position = m_consult.transform.position + new Vector3(0, 0.2f, 0);
                     m_triangle.transform.SetParent(m_consult.transform);
 
-                    m_randomIsoOrEquilTriangle = Instantiate(m_randomIsoOrEquilTrianglePrefab) as GameObject;
+                    m_randomIsoOrEquilTriangle = Instantiate(m_randomIsoOrEquilTrianglePrefab);
                     m_randomIsoOrEquilTriangle.name = "RandomTriangle";
                     m_randomIsoOrEquilTriangle.transform.Find(m_randomTriNum[m_currentTest].ToString()).gameObject.SetActive(true);
                     m_randomIsoOrEquilTriangle.transform.position = new Vector3(-4, -1, 0);
