@@ -106,7 +106,7 @@ public class SASPHelicopterManager : SectionManager {
 		m_rectSizeY = m_rectPrefab.GetComponent<Renderer>().bounds.size.y;
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite 
 			= m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
-		GameObject BK1 = Instantiate(m_BK1Prefab)as GameObject;
+		GameObject BK1 = Instantiate(m_BK1Prefab);
 		BK1.transform.position = new Vector3(0,5.6f,0);
 	}
 	
@@ -120,7 +120,7 @@ public class SASPHelicopterManager : SectionManager {
 		// Ten pick buttons spread 14/9 apart from x=-7 to x=7. MoveText reuses the 14/9 spacing
 		// (1.5555556) to re-centre them.
 		for (int j = 0; j < 10; j++) {
-			m_button.Add (Instantiate (m_buttonPrefab)as GameObject);
+			m_button.Add (Instantiate (m_buttonPrefab));
 			m_button[j].name = (j+1).ToString();
 			// For example, button 10 (j=9) sits at -7 + 9*14/9 = 7.
 			m_button[j].transform.position = new Vector3(-7+j*14f/9f,5.05f,0);
@@ -131,7 +131,7 @@ public class SASPHelicopterManager : SectionManager {
 		// the lower blocks are its children, so moving the root moves the whole column.
 		for(int i=0;i<12;i++){
 			for(int j=m_Num[m_currentTest][1];j>0;j--){
-				GameObject _RectPrefab = Instantiate(m_rectPrefab)as GameObject;
+				GameObject _RectPrefab = Instantiate(m_rectPrefab);
 				_RectPrefab.transform.position = new Vector3(4.5f+i*2,-0.2f+(j-1)*m_rectSizeY,0);
 				// The loop counts down, so the first block made (j equals the height) is the top
 				// one and becomes the root.
@@ -146,7 +146,7 @@ public class SASPHelicopterManager : SectionManager {
 			}
 		}
 		
-		m_hezi = Instantiate(m_heziPrefab) as GameObject;
+		m_hezi = Instantiate(m_heziPrefab);
 		m_hezi.transform.SetParent (m_parent.transform);
 		float _scaleX = 1f,_scaleY = 1f;
 		GameObject _down = m_hezi.transform.Find ("down").gameObject;
@@ -174,7 +174,7 @@ public class SASPHelicopterManager : SectionManager {
 		// out the same way as the source columns: the top block is the root.
 		for(int j=0;j<m_Num[m_currentTest][0];j++){
 			for(int i=m_Num[m_currentTest][1];i>0;i--){
-				GameObject _RectPrefab = Instantiate(m_rectPrefab)as GameObject;
+				GameObject _RectPrefab = Instantiate(m_rectPrefab);
 				_RectPrefab.GetComponent<SpriteRenderer>().color = new Color(1,1,1,0.25f);
 				_RectPrefab.transform.Find ("R").GetComponent<SpriteRenderer>().color = new Color(1,1,1,0.25f);
 				_RectPrefab.transform.Find ("U").GetComponent<SpriteRenderer>().color = new Color(1,1,1,0.25f);
@@ -195,7 +195,7 @@ public class SASPHelicopterManager : SectionManager {
 			for(int i=0;i<m_rectD.Count;i++){
 				m_rectD[i].SetActive(false);
 			}
-			m_text = Instantiate (m_textPrefab)as GameObject;
+			m_text = Instantiate (m_textPrefab);
 			m_text.transform.position = new Vector3(-4.5f,-3.6f,0);
 			m_text.transform.SetParent(m_parent.transform);
 			m_text.GetComponent<TextMesh>().text = (m_Num[m_currentTest][0] * m_Num[m_currentTest][1]).ToString();
@@ -203,7 +203,7 @@ public class SASPHelicopterManager : SectionManager {
 		// Level 2 swaps each pick button for its highlighted "enter" child, all stacked at one
 		// spot. Their count still drives how many columns get carried.
 		if (m_currentLevel >= 2) {
-			m_digitButton = Instantiate (m_digitButtonsPrefab)as GameObject;
+			m_digitButton = Instantiate (m_digitButtonsPrefab);
 			m_digitButton.transform.position = new Vector3(-3.25f,4.5f,0);
 			m_digitButton.transform.SetParent(m_parent.transform);
 			for(int i=0;i<m_button.Count;i++){
@@ -419,7 +419,7 @@ public class SASPHelicopterManager : SectionManager {
 		m_text.GetComponent<TextMesh> ().color = Color.blue;
 		// The number of blocks equals the displayed product.
 		for (int i=0; i<int.Parse(m_text.GetComponent<TextMesh> ().text); i++) {
-			_tempRect.Add(Instantiate(m_rectPrefab)as GameObject);
+			_tempRect.Add(Instantiate(m_rectPrefab));
 			// Blocks form a grid ten per row, 0.8 apart, with each row 0.9 lower.
 			_tempRect[i].transform.position = new Vector3(-7 + i%10*0.8f,1.5f - i/10*0.9f,0);
 			_tempRect[i].SetActive(false);
