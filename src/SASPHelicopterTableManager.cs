@@ -231,7 +231,7 @@ public class SASPHelicopterTableManager : SectionManager
 		m_rectSizeX = m_rectPrefab.GetComponent<Renderer>().bounds.size.x;
 		m_rectSizeY = m_rectPrefab.GetComponent<Renderer>().bounds.size.y;
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
-		GameObject BK1 = Instantiate(m_BK1Prefab) as GameObject;
+		GameObject BK1 = Instantiate(m_BK1Prefab);
 		BK1.transform.position = new Vector3(0, 5.6f, 0);
 	}
 
@@ -251,7 +251,7 @@ public class SASPHelicopterTableManager : SectionManager
 		for (int j = 0; j < 50; j++)
 			for (int i = m_Num[m_currentTest]; i > 0; i--)
 			{
-				GameObject rect = Instantiate(m_rectPrefab) as GameObject;
+				GameObject rect = Instantiate(m_rectPrefab);
 				rect.transform.position = new Vector3(4.75f + j * 2, -0.2f + (i - 1) * m_rectSizeY, 0);
 			
 				if (i == m_Num[m_currentTest])
@@ -288,31 +288,31 @@ public class SASPHelicopterTableManager : SectionManager
 		{
 			if (i == 0)
 			{
-				m_L.Add(Instantiate(m_LRectPrefab) as GameObject);
+				m_L.Add(Instantiate(m_LRectPrefab));
 				m_L[i].transform.position = new Vector3(-7, 2, 0);
 				m_L[i].transform.SetParent(m_parent.transform);
 
-				m_R.Add(Instantiate(m_RRectPrefab) as GameObject);
+				m_R.Add(Instantiate(m_RRectPrefab));
 				m_R[i].transform.position = new Vector3(m_L[i].transform.position.x + m_L[i].transform.GetComponent<Renderer>().bounds.size.x - 0.07f, m_L[i].transform.position.y, 0);
 				m_R[i].transform.SetParent(m_parent.transform);
 				continue;
 			}
 
-			m_L.Add(Instantiate(m_rectBoxPrefab) as GameObject);
+			m_L.Add(Instantiate(m_rectBoxPrefab));
 			m_L[i].transform.position = new Vector3(-7, m_L[i - 1].transform.position.y - (m_L[i - 1].GetComponent<Renderer>().bounds.size.y + m_L[i].GetComponent<Renderer>().bounds.size.y) / 2 + 0.07f, 0);
 			m_L[i].transform.SetParent(m_parent.transform);
 			m_L[i].transform.Find("text").GetComponent<TextMesh>().text = m_indexNum[m_currentTest][i - 1].ToString();
-			GameObject inset = Instantiate(m_numPrefab.transform.Find(m_indexNum[m_currentTest][i - 1].ToString()).gameObject) as GameObject;
+			GameObject inset = Instantiate(m_numPrefab.transform.Find(m_indexNum[m_currentTest][i - 1].ToString()).gameObject);
 			inset.transform.SetParent(m_L[i].transform.Find("text"));
 			inset.transform.localPosition = Vector3.zero;
 			inset.name = m_indexNum[m_currentTest][i - 1].ToString();
 
-			m_R.Add(Instantiate(m_rectBoxPrefab) as GameObject);
+			m_R.Add(Instantiate(m_rectBoxPrefab));
 			m_R[i].transform.position = new Vector3(m_L[i].transform.position.x + m_L[i].transform.GetComponent<Renderer>().bounds.size.x - 0.07f, m_L[i].transform.position.y, 0);
 			m_R[i].transform.SetParent(m_parent.transform);
 			int RectNum = m_indexNum[m_currentTest][i - 1] * m_Num[m_currentTest];
 			m_R[i].transform.Find("text").GetComponent<TextMesh>().text = RectNum.ToString();
-			inset = Instantiate(m_numPrefab.transform.Find((RectNum % 10).ToString()).gameObject) as GameObject;
+			inset = Instantiate(m_numPrefab.transform.Find((RectNum % 10).ToString()).gameObject);
 			inset.transform.SetParent(m_R[i].transform.Find("text"));
 			inset.transform.localPosition = Vector3.zero;
 			inset.name = (RectNum % 10).ToString();
@@ -322,7 +322,7 @@ public class SASPHelicopterTableManager : SectionManager
 			if (RectNum >= 10)
 			{
 				inset.transform.localPosition = new Vector3(0.225f, 0, 0);
-				inset = Instantiate(m_numPrefab.transform.Find((RectNum / 10).ToString()).gameObject) as GameObject;
+				inset = Instantiate(m_numPrefab.transform.Find((RectNum / 10).ToString()).gameObject);
 				inset.transform.SetParent(m_R[i].transform.Find("text"));
 				inset.transform.localPosition = new Vector3(-0.225f, 0, 0);
 				inset.name = (RectNum / 10).ToString();
@@ -339,12 +339,12 @@ public class SASPHelicopterTableManager : SectionManager
 
 					if (RectNum < 10)
 					{
-						m_inputBox.Add(Instantiate(m_digitButtonXPrefab.transform.Find("inputBox").gameObject) as GameObject);
+						m_inputBox.Add(Instantiate(m_digitButtonXPrefab.transform.Find("inputBox").gameObject));
 						m_inputBox[m_inputBox.Count - 1].name = "X";
 					}
 					else
 					{
-						m_inputBox.Add(Instantiate(m_digitButtonDPrefab.transform.Find("inputBox").gameObject) as GameObject);
+						m_inputBox.Add(Instantiate(m_digitButtonDPrefab.transform.Find("inputBox").gameObject));
 						m_inputBox[m_inputBox.Count - 1].name = "D";
 					}
 					m_inputBox[m_inputBox.Count - 1].transform.position = m_R[i].transform.Find("text").position;
@@ -386,11 +386,11 @@ public class SASPHelicopterTableManager : SectionManager
 				m_inputBox[m_loop].transform.Find("line").gameObject.SetActive(true);
 				m_inputBox[m_loop].transform.Find("down").gameObject.SetActive(false);
 
-				m_digitButton = Instantiate(m_digitButtonXPrefab) as GameObject;
+				m_digitButton = Instantiate(m_digitButtonXPrefab);
 			}
 			else
 			{
-				m_digitButton = Instantiate(m_digitButtonDPrefab) as GameObject;
+				m_digitButton = Instantiate(m_digitButtonDPrefab);
 
 				m_inputBox[m_loop].transform.Find("line").gameObject.SetActive(true);
 				m_inputBox[m_loop].transform.Find("ten").Find("enter").gameObject.SetActive(true);
@@ -486,7 +486,7 @@ public class SASPHelicopterTableManager : SectionManager
 			m_duringAnimation = true;
 
 			m_hideObj.transform.Find("X").Find("text").GetComponent<TextMesh>().text = sender.name;
-			GameObject inset = Instantiate(m_numPrefab.transform.Find(sender.name).gameObject) as GameObject;
+			GameObject inset = Instantiate(m_numPrefab.transform.Find(sender.name).gameObject);
 			inset.name = sender.name;
 			inset.transform.position = m_hideObj.transform.position;
 			inset.transform.SetParent(m_hideObj.transform.Find("text"));
@@ -567,7 +567,7 @@ public class SASPHelicopterTableManager : SectionManager
 		{
 			m_duringAnimation = true;
 
-			GameObject inset = Instantiate(m_numPrefab.transform.Find(sender.name).gameObject) as GameObject;
+			GameObject inset = Instantiate(m_numPrefab.transform.Find(sender.name).gameObject);
 			inset.name = sender.name;
 			inset.transform.SetParent(m_hideObj.transform.Find("text"));
 			inset.transform.localPosition = Vector3.zero;
@@ -577,7 +577,7 @@ public class SASPHelicopterTableManager : SectionManager
 			if (m_inputBox[m_loop].transform.Find("ten").Find("text").GetComponent<TextMesh>().text !="0")
 			{
 				inset.transform.localPosition = new Vector3(0.225f, 0, 0);
-				inset = Instantiate(m_numPrefab.transform.Find(m_inputBox[m_loop].transform.Find("ten").Find("text").GetComponent<TextMesh>().text).gameObject) as GameObject;
+				inset = Instantiate(m_numPrefab.transform.Find(m_inputBox[m_loop].transform.Find("ten").Find("text").GetComponent<TextMesh>().text).gameObject);
 				inset.name = m_inputBox[m_loop].transform.Find("ten").Find("text").GetComponent<TextMesh>().text;
 				inset.transform.SetParent(m_hideObj.transform.Find("text"));
 				inset.transform.localPosition = new Vector3(-0.225f, 0, 0);
@@ -641,7 +641,7 @@ public class SASPHelicopterTableManager : SectionManager
 
 		// The right-hand number is cloned, tinted blue and fanned out into RectNum faint block
 		// outlines. Those outlines form the target grid.
-		m_moveText = Instantiate(m_R[m_loop].transform.Find("text").gameObject) as GameObject;
+		m_moveText = Instantiate(m_R[m_loop].transform.Find("text").gameObject);
 		m_moveText.transform.position = m_R[m_loop].transform.Find("text").position;
 		
 		int RectNum = int.Parse(m_R[m_loop].transform.Find("text").GetComponent<TextMesh>().text);
@@ -684,7 +684,7 @@ public class SASPHelicopterTableManager : SectionManager
 
 		for (int i = 0; i < RectNum; i++)
 		{
-			m_hideRect.Add(Instantiate(m_rectPrefab) as GameObject);
+			m_hideRect.Add(Instantiate(m_rectPrefab));
 			m_hideRect[i].transform.SetParent(m_parent.transform);
 			// Blocks fill columns of maxNum from the bottom up, with a new column every 1.5 units.
 			// With 12 blocks and factor 2, block 10 starts the second column at row 0.
@@ -729,7 +729,7 @@ public class SASPHelicopterTableManager : SectionManager
 
 		Destroy(m_moveText);
 
-		m_moveText = Instantiate(m_L[m_loop].transform.Find("text").gameObject) as GameObject;
+		m_moveText = Instantiate(m_L[m_loop].transform.Find("text").gameObject);
 		m_moveText.transform.position = m_L[m_loop].transform.Find("text").position;
 
 		RectNum = int.Parse(m_L[m_loop].transform.Find("text").GetComponent<TextMesh>().text);
@@ -751,7 +751,7 @@ public class SASPHelicopterTableManager : SectionManager
 		// x = 0.
 		for (int i = 0; i < RectNum; i++)
 		{
-			m_button.Add(Instantiate(m_L[0].transform.Find("enter").gameObject) as GameObject);
+			m_button.Add(Instantiate(m_L[0].transform.Find("enter").gameObject));
 			m_button[i].transform.position = new Vector3(0, 5.05f, 0);
 		}
 
@@ -795,7 +795,7 @@ public class SASPHelicopterTableManager : SectionManager
 		{
 			// The blocks delivered so far are counted from m_RemoveRect. The clone's digit sprites
 			// are rebuilt from that count, and the cloned children are destroyed first.
-			m_moveText = Instantiate(m_R[m_loop].transform.Find("text").gameObject) as GameObject;
+			m_moveText = Instantiate(m_R[m_loop].transform.Find("text").gameObject);
 			m_moveText.transform.position = new Vector3(m_R[m_loop].transform.Find("text").position.x + 1.5f, m_R[m_loop].transform.Find("text").position.y, 0);
 
 			int RectNum = m_RemoveRect.Count;
@@ -808,14 +808,14 @@ public class SASPHelicopterTableManager : SectionManager
 			m_moveText.transform.SetParent(m_parent.transform);
 
 			drawBundleLines(m_RemoveRect, m_moveText);
-			GameObject inset = Instantiate(m_numPrefab.transform.Find((RectNum % 10).ToString()).gameObject) as GameObject;
+			GameObject inset = Instantiate(m_numPrefab.transform.Find((RectNum % 10).ToString()).gameObject);
 			inset.transform.SetParent(m_moveText.transform);
 			inset.GetComponent<SpriteRenderer>().color = Color.blue;
 			inset.transform.position = m_moveText.transform.position;
 			if (RectNum > 9)
 			{			
 				inset.transform.localPosition = new Vector3(0.225f, 0, 0);
-				inset = Instantiate(m_numPrefab.transform.Find((RectNum/10).ToString()).gameObject) as GameObject;
+				inset = Instantiate(m_numPrefab.transform.Find((RectNum/10).ToString()).gameObject);
 				inset.transform.SetParent(m_moveText.transform);
 				inset.GetComponent<SpriteRenderer>().color = Color.blue;
 				inset.transform.localPosition = new Vector3(-0.225f, 0, 0);
