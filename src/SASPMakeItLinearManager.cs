@@ -236,7 +236,7 @@ public class SASPMakeItLinearManager : SectionManager
 		// The height of one lantern is the vertical step used to stack lanterns and to place the
 		// result line.
 		m_lanternSizeY = m_lanternPrefab.GetComponent<Renderer>().bounds.size.y;
-		m_BK = UnityEngine.Object.Instantiate(m_BKPrefab) as GameObject;
+		m_BK = UnityEngine.Object.Instantiate(m_BKPrefab);
 		if(m_currentLevel < 2) {
 			m_BK.transform.Find("BK2").gameObject.SetActive(false);	
 		} else {
@@ -253,7 +253,7 @@ public class SASPMakeItLinearManager : SectionManager
 			// Lantern mode: six strings, 2 units apart starting at x = -5. The hanger lines are
 			// shortened for indices 1 and above, with index 4 shortest.
 			for(int i = 0; i < m_Num[m_currentTest].Length; i++) {
-				m_lanternUp.Add(UnityEngine.Object.Instantiate(m_lanternUpPrefab) as GameObject);
+				m_lanternUp.Add(UnityEngine.Object.Instantiate(m_lanternUpPrefab));
 				m_lanternUp[i].transform.position = new Vector3(-5 + i*2,2.5f,0);
 				m_lanternUp[i].transform.Find("line").localScale = new Vector3(1,9,1);
 				if(i > 0) {
@@ -265,7 +265,7 @@ public class SASPMakeItLinearManager : SectionManager
 				m_lanternUp[i].transform.SetParent(m_parent.transform);
 				m_lantern.Add(new List<GameObject>());
 				for(int j = 0; j < m_Num[m_currentTest][i]; j++) {
-					m_lantern[i].Add(UnityEngine.Object.Instantiate(m_lanternPrefab) as GameObject);
+					m_lantern[i].Add(UnityEngine.Object.Instantiate(m_lanternPrefab));
 					m_lantern[i][j].name = j.ToString();
 					// Each lantern is stacked one height below the previous one from y = 2.5, so
 					// the bottom of string i sits at 2.5 - count*height. judge uses the same
@@ -289,7 +289,7 @@ public class SASPMakeItLinearManager : SectionManager
 				// name of each is its index. Choosing lantern k later keeps k+1 lanterns, so the
 				// largest answer possible is 22.
 				for(int j = m_lantern[m_hide[m_currentTest][i]].Count; j < 22; j++) {
-					m_lantern[m_hide[m_currentTest][i]].Add(UnityEngine.Object.Instantiate(m_lanternPrefab) as GameObject);
+					m_lantern[m_hide[m_currentTest][i]].Add(UnityEngine.Object.Instantiate(m_lanternPrefab));
 					m_lantern[m_hide[m_currentTest][i]][j].name = j.ToString();
 					m_lantern[m_hide[m_currentTest][i]][j].transform.position = new Vector3(m_lantern[m_hide[m_currentTest][i]][0].transform.position.x, 2.5f - j * m_lantern[m_hide[m_currentTest][i]][j].GetComponent<Renderer>().bounds.size.y, 0);
 					m_lantern[m_hide[m_currentTest][i]][j].transform.SetParent(m_parent.transform);
@@ -304,7 +304,7 @@ public class SASPMakeItLinearManager : SectionManager
 				m_lantern[m_hide[m_currentTest][m_clickNum]][i].GetComponent<BoxCollider2D>().enabled = true;
 				m_lantern[m_hide[m_currentTest][m_clickNum]][i].GetComponent<OnMouseAction>().enabled = true;
 			}
-			m_inputFloor = UnityEngine.Object.Instantiate(m_inputFloorPrefab) as GameObject;	
+			m_inputFloor = UnityEngine.Object.Instantiate(m_inputFloorPrefab);	
 			m_inputFloor.transform.SetParent(m_parent.transform);
 			m_inputFloor.transform.position = new Vector3(m_lantern[m_hide[m_currentTest][0]][0].transform.position.x,-1,0);
 		} else {
@@ -312,16 +312,16 @@ public class SASPMakeItLinearManager : SectionManager
 			// while lanternUp index i only exists for i < Length.
 			for(int i = 0; i <= m_Num[m_currentTest].Length; i++) {
 				if(i == 0) {
-					m_Lrect.Add(UnityEngine.Object.Instantiate(m_LRectPrefab) as GameObject);
+					m_Lrect.Add(UnityEngine.Object.Instantiate(m_LRectPrefab));
 					m_Lrect[i].transform.SetParent(m_parent.transform);
 					m_Lrect[i].transform.position = new Vector3(-7, 2.5f, 0);
-					m_Rrect.Add(UnityEngine.Object.Instantiate(m_RRectPrefab) as GameObject);
+					m_Rrect.Add(UnityEngine.Object.Instantiate(m_RRectPrefab));
 					m_Rrect[i].transform.SetParent(m_parent.transform);
 					// The right cell overlaps the left one by 0.07 so the two columns share a
 					// border.
 					m_Rrect[i].transform.position = new Vector3(m_Lrect[i].transform.position.x + m_Lrect[i].GetComponent<Renderer>().bounds.size.x - 0.07f,m_Lrect[i].transform.position.y,0);
 					
-					m_text = UnityEngine.Object.Instantiate(m_textPrefab) as GameObject;
+					m_text = UnityEngine.Object.Instantiate(m_textPrefab);
 					if(m_Rindex[m_currentTest] == 1) {
 						m_Rrect[i].transform.Find("text").GetComponent<TextMesh>().text = "尾巴";
 						m_text.GetComponent<TextMesh>().text = "一只狗有1条尾巴";
@@ -334,13 +334,13 @@ public class SASPMakeItLinearManager : SectionManager
 					}
 					m_text.transform.SetParent(m_parent.transform);
 				} else {
-					m_Lrect.Add(UnityEngine.Object.Instantiate(m_rectPrefab) as GameObject);
+					m_Lrect.Add(UnityEngine.Object.Instantiate(m_rectPrefab));
 					m_Lrect[i].transform.SetParent(m_parent.transform);
 					// The row spacing uses half the cell's width, not its height, plus a 0.105
 					// gap.
 					m_Lrect[i].transform.position = new Vector3(-7, m_Lrect[i-1].transform.position.y - m_Lrect[i].GetComponent<Renderer>().bounds.size.x/2 - 0.105f, 0);
 					m_Lrect[i].transform.Find("text").GetComponent<TextMesh>().text = m_Num[m_currentTest][i-1].ToString();
-					m_Rrect.Add(UnityEngine.Object.Instantiate(m_rectPrefab) as GameObject);
+					m_Rrect.Add(UnityEngine.Object.Instantiate(m_rectPrefab));
 					m_Rrect[i].transform.SetParent(m_parent.transform);
 					m_Rrect[i].transform.position = new Vector3(m_Lrect[i].transform.position.x + m_Lrect[i].GetComponent<Renderer>().bounds.size.x - 0.07f,m_Lrect[i].transform.position.y,0);
 					// The right column is left times multiplier. It is filled in even for hidden
@@ -349,7 +349,7 @@ public class SASPMakeItLinearManager : SectionManager
 					for(int j = 0; j < m_hide[m_currentTest].Length; j++) {
 						if(i == m_hide[m_currentTest][j]) {
 							m_Rrect[i].transform.Find("text").gameObject.SetActive(false);
-							m_input.Add(UnityEngine.Object.Instantiate(m_inputBoxPrefab.transform.Find("inputBox").gameObject) as GameObject);		
+							m_input.Add(UnityEngine.Object.Instantiate(m_inputBoxPrefab.transform.Find("inputBox").gameObject));		
 							m_input[m_input.Count-1].transform.SetParent(m_Rrect[i].transform);
 							m_input[m_input.Count-1].transform.localPosition = Vector3.zero;
 							// The name "D" is what MouseDown uses to find and destroy this box
@@ -359,7 +359,7 @@ public class SASPMakeItLinearManager : SectionManager
 					}
 				}
 				if(i < m_Num[m_currentTest].Length) {
-					m_lanternUp.Add(UnityEngine.Object.Instantiate(m_lanternUpPrefab) as GameObject);
+					m_lanternUp.Add(UnityEngine.Object.Instantiate(m_lanternUpPrefab));
 					m_lanternUp[i].transform.position = new Vector3(-1 + i*2,2.5f,0);
 					if(i == 0) {
 						m_lanternUp[i].transform.Find("line").localScale = new Vector3(1,9,1);
@@ -390,7 +390,7 @@ public class SASPMakeItLinearManager : SectionManager
 		// it matches m_hide's order because m_hide is ascending.
 		if(m_loop < m_input.Count) {
 			m_duringAnimation = false;
-			m_digitButton = UnityEngine.Object.Instantiate(m_inputBoxPrefab) as GameObject;
+			m_digitButton = UnityEngine.Object.Instantiate(m_inputBoxPrefab);
 			m_input[m_loop].transform.Find("line").gameObject.SetActive(true);
 			m_input[m_loop].transform.Find("ten").Find("enter").gameObject.SetActive(true);
 			m_input[m_loop].transform.Find("ten").Find("down").gameObject.SetActive(false);
@@ -652,7 +652,7 @@ public class SASPMakeItLinearManager : SectionManager
 		if(m_Rrect.Count > m_loop) {
 			m_Rrect[m_loop].transform.Find("enter").gameObject.SetActive(true);
 			m_Lrect[m_loop].transform.Find("enter").gameObject.SetActive(true);
-			m_moveText = UnityEngine.Object.Instantiate(m_Rrect[m_loop].transform.Find("text").gameObject) as GameObject;
+			m_moveText = UnityEngine.Object.Instantiate(m_Rrect[m_loop].transform.Find("text").gameObject);
 			m_moveText.transform.position = m_Rrect[m_loop].transform.Find("text").position;
 			m_moveText.GetComponent<TextMesh>().color = Color.blue;
 			// iTween calls SetLantern by name on this object when the move finishes.
@@ -666,7 +666,7 @@ public class SASPMakeItLinearManager : SectionManager
 		m_lantern.Add(new List<GameObject>());
 		int count = int.Parse (m_moveText.GetComponent<TextMesh>().text);
 		for(int i = 0; i < count; i++) {
-			GameObject lantern = UnityEngine.Object.Instantiate(m_lanternPrefab) as GameObject;
+			GameObject lantern = UnityEngine.Object.Instantiate(m_lanternPrefab);
 			lantern.transform.SetParent(m_parent.transform);
 			// The new lanterns are centred around the moved total before they are moved onto the
 			// hanger.
@@ -677,7 +677,7 @@ public class SASPMakeItLinearManager : SectionManager
 			}
 		}
 		UnityEngine.Object.Destroy(m_moveText);
-		m_moveText = UnityEngine.Object.Instantiate(m_Lrect[m_loop].transform.Find("text").gameObject) as GameObject;
+		m_moveText = UnityEngine.Object.Instantiate(m_Lrect[m_loop].transform.Find("text").gameObject);
 		m_moveText.transform.position = m_Lrect[m_loop].transform.Find("text").position;
 		m_moveText.GetComponent<TextMesh>().color = Color.blue;
 		// Parenting the left value to the bottom lantern makes it move with the string. judge
@@ -712,7 +712,7 @@ public class SASPMakeItLinearManager : SectionManager
 			}
 		}
 		
-		m_lineW = UnityEngine.Object.Instantiate(m_linePrefab) as GameObject;
+		m_lineW = UnityEngine.Object.Instantiate(m_linePrefab);
 		m_lineW.transform.SetParent(m_parent.transform);
 		// The line runs from the expected bottom of the first string to that of the last, so it
 		// shows where the ends of a linear pattern should fall.
