@@ -245,19 +245,19 @@ public class SASPPatternDirectionsManager : SectionManager
         if (m_currentLevel > 0)
         {
 
-            m_whiteRect1 = (GameObject)Instantiate(m_whiteRectPrefab);
+            m_whiteRect1 = Instantiate(m_whiteRectPrefab);
             m_whiteRect1.transform.SetParent(m_parent.transform);
             m_whiteRect1.transform.position = Vector3.zero;
 
-            m_whiteRect2 = (GameObject)Instantiate(m_whiteRectPrefab);
+            m_whiteRect2 = Instantiate(m_whiteRectPrefab);
             m_whiteRect2.transform.SetParent(m_parent.transform);
             m_whiteRect2.transform.position = Vector3.zero;
 
-            m_whiteRect3 = (GameObject)Instantiate(m_whiteRectPrefab);
+            m_whiteRect3 = Instantiate(m_whiteRectPrefab);
             m_whiteRect3.transform.SetParent(m_parent.transform);
             m_whiteRect3.transform.position = Vector3.zero;
 
-            m_whiteRect4 = (GameObject)Instantiate(m_whiteRectPrefab);
+            m_whiteRect4 = Instantiate(m_whiteRectPrefab);
             m_whiteRect4.transform.SetParent(m_parent.transform);
             m_whiteRect4.transform.position = Vector3.zero;
 
@@ -1237,7 +1237,7 @@ public class SASPPatternDirectionsManager : SectionManager
     /// </summary>
     void SetScene1()
     {
-        m_whiteRect = (GameObject)Instantiate(m_whiteRectPrefab);
+        m_whiteRect = Instantiate(m_whiteRectPrefab);
         m_whiteRect.transform.SetParent(m_parent.transform);
 
         GameObject clickBoxPloteObj = Instantiate(m_ButtonPrefab);
