@@ -265,7 +265,7 @@ public class SASPPatternWheelManager : SectionManager
 			// The pavement is not under m_parent, so it survives NewTest. Only the first build
 			// creates it.
 			if (!m_pavement) {
-				m_pavement = Instantiate (m_pavementPrefab) as GameObject;
+				m_pavement = Instantiate (m_pavementPrefab);
 				m_pavement.transform.Find ("1").gameObject.SetActive (false);
 				if (m_currentLevel == 3) {
 					//将铺石头的平台下移一点，上面的按钮有空间放置
@@ -273,7 +273,7 @@ public class SASPPatternWheelManager : SectionManager
 				}
 			}
 			if (m_currentLevel == 2) {
-				m_cloud = Instantiate (m_cloudPrefab) as GameObject;
+				m_cloud = Instantiate (m_cloudPrefab);
 				m_cloud.transform.position = new Vector3 (0, 3.25f, 0);
 				m_cloud.transform.SetParent (m_parent.transform);
 			}
@@ -283,16 +283,16 @@ public class SASPPatternWheelManager : SectionManager
 					// apart, so they run from -6.3 to +6.3.
 					float positionX = -(m_clickRectIndex [m_currentTest].Length - 1) * (2f * m_scale) / 2f;
 					if (m_currentTest < 2) {
-						m_clickWhiteRect.Add (Instantiate (m_WhiteRectPrefab.transform.Find ("X").gameObject) as GameObject);
+						m_clickWhiteRect.Add (Instantiate (m_WhiteRectPrefab.transform.Find ("X").gameObject));
 					} else {
-						m_clickWhiteRect.Add (Instantiate (m_WhiteRectPrefab.transform.Find ("D").gameObject) as GameObject);
+						m_clickWhiteRect.Add (Instantiate (m_WhiteRectPrefab.transform.Find ("D").gameObject));
 					}
 					m_clickWhiteRect [i].transform.position = new Vector3 (positionX + i * (2f * m_scale), -0.75f, 0);
 					m_clickWhiteRect [i].transform.SetParent (m_parent.transform);
 					for (int j = 0; j < m_clickRectIndex[m_currentTest] [i].Length; j++) {
 						// Each candidate is named by its bare tile id, because the roll compares
 						// names to decide matches.
-						GameObject tempObj = Instantiate (m_rectArrayPrefabs.transform.Find (m_clickRectIndex [m_currentTest] [i] [j].ToString ()).gameObject) as GameObject;
+						GameObject tempObj = Instantiate (m_rectArrayPrefabs.transform.Find (m_clickRectIndex [m_currentTest] [i] [j].ToString ()).gameObject);
 						// The collider and OnMouseAction make the candidate report pointer events
 						// to MouseActions.
 						tempObj.AddComponent<BoxCollider2D> ().size = new Vector2 (1.8f, 2.1f);
@@ -331,17 +331,17 @@ public class SASPPatternWheelManager : SectionManager
 					float positionX = -(rectNum - 1) * (2f * m_scale) / 2f;
 					for (int i = 0; i < rectNum; i++) {
 						if (i < 2) {
-							m_clickArray1.Add (Instantiate (m_rectArrayPrefabs.transform.Find (m_clickIndex [m_currentTest] [i].ToString ()).gameObject) as GameObject);
+							m_clickArray1.Add (Instantiate (m_rectArrayPrefabs.transform.Find (m_clickIndex [m_currentTest] [i].ToString ()).gameObject));
 							m_clickArray1 [i].name = m_clickIndex [m_currentTest] [i].ToString ();
 							m_clickArray1 [i].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 							m_clickArray1 [i].transform.position = new Vector3 (positionX + i * (2f * m_scale), m_pavement.transform.Find ("2").position.y, 0);
 							m_clickArray1 [i].transform.SetParent (m_parent.transform);
 						} else {
 							if (i % 2 == 0) {
-								m_clickArray1.Add (Instantiate (m_clickArray1 [0]) as GameObject);
+								m_clickArray1.Add (Instantiate (m_clickArray1 [0]));
 								m_clickArray1 [i].name = m_clickArray1 [0].name;
 							} else {
-								m_clickArray1.Add (Instantiate (m_clickArray1 [1]) as GameObject);
+								m_clickArray1.Add (Instantiate (m_clickArray1 [1]));
 								m_clickArray1 [i].name = m_clickArray1 [1].name;
 							}
 							m_clickArray1 [i].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
@@ -353,20 +353,20 @@ public class SASPPatternWheelManager : SectionManager
 					float positionX = (-rectNum + 1) * (2f * m_scale) / 2f;
 					for (int i = 0; i < rectNum; i++) {
 						if (i < 3) {
-							m_clickArray1.Add (Instantiate (m_rectArrayPrefabs.transform.Find (m_clickIndex [m_currentTest] [i].ToString ()).gameObject) as GameObject);
+							m_clickArray1.Add (Instantiate (m_rectArrayPrefabs.transform.Find (m_clickIndex [m_currentTest] [i].ToString ()).gameObject));
 							m_clickArray1 [i].name = m_clickIndex [m_currentTest] [i].ToString ();
 							m_clickArray1 [i].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 							m_clickArray1 [i].transform.position = new Vector3 (positionX + i * (2f * m_scale), m_pavement.transform.Find ("2").position.y, 0);
 							m_clickArray1 [i].transform.SetParent (m_parent.transform);
 						} else {
 							if (i % 3 == 0) {
-								m_clickArray1.Add (Instantiate (m_clickArray1 [0]) as GameObject);
+								m_clickArray1.Add (Instantiate (m_clickArray1 [0]));
 								m_clickArray1 [i].name = m_clickArray1 [0].name;
 							} else if (i % 3 == 1) {
-								m_clickArray1.Add (Instantiate (m_clickArray1 [1]) as GameObject);
+								m_clickArray1.Add (Instantiate (m_clickArray1 [1]));
 								m_clickArray1 [i].name = m_clickArray1 [1].name;
 							} else {
-								m_clickArray1.Add (Instantiate (m_clickArray1 [2]) as GameObject);
+								m_clickArray1.Add (Instantiate (m_clickArray1 [2]));
 								m_clickArray1 [i].name = m_clickArray1 [2].name;
 							}
 							m_clickArray1 [i].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
@@ -378,23 +378,23 @@ public class SASPPatternWheelManager : SectionManager
 					float positionX = -(rectNum - 1) * (2f * m_scale) / 2f;
 					for (int i = 0; i < rectNum; i++) {
 						if (i < 4) {
-							m_clickArray1.Add (Instantiate (m_rectArrayPrefabs.transform.Find (m_clickIndex [m_currentTest] [i].ToString ()).gameObject) as GameObject);
+							m_clickArray1.Add (Instantiate (m_rectArrayPrefabs.transform.Find (m_clickIndex [m_currentTest] [i].ToString ()).gameObject));
 							m_clickArray1 [i].name = m_clickIndex [m_currentTest] [i].ToString ();
 							m_clickArray1 [i].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 							m_clickArray1 [i].transform.position = new Vector3 (positionX + i * (2f * m_scale), m_pavement.transform.Find ("2").position.y, 0);
 							m_clickArray1 [i].transform.SetParent (m_parent.transform);
 						} else {
 							if (i % 4 == 0) {
-								m_clickArray1.Add (Instantiate (m_clickArray1 [0]) as GameObject);
+								m_clickArray1.Add (Instantiate (m_clickArray1 [0]));
 								m_clickArray1 [i].name = m_clickArray1 [0].name;
 							} else if (i % 4 == 1) {
-								m_clickArray1.Add (Instantiate (m_clickArray1 [1]) as GameObject);
+								m_clickArray1.Add (Instantiate (m_clickArray1 [1]));
 								m_clickArray1 [i].name = m_clickArray1 [1].name;
 							} else if (i % 4 == 2) {
-								m_clickArray1.Add (Instantiate (m_clickArray1 [2]) as GameObject);
+								m_clickArray1.Add (Instantiate (m_clickArray1 [2]));
 								m_clickArray1 [i].name = m_clickArray1 [2].name;
 							} else {
-								m_clickArray1.Add (Instantiate (m_clickArray1 [3]) as GameObject);
+								m_clickArray1.Add (Instantiate (m_clickArray1 [3]));
 								m_clickArray1 [i].name = m_clickArray1 [3].name;
 							}
 							m_clickArray1 [i].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
@@ -406,26 +406,26 @@ public class SASPPatternWheelManager : SectionManager
 					float positionX = (-rectNum + 1) * (2f * m_scale) / 2f;
 					for (int i = 0; i < rectNum; i++) {
 						if (i < 5) {
-							m_clickArray1.Add (Instantiate (m_rectArrayPrefabs.transform.Find (m_clickIndex [m_currentTest] [i].ToString ()).gameObject) as GameObject);
+							m_clickArray1.Add (Instantiate (m_rectArrayPrefabs.transform.Find (m_clickIndex [m_currentTest] [i].ToString ()).gameObject));
 							m_clickArray1 [i].name = m_clickIndex [m_currentTest] [i].ToString ();
 							m_clickArray1 [i].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 							m_clickArray1 [i].transform.position = new Vector3 (positionX + i * (2f * m_scale), m_pavement.transform.Find ("2").position.y, 0);
 							m_clickArray1 [i].transform.SetParent (m_parent.transform);
 						} else {
 							if (i % 5 == 0) {
-								m_clickArray1.Add (Instantiate (m_clickArray1 [0]) as GameObject);
+								m_clickArray1.Add (Instantiate (m_clickArray1 [0]));
 								m_clickArray1 [i].name = m_clickArray1 [0].name;
 							} else if (i % 5 == 1) {
-								m_clickArray1.Add (Instantiate (m_clickArray1 [1]) as GameObject);
+								m_clickArray1.Add (Instantiate (m_clickArray1 [1]));
 								m_clickArray1 [i].name = m_clickArray1 [1].name;
 							} else if (i % 5 == 2) {
-								m_clickArray1.Add (Instantiate (m_clickArray1 [2]) as GameObject);
+								m_clickArray1.Add (Instantiate (m_clickArray1 [2]));
 								m_clickArray1 [i].name = m_clickArray1 [2].name;
 							} else if (i % 5 == 3) {
-								m_clickArray1.Add (Instantiate (m_clickArray1 [3]) as GameObject);
+								m_clickArray1.Add (Instantiate (m_clickArray1 [3]));
 								m_clickArray1 [i].name = m_clickArray1 [3].name;
 							} else {
-								m_clickArray1.Add (Instantiate (m_clickArray1 [4]) as GameObject);
+								m_clickArray1.Add (Instantiate (m_clickArray1 [4]));
 								m_clickArray1 [i].name = m_clickArray1 [4].name;
 							}
 							m_clickArray1 [i].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
@@ -441,19 +441,19 @@ public class SASPPatternWheelManager : SectionManager
 			if (m_currentLevel == 2) {
 				for (int i = 0; i < 4; i++) {					
 					if (i == 0) {
-						m_rectArray.Add (Instantiate (m_rotationLinePrefab) as GameObject);
+						m_rectArray.Add (Instantiate (m_rotationLinePrefab));
 						m_rectArray [i].name = "2";
 						m_rectArray [i].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 					} else if (i == 1) {
-						m_rectArray.Add (Instantiate (m_rotationLine2Prefab) as GameObject);
+						m_rectArray.Add (Instantiate (m_rotationLine2Prefab));
 						m_rectArray [i].name = "3";
 						m_rectArray [i].transform.localScale = new Vector3 (0.8085f, 0.8085f, 1f);
 					} else if (i == 2) {
-						m_rectArray.Add (Instantiate (m_rotationLine3Prefab) as GameObject);
+						m_rectArray.Add (Instantiate (m_rotationLine3Prefab));
 						m_rectArray [i].name = "4";
 						m_rectArray [i].transform.localScale = new Vector3 (0.99f, 0.99f, 1f);
 					} else if (i == 3) {
-						m_rectArray.Add (Instantiate (m_rotationLine4Prefab) as GameObject);
+						m_rectArray.Add (Instantiate (m_rotationLine4Prefab));
 						m_rectArray [i].transform.localScale = new Vector3 (1.191f, 1.191f, 1f);
 						m_rectArray [i].name = "5";
 					}
@@ -463,7 +463,7 @@ public class SASPPatternWheelManager : SectionManager
 					m_rectArray [i].transform.SetParent (m_cloud.transform);
 				}
 			} else if (m_rotationNum [m_currentTest] == 2) {
-				m_rotationLine = Instantiate (m_rotationLinePrefab) as GameObject;
+				m_rotationLine = Instantiate (m_rotationLinePrefab);
 				m_rotationLine.name = "2";
 				m_rotationLine.transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 				m_rotationDot1 = m_rotationLine.transform.Find ("1").gameObject;
@@ -475,7 +475,7 @@ public class SASPPatternWheelManager : SectionManager
 				m_rotationDot2.transform.position = new Vector3 (m_scale, m_currentLevel == 2 ? -5 : -4, 0);
 				m_rotationDot2.transform.eulerAngles = new Vector3 (0f, 0f, 90);
 			} else if (m_rotationNum [m_currentTest] == 3) {
-				m_rotationLine = Instantiate (m_rotationLine2Prefab) as GameObject;
+				m_rotationLine = Instantiate (m_rotationLine2Prefab);
 				m_rotationLine.name = "3";
 				m_rotationLine.transform.localScale = new Vector3 (0.8085f, 0.8085f, 1f);
 				m_rotationDot1 = m_rotationLine.transform.Find ("1").gameObject;
@@ -486,7 +486,7 @@ public class SASPPatternWheelManager : SectionManager
 				m_rotationDot3.transform.position = new Vector3 (0, m_currentLevel == 2 ? -3.5f : -3, 0);
 				m_rotationDot3.transform.eulerAngles = new Vector3 (0f, 0f, 240);
 			} else if (m_rotationNum [m_currentTest] == 4) {
-				m_rotationLine = Instantiate (m_rotationLine3Prefab) as GameObject;
+				m_rotationLine = Instantiate (m_rotationLine3Prefab);
 				m_rotationLine.name = "4";
 				m_rotationLine.transform.localScale = new Vector3 (0.99f, 0.99f, 1f);
 				m_rotationDot1 = m_rotationLine.transform.Find ("1").gameObject;
@@ -498,7 +498,7 @@ public class SASPPatternWheelManager : SectionManager
 				m_rotationDot4.transform.position = new Vector3 (0, m_currentLevel == 2 ? -4 : -3.5f, 0);
 				m_rotationDot4.transform.eulerAngles = new Vector3 (0f, 0f, 225);
 			} else if (m_rotationNum [m_currentTest] == 5) {
-				m_rotationLine = Instantiate (m_rotationLine4Prefab) as GameObject;
+				m_rotationLine = Instantiate (m_rotationLine4Prefab);
 				m_rotationLine.name = "5";
 				m_rotationLine.transform.localScale = new Vector3 (1.191f, 1.191f, 1f);
 				m_rotationDot1 = m_rotationLine.transform.Find ("1").gameObject;
@@ -605,7 +605,7 @@ public class SASPPatternWheelManager : SectionManager
 						}
 						m_clickNum++;
 						//创建点击块的拷贝,并关闭子节点
-						GameObject tempObj = Instantiate (m_clickObj) as GameObject;
+						GameObject tempObj = Instantiate (m_clickObj);
 						tempObj.name = m_clickObj.name;
 						tempObj.transform.position = sender.transform.position;
 						// The copy loses its collider and OnMouseAction so it no longer reacts to
@@ -693,7 +693,7 @@ public class SASPPatternWheelManager : SectionManager
 					}
 					sender.transform.Find ("1").gameObject.SetActive (false);
 				}
-				GameObject tempObj = Instantiate (sender) as GameObject;
+				GameObject tempObj = Instantiate (sender);
 				tempObj.name = sender.name;
 				tempObj.transform.position = sender.transform.position;
 				GameObject.Destroy (tempObj.GetComponent<BoxCollider2D> ());
@@ -989,7 +989,7 @@ public class SASPPatternWheelManager : SectionManager
 
 		// The first carried tile is a copy of ground tile 0, placed exactly over it. The wheel
 		// always carries copies, never the ground tiles themselves.
-		m_clickArray.Add (Instantiate (m_clickArray1 [0]) as GameObject);
+		m_clickArray.Add (Instantiate (m_clickArray1 [0]));
 		m_clickArray [0].name = m_clickArray1 [0].name;
 		m_clickArray [0].transform.position = m_clickArray1 [0].transform.position;
 		if (m_rotationLine.name == "2") {
@@ -1097,7 +1097,7 @@ public class SASPPatternWheelManager : SectionManager
 					m_clickArray1 [1].transform.Find ("2").gameObject.SetActive (true);
 					m_clickArray1 [1].transform.Find ("2").GetComponent<SpriteRenderer> ().color = Color.gray;
 				}
-				m_clickArray.Add (Instantiate (m_clickArray1 [m_clickArray.Count]) as GameObject);
+				m_clickArray.Add (Instantiate (m_clickArray1 [m_clickArray.Count]));
 				m_clickArray [m_clickArray.Count - 1].name = m_clickArray1 [m_clickArray.Count - 1].name;
 				m_clickArray [m_clickArray.Count - 1].transform.position = m_clickArray1 [m_clickArray.Count - 1].transform.position;
 				// With two spokes the pivot alternates between dot1 and dot2. The current pivot is
@@ -1194,7 +1194,7 @@ public class SASPPatternWheelManager : SectionManager
 					m_clickArray1 [2].transform.Find ("2").gameObject.SetActive (true);
 					m_clickArray1 [2].transform.Find ("2").GetComponent<SpriteRenderer> ().color = Color.gray;
 				}
-				m_clickArray.Add (Instantiate (m_clickArray1 [m_clickArray.Count]) as GameObject);
+				m_clickArray.Add (Instantiate (m_clickArray1 [m_clickArray.Count]));
 				m_clickArray [m_clickArray.Count - 1].name = m_clickArray1 [m_clickArray.Count - 1].name;
 				m_clickArray [m_clickArray.Count - 1].transform.position = m_clickArray1 [m_clickArray.Count - 1].transform.position;
 				// The pivot cycles dot1 → dot2 → dot3 → dot1. Every dot that is not the new pivot
@@ -1339,7 +1339,7 @@ public class SASPPatternWheelManager : SectionManager
 				if (m_clickArray.Count > 2) {
 					m_clickArray [m_clickArray.Count - 3].transform.SetParent (m_parent.transform);
 				}
-				m_clickArray.Add (Instantiate (m_clickArray1 [m_clickArray.Count]) as GameObject);
+				m_clickArray.Add (Instantiate (m_clickArray1 [m_clickArray.Count]));
 				m_clickArray [m_clickArray.Count - 1].name = m_clickArray1 [m_clickArray.Count - 1].name;
 				m_clickArray [m_clickArray.Count - 1].transform.position = m_clickArray1 [m_clickArray.Count - 1].transform.position;
 				if (m_clickArray.Count == 2) {
@@ -1594,7 +1594,7 @@ public class SASPPatternWheelManager : SectionManager
 				if (m_clickArray.Count > 3) {
 					m_clickArray [m_clickArray.Count - 4].transform.SetParent (m_parent.transform);
 				}
-				m_clickArray.Add (Instantiate (m_clickArray1 [m_clickArray.Count]) as GameObject);
+				m_clickArray.Add (Instantiate (m_clickArray1 [m_clickArray.Count]));
 				m_clickArray [m_clickArray.Count - 1].name = m_clickArray1 [m_clickArray.Count - 1].name;
 				m_clickArray [m_clickArray.Count - 1].transform.position = m_clickArray1 [m_clickArray.Count - 1].transform.position;
 				if (m_clickArray.Count == 2) {
@@ -2004,10 +2004,10 @@ public class SASPPatternWheelManager : SectionManager
 			m_scale = 0.8f;
 		}
 		if (!m_pavement) {
-			m_pavement = Instantiate (m_pavementPrefab) as GameObject;
+			m_pavement = Instantiate (m_pavementPrefab);
 			m_pavement.transform.Find ("1").gameObject.SetActive (false);
 		}
-		m_cloud = Instantiate (m_cloudPrefab) as GameObject;
+		m_cloud = Instantiate (m_cloudPrefab);
 		m_cloud.transform.position = new Vector3 (0f, 3.25f, 0);
 		m_cloud.transform.SetParent (m_parent.transform);
 		if (m_rotationNum [m_currentTest] == 2) {
@@ -2020,17 +2020,17 @@ public class SASPPatternWheelManager : SectionManager
 			}
 			for (int i = 0; i < rectNum; i++) {
 				if (i < 2) {
-					m_clickArray1.Add (Instantiate (m_rectArrayPrefabs.transform.Find (m_clickIndex [m_currentTest] [i].ToString ()).gameObject) as GameObject);
+					m_clickArray1.Add (Instantiate (m_rectArrayPrefabs.transform.Find (m_clickIndex [m_currentTest] [i].ToString ()).gameObject));
 					m_clickArray1 [i].name = m_clickIndex [m_currentTest] [i].ToString ();
 					m_clickArray1 [i].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 					m_clickArray1 [i].transform.position = new Vector3 (positionX + i * (2f * m_scale), m_pavement.transform.Find ("2").position.y, 0);
 					m_clickArray1 [i].transform.SetParent (m_parent.transform);
 				} else {
 					if (i % 2 == 0) {
-						m_clickArray1.Add (Instantiate (m_clickArray1 [0]) as GameObject);
+						m_clickArray1.Add (Instantiate (m_clickArray1 [0]));
 						m_clickArray1 [i].name = m_clickArray1 [0].name;
 					} else {
-						m_clickArray1.Add (Instantiate (m_clickArray1 [1]) as GameObject);
+						m_clickArray1.Add (Instantiate (m_clickArray1 [1]));
 						m_clickArray1 [i].name = m_clickArray1 [1].name;
 					}
 					m_clickArray1 [i].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
@@ -2042,16 +2042,16 @@ public class SASPPatternWheelManager : SectionManager
 				// many picks the round takes before the roll starts.
 				if (i == rectNum - 1 && (float)m_currentTest / (float)m_maxTest < 0.1f) {
 					m_addClickRect = new GameObject[1];
-					m_addClickRect [0] = Instantiate (m_clickRectPrefab) as GameObject;
+					m_addClickRect [0] = Instantiate (m_clickRectPrefab);
 					m_addClickRect [0].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 					m_addClickRect [0].transform.position = new Vector3 (positionX + (i + 1) * (2f * m_scale), m_pavement.transform.Find ("2").position.y, 0);
 					m_addClickRect [0].transform.SetParent (m_parent.transform);
 				} else if (i == rectNum - 1) {
 					m_addClickRect = new GameObject[2];
-					m_addClickRect [0] = Instantiate (m_clickRectPrefab) as GameObject;
+					m_addClickRect [0] = Instantiate (m_clickRectPrefab);
 					m_addClickRect [0].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 					m_addClickRect [0].transform.position = new Vector3 (positionX + (i + 1) * (2f * m_scale), m_pavement.transform.Find ("2").position.y, 0);
-					m_addClickRect [1] = Instantiate (m_clickRectPrefab) as GameObject;
+					m_addClickRect [1] = Instantiate (m_clickRectPrefab);
 					m_addClickRect [1].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 					m_addClickRect [1].transform.position = new Vector3 (positionX + (i + 2) * (2f * m_scale), m_pavement.transform.Find ("2").position.y, 0);
 					m_addClickRect [0].transform.SetParent (m_parent.transform);
@@ -2067,20 +2067,20 @@ public class SASPPatternWheelManager : SectionManager
 			}
 			for (int i = 0; i < rectNum; i++) {
 				if (i < 3) {
-					m_clickArray1.Add (Instantiate (m_rectArrayPrefabs.transform.Find (m_clickIndex [m_currentTest] [i].ToString ()).gameObject) as GameObject);
+					m_clickArray1.Add (Instantiate (m_rectArrayPrefabs.transform.Find (m_clickIndex [m_currentTest] [i].ToString ()).gameObject));
 					m_clickArray1 [i].name = m_clickIndex [m_currentTest] [i].ToString ();
 					m_clickArray1 [i].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 					m_clickArray1 [i].transform.position = new Vector3 (positionX + i * (1.732f * m_scale), m_pavement.transform.Find ("2").position.y, 0);
 					m_clickArray1 [i].transform.SetParent (m_parent.transform);
 				} else {
 					if (i % 3 == 0) {
-						m_clickArray1.Add (Instantiate (m_clickArray1 [0]) as GameObject);
+						m_clickArray1.Add (Instantiate (m_clickArray1 [0]));
 						m_clickArray1 [i].name = m_clickArray1 [0].name;
 					} else if (i % 3 == 1) {
-						m_clickArray1.Add (Instantiate (m_clickArray1 [1]) as GameObject);
+						m_clickArray1.Add (Instantiate (m_clickArray1 [1]));
 						m_clickArray1 [i].name = m_clickArray1 [1].name;
 					} else {
-						m_clickArray1.Add (Instantiate (m_clickArray1 [2]) as GameObject);
+						m_clickArray1.Add (Instantiate (m_clickArray1 [2]));
 						m_clickArray1 [i].name = m_clickArray1 [2].name;
 					}
 					m_clickArray1 [i].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
@@ -2089,16 +2089,16 @@ public class SASPPatternWheelManager : SectionManager
 				}
 				if (i == rectNum - 1 && (float)m_currentTest / (float)m_maxTest < 0.1f) {
 					m_addClickRect = new GameObject[1];
-					m_addClickRect [0] = Instantiate (m_clickRectPrefab) as GameObject;
+					m_addClickRect [0] = Instantiate (m_clickRectPrefab);
 					m_addClickRect [0].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 					m_addClickRect [0].transform.position = new Vector3 (positionX + (i + 1) * (1.732f * m_scale), m_pavement.transform.Find ("2").position.y, 0);
 					m_addClickRect [0].transform.SetParent (m_parent.transform);
 				} else if (i == rectNum - 1) {
 					m_addClickRect = new GameObject[2];
-					m_addClickRect [0] = Instantiate (m_clickRectPrefab) as GameObject;
+					m_addClickRect [0] = Instantiate (m_clickRectPrefab);
 					m_addClickRect [0].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 					m_addClickRect [0].transform.position = new Vector3 (positionX + (i + 1) * (1.732f * m_scale), m_pavement.transform.Find ("2").position.y, 0);
-					m_addClickRect [1] = Instantiate (m_clickRectPrefab) as GameObject;
+					m_addClickRect [1] = Instantiate (m_clickRectPrefab);
 					m_addClickRect [1].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 					m_addClickRect [1].transform.position = new Vector3 (positionX + (i + 2) * (1.732f * m_scale), m_pavement.transform.Find ("2").position.y, 0);
 					m_addClickRect [0].transform.SetParent (m_parent.transform);
@@ -2114,23 +2114,23 @@ public class SASPPatternWheelManager : SectionManager
 			}
 			for (int i = 0; i < rectNum; i++) {
 				if (i < 4) {
-					m_clickArray1.Add (Instantiate (m_rectArrayPrefabs.transform.Find (m_clickIndex [m_currentTest] [i].ToString ()).gameObject) as GameObject);
+					m_clickArray1.Add (Instantiate (m_rectArrayPrefabs.transform.Find (m_clickIndex [m_currentTest] [i].ToString ()).gameObject));
 					m_clickArray1 [i].name = m_clickIndex [m_currentTest] [i].ToString ();
 					m_clickArray1 [i].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 					m_clickArray1 [i].transform.position = new Vector3 (positionX + i * (1.414f * m_scale), m_pavement.transform.Find ("2").position.y, 0);
 					m_clickArray1 [i].transform.SetParent (m_parent.transform);
 				} else {
 					if (i % 4 == 0) {
-						m_clickArray1.Add (Instantiate (m_clickArray1 [0]) as GameObject);
+						m_clickArray1.Add (Instantiate (m_clickArray1 [0]));
 						m_clickArray1 [i].name = m_clickArray1 [0].name;
 					} else if (i % 4 == 1) {
-						m_clickArray1.Add (Instantiate (m_clickArray1 [1]) as GameObject);
+						m_clickArray1.Add (Instantiate (m_clickArray1 [1]));
 						m_clickArray1 [i].name = m_clickArray1 [1].name;
 					} else if (i % 4 == 2) {
-						m_clickArray1.Add (Instantiate (m_clickArray1 [2]) as GameObject);
+						m_clickArray1.Add (Instantiate (m_clickArray1 [2]));
 						m_clickArray1 [i].name = m_clickArray1 [2].name;
 					} else {
-						m_clickArray1.Add (Instantiate (m_clickArray1 [3]) as GameObject);
+						m_clickArray1.Add (Instantiate (m_clickArray1 [3]));
 						m_clickArray1 [i].name = m_clickArray1 [3].name;
 					}
 					m_clickArray1 [i].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
@@ -2139,16 +2139,16 @@ public class SASPPatternWheelManager : SectionManager
 				}
 				if (i == rectNum - 1 && (float)m_currentTest / (float)m_maxTest < 0.1f) {
 					m_addClickRect = new GameObject[1];
-					m_addClickRect [0] = Instantiate (m_clickRectPrefab) as GameObject;
+					m_addClickRect [0] = Instantiate (m_clickRectPrefab);
 					m_addClickRect [0].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 					m_addClickRect [0].transform.position = new Vector3 (positionX + (i + 1) * (1.414f * m_scale), m_pavement.transform.Find ("2").position.y, 0);
 					m_addClickRect [0].transform.SetParent (m_parent.transform);
 				} else if (i == rectNum - 1) {
 					m_addClickRect = new GameObject[2];
-					m_addClickRect [0] = Instantiate (m_clickRectPrefab) as GameObject;
+					m_addClickRect [0] = Instantiate (m_clickRectPrefab);
 					m_addClickRect [0].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 					m_addClickRect [0].transform.position = new Vector3 (positionX + (i + 1) * (1.414f * m_scale), m_pavement.transform.Find ("2").position.y, 0);
-					m_addClickRect [1] = Instantiate (m_clickRectPrefab) as GameObject;
+					m_addClickRect [1] = Instantiate (m_clickRectPrefab);
 					m_addClickRect [1].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 					m_addClickRect [1].transform.position = new Vector3 (positionX + (i + 2) * (1.414f * m_scale), m_pavement.transform.Find ("2").position.y, 0);
 					m_addClickRect [0].transform.SetParent (m_parent.transform);
@@ -2159,7 +2159,7 @@ public class SASPPatternWheelManager : SectionManager
 		// The five choice tiles sit at x = -4, -2, 0, 2, 4 at cloud height. Each is named by its
 		// tile id, and the copy made on a pick keeps that name for the roll's comparisons.
 		for (int i = 0; i < m_rectIndex[m_currentTest].Length; i++) {
-			m_rectArray.Add (Instantiate (m_rectArrayPrefabs.transform.Find (m_rectIndex [m_currentTest] [i].ToString ()).gameObject) as GameObject);
+			m_rectArray.Add (Instantiate (m_rectArrayPrefabs.transform.Find (m_rectIndex [m_currentTest] [i].ToString ()).gameObject));
 			m_rectArray [i].name = m_rectIndex [m_currentTest] [i].ToString ();
 			m_rectArray [i].transform.position = new Vector3 (-4 + i * 2f, m_cloud.transform.position.y, 0f);
 			m_rectArray [i].transform.localScale = new Vector3 (m_scale, m_scale, 1f);
@@ -2170,7 +2170,7 @@ public class SASPPatternWheelManager : SectionManager
 		// The wheel is put under its last dot, which becomes the first pivot. Start angles are 90,
 		// 240 and 225 for 2, 3 and 4 spokes.
 		if (m_rotationNum [m_currentTest] == 2) {
-			m_rotationLine = Instantiate (m_rotationLinePrefab) as GameObject;
+			m_rotationLine = Instantiate (m_rotationLinePrefab);
 			m_rotationLine.name = "2";
 			m_rotationLine.transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 			m_rotationDot1 = m_rotationLine.transform.Find ("1").gameObject;
@@ -2180,7 +2180,7 @@ public class SASPPatternWheelManager : SectionManager
 			m_rotationDot2.transform.position = new Vector3(m_scale, -5f); 
 			m_rotationDot2.transform.eulerAngles = new Vector3 (0f, 0f, 90);
 		} else if (m_rotationNum [m_currentTest] == 3) {
-			m_rotationLine = Instantiate (m_rotationLine2Prefab) as GameObject;
+			m_rotationLine = Instantiate (m_rotationLine2Prefab);
 			m_rotationLine.name = "3";
 			m_rotationLine.transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 			m_rotationDot1 = m_rotationLine.transform.Find ("1").gameObject;
@@ -2191,7 +2191,7 @@ public class SASPPatternWheelManager : SectionManager
 			m_rotationDot3.transform.position = new Vector3(0, -3.5f); 
 			m_rotationDot3.transform.eulerAngles = new Vector3 (0f, 0f, 240);
 		} else {
-			m_rotationLine = Instantiate (m_rotationLine3Prefab) as GameObject;
+			m_rotationLine = Instantiate (m_rotationLine3Prefab);
 			m_rotationLine.name = "4";
 			m_rotationLine.transform.localScale = new Vector3 (m_scale, m_scale, 1f);
 			m_rotationDot1 = m_rotationLine.transform.Find ("1").gameObject;
