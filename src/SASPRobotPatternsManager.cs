@@ -114,11 +114,11 @@ public class SASPRobotPatternsManager : SectionManager
 		m_parent = new GameObject("Parent");
 		
 		
-		m_renTou = Instantiate(m_RenTouPrefab) as GameObject;
+		m_renTou = Instantiate(m_RenTouPrefab);
 		m_renTou.transform.position = Vector3.zero;
 		m_renTou.transform.SetParent(m_parent.transform);
 		
-		m_go = Instantiate(m_goPrefab) as GameObject;
+		m_go = Instantiate(m_goPrefab);
 		m_go.transform.position = new Vector3(-7, -5.4f, 0f);
 		m_go.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.5f);
 		m_go.transform.SetParent(m_parent.transform);
@@ -138,22 +138,22 @@ public class SASPRobotPatternsManager : SectionManager
 			{
 				if(i%2 == 0)
 				{
-					rect = Instantiate(m_rect1Prefab) as GameObject;
+					rect = Instantiate(m_rect1Prefab);
 				}
 				else
 				{
-					rect = Instantiate(m_rect2Prefab) as GameObject;
+					rect = Instantiate(m_rect2Prefab);
 				}
 			}
 			else
 			{
 				if(i%2 == 0)
 				{
-					rect = Instantiate(m_rect2Prefab) as GameObject;
+					rect = Instantiate(m_rect2Prefab);
 				}
 				else
 				{
-					rect = Instantiate(m_rect1Prefab) as GameObject;
+					rect = Instantiate(m_rect1Prefab);
 				}
 			}
 			
