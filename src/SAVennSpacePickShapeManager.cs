@@ -301,15 +301,15 @@ public class SAVennSpacePickShapeManager : SectionManager
         parentGo = new GameObject("Parent");
         // The lower box, upper box and ground all sit under parentGo, so destroying parentGo in
         // NewTest clears a whole test at once.
-        downGo = (GameObject)Instantiate(Section_Prefab.transform.Find("DownBg").gameObject);
+        downGo = Instantiate(Section_Prefab.transform.Find("DownBg").gameObject);
         downGo.transform.parent = parentGo.transform;
-        upGo = (GameObject)Instantiate(Section_Prefab.transform.Find("UpBg").gameObject);
+        upGo = Instantiate(Section_Prefab.transform.Find("UpBg").gameObject);
         // The upper box sprite and its Up and Down children start hidden.
         upGo.GetComponent<SpriteRenderer>().enabled = false;
         upGo.transform.Find("Up").gameObject.SetActive(false);
         upGo.transform.Find("Down").gameObject.SetActive(false);
         upGo.transform.parent = parentGo.transform;
-        groundGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
+        groundGo = Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
         groundGo.transform.parent = parentGo.transform;
         /*
         * 6.e: Build circle and right sprite
@@ -319,7 +319,7 @@ public class SAVennSpacePickShapeManager : SectionManager
         */
         int circleType = circleTypeArr[m_currentTest];
         int rightName = rightNameArr[m_currentTest];
-        GameObject circle = (GameObject)Instantiate(Section_Prefab.transform.Find("Circle_" + circleType).gameObject);
+        GameObject circle = Instantiate(Section_Prefab.transform.Find("Circle_" + circleType).gameObject);
         circle.transform.name = "Circle";
         circle.transform.parent = downGo.transform;
         circle.transform.localPosition = Vector3.zero;
@@ -365,7 +365,7 @@ public class SAVennSpacePickShapeManager : SectionManager
                 {
                     if (k != rightName)
                     {
-                        GameObject tmp = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[k - 1]).gameObject);
+                        GameObject tmp = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[k - 1]).gameObject);
                         // The shape takes its world position from circle k's anchor and is then
                         // parented under the right region.
                         Vector3 _posTemp = circle.transform.Find(k.ToString() + "/GameObject").position;//The temporary position
@@ -377,13 +377,13 @@ public class SAVennSpacePickShapeManager : SectionManager
                         // Region 7, where all three circles overlap, is the anchor for the three
                         // shapes built when k equals the right region.
                         GameObject rightPos = circle.transform.Find(7 + "/GameObject").gameObject;//Build position in circle of right shape
-                        GameObject shape_1T = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[0]).gameObject);
+                        GameObject shape_1T = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[0]).gameObject);
                         // The three shapes are offset by half their sprite size, up left, up right
                         // and below, so they cluster around the anchor.
                         shape_1T.transform.position = new Vector3(rightPos.transform.position.x - shape_1T.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2, rightPos.transform.position.y + shape_1T.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
-                        GameObject shape_2T = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[1]).gameObject);
+                        GameObject shape_2T = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[1]).gameObject);
                         shape_2T.transform.position = new Vector3(rightPos.transform.position.x + shape_2T.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2, rightPos.transform.position.y + shape_2T.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
-                        GameObject shape_3T = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[2]).gameObject);
+                        GameObject shape_3T = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[2]).gameObject);
                         shape_3T.transform.position = new Vector3(rightPos.transform.position.x, rightPos.transform.position.y - shape_3T.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
                         // The three shapes are parented to the right region object after placing
                         // them, so they show and hide with it.
@@ -401,7 +401,7 @@ public class SAVennSpacePickShapeManager : SectionManager
                 {
                     if (k != rightName)
                     {
-                        GameObject tmp = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[k - 1]).gameObject);
+                        GameObject tmp = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[k - 1]).gameObject);
                         Vector3 _posTemp = circle.transform.Find(k.ToString() + "/GameObject").position;//The temporary position
                         tmp.transform.position = _posTemp;
                         tmp.transform.parent = circle.transform.Find(rightName.ToString());
@@ -411,9 +411,9 @@ public class SAVennSpacePickShapeManager : SectionManager
                         // In the two-circle diagram region 3 is the overlap, and its anchor takes
                         // the two stacked shapes.
                         GameObject rightPos = circle.transform.Find(3 + "/GameObject").gameObject;//Build position in circle of right shape
-                        GameObject shape_1T = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[0]).gameObject);
+                        GameObject shape_1T = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[0]).gameObject);
                         shape_1T.transform.position = new Vector3(rightPos.transform.position.x, rightPos.transform.position.y + shape_1T.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
-                        GameObject shape_2T = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[1]).gameObject);
+                        GameObject shape_2T = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[1]).gameObject);
                         shape_2T.transform.position = new Vector3(rightPos.transform.position.x, rightPos.transform.position.y - shape_2T.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
                         rightPos = circle.transform.Find(rightName.ToString()).gameObject;
                         shape_1T.transform.parent = rightPos.transform;
@@ -439,7 +439,7 @@ public class SAVennSpacePickShapeManager : SectionManager
             //Currently display pic in ...font box
             if (m_currentLevel == 0)
             {
-                newGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Sprite_" + circleType + "/" + _selectionList[i]).gameObject);//Locked
+                newGo = Instantiate(Section_Prefab.transform.Find("Sprite_" + circleType + "/" + _selectionList[i]).gameObject);//Locked
                 newGo.transform.localScale = Section_Prefab.transform.Find("Sprite_" + circleType).localScale;
                 newGo.transform.name = _selectionList[i].ToString();
                 newGo.transform.position = new Vector3(tmpX, tmpY, 0);//Up box position
@@ -448,7 +448,7 @@ public class SAVennSpacePickShapeManager : SectionManager
                 // added parent gets clicks.
                 newGo.transform.GetComponent<PolygonCollider2D>().enabled = false; //Disable polygon collider of grandpa
                 //Set up 2d collider box for father
-                GameObject tmp2Go = (GameObject)Instantiate(Section_Prefab.transform.Find("OneUp").gameObject);
+                GameObject tmp2Go = Instantiate(Section_Prefab.transform.Find("OneUp").gameObject);
                 tmp2Go.transform.name = newGo.transform.name;
                 tmp2Go.transform.position = newGo.transform.position;
                 tmp2Go.AddComponent<BoxCollider2D>();
@@ -479,7 +479,7 @@ public class SAVennSpacePickShapeManager : SectionManager
                 **/
                 newGo = new GameObject(tmpShape.ToString());
                 newGo.transform.position = new Vector3(tmpX, tmpY, 0);
-                GameObject tmp2Go = (GameObject)Instantiate(Section_Prefab.transform.Find("OneUp").gameObject);
+                GameObject tmp2Go = Instantiate(Section_Prefab.transform.Find("OneUp").gameObject);
                 tmp2Go.transform.name = newGo.transform.name;
                 tmp2Go.transform.position = newGo.transform.position;
                 tmp2Go.AddComponent<BoxCollider2D>();
@@ -494,7 +494,7 @@ public class SAVennSpacePickShapeManager : SectionManager
                     // Regions 1 to 3 of three circles each show the one shape of that circle.
                     if (tmpShape <= (circleType))
                     {
-                        GameObject tmpShape1 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[tmpShape - 1]).gameObject);
+                        GameObject tmpShape1 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[tmpShape - 1]).gameObject);
                         tmpShape1.transform.parent = newGo.transform;
                         tmpShape1.transform.localPosition = Vector3.zero;
                         SpriteRenderer _tmpSp = tmpShape1.transform.GetComponent<SpriteRenderer>();
@@ -518,12 +518,12 @@ public class SAVennSpacePickShapeManager : SectionManager
                             _tmp1 = tmpShape - (circleType * 2 - 1);
                             _tmp2 = tmpShape - (circleType);
                         }
-                        GameObject tmpShape1 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[_tmp1 - 1]).gameObject);
+                        GameObject tmpShape1 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[_tmp1 - 1]).gameObject);
                         tmpShape1.transform.position = new Vector3(newGo.transform.position.x, newGo.transform.position.y + tmpShape1.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
                         tmpShape1.transform.parent = newGo.transform;
                         SpriteRenderer _tmpSp1 = tmpShape1.transform.GetComponent<SpriteRenderer>();
                         _tmpSp1.sortingOrder += 1;
-                        GameObject tmpShape2 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[_tmp2 - 1]).gameObject);
+                        GameObject tmpShape2 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[_tmp2 - 1]).gameObject);
                         tmpShape2.transform.position = new Vector3(newGo.transform.position.x, newGo.transform.position.y - tmpShape2.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
                         tmpShape2.transform.parent = newGo.transform;
                         SpriteRenderer _tmpSp2 = tmpShape2.transform.GetComponent<SpriteRenderer>();
@@ -531,17 +531,17 @@ public class SAVennSpacePickShapeManager : SectionManager
                     }
                     else
                     {
-                        GameObject tmpShape1 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[0]).gameObject);
+                        GameObject tmpShape1 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[0]).gameObject);
                         tmpShape1.transform.position = new Vector3(newGo.transform.position.x - tmpShape1.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2, newGo.transform.position.y + tmpShape1.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
                         tmpShape1.transform.parent = newGo.transform;
                         SpriteRenderer _tmpSp1 = tmpShape1.transform.GetComponent<SpriteRenderer>();
                         _tmpSp1.sortingOrder += 1;
-                        GameObject tmpShape2 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[1]).gameObject);
+                        GameObject tmpShape2 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[1]).gameObject);
                         tmpShape2.transform.position = new Vector3(newGo.transform.position.x + tmpShape2.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2, newGo.transform.position.y + tmpShape2.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
                         tmpShape2.transform.parent = newGo.transform;
                         SpriteRenderer _tmpSp2 = tmpShape2.transform.GetComponent<SpriteRenderer>();
                         _tmpSp2.sortingOrder += 1;
-                        GameObject tmpShape3 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[2]).gameObject);
+                        GameObject tmpShape3 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[2]).gameObject);
                         tmpShape3.transform.position = new Vector3(newGo.transform.position.x, newGo.transform.position.y - tmpShape3.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
                         SpriteRenderer _tmpSp3 = tmpShape3.transform.GetComponent<SpriteRenderer>();
                         _tmpSp3.sortingOrder += 1;
@@ -553,7 +553,7 @@ public class SAVennSpacePickShapeManager : SectionManager
                 {
                     if (tmpShape <= circleType)
                     {
-                        GameObject tmpShape1 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[tmpShape - 1]).gameObject);
+                        GameObject tmpShape1 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[tmpShape - 1]).gameObject);
                         tmpShape1.transform.parent = newGo.transform;
                         tmpShape1.transform.localPosition = Vector3.zero;
                         SpriteRenderer _tmpSp = tmpShape1.transform.GetComponent<SpriteRenderer>();
@@ -563,14 +563,14 @@ public class SAVennSpacePickShapeManager : SectionManager
                     {
                         // For two circles the offsets are 2 and 1, so region 3 gives shape indices
                         // 0 and 1, both circles' shapes.
-                        GameObject tmpShape1 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[tmpShape - ((circleType - 1) * 3 - 1) - 1]).gameObject);
+                        GameObject tmpShape1 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[tmpShape - ((circleType - 1) * 3 - 1) - 1]).gameObject);
                         tmpShape1.transform.position = new Vector3(newGo.transform.position.x, newGo.transform.position.y + tmpShape1.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
                         tmpShape1.transform.parent = newGo.transform;
 
                         SpriteRenderer _tmpSp1 = tmpShape1.transform.GetComponent<SpriteRenderer>();
                         _tmpSp1.sortingOrder += 1;
 
-                        GameObject tmpShape2 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[tmpShape - ((circleType - 1) * 3 - 2) - 1]).gameObject);
+                        GameObject tmpShape2 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[tmpShape - ((circleType - 1) * 3 - 2) - 1]).gameObject);
                         tmpShape2.transform.position = new Vector3(newGo.transform.position.x, newGo.transform.position.y - tmpShape2.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
                         tmpShape2.transform.parent = newGo.transform;
                         SpriteRenderer _tmpSp2 = tmpShape2.transform.GetComponent<SpriteRenderer>();
@@ -586,7 +586,7 @@ public class SAVennSpacePickShapeManager : SectionManager
              */
             else if (m_currentLevel == 2)
             {
-                newGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Sprite_" + circleType + "/" + _selectionList[i]).gameObject);//Locked
+                newGo = Instantiate(Section_Prefab.transform.Find("Sprite_" + circleType + "/" + _selectionList[i]).gameObject);//Locked
                 newGo.transform.localScale = Section_Prefab.transform.Find("Sprite_" + circleType).localScale;
                 newGo.transform.parent = upGo.transform.Find("P_g");
                 newGo.transform.name = _selectionList[i].ToString();
@@ -613,7 +613,7 @@ public class SAVennSpacePickShapeManager : SectionManager
 
                 newGo.transform.GetComponent<PolygonCollider2D>().enabled = false; //Disable polygon collider of grandpa
                 //Set up 2d collider box for father
-                GameObject tmp2Go = (GameObject)Instantiate(Section_Prefab.transform.Find("OneUp").gameObject);
+                GameObject tmp2Go = Instantiate(Section_Prefab.transform.Find("OneUp").gameObject);
                 tmp2Go.transform.name = newGo.transform.name;
                 tmp2Go.transform.position = newGo.transform.position;
                 tmp2Go.AddComponent<BoxCollider2D>();
@@ -654,7 +654,7 @@ public class SAVennSpacePickShapeManager : SectionManager
                 {
                     if (tmpShape <= (circleType))
                     {
-                        GameObject tmpShape1 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[tmpShape - 1]).gameObject);
+                        GameObject tmpShape1 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[tmpShape - 1]).gameObject);
                         tmpShape1.transform.parent = newGo.transform;
                         tmpShape1.transform.localPosition = Vector3.zero;
                         SpriteRenderer _tmpSp = tmpShape1.transform.GetComponent<SpriteRenderer>();
@@ -676,12 +676,12 @@ public class SAVennSpacePickShapeManager : SectionManager
                             _tmp1 = tmpShape - (circleType * 2 - 1);
                             _tmp2 = tmpShape - (circleType);
                         }
-                        GameObject tmpShape1 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[_tmp1 - 1]).gameObject);
+                        GameObject tmpShape1 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[_tmp1 - 1]).gameObject);
                         tmpShape1.transform.position = new Vector3(newGo.transform.position.x, newGo.transform.position.y + tmpShape1.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
                         tmpShape1.transform.parent = newGo.transform;
                         SpriteRenderer _tmpSp1 = tmpShape1.transform.GetComponent<SpriteRenderer>();
                         _tmpSp1.sortingOrder += 3;
-                        GameObject tmpShape2 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[_tmp2 - 1]).gameObject);
+                        GameObject tmpShape2 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[_tmp2 - 1]).gameObject);
                         tmpShape2.transform.position = new Vector3(newGo.transform.position.x, newGo.transform.position.y - tmpShape2.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
                         tmpShape2.transform.parent = newGo.transform;
                         SpriteRenderer _tmpSp2 = tmpShape2.transform.GetComponent<SpriteRenderer>();
@@ -689,17 +689,17 @@ public class SAVennSpacePickShapeManager : SectionManager
                     }
                     else
                     {
-                        GameObject tmpShape1 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[0]).gameObject);
+                        GameObject tmpShape1 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[0]).gameObject);
                         tmpShape1.transform.position = new Vector3(newGo.transform.position.x - tmpShape1.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2, newGo.transform.position.y + tmpShape1.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
                         tmpShape1.transform.parent = newGo.transform;
                         SpriteRenderer _tmpSp1 = tmpShape1.transform.GetComponent<SpriteRenderer>();
                         _tmpSp1.sortingOrder += 3;
-                        GameObject tmpShape2 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[1]).gameObject);
+                        GameObject tmpShape2 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[1]).gameObject);
                         tmpShape2.transform.position = new Vector3(newGo.transform.position.x + tmpShape2.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2, newGo.transform.position.y + tmpShape2.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
                         tmpShape2.transform.parent = newGo.transform;
                         SpriteRenderer _tmpSp2 = tmpShape2.transform.GetComponent<SpriteRenderer>();
                         _tmpSp2.sortingOrder += 3;
-                        GameObject tmpShape3 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[2]).gameObject);
+                        GameObject tmpShape3 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[2]).gameObject);
                         tmpShape3.transform.position = new Vector3(newGo.transform.position.x, newGo.transform.position.y - tmpShape3.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
                         SpriteRenderer _tmpSp3 = tmpShape3.transform.GetComponent<SpriteRenderer>();
                         _tmpSp3.sortingOrder += 3;
@@ -710,7 +710,7 @@ public class SAVennSpacePickShapeManager : SectionManager
                 {
                     if (tmpShape <= circleType)
                     {
-                        GameObject tmpShape1 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[tmpShape - 1]).gameObject);
+                        GameObject tmpShape1 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[tmpShape - 1]).gameObject);
                         tmpShape1.transform.parent = newGo.transform;
                         tmpShape1.transform.localPosition = Vector3.zero;
                         SpriteRenderer _tmpSp = tmpShape1.transform.GetComponent<SpriteRenderer>();
@@ -718,12 +718,12 @@ public class SAVennSpacePickShapeManager : SectionManager
                     }
                     else
                     {
-                        GameObject tmpShape1 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[tmpShape - ((circleType - 1) * 3 - 1) - 1]).gameObject);
+                        GameObject tmpShape1 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[tmpShape - ((circleType - 1) * 3 - 1) - 1]).gameObject);
                         tmpShape1.transform.position = new Vector3(newGo.transform.position.x, newGo.transform.position.y + tmpShape1.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
                         tmpShape1.transform.parent = newGo.transform;
                         SpriteRenderer _tmpSp1 = tmpShape1.transform.GetComponent<SpriteRenderer>();
                         _tmpSp1.sortingOrder += 3;
-                        GameObject tmpShape2 = (GameObject)Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[tmpShape - ((circleType - 1) * 3 - 2) - 1]).gameObject);
+                        GameObject tmpShape2 = Instantiate(Section_Prefab.transform.Find("Shape/" + _shapeNameList[tmpShape - ((circleType - 1) * 3 - 2) - 1]).gameObject);
                         tmpShape2.transform.position = new Vector3(newGo.transform.position.x, newGo.transform.position.y - tmpShape2.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
                         tmpShape2.transform.parent = newGo.transform;
                         SpriteRenderer _tmpSp2 = tmpShape2.transform.GetComponent<SpriteRenderer>();
