@@ -110,7 +110,7 @@ public class SCCountingByOnesOnTheHundredsChartManager : SectionManager
 	{
 		for ( int i = 0; i < 100; i++ ) 
 		{
-			GameObject tempobj = Instantiate(m_cube) as GameObject;
+			GameObject tempobj = Instantiate(m_cube);
 			// Cells are laid out row by row, ten per row, starting from the top-left corner of
 			// m_border with a 0.2 margin. For example, i=23 gives column 3 and row 2, and the cell
 			// holds the number 24.
@@ -133,7 +133,7 @@ public class SCCountingByOnesOnTheHundredsChartManager : SectionManager
 	{
 		for ( int i = 0; i < 4; i++ ) 
 		{
-			GameObject tempobj = Instantiate(m_text) as GameObject;
+			GameObject tempobj = Instantiate(m_text);
 			
 			tempobj.transform.position = new Vector2 ( -2 + i , 4.8f);
 			
@@ -155,19 +155,19 @@ public class SCCountingByOnesOnTheHundredsChartManager : SectionManager
 		p_player.transform.position = new Vector2 ( -9, -3.8f );
 		
 		//实例化背景gameobject
-		m_bj = Instantiate(m_bjPrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
+		m_bj = Instantiate(m_bjPrefabs, new Vector2(100,100), Quaternion.identity);
 		// Only the sprite of the instantiated background is copied into the scene's "Background"
 		// object. The instance itself stays parked off-screen at (100,100).
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
 		
 		//实例化section3物体
-		m_cube = Instantiate(m_cubePrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_wire = Instantiate(m_wirePrefabs, new Vector2(-4.94f,2.83f), Quaternion.identity) as GameObject;
-		m_flag = Instantiate(m_flagPrefabs, new Vector2(-3.97f,2.23f), Quaternion.identity) as GameObject;
-		m_thunder = Instantiate(m_thunderPrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_border = Instantiate(m_borderPrefabs, new Vector2(0.22f,3.86f), Quaternion.identity) as GameObject;
-		m_table = Instantiate(m_tablePrefabs, new Vector2(-4.65f,-2.48f), Quaternion.identity) as GameObject;
-		m_text = Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
+		m_cube = Instantiate(m_cubePrefabs, new Vector2(100,100), Quaternion.identity);
+		m_wire = Instantiate(m_wirePrefabs, new Vector2(-4.94f,2.83f), Quaternion.identity);
+		m_flag = Instantiate(m_flagPrefabs, new Vector2(-3.97f,2.23f), Quaternion.identity);
+		m_thunder = Instantiate(m_thunderPrefabs, new Vector2(100,100), Quaternion.identity);
+		m_border = Instantiate(m_borderPrefabs, new Vector2(0.22f,3.86f), Quaternion.identity);
+		m_table = Instantiate(m_tablePrefabs, new Vector2(-4.65f,-2.48f), Quaternion.identity);
+		m_text = Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.identity);
 
 		//cube图片实际长宽
 		m_cubeW = m_cube.transform.GetChild(0).GetComponent<SpriteRenderer>().bounds.size.x;
@@ -344,7 +344,7 @@ public class SCCountingByOnesOnTheHundredsChartManager : SectionManager
 		
 			
 		//在选中方块上添加第一个topic文本
-		GameObject tempobj = Instantiate(m_text) as GameObject;
+		GameObject tempobj = Instantiate(m_text);
 		tempobj.transform.GetComponent<TextMesh>().text = m_listtopic[m_currentTest*2] + "";
 		tempobj.transform.position = m_listtext[0].transform.position;
 		m_listtext1.Add(tempobj);
@@ -405,7 +405,7 @@ public class SCCountingByOnesOnTheHundredsChartManager : SectionManager
 		if ( num == answer )
 		{
 			//实例化文本
-			GameObject tempobj2 = Instantiate(m_text) as GameObject;
+			GameObject tempobj2 = Instantiate(m_text);
 			tempobj2.transform.position = gameobj.transform.GetChild(6).transform.position;
 			tempobj2.GetComponent<TextMesh>().text = gameobj.transform.GetChild(6).GetComponent<TextMesh>().text;
 			m_listtext1.Add(tempobj2);
@@ -465,7 +465,7 @@ public class SCCountingByOnesOnTheHundredsChartManager : SectionManager
 			p_beaconMiddle.transform.position = new Vector2(gameobj.transform.position.x - m_cubeW/2 , 0);
 			
 			//实例化文本
-			GameObject tempobj2 = Instantiate(m_text) as GameObject;
+			GameObject tempobj2 = Instantiate(m_text);
 			tempobj2.transform.position = new Vector2( m_listtext[3].transform.position.x + 1f, m_listtext[3].transform.position.y );
 			tempobj2.GetComponent<TextMesh> ().text = answer + "";
 			
