@@ -133,7 +133,7 @@ public class SCCountingByTensOnTheHundredsChartManager : SectionManager
 		void InitCube ()
 		{
 				for (int i=0; i<100; i++) {
-						GameObject cube = Instantiate (m_cube) as GameObject;
+						GameObject cube = Instantiate (m_cube);
 						// Lays out a 10 by 10 grid from the border's top-left corner with a 0.2
 						// margin: i % 10 gives the column and i / 10 the row, so square 1 is
 						// top-left and 100 bottom-right.
@@ -156,7 +156,7 @@ public class SCCountingByTensOnTheHundredsChartManager : SectionManager
 				for (int i =0; i<4+m_currentLevel*2; i++) 
 				{
 			
-						GameObject text = Instantiate (m_text) as GameObject;
+						GameObject text = Instantiate (m_text);
 						// Shifts the start left by one per level so the longer sums stay roughly
 						// centred.
 						text.transform.position = new Vector2 (-2-m_currentLevel + i, 4.8f);
@@ -219,15 +219,15 @@ public class SCCountingByTensOnTheHundredsChartManager : SectionManager
 		protected override void BuildSectionUI ()
 		{
 				p_player.transform.position = new Vector2 (-9f, -3.8f);
-				m_bj = Instantiate (m_bjPrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
+				m_bj = Instantiate (m_bjPrefabs, new Vector2 (100, 100), Quaternion.identity);
 				GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_bj.GetComponent<SpriteRenderer> ().sprite;
-				m_cube = Instantiate (m_cubePrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
-				m_wire = Instantiate (m_wirePrefabs, new Vector2 (-4.94f, 2.83f), Quaternion.identity) as GameObject;
-				m_flag = Instantiate (m_flagPrefabs, new Vector2 (-3.97f, 2.23f), Quaternion.identity) as GameObject;
-				m_thunder = Instantiate (m_thunderPrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
-				m_border = Instantiate (m_borderPrefabs, new Vector2 (0.22f, 3.86f), Quaternion.identity) as GameObject;
-				m_table = Instantiate (m_tablePrefabs, new Vector2 (-4.65f, -2.48f), Quaternion.identity) as GameObject;
-				m_text = Instantiate (m_textPrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
+				m_cube = Instantiate (m_cubePrefabs, new Vector2 (100, 100), Quaternion.identity);
+				m_wire = Instantiate (m_wirePrefabs, new Vector2 (-4.94f, 2.83f), Quaternion.identity);
+				m_flag = Instantiate (m_flagPrefabs, new Vector2 (-3.97f, 2.23f), Quaternion.identity);
+				m_thunder = Instantiate (m_thunderPrefabs, new Vector2 (100, 100), Quaternion.identity);
+				m_border = Instantiate (m_borderPrefabs, new Vector2 (0.22f, 3.86f), Quaternion.identity);
+				m_table = Instantiate (m_tablePrefabs, new Vector2 (-4.65f, -2.48f), Quaternion.identity);
+				m_text = Instantiate (m_textPrefabs, new Vector2 (100, 100), Quaternion.identity);
 				// Square size is measured from the template's first child sprite and must be known
 				// before InitCube places the grid.
 				m_cubeW = m_cube.transform.GetChild (0).GetComponent<SpriteRenderer> ().bounds.size.x;
@@ -358,7 +358,7 @@ public class SCCountingByTensOnTheHundredsChartManager : SectionManager
 				// 30 = 60.
 				int k = (m_listtopic [m_currentTest * 2] + 10 * (m_currentLevel+1));
 				yield return new WaitForSeconds (0.1f);
-				GameObject a = Instantiate (m_text) as GameObject;
+				GameObject a = Instantiate (m_text);
 				a.transform.GetComponent<TextMesh> ().text = "" + m_listtopic [m_currentTest * 2] + "";
 				a.transform.position = m_listtext [0].transform.position;
 	
@@ -400,7 +400,7 @@ public class SCCountingByTensOnTheHundredsChartManager : SectionManager
 						m_listcube [i].GetComponent<BoxCollider2D> ().enabled = false; 
 				}
 				if (num == k) {
-						GameObject b = Instantiate (m_text) as GameObject;
+						GameObject b = Instantiate (m_text);
 						b.transform.position = gameobj.transform.GetChild (6).transform.position;
 						b.GetComponent<TextMesh> ().text = gameobj.transform.GetChild (6).GetComponent<TextMesh> ().text;
 						m_listtext1.Add (b);
@@ -447,7 +447,7 @@ public class SCCountingByTensOnTheHundredsChartManager : SectionManager
 						// square width.
 						p_beaconMiddle.transform.position = new Vector2 (gameobj.transform.position.x - m_cubeW / 2, 0f);
 			
-						GameObject b = Instantiate (m_text) as GameObject;
+						GameObject b = Instantiate (m_text);
 						b.transform.position = new Vector2 (m_listtext [3 + m_currentLevel * 2].transform.position.x + 1f, m_listtext [3 + m_currentLevel * 2].transform.position.y);
 						// After a wrong pick the correct total is written after the "=", in the
 						// slot the right answer would have flown to.
