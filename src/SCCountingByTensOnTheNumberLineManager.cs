@@ -114,7 +114,7 @@ void Start ()
 			clickNum = 0;
 			p_bomb = Vector3.zero;
 			parentGo = new GameObject ("Parent");
-			cannonGo = Instantiate (Section4_Prefab.transform.Find ("Cannon").gameObject) as GameObject;
+			cannonGo = Instantiate (Section4_Prefab.transform.Find ("Cannon").gameObject);
 			cannonGo.transform.position = new Vector3 (0.0f, -5.46f, 0.0f);
 			cannonGo.transform.parent = parentGo.transform;
 			cannonGo.transform.Find ("Up/FullLine").gameObject.SetActive (true);
@@ -123,14 +123,14 @@ void Start ()
 				child.gameObject.SetActive (false);
 			}
 
-			numberLineGo = Instantiate (Section4_Prefab.transform.Find ("NumberLine").gameObject) as GameObject;
+			numberLineGo = Instantiate (Section4_Prefab.transform.Find ("NumberLine").gameObject);
 			numberLineGo.transform.position = Vector3.zero;
 			numberLineGo.transform.parent = parentGo.transform;
 
 			if (m_currentLevel == 0) {
 				for (int i = 1; i <= 9; i++) {
 					numberLineGo.transform.Find (i.ToString ()).localScale = numberLineGo.transform.Find ("0").localScale;
-					GameObject lineNumGo = Instantiate (numberLineGo.transform.Find ("0/Num").gameObject) as GameObject;
+					GameObject lineNumGo = Instantiate (numberLineGo.transform.Find ("0/Num").gameObject);
 					lineNumGo.name = "Num";
 					lineNumGo.transform.parent = numberLineGo.transform.Find (i.ToString ());
 					lineNumGo.transform.localPosition = numberLineGo.transform.Find ("0/Num").localPosition;
@@ -144,12 +144,12 @@ void Start ()
 			}
 			numberLineGo.transform.parent = parentGo.transform;
 
-			numGo = Instantiate (Section4_Prefab.transform.Find ("Num").gameObject) as GameObject;
+			numGo = Instantiate (Section4_Prefab.transform.Find ("Num").gameObject);
 			numGo.GetComponent<TextMesh> ().text = numArr[m_currentTest].ToString();
 			numGo.transform.position = new Vector3 (0.0f, 3.25f, 0.0f);
 			numGo.transform.parent = parentGo.transform;
 
-			bombGo = Instantiate (Section4_Prefab.transform.Find ("Bomb").gameObject) as GameObject;
+			bombGo = Instantiate (Section4_Prefab.transform.Find ("Bomb").gameObject);
 			bombGo.transform.GetComponent<SpriteRenderer>().color = new Vector4(1.0f, 1.0f, 1.0f, 0.5f);
 			bombGo.transform.position = Vector3.zero;
 			bombGo.transform.parent = parentGo.transform;
@@ -161,13 +161,13 @@ void Start ()
 			isMove = false;
 			GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = p_assetBundle.LoadAsset<Sprite> ("section5_Bg1");
 			parentGo = new GameObject ("Parent");
-			GameObject bgGo = Instantiate (Section4_Prefab.transform.Find ("BarBg").gameObject) as GameObject;
+			GameObject bgGo = Instantiate (Section4_Prefab.transform.Find ("BarBg").gameObject);
 			bgGo.transform.parent = parentGo.transform;
 
-			numberLineGo = Instantiate (Section4_Prefab.transform.Find ("NumberOfLight").gameObject) as GameObject;
+			numberLineGo = Instantiate (Section4_Prefab.transform.Find ("NumberOfLight").gameObject);
 			numberLineGo.transform.parent = parentGo.transform;
 
-			ballonGo = Instantiate (Section4_Prefab.transform.Find ("Balloon").gameObject) as GameObject;
+			ballonGo = Instantiate (Section4_Prefab.transform.Find ("Balloon").gameObject);
 			ballonGo.transform.parent = parentGo.transform;
 
 			numGo = new GameObject ("AddNum");
@@ -179,7 +179,7 @@ void Start ()
 			float posX = -(x*(typeArr[m_currentTest]*2+1)-1)/2.0f;
 			for (int i = 0; i <= typeArr [m_currentTest]; i++) 
 			{
-				GameObject numItemGo = Instantiate (Section4_Prefab.transform.Find ("Num").gameObject) as GameObject;
+				GameObject numItemGo = Instantiate (Section4_Prefab.transform.Find ("Num").gameObject);
 				numItemGo.GetComponent<TextMesh> ().characterSize = 0.08f;
 				if(i == 0){
 					numItemGo.GetComponent<TextMesh> ().text = numArr [m_currentTest].ToString ();
@@ -193,7 +193,7 @@ void Start ()
 				// Each "+" is a child of the number to its right and sits one unit to its left.
 				// StartAnimation later looks it up by the path "i/Add".
 				if (i != 0) {
-					GameObject addGo = Instantiate (numItemGo) as GameObject;
+					GameObject addGo = Instantiate (numItemGo);
 					addGo.name = "Add";
 					addGo.GetComponent<TextMesh> ().text = "+";
 					addGo.transform.position = new Vector3 (numItemGo.transform.position.x - x, 4.3f, 0.0f);
@@ -481,19 +481,19 @@ void Start ()
 				// from -7.5 to 7.5. The value 70 ends at -7.5 + 7*1.5 = 3.
 				distance = 1.5f;
 			} 
-			GameObject textGo = Instantiate (numGo) as GameObject;
+			GameObject textGo = Instantiate (numGo);
 			textGo.GetComponent<TextMesh> ().color = new Vector4 (0.39215687f, 0.78431374f, 1.0f, 1.0f);
 			textGo.transform.parent = parentGo.transform;
 			textGo.transform.position = numGo.transform.position;
 			textGo.GetComponent<TextMesh> ().text = num + "  ";
-			GameObject tens_Go = Instantiate (textGo) as GameObject;
+			GameObject tens_Go = Instantiate (textGo);
 			tens_Go.transform.parent = numGo.transform;
 			tens_Go.transform.position = textGo.transform.position;
 			tens_Go.GetComponent<TextMesh> ().color = Color.gray;
 
 			iTween.MoveTo (textGo, iTween.Hash  ("y", textGo.transform.position.y-1,"easeType", "Linear", "time", 0.5f));
 			yield return new WaitForSeconds (0.5f);
-			GameObject chineseGo = Instantiate (tens_Go) as GameObject;
+			GameObject chineseGo = Instantiate (tens_Go);
 			chineseGo.GetComponent<TextMesh> ().color = new Vector4 (0.39215687f, 0.78431374f, 1.0f, 1.0f);
 			chineseGo.transform.parent = textGo.transform;
 			chineseGo.GetComponent<TextMesh> ().characterSize = 0.08f;
@@ -505,13 +505,13 @@ void Start ()
 
 			for (int i = 0; i < num; i++) 
 			{
-				GameObject go = Instantiate (Section4_Prefab.transform.Find ("Square").gameObject) as GameObject;
+				GameObject go = Instantiate (Section4_Prefab.transform.Find ("Square").gameObject);
 				go.transform.localScale = new Vector3 (distance / go.transform.Find ("GameObject").GetComponent<Renderer> ().bounds.size.x, 1.0f, 1.0f);
 				go.transform.position = new Vector3 (-7.5f + (i+0.5f) * distance,  numberLineGo.transform.position.y + go.transform.Find ("GameObject").GetComponent<Renderer> ().bounds.size.y / 2, 0f);
 				squareList.Add (go);
 			}
 			drawBundleLines (squareList, textGo, squareList.Count);
-			numBorderGo = Instantiate (Section4_Prefab.transform.Find ("NumBorder").gameObject) as GameObject;
+			numBorderGo = Instantiate (Section4_Prefab.transform.Find ("NumBorder").gameObject);
 			numBorderGo.transform.position = new Vector3 (-7.5f + distance * num, numberLineGo.transform.position.y, 1.0f);
 			numBorderGo.transform.parent = parentGo.transform;
 			numBorderGo.transform.Find ("Num").GetComponent<TextMesh> ().text = (num * 10).ToString ();
@@ -525,12 +525,12 @@ void Start ()
 			borderList.Add (numBorderGo);
 			yield return new WaitForSeconds (0.8f);
 			Destroy (textGo);
-			textGo = Instantiate (tens_Go) as GameObject;
+			textGo = Instantiate (tens_Go);
 			textGo.transform.position = numGo.transform.position;
 			textGo.GetComponent<TextMesh> ().color = new Vector4 (0.39215687f, 0.78431374f, 1.0f, 1.0f);
 			textGo.transform.parent = parentGo.transform;
 			textGo.GetComponent<TextMesh> ().text = "  0";
-			chineseGo = Instantiate (textGo) as GameObject;
+			chineseGo = Instantiate (textGo);
 			chineseGo.GetComponent<TextMesh> ().color = new Vector4 (0.39215687f, 0.78431374f, 1.0f, 1.0f);
 			chineseGo.transform.parent = textGo.transform;
 			chineseGo.GetComponent<TextMesh> ().characterSize = 0.08f;
@@ -567,7 +567,7 @@ void Start ()
 				yield return new WaitForSeconds (1.0f);
 				Finish ();
 			} else {
-				groundGo = Instantiate (Section4_Prefab.transform.Find ("Ground").gameObject) as GameObject;
+				groundGo = Instantiate (Section4_Prefab.transform.Find ("Ground").gameObject);
 				groundGo.transform.parent = parentGo.transform;
 				iTween.MoveTo (bombGo, iTween.Hash ("y", groundGo.transform.position.y+bombGo.GetComponent<SpriteRenderer>().bounds.size.y/2, "easeType", "Linear", "time", 0.5f));
 				yield return new WaitForSeconds (0.5f);
@@ -583,7 +583,7 @@ void Start ()
 			{
 				List<Vector3> pointOfLine = GetPointOfLine (i,100);
 
-				GameObject gg = Instantiate (numGo.transform.Find (i.ToString ()).gameObject) as GameObject;
+				GameObject gg = Instantiate (numGo.transform.Find (i.ToString ()).gameObject);
 				// 将数值置灰
 				numGo.transform.Find (i.ToString ()).GetComponent<TextMesh> ().color = Color.gray;
 				if (i != 0) {
@@ -596,11 +596,11 @@ void Start ()
 				iTween.MoveTo (gg, iTween.Hash ("x", pointOfLine [49].x, "y", pointOfLine [49].y + 0.3f, "easeType", "Linear", "time", 0.5f));
 				yield return new WaitForSeconds (0.5f);
 				if (i == 0) {
-					GameObject gg1 = Instantiate (numGo.transform.Find ("1/Add").gameObject) as GameObject;
+					GameObject gg1 = Instantiate (numGo.transform.Find ("1/Add").gameObject);
 					gg1.transform.parent = gg.transform;
 					gg1.transform.localPosition = numGo.transform.Find ("1/Add").localPosition;
 				}
-				GameObject arrowGo = Instantiate (Section4_Prefab.transform.Find ("Arrow").gameObject) as GameObject;
+				GameObject arrowGo = Instantiate (Section4_Prefab.transform.Find ("Arrow").gameObject);
 				arrowGo.transform.parent = parentGo.transform;
 				// The arrow is placed on the last sample and turned along the last segment's
 				// slope. Because the loop stops before pointNum, the last sample falls one step
