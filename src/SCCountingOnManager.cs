@@ -146,7 +146,7 @@ public class SCCountingOnManager : SectionManager
 
 
 		// 地板
-		groundGo = Instantiate(Section_Prefab.transform.Find("Ground").gameObject) as GameObject;
+		groundGo = Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
 		groundGo.transform.parent = parentGo.transform;
 
 
@@ -169,7 +169,7 @@ public class SCCountingOnManager : SectionManager
 			if (m_currentLevel != 0)
             {
                 // 複製瓶子顯示數字的圖片
-				go = Instantiate(Section_Prefab.transform.Find("Bottle/1").gameObject) as GameObject;
+				go = Instantiate(Section_Prefab.transform.Find("Bottle/1").gameObject);
 				go.transform.Find("Star").gameObject.SetActive(false);      // 不顯示星星
                 // 設定瓶子上的數字
 				go.transform.Find("Num").GetComponent<TextMesh>().text = (numArr[m_currentTest] + i-1).ToString();
@@ -179,7 +179,7 @@ public class SCCountingOnManager : SectionManager
 				// Level 0 uses a picture bottle named after the value. With a start of 1 to 4 and
 				// up to 7 slots, names run from 1 to 10, and every one of them must exist under
 				// Bottle in the prefab.
-				go = Instantiate(Section_Prefab.transform.Find("Bottle/" + (numArr[m_currentTest] + i-1).ToString()).gameObject) as GameObject;
+				go = Instantiate(Section_Prefab.transform.Find("Bottle/" + (numArr[m_currentTest] + i-1).ToString()).gameObject);
 				go.transform.Find("Num").gameObject.SetActive(false);
 			}
             // 物體名稱改為數字
@@ -259,12 +259,12 @@ public class SCCountingOnManager : SectionManager
 
 			if (m_currentLevel != 0)
 			{
-				go = Instantiate(Section_Prefab.transform.Find("Bottle/1").gameObject) as GameObject;
+				go = Instantiate(Section_Prefab.transform.Find("Bottle/1").gameObject);
 				go.transform.Find("Star").gameObject.SetActive(false);
 				go.transform.Find("Num").GetComponent<TextMesh>().text = numberArray[i-1].ToString();
 			}
 			else {
-				go = Instantiate(Section_Prefab.transform.Find("Bottle/" + numberArray[i-1].ToString()).gameObject) as GameObject;
+				go = Instantiate(Section_Prefab.transform.Find("Bottle/" + numberArray[i-1].ToString()).gameObject);
 				go.transform.Find("Num").gameObject.SetActive(false);
 			}
 			go.transform.parent = downBottleGo.transform;
