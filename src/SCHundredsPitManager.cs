@@ -213,7 +213,7 @@ public class SCHundredsPitManager : SectionManager {
 			// handler, so they can't be picked. m_rect[0] is therefore number m_hide + 1. Cell i
 			// sits in column i%10 and row i/10; for example, 23 goes to column 3, row 2.
 			if (m_hide[m_currentTest] > i) {
-				m_hideRect.Add(Instantiate(m_rectPrefab) as GameObject);
+				m_hideRect.Add(Instantiate(m_rectPrefab));
 				m_hideRect[i].name = (i+1).ToString();
 				m_hideRect[i].transform.Find("text").GetComponent<TextMesh>().text = m_hideRect[i].name;
 				m_hideRect[i].transform.position = new Vector3(-7.5f+(i%10)*m_rectSizeX, 2.75f - (i / 10)*m_rectSizeX,0);
@@ -223,7 +223,7 @@ public class SCHundredsPitManager : SectionManager {
 				Destroy(m_hideRect[i].GetComponent<BoxCollider2D>());
 				Destroy(m_hideRect[i].GetComponent<OnMouseAction>());
 			} else {
-				m_rect.Add(Instantiate(m_rectPrefab) as GameObject);
+				m_rect.Add(Instantiate(m_rectPrefab));
 				m_rect[m_rect.Count-1].name = (i+1).ToString();
 				m_rect[m_rect.Count-1].transform.Find("text").GetComponent<TextMesh>().text = m_rect[m_rect.Count-1].name;
 				m_rect[m_rect.Count-1].transform.position = new Vector3(-7.5f+(i%10)*m_rectSizeX, 2.75f - (i / 10)*m_rectSizeX,0);
@@ -237,7 +237,7 @@ public class SCHundredsPitManager : SectionManager {
 
 
 		#region 框
-		m_kuang = Instantiate(m_kuangPrefab) as GameObject;
+		m_kuang = Instantiate(m_kuangPrefab);
 		m_kuang.transform.position = new Vector3((m_Num[m_currentTest][0])>10 ? -0.6f : 0.2f, -3.5f, 0);
 		m_kuang.transform.SetParent(m_parent.transform);
 		// Each box part is scaled by the target length over its current rendered size. The bottom
@@ -255,7 +255,7 @@ public class SCHundredsPitManager : SectionManager {
 		m_kuang.transform.Find("RU").position = new Vector3(m_kuang.transform.Find("R").position.x, m_kuang.transform.Find("R").position.y + m_kuang.transform.Find("R").GetComponent<Renderer>().bounds.size.y,0);
 
 
-        m_line = Instantiate(m_linePrefab) as GameObject;
+        m_line = Instantiate(m_linePrefab);
 		// The top line is stretched to the box width and centred over it. Its label shows the
 		// group size the child must match.
 		float f = (m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x) / m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x;
@@ -264,7 +264,7 @@ public class SCHundredsPitManager : SectionManager {
 		float m_yy = (m_kuang.transform.Find("L").GetComponent<Renderer>().bounds.size.y) + m_kuang.transform.Find("down").position.y;
 		m_line.transform.position = new Vector3(m_xx,m_yy,0);
 		m_line.transform.Find("L").localPosition = new Vector3((float)-m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x / 2,0,0);
-		m_line.transform.Find("R").localPosition = new Vector3((float)m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x / 2,0,0);
+		m_line.transform.Find("R").localPosition = new Vector3(m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x / 2,0,0);
 		m_line.transform.Find("text").GetComponent<TextMesh>().text = m_Num[m_currentTest][0].ToString();
 		m_line.transform.SetParent(m_kuang.transform);
 		#endregion
@@ -355,7 +355,7 @@ public class SCHundredsPitManager : SectionManager {
 			if (i < num && i >= m_clickNum) {
 				m_rect[i].transform.Find("enter").gameObject.SetActive(true);
 
-				m_clickRect.Add(Instantiate(m_rect[i]) as GameObject);
+				m_clickRect.Add(Instantiate(m_rect[i]));
 				m_clickRect[m_clickRect.Count-1].transform.Find("enter").gameObject.SetActive(false);
 				m_clickRect[m_clickRect.Count-1].transform.position = m_rect[i].transform.position;
 				m_clickRect[m_clickRect.Count-1].transform.SetParent(m_parent.transform);
@@ -528,7 +528,7 @@ public class SCHundredsPitManager : SectionManager {
 			yield return new WaitForSeconds(0.55f);
 			for (int i = 0;i < m_Num[m_currentTest][m_setKuangNum];i++) {
 				if (i > m_clickRect.Count - 1) {
-					m_clickRect.Add(Instantiate(m_rectPrefab) as GameObject);
+					m_clickRect.Add(Instantiate(m_rectPrefab));
 					m_clickRect[m_clickRect.Count-1].transform.SetParent(m_parent.transform);
 					m_clickRect[m_clickRect.Count-1].transform.position = new Vector3(m_clickRect[m_clickRect.Count-2].transform.position.x + m_rectSizeX, m_clickRect[m_clickRect.Count-2].transform.position.y,0);
 					m_clickRect[m_clickRect.Count-1].transform.Find("red1").gameObject.SetActive(true);
@@ -564,7 +564,7 @@ public class SCHundredsPitManager : SectionManager {
 
 		GameObject temp = m_kuang;
 
-		m_kuang = Instantiate(m_kuangPrefab) as GameObject;
+		m_kuang = Instantiate(m_kuangPrefab);
 		m_kuang.transform.position = new Vector3(1f, -3.5f, 0);
 		m_kuang.transform.SetParent(m_parent.transform);
 		m_kuang.transform.Find("down").localScale = new Vector3(m_rectSizeX*m_Num[m_currentTest][1] / m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x, 1, 1);
@@ -578,14 +578,14 @@ public class SCHundredsPitManager : SectionManager {
 		m_kuang.transform.Find("RU").position = new Vector3(m_kuang.transform.Find("R").position.x, m_kuang.transform.Find("R").position.y + m_kuang.transform.Find("R").GetComponent<Renderer>().bounds.size.y,0);
 
 
-		m_line = Instantiate(m_linePrefab) as GameObject;
+		m_line = Instantiate(m_linePrefab);
 		float f = (m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x) / m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x;
 		m_line.transform.Find("line").localScale = new Vector3(f,1,1);
 		float m_xx = (m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x) /2 + m_kuang.transform.Find("down").position.x;
 		float m_yy = (m_kuang.transform.Find("L").GetComponent<Renderer>().bounds.size.y) + m_kuang.transform.Find("down").position.y;
 		m_line.transform.position = new Vector3(m_xx,m_yy,0);
 		m_line.transform.Find("L").localPosition = new Vector3((float)-m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x / 2,0,0);
-		m_line.transform.Find("R").localPosition = new Vector3((float)m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x / 2,0,0);
+		m_line.transform.Find("R").localPosition = new Vector3(m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x / 2,0,0);
 		m_line.transform.Find("text").GetComponent<TextMesh>().text = m_Num[m_currentTest][1].ToString();
 		m_line.transform.SetParent(m_kuang.transform);
 		// The new box is built in place first, because its parts are laid out from its own bounds.
