@@ -212,11 +212,11 @@ public class SDPickGeometricShapes2DLIManager : SectionManager
 		for (int i = 0; i < m_ELASNumberButtonTextPackagePrefab.transform.childCount; i++) {
 			m_m_ELASNumberButtonTextIst.Add (m_ELASNumberButtonTextPackagePrefab.transform.GetChild (i).gameObject);
 		}
-		m_ELASGround = (GameObject)Instantiate (m_ELASGroundPrefab);
+		m_ELASGround = Instantiate (m_ELASGroundPrefab);
 		m_ELASGround.name = "Ground";
         // The ground's bottom edge is placed at y = -6 by adding its half-height to -6.
         m_ELASGround.transform.position = new Vector3(0, -6.0f + m_ELASGround.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
-		m_ELASFunctionGot = (GameObject)Instantiate (m_ELASFunctionGotPrefab);
+		m_ELASFunctionGot = Instantiate (m_ELASFunctionGotPrefab);
 		m_ELASFunctionGot.name = "ELASFunctionGot";
 		m_ELASFunctionGot.transform.position = Vector3.zero;
 
@@ -366,7 +366,7 @@ public class SDPickGeometricShapes2DLIManager : SectionManager
 	/// </summary>
 	void InitTarget (int Index, bool IsRotation)
 	{
-		m_ELASTargetObject = (GameObject)Instantiate (m_ELASTargetObjectIst [Index]);
+		m_ELASTargetObject = Instantiate (m_ELASTargetObjectIst [Index]);
 		m_ELASTargetObject.name = "CurrentTarget";
 		m_ELASTargetObject.transform.position = m_TargetGoalDot.transform.position;
 		if (IsRotation) {
@@ -402,7 +402,7 @@ public class SDPickGeometricShapes2DLIManager : SectionManager
 
 	void InitSelectTargetPanel ()
 	{
-		m_ELASelectTargetPanel = (GameObject)Instantiate (m_ELASelectTargetPanelPrefab);
+		m_ELASelectTargetPanel = Instantiate (m_ELASelectTargetPanelPrefab);
 		m_ELASelectTargetPanel.name = "ELASelectTargetPanel";
 		m_ELASelectTargetPanel.transform.position = m_PanelGoalDot.transform.position;
 	}
@@ -413,7 +413,7 @@ public class SDPickGeometricShapes2DLIManager : SectionManager
 	/// </summary>
 	void InitSelectTarget (int TargetNum, GameObject Pos, bool IsSelect)
 	{
-		m_ELASCancelButton = (GameObject)Instantiate (m_ELASCancelButtonPrefab);
+		m_ELASCancelButton = Instantiate (m_ELASCancelButtonPrefab);
 		m_ELASCancelButton.name = "0";
 		m_ELASCancelButton.transform.parent = m_SelectTargetGroup.transform;
 		m_ELASCancelButton.transform.localPosition = Pos.transform.position;
@@ -421,9 +421,9 @@ public class SDPickGeometricShapes2DLIManager : SectionManager
 		float ty = 0;
 		for (int i = 0; i < TargetNum; i++) {
 			if (m_CurrentType [m_currentTest] == 0) {
-				m_SelectTarget = (GameObject)Instantiate (m_ELASSideButtonPrefab);	
+				m_SelectTarget = Instantiate (m_ELASSideButtonPrefab);	
 			} else if (m_CurrentType [m_currentTest] == 1) {
-				m_SelectTarget = (GameObject)Instantiate (m_ELASAngleButtonPrefab);
+				m_SelectTarget = Instantiate (m_ELASAngleButtonPrefab);
 			}
 			m_SelectTarget.name = (i + 1).ToString ();
 			m_SelectTarget.transform.parent = m_SelectTargetGroup.transform;
@@ -459,7 +459,7 @@ public class SDPickGeometricShapes2DLIManager : SectionManager
 	void InitAngle (int Index, int Num, List<GameObject> Parent)
 	{
 		for (int i = 0; i < Num; i++) {
-			m_AngleTarget = (GameObject)Instantiate (m_ELASAngleIst [Index]);
+			m_AngleTarget = Instantiate (m_ELASAngleIst [Index]);
 			m_AngleTarget.name = "AngleTarget";
 			m_AngleTarget.transform.parent = Parent [i].transform.Find ("Target").transform;
 			m_AngleTarget.transform.localPosition = Vector3.zero;
@@ -474,7 +474,7 @@ public class SDPickGeometricShapes2DLIManager : SectionManager
 	void InitTargetButton ()
 	{
 		for (int i = 0; i < 3; i++) {
-			m_ELASTargetButton = (GameObject)Instantiate (m_ELASTargetButtonPrefab);
+			m_ELASTargetButton = Instantiate (m_ELASTargetButtonPrefab);
 			InitTarget (m_TargetIndex [m_currentTest] [i], false);
 			m_ELASTargetObject.transform.parent = m_ELASTargetButton.transform.Find ("Target");
 			m_ELASTargetObject.transform.localPosition = Vector3.zero;
@@ -496,14 +496,14 @@ public class SDPickGeometricShapes2DLIManager : SectionManager
 
 	void InitButtonText (int Index)
 	{
-		m_TargetText = (GameObject)Instantiate (m_m_ELASNumberButtonTextIst [Index]);
+		m_TargetText = Instantiate (m_m_ELASNumberButtonTextIst [Index]);
 		m_TargetText.name = "TargetText";
 		m_TargetText.transform.position = m_TargetGoalDot.transform.position;
 	}
 
 	void InitNumberPanel ()
 	{
-		m_ELASNumberPanel = (GameObject)Instantiate (m_ELASNumberPanelPrefab);
+		m_ELASNumberPanel = Instantiate (m_ELASNumberPanelPrefab);
 		m_ELASNumberPanel.transform.position = m_NumberPanelGoalDot.transform.position;
 		m_ELASNumberPanelText = m_ELASNumberPanel.transform.Find ("Text").gameObject;
 	}
