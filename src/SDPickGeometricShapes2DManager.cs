@@ -223,12 +223,12 @@ public class SDPickGeometricShapes2DManager : SectionManager
             m_ELASTargetObjectIst.Add(m_ELASTargetObjectPackagePrefab.transform.GetChild(i).gameObject);
         }
 
-        m_ELASGround = Instantiate(m_ELASGroundPrefab) as GameObject;
+        m_ELASGround = Instantiate(m_ELASGroundPrefab);
         m_ELASGround.name = "Ground";
         // Rests the ground's bottom edge at y = -6.
         m_ELASGround.transform.position = new Vector3(0,-camTopY+m_ELASGround.GetComponent<SpriteRenderer>().bounds.extents.y,0);     
         
-        m_ELASFunctionGot = Instantiate(m_ELASFunctionGotPrefab) as GameObject;
+        m_ELASFunctionGot = Instantiate(m_ELASFunctionGotPrefab);
         m_ELASFunctionGot.name = "ELASFunctionGot";
         m_ELASFunctionGot.transform.position = Vector3.zero;
     }
@@ -410,7 +410,7 @@ public class SDPickGeometricShapes2DManager : SectionManager
 
     void InitTarget(int Index)
     {
-        m_ELASTargetObject = Instantiate(m_ELASTargetObjectIst[Index]) as GameObject;
+        m_ELASTargetObject = Instantiate(m_ELASTargetObjectIst[Index]);
         m_ELASTargetObject.name = "CurrentTarget";
         m_ELASTargetObject.transform.position = m_TargetGoalDot.transform.position;
     }
@@ -448,7 +448,7 @@ public class SDPickGeometricShapes2DManager : SectionManager
 
     void InitSelectTargetPanel()
     {      
-        m_ELASelectTargetPanel = Instantiate(m_ELASelectTargetPanelPrefab) as GameObject;
+        m_ELASelectTargetPanel = Instantiate(m_ELASelectTargetPanelPrefab);
         m_ELASelectTargetPanel.name = "ELASelectTargetPanel";
         m_ELASelectTargetPanel.transform.position = m_PanelGoalDot.transform.position;
     }
@@ -460,7 +460,7 @@ public class SDPickGeometricShapes2DManager : SectionManager
     /// </summary>
     void InitSelectTarget(int TargetNum,GameObject Pos,bool IsSelect)
     {
-        m_ELASCancelButton = Instantiate(m_ELASCancelButtonPrefab) as GameObject;
+        m_ELASCancelButton = Instantiate(m_ELASCancelButtonPrefab);
         // Named "0" so int.Parse on the name gives a count of zero. Count buttons below are named
         // 1..N for the same reason.
         m_ELASCancelButton.name = "0";
@@ -476,11 +476,11 @@ public class SDPickGeometricShapes2DManager : SectionManager
         {
             if(m_CurrentType[m_currentTest] == 0)
             {
-                m_SelectTarget = Instantiate(m_ELASSideButtonPrefab) as GameObject;
+                m_SelectTarget = Instantiate(m_ELASSideButtonPrefab);
             }
             else if(m_CurrentType[m_currentTest] == 1)
             {
-                m_SelectTarget = Instantiate(m_ELASAngleButtonPrefab) as GameObject;
+                m_SelectTarget = Instantiate(m_ELASAngleButtonPrefab);
             }
 
             m_SelectTarget.name = (i+1).ToString();
@@ -525,7 +525,7 @@ public class SDPickGeometricShapes2DManager : SectionManager
     {
         for(int i = 0;i < Num;i++)
         {
-            m_AngleTarget = Instantiate(m_ELASAngleIst[Index]) as GameObject;
+            m_AngleTarget = Instantiate(m_ELASAngleIst[Index]);
             m_AngleTarget.name = "AngleTarget";
             m_AngleTarget.transform.parent = Parent[i].transform.Find("Target").transform;
             m_AngleTarget.transform.localPosition = Vector3.zero;    
@@ -538,7 +538,7 @@ public class SDPickGeometricShapes2DManager : SectionManager
         // provide.
         for (int i = 0; i < 3; i++)
         {
-            m_ELASTargetButton = Instantiate(m_ELASTargetButtonPrefab) as GameObject;
+            m_ELASTargetButton = Instantiate(m_ELASTargetButtonPrefab);
             InitTarget(m_TargetIndex[m_currentTest][i]);
             m_ELASTargetObject.transform.parent = m_ELASTargetButton.transform.Find("Target");
             m_ELASTargetObject.transform.localPosition = Vector3.zero;
@@ -557,7 +557,7 @@ public class SDPickGeometricShapes2DManager : SectionManager
 
     void InitNumberPanel()
     {
-        m_ELASNumberPanel = Instantiate(m_ELASNumberPanelPrefab) as GameObject;
+        m_ELASNumberPanel = Instantiate(m_ELASNumberPanelPrefab);
         m_ELASNumberPanel.transform.position = m_NumberPanelGoalDot.transform.position;
         m_ELASNumberPanelText = m_ELASNumberPanel.transform.Find("Text").gameObject;
     }  
