@@ -317,13 +317,13 @@ public class ScaleFractionAdditionAndSubtractionManager : SectionManager {
 
         ChangeBackGround(m_BackGroundPrefab);
         //创建草坪
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "GreenGround";
         m_Ground.transform.localScale = new Vector3(1, 1, 1);
         // Rests the ground so its bottom edge sits at y = -6.
         m_Ground.transform.position = new Vector3(0,-TempY+ m_Ground.GetComponent<Renderer>().bounds.extents.y,0);
         //记号点
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
         // The rim size of the unscaled bar prefab is the base unit for all bar layout. Piece
@@ -510,7 +510,7 @@ public class ScaleFractionAdditionAndSubtractionManager : SectionManager {
     /// <param name="IsSmallMark">true创建小刻度，false不创建小刻度</param>
     void InitNumberAxis(bool IsSmallMark)
     {
-        m_NumberAxis = Instantiate(m_NumberAxisPrefab) as GameObject;
+        m_NumberAxis = Instantiate(m_NumberAxisPrefab);
         m_NumberAxis.name = "NumberAxis";
         m_NumberAxis.transform.position = m_NumberAxisGoalDot.transform.position;
 
@@ -538,7 +538,7 @@ public class ScaleFractionAdditionAndSubtractionManager : SectionManager {
         // in step with i.
         for (int i = 0; i < m_IntegerTextNumbers[m_currentTest]; i++)
         {
-            m_Target = Instantiate(m_TargetPrefab) as GameObject;
+            m_Target = Instantiate(m_TargetPrefab);
             m_Target.name = "UnitTarget";
             m_Target.transform.parent = m_TargetGroup.transform;
             m_Target.transform.localPosition = m_TargetGoalDot.transform.position;
@@ -568,7 +568,7 @@ public class ScaleFractionAdditionAndSubtractionManager : SectionManager {
     {
         if (m_NumeratorNumbers[m_currentTest] > 0)
         {
-            m_Target = Instantiate(m_TargetPrefab) as GameObject;
+            m_Target = Instantiate(m_TargetPrefab);
             m_Target.name = "UnitTarget";
             m_Target.transform.parent = m_TargetGroup.transform;
             m_Target.transform.localPosition = m_TargetGoalDot.transform.position;
@@ -599,7 +599,7 @@ public class ScaleFractionAdditionAndSubtractionManager : SectionManager {
     {
         for (int i = 0; i < m_SecondIntegerTextNumbers[m_currentTest]; i++)
         {
-            m_Target = Instantiate(m_TargetPrefab) as GameObject;
+            m_Target = Instantiate(m_TargetPrefab);
             m_Target.name = "UnitTarget";
             m_Target.transform.parent = m_TargetGroup.transform;
             m_Target.transform.localPosition = m_AugendTargetGoalDot.transform.position;
@@ -630,7 +630,7 @@ public class ScaleFractionAdditionAndSubtractionManager : SectionManager {
     {
         if (m_SecondNumeratorNumbers[m_currentTest] > 0)
         {
-            m_Target = Instantiate(m_TargetPrefab) as GameObject;
+            m_Target = Instantiate(m_TargetPrefab);
             m_Target.name = "UnitTarget";
             m_Target.transform.parent = m_TargetGroup.transform;
             m_Target.transform.localPosition = m_AugendTargetGoalDot.transform.position;
@@ -665,14 +665,14 @@ public class ScaleFractionAdditionAndSubtractionManager : SectionManager {
     }
     void InitIndicatorDot(bool IsShow)
     {
-        m_IndicatorDot = Instantiate(m_IndicatorDotPrefab) as GameObject;
+        m_IndicatorDot = Instantiate(m_IndicatorDotPrefab);
         m_IndicatorDot.name = "IndicatorDot";
         m_IndicatorDot.transform.position = m_StartGoalDot.transform.position;
         m_IndicatorDot.SetActive(IsShow);
     }
     void InitNumberPanel()
     {
-        m_NumberPanel = Instantiate(m_NumberPanelPrefab) as GameObject;
+        m_NumberPanel = Instantiate(m_NumberPanelPrefab);
         m_NumberPanel.name = "NumberPanel";
         m_NumberPanel.transform.position = m_NumberPanelGoalDot.transform.position;
         m_NumberPanelFraction = m_NumberPanel.transform.Find("Fraction").gameObject;//数字面板（分数）
@@ -685,7 +685,7 @@ public class ScaleFractionAdditionAndSubtractionManager : SectionManager {
     }
     void InitSelectScaleTarget()
     {
-        m_SelectScale = Instantiate(m_SelectScalePrefab) as GameObject;
+        m_SelectScale = Instantiate(m_SelectScalePrefab);
         m_SelectScale.name = "SelectScale";
         m_SelectScale.transform.position = new Vector3(m_FristTargetGoalDot.transform.position.x, m_FristTargetGoalDot.transform.position.y - m_targetBorderY / 2 * m_TargetChangeScale, m_FristTargetGoalDot.transform.position.z);
         m_SelectScalePanel = m_SelectScale.transform.Find("Panel").gameObject;
@@ -697,7 +697,7 @@ public class ScaleFractionAdditionAndSubtractionManager : SectionManager {
     {
         for (int i = 0; i < 10; i++)
         {
-            m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab) as GameObject;
+            m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab);
             m_SmallMarkTarget.name = "SmallMark";
             m_SmallMarkTarget.transform.parent = m_SelectSmallMarkGroup.transform;
             m_SmallMarkTarget.transform.localPosition = m_StartGoalDot.transform.position;
@@ -726,7 +726,7 @@ public class ScaleFractionAdditionAndSubtractionManager : SectionManager {
     {
         for (int i = 0; i < Num; i++)
         {
-            m_BigMarkTarget = Instantiate(m_BigMarkTargetPrefab) as GameObject;
+            m_BigMarkTarget = Instantiate(m_BigMarkTargetPrefab);
             m_BigMarkTarget.name = "BigMark";
             m_BigMarkTarget.transform.parent = Parent.transform;
             m_BigMarkTarget.transform.localPosition = m_StartGoalDot.transform.position;
@@ -738,7 +738,7 @@ public class ScaleFractionAdditionAndSubtractionManager : SectionManager {
     {
         for (int i = 0; i < Num; i++)
         {
-            m_MarkText = Instantiate(m_MarkTextPrefab) as GameObject;
+            m_MarkText = Instantiate(m_MarkTextPrefab);
             m_MarkText.name = "MarkText";
             m_MarkText.GetComponent<TextMesh>().text = i.ToString();
             m_MarkText.transform.parent = Parent.transform;
@@ -755,7 +755,7 @@ public class ScaleFractionAdditionAndSubtractionManager : SectionManager {
     {
         for (int i = 0; i < Num; i++)
         {
-            m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab) as GameObject;
+            m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab);
             m_SmallMarkTarget.name = i.ToString();
             m_SmallMarkTarget.transform.parent = Parent.transform;
             m_SmallMarkTarget.transform.localPosition = m_StartGoalDot.transform.position;
@@ -828,7 +828,7 @@ public class ScaleFractionAdditionAndSubtractionManager : SectionManager {
     {
         for (int i = 0; i < Num; i++)
         {
-            m_InitTarget = Instantiate(m_InitTargetPrefab) as GameObject;
+            m_InitTarget = Instantiate(m_InitTargetPrefab);
             m_InitTarget.name = "TargetUV";
             m_InitTarget.transform.parent = StartParent.transform;
             m_InitTarget.transform.localPosition = Vector3.zero;
@@ -847,7 +847,7 @@ public class ScaleFractionAdditionAndSubtractionManager : SectionManager {
         m_CurrentTargetSideIst.Clear();
         for (int i = 0; i < Num; i++)
         {
-            m_TargetSide = Instantiate(m_TargetSidePrefab) as GameObject;
+            m_TargetSide = Instantiate(m_TargetSidePrefab);
             m_TargetSide.name = "TargetSide";
             m_TargetSide.transform.parent = Parent.transform;
             m_TargetSide.transform.localPosition = new Vector3(-m_targetBorderX / 2, 0, 0);
@@ -900,7 +900,7 @@ public class ScaleFractionAdditionAndSubtractionManager : SectionManager {
 
     void InitSignText(ref GameObject TextTarget, Vector3 TextPos, string TextNum)
     {
-        TextTarget = Instantiate(m_TextMeshPrefab) as GameObject;
+        TextTarget = Instantiate(m_TextMeshPrefab);
         TextTarget.name = "TextTarget";
         TextTarget.transform.parent = m_NumberGroup.transform;
         TextTarget.transform.position = TextPos;
