@@ -287,13 +287,13 @@ public class ScaleFractionManager : SectionManager
         ChangeBackGround(m_BackGroundPrefab);
 
         //刻度线
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "GreenGround";
         m_Ground.transform.localScale = new Vector3(1f, 1f, 1f);
         // Places the ground so its bottom edge sits at y = -6.
         m_Ground.transform.position = new Vector3(0, -BGBorder + m_Ground.GetComponent<Renderer>().bounds.extents.y, 0);
         //信号
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
 
@@ -503,7 +503,7 @@ public class ScaleFractionManager : SectionManager
     //初始化数轴
     private void InitNumberAxis(bool IsSmallMark)
     {
-        m_NumberAxis = Instantiate(m_NumberAxisPrefab) as GameObject;
+        m_NumberAxis = Instantiate(m_NumberAxisPrefab);
         m_NumberAxis.name = "NumberAxis";
         m_NumberAxis.transform.position = m_NumberAxisGoalDot.transform.position;
         m_SmallMarkGroup = m_NumberAxis.transform.Find("SmallMark").gameObject;
@@ -524,7 +524,7 @@ public class ScaleFractionManager : SectionManager
         //带分数target生成
         for (int i = 0; i < m_IntegerTextNumbers[m_currentTest]; i++)
         {
-            m_Target = Instantiate(m_TargetPrefab) as GameObject;
+            m_Target = Instantiate(m_TargetPrefab);
             m_Target.name = "UnitTarget";
             m_Target.transform.parent = m_TargetGroup.transform;
             m_Target.transform.localPosition = m_TargetGoalDot.transform.position;
@@ -551,7 +551,7 @@ public class ScaleFractionManager : SectionManager
         // Level 0 has denominator 1 and so no fraction block.
         if (m_DenominatorNumbers[m_currentTest] > 1)
         {
-            m_Target = Instantiate(m_TargetPrefab) as GameObject;
+            m_Target = Instantiate(m_TargetPrefab);
             m_Target.name = "UnitTarget";
             m_Target.transform.parent = m_TargetGroup.transform;
             m_Target.transform.localPosition = m_TargetGoalDot.transform.position;
@@ -576,7 +576,7 @@ public class ScaleFractionManager : SectionManager
     //初始化指示线
     private void InitIndicatorDot(bool IsShow)
     {
-        m_IndicatorDot = Instantiate(m_IndicatorDotPrefab) as GameObject;
+        m_IndicatorDot = Instantiate(m_IndicatorDotPrefab);
         m_IndicatorDot.name = "IndicatorDot";
         m_IndicatorDot.transform.position = m_StartGoalDot.transform.position;
         m_IndicatorDot.SetActive(IsShow);
@@ -584,7 +584,7 @@ public class ScaleFractionManager : SectionManager
     //初始化文本面板
     private void InitNumberPanel()
     {
-        m_NumberPanel = Instantiate(m_NumberPanelPrefab) as GameObject;
+        m_NumberPanel = Instantiate(m_NumberPanelPrefab);
         m_NumberPanel.name = "NumberPanel";
         m_NumberPanel.transform.position = m_NumberPanelGoalDot.transform.position;
         m_NumberPanelFraction = m_NumberPanel.transform.Find("Fraction").gameObject;
@@ -598,7 +598,7 @@ public class ScaleFractionManager : SectionManager
     //初始化选刻度
     private void InitSelectScaleTarget()
     {
-        m_SelectScale = Instantiate(m_SelectScalePrefab) as GameObject;
+        m_SelectScale = Instantiate(m_SelectScalePrefab);
         m_SelectScale.name = "SelectScale";
         m_SelectScale.transform.position = new Vector3(m_FristTargetGoalDot.transform.position.x, m_FristTargetGoalDot.transform.position.y - ((m_targetBorderY / 2) * m_TargetChangeScale), m_FristTargetGoalDot.transform.position.z);
         m_SelectScalePanel = m_SelectScale.transform.Find("Panel").gameObject;
@@ -617,7 +617,7 @@ public class ScaleFractionManager : SectionManager
         // created again.
         for (int i = 0; i < 10; i++)
         {
-            m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab) as GameObject;
+            m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab);
             m_SmallMarkTarget.name = "SmallMark";
             m_SmallMarkTarget.transform.parent = m_SelectSmallMarkGroup.transform;
             m_SmallMarkTarget.transform.localPosition = m_StartGoalDot.transform.position;
@@ -646,7 +646,7 @@ public class ScaleFractionManager : SectionManager
     {
         for (int i = 0; i < Num; i++)
         {
-            m_BigMarkTarget = Instantiate(m_BigMarkTargetPrefab) as GameObject;
+            m_BigMarkTarget = Instantiate(m_BigMarkTargetPrefab);
             m_BigMarkTarget.name = "BigMark";
             m_BigMarkTarget.transform.parent = Parent.transform;
             m_BigMarkTarget.transform.localPosition = m_StartGoalDot.transform.position;
@@ -658,7 +658,7 @@ public class ScaleFractionManager : SectionManager
     {
         for (int i = 0; i < Num; i++)
         {
-            m_MarkText = Instantiate(m_MarkTextPrefab) as GameObject;
+            m_MarkText = Instantiate(m_MarkTextPrefab);
             m_MarkText.name = "MarkText";
             m_MarkText.GetComponent<TextMesh>().text = i.ToString();
             m_MarkText.transform.parent = Parent.transform;
@@ -672,7 +672,7 @@ public class ScaleFractionManager : SectionManager
     {
         for (int i = 0; i < Num; i++)
         {
-            m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab) as GameObject;
+            m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab);
             // The mark's name is its step index, which mouse handlers parse back into
             // m_CurrentNumber.
             m_SmallMarkTarget.name = i.ToString();
@@ -733,7 +733,7 @@ public class ScaleFractionManager : SectionManager
     {
         for (int i = 0; i < Num; ++i)
         {
-            m_InitTarget = Instantiate(m_InitTargetPrefab) as GameObject;
+            m_InitTarget = Instantiate(m_InitTargetPrefab);
             m_InitTarget.name = "TargetUV";
             m_InitTarget.transform.parent = StartParent.transform;
             m_InitTarget.transform.localPosition = Vector3.zero;
@@ -747,7 +747,7 @@ public class ScaleFractionManager : SectionManager
         m_CurrentTargetSideIst.Clear();
         for (int i = 0; i < Num; i++)
         {
-            m_TargetSide = Instantiate(m_TargetSidePrefab) as GameObject;
+            m_TargetSide = Instantiate(m_TargetSidePrefab);
             m_TargetSide.name = "TargetSide";
             m_TargetSide.transform.parent = Parent.transform;
             m_TargetSide.transform.localPosition = new Vector3(-m_targetBorderX / 2, 0, 0);
@@ -1437,7 +1437,7 @@ public class ScaleFractionManager : SectionManager
         // the 0 to 3 axis used in type 1.
         for (int j = 0; j < m_CurrentDenominator * 3 + 1; j++)
         {
-            m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab) as GameObject;
+            m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab);
             m_SmallMarkTarget.name = j.ToString();
             m_SmallMarkTarget.transform.parent = m_SmallMarkGroup.transform;
             m_SmallMarkTarget.transform.localPosition = m_StartGoalDot.transform.position;
