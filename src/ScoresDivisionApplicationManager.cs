@@ -295,7 +295,7 @@ public class ScoresDivisionApplicationManager : SectionManager {
         {
             for (int i = 0; i < 4; i++)
             {
-                GameObject go = Instantiate(Section_Prefab.transform.Find("Button").gameObject) as GameObject;
+                GameObject go = Instantiate(Section_Prefab.transform.Find("Button").gameObject);
                 go.transform.parent = selectButtonGo.transform;
                 go.name = i.ToString();
                 go.transform.position = posArr[i];
@@ -686,7 +686,7 @@ public class ScoresDivisionApplicationManager : SectionManager {
         {
             for(int i = 0; i < 4; i++)
             {
-                GameObject go = Instantiate(Section_Prefab.transform.Find("Button1").gameObject) as GameObject;
+                GameObject go = Instantiate(Section_Prefab.transform.Find("Button1").gameObject);
                 go.transform.parent = selectButtonGo.transform;
                 go.name = i.ToString();
                 go.transform.position = posArr[i];
@@ -779,7 +779,7 @@ public class ScoresDivisionApplicationManager : SectionManager {
 
                 TextAlign(Section_Prefab.transform.Find("Font").GetComponent<TextMesh>().font, 100, new Vector4(0.14509805f, 0f, 0f, 1), c_size, "Middle", go1.transform.position, go.transform.GetComponent<SpriteRenderer>().bounds.size.x, 0, selectStr, needStrArr, go1);
             }
-            selectTextGo = Instantiate(Section_Prefab.transform.Find("Text").gameObject) as GameObject;
+            selectTextGo = Instantiate(Section_Prefab.transform.Find("Text").gameObject);
             selectTextGo.transform.parent = parentGo.transform;
             selectTextGo.transform.position = new Vector3(-0.8f,-0.5f,0);
             if (m_currentTest == 0)
@@ -810,7 +810,7 @@ public class ScoresDivisionApplicationManager : SectionManager {
                 }
             }
 
-            rightTextGo = Instantiate(Section_Prefab.transform.Find("RightText").gameObject) as GameObject;
+            rightTextGo = Instantiate(Section_Prefab.transform.Find("RightText").gameObject);
             rightTextGo.transform.parent = parentGo.transform;
             rightTextGo.transform.position = new Vector3(-10.9f, 1.4f, 0);
             string rightText = null;
@@ -1054,11 +1054,11 @@ public class ScoresDivisionApplicationManager : SectionManager {
                     go.GetComponent<TextMesh>().text = "一";
 
                     string[] te_Arr = str.Split('/');
-                    GameObject fraction_Up_go = Instantiate(go) as GameObject;
+                    GameObject fraction_Up_go = Instantiate(go);
                     fraction_Up_go.name = "Up";
                     fraction_Up_go.GetComponent<TextMesh>().text = te_Arr[0];
                     fraction_Up_go.transform.position = new Vector3(go.transform.position.x, go.transform.position.y + fraction_Up_go.GetComponent<Renderer>().bounds.size.y / 2, 0);
-                    GameObject fraction_Down_go = Instantiate(fraction_Up_go) as GameObject;
+                    GameObject fraction_Down_go = Instantiate(fraction_Up_go);
                     fraction_Down_go.name = "Down";
                     fraction_Down_go.GetComponent<TextMesh>().text = te_Arr[1];
                     fraction_Down_go.transform.position = new Vector3(go.transform.position.x, go.transform.position.y - fraction_Down_go.GetComponent<Renderer>().bounds.size.y / 2, 0);
@@ -1256,7 +1256,7 @@ public class ScoresDivisionApplicationManager : SectionManager {
             // Copies the text of the correct card ("0/0") and places it right after the last help
             // glyph, so the correct equation always appears as the worked answer, whatever the
             // pupil picked.
-            GameObject rightGo = Instantiate(selectButtonGo.transform.Find("0/0").gameObject) as GameObject;
+            GameObject rightGo = Instantiate(selectButtonGo.transform.Find("0/0").gameObject);
             rightGo.SetActive(true);
             rightGo.transform.parent = helpTextGo.transform;
             float rightStrLength = 0;
@@ -1269,7 +1269,7 @@ public class ScoresDivisionApplicationManager : SectionManager {
             // The wait gives the spring slide-in and the reading time before the correct equation
             // is compared with the chosen card.
             yield return new WaitForSeconds(6f);
-            GameObject rightGo_a = Instantiate(rightGo) as GameObject;
+            GameObject rightGo_a = Instantiate(rightGo);
             rightGo_a.transform.parent = parentGo.transform;
             rightGo_a.transform.position = rightGo.transform.position;
             foreach (Transform child in rightGo_a.transform)
@@ -1374,7 +1374,7 @@ public class ScoresDivisionApplicationManager : SectionManager {
             // Lines the faded copy of the reference text up with the left edge of the "Left" label
             // of the current step.
             float _x = selectTextGo.transform.Find("Left").position.x - selectTextGo.transform.Find("Left").GetComponent<Renderer>().bounds.size.x + rightLength / 2;
-            GameObject r_textGo = Instantiate(rightTextGo.transform.Find("Text").gameObject) as GameObject;
+            GameObject r_textGo = Instantiate(rightTextGo.transform.Find("Text").gameObject);
             r_textGo.transform.parent = parentGo.transform;
             r_textGo.transform.position = rightTextGo.transform.Find("Text").position;
             foreach (Transform child in r_textGo.transform)
@@ -1566,7 +1566,7 @@ public class ScoresDivisionApplicationManager : SectionManager {
 
                         TextAlign(Section_Prefab.transform.Find("Font").GetComponent<TextMesh>().font, 100, new Vector4(0.14509805f, 0f, 0f, 1), c_size, "Middle", go1.transform.position, go.transform.GetComponent<SpriteRenderer>().bounds.size.x, 0, selectStr, needStrArr, go1);
                     }
-                    selectTextGo = Instantiate(Section_Prefab.transform.Find("Text").gameObject) as GameObject;
+                    selectTextGo = Instantiate(Section_Prefab.transform.Find("Text").gameObject);
                     selectTextGo.transform.parent = parentGo.transform;
                     // Each further step's line is placed 1.5 units below the previous one, so
                     // earlier steps stay visible.
