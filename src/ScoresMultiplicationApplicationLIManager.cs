@@ -287,7 +287,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 		// the rest are distractors. StartAnimation compares a dropped card's name with the row
 		// index.
 		for (int i = 0; i < dataPos.Length; i++) {
-			GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Button").gameObject);
+			GameObject go = Instantiate (Section_Prefab.transform.Find ("Button").gameObject);
 			go.transform.parent = selectButtonGo.transform;
 			go.name = i.ToString ();
 			go.transform.position = dataPos [i];
@@ -406,7 +406,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 			// Clones the correct cards, kept hidden, so the explanation can show the right answer
 			// even when the pupil dropped a different card.
 			if (m_currentLevel == 0 && i < 3 || m_currentLevel > 0 && i < 2) {
-				GameObject gg1 = (GameObject)Instantiate (go1);
+				GameObject gg1 = Instantiate (go1);
 				gg1.transform.parent = parentGo.transform;
 				gg1.SetActive (false);
 				rightGoList.Add (gg1);
@@ -422,7 +422,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 			rowNum = 3;
 		}
 		for (int i = 0; i < rowNum; i++) {
-			GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Text").gameObject);
+			GameObject go = Instantiate (Section_Prefab.transform.Find ("Text").gameObject);
 			go.name = i.ToString ();
 			go.transform.parent = selectTextGo.transform;
 			// Rows are 2 units apart starting at y=0.5. MouseDown's drop box reaches 2 units above
@@ -469,7 +469,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 		}
 		
 		//sureButtonGo
-		sureButtonGo = (GameObject)Instantiate (Section_Prefab.transform.Find ("SureButton").gameObject);
+		sureButtonGo = Instantiate (Section_Prefab.transform.Find ("SureButton").gameObject);
 		sureButtonGo.transform.parent = parentGo.transform;
 		sureButtonGo.transform.position = new Vector3 (-5.5f, -4.46f, 0f);
 		// Stays hidden until every blank holds a card (see MouseDown).
@@ -812,11 +812,11 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 					textGo.name = "Fraction";
                     textGo.GetComponent<TextMesh> ().text = "一";
 					string[] fraction = desText.Split ('/');
-					GameObject upGo = (GameObject)Instantiate (textGo);
+					GameObject upGo = Instantiate (textGo);
 					upGo.name = "Up";
 					upGo.GetComponent<TextMesh> ().text = fraction [0];
 					upGo.transform.position = new Vector3 (textGo.transform.position.x, textGo.transform.position.y + upGo.GetComponent<Renderer> ().bounds.size.y / 2, 0);
-					GameObject downGo = (GameObject)Instantiate (upGo);
+					GameObject downGo = Instantiate (upGo);
 					downGo.name = "Down";
 					downGo.GetComponent<TextMesh> ().text = fraction [1];
 					downGo.transform.position = new Vector3 (textGo.transform.position.x, textGo.transform.position.y - downGo.GetComponent<Renderer> ().bounds.size.y / 2, 0);
@@ -930,7 +930,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 			
 			yield return new WaitForSeconds (0.5f);
 			
-			GameObject rightTextGo = (GameObject)Instantiate (Section_Prefab.transform.Find ("RightText").gameObject);
+			GameObject rightTextGo = Instantiate (Section_Prefab.transform.Find ("RightText").gameObject);
 			rightTextGo.transform.parent = parentGo.transform;
 			rightTextGo.transform.position = new Vector3 (8f, 1.8f, 0f);
 			string needStr = null;
@@ -1055,7 +1055,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 			yield return new WaitForSeconds (2f);
 			// A recoloured copy of the correct card flies to 1 unit above the row's blank. The
 			// original stays in the panel.
-			GameObject gg2 = (GameObject)Instantiate (gg1);
+			GameObject gg2 = Instantiate (gg1);
 			gg2.transform.position = gg1.transform.position;
 			gg2.transform.parent = parentGo.transform;
 			if (gg2.transform.GetChild (0).name == "Up") {
@@ -1109,7 +1109,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 				yield return new WaitForSeconds (0.7f);
 				// The first row of each step gets the step's circled number.
 				if (i == 0) {
-					GameObject numGo = (GameObject)Instantiate (goText.transform.Find ("Left").gameObject);
+					GameObject numGo = Instantiate (goText.transform.Find ("Left").gameObject);
 					numGo.transform.parent = goText.transform; 
 					numGo.transform.localScale = new Vector3 (1f, 1f, 0f);
 					if (clickNum == 0) {
@@ -1191,7 +1191,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 		Vector3[] p_Arr = posList [clickNum];
 		rightGoList = new List<GameObject> ();
 		for (int i = 0; i < p_Arr.Length; i++) {
-			GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Button").gameObject);
+			GameObject go = Instantiate (Section_Prefab.transform.Find ("Button").gameObject);
 			go.transform.parent = selectButtonGo.transform;
 			go.name = i.ToString ();
 			go.transform.position = p_Arr [i];
@@ -1362,7 +1362,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 				GameObject downGo = new GameObject ("Down");
 				downGo.transform.parent = go1.transform;
 				downGo.transform.localPosition = new Vector3 (0f, -0.12f, 0f);
-				GameObject lineGo = (GameObject)Instantiate (Section_Prefab.transform.Find ("Text/Line").gameObject);
+				GameObject lineGo = Instantiate (Section_Prefab.transform.Find ("Text/Line").gameObject);
 				lineGo.name = "Line";
 				lineGo.transform.parent = go1.transform;
 				lineGo.GetComponent<SpriteRenderer> ().sortingOrder = 4;
@@ -1383,7 +1383,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 			// Correct answers are card 0 and card 1 in step 1, and card 0 in step 2, matching the
 			// number of rows built below.
 			if ((clickNum == 1 && i < 2) || (clickNum == 2 && i < 1)) {
-				GameObject gg1 = (GameObject)Instantiate (go1);
+				GameObject gg1 = Instantiate (go1);
 				gg1.transform.parent = parentGo.transform;
 				gg1.SetActive (false);
 				rightGoList.Add (gg1);
@@ -1397,7 +1397,7 @@ public class ScoresMultiplicationApplicationLIManager : SectionManager
 		}
 		// Level 0 step 1 has two rows (pairs of workers). Every other later step has a single row.
 		for (int i = 0; i < circle_n; i++) {
-			GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Text").gameObject);
+			GameObject go = Instantiate (Section_Prefab.transform.Find ("Text").gameObject);
 			go.name = i.ToString ();
 			go.transform.parent = selectTextGo.transform;
 			// New rows start at y=-1.5, under the summary column.
