@@ -429,7 +429,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
         questionGo.transform.parent = parentGo.transform;
         questionGo.transform.position = new Vector3(0, 3.1f, 0);
         
-        sureButtonGo = GameObject.Instantiate(Section_Prefab.transform.Find("SureButton").gameObject) as GameObject;
+        sureButtonGo = GameObject.Instantiate(Section_Prefab.transform.Find("SureButton").gameObject);
         sureButtonGo.transform.parent = parentGo.transform;
         
         string numText_one = null;
@@ -441,7 +441,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
             // so the number of "@" must equal the length of that array.
             numText_one = "数@的@是@,得出";
             
-            GameObject extraText = GameObject.Instantiate(Section_Prefab.transform.Find("Text/Right").gameObject) as GameObject;
+            GameObject extraText = GameObject.Instantiate(Section_Prefab.transform.Find("Text/Right").gameObject);
             extraText.transform.parent = parentGo.transform;
             extraText.GetComponent<TextMesh>().text = "(多选题)";
             extraText.transform.position = new Vector3(-6f, 3.1f, 0);
@@ -460,7 +460,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
         }else if(m_currentLevel == 2){
             sureButtonGo.transform.position = new Vector3(7f, -4.7f, 1f);
             
-            GameObject extraText = GameObject.Instantiate(Section_Prefab.transform.Find("Text/Right").gameObject) as GameObject;
+            GameObject extraText = GameObject.Instantiate(Section_Prefab.transform.Find("Text/Right").gameObject);
             extraText.transform.parent = parentGo.transform;
             extraText.GetComponent<TextMesh>().text = "(多选题)";
             extraText.transform.position = new Vector3(-7.1f, 3.9f, 0);
@@ -495,7 +495,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
             
             // Line object that picked cards are stacked on in ChangeOfClick for level 2; its x is
             // tuned per template because the sentence lengths differ.
-            GameObject line = GameObject.Instantiate(Section_Prefab.transform.Find("Text/Line").gameObject) as GameObject;
+            GameObject line = GameObject.Instantiate(Section_Prefab.transform.Find("Text/Line").gameObject);
             line.transform.parent = questionGo.transform;
             line.transform.transform.localScale = new Vector3(1.2f, 1, 1);
             
@@ -520,7 +520,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
         // so the check is only "index < rightGoList.Count", while the shuffled position and label
         // hide this order from the pupil.
         for(int i = 0; i < posArr.Length; i ++){
-            GameObject buttonbg = GameObject.Instantiate(Section_Prefab.transform.Find("Button").gameObject) as GameObject;
+            GameObject buttonbg = GameObject.Instantiate(Section_Prefab.transform.Find("Button").gameObject);
             buttonbg.transform.position = posArr[i];
             buttonbg.transform.parent = selectButtonGo.transform;
             // The card is named by its index, and its text child uses the same name; ChangeOfClick
@@ -557,7 +557,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
                 
                 // The label sprite sits at the left edge of the button: it is offset by half the
                 // button width minus half the label width, with a 0.07 margin.
-                GameObject symbolNumGo = GameObject.Instantiate(Section_Prefab.transform.Find("SymbolNum/" + numArr[i]).gameObject) as GameObject;
+                GameObject symbolNumGo = GameObject.Instantiate(Section_Prefab.transform.Find("SymbolNum/" + numArr[i]).gameObject);
                 symbolNumGo.transform.parent = buttonbg.transform;
                 symbolNumGo.transform.localPosition = new Vector3(-(buttonbg.GetComponent<Renderer>().bounds.size.x/2 - symbolNumGo.GetComponent<Renderer>().bounds.size.x/2 - 0.07f), 0, 0);
                 symbolNumGo.name = (i + 1).ToString();
@@ -611,7 +611,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
                     }
                 }
                 
-                GameObject symbolNumGo = GameObject.Instantiate(Section_Prefab.transform.Find("SymbolNum/" + numArr[i]).gameObject) as GameObject;
+                GameObject symbolNumGo = GameObject.Instantiate(Section_Prefab.transform.Find("SymbolNum/" + numArr[i]).gameObject);
                 symbolNumGo.transform.parent = buttonbg.transform;
                 symbolNumGo.transform.localPosition = new Vector3(-(buttonbg.GetComponent<Renderer>().bounds.size.x/2 - symbolNumGo.GetComponent<Renderer>().bounds.size.x/2 - 0.01f), 0, 0);
                 symbolNumGo.name = (i + 1).ToString();
@@ -750,7 +750,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
             // 3 at level 0, 2 at level 2, 3/3/2 at level 1, and 3/3/4 at level 3. In drag mode
             // this number is also the number of sub-questions.
             if(m_currentLevel == 0 && i < 3 || m_currentLevel == 2 && i < 2){
-                GameObject rightText = GameObject.Instantiate(textGo) as GameObject;
+                GameObject rightText = GameObject.Instantiate(textGo);
                 rightText.transform.parent = parentGo.transform;
                 rightText.SetActive(false);
                 rightGoList.Add(rightText);
@@ -758,7 +758,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
             
             if(m_currentLevel == 1){
                 if(m_currentTest == 2 && i < 2 || m_currentTest < 2 && i < 3){
-                    GameObject rightText = GameObject.Instantiate(textGo) as GameObject;
+                    GameObject rightText = GameObject.Instantiate(textGo);
                     rightText.transform.parent = parentGo.transform;
                     rightText.SetActive(false);
                     rightGoList.Add(rightText);
@@ -767,7 +767,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
         
             if(m_currentLevel == 3){
                 if(m_currentTest == 2 && i < 4 || m_currentTest < 2 && i < 3){
-                    GameObject rightText = GameObject.Instantiate(textGo) as GameObject;
+                    GameObject rightText = GameObject.Instantiate(textGo);
                     rightText.transform.parent = parentGo.transform;
                     rightText.SetActive(false);
                     rightGoList.Add(rightText);
@@ -789,7 +789,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
             }
             
             for(int i = 0; i < textCount; i ++){
-                GameObject textGo = GameObject.Instantiate(Section_Prefab.transform.Find("Text").gameObject) as GameObject;
+                GameObject textGo = GameObject.Instantiate(Section_Prefab.transform.Find("Text").gameObject);
                 textGo.name = i.ToString();
                 textGo.transform.parent = selectTextGo.transform;
                 textGo.transform.position = new Vector3(-0.5f, 0f - i * 1.8f, 0);
@@ -1106,7 +1106,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
                     
                     string[] needStrArr = str.Split(new char[]{'/'});
                     
-                    GameObject upcell = GameObject.Instantiate(p_text) as GameObject;
+                    GameObject upcell = GameObject.Instantiate(p_text);
                     upcell.name = "Up";
                     upcell.GetComponent<TextMesh>().text = needStrArr[0];
                     if(upcell.GetComponent<TextMesh>().text != "y"){
@@ -1117,7 +1117,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
                         upcell.transform.position = new Vector3(p_text.transform.position.x, p_text.transform.position.y + upcell.GetComponent<Renderer>().bounds.size.y/3*2, 0);
                     }
                     
-                    GameObject downcell = GameObject.Instantiate(upcell) as GameObject;
+                    GameObject downcell = GameObject.Instantiate(upcell);
                     downcell.name = "Down";
                     downcell.GetComponent<TextMesh>().text = needStrArr[1];
                     downcell.transform.position = new Vector3(p_text.transform.position.x, p_text.transform.position.y - downcell.GetComponent<Renderer>().bounds.size.y/2, 0);
@@ -1253,7 +1253,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
                 child.GetComponent<BoxCollider2D>().enabled = false;
             }
             
-            GameObject helpGo = GameObject.Instantiate(Section_Prefab.transform.Find("Help").gameObject) as GameObject;
+            GameObject helpGo = GameObject.Instantiate(Section_Prefab.transform.Find("Help").gameObject);
             helpGo.transform.parent = parentGo.transform;
             helpGo.transform.position = new Vector3(-5.8f, 0.8f, 0);
             
@@ -1271,7 +1271,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
                 rightChildGo.transform.parent = rightGo.transform;
                 
                 if(i > 0){
-                    GameObject arrowGo = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject) as GameObject;
+                    GameObject arrowGo = GameObject.Instantiate(Section_Prefab.transform.Find("Arrow").gameObject);
                     arrowGo.transform.parent = parentGo.transform;
                     arrowGo.transform.position = new Vector3(-1.5f, rightChildGo.transform.position.y, 0);
                 }
@@ -1282,7 +1282,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
             for(int i = 0; i < clickTextList.Count; i ++){
                 // A faded copy is left where the pick was, while the original turns blue and is
                 // checked.
-                GameObject t_go = GameObject.Instantiate(clickTextList[i]) as GameObject;
+                GameObject t_go = GameObject.Instantiate(clickTextList[i]);
                 t_go.transform.parent = parentGo.transform;
                 
                 t_go.transform.position = clickTextList[i].transform.position;
@@ -1464,7 +1464,7 @@ public class ScoresMultiplicationApplicationManager : SectionManager
             List<GameObject> v_goList = new List<GameObject>();
             for(int i = 0; i < variateNumArr.Length; i ++){
                 // Copies are animated so the question text stays in place.
-                GameObject v_go = GameObject.Instantiate(variateGoList[variateNumArr[i]]) as GameObject;
+                GameObject v_go = GameObject.Instantiate(variateGoList[variateNumArr[i]]);
                 v_go.transform.parent = parentGo.transform;
                 v_goList.Add(v_go);
                 v_go.name = variateGoList[variateNumArr[i]].name;
