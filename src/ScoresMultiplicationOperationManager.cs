@@ -167,25 +167,25 @@ public class ScoresMultiplicationOperationManager : SectionManager
 	{
 		GameObject topic = new GameObject();
 		m_listEmpty.Add(topic);
-		GameObject molecular1 = (GameObject)Instantiate(m_grade);
+		GameObject molecular1 = Instantiate(m_grade);
 		molecular1.transform.GetChild(0).GetComponent<TextMesh>().text = m_listdenominator1[m_currentTest].ToString();
 		molecular1.transform.GetChild(1).GetComponent<TextMesh>().text = m_listmolecular1[m_currentTest].ToString();
 		m_listText.Add(molecular1);
 		
-		GameObject mul = (GameObject)Instantiate(m_text);
+		GameObject mul = Instantiate(m_text);
 		mul.GetComponent<TextMesh>().text = "×";
 		m_listText.Add(mul);			
 		
-		GameObject molecular2 = (GameObject)Instantiate(m_grade);
+		GameObject molecular2 = Instantiate(m_grade);
 		molecular2.transform.GetChild(0).GetComponent<TextMesh>().text = m_listdenominator2[m_currentTest].ToString();
 		molecular2.transform.GetChild(1).GetComponent<TextMesh>().text = m_listmolecular2[m_currentTest].ToString();
 		m_listText.Add(molecular2);
 		
-		GameObject equal = (GameObject)Instantiate(m_text);
+		GameObject equal = Instantiate(m_text);
 		equal.GetComponent<TextMesh>().text = "=";
 		m_listText.Add(equal);			
 		
-		GameObject result = (GameObject)Instantiate(m_grade);
+		GameObject result = Instantiate(m_grade);
 		result.transform.GetChild(0).GetComponent<TextMesh>().text = (m_listdenominator1[m_currentTest]*m_listdenominator2[m_currentTest]).ToString();
 		// The result fraction multiplies the lists pairwise: product of the tops over product of
 		// the bottoms.
@@ -216,25 +216,25 @@ public class ScoresMultiplicationOperationManager : SectionManager
 		GameObject topic = new GameObject();
 		topic.name = "topic";
 		m_listEmpty.Add(topic);
-		GameObject molecular1 = (GameObject)Instantiate(m_grade);
+		GameObject molecular1 = Instantiate(m_grade);
 		molecular1.transform.GetChild(0).GetComponent<TextMesh>().text = m_listdenominator1[m_currentTest].ToString();
 		molecular1.transform.GetChild(1).GetComponent<TextMesh>().text = m_listmolecular1[m_currentTest].ToString();
 		m_listText.Add(molecular1);
 		
-		GameObject mul = (GameObject)Instantiate(m_text);
+		GameObject mul = Instantiate(m_text);
 		mul.GetComponent<TextMesh>().text = "×";
 		m_listText.Add(mul);			
 		
-		GameObject molecular2 = (GameObject)Instantiate(m_text);
+		GameObject molecular2 = Instantiate(m_text);
 		// Integer division of n by 1, so the text is the plain whole number.
 		molecular2.GetComponent<TextMesh>().text = (m_listdenominator2[m_currentTest]/m_listmolecular2[m_currentTest]).ToString();
 		m_listText.Add(molecular2);
 		
-		GameObject equal = (GameObject)Instantiate(m_text);
+		GameObject equal = Instantiate(m_text);
 		equal.GetComponent<TextMesh>().text = "=";
 		m_listText.Add(equal);			
 		
-		GameObject result = (GameObject)Instantiate(m_grade);
+		GameObject result = Instantiate(m_grade);
 		result.transform.GetChild(0).GetComponent<TextMesh>().text = (m_listdenominator1[m_currentTest]*m_listdenominator2[m_currentTest]/m_listmolecular2[m_currentTest]).ToString();
 		result.transform.GetChild(1).GetComponent<TextMesh>().text = m_listmolecular1[m_currentTest].ToString();
 		m_listText.Add(result);
@@ -253,25 +253,25 @@ public class ScoresMultiplicationOperationManager : SectionManager
 	{
 		GameObject topic = new GameObject();
 		m_listEmpty.Add(topic);
-		GameObject molecular1 = (GameObject)Instantiate(m_grade);
+		GameObject molecular1 = Instantiate(m_grade);
 		molecular1.transform.GetChild(0).GetComponent<TextMesh>().text = m_listdenominator1[m_currentTest].ToString();
 		molecular1.transform.GetChild(1).GetComponent<TextMesh>().text = m_listmolecular1[m_currentTest].ToString();
 		m_listText.Add(molecular1);
 		
-		GameObject mul = (GameObject)Instantiate(m_text);
+		GameObject mul = Instantiate(m_text);
 		mul.GetComponent<TextMesh>().text = "×";
 		m_listText.Add(mul);			
 		
-		GameObject molecular2 = (GameObject)Instantiate(m_text);
+		GameObject molecular2 = Instantiate(m_text);
 		// Float division turns 7/10 into the text "0.7".
 		molecular2.GetComponent<TextMesh>().text = ((float)m_listdenominator2[m_currentTest]/(float)m_listmolecular2[m_currentTest]).ToString();
 		m_listText.Add(molecular2);
 		
-		GameObject equal = (GameObject)Instantiate(m_text);
+		GameObject equal = Instantiate(m_text);
 		equal.GetComponent<TextMesh>().text = "=";
 		m_listText.Add(equal);			
 		
-		GameObject result = (GameObject)Instantiate(m_grade);
+		GameObject result = Instantiate(m_grade);
 		result.transform.GetChild(0).GetComponent<TextMesh>().text = (m_listdenominator1[m_currentTest]*m_listdenominator2[m_currentTest]).ToString();
 		result.transform.GetChild(1).GetComponent<TextMesh>().text = (m_listmolecular1[m_currentTest]*m_listmolecular2[m_currentTest]).ToString();
 		m_listText.Add(result);
@@ -298,7 +298,7 @@ public class ScoresMultiplicationOperationManager : SectionManager
 		int num = m_listmolecular1[m_currentTest]*m_listdenominator2[m_currentTest]/m_listmolecular2[m_currentTest];
 		for(int i = 0;i < num;i ++)
 		{
-			GameObject cube = (GameObject)Instantiate(m_cube);
+			GameObject cube = Instantiate(m_cube);
 			cube.transform.parent = shape.transform;
 			m_listCube.Add(cube);
 		}
@@ -327,7 +327,7 @@ public class ScoresMultiplicationOperationManager : SectionManager
 		int num = m_listmolecular1[m_currentTest]*m_listmolecular2[m_currentTest];
 		for(int i = 0;i<num;i++)
 		{
-			GameObject cube = (GameObject)Instantiate(m_cube);
+			GameObject cube = Instantiate(m_cube);
 			cube.transform.parent = shape.transform;
 			m_listCube.Add(cube);
 		}
@@ -348,15 +348,15 @@ public class ScoresMultiplicationOperationManager : SectionManager
 	protected override void BuildSectionUI()
 	{
 		p_player.transform.position = new Vector2(-9.0f,-4.0f);
-		m_bj = Instantiate(m_bjPrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
+		m_bj = Instantiate(m_bjPrefabs, new Vector2(100,100), Quaternion.identity);
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-		m_wire = Instantiate(m_wirePrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_cube = Instantiate(m_cubePrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_grade = Instantiate(m_gradePrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_text = Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_target = Instantiate(m_targetPrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_down = Instantiate(m_downPrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_drag = Instantiate(m_dragPrefabs, new Vector2(100,100), Quaternion.identity) as GameObject;
+		m_wire = Instantiate(m_wirePrefabs, new Vector2(100,100), Quaternion.identity);
+		m_cube = Instantiate(m_cubePrefabs, new Vector2(100,100), Quaternion.identity);
+		m_grade = Instantiate(m_gradePrefabs, new Vector2(100,100), Quaternion.identity);
+		m_text = Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.identity);
+		m_target = Instantiate(m_targetPrefabs, new Vector2(100,100), Quaternion.identity);
+		m_down = Instantiate(m_downPrefabs, new Vector2(100,100), Quaternion.identity);
+		m_drag = Instantiate(m_dragPrefabs, new Vector2(100,100), Quaternion.identity);
 		InitTopic();
 		if(m_currentLevel==0||(m_currentLevel==3&&m_currentTest%3==0))
 		{
@@ -753,13 +753,13 @@ public class ScoresMultiplicationOperationManager : SectionManager
 			iTween.ScaleTo(m_listCube[i].gameObject,iTween.Hash("x",0.8f,"y",0.8f,"time",0.5f,"easetype",iTween.EaseType.linear));
 		}
 		yield return new WaitForSeconds(0.55f);
-		GameObject text1 = (GameObject)Instantiate(m_listText[0].gameObject);
+		GameObject text1 = Instantiate(m_listText[0].gameObject);
 		m_listText1.Add(text1);
 		iTween.MoveTo(text1,iTween.Hash("x",-7.87f + m_listmolecular1[m_currentTest]/2*0.8f*0.62f,"y",2.23f,"time",0.6f,"easetype",iTween.EaseType.linear));
 		yield return new WaitForSeconds(0.65f);
 		InitGradeCube();
 		yield return new WaitForSeconds(0.2f);
-		GameObject text2 = (GameObject)Instantiate(m_listText[2].gameObject);
+		GameObject text2 = Instantiate(m_listText[2].gameObject);
 		m_listText1.Add(text2);
 		iTween.MoveTo(text2,iTween.Hash("x",-2.3f + m_listdenominator1[m_currentTest]/2*0.8f*0.62f,"y",2.23f,"time",0.6f,"easetype",iTween.EaseType.linear));
 		yield return new WaitForSeconds(0.65f);
@@ -870,7 +870,7 @@ public class ScoresMultiplicationOperationManager : SectionManager
 		m_listEmpty.Add(empty);
 		for(int i = 0;i < m_listmolecular1[m_currentTest];i++)
 		{
-			GameObject cube = (GameObject)Instantiate(m_cube);
+			GameObject cube = Instantiate(m_cube);
 			cube.transform.localScale = new Vector2(0.8f,0.8f);
 			cube.transform.position = new Vector2(-7.69f + 0.49600002f*(i%m_listmolecular1[m_currentTest]),0.16f - i/m_listmolecular1[m_currentTest]*0.65f*0.8f);
 			cube.transform.parent = empty.transform;
@@ -894,7 +894,7 @@ public class ScoresMultiplicationOperationManager : SectionManager
 		int num = m_listdenominator1[m_currentTest]*m_listdenominator2[m_currentTest]/m_listmolecular2[m_currentTest];
 		for(int i = 0;i < num;i++)
 		{
-			GameObject cube = (GameObject)Instantiate(m_cube);
+			GameObject cube = Instantiate(m_cube);
 			cube.SetActive(false);
 			cube.GetComponent<SpriteRenderer>().sortingOrder = 3;
 			cube.transform.parent = empty.transform;
@@ -937,13 +937,13 @@ public class ScoresMultiplicationOperationManager : SectionManager
 			iTween.ScaleTo(m_listCube[i].gameObject,iTween.Hash("x",0.8f,"y",0.8f,"time",0.5f,"easetype",iTween.EaseType.linear));
 		}
 		yield return new WaitForSeconds(0.55f);
-		GameObject text1 = (GameObject)Instantiate(m_listText[0].gameObject);
+		GameObject text1 = Instantiate(m_listText[0].gameObject);
 		m_listText1.Add(text1);
 		iTween.MoveTo(text1,iTween.Hash("x",-7.87f + m_listmolecular1[m_currentTest]/2*0.8f*0.62f,"y",2.23f,"time",0.6f,"easetype",iTween.EaseType.linear));
 		yield return new WaitForSeconds(0.65f);
 		InitGradeCube1();
 		yield return new WaitForSeconds(0.2f);
-		GameObject text2 = (GameObject)Instantiate(m_listText[2].gameObject);
+		GameObject text2 = Instantiate(m_listText[2].gameObject);
 		m_listText1.Add(text2);
 		if(m_currentLevel == 1)
 		{
@@ -1090,7 +1090,7 @@ public class ScoresMultiplicationOperationManager : SectionManager
 		int num = m_listmolecular1[m_currentTest]*m_listmolecular2[m_currentTest];
 		for(int i = 0;i < num;i++)
 		{
-			GameObject cube = (GameObject)Instantiate(m_cube);
+			GameObject cube = Instantiate(m_cube);
 			cube.transform.localScale = new Vector2(0.8f,0.8f);
 			cube.transform.position = new Vector2(-7.69f + 0.49600002f*(i%m_listmolecular1[m_currentTest]),0.16f - i/m_listmolecular1[m_currentTest]*0.6f*0.8f);
 			cube.transform.parent = empty.transform;
@@ -1124,7 +1124,7 @@ public class ScoresMultiplicationOperationManager : SectionManager
 		int num = m_listmolecular1[m_currentTest]*m_listmolecular2[m_currentTest];
 		for(int i = 0;i < num;i++)
 		{
-			GameObject cube = (GameObject)Instantiate(m_cube);
+			GameObject cube = Instantiate(m_cube);
 			cube.transform.localScale = new Vector2(0.8f,0.8f);
 			cube.transform.position = new Vector2(-1.9f + 0.49600002f*(i%m_listmolecular1[m_currentTest]),0.16f - i/m_listmolecular1[m_currentTest]*0.6f*0.8f);
 			cube.transform.parent = empty.transform;
