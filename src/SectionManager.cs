@@ -181,15 +181,15 @@ public abstract class SectionManager : Manager {
 
 		// Create common game objects using prefabs from ResourceManager
 		// Create sound effects
-		GameObject passSoundGameObject = (GameObject)Instantiate (ResourceManager.Instance.passSoundPrefab);
+		GameObject passSoundGameObject = Instantiate (ResourceManager.Instance.passSoundPrefab);
 		passSoundGameObject.name = "PassSound";
 		p_passSound = passSoundGameObject.GetComponent <AudioSource>();
-		GameObject failSoundGameObject = (GameObject)Instantiate (ResourceManager.Instance.failSoundPrefab);
+		GameObject failSoundGameObject = Instantiate (ResourceManager.Instance.failSoundPrefab);
 		failSoundGameObject.name = "FailSound";
 		p_failSound = failSoundGameObject.GetComponent <AudioSource>();
 
 		// Create beacons
-		GameObject beacons = (GameObject)Instantiate (ResourceManager.Instance.beaconsPrefab);
+		GameObject beacons = Instantiate (ResourceManager.Instance.beaconsPrefab);
 		beacons.name = "Beacons";
 		p_beaconLeft = beacons.transform.Find ("BeaconLeft").gameObject;
 		p_beaconMiddle = beacons.transform.Find ("BeaconMiddle").gameObject;
@@ -202,15 +202,15 @@ public abstract class SectionManager : Manager {
 
 		// Create player 
 		if (ResourceManager.Instance.p_isMale) {
-			p_player = (GameObject)Instantiate (ResourceManager.Instance.bluePlayerPrefab);
+			p_player = Instantiate (ResourceManager.Instance.bluePlayerPrefab);
 		} else {
-			p_player = (GameObject)Instantiate (ResourceManager.Instance.pinkPlayerPrefab);
+			p_player = Instantiate (ResourceManager.Instance.pinkPlayerPrefab);
 		}
 		p_player.name = "Player";
 		p_playerAnimator = p_player.GetComponent<Animator> ();
 
 		// Create a nice little status bar
-		GameObject statusBar = (GameObject)Instantiate (ResourceManager.Instance.statusBarPrefab);
+		GameObject statusBar = Instantiate (ResourceManager.Instance.statusBarPrefab);
 		statusBar.name = "StatusBar";
 		p_statusBar = statusBar;
 		p_returnToLevels = statusBar.transform.Find ("ReturnToLevels").gameObject;
@@ -954,9 +954,9 @@ public abstract class SectionManager : Manager {
 			Destroy (p_player);
 		}
 		if (ResourceManager.Instance.p_isMale) {
-			p_player = (GameObject)Instantiate (ResourceManager.Instance.bluePlayerPrefab);
+			p_player = Instantiate (ResourceManager.Instance.bluePlayerPrefab);
 		} else {
-			p_player = (GameObject)Instantiate (ResourceManager.Instance.pinkPlayerPrefab);
+			p_player = Instantiate (ResourceManager.Instance.pinkPlayerPrefab);
 		}
 		p_player.name = "Player";
 		p_playerAnimator = p_player.GetComponent<Animator> ();
