@@ -130,11 +130,11 @@ public class SectionSelectionManager : Manager
 		GameObject.Find ("Cover").SetActive (false);
 		if (ResourceManager.Instance.p_isMale)
 		{
-		m_player = Instantiate (ResourceManager.Instance.bluePlayerPrefab, new Vector3(-5.8f, -3.25f, 0), Quaternion.identity) as GameObject;
+		m_player = Instantiate (ResourceManager.Instance.bluePlayerPrefab, new Vector3(-5.8f, -3.25f, 0), Quaternion.identity);
 		}
 		else
 		{
-			m_player = Instantiate (ResourceManager.Instance.pinkPlayerPrefab, new Vector3(-5.8f, -3.25f, 0), Quaternion.identity) as GameObject;
+			m_player = Instantiate (ResourceManager.Instance.pinkPlayerPrefab, new Vector3(-5.8f, -3.25f, 0), Quaternion.identity);
 		}
 		m_player.name = "Player";
 		m_background_bg = Instantiate (ResourceManager.Instance.background_bgPrefab);
