@@ -138,7 +138,7 @@ public class SelectAreaPerimeterManager : SectionManager
 		int c =x*y;
 		for(int i=0;i<x*y;i++)
 		{
-			GameObject cubeB=Instantiate(m_cube)as GameObject;
+			GameObject cubeB=Instantiate(m_cube);
 			cubeB.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled=false;
 			cubeB.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled=false;
 			cubeB.transform.GetChild(2).GetComponent<SpriteRenderer>().enabled=false;
@@ -219,7 +219,7 @@ public class SelectAreaPerimeterManager : SectionManager
 		int c = a*b;
 		for(int i=0;i<(a+b)*2;i++)
 		{
-			GameObject wire=Instantiate(m_wire)as GameObject;
+			GameObject wire=Instantiate(m_wire);
 			wire.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled=true;
 			wire.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled=false;
 			
@@ -292,7 +292,7 @@ public class SelectAreaPerimeterManager : SectionManager
 		// perimeter at most 22.
 		for(int i=0;i<45;i++)
 		{
-			GameObject cubeB=Instantiate(m_cube)as GameObject;
+			GameObject cubeB=Instantiate(m_cube);
 			cubeB.GetComponent<BoxCollider2D>().enabled=true;
 			cubeB.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled=false;
 			cubeB.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled=false;
@@ -309,7 +309,7 @@ public class SelectAreaPerimeterManager : SectionManager
 	{
 		for(int i=0;i<45;i++)
 		{
-			GameObject wire=Instantiate(m_wire)as GameObject;
+			GameObject wire=Instantiate(m_wire);
 			wire.GetComponent<BoxCollider2D>().enabled=true;
 			
 			wire.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled=true;
@@ -326,7 +326,7 @@ public class SelectAreaPerimeterManager : SectionManager
 	/// </summary>
 	private void InitPole(float localscalex)
 	{
-		GameObject pole=Instantiate(m_pole)as GameObject;
+		GameObject pole=Instantiate(m_pole);
 		pole.transform.GetChild(1).transform.localScale=new Vector2(localscalex,1);
 		pole.transform.GetChild(2).transform.position=new Vector2(pole.transform.GetChild(2).transform.position.x+pole.transform.GetChild(1).GetComponent<SpriteRenderer>().bounds.size.x,pole.transform.GetChild(2).transform.position.y);
 		m_listPole.Add (pole);
@@ -339,15 +339,15 @@ public class SelectAreaPerimeterManager : SectionManager
 		p_player.GetComponent<SpriteRenderer> ().sortingOrder = 20;
 		// (100,100) serves as an off-screen parking spot. These instances are the templates later
 		// pieces are cloned from, and they are rebuilt on every NewTest.
-		m_bj=Instantiate(m_bjPrefabs,new Vector2(100,100),Quaternion.identity)as GameObject;
+		m_bj=Instantiate(m_bjPrefabs,new Vector2(100,100),Quaternion.identity);
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_bj.GetComponent<SpriteRenderer> ().sprite;
-		m_cube=Instantiate(m_cubePrefabs,new Vector2(100,100),Quaternion.identity)as GameObject;
-		m_bluebd=Instantiate(m_bluebdPrefabs,new Vector2(100,100),Quaternion.identity)as GameObject;
-		m_pole=Instantiate(m_polePrefabs,new Vector2(100,100),Quaternion.identity)as GameObject;
-		m_text=Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.identity)as GameObject;
-		m_wire=Instantiate(m_wirePrefabs,new Vector2(100,100),Quaternion.identity)as GameObject;
-		m_number=Instantiate(m_numberPrefabs,new Vector2(100,100),Quaternion.identity)as GameObject;
-		m_bd=Instantiate(m_bdPrefabs,new Vector2(0,0),Quaternion.identity)as GameObject;
+		m_cube=Instantiate(m_cubePrefabs,new Vector2(100,100),Quaternion.identity);
+		m_bluebd=Instantiate(m_bluebdPrefabs,new Vector2(100,100),Quaternion.identity);
+		m_pole=Instantiate(m_polePrefabs,new Vector2(100,100),Quaternion.identity);
+		m_text=Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.identity);
+		m_wire=Instantiate(m_wirePrefabs,new Vector2(100,100),Quaternion.identity);
+		m_number=Instantiate(m_numberPrefabs,new Vector2(100,100),Quaternion.identity);
+		m_bd=Instantiate(m_bdPrefabs,new Vector2(0,0),Quaternion.identity);
 		
 		// The sizes must be measured from the template before InitCube and the topic rows use
 		// them. NewTest zeroes them and relies on this step to refill them.
@@ -402,7 +402,7 @@ public class SelectAreaPerimeterManager : SectionManager
 	
 	private void InitWord(string str,Vector2 vec)
 	{
-		GameObject fn=Instantiate(m_text)as GameObject;
+		GameObject fn=Instantiate(m_text);
 		fn.GetComponent<TextMesh>().text=str;
 		fn.transform.position=vec;
 		
@@ -411,13 +411,13 @@ public class SelectAreaPerimeterManager : SectionManager
 	
 	private void Inittext()
 	{
-		GameObject x=Instantiate(m_text)as GameObject;
+		GameObject x=Instantiate(m_text);
 		// Shows the board's column count. The label gives the displayed sides, not the drawn pair.
 		x.GetComponent<TextMesh>().text=""+m_bluebd.transform.localScale.x+"";
 		x.transform.position=new Vector2(m_bluebd.transform.position.x+m_bluebd.GetComponent<SpriteRenderer>().bounds.size.x/2,m_bluebd.transform.position.y-m_bluebd.GetComponent<SpriteRenderer>().bounds.size.y-0.5f);
 		x.transform.parent=m_listPole[0].transform;
 		
-		GameObject y=Instantiate(m_text)as GameObject;
+		GameObject y=Instantiate(m_text);
 		y.GetComponent<TextMesh>().text=""+m_bluebd.transform.localScale.y+"";
 		y.transform.position=new Vector2(m_bluebd.transform.position.x+m_bluebd.GetComponent<SpriteRenderer>().bounds.size.x+0.8f,m_bluebd.transform.position.y-m_bluebd.GetComponent<SpriteRenderer>().bounds.size.y/2+0.3f);
 		y.transform.parent=m_listPole[1].transform;
