@@ -293,12 +293,12 @@ public class SelectBoxAdditionManager : SectionManager
         // Centre is moved down by the half height so the bar's top edge touches y = 6.
         p_statusBar.transform.position = new Vector3(0, BorderTop - p_statusBar.transform.Find("StatusBar").GetComponent<Renderer>().bounds.extents.y, 0);
         //初始化聚光灯
-        m_SelectBoxAdditionIllumination = Instantiate(m_SelectBoxAdditionIlluminationPrefab) as GameObject;
+        m_SelectBoxAdditionIllumination = Instantiate(m_SelectBoxAdditionIlluminationPrefab);
         m_SelectBoxAdditionIllumination.name = "Illumination";
         m_SelectBoxAdditionIllumination.transform.localScale = new Vector3(1, 1, 1);
         m_SelectBoxAdditionIllumination.transform.position = new Vector3(0, BorderTop - m_SelectBoxAdditionIllumination.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
         //初始化功能和答案点
-        m_SelectBoxAdditionFunctionGot = Instantiate(m_SelectBoxAdditionFunctionGotPrefab) as GameObject;
+        m_SelectBoxAdditionFunctionGot = Instantiate(m_SelectBoxAdditionFunctionGotPrefab);
         m_SelectBoxAdditionFunctionGot.name = "FunctionGot";
         m_SelectBoxAdditionFunctionGot.transform.position = Vector3.zero;
         //测量target边长
@@ -414,7 +414,7 @@ public class SelectBoxAdditionManager : SectionManager
 
     private void InitMachine()
     {
-        m_SelectBoxAdditionMachine = Instantiate(m_SelectBoxAdditionMachinePrefab) as GameObject;
+        m_SelectBoxAdditionMachine = Instantiate(m_SelectBoxAdditionMachinePrefab);
         m_SelectBoxAdditionMachine.name = "Machine";
         m_SelectBoxAdditionMachine_Wheel = m_SelectBoxAdditionMachine.transform.Find("Wheel").gameObject;
         m_SelectBoxAdditionMachine_Conveyor = m_SelectBoxAdditionMachine.transform.Find("Conveyor").gameObject;
@@ -433,7 +433,7 @@ public class SelectBoxAdditionManager : SectionManager
     {
         for (int i = 0; i < ProduceNum; i++)
         {
-            m_SelectBoxAdditionCubeTarget = Instantiate(ProduceTarget) as GameObject;
+            m_SelectBoxAdditionCubeTarget = Instantiate(ProduceTarget);
             m_SelectBoxAdditionCubeTarget.name = "CubeTarget";
 
             // Cubes go under the group so that ClearALLTarget can destroy them all at once.
@@ -441,7 +441,7 @@ public class SelectBoxAdditionManager : SectionManager
             m_SelectBoxAdditionCubeTarget.transform.position = ProducePosition.transform.position;
             Ist.Add(m_SelectBoxAdditionCubeTarget);
 
-            m_SelectBoxAdditionShelf = Instantiate(m_SelectBoxAdditionShelfPrefab) as GameObject;
+            m_SelectBoxAdditionShelf = Instantiate(m_SelectBoxAdditionShelfPrefab);
             // The shelf is a child at first so it follows the cube while the layout is arranged;
             // ClickAndStartAI moves it to ShelfGroup so it stays behind when the cube moves.
             m_SelectBoxAdditionShelf.transform.parent = m_SelectBoxAdditionCubeTarget.transform;
@@ -457,7 +457,7 @@ public class SelectBoxAdditionManager : SectionManager
     private void InitSelectTarget()
     {
 
-        m_SelectBoxAdditionCancelButton = Instantiate(m_SelectBoxAdditionCancelButtonPrefab) as GameObject;
+        m_SelectBoxAdditionCancelButton = Instantiate(m_SelectBoxAdditionCancelButtonPrefab);
         m_SelectBoxAdditionCancelButton.transform.parent = m_SelectBoxAdditionSelectTargetGroup.transform;
         // Local position equals the world position because the group sits at the origin.
         m_SelectBoxAdditionCancelButton.transform.localPosition = m_SelectTargetGoalDot.transform.position;
@@ -480,7 +480,7 @@ public class SelectBoxAdditionManager : SectionManager
 
         for (int i = 0; i < m_tempNum; i++)
         {
-            m_SelectBoxAdditionSelectTarget = Instantiate(m_SelectBoxAdditionSelectTargetPrefab) as GameObject;
+            m_SelectBoxAdditionSelectTarget = Instantiate(m_SelectBoxAdditionSelectTargetPrefab);
             m_SelectBoxAdditionSelectTarget.transform.parent = m_SelectBoxAdditionSelectTargetGroup.transform;
             m_SelectBoxAdditionSelectTarget.transform.localPosition = m_SelectTargetGoalDot.transform.position;
             m_SelectBoxAdditionSelectTarget.name = (i + 1).ToString();
@@ -495,7 +495,7 @@ public class SelectBoxAdditionManager : SectionManager
 
     private void InitPanel()
     {
-        m_SelectBoxAdditionNumberPanel = Instantiate(m_SelectBoxAdditionNumberPanelPrefab) as GameObject;
+        m_SelectBoxAdditionNumberPanel = Instantiate(m_SelectBoxAdditionNumberPanelPrefab);
         m_SelectBoxAdditionNumberPanel.name = "NumberPanel";
         m_SelectBoxAdditionNumberPanel.transform.position = new Vector3(m_SelectTargetGoalDot.transform.position.x, m_SelectTargetGoalDot.transform.position.y + m_targetBorderY / 2 + 0.2f, 0);
         m_SelectBoxAdditionNumberPanelText = m_SelectBoxAdditionNumberPanel.transform.Find("Text").gameObject;
