@@ -144,7 +144,7 @@ public class SelectBoxLIManager : SectionManager
     protected override void InitGameVariables()
     {
         m_currentLevel = GameController.Instance.currentLevel;
-        m_bgForMenu = Instantiate(m_bgForMenuPrefab) as GameObject;
+        m_bgForMenu = Instantiate(m_bgForMenuPrefab);
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BGPrefab;
         m_multDNum = new int[m_maxTest];
         m_answerNum = new int[m_maxTest];
@@ -249,10 +249,10 @@ public class SelectBoxLIManager : SectionManager
 
         p_player.transform.position = new Vector3(p_player.transform.position.x, -4.3f, 0);
 
-        m_bg = Instantiate(m_bgPrefab) as GameObject;
+        m_bg = Instantiate(m_bgPrefab);
         m_bg.name = "Bg";
 
-        m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+        m_choiceBorder = Instantiate(m_choiceBorderPrefab);
         m_choiceBorder.name = "ChoiceBorder";
 
         if (m_currentLevel == 0 || m_currentLevel == 2 && m_random [m_currentTest] % 2 == 0)
@@ -788,7 +788,7 @@ public class SelectBoxLIManager : SectionManager
         {
             for (int i = 0; i < m_tempNum; i++)
             {
-                m_square = Instantiate(m_squarePrefab) as GameObject;
+                m_square = Instantiate(m_squarePrefab);
                 m_square.name = i.ToString();
                 // Centres one row of squares. An even count is shifted by 0.375; an odd count puts
                 // its middle square at x 0. For example, with 3 squares the positions are −1, 0
@@ -1130,7 +1130,7 @@ public class SelectBoxLIManager : SectionManager
         m_parent = new GameObject("Parent");
         for (int i = 0; i < m_divisorNum[m_currentTest]; i++)
         {
-            m_square = Instantiate(m_squarePrefab) as GameObject;
+            m_square = Instantiate(m_squarePrefab);
             m_square.name = i.ToString();
             if (m_divisorNum[m_currentTest] % 2 == 0)
             {
@@ -1302,7 +1302,7 @@ public class SelectBoxLIManager : SectionManager
         // every group are stacked onto it to show the share.
         for (int i = 0; i < m_divisorNum[m_currentTest] / m_diviendNum[m_currentTest]; i++)
         {
-            m_square = Instantiate(m_squarePrefab) as GameObject;
+            m_square = Instantiate(m_squarePrefab);
             m_square.name = i.ToString();
             if (m_divisorNum[m_currentTest] / m_diviendNum[m_currentTest] % 2 == 0)
             {
