@@ -124,7 +124,7 @@ public class SelectBoxManager : SectionManager {
 	protected override void InitGameVariables () {
 		
 		m_currentLevel = GameController.Instance.currentLevel;
-		m_bgForMenu = (GameObject)Instantiate(m_bgForMenuPrefab);
+		m_bgForMenu = Instantiate(m_bgForMenuPrefab);
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_BGPrefab;
 
 		m_multDNum = new int[m_maxTest];//被乘数数组；
@@ -195,9 +195,9 @@ public class SelectBoxManager : SectionManager {
 		GameObject.Find("Background").transform.GetComponent<SpriteRenderer> ().sprite = m_BGPrefab;
 		p_player.transform.position = new Vector3 (p_player.transform.position.x, -4.3f, 0);
 
-		m_bg = (GameObject)Instantiate (m_bgPrefab);
+		m_bg = Instantiate (m_bgPrefab);
 		m_bg.name = "Bg";
-		m_choiceBorder = (GameObject)Instantiate (m_choiceBorderPrefab);
+		m_choiceBorder = Instantiate (m_choiceBorderPrefab);
 		m_choiceBorder.name = "ChoiceBorder";
 
 		// This branch test must match the one in MouseActions, or clicks would be routed to the
@@ -555,7 +555,7 @@ public class SelectBoxManager : SectionManager {
 		for (int j = 0; j < m_multDNum [m_currentTest]; j++) {
 			for (int i = 0; i < m_tempNum; i++) {
 				//为小球动画数据；
-				m_square = (GameObject)Instantiate (m_squarePrefab);
+				m_square = Instantiate (m_squarePrefab);
 				m_square.name = i.ToString ();
 				// Centres a row of m_tempNum squares around x = 0. An even count uses half-integer
 				// offsets through the 0.375 shift, and an odd count puts the middle square at 0.
@@ -853,7 +853,7 @@ public class SelectBoxManager : SectionManager {
 		m_parent = new GameObject ("Parent");
 		for (int i = 0; i < m_divisorNum [m_currentTest]; i++) {
 			//为小球动画数据；
-			m_square = (GameObject)Instantiate (m_squarePrefab);
+			m_square = Instantiate (m_squarePrefab);
 			m_square.name = i.ToString ();
 			if (m_divisorNum [m_currentTest] % 2 == 0) {
 				m_square.transform.position = new Vector3 (-m_divisorNum [m_currentTest] / 2 * (m_squareWidth + 0.05f) + 0.375f + i * (m_squareWidth + 0.05f), -4f, 0);
@@ -997,7 +997,7 @@ public class SelectBoxManager : SectionManager {
 		// where all groups stack together.
 		for (int i = 0; i < m_divisorNum [m_currentTest] / m_diviendNum [m_currentTest]; i++) {
 			//为小球动画数据；
-			m_square = (GameObject)Instantiate (m_squarePrefab);
+			m_square = Instantiate (m_squarePrefab);
 			m_square.name = i.ToString ();
 			if (m_divisorNum [m_currentTest] / m_diviendNum [m_currentTest] % 2 == 0) {
 				m_square.transform.position = new Vector3 (-(m_divisorNum [m_currentTest] / m_diviendNum [m_currentTest]) / 2 * (m_squareWidth + 0.05f) + 0.375f + i * (m_squareWidth + 0.05f), -4f, 0);
