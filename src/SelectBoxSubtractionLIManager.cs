@@ -251,12 +251,12 @@ public class SelectBoxSubtractionLIManager : SectionManager
         p_statusBar.transform.position = new Vector3(0, borderTopYPos - p_statusBar.GetComponent<Renderer>().bounds.extents.y, 0);
 
         ///////////其他资源
-        m_SelectBoxSubtractionIllumination = Instantiate(m_SelectBoxSubtractionIlluminationPrefab) as GameObject;
+        m_SelectBoxSubtractionIllumination = Instantiate(m_SelectBoxSubtractionIlluminationPrefab);
         m_SelectBoxSubtractionIllumination.name = "Illumination";
         m_SelectBoxSubtractionIllumination.transform.localScale = new Vector3(1, 1, 1);
         m_SelectBoxSubtractionIllumination.transform.position = new Vector3(0, borderTopYPos - m_SelectBoxSubtractionIllumination.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
-        m_SelectBoxSubtractionFunctionGot = Instantiate(m_SelectBoxSubtractionFunctionGotPrefab) as GameObject;
+        m_SelectBoxSubtractionFunctionGot = Instantiate(m_SelectBoxSubtractionFunctionGotPrefab);
         m_SelectBoxSubtractionFunctionGot.name = "FunctionGot";
         m_SelectBoxSubtractionFunctionGot.transform.position = Vector3.zero;
 
@@ -507,7 +507,7 @@ public class SelectBoxSubtractionLIManager : SectionManager
     /// </summary>
     private void InitMachine()
     {
-        m_SelectBoxSubtractionMachine = Instantiate(m_SelectBoxSubtractionMachinePrefab) as GameObject;
+        m_SelectBoxSubtractionMachine = Instantiate(m_SelectBoxSubtractionMachinePrefab);
         m_SelectBoxSubtractionMachine.name = "Machine";
         m_SelectBoxSubtractionMachine_Wheel = m_SelectBoxSubtractionMachine.transform.Find("Wheel").gameObject;
         m_SelectBoxSubtractionMachine_Conveyor = m_SelectBoxSubtractionMachine.transform.Find("Conveyor").gameObject;
@@ -524,13 +524,13 @@ public class SelectBoxSubtractionLIManager : SectionManager
     {
         for (int i = 0; i < ProduceNum; i++)
         {
-            m_SelectBoxSubtractionCubeTarget = Instantiate(ProduceTarget) as GameObject;
+            m_SelectBoxSubtractionCubeTarget = Instantiate(ProduceTarget);
             m_SelectBoxSubtractionCubeTarget.name = "CubeTarget";
             m_SelectBoxSubtractionCubeTarget.transform.parent = m_SelectBoxSubtractionCubeTargetGroup.transform;
             m_SelectBoxSubtractionCubeTarget.transform.position = ProducePosition.transform.position;
             Ist.Add(m_SelectBoxSubtractionCubeTarget);
 
-            m_SelectBoxSubtractionShelf = Instantiate(m_SelectBoxSubtractionShelfPrefab) as GameObject;
+            m_SelectBoxSubtractionShelf = Instantiate(m_SelectBoxSubtractionShelfPrefab);
             m_SelectBoxSubtractionShelf.transform.parent = m_SelectBoxSubtractionCubeTarget.transform;
             // The shelf hangs 0.5 below its block. It is a child so that it follows the block
             // during layout.
@@ -548,7 +548,7 @@ public class SelectBoxSubtractionLIManager : SectionManager
     {
         for (int i = 0; i < m_MinuendNumbers[m_currentTest]; i++)
         {
-            m_SelectBoxSubtractionCutTarget = Instantiate(m_SelectBoxSubtractionCutTargetPrefab) as GameObject;
+            m_SelectBoxSubtractionCutTarget = Instantiate(m_SelectBoxSubtractionCutTargetPrefab);
             m_SelectBoxSubtractionCutTarget.name = "CutTarget";
             m_SelectBoxSubtractionCutTarget.transform.parent = m_SelectBoxSubtractionCutTargetGroup.transform;
             m_SelectBoxSubtractionCutTarget.transform.position = m_MinuendGoalDot.transform.position;
@@ -566,7 +566,7 @@ public class SelectBoxSubtractionLIManager : SectionManager
     {
 
          //取消
-                 m_SelectBoxSubtractionCancelButton = Instantiate(m_SelectBoxSubtractionCancelButtonPrefab) as GameObject;
+                 m_SelectBoxSubtractionCancelButton = Instantiate(m_SelectBoxSubtractionCancelButtonPrefab);
                 m_SelectBoxSubtractionCancelButton.transform.parent = m_SelectBoxSubtractionSelectTargetGroup.transform;
                  m_SelectBoxSubtractionCancelButton.transform.localPosition =m_SelectTargetGoalDot.transform.position;
                 // The name is parsed with int.Parse on click, so it must stay a plain number.
@@ -578,7 +578,7 @@ public class SelectBoxSubtractionLIManager : SectionManager
         // 9.
         for (int i = 0; i < 10; i++)
         {
-            m_SelectBoxSubtractionSelectTarget = Instantiate(m_SelectBoxSubtractionSelectTargetPrefab) as GameObject;
+            m_SelectBoxSubtractionSelectTarget = Instantiate(m_SelectBoxSubtractionSelectTargetPrefab);
             m_SelectBoxSubtractionSelectTarget.transform.parent = m_SelectBoxSubtractionSelectTargetGroup.transform;
             m_SelectBoxSubtractionSelectTarget.transform.localPosition = m_SelectTargetGoalDot.transform.position;
             m_SelectBoxSubtractionSelectTarget.name = (i + 1).ToString();
@@ -589,7 +589,7 @@ public class SelectBoxSubtractionLIManager : SectionManager
     }
     private void InitPanel()
     {
-        m_SelectBoxSubtractionNumberPanel = Instantiate(m_SelectBoxSubtractionNumberPanelPrefab) as GameObject;
+        m_SelectBoxSubtractionNumberPanel = Instantiate(m_SelectBoxSubtractionNumberPanelPrefab);
         m_SelectBoxSubtractionNumberPanel.name = "NumberPanel";
         // Sits just above the leftmost button: half a button height plus 0.2 above the button row.
         m_SelectBoxSubtractionNumberPanel.transform.position = new Vector3(m_SelectTargetGoalDot.transform.position.x, m_SelectTargetGoalDot.transform.position.y + m_targetBorderY / 2f + 0.2f, 0);
@@ -601,7 +601,7 @@ public class SelectBoxSubtractionLIManager : SectionManager
     /// </summary>
     private void InitTargetText(ref GameObject TextTarget, Vector3 TextPos, string TextNum)
     {
-        TextTarget = Instantiate(m_SelectBoxSubtractionLITextMeshPrefab) as GameObject;
+        TextTarget = Instantiate(m_SelectBoxSubtractionLITextMeshPrefab);
         TextTarget.name = "TextTarget";
         TextTarget.transform.position = TextPos;
         TextTarget.transform.Find("Text").GetComponent<TextMesh>().text = TextNum.ToString();
@@ -613,7 +613,7 @@ public class SelectBoxSubtractionLIManager : SectionManager
     /// </summary>
     private void InitTargetText(ref GameObject TextTarget, Vector3 TextPos, int TextNum, ref List<GameObject> TextMoveDotIst)
     {
-        TextTarget = Instantiate(m_SelectBoxSubtractionLITextMeshPrefab) as GameObject;
+        TextTarget = Instantiate(m_SelectBoxSubtractionLITextMeshPrefab);
         TextTarget.name = "TextTarget";
         TextTarget.transform.position = TextPos;
         TextTarget.transform.Find("Text").GetComponent<TextMesh>().text = TextNum.ToString();
