@@ -239,7 +239,7 @@ public class SelectCoordinatesManager : SectionManager {
 			}
 		}
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-		GameObject BK1 = Instantiate(m_BK_1) as GameObject;
+		GameObject BK1 = Instantiate(m_BK_1);
 		BK1.transform.position = new Vector3(0,5.6f,0);
 	}
 	
@@ -247,7 +247,7 @@ public class SelectCoordinatesManager : SectionManager {
 		m_parent = new GameObject ("Parent");
 		if(!m_kuang)
 		{
-			m_kuang = Instantiate(m_KuangPrefab) as GameObject;
+			m_kuang = Instantiate(m_KuangPrefab);
 			m_kuang.transform.position = new Vector3(-3.59f,-3f);
 			if(m_currentLevel>0)
 			{
@@ -266,7 +266,7 @@ public class SelectCoordinatesManager : SectionManager {
 						m_kuang.transform.Find("0,0").gameObject.AddComponent<OnMouseAction>();
 						continue;
 					}
-					nextObj = Instantiate(m_kuang.transform.Find("0,0").gameObject) as GameObject;
+					nextObj = Instantiate(m_kuang.transform.Find("0,0").gameObject);
 					nextObj.transform.SetParent(m_kuang.transform);
 					nextObj.name = x.ToString() + "," + y.ToString();
 					nextObj.transform.localPosition = new Vector3(x*0.72f,y*0.72f);
@@ -368,7 +368,7 @@ public class SelectCoordinatesManager : SectionManager {
 		// Dot 0 is made lazily on the first hover. MouseDown indexes the last dot, so a hover must
 		// come first; on tablets the tap itself counts as the hover.
 		if(m_inputDot.Count==0){
-			m_inputDot.Add(Instantiate(m_dotPrefab) as GameObject);
+			m_inputDot.Add(Instantiate(m_dotPrefab));
 			m_inputDot[m_inputDot.Count-1].transform.SetParent(m_parent.transform);
 			m_inputDot[m_inputDot.Count-1].transform.Find("enter").gameObject.SetActive(true);
 
@@ -381,7 +381,7 @@ public class SelectCoordinatesManager : SectionManager {
 		{
 			if(m_inputLine.Count<m_inputDot.Count)
 			{
-				m_inputLine.Add(Instantiate(m_linePrefab) as GameObject);
+				m_inputLine.Add(Instantiate(m_linePrefab));
 				m_inputLine[m_inputLine.Count-1].transform.SetParent(m_parent.transform);
 				if(m_inputLine.Count==1)
 					m_inputLine[m_inputLine.Count-1].transform.position = m_kuang.transform.Find("0,0").position;
@@ -428,7 +428,7 @@ public class SelectCoordinatesManager : SectionManager {
 			// for the second leg.
 			if(m_inputDot.Count==1)
 			{
-				m_inputDot.Add(Instantiate(m_dotPrefab) as GameObject);
+				m_inputDot.Add(Instantiate(m_dotPrefab));
 				m_inputDot[m_inputDot.Count-1].transform.SetParent(m_parent.transform);
 				m_inputDot[m_inputDot.Count-1].transform.Find("enter").gameObject.SetActive(true);
 				m_inputDot[m_inputDot.Count-1].name = sender.name;
@@ -496,7 +496,7 @@ public class SelectCoordinatesManager : SectionManager {
 	
 	private void SetSceneLv1()
 	{
-		m_tips = Instantiate(m_tipsPrefab) as GameObject;
+		m_tips = Instantiate(m_tipsPrefab);
 		m_tips.transform.position = new Vector3 (0,4);
 		m_tips.transform.SetParent (m_parent.transform);
 		m_tips.transform.Find("2").GetComponent<TextMesh> ().text = m_tipsNum [m_currentTest][0].ToString()+","+m_tipsNum [m_currentTest][1].ToString();
@@ -507,7 +507,7 @@ public class SelectCoordinatesManager : SectionManager {
 	}
 	private void SetSceneLv2()
 	{
-		m_tips = Instantiate(m_tips2Prefab) as GameObject;
+		m_tips = Instantiate(m_tips2Prefab);
 		m_tips.transform.position = new Vector3 (0.5f,4.6f);
 		m_tips.transform.SetParent (m_parent.transform);
 		m_tips.transform.Find("2").GetComponent<TextMesh> ().text = m_tipsNum [m_currentTest][0].ToString()+","+m_tipsNum [m_currentTest][1].ToString();
@@ -517,7 +517,7 @@ public class SelectCoordinatesManager : SectionManager {
 		m_tips.transform.Find("10").GetComponent<TextMesh> ().text = m_Num[m_currentTest][1].ToString() + "km,";
 		if (m_currentLevel > 1) {
 			m_duringAnimation = true;
-			m_moveObj = Instantiate (m_tips.transform.Find ("2").gameObject)as GameObject;
+			m_moveObj = Instantiate (m_tips.transform.Find ("2").gameObject);
 			m_moveObj.transform.SetParent (m_parent.transform);
 			m_moveObj.transform.position = m_tips.transform.Find ("2").position;
 			m_tips.transform.Find ("2").GetComponent<TextMesh> ().color = Color.gray;
@@ -535,20 +535,20 @@ public class SelectCoordinatesManager : SectionManager {
 	}
 	private void ContinueClick()
 	{
-		GameObject TempDot = Instantiate(m_dotPrefab)as GameObject;
+		GameObject TempDot = Instantiate(m_dotPrefab);
 		TempDot.transform.position = m_kuang.transform.Find (m_tips.transform.Find ("2").GetComponent<TextMesh> ().text).position;
 		TempDot.transform.SetParent (m_parent.transform);
 		m_duringAnimation = false;
 	}
 	private IEnumerator Lv0MoveObj(GameObject sender)
 	{
-		GameObject InpuDotText = Instantiate(m_tips.transform.Find("2").gameObject) as GameObject;
+		GameObject InpuDotText = Instantiate(m_tips.transform.Find("2").gameObject);
 		InpuDotText.transform.position = new Vector3(m_inputDot[0].transform.position.x,m_inputDot[0].transform.position.y+0.4f);
 		InpuDotText.GetComponent<TextMesh>().text = m_inputDot[0].name;
 		InpuDotText.GetComponent<TextMesh>().color = Color.blue;
 		InpuDotText.transform.SetParent (m_parent.transform);
 
-		m_moveObj = Instantiate (m_tips.transform.Find ("2").gameObject)as GameObject;
+		m_moveObj = Instantiate (m_tips.transform.Find ("2").gameObject);
 		m_moveObj.transform.SetParent (m_parent.transform);
 		m_moveObj.transform.position = m_tips.transform.Find ("2").position;
 		m_tips.transform.Find ("2").GetComponent<TextMesh>().color = Color.gray;
@@ -561,12 +561,12 @@ public class SelectCoordinatesManager : SectionManager {
 		
 		yield return new WaitForSeconds(1.0f);
 
-		GameObject TempDot = Instantiate(m_dotPrefab)as GameObject;
+		GameObject TempDot = Instantiate(m_dotPrefab);
 		TempDot.transform.position = m_kuang.transform.Find(str).position;
 		TempDot.transform.SetParent (m_parent.transform);
 	
 
-		GameObject TempLine = Instantiate(m_linePrefab)as GameObject;
+		GameObject TempLine = Instantiate(m_linePrefab);
 		TempLine.transform.position = m_kuang.transform.Find(str).position;
 		TempLine.transform.SetParent (m_parent.transform);
 
@@ -595,12 +595,12 @@ public class SelectCoordinatesManager : SectionManager {
 		iTween.ScaleTo (TempLine.transform.Find("line").gameObject, iTween.Hash ("x", Dis, "easeType", "linear", "time", 0.5f));
 		yield return new WaitForSeconds(0.5f);
 
-		GameObject EndDot = Instantiate(m_dotPrefab)as GameObject;
+		GameObject EndDot = Instantiate(m_dotPrefab);
 		EndDot.transform.position = m_kuang.transform.Find (m_endDot [m_currentTest] [0] + "," + m_endDot [m_currentTest] [1]).position;
 		EndDot.transform.SetParent (m_parent.transform);
 		EndDot.transform.Find ("tips").gameObject.SetActive (true);
 
-		m_moveObj = Instantiate (m_tips.transform.Find("2").gameObject)as GameObject;
+		m_moveObj = Instantiate (m_tips.transform.Find("2").gameObject);
 		m_moveObj.transform.position = new Vector3(EndDot.transform.position.x,EndDot.transform.position.y+0.4f);
 		m_moveObj.GetComponent<TextMesh> ().text = m_endDot [m_currentTest][0]+","+m_endDot [m_currentTest][1];
 		m_moveObj.GetComponent<TextMesh> ().color = Color.green;
@@ -647,7 +647,7 @@ public class SelectCoordinatesManager : SectionManager {
 		// At levels above 1, SetSceneLv2 has already moved the start label, so this step is
 		// skipped.
 		if (m_currentLevel < 2) {
-			m_moveObj = Instantiate (m_tips.transform.Find ("2").gameObject)as GameObject;
+			m_moveObj = Instantiate (m_tips.transform.Find ("2").gameObject);
 			m_moveObj.transform.SetParent (m_parent.transform);
 			m_moveObj.transform.position = m_tips.transform.Find ("2").position;
 			m_tips.transform.Find ("2").GetComponent<TextMesh> ().color = Color.gray;
@@ -660,12 +660,12 @@ public class SelectCoordinatesManager : SectionManager {
 		
 			yield return new WaitForSeconds (1.0f);
 		}
-		GameObject TempDot = Instantiate(m_dotPrefab)as GameObject;
+		GameObject TempDot = Instantiate(m_dotPrefab);
 		TempDot.transform.position = m_kuang.transform.Find(str).position;
 		TempDot.transform.SetParent (m_parent.transform);
 		
 		
-		GameObject TempLine = Instantiate(m_linePrefab)as GameObject;
+		GameObject TempLine = Instantiate(m_linePrefab);
 		TempLine.transform.position = m_kuang.transform.Find(str).position;
 		TempLine.transform.SetParent (m_parent.transform);
 		// Raise the line's sorting order so it draws above the grid and dot. The second leg raises
@@ -689,7 +689,7 @@ public class SelectCoordinatesManager : SectionManager {
 		iTween.ScaleTo (TempLine.transform.Find("line").gameObject, iTween.Hash ("x", Dis, "easeType", "linear", "time",1f));
 		yield return new WaitForSeconds(1.0f);
 		
-		GameObject EndDot = Instantiate(m_dotPrefab)as GameObject;
+		GameObject EndDot = Instantiate(m_dotPrefab);
 		EndDot.transform.position = m_kuang.transform.Find (m_endDot [m_currentTest] [0] + "," + m_endDot [m_currentTest] [1]).position;
 		EndDot.name = m_endDot [m_currentTest] [0] + "," + m_endDot [m_currentTest] [1];
 		EndDot.transform.SetParent (m_parent.transform);
@@ -726,7 +726,7 @@ public class SelectCoordinatesManager : SectionManager {
 		string str = _endDot.name;
 
 		GameObject TempDot = _endDot;
-		GameObject TempLine = Instantiate(m_linePrefab)as GameObject;
+		GameObject TempLine = Instantiate(m_linePrefab);
 		TempLine.transform.position = m_kuang.transform.Find(str).position;
 		TempLine.transform.SetParent (m_parent.transform);
 		TempLine.transform.Find("line").GetComponent<SpriteRenderer>().sortingOrder +=2;
@@ -748,7 +748,7 @@ public class SelectCoordinatesManager : SectionManager {
 		iTween.ScaleTo (TempLine.transform.Find("line").gameObject, iTween.Hash ("x", Dis, "easeType", "linear", "time",1f));
 		yield return new WaitForSeconds(1.0f);
 		
-		GameObject EndDot = Instantiate(m_dotPrefab)as GameObject;
+		GameObject EndDot = Instantiate(m_dotPrefab);
 		EndDot.transform.position = m_kuang.transform.Find (m_endDot [m_currentTest] [2] + "," + m_endDot [m_currentTest] [3]).position;
 		EndDot.name = m_endDot [m_currentTest] [2] + "," + m_endDot [m_currentTest] [3];
 		EndDot.transform.SetParent (m_parent.transform);
