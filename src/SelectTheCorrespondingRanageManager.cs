@@ -99,7 +99,7 @@ public class SelectTheCorrespondingRanageManager : SectionManager
 
 		for (int i = 0; i < 100; i++)
 		{
-			GameObject cube1 = (GameObject)Instantiate(m_cube);
+			GameObject cube1 = Instantiate(m_cube);
 			cube1.transform.parent = cube.transform;
 			// Cells fill column by column. Column is i / 10 and row is i % 10, so i = 23 sits in
 			// column 2, row 3 and is named CC24.
@@ -118,7 +118,7 @@ public class SelectTheCorrespondingRanageManager : SectionManager
 		m_listEmpty.Add(answer);
 		for (int i = 0; i < m_listnumber[m_currentTest]; i++)
 		{
-			GameObject cube1 = (GameObject)Instantiate(m_cube);
+			GameObject cube1 = Instantiate(m_cube);
 
 			// The answer block is centred under m_topic by its count of full columns. For 40, that
 			// is 4 columns shifted left by 2 * size, and the even count adds half a cell. For 30,
@@ -154,13 +154,13 @@ public class SelectTheCorrespondingRanageManager : SectionManager
 		// This instance is placed off-screen at (100, 100). Only its sprite is copied onto the
 		// scene's Background object. m_cube is likewise an off-screen template for the cells
 		// cloned in InitBorder.
-		m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+		m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity);
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-		m_cube = Instantiate(m_cubePrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+		m_cube = Instantiate(m_cubePrefabs, new Vector2(100, 100), Quaternion.identity);
 
-		m_border = Instantiate(m_borderPrefabs, new Vector2(3.78f, 0.46f), Quaternion.identity) as GameObject;
-		m_topic = Instantiate(m_topicPrefabs, new Vector2(-4.2f, -3.51f), Quaternion.identity) as GameObject;
-		m_ground = Instantiate(m_groundPrefabs, new Vector2(0.86f, 0.34f), Quaternion.identity) as GameObject;
+		m_border = Instantiate(m_borderPrefabs, new Vector2(3.78f, 0.46f), Quaternion.identity);
+		m_topic = Instantiate(m_topicPrefabs, new Vector2(-4.2f, -3.51f), Quaternion.identity);
+		m_ground = Instantiate(m_groundPrefabs, new Vector2(0.86f, 0.34f), Quaternion.identity);
 
 		InitBorder();
 	}
@@ -218,7 +218,7 @@ public class SelectTheCorrespondingRanageManager : SectionManager
 						m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
 						// The copies of the marked cells are what gets compared and animated. The
 						// grid cells themselves stay in place, with their colliders off.
-						m_listCubeMouse.Add((GameObject)Instantiate(m_listCube[i].gameObject));
+						m_listCubeMouse.Add(Instantiate(m_listCube[i].gameObject));
 					}
 					StartCoroutine(MoveCube());
 				}
@@ -283,7 +283,7 @@ public class SelectTheCorrespondingRanageManager : SectionManager
 					{
 						m_listCube[i].transform.GetChild(0).GetComponent<SpriteRenderer>().color = new Color32(251, 216, 194, 255);
 						m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
-						m_listCubeMouse.Add((GameObject)Instantiate(m_listCube[i].gameObject));
+						m_listCubeMouse.Add(Instantiate(m_listCube[i].gameObject));
 					}
 					StartCoroutine(MoveCube());
 				}
