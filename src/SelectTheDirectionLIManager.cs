@@ -137,7 +137,7 @@ public class SelectTheDirectionLIManager : SectionManager {
 		// m_kuang is kept between tests and is not a child of m_parent, so NewTest does not
 		// destroy it.
 		if (!m_kuang) {
-			m_kuang = (GameObject)Instantiate (m_KuangPrefab);
+			m_kuang = Instantiate (m_KuangPrefab);
 			m_kuang.transform.position = new Vector3 (0, 0);
 			if (m_currentLevel > 0)
 			{
@@ -231,7 +231,7 @@ public class SelectTheDirectionLIManager : SectionManager {
 	//Action on mouse hovering
 	private void MouseEnter(GameObject sender){
 		if (!m_inputLine) {
-			m_inputLine = (GameObject)Instantiate (m_linePrefab);
+			m_inputLine = Instantiate (m_linePrefab);
 			m_inputLine.transform.SetParent(m_parent.transform);
 			m_inputLine.transform.position = new Vector3 (0,0,0);
 			m_inputLine.transform.Find ("dot").GetComponent<SpriteRenderer> ().color = m_kuang.transform.Find ("xuanzhe").GetComponent<SpriteRenderer> ().color;
@@ -297,7 +297,7 @@ public class SelectTheDirectionLIManager : SectionManager {
 		float PosX = 0, PosY = 0;
 
 		//1. 选中东西南北分别性的移动
-		m_moveObj = (GameObject)Instantiate ((m_tips.transform.Find ("2")).gameObject);
+		m_moveObj = Instantiate ((m_tips.transform.Find ("2")).gameObject);
 		m_moveObj.transform.position = m_tips.transform.Find ("2").position;
 		m_tips.transform.Find ("2").GetComponent<TextMesh> ().color = Color.gray;
 		m_moveObj.transform.SetParent (m_parent.transform);
@@ -318,7 +318,7 @@ public class SelectTheDirectionLIManager : SectionManager {
 		yield return new WaitForSeconds (1.1f);
 
 		//2.1 在学校画正确的方向线段
-		GameObject TempLine = (GameObject)Instantiate (m_linePrefab);
+		GameObject TempLine = Instantiate (m_linePrefab);
 		// The correct line starts at the same origin as the pupil's line. This relies on
 		// m_inputLine existing, which MouseEnter guarantees before any MouseDown.
 		TempLine.transform.position = m_inputLine.transform.position;
@@ -338,7 +338,7 @@ public class SelectTheDirectionLIManager : SectionManager {
 
 		//2.2 销毁东西南北的提示线,生成一条偏离角度的提示线
 		Destroy (m_moveObj);
-		m_moveObj = (GameObject)Instantiate ((m_tips.transform.Find ("3")).gameObject);
+		m_moveObj = Instantiate ((m_tips.transform.Find ("3")).gameObject);
 		m_moveObj.transform.SetParent (m_parent.transform);
 		m_moveObj.transform.position = m_tips.transform.Find ("3").position;
 		m_tips.transform.Find ("3").GetComponent<TextMesh> ().color = Color.gray;
@@ -361,7 +361,7 @@ public class SelectTheDirectionLIManager : SectionManager {
 		//3. 画出对应长度的箭头
 		if(m_currentLevel > 0)
 		{
-			m_moveObj = (GameObject)Instantiate (m_tips.transform.Find ("4").gameObject);
+			m_moveObj = Instantiate (m_tips.transform.Find ("4").gameObject);
 			m_moveObj.transform.position = m_tips.transform.position;
 			m_moveObj.transform.SetParent(m_parent.transform);
 			m_tips.transform.Find ("4").GetComponent<TextMesh> ().color = Color.gray;
@@ -437,7 +437,7 @@ public class SelectTheDirectionLIManager : SectionManager {
 
 	private void SetSceneLv1()
 	{
-		m_tips = (GameObject)Instantiate (m_tipsPrefab);
+		m_tips = Instantiate (m_tipsPrefab);
 		m_tips.transform.position = new Vector3 (0.65f, 4.25f);
 		m_tips.transform.SetParent (m_parent.transform);
 		
@@ -448,7 +448,7 @@ public class SelectTheDirectionLIManager : SectionManager {
 
 	private void SetSceneLv2()
 	{
-		m_tips = (GameObject)Instantiate (m_tips2Prefab);
+		m_tips = Instantiate (m_tips2Prefab);
 		m_tips.transform.position = new Vector3 (-0.1f, 4.25f);
 		m_tips.transform.SetParent (m_parent.transform);
 		
