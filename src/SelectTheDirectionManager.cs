@@ -66,24 +66,24 @@ public class SelectTheDirectionManager : SectionManager
         m_BK_1 = p_assetBundle.LoadAsset<GameObject>("Section_BG_1");
 		// Section prefab
 
-        m_buttonPrefab = (GameObject)p_assetBundle.LoadAsset<GameObject>("Section2_button");
+        m_buttonPrefab = p_assetBundle.LoadAsset<GameObject>("Section2_button");
         // The prefab text objects get the shared font and its material together; a TextMesh whose
         // renderer keeps a different material would draw wrong glyphs.
         SetFont(m_buttonPrefab.transform.Find("text"), defaultFont);
 
-        m_tipsPrefab = (GameObject)p_assetBundle.LoadAsset<GameObject>("Section2_tips");
+        m_tipsPrefab = p_assetBundle.LoadAsset<GameObject>("Section2_tips");
         // Set font for text
         SetFont(m_tipsPrefab.transform.Find("text1"), defaultFont);
         SetFont(m_tipsPrefab.transform.Find("text2"), defaultFont);
         SetFont(m_tipsPrefab.transform.Find("text3"), defaultFont);
 
-        m_tips2Prefab = (GameObject)p_assetBundle.LoadAsset<GameObject>("Section2_tips2");
+        m_tips2Prefab = p_assetBundle.LoadAsset<GameObject>("Section2_tips2");
         SetFont(m_tips2Prefab.transform.Find("text"), defaultFont);
 
-        m_button2Prefab = (GameObject)p_assetBundle.LoadAsset<GameObject>("Section2_button2");
+        m_button2Prefab = p_assetBundle.LoadAsset<GameObject>("Section2_button2");
         SetFont(m_button2Prefab.transform.Find("text"), defaultFont);
 
-        m_KuangPrefab = (GameObject)p_assetBundle.LoadAsset<GameObject>("Section2_kuang");
+        m_KuangPrefab = p_assetBundle.LoadAsset<GameObject>("Section2_kuang");
         SetFont(m_KuangPrefab.transform.Find("text"), defaultFont);
 	}
 
@@ -209,7 +209,7 @@ public class SelectTheDirectionManager : SectionManager
 
         // This runs after LoadAssetBundle, since it needs m_BK and m_BK_1 to be loaded.
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-        GameObject moveObj = GameObject.Instantiate(m_BK_1) as GameObject;
+        GameObject moveObj = GameObject.Instantiate(m_BK_1);
         moveObj.transform.position = new Vector3(0, 5.6f, 0);
     }
 
@@ -391,7 +391,7 @@ public class SelectTheDirectionManager : SectionManager
 
     void SetSceneLv1()
     {
-        m_tips = (GameObject)Object.Instantiate(m_tipsPrefab);
+        m_tips = Object.Instantiate(m_tipsPrefab);
         m_tips.transform.position = new Vector3(0,4);
         m_tips.transform.SetParent(m_parent.transform);
         // Tip slots 1 and 3 show the neighbour animal and slot 2 the home animal.
@@ -399,7 +399,7 @@ public class SelectTheDirectionManager : SectionManager
         m_tips.transform.Find("3").Find(m_RootNum[m_currentTest][1]).gameObject.SetActive(true);
         m_tips.transform.Find("2").Find(m_RootNum[m_currentTest][0]).gameObject.SetActive(true);
 
-        m_rootTips = (GameObject)Object.Instantiate(m_buttonPrefab);
+        m_rootTips = Object.Instantiate(m_buttonPrefab);
         m_rootTips.transform.SetParent(m_parent.transform);
         m_rootTips.transform.position = new Vector3(0,0);
         m_rootTips.transform.Find("w").gameObject.SetActive(false);
@@ -425,7 +425,7 @@ public class SelectTheDirectionManager : SectionManager
         // string.
         for (int i = 0; i < 4; i++)
         {
-            m_button.Add((GameObject)Object.Instantiate(m_buttonPrefab));
+            m_button.Add(Object.Instantiate(m_buttonPrefab));
             m_button[i].transform.SetParent(m_parent.transform);
             m_button[i].transform.Find("text").gameObject.SetActive(false);
             m_button[i].AddComponent(typeof(BoxCollider2D));
@@ -488,7 +488,7 @@ public class SelectTheDirectionManager : SectionManager
 
         // A copy of the tip's neighbour icon is what flies to the correct spot, so the original
         // tip stays in place.
-        m_moveObj = (GameObject)Object.Instantiate(m_tips.transform.Find("1").gameObject);
+        m_moveObj = Object.Instantiate(m_tips.transform.Find("1").gameObject);
         m_moveObj.transform.position = m_tips.transform.Find("1").position;
         m_moveObj.transform.SetParent(m_parent.transform);
 
@@ -547,9 +547,9 @@ public class SelectTheDirectionManager : SectionManager
         // The frame is created once and kept across rounds, since it is not parented to m_parent
         // and is not destroyed with it.
         if (!m_kuang)
-            m_kuang = (GameObject)Object.Instantiate(m_KuangPrefab);
+            m_kuang = Object.Instantiate(m_KuangPrefab);
 
-        m_tips = (GameObject)Object.Instantiate(m_tips2Prefab);
+        m_tips = Object.Instantiate(m_tips2Prefab);
         m_tips.transform.position = new Vector3(0, 4);
         m_tips.transform.SetParent(m_parent.transform);
         m_tips.transform.Find("1").Find(m_RootNum[m_currentTest][0]).gameObject.SetActive(true);
@@ -561,7 +561,7 @@ public class SelectTheDirectionManager : SectionManager
 
         for (int i = 0; i < 4; i++)
         {
-            m_button.Add((GameObject)Object.Instantiate(m_button2Prefab));
+            m_button.Add(Object.Instantiate(m_button2Prefab));
             // Four choice buttons spaced 2.4 apart: x = -3.6, -1.2, 1.2, 3.6.
             m_button[i].transform.position = new Vector3(-3.6f + i * 2.4f, 2.6f);
             m_button[i].transform.SetParent(m_parent.transform);
@@ -570,7 +570,7 @@ public class SelectTheDirectionManager : SectionManager
             m_button[i].transform.Find("text").GetComponent<TextMesh>().text = GetDirection(m_tipsNum[m_currentTest][i]);
         }
 
-        m_tipsButton = (GameObject)Object.Instantiate(m_buttonPrefab);
+        m_tipsButton = Object.Instantiate(m_buttonPrefab);
         m_tipsButton.transform.localScale = new Vector3(0.6f, 0.6f);
         m_tipsButton.transform.Find("w").gameObject.SetActive(false);
         m_tipsButton.transform.Find("root").gameObject.SetActive(true);
@@ -586,7 +586,7 @@ public class SelectTheDirectionManager : SectionManager
         m_tipsButton.transform.Find("line").GetComponent<SpriteRenderer>().color = Color.black;
         m_tipsButton.transform.SetParent(m_parent.transform);
 
-        m_tipsButton1 = (GameObject)Object.Instantiate(m_buttonPrefab);
+        m_tipsButton1 = Object.Instantiate(m_buttonPrefab);
         m_tipsButton1.transform.localScale = new Vector3(0.6f, 0.6f);
         m_tipsButton1.transform.Find("w").gameObject.SetActive(false);
         m_tipsButton1.transform.Find("root").gameObject.SetActive(true);
@@ -616,7 +616,7 @@ public class SelectTheDirectionManager : SectionManager
             m_currentTestIsCorrect = false;
 
 		m_tipsButton.transform.Find("line").gameObject.SetActive(true);
-        m_moveObj = (GameObject)Object.Instantiate(m_tipsButton.transform.Find("line").gameObject);
+        m_moveObj = Object.Instantiate(m_tipsButton.transform.Find("line").gameObject);
         m_moveObj.transform.SetParent(m_parent.transform);
         SpriteRenderer sr = m_moveObj.GetComponent<SpriteRenderer>();
         sr.sortingOrder += 1;
