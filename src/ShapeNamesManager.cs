@@ -288,12 +288,12 @@ public class ShapeNamesManager : SectionManager {
 		}
 
 		//Instantiate ground
-		m_ELASGround = Instantiate (m_ELASGroundPrefab) as GameObject;
+		m_ELASGround = Instantiate (m_ELASGroundPrefab);
 		m_ELASGround.name = "Ground";
 		// The ground is placed so that its lower edge sits at y -6.
 		m_ELASGround.transform.position = new Vector3 (0, -p_backgroundScale + m_ELASGround.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
-		m_ELASFunctionGot = Instantiate (m_ELASFunctionGotPrefab) as GameObject;
+		m_ELASFunctionGot = Instantiate (m_ELASFunctionGotPrefab);
 		m_ELASFunctionGot.name = "ELASFunctionGot";
 		m_ELASFunctionGot.transform.position = Vector3.zero;
 
@@ -472,11 +472,11 @@ public class ShapeNamesManager : SectionManager {
 	}
 
 	private void InitTarget(){
-		m_ELASTargetObject = Instantiate (m_ELASTargetObjectIst [m_TargetIndex [m_currentTest] [0]] [m_TargetTypeIndex [m_currentTest]]) as GameObject;
+		m_ELASTargetObject = Instantiate (m_ELASTargetObjectIst [m_TargetIndex [m_currentTest] [0]] [m_TargetTypeIndex [m_currentTest]]);
 		m_ELASTargetObject.name = "Target";
 		m_ELASTargetObject.transform.position = m_TargetGoalDot.transform.position;
 
-		m_ELASTargetObjectBG = Instantiate (m_ELASTargetButtonPrefab) as GameObject;
+		m_ELASTargetObjectBG = Instantiate (m_ELASTargetButtonPrefab);
 		m_ELASTargetObjectBG.name = "TargetBG";
 		m_ELASTargetObjectBG.transform.position = m_TargetGoalDot.transform.position;
 		m_ELASTargetObjectBG.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
@@ -505,7 +505,7 @@ public class ShapeNamesManager : SectionManager {
 	}
 
 	private void InitSelectTargetPanel(){
-		m_ELASelectTargetPanel = Instantiate (m_ELASelectTargetPanelPrefab) as GameObject;
+		m_ELASelectTargetPanel = Instantiate (m_ELASelectTargetPanelPrefab);
 		m_ELASelectTargetPanel.name = "ELASelectTargetPanel";
 		m_ELASelectTargetPanel.transform.position = m_PanelGoalDot.transform.position;
 	}
@@ -515,11 +515,11 @@ public class ShapeNamesManager : SectionManager {
 
 		for (int i = 0; i < TargetNum; i++) {
 			if (m_CurrentType [m_currentTest] == 0) {
-				m_SelectTarget = Instantiate (m_ELASSideButtonPrefab) as GameObject;
+				m_SelectTarget = Instantiate (m_ELASSideButtonPrefab);
 				m_SelectTarget.transform.localEulerAngles = new Vector3 (0f, 0f, 90f);
 			} else if (m_CurrentType[m_currentTest]== 1) {
-				m_SelectTarget = Instantiate (m_ELASAngleButtonPrefab) as GameObject;
-				m_AngleTarget =  Instantiate (m_ELASAngleIst [m_TargetIndex [m_currentTest] [0]]) as GameObject;
+				m_SelectTarget = Instantiate (m_ELASAngleButtonPrefab);
+				m_AngleTarget =  Instantiate (m_ELASAngleIst [m_TargetIndex [m_currentTest] [0]]);
 				// The angle sprite is chosen by shape group and parented under the piece's Target
 				// node, which ShowRelativelyTargetAngle reveals.
 				m_AngleTarget.name = "AngleTarget";
@@ -548,7 +548,7 @@ public class ShapeNamesManager : SectionManager {
 
 	private void InitNumberButton(){
 		for (int i = 0; i < m_buttonMax; i++) {
-			m_ELASNumberButton = Instantiate (m_ELASNumberButtonIst [m_NumberButtonIndex [m_currentTest] [i]]) as GameObject;
+			m_ELASNumberButton = Instantiate (m_ELASNumberButtonIst [m_NumberButtonIndex [m_currentTest] [i]]);
 			// The name is the button's index plus m_IndexOffset, and HideBtn parses it back with
 			// int.Parse as the number of pieces to make. Index 0 becomes "3" and index 3 becomes
 			// "6", so changing the offset or renaming the object changes the count.
