@@ -364,7 +364,7 @@ public class ShapeTypesIIManager : SectionManager {
 		
 		ChangeiOSConfirmButton(false);
 		
-		m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+		m_choiceBorder = Instantiate(m_choiceBorderPrefab);
 		m_choiceBorder.name = "ChoiceBorder";
 		// Level 0 offers two choices, so the remaining two buttons are spread to ±1.4 to fill the
 		// gap.
@@ -375,19 +375,19 @@ public class ShapeTypesIIManager : SectionManager {
 			m_choiceBorder.transform.Find("Trapezoid").localPosition = new Vector3(1.4f,0f,0f); 
 		}
 			 
-		m_bgCollider = Instantiate(m_bgColliderPrefab) as GameObject;
+		m_bgCollider = Instantiate(m_bgColliderPrefab);
 		m_bgCollider.name = "BgCollider";
 		m_bgCollider.SetActive(false);
-		m_consult = Instantiate(m_consultPrefab) as GameObject;
+		m_consult = Instantiate(m_consultPrefab);
 		m_consult.name="Consult";
-		m_quadrilateral = Instantiate(m_quadrilateralPrefab) as GameObject;
+		m_quadrilateral = Instantiate(m_quadrilateralPrefab);
 		m_quadrilateral.name="Quadrilateral";
 		// The drawable outline sits 0.2 above the reference piece and is parented to it, so it
 		// follows when the reference moves.
 		m_quadrilateral.transform.position = m_consult.transform.position + new Vector3(0f,.2f,0f);
 		m_quadrilateral.transform.SetParent(m_consult.transform);
 		m_consult.SetActive(false);
-		m_randomQuadrilateral = Instantiate(m_randomQuadrilateralPrefab) as GameObject;
+		m_randomQuadrilateral = Instantiate(m_randomQuadrilateralPrefab);
 		m_randomQuadrilateral.name="RandomQuadrilateral";
 		m_randomQuadrilateral.transform.position = new Vector3(-3f,0f,0f);
 		// The shape gets a random whole-degree tilt of 0..89 for the learner to recognise.
@@ -822,7 +822,7 @@ public class ShapeTypesIIManager : SectionManager {
 								m_choiceBorder.transform.Find("Trapezoid").GetComponent<OnMouseAction>().enabled = true;
 								m_choiceBorder.transform.Find("Trapezoid").Find("Description").GetComponent<TextMesh>().color = new Vector4(107f/255f,57f/255f,0f,1f);	
 				
-								m_quadrilateral = Instantiate(m_quadrilateralPrefab) as GameObject;
+								m_quadrilateral = Instantiate(m_quadrilateralPrefab);
 								m_quadrilateral.name="Quadrilateral";
 								m_quadrilateral.transform.position = m_consult.transform.position + new Vector3(0f,.2f,0f);
 								m_quadrilateral.transform.SetParent(m_consult.transform);
@@ -832,7 +832,7 @@ public class ShapeTypesIIManager : SectionManager {
 								iTween.ColorTo(m_consult,iTween.Hash("a",1,"time",0f));	
 								
 								m_consult.SetActive(false);
-								m_randomQuadrilateral = Instantiate(m_randomQuadrilateralPrefab) as GameObject;
+								m_randomQuadrilateral = Instantiate(m_randomQuadrilateralPrefab);
 								m_randomQuadrilateral.name="RandomQuadrilateral";
 								m_randomQuadrilateral.transform.position = new Vector3(-3f,0f,0f);
 								m_randomQuadrilateral.transform.Find(m_randomQuadNum[m_currentTest].ToString()).gameObject.SetActive(true);
@@ -950,7 +950,7 @@ public class ShapeTypesIIManager : SectionManager {
 								m_choiceBorder.transform.Find("Trapezoid").GetComponent<OnMouseAction>().enabled = true;
 								m_choiceBorder.transform.Find("Trapezoid").Find("Description").GetComponent<TextMesh>().color = new Vector4(107f/255f,57f/255f,0f,1f);	
 								
-								m_quadrilateral = Instantiate(m_quadrilateralPrefab) as GameObject;
+								m_quadrilateral = Instantiate(m_quadrilateralPrefab);
 								m_quadrilateral.name="Quadrilateral";
 								m_quadrilateral.transform.position = m_consult.transform.position + new Vector3(0f,.2f,0f);
 								m_quadrilateral.transform.SetParent(m_consult.transform);
@@ -958,7 +958,7 @@ public class ShapeTypesIIManager : SectionManager {
 								iTween.ColorTo(m_consult,iTween.Hash("a",1,"time",0f));	
 								
 								m_consult.SetActive(false);
-								m_randomQuadrilateral = Instantiate(m_randomQuadrilateralPrefab) as GameObject;
+								m_randomQuadrilateral = Instantiate(m_randomQuadrilateralPrefab);
 								m_randomQuadrilateral.name="RandomQuadrilateral";
 								m_randomQuadrilateral.transform.position = new Vector3(-3f,0f,0f);
 								m_randomQuadrilateral.transform.Find(m_randomQuadNum[m_currentTest].ToString()).gameObject.SetActive(true);
