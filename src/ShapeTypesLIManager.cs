@@ -332,11 +332,11 @@ public class ShapeTypesLIManager : SectionManager {
         }
         
         //实例化地面平台
-        m_ELASGround = (GameObject) GameObject.Instantiate(m_ELASGroundPrefab);
+        m_ELASGround = GameObject.Instantiate(m_ELASGroundPrefab);
         m_ELASGround.name = "Ground";
         
         //实例化功能目标点集锦
-        m_ELASFunctionGot = (GameObject) GameObject.Instantiate(m_ELASFunctionGotPrefab);
+        m_ELASFunctionGot = GameObject.Instantiate(m_ELASFunctionGotPrefab);
         m_ELASFunctionGot.name = "ELASFunctionGot";
         
         //设置地面平台的位置
@@ -554,13 +554,13 @@ public class ShapeTypesLIManager : SectionManager {
     {
         //侧角 - Target (0)
         //实例化 - 侧角交互物体
-        m_ELASTargetObject = (GameObject) GameObject.Instantiate(m_ELASTargetObjectIst[m_TargetIndex[m_currentTest][0]][m_TargetTypeIndex[m_currentTest]]);
+        m_ELASTargetObject = GameObject.Instantiate(m_ELASTargetObjectIst[m_TargetIndex[m_currentTest][0]][m_TargetTypeIndex[m_currentTest]]);
         m_ELASTargetObject.name = "Target";
         //设置位置
         m_ELASTargetObject.transform.position = m_TargetGoalDot.transform.position;
         
         //实例化 - 侧角交互物体
-        m_ELASTargetObjectBG = (GameObject) GameObject.Instantiate(m_ELASTargetButtonPrefab);
+        m_ELASTargetObjectBG = GameObject.Instantiate(m_ELASTargetButtonPrefab);
         m_ELASTargetObjectBG.name = "TargetBG";
         //设置位置
         m_ELASTargetObjectBG.transform.position = m_TargetGoalDot.transform.position;
@@ -612,7 +612,7 @@ public class ShapeTypesLIManager : SectionManager {
     void InitSelectTargetPanel()
     {
         //实例化 - 选中目标选项的指示板
-        m_ELASelectTargetPanel = (GameObject) GameObject.Instantiate(m_ELASelectTargetPanelPrefab);
+        m_ELASelectTargetPanel = GameObject.Instantiate(m_ELASelectTargetPanelPrefab);
         m_ELASelectTargetPanel.name = "ELASelectTargetPanel";
         //设置位置
         m_ELASelectTargetPanel.transform.position = m_PanelGoalDot.transform.position;
@@ -631,16 +631,16 @@ public class ShapeTypesLIManager : SectionManager {
             if (m_CurrentType[m_currentTest] == 0)
             {
                 //实例化 - 侧角交互物体
-                m_SelectTarget = (GameObject) GameObject.Instantiate(m_ELASSideButtonPrefab);
+                m_SelectTarget = GameObject.Instantiate(m_ELASSideButtonPrefab);
                 // Side pieces are turned a quarter turn before being laid out.
                 m_SelectTarget.transform.localEulerAngles = new Vector3(0, 0, 90);
             }
             else if (m_CurrentType[m_currentTest] == 1)
             {
                 //实例化 - 腰角交互物体
-                m_SelectTarget = (GameObject) GameObject.Instantiate(m_ELASAngleButtonPrefab);
+                m_SelectTarget = GameObject.Instantiate(m_ELASAngleButtonPrefab);
                 //实例化 - 腰角数数字包
-                m_AngleTarget = (GameObject) GameObject.Instantiate(m_ELASAngleIst[m_TargetIndex[m_currentTest][0]]);
+                m_AngleTarget = GameObject.Instantiate(m_ELASAngleIst[m_TargetIndex[m_currentTest][0]]);
                 m_AngleTarget.name = "AngleTarget";
                 m_AngleTarget.transform.parent = m_SelectTarget.transform.Find("Target").transform;
                 m_AngleTarget.transform.localPosition = Vector3.zero;
@@ -683,7 +683,7 @@ public class ShapeTypesLIManager : SectionManager {
     {
         for (int i=0; i < m_buttonMax; i ++)
         {
-            m_ELASNumberButton = (GameObject) GameObject.Instantiate(m_ELASNumberButtonIst[m_NumberButtonIndex[m_currentTest][i]]);
+            m_ELASNumberButton = GameObject.Instantiate(m_ELASNumberButtonIst[m_NumberButtonIndex[m_currentTest][i]]);
             //因为按照0～2规则来排列，并且为了日后参考方便，0～2给予 + 3
             m_ELASNumberButton.name = (m_NumberButtonIndex[m_currentTest][i] + m_IndexOffset).ToString();
             //设置父物体
