@@ -374,13 +374,13 @@ public class ShapeTypesLIWithRectanglesAndQuadrilateralsManager : SectionManager
         }
 
         //地面的环境
-        m_ELASGround = Instantiate(m_ELASGroundPrefab) as GameObject;
+        m_ELASGround = Instantiate(m_ELASGroundPrefab);
         m_ELASGround.name = "Ground";
         // The ground sprite's lower edge sits at -6, so the player and dropped shapes land on its
         // top.
         m_ELASGround.transform.position = new Vector3(0,-GroundHight + m_ELASGround.GetComponent<SpriteRenderer>().bounds.extents.y,0);
         //功能点
-        m_ELASFunctionGot = Instantiate(m_ELASFunctionGotPrefab) as GameObject;
+        m_ELASFunctionGot = Instantiate(m_ELASFunctionGotPrefab);
         m_ELASFunctionGot.name = "ELASFunctionGot";
         m_ELASFunctionGot.transform.position = Vector3.zero;
     }
@@ -602,12 +602,12 @@ public class ShapeTypesLIWithRectanglesAndQuadrilateralsManager : SectionManager
     void InitTarget()
     {
         //目标物体
-        m_ELASTargetObject = Instantiate(m_ELASTargetObjectIst[m_TargetIndex[m_currentTest][0]][m_TargetTypeIndex[m_currentTest]]) as GameObject;
+        m_ELASTargetObject = Instantiate(m_ELASTargetObjectIst[m_TargetIndex[m_currentTest][0]][m_TargetTypeIndex[m_currentTest]]);
         m_ELASTargetObject.name = "Target";
         m_ELASTargetObject.transform.position = m_TargetGoalDot.transform.position;
 
         //目标物体的背景按钮
-        m_ELASTargetObjectBG = Instantiate(m_ELASTargetButtonPrefab) as GameObject;
+        m_ELASTargetObjectBG = Instantiate(m_ELASTargetButtonPrefab);
         m_ELASTargetObjectBG.name = "TargetBG";
         m_ELASTargetObjectBG.transform.position = m_TargetGoalDot.transform.position;
         m_ELASTargetObjectBG.transform.localScale = new Vector3(1.1f,1.1f,1.1f);
@@ -655,7 +655,7 @@ public class ShapeTypesLIWithRectanglesAndQuadrilateralsManager : SectionManager
     //初始化显示正确物体数与最接近物体数面板
     void InitSelectTargetPanel()
     {
-        m_ELASelectTargetPanel = Instantiate(m_ELASelectTargetPanelPrefab) as GameObject;
+        m_ELASelectTargetPanel = Instantiate(m_ELASelectTargetPanelPrefab);
         m_ELASelectTargetPanel.name = "ELASelectTargetPanel";
         m_ELASelectTargetPanel.transform.position = m_PanelGoalDot.transform.position;
     }
@@ -672,7 +672,7 @@ public class ShapeTypesLIWithRectanglesAndQuadrilateralsManager : SectionManager
 			if(m_CurrentType[m_currentTest] == 0)
 			{
 				//生成长按钮
-				m_SelectTarget = Instantiate(m_ELASSideButtonPrefab) as GameObject;
+				m_SelectTarget = Instantiate(m_ELASSideButtonPrefab);
                 // Side markers are turned 90 degrees, which is why later drop code reads their x
                 // extent as height.
                 m_SelectTarget.transform.localEulerAngles = new Vector3(0,0,90);
@@ -680,10 +680,10 @@ public class ShapeTypesLIWithRectanglesAndQuadrilateralsManager : SectionManager
 			else if(m_CurrentType[m_currentTest] == 1)
 			{
 				//生成角按钮
-				m_SelectTarget = Instantiate(m_ELASAngleButtonPrefab) as GameObject;
+				m_SelectTarget = Instantiate(m_ELASAngleButtonPrefab);
 				
 				//生成提示目标物体
-				m_AngleTarget = Instantiate(m_ELASAngleIst[m_TargetIndex[m_currentTest][0]]) as GameObject;
+				m_AngleTarget = Instantiate(m_ELASAngleIst[m_TargetIndex[m_currentTest][0]]);
 				m_AngleTarget.name = "AngleTarget";
                 m_AngleTarget.transform.parent = m_SelectTarget.transform.Find("Target").transform;
 				m_AngleTarget.transform.localPosition = Vector3.zero;
@@ -723,7 +723,7 @@ public class ShapeTypesLIWithRectanglesAndQuadrilateralsManager : SectionManager
     {
         for (int i = 0; i < m_buttonMax ; i++)
         {
-            m_ELASNumberButton = Instantiate(m_ELASNumberButtonIst[m_NumberButtonIndex[m_currentTest][i]]) as GameObject;
+            m_ELASNumberButton = Instantiate(m_ELASNumberButtonIst[m_NumberButtonIndex[m_currentTest][i]]);
             // The button's name stores its number (index plus offset), which HideBtn later parses
             // and ProduceMeasureTarget uses as the marker count.
             m_ELASNumberButton.name = (m_NumberButtonIndex[m_currentTest][i] + m_IndexOffset).ToString();
