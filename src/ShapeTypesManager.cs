@@ -304,12 +304,12 @@ public class ShapeTypesManager : SectionManager
             m_ELASNumberButtonIst.Add(m_ELASNumberButtonPackagePrefab.transform.GetChild(i).gameObject);
         }
         //4
-        m_ELASGround = GameObject.Instantiate(m_ELASGroundPrefab) as GameObject;
+        m_ELASGround = GameObject.Instantiate(m_ELASGroundPrefab);
         m_ELASGround.name="Ground";
         // Half the ground's height above y = -6, so its bottom edge sits on that line.
         m_ELASGround.transform.position = new Vector3(0, -x+m_ELASGround.GetComponent<SpriteRenderer>().bounds.extents.y, 0); 
 
-        m_ELASFunctionGot = GameObject.Instantiate(m_ELASFunctionGotPrefab) as GameObject;
+        m_ELASFunctionGot = GameObject.Instantiate(m_ELASFunctionGotPrefab);
         m_ELASFunctionGot.name="ELASFunctionGot";
         m_ELASFunctionGot.transform.position = Vector3.zero;
     }
@@ -485,11 +485,11 @@ public class ShapeTypesManager : SectionManager
     void InitTarget()
     {
           //选择对应生成的目标物体
-        m_ELASTargetObject = GameObject.Instantiate(m_ELASTargetObjectIst[m_TargetIndex[m_currentTest][0]][m_TargetTypeIndex[m_currentTest]])as GameObject;
+        m_ELASTargetObject = GameObject.Instantiate(m_ELASTargetObjectIst[m_TargetIndex[m_currentTest][0]][m_TargetTypeIndex[m_currentTest]]);
         m_ELASTargetObject.name="Target";
         m_ELASTargetObject.transform.position =m_TargetGoalDot.transform.position;
         //生成目标物体的点击按钮 
-        m_ELASTargetObjectBG=GameObject.Instantiate(m_ELASTargetButtonPrefab) as GameObject;
+        m_ELASTargetObjectBG=GameObject.Instantiate(m_ELASTargetButtonPrefab);
         m_ELASTargetObjectBG.name = "TargetBG";
         m_ELASTargetObjectBG.transform.position = m_TargetGoalDot.transform.position;
         m_ELASTargetObjectBG.transform.localScale = new Vector3(1.1f,1.1f,1.1f);
@@ -524,7 +524,7 @@ public class ShapeTypesManager : SectionManager
     }
     void InitSelectTargetPanel()
     {
-        m_ELASelectTargetPanel =GameObject.Instantiate(m_ELASelectTargetPanelPrefab)as GameObject;
+        m_ELASelectTargetPanel =GameObject.Instantiate(m_ELASelectTargetPanelPrefab);
         m_ELASelectTargetPanel.name = "ELASelectTargetPanel";
         m_ELASelectTargetPanel.transform.position = m_PanelGoalDot.transform.position;//面板位置固定在下方
     }
@@ -542,7 +542,7 @@ public class ShapeTypesManager : SectionManager
         {
             if (m_CurrentType[m_currentTest] == 0)
             {
-                m_SelectTarget =GameObject.Instantiate(m_ELASSideButtonPrefab)as GameObject;
+                m_SelectTarget =GameObject.Instantiate(m_ELASSideButtonPrefab);
                 // Side sticks are turned 90 degrees so they lie horizontally before being placed
                 // on edges.
                 m_SelectTarget.transform.localEulerAngles = new Vector3(0, 0, 90);
@@ -550,8 +550,8 @@ public class ShapeTypesManager : SectionManager
             else
             if (m_CurrentType[m_currentTest] == 1)
             {
-                m_SelectTarget =GameObject.Instantiate(m_ELASAngleButtonPrefab)as GameObject;
-                m_AngleTarget =GameObject.Instantiate(m_ELASAngleIst[m_TargetIndex[m_currentTest][0]])as GameObject;
+                m_SelectTarget =GameObject.Instantiate(m_ELASAngleButtonPrefab);
+                m_AngleTarget =GameObject.Instantiate(m_ELASAngleIst[m_TargetIndex[m_currentTest][0]]);
                 m_AngleTarget.name="AngleTarget";
                 m_AngleTarget.transform.parent=m_SelectTarget.transform.Find("Target").transform;
                 m_AngleTarget.transform.localPosition=Vector3.zero;
@@ -578,7 +578,7 @@ public class ShapeTypesManager : SectionManager
 
         for (int i = 0; i < m_buttonMax; i++)
         {
-           m_ELASNumberButton = GameObject.Instantiate(m_ELASNumberButtonIst[m_NumberButtonIndex[m_currentTest][i]])as GameObject;
+           m_ELASNumberButton = GameObject.Instantiate(m_ELASNumberButtonIst[m_NumberButtonIndex[m_currentTest][i]]);
            // The button's name holds its displayed count: button value plus m_IndexOffset, e.g.
            // value 0 becomes "3" and value 3 becomes "6". HideBtn parses this name back into the
            // number of sticks to make.
