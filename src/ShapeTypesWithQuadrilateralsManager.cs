@@ -410,7 +410,7 @@ public class ShapeTypesWithQuadrilateralsManager : SectionManager {
 		
    	    p_player.transform.position = new Vector3(p_player.transform.position.x, -4.1f, 0);
 		
-		m_choiceBorder =  Instantiate(m_choiceBorderPrefab) as GameObject;
+		m_choiceBorder =  Instantiate(m_choiceBorderPrefab);
         m_choiceBorder.name = "ChoiceBorder";
 		
         // Level 0 has no Square choice. The other three are re-centred 2.4 units apart to fill the
@@ -422,14 +422,14 @@ public class ShapeTypesWithQuadrilateralsManager : SectionManager {
 			m_choiceBorder.transform.Find("Trapezoid").localPosition = new Vector3(2.4f, 0, 0);
         }
 
-		m_bgCollider =  Instantiate(m_bgColliderPrefab) as GameObject;
+		m_bgCollider =  Instantiate(m_bgColliderPrefab);
         m_bgCollider.name = "BgCollider";
 		m_bgCollider.SetActive(false);
 
-		m_consult = Instantiate(m_consultPrefab) as GameObject;
+		m_consult = Instantiate(m_consultPrefab);
         m_consult.name = "Consult";
 		
-		m_quadrilateral = Instantiate(m_quadrilateralPrefab) as GameObject;
+		m_quadrilateral = Instantiate(m_quadrilateralPrefab);
         m_quadrilateral.name = "Quadrilateral";
         m_quadrilateral.transform.position = m_consult.transform.position + new Vector3(0, 0.2f, 0);
         // The outline is a child of m_consult, so it moves and fades with it, and destroying
@@ -437,7 +437,7 @@ public class ShapeTypesWithQuadrilateralsManager : SectionManager {
         m_quadrilateral.transform.SetParent(m_consult.transform);
         m_consult.SetActive(false);
 		
-		m_randomQuadrilateral = Instantiate(m_randomQuadrilateralPrefab) as GameObject;
+		m_randomQuadrilateral = Instantiate(m_randomQuadrilateralPrefab);
         m_randomQuadrilateral.name = "RandomQuadrilateral";
         m_randomQuadrilateral.transform.position = new Vector3(-3, 0, 0);
 		m_randomQuadrilateral.transform.Find(m_randomQuadNum[m_currentTest].ToString()).gameObject.SetActive(true);
@@ -890,7 +890,7 @@ public class ShapeTypesWithQuadrilateralsManager : SectionManager {
 					m_choiceBorder.transform.Find("Trapezoid").GetComponent<OnMouseAction>().enabled = true;
 					m_choiceBorder.transform.Find("Trapezoid").Find("Description").GetComponent<TextMesh>().color = new Vector4(0.41960784f, 0.22352941f, 0, 1);
 					
-					m_quadrilateral = Instantiate(m_quadrilateralPrefab) as GameObject;
+					m_quadrilateral = Instantiate(m_quadrilateralPrefab);
 			        m_quadrilateral.name = "Quadrilateral";
 			        m_quadrilateral.transform.position = m_consult.transform.position + new Vector3(0, 0.2f, 0);
 			        m_quadrilateral.transform.SetParent(m_consult.transform);
@@ -899,7 +899,7 @@ public class ShapeTypesWithQuadrilateralsManager : SectionManager {
 			        iTween.ColorTo(m_consult, iTween.Hash("a",1, "time", 0));
 					m_consult.SetActive(false);
 					
-					m_randomQuadrilateral = Instantiate(m_randomQuadrilateralPrefab) as GameObject;
+					m_randomQuadrilateral = Instantiate(m_randomQuadrilateralPrefab);
 			        m_randomQuadrilateral.name = "RandomQuadrilateral";
 			        m_randomQuadrilateral.transform.position = new Vector3(-3, 0, 0);
 					m_randomQuadrilateral.transform.Find(m_randomQuadNum[m_currentTest].ToString()).gameObject.SetActive(true);
@@ -997,14 +997,14 @@ public class ShapeTypesWithQuadrilateralsManager : SectionManager {
 					m_choiceBorder.transform.Find("Trapezoid").GetComponent<OnMouseAction>().enabled = true;
 					m_choiceBorder.transform.Find("Trapezoid").Find("Description").GetComponent<TextMesh>().color = new Vector4(0.41960784f, 0.22352941f, 0, 1);
 					
-					m_quadrilateral = Instantiate(m_quadrilateralPrefab) as GameObject;
+					m_quadrilateral = Instantiate(m_quadrilateralPrefab);
 			        m_quadrilateral.name = "Quadrilateral";
 			        m_quadrilateral.transform.position = m_consult.transform.position + new Vector3(0, 0.2f, 0);
 			        m_quadrilateral.transform.SetParent(m_consult.transform);
 					iTween.ColorTo(m_consult, iTween.Hash("a",1, "time", 0));
 					m_consult.SetActive(false);
 					
-					m_randomQuadrilateral = Instantiate(m_randomQuadrilateralPrefab) as GameObject;
+					m_randomQuadrilateral = Instantiate(m_randomQuadrilateralPrefab);
 			        m_randomQuadrilateral.name = "RandomQuadrilateral";
 			        m_randomQuadrilateral.transform.position = new Vector3(-3, 0, 0);
 					m_randomQuadrilateral.transform.Find(m_randomQuadNum[m_currentTest].ToString()).gameObject.SetActive(true);
@@ -1114,14 +1114,14 @@ public class ShapeTypesWithQuadrilateralsManager : SectionManager {
 					m_choiceBorder.transform.Find("Trapezoid").GetComponent<OnMouseAction>().enabled = true;
 					m_choiceBorder.transform.Find("Trapezoid").Find("Description").GetComponent<TextMesh>().color = new Vector4(0.41960784f, 0.22352941f, 0, 1);
 					
-					m_quadrilateral = Instantiate(m_quadrilateralPrefab) as GameObject;
+					m_quadrilateral = Instantiate(m_quadrilateralPrefab);
 			        m_quadrilateral.name = "Quadrilateral";
 			        m_quadrilateral.transform.position = m_consult.transform.position + new Vector3(0, 0.2f, 0);
 			        m_quadrilateral.transform.SetParent(m_consult.transform);
 			        iTween.ColorTo(m_consult, iTween.Hash("a",1, "time", 0));
 					m_consult.SetActive(false);
 					
-					m_randomQuadrilateral = Instantiate(m_randomQuadrilateralPrefab) as GameObject;
+					m_randomQuadrilateral = Instantiate(m_randomQuadrilateralPrefab);
 			        m_randomQuadrilateral.name = "RandomQuadrilateral";
 			        m_randomQuadrilateral.transform.position = new Vector3(-3, 0, 0);
 					m_randomQuadrilateral.transform.Find(m_randomQuadNum[m_currentTest].ToString()).gameObject.SetActive(true);
