@@ -165,10 +165,10 @@ public class ShapesDotShapesManager : SectionManager {
 		m_currentTestIsCorrect = true;
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_BK.GetComponent<SpriteRenderer> ().sprite;
 
-		m_blue = Instantiate (m_bluePrefab) as GameObject;
+		m_blue = Instantiate (m_bluePrefab);
 		m_blue.transform.position = new Vector3 (0, -6 + m_blue.GetComponent<Renderer> ().bounds.size.y, 0);
 
-		GameObject tempGO = Instantiate (m_BK1) as GameObject;
+		GameObject tempGO = Instantiate (m_BK1);
 		tempGO.transform.position = new Vector3 (0, 5.6f, 0);
 	}
 
@@ -181,14 +181,14 @@ public class ShapesDotShapesManager : SectionManager {
 
 		for (int i = 0; i < m_rectIndex[m_currentTest].Length; i++) {
 			if (m_Num [m_currentTest] == 0) {
-				m_quadrilateral.Add (Instantiate (m_quadrilateralPrefabs [m_rectIndex [m_currentTest] [i]]) as GameObject);
+				m_quadrilateral.Add (Instantiate (m_quadrilateralPrefabs [m_rectIndex [m_currentTest] [i]]));
 				m_quadrilateral [i].transform.position = new Vector3 (-3 + i * 4, m_blue.transform.position.y, 0);
 				m_quadrilateral [i].transform.SetParent (m_parent.transform);
 				foreach (Transform child in m_quadrilateral[i].transform.Find("line")){
 					m_dotArray.Add (child.gameObject);
 				}
 			} else if(m_Num[m_currentTest] == 1){
-				m_triangle.Add (Instantiate (m_trianglePrefabs [m_rectIndex [m_currentTest] [i]]) as GameObject);
+				m_triangle.Add (Instantiate (m_trianglePrefabs [m_rectIndex [m_currentTest] [i]]));
 				m_triangle [i].transform.position = new Vector3 (-3 + i*3, m_blue.transform.position.y, 0);
 				m_triangle [i].transform.SetParent (m_parent.transform);
 				foreach (Transform child in m_triangle[i].transform.Find("line")){
@@ -237,7 +237,7 @@ public class ShapesDotShapesManager : SectionManager {
 		// The go button is created once and kept across tests; NewTest destroys only m_parent, and
 		// the button is not under it.
 		if (!m_go) {
-			m_go = Instantiate (m_goPrefab) as GameObject;
+			m_go = Instantiate (m_goPrefab);
 			m_go.transform.position = new Vector3 (7, -3.5f);
 		}
 		m_go.SetActive (false);
@@ -350,7 +350,7 @@ public class ShapesDotShapesManager : SectionManager {
 				}
 			}
 			m_dot.Add (sender);
-			m_dotLine.Add( Instantiate (m_linesPrefab) as GameObject);
+			m_dotLine.Add( Instantiate (m_linesPrefab));
 			m_dotLine[m_dotLine.Count - 1].transform.SetParent(m_parent.transform);
 			m_dotLine [m_dotLine.Count - 1].name = sender.name;
 			m_dotLine [m_dotLine.Count - 1].transform.position = sender.transform.position;
@@ -556,7 +556,7 @@ public class ShapesDotShapesManager : SectionManager {
 			} else {
 				theEndPos = SetErrorPos (dot);
 			}
-			m_moveLine.Add (Instantiate (m_LinePrefab) as GameObject);
+			m_moveLine.Add (Instantiate (m_LinePrefab));
 			// This reduces to theEndPos.x - LineWidth, so the right end of the guide line lands
 			// above the target point. Example: end x 2 with width 1.5 gives x 0.5.
 			float moveWidth = m_moveLine [m_moveLine.Count - 1].transform.position.x - (m_moveLine [m_moveLine.Count - 1].transform.position.x + LineWidth - theEndPos.x);
