@@ -325,14 +325,14 @@ public class ShapesFindThePairManager : SectionManager
 
 
         //地形
-        m_ELASGround = Instantiate(m_ELASGroundPrefab) as GameObject;
+        m_ELASGround = Instantiate(m_ELASGroundPrefab);
         m_ELASGround.name = "Ground";
         // The ground is raised by half its height from y = -6, so its bottom edge lines up with
         // the bottom of the view area.
         m_ELASGround.transform.position = new Vector3(0, (-StatusBarHeight + m_ELASGround.GetComponent<SpriteRenderer>().bounds.extents.y), 0);
 
         //功能引导
-        m_ELASFunctionGot = Instantiate(m_ELASFunctionGotPrefab) as GameObject;
+        m_ELASFunctionGot = Instantiate(m_ELASFunctionGotPrefab);
         m_ELASFunctionGot.name = "ELASFunctionGot";
         m_ELASFunctionGot.transform.position = Vector3.zero;
     }
@@ -559,7 +559,7 @@ public class ShapesFindThePairManager : SectionManager
     private void InitTarget(int Index)
     {
         //当前目标位置
-        m_ELASTargetObject = Instantiate(m_ELASTargetObjectIst[Index]) as GameObject;
+        m_ELASTargetObject = Instantiate(m_ELASTargetObjectIst[Index]);
         m_ELASTargetObject.name = "CurrentTarget";
         m_ELASTargetObject.transform.position = m_TargetGoalDot.transform.position;
 
@@ -610,7 +610,7 @@ public class ShapesFindThePairManager : SectionManager
     /// </summary>
     private void InitSelectTargetPanel()
     {
-        m_ELASelectTargetPanel = Instantiate(m_ELASelectTargetPanelPrefab) as GameObject;
+        m_ELASelectTargetPanel = Instantiate(m_ELASelectTargetPanelPrefab);
         m_ELASelectTargetPanel.name = "ELASelectTargetPanel";
         m_ELASelectTargetPanel.transform.position = m_PanelGoalDot.transform.position;
     }
@@ -620,7 +620,7 @@ public class ShapesFindThePairManager : SectionManager
     /// </summary>
     private void InitContrastTarget()
     {
-        m_ELASContrastTargetObject = Instantiate(m_ELASContrastTargetObjectIst[m_SelectTargetIndex[m_currentTest][m_ContrastTargetIndex[m_currentTest]]][m_ContrastTargetTypeIndex[m_currentTest]]) as GameObject;
+        m_ELASContrastTargetObject = Instantiate(m_ELASContrastTargetObjectIst[m_SelectTargetIndex[m_currentTest][m_ContrastTargetIndex[m_currentTest]]][m_ContrastTargetTypeIndex[m_currentTest]]);
 
         m_ELASContrastTargetObject.name = "ContrastTarget";
         m_ELASContrastTargetObject.transform.position = m_PanelGoalDot.transform.position;
@@ -641,7 +641,7 @@ public class ShapesFindThePairManager : SectionManager
     private void InitSelectTarget(int TargetNum, GameObject Pos, bool IsSelect)
     {
         //初始化取消按钮
-        m_ELASCancelButton = Instantiate(m_ELASCancelButtonPrefab) as GameObject;
+        m_ELASCancelButton = Instantiate(m_ELASCancelButtonPrefab);
         m_ELASCancelButton.name = "0";
         m_ELASCancelButton.transform.parent = m_SelectTargetGroup.transform;
         // The world position of Pos is assigned as a local position. This only matches because the
@@ -656,12 +656,12 @@ public class ShapesFindThePairManager : SectionManager
         {
             if (m_CurrentType[m_currentTest] == 0)
             {
-                m_SelectTarget = Instantiate(m_ELASSideButtonPrefab) as GameObject;
+                m_SelectTarget = Instantiate(m_ELASSideButtonPrefab);
             }
             else
                 if (m_CurrentType[m_currentTest] == 1)
                 {
-                    m_SelectTarget = Instantiate(m_ELASAngleButtonPrefab) as GameObject;
+                    m_SelectTarget = Instantiate(m_ELASAngleButtonPrefab);
                 }
 
             m_SelectTarget.name = (i + 1).ToString();
@@ -711,7 +711,7 @@ public class ShapesFindThePairManager : SectionManager
     {
         for (int i = 0; i < Num; i++)
         {
-            m_AngleTarget = Instantiate(m_ELASAngleIst[Index]) as GameObject;
+            m_AngleTarget = Instantiate(m_ELASAngleIst[Index]);
 
             m_AngleTarget.name = "AngleTarget";
             // Each piece needs a "Target" child. One corner sprite is added per piece, chosen by
@@ -730,7 +730,7 @@ public class ShapesFindThePairManager : SectionManager
         //实例化目标选择按钮
         for (int i = 0; i < TempTargetNum; i++)
         {
-            m_ELASTargetButton = Instantiate(m_ELASTargetButtonPrefab) as GameObject;
+            m_ELASTargetButton = Instantiate(m_ELASTargetButtonPrefab);
             InitTarget(m_SelectTargetIndex[m_currentTest][i]);
             m_ELASTargetObject.transform.parent = m_ELASTargetButton.transform.Find("Target");
             m_ELASTargetObject.transform.localPosition=Vector3.zero;
@@ -756,7 +756,7 @@ public class ShapesFindThePairManager : SectionManager
     private void InitNumberPanel()
     {
         //实例化数字面板
-        m_ELASNumberPanel = Instantiate(m_ELASNumberPanelPrefab) as GameObject;
+        m_ELASNumberPanel = Instantiate(m_ELASNumberPanelPrefab);
         m_ELASNumberPanel.transform.position = m_NumberPanelGoalDot.transform.position;
 
         //储存储存对象
@@ -769,7 +769,7 @@ public class ShapesFindThePairManager : SectionManager
     /// </summary>
     private void InitTopPanel()
     {
-        m_TopPanelTarget = Instantiate(m_TopPanelTargetPrefab) as GameObject;
+        m_TopPanelTarget = Instantiate(m_TopPanelTargetPrefab);
         m_TopPanelTarget.name = "TopPanelTarget";
         m_TopPanelTarget.transform.position = m_TopPanelGoalDot.transform.position;
         m_TopPanelTarget.transform.Find("Panel").GetComponent<SpriteRenderer>().color = new Color32(248, 194, 100, 255);
