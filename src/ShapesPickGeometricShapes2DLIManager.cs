@@ -265,10 +265,10 @@ public class ShapesPickGeometricShapes2DLIManager : SectionManager
         {
             m_m_ELASNumberButtonTextIst.Add(m_ELASNumberButtonTextPackagePrefab.transform.GetChild(i).gameObject);
         }
-        m_ELASGround = GameObject.Instantiate(m_ELASGroundPrefab) as GameObject;
+        m_ELASGround = GameObject.Instantiate(m_ELASGroundPrefab);
         m_ELASGround.name = "Ground";
         m_ELASGround.transform.position = new Vector3(0f, -HeightBottom + m_ELASGround.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
-        m_ELASFunctionGot = GameObject.Instantiate(m_ELASFunctionGotPrefab) as GameObject;
+        m_ELASFunctionGot = GameObject.Instantiate(m_ELASFunctionGotPrefab);
         m_ELASFunctionGot.name = "ELASFunctionGot";
         m_ELASFunctionGot.transform.position = Vector3.zero;
     }
@@ -420,7 +420,7 @@ public class ShapesPickGeometricShapes2DLIManager : SectionManager
 
     void InitTarget(int Index, bool IsRotation)
     {
-        m_ELASTargetObject = GameObject.Instantiate(m_ELASTargetObjectIst[Index]) as GameObject;
+        m_ELASTargetObject = GameObject.Instantiate(m_ELASTargetObjectIst[Index]);
         m_ELASTargetObject.name = "CurrentTarget";
         m_ELASTargetObject.transform.position = m_TargetGoalDot.transform.position;
         if (IsRotation)
@@ -466,7 +466,7 @@ public class ShapesPickGeometricShapes2DLIManager : SectionManager
 
     void InitSelectTargetPanel()
     {
-        m_ELASelectTargetPanel = GameObject.Instantiate(m_ELASelectTargetPanelPrefab) as GameObject;
+        m_ELASelectTargetPanel = GameObject.Instantiate(m_ELASelectTargetPanelPrefab);
         m_ELASelectTargetPanel.name = "ELASelectTargetPanel";
         m_ELASelectTargetPanel.transform.position = m_PanelGoalDot.transform.position;
     }
@@ -478,7 +478,7 @@ public class ShapesPickGeometricShapes2DLIManager : SectionManager
     /// </summary>
     void InitSelectTarget(int TargetNum, GameObject Pos,bool IsSelect)
     {
-        m_ELASCancelButton = GameObject.Instantiate(m_ELASCancelButtonPrefab) as GameObject;
+        m_ELASCancelButton = GameObject.Instantiate(m_ELASCancelButtonPrefab);
         m_ELASCancelButton.name = "0";
         m_ELASCancelButton.transform.parent = m_SelectTargetGroup.transform;
         m_ELASCancelButton.transform.localPosition = Pos.transform.position;
@@ -486,9 +486,9 @@ public class ShapesPickGeometricShapes2DLIManager : SectionManager
         for (int i = 0; i < TargetNum; i++)
         {
             if (m_CurrentType[m_currentTest] == (int)ShapeEnum.type.Side)
-                m_SelectTarget = GameObject.Instantiate(m_ELASSideButtonPrefab) as GameObject;
+                m_SelectTarget = GameObject.Instantiate(m_ELASSideButtonPrefab);
             else if (m_CurrentType[m_currentTest] == (int)ShapeEnum.type.Angle)
-                m_SelectTarget = GameObject.Instantiate(m_ELASAngleButtonPrefab) as GameObject;
+                m_SelectTarget = GameObject.Instantiate(m_ELASAngleButtonPrefab);
             m_SelectTarget.name = (i + 1).ToString();
             m_SelectTarget.transform.parent = m_SelectTargetGroup.transform;
             m_SelectTarget.transform.localPosition = new Vector3(Pos.transform.position.x + 1.0f, Pos.transform.position.y, Pos.transform.position.z);
@@ -525,7 +525,7 @@ public class ShapesPickGeometricShapes2DLIManager : SectionManager
     {
         for (int i = 0; i < Num; i++)
         {
-            m_AngleTarget = GameObject.Instantiate(m_ELASAngleIst[Index]) as GameObject;
+            m_AngleTarget = GameObject.Instantiate(m_ELASAngleIst[Index]);
             m_AngleTarget.name = "AngleTarget";
             m_AngleTarget.transform.parent = Parent[i].transform.Find("Target").transform;
             m_AngleTarget.transform.localPosition = Vector3.zero;
@@ -541,7 +541,7 @@ public class ShapesPickGeometricShapes2DLIManager : SectionManager
     {
         for (int i = 0; i < 3; i++)
         {
-            m_ELASTargetButton = GameObject.Instantiate(m_ELASTargetButtonPrefab) as GameObject;
+            m_ELASTargetButton = GameObject.Instantiate(m_ELASTargetButtonPrefab);
             InitTarget(m_TargetIndex[m_currentTest][i], false);
             m_ELASTargetObject.transform.parent = m_ELASTargetButton.transform.Find("Target");
             m_ELASTargetObject.transform.localPosition = Vector3.zero;
@@ -560,14 +560,14 @@ public class ShapesPickGeometricShapes2DLIManager : SectionManager
 
     void InitButtonText(int Index)
     {
-        m_TargetText = GameObject.Instantiate(m_m_ELASNumberButtonTextIst[Index]) as GameObject;
+        m_TargetText = GameObject.Instantiate(m_m_ELASNumberButtonTextIst[Index]);
         m_TargetText.name = "TargetText";
         m_TargetText.transform.position = m_TargetGoalDot.transform.position;
     }
 
     void InitNumberPanel()
     {
-        m_ELASNumberPanel = GameObject.Instantiate(m_ELASNumberPanelPrefab) as GameObject;
+        m_ELASNumberPanel = GameObject.Instantiate(m_ELASNumberPanelPrefab);
         m_ELASNumberPanel.transform.position = m_NumberPanelGoalDot.transform.position;
         m_ELASNumberPanelText = m_ELASNumberPanel.transform.Find("Text").gameObject;
     }
