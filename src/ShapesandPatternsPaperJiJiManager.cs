@@ -141,10 +141,10 @@ public class ShapesandPatternsPaperJiJiManager : SectionManager
 		//背景
 		if (!m_bg)
 		{
-			m_bg = Instantiate (m_BGPrefab) as GameObject;
+			m_bg = Instantiate (m_BGPrefab);
 			m_bg.transform.position = new Vector3 (-3f, 3.75f-3.3f);
 
-			m_BKLine = Instantiate (m_BKLinePrefab) as GameObject;
+			m_BKLine = Instantiate (m_BKLinePrefab);
 			m_BKLine.transform.position = new Vector3 (-7.56f, 3.75f-3.28f);
 		}
 
@@ -153,7 +153,7 @@ public class ShapesandPatternsPaperJiJiManager : SectionManager
 		m_clickH = -1;
 		m_clickW = -1;
 		//行列提示条
-		m_line = Instantiate(m_linePrefab) as GameObject;
+		m_line = Instantiate(m_linePrefab);
 		m_line.transform.position = new Vector3 (5.3f, 4f);
 		m_line.transform.SetParent(m_parent.transform);
 		m_tipRect = m_line.transform.Find("rect").gameObject;
@@ -163,14 +163,14 @@ public class ShapesandPatternsPaperJiJiManager : SectionManager
 		int maxLength = m_Num[m_currentTest]>=m_Num1[m_currentTest] ? m_Num[m_currentTest] : m_Num1[m_currentTest];
 		for(int i=0;i<m_Num[m_currentTest];i++)
 		{
-			m_tipUp.Add( Instantiate (m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][i].ToString()).gameObject ) as GameObject );
+			m_tipUp.Add( Instantiate (m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][i].ToString()).gameObject ) );
 			m_tipUp[i].transform.position = new Vector3(m_tipRect.transform.position.x-(maxLength-1)*0.18f+i*0.36f,m_tipRect.transform.position.y);
 			m_tipUp[i].transform.Find ("U").gameObject.SetActive (true);
 			m_tipUp [i].transform.SetParent (m_tipRect.transform);
 		}
 		for(int i=0;i<m_Num1[m_currentTest];i++)
 		{
-			m_tipDown.Add( Instantiate (m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][i].ToString()).gameObject ) as GameObject );
+			m_tipDown.Add( Instantiate (m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][i].ToString()).gameObject ) );
 			m_tipDown[i].transform.position = new Vector3(m_tipRect.transform.position.x-(maxLength-1)*0.18f+i*0.36f,m_tipRect.transform.position.y);
 			m_tipDown[i].transform.Find ("D").gameObject.SetActive (true);
 			m_tipDown [i].transform.SetParent (m_tipRect.transform);
@@ -183,7 +183,7 @@ public class ShapesandPatternsPaperJiJiManager : SectionManager
 			{
 				for(int i=0;i<4;i++)
 				{
-					m_rect.Add(Instantiate(m_rectPrefab) as GameObject);
+					m_rect.Add(Instantiate(m_rectPrefab));
 					m_rect[m_rect.Count-1].transform.position = new Vector3(-5.7f+i*1.89f,-2.15f+j*1.89f);
 					// A cell is named row digit then column digit, e.g. "21" for row 2, column 1.
 					// MouseEnter and MouseDown split the name with %10 and /10. On the 5x5 grid
@@ -208,7 +208,7 @@ public class ShapesandPatternsPaperJiJiManager : SectionManager
 						// make up the target.
 						for(int n=0;n<(i+1);n++)
 						{
-							GameObject tips = Instantiate (m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][n].ToString()).gameObject) as GameObject;
+							GameObject tips = Instantiate (m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][n].ToString()).gameObject);
 							tips.name = "down";
 
 							tips.transform.Find ("D").gameObject.SetActive (true);
@@ -220,7 +220,7 @@ public class ShapesandPatternsPaperJiJiManager : SectionManager
 						//列按键
 						if (m_currentLevel % 2 == 0)
 						{
-							m_buttonDown.Add( Instantiate(m_buttonPrefab) as GameObject ); 
+							m_buttonDown.Add( Instantiate(m_buttonPrefab) ); 
 							m_buttonDown[m_buttonDown.Count-1].AddComponent<BoxCollider2D>().size = new Vector2(1f,1.89f);
 							m_buttonDown[m_buttonDown.Count-1].GetComponent<BoxCollider2D>().offset = new Vector2(0.3f,0f);
 							m_buttonDown[m_buttonDown.Count-1].AddComponent<OnMouseAction>();
@@ -240,7 +240,7 @@ public class ShapesandPatternsPaperJiJiManager : SectionManager
 						//行按键
 						if (m_currentLevel % 2 == 0)
 						{
-							m_buttonUp.Add( Instantiate(m_buttonPrefab) as GameObject ); 
+							m_buttonUp.Add( Instantiate(m_buttonPrefab) ); 
 							m_buttonUp[m_buttonUp.Count-1].AddComponent<BoxCollider2D>().size = new Vector2(1f,1.89f);
 							m_buttonUp[m_buttonUp.Count-1].GetComponent<BoxCollider2D>().offset = new Vector2(0.3f,0f);
 							m_buttonUp[m_buttonUp.Count-1].AddComponent<OnMouseAction>();
@@ -255,7 +255,7 @@ public class ShapesandPatternsPaperJiJiManager : SectionManager
 						for(int m=0;m<(j+1);m++)
 						{
 
-							GameObject tips = Instantiate (m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][m].ToString()).gameObject) as GameObject;
+							GameObject tips = Instantiate (m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][m].ToString()).gameObject);
 							tips.name = "up";
 							tips.transform.Find ("U").gameObject.SetActive (true);
 							tips.transform.SetParent (m_rect [m_rect.Count-1].transform);
@@ -272,7 +272,7 @@ public class ShapesandPatternsPaperJiJiManager : SectionManager
 			{
 				for(int i=0;i<5;i++)
 				{
-					m_rect.Add(Instantiate(m_rectPrefab) as GameObject);
+					m_rect.Add(Instantiate(m_rectPrefab));
 					// The 5x5 grid is scaled to 0.8, so every spacing below is multiplied by 0.8
 					// to keep tiles in proportion.
 					m_rect[m_rect.Count-1].transform.localScale = new Vector3(0.8f,0.8f);
@@ -291,7 +291,7 @@ public class ShapesandPatternsPaperJiJiManager : SectionManager
 					{
 						for(int n=0;n<(i+1);n++)
 						{
-							GameObject tips = Instantiate (m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][n].ToString()).gameObject) as GameObject;
+							GameObject tips = Instantiate (m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][n].ToString()).gameObject);
 							tips.name = "down";
 
 							tips.transform.Find ("D").gameObject.SetActive (true);
@@ -302,7 +302,7 @@ public class ShapesandPatternsPaperJiJiManager : SectionManager
 						//列按键
 						if (m_currentLevel % 2 == 0)
 						{
-							m_buttonDown.Add( Instantiate(m_buttonPrefab) as GameObject ); 
+							m_buttonDown.Add( Instantiate(m_buttonPrefab) ); 
 							m_buttonDown[m_buttonDown.Count-1].AddComponent<BoxCollider2D>().size = new Vector2(1f,1.89f);
 							m_buttonDown[m_buttonDown.Count-1].GetComponent<BoxCollider2D>().offset = new Vector2(0.3f,0f);
 							m_buttonDown[m_buttonDown.Count-1].AddComponent<OnMouseAction>();
@@ -320,7 +320,7 @@ public class ShapesandPatternsPaperJiJiManager : SectionManager
 						//行按键
 						if (m_currentLevel % 2 == 0)
 						{
-							m_buttonUp.Add( Instantiate(m_buttonPrefab) as GameObject ); 
+							m_buttonUp.Add( Instantiate(m_buttonPrefab) ); 
 							m_buttonUp[m_buttonUp.Count-1].AddComponent<BoxCollider2D>().size = new Vector2(1f,1.89f);
 							m_buttonUp[m_buttonUp.Count-1].GetComponent<BoxCollider2D>().offset = new Vector2(0.3f,0f);
 							m_buttonUp[m_buttonUp.Count-1].AddComponent<OnMouseAction>();
@@ -332,7 +332,7 @@ public class ShapesandPatternsPaperJiJiManager : SectionManager
 
 						for(int m=0;m<(j+1);m++)
 						{
-							GameObject tips = Instantiate (m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][m].ToString()).gameObject) as GameObject;
+							GameObject tips = Instantiate (m_TipsPrefab.transform.Find(m_tipsNum[m_currentTest][m].ToString()).gameObject);
 							tips.name = "up";
 							tips.transform.Find ("U").gameObject.SetActive (true);
 							tips.transform.SetParent (m_rect [m_rect.Count-1].transform);
