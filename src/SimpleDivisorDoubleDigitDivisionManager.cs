@@ -111,7 +111,7 @@ public class SimpleDivisorDoubleDigitDivisionManager : SectionManager {
 		p_player.transform.position = new Vector3(p_player.transform.position.x, -3.8f, 0.0f); 
 
 		// Instantiate all the prefabs and set them on screen. 
-		m_bg = Instantiate(m_bgPrefab) as GameObject; 
+		m_bg = Instantiate(m_bgPrefab); 
 		m_bg.name = "Bg"; 
 
 		// The Num and Move labels both show the same numbers. Only Move is animated into the
@@ -129,7 +129,7 @@ public class SimpleDivisorDoubleDigitDivisionManager : SectionManager {
 		// Two rows of ten boxes are enough for level 1 answers of up to 20. The second row sits 2
 		// units below the first.
 		for(int i = 0; i < 20; ++i) {
-			m_box = Instantiate(m_boxPrefab) as GameObject; 
+			m_box = Instantiate(m_boxPrefab); 
 			m_box.name = "Box" + i; 
 			m_box.transform.position = new Vector3((i % 10) * (boxWidth + 0.2f), 1.3f - (i/10) * 2, 0.0f); 
 			m_box.transform.Find("Num").GetComponent<TextMesh>().text = "" + (m_divisorNum[m_currentTest]); 
@@ -158,7 +158,7 @@ public class SimpleDivisorDoubleDigitDivisionManager : SectionManager {
 		// so the parent moves left by half that distance.
 		m_parent.transform.position = new Vector3(-9 * (boxWidth + 0.2f) * 0.5f, 0.4f, 0.0f); 
 		
-		m_expression = Instantiate(m_expressionPrefab) as GameObject; 
+		m_expression = Instantiate(m_expressionPrefab); 
 		m_expression.name = "Expression"; 
 	}
 
