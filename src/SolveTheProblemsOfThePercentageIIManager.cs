@@ -224,7 +224,7 @@ public class SolveTheProblemsOfThePercentageIIManager : SectionManager
         }
         helpTextGo.transform.Find("Blue").GetComponent<TextMesh>().text = helpTextGo.transform.Find("Blue").GetComponent<TextMesh>().text.Split('\n')[0];
 
-        correctGo = Instantiate(helpTextGo) as GameObject;
+        correctGo = Instantiate(helpTextGo);
         correctGo.transform.parent = parentGo.transform;
         correctGo.SetActive(false);
 
