@@ -114,7 +114,7 @@ public class SortSortingBatteriesManager : SectionManager
 		}
 		m_currentTestIsCorrect = true;
 		GameObject.Find ("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-		GameObject g = Instantiate (m_BK1) as GameObject;
+		GameObject g = Instantiate (m_BK1);
 		g.transform.position = new Vector3 (0,5.6f,0);
 		
 	}
@@ -137,7 +137,7 @@ public class SortSortingBatteriesManager : SectionManager
 		{
 			string j = (m_Num[m_currentTest][i]/10).ToString();
 			string j1 = (m_Num[m_currentTest][i]%10).ToString();
-			m_HeZi.Add (Instantiate(m_HeziPrefab) as GameObject);
+			m_HeZi.Add (Instantiate(m_HeziPrefab));
 			// The box and its cards share the number as their name, and MoveObj matches a drop on
 			// that name.
 			m_HeZi[i].name = m_Num[m_currentTest][i].ToString();
@@ -156,7 +156,7 @@ public class SortSortingBatteriesManager : SectionManager
 			m_HeZi[i].transform.Find ("SC").GetComponent<SpriteRenderer>().sprite = m_SCPrefab.transform.Find (j).Find (j1).GetComponent<SpriteRenderer>().sprite;
 			for(int k=0;k<m_Num1[m_currentTest][i];k++)
 			{
-				gg = Instantiate (m_SCPrefab.transform.Find (j).Find (j1).gameObject) as GameObject;
+				gg = Instantiate (m_SCPrefab.transform.Find (j).Find (j1).gameObject);
 				gg.name = m_Num[m_currentTest][i].ToString();
 				gg.AddComponent<OnMouseAction>();
 				gg.transform.localScale = new Vector3(0.6f,0.6f);
