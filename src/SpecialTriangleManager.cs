@@ -218,7 +218,7 @@ public class SpecialTriangleManager : SectionManager {
         m_obj = null;
 
         //question
-        questionGo = GameObject.Instantiate(Section_Prefab.transform.Find("Question").gameObject) as GameObject;
+        questionGo = GameObject.Instantiate(Section_Prefab.transform.Find("Question").gameObject);
         questionGo.transform.parent = parentGo.transform;
         questionGo.transform.position = new Vector3(-1.71f, 4.36f, 0);
         if (m_currentLevel == 0)
@@ -228,7 +228,7 @@ public class SpecialTriangleManager : SectionManager {
         else
             questionGo.transform.Find("Text").GetComponent<TextMesh>().text = "找出等边三角形";
         //down
-        downDownGo = GameObject.Instantiate(Section_Prefab.transform.Find("Down").gameObject) as GameObject;
+        downDownGo = GameObject.Instantiate(Section_Prefab.transform.Find("Down").gameObject);
         downDownGo.transform.parent = parentGo.transform;
         downDownGo.transform.position = Vector3.zero;
         selectButtonGo = new GameObject("SelectButton");
@@ -244,14 +244,14 @@ public class SpecialTriangleManager : SectionManager {
             Debug.Log(typeArr[i] + " || " + i);
 
 
-            GameObject go1 = GameObject.Instantiate(Section_Prefab.transform.Find("Button").gameObject) as GameObject;
+            GameObject go1 = GameObject.Instantiate(Section_Prefab.transform.Find("Button").gameObject);
             go1.name = i.ToString();
             go1.transform.parent = selectButtonGo.transform;
             // The centre of button i is at the left edge, plus (i+1) gaps, plus (i+0.5) button
             // widths.
             go1.transform.position = new Vector3(-8+(i + 1) * between + (0.5f+i)* go1.GetComponent<Renderer>().bounds.size.x, downDownGo.transform.Find("SelectBg").position.y,0);
 
-            GameObject sortGo = GameObject.Instantiate(Section_Prefab.transform.Find("Sort/"+(i+1)).gameObject) as GameObject;
+            GameObject sortGo = GameObject.Instantiate(Section_Prefab.transform.Find("Sort/"+(i+1)).gameObject);
             sortGo.name = "Sort";
             sortGo.transform.parent = go1.transform;
             sortGo.transform.localPosition = Vector3.zero;
@@ -272,7 +272,7 @@ public class SpecialTriangleManager : SectionManager {
     /// apex was placed.
     /// </summary>
     private void CreateTriangleLineOfName(GameObject p_go,triangleType currentType) {
-        GameObject textLeftGo = GameObject.Instantiate(questionGo.transform.Find("Text").gameObject) as GameObject;
+        GameObject textLeftGo = GameObject.Instantiate(questionGo.transform.Find("Text").gameObject);
         textLeftGo.GetComponent<TextMesh>().text = "a";
         textLeftGo.name = "Text_Left";
         textLeftGo.transform.parent = p_go.transform;
@@ -280,13 +280,13 @@ public class SpecialTriangleManager : SectionManager {
         // change.
         textLeftGo.transform.position =new Vector3(p_go.transform.Find("Left").position.x -0.5f , p_go.transform.Find("Left").position.y);
 
-        GameObject textDownGo = GameObject.Instantiate(questionGo.transform.Find("Text").gameObject) as GameObject;
+        GameObject textDownGo = GameObject.Instantiate(questionGo.transform.Find("Text").gameObject);
         textDownGo.GetComponent<TextMesh>().text = "b";
         textDownGo.name = "Text_Down";
         textDownGo.transform.parent = p_go.transform;
         textDownGo.transform.position = new Vector3(p_go.transform.Find("Down").position.x, p_go.transform.Find("Down").position.y - 0.3f);
         
-        GameObject textRightGo = GameObject.Instantiate(questionGo.transform.Find("Text").gameObject) as GameObject;
+        GameObject textRightGo = GameObject.Instantiate(questionGo.transform.Find("Text").gameObject);
         textRightGo.GetComponent<TextMesh>().text = "c";
         textRightGo.name = "Text_Right";
         textRightGo.transform.parent = p_go.transform;
@@ -301,12 +301,12 @@ public class SpecialTriangleManager : SectionManager {
             textLeftGo.GetComponent<TextMesh>().text = "a";
             textDownGo.GetComponent<TextMesh>().text = "a";
             textRightGo.GetComponent<TextMesh>().text = "b";
-            GameObject rightAngleGo = GameObject.Instantiate(Section_Prefab.transform.Find("RightAngle").gameObject) as GameObject;
+            GameObject rightAngleGo = GameObject.Instantiate(Section_Prefab.transform.Find("RightAngle").gameObject);
             rightAngleGo.transform.parent = p_go.transform;
             rightAngleGo.transform.position = new Vector3(p_go.transform.Find("Down").position.x -p_go.transform.Find("Down").GetComponent<Renderer>().bounds.size.x/2,p_go.transform.Find("Down").position.y);
         }
         else if (currentType == triangleType.直角三角形) {
-            GameObject rightAngleGo = GameObject.Instantiate(Section_Prefab.transform.Find("RightAngle").gameObject) as GameObject;
+            GameObject rightAngleGo = GameObject.Instantiate(Section_Prefab.transform.Find("RightAngle").gameObject);
             rightAngleGo.transform.parent = p_go.transform;
             rightAngleGo.transform.position = new Vector3(p_go.transform.Find("Down").position.x - p_go.transform.Find("Down").GetComponent<Renderer>().bounds.size.x / 2, p_go.transform.Find("Down").position.y);
         }
@@ -325,7 +325,7 @@ public class SpecialTriangleManager : SectionManager {
     /// </summary>
     private GameObject CreateTriangleGo(float scale_x, Vector3 up_point,Vector3 o_Pos) {
 
-        GameObject downGo = GameObject.Instantiate(Section_Prefab.transform.Find("Line").gameObject) as GameObject;
+        GameObject downGo = GameObject.Instantiate(Section_Prefab.transform.Find("Line").gameObject);
         downGo.name = "Down";
         downGo.transform.localScale = new Vector3(scale_x, downGo.transform.localScale.y);
         downGo.transform.position = o_Pos;
@@ -341,7 +341,7 @@ public class SpecialTriangleManager : SectionManager {
 
 
 
-        GameObject leftGo = GameObject.Instantiate(Section_Prefab.transform.Find("Line").gameObject) as GameObject;
+        GameObject leftGo = GameObject.Instantiate(Section_Prefab.transform.Find("Line").gameObject);
         leftGo.name = "Left";
         leftGo.transform.localScale = new Vector3((Vector3.Distance(up_point,left_point))/leftGo.GetComponent<Renderer>().bounds.size.x, leftGo.transform.localScale.y);
 
@@ -366,7 +366,7 @@ public class SpecialTriangleManager : SectionManager {
         Destroy(leftPivotGo);
 
 
-        GameObject rightGo = GameObject.Instantiate(Section_Prefab.transform.Find("Line").gameObject) as GameObject;
+        GameObject rightGo = GameObject.Instantiate(Section_Prefab.transform.Find("Line").gameObject);
         rightGo.name = "Right";
         rightGo.transform.localScale = new Vector3(Vector3.Distance(up_point, right_point) / rightGo.GetComponent<Renderer>().bounds.size.x, rightGo.transform.localScale.y);
         GameObject rightPivotGo = new GameObject("need");
@@ -456,7 +456,7 @@ public class SpecialTriangleManager : SectionManager {
         iTween.MoveTo(sender.transform.Find("Sort").gameObject, iTween.Hash("position", questionGo.transform.Find("Answer").position, "time", 0.8f, "easeType", "Linear"));
         iTween.MoveTo(sender.transform.Find("Triangle").gameObject, iTween.Hash("x", -4, "y", 0,"time",0.8f, "easeType", "Linear"));
         yield return new WaitForSeconds(1);
-        GameObject rulerGo = GameObject.Instantiate(Section_Prefab.transform.Find("Ruler").gameObject) as GameObject;
+        GameObject rulerGo = GameObject.Instantiate(Section_Prefab.transform.Find("Ruler").gameObject);
         rulerGo.transform.parent = parentGo.transform;
         rulerGo.transform.position = new Vector3(4, -0.3f);
         string[] nameArr = {"Left","Down","Right" };
@@ -466,12 +466,12 @@ public class SpecialTriangleManager : SectionManager {
         List<GameObject> lineList = new List<GameObject>();
         List<GameObject> textList = new List<GameObject>();
         for (int i = 0; i < 3; i++) {
-            GameObject go = GameObject.Instantiate(triangleGo.transform.Find(nameArr[i]).gameObject) as GameObject;
+            GameObject go = GameObject.Instantiate(triangleGo.transform.Find(nameArr[i]).gameObject);
             go.transform.position = triangleGo.transform.Find(nameArr[i]).position;
             go.transform.parent = parentGo.transform;
             lineList.Add(go);
             triangleGo.transform.Find(nameArr[i]).GetComponent<SpriteRenderer>().color = new Vector4(173.0f / 255, 185.0f / 255, 251.0f / 255, 0.5f);
-            GameObject go1 = GameObject.Instantiate(triangleGo.transform.Find(("Text_" + nameArr[i])).gameObject) as GameObject;
+            GameObject go1 = GameObject.Instantiate(triangleGo.transform.Find(("Text_" + nameArr[i])).gameObject);
             go1.transform.position = triangleGo.transform.Find(("Text_" + nameArr[i])).position;
             go1.transform.parent = parentGo.transform;
             triangleGo.transform.Find(("Text_" + nameArr[i])).GetComponent<TextMesh>().color = new Vector4(0, 0, 0, 0.5f);
@@ -495,7 +495,7 @@ public class SpecialTriangleManager : SectionManager {
             
         }
 
-        GameObject fullLine = GameObject.Instantiate(Section_Prefab.transform.Find("FullLine").gameObject) as GameObject;
+        GameObject fullLine = GameObject.Instantiate(Section_Prefab.transform.Find("FullLine").gameObject);
         fullLine.transform.parent = parentGo.transform;
         fullLine.GetComponent<SpriteRenderer>().color = new Vector4(96.0f / 255, 175.0f / 255, 255.0f / 255, 1.0f);
         fullLine.transform.position = new Vector3(leftGo.transform.position.x + leftGo.GetComponent<Renderer>().bounds.size.x / 2 + fullLine.GetComponent<Renderer>().bounds.size.x / 2,fullLine.transform.position.y);
@@ -514,7 +514,7 @@ public class SpecialTriangleManager : SectionManager {
             }
             else {
                 yield return new WaitForSeconds(0.3f);
-                GameObject angleAppliance = GameObject.Instantiate(Section_Prefab.transform.Find("AngleAppliance").gameObject) as GameObject;
+                GameObject angleAppliance = GameObject.Instantiate(Section_Prefab.transform.Find("AngleAppliance").gameObject);
                 angleAppliance.transform.parent = parentGo.transform;
                 angleAppliance.transform.position =new Vector3(triangleGo.transform.Find("Down").position.x - triangleGo.transform.Find("Down").GetComponent<Renderer>().bounds.size.x / 2, triangleGo.transform.Find("Down").position.y +angleAppliance.GetComponent<Renderer>().bounds.size.y / 2 -0.14f);
                 
