@@ -100,7 +100,7 @@ public class SubitizingFingerPatternsManager : SectionManager {
         }
     }
     protected override void BuildSectionUI() {
-        m_bgForMenu = Instantiate(m_bgForMenuPrefab) as GameObject;
+        m_bgForMenu = Instantiate(m_bgForMenuPrefab);
         GameObject.Find("Background").transform.GetComponent<SpriteRenderer>().sprite = m_BGPrefab;
 
         GameObject LeftCover = new GameObject("LeftCover");
@@ -116,16 +116,16 @@ public class SubitizingFingerPatternsManager : SectionManager {
 
         // The hint arrow is created far off screen at (100, 100). Moving it back there is how it
         // is hidden after the hint is used.
-        m_down = Instantiate(m_downPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_down = Instantiate(m_downPrefabs, new Vector2(100, 100), Quaternion.identity);
 
-        m_greenGround = Instantiate(m_greenGroundPrefab) as GameObject;
+        m_greenGround = Instantiate(m_greenGroundPrefab);
         m_greenGround.name = "GreenGround";
 
         p_player.transform.position = new Vector3(-7f, -3.2f, 0f);
 
         m_parent = new GameObject("Parent");
         for (int k = 1; k < 6; k++) {
-            m_finger = Instantiate(m_fingerPrefab) as GameObject;
+            m_finger = Instantiate(m_fingerPrefab);
             m_finger.name = k.ToString();
             // The fingers are spaced 2.5 units apart, so finger 1 sits at the prefab x and finger
             // 5 sits 10 units to its right, all lowered by 1.8.
@@ -155,15 +155,15 @@ public class SubitizingFingerPatternsManager : SectionManager {
         // of the fifth finger's picture, minus half the first picture's width.
         m_parent.transform.position = new Vector3(m_parent.transform.position.x - (m_showFingerList[m_fingerList.Count - 1].transform.position.x + m_showFingerList[m_fingerList.Count - 1].GetComponent<Renderer>().bounds.size.x * .5f - m_showFingerList[0].GetComponent<Renderer>().bounds.size.x * .5f) * .5f, m_parent.transform.position.y, 0f);
 
-        m_blueFinger = Instantiate(m_blueFingerPrefab) as GameObject;
+        m_blueFinger = Instantiate(m_blueFingerPrefab);
         m_blueFinger.name = "bluefinger";
         m_blueFinger.transform.Find(m_blueFingerNum[m_currentTest].ToString()).Find(m_randomNumForBlue[m_currentTest].ToString()).gameObject.SetActive(true);
         m_blueFinger.transform.position = new Vector3(m_blueFinger.transform.position.x, m_blueFinger.transform.position.y + 2f, 0f);
 
         if (m_currentLevel == 0) {
-            m_cloud = Instantiate(m_cloudPrefab) as GameObject;
+            m_cloud = Instantiate(m_cloudPrefab);
         } else {
-            m_cloud = Instantiate(m_cloud1Prefab) as GameObject;
+            m_cloud = Instantiate(m_cloud1Prefab);
         }
         m_cloud.name = "Cloud";
         m_cloud.transform.position = new Vector3(m_blueFinger.transform.position.x, m_blueFinger.transform.position.y, 0f);
