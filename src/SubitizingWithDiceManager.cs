@@ -179,7 +179,7 @@ public class SubitizingWithDiceManager:SectionManager
     {
         ChangeiOSConfirmButton(false);
 
-        m_bgForMenu = Instantiate(m_bgForMenuPrefab) as GameObject;
+        m_bgForMenu = Instantiate(m_bgForMenuPrefab);
 
         GameObject.Find("Background").transform.GetComponent<SpriteRenderer>().sprite = m_BGPrefab;
 
@@ -195,7 +195,7 @@ public class SubitizingWithDiceManager:SectionManager
         rightCover.transform.localScale = new Vector3(-1, 1, 1);
 
         //GreenGround
-        m_greenGround = Instantiate(m_greenGroundPrefab) as GameObject;
+        m_greenGround = Instantiate(m_greenGroundPrefab);
         m_greenGround.name = "GreenGround";
         p_player.transform.position = new Vector3(-7.0f, (-4.6f) + 1.4f, 0);
 
@@ -226,7 +226,7 @@ public class SubitizingWithDiceManager:SectionManager
         }
 
         //Dice
-        m_dice = Instantiate(m_dicePrefab) as GameObject;
+        m_dice = Instantiate(m_dicePrefab);
         m_dice.name = "Dice";
 
         // Every die starts fully transparent and is faded in later; colliders and mouse handlers
@@ -250,7 +250,7 @@ public class SubitizingWithDiceManager:SectionManager
             m_dice.transform.position.y - 1.8f, 0);
 
         //Birds
-        m_birds = Instantiate(m_birdsPrefab) as GameObject;
+        m_birds = Instantiate(m_birdsPrefab);
         m_birds.name = "bluefinger";
 
         // Only the chosen layout under the chosen count is switched on; every other layout in the
@@ -279,7 +279,7 @@ public class SubitizingWithDiceManager:SectionManager
         //GreenCloud
         if (m_currentLevel > 1)
         {
-            m_cloud = Instantiate(m_cloud1Prefab) as GameObject;
+            m_cloud = Instantiate(m_cloud1Prefab);
             m_cloud.name = "Cloud";
             m_cloud.transform.position = new Vector3(m_cloud.transform.position.x, m_cloud.transform.position.y + 2.3f, 0);
         }
