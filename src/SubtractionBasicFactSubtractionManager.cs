@@ -462,7 +462,7 @@ public class SubtractionBasicFactSubtractionManager: SectionManager
             // leaves the type at the array default 0, which is subtraction.
             if (m_currentLevel == 0 || m_currentLevel == 1 || m_currentLevel == 2)
             {
-                m_CurrentArithmeticsType[CuteMinPrit] = (int)0;
+                m_CurrentArithmeticsType[CuteMinPrit] = 0;
             }
             else if (m_currentLevel == 3)
             {
@@ -567,14 +567,14 @@ public class SubtractionBasicFactSubtractionManager: SectionManager
         p_statusBar.transform.position = new Vector3(0, FloatY - p_statusBar.GetComponent<Renderer>().bounds.extents.y, 0);
 
         #region Illumination实例化
-        m_Illumination = Instantiate(m_IlluminationPrefab) as GameObject;
+        m_Illumination = Instantiate(m_IlluminationPrefab);
         m_Illumination.name = "Illumination";
         m_Illumination.transform.localScale = new Vector3(1, 1, 1);
         m_Illumination.transform.position = new Vector3(0, FloatY - (m_Illumination.GetComponent<SpriteRenderer>().bounds.extents).y, 0);
         #endregion
 
         #region FunctionGot实例化
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
         #endregion
@@ -741,7 +741,7 @@ public class SubtractionBasicFactSubtractionManager: SectionManager
     /// </summary>
     void InitMachine()
     {
-        m_Machine = Instantiate(m_MachinePrefab) as GameObject;
+        m_Machine = Instantiate(m_MachinePrefab);
         m_Machine.name = "Machine";
         m_Machine_Wheel = m_Machine.transform.Find("Wheel").gameObject;
         m_Machine_Conveyor = m_Machine.transform.Find("Conveyor").gameObject;
@@ -755,7 +755,7 @@ public class SubtractionBasicFactSubtractionManager: SectionManager
     /// </summary>
     void InitErrorDot()
     {
-        m_ErrorDot = Instantiate(m_ErrorDotPrefab) as GameObject;
+        m_ErrorDot = Instantiate(m_ErrorDotPrefab);
         m_ErrorDot.transform.position = Vector3.zero;
         foreach (Transform trans in m_ErrorDot.transform)
         {
@@ -775,7 +775,7 @@ public class SubtractionBasicFactSubtractionManager: SectionManager
     {
         for (int i = 0; i < ProduceNum; i++)
         {
-            m_InitialTarget = Instantiate(ProduceTarget) as GameObject;
+            m_InitialTarget = Instantiate(ProduceTarget);
             m_InitialTarget.name = "CubeTarget";
             m_InitialTarget.transform.parent = m_TargetGroup.transform;
             m_InitialTarget.transform.position = ProducePosition.transform.position;
@@ -786,7 +786,7 @@ public class SubtractionBasicFactSubtractionManager: SectionManager
             #region 货架生成
             // Each item carries a shelf child 0.35 below it. ClickInvoke detaches the shelves so
             // they stay behind when the items move.
-            m_Shelf = Instantiate(m_ShelfPrefab) as GameObject;
+            m_Shelf = Instantiate(m_ShelfPrefab);
             m_Shelf.transform.parent = m_InitialTarget.transform;
             m_Shelf.transform.localPosition = new Vector3(0f, -0.35f, 0f);
             m_ShelfIst.Add(m_Shelf);
@@ -805,13 +805,13 @@ public class SubtractionBasicFactSubtractionManager: SectionManager
         #region MinuendTarget初始化        
         for (int i = 0; i < m_MinuendNumbers[m_currentTest]; i++)
         {
-            m_CutTarget = Instantiate(m_CutTargetPrefab) as GameObject;
+            m_CutTarget = Instantiate(m_CutTargetPrefab);
             m_CutTarget.name = "CutTarget";
             m_CutTarget.transform.parent = m_CutTargetGroup.transform;
             m_CutTarget.transform.position = m_MinuendGoalDot.transform.position;
 
             #region 货架生成
-            m_Shelf = Instantiate(m_ShelfPrefab) as GameObject;
+            m_Shelf = Instantiate(m_ShelfPrefab);
             m_Shelf.transform.parent = m_CutTarget.transform;
             m_Shelf.transform.localPosition = new Vector3(0f, -0.35f, 0f);
             m_ShelfIst.Add(m_Shelf);
@@ -832,7 +832,7 @@ public class SubtractionBasicFactSubtractionManager: SectionManager
     {
         for (int j = 0; j < m_MaxPritNumber; j++)
         {
-            m_SelectTarget = Instantiate(m_SelectTargetPrefab) as GameObject;
+            m_SelectTarget = Instantiate(m_SelectTargetPrefab);
             m_SelectTarget.transform.parent = m_SelectTargetGroup.transform;
             m_SelectTarget.transform.localPosition = m_SelectTargetGoalDot.transform.position;
             // Slot names are the 1-based counts 1..20. MouseActions parses them with int.Parse to
@@ -861,7 +861,7 @@ public class SubtractionBasicFactSubtractionManager: SectionManager
     /// </summary>
     void InitPanel()
     {
-        m_Panel = Instantiate(m_PanelPrefab) as GameObject;
+        m_Panel = Instantiate(m_PanelPrefab);
         m_Panel.transform.name = "NumberPanel";
         m_Panel.transform.position = new Vector3(m_SelectTargetGoalDot.transform.position.x, m_SelectTargetGoalDot.transform.position.y + m_targetBorderY / 2 + 0.2f, 0);
         m_Panel.SetActive(false);
@@ -876,7 +876,7 @@ public class SubtractionBasicFactSubtractionManager: SectionManager
     /// </summary>
     void InitTargetText(ref GameObject TextTarget, Vector3 TextPos, string Content)
     {
-        TextTarget = Instantiate(m_TextMeshPrefab) as GameObject;
+        TextTarget = Instantiate(m_TextMeshPrefab);
         TextTarget.name = "TextTarget";
         TextTarget.transform.parent = m_EquationGroup.transform;
         TextTarget.transform.position = TextPos;
