@@ -159,14 +159,14 @@ public class SubtractionPushBoxSubtractionManager : SectionManager
 		isMove = false;
 		parentGo = new GameObject("Parent");
 		if (typeArr[m_currentTest] == "subtraction") {
-			borderGo = GameObject.Instantiate(Section_Prefab.transform.Find("Border").gameObject) as GameObject;
+			borderGo = GameObject.Instantiate(Section_Prefab.transform.Find("Border").gameObject);
 			borderGo.name = "Border";
 			borderGo.transform.parent = parentGo.transform;
 			borderGo.transform.position = new Vector3(-3, 0, 0);
 			GameObject LeftFish = new GameObject("LeftFish");
 			LeftFish.transform.parent = parentGo.transform;
 			for (int i=0; i<leftNumArr[m_currentTest]; i++) {
-				GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+				GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				go.transform.GetComponent<SpriteRenderer>().sortingOrder += 1;
 				// Names 1..n matter: StartAnimation finds fish, nets and buttons by these names.
 				go.name = (i + 1).ToString();
@@ -179,7 +179,7 @@ public class SubtractionPushBoxSubtractionManager : SectionManager
 			GameObject RightFish = new GameObject("RightFish");
 			RightFish.transform.parent = parentGo.transform;
 			for (int i=0; i<rightNumArr[m_currentTest]; i++) {
-				GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject) as GameObject;
+				GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject);
 				go.name = (i + 1).ToString();
 				go.transform.eulerAngles = new Vector3(0, 180, 0);
 				// Nets sit in rows of two: i=3 is at (2, -2).
@@ -195,7 +195,7 @@ public class SubtractionPushBoxSubtractionManager : SectionManager
 			// down 0.9 from y=1.5.
 			float distance = all_distance / all_num;
 			for (int i=0; i<10; i++) {
-				GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+				GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				// i / all_num is integer division, so row 9 sits at 1.5 - 4*0.9 = -2.1.
 				go.transform.position = new Vector2(middle_x - distance * (all_num - 1) / 2 + i % all_num * distance, 1.5f - i / all_num * 0.9f);
 				go.AddComponent<BoxCollider2D>();
@@ -206,11 +206,11 @@ public class SubtractionPushBoxSubtractionManager : SectionManager
 		} else if (typeArr[m_currentTest] == "addition") {
 			borderGo = new GameObject("Border");
 			borderGo.transform.parent = parentGo.transform;
-			GameObject go1 = GameObject.Instantiate(Section_Prefab.transform.Find("Border1").gameObject) as GameObject;
+			GameObject go1 = GameObject.Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			go1.name = "Up";
 			go1.transform.position = new Vector3(0, 1, 0);
 			go1.transform.parent = borderGo.transform;
-			GameObject go2 = GameObject.Instantiate(Section_Prefab.transform.Find("Border1").gameObject) as GameObject;
+			GameObject go2 = GameObject.Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			go2.name = "Down";
 			go2.transform.position = new Vector3(0, -1, 0);
 			go2.transform.eulerAngles = new Vector3(180, 0, 0);
@@ -218,7 +218,7 @@ public class SubtractionPushBoxSubtractionManager : SectionManager
 			GameObject LeftFish = new GameObject("LeftFish");
 			LeftFish.transform.parent = parentGo.transform;
 			for (int i=0; i<leftNumArr[m_currentTest]; i++) {
-				GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+				GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				var spr = go.transform.GetComponent<SpriteRenderer>();
 				spr.sortingOrder += 1;
 				go.name = (i + 1).ToString();
@@ -229,7 +229,7 @@ public class SubtractionPushBoxSubtractionManager : SectionManager
 			GameObject RightFish = new GameObject("RightFish");
 			RightFish.transform.parent = parentGo.transform;
 			for (int i=0; i<rightNumArr[m_currentTest]; i++) {
-				GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+				GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				var spr = go.transform.GetComponent<SpriteRenderer>();
 				spr.sortingOrder += 1;
 				go.name = (i + 1).ToString();
@@ -247,7 +247,7 @@ public class SubtractionPushBoxSubtractionManager : SectionManager
 			float all_num = 5;
 			float distance = all_distance / all_num;
 			for (int i=0; i<10; i++) {
-				GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject) as GameObject;
+				GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				// Five columns 0.94 apart centred on x=0 (from -1.88 to 1.88), in two rows at
 				// y=0.6 and -0.6.
 				go.transform.position = new Vector2(middle_x - distance * (all_num - 1) / 2 + i % all_num * distance, 0.6f - i / 5 * 1.2f);
