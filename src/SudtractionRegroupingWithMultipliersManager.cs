@@ -158,7 +158,7 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 
 	protected override void InitGameVariables() {
 		GameObject.Find("Background").GetComponent<SpriteRenderer> ().sprite = m_bgPrefab;
-		m_bgForMenu = Instantiate (m_bgForMenuPrefab) as GameObject;
+		m_bgForMenu = Instantiate (m_bgForMenuPrefab);
 		m_currentLevel = GameController.Instance.currentLevel;
 		// All seven exercises are generated up front and indexed by m_currentTest. Resizing
 		// m_maxTest changes both the array lengths and the progress-bar fraction in Finish.
@@ -276,14 +276,14 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 	protected override void BuildSectionUI() {
 		ChangeiOSConfirmButton (false);
 		if (m_walkingPath == null) {
-			m_walkingPath = Instantiate(m_walkingPathPrefab) as GameObject;
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 		} else {
 			m_walkingPath.transform.position = new Vector3 (0, -7.5f, 0);
 		}
 		m_fixedParent = new GameObject("Parent");
-		m_hundred = Instantiate(m_hundredPrefab) as GameObject;
-		m_ten = Instantiate(m_tenPrefab) as GameObject;
-		m_one = Instantiate(m_onePrefab) as GameObject;
+		m_hundred = Instantiate(m_hundredPrefab);
+		m_ten = Instantiate(m_tenPrefab);
+		m_one = Instantiate(m_onePrefab);
 		m_one.transform.Find("Up").gameObject.SetActive (true);
 		m_one.transform.Find("Down").gameObject.SetActive (true);
 		m_one.transform.Find("Zero").gameObject.SetActive (true);
@@ -303,8 +303,8 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 		m_hundred.transform.SetParent(m_fixedParent.transform);
 		m_ten.transform.SetParent(m_fixedParent.transform);
 		m_one.transform.SetParent(m_fixedParent.transform);
-		m_line = Instantiate(m_linePrefab) as GameObject;
-		m_subSign = Instantiate(m_subPrefab) as GameObject;
+		m_line = Instantiate(m_linePrefab);
+		m_subSign = Instantiate(m_subPrefab);
 
 		// The line's y is the midpoint of the gap between the bottom of the Up box and the top of
 		// the Down box. It is computed in world space, after the columns are placed but before the
@@ -320,10 +320,10 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 		m_line.transform.SetParent(m_fixedParent.transform);
 		m_subSign.transform.SetParent(m_fixedParent.transform);
 
-		m_tips = Instantiate (m_tipsPrefab) as GameObject;
+		m_tips = Instantiate (m_tipsPrefab);
 		m_tips.transform.SetParent (m_fixedParent.transform);
 		m_tips.SetActive (false);
-		m_composeTen = Instantiate (m_composeTenPrefab) as GameObject;
+		m_composeTen = Instantiate (m_composeTenPrefab);
 		m_composeTen.name = "ComposeTen";
 		m_composeTen.AddComponent<BoxCollider2D>();
 		m_composeTen.AddComponent<OnMouseAction>();
@@ -332,7 +332,7 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 		m_composeTen.transform.position = new Vector3(m_one.transform.position.x - m_oX / 2, m_one.transform.Find("TransparentUp").position.y + m_oY / 2 + m_composeTen.GetComponent<Renderer>().bounds.size.y / 2 + 0.1f, 0f);
 		m_composeTen.transform.SetParent (m_fixedParent.transform);
 
-		m_composeHundred = Instantiate (m_composeHundredPrefab) as GameObject;
+		m_composeHundred = Instantiate (m_composeHundredPrefab);
 		m_composeHundred.name = "ComposeHundred";
 		m_composeHundred.AddComponent<BoxCollider2D>();
 		m_composeHundred.AddComponent<OnMouseAction>();
@@ -342,7 +342,7 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 		// this method, and ComposeThousand stays hidden.
 		m_composeHundred.SetActive (false);
 
-		m_composeThousand = Instantiate (m_composeThousandPrefab) as GameObject;
+		m_composeThousand = Instantiate (m_composeThousandPrefab);
 		m_composeThousand.name = "ComposeThousand";
 		m_composeThousand.transform.position = new Vector3(m_hundred.transform.position.x - m_hX / 2, m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2 + m_composeThousand.GetComponent<Renderer>().bounds.size.y / 2 + 0.1f, 0f);
 		m_composeThousand.transform.SetParent (m_fixedParent.transform);
@@ -350,7 +350,7 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 		m_removeParent = new GameObject("RemoveObj");
 		//上排
 		for(int i = 0; i < m_addendOne[m_currentTest]; i++){
-			GameObject Inset = Instantiate(m_petalPrefab) as GameObject;
+			GameObject Inset = Instantiate(m_petalPrefab);
 			float Y = m_one.transform.Find("TransparentUp").position.y + m_oY / 2 - m_oY / 2 / 2 / 2 - Inset.GetComponent<Renderer>().bounds.size.y / 2;
 			float X = m_one.transform.Find("TransparentUp").position.x ;
 			Inset.transform.position = new Vector3(X, Y ,0f);
@@ -358,7 +358,7 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 			m_addendOneArray.Add (Inset);
 			Inset.transform.SetParent (m_removeParent.transform);
 			if(i == 0) {
-				m_addendOneNum = Instantiate(m_textPrefab) as GameObject;
+				m_addendOneNum = Instantiate(m_textPrefab);
 				m_addendOneNum.transform.SetParent (m_removeParent.transform);
 				m_addendOneNum.GetComponent<TextMesh>().text = m_addendOne[m_currentTest].ToString();
 				// Label y values 3.29 (top row) and 0.43 (bottom row) are fixed world heights, not
@@ -369,7 +369,7 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 		}
 		//下排
 		for(int i = 0; i < m_augendOne[m_currentTest]; i++){
-			GameObject Inset = Instantiate(m_petalPrefab) as GameObject;
+			GameObject Inset = Instantiate(m_petalPrefab);
 			float Y = m_one.transform.Find("TransparentUp").position.y - m_oY / 2 / 2 / 2 - Inset.GetComponent<Renderer>().bounds.size.y / 2;
 			float X = m_one.transform.Find("TransparentUp").position.x;
 			Inset.transform.position = new Vector3(X, Y ,0f);
@@ -377,14 +377,14 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 			m_augendOneArray.Add (Inset);
 				Inset.transform.SetParent (m_removeParent.transform);
 			if(i == 0) {
-				m_augendOneNum = Instantiate(m_textPrefab) as GameObject;
+				m_augendOneNum = Instantiate(m_textPrefab);
 				m_augendOneNum.transform.SetParent (m_removeParent.transform);
 				m_augendOneNum.GetComponent<TextMesh>().text = m_augendOne[m_currentTest].ToString();
 				m_augendOneNum.transform.position = new Vector3(Inset.transform.position.x - Inset.GetComponent<Renderer>().bounds.size.x * 1.2f + 0.3f, 0.43f + 0f);
 			}
 		}
 		for(int i = 0; i < m_addendTen[m_currentTest]; i++){
-			GameObject Inset = Instantiate(m_flowerPrefab) as GameObject;
+			GameObject Inset = Instantiate(m_flowerPrefab);
 			float Y = m_ten.transform.Find("TransparentUp").position.y + m_tY / 2 - (m_tY / 2 / 3 / 2 + 0.15f);
 			float X = m_ten.transform.Find("TransparentUp").position.x + 0.25f;
 			Inset.transform.position = new Vector3(X, Y ,0f);
@@ -392,14 +392,14 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 			m_addendTenArray.Add (Inset);
 				Inset.transform.SetParent (m_removeParent.transform);
 			if(i == 0) {
-				m_addendTenNum = Instantiate(m_textPrefab) as GameObject;
+				m_addendTenNum = Instantiate(m_textPrefab);
 				m_addendTenNum.transform.SetParent (m_removeParent.transform);
 				m_addendTenNum.GetComponent<TextMesh>().text = m_addendTen[m_currentTest].ToString();
 				m_addendTenNum.transform.position = new Vector3(Inset.transform.position.x - Inset.GetComponent<Renderer>().bounds.size.x/ 1.65f, 3.29f + 0f);
 			}
 		}
 		for(int i = 0; i < m_augendTen[m_currentTest]; i++){
-			GameObject Inset = Instantiate(m_flowerPrefab) as GameObject;
+			GameObject Inset = Instantiate(m_flowerPrefab);
 			float Y = m_ten.transform.Find("TransparentUp").position.y - (m_tY / 2 / 3 / 2 + 0.15f);
 			float X = m_ten.transform.Find("TransparentUp").position.x + 0.25f;
 			Inset.transform.position = new Vector3(X, Y ,0f);
@@ -407,14 +407,14 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 			m_augendTenArray.Add (Inset);
 				Inset.transform.SetParent (m_removeParent.transform);
 			if(i == 0) {
-				m_augendTenNum = Instantiate(m_textPrefab) as GameObject;
+				m_augendTenNum = Instantiate(m_textPrefab);
 				m_augendTenNum.transform.SetParent (m_removeParent.transform);
 				m_augendTenNum.GetComponent<TextMesh>().text = m_augendTen[m_currentTest].ToString();
 				m_augendTenNum.transform.position = new Vector3(Inset.transform.position.x - Inset.GetComponent<Renderer>().bounds.size.x/ 1.65f, 0.43f + 0f);
 			}
 		}
 		for(int i = 0; i < m_addendHundred[m_currentTest]; i++){
-			GameObject Inset = Instantiate(m_flowerBindPrefab) as GameObject;
+			GameObject Inset = Instantiate(m_flowerBindPrefab);
 			float Y = m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2 - (m_hY / 2 / 3 / 2 + 0.15f);
 			float X = m_hundred.transform.Find("TransparentUp").position.x;
 			Inset.transform.position = new Vector3(X, Y ,0f);
@@ -422,14 +422,14 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 			m_addendHundredArray.Add (Inset);
 				Inset.transform.SetParent (m_removeParent.transform);
 			if(i == 0) {
-				m_addendHundredNum = Instantiate(m_textPrefab) as GameObject;
+				m_addendHundredNum = Instantiate(m_textPrefab);
 				m_addendHundredNum.transform.SetParent (m_removeParent.transform);
 				m_addendHundredNum.GetComponent<TextMesh>().text = m_addendHundred[m_currentTest].ToString();
 				m_addendHundredNum.transform.position = new Vector3(Inset.transform.position.x - Inset.GetComponent<Renderer>().bounds.size.x/ 1.25f, 3.29f + 0f);
 			}
 		}
 		for(int i = 0; i < m_augendHundred[m_currentTest]; i++){
-			GameObject Inset = Instantiate(m_flowerBindPrefab) as GameObject;
+			GameObject Inset = Instantiate(m_flowerBindPrefab);
 			float Y = m_hundred.transform.Find("TransparentUp").position.y - (m_hY / 2 / 3 / 2 + 0.15f);
 			float X = m_hundred.transform.Find("TransparentUp").position.x;
 			Inset.transform.position = new Vector3(X, Y ,0f);
@@ -437,7 +437,7 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 			m_augendHundredArray.Add (Inset);
 				Inset.transform.SetParent (m_removeParent.transform);
 			if(i == 0) {
-				m_augendHundredNum = Instantiate(m_textPrefab) as GameObject;
+				m_augendHundredNum = Instantiate(m_textPrefab);
 				m_augendHundredNum.transform.SetParent (m_removeParent.transform);
 				m_augendHundredNum.GetComponent<TextMesh>().text = m_augendHundred[m_currentTest].ToString();
 				m_augendHundredNum.transform.position = new Vector3(Inset.transform.position.x - Inset.GetComponent<Renderer>().bounds.size.x/ 1.25f, 0.43f + 0f);
@@ -566,7 +566,7 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 					if (m_composeHundred != null) {
 						m_composeHundred.GetComponent<BoxCollider2D> ().enabled = false;
 					}
-					m_flowerIsZero = Instantiate (m_flowerIsZeroPrefab) as GameObject;
+					m_flowerIsZero = Instantiate (m_flowerIsZeroPrefab);
 					m_flowerIsZero.transform.position = new Vector3 (m_ten.transform.Find ("TransparentUp").position.x, m_ten.transform.Find ("TransparentUp").position.y * 2 - 0.5f, 0f);
 					m_flowerIsZero.transform.Find ("FlowerIsZero").position = new Vector3 (m_ten.transform.Find ("TransparentUp").position.x + 0.5f, m_ten.transform.Find ("TransparentUp").position.y * 2, 0f);
 					iTween.MoveTo (m_flowerIsZero.transform.Find ("FlowerIsZero").gameObject, iTween.Hash ("x", m_ten.transform.Find ("TransparentUp").position.x, "y", m_ten.transform.Find ("TransparentUp").position.y * 2 - 0.5f, "easeType", "linear", "time", 0.5f, "oncomplete", "TenFlowerIsZero", "onCompleteTarget", this.gameObject));
@@ -588,7 +588,7 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 				} else {
 					m_composeHundred.SetActive (true);
 					m_composeHundred.GetComponent<BoxCollider2D> ().enabled = false;
-					m_hundredFlowerIsZero = Instantiate (m_hundredFlowerIsZeroPrefab) as GameObject;
+					m_hundredFlowerIsZero = Instantiate (m_hundredFlowerIsZeroPrefab);
 					m_hundredFlowerIsZero.transform.position = new Vector3 (m_hundred.transform.Find ("TransparentUp").position.x, m_hundred.transform.Find ("TransparentUp").position.y * 2 , 0f);
 					m_hundredFlowerIsZero.transform.Find ("HundredFlowerIsZero").position = new Vector3 (m_hundred.transform.Find ("TransparentUp").position.x + 0.5f, m_hundred.transform.Find ("TransparentUp").position.y * 2  + 0.5f, 0f);
 					iTween.MoveTo (m_hundredFlowerIsZero.transform.Find ("HundredFlowerIsZero").gameObject, iTween.Hash ("x", m_hundred.transform.Find ("TransparentUp").position.x, "y", m_hundred.transform.Find ("TransparentUp").position.y * 2 , "easeType", "linear", "time", 0.5f, "oncomplete", "HundredFlowerIsZero", "onCompleteTarget", this.gameObject));
@@ -936,7 +936,7 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 			m_addendTenNum.transform.Find ("MoveText").gameObject.SetActive (false);
 			m_addendOneNum.GetComponent<TextMesh> ().text = (int.Parse (m_addendOneNum.GetComponent<TextMesh> ().text) + 10).ToString ();
 			for (int i = 0; i < 10; i++) {
-				GameObject Inset = Instantiate(m_petalPrefab) as GameObject;
+				GameObject Inset = Instantiate(m_petalPrefab);
 				float Y = m_one.transform.Find("TransparentUp").position.y + m_oY / 2 - m_oY / 2 / 2 / 2 - Inset.GetComponent<Renderer>().bounds.size.y / 2;
 				float X = m_one.transform.Find("TransparentUp").position.x ;
 				Inset.transform.position = new Vector3(X, Y ,0f);
@@ -963,7 +963,7 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 			m_addendTenNum.GetComponent<TextMesh> ().text = (int.Parse (m_addendTenNum.GetComponent<TextMesh> ().text) + 10).ToString ();
 			//添加十位上面的单元
 			for (int i = 0; i < 10; i++) {
-				GameObject Inset = Instantiate(m_flowerPrefab) as GameObject;
+				GameObject Inset = Instantiate(m_flowerPrefab);
 				float Y = m_ten.transform.Find("TransparentUp").position.y + m_tY / 2 - (m_tY / 2 / 3 / 2 + 0.15f);
 				float X = m_ten.transform.Find("TransparentUp").position.x + 0.25f;
 				Inset.transform.position = new Vector3(X, Y ,0f);
@@ -987,7 +987,7 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 		m_oX = (m_one.transform.Find("TransparentUp").GetComponent<Renderer>()).bounds.size.x;
 		if (str == m_composeTen.name) {
 			for (int i = 0; i < 10; i++) {
-				GameObject Inset = Instantiate(m_petalPrefab) as GameObject;
+				GameObject Inset = Instantiate(m_petalPrefab);
 				Inset.transform.position = m_addendTenArray [m_addendTenArray.Count - 1].transform.position;
 				// Ten petals are spawned on the moved ten flower and turned 36° apart. Since 10 ×
 				// 36 = 360, they start as a full ring before spreading into the grid.
@@ -1052,7 +1052,7 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 			}
 		} else if (str == m_composeHundred.name) {
 			for (int i = 0; i < 10; i++) {
-				GameObject Inset = Instantiate(m_flowerPrefab) as GameObject;
+				GameObject Inset = Instantiate(m_flowerPrefab);
 				Inset.transform.position = m_addendHundredArray [m_addendHundredArray.Count - 1].transform.position;
 				Inset.transform.localScale = new Vector3(0.25f,0.25f,0f);
 				Inset.transform.Find(m_color[m_currentTest]).gameObject.SetActive (true);
@@ -1539,7 +1539,7 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 					m_addendTenNum.GetComponent<TextMesh> ().color = Color.blue;
 					iTween.MoveTo (m_addendTenNum, iTween.Hash ("x", m_ten.transform.position.x + 0.2f, "y", m_ten.transform.Find ("TransparentUp").position.y + m_tY / 2 + 0.5f, "easeType", "linear", "time", 0.5f));
 					yield return new WaitForSeconds (0.5f);
-					m_OneFlowerToZero = Instantiate (m_OneFlowerToZeroPrefab) as GameObject;
+					m_OneFlowerToZero = Instantiate (m_OneFlowerToZeroPrefab);
 					m_OneFlowerToZero.transform.position = new Vector3 (m_ten.transform.position.x, m_ten.transform.Find ("TransparentUp").position.y + m_tY / 2 - 0.5f, 0f);
 					for (int i = 0; i < 6; i++) {
 
@@ -1576,7 +1576,7 @@ public class SudtractionRegroupingWithMultipliersManager : SectionManager {
 				m_addendHundredNum.GetComponent<TextMesh> ().color = Color.blue;
 				iTween.MoveTo (m_addendHundredNum, iTween.Hash ("x", m_hundred.transform.position.x + 0.2f, "y", m_hundred.transform.Find ("TransparentUp").position.y + m_tY / 2 + 0.5f, "easeType", "linear", "time", 0.5f));
 				yield return new WaitForSeconds (0.5f);
-				m_OneFlowerToZero = Instantiate (m_OneFlowerToZeroPrefab) as GameObject;
+				m_OneFlowerToZero = Instantiate (m_OneFlowerToZeroPrefab);
 				m_OneFlowerToZero.transform.position = new Vector3 (m_hundred.transform.position.x, m_hundred.transform.Find ("TransparentUp").position.y + m_tY / 2 - 0.5f, 0f);
 				for (int i = 0; i < 6; i++) {
 					m_OneFlowerToZero.transform.Find (i.ToString ()).gameObject.SetActive (true);
