@@ -222,12 +222,12 @@ public class SupplementaryFormulaManager : SectionManager
 		// The level reads 0, 1 or 2 and picks its tests here. Level 0 pre-fills two of the three
 		// expression slots, level 1 pre-fills one, and any other level pre-fills none. The Sure
 		// check asks for 1, 2 or 3 pupil drops to match.
-		m_top = (GameObject)GameObject.Instantiate(m_topPrefab);
+		m_top = GameObject.Instantiate(m_topPrefab);
 		m_top.name = "Top";
 
 		m_parent = new GameObject("Parent");
 		for (int i = 0; i < m_Num1[m_currentTest]; i++) {
-			m_pearBox = (GameObject)GameObject.Instantiate (m_pearBoxPrefab);
+			m_pearBox = GameObject.Instantiate (m_pearBoxPrefab);
 			m_pearBox.name = "PearBox";
 			m_pearBox.transform.Find ("Num").GetComponent<TextMesh> ().text = m_Num0 [m_currentTest].ToString();
 			m_pearBox.transform.Find ("Move").GetComponent<TextMesh> ().text = m_Num0 [m_currentTest].ToString();
@@ -240,7 +240,7 @@ public class SupplementaryFormulaManager : SectionManager
 		m_parent.transform.position = new Vector3(-(m_pearBoxList.Count - 1) * (m_pearBox.GetComponent<Renderer> ().bounds.size.x + 0.2f) * 0.5f, 0, 0);
 
 
-		m_expression = (GameObject)GameObject.Instantiate(m_expressionPrefab);
+		m_expression = GameObject.Instantiate(m_expressionPrefab);
 		m_expression.name = "Expression";
 		for (int i = 0; i < m_randomPos[m_currentTest].Count; i++) {
 			m_expression.transform.GetChild (m_randomPos[m_currentTest] [i]).Find ("Bg").gameObject.SetActive (true);
@@ -297,7 +297,7 @@ public class SupplementaryFormulaManager : SectionManager
 		m_expression.transform.Find ("1/Expression3/1").GetComponent<TextMesh> ().text = (m_Num0 [m_currentTest] * m_Num1 [m_currentTest]).ToString();
 
 
-		m_choice = (GameObject)GameObject.Instantiate (m_choicePrefab);
+		m_choice = GameObject.Instantiate (m_choicePrefab);
 		m_choice.name = "Choice";
 		m_choice.transform.Find("Num/0/Num").GetComponent<TextMesh>().text = m_Num0[m_currentTest].ToString();
 		m_choice.transform.Find("Num/1/Num").GetComponent<TextMesh>().text = m_Num1[m_currentTest].ToString();
@@ -314,9 +314,9 @@ public class SupplementaryFormulaManager : SectionManager
 			m_signList.Add (m_choice.transform.Find("Sign/" + i).gameObject);
 		}
 
-		m_sure = (GameObject)GameObject.Instantiate (m_surePrefab);
+		m_sure = GameObject.Instantiate (m_surePrefab);
 		m_sure.name = "Sure";
-		m_num = (GameObject)GameObject.Instantiate (m_numPrefab);
+		m_num = GameObject.Instantiate (m_numPrefab);
 		m_num.name = "Num";
 		m_num.transform.Find ("Num").GetComponent<TextMesh> ().text = m_Num1 [m_currentTest].ToString();
 		m_num.SetActive (false);
