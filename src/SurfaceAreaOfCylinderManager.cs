@@ -153,7 +153,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
         //! instantiate background...etc
         parentGo = new GameObject("Parent");
         clickNum = 0;
-        GameObject ground = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
+        GameObject ground = GameObject.Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
         ground.transform.parent = parentGo.transform;
         ground.name = "Ground";
         ground.transform.position = new Vector3(0, -5.5f, 0);
@@ -190,7 +190,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
 
         if (m_currentLevel < 2)
         {
-            shapeGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find(typeArr[m_currentTest].ToString() + "/Excrete").gameObject);
+            shapeGo = GameObject.Instantiate(Section_Prefab.transform.Find(typeArr[m_currentTest].ToString() + "/Excrete").gameObject);
             shapeGo.transform.parent = parentGo.transform;
             shapeGo.transform.position = Vector3.zero;
             shapeGo.transform.Find("Up/Num").GetComponent<TextMesh>().text = "r=" + r;
@@ -198,7 +198,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
             shapeGo.transform.Find("Middle/Num").GetComponent<TextMesh>().text = "h=" + h;
         }
 
-        GameObject questionGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Question").gameObject) ;
+        GameObject questionGo = GameObject.Instantiate(Section_Prefab.transform.Find("Question").gameObject) ;
         questionGo.name = "Question";
         questionGo.transform.parent = parentGo.transform;
 
@@ -212,7 +212,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
         {
             for (int i = 0; i < 4; i++)
             {
-                GameObject go = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Button").gameObject);
+                GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Button").gameObject);
                 go.transform.parent = selectButtonGo.transform;
                 go.name = i.ToString();
                 int self_r = 4 * r;
@@ -267,7 +267,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
             }
             for (int i = 0; i<2;i++)
             {
-                GameObject go = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Button1").gameObject);
+                GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Button1").gameObject);
                 go.transform.parent = selectButtonGo.transform;
                 go.name = i.ToString();
 
@@ -284,7 +284,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
             shapeGo.transform.position = new Vector3(-4.5f, 2.25f, 0);
             shapeGo.SetActive(false);
 
-            GameObject wholeGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find(typeArr[m_currentTest].ToString() + "/Whole").gameObject);
+            GameObject wholeGo = GameObject.Instantiate(Section_Prefab.transform.Find(typeArr[m_currentTest].ToString() + "/Whole").gameObject);
             wholeGo.transform.position = Vector3.zero;
             wholeGo.transform.Find("R/Num").GetComponent<TextMesh>().text = "r=" + r;
             wholeGo.transform.Find("H/Num").GetComponent<TextMesh>().text = "" +  h;
@@ -296,7 +296,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
         {
             questionGo.GetComponent<TextMesh>().text = "求下面物体的表面积";
 
-            shapeGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Lv3").gameObject);
+            shapeGo = GameObject.Instantiate(Section_Prefab.transform.Find("Lv3").gameObject);
             shapeGo.transform.parent = parentGo.transform;
             shapeGo.transform.position = new Vector3(-3.7f, 0.35f, 0);
             if(typeArr[m_currentTest] == 1)
@@ -312,11 +312,11 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
 
             for (int i = 0; i < 4; i++)
             {
-                GameObject go = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Button2").gameObject);
+                GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Button2").gameObject);
                 go.transform.parent = selectButtonGo.transform;
                 go.name = i.ToString();
 
-                GameObject numGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Num/" + typeArr[m_currentTest] + "/" + i).gameObject);
+                GameObject numGo = GameObject.Instantiate(Section_Prefab.transform.Find("Num/" + typeArr[m_currentTest] + "/" + i).gameObject);
                 numGo.name = i.ToString();
                 numGo.transform.parent = go.transform;
                 numGo.transform.localPosition = Vector3.zero;
@@ -524,7 +524,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
         cylinderGo.SetActive(false);
         shapeGo.SetActive(true);
 
-        GameObject lineGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Line").gameObject);
+        GameObject lineGo = GameObject.Instantiate(Section_Prefab.transform.Find("Line").gameObject);
         lineGo.transform.position = new Vector3(-1f, 0f, 0);
         lineGo.transform.parent = parentGo.transform;
 
@@ -534,7 +534,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
         // it with clickNum / 2.
         textGoList = new List<GameObject>();
 
-        GameObject textGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Text/1/0").gameObject);
+        GameObject textGo = GameObject.Instantiate(Section_Prefab.transform.Find("Text/1/0").gameObject);
         textGo.transform.position = new Vector3(0.3f, 2.2f, 0);
         textGo.transform.parent = parentGo.transform;
         textGoList.Add(textGo);
@@ -598,7 +598,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
 
             yield return new WaitForSeconds(2.2f);
 
-            GameObject smallHelpGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Text/0/SmallHelp").gameObject);
+            GameObject smallHelpGo = GameObject.Instantiate(Section_Prefab.transform.Find("Text/0/SmallHelp").gameObject);
             smallHelpGo.transform.parent = parentGo.transform;
             smallHelpGo.transform.position = new Vector3(0.9f, 1.55f, 0);
             TextMesh text = smallHelpGo.GetComponent<TextMesh>();
@@ -614,7 +614,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
             for (int i = 0; i < 3; i++)
             {
 
-                GameObject textGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Text/0/Formula").gameObject);
+                GameObject textGo = GameObject.Instantiate(Section_Prefab.transform.Find("Text/0/Formula").gameObject);
                 textGo.transform.parent = parentGo.transform;
                 textGo.transform.position = new Vector3(1.4f, 0.98f - i * 0.6f, 0);
 
@@ -629,7 +629,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
                     // The final formula line copies the text of button "0", the correct answer,
                     // even when another button was chosen. Each two-digit term shifts it right by
                     // 0.1.
-                    correctTextGo = (GameObject)GameObject.Instantiate(selectButtonGo.transform.Find("0/Num").gameObject);
+                    correctTextGo = GameObject.Instantiate(selectButtonGo.transform.Find("0/Num").gameObject);
                     correctTextGo.GetComponent<TextMesh>().characterSize = textGo.GetComponent<TextMesh>().characterSize;
                     correctTextGo.GetComponent<TextMesh>().color = textGo.GetComponent<TextMesh>().color;
                     correctTextGo.transform.position = new Vector3(2.07f, textGo.transform.position.y, 0f);
@@ -768,7 +768,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
                 }
 
                 //!大公式
-                GameObject smallTextGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Text/1/" + sprite_id).gameObject);
+                GameObject smallTextGo = GameObject.Instantiate(Section_Prefab.transform.Find("Text/1/" + sprite_id).gameObject);
                 smallTextGo.transform.parent = parentGo.transform;
                 smallTextGo.transform.Find("0").GetComponent<SpriteRenderer>().enabled = false;
                 smallTextGo.transform.Find("1").GetComponent<SpriteRenderer>().enabled = false;
@@ -810,7 +810,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
                 List<GameObject> gg_list = new List<GameObject>();
                 for(int i=0;i<2;i++)
                 {
-                    GameObject gg = (GameObject)GameObject.Instantiate(smallTextGo.transform.Find(i.ToString()).gameObject);
+                    GameObject gg = GameObject.Instantiate(smallTextGo.transform.Find(i.ToString()).gameObject);
                     gg.transform.parent = parentGo.transform;
                     gg.transform.position = smallTextGo.transform.Find(i.ToString()).position;
                     gg_list.Add(gg);
@@ -856,7 +856,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
                     {
 
                         //! result
-                        GameObject resultGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Result").gameObject);
+                        GameObject resultGo = GameObject.Instantiate(Section_Prefab.transform.Find("Result").gameObject);
                         resultGo.transform.parent = parentGo.transform;
                         resultGo.transform.position = new Vector3(-7.1f, o_y - (clickNum / 2+1) * 0.75f, 0);
 
@@ -879,7 +879,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
 
                         resultGo.transform.localScale = new Vector3(1.5f, 1.5f, 0);
 
-                        GameObject resultGo1 = (GameObject)GameObject.Instantiate(resultGo);
+                        GameObject resultGo1 = GameObject.Instantiate(resultGo);
                         resultGo1.transform.parent = parentGo.transform;
                         resultGo1.transform.localScale = new Vector3(2,2,0);
                         resultGo1.transform.position = new Vector3(0.3f, 2.2f - 1.1f * (clickNum / 2 + 1), 0);
@@ -888,7 +888,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
                     }
                     else
                     {
-                        GameObject textGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Text/1/1").gameObject);
+                        GameObject textGo = GameObject.Instantiate(Section_Prefab.transform.Find("Text/1/1").gameObject);
                         textGo.transform.position = new Vector3(0.3f, 2.2f - 1.1f * (clickNum / 2 + 1), 0);
                         textGo.transform.parent = parentGo.transform;
                         textGoList.Add(textGo);
@@ -931,7 +931,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
                             // its click comes back active with fresh text. The copy is parented
                             // after Destroy, which only takes effect at frame end, so Find in the
                             // next pass still finds the old button by name.
-                            GameObject go = (GameObject)GameObject.Instantiate(selectButtonGo.transform.Find(i + string.Empty).gameObject);
+                            GameObject go = GameObject.Instantiate(selectButtonGo.transform.Find(i + string.Empty).gameObject);
                             GameObject.Destroy(selectButtonGo.transform.Find(i + string.Empty).gameObject);
 
                             go.name = i.ToString();
@@ -1041,7 +1041,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
 
             #region 公式部分
             //! 2 part
-            GameObject correctGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Num/1/0").gameObject);
+            GameObject correctGo = GameObject.Instantiate(Section_Prefab.transform.Find("Num/1/0").gameObject);
             correctGo.transform.parent = parentGo.transform;
             correctGo.transform.position = new Vector3(-3.8f, -3.5f, 0);
 
@@ -1100,16 +1100,16 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
 
             if(typeArr[m_currentTest] == 0)
             {
-                GameObject A_C = (GameObject)GameObject.Instantiate(correctGo.transform.Find("1").gameObject);
+                GameObject A_C = GameObject.Instantiate(correctGo.transform.Find("1").gameObject);
                 A_C.transform.parent = parentGo.transform;
                 A_C.transform.position = new Vector3(-6, -4.34f, 0);
 
-                GameObject equalGo = (GameObject)GameObject.Instantiate(correctGo.transform.Find("Symbol").gameObject);
+                GameObject equalGo = GameObject.Instantiate(correctGo.transform.Find("Symbol").gameObject);
                 equalGo.transform.parent = parentGo.transform;
                 equalGo.transform.position = new Vector3(-6f + 0.6f, -4.34f, 0);
                 equalGo.GetComponent<TextMesh>().text = "=";
 
-                GameObject B_C = (GameObject)GameObject.Instantiate(correctGo.transform.Find("2").gameObject);
+                GameObject B_C = GameObject.Instantiate(correctGo.transform.Find("2").gameObject);
                 B_C.transform.parent = parentGo.transform;
                 B_C.transform.position = new Vector3(-6f + 0.9f, -4.34f, 0);
 
@@ -1117,16 +1117,16 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
 
                 yield return new WaitForSeconds(0.5f);
 
-                GameObject A_D = (GameObject)GameObject.Instantiate(correctGo.transform.Find("0").gameObject);
+                GameObject A_D = GameObject.Instantiate(correctGo.transform.Find("0").gameObject);
                 A_D.transform.parent = parentGo.transform;
                 A_D.transform.position = new Vector3(-6f + 1.9f, -4.34f, 0);
                 
-                GameObject equalGo1 = (GameObject)GameObject.Instantiate(correctGo.transform.Find("Symbol").gameObject);
+                GameObject equalGo1 = GameObject.Instantiate(correctGo.transform.Find("Symbol").gameObject);
                 equalGo1.transform.parent = parentGo.transform;
                 equalGo1.transform.position = new Vector3(-6f + 2.5f, -4.34f, 0);
                 equalGo1.GetComponent<TextMesh>().text = "=";
 
-                GameObject B_D = (GameObject)GameObject.Instantiate(correctGo.transform.Find("3").gameObject);
+                GameObject B_D = GameObject.Instantiate(correctGo.transform.Find("3").gameObject);
                 B_D.transform.parent = parentGo.transform;
                 B_D.transform.position = new Vector3(-6f + 2.8f, -4.34f, 0);
 
@@ -1135,7 +1135,7 @@ public class SurfaceAreaOfCylinderManager : SectionManager {
                 // For type 0, correctGo is swapped for a copy of button "0"'s formula, so the drop
                 // below compares the chosen answer with the correct one. For type 1 it stays the
                 // Num/1/0 reference.
-                correctGo = (GameObject)GameObject.Instantiate(selectButtonGo.transform.Find("0/0").gameObject);
+                correctGo = GameObject.Instantiate(selectButtonGo.transform.Find("0/0").gameObject);
                 correctGo.transform.parent = parentGo.transform;
                 correctGo.transform.position = new Vector3(-6f + 0.6f, -5.1f, 0);
 
