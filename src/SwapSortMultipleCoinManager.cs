@@ -212,11 +212,11 @@ public class SwapSortMultipleCoinManager : SectionManager
     protected override void BuildSectionUI()
     {
         p_player.transform.position = new Vector2(-9f, -3.8f);
-        m_bj = Instantiate(m_bjPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(100f, 100f), Quaternion.identity);
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-        m_bd = Instantiate(m_bdPrefabs, new Vector2(0f, -1.8f), Quaternion.identity) as GameObject;
-        m_cloud = Instantiate(m_cloudPrefabs, new Vector2(0f, 3.19f), Quaternion.identity) as GameObject;
-        m_money = Instantiate(m_moneyPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
+        m_bd = Instantiate(m_bdPrefabs, new Vector2(0f, -1.8f), Quaternion.identity);
+        m_cloud = Instantiate(m_cloudPrefabs, new Vector2(0f, 3.19f), Quaternion.identity);
+        m_money = Instantiate(m_moneyPrefabs, new Vector2(100f, 100f), Quaternion.identity);
         InitMoney();
     }
 
