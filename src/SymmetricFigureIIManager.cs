@@ -217,46 +217,46 @@ public class SymmetricFigureIIManager : SectionManager
 				// The index skips the earlier tests' numbers. For example, at level 1 in test 2
 				// the figures use entries 2*2 = 4 and 5. m_currentTest must stay below m_maxTest
 				// or the index runs past the list.
-				go = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1)]).gameObject) as GameObject;
+				go = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1)]).gameObject);
 				
 				m_listGraph.Add (go);
 				break;
 			}
 		case 2: {
 				GameObject go;
-				go = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1)]).gameObject) as GameObject;
+				go = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1)]).gameObject);
 				m_listGraph.Add (go);
 
 				GameObject go1;
-				go1 = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1) + 1]).gameObject) as GameObject;
+				go1 = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1) + 1]).gameObject);
 				m_listGraph.Add (go1);			
 
 				break;
 			}
 		case 3: {
 				GameObject go;
-				go = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1)]).gameObject) as GameObject;
+				go = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1)]).gameObject);
 				m_listGraph.Add (go);
 				GameObject go1;
-				go1 = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1) + 1]).gameObject) as GameObject;
+				go1 = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1) + 1]).gameObject);
 				m_listGraph.Add (go1);
 				GameObject go2;
-				go2 = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1) + 2]).gameObject) as GameObject;
+				go2 = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1) + 2]).gameObject);
 				m_listGraph.Add (go2);
 				break;
 			}
 		case 4: {
 				GameObject go;
-				go = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1)]).gameObject) as GameObject;
+				go = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1)]).gameObject);
 				m_listGraph.Add (go);
 				GameObject go1;
-				go1 = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1) + 1]).gameObject) as GameObject;
+				go1 = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1) + 1]).gameObject);
 				m_listGraph.Add (go1);
 				GameObject go2;
-				go2 = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1) + 2]).gameObject) as GameObject;
+				go2 = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1) + 2]).gameObject);
 				m_listGraph.Add (go2);
 				GameObject go3;
-				go3 = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1) + 3]).gameObject) as GameObject;
+				go3 = Instantiate (m_graphsymmetry.transform.GetChild (m_listgraphnumber [(m_currentTest) * (m_currentLevel + 1) + 3]).gameObject);
 				m_listGraph.Add (go3);
 				break;
 			}
@@ -275,7 +275,7 @@ public class SymmetricFigureIIManager : SectionManager
 			//计算云的位置
 			
 				GameObject go;
-				go=Instantiate(m_cloud) as GameObject;
+				go=Instantiate(m_cloud);
 				m_listCloud.Add (go);
 				m_listCloud[0].transform.position=new Vector2(0f,0f);
 			
@@ -295,10 +295,10 @@ public class SymmetricFigureIIManager : SectionManager
 		case 2: {
 
 				GameObject go;
-				go=Instantiate(m_cloud) as GameObject;
+				go=Instantiate(m_cloud);
 				m_listCloud.Add (go);
 				GameObject go1;
-				go1=Instantiate(m_cloud) as GameObject;
+				go1=Instantiate(m_cloud);
 				m_listCloud.Add (go1);
 
 				m_listCloud[0].transform.position=new Vector2(-2.24f,0f);
@@ -319,13 +319,13 @@ public class SymmetricFigureIIManager : SectionManager
 		case 3: {
 
 				GameObject go;
-				go=Instantiate(m_cloud) as GameObject;
+				go=Instantiate(m_cloud);
 				m_listCloud.Add (go);
 				GameObject go1;
-				go1=Instantiate(m_cloud) as GameObject;
+				go1=Instantiate(m_cloud);
 				m_listCloud.Add (go1);
 				GameObject go2;
-				go2=Instantiate(m_cloud) as GameObject;
+				go2=Instantiate(m_cloud);
 				m_listCloud.Add (go2);
 
 				m_listCloud[0].transform.position=new Vector2(-2.24f,0f);
@@ -353,16 +353,16 @@ public class SymmetricFigureIIManager : SectionManager
 		case 4: {
 
 				GameObject go;
-				go=Instantiate(m_cloud) as GameObject;
+				go=Instantiate(m_cloud);
 				m_listCloud.Add (go);
 				GameObject go1;
-				go1=Instantiate(m_cloud) as GameObject;
+				go1=Instantiate(m_cloud);
 				m_listCloud.Add (go1);
 				GameObject go2;
-				go2=Instantiate(m_cloud) as GameObject;
+				go2=Instantiate(m_cloud);
 				m_listCloud.Add (go2);
 				GameObject go3;
-				go3=Instantiate(m_cloud) as GameObject;
+				go3=Instantiate(m_cloud);
 				m_listCloud.Add (go3);
 				
 				m_listCloud[0].transform.position=new Vector2(-2.32f,2.3f);
@@ -409,31 +409,31 @@ public class SymmetricFigureIIManager : SectionManager
 		
 				// Each template is instantiated at (100, 100), the off-screen parking spot this
 				// class also uses to mark removed objects.
-				m_bj = Instantiate (m_bjPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
+				m_bj = Instantiate (m_bjPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
 				GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_bj.GetComponent<SpriteRenderer> ().sprite;
-				m_bj_border = Instantiate (m_bj_borderPrefabs, new Vector2 (0f, 5.73f), Quaternion.Euler (0, 0, 0)) as GameObject;
-				m_cloud = Instantiate (m_cloudPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
+				m_bj_border = Instantiate (m_bj_borderPrefabs, new Vector2 (0f, 5.73f), Quaternion.Euler (0, 0, 0));
+				m_cloud = Instantiate (m_cloudPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
 				// Input routing takes the first letter of a sender's name: C for cloud, H for a
 				// horizontal knife, V for a vertical knife. Renaming any of these objects breaks
 				// dispatch.
 				m_cloud.name = "C";
 		
 
-				m_graphsymmetry = Instantiate (m_graphsymmetryPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
+				m_graphsymmetry = Instantiate (m_graphsymmetryPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
 		
 				// The sprite bounds are read right after instantiation, so they reflect the
 				// prefab's unrotated size.
 				m_cloudheight = (m_cloud.transform.GetChild (0).GetComponent<SpriteRenderer> ().bounds.size.y) / 2;
 				m_cloudwidth = (m_cloud.transform.GetChild (0).GetComponent<SpriteRenderer> ().bounds.size.x) / 2;
 
-				m_knifeH1 = Instantiate (m_knifeHPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
-				m_knifeH2 = Instantiate (m_knifeHPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
+				m_knifeH1 = Instantiate (m_knifeHPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
+				m_knifeH2 = Instantiate (m_knifeHPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
 				m_knifeH1.name = "H1";
 				m_knifeH2.name = "H2";
 		
-        		m_knifeV1 = Instantiate (m_KnifeVPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
-				m_knifeV2 = Instantiate (m_KnifeVPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
-				m_knifeV3 = Instantiate (m_KnifeVPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0)) as GameObject;
+        		m_knifeV1 = Instantiate (m_KnifeVPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
+				m_knifeV2 = Instantiate (m_KnifeVPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
+				m_knifeV3 = Instantiate (m_KnifeVPrefabs, new Vector2 (100f, 100f), Quaternion.Euler (0, 0, 0));
 				// Level 2 picks the vertical knife by the digit in its name (V1, V2, V3), so these
 				// names are part of the routing.
 				m_knifeV1.name = "V1";
