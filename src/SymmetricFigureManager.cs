@@ -217,31 +217,31 @@ public class SymmetricFigureManager : SectionManager
         switch (m_listgraphnumber.Count / m_maxTest)
         {
             case 1:
-                GameObject go0 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1)]).gameObject) as GameObject;
+                GameObject go0 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1)]).gameObject);
                 m_listGraph.Add(go0);
                 break;
             case 2:
-                GameObject go00 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1)]).gameObject) as GameObject;
+                GameObject go00 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1)]).gameObject);
                 m_listGraph.Add(go00);
-                GameObject go01 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1) + 1]).gameObject) as GameObject;
+                GameObject go01 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1) + 1]).gameObject);
                 m_listGraph.Add(go01);
                 break;
             case 3:
-                GameObject go20 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1)]).gameObject) as GameObject;
+                GameObject go20 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1)]).gameObject);
                 m_listGraph.Add(go20);
-                GameObject go21 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1) + 1]).gameObject) as GameObject;
+                GameObject go21 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1) + 1]).gameObject);
                 m_listGraph.Add(go21);
-                GameObject go22 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1) + 2]).gameObject) as GameObject;
+                GameObject go22 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1) + 2]).gameObject);
                 m_listGraph.Add(go22);
                 break;
             case 4:
-                GameObject go30 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1)]).gameObject) as GameObject;
+                GameObject go30 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1)]).gameObject);
                 m_listGraph.Add(go30);
-                GameObject go31 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1) + 1]).gameObject) as GameObject;
+                GameObject go31 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1) + 1]).gameObject);
                 m_listGraph.Add(go31);
-                GameObject go32 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1) + 2]).gameObject) as GameObject;
+                GameObject go32 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1) + 2]).gameObject);
                 m_listGraph.Add(go32);
-                GameObject go33 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1) + 3]).gameObject) as GameObject;
+                GameObject go33 = Instantiate(m_graphsymmetry.transform.GetChild(m_listgraphnumber[m_currentTest * (m_currentLevel + 1) + 3]).gameObject);
                 m_listGraph.Add(go33);
                 break;
         }
@@ -259,7 +259,7 @@ public class SymmetricFigureManager : SectionManager
         switch (m_listGraph.Count)
         {
             case 1:
-                GameObject go = Instantiate(m_cloud) as GameObject;
+                GameObject go = Instantiate(m_cloud);
                 m_listCloud.Add(go);
                 m_listCloud[0].transform.position = new Vector2(0, 0);
                 m_listGraph[0].transform.position = m_listCloud[0].transform.position;
@@ -269,9 +269,9 @@ public class SymmetricFigureManager : SectionManager
                 m_knifeV1.transform.position = new Vector2(0, -3.84f);
                 break;
             case 2:
-                GameObject go0 = Instantiate(m_cloud) as GameObject;
+                GameObject go0 = Instantiate(m_cloud);
                 m_listCloud.Add(go0);
-                GameObject go1 = Instantiate(m_cloud) as GameObject;
+                GameObject go1 = Instantiate(m_cloud);
                 m_listCloud.Add(go1);
                 m_listCloud[0].transform.position = new Vector2(-2.24f, 0);
                 m_listCloud[1].transform.position = new Vector2(2.24f, 0);
@@ -285,11 +285,11 @@ public class SymmetricFigureManager : SectionManager
                 m_knifeV2.transform.position = new Vector2(2.24f, -3.84f);
                 break;
             case 3:
-                GameObject go00 = Instantiate(m_cloud) as GameObject;
+                GameObject go00 = Instantiate(m_cloud);
                 m_listCloud.Add(go00);
-                GameObject go11 = Instantiate(m_cloud) as GameObject;
+                GameObject go11 = Instantiate(m_cloud);
                 m_listCloud.Add(go11);
-                GameObject go22 = Instantiate(m_cloud) as GameObject;
+                GameObject go22 = Instantiate(m_cloud);
                 m_listCloud.Add(go22);
                 m_listCloud[0].transform.position = new Vector2(-2.24f, 0);
                 m_listCloud[1].transform.position = new Vector2(1.86f, 0);
@@ -309,13 +309,13 @@ public class SymmetricFigureManager : SectionManager
             // the bottom row. Each horizontal knife sits at the left end of one row. Each vertical
             // knife sits below one column.
             case 4:
-                GameObject go000 = Instantiate(m_cloud) as GameObject;
+                GameObject go000 = Instantiate(m_cloud);
                 m_listCloud.Add(go000);
-                GameObject go111 = Instantiate(m_cloud) as GameObject;
+                GameObject go111 = Instantiate(m_cloud);
                 m_listCloud.Add(go111);
-                GameObject go222 = Instantiate(m_cloud) as GameObject;
+                GameObject go222 = Instantiate(m_cloud);
                 m_listCloud.Add(go222);
-                GameObject go333 = Instantiate(m_cloud) as GameObject;
+                GameObject go333 = Instantiate(m_cloud);
                 m_listCloud.Add(go333);
                 m_listCloud[0].transform.position = new Vector2(-2.32f, 2.3f);
                 m_listCloud[1].transform.position = new Vector2(2.19f, 2.3f);
@@ -356,28 +356,28 @@ public class SymmetricFigureManager : SectionManager
         p_beaconLeft.transform.position = new Vector2(-12, 0);
         p_player.transform.position = new Vector2(-9f, -3.47f);
         p_beaconMiddle.transform.localScale = new Vector2(0.1f, 12);
-        m_bj = GameObject.Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_bj = GameObject.Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
 
-        m_bj_border = GameObject.Instantiate(m_bj_borderPrefabs, new Vector2(0, 5.73f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_bj_border = GameObject.Instantiate(m_bj_borderPrefabs, new Vector2(0, 5.73f), Quaternion.Euler(0, 0, 0));
 
-        m_cloud = GameObject.Instantiate(m_cloudPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_cloud = GameObject.Instantiate(m_cloudPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
         m_cloud.name = "C";
 
-        m_graphsymmetry = GameObject.Instantiate(m_graphsymmetryPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_graphsymmetry = GameObject.Instantiate(m_graphsymmetryPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
         // Half of the cloud sprite's bounds. This is calculated again for every round because
         // NewTest sets it to zero.
         m_cloudheight = m_cloud.transform.GetChild(0).GetComponent<SpriteRenderer>().bounds.size.y / 2;
         m_cloudwidth = m_cloud.transform.GetChild(0).GetComponent<SpriteRenderer>().bounds.size.x / 2;
 
-        m_knifeH1 = GameObject.Instantiate(m_knifeHPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_knifeH2 = GameObject.Instantiate(m_knifeHPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_knifeH1 = GameObject.Instantiate(m_knifeHPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_knifeH2 = GameObject.Instantiate(m_knifeHPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
         m_knifeH1.name = "H1";
         m_knifeH2.name = "H2";
 
-        m_knifeV1 = GameObject.Instantiate(m_KnifeVPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_knifeV2 = GameObject.Instantiate(m_KnifeVPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_knifeV3 = GameObject.Instantiate(m_KnifeVPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_knifeV1 = GameObject.Instantiate(m_KnifeVPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_knifeV2 = GameObject.Instantiate(m_KnifeVPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_knifeV3 = GameObject.Instantiate(m_KnifeVPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
         m_knifeV1.name = "V1";
         m_knifeV2.name = "V2";
         m_knifeV3.name = "V3";
