@@ -134,7 +134,7 @@ public class TMMultiplicationTablePartsManager : SectionManager
 		{
 			for (int j = 0; j < 10; j++)
 			{
-				GameObject obj = Instantiate (m_cube) as GameObject;
+				GameObject obj = Instantiate (m_cube);
 				// The offset is (j+1) and (i+1) cell lengths, so even the "×" corner cell sits one
 				// cell right of and below the border's origin, plus a fixed 0.25 margin. The cell
 				// length comes from the sprite bounds of the template's child 0, measured in
@@ -219,7 +219,7 @@ public class TMMultiplicationTablePartsManager : SectionManager
 	{
 		if (m_currentLevel == 1) 
 		{
-			GameObject obj = Instantiate (m_cube) as GameObject;
+			GameObject obj = Instantiate (m_cube);
 			obj.transform.position = new Vector2 (4.03f, 2.77f);
 			obj.name = "topic";
 			m_listtCubeTopic.Add (obj);		
@@ -242,25 +242,25 @@ public class TMMultiplicationTablePartsManager : SectionManager
 		// The background instance is used only as a sprite source for the scene's Background. It
 		// is parked off-screen at (100, 100), like the templates below, which are only cloned and
 		// never shown directly.
-		m_bj = Instantiate (m_bjPrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
+		m_bj = Instantiate (m_bjPrefabs, new Vector2 (100, 100), Quaternion.identity);
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
 
-		m_cube_border = Instantiate (m_cube_borderPrefabs, new Vector2 (-7.67f, 4.55f), Quaternion.identity) as GameObject;
+		m_cube_border = Instantiate (m_cube_borderPrefabs, new Vector2 (-7.67f, 4.55f), Quaternion.identity);
 
-		m_table = Instantiate (m_tablePrefabs, new Vector2 (4.92f, -2.62f), Quaternion.identity) as GameObject;
+		m_table = Instantiate (m_tablePrefabs, new Vector2 (4.92f, -2.62f), Quaternion.identity);
 		
-		m_closebuilt = Instantiate (m_closebuiltPrefabs, new Vector2 (4.76f, 3.53f), Quaternion.identity) as GameObject;
+		m_closebuilt = Instantiate (m_closebuiltPrefabs, new Vector2 (4.76f, 3.53f), Quaternion.identity);
 		
-		m_cube = Instantiate (m_cubePrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
+		m_cube = Instantiate (m_cubePrefabs, new Vector2 (100, 100), Quaternion.identity);
 		m_cubelengthX = m_cube.transform.GetChild (0).GetComponent<SpriteRenderer> ().bounds.size.x;
 		m_cubelengthY = m_cube.transform.GetChild (0).GetComponent<SpriteRenderer> ().bounds.size.y;
 		
-		m_bomb = Instantiate (m_bombPrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
-		m_empty = Instantiate (m_emptyPrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
-		m_text = Instantiate (m_textPrefabs, new Vector2 (100, 100), Quaternion.identity) as GameObject;
+		m_bomb = Instantiate (m_bombPrefabs, new Vector2 (100, 100), Quaternion.identity);
+		m_empty = Instantiate (m_emptyPrefabs, new Vector2 (100, 100), Quaternion.identity);
+		m_text = Instantiate (m_textPrefabs, new Vector2 (100, 100), Quaternion.identity);
 		// The template flag is visible at this position; NewTest destroys it along with the other
 		// templates.
-		m_flag = Instantiate (m_flagPrefabs,new Vector2 (5.70f, 2.92f), Quaternion.identity) as GameObject;
+		m_flag = Instantiate (m_flagPrefabs,new Vector2 (5.70f, 2.92f), Quaternion.identity);
 		
 		InitInterface ();
 		InitTopic ();
@@ -274,7 +274,7 @@ public class TMMultiplicationTablePartsManager : SectionManager
 			
 			for (int i = 0; i < 5; i++) 
 			{
-				GameObject obj = Instantiate (m_text) as GameObject;
+				GameObject obj = Instantiate (m_text);
 				obj.transform.position = new Vector2 (4.33f+0.7f*i, 2.25f);
 				m_listTextH1.Add(obj);
 			}
@@ -297,7 +297,7 @@ public class TMMultiplicationTablePartsManager : SectionManager
 		m_duringAnimation = true;
 		for (int i = 0; i < m_listtCubeTopic.Count; i++) 
 		{
-			m_listCubeTopic2.Add(Instantiate (m_listtCubeTopic[i].gameObject) as GameObject);
+			m_listCubeTopic2.Add(Instantiate (m_listtCubeTopic[i].gameObject));
 			
 		}
 		for (int i = 0; i < m_listCubeTopic2.Count; i++) 
@@ -477,7 +477,7 @@ public class TMMultiplicationTablePartsManager : SectionManager
 		int j = int.Parse(m_obj.name.Substring(2,1));	
 		for (int m = 0; m < 5; m++) 
 		{
-			GameObject obj = Instantiate (m_text) as GameObject;
+			GameObject obj = Instantiate (m_text);
 			obj.transform.localScale = new Vector2 (0, 0);
 			obj.name = "obj"+m+"";
 			m_listCubeText.Add(obj);
@@ -607,7 +607,7 @@ public class TMMultiplicationTablePartsManager : SectionManager
 			yield return new WaitForSeconds (0.85f);
 			DesstroyList (m_listCubeText);
 			
-			GameObject obj1 = Instantiate (m_flag, m_obj.transform.position, Quaternion.identity) as GameObject;
+			GameObject obj1 = Instantiate (m_flag, m_obj.transform.position, Quaternion.identity);
 			obj1.transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
 			obj1.transform.GetChild (1).GetComponent<SpriteRenderer> ().enabled = false;
 			obj1.transform.GetChild (2).GetComponent<SpriteRenderer> ().enabled = true;
@@ -748,7 +748,7 @@ public class TMMultiplicationTablePartsManager : SectionManager
 	{
 		m_duringAnimation = true;
 		DesstroyList (m_listCubeText);
-		GameObject obj = Instantiate (m_text) as GameObject;
+		GameObject obj = Instantiate (m_text);
 		obj.GetComponent<TextMesh>().text = m_listtCubeTopic[0].transform.GetChild (6).GetComponent<TextMesh>().text;
 		obj.transform.position = m_listtCubeTopic[0].transform.GetChild (6).transform.position;
 		obj.transform.localScale = new Vector2 (0, 0);
@@ -757,7 +757,7 @@ public class TMMultiplicationTablePartsManager : SectionManager
 		// the picked cell's own text.
 		for (int i = 0; i < 4; i++) 
 		{
-			GameObject obj1 = Instantiate (m_text) as GameObject;
+			GameObject obj1 = Instantiate (m_text);
 			obj1.transform.localScale = new Vector2 (0, 0);
 			m_listCubeText.Add(obj1);
 		}		
@@ -865,7 +865,7 @@ public class TMMultiplicationTablePartsManager : SectionManager
 			DesstroyList (m_listCubeText);
 			
 			m_obj.transform.GetChild (6).GetComponent<MeshRenderer>().enabled = false;
-			GameObject obj1 = Instantiate (m_flag, m_obj.transform.position, Quaternion.identity) as GameObject;
+			GameObject obj1 = Instantiate (m_flag, m_obj.transform.position, Quaternion.identity);
 			m_listFlag.Add(obj1);
 			// Passes only after every open cell showing the target product has been flagged, so
 			// for a target of 12 all four cells above must be picked.
@@ -876,7 +876,7 @@ public class TMMultiplicationTablePartsManager : SectionManager
 			{	
 				m_flag.transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = true;
 				m_flag.transform.GetChild (1).GetComponent<SpriteRenderer> ().enabled = false;
-                GameObject obj_3 = Instantiate (m_flag, new Vector2 (4.20f, 3.50f), Quaternion.identity) as GameObject;
+                GameObject obj_3 = Instantiate (m_flag, new Vector2 (4.20f, 3.50f), Quaternion.identity);
 				obj_3.transform.GetChild (0).GetComponent<SpriteRenderer> ().enabled = false;
 				obj_3.transform.GetChild (1).GetComponent<SpriteRenderer> ().enabled = false;
 				obj_3.transform.GetChild (2).GetComponent<SpriteRenderer> ().enabled = true;
