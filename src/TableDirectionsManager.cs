@@ -888,16 +888,16 @@ public class TableDirectionsManager : SectionManager {
 		p_player.transform.position = new Vector2(-9,-3.8f);//修改玩家的位置
 
 		// Templates are placed at (100,100), outside the view, and copied later by Instantiate.
-		m_bj          = Instantiate(m_bjPrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
+		m_bj          = Instantiate(m_bjPrefabs, new Vector2(100,100),Quaternion.identity);
 		// Only the background's sprite is used; the m_bj copy just supplies it.
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-		m_cube        = Instantiate(m_cubePrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
-		m_wire        = Instantiate(m_wirePrefabs, new Vector2(-4.94f,2.83f),Quaternion.identity) as GameObject;
-		m_flag        = Instantiate(m_flagPrefabs, new Vector2(-4.47f,2.34f),Quaternion.identity) as GameObject;
-		m_thunder     = Instantiate(m_thunderPrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
-		m_border      = Instantiate(m_borderPrefabs, new Vector2(0.22f,3.86f),Quaternion.identity) as GameObject;
-		m_table       = Instantiate(m_tablePrefabs, new Vector2(-4.65f,-2.48f),Quaternion.identity) as GameObject;
-		m_text        = Instantiate(m_textPrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
+		m_cube        = Instantiate(m_cubePrefabs, new Vector2(100,100),Quaternion.identity);
+		m_wire        = Instantiate(m_wirePrefabs, new Vector2(-4.94f,2.83f),Quaternion.identity);
+		m_flag        = Instantiate(m_flagPrefabs, new Vector2(-4.47f,2.34f),Quaternion.identity);
+		m_thunder     = Instantiate(m_thunderPrefabs, new Vector2(100,100),Quaternion.identity);
+		m_border      = Instantiate(m_borderPrefabs, new Vector2(0.22f,3.86f),Quaternion.identity);
+		m_table       = Instantiate(m_tablePrefabs, new Vector2(-4.65f,-2.48f),Quaternion.identity);
+		m_text        = Instantiate(m_textPrefabs, new Vector2(100,100),Quaternion.identity);
 		// A separate copy of the cube's child 1 sprite placed next to the table as decoration.
 		m_decorate    = Instantiate(m_cube.transform.GetChild(1).gameObject);
 		m_decorate.transform.position = new Vector2(-3.155f,1.818f);
