@@ -166,13 +166,13 @@ public class TallyMarksManager : SectionManager
             m_NumTargetTweenPackageIst.Add(item.gameObject);
         }
 
-        m_greenGround = GameObject.Instantiate(m_greenGroundPrefab) as GameObject;
+        m_greenGround = GameObject.Instantiate(m_greenGroundPrefab);
         m_greenGround.name = "GreenGround";
         m_greenGround.transform.localScale = new Vector3(1, 1, 1);
         // Puts the ground's lower edge at y = -6, the bottom of the scene.
         m_greenGround.transform.position = new Vector3(0, -m_BackgroundTopY + m_greenGround.GetComponent<Renderer>().bounds.extents.y, 0);
 
-        m_numberSticksFunctionGot = GameObject.Instantiate(m_numberSticksFunctionGotPrefab) as GameObject;
+        m_numberSticksFunctionGot = GameObject.Instantiate(m_numberSticksFunctionGotPrefab);
         m_numberSticksFunctionGot.name = "NumberSticksFunctionGot";
         m_numberSticksFunctionGot.transform.position = Vector3.zero;
 
@@ -310,7 +310,7 @@ public class TallyMarksManager : SectionManager
     {
         // Instantiates the card chosen for the current round. It is named "NumTarget" so
         // ClearALLTarget can also find it by name.
-        m_numberSticksNumTargetPackage = GameObject.Instantiate(m_NumTargetPackageIst[m_objectNumbers[m_currentTest]]) as GameObject;
+        m_numberSticksNumTargetPackage = GameObject.Instantiate(m_NumTargetPackageIst[m_objectNumbers[m_currentTest]]);
         m_numberSticksNumTargetPackage.name = "NumTarget";
         m_numberSticksNumTargetPackage.transform.position = m_numberGoalDot.transform.position;
         m_numberSticksNumTargetPackage.transform.localScale = Vector3.one;
@@ -329,7 +329,7 @@ public class TallyMarksManager : SectionManager
         m_fenceGroup.transform.position = m_selectFenceGoalDot.transform.position;
 
         //得到清空按钮
-        m_numberSticksButtonCance = GameObject.Instantiate(m_numberSticksButtonCancePrefab) as GameObject;
+        m_numberSticksButtonCance = GameObject.Instantiate(m_numberSticksButtonCancePrefab);
         m_numberSticksButtonCance.transform.parent = m_fenceGroup.transform;
         m_numberSticksButtonCance.transform.localPosition = Vector3.zero;
         m_numberSticksButtonCance.name = "0";
@@ -344,7 +344,7 @@ public class TallyMarksManager : SectionManager
             //循环5次，得到栅栏
             for (int i = 0; i < 5; i++)
             {
-                m_numberSticksFence = GameObject.Instantiate(m_numberSticksFencePrefab) as GameObject;
+                m_numberSticksFence = GameObject.Instantiate(m_numberSticksFencePrefab);
                 m_numberSticksFence.transform.parent = m_fenceGroup.transform;
                 m_numberSticksFence.transform.localPosition = Vector3.zero;
                 m_numberSticksFence.name = (i + 1).ToString();
@@ -357,7 +357,7 @@ public class TallyMarksManager : SectionManager
             //循环10次，得到栅栏
             for (int i = 0; i < 10; i++)
             {
-                m_numberSticksFence = GameObject.Instantiate(m_numberSticksFencePrefab) as GameObject;
+                m_numberSticksFence = GameObject.Instantiate(m_numberSticksFencePrefab);
                 m_numberSticksFence.transform.parent = m_fenceGroup.transform;
                 m_numberSticksFence.transform.localPosition = Vector3.zero;
                 m_numberSticksFence.name = (i + 1).ToString();
