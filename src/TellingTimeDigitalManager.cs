@@ -341,7 +341,7 @@ public class TellingTimeDigitalManager : SectionManager
             {
                 clicksNum1 = 12;
             }
-            minutes = Instantiate(minutesPrefab) as GameObject;
+            minutes = Instantiate(minutesPrefab);
             minutes.transform.position = Time2.transform.position;
             minutes.transform.SetParent(rect.transform);
             minutes.transform.eulerAngles = new Vector3(0, 0, -(position - 1) * 30);
@@ -377,15 +377,15 @@ public class TellingTimeDigitalManager : SectionManager
         clicks = 0;
         rect = new GameObject("rect");
 
-        Time2 = Instantiate(Time2Perfab) as GameObject;
+        Time2 = Instantiate(Time2Perfab);
         Time2.transform.position = new Vector3(-2.9999998f, 1.65f, 0);
         Time2.transform.SetParent(rect.transform);
-        hours = Instantiate(hoursPrefab) as GameObject;
+        hours = Instantiate(hoursPrefab);
         hours.transform.position = Time2.transform.position;
         hours.transform.SetParent(rect.transform);
         hours.transform.eulerAngles = new Vector3(0, 0, 0);
 
-        Colliderboxs = Instantiate(ColliderboxsPrefab) as GameObject;
+        Colliderboxs = Instantiate(ColliderboxsPrefab);
         Colliderboxs.transform.SetParent(Time2.transform);
         Colliderboxs.transform.localPosition = Vector3.zero;
 
@@ -393,7 +393,7 @@ public class TellingTimeDigitalManager : SectionManager
         // and a suffix chosen by pointer is shown.
         if (m_lv[m_currentTest] == 0)
         {
-            InputTime = Instantiate(InputTimePrefab) as GameObject;
+            InputTime = Instantiate(InputTimePrefab);
             InputTime.transform.position = new Vector3(4.3f, 3.75f, 0);
             InputTime.transform.Find("FRect").Find("FRect1").gameObject.SetActive(false);
             InputTime.transform.Find("FRect").Find("FRect2").gameObject.SetActive(false);
@@ -407,7 +407,7 @@ public class TellingTimeDigitalManager : SectionManager
         }
         else
         {
-            RLabel = Instantiate(RLabelPrefab) as GameObject;
+            RLabel = Instantiate(RLabelPrefab);
             RLabel.GetComponent<MeshRenderer>().enabled = true;
             RLabel.transform.Find("H").gameObject.SetActive(false);
             RLabel.transform.Find("M").gameObject.SetActive(false);
@@ -430,7 +430,7 @@ public class TellingTimeDigitalManager : SectionManager
             {
                 RLabel.GetComponent<TextMesh>().text = " 点半";
             }
-            moveNumH = Instantiate(RLabelPrefab) as GameObject;
+            moveNumH = Instantiate(RLabelPrefab);
             moveNumH.GetComponent<MeshRenderer>().enabled = true;
             moveNumH.transform.Find("H").gameObject.SetActive(false);
             moveNumH.transform.Find("M").gameObject.SetActive(false);
@@ -464,7 +464,7 @@ public class TellingTimeDigitalManager : SectionManager
         GameObject tep;
         if (hour[m_currentTest] < 10)
         {
-            tep = Instantiate(NumPrefab[hour[m_currentTest]]) as GameObject;
+            tep = Instantiate(NumPrefab[hour[m_currentTest]]);
             tep.transform.SetParent(InputTime.transform.Find("FRect"));
             tep.transform.localPosition = new Vector3(0.6f, 0, 0);
             SpriteRenderer sr = tep.transform.Find("t").GetComponent<SpriteRenderer>();
@@ -475,14 +475,14 @@ public class TellingTimeDigitalManager : SectionManager
         }
         else
         {
-            tep = Instantiate(NumPrefab[hour[m_currentTest] / 10]) as GameObject;
+            tep = Instantiate(NumPrefab[hour[m_currentTest] / 10]);
             tep.transform.SetParent(InputTime.transform.Find("FRect"));
             tep.transform.localPosition = new Vector3(-0.35f, 0, 0);
             SpriteRenderer sr = tep.transform.Find("t").GetComponent<SpriteRenderer>();
             sr.sortingOrder -= 1;
             hourArray.Add(tep);
 
-            tep = Instantiate(NumPrefab[hour[m_currentTest] % 10]) as GameObject;
+            tep = Instantiate(NumPrefab[hour[m_currentTest] % 10]);
             tep.transform.SetParent(InputTime.transform.Find("FRect"));
             tep.transform.localPosition = new Vector3(0.6f, 0, 0);
             sr = tep.transform.Find("t").GetComponent<SpriteRenderer>();
@@ -492,14 +492,14 @@ public class TellingTimeDigitalManager : SectionManager
         }
         if (minute[m_currentTest] < 10)
         {
-            tep = Instantiate(NumPrefab[0]) as GameObject;
+            tep = Instantiate(NumPrefab[0]);
             tep.transform.SetParent(InputTime.transform.Find("HRect"));
             tep.transform.localPosition = new Vector3(-0.6f, 0, 0);
             SpriteRenderer sr = tep.transform.Find("t").GetComponent<SpriteRenderer>();
             sr.sortingOrder -= 1;
             minuteArray.Add(tep);
 
-            tep = Instantiate(NumPrefab[minute[m_currentTest]]) as GameObject;
+            tep = Instantiate(NumPrefab[minute[m_currentTest]]);
             tep.transform.SetParent(InputTime.transform.Find("HRect"));
             tep.transform.localPosition = new Vector3(0.45f, 0, 0);
             sr = tep.transform.Find("t").GetComponent<SpriteRenderer>();
@@ -508,14 +508,14 @@ public class TellingTimeDigitalManager : SectionManager
         }
         else
         {
-            tep = Instantiate(NumPrefab[minute[m_currentTest] / 10]) as GameObject;
+            tep = Instantiate(NumPrefab[minute[m_currentTest] / 10]);
             tep.transform.SetParent(InputTime.transform.Find("HRect"));
             tep.transform.localPosition = new Vector3(-0.6f, 0, 0);
             SpriteRenderer sr = tep.transform.Find("t").GetComponent<SpriteRenderer>();
             sr.sortingOrder -= 1;
             minuteArray.Add(tep);
 
-            tep = Instantiate(NumPrefab[minute[m_currentTest] % 10]) as GameObject;
+            tep = Instantiate(NumPrefab[minute[m_currentTest] % 10]);
             tep.transform.SetParent(InputTime.transform.Find("HRect"));
             tep.transform.localPosition = new Vector3(0.45f, 0, 0);
             sr = tep.transform.Find("t").GetComponent<SpriteRenderer>();
@@ -535,7 +535,7 @@ public class TellingTimeDigitalManager : SectionManager
         GameObject tep;
         if (hour[m_currentTest] < 10)
         {
-            tep = Instantiate(NumPrefab[hour[m_currentTest]]) as GameObject;
+            tep = Instantiate(NumPrefab[hour[m_currentTest]]);
             tep.transform.SetParent(InputTime.transform.Find("FRect"));
             tep.transform.localScale = new Vector3(0.5f, 0.5f, 1);
             tep.transform.position = new Vector3(tepH.x, tepH.y, 0);
@@ -545,14 +545,14 @@ public class TellingTimeDigitalManager : SectionManager
         }
         else
         {
-            tep = Instantiate(NumPrefab[hour[m_currentTest] / 10]) as GameObject;
+            tep = Instantiate(NumPrefab[hour[m_currentTest] / 10]);
             tep.transform.SetParent(InputTime.transform.Find("FRect"));
             tep.transform.localScale = new Vector3(0.5f, 0.5f, 1);
             tep.transform.position = new Vector3(tepH.x - 0.25f, tepH.y, 0);
             SpriteRenderer sr = tep.transform.Find("t").GetComponent<SpriteRenderer>();
             sr.sortingOrder -= 1;
             hourArray.Add(tep);
-            tep = Instantiate(NumPrefab[hour[m_currentTest] % 10]) as GameObject;
+            tep = Instantiate(NumPrefab[hour[m_currentTest] % 10]);
             tep.transform.SetParent(InputTime.transform.Find("FRect"));
             tep.transform.localScale = new Vector3(0.5f, 0.5f, 1);
             tep.transform.position = new Vector3(tepH.x + 0.25f, tepH.y, 0);
@@ -560,7 +560,7 @@ public class TellingTimeDigitalManager : SectionManager
             sr.sortingOrder -= 1;
             hourArray.Add(tep);
         }
-        tep = Instantiate(NumPrefab[10]) as GameObject;
+        tep = Instantiate(NumPrefab[10]);
         tep.transform.SetParent(InputTime.transform.Find("HRect"));
         tep.transform.localScale = new Vector3(0.5f, 0.5f, 1);
         tep.transform.position = new Vector3(tepM.x - 0.6f, tepM.y, 0);
@@ -571,7 +571,7 @@ public class TellingTimeDigitalManager : SectionManager
 
         if (minute[m_currentTest] < 10)
         {
-            tep = Instantiate(NumPrefab[0]) as GameObject;
+            tep = Instantiate(NumPrefab[0]);
             tep.transform.SetParent(InputTime.transform.Find("HRect"));
             tep.transform.localScale = new Vector3(0.5f, 0.5f, 1);
             tep.transform.position = new Vector3(tepM.x - 0.2f, tepM.y, 0);
@@ -579,7 +579,7 @@ public class TellingTimeDigitalManager : SectionManager
             sr.sortingOrder -= 1;
             minuteArray.Add(tep);
 
-            tep = Instantiate(NumPrefab[minute[m_currentTest]]) as GameObject;
+            tep = Instantiate(NumPrefab[minute[m_currentTest]]);
             tep.transform.SetParent(InputTime.transform.Find("HRect"));
             tep.transform.localScale = new Vector3(0.5f, 0.5f, 1);
             tep.transform.position = new Vector3(tepM.x + 0.3f, tepM.y, 0);
@@ -589,7 +589,7 @@ public class TellingTimeDigitalManager : SectionManager
         }
         else
         {
-            tep = Instantiate(NumPrefab[minute[m_currentTest] / 10]) as GameObject;
+            tep = Instantiate(NumPrefab[minute[m_currentTest] / 10]);
             tep.transform.SetParent(InputTime.transform.Find("HRect"));
             tep.transform.localScale = new Vector3(0.5f, 0.5f, 1);
             tep.transform.position = new Vector3(tepM.x - 0.2f, tepM.y, 0);
@@ -597,7 +597,7 @@ public class TellingTimeDigitalManager : SectionManager
             sr.sortingOrder -= 1;
             minuteArray.Add(tep);
 
-            tep = Instantiate(NumPrefab[minute[m_currentTest] % 10]) as GameObject;
+            tep = Instantiate(NumPrefab[minute[m_currentTest] % 10]);
             tep.transform.SetParent(InputTime.transform.Find("HRect"));
             tep.transform.localScale = new Vector3(0.5f, 0.5f, 1);
             tep.transform.position = new Vector3(tepM.x + 0.3f, tepM.y, 0);
@@ -611,7 +611,7 @@ public class TellingTimeDigitalManager : SectionManager
     {
         // The copies of the child's hands are cloned from the current hands, so they keep any
         // colour and sprite setup before being turned to the correct time.
-        m_hours = Instantiate(hours) as GameObject;
+        m_hours = Instantiate(hours);
         m_hours.transform.SetParent(rect.transform);
         m_hours.transform.position = new Vector3(4.3f, 1.0f);
         // Hand angles are clockwise from 12: 30 degrees per hour plus 0.5 per minute for the hour
@@ -619,12 +619,12 @@ public class TellingTimeDigitalManager : SectionManager
         // 360 - 180 = 180.
         m_hours.transform.eulerAngles = new Vector3(0, 0, 360 - hour[m_currentTest] * 30 - minute[m_currentTest] * (0.5f));
 
-        m_minutes = Instantiate(minutes) as GameObject;
+        m_minutes = Instantiate(minutes);
         m_minutes.transform.SetParent(rect.transform);
         m_minutes.transform.position = new Vector3(4.3f, 1.0f);
         m_minutes.transform.eulerAngles = new Vector3(0, 0, 360 - minute[m_currentTest] * 6);
 
-        m_dot = Instantiate(Time2.transform.Find("dot").gameObject) as GameObject;
+        m_dot = Instantiate(Time2.transform.Find("dot").gameObject);
         m_dot.transform.SetParent(rect.transform);
         m_dot.transform.position = new Vector3(4.3f, 1.0f);
 
