@@ -139,7 +139,7 @@ public class TellingTimeManager : SectionManager {
         // angles change each time.
         if (!m_walkingPath)
         {
-            m_walkingPath = Instantiate(m_walkingPathPrefab) as GameObject;
+            m_walkingPath = Instantiate(m_walkingPathPrefab);
             m_walkingPath.transform.position = new Vector3(0, -5.5f, 0);
         }
 
@@ -150,7 +150,7 @@ public class TellingTimeManager : SectionManager {
 
         if(!m_time)
         {
-            m_time = Instantiate(m_TimePerfab) as GameObject;
+            m_time = Instantiate(m_TimePerfab);
             m_time.transform.position = new Vector3(-4, 1);
             m_time.transform.Find("hours").localScale = new Vector3(1, 1, 1);
             m_time.transform.Find("hours").Find("tip").gameObject.SetActive(false);
@@ -169,13 +169,13 @@ public class TellingTimeManager : SectionManager {
         {
             if(i==0)
             {
-                m_leftButton.Add(Instantiate(m_buttonPrefab.transform.Find("text").gameObject) as GameObject);
+                m_leftButton.Add(Instantiate(m_buttonPrefab.transform.Find("text").gameObject));
                 m_leftButton[i].transform.position = new Vector3(1, 4.5f);
                 m_leftButton[i].GetComponent<TextMesh>().text = "小时";
                 m_leftButton[i].transform.SetParent(m_paret.transform);
 
 
-                m_rButton.Add(Instantiate(m_buttonPrefab.transform.Find("text").gameObject) as GameObject);
+                m_rButton.Add(Instantiate(m_buttonPrefab.transform.Find("text").gameObject));
                 m_rButton[i].transform.position = new Vector3(5, 4.5f);
                 m_rButton[i].GetComponent<TextMesh>().text = "分钟";
                 m_rButton[i].transform.SetParent(m_paret.transform);
@@ -183,7 +183,7 @@ public class TellingTimeManager : SectionManager {
 
             else
             {
-                m_leftButton.Add(Instantiate(m_buttonPrefab) as GameObject);
+                m_leftButton.Add(Instantiate(m_buttonPrefab));
                 m_leftButton[i].transform.position = new Vector3(1, m_leftButton[i - 1].transform.position.y - 1.25f);
                 m_leftButton[i].transform.SetParent(m_paret.transform);
                 // Only six hours fit, so the range is chosen to contain the answer. Hours 7..12
@@ -203,7 +203,7 @@ public class TellingTimeManager : SectionManager {
                 m_leftButton[i].AddComponent<OnMouseAction>();
 
 
-                m_rButton.Add(Instantiate(m_buttonPrefab) as GameObject);
+                m_rButton.Add(Instantiate(m_buttonPrefab));
                 m_rButton[i].transform.position = new Vector3(5, m_rButton[i - 1].transform.position.y - 1.25f);
                 m_rButton[i].transform.SetParent(m_paret.transform);
                 // At levels 0 and 1 the choices are 00, 10, ... 50. These cover 0 and 30, and 0
@@ -351,7 +351,7 @@ public class TellingTimeManager : SectionManager {
         if (clicks == 1)
         {
             int num = 1;
-            m_line = Instantiate(m_linePrefab) as GameObject;
+            m_line = Instantiate(m_linePrefab);
             m_line.transform.position = sender.transform.position;
             m_line.transform.SetParent(m_paret.transform);
             // Minute buttons become clickable here. The same pass finds the selected hour's row so
@@ -459,7 +459,7 @@ public class TellingTimeManager : SectionManager {
     private void SetTime()
     {
         // The header is copied so that the combined time label uses the same font and style.
-        GameObject clock = Instantiate(m_leftButton[0]) as GameObject;
+        GameObject clock = Instantiate(m_leftButton[0]);
         // Pads the minute to two digits, so 5 is shown as "05".
         clock.GetComponent<TextMesh>().text = m_leftButton[1].name + " : " + (m_rButton[1].name.Length < 2 ? "0" : string.Empty) + m_rButton[1].name;
         clock.transform.SetParent(m_paret.transform);
@@ -467,14 +467,14 @@ public class TellingTimeManager : SectionManager {
         int H = int.Parse(m_leftButton[1].name);
         int M = int.Parse(m_rButton[1].name);
 
-        m_hours = Instantiate(m_time.transform.Find("hours").gameObject) as GameObject;
+        m_hours = Instantiate(m_time.transform.Find("hours").gameObject);
         m_hours.transform.SetParent(m_paret.transform);
         m_hours.transform.position = new Vector3(3, 1.25f);
         // Uses the same angle formula as the clock face, so a correct answer lands exactly on top
         // of the shown hands.
         m_hours.transform.eulerAngles = new Vector3(0, 0, 360 - H * 30 - M * 0.5f);
 
-        m_minutes = Instantiate(m_time.transform.Find("minutes").gameObject) as GameObject;
+        m_minutes = Instantiate(m_time.transform.Find("minutes").gameObject);
         m_minutes.transform.SetParent(m_paret.transform);
         m_minutes.transform.position = new Vector3(3, 1.25f);
         m_minutes.transform.eulerAngles = new Vector3(0, 0, 360 - M * 6);
