@@ -395,7 +395,7 @@ public class TellingTimeWithWordsManager : SectionManager
 			{
 				clicksNum1 = 12;
 			}
-			minutes = (GameObject)Instantiate(minutesPrefab);
+			minutes = Instantiate(minutesPrefab);
 			minutes.transform.position = Time2.transform.position;
 			minutes.transform.SetParent (rect.transform);
 			minutes.transform.eulerAngles = new Vector3 (0f, 0f, -(clicksH - 1) * 30);
@@ -442,16 +442,16 @@ public class TellingTimeWithWordsManager : SectionManager
 		
 		rect = new GameObject("rect");
 		
-		Time2 = (GameObject)Instantiate(Time2Perfab);
+		Time2 = Instantiate(Time2Perfab);
 		Time2.transform.position = new Vector3(-2.99999976f, 1.65f, 0f);
 		Time2.transform.SetParent (rect.transform);
 		
-		hours = (GameObject)Instantiate (hoursPrefab);
+		hours = Instantiate (hoursPrefab);
 		hours.transform.position =  Time2.transform.position;
 		hours.transform.SetParent (rect.transform);
 		hours.transform.eulerAngles = new Vector3(0f,0f,0f);
 		
-		Colliderboxs = (GameObject)Instantiate(ColliderboxsPrefab);
+		Colliderboxs = Instantiate(ColliderboxsPrefab);
 		Colliderboxs.transform.SetParent(Time2.transform);
 		Colliderboxs.transform.localPosition = Vector3.zero;
 		
@@ -460,7 +460,7 @@ public class TellingTimeWithWordsManager : SectionManager
 		// is the one taken.
 		if (m_lv [m_currentTest] == 0) 
 		{
-			InputTime = (GameObject)Instantiate(InputTimePrefab);
+			InputTime = Instantiate(InputTimePrefab);
 			InputTime.transform.position = new Vector3 (4.3f, 3.75f, 0);
 			InputTime.transform.Find ("FRect").Find ("FRect1").gameObject.SetActive(false);
 			InputTime.transform.Find ("FRect").Find ("FRect2").gameObject.SetActive(false);
@@ -475,7 +475,7 @@ public class TellingTimeWithWordsManager : SectionManager
 		}
 		else
 		{
-			RLabel = (GameObject)Instantiate (RLabelPrefab);
+			RLabel = Instantiate (RLabelPrefab);
 			RLabel.GetComponent<MeshRenderer>().enabled=true;
 			RLabel.transform.Find("H").gameObject.SetActive(false);
 			RLabel.transform.Find("M").gameObject.SetActive(false);
@@ -505,7 +505,7 @@ public class TellingTimeWithWordsManager : SectionManager
 				RLabel.GetComponent<TextMesh>().text = " 点三十分";
 			}
 			
-			moveNumH = (GameObject)Instantiate (RLabelPrefab);
+			moveNumH = Instantiate (RLabelPrefab);
 			moveNumH.GetComponent<MeshRenderer>().enabled=true;
 			moveNumH.transform.Find("H").gameObject.SetActive(false);
 			moveNumH.transform.Find("M").gameObject.SetActive(false);
@@ -598,7 +598,7 @@ public class TellingTimeWithWordsManager : SectionManager
 		if (hour [m_currentTest] < 10) {
 			// One digit goes at the right slot (x 0.6). Two digits are split into tens at -0.35
 			// and units at 0.6.
-			GameObject MyObjH0 = (GameObject)Instantiate (NumPrefab [hour [m_currentTest]]);
+			GameObject MyObjH0 = Instantiate (NumPrefab [hour [m_currentTest]]);
 			MyObjH0.transform.SetParent (InputTime.transform.Find ("FRect"));
 			MyObjH0.transform.localPosition = new Vector3 (.6f, 0);
 			// Each child "t" is drawn one sorting order lower than in the prefab.
@@ -607,14 +607,14 @@ public class TellingTimeWithWordsManager : SectionManager
 		}
 		else 
 		{
-			GameObject MyObjH0 = (GameObject)Instantiate (NumPrefab [hour [m_currentTest] / 10]);
+			GameObject MyObjH0 = Instantiate (NumPrefab [hour [m_currentTest] / 10]);
 			
 			MyObjH0.transform.SetParent (InputTime.transform.Find ("FRect"));
 			MyObjH0.transform.localPosition = new Vector3 (-.35f, 0);
 			MyObjH0.transform.Find("t").GetComponent<SpriteRenderer>().sortingOrder= MyObjH0.transform.Find("t").GetComponent<SpriteRenderer>().sortingOrder -1;
 			
 			hourArray.Add (MyObjH0);
-			GameObject MyObjH1 = (GameObject)Instantiate (NumPrefab [hour [m_currentTest] % 10]);
+			GameObject MyObjH1 = Instantiate (NumPrefab [hour [m_currentTest] % 10]);
 			
 			MyObjH1.transform.SetParent (InputTime.transform.Find ("FRect"));
 			MyObjH1.transform.localPosition = new Vector3 (.6f, 0);
@@ -625,14 +625,14 @@ public class TellingTimeWithWordsManager : SectionManager
 		
 		// Minutes below 10 get a leading 0, so there are always two minute digits.
 		if (minute [m_currentTest] < 10) {
-			GameObject MyObjM0 = (GameObject)Instantiate (NumPrefab [0]);
+			GameObject MyObjM0 = Instantiate (NumPrefab [0]);
 			
 			MyObjM0.transform.SetParent (InputTime.transform.Find ("HRect"));
 			MyObjM0.transform.localPosition = new Vector3 (-.6f, 0);
 			MyObjM0.transform.Find("t").GetComponent<SpriteRenderer>().sortingOrder= MyObjM0.transform.Find("t").GetComponent<SpriteRenderer>().sortingOrder -1;
 			
 			minuteArray.Add (MyObjM0);
-			GameObject MyObjM1 = (GameObject)Instantiate (NumPrefab [minute [m_currentTest]]);
+			GameObject MyObjM1 = Instantiate (NumPrefab [minute [m_currentTest]]);
 			MyObjM1.transform.SetParent (InputTime.transform.Find ("HRect"));
 			MyObjM1.transform.localPosition = new Vector3 (.45f, 0);
 			MyObjM1.transform.Find("t").GetComponent<SpriteRenderer>().sortingOrder= MyObjM1.transform.Find("t").GetComponent<SpriteRenderer>().sortingOrder -1;
@@ -641,13 +641,13 @@ public class TellingTimeWithWordsManager : SectionManager
 		}
 		else 
 		{
-			GameObject MyObjM0 = (GameObject)Instantiate (NumPrefab [minute [m_currentTest] / 10]);
+			GameObject MyObjM0 = Instantiate (NumPrefab [minute [m_currentTest] / 10]);
 			MyObjM0.transform.SetParent (InputTime.transform.Find ("HRect"));
 			MyObjM0.transform.localPosition = new Vector3 (-.6f, 0);
 			MyObjM0.transform.Find("t").GetComponent<SpriteRenderer>().sortingOrder= MyObjM0.transform.Find("t").GetComponent<SpriteRenderer>().sortingOrder -1;
 			
 			minuteArray.Add (MyObjM0);
-			GameObject MyObjM1 = (GameObject)Instantiate (NumPrefab [minute [m_currentTest] % 10]);
+			GameObject MyObjM1 = Instantiate (NumPrefab [minute [m_currentTest] % 10]);
 			MyObjM1.transform.SetParent (InputTime.transform.Find ("HRect"));
 			MyObjM1.transform.localPosition = new Vector3 (.45f, 0);
 			MyObjM1.transform.Find("t").GetComponent<SpriteRenderer>().sortingOrder= MyObjM1.transform.Find("t").GetComponent<SpriteRenderer>().sortingOrder -1;
@@ -662,7 +662,7 @@ public class TellingTimeWithWordsManager : SectionManager
 		minuteArray.Clear ();
 		if (hour [m_currentTest] < 10) {
 
-			GameObject MyObjH0 = (GameObject)Instantiate (NumPrefab [hour [m_currentTest]]);
+			GameObject MyObjH0 = Instantiate (NumPrefab [hour [m_currentTest]]);
 			
 			MyObjH0.transform.SetParent (InputTime.transform.Find ("FRect"));
 			MyObjH0.transform.localScale = new Vector3 (.5f, .5f, 1);
@@ -673,7 +673,7 @@ public class TellingTimeWithWordsManager : SectionManager
 		}
 		else 
 		{
-			GameObject MyObjH0 = (GameObject)Instantiate (NumPrefab [hour [m_currentTest] / 10]);
+			GameObject MyObjH0 = Instantiate (NumPrefab [hour [m_currentTest] / 10]);
 			
 			MyObjH0.transform.SetParent (InputTime.transform.Find ("FRect"));
 			MyObjH0.transform.localScale = new Vector3 (.5f, .5f, 1);
@@ -681,7 +681,7 @@ public class TellingTimeWithWordsManager : SectionManager
 			MyObjH0.transform.Find("t").GetComponent<SpriteRenderer>().sortingOrder= MyObjH0.transform.Find("t").GetComponent<SpriteRenderer>().sortingOrder -1;
 			
 			hourArray.Add (MyObjH0);
-			GameObject MyObjH1 = (GameObject)Instantiate (NumPrefab [hour [m_currentTest] % 10]);
+			GameObject MyObjH1 = Instantiate (NumPrefab [hour [m_currentTest] % 10]);
 			
 			MyObjH1.transform.SetParent (InputTime.transform.Find ("FRect"));
 			MyObjH1.transform.localScale = new Vector3 (.5f, .5f, 1);
@@ -691,7 +691,7 @@ public class TellingTimeWithWordsManager : SectionManager
 			hourArray.Add (MyObjH1);
 		}
 		// Index 10 is the "f" entry, placed before the minute digits as a separator.
-		GameObject MyObjMt = (GameObject)Instantiate (NumPrefab [10]);//:
+		GameObject MyObjMt = Instantiate (NumPrefab [10]);//:
 		
 		MyObjMt.transform.SetParent (InputTime.transform.Find ("HRect"));
 		MyObjMt.transform.localScale = new Vector3 (.5f, .5f, 1);
@@ -701,7 +701,7 @@ public class TellingTimeWithWordsManager : SectionManager
 		minuteArray.Add (MyObjMt);
 		
 		if (minute [m_currentTest] < 10) {
-			GameObject MyObjM0 = (GameObject)Instantiate (NumPrefab [0]);
+			GameObject MyObjM0 = Instantiate (NumPrefab [0]);
 			
 			MyObjM0.transform.SetParent (InputTime.transform.Find ("HRect"));
 			MyObjM0.transform.localScale = new Vector3 (.5f, .5f, 1);
@@ -709,7 +709,7 @@ public class TellingTimeWithWordsManager : SectionManager
 			MyObjM0.transform.Find("t").GetComponent<SpriteRenderer>().sortingOrder= MyObjM0.transform.Find("t").GetComponent<SpriteRenderer>().sortingOrder -1;
 			
 			minuteArray.Add (MyObjM0);
-			GameObject MyObjM1 = (GameObject)Instantiate (NumPrefab [minute [m_currentTest]]);
+			GameObject MyObjM1 = Instantiate (NumPrefab [minute [m_currentTest]]);
 			MyObjM1.transform.SetParent (InputTime.transform.Find ("HRect"));
 			MyObjM1.transform.localScale = new Vector3 (.5f, .5f, 1);
 			MyObjM1.transform.position = new Vector3(tepM.x +.3f, tepM.y, 0);
@@ -719,14 +719,14 @@ public class TellingTimeWithWordsManager : SectionManager
 		}
 		else 
 		{
-			GameObject MyObjM0 = (GameObject)Instantiate (NumPrefab [minute [m_currentTest] / 10]);
+			GameObject MyObjM0 = Instantiate (NumPrefab [minute [m_currentTest] / 10]);
 			MyObjM0.transform.SetParent (InputTime.transform.Find ("HRect"));
 			MyObjM0.transform.localScale = new Vector3 (.5f, .5f, 1);
 			MyObjM0.transform.position = new Vector3(tepM.x - .2f, tepM.y, 0);
 			MyObjM0.transform.Find("t").GetComponent<SpriteRenderer>().sortingOrder= MyObjM0.transform.Find("t").GetComponent<SpriteRenderer>().sortingOrder -1;
 			
 			minuteArray.Add (MyObjM0);
-			GameObject MyObjM1 = (GameObject)Instantiate (NumPrefab [minute [m_currentTest] % 10]);
+			GameObject MyObjM1 = Instantiate (NumPrefab [minute [m_currentTest] % 10]);
 			MyObjM1.transform.SetParent (InputTime.transform.Find ("HRect"));
 			MyObjM1.transform.localScale = new Vector3 (.5f, .5f, 1);
 			MyObjM1.transform.position = new Vector3(tepM.x +.3f, tepM.y, 0);
@@ -738,7 +738,7 @@ public class TellingTimeWithWordsManager : SectionManager
 	
 	private void SetTime(int H ,int M)
 	{
-		m_hours = (GameObject)Instantiate (hours);
+		m_hours = Instantiate (hours);
 		m_hours.transform.SetParent (rect.transform);
 		m_hours.transform.position = new Vector3 (4.3f, 1);
 		// These are the target hands, drawn at the correct time with angles measured
@@ -754,12 +754,12 @@ public class TellingTimeWithWordsManager : SectionManager
 		
 		// The copies are made from the learner's hands, so they look the same. Only their angles
 		// are reset to the target.
-		m_minutes = (GameObject)Instantiate (minutes);
+		m_minutes = Instantiate (minutes);
 		m_minutes.transform.SetParent (rect.transform);
 		m_minutes.transform.position = new Vector3 (4.3f, 1);
 		m_minutes.transform.eulerAngles = new Vector3 (0, 0, 360f-minute[m_currentTest]*6f);
 		
-		m_dot = (GameObject)Instantiate (Time2.transform.Find ("dot").gameObject);
+		m_dot = Instantiate (Time2.transform.Find ("dot").gameObject);
 		m_dot.transform.SetParent (rect.transform);
 		m_dot.transform.position = new Vector3 (4.3f, 1);
 		StartCoroutine (MoveTime (H, M));
