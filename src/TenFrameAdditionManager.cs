@@ -262,7 +262,7 @@ public class TenFrameAdditionManager : SectionManager
 		// are laid out in a 5x2 grid, so any answer up to 10 can be chosen.
 		for(int i=0;i<10;i++)
 		{
-			m_bee.Add(Instantiate(m_beePrefab) as GameObject);
+			m_bee.Add(Instantiate(m_beePrefab));
 			
 			m_bee[i].name = (i+1).ToString();
 			m_bee[i].transform.position = new Vector3(-2.2f+i%5*1.1f,-2.8f-i/5*1.3f,0);
@@ -277,7 +277,7 @@ public class TenFrameAdditionManager : SectionManager
 			// sum of 5 places the bees at -2.6, -1.3, 0, 1.3 and 2.6.
 			for(int i=0;i<m_Num[m_currentTest][0]+m_Num[m_currentTest][1];i++)
 			{
-				m_bee.Add(Instantiate(m_beePrefab) as GameObject);		
+				m_bee.Add(Instantiate(m_beePrefab));		
 			
 				m_bee[i].name = (i+1).ToString();
 				m_bee[i].transform.position = new Vector3(-((m_Num[m_currentTest][0]+m_Num[m_currentTest][1]-1)*1.3f)/2f+i*1.3f,-3.5f,0);
