@@ -142,11 +142,11 @@ public class TenFrameCountingManager : SectionManager {
 		GameObject _rect = null;
 		GameObject _sign = null;
 		for(int i = 0;i < m_Num[m_currentTest].Length;i ++){
-			_rect = GameObject.Instantiate(m_rectPrefab) as GameObject;
+			_rect = GameObject.Instantiate(m_rectPrefab);
 			_rect.transform.SetParent(m_parent.transform);
 			_rect.transform.localScale = new Vector3(scale,scale);
 
-			_sign = GameObject.Instantiate(m_addPrefab) as GameObject;
+			_sign = GameObject.Instantiate(m_addPrefab);
 			_sign.transform.localScale = new Vector3(scale,scale);
 			_sign.transform.SetParent(m_parent.transform);
 
@@ -186,7 +186,7 @@ public class TenFrameCountingManager : SectionManager {
 
 		//蜜蜂
 		for(int i = 0;i < m_Num[m_currentTest][0] + m_Num[m_currentTest][1];i ++){
-			m_bee.Add(GameObject.Instantiate(m_beePrefab) as GameObject);
+			m_bee.Add(GameObject.Instantiate(m_beePrefab));
 			m_bee[i].name = (i + 1).ToString();
 			m_bee[i].transform.localScale = new Vector3(0.6f, 0.6f);
 			// Bees are centred on x = 0 with 0.7 spacing; for 7 bees the first sits at -(6 * 0.7)
@@ -196,7 +196,7 @@ public class TenFrameCountingManager : SectionManager {
 		}
 
 		//tips
-		m_tips =  GameObject.Instantiate(m_tipsPrefab) as GameObject;
+		m_tips =  GameObject.Instantiate(m_tipsPrefab);
 		m_tips.transform.SetParent(m_parent.transform);
 		m_tips.transform.Find("text").GetComponent<TextMesh>().text = (m_Num[m_currentTest][0] + m_Num[m_currentTest][1]).ToString();
 		m_tips.transform.position = new Vector3(m_bee[m_bee.Count - 1].transform.position.x, m_bee[m_bee.Count - 1].transform.position.y + m_bee[m_bee.Count - 1].GetComponent<Renderer>().bounds.size.y/2 + 0.2f);
