@@ -146,7 +146,7 @@ public class TenFrameSelectNumberManager : SectionManager
 		//duble row
 		for(int row=0; row<=((m_Num[m_currentTest] > 10) ? 1 : 0); row++)
 		{
-			myRect = Instantiate(m_rectPrefab) as GameObject;
+			myRect = Instantiate(m_rectPrefab);
 			myRect.transform.SetParent(m_parent.transform);
 			if(m_Num[m_currentTest] > 10)
 			{
@@ -175,7 +175,7 @@ public class TenFrameSelectNumberManager : SectionManager
 		//first action
 		for(int i=0; i<=10; i++)
 		{
-			m_button.Add(Instantiate(m_buttonPrefab) as GameObject);
+			m_button.Add(Instantiate(m_buttonPrefab));
 			m_button[i].transform.position = new Vector3(-6.5f+i*(1.3f),-2.5f);
 			m_button[i].transform.SetParent(m_parent.transform);
 			m_button[i].AddComponent<BoxCollider2D>();
@@ -188,7 +188,7 @@ public class TenFrameSelectNumberManager : SectionManager
 		{
 			for(int i= 11; i<=20; i++)
 			{
-				m_button.Add(Instantiate(m_buttonPrefab) as GameObject);
+				m_button.Add(Instantiate(m_buttonPrefab));
 				m_button[i].transform.position = new Vector3(-6.5f+(i-10)*(1.3f),-3.5f);
 				m_button[i].transform.SetParent(m_parent.transform);
 				m_button[i].AddComponent<BoxCollider2D>();
@@ -439,7 +439,7 @@ public class TenFrameSelectNumberManager : SectionManager
 		for(int i=0; i<num; i++)
 		{
 
-			m_bee.Add(Instantiate(m_beePrefab) as GameObject);
+			m_bee.Add(Instantiate(m_beePrefab));
 			m_bee[i].transform.SetParent(m_parent.transform);
 			m_bee[i].transform.localScale = new Vector3(0.6f,0.6f);
 			// Bees are spaced 0.7 apart and centred on x = 0. For example, with num = 3 they sit
@@ -614,7 +614,7 @@ public class TenFrameSelectNumberManager : SectionManager
 		for(int i=0; i<t1.Count; i++)
 		{
 			linePoints[0] = new Vector2(t2.transform.position.x,t2.transform.position.y- 0.25f);
-			linePoints[1] = new Vector2(t1[i].transform.position.x,t1[i].transform.position.y + (float)t1[i].GetComponent<SpriteRenderer>().bounds.size.y/2f );
+			linePoints[1] = new Vector2(t1[i].transform.position.x,t1[i].transform.position.y + t1[i].GetComponent<SpriteRenderer>().bounds.size.y/2f );
 			line = new VectorLine("Line", linePoints, this.p_defaultMaterial, 25f*0.001f);
 			line.SetColor(Color.white);
 			line.Draw();
