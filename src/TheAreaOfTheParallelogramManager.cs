@@ -783,7 +783,7 @@ public class TheAreaOfTheParallelogramManager : SectionManager
 		iTween.MoveTo(m_tips2, iTween.Hash("x", 4, "easeType", "linear", "time", 1f));
 		yield return new WaitForSeconds(1.1f);
 
-		GameObject text = Instantiate(m_tips2.transform.Find("text3").gameObject)as GameObject;
+		GameObject text = Instantiate(m_tips2.transform.Find("text3").gameObject);
 		m_tips2.transform.Find("text3").GetComponent<TextMesh>().color = Color.gray;
 		text.transform.SetParent(m_parent.transform);
 		text.transform.localScale = new Vector3(1, 1, 1);
@@ -823,7 +823,7 @@ public class TheAreaOfTheParallelogramManager : SectionManager
 		m_lable.transform.Find("text").gameObject.SetActive(true);
 		m_lable.transform.Find("text").GetComponent<TextMesh>().text = "=" + (m_Num[m_currentTest] * m_Num1[m_currentTest]).ToString();
 	
-		GameObject Movetext = Instantiate(m_tip.transform.Find("num").gameObject)as GameObject;
+		GameObject Movetext = Instantiate(m_tip.transform.Find("num").gameObject);
 		Movetext.transform.position = m_tip.transform.Find("num").position;
 		Movetext.transform.localScale = new Vector3(1, 1, 1);
 		Movetext.GetComponent<TextMesh>().color = Color.black;
