@@ -248,7 +248,7 @@ public class TheAreaOfTheTriangleManager : SectionManager
 		{
 			GameObject.Find("Background").transform.GetComponent<SpriteRenderer>().sprite	= m_BGPrefab;
 			
-			m_bgForMenu										= Instantiate(m_bgForMenuPrefab) as GameObject;
+			m_bgForMenu										= Instantiate(m_bgForMenuPrefab);
 			
 			m_bgForMenu.name								= "BgForMenu";
 		}
@@ -262,12 +262,12 @@ public class TheAreaOfTheTriangleManager : SectionManager
 		
 		if(m_currentLevel == 0)
 		{
-			m_right											= Instantiate(m_rightPrefab) as GameObject;
+			m_right											= Instantiate(m_rightPrefab);
 			
 			m_right.name									= "Right";
 		}
 		
-		m_description										= Instantiate(m_descriptionPrefab) as GameObject;
+		m_description										= Instantiate(m_descriptionPrefab);
 		
 		m_description.name									= "Description";
 		
@@ -276,7 +276,7 @@ public class TheAreaOfTheTriangleManager : SectionManager
 			m_description.GetComponent<TextMesh>().text		= "求下面三角形的面积";
 		}
 		
-		m_triangle											= Instantiate(m_trianglePrefab) as GameObject;
+		m_triangle											= Instantiate(m_trianglePrefab);
 		
 		m_triangle.name										= "Triangle";
 		
@@ -299,13 +299,13 @@ public class TheAreaOfTheTriangleManager : SectionManager
 				m_choiceList.Add(m_triangle.transform.Find(m_leftNum[m_currentTest].ToString() + "/Right/W/" + m_rightNum[m_currentTest][i].ToString()).gameObject);
 			}
 			
-			m_expression									= Instantiate(m_expressionPrefab) as GameObject;
+			m_expression									= Instantiate(m_expressionPrefab);
 			
 			m_expression.name								= "Expression";
 		}
 		else if(m_currentLevel == 1)
 		{
-			m_choice										= Instantiate(m_choicePrefab) as GameObject;
+			m_choice										= Instantiate(m_choicePrefab);
 			
 			m_choice.name									= "Choice";
 			
@@ -348,7 +348,7 @@ public class TheAreaOfTheTriangleManager : SectionManager
 			
 			// The floating expression is a copy of choice 0, so its Answer text is always the
 			// correct area. CompareExpression tests the picked choice against this copy.
-			m_expression									= Instantiate(m_choiceList[0].transform.Find("Expression").gameObject) as GameObject;
+			m_expression									= Instantiate(m_choiceList[0].transform.Find("Expression").gameObject);
 			
 			m_expression.name								= "Expression";
 			
@@ -531,7 +531,7 @@ public class TheAreaOfTheTriangleManager : SectionManager
 					
 					if(ResourceManager.Instance.isTablet)
 					{
-						m_iosObj															= sender as GameObject;
+						m_iosObj															= sender;
 
 						m_choiceList[i].transform.Find("Enter").gameObject.SetActive(true);
 					}
