@@ -97,7 +97,7 @@ public class TheConceptOfARectangularSquareManager : SectionManager {
 		}
 
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-		GameObject Temp = (GameObject)GameObject.Instantiate(m_BK_1);
+		GameObject Temp = GameObject.Instantiate(m_BK_1);
 		Temp.transform.position = new Vector3(0,5.6f,0);
 
 
@@ -106,19 +106,19 @@ public class TheConceptOfARectangularSquareManager : SectionManager {
 	protected override void BuildSectionUI() {
 		m_parent = new GameObject("Parent");
 
-		m_jiao = (GameObject)GameObject.Instantiate(m_jiaoPrefab);
+		m_jiao = GameObject.Instantiate(m_jiaoPrefab);
 		m_jiao.transform.SetParent(m_parent.transform);
 		m_jiao.transform.position = new Vector3(-5.5f,-4.2f);
-        m_chang = (GameObject)GameObject.Instantiate(m_changPriFab);
+        m_chang = GameObject.Instantiate(m_changPriFab);
 		m_chang.transform.SetParent(m_parent.transform);
         m_chang.transform.position = new Vector3(2.2f,-3.8f);
 
 		// The same 3 threshold and child naming must match ShowRect.
 		if(m_Num[m_currentTest]<3){
-			m_rect = (GameObject)GameObject.Instantiate(m_rectangularPrefab.transform.Find(m_Num1[m_currentTest].ToString()).gameObject);
+			m_rect = GameObject.Instantiate(m_rectangularPrefab.transform.Find(m_Num1[m_currentTest].ToString()).gameObject);
 		}
 		else{
-			m_rect = (GameObject)GameObject.Instantiate(m_squarePrefab.transform.Find(m_Num1[m_currentTest].ToString()).gameObject);
+			m_rect = GameObject.Instantiate(m_squarePrefab.transform.Find(m_Num1[m_currentTest].ToString()).gameObject);
 		}
 
 		m_rect.transform.SetParent(m_parent.transform);
@@ -325,10 +325,10 @@ public class TheConceptOfARectangularSquareManager : SectionManager {
 		for(int i=0;i<m_currentTest;i++){
 			GameObject Temp;
 			if(m_Num[i]<3){
-				Temp = (GameObject)GameObject.Instantiate(m_rectangularPrefab.transform.Find(m_Num1[i].ToString()).gameObject);
+				Temp = GameObject.Instantiate(m_rectangularPrefab.transform.Find(m_Num1[i].ToString()).gameObject);
 			}
 			else{
-				Temp = (GameObject)GameObject.Instantiate(m_squarePrefab.transform.Find(m_Num1[i].ToString()).gameObject);
+				Temp = GameObject.Instantiate(m_squarePrefab.transform.Find(m_Num1[i].ToString()).gameObject);
 			}
 			Temp.transform.SetParent(m_parent.transform);
 			Temp.transform.position = new Vector3(-4f+i%3*4f,2.8f-i/3*4f);
@@ -348,7 +348,7 @@ public class TheConceptOfARectangularSquareManager : SectionManager {
 		if(X1>0){
 			m_rect.transform.position = new Vector3(m_rect.transform.position.x+X1+0.5f,m_rect.transform.position.y);
 		}
-		GameObject Temp2 = (GameObject)GameObject.Instantiate(m_textPrefab);
+		GameObject Temp2 = GameObject.Instantiate(m_textPrefab);
 		Temp2.transform.SetParent(m_parent.transform);
 		Temp2.transform.position = new Vector3(0f,-3.5f);
 		// Level 0 uses mixed rectangles and squares and shows the rectangle definition. Other
