@@ -172,7 +172,7 @@ public class TheLawOfAdditionManager : SectionManager
 				
 				if (m_currentLevel < 2) {
 						// Discription
-						m_description = Instantiate (m_descriptionPrefab) as GameObject;
+						m_description = Instantiate (m_descriptionPrefab);
 						m_description.name = "Description";
 						m_description.transform.Find (m_currentLevel.ToString ()).gameObject.SetActive (true);
 				}
@@ -192,7 +192,7 @@ public class TheLawOfAdditionManager : SectionManager
 						m_preset = 3;
 				}
 
-				m_expression = Instantiate (m_expressionPrefab.transform.Find (m_preset.ToString ()).gameObject) as GameObject;
+				m_expression = Instantiate (m_expressionPrefab.transform.Find (m_preset.ToString ()).gameObject);
 				m_expression.name = "Expression";
 				
 				m_expression.transform.Find ("Num/0").GetComponent <TextMesh> ().text = m_num0[m_currentTest].ToString ();
@@ -218,7 +218,7 @@ public class TheLawOfAdditionManager : SectionManager
 				}
 				
 				// Choice
-				m_choice = Instantiate (m_choicePrefab) as GameObject;
+				m_choice = Instantiate (m_choicePrefab);
 				m_choice.name = "Choice";
 				
 				for (int i = 0; i < m_choice.transform.childCount; i++) {
@@ -247,7 +247,7 @@ public class TheLawOfAdditionManager : SectionManager
 				}
 				
 				// Arrow
-				m_arrow = Instantiate (m_arrowPrefab) as GameObject;
+				m_arrow = Instantiate (m_arrowPrefab);
 				m_arrow.name = "Arrow";
 				
 				// Arrows start fully transparent and are faded in with iTween.ColorTo just before
@@ -516,7 +516,7 @@ public class TheLawOfAdditionManager : SectionManager
 								// The clone loses the left-hand terms and shows the answer slots
 								// with the two numbers in swapped order, e.g. 34 + 57 becomes 57 +
 								// 34. It is then compared with what the learner entered.
-								m_tempExpression = Instantiate (m_expression) as GameObject;
+								m_tempExpression = Instantiate (m_expression);
 								m_tempExpression.name = "TempExpression";
 								
 								Destroy (m_tempExpression.transform.Find ("Num/0").gameObject);
@@ -553,7 +553,7 @@ public class TheLawOfAdditionManager : SectionManager
 								// one candidate keeps the original order and one is reversed, and
 								// the check below picks whichever matches the learner.
 								for (int i = 0; i < 2; i++) {
-										m_tempExpression = Instantiate (m_expression) as GameObject;
+										m_tempExpression = Instantiate (m_expression);
 										m_tempExpression.name = "TempExpression";
 										
 										for (int j = 0; j < 3; j++) {
@@ -602,7 +602,7 @@ public class TheLawOfAdditionManager : SectionManager
 								}
 						}
 						else if (m_currentLevel == 2 && m_randomLv3[m_currentTest] % 4 == 2) {
-								m_tempExpression = Instantiate (m_expression) as GameObject;
+								m_tempExpression = Instantiate (m_expression);
 								m_tempExpression.name = "TempExpression";
 								
 								for (int i = 0; i < 4; i++) {
@@ -633,7 +633,7 @@ public class TheLawOfAdditionManager : SectionManager
 								m_tempExpression.SetActive (false);
 						}
 						else if (m_currentLevel == 2 && m_randomLv3[m_currentTest] % 4 == 3) {
-								m_tempExpression = Instantiate (m_expression) as GameObject;
+								m_tempExpression = Instantiate (m_expression);
 								m_tempExpression.name = "TempExpression";
 								
 								for (int i = 0; i < 3; i++) {
