@@ -185,7 +185,7 @@ public class ThePercentageSaidMethodManager : SectionManager
 		//切换背景
 		ChangeBackGround(m_BackGroundPrefab);
 		//生成background、bar
-		m_Ground=Instantiate(m_GroundPrefab) as GameObject;
+		m_Ground=Instantiate(m_GroundPrefab);
 		
 		m_Ground.name="Ground";
 		
@@ -194,7 +194,7 @@ public class ThePercentageSaidMethodManager : SectionManager
 		m_Ground.transform.position = new Vector3 (0,-6+m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y,0);
 		m_Ground.transform.localScale=Vector3.one;
 		
-		m_FunctionGot=Instantiate(m_FunctionGotPrefab) as GameObject;
+		m_FunctionGot=Instantiate(m_FunctionGotPrefab);
 		
 		m_FunctionGot.name="FunctionGot";
 		
@@ -334,7 +334,7 @@ public class ThePercentageSaidMethodManager : SectionManager
 	}
 
 	void InitPanel(){
-		m_TargetPanel = Instantiate (m_TargetPanelPrefab) as GameObject;
+		m_TargetPanel = Instantiate (m_TargetPanelPrefab);
 		m_TargetPanel.name = "TargetPanel";
 		m_TargetPanel.transform.position = m_TragetPanelGoalDot.transform.position;
 
@@ -348,7 +348,7 @@ public class ThePercentageSaidMethodManager : SectionManager
 		// = -6, -2, 2 and 6. Each card therefore lines up over a platform.
 		for (int i = 0; i < 4; i++) {
 			
-		m_Platform = Instantiate (m_PlatformPrefab) as GameObject;
+		m_Platform = Instantiate (m_PlatformPrefab);
 		m_Platform.name = "Platform";
 			
 		m_Platform.transform.parent = m_PlatformGroup.transform;
@@ -363,7 +363,7 @@ public class ThePercentageSaidMethodManager : SectionManager
 	void InitSelectNumberButton(){
 		for (int i = 0; i < 4; i++) {
 			
-		m_SelectNumberButton = Instantiate (m_SelectNumberButtonPrefab) as GameObject;
+		m_SelectNumberButton = Instantiate (m_SelectNumberButtonPrefab);
 		// The name must stay the slot index. The mouse handlers read it back with int.Parse to
 		// find the chosen value.
 		m_SelectNumberButton.name = i.ToString();
@@ -388,7 +388,7 @@ public class ThePercentageSaidMethodManager : SectionManager
 	void InitSelectTextButton(){
 		for (int i = 0; i < 4; i++) {
 			
-			m_SelectTextButton = Instantiate (m_SelectTextButtonPrefab) as GameObject;
+			m_SelectTextButton = Instantiate (m_SelectTextButtonPrefab);
 			m_SelectTextButton.name = i.ToString();
 			m_SelectTextButton.transform.parent = m_SelectButtonGroup.transform;
 			m_SelectTextButton.transform.position = m_SelectButtonGoalDot.transform.position;
@@ -454,7 +454,7 @@ public class ThePercentageSaidMethodManager : SectionManager
 	/// </summary>
 	void InitTargetText(ref GameObject TextTarget, Vector3 TextPos, string TextNum, Color32 color){
 
-		TextTarget = Instantiate (m_TextMeshPrefab) as GameObject;
+		TextTarget = Instantiate (m_TextMeshPrefab);
 		TextTarget.name = "TextTarget";
 		TextTarget.transform.parent = m_TextGroup.transform;
 		TextTarget.transform.position = TextPos;
