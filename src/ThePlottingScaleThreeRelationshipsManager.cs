@@ -214,14 +214,14 @@ public class ThePlottingScaleThreeRelationshipsManager : SectionManager
 		}
 		
 		//Instantiate a ground
-		m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+		m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "Gound";
         m_Ground.transform.localScale = Vector3.one;
 		// Aligns the ground's lower edge with y = -6, the bottom border.
 		m_Ground.transform.position = new Vector3(0, -TargetBorderY + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 		
 		//Instantiation reward
-		m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+		m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
 		m_FunctionGot.transform.position = Vector3.zero;
 		
@@ -423,7 +423,7 @@ public class ThePlottingScaleThreeRelationshipsManager : SectionManager
 	//Initialization of the Panel
 	private void InitPanel()
 	{
-		m_Panel = Instantiate(m_PanelPrefab) as GameObject;
+		m_Panel = Instantiate(m_PanelPrefab);
 		m_Panel.name = "Panel";
 		m_Panel.transform.position = m_PanelGoalDot.transform.position;
 	}
@@ -433,7 +433,7 @@ public class ThePlottingScaleThreeRelationshipsManager : SectionManager
 	{
 		// The level type selects a child of the equation prefab by its order, so the children must
 		// be ordered to match the level type values.
-		m_EquationTarget = Instantiate(m_EquationTargetIst[m_LevelTypes[m_currentTest]]) as GameObject;
+		m_EquationTarget = Instantiate(m_EquationTargetIst[m_LevelTypes[m_currentTest]]);
 		m_EquationTarget.name = "EquationTarget";
 		
 		m_EquationTarget.transform.position = Vector3.zero;
@@ -462,7 +462,7 @@ public class ThePlottingScaleThreeRelationshipsManager : SectionManager
 	{
 		for(int i = 0 ; i < m_SelectTargetNumberMax ; i++)
 		{
-			m_Platform = Instantiate(m_PlatformPrefab)as GameObject;
+			m_Platform = Instantiate(m_PlatformPrefab);
 	      	m_Platform.name = "Platform";
 			
 			m_Platform.transform.parent = m_PlatformGroup.transform;
@@ -481,7 +481,7 @@ public class ThePlottingScaleThreeRelationshipsManager : SectionManager
 	{
 		for(int i = 0 ; i < m_SelectTargetNumberMax ; i++)
 		{
-			m_SelectButton = Instantiate(m_SelectButtonPrefab)as GameObject;
+			m_SelectButton = Instantiate(m_SelectButtonPrefab);
 	        m_SelectButton.name = i.ToString();
 			
 			m_SelectButton.transform.parent = m_SelectButtonGroup.transform;
@@ -509,7 +509,7 @@ public class ThePlottingScaleThreeRelationshipsManager : SectionManager
 			// A second, inert copy is made behind each button, shown in its Enter state with no
 			// text and no collider; it marks the home spot and keeps a visible outline while the
 			// real button is dragged.
-			m_SelectButtonEnter = Instantiate(m_SelectButtonPrefab)as GameObject;
+			m_SelectButtonEnter = Instantiate(m_SelectButtonPrefab);
 	        m_SelectButtonEnter.name = i.ToString();
 			
 			m_SelectButtonEnter.transform.parent = m_SelectButtonGroup.transform;
@@ -558,7 +558,7 @@ public class ThePlottingScaleThreeRelationshipsManager : SectionManager
 	//Initializes the specified button the position of the Text corresponding to the subscript display 
 	private void InitFillTarget( GameObject Pos , string Text )
 	{
-		m_FillTarget = Instantiate(m_FillTargetPrefab)as GameObject;
+		m_FillTarget = Instantiate(m_FillTargetPrefab);
         m_FillTarget.name = "FillTarget";
 		
 		m_FillTarget.transform.parent = m_FillTargetGroup.transform;
