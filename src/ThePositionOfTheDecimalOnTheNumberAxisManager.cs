@@ -135,7 +135,7 @@ public class ThePositionOfTheDecimalOnTheNumberAxisManager : SectionManager
 		parentGo = new GameObject ("Parent");
 
 		//draw cannon
-		cannonGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Cannon").gameObject) as GameObject;
+		cannonGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Cannon").gameObject);
 		cannonGo.transform.position = new Vector3 (0, -5.9f, 0);
 
 		cannonGo.transform.parent = parentGo.transform;
@@ -145,7 +145,7 @@ public class ThePositionOfTheDecimalOnTheNumberAxisManager : SectionManager
 		}
 
 		//draw number line
-		numberLineGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("NumberLine").gameObject) as GameObject;
+		numberLineGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("NumberLine").gameObject);
 		numberLineGo.transform.position = Vector3.zero;
 		numberLineGo.transform.parent = parentGo.transform;
 
@@ -155,7 +155,7 @@ public class ThePositionOfTheDecimalOnTheNumberAxisManager : SectionManager
 			line.Find ("Num").GetComponent<TextMesh> ().text = float.Parse (line.name) / (int)Mathf.Pow (10, m_currentLevel + 1) + string.Empty;
 		}
 
-		GameObject go = GameObject.Instantiate (Section4_Prefab.transform.Find ("Collider").gameObject) as GameObject;
+		GameObject go = GameObject.Instantiate (Section4_Prefab.transform.Find ("Collider").gameObject);
 		go.name = "Collider";
 		go.transform.position = numberLineGo.transform.position;
 		go.transform.parent = parentGo.transform;
@@ -170,7 +170,7 @@ public class ThePositionOfTheDecimalOnTheNumberAxisManager : SectionManager
 
 		selectButtonGo.transform.parent = parentGo.transform;
 
-		numGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("NumBorder").gameObject) as GameObject;
+		numGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("NumBorder").gameObject);
 		// The index is m_currentTest * typeArr[m_currentTest] + clickNum; typeArr is always 1 and
 		// clickNum is reset to 0 above, so this reads numArr[m_currentTest].
 		string p = string.Format ("{0:F}", numArr [m_currentTest * typeArr [m_currentTest] + clickNum]);
@@ -187,7 +187,7 @@ public class ThePositionOfTheDecimalOnTheNumberAxisManager : SectionManager
 
 
 		//draw bomb
-		bombGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Bomb").gameObject) as GameObject;
+		bombGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Bomb").gameObject);
 		bombGo.transform.GetComponent<SpriteRenderer> ().color = new Vector4 (1, 1, 1, 0.5f);
 		bombGo.transform.position = Vector3.zero;
 		bombGo.transform.parent = parentGo.transform;
@@ -201,7 +201,7 @@ public class ThePositionOfTheDecimalOnTheNumberAxisManager : SectionManager
 	
 
 		//draw page
-		pageGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Page").gameObject) as GameObject;
+		pageGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Page").gameObject);
 		pageGo.transform.parent = parentGo.transform;
 		pageGo.transform.position = new Vector3 (0, 2f, 0);
 		pageGo.transform.Find ("Left").gameObject.SetActive (false);
@@ -581,7 +581,7 @@ public class ThePositionOfTheDecimalOnTheNumberAxisManager : SectionManager
 		float n_n = 0f;
 		// The scroll works by building a copy one screen (15 units) to the side with labels offset
 		// by one step, then sliding both copies back by 15 units and dropping the old one.
-		GameObject go = GameObject.Instantiate (numberLineGo) as GameObject;
+		GameObject go = GameObject.Instantiate (numberLineGo);
 		if (sender.name == "Left") {
 		    p_n = -15;
 			// One page step is 1 at level 0 and 0.1 at level 1; decimal arithmetic below keeps
