@@ -199,12 +199,12 @@ public class ThePossibilityOfVariousBallsManager : SectionManager
 		// "Background" object.
 		GameObject.Find ("Background").transform.GetComponent<SpriteRenderer> ().sprite = this.m_BGPrefab;
 		p_player.transform.position = new Vector3 (p_player.transform.position.x, -3.85f, 0);
-		m_top = Instantiate(m_topPrefab) as GameObject;
+		m_top = Instantiate(m_topPrefab);
 		m_top.name = "Top";
         m_parent = new GameObject("Parent");
         for (int i = 0; i < m_yellowNum; i++)
 		{
-			m_yellow = Instantiate(m_yellowPrefab) as GameObject;
+			m_yellow = Instantiate(m_yellowPrefab);
 			m_yellow.name = "Yellow" + i;
             // Yellow balls take the first slots, spaced one ball width plus 0.5 apart.
             m_yellow.transform.position = new Vector3 (i * (m_width + 0.5f), m_top.transform.position.y, 0);
@@ -213,7 +213,7 @@ public class ThePossibilityOfVariousBallsManager : SectionManager
         }
         for (int i = 0; i < m_blueNum; i++)
 		{
-			m_blue = Instantiate(m_bluePrefab) as GameObject;
+			m_blue = Instantiate(m_bluePrefab);
 			m_blue.name = "Blue" + i;
             // Blue balls continue in the slots after the last yellow one, so the row reads all
             // yellow, then all blue.
@@ -224,7 +224,7 @@ public class ThePossibilityOfVariousBallsManager : SectionManager
         // moves by -(6 * 1.5) / 2 = -4.5.
         m_parent.transform.position = new Vector3(-(m_parent.transform.childCount - 1) * (m_width + 0.5f) * 0.5f, 0, 0);
 
-        m_choice = Instantiate(m_choicePrefab) as GameObject;
+        m_choice = Instantiate(m_choicePrefab);
         m_choice.name = "Choice";
         // Cards are assigned to this test's shuffled slots. m_choiceList keeps child order, so
         // index i is always card "i" whatever its position.
@@ -359,7 +359,7 @@ public class ThePossibilityOfVariousBallsManager : SectionManager
             }
         }
 
-        m_description = Instantiate(m_descriptionPrefab) as GameObject;
+        m_description = Instantiate(m_descriptionPrefab);
         m_description.name = "Description";
         // Only the prompt row for this level and test is shown. Its Num child is the drop target
         // used in MouseActions.
