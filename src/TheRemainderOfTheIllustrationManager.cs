@@ -159,7 +159,7 @@ public class TheRemainderOfTheIllustrationManager : SectionManager
 
 		p_player.transform.position = new Vector3 (p_player.transform.position.x, -3.8f, 0);
 
-		m_ground = Instantiate(m_groundPrefab) as GameObject;
+		m_ground = Instantiate(m_groundPrefab);
 		m_ground.name = "Ground";
 		m_ground.transform.Find ("Num/0").GetComponent<TextMesh> ().text = m_num0 [m_currentTest].ToString ();
 		m_ground.transform.Find ("Num/2").GetComponent<TextMesh> ().text = m_num1 [m_currentTest].ToString ();
@@ -167,7 +167,7 @@ public class TheRemainderOfTheIllustrationManager : SectionManager
 		m_ground.transform.Find ("Num/2/Move").GetComponent<TextMesh> ().text = m_num1 [m_currentTest].ToString ();
 
 
-		m_middleLine = Instantiate (m_middleLinePrefab) as GameObject;
+		m_middleLine = Instantiate (m_middleLinePrefab);
 		m_middleLine.name = "MiddleLine";
 		// These start fully transparent. MoveNum fades them in once the numbers have moved into
 		// place.
@@ -177,7 +177,7 @@ public class TheRemainderOfTheIllustrationManager : SectionManager
 		
 		for (int j = 0; j < m_num0 [m_currentTest]; j++) 
 		{
-			m_yellowSquare = Instantiate (m_yellowSquarePrefab) as GameObject;
+			m_yellowSquare = Instantiate (m_yellowSquarePrefab);
 			m_yellowSquare.name = j.ToString ();
 			m_yellowSquare.transform.position = m_ground.transform.Find ("Ground/Left").position +
 				new Vector3 (j / 10 * m_squareWidth, 0.56f + j % 10 * m_squareWidth, 0);
@@ -195,7 +195,7 @@ public class TheRemainderOfTheIllustrationManager : SectionManager
 		
 		for (int j = 0; j < m_num1[m_currentTest] * 10; j++)
 		{
-			m_whiteSquare = Instantiate (m_whiteSquarePrefab) as GameObject;
+			m_whiteSquare = Instantiate (m_whiteSquarePrefab);
 			m_whiteSquare.name = j.ToString ();
 			m_whiteSquare.transform.position = m_ground.transform.Find ("Ground/Right").position +
 				new Vector3 (j % m_num1 [m_currentTest] * (m_squareWidth-0.01f), 0.56f 
@@ -217,7 +217,7 @@ public class TheRemainderOfTheIllustrationManager : SectionManager
 		// centred.
 		m_rightSquare.transform.position = new Vector3 (-(m_num1 [m_currentTest] - 1) * (m_squareWidth-0.01f) * 0.5f, 0, 0);
 
-		m_arrow = Instantiate (m_arrowPrefab) as GameObject;
+		m_arrow = Instantiate (m_arrowPrefab);
 		m_arrow.name = "Arrow";
 		m_arrow.transform.position = m_ground.transform.Find ("Ground/Right").position +
 			new Vector3 ((m_num1 [m_currentTest] + 2) * (m_squareWidth-0.01f) * 0.5f, 0.56f, 0);
@@ -523,7 +523,7 @@ public class TheRemainderOfTheIllustrationManager : SectionManager
 				m_ground.transform.Find ("Ground/Left/Move").GetComponent<TextMesh> ().text = (m_tempInt - i - 1).ToString ();
 			}
 		}
-		GameObject m_tempNum = Instantiate (m_whiteList [m_temp].transform.Find ("LeftNum").gameObject) as GameObject;
+		GameObject m_tempNum = Instantiate (m_whiteList [m_temp].transform.Find ("LeftNum").gameObject);
 		m_tempNum.name = "TempNum";
 		m_tempNum.transform.position = m_whiteList [m_temp].transform.Find ("LeftNum").position;
 		m_tempNum.transform.SetParent (m_ground.transform);
