@@ -421,13 +421,13 @@ public class TheSimpleAlgorithmForFractionalMultiplicationManager : SectionManag
         // child whose index equals the level number.
         if (m_currentLevel != 4)
         {
-            m_algorithmDescription = (GameObject)Instantiate(m_algorithmDescriptionPrefab);
+            m_algorithmDescription = Instantiate(m_algorithmDescriptionPrefab);
             m_algorithmDescription.name = "AlgorithmDescription";
             m_algorithmDescription.transform.GetChild(m_currentLevel).gameObject.SetActive(true);
         }
         if ((m_currentLevel == 0) || (m_currentLevel == 4 && m_randomLv4[m_currentTest]%4 == 0))
         {
-            m_expression = (GameObject)Instantiate(m_expressionPrefab);
+            m_expression = Instantiate(m_expressionPrefab);
             m_expression.name = "Expression";
             // This turns on the highlight backgrounds of the two target slots chosen in
             // InitGameVariables.
@@ -508,7 +508,7 @@ public class TheSimpleAlgorithmForFractionalMultiplicationManager : SectionManag
         }
         else if ((m_currentLevel == 1) || (m_currentLevel == 4 && m_randomLv4[m_currentTest]%4 == 1))
         {
-            m_expressionlv2 = (GameObject)Instantiate(m_expressionlv2Prefab);
+            m_expressionlv2 = Instantiate(m_expressionlv2Prefab);
             m_expressionlv2.name = "Expression";
             m_expressionlv2.transform.Find("Left/Num0/0").GetComponent<TextMesh>().text = m_num0[m_currentTest].ToString();
             m_expressionlv2.transform.Find("Left/Num0/2").GetComponent<TextMesh>().text = m_num1[m_currentTest].ToString();
@@ -587,7 +587,7 @@ public class TheSimpleAlgorithmForFractionalMultiplicationManager : SectionManag
         }
         else if ((m_currentLevel == 2) || (m_currentLevel == 4 && m_randomLv4[m_currentTest]%4 == 2))
         {
-            m_expressionlv3 = (GameObject)Instantiate(m_expressionlv3Prefab);
+            m_expressionlv3 = Instantiate(m_expressionlv3Prefab);
             m_expressionlv3.name = "Expression";
             // Level 2 shows the three distinct fractions in the Left row. The shared fraction is
             // always first, and the order of the other two follows the parity of m_randomSep.
@@ -636,7 +636,7 @@ public class TheSimpleAlgorithmForFractionalMultiplicationManager : SectionManag
         }
         else if ((m_currentLevel == 3) || (m_currentLevel == 4 && m_randomLv4[m_currentTest]%4 == 3))
         {
-            m_expressionlv4 = (GameObject)Instantiate(m_expressionlv4Prefab);
+            m_expressionlv4 = Instantiate(m_expressionlv4Prefab);
             m_expressionlv4.name = "Expression";
             // Only the chosen layout child is activated. Its right-hand slots are read from the
             // prefab as laid out.
@@ -690,7 +690,7 @@ public class TheSimpleAlgorithmForFractionalMultiplicationManager : SectionManag
                 m_expressionlv4.transform.Find(m_random[m_currentTest].ToString() + "/Right/Num2/2").GetComponent<TextMesh>().text = m_expressionlv4.transform.Find(m_random[m_currentTest].ToString() + "/Left/Num2/2").GetComponent<TextMesh>().text;
             }
         }
-        m_choice = (GameObject)Instantiate(m_choicePrefab);
+        m_choice = Instantiate(m_choicePrefab);
         m_choice.name = "Choice";
         // Levels 0 and 3 use three choices and levels 1 and 2 use four. A choice shows its
         // fraction children only when it carries a fraction, which is marked by empty text.
@@ -809,7 +809,7 @@ public class TheSimpleAlgorithmForFractionalMultiplicationManager : SectionManag
         }
         if ((m_currentLevel == 0) || (m_currentLevel == 1) || (m_currentLevel == 4 && m_randomLv4[m_currentTest]%4 == 0) || (m_currentLevel == 4 && m_randomLv4[m_currentTest]%4 == 1))
         {
-            m_arrow = (GameObject)Instantiate(m_arrowPrefab);
+            m_arrow = Instantiate(m_arrowPrefab);
             m_arrow.name = "Arrow";
             if ((m_currentLevel == 0) || (m_currentLevel == 4 && m_randomLv4[m_currentTest]%4 == 0))
             {
@@ -832,7 +832,7 @@ public class TheSimpleAlgorithmForFractionalMultiplicationManager : SectionManag
             // The eight children of CorrectExpression hold the accepted orderings of the level-2
             // product, built from the three Left fractions. Lv3Animation compares the pupil's four
             // slots against these rows. The object stays hidden until the fourth pick.
-            m_correctExpression = (GameObject)Instantiate(m_correctExpressionPrefab);
+            m_correctExpression = Instantiate(m_correctExpressionPrefab);
             m_correctExpression.name = "CorrectExpression";
             m_correctExpression.transform.Find("0/Num0/0").GetComponent<TextMesh>().text = m_expressionlv3.transform.Find("Left/Num0/0").GetComponent<TextMesh>().text;
             m_correctExpression.transform.Find("0/Num0/2").GetComponent<TextMesh>().text = m_expressionlv3.transform.Find("Left/Num0/2").GetComponent<TextMesh>().text;
@@ -903,7 +903,7 @@ public class TheSimpleAlgorithmForFractionalMultiplicationManager : SectionManag
         else if ((m_currentLevel == 3) || (m_currentLevel == 4 && m_randomLv4[m_currentTest]%4 == 3))
         {
             // Layout 3 uses its own arrow prefab. Only its first child is made transparent.
-            m_arrow = (GameObject)Instantiate(m_arrow0Prefab);
+            m_arrow = Instantiate(m_arrow0Prefab);
             m_arrow.name = "Arrow";
             m_arrow.transform.GetChild(0).GetComponent<SpriteRenderer>().material.color = new Vector4(1, 1, 1, 0);
         }
@@ -1080,7 +1080,7 @@ public class TheSimpleAlgorithmForFractionalMultiplicationManager : SectionManag
         yield return new WaitForSeconds(0.81f);
         // This is a white copy of the layout's right side without the left part and the first
         // three signs. It is drawn at sorting order 7 and kept inactive until the arrow fades in.
-        m_tempExpression = (GameObject)Instantiate(m_expressionlv4.transform.Find(m_random[m_currentTest].ToString()).gameObject);
+        m_tempExpression = Instantiate(m_expressionlv4.transform.Find(m_random[m_currentTest].ToString()).gameObject);
         m_tempExpression.name = "TempExpression";
         Destroy(m_tempExpression.transform.Find("Left").gameObject);
         for (int i = 0; i < 3; i ++)
@@ -1363,11 +1363,11 @@ public class TheSimpleAlgorithmForFractionalMultiplicationManager : SectionManag
             {
                 if ((m_currentLevel == 0) || (m_currentLevel == 4 && m_randomLv4[m_currentTest]%4 == 0))
                 {
-                    m_tempExpression = (GameObject)Instantiate(m_expression);
+                    m_tempExpression = Instantiate(m_expression);
                 }
                 else if ((m_currentLevel == 1) || (m_currentLevel == 4 && m_randomLv4[m_currentTest]%4 == 1))
                 {
-                    m_tempExpression = (GameObject)Instantiate(m_expressionlv2);
+                    m_tempExpression = Instantiate(m_expressionlv2);
                 }
                 m_tempExpression.name = "tempExpression" + i.ToString();
                 Destroy(m_tempExpression.transform.Find("Left").gameObject);
