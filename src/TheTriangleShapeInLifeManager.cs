@@ -296,7 +296,7 @@ public class TheTriangleShapeInLifeManager : SectionManager
 
         ChangeBackGround(m_BackGroundPrefab);
 
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
 
         m_Ground.name = "Ground";
 
@@ -305,7 +305,7 @@ public class TheTriangleShapeInLifeManager : SectionManager
 
         m_Ground.transform.localScale = Vector3.one;
 
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
 
         m_FunctionGot.name = "FunctionGot";
 
@@ -614,7 +614,7 @@ public class TheTriangleShapeInLifeManager : SectionManager
 
     private void InitTargetButtom()
     {
-        m_TargetButtom = Instantiate(m_TargetButtomPrefab) as GameObject;
+        m_TargetButtom = Instantiate(m_TargetButtomPrefab);
 
         m_TargetButtom.name = "TargetButtom";
 
@@ -623,7 +623,7 @@ public class TheTriangleShapeInLifeManager : SectionManager
 
     private void InitSelectPlatform()
     {
-        m_SelectPlatform = Instantiate(m_SelectPlatformPrefab) as GameObject;
+        m_SelectPlatform = Instantiate(m_SelectPlatformPrefab);
 
         m_SelectPlatform.name = "SelectPlatform";
 
@@ -632,7 +632,7 @@ public class TheTriangleShapeInLifeManager : SectionManager
 
     private void InitTitlePanel()
     {
-        m_TitlePanel = Instantiate(m_TitlePanelPrefab) as GameObject;
+        m_TitlePanel = Instantiate(m_TitlePanelPrefab);
 
         m_TitlePanel.name = "TitlePanel";
 
@@ -651,7 +651,7 @@ public class TheTriangleShapeInLifeManager : SectionManager
     private void InitResultPanel()
     {
         //实例化结果面板
-        m_ResultPanel = Instantiate(m_ResultPanelPrefab) as GameObject;
+        m_ResultPanel = Instantiate(m_ResultPanelPrefab);
 
         m_ResultPanel.name = "ResultPanel";
 
@@ -681,11 +681,11 @@ public class TheTriangleShapeInLifeManager : SectionManager
         {
             if (m_LevelTypes[m_currentTest] == 0)
             {
-                m_RightTarget = Instantiate(m_RightTargetEntityIst[m_RightIndexs[m_currentTest][i]]) as GameObject;
+                m_RightTarget = Instantiate(m_RightTargetEntityIst[m_RightIndexs[m_currentTest][i]]);
             }
             else if (m_LevelTypes[m_currentTest] == 1)
             {
-                m_RightTarget = Instantiate(m_RightTargetPictureIst[m_RightIndexs[m_currentTest][i]]) as GameObject;
+                m_RightTarget = Instantiate(m_RightTargetPictureIst[m_RightIndexs[m_currentTest][i]]);
             }
             m_RightTarget.name = "三角形";
             m_RightTarget.transform.parent = m_SelectTargetGroup.transform;
@@ -701,11 +701,11 @@ public class TheTriangleShapeInLifeManager : SectionManager
         {
             if (m_LevelTypes[m_currentTest] == 0)
             {
-                m_ErrorTarget = Instantiate(m_ErrorTargetEntityIst[m_ErrorIndexs[m_currentTest][i]]) as GameObject;
+                m_ErrorTarget = Instantiate(m_ErrorTargetEntityIst[m_ErrorIndexs[m_currentTest][i]]);
             }
             else if (m_LevelTypes[m_currentTest] == 1)
             {
-                m_ErrorTarget = Instantiate(m_ErrorTargetPictureIst[m_ErrorIndexs[m_currentTest][i]]) as GameObject;
+                m_ErrorTarget = Instantiate(m_ErrorTargetPictureIst[m_ErrorIndexs[m_currentTest][i]]);
             }
             m_ErrorTarget.name = "其他形";
             m_ErrorTarget.transform.parent = m_SelectTargetGroup.transform;
@@ -734,7 +734,7 @@ public class TheTriangleShapeInLifeManager : SectionManager
         // IntConvertString only has labels for 1 to 4.
         for (int i = 0; i < 4; i++)
         {
-            m_SelectButton = Instantiate(m_SelectButtonPrefab) as GameObject;
+            m_SelectButton = Instantiate(m_SelectButtonPrefab);
             m_SelectButton.transform.parent = m_SelectButtonGroup.transform;
             m_SelectButton.transform.position = m_SelectButtonGoalDot.transform.position;
             m_SelectButton.name = (i + 1).ToString();
@@ -749,7 +749,7 @@ public class TheTriangleShapeInLifeManager : SectionManager
 
     private void InitRightButton()
     {
-        m_RightButton = Instantiate(m_RightButtonPrefab) as GameObject;
+        m_RightButton = Instantiate(m_RightButtonPrefab);
         m_RightButton.name = "RightButton";
         m_RightButton.transform.parent = m_RightButtonGroup.transform;
         m_RightButton.transform.position = m_RightButtonGoalDot.transform.position;
@@ -816,7 +816,7 @@ public class TheTriangleShapeInLifeManager : SectionManager
 
     private void InitTargetText(ref GameObject TextTarget, Vector3 TextPos, string TextNum, Color32 color, int FontSize)
     {
-        TextTarget = Instantiate(m_TextPrefab) as GameObject;
+        TextTarget = Instantiate(m_TextPrefab);
         TextTarget.name = "TextTarget";
 
         TextTarget.transform.parent = m_TextGroup.transform;
