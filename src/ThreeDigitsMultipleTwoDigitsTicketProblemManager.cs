@@ -138,7 +138,7 @@ public class ThreeDigitsMultipleTwoDigitsTicketProblemManager : SectionManager {
 		selectButtonGo = new GameObject("SelectButton");
 		selectButtonGo.transform.parent = parentGo.transform;
 
-		windowGo = Instantiate(Section_Prefab.transform.Find("Window").gameObject) as GameObject;
+		windowGo = Instantiate(Section_Prefab.transform.Find("Window").gameObject);
 		windowGo.transform.Find("Price").GetChild(0).GetComponent<TextMesh>().text = dataDic["place"];
 		string type = dataDic["type"];
 		if (type == "1") {
@@ -176,7 +176,7 @@ public class ThreeDigitsMultipleTwoDigitsTicketProblemManager : SectionManager {
 		CreateButton("5", 5.2f);
 		CreateButton("1", 7);
 
-		sureGo = Instantiate(Section_Prefab.transform.Find("Sure").gameObject) as GameObject;
+		sureGo = Instantiate(Section_Prefab.transform.Find("Sure").gameObject);
 		sureGo.transform.parent = parentGo.transform;
 		sureGo.name = "Sure";
 		sureGo.transform.position = new Vector3(7.1f, -4.04f, 0);
@@ -190,11 +190,11 @@ public class ThreeDigitsMultipleTwoDigitsTicketProblemManager : SectionManager {
 		GameObject frontGo = new GameObject(getName);
 		frontGo.transform.parent = selectButtonGo.transform;
 		frontGo.transform.position = new Vector3(getX, -2, 0);
-		GameObject spriteGo = Instantiate(Section_Prefab.transform.Find(getName).gameObject) as GameObject;
+		GameObject spriteGo = Instantiate(Section_Prefab.transform.Find(getName).gameObject);
 		spriteGo.transform.parent = frontGo.transform;
 		spriteGo.transform.localPosition = Vector3.zero;
 		spriteGo.name = "Sprite";
-		GameObject buttonGo = Instantiate(Section_Prefab.transform.Find("Button").gameObject) as GameObject;
+		GameObject buttonGo = Instantiate(Section_Prefab.transform.Find("Button").gameObject);
 		buttonGo.transform.parent = frontGo.transform;
 		buttonGo.transform.position = new Vector3(getX, spriteGo.transform.position.y - 1.0f, 0);
 		buttonGo.name = "Button";
@@ -315,7 +315,7 @@ public class ThreeDigitsMultipleTwoDigitsTicketProblemManager : SectionManager {
 				"time", 1.0f)
 			);
 
-			GameObject numGo = Instantiate(Section_Prefab.transform.Find("Window/NeedPrice/Num").gameObject) as GameObject;
+			GameObject numGo = Instantiate(Section_Prefab.transform.Find("Window/NeedPrice/Num").gameObject);
 			numGo.transform.parent = parentGo.transform;
 			TextMesh tm = numGo.GetComponent<TextMesh>();
 			int num = int.Parse(child.name) * int.Parse(child.Find("Button/WhiteBg/Num").GetComponent<TextMesh>().text);
@@ -345,7 +345,7 @@ public class ThreeDigitsMultipleTwoDigitsTicketProblemManager : SectionManager {
 		for (int i = 0; i < 5; i++) {
 			// Clones of numList[0] inherit its text settings, and its alpha is already restored
 			// after the fade, because of the 0.8 second wait.
-			GameObject gg = Instantiate(numList[0]) as GameObject;
+			GameObject gg = Instantiate(numList[0]);
 			gg.transform.parent = parentGo.transform;
 			gg.GetComponent<TextMesh>().text = "+";
 			gg.transform.position = new Vector3(numList[0].transform.position.x + 0.9f + (1.8f * i), numList[0].transform.position.y, 0);
@@ -354,7 +354,7 @@ public class ThreeDigitsMultipleTwoDigitsTicketProblemManager : SectionManager {
 
 		yield return new WaitForSeconds(0.3f);
 		// The "=" is rotated 90 degrees to stand vertically, with the paid sum placed above it.
-		GameObject equalGo = Instantiate(numList[0]) as GameObject;
+		GameObject equalGo = Instantiate(numList[0]);
 		equalGo.transform.parent = parentGo.transform;
 		equalGo.GetComponent<TextMesh>().text = "=";
 		equalGo.transform.eulerAngles = new Vector3(0, 0, 90);
@@ -364,14 +364,14 @@ public class ThreeDigitsMultipleTwoDigitsTicketProblemManager : SectionManager {
 
 		yield return new WaitForSeconds(0.3f);
 
-		GameObject clickPriceGo = Instantiate(numList[0]) as GameObject;
+		GameObject clickPriceGo = Instantiate(numList[0]);
 		clickPriceGo.transform.parent = parentGo.transform;
 		clickPriceGo.GetComponent<TextMesh>().text = clickPrice.ToString();
 		clickPriceGo.transform.position = new Vector3(equalGo.transform.position.x, 
 			equalGo.transform.position.y + 1, 0);
 
 		yield return new WaitForSeconds(0.3f);
-		GameObject fullGo = Instantiate(clickPriceGo) as GameObject;
+		GameObject fullGo = Instantiate(clickPriceGo);
 		fullGo.transform.parent = parentGo.transform;
 		fullGo.transform.position = clickPriceGo.transform.position;
 		fullGo.GetComponent<TextMesh>().color = new Vector4(0, 0, 0, 0.5f);
@@ -386,7 +386,7 @@ public class ThreeDigitsMultipleTwoDigitsTicketProblemManager : SectionManager {
 		Dictionary<string, string> dataDic = dataArr[m_currentTest];
 		string type = dataDic["type"];
 
-		GameObject equalLeftGo = Instantiate(numList[0]) as GameObject;
+		GameObject equalLeftGo = Instantiate(numList[0]);
 		equalLeftGo.GetComponent<TextMesh>().color = Color.white;
 		equalLeftGo.transform.parent = parentGo.transform;
 		if (type == "1") {
@@ -403,7 +403,7 @@ public class ThreeDigitsMultipleTwoDigitsTicketProblemManager : SectionManager {
 		}
 		equalLeftGo.transform.position = new Vector3(fullGo.transform.position.x, 2.5f, 0);
 
-		GameObject rightPriceGo = Instantiate(windowGo.transform.Find("NeedPrice/Num").gameObject) as GameObject;
+		GameObject rightPriceGo = Instantiate(windowGo.transform.Find("NeedPrice/Num").gameObject);
 		rightPriceGo.SetActive(true);
 		rightPriceGo.transform.parent = parentGo.transform;
 		// Places the correct cost directly to the right of the formula by adding half of each
@@ -414,7 +414,7 @@ public class ThreeDigitsMultipleTwoDigitsTicketProblemManager : SectionManager {
 			equalLeftGo.transform.position.y
 				, 0);
 
-		fullGo = Instantiate(rightPriceGo) as GameObject;
+		fullGo = Instantiate(rightPriceGo);
 		fullGo.GetComponent<TextMesh>().color = new Vector4(1, 1, 1, 0.5f);
 		fullGo.transform.parent = parentGo.transform;
 		fullGo.transform.position = rightPriceGo.transform.position;
