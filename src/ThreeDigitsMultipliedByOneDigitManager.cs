@@ -281,8 +281,8 @@ public class ThreeDigitsMultipliedByOneDigitManager : SectionManager {
 			}
 			if (j == 1) {
 				if (m_currentLevel == 0) {
-					temp = (m_Num [m_currentTest] % 10 * (((int)m_Num1 [m_currentTest] % 100 / 10) * 10)).ToString ();
-					m_kuang.transform.Find ("text1").GetComponent<TextMesh> ().text = (((int)m_Num1 [m_currentTest] % 100 / 10) * 10).ToString () + '×' + (m_Num [m_currentTest] % 10).ToString ();
+					temp = (m_Num [m_currentTest] % 10 * ((m_Num1 [m_currentTest] % 100 / 10) * 10)).ToString ();
+					m_kuang.transform.Find ("text1").GetComponent<TextMesh> ().text = ((m_Num1 [m_currentTest] % 100 / 10) * 10).ToString () + '×' + (m_Num [m_currentTest] % 10).ToString ();
 				} else {
 					temp = (m_Num [m_currentTest] * m_Num1 [m_currentTest]).ToString ();
 					m_kuang.transform.Find ("text1").GetComponent<TextMesh> ().text = m_Num1 [m_currentTest].ToString () + '×' + m_Num [m_currentTest].ToString ();
@@ -295,8 +295,8 @@ public class ThreeDigitsMultipliedByOneDigitManager : SectionManager {
 			}
 			if (j == 2) {
 				if (m_currentLevel == 0) {
-					temp = (m_Num [m_currentTest] % 10 * (((int)m_Num1 [m_currentTest] / 100) * 100)).ToString ();
-					m_kuang.transform.Find ("text2").GetComponent<TextMesh> ().text = (((int)m_Num1 [m_currentTest] / 100) * 100).ToString () + '×' + (m_Num [m_currentTest] % 10).ToString ();
+					temp = (m_Num [m_currentTest] % 10 * ((m_Num1 [m_currentTest] / 100) * 100)).ToString ();
+					m_kuang.transform.Find ("text2").GetComponent<TextMesh> ().text = ((m_Num1 [m_currentTest] / 100) * 100).ToString () + '×' + (m_Num [m_currentTest] % 10).ToString ();
 				} else {
 					temp = (m_Num [m_currentTest] * m_Num1 [m_currentTest]).ToString ();
 				}
@@ -727,7 +727,7 @@ public class ThreeDigitsMultipliedByOneDigitManager : SectionManager {
 				if (m_currentLevel < 3) {
 					// For 234×3 the first line reads "(200+30+4)×3" and the next "200×3+30×3+4×3".
 					// Each is typed out one character every 0.1 s.
-					temp = "(" + (m_Num1 [m_currentTest] / 100 * 100).ToString () + "+" + ((int)m_Num1 [m_currentTest] % 100 / 10 * 10).ToString () + "+" + (m_Num1 [m_currentTest] % 10).ToString () + ")";
+					temp = "(" + (m_Num1 [m_currentTest] / 100 * 100).ToString () + "+" + (m_Num1 [m_currentTest] % 100 / 10 * 10).ToString () + "+" + (m_Num1 [m_currentTest] % 10).ToString () + ")";
 					temp += "×" + m_Num [m_currentTest].ToString ();
 				} else {
 					temp = MoveText [2].GetComponent<TextMesh> ().text + MoveText [3].GetComponent<TextMesh> ().text;
@@ -743,8 +743,8 @@ public class ThreeDigitsMultipliedByOneDigitManager : SectionManager {
 				SiZi1.GetComponent<TextMesh> ().text = string.Empty;
 
 				if (m_currentLevel < 3) {
-					temp = ((int)m_Num1 [m_currentTest] / 100 * 100).ToString () + "×" + m_Num [m_currentTest].ToString () + "+";
-					temp += (((int)m_Num1 [m_currentTest] % 100 / 10) * 10).ToString () + "×" + m_Num [m_currentTest].ToString () + "+";
+					temp = (m_Num1 [m_currentTest] / 100 * 100).ToString () + "×" + m_Num [m_currentTest].ToString () + "+";
+					temp += ((m_Num1 [m_currentTest] % 100 / 10) * 10).ToString () + "×" + m_Num [m_currentTest].ToString () + "+";
 					temp += (m_Num1 [m_currentTest] % 10).ToString () + "×" + m_Num [m_currentTest].ToString ();
 				} else {
 					temp = MoveText [2].GetComponent<TextMesh> ().text + MoveText [3].GetComponent<TextMesh> ().text + "×" + MoveText [1].GetComponent<TextMesh> ().text + "+";
