@@ -173,12 +173,12 @@ public class ThreeDigitsMultipliedDistributivePropertyManager : SectionManager
         ChangeBackGround(m_BackGroundPrefab);
         // Aligns the status bar's top edge with the top of the view.
         p_statusBar.transform.position = new Vector3(0, iCameraHeight - p_statusBar.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "Gound";
         m_Ground.transform.localScale = Vector3.one;
         // Aligns the ground's bottom edge with the bottom of the view.
         m_Ground.transform.position = new Vector3(0, -iCameraHeight + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
     }
@@ -418,7 +418,7 @@ public class ThreeDigitsMultipliedDistributivePropertyManager : SectionManager
     }
     private void InitPanel()
     {
-        m_Panel = Instantiate(m_PanelPrefab) as GameObject;
+        m_Panel = Instantiate(m_PanelPrefab);
         m_Panel.name = "Panel";
         m_Panel.transform.position = m_PanelGoalDot.transform.position;
     }
@@ -530,7 +530,7 @@ public class ThreeDigitsMultipliedDistributivePropertyManager : SectionManager
         BubblingArrange(m_UnknowIndex[m_currentTest]);
         for (int j = 0; j < m_UnknowIndex[m_currentTest].Count; j++)
         {
-            m_UnknownTarget = Instantiate(m_UnknownTargetPrefab) as GameObject;
+            m_UnknownTarget = Instantiate(m_UnknownTargetPrefab);
             m_UnknownTarget.AddComponent<OnMouseAction>();
             m_UnknownTargetIst[m_UnknowIndex[m_currentTest][j]] = m_UnknownTarget;
         }
@@ -544,7 +544,7 @@ public class ThreeDigitsMultipliedDistributivePropertyManager : SectionManager
     }
     private void InitConfirmButton()
     {
-        m_ConfirmButton = Instantiate(m_ConfirmButtonPrefab) as GameObject;
+        m_ConfirmButton = Instantiate(m_ConfirmButtonPrefab);
         m_ConfirmButton.name = "ConfirmButton";
         m_ConfirmButton.transform.parent = m_ConfirmButtonGroup.transform;
         m_ConfirmButton.transform.position = m_ConfirmButtonGoalDot.transform.position;
@@ -555,7 +555,7 @@ public class ThreeDigitsMultipliedDistributivePropertyManager : SectionManager
         InitSelectButtonText();
         for (int i = 0; i < 4; i++)
         {
-            m_SelectButton = Instantiate(m_SelectButtonPrefab) as GameObject;
+            m_SelectButton = Instantiate(m_SelectButtonPrefab);
             m_SelectButton.name = i.ToString();
             m_SelectButton.transform.parent = m_SelectButtonGroup.transform;
             m_SelectButton.transform.localPosition = m_SelectButtonGoalDot.transform.position;
@@ -584,7 +584,7 @@ public class ThreeDigitsMultipliedDistributivePropertyManager : SectionManager
     }
     private void InitTargetText(ref GameObject TextTarget, Vector3 TextPos, string TextNum, Color32 color, int FontSize)
     {
-        TextTarget = Instantiate(m_TextMeshPrefab) as GameObject;
+        TextTarget = Instantiate(m_TextMeshPrefab);
         TextTarget.name = "TextTarget";
         TextTarget.transform.parent = m_TextGroup.transform;
         TextTarget.transform.position = TextPos;
