@@ -219,7 +219,7 @@ public class ThrowTheCoinOnBothSidesManager : SectionManager
 
         // Build subject
 
-        m_top = Instantiate(m_topPrefab) as GameObject;
+        m_top = Instantiate(m_topPrefab);
         m_top.name = "Top";
         // Each question lives under Description/level/test in the top prefab. Only the current
         // question is switched on.
@@ -227,7 +227,7 @@ public class ThrowTheCoinOnBothSidesManager : SectionManager
 
         // Build choices
 
-        m_choice = Instantiate(m_choicePrefab) as GameObject;
+        m_choice = Instantiate(m_choicePrefab);
         m_choice.name = "Choice";
 
         for (int i = 0; i < m_choice.transform.childCount; i++)
