@@ -189,7 +189,7 @@ public class TimeDirectionManager : SectionManager
         }
         // Levels 0 and 1 share the first background pair, and level 2 and up use the second.
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_currentLevel < 2 ? m_BK.GetComponent<SpriteRenderer>().sprite : m_BK1.GetComponent<SpriteRenderer>().sprite;   
-        GameObject sprite = Object.Instantiate (m_currentLevel < 2 ? m_BK_1 : m_BK1_1) as GameObject;
+        GameObject sprite = Object.Instantiate (m_currentLevel < 2 ? m_BK_1 : m_BK1_1);
         sprite.transform.position = new Vector3 (0, 5.6f, 0);
 
         if(ResourceManager.Instance.p_isMale)
@@ -209,8 +209,8 @@ public class TimeDirectionManager : SectionManager
     protected override void BuildSectionUI()
     {
         m_parent = new GameObject ("Parent");
-        m_time = Object.Instantiate (m_currentLevel < 2 ? m_time1Prefab : m_time2Prefab) as GameObject;
-        m_downPath = Object.Instantiate (m_downPrefab) as GameObject;
+        m_time = Object.Instantiate (m_currentLevel < 2 ? m_time1Prefab : m_time2Prefab);
+        m_downPath = Object.Instantiate (m_downPrefab);
         m_downPath.transform.position = new Vector3 (0, -8, 0);
         m_downPath.transform.SetParent (m_parent.transform);
 
@@ -236,7 +236,7 @@ public class TimeDirectionManager : SectionManager
         m_time.transform.Find ("index1").localEulerAngles = new Vector3 (0, 0, m_Num[m_currentTest][0] * -30 + m_horsNum[m_currentTest] * -30);
 
         m_time.transform.SetParent (m_parent.transform);
-        m_tips = Object.Instantiate (m_tipsPrefab) as GameObject;
+        m_tips = Object.Instantiate (m_tipsPrefab);
         if (m_currentLevel < 2) {
             m_tips.transform.position = new Vector3 (4.3f, 2.8f);
             m_tips.transform.Find ("num1").GetComponent<TextMesh>().text = m_Num [m_currentTest][0].ToString ();
@@ -257,7 +257,7 @@ public class TimeDirectionManager : SectionManager
         // the tips.
         for (int i=0;i<5;i++){
 
-            m_animal.Add (Object.Instantiate (GetAnimal(m_showPos[m_currentTest][i])) as GameObject);
+            m_animal.Add (Object.Instantiate (GetAnimal(m_showPos[m_currentTest][i])));
             m_animal[i].name = GetAnimal(m_showPos[m_currentTest][i]).name;
             m_animal[i].transform.SetParent(m_parent.transform);
             m_animal[i].transform.position = m_time.transform.position;
@@ -273,11 +273,11 @@ public class TimeDirectionManager : SectionManager
             // Only four of the five animals get buttons. Because i starts at 0, the correct animal
             // always gets one.
             if(i<4){
-                m_button.Add (Object.Instantiate (m_buttonPrefab) as GameObject);
+                m_button.Add (Object.Instantiate (m_buttonPrefab));
                 // The button is named after the animal prefab, and judge compares that name to
                 // decide correctness.
                 m_button[i].name = GetAnimal(m_showPos[m_currentTest][i]).name;
-                GameObject a = Object.Instantiate (GetAnimal(m_showPos[m_currentTest][i])) as GameObject;
+                GameObject a = Object.Instantiate (GetAnimal(m_showPos[m_currentTest][i]));
                 a.name = m_button[i].name;
                 a.transform.SetParent(m_button[i].transform);
 
@@ -449,7 +449,7 @@ public class TimeDirectionManager : SectionManager
         iTween.MoveTo (sender, iTween.Hash ("x", m_tips.transform.position.x, "y", m_tips.transform.position.y, "easeType", "linear", "time", 1.0f));
 
         yield return new WaitForSeconds (1.1f);
-        GameObject MoveText = Object.Instantiate (m_currentLevel < 2 ? m_tips.transform.Find ("num1").gameObject : m_tips.transform.Find ("num2").gameObject) as GameObject;
+        GameObject MoveText = Object.Instantiate (m_currentLevel < 2 ? m_tips.transform.Find ("num1").gameObject : m_tips.transform.Find ("num2").gameObject);
         MoveText.transform.SetParent (m_parent.transform);
         MoveText.transform.position = m_currentLevel < 2 ? m_tips.transform.Find ("num1").position : m_tips.transform.Find ("num2").position;
         iTween.MoveTo (MoveText, iTween.Hash ("position", m_time.transform.Find (m_Num [m_currentTest] [0].ToString ()).Find ("text").position, "easeType", "linear", "time", 1.0f));
@@ -469,7 +469,7 @@ public class TimeDirectionManager : SectionManager
         // next one starts.
         for (int i=1;i<=m_Num[m_currentTest][0];i++){
             
-            temp.Add (Object.Instantiate (m_time.transform.Find ("index").gameObject) as GameObject);
+            temp.Add (Object.Instantiate (m_time.transform.Find ("index").gameObject));
             temp[i-1].transform.SetParent(m_parent.transform);
             temp[i-1].transform.position = m_time.transform.Find ("index").position;
             temp[i-1].transform.eulerAngles = m_time.transform.Find ("index").eulerAngles;
@@ -492,7 +492,7 @@ public class TimeDirectionManager : SectionManager
         yield return new WaitForSeconds (0.5f);
 
         if (m_currentLevel > 1) {
-            MoveText = Object.Instantiate (m_tips.transform.Find ("num3").gameObject) as GameObject;
+            MoveText = Object.Instantiate (m_tips.transform.Find ("num3").gameObject);
             MoveText.transform.SetParent (m_parent.transform);
             MoveText.transform.position = m_tips.transform.Find ("num3").position;
             // Looks up a child of the dial named after the distance text, such as "300".
@@ -504,7 +504,7 @@ public class TimeDirectionManager : SectionManager
         }
         // A copy of the answer marker flies to the tips while the original dims, so both stay
         // visible.
-        GameObject MoveObj = Object.Instantiate (m_animal [0].transform.Find ("enter").gameObject) as GameObject;
+        GameObject MoveObj = Object.Instantiate (m_animal [0].transform.Find ("enter").gameObject);
         m_animal [0].transform.Find ("enter").gameObject.GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, 0.2f);
         MoveObj.transform.position = m_animal [0].transform.Find ("enter").position;
         MoveObj.transform.eulerAngles = new Vector3 (0, 0, 0);
