@@ -208,7 +208,7 @@ public class TimeOfDayEarthManager : SectionManager
 		
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite=m_BK.GetComponent<SpriteRenderer>().sprite;
 		
-		GameObject BKConfirm=Instantiate(m_BK_1) as GameObject;
+		GameObject BKConfirm=Instantiate(m_BK_1);
 		BKConfirm.transform.position=new Vector3(0,5.6f,0);
 		if(ResourceManager.Instance.p_isMale&&m_TuZi)
 		{
@@ -229,11 +229,11 @@ public class TimeOfDayEarthManager : SectionManager
 		// m_parent.
 		if (!m_BKText)
 		{
-			m_BKText = Instantiate (m_BKTextPrefab) as GameObject;
+			m_BKText = Instantiate (m_BKTextPrefab);
 			m_BKText.transform.position=new Vector3(6.0f,1.5f);
 		}
 		
-		m_tips = Instantiate (m_tipsPrefab) as GameObject;
+		m_tips = Instantiate (m_tipsPrefab);
 		m_tips.transform.position=new Vector3(m_BKText.transform.position.x,m_BKText.transform.position.y+0.4f);
 		m_tips.transform.SetParent (m_parent.transform);
 				
@@ -247,12 +247,12 @@ public class TimeOfDayEarthManager : SectionManager
 			m_tips.transform.Find("text").GetComponent<TextMesh>().text=m_hour[m_currentTest].ToString()+":"+m_minute[m_currentTest].ToString()+(m_minute[m_currentTest]==0?"0":string.Empty)+" pm";
 		}
 
-		m_line = Instantiate (m_linePrefab) as GameObject;
+		m_line = Instantiate (m_linePrefab);
 		m_line.transform.position = new Vector3 (0.0f,-4f);
 		m_line.transform.SetParent (m_parent.transform);
 		m_line.transform.Find("enter").Find("T").gameObject.SetActive(true);
 		
-		m_index= Instantiate (m_indexPrefan) as GameObject;
+		m_index= Instantiate (m_indexPrefan);
 		m_index.transform.position = new Vector3 (0.0f,-4f); 
 		m_index.transform.SetParent (m_parent.transform);
 
@@ -271,11 +271,11 @@ public class TimeOfDayEarthManager : SectionManager
 			// MouseDown and in Update or the target drifts off the timeline.
 			x=(h*0.6666667f+m*0.011111111f);
 		}
-		m_shu= Instantiate (m_shuPrefab) as GameObject;
+		m_shu= Instantiate (m_shuPrefab);
 		m_shu.transform.position =new Vector3 (x,-6.3f); 
 		m_shu.transform.SetParent (m_parent.transform);
 		
-		m_lang= Instantiate (m_langPrefab) as GameObject;
+		m_lang= Instantiate (m_langPrefab);
 		m_lang.transform.position =new Vector3 (0,-6.95f);
 		m_lang.transform.SetParent(m_parent.transform);
 		
