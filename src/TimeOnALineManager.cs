@@ -268,7 +268,7 @@ public class TimeOnALineManager : SectionManager
         // reset.
         if (!m_walkingPath)
         {
-            m_walkingPath = (GameObject)Instantiate(m_walkingPathPrefab);
+            m_walkingPath = Instantiate(m_walkingPathPrefab);
             m_walkingPath.transform.position = new Vector3(0, -5.5f, 0);
         }
 
@@ -279,7 +279,7 @@ public class TimeOnALineManager : SectionManager
         m_parent = new GameObject("parent");
         if (!m_Time)
         {
-            m_Time = (GameObject)Instantiate(m_TimePerfab);
+            m_Time = Instantiate(m_TimePerfab);
             m_Time.transform.position = new Vector3(0, 2);
         }
 
@@ -293,7 +293,7 @@ public class TimeOnALineManager : SectionManager
         //按鈕初始化
         for (int i = 0; i < 4; i++)
         {
-            m_button.Add((GameObject)Instantiate(m_buttonPrefab));
+            m_button.Add(Instantiate(m_buttonPrefab));
             m_button[i].transform.position = new Vector3(-4.5f + i * 3f, -2.5f);
             m_button[i].transform.SetParent(m_parent.transform);
             m_button[i].transform.Find("text").GetComponent<TextMesh>().text =
@@ -463,19 +463,19 @@ public class TimeOnALineManager : SectionManager
         int f0 = int.Parse(str[0]);
         int f1 = int.Parse(str[1]);
 
-        m_Hours = (GameObject)Instantiate(m_Time.transform.Find("hours").gameObject);
+        m_Hours = Instantiate(m_Time.transform.Find("hours").gameObject);
         m_Hours.transform.position = m_clickObj.transform.position;
         // Uses the same angle formulas as the clock hands in BuildSectionUI, so the copied hands
         // show the chosen time before they fly over.
         m_Hours.transform.eulerAngles = new Vector3(0, 0, 360 - (f0 * 30) - (f1 * 0.5f));
         m_Hours.transform.SetParent(m_parent.transform);
 
-        m_Minutes = (GameObject)Instantiate(m_Time.transform.Find("minutes").gameObject);
+        m_Minutes = Instantiate(m_Time.transform.Find("minutes").gameObject);
         m_Minutes.transform.position = m_clickObj.transform.position;
         m_Minutes.transform.eulerAngles = new Vector3(0, 0, 360 - (f1 * 6f));
         m_Minutes.transform.SetParent(m_parent.transform);
 
-        m_dot = (GameObject)Instantiate(m_Time.transform.Find("center").gameObject);
+        m_dot = Instantiate(m_Time.transform.Find("center").gameObject);
         m_dot.transform.position = m_clickObj.transform.position;
         m_dot.transform.SetParent(m_parent.transform);
 
