@@ -186,7 +186,7 @@ public class TimeToTheMinuteHoursAndMinutesDigitalManager : SectionManager {
 		// Set here as well as by the tablet path so desktop clicks are also blocked by
 		// MouseActions until NewTest clears it.
 		m_duringAnimation = true;
-		TextLable = (GameObject)Instantiate(TextLablePrefab);
+		TextLable = Instantiate(TextLablePrefab);
 		TextLable.transform.Find("text").Find(sender.name).gameObject.SetActive(true);
 		TextLable.transform.position = new Vector3(sender.transform.position.x,sender.transform.position.y-1,0);
 		TextLable.transform.SetParent(rect.transform);
@@ -333,7 +333,7 @@ public class TimeToTheMinuteHoursAndMinutesDigitalManager : SectionManager {
 		
 		if(m_currentLevel == 0){
 			
-			Times = (GameObject)Instantiate(TimeXPrefab);
+			Times = Instantiate(TimeXPrefab);
 			Times.transform.position = new Vector3(-5,-1.65f, 0);
 			Times.transform.SetParent(rect.transform);
 			// The digit lists are cleared before refilling so hover highlighting only touches
@@ -342,10 +342,10 @@ public class TimeToTheMinuteHoursAndMinutesDigitalManager : SectionManager {
 			hourArray.Clear();
 			minuteArray.Clear();
 			secondArray.Clear();
-			ReplaceTheDigital((GameObject)Times.transform.Find("hours").gameObject,hour);
-			ReplaceTheDigital((GameObject)Times.transform.Find("minutes").gameObject,minute);
+			ReplaceTheDigital(Times.transform.Find("hours").gameObject,hour);
+			ReplaceTheDigital(Times.transform.Find("minutes").gameObject,minute);
 
-			TextLable = (GameObject)Instantiate(TextLablePrefab);
+			TextLable = Instantiate(TextLablePrefab);
 			TextLable.transform.Find("text").Find("hours").gameObject.SetActive(true);
 			TextLable.transform.position = new Vector3(Times.transform.Find("hours").position.x,Times.transform.Find("hours").position.y-1,0);
 			TextLable.transform.SetParent(rect.transform);
@@ -353,16 +353,16 @@ public class TimeToTheMinuteHoursAndMinutesDigitalManager : SectionManager {
 		}
 		
 		else if(m_currentLevel == 1){
-			Times = (GameObject)Instantiate(TimeDPrefab);
+			Times = Instantiate(TimeDPrefab);
 			Times.transform.position = new Vector3(-5.23f,-1.65f, 0);
 			Times.transform.SetParent(rect.transform);
 			hourArray.Clear();
 			minuteArray.Clear();
 			secondArray.Clear();
-			ReplaceTheDigital((GameObject)Times.transform.Find("hours").gameObject,hour);
-			ReplaceTheDigital((GameObject)Times.transform.Find("minutes").gameObject,minute);
-			ReplaceTheDigital((GameObject)Times.transform.Find("seconds").gameObject,second);
-			TextLable = (GameObject)Instantiate(TextLablePrefab);
+			ReplaceTheDigital(Times.transform.Find("hours").gameObject,hour);
+			ReplaceTheDigital(Times.transform.Find("minutes").gameObject,minute);
+			ReplaceTheDigital(Times.transform.Find("seconds").gameObject,second);
+			TextLable = Instantiate(TextLablePrefab);
 			TextLable.transform.Find("text").Find("hours").gameObject.SetActive(true);
 			TextLable.transform.position = new Vector3(Times.transform.Find("hours").position.x,Times.transform.Find("hours").position.y-1,0);
 			TextLable.transform.SetParent(rect.transform);
@@ -371,15 +371,15 @@ public class TimeToTheMinuteHoursAndMinutesDigitalManager : SectionManager {
 		
 		else if(m_currentLevel == 2){
 			
-			Times = (GameObject)Instantiate(TimeDPrefab);
+			Times = Instantiate(TimeDPrefab);
 			Times.transform.position = new Vector3(-5.23f,-1.65f, 0);
 			Times.transform.SetParent(rect.transform);
 			hourArray.Clear();
 			minuteArray.Clear();
 			secondArray.Clear();
-			ReplaceTheDigital((GameObject)Times.transform.Find("hours").gameObject,hour);
-			ReplaceTheDigital((GameObject)Times.transform.Find("minutes").gameObject,minute);
-			ReplaceTheDigital((GameObject)Times.transform.Find("seconds").gameObject,second);
+			ReplaceTheDigital(Times.transform.Find("hours").gameObject,hour);
+			ReplaceTheDigital(Times.transform.Find("minutes").gameObject,minute);
+			ReplaceTheDigital(Times.transform.Find("seconds").gameObject,second);
 			Times.transform.Find("hours").gameObject.AddComponent<OnMouseAction>();
 			Times.transform.Find("minutes").gameObject.AddComponent<OnMouseAction>();
 			Times.transform.Find("seconds").gameObject.AddComponent<OnMouseAction>();
@@ -494,7 +494,7 @@ public class TimeToTheMinuteHoursAndMinutesDigitalManager : SectionManager {
 		if(num < 10){
 			// num is an index into NumsArray, which holds exactly ten digit objects, so num must
 			// be 0..99; every value newPuzzle produces fits.
-			num1 = (GameObject)Instantiate(NumsArray[num]);
+			num1 = Instantiate(NumsArray[num]);
 			num1.transform.SetParent(obj.transform);
 			num1.transform.localPosition = new Vector3(0.3f,0,0);
 			if(obj.name=="hours"){
@@ -502,14 +502,14 @@ public class TimeToTheMinuteHoursAndMinutesDigitalManager : SectionManager {
 			}
 			if(obj.name=="minutes"){
 				minuteArray.Add(num1);
-				num1 = (GameObject)Instantiate(NumsArray[0]);
+				num1 = Instantiate(NumsArray[0]);
 				num1.transform.SetParent(obj.transform);
 				num1.transform.localPosition = new Vector3(-0.3f,0,0);
 				minuteArray.Add(num1);
 			}
 			if(obj.name=="seconds"){
 				secondArray.Add(num1);
-				num1 = (GameObject)Instantiate(NumsArray[0]);
+				num1 = Instantiate(NumsArray[0]);
 				num1.transform.SetParent(obj.transform);
 				num1.transform.localPosition = new Vector3(-0.3f,0,0);
 				secondArray.Add(num1);
@@ -517,7 +517,7 @@ public class TimeToTheMinuteHoursAndMinutesDigitalManager : SectionManager {
 			
 		}
 		else{
-			num1 = (GameObject)Instantiate(NumsArray[num/10]);
+			num1 = Instantiate(NumsArray[num/10]);
 			num1.transform.SetParent(obj.transform);
 			num1.transform.localPosition = new Vector3(-0.3f,0,0);
 			if(obj.name=="hours"){
@@ -531,7 +531,7 @@ public class TimeToTheMinuteHoursAndMinutesDigitalManager : SectionManager {
 				secondArray.Add(num1);
 			}
 			
-			num1 = (GameObject)Instantiate(NumsArray[num%10]);
+			num1 = Instantiate(NumsArray[num%10]);
 			num1.transform.SetParent(obj.transform);
 			num1.transform.localPosition = new Vector3(0.3f,0,0);
 			if(obj.name=="hours"){
