@@ -231,15 +231,15 @@ public class TimeToTheMinuteHoursAndMinutesManager : SectionManager
 
                     if (m_iosClickObj == m_hourButton)
                     {
-                        History = (GameObject)Instantiate(Hours);
+                        History = Instantiate(Hours);
                     }
                     if (m_iosClickObj == m_minuteButton)
                     {
-                        History = (GameObject)Instantiate(Minutes);
+                        History = Instantiate(Minutes);
                     }
                     if (m_iosClickObj == m_secondButton)
                     {
-                        History = (GameObject)Instantiate(Seconds);
+                        History = Instantiate(Seconds);
                     }
                     // The clone starts at the button's place so it appears to fly from the button
                     // onto the clock.
@@ -264,7 +264,7 @@ public class TimeToTheMinuteHoursAndMinutesManager : SectionManager
 
                     // The clone is stored in m_hourButton whatever hand was picked. setText and
                     // MoveText later move, rotate and colour it through this field.
-                    m_hourButton = History as GameObject;
+                    m_hourButton = History;
                     m_hourButton.transform.SetParent(rect.transform);
                     m_hourButton.SetActive(true);
                     if (m_jinshouzi)
@@ -317,16 +317,16 @@ public class TimeToTheMinuteHoursAndMinutesManager : SectionManager
 
                 if (sender == m_hourButton)
                 {
-                    History = (GameObject)Instantiate(Hours);
+                    History = Instantiate(Hours);
                     Destroy(m_minuteButton);
                 }
                 if (sender == m_minuteButton)
                 {
-                    History = (GameObject)Instantiate(Minutes);
+                    History = Instantiate(Minutes);
                 }
                 if (sender == m_secondButton)
                 {
-                    History = (GameObject)Instantiate(Seconds);
+                    History = Instantiate(Seconds);
                 }
                 History.transform.position = sender.transform.position;
                 History.transform.eulerAngles = new Vector3(0, 0, -90);
@@ -343,7 +343,7 @@ public class TimeToTheMinuteHoursAndMinutesManager : SectionManager
                 Hours.transform.Find("tip").gameObject.SetActive(false);
                 Minutes.transform.Find("tip").gameObject.SetActive(false);
 
-                m_hourButton = History as GameObject;
+                m_hourButton = History;
                 m_hourButton.transform.SetParent(rect.transform);
                 m_hourButton.SetActive(true);
                 if (m_jinshouzi)
@@ -462,23 +462,23 @@ public class TimeToTheMinuteHoursAndMinutesManager : SectionManager
         m_walkingPath = Instantiate(m_walkingPathPrefab);
         m_walkingPath.transform.position = new Vector3(0, -5.5f, 0f);
         m_walkingPath.transform.SetParent(rect.transform);
-        Timecalibration = (GameObject)Instantiate(TimecalibrationPrefab);
+        Timecalibration = Instantiate(TimecalibrationPrefab);
         Timecalibration.transform.position = new Vector3(-3f, 1.65f, 0f);
         Timecalibration.transform.SetParent(rect.transform);
 
-        m_hourButton = (GameObject)Instantiate(m_buttonPrefab);
+        m_hourButton = Instantiate(m_buttonPrefab);
         m_hourButton.name = "hours";
         m_hourButton.transform.SetParent(rect.transform);
         m_hourButton.transform.position = new Vector3(4, 2.5f);
         m_hourButton.transform.Find("text").GetComponent<TextMesh>().text = "时针";
-        m_minuteButton = (GameObject)Instantiate(m_buttonPrefab);
+        m_minuteButton = Instantiate(m_buttonPrefab);
         m_minuteButton.name = "minutes";
         m_minuteButton.transform.SetParent(rect.transform);
         m_minuteButton.transform.position = new Vector3(4, 0.5f);
         m_minuteButton.transform.Find("text").GetComponent<TextMesh>().text = "分针";
         if (m_currentLevel > 0)
         {
-            m_secondButton = (GameObject)Instantiate(m_buttonPrefab);
+            m_secondButton = Instantiate(m_buttonPrefab);
             m_secondButton.name = "seconds";
             m_secondButton.transform.SetParent(rect.transform);
             m_secondButton.transform.position = new Vector3(4, -1.5f);
@@ -493,7 +493,7 @@ public class TimeToTheMinuteHoursAndMinutesManager : SectionManager
             if (m_currentTest < 3 && m_currentLevel == 0)
             {
                 m_duringAnimation = true;
-                Minutes = (GameObject)Timecalibration.transform.Find("minutes").gameObject;
+                Minutes = Timecalibration.transform.Find("minutes").gameObject;
                 Minutes.name = "minutes";
                 Minutes.transform.position = Timecalibration.transform.position;
                 // Turns the minute hand clockwise from twelve, since a positive z turn in Unity is
@@ -504,7 +504,7 @@ public class TimeToTheMinuteHoursAndMinutesManager : SectionManager
 
                 Minutes.transform.Find("tip").gameObject.SetActive(false);
 
-                Hours = (GameObject)Timecalibration.transform.Find("hours").gameObject;
+                Hours = Timecalibration.transform.Find("hours").gameObject;
                 Hours.name = "hours";
                 Hours.transform.position = Timecalibration.transform.position;
                 // The hour hand moves 30° per hour plus 0.5° per minute, so it sits between
@@ -520,7 +520,7 @@ public class TimeToTheMinuteHoursAndMinutesManager : SectionManager
             }
             else
             {
-                Minutes = (GameObject)Timecalibration.transform.Find("minutes").gameObject;
+                Minutes = Timecalibration.transform.Find("minutes").gameObject;
                 Minutes.name = "minutes";
                 Minutes.transform.position = Timecalibration.transform.position;
                 Minutes.transform.localEulerAngles = new Vector3(0, 0, 360 - minute * 6 - second * 0.1f);
@@ -528,7 +528,7 @@ public class TimeToTheMinuteHoursAndMinutesManager : SectionManager
 
                 Minutes.transform.Find("tip").gameObject.SetActive(false);
 
-                Hours = (GameObject)Timecalibration.transform.Find("hours").gameObject;
+                Hours = Timecalibration.transform.Find("hours").gameObject;
                 Hours.name = "hours";
                 Hours.transform.position = Timecalibration.transform.position;
                 Hours.transform.localEulerAngles = new Vector3(0, 0, 360 - hour * 30 - minute * 0.5f);
@@ -562,7 +562,7 @@ public class TimeToTheMinuteHoursAndMinutesManager : SectionManager
             if (m_currentTest < 3 && m_currentLevel == 1)
             {
                 m_duringAnimation = true;
-                Seconds = (GameObject)Timecalibration.transform.Find("seconds").gameObject;
+                Seconds = Timecalibration.transform.Find("seconds").gameObject;
                 Seconds.SetActive(true);
                 Seconds.name = "seconds";
                 Seconds.transform.position = Timecalibration.transform.position;
@@ -572,7 +572,7 @@ public class TimeToTheMinuteHoursAndMinutesManager : SectionManager
 
                 Seconds.transform.Find("tip").gameObject.SetActive(false);
 
-                Minutes = (GameObject)Timecalibration.transform.Find("minutes").gameObject;
+                Minutes = Timecalibration.transform.Find("minutes").gameObject;
                 Minutes.name = "minutes";
                 Minutes.transform.position = Timecalibration.transform.position;
                 Minutes.transform.localEulerAngles = new Vector3(0, 0, 360 - minute * 6 - second * 0.1f);
@@ -580,7 +580,7 @@ public class TimeToTheMinuteHoursAndMinutesManager : SectionManager
 
                 Minutes.transform.Find("tip").gameObject.SetActive(false);
 
-                Hours = (GameObject)Timecalibration.transform.Find("hours").gameObject;
+                Hours = Timecalibration.transform.Find("hours").gameObject;
                 Hours.name = "hours";
                 Hours.transform.position = Timecalibration.transform.position;
                 Hours.transform.localEulerAngles = new Vector3(0, 0, 360 - hour * 30 - minute * 0.5f);
@@ -594,7 +594,7 @@ public class TimeToTheMinuteHoursAndMinutesManager : SectionManager
             }
             else
             {
-                Seconds = (GameObject)Timecalibration.transform.Find("seconds").gameObject;
+                Seconds = Timecalibration.transform.Find("seconds").gameObject;
                 Seconds.SetActive(true);
                 Seconds.name = "seconds";
                 Seconds.transform.position = Timecalibration.transform.position;
@@ -603,7 +603,7 @@ public class TimeToTheMinuteHoursAndMinutesManager : SectionManager
 
                 Seconds.transform.Find("tip").gameObject.SetActive(false);
 
-                Minutes = (GameObject)Timecalibration.transform.Find("minutes").gameObject;
+                Minutes = Timecalibration.transform.Find("minutes").gameObject;
                 Minutes.name = "minutes";
                 Minutes.transform.position = Timecalibration.transform.position;
                 Minutes.transform.localEulerAngles = new Vector3(0, 0, 360 - minute * 6 - second * 0.1f);
@@ -611,7 +611,7 @@ public class TimeToTheMinuteHoursAndMinutesManager : SectionManager
 
                 Minutes.transform.Find("tip").gameObject.SetActive(false);
 
-                Hours = (GameObject)Timecalibration.transform.Find("hours").gameObject;
+                Hours = Timecalibration.transform.Find("hours").gameObject;
                 Hours.name = "hours";
                 Hours.transform.position = Timecalibration.transform.position;
                 Hours.transform.localEulerAngles = new Vector3(0, 0, 360 - hour * 30 - minute * 0.5f);
@@ -718,7 +718,7 @@ public class TimeToTheMinuteHoursAndMinutesManager : SectionManager
         // collider is switched off, so only the right answer can be clicked.
         if (ResourceManager.Instance.p_promptLevel && m_currentLevel == 0)
         {
-            m_jinshouzi = (GameObject)Instantiate(m_jinshouziPrefab);
+            m_jinshouzi = Instantiate(m_jinshouziPrefab);
             m_jinshouzi.transform.parent = rect.transform;
             if (pointer == Pointers.H)
             {
