@@ -277,7 +277,7 @@ public class TimeToTheMinuteTellingTimeDigitalManager : SectionManager {
             }
             // The minute hand only appears after the hour is picked. The preview code in
             // MouseActions that writes minutes assumes clicks is already above 0 by then.
-            minutes = Instantiate (minutesPrefab) as GameObject;
+            minutes = Instantiate (minutesPrefab);
             minutes.transform.position = Time2.transform.position;
             minutes.transform.SetParent (rect.transform);
             minutes.transform.eulerAngles = new Vector3 (0, 0, -(clicksNum - 1) * 30);
@@ -307,23 +307,23 @@ public class TimeToTheMinuteTellingTimeDigitalManager : SectionManager {
         rect = new GameObject ();
         rect.name = "rect";
 
-        Time2 = Instantiate (Time2Perfab) as GameObject;
+        Time2 = Instantiate (Time2Perfab);
         Time2.transform.position = new Vector3 (-2.9999998f, 1.65f, 0f);
         Time2.transform.SetParent (rect.transform);
 
-        hours = Instantiate (hoursPrefab) as GameObject;
+        hours = Instantiate (hoursPrefab);
         hours.transform.position = Time2.transform.position;
         hours.transform.SetParent (rect.transform);
         hours.transform.eulerAngles = new Vector3 (0, 0, 0);
 
-        Colliderboxs = Instantiate(ColliderboxsPrefab) as GameObject;
+        Colliderboxs = Instantiate(ColliderboxsPrefab);
         Colliderboxs.transform.SetParent(Time2.transform);
         Colliderboxs.transform.localPosition = Vector3.zero;
 
         // m_lv is always 0 as built in InitGameVariables, so only the digital display is reached
         // here.
         if (m_lv [m_currentTest] == 0) {//digital time
-            InputTime = Instantiate (InputTimePrefab) as GameObject;
+            InputTime = Instantiate (InputTimePrefab);
             InputTime.transform.position = new Vector3 (4.3f, 3.75f, 0);
             InputTime.transform.Find ("FRect").Find ("FRect1").gameObject.SetActive (false);
             InputTime.transform.Find ("FRect").Find ("FRect2").gameObject.SetActive (false);
@@ -336,7 +336,7 @@ public class TimeToTheMinuteTellingTimeDigitalManager : SectionManager {
             InputTime.transform.SetParent (rect.transform);
             ReplaceTheDigital ();
         }else {//R-time
-            RLabel = Instantiate (RLabelPrefab) as GameObject;
+            RLabel = Instantiate (RLabelPrefab);
             RLabel.GetComponent<MeshRenderer> ().enabled = true;
             RLabel.transform.Find ("H").gameObject.SetActive (false);
             RLabel.transform.Find ("M").gameObject.SetActive (false);
@@ -357,7 +357,7 @@ public class TimeToTheMinuteTellingTimeDigitalManager : SectionManager {
             if (pointer == Pointer.half) {
                 RLabel.GetComponent<TextMesh> ().text = " 点半";
             }
-            moveNumH = Instantiate (RLabelPrefab) as GameObject;
+            moveNumH = Instantiate (RLabelPrefab);
             moveNumH.GetComponent<MeshRenderer> ().enabled = true;
             moveNumH.transform.Find ("H").gameObject.SetActive (false);
             moveNumH.transform.Find ("M").gameObject.SetActive (false);
@@ -387,20 +387,20 @@ public class TimeToTheMinuteTellingTimeDigitalManager : SectionManager {
         GameObject firstText;
         if (hour [m_currentTest] < 10) {
 
-            firstText = Instantiate (NumPrefab [hour [m_currentTest]]) as GameObject;
+            firstText = Instantiate (NumPrefab [hour [m_currentTest]]);
             firstText.transform.SetParent (InputTime.transform.Find("FRect"));
             firstText.transform.localPosition = new Vector3 (0.6f, 0, 0);
             // The digit's "t" child is drawn one sorting layer lower so it stays behind the digit.
             firstText.transform.Find ("t").GetComponent<SpriteRenderer> ().sortingOrder -= 1;
             hourArray.Add (firstText);
         }else{
-            firstText = Instantiate (NumPrefab [hour [m_currentTest] / 10]) as GameObject;
+            firstText = Instantiate (NumPrefab [hour [m_currentTest] / 10]);
             firstText.transform.SetParent (InputTime.transform.Find("FRect"));
             firstText.transform.localPosition = new Vector3 (-0.35f, 0, 0);
             firstText.transform.Find ("t").GetComponent<SpriteRenderer> ().sortingOrder -= 1;
             hourArray.Add (firstText);
 
-            firstText = Instantiate (NumPrefab [hour [m_currentTest] % 10]) as GameObject;
+            firstText = Instantiate (NumPrefab [hour [m_currentTest] % 10]);
             firstText.transform.SetParent (InputTime.transform.Find("FRect"));
             firstText.transform.localPosition = new Vector3 (0.6f, 0, 0);
             firstText.transform.Find ("t").GetComponent<SpriteRenderer> ().sortingOrder -= 1;
@@ -409,25 +409,25 @@ public class TimeToTheMinuteTellingTimeDigitalManager : SectionManager {
 
         if (minute[m_currentTest] < 10) {
 
-            firstText = Instantiate (NumPrefab [0]) as GameObject;
+            firstText = Instantiate (NumPrefab [0]);
             firstText.transform.SetParent (InputTime.transform.Find("HRect"));
             firstText.transform.localPosition = new Vector3 (-0.6f, 0, 0);
             firstText.transform.Find ("t").GetComponent<SpriteRenderer> ().sortingOrder -= 1;
             minuteArray.Add (firstText);
 
-            firstText = Instantiate (NumPrefab [minute [m_currentTest]]) as GameObject;
+            firstText = Instantiate (NumPrefab [minute [m_currentTest]]);
             firstText.transform.SetParent (InputTime.transform.Find("HRect"));
             firstText.transform.localPosition = new Vector3 (0.45f, 0, 0);
             firstText.transform.Find ("t").GetComponent<SpriteRenderer> ().sortingOrder -= 1;
             minuteArray.Add (firstText);
         }else{
-            firstText = Instantiate (NumPrefab [minute [m_currentTest] / 10]) as GameObject;
+            firstText = Instantiate (NumPrefab [minute [m_currentTest] / 10]);
             firstText.transform.SetParent (InputTime.transform.Find("HRect"));
             firstText.transform.localPosition = new Vector3 (-0.6f, 0, 0);
             firstText.transform.Find ("t").GetComponent<SpriteRenderer> ().sortingOrder -= 1;
             minuteArray.Add (firstText);
 
-            firstText = Instantiate (NumPrefab [minute [m_currentTest] % 10]) as GameObject;
+            firstText = Instantiate (NumPrefab [minute [m_currentTest] % 10]);
             firstText.transform.SetParent (InputTime.transform.Find("HRect"));
             firstText.transform.localPosition = new Vector3 (0.45f, 0, 0);
             firstText.transform.Find ("t").GetComponent<SpriteRenderer> ().sortingOrder -= 1;
@@ -446,21 +446,21 @@ public class TimeToTheMinuteTellingTimeDigitalManager : SectionManager {
         GameObject firstText;
         if (hour [m_currentTest] < 10) {
 
-            firstText = Instantiate (NumPrefab [hour [m_currentTest]]) as GameObject;
+            firstText = Instantiate (NumPrefab [hour [m_currentTest]]);
             firstText.transform.SetParent (InputTime.transform.Find("FRect"));
             firstText.transform.localScale = new Vector3 (0.5f, 0.5f, 1);
             firstText.transform.position = new Vector3(tepH.x, tepH.y, 0);
                         firstText.transform.Find ("t").GetComponent<SpriteRenderer> ().sortingOrder -= 1;
             hourArray.Add (firstText);
         }else{
-            firstText = Instantiate (NumPrefab [hour [m_currentTest] / 10]) as GameObject;
+            firstText = Instantiate (NumPrefab [hour [m_currentTest] / 10]);
             firstText.transform.SetParent (InputTime.transform.Find("FRect"));
             firstText.transform.localScale = new Vector3 (0.5f, 0.5f, 1);
             firstText.transform.position = new Vector3(tepH.x - 0.25f, tepH.y, 0);
                         firstText.transform.Find ("t").GetComponent<SpriteRenderer> ().sortingOrder -= 1;
             hourArray.Add (firstText);
 
-            firstText = Instantiate (NumPrefab [hour [m_currentTest] % 10]) as GameObject;
+            firstText = Instantiate (NumPrefab [hour [m_currentTest] % 10]);
             firstText.transform.SetParent (InputTime.transform.Find("FRect"));
             firstText.transform.localScale = new Vector3 (0.5f, 0.5f, 1);
             firstText.transform.position = new Vector3(tepH.x + 0.25f, tepH.y, 0);
@@ -468,7 +468,7 @@ public class TimeToTheMinuteTellingTimeDigitalManager : SectionManager {
             hourArray.Add (firstText);
         }
 
-        firstText = Instantiate (NumPrefab [10]) as GameObject;
+        firstText = Instantiate (NumPrefab [10]);
         firstText.transform.SetParent (InputTime.transform.Find("HRect"));
         firstText.transform.localScale = new Vector3 (0.5f, 0.5f, 1);
         firstText.transform.position = new Vector3(tepM.x - 0.6f, tepM.y, 0);
@@ -477,28 +477,28 @@ public class TimeToTheMinuteTellingTimeDigitalManager : SectionManager {
 
         if (minute[m_currentTest] < 10) {
 
-            firstText = Instantiate (NumPrefab [0]) as GameObject;
+            firstText = Instantiate (NumPrefab [0]);
             firstText.transform.SetParent (InputTime.transform.Find("HRect"));
             firstText.transform.localScale = new Vector3 (0.5f, 0.5f, 1);
             firstText.transform.position = new Vector3(tepM.x - 0.2f, tepM.y, 0);
                         firstText.transform.Find ("t").GetComponent<SpriteRenderer> ().sortingOrder -= 1;
             minuteArray.Add (firstText);
 
-            firstText = Instantiate (NumPrefab [minute [m_currentTest]]) as GameObject;
+            firstText = Instantiate (NumPrefab [minute [m_currentTest]]);
             firstText.transform.SetParent (InputTime.transform.Find("HRect"));
             firstText.transform.localScale = new Vector3 (0.5f, 0.5f, 1);
             firstText.transform.position = new Vector3(tepM.x + 0.3f, tepM.y, 0);
                         firstText.transform.Find ("t").GetComponent<SpriteRenderer> ().sortingOrder -= 1;
             minuteArray.Add (firstText);
         }else{
-            firstText = Instantiate (NumPrefab [minute [m_currentTest] / 10]) as GameObject;
+            firstText = Instantiate (NumPrefab [minute [m_currentTest] / 10]);
             firstText.transform.SetParent (InputTime.transform.Find("HRect"));
             firstText.transform.localScale = new Vector3 (0.5f, 0.5f, 1);
             firstText.transform.position = new Vector3(tepM.x - 0.2f, tepM.y, 0);
                         firstText.transform.Find ("t").GetComponent<SpriteRenderer> ().sortingOrder -= 1;
             minuteArray.Add (firstText);
 
-            firstText = Instantiate (NumPrefab [minute [m_currentTest] % 10]) as GameObject;
+            firstText = Instantiate (NumPrefab [minute [m_currentTest] % 10]);
             firstText.transform.SetParent (InputTime.transform.Find("HRect"));
             firstText.transform.localScale = new Vector3 (0.5f, 0.5f, 1);
             firstText.transform.position = new Vector3(tepM.x + 0.3f, tepM.y, 0);
@@ -514,17 +514,17 @@ public class TimeToTheMinuteTellingTimeDigitalManager : SectionManager {
     /// </summary>
     private void SetTime(int H, int M)
     {
-        m_hours = Instantiate (hours) as GameObject;
+        m_hours = Instantiate (hours);
         m_hours.transform.SetParent (rect.transform);
         m_hours.transform.position = new Vector3 (4.3f, 1);
         m_hours.transform.eulerAngles = new Vector3 (0, 0, (360 - hour [m_currentTest] * 30 - minute [m_currentTest] * 0.5f));
 
-        m_minutes = Instantiate (minutes) as GameObject;
+        m_minutes = Instantiate (minutes);
         m_minutes.transform.SetParent (rect.transform);
         m_minutes.transform.position = new Vector3 (4.3f, 1);
         m_minutes.transform.eulerAngles = new Vector3 (0, 0, (360 - minute [m_currentTest] * 6));
 
-        m_dot = Instantiate (Time2.transform.Find("dot").gameObject) as GameObject;
+        m_dot = Instantiate (Time2.transform.Find("dot").gameObject);
         m_dot.transform.SetParent (rect.transform);
         m_dot.transform.position = new Vector3 (4.3f, 1);
 
