@@ -119,7 +119,7 @@ public class TimeToTheMinuteTellingTimeManager : SectionManager {
         // every test.
         if (!m_walkingPath)
         {
-            m_walkingPath = (GameObject)GameObject.Instantiate(m_walkingPathPrefab);
+            m_walkingPath = GameObject.Instantiate(m_walkingPathPrefab);
             m_walkingPath.transform.position = new Vector3(0, -5.5f, 0);
         }
         // Each test starts with no click and counts as correct until a mistake or a redo.
@@ -128,7 +128,7 @@ public class TimeToTheMinuteTellingTimeManager : SectionManager {
         m_paret = new GameObject("parent");
         if (!m_time)
         {
-            m_time = (GameObject)GameObject.Instantiate(m_TimePerfab);
+            m_time = GameObject.Instantiate(m_TimePerfab);
             this.m_time.transform.position = new Vector3(-4, 1);
             this.m_time.transform.Find("hours").localScale=new Vector3(1, 1, 1);
             this.m_time.transform.Find("hours/tip").gameObject.SetActive(false);
@@ -344,7 +344,7 @@ public class TimeToTheMinuteTellingTimeManager : SectionManager {
                     i--;
                 }
             }
-            m_line = (GameObject)GameObject.Instantiate(m_linePrefab);
+            m_line = GameObject.Instantiate(m_linePrefab);
             m_line.transform.position = sender.transform.position;
             m_line.transform.SetParent(m_paret.transform);
 
