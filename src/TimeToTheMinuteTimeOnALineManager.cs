@@ -211,7 +211,7 @@ public class TimeToTheMinuteTimeOnALineManager : SectionManager {
 
 		//显示背景
 		if (!m_walkingPath) {
-			m_walkingPath = Instantiate(m_walkingPathPrefab) as GameObject;
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 			m_walkingPath.transform.position = new Vector3(0, -5.5f, 0);
 		}
 
@@ -222,7 +222,7 @@ public class TimeToTheMinuteTimeOnALineManager : SectionManager {
 		m_parent = new GameObject ("parent");
 		//显示时钟
 		if (!m_Time) {
-			m_Time = Instantiate (m_TimePerfab) as GameObject;
+			m_Time = Instantiate (m_TimePerfab);
 			m_Time.transform.position = new Vector3 (0, 2);
 			// Only levels above 4 show the extra "time" child on the clock.
 			if (m_currentLevel > 4) {
@@ -236,7 +236,7 @@ public class TimeToTheMinuteTimeOnALineManager : SectionManager {
 		m_Time.transform.Find ("hours").localEulerAngles = new Vector3 (0, 0, (360 - m_hour[m_currentTest] * 30 - m_minute[m_currentTest]*0.5f));
 		//生成答题按钮
 		for (int n = 0; n < 4; n++) {
-			m_button.Add (Instantiate (m_buttonPrefab) as GameObject);
+			m_button.Add (Instantiate (m_buttonPrefab));
 			m_button [n].transform.position = new Vector3 (-4.5f+n*3, -2.5f);
 			m_button [n].transform.SetParent (m_parent.transform);
 			m_button [n].transform.Find ("text").GetComponent<TextMesh> ().text = m_hourButtonNun [m_currentTest][n].ToString()+":"+(m_minuteButtonNun [m_currentTest][n] < 10 ? "0" + m_minuteButtonNun [m_currentTest][n].ToString () : m_minuteButtonNun [m_currentTest][n].ToString ());
@@ -365,15 +365,15 @@ public class TimeToTheMinuteTimeOnALineManager : SectionManager {
 		int m = int.Parse (nun [1]);
 		// The copies of the clock's hands start on the chosen button at the angles of its time,
 		// then fly onto the clock face.
-		m_Hours = Instantiate ((m_Time.transform.Find ("hours")).gameObject)as GameObject;
+		m_Hours = Instantiate ((m_Time.transform.Find ("hours")).gameObject);
 		m_Hours.transform.position = m_clickObj.transform.position;
 		m_Hours.transform.eulerAngles = new Vector3 (0, 0, 360 - h*30-m*0.5f);
 		m_Hours.transform.SetParent (m_parent.transform);
-		m_Minutes = Instantiate ((m_Time.transform.Find ("minutes")).gameObject)as GameObject;
+		m_Minutes = Instantiate ((m_Time.transform.Find ("minutes")).gameObject);
 		m_Minutes.transform.position = m_clickObj.transform.position;
 		m_Minutes.transform.eulerAngles = new Vector3 (0, 0, 360 - m*6);
 		m_Minutes.transform.SetParent (m_parent.transform);
-		m_dot = Instantiate ((m_Time.transform.Find ("center")).gameObject)as GameObject;
+		m_dot = Instantiate ((m_Time.transform.Find ("center")).gameObject);
 		m_dot.transform.position = m_clickObj.transform.position;
 		m_dot.transform.SetParent (m_parent.transform);
 
