@@ -82,14 +82,14 @@ public class TimeUnitConversionManager : SectionManager
         p_player.transform.position = new Vector3(-9f, -4.2f, 0f);
 		//Create Objects
 
-		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = p_assetBundle.LoadAsset<Sprite>("section4_Bg") as Sprite;
+		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = p_assetBundle.LoadAsset<Sprite>("section4_Bg");
 
 		m_duringAnimation = false;
 		p_bomb = Vector3.zero;
 
 		parentGo = new GameObject ("Parent");
 
-		cannonGo = GameObject.Instantiate ((GameObject)Section4_Prefab.transform.Find ("Cannon").gameObject);
+		cannonGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Cannon").gameObject);
 		cannonGo.transform.position = new Vector3 (0, -5.46f, 0);
 		cannonGo.transform.parent = parentGo.transform;
 
@@ -97,7 +97,7 @@ public class TimeUnitConversionManager : SectionManager
 		// The question is taken from the pre-generated list by the current test index.
 		int num = numArr [m_currentTest];
 
-		numGo = GameObject.Instantiate ((GameObject)Section4_Prefab.transform.Find ("Num").gameObject);
+		numGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Num").gameObject);
 		numGo.transform.parent = parentGo.transform;
 		numGo.transform.position = new Vector3 (0f, 4.1f, 0f);
 
@@ -116,10 +116,10 @@ public class TimeUnitConversionManager : SectionManager
 			rightStr = " ? 分 ? 秒";
 		}
 
-        ((TextMesh)numGo.transform.Find("Left").GetComponent<TextMesh>()).text = leftStr;
-        ((TextMesh)numGo.transform.Find("Right").GetComponent<TextMesh>()).text = rightStr;
+        numGo.transform.Find("Left").GetComponent<TextMesh>().text = leftStr;
+        numGo.transform.Find("Right").GetComponent<TextMesh>().text = rightStr;
 
-		numberLineGo = GameObject.Instantiate ((GameObject)Section4_Prefab.transform.Find ("NumberLine").gameObject);
+		numberLineGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("NumberLine").gameObject);
 		numberLineGo.transform.position = Vector3.zero;
 		numberLineGo.transform.parent = parentGo.transform;
 
@@ -146,7 +146,7 @@ public class TimeUnitConversionManager : SectionManager
 			upGo.transform.parent = numberLineGo.transform.Find ("Up");
 			upGo.transform.localScale = numberLineGo.transform.Find ("Up/0").localScale;
             upGo.transform.position = new Vector3(numberLineGo.transform.Find("Up/0").position.x + distance / up_num * i, numberLineGo.transform.Find("Up/0").position.y, 0);
-            ((TextMesh)upGo.transform.Find("Num").GetComponent<TextMesh>()).text = (downNum*60/up_num*i).ToString() + "";
+            upGo.transform.Find("Num").GetComponent<TextMesh>().text = (downNum*60/up_num*i).ToString() + "";
 
 		}
 
@@ -157,11 +157,11 @@ public class TimeUnitConversionManager : SectionManager
 			downGo.transform.parent = numberLineGo.transform.Find ("Down");
 			downGo.transform.localScale = numberLineGo.transform.Find("Down/0").localScale;
 			downGo.transform.position = new Vector3 (numberLineGo.transform.Find("Down/0").position.x + distance/downNum * j, numberLineGo.transform.Find("Down/0").position.y, 0);
-            ((TextMesh)downGo.transform.Find("Num").GetComponent<TextMesh>()).text = (j).ToString() + "";
+            downGo.transform.Find("Num").GetComponent<TextMesh>().text = (j).ToString() + "";
 
 		}
 
-		bombGo = GameObject.Instantiate ((GameObject)Section4_Prefab.transform.Find ("Bomb").gameObject);
+		bombGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Bomb").gameObject);
         // The bomb is half transparent while it only previews the landing point. StartAnimation
         // makes it opaque when fired.
         bombGo.transform.GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, 0.5f);
@@ -443,12 +443,12 @@ public class TimeUnitConversionManager : SectionManager
 
 		//Animation
 		float n_distance = 15f/(downNum*60)*numArr[m_currentTest];
-		numBorderGo = GameObject.Instantiate ((GameObject)Section4_Prefab.transform.Find ("NumBorder").gameObject);
+		numBorderGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("NumBorder").gameObject);
 		numBorderGo.transform.position = new Vector3 (-7.5f+n_distance, numberLineGo.transform.position.y, 0f);
 		numBorderGo.transform.parent = parentGo.transform;
 		numBorderGo.SetActive (false);
 
-		GameObject rightText =  GameObject.Instantiate ((GameObject)numGo.transform.Find("Right").gameObject);
+		GameObject rightText =  GameObject.Instantiate (numGo.transform.Find("Right").gameObject);
 		rightText.transform.parent = parentGo.transform;
 		rightText.GetComponent<TextMesh> ().anchor = TextAnchor.MiddleCenter;
 		rightText.transform.position = new Vector3( numGo.transform.Find ("Right").position.x + rightText.GetComponent<Renderer>().bounds.size.x/2, numGo.transform.Find("Right").position.y, 0f);
@@ -496,7 +496,7 @@ public class TimeUnitConversionManager : SectionManager
 			yield return new WaitForSeconds (0.5f);
 
 			bombGo.SetActive (false);
-			groundGo = GameObject.Instantiate ((GameObject)Section4_Prefab.transform.Find ("Ground").gameObject);
+			groundGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Ground").gameObject);
 			groundGo.transform.parent = parentGo.transform;
 
 			// The cannon drops off screen as the ground fades in, on both outcomes.
@@ -505,7 +505,7 @@ public class TimeUnitConversionManager : SectionManager
 			iTween.MoveTo (bombGo, iTween.Hash ("y", groundGo.transform.position.y, "easeType", "Linear", "time", 0.5f));
 			yield return new WaitForSeconds (0.5f);
 		} else {
-			groundGo = GameObject.Instantiate ((GameObject)Section4_Prefab.transform.Find ("Ground").gameObject);
+			groundGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Ground").gameObject);
 			groundGo.transform.parent = parentGo.transform;
 
 			iTween.MoveTo (cannonGo, iTween.Hash ("y", -7.7f, "easeType", "Linear", "time", 0.5f));
