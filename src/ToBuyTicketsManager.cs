@@ -101,7 +101,7 @@ public class ToBuyTicketsManager : SectionManager {
 		//提前读取该局游戏数据
 		Dictionary<string, string> dataDic = dataArr[m_currentTest];
 		//实例化右侧信息框
-		windowGo = Instantiate(Section_Prefab.transform.Find("Window").gameObject) as GameObject;
+		windowGo = Instantiate(Section_Prefab.transform.Find("Window").gameObject);
 		string type = dataDic["type"];
 		// The expected total is written into the window now but hidden; the animation later clones
 		// this text as the correct answer and moves it onto the player's sum.
@@ -137,10 +137,10 @@ public class ToBuyTicketsManager : SectionManager {
 		for(int i=0;i<10;i++){
 			GameObject childrenGo;
 			if(i == 0){
-				childrenGo = Instantiate(Section_Prefab.transform.Find("0").gameObject) as GameObject;
+				childrenGo = Instantiate(Section_Prefab.transform.Find("0").gameObject);
 				childrenGo.transform.position = new Vector3(getX,-4.6f,0);
 			}else{
-				childrenGo = Instantiate(Section_Prefab.transform.Find(getName).gameObject) as GameObject;
+				childrenGo = Instantiate(Section_Prefab.transform.Find(getName).gameObject);
 				childrenGo.transform.position = new Vector3(getX,-3.8f+0.83f*(i-1),0);
 			}
 			childrenGo.transform.parent = fatherGo.transform;
@@ -294,7 +294,7 @@ public class ToBuyTicketsManager : SectionManager {
 				}
 			}
 			
-			GameObject numGo = Instantiate(Section_Prefab.transform.Find("Window/NeedPrice/Num").gameObject) as GameObject;
+			GameObject numGo = Instantiate(Section_Prefab.transform.Find("Window/NeedPrice/Num").gameObject);
 			numGo.transform.parent = parentGo.transform;
 			numGo.GetComponent<TextMesh>().text = int.Parse(data.Key)*data.Value + "";
 			numGo.GetComponent<TextMesh>().color = Color.black;
@@ -308,7 +308,7 @@ public class ToBuyTicketsManager : SectionManager {
 			go.SetActive(true);
 		}
 		for(int i=0;i<5;i++){
-			GameObject numGo = Instantiate(numList[0]) as GameObject;
+			GameObject numGo = Instantiate(numList[0]);
 			numGo.transform.parent = parentGo.transform;
 			numGo.GetComponent<TextMesh>().text = "+";
 			// Places the five "+" signs halfway between the six columns, which are 1.8 apart
@@ -319,7 +319,7 @@ public class ToBuyTicketsManager : SectionManager {
 		
 		yield return new WaitForSeconds(0.3f);
 		
-		GameObject numGo1 = Instantiate(numList[0]) as GameObject;
+		GameObject numGo1 = Instantiate(numList[0]);
 		numGo1.transform.parent = parentGo.transform;
 		numGo1.GetComponent<TextMesh>().text = "=";
 		numGo1.transform.eulerAngles = new Vector3(0,0,90);
@@ -330,7 +330,7 @@ public class ToBuyTicketsManager : SectionManager {
 		
 		yield return new WaitForSeconds(0.3f);
 		
-		GameObject clickPriceGo = Instantiate(numList[0]) as GameObject;
+		GameObject clickPriceGo = Instantiate(numList[0]);
 		clickPriceGo.transform.parent = parentGo.transform;
 		clickPriceGo.GetComponent<TextMesh>().text = clickPrice + "";
 		clickPriceGo.transform.position = new Vector3(numGo1.transform.position.x,numGo1.transform.position.y+1,0);
@@ -338,7 +338,7 @@ public class ToBuyTicketsManager : SectionManager {
         yield return new WaitForSeconds(0.3f);
 
 
-		GameObject fullGo = Instantiate(clickPriceGo) as GameObject;
+		GameObject fullGo = Instantiate(clickPriceGo);
 		fullGo.transform.parent = parentGo.transform;
 		fullGo.transform.position = clickPriceGo.transform.position;
 		fullGo.GetComponent<TextMesh>().color =  new Vector4(0,0,0,0.5f);
@@ -350,7 +350,7 @@ public class ToBuyTicketsManager : SectionManager {
 		Dictionary<string, string> dataDic = dataArr[m_currentTest];
 		string type = dataDic["type"];
 		//左侧成人与儿童计算
-		GameObject equalLeftGo = Instantiate(numList[0]) as GameObject;
+		GameObject equalLeftGo = Instantiate(numList[0]);
 		Vector4 fontColor = Color.black;
 		equalLeftGo.GetComponent<TextMesh>().color = fontColor;
 		equalLeftGo.transform.parent = parentGo.transform;
@@ -363,7 +363,7 @@ public class ToBuyTicketsManager : SectionManager {
 		//设置计算文本位置
 		equalLeftGo.transform.position = new Vector3(fullGo.transform.position.x,2.5f,0);
 		
-		GameObject rightPriceGo = Instantiate(windowGo.transform.Find("NeedPrice/Num").gameObject) as GameObject;
+		GameObject rightPriceGo = Instantiate(windowGo.transform.Find("NeedPrice/Num").gameObject);
 		rightPriceGo.SetActive(true);
 		rightPriceGo.GetComponent<TextMesh>().color = fontColor;
 		rightPriceGo.transform.parent = parentGo.transform;
@@ -372,7 +372,7 @@ public class ToBuyTicketsManager : SectionManager {
 
 		// Half-transparent copy left behind so the original position stays visible while the
 		// answer moves away.
-		fullGo = Instantiate(rightPriceGo) as GameObject;
+		fullGo = Instantiate(rightPriceGo);
 		fullGo.GetComponent<TextMesh>().color =  new Vector4(0,0,0,0.5f);
 		fullGo.transform.parent = parentGo.transform;
 		fullGo.transform.position = rightPriceGo.transform.position;
