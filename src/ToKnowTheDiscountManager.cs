@@ -134,7 +134,7 @@ public class ToKnowTheDiscountManager : SectionManager
 
         for (int i = 0; i < typeNum*2; i++)
         {
-            GameObject go = Instantiate(Section_Prefab.transform.Find("Button").gameObject) as GameObject;
+            GameObject go = Instantiate(Section_Prefab.transform.Find("Button").gameObject);
             go.transform.parent = selectButtonGo.transform;
             go.transform.localScale = new Vector3(scale, scale, 1);
             go.name = (i / 2).ToString();
