@@ -131,10 +131,10 @@ public class ToSolveTheProportionManager : SectionManager
 		
 		p_player.transform.position = new Vector3 (p_player.transform.position.x, -3.6f, 0f);
 		
-		m_buildBg = Instantiate(m_buildBgPrefab) as GameObject;
+		m_buildBg = Instantiate(m_buildBgPrefab);
 		m_buildBg.name = "BuildBg";
 		
-		m_expression = Instantiate(m_expressionPrefab) as GameObject;
+		m_expression = Instantiate(m_expressionPrefab);
 		m_expression.name = "Expression";
 		m_expression.transform.position = m_buildBg.transform.position;
 		
@@ -152,7 +152,7 @@ public class ToSolveTheProportionManager : SectionManager
 			m_expression.transform.Find("Choice/RightDown/Num").GetComponent<TextMesh>().text = m_rightDownNum[m_currentTest].ToString()+"/"+m_rightDownNum0[m_currentTest].ToString();
 		}
 		
-		m_correctExpression = Instantiate(m_expressionPrefab) as GameObject;
+		m_correctExpression = Instantiate(m_expressionPrefab);
 		m_correctExpression.name = "CorrectExpression";
 		m_correctExpression.transform.position = m_buildBg.transform.position - new Vector3(0f, 3.5f, 0f);
 		
@@ -180,7 +180,7 @@ public class ToSolveTheProportionManager : SectionManager
 		
 		m_correctExpression.SetActive(false);
 		
-		m_num = Instantiate (m_numPrefab) as GameObject;
+		m_num = Instantiate (m_numPrefab);
 		m_num.name = "Num";
 		m_num.SetActive(false);
 	}
@@ -233,7 +233,7 @@ public class ToSolveTheProportionManager : SectionManager
 				
 				// The copy is made from the prefab child, not the live tile. That way it has none
 				// of the live tile's scaling, and only its text is copied over.
-				m_tempObject = Instantiate(m_expressionPrefab.transform.Find("Choice").GetChild(i).gameObject) as GameObject;
+				m_tempObject = Instantiate(m_expressionPrefab.transform.Find("Choice").GetChild(i).gameObject);
 				
 				m_tempObject.transform.Find("Num").GetComponent<TextMesh>().text = m_expression.transform.Find("Choice").GetChild(i).Find("Num").GetComponent<TextMesh>().text;
 				// The picked-up term leaves a "1" behind, the neutral factor. MyAnimation relies
