@@ -278,7 +278,7 @@ public class TollBridgeManager : SectionManager
 	}
 	private void SShop()//背景横幅广告及色块
 	{
-		m_shop=(GameObject)Instantiate(m_shopPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_shop=Instantiate(m_shopPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		for(int i=0;i<m_shop.transform.childCount;i++)
 		{
 			m_listShop.Add(m_shop.transform.GetChild(i).gameObject);
@@ -291,47 +291,47 @@ public class TollBridgeManager : SectionManager
 		p_beaconLeft.transform.position=new Vector2(-12,0);
 		SShop();
 		//横幅广告
-		m_back=(GameObject)Instantiate(m_backPrefabs, new Vector2(0,0), Quaternion.Euler(0.0f, 0.0f, 0.0f));
-		m_rbb=(GameObject)Instantiate(m_rbbPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_back=Instantiate(m_backPrefabs, new Vector2(0,0), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_rbb=Instantiate(m_rbbPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		
-		m_coinBorder=(GameObject)Instantiate(m_coinBorderPrefabs, new Vector2(0,2.5f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
-		m_0=(GameObject)Instantiate(m_0Prefabs, new Vector2(0,0), Quaternion.Euler(0.0f, 0.0f, 0.0f));
-		m_0000=(GameObject)Instantiate(m_0000Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_coinBorder=Instantiate(m_coinBorderPrefabs, new Vector2(0,2.5f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_0=Instantiate(m_0Prefabs, new Vector2(0,0), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_0000=Instantiate(m_0000Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_0000.name="T110";
-		m_0001=(GameObject)Instantiate(m_0000Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_0001=Instantiate(m_0000Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_0001.name="T111";
-		m_0002=(GameObject)Instantiate(m_0000Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_0002=Instantiate(m_0000Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_0002.name="T112";
 
 		//生成背景，及所有自定义价格的商品并加入列表。
-		m_paper=(GameObject)Instantiate(m_paperPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_paper=Instantiate(m_paperPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 
-		m_5JiaoCoin=(GameObject)Instantiate(m_5JiaoCoinPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_5JiaoCoin=Instantiate(m_5JiaoCoinPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_5JiaoCoin.name="C005角0005";
 		m_listCoinName.Add(m_5JiaoCoin.name);
 		m_listCoin.Add(m_5JiaoCoin);
 
-		m_5JiaoCoin5=(GameObject)Instantiate(m_5JiaoCoin5Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_5JiaoCoin5=Instantiate(m_5JiaoCoin5Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_5JiaoCoin5.name="C005角0005";
 		m_listCoinName1.Add(m_5JiaoCoin5.name);
 		m_listCoin1.Add(m_5JiaoCoin5);
 
-		m_1JiaoCoin=(GameObject)Instantiate(m_1JiaoCoinPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_1JiaoCoin=Instantiate(m_1JiaoCoinPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_1JiaoCoin.name="C001角0001";
 		m_listCoinName.Add(m_1JiaoCoin.name);
 		m_listCoin.Add(m_1JiaoCoin);
 
-		m_1JiaoCoin1=(GameObject)Instantiate(m_1JiaoCoin1Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_1JiaoCoin1=Instantiate(m_1JiaoCoin1Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_1JiaoCoin1.name="C001角0001";
 		m_listCoinName1.Add(m_1JiaoCoin1.name);
 		m_listCoin1.Add(m_1JiaoCoin1);
 
-		m_1YuanCoin=(GameObject)Instantiate(m_1YuanCoinPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_1YuanCoin=Instantiate(m_1YuanCoinPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_1YuanCoin.name="C001元0010";
 		m_listCoinName.Add(m_1YuanCoin.name);
 		m_listCoin.Add(m_1YuanCoin);
 
-		m_1YuanCoin1=(GameObject)Instantiate(m_1YuanCoin1Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_1YuanCoin1=Instantiate(m_1YuanCoin1Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_1YuanCoin1.name="C001元0010";
 		m_listCoinName1.Add(m_1YuanCoin1.name);
 		m_listCoin1.Add(m_1YuanCoin1);
@@ -344,16 +344,16 @@ public class TollBridgeManager : SectionManager
 		}
 
 		//生成三个机器人并且为它们添加上文字
-		m_robot0=(GameObject)Instantiate(m_robot0Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
-		m_robot1=(GameObject)Instantiate(m_robot1Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
-		m_robot2=(GameObject)Instantiate(m_robot2Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
-		m_text1=(GameObject)Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
-		m_text2=(GameObject)Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
-		m_text3=(GameObject)Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
-		m_text4=(GameObject)Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
-		m_text5=(GameObject)Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
-		m_text6=(GameObject)Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
-		m_text7=(GameObject)Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_robot0=Instantiate(m_robot0Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_robot1=Instantiate(m_robot1Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_robot2=Instantiate(m_robot2Prefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_text1=Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_text2=Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_text3=Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_text4=Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_text5=Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_text6=Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+		m_text7=Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 		m_text1.GetComponent<TextMesh>().text="0元0角";
 		m_text3.GetComponent<TextMesh>().text="0元0角";
 		m_text5.GetComponent<TextMesh>().text="0元0角";
@@ -406,15 +406,15 @@ public class TollBridgeManager : SectionManager
 			// Clones are named "RR10i", "RR11i" and "RR12i" with i from 0 to 2. GameObject.Find
 			// looks them up by these names elsewhere, so names must stay unique. Only the RR10x
 			// set starts visible.
-			GameObject sss=Instantiate(m_robot0) as GameObject;
+			GameObject sss=Instantiate(m_robot0);
 			sss.name="RR10"+i+string.Empty;
 			m_listRobot.Add(sss);
 			m_listRobot[i].transform.position=new Vector2(-3+i*3,-2.5f);
-			GameObject sss1=Instantiate(m_robot1) as GameObject;
+			GameObject sss1=Instantiate(m_robot1);
 			sss1.name="RR11"+i+string.Empty;
 			m_listRobot1.Add(sss1);
 			m_listRobot1[i].transform.position=new Vector2(-3+i*3,-2.5f);
-			GameObject sss2=Instantiate(m_robot2) as GameObject;
+			GameObject sss2=Instantiate(m_robot2);
 			sss2.name="RR12"+i+string.Empty;
 			m_listRobot2.Add(sss2);
 			m_listRobot2[i].transform.position=new Vector2(-3+i*3,-2.5f);
@@ -443,13 +443,13 @@ public class TollBridgeManager : SectionManager
 				{
 					// Each row gets 10 copies of one denomination. The loop index is appended to
 					// the name and read back as a single digit at position 16.
-					GameObject ccc=(GameObject)Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc=Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc.name=ccc.name+i.ToString();
 					m_listCoinComment.Add(ccc);
-					GameObject ccc1=(GameObject)Instantiate(m_listCoin[m_listCoinNumber1[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc1=Instantiate(m_listCoin[m_listCoinNumber1[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc1.name=ccc1.name+i.ToString();
 					m_listCoinComment1.Add(ccc1);
-					GameObject ccc2=(GameObject)Instantiate(m_listCoin[m_listCoinNumber2[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc2=Instantiate(m_listCoin[m_listCoinNumber2[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc2.name=ccc2.name+i.ToString();
 					m_listCoinComment2.Add(ccc2);
 				}
@@ -467,13 +467,13 @@ public class TollBridgeManager : SectionManager
 			{
 				for(int i=0;i<10;i++)
 				{
-					GameObject ccc=(GameObject)Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc=Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc.name=ccc.name+i.ToString();
 					m_listCoinComment.Add(ccc);
-					GameObject ccc1=(GameObject)Instantiate(m_listCoin1[m_listCoinNumber1[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc1=Instantiate(m_listCoin1[m_listCoinNumber1[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc1.name=ccc1.name+i.ToString();
 					m_listCoinComment1.Add(ccc1);
-					GameObject ccc2=(GameObject)Instantiate(m_listCoin1[m_listCoinNumber2[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc2=Instantiate(m_listCoin1[m_listCoinNumber2[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc2.name=ccc2.name+i.ToString();
 					m_listCoinComment2.Add(ccc2);
 					
@@ -494,15 +494,15 @@ public class TollBridgeManager : SectionManager
 			{
 				for(int i=0;i<10;i++)
 				{
-					GameObject ccc=(GameObject)Instantiate(m_listPaper[m_listCoinNumber[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc=Instantiate(m_listPaper[m_listCoinNumber[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc.name=ccc.name+i.ToString();
 					m_listCoinComment.Add(ccc);
-					GameObject ccc1=(GameObject)Instantiate(m_listPaper[m_listCoinNumber1[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc1=Instantiate(m_listPaper[m_listCoinNumber1[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc1.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled=false;
 					ccc1.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled=true;
 					ccc1.name=ccc1.name+i.ToString();
 					m_listCoinComment1.Add(ccc1);
-					GameObject ccc2=(GameObject)Instantiate(m_listPaper[m_listCoinNumber2[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc2=Instantiate(m_listPaper[m_listCoinNumber2[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc2.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled=false;
 					ccc2.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled=true;
 					ccc2.name=ccc2.name+i.ToString();
@@ -520,17 +520,17 @@ public class TollBridgeManager : SectionManager
 			{
 				for(int i=0;i<10;i++)
 				{
-					GameObject ccc=(GameObject)Instantiate(m_listPaper[m_listCoinNumber[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc=Instantiate(m_listPaper[m_listCoinNumber[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled=false;
 					ccc.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled=true;
 					ccc.name=ccc.name+i.ToString();
 					m_listCoinComment.Add(ccc);
-					GameObject ccc1=(GameObject)Instantiate(m_listPaper[m_listCoinNumber1[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc1=Instantiate(m_listPaper[m_listCoinNumber1[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc1.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled=false;
 					ccc1.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled=true;
 					ccc1.name=ccc1.name+i.ToString();
 					m_listCoinComment1.Add(ccc1);
-					GameObject ccc2=(GameObject)Instantiate(m_listPaper[m_listCoinNumber2[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc2=Instantiate(m_listPaper[m_listCoinNumber2[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc2.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled=false;
 					ccc2.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled=true;
 					ccc2.name=ccc2.name+i.ToString();
@@ -553,15 +553,15 @@ public class TollBridgeManager : SectionManager
 			{
 				for(int i=0;i<10;i++)
 				{
-					GameObject ccc=(GameObject)Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc=Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc.name=ccc.name+i.ToString();
 					m_listCoinComment.Add(ccc);
-					GameObject ccc1=(GameObject)Instantiate(m_listPaper[m_listCoinNumber1[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc1=Instantiate(m_listPaper[m_listCoinNumber1[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc1.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled=false;
 					ccc1.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled=true;
 					ccc1.name=ccc1.name+i.ToString();
 					m_listCoinComment1.Add(ccc1);
-					GameObject ccc2=(GameObject)Instantiate(m_listPaper[m_listCoinNumber2[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc2=Instantiate(m_listPaper[m_listCoinNumber2[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc2.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled=false;
 					ccc2.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled=true;
 					ccc2.name=ccc2.name+i.ToString();
@@ -579,15 +579,15 @@ public class TollBridgeManager : SectionManager
 			{
 				for(int i=0;i<10;i++)
 				{
-					GameObject ccc=(GameObject)Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc=Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc.name=ccc.name+i.ToString();
 					m_listCoinComment.Add(ccc);
-					GameObject ccc1=(GameObject)Instantiate(m_listPaper[m_listCoinNumber1[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc1=Instantiate(m_listPaper[m_listCoinNumber1[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc1.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled=false;
 					ccc1.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled=true;
 					ccc1.name=ccc1.name+i.ToString();
 					m_listCoinComment1.Add(ccc1);
-					GameObject ccc2=(GameObject)Instantiate(m_listPaper[m_listCoinNumber2[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+					GameObject ccc2=Instantiate(m_listPaper[m_listCoinNumber2[m_currentTest]].gameObject, new Vector2(100,100), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 					ccc2.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled=false;
 					ccc2.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled=true;
 					ccc2.name=ccc2.name+i.ToString();
