@@ -227,25 +227,25 @@ public class TollBridgeMultipleChoiceManager : SectionManager {
         p_beaconLeft.transform.position = new Vector2(-12f, 0);
 
         //把各种东西都Clone出来。
-		m_back = (GameObject)Instantiate(m_backPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
-        m_0 = (GameObject)Instantiate(m_0Prefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
+		m_back = Instantiate(m_backPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
+        m_0 = Instantiate(m_0Prefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
 		
-		m_0036 = (GameObject)Instantiate(m_0036Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+		m_0036 = Instantiate(m_0036Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
 		m_listMoney.Add(m_0036);
 		
-		m_0044 = (GameObject)Instantiate(m_0044Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+		m_0044 = Instantiate(m_0044Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
 		m_listMoney.Add(m_0044);
 
-		m_0047 = (GameObject)Instantiate(m_0047Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+		m_0047 = Instantiate(m_0047Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
 		m_listMoney.Add(m_0047);
 		
-		m_1780 = (GameObject)Instantiate(m_1780Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+		m_1780 = Instantiate(m_1780Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
 		m_listMoney.Add(m_1780);
 		
-		m_0440 = (GameObject)Instantiate(m_0440Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+		m_0440 = Instantiate(m_0440Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
 		m_listMoney.Add(m_0440);
 		
-		m_0500 = (GameObject)Instantiate(m_0500Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+		m_0500 = Instantiate(m_0500Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
 		m_listMoney.Add(m_0500);
 
 
@@ -267,19 +267,19 @@ public class TollBridgeMultipleChoiceManager : SectionManager {
 
         ChangeMoney(m_listMoney[m_listCoinNumber[m_currentTest]]);
 
-        m_text1 = (GameObject)Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
-        m_text2 = (GameObject)Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_text1 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_text2 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
 
-        m_text3 = (GameObject)Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
-        m_text4 = (GameObject)Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_text3 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_text4 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
 
-        m_text5 = (GameObject)Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
-        m_text6 = (GameObject)Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_text5 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_text6 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
 
 		
-		m_robot0 = (GameObject)Instantiate(m_robot0Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
-        m_robot1 = (GameObject)Instantiate(m_robot1Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
-        m_robot2 = (GameObject)Instantiate(m_robot2Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+		m_robot0 = Instantiate(m_robot0Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_robot1 = Instantiate(m_robot1Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_robot2 = Instantiate(m_robot2Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
 
 
 		m_robot0.transform.localScale = new Vector3(1, 1, 1);
@@ -328,20 +328,20 @@ public class TollBridgeMultipleChoiceManager : SectionManager {
             // The robots are cloned from the templates after the texts are parented to them, so
             // each clone has the target text at child 0 and the status text at child 1. MoneyMove2
             // relies on this child order.
-            GameObject Obj = Instantiate(m_robot0) as GameObject;
+            GameObject Obj = Instantiate(m_robot0);
             Obj.name = "RR" + "0" + i;
             m_listRobot.Add(Obj);
             // The three lists keep the normal, right and wrong robot in the same slot, stacked at
             // x = -3, 0, 3, 6. Only one sprite per slot is turned on at a time.
             m_listRobot[i].transform.position = new Vector2(-3 + i * 3, -2.5f);
 
-            GameObject Obj1 = Instantiate(m_robot1) as GameObject;
+            GameObject Obj1 = Instantiate(m_robot1);
             Obj1.name = "RR" + "1" + i;
             m_listRobot1.Add(Obj1);
             m_listRobot1[i].transform.position = new Vector2(-3 + i * 3, -2.5f);
 
 
-            GameObject Obj2 = Instantiate(m_robot2) as GameObject;
+            GameObject Obj2 = Instantiate(m_robot2);
             Obj2.name = "RR" + "2" + i;
             m_listRobot2.Add(Obj2);
             m_listRobot2[i].transform.position = new Vector2(-3 + i * 3, -2.5f);
@@ -443,7 +443,7 @@ public class TollBridgeMultipleChoiceManager : SectionManager {
         for (int i = 0; i < a; i++)
         {
 
-            obj = Instantiate(objPrefab) as GameObject;
+            obj = Instantiate(objPrefab);
             obj.GetComponent<SpriteRenderer>().sortingOrder = 3;
             obj.name += i;
 
