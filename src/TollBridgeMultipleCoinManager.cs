@@ -112,7 +112,7 @@ public class TollBridgeMultipleCoinManager : SectionManager
 	{
 		for(int i = 0 ; i < num ; i++)
 		{
-			GameObject obj = Instantiate(m_fragment) as GameObject;
+			GameObject obj = Instantiate(m_fragment);
 			m_listfragemnt.Add(obj);
 		}
 	}
@@ -121,7 +121,7 @@ public class TollBridgeMultipleCoinManager : SectionManager
 	{
 		for(int i = 0 ; i < num ; i++)
 		{
-			GameObject obj = Instantiate(m_change) as GameObject;
+			GameObject obj = Instantiate(m_change);
 			// Names are "CC1", "CC2" and so on. Input handlers match the "CC" prefix, and
 			// ChangeMoney reads the digit at index 2.
 			obj.name = "CC" + (i+1);
@@ -136,7 +136,7 @@ public class TollBridgeMultipleCoinManager : SectionManager
 			// The amount is used as a child index into the money prefab, so that prefab needs at
 			// least 21 children in value order. Only the first two of the round's three values are
 			// placed. For example, in round 2 the indices are 6 and 7.
-			GameObject obj = Instantiate(m_money.transform.GetChild(m_listmoneynumber[m_currentTest*3+i]).gameObject) as GameObject;
+			GameObject obj = Instantiate(m_money.transform.GetChild(m_listmoneynumber[m_currentTest*3+i]).gameObject);
 			// The coin sits two fragment widths right of its section and rests on top of it. Half
 			// the coin's height plus the fragment height lifts its centre above the fragment.
 			obj.transform.position = new Vector2(m_listfragemnt[i].transform.position.x + m_fragW*2.0f,m_listfragemnt[i].transform.position.y + obj.transform.GetComponent<SpriteRenderer>().bounds.size.y/2.0f + m_fragH);
@@ -150,23 +150,23 @@ public class TollBridgeMultipleCoinManager : SectionManager
 	{	
 		p_player.transform.position = new Vector2(-9.0f, -3.21f);
 		
-		m_bj = Instantiate(m_bjPrefabs, new Vector2(100.0f, 100.0f), Quaternion.identity) as GameObject;
+		m_bj = Instantiate(m_bjPrefabs, new Vector2(100.0f, 100.0f), Quaternion.identity);
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
 		
-		m_spike = Instantiate(m_spikePrefabs, new Vector2(-7.4f, -4.68f), Quaternion.identity) as GameObject;
+		m_spike = Instantiate(m_spikePrefabs, new Vector2(-7.4f, -4.68f), Quaternion.identity);
 
-		m_fragment = Instantiate(m_fragmentPrefabs, new Vector2(100.0f, 100.0f), Quaternion.identity) as GameObject;
+		m_fragment = Instantiate(m_fragmentPrefabs, new Vector2(100.0f, 100.0f), Quaternion.identity);
 
-		m_ground = Instantiate(m_groundPrefabs, new Vector2(0.0f, -5.15f), Quaternion.identity) as GameObject;
+		m_ground = Instantiate(m_groundPrefabs, new Vector2(0.0f, -5.15f), Quaternion.identity);
 		m_ground.transform.GetChild(0).transform.position = new Vector2(-1.629f, -5.15f);
 		m_ground.transform.GetChild(1).transform.position = new Vector2(1.61f, -5.15f);
 
-		m_change = Instantiate(m_changePrefabs, new Vector2(100.0f, 100.0f), Quaternion.identity) as GameObject;
+		m_change = Instantiate(m_changePrefabs, new Vector2(100.0f, 100.0f), Quaternion.identity);
 
-		m_ok = Instantiate(m_okPrefabs, new Vector2(7.34f, -4.37f), Quaternion.identity) as GameObject;
+		m_ok = Instantiate(m_okPrefabs, new Vector2(7.34f, -4.37f), Quaternion.identity);
         m_ok.name = "OK";
 
-		m_money = Instantiate(m_moneyPrefabs, new Vector2(100.0f, 100.0f), Quaternion.identity) as GameObject;
+		m_money = Instantiate(m_moneyPrefabs, new Vector2(100.0f, 100.0f), Quaternion.identity);
 
         // Measured on the hidden template before InitMoney uses it, because coin placement depends
         // on these sizes.
