@@ -131,7 +131,7 @@ public class TranslationOfGraphicsIIManager : SectionManager
         // slightly. Every move distance and bound check depends on this value.
         m_rectSize = m_kuangPrefab.GetComponent<Renderer>().bounds.size.x - 0.02f;
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-        GameObject TT = (GameObject)Instantiate(m_BK_1);
+        GameObject TT = Instantiate(m_BK_1);
         TT.transform.position = new Vector3(0,5.6f);
         TT.name = "TT";
 	}
@@ -142,15 +142,15 @@ public class TranslationOfGraphicsIIManager : SectionManager
         // The left panel and the path are built once. NewTest keeps them, so later rounds reuse
         // them.
         if(!m_Lrect){
-            m_Lrect = (GameObject)Instantiate(m_LrectPrefab);
+            m_Lrect = Instantiate(m_LrectPrefab);
             m_Lrect.transform.position = new Vector3(-6.4f, 0);
             m_Lrect.transform.Find("R").gameObject.SetActive(true);
-            m_path = (GameObject)Instantiate(m_pathprefab);
+            m_path = Instantiate(m_pathprefab);
             m_path.transform.position = new Vector3(0, -5.8f);
         }
         // The path stays hidden until a result is shown.
         m_path.SetActive(false);
-        m_button = (GameObject)Instantiate(m_buttonPrefab);
+        m_button = Instantiate(m_buttonPrefab);
         m_button.transform.position = new Vector3(-6.4f, 2);
         m_button.transform.SetParent(m_parent.transform);
 
@@ -159,7 +159,7 @@ public class TranslationOfGraphicsIIManager : SectionManager
            T.gameObject.AddComponent<OnMouseAction>();
         }
 
-        m_inputBox = (GameObject)Instantiate(m_inputBoxPrefab);
+        m_inputBox = Instantiate(m_inputBoxPrefab);
         m_inputBox.transform.SetParent(m_parent.transform);
         m_inputBox.transform.position = new Vector3(-6.4f, -0.5f);
 
@@ -172,7 +172,7 @@ public class TranslationOfGraphicsIIManager : SectionManager
         {
             for (int j = 0; j < 10; j++)
             {
-                m_rects.Add((GameObject)Instantiate(m_kuangPrefab));
+                m_rects.Add(Instantiate(m_kuangPrefab));
                 // The outer loop is the column (x) and the inner loop the row (y). Names run 1 to
                 // 100, which is what the m_NumDir values point to. m_rects[0] is the bottom-left
                 // cell and the last entry is the top-right cell; SetInputBox uses both as edges.
@@ -189,12 +189,12 @@ public class TranslationOfGraphicsIIManager : SectionManager
         {
             // Level 0 uses a single piece with no collider added. It is selected up front and the
             // direction buttons are enabled at once.
-            m_inputRect.Add(Instantiate(m_rect1Prefab.transform.Find(m_Num[m_currentTest].ToString()).gameObject) as GameObject); 
+            m_inputRect.Add(Instantiate(m_rect1Prefab.transform.Find(m_Num[m_currentTest].ToString()).gameObject)); 
             m_inputRect[0].name = m_Num[m_currentTest].ToString();
             m_inputRect[0].transform.position = m_RectParent.transform.Find(m_NumDir[m_currentTest][0].ToString()).position;
             m_inputRect[0].transform.SetParent(m_parent.transform);
 
-            m_EndRect.Add(Instantiate(m_inputRect[0]) as GameObject);
+            m_EndRect.Add(Instantiate(m_inputRect[0]));
             m_EndRect[0].name = m_inputRect[0].name;
             m_EndRect[0].transform.position = m_RectParent.transform.Find(m_NumDir[m_currentTest][1].ToString()).position;
             m_EndRect[0].transform.SetParent(m_parent.transform);
@@ -215,7 +215,7 @@ public class TranslationOfGraphicsIIManager : SectionManager
         {
 
             //生成移动的砖块
-            m_inputRect.Add(Instantiate(m_rectPrefab.transform.Find(m_Num[m_currentTest].ToString() + "_0").gameObject) as GameObject);
+            m_inputRect.Add(Instantiate(m_rectPrefab.transform.Find(m_Num[m_currentTest].ToString() + "_0").gameObject));
             m_inputRect[0].name = m_Num[m_currentTest].ToString() + "0";
             m_inputRect[0].transform.position = m_RectParent.transform.Find(m_NumDir[m_currentTest][0].ToString()).position;
             m_inputRect[0].transform.SetParent(m_parent.transform);
@@ -225,7 +225,7 @@ public class TranslationOfGraphicsIIManager : SectionManager
             if (m_currentLevel >1)
             {
                 //生成目标的砖块
-                m_EndRect.Add(Instantiate(m_rect2Prefab.transform.Find(m_Num[m_currentTest].ToString() + "_0").gameObject) as GameObject);
+                m_EndRect.Add(Instantiate(m_rect2Prefab.transform.Find(m_Num[m_currentTest].ToString() + "_0").gameObject));
                 m_EndRect[0].name = m_inputRect[0].name;
                 m_EndRect[0].transform.position = m_RectParent.transform.Find(m_NumDir[m_currentTest][1].ToString()).position;
                 m_EndRect[0].transform.SetParent(m_parent.transform);
@@ -255,14 +255,14 @@ public class TranslationOfGraphicsIIManager : SectionManager
             for (int i = 1;i<5;i++){
                 if( m_inputRect[0].transform.Find(m_Num[m_currentTest].ToString() + "_" + i.ToString()) )
                 {
-                    m_inputRect.Add(Instantiate(m_inputRect[0].transform.Find(m_Num[m_currentTest].ToString() + "_" + i.ToString()).gameObject) as GameObject);
+                    m_inputRect.Add(Instantiate(m_inputRect[0].transform.Find(m_Num[m_currentTest].ToString() + "_" + i.ToString()).gameObject));
                     m_inputRect[i].name = m_Num[m_currentTest].ToString() + i.ToString();
                     m_inputRect[i].transform.position = m_inputRect[0].transform.Find(m_Num[m_currentTest].ToString() + "_" + i.ToString()).position;
                     m_inputRect[i].transform.SetParent(m_parent.transform);
 
                     if(m_currentLevel > 1)
                     {
-                        m_EndRect.Add(Instantiate(m_EndRect[0].transform.Find(m_Num[m_currentTest].ToString() + "_" + i.ToString()).gameObject) as GameObject);
+                        m_EndRect.Add(Instantiate(m_EndRect[0].transform.Find(m_Num[m_currentTest].ToString() + "_" + i.ToString()).gameObject));
                         m_EndRect[i].name = m_inputRect[i].name;
                         m_EndRect[i].transform.position = m_EndRect[0].transform.Find(m_Num[m_currentTest].ToString() + "_" + i.ToString()).position;
                         m_EndRect[i].transform.SetParent(m_parent.transform);
@@ -431,7 +431,7 @@ public class TranslationOfGraphicsIIManager : SectionManager
             else
             {
                 m_isExit = true;
-                m_moveDir = Instantiate(sender) as GameObject;
+                m_moveDir = Instantiate(sender);
                 m_moveDir.transform.position = sender.transform.position;
                 m_moveDir.transform.SetParent(m_parent.transform);
                 m_moveDir.name = sender.name;
@@ -454,12 +454,12 @@ public class TranslationOfGraphicsIIManager : SectionManager
             m_moveText.name = "moveText";
             m_moveText.transform.SetParent(m_parent.transform);
             m_moveText.transform.position = m_inputBox.transform.position;
-            GameObject T = Instantiate(m_inputBox.transform.Find("text").gameObject) as GameObject;
+            GameObject T = Instantiate(m_inputBox.transform.Find("text").gameObject);
             T.name = "text";
             T.transform.position = m_inputBox.transform.Find("text").position;
             T.transform.SetParent(m_moveText.transform);
 
-            GameObject T1 = Instantiate(m_inputBox.transform.Find("text1").gameObject) as GameObject;
+            GameObject T1 = Instantiate(m_inputBox.transform.Find("text1").gameObject);
             T1.name = "text1";
             T1.transform.position = m_inputBox.transform.Find("text1").position;
             T1.transform.SetParent(m_moveText.transform);
