@@ -183,7 +183,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 
 	protected override void BuildSectionUI ()
 	{
-		m_6_0 = Instantiate(m_6_0Prefabs,new Vector2(1.9f,7.57f), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_6_0 = Instantiate(m_6_0Prefabs,new Vector2(1.9f,7.57f), Quaternion.Euler(0, 0, 0));
 		m_6_0.GetComponent<SpriteRenderer>().sortingOrder = 3;
 		// The left beacon, the right beacon and the player are parked far outside the view.
 		// PassTrouble and FailPic move them back in once the test ends.
@@ -194,7 +194,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 		{
 			// The rabbit root is placed off screen at (100,100). Only its child Rabbit6 is moved
 			// to (1,0), which is the centre of the stone road and the frame.
-			m_rabbit1 = Instantiate(m_rabbit1Prefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0)) as GameObject;
+			m_rabbit1 = Instantiate(m_rabbit1Prefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0));
 			m_rabbit1.gameObject.transform.Find("Rabbit6").transform.position = new Vector2(1,0);
 			// The start angle is 90 times the test index. Detection later divides this angle by 90
 			// to choose its case, so the entries must stay whole multiples of 90.
@@ -203,47 +203,47 @@ public class TreasureHuntWithBoxesManager : SectionManager
 		}
 		else
 		{
-			m_rabbit = Instantiate(m_rabbitPrefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0)) as GameObject;
+			m_rabbit = Instantiate(m_rabbitPrefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0));
 			m_rabbit.gameObject.transform.Find("Rabbit6").transform.position = new Vector2(1,0);
 			m_rabbit.gameObject.transform.Find("Rabbit6").transform.rotation = Quaternion.Euler(0,0,m_listRabbitRotate[m_currentTest]);
 			m_rabbit.gameObject.transform.Find("Rabbit6").transform.localScale = new Vector3(.6f,.6f,.6f);
 		}
-		m_back = Instantiate(m_backPrefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_back = Instantiate(m_backPrefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0));
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_back.GetComponent<SpriteRenderer>().sprite;
 		// The box starts at sorting order -2, which keeps it behind the scene. A right pick raises
 		// it to 3.
-		m_box2 = Instantiate(m_box2Prefabs,new Vector2(2.85f,0), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_box2 = Instantiate(m_box2Prefabs,new Vector2(2.85f,0), Quaternion.Euler(0, 0, 0));
 		m_box2.GetComponent<SpriteRenderer>().sortingOrder = -2;
-		m_stoneRoad = Instantiate(m_stoneRoadPrefabs,new Vector2(1,0), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_stoneRoad2 = Instantiate(m_stoneRoad2Prefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_stoneRoad = Instantiate(m_stoneRoadPrefabs,new Vector2(1,0), Quaternion.Euler(0, 0, 0));
+		m_stoneRoad2 = Instantiate(m_stoneRoad2Prefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0));
 		
 		// The four direction prefabs are created off screen and added to m_listDirection in the
 		// order RightDown, RightTop, LeftTop, LeftDown. m_directionIndex indexes into this order.
-		m_rightDown = Instantiate(m_rightDownPrefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_rightDown = Instantiate(m_rightDownPrefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0));
 		m_listDirection.Add(m_rightDown);
-		m_rightTop = Instantiate(m_rightTopPrefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_rightTop = Instantiate(m_rightTopPrefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0));
 		m_listDirection.Add(m_rightTop);
-		m_leftTop = Instantiate(m_leftTopPrefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_leftTop = Instantiate(m_leftTopPrefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0));
 		m_listDirection.Add(m_leftTop);
-		m_leftDown = Instantiate(m_leftDownPrefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_leftDown = Instantiate(m_leftDownPrefabs,new Vector2(100,100), Quaternion.Euler(0, 0, 0));
 		m_listDirection.Add(m_leftDown);
 		// m_5 is the frame. It sits at (1,0), the same point as Rabbit6, so turning it turns the
 		// edges around the rabbit.
-		m_5 = Instantiate(m_5Prefabs,new Vector2(1,0), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_5 = Instantiate(m_5Prefabs,new Vector2(1,0), Quaternion.Euler(0, 0, 0));
 		// Each edge is placed in world space first and then parented to m_5. The names L, R, T and
 		// D are what the input handlers and Detection test for.
-		m_borderLeft = Instantiate(m_borderLeftPrefabs,new Vector2(-0.74f,0), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_borderLeft = Instantiate(m_borderLeftPrefabs,new Vector2(-0.74f,0), Quaternion.Euler(0, 0, 0));
 		m_borderLeft.name = "L";
 		// Parenting keeps the world pose. This is why all four edges must be parented before m_5
 		// is rotated below, or they would not turn with the frame.
 		m_borderLeft.transform.parent = m_5.transform;
-		m_borderRight = Instantiate(m_borderRightPrefabs,new Vector2(2.7f,0), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_borderRight = Instantiate(m_borderRightPrefabs,new Vector2(2.7f,0), Quaternion.Euler(0, 0, 0));
 		m_borderRight.name = "R";
 		m_borderRight.transform.parent = m_5.transform;
-		m_borderTop = Instantiate(m_borderTopPrefabs,new Vector2(1,1.7f), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_borderTop = Instantiate(m_borderTopPrefabs,new Vector2(1,1.7f), Quaternion.Euler(0, 0, 0));
 		m_borderTop.name = "T";
 		m_borderTop.transform.parent = m_5.transform;
-		m_borderDown = Instantiate(m_borderDownPrefabs,new Vector2(1,-1.7f), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_borderDown = Instantiate(m_borderDownPrefabs,new Vector2(1,-1.7f), Quaternion.Euler(0, 0, 0));
 		m_borderDown.name = "D";
 		m_borderDown.transform.parent = m_5.transform;
 		if(ResourceManager.Instance.p_isMale)
@@ -257,10 +257,10 @@ public class TreasureHuntWithBoxesManager : SectionManager
 			m_5.transform.rotation = m_rabbit.gameObject.transform.Find("Rabbit6").transform.rotation;
 		}
 
-		m_boxBoard = Instantiate(m_boxBoardPrefabs,new Vector2(-6.23f,.1f), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_boxBoard = Instantiate(m_boxBoardPrefabs,new Vector2(-6.23f,.1f), Quaternion.Euler(0, 0, 0));
 		// The board object exists but its sprite is hidden.
 		m_boxBoard.GetComponent<SpriteRenderer>().enabled = false;
-		m_bjd4t = Instantiate(m_bjd4tPrefabs,new Vector2(-6.53f,0), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_bjd4t = Instantiate(m_bjd4tPrefabs,new Vector2(-6.53f,0), Quaternion.Euler(0, 0, 0));
 		// With integer arguments Random.Range excludes the upper bound. With four directions, m_directionIndex
 		// is therefore 0, 1, 2 or 3. In Detection, 0 and 2 make R the right edge, and any other value
 		// makes L the right edge.
@@ -274,7 +274,7 @@ public class TreasureHuntWithBoxesManager : SectionManager
 	{
 		// The new object is assigned only to the parameter copy. The caller's field is not
 		// changed.
-		obj = Instantiate(objPrefabs,vec, qua) as GameObject;
+		obj = Instantiate(objPrefabs,vec, qua);
 	}
 
 	void RedoCurrentTest()
