@@ -234,7 +234,7 @@ public class TugBoatWithPicturesManager : SectionManager {
 	private void ChangeNextBackGround(GameObject BG){
 		// The next background sits one screen (15) higher, with its "Bottom" piece placed directly
 		// below its lower edge.
-		m_Next_BackGround = Instantiate (BG) as GameObject;
+		m_Next_BackGround = Instantiate (BG);
 		m_Next_BackGround.transform.position = new Vector3(0,(float)m_BGInterval,0);
 		m_Next_BackGround.name = "Next_Background";
 		m_Next_BackGround.GetComponent<SpriteRenderer> ().sortingOrder = 0;
@@ -255,7 +255,7 @@ public class TugBoatWithPicturesManager : SectionManager {
 		Control_AllPieceIst ();
 		// The status bar's top edge is aligned with the same y = 6 line.
 		p_statusBar.transform.position = new Vector3 (0,UpClearnaceDistance - p_statusBar.GetComponent<Renderer> ().bounds.extents.y, 0);
-		m_TugBoatWithPicturesFunctionGot = Instantiate (m_TugBoatWithPicturesFunctionGotPrefab) as GameObject;
+		m_TugBoatWithPicturesFunctionGot = Instantiate (m_TugBoatWithPicturesFunctionGotPrefab);
 		m_TugBoatWithPicturesFunctionGot.name = "TugBoatWithPicturesFunctionGot";
 		m_TugBoatWithPicturesFunctionGot.transform.position = Vector3.zero;
 
@@ -461,7 +461,7 @@ public class TugBoatWithPicturesManager : SectionManager {
 	private void InitNewPlayer(PlayerType Type){
 		switch (Type) { 
 		case PlayerType.Blue:
-			m_Player = Instantiate (m_BluePlayerPrefab) as GameObject;
+			m_Player = Instantiate (m_BluePlayerPrefab);
 			m_Player.name = "Player";
 			m_Player.transform.position = m_PlayerStartGoalDot.transform.position;
 			foreach (Transform child in m_BluePlayerTweenPrefab.transform) {
@@ -477,7 +477,7 @@ public class TugBoatWithPicturesManager : SectionManager {
 			PlayTween (false, 5, -1);
 			break;
 		case PlayerType.Pink:
-			m_Player = Instantiate (m_PinkPlayerPrefab) as GameObject;
+			m_Player = Instantiate (m_PinkPlayerPrefab);
 			m_Player.name = "Player";
 			m_Player.transform.position = m_PlayerStartGoalDot.transform.position;
 			foreach (Transform child in m_PinkPlayerTweenPrefab.transform) {
@@ -530,7 +530,7 @@ public class TugBoatWithPicturesManager : SectionManager {
 	/// IsTurn 是否需要转向
 	private void InitTargetPos(List<GameObject> Ist,GameObject Pos,bool IsTurn){
 		for (int i = 0; i < 5; i++) {
-			m_TugBoatWithPicturesTargetPos = Instantiate (m_TugBoatWithPicturesTargetPosPrefab) as GameObject;
+			m_TugBoatWithPicturesTargetPos = Instantiate (m_TugBoatWithPicturesTargetPosPrefab);
 			m_TugBoatWithPicturesTargetPos.name = "TargetPos";
 			m_TugBoatWithPicturesTargetPos.transform.parent = m_TargetPosGroup.transform;
 			// The dot's world position is used as the local position under the group. The group
@@ -549,7 +549,7 @@ public class TugBoatWithPicturesManager : SectionManager {
 		for (int i = 0; i < m_AllPieceNum [current].Count; i++) {
 			// Tile prefabs are the children of the package prefab, taken in order, so a value v
 			// uses child v-1. A value of 1 to 5 therefore needs at least five children.
-			m_TugBoatWithPicturesNumberTarget = Instantiate (m_NumberTargetPackageIst[m_AllPieceNum [current] [i]-1]) as GameObject;
+			m_TugBoatWithPicturesNumberTarget = Instantiate (m_NumberTargetPackageIst[m_AllPieceNum [current] [i]-1]);
 			InitTargetState (m_TugBoatWithPicturesNumberTarget);
 			m_TugBoatWithPicturesNumberTarget.AddComponent<OnMouseAction> ();
 			if (m_AllTargetDirections [current] [i] == 0) {
@@ -599,7 +599,7 @@ public class TugBoatWithPicturesManager : SectionManager {
 	private void InitPieceRim(){
 		for (int i = 0; i < m_Left_AllIst.Count; i++) {
 			for (int j = 0; j < m_Left_AllIst [i].Count; j++) {
-				m_TugBoatWithPicturesNumberTargetRim = Instantiate (m_TugBoatWithPicturesNumberTargetRimPrefab) as GameObject;
+				m_TugBoatWithPicturesNumberTargetRim = Instantiate (m_TugBoatWithPicturesNumberTargetRimPrefab);
 				m_TugBoatWithPicturesNumberTargetRim.name = "NumberTargetRim";
 				m_TugBoatWithPicturesNumberTargetRim.transform.parent = m_Left_AllIst [i] [j].transform;
 				m_TugBoatWithPicturesNumberTargetRim.transform.localPosition = Vector3.zero;
@@ -607,7 +607,7 @@ public class TugBoatWithPicturesManager : SectionManager {
 		}
 		for(int i = 0 ; i < m_Right_AllIst.Count;i++){
 			for (int j = 0; j < m_Right_AllIst [i].Count; j++) {
-				m_TugBoatWithPicturesNumberTargetRim = Instantiate (m_TugBoatWithPicturesNumberTargetRimPrefab) as GameObject;
+				m_TugBoatWithPicturesNumberTargetRim = Instantiate (m_TugBoatWithPicturesNumberTargetRimPrefab);
 				m_TugBoatWithPicturesNumberTargetRim.name = "NumberTargetRim";
 				m_TugBoatWithPicturesNumberTargetRim.transform.parent = m_Right_AllIst [i] [j].transform;
 				m_TugBoatWithPicturesNumberTargetRim.transform.localPosition = Vector3.zero;
@@ -631,7 +631,7 @@ public class TugBoatWithPicturesManager : SectionManager {
 		m_TempNumber = m_TempTargetPos.Count;
 		if (m_TempNumber > 0) {
 			for (int i = 0; i < m_TempNumber; i++) {
-				m_TugBoatWithPicturesTruck = Instantiate (m_TugBoatWithPicturesTruckPrefab) as GameObject;
+				m_TugBoatWithPicturesTruck = Instantiate (m_TugBoatWithPicturesTruckPrefab);
 				m_TugBoatWithPicturesTruck.name = "Truck";
 				m_TugBoatWithPicturesTruck.transform.parent = m_TruckGroup.transform;
 				// This raises the truck's sort order by 5 and hides its chain. It is paired with
@@ -686,7 +686,7 @@ public class TugBoatWithPicturesManager : SectionManager {
 
 	//初始化开始按钮
 	private void InitStartButton(){
-		m_TugBoatWithPicturesStartButton = Instantiate (m_TugBoatWithPicturesStartButtonPrefab) as GameObject;
+		m_TugBoatWithPicturesStartButton = Instantiate (m_TugBoatWithPicturesStartButtonPrefab);
 		m_TugBoatWithPicturesStartButton.name = "StartButton";
 		m_TugBoatWithPicturesStartButton.transform.parent = m_StartButtonGroup.transform;
 		m_TugBoatWithPicturesStartButton.transform.position = m_PlayerStartGoalDot.transform.position;
@@ -695,12 +695,12 @@ public class TugBoatWithPicturesManager : SectionManager {
 
 	//初始化桥
 	private void InitBridge() {
-		m_TugBoatWithPicturesBridge = Instantiate (m_TugBoatWithPicturesBridgePrefab) as GameObject;
+		m_TugBoatWithPicturesBridge = Instantiate (m_TugBoatWithPicturesBridgePrefab);
 		m_TugBoatWithPicturesBridge.name = "Bridge";
 		m_TugBoatWithPicturesBridge.transform.parent = m_BridgeGroup.transform;
 		m_TugBoatWithPicturesBridge.transform.localPosition = Vector3.zero;
 		//Next 
-		m_Next_TugBoatWithPicturesBridge = Instantiate (m_TugBoatWithPicturesBridgePrefab) as GameObject;
+		m_Next_TugBoatWithPicturesBridge = Instantiate (m_TugBoatWithPicturesBridgePrefab);
 		m_Next_TugBoatWithPicturesBridge.name = "Next_Bridge";
 		m_Next_TugBoatWithPicturesBridge.transform.parent = m_BridgeGroup.transform;
 		m_Next_TugBoatWithPicturesBridge.transform.localPosition = new Vector3 (0, (float)m_BGInterval, 0);
