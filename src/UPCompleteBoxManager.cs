@@ -180,9 +180,9 @@ public class UPCompleteBoxManager : SectionManager {
 		m_currentTestIsCorrect = true;
 
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-		GameObject BK_Up = (GameObject)Object.Instantiate(m_BK_Up);
+		GameObject BK_Up = Object.Instantiate(m_BK_Up);
 		BK_Up.transform.position = new Vector3(0, 5.6f, 0);
-		GameObject BK_Fs = (GameObject)Object.Instantiate(m_BKsPrefab);
+		GameObject BK_Fs = Object.Instantiate(m_BKsPrefab);
 	}
 
 	protected override void BuildSectionUI() {
@@ -193,7 +193,7 @@ public class UPCompleteBoxManager : SectionManager {
 
 		//Add orange rects
 		for (int i = 0; i < m_Num[m_currentTest] * m_Num1[m_currentTest]; i++) {
-			m_rectDown.Add((GameObject)Object.Instantiate(m_rectPrefab));
+			m_rectDown.Add(Object.Instantiate(m_rectPrefab));
 			m_rectDown[i].transform.SetParent(m_parent.transform);
 			m_rectDown[i].name = i.ToString();
 			m_rectDown[i].transform.position = new Vector3(-m_Num[m_currentTest] * m_rectSize / 2 + (m_rectSize - 0.02f) * (i % m_Num[m_currentTest]), -4.5f + (m_rectSize - 0.02f) * (i / m_Num[m_currentTest]), 0);
@@ -201,7 +201,7 @@ public class UPCompleteBoxManager : SectionManager {
 			m_rectDown[i].transform.Find("rect").gameObject.SetActive(false);
 		}
 		//Add rows and columns
-		m_lineDown = (GameObject)Object.Instantiate(m_lineDownPrefab);
+		m_lineDown = Object.Instantiate(m_lineDownPrefab);
 		m_lineDown.transform.position = new Vector3(m_rectDown[0].transform.position.x - 0.4f, m_rectDown[0].transform.position.y - 0.6f, 0);
 		m_lineDown.transform.Find("R").transform.position = new Vector3(m_rectDown[m_Num[m_currentTest] - 1].transform.position.x + 0.4f, m_rectDown[0].transform.position.y - 0.6f, 0);
 		// The line sprite is stretched to span from its own origin to the "R" marker, less 0.32
@@ -212,7 +212,7 @@ public class UPCompleteBoxManager : SectionManager {
 		m_lineDown.transform.Find("text").GetComponent<TextMesh>().text = m_Num[m_currentTest].ToString();
 		m_lineDown.transform.Find("text").position = new Vector3(m_lineDown.transform.Find("line").position.x + m_lineDown.transform.Find("line").GetComponent<Renderer>().bounds.size.x / 2, m_lineDown.transform.Find("text").position.y, 0);
 
-		m_lineLeft = (GameObject)Object.Instantiate(m_lineLeftPrefab);
+		m_lineLeft = Object.Instantiate(m_lineLeftPrefab);
 		m_lineLeft.transform.position = new Vector3(m_rectDown[0].transform.position.x - 0.6f, m_rectDown[0].transform.position.y - 0.4f, 0);
 		m_lineLeft.transform.Find("R").transform.position = new Vector3(m_rectDown[0].transform.position.x - 0.6f, m_rectDown[m_rectDown.Count - 1].transform.position.y + 0.4f, 0);
 		temp = (m_lineLeft.transform.Find("R").position.y - m_lineLeft.transform.Find("L").position.y - 0.32f) / m_lineLeft.transform.Find("line").GetComponent<Renderer>().bounds.size.y;
@@ -225,7 +225,7 @@ public class UPCompleteBoxManager : SectionManager {
 		for (int i = 0; i < m_Num2[m_currentTest]; i++) {
 			for (int j = 0; j < m_rectDown.Count; j++) {
 				if (m_jia[m_currentTest][i].ToString() == m_rectDown[j].name) {
-					m_rectDown.Add((GameObject)Object.Instantiate(m_rectPrefab));
+					m_rectDown.Add(Object.Instantiate(m_rectPrefab));
 					m_rectDown[m_rectDown.Count - 1].transform.SetParent(m_parent.transform);
 					m_rectDown[m_rectDown.Count - 1].name = "R" + i.ToString();
 					m_rectDown[m_rectDown.Count - 1].transform.position = new Vector3(m_rectDown[j].transform.position.x + (m_rectSize - 0.02f) * m_Num[m_currentTest], m_rectDown[j].transform.position.y, 0);
@@ -250,7 +250,7 @@ public class UPCompleteBoxManager : SectionManager {
 		if (m_currentLevel < 2) {
 			//Add rects for clicking
 			for (int i = 0; i < 30; i++) {
-				m_rect.Add((GameObject)Object.Instantiate(m_rectPrefab));
+				m_rect.Add(Object.Instantiate(m_rectPrefab));
 				m_rect[i].transform.SetParent(m_parent.transform);
 				m_rect[i].name = i.ToString();
 				m_rect[i].transform.position = new Vector3(-10 * m_rectSize / 2 + m_rectSize * (i % 10), 3.5f - m_rectSize * (i / 10), 0);
@@ -260,7 +260,7 @@ public class UPCompleteBoxManager : SectionManager {
 		}
 		else {
 			//Add teaser
-			m_equation = (GameObject)Object.Instantiate(m_equationPrefab);
+			m_equation = Object.Instantiate(m_equationPrefab);
 			m_equation.transform.position = new Vector3(0, 2, 0);
 			m_equation.transform.SetParent(m_parent.transform);
 			m_equation.transform.Find("text1").GetComponent<TextMesh>().text = m_Num[m_currentTest].ToString();
@@ -270,12 +270,12 @@ public class UPCompleteBoxManager : SectionManager {
 			int num = Mathf.Abs(m_Num2[m_currentTest] - m_Num3[m_currentTest]);
 			m_equation.transform.Find("text3").GetComponent<TextMesh>().text = num.ToString();
 
-			m_tipSign = (GameObject)Object.Instantiate(m_tipSignPrefab);
+			m_tipSign = Object.Instantiate(m_tipSignPrefab);
 			m_tipSign.transform.position = new Vector3(0, 2.35f, 0);
 			m_tipSign.transform.SetParent(m_parent.transform);
 
 			for (int i = 0; i < m_Num[m_currentTest] * m_Num1[m_currentTest]; i++) {
-				m_rect.Add((GameObject)Object.Instantiate(m_rectPrefab));
+				m_rect.Add(Object.Instantiate(m_rectPrefab));
 				m_rect[i].transform.SetParent(m_parent.transform);
 				m_rect[i].name = i.ToString();
 				m_rect[i].transform.position = new Vector3(-m_Num[m_currentTest] * m_rectSize / 2 + (m_rectSize - 0.02f) * (i % m_Num[m_currentTest]), 0.4f + (m_rectSize - 0.02f) * (i / m_Num[m_currentTest]), 0);
@@ -286,7 +286,7 @@ public class UPCompleteBoxManager : SectionManager {
 			}
 
 			//Add rows and columns
-			m_lineDownUp = (GameObject)Object.Instantiate(m_lineDownPrefab);
+			m_lineDownUp = Object.Instantiate(m_lineDownPrefab);
 			m_lineDownUp.transform.position = new Vector3(m_rect[0].transform.position.x - 0.4f, m_rect[0].transform.position.y - 0.6f, 0);
 			m_lineDownUp.transform.Find("R").transform.position = new Vector3(m_rect[m_Num[m_currentTest] - 1].transform.position.x + 0.4f, m_rect[0].transform.position.y - 0.6f, 0);
 			temp = (m_lineDownUp.transform.Find("R").localPosition.x - 0.32f) / m_lineDownUp.transform.Find("line").GetComponent<Renderer>().bounds.size.x;
@@ -295,7 +295,7 @@ public class UPCompleteBoxManager : SectionManager {
 			m_lineDownUp.transform.Find("text").GetComponent<TextMesh>().text = m_Num[m_currentTest].ToString();
 			m_lineDownUp.transform.Find("text").position = new Vector3(m_lineDownUp.transform.Find("line").position.x + m_lineDownUp.transform.Find("line").GetComponent<Renderer>().bounds.size.x / 2, m_lineDownUp.transform.Find("text").position.y, 0);
 			m_lineDownUp.SetActive(false);
-			m_lineLeftUp = (GameObject)Object.Instantiate(m_lineLeftPrefab);
+			m_lineLeftUp = Object.Instantiate(m_lineLeftPrefab);
 			m_lineLeftUp.transform.position = new Vector3(m_rect[0].transform.position.x - 0.6f, m_rect[0].transform.position.y - 0.4f, 0);
 			m_lineLeftUp.transform.Find("R").transform.position = new Vector3(m_rect[0].transform.position.x - 0.6f, m_rect[m_rect.Count - 1].transform.position.y + 0.4f, 0);
 			temp = (m_lineLeftUp.transform.Find("R").position.y - m_lineLeftUp.transform.Find("L").position.y - 0.32f) / m_lineLeftUp.transform.Find("line").GetComponent<Renderer>().bounds.size.y;
@@ -309,7 +309,7 @@ public class UPCompleteBoxManager : SectionManager {
 
 			//Add some rects for adding or subtracting
 			for (int i = 0; i < num; i++) {
-				m_testRect.Add((GameObject)Object.Instantiate(m_rectPrefab));
+				m_testRect.Add(Object.Instantiate(m_rectPrefab));
 				m_testRect[i].transform.SetParent(m_parent.transform);
 				m_testRect[i].name = "E" + i.ToString();
 				m_testRect[i].transform.position = new Vector3(-6 + m_rectSize * i, 3.5f, 0);
@@ -456,7 +456,7 @@ public class UPCompleteBoxManager : SectionManager {
 			// The tip is created once, outside m_parent, so it survives NewTest and is only hidden
 			// and reused.
 			if (!m_tip) {
-				m_tip = (GameObject)Object.Instantiate(m_tipPrefab);
+				m_tip = Object.Instantiate(m_tipPrefab);
 			}
 			else {
 				m_tip.SetActive(true);
