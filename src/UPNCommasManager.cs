@@ -153,8 +153,8 @@ public class UPNCommasManager : SectionManager
         _pcMove = false;
         _iOSMove = false;
 
-        groundGo = Instantiate(GroundPrefab) as GameObject;
-        blackboardGo = Instantiate(BlackboardPrefab) as GameObject;
+        groundGo = Instantiate(GroundPrefab);
+        blackboardGo = Instantiate(BlackboardPrefab);
 
         // symbolNum is how many clicks end the test, one per separator the number really has.
         // Below a million it is 1, below a billion it is 2, otherwise 3.
@@ -200,7 +200,7 @@ public class UPNCommasManager : SectionManager
         }
 
         // generate brush & panel part
-        brushGo = Instantiate(BrushPrefab) as GameObject;
+        brushGo = Instantiate(BrushPrefab);
 
         if (ResourceManager.Instance.isTablet) // on a tablet the brush jumps to the touch position
         {
