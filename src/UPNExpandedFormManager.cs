@@ -218,27 +218,27 @@ public class UPNExpandedFormManager : SectionManager
 		}
 		//To instantiate the object(nine bread in order to move)
 		for (int i=0; i<9; i++) {
-			GameObject go0 = Instantiate (m_listBreads [0].gameObject)as GameObject;
+			GameObject go0 = Instantiate (m_listBreads [0].gameObject);
 			go0.name = "A" + i + "";
 			m_listIndividual.Add (go0);
 			
-			GameObject go1 = Instantiate (m_listBreads [1].gameObject)as GameObject;
+			GameObject go1 = Instantiate (m_listBreads [1].gameObject);
 			go1.name = "B" + i + "";
 			m_listTen.Add (go1);
 			
-			GameObject go2 = Instantiate (m_listBreads [2].gameObject)as GameObject;
+			GameObject go2 = Instantiate (m_listBreads [2].gameObject);
 			go2.name = "C" + i + "";
 			m_listHundred.Add (go2);
 			
-			GameObject go3 = Instantiate (m_listBreads [3].gameObject)as GameObject;
+			GameObject go3 = Instantiate (m_listBreads [3].gameObject);
 			go3.name = "D" + i + "";
 			m_listThousand.Add (go3);
 			
-			GameObject go4 = Instantiate (m_listBreads [4].gameObject)as GameObject;
+			GameObject go4 = Instantiate (m_listBreads [4].gameObject);
 			go4.name = "E" + i + "";
 			m_listTenThousand.Add (go4);
 			
-			GameObject go5 = Instantiate (m_listBreads [5].gameObject)as GameObject;
+			GameObject go5 = Instantiate (m_listBreads [5].gameObject);
 			go5.name = "F" + i + "";
 			m_listLakh.Add (go5);
 			
@@ -470,7 +470,7 @@ public class UPNExpandedFormManager : SectionManager
 		m_listEqutionSymbol [0].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
 		m_listEqutionSymbol [0].transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = false;
 		//Symbol half as the end
-		GameObject lefthalf = Instantiate (m_textPrefabs, new Vector2 (m_listEqutionSymbol [0].transform.position.x + 1, 5), Quaternion.Euler (0, 0, 0)) as GameObject;
+		GameObject lefthalf = Instantiate (m_textPrefabs, new Vector2 (m_listEqutionSymbol [0].transform.position.x + 1, 5), Quaternion.Euler (0, 0, 0));
 		lefthalf.GetComponent<TextMesh>().fontSize = 100;
 		lefthalf.transform.parent = m_empty.transform;
 	}
@@ -478,13 +478,13 @@ public class UPNExpandedFormManager : SectionManager
 	void PutEquaton (string a ,int  b)
 	{
 		//Number gameobject consists of several number
-		GameObject go = Instantiate (m_listnumber [int.Parse (a)].gameObject)as GameObject;
+		GameObject go = Instantiate (m_listnumber [int.Parse (a)].gameObject);
 		//The 'when in the Gameobject ' will move to the right place
 		for(int i=0;i<b;i++)
 		{
 			// Each place index b gives b trailing zeros, built as child digit objects spaced 0.55
 			// apart. A "1" gets a small extra shift.
-			GameObject go1 = Instantiate (m_listnumber [0].gameObject)as GameObject;
+			GameObject go1 = Instantiate (m_listnumber [0].gameObject);
 			go1.transform.position = new Vector2(go.transform.position.x+(1+i)*0.55f,go.transform.position.y);
 			if(a=="1")
 			{
@@ -543,40 +543,40 @@ public class UPNExpandedFormManager : SectionManager
 	{
 		p_beaconMiddle.transform.position = new Vector2 (-12, 0);
 		p_player.transform.position = new Vector2 (-9f, -4.26f);
-		m_bj2p = Instantiate (m_bj2pPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_bj2p = Instantiate (m_bj2pPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
 		GameObject.Find ("Background").GetComponent <SpriteRenderer> ().sprite = m_bj2p.GetComponent <SpriteRenderer> ().sprite;
 		
-		m_bj_green = Instantiate (m_bj_greenPrefabs, new Vector2 (0, -3.76f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_bj_green = Instantiate (m_bj_greenPrefabs, new Vector2 (0, -3.76f), Quaternion.Euler (0, 0, 0));
 		
-		m_bj_blue = Instantiate (m_bj_bluePrefabs, new Vector3 (0, -3.68f, -1), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_bj_blue = Instantiate (m_bj_bluePrefabs, new Vector3 (0, -3.68f, -1), Quaternion.Euler (0, 0, 0));
 		
-		m_bj_pink1 = Instantiate (m_bj_pink1Prefabs, new Vector2 (0, -6.05f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_bj_pink1 = Instantiate (m_bj_pink1Prefabs, new Vector2 (0, -6.05f), Quaternion.Euler (0, 0, 0));
 		
-		m_bj_pink2 = Instantiate (m_bj_pink2Prefabs, new Vector3 (0, -6.2f, -1), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_bj_pink2 = Instantiate (m_bj_pink2Prefabs, new Vector3 (0, -6.2f, -1), Quaternion.Euler (0, 0, 0));
 		
-		m_brace = Instantiate (m_bracePrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_brace = Instantiate (m_bracePrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
 		
-		m_bj_tree = Instantiate (m_bj_treePrefabs, new Vector2 (-2, -2.9f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_bj_tree = Instantiate (m_bj_treePrefabs, new Vector2 (-2, -2.9f), Quaternion.Euler (0, 0, 0));
 		
-		m_breads = Instantiate (m_breadsPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_breads = Instantiate (m_breadsPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
 		
-		m_zero = Instantiate (m_zeroPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_zero = Instantiate (m_zeroPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
 		
-		m_text = Instantiate (m_textPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_text = Instantiate (m_textPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
 		
-		m_empty = Instantiate (m_emptyPrefabs, new Vector2 (0, 0), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_empty = Instantiate (m_emptyPrefabs, new Vector2 (0, 0), Quaternion.Euler (0, 0, 0));
 		
-		m_number = Instantiate (m_numberPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_number = Instantiate (m_numberPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
 		
-		m_symbol = Instantiate (m_symbolPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_symbol = Instantiate (m_symbolPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
 		
-		m_dir = Instantiate (m_dirPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_dir = Instantiate (m_dirPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
 		
-		m_bowl = Instantiate (m_bowlPrefabs, new Vector2 (4, -2.6f), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_bowl = Instantiate (m_bowlPrefabs, new Vector2 (4, -2.6f), Quaternion.Euler (0, 0, 0));
 		
-		m_buttonadd = Instantiate (m_buttonaddPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_buttonadd = Instantiate (m_buttonaddPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
 		
-		m_buttonred = Instantiate (m_buttonredPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0)) as GameObject;
+		m_buttonred = Instantiate (m_buttonredPrefabs, new Vector2 (100, 100), Quaternion.Euler (0, 0, 0));
 		
 		if(m_currentLevel ==2||m_currentLevel ==3)
 		{
@@ -600,28 +600,28 @@ public class UPNExpandedFormManager : SectionManager
 			m_init = 6;
 		}
 		for (int i=0; i<m_init; i++) {
-			GameObject a = Instantiate (m_brace)as GameObject;
+			GameObject a = Instantiate (m_brace);
 			m_listBraces.Add (a);			
-			GameObject b = Instantiate (m_text)as GameObject;
+			GameObject b = Instantiate (m_text);
 			m_listText1.Add (b);
 			
-			GameObject c = Instantiate (m_text)as GameObject;
+			GameObject c = Instantiate (m_text);
 			
 			m_listText2.Add (c);
 			
-			GameObject d = Instantiate (m_text)as GameObject;
+			GameObject d = Instantiate (m_text);
 			
 			m_listText3.Add (d);			
-			GameObject e = Instantiate (m_zero)as GameObject;
+			GameObject e = Instantiate (m_zero);
 			e.name="zero"+i+"";
 			m_listzero.Add (e);			
-			GameObject i1 = Instantiate (m_buttonadd)as GameObject;
+			GameObject i1 = Instantiate (m_buttonadd);
 			i1.name="add"+i+"";
 			m_listadd.Add (i1);			
-			GameObject j = Instantiate (m_buttonred)as GameObject;
+			GameObject j = Instantiate (m_buttonred);
 			j.name="red"+i+"";
 			m_listred.Add (j);			
-			GameObject k = Instantiate (m_symbol)as GameObject;
+			GameObject k = Instantiate (m_symbol);
 			m_listEqutionSymbol.Add(k);
 		}
 		if (m_currentLevel == 0) {
@@ -1196,7 +1196,7 @@ public class UPNExpandedFormManager : SectionManager
 	void AddBread (List <GameObject>list, List	<GameObject >list1, int a, int b)
 	{
 		
-		GameObject go = Instantiate (list [0].gameObject)as GameObject;
+		GameObject go = Instantiate (list [0].gameObject);
 		go.transform.rotation = Quaternion.Euler (0, 0, -50);
 
 		list1.Add (go);
