@@ -219,17 +219,17 @@ public class UPNPlaceValueBuilderManager : SectionManager
             p_player.transform.position = new Vector2(-3.72f, 9f);
             // The templates are placed far off screen and only cloned. The clones are positioned
             // below.
-            m_bj2p = Instantiate(m_bj2pPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+            m_bj2p = Instantiate(m_bj2pPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
             GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj2p.GetComponent<SpriteRenderer>().sprite;
-            m_bj_green = Instantiate(m_bj_greenPrefabs, new Vector2(0, -3.76f), Quaternion.Euler(0, 0, 0)) as GameObject;
-            m_bj_blue = Instantiate(m_bj_bluePrefabs, new Vector3(0, -3.68f, -1), Quaternion.Euler(0, 0, 0)) as GameObject;
-            m_bj_pink1 = Instantiate(m_bj_pink1Prefabs, new Vector2(0, -6.05f), Quaternion.Euler(0, 0, 0)) as GameObject;
-            m_bj_pink2 = Instantiate(m_bj_pink2Prefabs, new Vector3(0, -6.2f, -1), Quaternion.Euler(0, 0, 0)) as GameObject;
-            m_brace = Instantiate(m_bracePrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-            m_bj_tree = Instantiate(m_bj_treePrefabs, new Vector2(0, -2.9f), Quaternion.Euler(0, 0, 0)) as GameObject;
-            m_breads = Instantiate(m_breadsPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-            m_zero = Instantiate(m_zeroPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-            m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+            m_bj_green = Instantiate(m_bj_greenPrefabs, new Vector2(0, -3.76f), Quaternion.Euler(0, 0, 0));
+            m_bj_blue = Instantiate(m_bj_bluePrefabs, new Vector3(0, -3.68f, -1), Quaternion.Euler(0, 0, 0));
+            m_bj_pink1 = Instantiate(m_bj_pink1Prefabs, new Vector2(0, -6.05f), Quaternion.Euler(0, 0, 0));
+            m_bj_pink2 = Instantiate(m_bj_pink2Prefabs, new Vector3(0, -6.2f, -1), Quaternion.Euler(0, 0, 0));
+            m_brace = Instantiate(m_bracePrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+            m_bj_tree = Instantiate(m_bj_treePrefabs, new Vector2(0, -2.9f), Quaternion.Euler(0, 0, 0));
+            m_breads = Instantiate(m_breadsPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+            m_zero = Instantiate(m_zeroPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+            m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
 
             #region
             // Must run before the column layout below, which positions these beads and reads
@@ -253,16 +253,16 @@ public class UPNPlaceValueBuilderManager : SectionManager
 
             for (int i = 0; i < m_init; i++)
             {
-                GameObject cloneBrace = Instantiate(m_brace) as GameObject;               
+                GameObject cloneBrace = Instantiate(m_brace);               
                 m_listBraces.Add(cloneBrace);
 
-                GameObject cloneText = Instantiate(m_text) as GameObject;
+                GameObject cloneText = Instantiate(m_text);
                 m_listText1.Add(cloneText);
-                GameObject cloneText1 = Instantiate(m_text) as GameObject;
+                GameObject cloneText1 = Instantiate(m_text);
                 m_listText2.Add(cloneText1);
-                GameObject cloneText2 = Instantiate(m_text) as GameObject;
+                GameObject cloneText2 = Instantiate(m_text);
                 m_listText3.Add(cloneText2);
-                GameObject cloneZero = Instantiate(m_zero) as GameObject;
+                GameObject cloneZero = Instantiate(m_zero);
                 cloneZero.name = "zero" + i;
                 m_listzero.Add(cloneZero);
             }
