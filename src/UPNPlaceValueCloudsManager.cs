@@ -111,8 +111,8 @@ public class UPNPlaceValueCloudsManager : SectionManager
 
             m_duringAnimation = false;
 
-         groundGo=GameObject.Instantiate(GroundPrefab) as GameObject;
-        downNumGo = GameObject.Instantiate(DownNumPrefab) as GameObject;     
+         groundGo=GameObject.Instantiate(GroundPrefab);
+        downNumGo = GameObject.Instantiate(DownNumPrefab);     
         
          
             int count = 7;
@@ -238,7 +238,7 @@ public class UPNPlaceValueCloudsManager : SectionManager
             
             // The picked digit is cloned, tinted green and moved down, while the original sprite
             // is hidden and only its black border is shown, so the slot stays visible.
-            compareGo = GameObject.Instantiate(downNumGo.transform.Find(placeArr[m_currentTest].ToString()).gameObject) as GameObject;
+            compareGo = GameObject.Instantiate(downNumGo.transform.Find(placeArr[m_currentTest].ToString()).gameObject);
             compareGo.transform.position = downNumGo.transform.Find(placeArr[m_currentTest].ToString()).position;
             compareGo.GetComponent<SpriteRenderer>().color = new Vector4((84f / 255), (207f / 255), (49f / 255), 1);
 
@@ -262,7 +262,7 @@ public class UPNPlaceValueCloudsManager : SectionManager
             x.transform.parent = compareGo.transform;
 
 
-            upBlockGo=GameObject.Instantiate(UpBlocksPrefab) as GameObject;
+            upBlockGo=GameObject.Instantiate(UpBlocksPrefab);
 
             // In 4-digit levels block 3 is switched off and the other six go into numList. Its
             // label loop then fills exactly six clouds, so the count of labels matches the count
@@ -354,7 +354,7 @@ public class UPNPlaceValueCloudsManager : SectionManager
             yield return new WaitForSeconds(0.2f);
 
 
-            BlockNumGo = GameObject.Instantiate(DownNumPrefab) as GameObject;
+            BlockNumGo = GameObject.Instantiate(DownNumPrefab);
             // The new number is placed so that its chosen-place slot lines up with the compare
             // digit's x position.
             BlockNumGo.transform.position = new Vector3(downNumGo.transform.position.x-(downNumGo.transform.Find(sender.name).position.x-compareGo.transform.position.x),-2.4f,0);
