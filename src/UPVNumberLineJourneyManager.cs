@@ -207,7 +207,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_BK.GetComponent<SpriteRenderer> ().sprite;
 
-		GameObject bk1 = Object.Instantiate (m_BK1) as GameObject;
+		GameObject bk1 = Object.Instantiate (m_BK1);
 		bk1.transform.position = new Vector3 (0, 5.6f, 0);
 		}
 
@@ -218,11 +218,11 @@ public class UPVNumberLineJourneyManager : SectionManager
 
 			// up rect
 			
-			m_upRect = Object.Instantiate(m_upRectPrefab) as GameObject;
+			m_upRect = Object.Instantiate(m_upRectPrefab);
 			
 			m_upRect.transform.position = new Vector3(0, 4.7f, 0);
 
-			m_walkingPath = Object.Instantiate(m_walkingPathPrefab) as GameObject;
+			m_walkingPath = Object.Instantiate(m_walkingPathPrefab);
 			
 			m_walkingPath.transform.localScale = new Vector3(1f, 1f, 1f);
 			
@@ -250,14 +250,14 @@ public class UPVNumberLineJourneyManager : SectionManager
 
 			m_glideControl = new GameObject ("Glide");
 			
-			m_middleRect = Object.Instantiate (m_middleRectPrefab) as GameObject;
+			m_middleRect = Object.Instantiate (m_middleRectPrefab);
 			
 			m_middleRect.transform.position = new Vector3 (0f, 4.2f, 0f);
 			
 			m_middleRect.transform.SetParent (m_glideControl.transform);
 
 			// left hand
-			m_leftHand = Object.Instantiate (m_leftHandPrefab) as GameObject;
+			m_leftHand = Object.Instantiate (m_leftHandPrefab);
 			m_leftHand.name = "LeftHand";
 			m_leftHand.transform.position = new Vector3 (-7.35f, 3.6f, 0f);
 			m_leftHand.transform.SetParent (m_glideControl.transform);
@@ -266,7 +266,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 			m_leftHand.transform.Find ("enter").gameObject.SetActive (false);
 
 			// right hand
-			m_rightHand = Object.Instantiate (m_rightHandPrefab) as GameObject;
+			m_rightHand = Object.Instantiate (m_rightHandPrefab);
 			m_rightHand.name = "RightHand";
 			m_rightHand.transform.position = new Vector3 (7.35f, 3.6f, 0f);
 			m_rightHand.transform.SetParent (m_glideControl.transform);
@@ -289,7 +289,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 				m_state = "10000";
 			else
 				m_state = "1000";
-			label = Object.Instantiate (m_labelPrefab.transform.Find ("hundredthousand").gameObject) as GameObject;
+			label = Object.Instantiate (m_labelPrefab.transform.Find ("hundredthousand").gameObject);
 			label.SetActive (true);
 			label.name = "hundredthousand";
 			label.transform.position = new Vector3 (-1.4f, 0f, 0f);
@@ -314,7 +314,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 				m_state = "10000";
 			else
 				m_state = "1000";
-			label = Object.Instantiate (m_labelPrefab.transform.Find ("tenthousand").gameObject) as GameObject;
+			label = Object.Instantiate (m_labelPrefab.transform.Find ("tenthousand").gameObject);
 			label.SetActive (true);
 			label.name = "tenthousand";
 			label.transform.position = new Vector3 (-1.12f, 0f, 0f);
@@ -330,7 +330,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 			label.transform.Find ("one").SetParent (m_labelNum.transform);
 		} else if (m_Num [m_currentTest] >= 1000) {
 			m_state = "1000";
-			label = Object.Instantiate (m_labelPrefab.transform.Find ("thousand").gameObject) as GameObject;
+			label = Object.Instantiate (m_labelPrefab.transform.Find ("thousand").gameObject);
 			label.SetActive (true);
 			label.name = "thousand";
 			label.transform.position = new Vector3 (-0.84f, 0f, 0f);
@@ -344,7 +344,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 			label.transform.Find ("one").SetParent (m_labelNum.transform);
 		}  else if (m_Num [m_currentTest] >= 100) {
 			m_state = "100";
-			label = Object.Instantiate (m_labelPrefab.transform.Find ("hundred").gameObject) as GameObject;
+			label = Object.Instantiate (m_labelPrefab.transform.Find ("hundred").gameObject);
 			label.SetActive (true);
 			label.name = "hundred";
 			label.transform.position = new Vector3 (-0.56f, 0f, 0f);
@@ -356,7 +356,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 			label.transform.Find ("one").SetParent (m_labelNum.transform);
 		} else if (m_Num [m_currentTest] >= 10) {
 			m_state = "10";
-			label = Object.Instantiate (m_labelPrefab.transform.Find ("ten").gameObject) as GameObject;
+			label = Object.Instantiate (m_labelPrefab.transform.Find ("ten").gameObject);
 			label.SetActive (true);
 			label.name = "ten";
 			label.transform.position = new Vector3 (-0.28f, 0f, 0f);
@@ -366,7 +366,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 			label.transform.Find ("one").SetParent (m_labelNum.transform);
 		}  else {
 			m_state = "1";
-			label = Object.Instantiate (m_labelPrefab.transform.Find ("one").gameObject) as GameObject;
+			label = Object.Instantiate (m_labelPrefab.transform.Find ("one").gameObject);
 			label.SetActive (true);
 			label.name = "one";
 			label.transform.position = m_labelPrefab.transform.position;
@@ -377,19 +377,19 @@ public class UPVNumberLineJourneyManager : SectionManager
 
 		// down rect, guide
 		
-		m_downRect = Object.Instantiate(m_downRectPrefab) as GameObject;
+		m_downRect = Object.Instantiate(m_downRectPrefab);
 		
 		m_downRect.transform.position = new Vector3(0, -4.5f, 0);
 
 		m_downRect.transform.SetParent (m_parent.transform);
 
-		m_guide = Object.Instantiate (m_guidePrefab) as GameObject;
+		m_guide = Object.Instantiate (m_guidePrefab);
 		m_guide.SetActive (false);
 		m_guide.transform.SetParent (m_parent.transform);
 		
 		// lines
 		
-		m_lines = Object.Instantiate(m_linesPrefab) as GameObject;
+		m_lines = Object.Instantiate(m_linesPrefab);
 		
 		m_lines.transform.position = new Vector3(0, -3.4f, 0);
 
@@ -434,15 +434,15 @@ public class UPVNumberLineJourneyManager : SectionManager
 
 		if (m_currentLevel == 0) {
 
-			m_spriteBK = Object.Instantiate (m_thousandSpritePrefabs.transform.Find ("5_0").gameObject) as GameObject;
+			m_spriteBK = Object.Instantiate (m_thousandSpritePrefabs.transform.Find ("5_0").gameObject);
 
 		} else if (m_currentLevel < 4) {
 
-			m_spriteBK = Object.Instantiate (m_thousandSpritePrefabs.transform.Find ("5_0").gameObject) as GameObject;
+			m_spriteBK = Object.Instantiate (m_thousandSpritePrefabs.transform.Find ("5_0").gameObject);
 
 		} else {
 
-			m_spriteBK = Object.Instantiate (m_thousandSpritePrefabs.transform.Find ("5_0").gameObject) as GameObject;
+			m_spriteBK = Object.Instantiate (m_thousandSpritePrefabs.transform.Find ("5_0").gameObject);
 
 		}
 
@@ -585,7 +585,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 			m_moveText = new GameObject ("MoveText");
 			GameObject moveText;
 			if (m_Num [m_currentTest] >= 100000) {
-				moveText = Object.Instantiate (m_labelPrefab.transform.Find ("hundredthousand").gameObject) as GameObject;
+				moveText = Object.Instantiate (m_labelPrefab.transform.Find ("hundredthousand").gameObject);
 				moveText.SetActive (true);
 				moveText.name = "hundredthousand";
 				moveText.transform.position = new Vector3 (-1.47f, 0f, 0f);
@@ -619,7 +619,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 					moveText.transform.position = new Vector3(moveText.transform.position.x - 0.4f * (moveText.GetComponent<TextMesh> ().text.Length - 1), moveText.transform.position.y, 0);
 				}
 			} else if (m_Num [m_currentTest] >= 10000) {
-				moveText = Object.Instantiate (m_labelPrefab.transform.Find ("tenthousand").gameObject) as GameObject;
+				moveText = Object.Instantiate (m_labelPrefab.transform.Find ("tenthousand").gameObject);
 				moveText.SetActive (true);
 				moveText.name = "tenthousand";
 				moveText.transform.position = new Vector3 (-1.18f, 0f, 0f);
@@ -646,7 +646,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 					moveText.transform.position = new Vector3(moveText.transform.position.x - 0.4f * (moveText.GetComponent<TextMesh> ().text.Length - 1), moveText.transform.position.y, 0);
 				}
 			} else if (m_Num [m_currentTest] >= 1000) {
-				moveText = Object.Instantiate (m_labelPrefab.transform.Find ("thousand").gameObject) as GameObject;
+				moveText = Object.Instantiate (m_labelPrefab.transform.Find ("thousand").gameObject);
 				moveText.SetActive (true);
 				moveText.name = "thousand";
 				moveText.transform.position = new Vector3 (-0.84f, -0.8f, 0f);
@@ -670,7 +670,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 					moveText.transform.position = new Vector3(moveText.transform.position.x - 0.4f * (moveText.GetComponent<TextMesh> ().text.Length - 2), moveText.transform.position.y, 0);
 				}
 			} else if (m_Num [m_currentTest] >= 100) {
-				moveText = Object.Instantiate (m_labelPrefab.transform.Find ("hundred").gameObject) as GameObject;
+				moveText = Object.Instantiate (m_labelPrefab.transform.Find ("hundred").gameObject);
 				moveText.SetActive (true);
 				moveText.name = "hundred";
 				moveText.transform.position = new Vector3 (-0.56f, -0.8f, 0f);
@@ -691,7 +691,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 					moveText.transform.position = new Vector3(moveText.transform.position.x - 0.4f * (moveText.GetComponent<TextMesh> ().text.Length - 1), moveText.transform.position.y, 0);
 				}
 			} else if (m_Num [m_currentTest] > 10) {
-				moveText = Object.Instantiate (m_labelPrefab.transform.Find ("ten").gameObject) as GameObject;
+				moveText = Object.Instantiate (m_labelPrefab.transform.Find ("ten").gameObject);
 				moveText.SetActive (true);
 				moveText.name = "ten";
 				moveText.transform.position = new Vector3 (-0.28f, -0.8f, 0f);
@@ -1331,7 +1331,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 			m_state = "1";
 		}
 		m_guide.SetActive (false);
-		m_tempLines = Object.Instantiate (m_linesPrefab) as GameObject;
+		m_tempLines = Object.Instantiate (m_linesPrefab);
 		m_tempLines.transform.position = m_lines.transform.position;
 		m_tempLines.transform.localScale = new Vector3 (0.1f, 0.1f, 0.1f);
 		m_tempLines.transform.SetParent (m_parent.transform);
@@ -1359,7 +1359,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 		if (T == 1000) {
 			// Picks the child sprite named after the number's thousands digit. For example, 45678
 			// % 10000 / 1000 = 5.
-			m_tempSprite = Object.Instantiate (m_thousandSpritePrefabs.transform.Find ((m_Num [m_currentTest] % 10000 / 1000).ToString ()).gameObject) as GameObject;
+			m_tempSprite = Object.Instantiate (m_thousandSpritePrefabs.transform.Find ((m_Num [m_currentTest] % 10000 / 1000).ToString ()).gameObject);
 			m_tempSprite.transform.localScale = new Vector3 (0.1f, 0.1f, 0.1f);
 			// Starts the sprite at the x of its tick on the old line: -6.3 plus 1.4 for each step.
 			// The label text gets "000" added so StringToInt reads "45," as 45000, which gives
@@ -1371,7 +1371,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 		} else if (T == 100) {
 			// The hundred sprite's child is named after the last four digits rounded down to
 			// hundreds. For example, 45678 gives "5600".
-			m_tempSprite = Object.Instantiate (m_hundredSpritePrefabs.transform.Find ((m_Num [m_currentTest] % 10000 / 100 * 100).ToString ()).gameObject) as GameObject;
+			m_tempSprite = Object.Instantiate (m_hundredSpritePrefabs.transform.Find ((m_Num [m_currentTest] % 10000 / 100 * 100).ToString ()).gameObject);
 			m_tempSprite.transform.localScale = new Vector3 (0.1f, 0.1f, 0.1f);
 			// Each tick on the line is 1.4 units apart, starting at x = -6.3, so hundreds digit 6
 			// starts at -6.3 + 8.4 = 2.1.
@@ -1424,7 +1424,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 	/// ones slide out the other side.
 	/// </summary>
 	void MoveScene(string str) {
-		m_tempLines = Object.Instantiate (m_linesPrefab) as GameObject;
+		m_tempLines = Object.Instantiate (m_linesPrefab);
 		m_tempLines.transform.localScale = new Vector3 (1.02f, 1f, 0.1f);
 		m_tempLines.transform.position = new Vector3 (str == "RightHand" ? 16f : -16f, m_lines.transform.position.y, 0f);
 		m_tempLines.transform.SetParent (m_parent.transform);
@@ -1445,7 +1445,7 @@ public class UPVNumberLineJourneyManager : SectionManager
 			}
 		}
 		m_tempLines.transform.Find ("10.5").gameObject.SetActive (false);
-		m_tempSpriteBK = Object.Instantiate (m_thousandSpritePrefabs.transform.Find ("5_0").gameObject) as GameObject;
+		m_tempSpriteBK = Object.Instantiate (m_thousandSpritePrefabs.transform.Find ("5_0").gameObject);
 		m_tempSpriteBK.transform.SetParent (m_parent.transform);
 		m_tempSpriteBK.transform.position = new Vector3 (str == "RightHand" ? 16f : -16f, m_spriteBK.transform.position.y, 0f);
 		iTween.MoveTo (m_lines, iTween.Hash ("x", str == "RightHand" ? -16 : 16 , "easeType", "linear", "time", 1.5));
