@@ -249,7 +249,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 	/// </summary>
 	protected override void InitGameVariables()
 	{		
-		m_bgForMenu = (GameObject)Instantiate(m_bgForMenuPrefab);
+		m_bgForMenu = Instantiate(m_bgForMenuPrefab);
 		
 		m_currentLevel = GameController.Instance.currentLevel;
 		
@@ -408,7 +408,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 		// -5.6, so a reused path is put back at -7.5 here.
 		if(!m_walkingPath)
 		{
-			m_walkingPath = (GameObject)Instantiate(m_walkingPathPrefab);
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 		}
 		else
 		{
@@ -420,15 +420,15 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 		// whether petals or sub-petals are created below and which sign object exists.
 		if(m_currentLevel == 0 || m_currentLevel == 2 && m_tempRandom[m_currentTest] % 2 == 0 || m_currentLevel == 3 && m_tempRandom[m_currentTest] % 2 != 0)
 		{
-			m_hundred = (GameObject)Instantiate(m_hundredPrefab);
-			m_ten = (GameObject)Instantiate(m_tenPrefab);
-			m_one = (GameObject)Instantiate(m_onePrefab);
+			m_hundred = Instantiate(m_hundredPrefab);
+			m_ten = Instantiate(m_tenPrefab);
+			m_one = Instantiate(m_onePrefab);
 		}
 		else if(m_currentLevel == 1 || m_currentLevel == 2 && m_tempRandom[m_currentTest] % 2 != 0 || m_currentLevel == 3 && m_tempRandom[m_currentTest] % 2 == 0)
 		{
-			m_hundred = (GameObject)Instantiate(m_subHundredPrefab);
-			m_ten = (GameObject)Instantiate(m_subTenPrefab);
-			m_one = (GameObject)Instantiate(m_subOnePrefab);
+			m_hundred = Instantiate(m_subHundredPrefab);
+			m_ten = Instantiate(m_subTenPrefab);
+			m_one = Instantiate(m_subOnePrefab);
 		}
 		
 		// Only the ones column starts interactive. Tens and hundreds get Up, Down, Zero and Flower
@@ -458,15 +458,15 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 		m_ten.transform.SetParent(m_fixedParent.transform);
 		m_one.transform.SetParent(m_fixedParent.transform);
 
-		m_line = (GameObject)Instantiate(m_linePrefab);
+		m_line = Instantiate(m_linePrefab);
 		
 		if(m_currentLevel == 0 || m_currentLevel == 2 && m_tempRandom[m_currentTest] % 2 == 0 || m_currentLevel == 3 && m_tempRandom[m_currentTest] % 2 != 0)
 		{
-			m_addSign = (GameObject)Instantiate(m_addPrefab);
+			m_addSign = Instantiate(m_addPrefab);
 		}
 		else if(m_currentLevel == 1 || m_currentLevel == 2 && m_tempRandom[m_currentTest] % 2 != 0 || m_currentLevel == 3 && m_tempRandom[m_currentTest] % 2 == 0)
 		{
-			m_subSign = (GameObject)Instantiate(m_subPrefab);
+			m_subSign = Instantiate(m_subPrefab);
 		}
 
 		// Midpoint of the gap between the bottom of the ones "Up" box and the top of its "Down"
@@ -500,7 +500,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 			m_subSign.transform.SetParent(m_fixedParent.transform);
 		}
 
-		m_tips = (GameObject)Instantiate(m_tipsPrefab);
+		m_tips = Instantiate(m_tipsPrefab);
 		m_tips.transform.SetParent(m_fixedParent.transform);
 		m_tips.SetActive(false);
 
@@ -514,11 +514,11 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 		{
 			if(m_currentLevel == 0 || m_currentLevel == 2 && m_tempRandom[m_currentTest] % 2 == 0 || m_currentLevel == 3 && m_tempRandom[m_currentTest] % 2 != 0)
 			{
-				FlowerPrefab = (GameObject)Instantiate(m_petalPrefab);
+				FlowerPrefab = Instantiate(m_petalPrefab);
 			}
 			else if(m_currentLevel == 1 || m_currentLevel == 2 && m_tempRandom[m_currentTest] % 2 != 0 || m_currentLevel == 3 && m_tempRandom[m_currentTest] % 2 == 0)
 			{
-				FlowerPrefab = (GameObject)Instantiate(m_subPetalPrefab);
+				FlowerPrefab = Instantiate(m_subPetalPrefab);
 			}
 			
 			// Top-row petals all start stacked at one point near the top of the ones box.
@@ -539,7 +539,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 			// label and its field keeps the destroyed object from the previous test.
 			if(i == 0)
 			{
-				m_addendOneNum = (GameObject)Instantiate(m_textPrefab);
+				m_addendOneNum = Instantiate(m_textPrefab);
 				m_addendOneNum.transform.SetParent(m_removeParent.transform);
 				m_addendOneNum.GetComponent<TextMesh>().text = m_addendOne[m_currentTest].ToString();
 				// Labels use fixed y values: 3.29 for the top row and 0.43 for the bottom row.
@@ -551,11 +551,11 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 		{
 			if(m_currentLevel == 0 || m_currentLevel == 2 && m_tempRandom[m_currentTest] % 2 == 0 || m_currentLevel == 3 && m_tempRandom[m_currentTest] % 2 != 0)
 			{
-				FlowerPrefab = (GameObject)Instantiate(m_petalPrefab);
+				FlowerPrefab = Instantiate(m_petalPrefab);
 			}
 			else if(m_currentLevel == 1 || m_currentLevel == 2 && m_tempRandom[m_currentTest] % 2 != 0 || m_currentLevel == 3 && m_tempRandom[m_currentTest] % 2 == 0)
 			{
-				FlowerPrefab = (GameObject)Instantiate(m_subPetalPrefab);
+				FlowerPrefab = Instantiate(m_subPetalPrefab);
 			}
 			
 			float Y = m_one.transform.Find("TransparentUp").position.y - (m_oY / 2f / 2f / 2f) - FlowerPrefab.GetComponent<Renderer>().bounds.size.y/2f;
@@ -571,7 +571,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 			
 			if(i == 0)
 			{
-				m_augendOneNum = (GameObject)Instantiate(m_textPrefab);
+				m_augendOneNum = Instantiate(m_textPrefab);
 				m_augendOneNum.transform.SetParent(m_removeParent.transform);
 				m_augendOneNum.GetComponent<TextMesh>().text = m_augendOne[m_currentTest].ToString();
 				m_augendOneNum.transform.position = new Vector3(FlowerPrefab.transform.position.x - FlowerPrefab.GetComponent<Renderer>().bounds.size.x*1.2f + 0.3f,0.43f,0f);
@@ -580,7 +580,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 		
 		for(int i = 0;i < m_addendTen[m_currentTest]; i++)
 		{	
-			FlowerPrefab = (GameObject)Instantiate(m_flowerPrefab);
+			FlowerPrefab = Instantiate(m_flowerPrefab);
 			
 			float Y = (m_ten.transform.Find("TransparentUp").position.y + m_tY / 2f) - (m_tY / 2f / 3f / 2f + 0.15f);
 			float X = (m_ten.transform.Find("TransparentUp").position.x) + 0.25f;
@@ -595,7 +595,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 			
 			if(i == 0)
 			{
-				m_addendTenNum = (GameObject)Instantiate(m_textPrefab);
+				m_addendTenNum = Instantiate(m_textPrefab);
 				m_addendTenNum.transform.SetParent(m_removeParent.transform);
 				m_addendTenNum.GetComponent<TextMesh>().text = m_addendTen[m_currentTest].ToString();
 				m_addendTenNum.transform.position = new Vector3(FlowerPrefab.transform.position.x - FlowerPrefab.GetComponent<Renderer>().bounds.size.x/1.65f,3.29f,0f);
@@ -604,7 +604,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 		
 		for(int i = 0;i < m_augendTen[m_currentTest]; i++)
 		{	
-			FlowerPrefab = (GameObject)Instantiate(m_flowerPrefab);
+			FlowerPrefab = Instantiate(m_flowerPrefab);
 			
 			float Y = m_ten.transform.Find("TransparentUp").position.y - ((m_tY / 2f / 3f / 2f) + 0.15f);
 			float X = m_ten.transform.Find("TransparentUp").position.x + 0.25f;
@@ -619,7 +619,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 			
 			if(i == 0)
 			{
-				m_augendTenNum = (GameObject)Instantiate(m_textPrefab);
+				m_augendTenNum = Instantiate(m_textPrefab);
 				m_augendTenNum.transform.SetParent(m_removeParent.transform);
 				m_augendTenNum.GetComponent<TextMesh>().text = m_augendTen[m_currentTest].ToString();
 				m_augendTenNum.transform.position = new Vector3(FlowerPrefab.transform.position.x - FlowerPrefab.GetComponent<Renderer>().bounds.size.x/1.65f,0.43f,0f);
@@ -628,7 +628,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 		
 		for(int i = 0;i < m_addendHundred[m_currentTest]; i++)
 		{	
-			FlowerPrefab = (GameObject)Instantiate(m_flowerBindPrefab);
+			FlowerPrefab = Instantiate(m_flowerBindPrefab);
 			
 			// Bundles are raised by a further 0.2 when placed. MoveAddendNum and MoveAugendNum
 			// keep that same +0.2 offset.
@@ -645,7 +645,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 			
 			if(i == 0)
 			{
-				m_addendHundredNum = (GameObject)Instantiate(m_textPrefab);
+				m_addendHundredNum = Instantiate(m_textPrefab);
 				m_addendHundredNum.transform.SetParent(m_removeParent.transform);
 				m_addendHundredNum.GetComponent<TextMesh>().text = m_addendHundred[m_currentTest].ToString();
 				m_addendHundredNum.transform.position = new Vector3(FlowerPrefab.transform.position.x - FlowerPrefab.GetComponent<Renderer>().bounds.size.x/1.25f,3.29f,0f);
@@ -654,7 +654,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 		
 		for(int i = 0;i < m_augendHundred[m_currentTest]; i++)
 		{	
-			FlowerPrefab = (GameObject)Instantiate(m_flowerBindPrefab);
+			FlowerPrefab = Instantiate(m_flowerBindPrefab);
 			
 			float Y = m_hundred.transform.Find("TransparentUp").position.y - ((m_hY / 2f / 3f / 2f + 0.15f))- 0.25f;
 			float X = m_hundred.transform.Find("TransparentUp").position.x;
@@ -669,7 +669,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 			
 			if(i == 0)
 			{
-				m_augendHundredNum = (GameObject)Instantiate(m_textPrefab);
+				m_augendHundredNum = Instantiate(m_textPrefab);
 				m_augendHundredNum.transform.SetParent(m_removeParent.transform);
 				m_augendHundredNum.GetComponent<TextMesh>().text = m_augendHundred[m_currentTest].ToString();
 				m_augendHundredNum.transform.position = new Vector3(FlowerPrefab.transform.position.x - FlowerPrefab.GetComponent<Renderer>().bounds.size.x/1.25f,0.43f,0f);
@@ -1336,7 +1336,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 				// percent alpha, as a faded trace. The animated copies made here are parented
 				// under m_removeParent, so NewTest disposes of them.
 				m_addendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
-				m_moveFlowerArray.Add((GameObject)Instantiate(m_addendOneArray[i]));
+				m_moveFlowerArray.Add(Instantiate(m_addendOneArray[i]));
 				m_addendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,0.4f);
 				
 				m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
@@ -1345,7 +1345,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 			for(int i = 0; i < m_augendOneArray.Count; i++)
 			{
 				m_augendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
-				m_moveFlowerArray.Add((GameObject)Instantiate(m_augendOneArray[i]));
+				m_moveFlowerArray.Add(Instantiate(m_augendOneArray[i]));
 				m_augendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,0.4f);
 				
 				m_moveFlowerArray[m_moveFlowerArray.Count-1].transform.SetParent(m_removeParent.transform);
@@ -1552,7 +1552,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 			for(int i = 0; i < m_addendTenArray.Count; i++)
 			{
 				m_addendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
-				m_moveFlowerArray.Add((GameObject)Instantiate(m_addendTenArray[i]));
+				m_moveFlowerArray.Add(Instantiate(m_addendTenArray[i]));
 				m_addendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,0.4f);
 				
 				m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
@@ -1561,7 +1561,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 			for(int i = 0; i < m_augendTenArray.Count; i++)
 			{
 				m_augendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
-				m_moveFlowerArray.Add((GameObject)Instantiate(m_augendTenArray[i]));
+				m_moveFlowerArray.Add(Instantiate(m_augendTenArray[i]));
 				m_augendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,0.4f);
 				
 				m_moveFlowerArray[m_moveFlowerArray.Count-1].transform.SetParent(m_removeParent.transform);
@@ -1738,7 +1738,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 			for(int i = 0; i < m_addendHundredArray.Count; i++)
 			{
 				m_addendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
-				m_moveFlowerArray.Add((GameObject)Instantiate(m_addendHundredArray[i]));
+				m_moveFlowerArray.Add(Instantiate(m_addendHundredArray[i]));
 				m_addendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,0.4f);
 				
 				m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
@@ -1747,7 +1747,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 			for(int i = 0; i < m_augendHundredArray.Count; i++)
 			{
 				m_augendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
-				m_moveFlowerArray.Add((GameObject)Instantiate(m_augendHundredArray[i]));
+				m_moveFlowerArray.Add(Instantiate(m_augendHundredArray[i]));
 				m_augendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,0.4f);
 				
 				m_moveFlowerArray[m_moveFlowerArray.Count-1].transform.SetParent(m_removeParent.transform);
@@ -1916,7 +1916,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 					
 					yield return new WaitForSeconds(0.5f);
 					
-					m_OneFlowerToZero = (GameObject)Instantiate(m_OneFlowerToZeroPrefab);
+					m_OneFlowerToZero = Instantiate(m_OneFlowerToZeroPrefab);
 					m_OneFlowerToZero.transform.position = new Vector3(m_ten.transform.position.x,m_ten.transform.Find("TransparentUp").position.y + m_tY / 2f - 0.5f,0f);
 					
 					for(int i = 0;i < 6; i++)
@@ -1976,7 +1976,7 @@ public class UPVTASPetalsAdditionAndSubtractionWithNumbersManager : SectionManag
 				
 				yield return new WaitForSeconds(0.5f);
 				
-				m_OneFlowerToZero = (GameObject)Instantiate(m_OneFlowerToZeroPrefab);
+				m_OneFlowerToZero = Instantiate(m_OneFlowerToZeroPrefab);
 				m_OneFlowerToZero.transform.position = new Vector3(m_hundred.transform.position.x,m_hundred.transform.Find("TransparentUp").position.y + m_tY / 2f - 0.5f,0f);
 				
 				for(int i = 0;i < 6; i++)
