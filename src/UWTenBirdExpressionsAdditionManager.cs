@@ -340,13 +340,13 @@ public class UWTenBirdExpressionsAdditionManager : SectionManager
             m_NumbersIst.Add(textPrefab.gameObject);
         }
         #region  背景的位置
-        m_GreenGround = (GameObject)(Instantiate(m_GreenGroundPrefab));
+        m_GreenGround = Instantiate(m_GreenGroundPrefab);
         m_GreenGround.name = "GreenGround";
         m_GreenGround.transform.localScale = new Vector3(16f, 1, 1);
         // Stretched 16 units wide and placed so its bottom edge rests at y = -6.
         m_GreenGround.transform.position = new Vector3(0, -tempYUp + m_GreenGround.GetComponent<Renderer>().bounds.extents.y, 0);
         #endregion
-        m_FunctionGot = (GameObject)(Instantiate(m_BirdExpressionsFunctionGotPrefab));//路径点
+        m_FunctionGot = Instantiate(m_BirdExpressionsFunctionGotPrefab);//路径点
         m_FunctionGot.name = "FunctionGotPrefab";
         m_FunctionGot.transform.position = Vector3.zero;
     }
@@ -429,7 +429,7 @@ public class UWTenBirdExpressionsAdditionManager : SectionManager
     {
         for (int count = 0; count < 10; count++)
         {
-            m_BirdTarget = (GameObject)Instantiate(m_BirdExpressionsBirdTargetPrefab);
+            m_BirdTarget = Instantiate(m_BirdExpressionsBirdTargetPrefab);
             m_BirdTarget.name = count.ToString();
             m_BirdTarget.transform.parent = m_BirdTargetGroup.transform;
             // Every bird starts at the target dot. ArrangeTarget then spaces them 1 unit apart to
@@ -442,7 +442,7 @@ public class UWTenBirdExpressionsAdditionManager : SectionManager
     }
     private void InitSelectButton()//生成按键 5 大关控制
     {
-        m_SelectButton = (GameObject)Instantiate(m_BirdExpressionsSelectButtonPrefab);
+        m_SelectButton = Instantiate(m_BirdExpressionsSelectButtonPrefab);
         m_SelectButton.transform.position = new Vector3(2.5f, 3.8f, 0);
         m_SelectButton.name = "SelectButton";
         m_SelectButtonManager = m_SelectButton.transform.Find("ButtonManager").gameObject;
@@ -472,17 +472,17 @@ public class UWTenBirdExpressionsAdditionManager : SectionManager
     private void InitOperator()//出题：算式
     {
         // The question's first number picks the outline digit with that value.
-        m_FristNumber = (GameObject)Instantiate(m_OutLineNumbersIst[m_fristNumbers[m_currentTest]]);
+        m_FristNumber = Instantiate(m_OutLineNumbersIst[m_fristNumbers[m_currentTest]]);
         m_FristNumber.name = "FristNumber";
         m_FristNumber.transform.parent = m_OperatorGroup.transform;
         m_FristNumber.transform.localPosition = m_OperatorGoalDot.transform.position;
-        m_SecondNumber = (GameObject)Instantiate(m_OutLineNumbersIst[m_secondNumbers[m_currentTest]]);
+        m_SecondNumber = Instantiate(m_OutLineNumbersIst[m_secondNumbers[m_currentTest]]);
         m_SecondNumber.name = "SecondNumber";
         m_SecondNumber.transform.parent = m_OperatorGroup.transform;
         // The second number and operator stay hidden until the child has confirmed the first
         // number (FristMoveAfter).
         m_SecondNumber.SetActive(false);
-        m_OutLineOperator = (GameObject)Instantiate(m_BirdExpressionsOutLineOperatorPrefab);//调用操作类
+        m_OutLineOperator = Instantiate(m_BirdExpressionsOutLineOperatorPrefab);//调用操作类
         m_OutLineOperator.transform.parent = m_OperatorGroup.transform;
         if (m_Operators[m_currentTest] == 1)
         {
@@ -499,7 +499,7 @@ public class UWTenBirdExpressionsAdditionManager : SectionManager
             m_SecondNumber.transform.localPosition = m_SecondNumGoalDot.transform.position;
         }
         m_OutLineOperator.SetActive(false);//算式中运算符先隐藏
-        m_EqualSign = (GameObject)Instantiate(m_BirdExpressionsTargetOperatorPrefab);//调用+-，等号预制体
+        m_EqualSign = Instantiate(m_BirdExpressionsTargetOperatorPrefab);//调用+-，等号预制体
         m_EqualSign.name = "Equal";
         m_EqualSign.transform.parent = m_OperatorGroup.transform;
         m_EqualSign.transform.localPosition = m_EqualSignGoalDot.transform.position;
@@ -507,7 +507,7 @@ public class UWTenBirdExpressionsAdditionManager : SectionManager
     private void InitFill()
     {
         //用于填充的图片，显示加或者减的绿色
-        m_Fill = (GameObject)Instantiate(m_BirdExpressionsFillPrefab);
+        m_Fill = Instantiate(m_BirdExpressionsFillPrefab);
         m_Fill.name = "Fill";
         m_Fill.transform.parent = m_OperatorGroup.transform;
         m_Fill.transform.localPosition = m_ResultGoalDot.transform.position;
@@ -515,7 +515,7 @@ public class UWTenBirdExpressionsAdditionManager : SectionManager
     }
     private void InitPanel() //手指
     {
-        m_NumPanel = (GameObject)Instantiate(m_BirdExpressionsNumPanelPrefab);
+        m_NumPanel = Instantiate(m_BirdExpressionsNumPanelPrefab);
         m_NumPanel.transform.position = m_NumPanelGoalDot.transform.position;
         m_NumPanel.SetActive(false);
         m_NumPanelText = m_NumPanel.transform.Find("Text").gameObject;
@@ -1116,7 +1116,7 @@ public class UWTenBirdExpressionsAdditionManager : SectionManager
     {
         m_IsRefurbish = false;
         // The count sprite appears at the finger's text and then drops toward the equation.
-        m_clickFristNumber = (GameObject)Instantiate(m_NumbersIst[m_buttonFristNum + 1],
+        m_clickFristNumber = Instantiate(m_NumbersIst[m_buttonFristNum + 1],
             new Vector3(m_NumPanel.transform.Find("Text").position.x, m_NumPanel.transform.Find("Text").position.y, m_NumPanel.transform.Find("Text").position.z),
             Quaternion.identity);//设置的平板上出来的左上角出来
         m_clickFristNumber.transform.parent = m_OperatorGroup.transform;
@@ -1212,10 +1212,10 @@ public class UWTenBirdExpressionsAdditionManager : SectionManager
     {
         // The number sprite is the count of added birds, placed above their midpoint. The operator
         // sits 1 unit to the left of it.
-        m_clickSecondNumber = (GameObject)Instantiate(m_NumbersIst[m_buttonSecondNum - m_buttonFristNum]);
+        m_clickSecondNumber = Instantiate(m_NumbersIst[m_buttonSecondNum - m_buttonFristNum]);
         m_clickSecondNumber.transform.position = new Vector3(m_TargetGoalDot.transform.position.x + (m_buttonFristNum + 1) * 1f + (m_buttonSecondNum - m_buttonFristNum - 1) * 1f / 2f + 0.5f, m_BirdTargetIst[0].transform.Find("Dot/1").position.y + 1f, 0);
         m_clickSecondNumber.transform.parent = m_OperatorGroup.transform;
-        m_clickOperator = (GameObject)Instantiate(m_BirdExpressionsTargetOperatorPrefab);
+        m_clickOperator = Instantiate(m_BirdExpressionsTargetOperatorPrefab);
         m_clickOperator.transform.position = new Vector3(m_TargetGoalDot.transform.position.x + (m_buttonFristNum + 1) * 1f + (m_buttonSecondNum - m_buttonFristNum - 1) * 1f / 2f - 0.5f, m_BirdTargetIst[0].transform.Find("Dot/1").position.y + 1f, 0);
         m_clickOperator.transform.Find("Add").GetComponent<SpriteRenderer>().color = new Color32(0, 0, 0, 255);
         m_clickOperator.transform.Find("Add").gameObject.SetActive(true);
@@ -1331,10 +1331,10 @@ public class UWTenBirdExpressionsAdditionManager : SectionManager
     {
         // The number sprite is the count of removed birds, for example first 6 and second 3 give
         // 3. It is placed above the last counted bird, with the minus 1 unit to its left.
-        m_clickSecondNumber = (GameObject)Instantiate(m_NumbersIst[m_buttonFristNum - m_buttonSecondNum]);
+        m_clickSecondNumber = Instantiate(m_NumbersIst[m_buttonFristNum - m_buttonSecondNum]);
         m_clickSecondNumber.transform.position = new Vector3(m_TargetGoalDot.transform.position.x + m_buttonFristNum * 1f, m_TargetGoalDot.transform.position.y + 0.8f, 0);
         m_clickSecondNumber.transform.parent = m_OperatorGroup.transform;
-        m_clickOperator = (GameObject)Instantiate(m_BirdExpressionsTargetOperatorPrefab);
+        m_clickOperator = Instantiate(m_BirdExpressionsTargetOperatorPrefab);
         m_clickOperator.transform.position = new Vector3(m_TargetGoalDot.transform.position.x + m_buttonFristNum * 1f - 1f, m_TargetGoalDot.transform.position.y + 0.8f, 0);
         m_clickOperator.transform.Find("Sub").GetComponent<SpriteRenderer>().color = new Color32(0, 0, 0, 255);
         m_clickOperator.transform.Find("Sub").gameObject.SetActive(true);
@@ -1430,7 +1430,7 @@ public class UWTenBirdExpressionsAdditionManager : SectionManager
         m_SelectButton.SetActive(false);
         // Indexed by the number parsed from the button's text, so the button labels must stay
         // within the outline digit list.
-        m_Result = (GameObject)Instantiate(m_OutLineNumbersIst[m_buttonNameNumberText]);
+        m_Result = Instantiate(m_OutLineNumbersIst[m_buttonNameNumberText]);
         m_Result.name = "Result";
         m_Result.transform.parent = m_OperatorGroup.transform;
         m_Result.transform.localPosition = m_ResultGoalDot.transform.position;
@@ -1465,7 +1465,7 @@ public class UWTenBirdExpressionsAdditionManager : SectionManager
     {
         // The total is sprite index m_buttonSecondNum + 1. In the subtraction path that is the
         // remaining count, because second is the last bird kept.
-        m_clickResult = (GameObject)Instantiate(m_NumbersIst[m_buttonSecondNum + 1]);
+        m_clickResult = Instantiate(m_NumbersIst[m_buttonSecondNum + 1]);
         m_clickResult.transform.position = new Vector3(m_TargetGoalDot.transform.position.x + (m_buttonNum - 1) * 1f / 2f, m_BirdTargetIst[0].transform.Find("Dot/1").position.y + 1f, 0);
         m_clickResult.GetComponent<SpriteRenderer>().color = Color.black;
         m_clickResult.transform.parent = m_OperatorGroup.transform;
