@@ -335,12 +335,12 @@ public class UWTenBirdExpressionsSubtractionManager : SectionManager
             m_NumbersIst.Add(child.gameObject);
         }
 
-        m_GreenGround = Instantiate(m_GreenGroundPrefab) as GameObject;
+        m_GreenGround = Instantiate(m_GreenGroundPrefab);
         m_GreenGround.name = "GreenGround";
         m_GreenGround.transform.localScale = new Vector3(16, 1, 1);
         m_GreenGround.transform.position = new Vector3(0, -offsetY + m_GreenGround.GetComponent<Renderer>().bounds.extents.y, 0);
 
-        m_FunctionGot = Instantiate(m_BirdExpressionsFunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_BirdExpressionsFunctionGotPrefab);
         m_FunctionGot.name = "FunctionGotPrefab";
         m_FunctionGot.transform.position = Vector3.zero;
 
@@ -409,7 +409,7 @@ public class UWTenBirdExpressionsSubtractionManager : SectionManager
         // is parsed with int.Parse, so the names must stay numeric.
         for (int index = 0; index < 10; index++)
         {
-            m_BirdTarget = Instantiate(m_BirdExpressionsBirdTargetPrefab) as GameObject;
+            m_BirdTarget = Instantiate(m_BirdExpressionsBirdTargetPrefab);
             m_BirdTarget.name = index.ToString();
             m_BirdTarget.transform.parent = m_BirdTargetGroup.transform;
             m_BirdTarget.transform.localPosition = m_TargetGoalDot.transform.position;
@@ -422,7 +422,7 @@ public class UWTenBirdExpressionsSubtractionManager : SectionManager
     }
     void InitSelectButton()
     {
-        m_SelectButton = Instantiate(m_BirdExpressionsSelectButtonPrefab) as GameObject;
+        m_SelectButton = Instantiate(m_BirdExpressionsSelectButtonPrefab);
         m_SelectButton.transform.position = new Vector3(2.5f, 4, 0);
         m_SelectButton.name = "SelectButton";
 
@@ -458,16 +458,16 @@ public class UWTenBirdExpressionsSubtractionManager : SectionManager
     {
         // The outline digit prefabs are indexed by value, so this shows the target first number as
         // an outline hint.
-        m_FristNumber = Instantiate(m_OutLineNumbersIst[m_fristNumbers[m_currentTest]]) as GameObject;
+        m_FristNumber = Instantiate(m_OutLineNumbersIst[m_fristNumbers[m_currentTest]]);
         m_FristNumber.name = "FristNumber";
         m_FristNumber.transform.parent = m_OperatorGroup.transform;
         m_FristNumber.transform.localPosition = m_OperatorGoalDot.transform.position;
-        m_SecondNumber = Instantiate(m_OutLineNumbersIst[m_secondNumbers[m_currentTest]]) as GameObject;
+        m_SecondNumber = Instantiate(m_OutLineNumbersIst[m_secondNumbers[m_currentTest]]);
         m_SecondNumber.name = "SecondNumber";
         m_SecondNumber.transform.parent = m_OperatorGroup.transform;
         m_SecondNumber.SetActive(false);
    
-        m_OutLineOperator = Instantiate(m_BirdExpressionsOutLineOperatorPrefab) as GameObject;
+        m_OutLineOperator = Instantiate(m_BirdExpressionsOutLineOperatorPrefab);
         m_OutLineOperator.transform.parent = m_OperatorGroup.transform;
         if (m_Operators[m_currentTest] == 1)
         {
@@ -486,7 +486,7 @@ public class UWTenBirdExpressionsSubtractionManager : SectionManager
         }
 
         m_OutLineOperator.SetActive(false);
-        m_EqualSign = Instantiate(m_BirdExpressionsTargetOperatorPrefab) as GameObject;
+        m_EqualSign = Instantiate(m_BirdExpressionsTargetOperatorPrefab);
         m_EqualSign.name = "Equal";
         m_EqualSign.transform.parent = m_OperatorGroup.transform;
         m_EqualSign.transform.localPosition = m_EqualSignGoalDot.transform.position;
@@ -494,7 +494,7 @@ public class UWTenBirdExpressionsSubtractionManager : SectionManager
 
     void InitFill()
     {
-        m_Fill = Instantiate(m_BirdExpressionsFillPrefab) as GameObject;
+        m_Fill = Instantiate(m_BirdExpressionsFillPrefab);
         m_Fill.name = "Fill";
         m_Fill.transform.parent = m_OperatorGroup.transform;
         m_Fill.transform.localPosition = m_ResultGoalDot.transform.position;
@@ -503,7 +503,7 @@ public class UWTenBirdExpressionsSubtractionManager : SectionManager
 
     void InitPanel()
     {
-        m_NumPanel = Instantiate(m_BirdExpressionsNumPanelPrefab) as GameObject;
+        m_NumPanel = Instantiate(m_BirdExpressionsNumPanelPrefab);
         m_NumPanel.transform.position = m_NumPanelGoalDot.transform.position;
         m_NumPanel.SetActive(false);
         m_NumPanelText = m_NumPanel.transform.Find("Text").gameObject;
@@ -1005,7 +1005,7 @@ public class UWTenBirdExpressionsSubtractionManager : SectionManager
         // m_NumbersIst is indexed by value, so index firstTap + 1 shows the tapped bird count. The
         // digit is created at the panel text's position so it appears to leave the panel.
         m_clickFristNumber = Instantiate(m_NumbersIst[m_buttonFristNum + 1], new Vector3(m_NumPanel.transform.Find("Text").position.x,
-            m_NumPanel.transform.Find("Text").position.y, m_NumPanel.transform.Find("Text").position.z), Quaternion.identity) as GameObject;
+            m_NumPanel.transform.Find("Text").position.y, m_NumPanel.transform.Find("Text").position.z), Quaternion.identity);
         m_clickFristNumber.transform.parent = m_OperatorGroup.transform;
         iTween.ColorFrom(m_clickFristNumber, iTween.Hash("a", 0, "time", 0.5f, "delay", 0.5f));
         iTween.MoveTo(m_clickFristNumber, iTween.Hash("position", new Vector3(m_OperatorGoalDot.transform.position.x, m_OperatorGoalDot.transform.position.y - 0.7f, m_OperatorGoalDot.transform.position.z),
@@ -1078,14 +1078,14 @@ public class UWTenBirdExpressionsSubtractionManager : SectionManager
     void ProduceSecondAddText()
     {
         // Digit prefab index equals the value shown, so this shows the number of birds added.
-        m_clickSecondNumber = Instantiate(m_NumbersIst[m_buttonSecondNum - m_buttonFristNum]) as GameObject;
+        m_clickSecondNumber = Instantiate(m_NumbersIst[m_buttonSecondNum - m_buttonFristNum]);
         // The digit sits half a unit right of the midpoint and the "+" half a unit left, so the
         // pair straddles the point where the lines meet.
         m_clickSecondNumber.transform.position = new Vector3(m_TargetGoalDot.transform.position.x + ((m_buttonFristNum + 1) / 1) * 1 + (m_buttonSecondNum - m_buttonFristNum - 1) * 1 / 2f + 1 / 2f,
              m_BirdTargetIst[0].transform.Find("Dot/1").position.y + 1, 0);
         m_clickSecondNumber.transform.parent = m_OperatorGroup.transform;
 
-        m_clickOperator = Instantiate(m_BirdExpressionsTargetOperatorPrefab) as GameObject;
+        m_clickOperator = Instantiate(m_BirdExpressionsTargetOperatorPrefab);
         m_clickOperator.transform.position = new Vector3(m_TargetGoalDot.transform.position.x + ((m_buttonFristNum + 1) / 1) * 1 + (m_buttonSecondNum - m_buttonFristNum - 1) * 1 / 2f - 1 / 2f,
             m_BirdTargetIst[0].transform.Find("Dot/1").position.y + 1, 0);
         m_clickOperator.transform.Find("Add").GetComponent<SpriteRenderer>().color = new Color32(0, 0, 0, 255);
@@ -1207,14 +1207,14 @@ public class UWTenBirdExpressionsSubtractionManager : SectionManager
     {
 
         // Digit prefab index equals the value shown, so this shows the number of birds removed.
-        m_clickSecondNumber = Instantiate(m_NumbersIst[m_buttonFristNum - m_buttonSecondNum]) as GameObject;
+        m_clickSecondNumber = Instantiate(m_NumbersIst[m_buttonFristNum - m_buttonSecondNum]);
         // The "-" and the count of removed birds are placed above the last of the first-tap birds,
         // one unit apart.
         m_clickSecondNumber.transform.position = new Vector3(m_TargetGoalDot.transform.position.x + m_buttonFristNum * 1f,
              m_TargetGoalDot.transform.position.y + 0.8f, 0);
         m_clickSecondNumber.transform.parent = m_OperatorGroup.transform;
 
-        m_clickOperator = Instantiate(m_BirdExpressionsTargetOperatorPrefab) as GameObject;
+        m_clickOperator = Instantiate(m_BirdExpressionsTargetOperatorPrefab);
         m_clickOperator.transform.position = new Vector3(m_TargetGoalDot.transform.position.x + m_buttonFristNum * 1f - 1,
             m_TargetGoalDot.transform.position.y + 0.8f, 0);
         m_clickOperator.transform.Find("Sub").GetComponent<SpriteRenderer>().color = new Color32(0, 0, 0, 255);
@@ -1305,7 +1305,7 @@ public class UWTenBirdExpressionsSubtractionManager : SectionManager
         m_SelectButton.SetActive(false);
         // The chosen number is shown as an outline in the result slot. Outline prefabs are indexed
         // by value.
-        m_Result = Instantiate(m_OutLineNumbersIst[m_buttonNameNumberText]) as GameObject;
+        m_Result = Instantiate(m_OutLineNumbersIst[m_buttonNameNumberText]);
         m_Result.name = "Result";
         m_Result.transform.parent = m_OperatorGroup.transform;
         m_Result.transform.localPosition = m_ResultGoalDot.transform.position;
@@ -1341,7 +1341,7 @@ public class UWTenBirdExpressionsSubtractionManager : SectionManager
     {
         // The digit prefabs are indexed by value, so index m_buttonSecondNum + 1 shows how many
         // birds remain in the row.
-        m_clickResult = Instantiate(m_NumbersIst[m_buttonSecondNum + 1]) as GameObject;
+        m_clickResult = Instantiate(m_NumbersIst[m_buttonSecondNum + 1]);
         m_clickResult.transform.position = new Vector3(m_TargetGoalDot.transform.position.x +
             ((m_buttonNum-1) / 1) * 1 / 2f, m_BirdTargetIst[0].transform.Find("Dot/1").position.y + 1, 0);
         m_clickResult.GetComponent<SpriteRenderer>().color = Color.black;
