@@ -124,12 +124,12 @@ public class UWTenPushBoxAdditionManager : SectionManager {
 		borderGo = new GameObject("Border");
 		borderGo.transform.parent = parentGo.transform;
 
-		GameObject upBorder = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Border").gameObject);
+		GameObject upBorder = GameObject.Instantiate(Section_Prefab.transform.Find("Border").gameObject);
 		upBorder.name = "Up";
 		upBorder.transform.position = new UnityEngine.Vector3(0f, 1f, 0f);
 		upBorder.transform.parent = borderGo.transform;
 
-		GameObject downBorder = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Border").gameObject);
+		GameObject downBorder = GameObject.Instantiate(Section_Prefab.transform.Find("Border").gameObject);
 		downBorder.name = "Down";
 		downBorder.transform.position = new UnityEngine.Vector3(0f, -1f, 0f);
 		downBorder.transform.eulerAngles = new UnityEngine.Vector3(180f, 0f, 0f);
@@ -140,7 +140,7 @@ public class UWTenPushBoxAdditionManager : SectionManager {
 		leftFish.transform.parent = parentGo.transform;
 
 		for (int i = 0; i < leftNumArr[m_currentTest]; i++) {
-			GameObject fishGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+			GameObject fishGo = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
             // Raised one order so the fish draw above the buttons they pass over.
             fishGo.GetComponent<SpriteRenderer>().sortingOrder += 1;
 			fishGo.name = (i+1).ToString();
@@ -158,7 +158,7 @@ public class UWTenPushBoxAdditionManager : SectionManager {
 		rightFish.transform.parent = parentGo.transform;
 
 		for (int i = 0; i < rightNumArr[m_currentTest]; i++) {
-			GameObject fishGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+			GameObject fishGo = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
             fishGo.GetComponent<SpriteRenderer>().sortingOrder += 1;
 			fishGo.name = (i+1).ToString();
 			
@@ -177,7 +177,7 @@ public class UWTenPushBoxAdditionManager : SectionManager {
 		float num = 5f;
 		float gap = len / num;
 		for (int i = 0; i < 10; i++) {
-			GameObject fishGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+			GameObject fishGo = GameObject.Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 			// Two rows of five buttons centred on start_x. gap is 4.7 / 5 = 0.94, so x runs from
 			// -1.88 to 1.88. i / 5 is integer division, putting buttons 6..10 on the second row at
 			// y = -0.6.
