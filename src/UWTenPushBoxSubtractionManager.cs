@@ -146,7 +146,7 @@ public class UWTenPushBoxSubtractionManager : SectionManager {
 		// The names "1".."n" given to fish, nets and buttons are what the later Find lookups
 		// depend on. Renaming them breaks the animation and the highlights.
 		if(typeArr[m_currentTest] == "subtraction"){
-			borderGo = (GameObject)Instantiate(Section_Prefab.transform.Find("Border").gameObject);
+			borderGo = Instantiate(Section_Prefab.transform.Find("Border").gameObject);
 			borderGo.name = "Border";
 			borderGo.transform.parent = parentGo.transform;
 			borderGo.transform.position = new Vector3(-3f,0,0);
@@ -154,7 +154,7 @@ public class UWTenPushBoxSubtractionManager : SectionManager {
 			GameObject leftFish = new GameObject("LeftFish");
 			leftFish.transform.parent = parentGo.transform;
 			for(int i=0;i<leftNumArr[m_currentTest];i++){
-				GameObject fish = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject fish = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				fish.GetComponent<SpriteRenderer>().sortingOrder = fish.GetComponent<SpriteRenderer>().sortingOrder +1;
 				fish.name = (i+1).ToString();
 				fish.GetComponent<SpriteRenderer>().sprite = Section_Prefab.transform.Find("RedFish").GetComponent<SpriteRenderer>().sprite;
@@ -166,7 +166,7 @@ public class UWTenPushBoxSubtractionManager : SectionManager {
 			GameObject rightFish = new GameObject("RightFish");
 			rightFish.transform.parent = parentGo.transform;
 			for(int i=0;i<rightNumArr[m_currentTest];i++){
-				GameObject fish = (GameObject)Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject);
+				GameObject fish = Instantiate(Section_Prefab.transform.Find("Fishnet").gameObject);
 				fish.name = (i+1).ToString();
 				fish.transform.eulerAngles = new Vector3(0,180,0);
 				// Nets are laid out two per row, and the rows go downward from y=-1.1.
@@ -183,7 +183,7 @@ public class UWTenPushBoxSubtractionManager : SectionManager {
 			int temp_x = 2;
 			float temp_sub = length_x/temp_x;
 			for(int i=0;i<10;i++){
-				GameObject fish = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject fish = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				// With temp_sub = 1 the ten answer buttons form two columns at x 4.5 and 5.5.
 				// Their rows are 0.9 apart starting at y 1.5, so button 10 is at (5.5, -2.1).
 				fish.transform.position = new Vector3(p_x-temp_sub*(temp_x-1)/2+(i%temp_x)*temp_sub ,1.5f-(i/temp_x)*0.9f);
@@ -196,12 +196,12 @@ public class UWTenPushBoxSubtractionManager : SectionManager {
 			borderGo = new GameObject("Border");
 			borderGo.transform.parent = parentGo.transform;
 			
-			GameObject borderOne = (GameObject)Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
+			GameObject borderOne = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			borderOne.name = "Up";
 			borderOne.transform.position = new Vector3(0,1,0);
 			borderOne.transform.parent = borderGo.transform;
 			
-			GameObject borderTwo = (GameObject)Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
+			GameObject borderTwo = Instantiate(Section_Prefab.transform.Find("Border1").gameObject);
 			borderTwo.name = "Down";
 			borderTwo.transform.position = new Vector3(0,-1,0);
 			// The lower border is the same prefab flipped on X, so its child paths mirror the "Up"
@@ -212,7 +212,7 @@ public class UWTenPushBoxSubtractionManager : SectionManager {
 			GameObject leftFish = new GameObject("LeftFish");
 			leftFish.transform.parent = parentGo.transform;
 			for(int i=0;i<leftNumArr[m_currentTest];i++){
-				GameObject fish = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject fish = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				SpriteRenderer r = fish.transform.GetComponent<SpriteRenderer>();
 				r.sortingOrder = r.sortingOrder +1;
 				fish.name = (i+1).ToString();
@@ -226,7 +226,7 @@ public class UWTenPushBoxSubtractionManager : SectionManager {
 			GameObject rightFish = new GameObject("RightFish");
 			rightFish.transform.parent = parentGo.transform;
 			for(int i=0;i<rightNumArr[m_currentTest];i++){
-				GameObject fish = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject fish = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				SpriteRenderer r = fish.transform.GetComponent<SpriteRenderer>();
 				r.sortingOrder = r.sortingOrder +1;
 				fish.name = (i+1).ToString();
@@ -245,7 +245,7 @@ public class UWTenPushBoxSubtractionManager : SectionManager {
 			float length_x = 5;
 			float move = move_w/length_x;
 			for(int i=0;i<10;i++){
-				GameObject fish = (GameObject)Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
+				GameObject fish = Instantiate(Section_Prefab.transform.Find("Fish").gameObject);
 				// Buttons form two rows of five spaced 4.7/5 = 0.94 apart and centred on x 0. For
 				// example, x runs from -1.88 to 1.88, with rows at y 0.6 and -0.6.
 				fish.transform.position = new Vector3(p_x-move*(length_x-1)/2+(i%length_x)*move ,0.6f-(i/5)*1.2f);
