@@ -141,12 +141,12 @@ public class UWTenSelectBoxAdditionManager : SectionManager {
 		// down from it by their half-heights.
 		float statusBarTopPosY=6;
 		p_statusBar.transform.position=new Vector3(0,statusBarTopPosY-p_statusBar.GetComponent<Renderer>().bounds.extents.y);
-		m_SelectBoxAdditionIllumination=Instantiate(m_SelectBoxAdditionIlluminationPrefab) as GameObject;
+		m_SelectBoxAdditionIllumination=Instantiate(m_SelectBoxAdditionIlluminationPrefab);
 		m_SelectBoxAdditionIllumination.name="Illumination";
 		m_SelectBoxAdditionIllumination.transform.localScale=new Vector3(1,1,1);
 		m_SelectBoxAdditionIllumination.transform.position=new Vector3(0,
 		                                                        statusBarTopPosY-m_SelectBoxAdditionIllumination.GetComponent<SpriteRenderer>().bounds.extents.y);
-		m_SelectBoxAdditionFunctionGot=Instantiate(m_SelectBoxAdditionFunctionGotPrefab) as GameObject;
+		m_SelectBoxAdditionFunctionGot=Instantiate(m_SelectBoxAdditionFunctionGotPrefab);
 		m_SelectBoxAdditionFunctionGot.name="FunctionGot";
 		m_SelectBoxAdditionFunctionGot.transform.position=Vector3.zero;
 		
@@ -294,7 +294,7 @@ public class UWTenSelectBoxAdditionManager : SectionManager {
 	}
 	
 	private void InitMachine(){
-		m_SelectBoxAdditionMachine=Instantiate(m_SelectBoxAdditionMachinePrefab) as GameObject;
+		m_SelectBoxAdditionMachine=Instantiate(m_SelectBoxAdditionMachinePrefab);
 		m_SelectBoxAdditionMachine.name="Machine";
 		m_SelectBoxAdditionMachine_Wheel=m_SelectBoxAdditionMachine.transform.Find("Wheel").gameObject;
 		m_SelectBoxAdditionMachine_Conveyor=m_SelectBoxAdditionMachine.transform.Find("Conveyor").gameObject;
@@ -308,12 +308,12 @@ public class UWTenSelectBoxAdditionManager : SectionManager {
 	/// </summary>
 	private void InitTarget(GameObject ProduceTarget, int ProduceNum, GameObject ProducePosition, List<GameObject> Ist){
 		for(int i=0; i<ProduceNum; i++){
-			m_SelectBoxAdditionCubeTarget=Instantiate(ProduceTarget) as GameObject;
+			m_SelectBoxAdditionCubeTarget=Instantiate(ProduceTarget);
 			m_SelectBoxAdditionCubeTarget.name="CubeTarget";
 			m_SelectBoxAdditionCubeTarget.transform.parent=m_SelectBoxAdditionCubeTargetGroup.transform;
 			m_SelectBoxAdditionCubeTarget.transform.position=ProducePosition.transform.position;
 			Ist.Add(m_SelectBoxAdditionCubeTarget);
-			m_SelectBoxAdditionShelf=Instantiate(m_SelectBoxAdditionShelfPrefab) as GameObject;
+			m_SelectBoxAdditionShelf=Instantiate(m_SelectBoxAdditionShelfPrefab);
 			m_SelectBoxAdditionShelf.transform.parent=m_SelectBoxAdditionCubeTarget.transform;
 			m_SelectBoxAdditionShelf.transform.localPosition=new Vector3(0, -0.5f, 0);
 			m_ShelfIst.Add(m_SelectBoxAdditionShelf);
@@ -322,7 +322,7 @@ public class UWTenSelectBoxAdditionManager : SectionManager {
 	}
 	
 	private void InitSelectTarget(){
-		m_SelectBoxAdditionCancelButton=Instantiate(m_SelectBoxAdditionCancelButtonPrefab) as GameObject;
+		m_SelectBoxAdditionCancelButton=Instantiate(m_SelectBoxAdditionCancelButtonPrefab);
 		m_SelectBoxAdditionCancelButton.transform.parent=m_SelectBoxAdditionSelectTargetGroup.transform;
 		// localPosition equals world position here only because the group sits at the origin.
 		m_SelectBoxAdditionCancelButton.transform.localPosition=m_SelectTargetGoalDot.transform.position;
@@ -336,7 +336,7 @@ public class UWTenSelectBoxAdditionManager : SectionManager {
 		}
 		
 		for(int i=0; i<m_tempNum; i++){
-			m_SelectBoxAdditionSelectTarget=Instantiate(m_SelectBoxAdditionSelectTargetPrefab) as GameObject;
+			m_SelectBoxAdditionSelectTarget=Instantiate(m_SelectBoxAdditionSelectTargetPrefab);
 			m_SelectBoxAdditionSelectTarget.transform.parent=m_SelectBoxAdditionSelectTargetGroup.transform;
 			m_SelectBoxAdditionSelectTarget.transform.localPosition=m_SelectTargetGoalDot.transform.position;
 			m_SelectBoxAdditionSelectTarget.name=(i+1).ToString();
@@ -349,7 +349,7 @@ public class UWTenSelectBoxAdditionManager : SectionManager {
 	}
 	
 	private void InitPanel(){
-		m_SelectBoxAdditionNumberPanel=Instantiate(m_SelectBoxAdditionNumberPanelPrefab) as GameObject;
+		m_SelectBoxAdditionNumberPanel=Instantiate(m_SelectBoxAdditionNumberPanelPrefab);
 		m_SelectBoxAdditionNumberPanel.name="NumberPanel";
 		m_SelectBoxAdditionNumberPanel.transform.position=new Vector3(m_SelectTargetGoalDot.transform.position.x,
 		                                                              m_SelectTargetGoalDot.transform.position.y+m_targetBorderY/2+0.2f,0);
