@@ -258,11 +258,11 @@ public class UWTenSelectBoxSubtractionLIManager : SectionManager
 		float height = 6f;
 		// Aligns the status bar's top edge with y = 6.
 		p_statusBar.transform.position = new Vector3 (0,height - p_statusBar.GetComponent <Renderer>().bounds.extents.y,0);
-		m_SelectBoxSubtractionIllumination = Instantiate (m_SelectBoxSubtractionIlluminationPrefab) as GameObject;
+		m_SelectBoxSubtractionIllumination = Instantiate (m_SelectBoxSubtractionIlluminationPrefab);
 		m_SelectBoxSubtractionIllumination.name = "Illumination";
 		m_SelectBoxSubtractionIllumination.transform.localScale = new Vector3(1,1,1);
 		m_SelectBoxSubtractionIllumination.transform.position = new Vector3 (0,height - m_SelectBoxSubtractionIllumination.GetComponent <SpriteRenderer>().bounds.extents.y,0);
-		m_SelectBoxSubtractionFunctionGot = Instantiate (m_SelectBoxSubtractionFunctionGotPrefab) as GameObject;
+		m_SelectBoxSubtractionFunctionGot = Instantiate (m_SelectBoxSubtractionFunctionGotPrefab);
 		m_SelectBoxSubtractionFunctionGot.name = "FunctionGot";
 		m_SelectBoxSubtractionFunctionGot.transform.position = Vector3.zero;
 
@@ -452,7 +452,7 @@ public class UWTenSelectBoxSubtractionLIManager : SectionManager
 	}
 	void InitMachine()
 	{
-		m_SelectBoxSubtractionMachine = Instantiate (m_SelectBoxSubtractionMachinePrefab) as GameObject;
+		m_SelectBoxSubtractionMachine = Instantiate (m_SelectBoxSubtractionMachinePrefab);
 		m_SelectBoxSubtractionMachine.name = "Machine";
 		
 		m_SelectBoxSubtractionMachine_Wheel = m_SelectBoxSubtractionMachine.transform.Find("Wheel").gameObject;
@@ -466,13 +466,13 @@ public class UWTenSelectBoxSubtractionLIManager : SectionManager
 	{
 		for (int i = 0; i < ProduceNum; i++) 
 		{
-			m_SelectBoxSubtractionCubeTarget = Instantiate (ProduceTarget) as GameObject;
+			m_SelectBoxSubtractionCubeTarget = Instantiate (ProduceTarget);
 			m_SelectBoxSubtractionCubeTarget.name = "CubeTarget";
 			m_SelectBoxSubtractionCubeTarget.transform.parent = m_SelectBoxSubtractionCubeTargetGroup.transform;
 			m_SelectBoxSubtractionCubeTarget.transform.position = ProducePosition.transform.position;
 			Ist.Add (m_SelectBoxSubtractionCubeTarget);
 
-			m_SelectBoxSubtractionShelf = Instantiate (m_SelectBoxSubtractionShelfPrefab) as GameObject;
+			m_SelectBoxSubtractionShelf = Instantiate (m_SelectBoxSubtractionShelfPrefab);
 			m_SelectBoxSubtractionShelf.transform.parent = m_SelectBoxSubtractionCubeTarget.transform;
 			m_SelectBoxSubtractionShelf.transform.localPosition = new Vector3 (0,-0.5f,0);
 			m_ShelfIst.Add (m_SelectBoxSubtractionShelf);
@@ -488,7 +488,7 @@ public class UWTenSelectBoxSubtractionLIManager : SectionManager
 	{
 		for(int i = 0; i < m_MinuendNumbers[m_currentTest]; i++)
 		{
-			m_SelectBoxSubtractionCutTarget = Instantiate (m_SelectBoxSubtractionCutTargetPrefab) as GameObject;
+			m_SelectBoxSubtractionCutTarget = Instantiate (m_SelectBoxSubtractionCutTargetPrefab);
 			m_SelectBoxSubtractionCutTarget.name = "CutTarget";
 			m_SelectBoxSubtractionCutTarget.transform.parent = m_SelectBoxSubtractionCutTargetGroup.transform;
 			m_SelectBoxSubtractionCutTarget.transform.position = m_MinuendGoalDot.transform.position;
@@ -502,7 +502,7 @@ public class UWTenSelectBoxSubtractionLIManager : SectionManager
 
 	void InitSelectTarget()
 	{
-		m_SelectBoxSubtractionCancelButton = Instantiate (m_SelectBoxSubtractionCancelButtonPrefab) as GameObject;
+		m_SelectBoxSubtractionCancelButton = Instantiate (m_SelectBoxSubtractionCancelButtonPrefab);
 		m_SelectBoxSubtractionCancelButton.transform.parent = m_SelectBoxSubtractionSelectTargetGroup.transform;
 		m_SelectBoxSubtractionCancelButton.transform.localPosition = m_SelectTargetGoalDot.transform.position;
 		m_SelectBoxSubtractionCancelButton.name = "0";
@@ -514,7 +514,7 @@ public class UWTenSelectBoxSubtractionLIManager : SectionManager
 
 		for (int i = 0; i < 10; i++) 
 		{
-			m_SelectBoxSubtractionSelectTarget = Instantiate (m_SelectBoxSubtractionSelectTargetPrefab) as GameObject;
+			m_SelectBoxSubtractionSelectTarget = Instantiate (m_SelectBoxSubtractionSelectTargetPrefab);
 			m_SelectBoxSubtractionSelectTarget.transform.parent = m_SelectBoxSubtractionSelectTargetGroup.transform;
 			m_SelectBoxSubtractionSelectTarget.transform.localPosition = m_SelectTargetGoalDot.transform.position;
 			m_SelectBoxSubtractionSelectTarget.name = (i + 1).ToString();
@@ -527,7 +527,7 @@ public class UWTenSelectBoxSubtractionLIManager : SectionManager
 	
 	void InitPanel()
 	{
-		m_SelectBoxSubtractionNumberPanel = Instantiate (m_SelectBoxSubtractionNumberPanelPrefab) as GameObject;
+		m_SelectBoxSubtractionNumberPanel = Instantiate (m_SelectBoxSubtractionNumberPanelPrefab);
 		m_SelectBoxSubtractionNumberPanel.name = "NumberPanel";
 		// Sits just above the button row, and is moved along it later by RefurbishNumPanel.
 		m_SelectBoxSubtractionNumberPanel.transform.position = new Vector3(m_SelectTargetGoalDot.transform.position.x,m_SelectTargetGoalDot.transform.position.y + m_targetBorderY / 2 + 0.2f,0);
@@ -540,7 +540,7 @@ public class UWTenSelectBoxSubtractionLIManager : SectionManager
 	                    string TextNum)
 	{
 		
-		TextTarget = Instantiate (m_SelectBoxSubtractionLITextMeshPrefab) as GameObject;
+		TextTarget = Instantiate (m_SelectBoxSubtractionLITextMeshPrefab);
 		TextTarget.name = "TextTarget";
 		TextTarget.transform.position = TextPos;
 		TextTarget.transform.Find ("Text").GetComponent <TextMesh>().text = TextNum.ToString ();
@@ -551,7 +551,7 @@ public class UWTenSelectBoxSubtractionLIManager : SectionManager
 	                    int TextNum, 					    
 	                    ref  List<GameObject> TextMoveDotIst)
 	{
-		TextTarget = Instantiate (m_SelectBoxSubtractionLITextMeshPrefab) as GameObject;
+		TextTarget = Instantiate (m_SelectBoxSubtractionLITextMeshPrefab);
 		TextTarget.name = "TextTarget";
 		TextTarget.transform.position = TextPos;
 		TextTarget.transform.Find ("Text").GetComponent <TextMesh>().text = TextNum.ToString ();
