@@ -316,13 +316,13 @@ public class UnitSelectionManager : Manager
 			// The return panel starts at y = 8, off screen. The exit button slides it to y = 0,
 			// and cancel slides it back.
 			if(ResourceManager.Instance.p_isMale)
-			m_returnInterface = Instantiate (ResourceManager.Instance.bluereturnInterfacePrefab, new Vector3 (0.0f, 8.0f, -1.0f), Quaternion.identity) as GameObject;
+			m_returnInterface = Instantiate (ResourceManager.Instance.bluereturnInterfacePrefab, new Vector3 (0.0f, 8.0f, -1.0f), Quaternion.identity);
 			else
-				m_returnInterface = Instantiate (ResourceManager.Instance.pinkreturnInterfacePrefab, new Vector3 (0.0f, 8.0f, -1.0f), Quaternion.identity) as GameObject;
+				m_returnInterface = Instantiate (ResourceManager.Instance.pinkreturnInterfacePrefab, new Vector3 (0.0f, 8.0f, -1.0f), Quaternion.identity);
 			
 			
 			m_returnInterface.SetActive (true);
-		m_blackCover = Instantiate (ResourceManager.Instance.blackboardPrefab, new Vector3 (0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+		m_blackCover = Instantiate (ResourceManager.Instance.blackboardPrefab, new Vector3 (0.0f, 0.0f, 0.0f), Quaternion.identity);
 		m_blackCover.SetActive (false);
 		m_blackCover.transform.localScale = new Vector3 (1.51f, 1.0f, 1.0f);//for size
 		
@@ -357,7 +357,7 @@ public class UnitSelectionManager : Manager
 		// give x = -3.45, 0.05, 3.55, and i = 3 gives 11.55, which is -3.45 + 15.
 		for (int i = 0; i < ResourceManager.Instance.allUnits[ResourceManager.Instance.grade].Count; i++) {
 			// init unit
-			GameObject unit = Instantiate (unit_box, new Vector3 (-3.45f + 4.5f * (i / 3) + 3.5f * i, -0.4f, 0.0f), Quaternion.identity) as GameObject;
+			GameObject unit = Instantiate (unit_box, new Vector3 (-3.45f + 4.5f * (i / 3) + 3.5f * i, -0.4f, 0.0f), Quaternion.identity);
 			unit.name = ResourceManager.Instance.allUnits[ResourceManager.Instance.grade] [i].unitName;
 			
 			// set unit title
