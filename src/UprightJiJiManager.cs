@@ -174,35 +174,35 @@ public class UprightJiJiManager : SectionManager
 
 
 
-        m_db = Instantiate(m_dbPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_db = Instantiate(m_dbPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));
 
         //背景
-        m_back = Instantiate(m_backPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_back = Instantiate(m_backPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));
         // The instantiated background only supplies its sprite to the scene's existing
         // "Background" renderer.
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_back.GetComponent<SpriteRenderer>().sprite;
 
 
 
-        m_direction = Instantiate(m_directionPrefabs, new Vector2(7.0f, -1.0f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_direction = Instantiate(m_directionPrefabs, new Vector2(7.0f, -1.0f), Quaternion.Euler(0, 0, 0));
         m_direction.GetComponent<SpriteRenderer>().color = new Color32(74, 140, 233, 255);
 
 
 
         //0500左板
-        m_left = Instantiate(m_leftPrefabs, new Vector2(-1.4f, 0.3f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_left = Instantiate(m_leftPrefabs, new Vector2(-1.4f, 0.3f), Quaternion.Euler(0, 0, 0));
 
         //0500右板
-        m_right = Instantiate(m_rightPrefabs, new Vector2(3.2f, 0.3f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_right = Instantiate(m_rightPrefabs, new Vector2(3.2f, 0.3f), Quaternion.Euler(0, 0, 0));
 
 
 
         //0500无边框兔子
         if (ResourceManager.Instance.p_isMale)
         {
-            m_rabbit1 = Instantiate(m_rabbit1Prefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;
-            m_rabbitBack1 = Instantiate(m_rabbitBack1Prefabs, new Vector2(0.94f, -2.8f), Quaternion.Euler(0, 0, 0)) as GameObject;
-            m_rabbitForward1 = Instantiate(m_rabbitForward1Prefabs, new Vector2(0.94f, -2.8f), Quaternion.Euler(0, 0, 0)) as GameObject;
+            m_rabbit1 = Instantiate(m_rabbit1Prefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));
+            m_rabbitBack1 = Instantiate(m_rabbitBack1Prefabs, new Vector2(0.94f, -2.8f), Quaternion.Euler(0, 0, 0));
+            m_rabbitForward1 = Instantiate(m_rabbitForward1Prefabs, new Vector2(0.94f, -2.8f), Quaternion.Euler(0, 0, 0));
 
             // Both rabbit poses are created at the same spot; hiding one leaves the pose that
             // matches this round.
@@ -219,9 +219,9 @@ public class UprightJiJiManager : SectionManager
 
         else
         {
-            m_rabbit = Instantiate(m_rabbitPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;
-            m_rabbitBack = Instantiate(m_rabbitBackPrefabs, new Vector2(0.94f, -2.8f), Quaternion.Euler(0, 0, 0)) as GameObject;
-            m_rabbitForward = Instantiate(m_rabbitForwardPrefabs, new Vector2(0.94f, -2.8f), Quaternion.Euler(0, 0, 0)) as GameObject;
+            m_rabbit = Instantiate(m_rabbitPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));
+            m_rabbitBack = Instantiate(m_rabbitBackPrefabs, new Vector2(0.94f, -2.8f), Quaternion.Euler(0, 0, 0));
+            m_rabbitForward = Instantiate(m_rabbitForwardPrefabs, new Vector2(0.94f, -2.8f), Quaternion.Euler(0, 0, 0));
 
             if (m_listRabbitFace[m_currentTest] == true)
             {
@@ -242,7 +242,7 @@ public class UprightJiJiManager : SectionManager
     private void InitPermanentGraph(GameObject obj, GameObject objPrefabs, Vector2 vec, Quaternion qua)
     {
         // Assigns only the local parameter, so the caller's field keeps its old value.
-        obj = Instantiate(objPrefabs, vec, qua) as GameObject;
+        obj = Instantiate(objPrefabs, vec, qua);
     }
 
     private void RedoCurrentTest()
