@@ -112,12 +112,12 @@ public class UsingTheNumberLineNumberLineJourneyManager : SectionManager
 		_currectPage = 0;
 
 		if (_currentLevel == 0) {
-			_bgAndGo = Instantiate (Prefab1_1) as GameObject;
+			_bgAndGo = Instantiate (Prefab1_1);
 			CreateOriginalNum ();
 		} else {
-			_bgAndGo = Instantiate (Prefab1_2) as GameObject;
+			_bgAndGo = Instantiate (Prefab1_2);
 			CreateOriginalNum ();
-			_chanceGo = Instantiate (ChancePrefab) as GameObject;
+			_chanceGo = Instantiate (ChancePrefab);
 			// Numbers up to 10 get three chances (Chance0, 2 and 4). Larger numbers get every
 			// child of the chance prefab.
 			if (_originalNum <= 10) {
@@ -149,7 +149,7 @@ public class UsingTheNumberLineNumberLineJourneyManager : SectionManager
 		// Each page shifts the line 14 units left, so page 2 puts Parent at x = -28. ResetGame
 		// uses the same formula, so both must change together.
 		_bgAndGo.transform.Find ("Parent").localPosition = new Vector3 (-14 * _currectPage, 0, 0);
-		_headGo = Instantiate (HeadPrefab) as GameObject;
+		_headGo = Instantiate (HeadPrefab);
 		_headGo.transform.localPosition = new Vector3(-7, _headGo.transform.localPosition.y, 0);
 		_headGo.SetActive (false);
 	}
@@ -163,9 +163,9 @@ public class UsingTheNumberLineNumberLineJourneyManager : SectionManager
 
 	private void CreatePageGo ()
 	{
-		_pageDownGo = Instantiate (PagePrefab) as GameObject;
+		_pageDownGo = Instantiate (PagePrefab);
 		_pageDownGo.name = "PageDown";
-		_pageUpGo = Instantiate (PagePrefab) as GameObject;
+		_pageUpGo = Instantiate (PagePrefab);
 		_pageUpGo.name = "PageUp";
 		_pageUpGo.transform.localRotation = new Quaternion (0, 180, 0, 0);
 		_pageUpGo.transform.localPosition = new Vector3 (-7, _pageDownGo.transform.localPosition.y, 0);
@@ -526,7 +526,7 @@ public class UsingTheNumberLineNumberLineJourneyManager : SectionManager
 		_chanceList = new List<GameObject> ();
 		CreatePageGo ();
 
-		_chanceGo = Instantiate (ChancePrefab) as GameObject;
+		_chanceGo = Instantiate (ChancePrefab);
 		if (_originalNum <= 10) {
 			Destroy (_chanceGo.transform.Find ("Chance1").gameObject);
 			Destroy (_chanceGo.transform.Find ("Chance3").gameObject);
