@@ -122,7 +122,7 @@ public class UsingTheNumberLineNumberLineTrapManager : SectionManager {
 
         if(_currentLevel == 0 || _currentLevel == 1)
         {
-            _numberRulerGo = (GameObject)Instantiate (NumberRulerPrefab);
+            _numberRulerGo = Instantiate (NumberRulerPrefab);
 
             if(_currentLevel == 1)
             {
@@ -137,12 +137,12 @@ public class UsingTheNumberLineNumberLineTrapManager : SectionManager {
         }
         else
         {
-            _numberRulerGo = (GameObject)Instantiate (NumberRulerPrefab3);
+            _numberRulerGo = Instantiate (NumberRulerPrefab3);
         }
         
-        _seaGo = (GameObject)Instantiate (SeaPrefab);
+        _seaGo = Instantiate (SeaPrefab);
 
-        _ladderAndBoatGo = (GameObject)Instantiate (LadderAndBoatPrefab);
+        _ladderAndBoatGo = Instantiate (LadderAndBoatPrefab);
         
         _ladderAndBoatGo.SetActive(false);
 
@@ -164,7 +164,7 @@ public class UsingTheNumberLineNumberLineTrapManager : SectionManager {
         }
         
         for (int i = 0; i < num; i++) {
-            _bubbleGo = (GameObject)Instantiate (BubblePrefab);
+            _bubbleGo = Instantiate (BubblePrefab);
             
             // Only eleven present sprites are used, so bubbles 11 to 20 reuse present0 to present9
             // (for example, bubble 15 shows present4).
@@ -201,7 +201,7 @@ public class UsingTheNumberLineNumberLineTrapManager : SectionManager {
     private void CreateNumberGo()
     {
         int num = numArr [_currentTest];
-        _numberGo = (GameObject)Instantiate (NumberPrefab);
+        _numberGo = Instantiate (NumberPrefab);
         _numberGo.name = num.ToString ();
         _numberGo.transform.GetComponent<TextMesh>().text = num.ToString();
         _numberGo.transform.GetComponent<TextMesh>().color = new Vector4(0.13333333f, 0.486274517f, 1, 1);
