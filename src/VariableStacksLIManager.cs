@@ -173,10 +173,10 @@ public class VariableStacksLIManager : SectionManager
 
         m_duringAnimation = false;
 
-        barBgGo = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject) as GameObject;
+        barBgGo = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
 
         parentGo = new GameObject("Parent");
-        balanceGo = Instantiate(Section_Prefab.transform.Find("Balance").gameObject) as GameObject;
+        balanceGo = Instantiate(Section_Prefab.transform.Find("Balance").gameObject);
         balanceGo.transform.parent = parentGo.transform;
 
         //场景一中左边和右边图形的个数
@@ -192,7 +192,7 @@ public class VariableStacksLIManager : SectionManager
         //生成左右端图形
         for (int i = 0; i < allNum; i++)
         {
-            GameObject square_Go = Instantiate(Section_Prefab.transform.Find("Square/Enter").gameObject) as GameObject;
+            GameObject square_Go = Instantiate(Section_Prefab.transform.Find("Square/Enter").gameObject);
             square_Go.name = (i + 1).ToString();
             square_Go.SetActive(true);
             // Four per row, centred by the -1.5 offset; e.g. i=5 lands at column 1 (-0.5*0.8) on
@@ -203,7 +203,7 @@ public class VariableStacksLIManager : SectionManager
 
         for (int i = 0; i < rightNum; i++)
         {
-            GameObject square_Go = Instantiate(Section_Prefab.transform.Find("Square/Enter").gameObject) as GameObject;
+            GameObject square_Go = Instantiate(Section_Prefab.transform.Find("Square/Enter").gameObject);
             // Shapes are named 1..n under each pan; later Find calls such as "Rod/Right/" +
             // rightNum rely on these names.
             square_Go.name = (i + 1).ToString();
@@ -212,17 +212,17 @@ public class VariableStacksLIManager : SectionManager
             square_Go.transform.parent = balanceGo.transform.Find("Rod/Right");
         }
 
-        rightTextGo = Instantiate(Section_Prefab.transform.Find("RightText").gameObject) as GameObject;
+        rightTextGo = Instantiate(Section_Prefab.transform.Find("RightText").gameObject);
         rightTextGo.transform.parent = parentGo.transform;
         // Rod/Right/rightNum is the top-row shape, so the letter label sits above the stack.
         // rightNum is never 0 because the hidden count is always below allNum.
         rightTextGo.transform.position = new Vector3(rodRightPos.x - rightTextGo.GetComponent<SpriteRenderer>().bounds.size.x, balanceGo.transform.Find("Rod/Right/" + rightNum).position.y + _distance / 2 + rightTextGo.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0);
 
-        numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject) as GameObject;
+        numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
         numBorderGo.transform.parent = parentGo.transform;
         numBorderGo.SetActive(false);
 
-        textGo = Instantiate(Section_Prefab.transform.Find("Text").gameObject) as GameObject;
+        textGo = Instantiate(Section_Prefab.transform.Find("Text").gameObject);
         textGo.transform.position = new Vector3(-5, -5, 0);
         textGo.transform.parent = parentGo.transform;
 
@@ -233,7 +233,7 @@ public class VariableStacksLIManager : SectionManager
         //生成图形选择的按钮
         for (int i = 1; i <= 10; i++)
         {
-            GameObject sel_Go = Instantiate(Section_Prefab.transform.Find("Square").gameObject) as GameObject;
+            GameObject sel_Go = Instantiate(Section_Prefab.transform.Find("Square").gameObject);
             sel_Go.transform.position = new Vector3(textGo.transform.Find("Symbol").position.x + i, selectButtonGo.transform.position.y, 0);
             sel_Go.transform.parent = selectButtonGo.transform;
             sel_Go.AddComponent<BoxCollider2D>();
@@ -271,7 +271,7 @@ public class VariableStacksLIManager : SectionManager
         //生成下端的选择按钮
         for (int i = 0; i < 4; i++)
         {
-            GameObject btnGo = Instantiate(Section_Prefab.transform.Find("NumButton").gameObject) as GameObject;
+            GameObject btnGo = Instantiate(Section_Prefab.transform.Find("NumButton").gameObject);
             btnGo.transform.Find("Num").GetComponent<TextMesh>().text = buttonNumArr[m_currentTest*4+i].ToString();
             btnGo.transform.position = new Vector3(-2+i*2, textGo.transform.position.y, 0);
             btnGo.transform.parent = allButtonGo.transform;
@@ -414,7 +414,7 @@ public class VariableStacksLIManager : SectionManager
 
         GameObject go = new GameObject("Square_x");
         // This copy is never used.
-        GameObject go1 = Instantiate(go) as GameObject;
+        GameObject go1 = Instantiate(go);
         // The group's origin is the left edge of square 1, so the group lines up with the label
         // when it moves.
         go.transform.position = new Vector3(selectButtonGo.transform.Find("1/Enter").position.x - selectButtonGo.transform.Find("1/Enter").GetComponent<SpriteRenderer>().bounds.size.x / 2, selectButtonGo.transform.Find("1/Enter").position.y, 0);
@@ -422,7 +422,7 @@ public class VariableStacksLIManager : SectionManager
         
         for (int i = 1; i <= num; i++)
         {
-            GameObject Go = Instantiate(selectButtonGo.transform.Find(i.ToString() + "/Enter").gameObject) as GameObject;
+            GameObject Go = Instantiate(selectButtonGo.transform.Find(i.ToString() + "/Enter").gameObject);
             Go.name = i.ToString();
             Go.transform.position = selectButtonGo.transform.Find(i.ToString() + "/Enter").position;
             Go.transform.parent = go.transform;
@@ -447,7 +447,7 @@ public class VariableStacksLIManager : SectionManager
         // stack the letter stands for.
         for (int i = 0; i < m_currentLevel; i++)
         {
-            GameObject Go = Instantiate(go) as GameObject;
+            GameObject Go = Instantiate(go);
             Go.transform.position = go.transform.position;
             Go.transform.parent = parentGo.transform;
             square_List.Add(Go);
