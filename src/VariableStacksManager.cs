@@ -131,11 +131,11 @@ public class VariableStacksManager : SectionManager
 
 		m_duringAnimation = false;
 
-		barBgGo=Instantiate(Section_Prefab.transform.Find("BarBg").gameObject) as GameObject;;
+		barBgGo=Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);;
 
 		parentGo = new GameObject("Parent");
 
-		balanceGo = Instantiate(Section_Prefab.transform.Find("Balance").gameObject) as GameObject;
+		balanceGo = Instantiate(Section_Prefab.transform.Find("Balance").gameObject);
 		balanceGo.transform.parent = parentGo.transform;
 
 		int leftNum = allNumArr[m_currentTest];
@@ -149,7 +149,7 @@ public class VariableStacksManager : SectionManager
 
 		for(int i=0;i<leftNum;i++)
 		{
-			GameObject sg=Instantiate(Section_Prefab.transform.Find("Square/Enter").gameObject) as GameObject;
+			GameObject sg=Instantiate(Section_Prefab.transform.Find("Square/Enter").gameObject);
 			sg.name=(i+1).ToString();
 			sg.SetActive(true);
 			// Four blocks to a row, centred on the pan: column offsets run -1.5 to 1.5 times the
@@ -160,24 +160,24 @@ public class VariableStacksManager : SectionManager
 		
 		for(int i=0;i<rightNum;i++)
 		{
-			GameObject sg=Instantiate(Section_Prefab.transform.Find("Square/Enter").gameObject) as GameObject;
+			GameObject sg=Instantiate(Section_Prefab.transform.Find("Square/Enter").gameObject);
 			sg.name=(i+1).ToString();
 			sg.SetActive(true);
 			sg.transform.position=new Vector3(rightFirstPos.x + (i % 4 - 1.5f) * _distance,rightFirstPos.y + i/4 * _distance, 0);
 			sg.transform.parent = balanceGo.transform.Find("Rod/Right");
 		}
 
-		rightTextGo = Instantiate(Section_Prefab.transform.Find("RightText").gameObject) as GameObject;
+		rightTextGo = Instantiate(Section_Prefab.transform.Find("RightText").gameObject);
 		rightTextGo.transform.parent = parentGo.transform;
 		// The label is placed above the topmost right block, found by its name. This needs
 		// rightNum to be at least 1, which every level's number ranges ensure.
 		rightTextGo.transform.position = new Vector3(rightFirstPos.x - rightTextGo.GetComponent<SpriteRenderer>().bounds.size.x,balanceGo.transform.Find("Rod/Right/" + rightNum).position.y + _distance/2 + rightTextGo.GetComponent<SpriteRenderer>().bounds.size.y /2,0);
 
-		numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject) as GameObject;
+		numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
 		numBorderGo.transform.parent = parentGo.transform;
 		numBorderGo.SetActive(false);
 
-		textGo = Instantiate(Section_Prefab.transform.Find("Text").gameObject) as GameObject;
+		textGo = Instantiate(Section_Prefab.transform.Find("Text").gameObject);
 		textGo.transform.position = new Vector3(-5,-5,0);
 		textGo.transform.parent = parentGo.transform;
 
@@ -190,7 +190,7 @@ public class VariableStacksManager : SectionManager
 		// name is the count the square stands for.
 		for(int i=1;i<=10;i++)
 		{
-			GameObject sg=Instantiate(Section_Prefab.transform.Find("Square").gameObject) as GameObject;
+			GameObject sg=Instantiate(Section_Prefab.transform.Find("Square").gameObject);
 			sg.transform.position=new Vector3(textGo.transform.Find("Symbol").position.x+i, selectButtonGo.transform.position.y, 0); 
 			sg.transform.parent = selectButtonGo.transform;
 			sg.AddComponent<BoxCollider2D>();
@@ -341,14 +341,14 @@ public class VariableStacksManager : SectionManager
 
 		// parentStay is a copy of the empty holder and is never used after this point.
 		GameObject parent = new GameObject("Square_x");
-		GameObject parentStay = Instantiate(parent) as GameObject;
+		GameObject parentStay = Instantiate(parent);
 
 		parent.transform.position = new Vector3(selectButtonGo.transform.Find("1/Enter").position.x - selectButtonGo.transform.Find("1/Enter").GetComponent<SpriteRenderer>().bounds.size.x / 2,selectButtonGo.transform.Find("1/Enter").position.y,0);
 		parent.transform.parent = parentGo.transform;
 
 		for(int i=1;i<=_num;i++)
 		{
-			GameObject gg=Instantiate(selectButtonGo.transform.Find(i.ToString() + "/Enter").gameObject) as GameObject;
+			GameObject gg=Instantiate(selectButtonGo.transform.Find(i.ToString() + "/Enter").gameObject);
 			gg.name = i.ToString();
 			gg.transform.position = selectButtonGo.transform.Find(i.ToString() + "/Enter").position;
 			gg.transform.parent = parent.transform;
