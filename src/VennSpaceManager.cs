@@ -342,7 +342,7 @@ public class VennSpaceManager : SectionManager {
 				go.transform.position = new Vector3 (positionX, positionY, 0f);
 				// The component is added for its mouse callbacks, which reach MouseActions. The
 				// returned reference is not kept.
-				OnMouseAction m_mouseAction = go.AddComponent<OnMouseAction> () as OnMouseAction;
+				OnMouseAction m_mouseAction = go.AddComponent<OnMouseAction> ();
 			}else if (m_currentLevel == 1) {
 				int shapeNum = shapeNumArr [j];
 				// Naming the holder after the region id is what MouseDown compares against the
@@ -449,7 +449,7 @@ public class VennSpaceManager : SectionManager {
 				go.transform.parent = upGo.transform.Find("P_g");
 				go.transform.name = circleNumArr [j].ToString ();
 				go.transform.position = new Vector3 (positionX, positionY, 0f);
-				OnMouseAction m_mouseAction = go.AddComponent<OnMouseAction> () as OnMouseAction;
+				OnMouseAction m_mouseAction = go.AddComponent<OnMouseAction> ();
 				// Raises the hover outline above the background so it draws over the other pieces.
 				SpriteRenderer s_child_sr  = go.transform.Find("Enter").GetComponent<SpriteRenderer>();
 				s_child_sr.sortingOrder += 3;
@@ -550,7 +550,7 @@ public class VennSpaceManager : SectionManager {
 				go.transform.parent = upGo.transform.Find("P_g");
 				go.transform.name = circleNumArr [j].ToString ();
 				go.transform.position = new Vector3 (positionX, positionY, 0f);
-				OnMouseAction m_mouseAction = go.AddComponent<OnMouseAction> () as OnMouseAction;
+				OnMouseAction m_mouseAction = go.AddComponent<OnMouseAction> ();
 				SpriteRenderer s_child_sr  = go.transform.Find("Enter").GetComponent<SpriteRenderer>();
 				s_child_sr.sortingOrder += 3;
 				go.transform.GetComponent<PolygonCollider2D>().enabled = false;
