@@ -210,24 +210,24 @@ public class VennSpacePickShapeManager : SectionManager {
 		parentGo = new GameObject ("Parent");
 
 		//DownGo
-		downGo = (GameObject)Instantiate (Section_Prefab.transform.Find ("DownBg").gameObject);
+		downGo = Instantiate (Section_Prefab.transform.Find ("DownBg").gameObject);
 		downGo.transform.parent = parentGo.transform;
 
 		//UpGo
-		upGo = (GameObject)Instantiate (Section_Prefab.transform.Find ("UpBg").gameObject);
+		upGo = Instantiate (Section_Prefab.transform.Find ("UpBg").gameObject);
 		upGo.GetComponent<SpriteRenderer> ().enabled = false;
 		upGo.transform.Find ("Up").gameObject.SetActive (false);
 		upGo.transform.Find ("Down").gameObject.SetActive (false);
 		upGo.transform.parent = parentGo.transform;
 
 		//GroundGo
-		groundGo = (GameObject)Instantiate (Section_Prefab.transform.Find ("Ground").gameObject);
+		groundGo = Instantiate (Section_Prefab.transform.Find ("Ground").gameObject);
 		groundGo.transform.parent = parentGo.transform;
 
 		//Merge from build level1 and level2
 		int circleType = circleTypeArr [m_currentTest];
 		int rightName = rightNameArr [m_currentTest];
-		GameObject circle = (GameObject)Instantiate (Section_Prefab.transform.Find ("Circle_" + circleType).gameObject);
+		GameObject circle = Instantiate (Section_Prefab.transform.Find ("Circle_" + circleType).gameObject);
 		circle.transform.name = "Circle";
 		circle.transform.parent = downGo.transform;
 		circle.transform.localPosition = Vector3.zero;
@@ -254,7 +254,7 @@ public class VennSpacePickShapeManager : SectionManager {
 				for(byte i=1;i<=3;i++){
 					if(i!=rightName){
 						//Shape
-						GameObject ship = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + (shapeName [i - 1]).ToString()).gameObject);
+						GameObject ship = Instantiate (Section_Prefab.transform.Find ("Shape/" + (shapeName [i - 1]).ToString()).gameObject);
 						// Circle i's single shape sits at its marker. For the right circle, all
 						// three shapes are grouped around region 7's marker instead, offset by
 						// half the sprite size.
@@ -263,16 +263,16 @@ public class VennSpacePickShapeManager : SectionManager {
 						ship.transform.parent = circle.transform.Find (rightName + "");
 					}else{
 						GameObject target = circle.transform.Find ("7/GameObject").gameObject;
-						GameObject ship1 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + (shapeName [0]).ToString()).gameObject);
+						GameObject ship1 = Instantiate (Section_Prefab.transform.Find ("Shape/" + (shapeName [0]).ToString()).gameObject);
 						ship1.transform.position =new Vector3( target.transform.position.x - ship1.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2,
 							target.transform.position.y + ship1.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 
-						GameObject ship2 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + (shapeName [1]).ToString()).gameObject);
+						GameObject ship2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + (shapeName [1]).ToString()).gameObject);
 						ship2.transform.position =new Vector3( target.transform.position.x + ship2.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2,
 							target.transform.position.y + ship2.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 
 
-						GameObject ship3 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + (shapeName [2]).ToString()).gameObject);
+						GameObject ship3 = Instantiate (Section_Prefab.transform.Find ("Shape/" + (shapeName [2]).ToString()).gameObject);
 						ship3.transform.position =new Vector3( target.transform.position.x,
 							target.transform.position.y - ship3.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 
@@ -287,7 +287,7 @@ public class VennSpacePickShapeManager : SectionManager {
 				for(byte i=1;i<=2;i++){
 					if(i!=rightName){
 						//Shape
-						GameObject ship = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + (shapeName [i - 1]).ToString()).gameObject);
+						GameObject ship = Instantiate (Section_Prefab.transform.Find ("Shape/" + (shapeName [i - 1]).ToString()).gameObject);
 						Vector3 ship_pos = circle.transform.Find (i + "/GameObject").position;
 						ship.transform.position = ship_pos;
 						ship.transform.parent = circle.transform.Find (rightName + "");
@@ -296,11 +296,11 @@ public class VennSpacePickShapeManager : SectionManager {
 						// On two circles, region 3 is the overlap. Both shapes are stacked there,
 						// one above and one below its marker.
 						GameObject target = circle.transform.Find ("3/GameObject").gameObject;
-						GameObject ship1 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + (shapeName [0]).ToString()).gameObject);
+						GameObject ship1 = Instantiate (Section_Prefab.transform.Find ("Shape/" + (shapeName [0]).ToString()).gameObject);
 						ship1.transform.position =new Vector3( target.transform.position.x,
 							target.transform.position.y + ship1.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 
-						GameObject ship3 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + (shapeName [1]).ToString()).gameObject);
+						GameObject ship3 = Instantiate (Section_Prefab.transform.Find ("Shape/" + (shapeName [1]).ToString()).gameObject);
 						ship3.transform.position =new Vector3( target.transform.position.x,
 							target.transform.position.y - ship3.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 
@@ -323,7 +323,7 @@ public class VennSpacePickShapeManager : SectionManager {
 			float name_y = upGo.transform.position.y;
 			
 			if(m_currentLevel==0){
-				GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Sprite_" + circleType + "/" + selection [i]).gameObject);
+				GameObject go = Instantiate (Section_Prefab.transform.Find ("Sprite_" + circleType + "/" + selection [i]).gameObject);
 				go.transform.localScale= Section_Prefab.transform.Find ("Sprite_" + circleType).localScale;
 				go.transform.name = selection [i].ToString ();
 				go.transform.position = new Vector3 (                
@@ -339,7 +339,7 @@ public class VennSpacePickShapeManager : SectionManager {
 				// label's own polygon collider is turned off. The backing takes the region name
 				// and the inner sprite is renamed "SH"; the answer check reads sender.name, and
 				// StartAnimation finds "SH" by that name.
-				GameObject goBack = (GameObject)Instantiate (Section_Prefab.transform.Find ("OneUp").gameObject);
+				GameObject goBack = Instantiate (Section_Prefab.transform.Find ("OneUp").gameObject);
 				goBack.name = go.name;
 				goBack.transform.position = go.transform.position;
 				goBack.AddComponent<BoxCollider2D> ().size = new Vector2 (2.1f, 2.1f);
@@ -359,7 +359,7 @@ public class VennSpacePickShapeManager : SectionManager {
 					name_y,    
 					0.0F
 				);
-				GameObject goBack = (GameObject)Instantiate (Section_Prefab.transform.Find ("OneUp").gameObject);
+				GameObject goBack = Instantiate (Section_Prefab.transform.Find ("OneUp").gameObject);
 				goBack.name = empty.name;
 				goBack.transform.position = empty.transform.position;
 				goBack.AddComponent<BoxCollider2D> ().size = new Vector2 (2.1f, 2.1f);
@@ -370,7 +370,7 @@ public class VennSpacePickShapeManager : SectionManager {
 				//Create Shape
 				if(circleType==3){
 					if(shpName<=3){
-						GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[shpName - 1].ToString()).gameObject);
+						GameObject go = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[shpName - 1].ToString()).gameObject);
 						go.transform.parent = empty.transform;
 						go.transform.localPosition = Vector3.zero;
 						SpriteRenderer render = go.transform.GetComponent<SpriteRenderer> ();
@@ -389,35 +389,35 @@ public class VennSpacePickShapeManager : SectionManager {
 							shp2=shpName-3;
 						}
 
-						GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[shp1 - 1].ToString()).gameObject);
+						GameObject go = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[shp1 - 1].ToString()).gameObject);
 						go.transform.position =new Vector3( empty.transform.position.x,
 							empty.transform.position.y + go.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 						go.transform.parent = empty.transform;
 						SpriteRenderer render1 = go.transform.GetComponent<SpriteRenderer> ();
 						render1.sortingOrder = render1.sortingOrder + 1;
 
-						GameObject go1 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[shp2 - 1].ToString()).gameObject);
+						GameObject go1 = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[shp2 - 1].ToString()).gameObject);
 						go1.transform.position =new Vector3( empty.transform.position.x,
 							empty.transform.position.y - go1.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 						go1.transform.parent = empty.transform;
 						SpriteRenderer render2 = go1.transform.GetComponent<SpriteRenderer> ();
 						render2.sortingOrder = render2.sortingOrder + 1;
 					}else{
-						GameObject go1 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[0].ToString()).gameObject);
+						GameObject go1 = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[0].ToString()).gameObject);
 						go1.transform.position =new Vector3( empty.transform.position.x - go1.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2,
 							empty.transform.position.y + go1.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 						go1.transform.parent = empty.transform;
 						SpriteRenderer render1 = go1.transform.GetComponent<SpriteRenderer> ();
 						render1.sortingOrder = render1.sortingOrder + 1;
 
-						GameObject go2 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[1].ToString()).gameObject);
+						GameObject go2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[1].ToString()).gameObject);
 						go2.transform.position =new Vector3( empty.transform.position.x + go2.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2,
 							empty.transform.position.y + go2.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 						go2.transform.parent = empty.transform;
 						SpriteRenderer render2 = go2.transform.GetComponent<SpriteRenderer> ();
 						render2.sortingOrder = render2.sortingOrder + 1;
 
-						GameObject go3 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[2].ToString()).gameObject);
+						GameObject go3 = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[2].ToString()).gameObject);
 						go3.transform.position =new Vector3( empty.transform.position.x,
 							empty.transform.position.y - go3.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 
@@ -427,20 +427,20 @@ public class VennSpacePickShapeManager : SectionManager {
 					}
 				}else{
 					if(shpName<=2){
-						GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[shpName - 1].ToString()).gameObject);
+						GameObject go = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[shpName - 1].ToString()).gameObject);
 						go.transform.parent = empty.transform;
 						go.transform.localPosition = Vector3.zero;
 						SpriteRenderer render = go.transform.GetComponent<SpriteRenderer> ();
 						render.sortingOrder = render.sortingOrder + 1;
 					}else{
-						GameObject go1 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[0].ToString()).gameObject);
+						GameObject go1 = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[0].ToString()).gameObject);
 						go1.transform.position =new Vector3( empty.transform.position.x,
 							empty.transform.position.y + go1.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 						go1.transform.parent = empty.transform;
 						SpriteRenderer render1 = go1.transform.GetComponent<SpriteRenderer> ();
 						render1.sortingOrder = render1.sortingOrder + 1;
 
-						GameObject go2 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[1].ToString()).gameObject);
+						GameObject go2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[1].ToString()).gameObject);
 						go2.transform.position =new Vector3( empty.transform.position.x,
 							empty.transform.position.y - go2.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 						go2.transform.parent = empty.transform;
@@ -451,7 +451,7 @@ public class VennSpacePickShapeManager : SectionManager {
 				empty.transform.localScale = new Vector3(1.6f,1.6f,0f);
 			}
 			if(m_currentLevel==2){
-				GameObject go = (GameObject)Instantiate (Section_Prefab.transform.Find ("Sprite_" + circleType + "/" + selection [i]).gameObject);
+				GameObject go = Instantiate (Section_Prefab.transform.Find ("Sprite_" + circleType + "/" + selection [i]).gameObject);
 				go.transform.localScale= Section_Prefab.transform.Find ("Sprite_" + circleType).localScale;
 				go.transform.parent = upGo.transform.Find ("P_g");
 				go.transform.name = selection [i].ToString ();
@@ -468,7 +468,7 @@ public class VennSpacePickShapeManager : SectionManager {
 				render.sortingOrder = render.sortingOrder+3;
 				go.transform.GetComponent<PolygonCollider2D> ().enabled = false;
 
-				GameObject goBack = (GameObject)Instantiate (Section_Prefab.transform.Find ("OneUp").gameObject);
+				GameObject goBack = Instantiate (Section_Prefab.transform.Find ("OneUp").gameObject);
 				goBack.name = go.name;
 				goBack.transform.position = go.transform.position;
 				goBack.AddComponent<BoxCollider2D> ().size = new Vector2 (2.1f, 2.1f);
@@ -489,7 +489,7 @@ public class VennSpacePickShapeManager : SectionManager {
 				empty.transform.position = dot.transform.position;
 				if(circleType==3){
 					if(shpName<=3){
-						GameObject go1 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[shpName - 1].ToString()).gameObject);
+						GameObject go1 = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[shpName - 1].ToString()).gameObject);
 						go1.transform.parent = empty.transform;
 						go1.transform.localPosition = Vector3.zero;
 						SpriteRenderer render1 = go1.transform.GetComponent<SpriteRenderer> ();
@@ -503,35 +503,35 @@ public class VennSpacePickShapeManager : SectionManager {
 							shp1=shpName-5;
 							shp2=shpName-3;
 						}
-						GameObject go1 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[shp1 - 1].ToString()).gameObject);
+						GameObject go1 = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[shp1 - 1].ToString()).gameObject);
 						go1.transform.position =new Vector3( empty.transform.position.x,
 							empty.transform.position.y + go1.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 						go1.transform.parent = empty.transform;
 						SpriteRenderer render1 = go1.transform.GetComponent<SpriteRenderer> ();
 						render1.sortingOrder = render1.sortingOrder + 3;
 
-						GameObject go2 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[shp2 - 1].ToString()).gameObject);
+						GameObject go2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[shp2 - 1].ToString()).gameObject);
 						go2.transform.position =new Vector3( empty.transform.position.x,
 							empty.transform.position.y - go2.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 						go2.transform.parent = empty.transform;
 						SpriteRenderer render2 = go2.transform.GetComponent<SpriteRenderer> ();
 						render2.sortingOrder = render2.sortingOrder + 3;
 					}else{
-						GameObject go1 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[0].ToString()).gameObject);
+						GameObject go1 = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[0].ToString()).gameObject);
 						go1.transform.position =new Vector3( empty.transform.position.x - go1.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2,
 							empty.transform.position.y + go1.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 						go1.transform.parent = empty.transform;
 						SpriteRenderer render1 = go1.transform.GetComponent<SpriteRenderer> ();
 						render1.sortingOrder = render1.sortingOrder + 3;
 
-						GameObject go2 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[1].ToString()).gameObject);
+						GameObject go2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[1].ToString()).gameObject);
 						go2.transform.position =new Vector3( empty.transform.position.x + go2.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2,
 							empty.transform.position.y + go2.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 						go2.transform.parent = empty.transform;
 						SpriteRenderer render2 = go2.transform.GetComponent<SpriteRenderer> ();
 						render2.sortingOrder = render2.sortingOrder + 3;
 
-						GameObject go3 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[2].ToString()).gameObject);
+						GameObject go3 = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[2].ToString()).gameObject);
 						go3.transform.position =new Vector3( empty.transform.position.x,
 							empty.transform.position.y - go3.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 
@@ -541,20 +541,20 @@ public class VennSpacePickShapeManager : SectionManager {
 					}
 				}else{
 					if(shpName<=2){
-						GameObject go1 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[shpName - 1].ToString()).gameObject);
+						GameObject go1 = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[shpName - 1].ToString()).gameObject);
 						go1.transform.parent = empty.transform;
 						go1.transform.localPosition = Vector3.zero;
 						SpriteRenderer render1 = go1.transform.GetComponent<SpriteRenderer> ();
 						render1.sortingOrder = render1.sortingOrder + 3;
 					}else{
-						GameObject go1 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[0].ToString()).gameObject);
+						GameObject go1 = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[0].ToString()).gameObject);
 						go1.transform.position =new Vector3( empty.transform.position.x,
 							empty.transform.position.y + go1.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 						go1.transform.parent = empty.transform;
 						SpriteRenderer render1 = go1.transform.GetComponent<SpriteRenderer> ();
 						render1.sortingOrder = render1.sortingOrder + 3;
 
-						GameObject go2 = (GameObject)Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[1].ToString()).gameObject);
+						GameObject go2 = Instantiate (Section_Prefab.transform.Find ("Shape/" + shapeName[1].ToString()).gameObject);
 						go2.transform.position =new Vector3( empty.transform.position.x,
 							empty.transform.position.y - go2.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, 0f);
 						go2.transform.parent = empty.transform;
