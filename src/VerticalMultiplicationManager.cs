@@ -199,7 +199,7 @@ public class VerticalMultiplicationManager : SectionManager
         }
 
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-        GameObject _BK = (GameObject)Instantiate(m_BK_1);
+        GameObject _BK = Instantiate(m_BK_1);
         _BK.transform.position = new Vector3(0.0f, 5.6f);
     }
     
@@ -213,14 +213,14 @@ public class VerticalMultiplicationManager : SectionManager
         m_buttonParent = new GameObject("button");
 
         //布置字
-        m_sizi = (GameObject)Instantiate(m_siziPrefab);
+        m_sizi = Instantiate(m_siziPrefab);
         m_sizi.transform.position = new Vector3(6.0f, 0.45f);
         m_sizi.transform.SetParent(m_parent.transform);
 
 
         for (int i = 0; i < 10; i++)
         {
-            m_buttonNum.Add((GameObject)Instantiate(m_numPrefab));
+            m_buttonNum.Add(Instantiate(m_numPrefab));
             m_buttonNum[i].transform.position = m_buttonPos[m_currentTest][i];
             m_buttonNum[i].transform.SetParent(m_buttonParent.transform);
             // The tile's name is both its digit and its index into m_struct. MouseEnter,
@@ -251,7 +251,7 @@ public class VerticalMultiplicationManager : SectionManager
         }
 
         //布置框框
-        m_kuang = (GameObject)Instantiate(m_KuangPrefab);
+        m_kuang = Instantiate(m_KuangPrefab);
         m_kuang.transform.position = new Vector3(2.5f, -1);
         m_kuang.transform.SetParent(m_parent.transform);
         // text0_* show the digits of m_Num and text1_* the digits of m_Num1. The _0 suffix is
@@ -363,7 +363,7 @@ public class VerticalMultiplicationManager : SectionManager
             {
                 for (int j = 0; j < 4; j++)
                 {
-                    GameObject _SiZi = (GameObject)Instantiate(m_numPrefab.transform.Find("text").gameObject);
+                    GameObject _SiZi = Instantiate(m_numPrefab.transform.Find("text").gameObject);
                     _SiZi.name = "text";
                     GameObject _Kuang = m_kuang.transform.Find(i + "_" + j).gameObject;
                     _SiZi.transform.SetParent(_Kuang.transform);
@@ -391,7 +391,7 @@ public class VerticalMultiplicationManager : SectionManager
                 // digits are entered left to right.
                 for (int j = 3; j >= 0; j--)
                 {
-                    GameObject _SiZi = (GameObject)Instantiate(m_numPrefab.transform.Find("text").gameObject);
+                    GameObject _SiZi = Instantiate(m_numPrefab.transform.Find("text").gameObject);
                     _SiZi.name = "text";
                     GameObject _Kuang = m_kuang.transform.Find(i + "_" + j).gameObject;
                     _SiZi.transform.SetParent(_Kuang.transform);
@@ -559,7 +559,7 @@ public class VerticalMultiplicationManager : SectionManager
     private void MouseDown(GameObject sender)
     {
         m_duringAnimation = true;
-        m_moveText = (GameObject)Instantiate(sender.transform.Find("text").gameObject);
+        m_moveText = Instantiate(sender.transform.Find("text").gameObject);
         m_moveTexts.Add(m_moveText);
         m_moveText.transform.localScale = new Vector3(1, 1, 1);
         m_moveText.transform.position = sender.transform.position;
@@ -763,19 +763,19 @@ public class VerticalMultiplicationManager : SectionManager
                 List<GameObject> _MoveText = new List<GameObject>();
                 for (int i = 1; i >= 0; i--)
                 {
-                    _MoveText.Add((GameObject)Instantiate(m_kuang.transform.Find("text0" + "_" + i).gameObject));
+                    _MoveText.Add(Instantiate(m_kuang.transform.Find("text0" + "_" + i).gameObject));
                     _MoveText[_MoveText.Count - 1].transform.position = m_kuang.transform.Find("text0" + "_" + i).position;
                     _MoveText[_MoveText.Count - 1].transform.SetParent(m_parent.transform);
                     _MoveText[_MoveText.Count - 1].name = "text0" + "_" + i;
                 }
                 for (int i = 1; i >= 0; i--)
                 {
-                    _MoveText.Add((GameObject)Instantiate(m_kuang.transform.Find("text1" + "_" + i).gameObject));
+                    _MoveText.Add(Instantiate(m_kuang.transform.Find("text1" + "_" + i).gameObject));
                     _MoveText[_MoveText.Count - 1].transform.position = m_kuang.transform.Find("text1" + "_" + i).position;
                     _MoveText[_MoveText.Count - 1].transform.SetParent(m_parent.transform);
                     _MoveText[_MoveText.Count - 1].name = "text1" + "_" + i;
                 }
-                _MoveText.Add((GameObject)Instantiate(m_kuang.transform.Find("X").gameObject));
+                _MoveText.Add(Instantiate(m_kuang.transform.Find("X").gameObject));
                 _MoveText[_MoveText.Count - 1].transform.position = m_kuang.transform.Find("X").position;
                 _MoveText[_MoveText.Count - 1].transform.SetParent(m_parent.transform);
                 _MoveText[_MoveText.Count - 1].name = "X";
@@ -787,7 +787,7 @@ public class VerticalMultiplicationManager : SectionManager
 
                 yield return new WaitForSeconds(1.1f);
 
-                GameObject _SiZi = (GameObject)Instantiate(m_kuang.transform.Find("text0").gameObject);
+                GameObject _SiZi = Instantiate(m_kuang.transform.Find("text0").gameObject);
                 _SiZi.SetActive(true);
                 _SiZi.name = "text0";
                 _SiZi.transform.SetParent(m_parent.transform);
@@ -815,7 +815,7 @@ public class VerticalMultiplicationManager : SectionManager
                     yield return new WaitForSeconds(0.1f);
                 }
 
-                GameObject _SiZi1 = (GameObject)Instantiate(_SiZi);
+                GameObject _SiZi1 = Instantiate(_SiZi);
                 _SiZi1.transform.position = new Vector3(_SiZi.transform.position.x, _SiZi.transform.position.y - 0.75f, 0);
                 _SiZi1.transform.SetParent(m_parent.transform);
                 _SiZi1.GetComponent<TextMesh>().text = string.Empty;
@@ -839,7 +839,7 @@ public class VerticalMultiplicationManager : SectionManager
                     yield return new WaitForSeconds(0.1f);
                 }
 
-                GameObject _SiZi2 = (GameObject)Instantiate(_SiZi);
+                GameObject _SiZi2 = Instantiate(_SiZi);
                 _SiZi2.transform.position = new Vector3(_SiZi1.transform.position.x, _SiZi1.transform.position.y - 0.75f, 0);
                 _SiZi2.transform.SetParent(m_parent.transform);
                 _SiZi2.GetComponent<TextMesh>().text = string.Empty;
@@ -859,7 +859,7 @@ public class VerticalMultiplicationManager : SectionManager
                     _TempText[i].name = i.ToString();
                     // A grey copy stays in the written line while the original scales back up and
                     // flies onto the pupil's digit.
-                    GameObject _Temp = (GameObject)Instantiate(_TempText[i]);
+                    GameObject _Temp = Instantiate(_TempText[i]);
                     _Temp.transform.position = _TempText[i].transform.position;
                     _Temp.transform.SetParent(_SiZi2.transform);
                     _Temp.GetComponent<TextMesh>().color = new Color(0.5f, 0.5f, 0.5f, 1);
