@@ -175,7 +175,7 @@ public class WeightComparisonManager : SectionManager {
         m_show.GetComponent<TextMesh>().anchor = TextAnchor.MiddleCenter;
         m_show.GetComponent<SetSortingOrder>().sortingOrder = 3;
         m_show.SetActive(false);
-		m_expression = Instantiate(m_expressionPrefab) as GameObject;
+		m_expression = Instantiate(m_expressionPrefab);
         m_expression.name = "Expression";
         // Every branch writes the same text to Num0 and its child Num. MoveNum later moves that
         // child onto the balance and leaves the outer text in place.
@@ -292,13 +292,13 @@ public class WeightComparisonManager : SectionManager {
         }
         // The order of the choice children is the index passed to MoveNum. Each child's name must
         // be exactly "More", "Less" or "Equal" because MoveNum compares it with the result string.
-        m_choice = Instantiate(m_choicePrefab) as GameObject;
+        m_choice = Instantiate(m_choicePrefab);
         m_choice.name = "Choice";
         for (int i = 0; i < m_choice.transform.childCount; i++)
         {
             m_choiceList.Add(m_choice.transform.GetChild(i).gameObject);
         }
-        m_compare = Instantiate(m_comparePrefab) as GameObject;
+        m_compare = Instantiate(m_comparePrefab);
         m_compare.name = "Compare";
         // The balance starts fully transparent. MoveNum fades it in to alpha 1 after a choice and
         // fades it out again on success.
