@@ -137,11 +137,11 @@ public class WhatIsTheBasicNatureOfTheRadioLIManager : SectionManager
 		// Moves the player sprite to a fixed height for this section and keeps its x.
 		p_player.transform.position = new Vector3(p_player.transform.position.x,-3.6f,0f);
 		// Build the background
-		m_buildBg = (GameObject)Instantiate(m_buildBgPrefab);
+		m_buildBg = Instantiate(m_buildBgPrefab);
 		m_buildBg.name = "BuildBg";
 		m_buildBg.transform.Find("Description").GetComponent<TextMesh>().text = "移动两项 使等式成立";
 
-		m_expression = (GameObject)Instantiate(m_expressionPrefab);
+		m_expression = Instantiate(m_expressionPrefab);
 		m_expression.name = "Expression";
 		m_expression.transform.Find("Choice/LeftUp/Num").GetComponent<TextMesh>().text = m_leftUpNum[m_currentTest].ToString();
 		m_expression.transform.Find("Choice/RightUp/Num").GetComponent<TextMesh>().text = m_rightUpNum[m_currentTest].ToString();
@@ -167,7 +167,7 @@ public class WhatIsTheBasicNatureOfTheRadioLIManager : SectionManager
 		}
 
 		// m_num starts hidden. FirstAnimation shows it after the first drop.
-		m_num = (GameObject)Instantiate(m_numPrefab);
+		m_num = Instantiate(m_numPrefab);
 		m_num.name = "Num";
 		m_num.SetActive(false);
 
@@ -229,7 +229,7 @@ public class WhatIsTheBasicNatureOfTheRadioLIManager : SectionManager
 				m_duringAnimation = true;
 				StartCoroutine(Sleep());
 
-				m_tempObject = (GameObject)Instantiate(m_expressionPrefab.transform.Find("Choice").GetChild(i).gameObject);
+				m_tempObject = Instantiate(m_expressionPrefab.transform.Find("Choice").GetChild(i).gameObject);
 				m_tempObject.transform.Find("Num").GetComponent<TextMesh>().text = m_expression.transform.Find("Choice").GetChild(i).Find("Num").GetComponent<TextMesh>().text;
 				// The tile left behind shows "1". If the first move is undone, the saved text is
 				// written back.
@@ -435,11 +435,11 @@ public class WhatIsTheBasicNatureOfTheRadioLIManager : SectionManager
 			// Its value is computed from the stored arrays instead.
 			if(m_expression.transform.Find("Choice").GetChild(m_para).name == "LeftDown")
 			{
-				m_temp = (float)m_leftUpNum0[m_currentTest] * 1f/(float)m_leftDownNum[m_currentTest];
+				m_temp = (float)m_leftUpNum0[m_currentTest] * 1f/m_leftDownNum[m_currentTest];
 			}
 			else if(m_expression.transform.Find("Choice").GetChild(m_para).name == "RightDown")
 			{
-				m_temp = (float)m_rightUpNum0[m_currentTest] * 1f/(float)m_rightDownNum[m_currentTest];
+				m_temp = (float)m_rightUpNum0[m_currentTest] * 1f/m_rightDownNum[m_currentTest];
 			}
 			else
 			{
@@ -451,11 +451,11 @@ public class WhatIsTheBasicNatureOfTheRadioLIManager : SectionManager
 
 			if(m_expression.transform.Find("Choice").GetChild(m_choiceNum).name == "LeftDown")
 			{
-				m_temp0 = (float)m_leftUpNum0[m_currentTest] * 1f/(float)m_leftDownNum[m_currentTest];
+				m_temp0 = (float)m_leftUpNum0[m_currentTest] * 1f/m_leftDownNum[m_currentTest];
 			}
 			else if(m_expression.transform.Find("Choice").GetChild(m_choiceNum).name == "RightDown")
 			{
-				m_temp0 = (float)m_rightUpNum0[m_currentTest] * 1f/(float)m_rightDownNum[m_currentTest];
+				m_temp0 = (float)m_rightUpNum0[m_currentTest] * 1f/m_rightDownNum[m_currentTest];
 			}
 			else
 			{
