@@ -132,9 +132,9 @@ public class WhatIsTheBasicNatureOfTheRadioManager : SectionManager {
 		GameObject.Find("Background").transform.GetComponent<SpriteRenderer>().sprite = m_BGPrefab;
 		p_player.transform.position = new Vector3(p_player.transform.position.x, -3.6f, 0f);
 		
-		m_buildBg = Instantiate(m_buildBgPrefab) as GameObject;
+		m_buildBg = Instantiate(m_buildBgPrefab);
 		m_buildBg.name = "BuildBg";
-		m_expression = Instantiate(m_expressionPrefab) as GameObject;
+		m_expression = Instantiate(m_expressionPrefab);
 		m_expression.name = "Expression";
 		// The cell order under "Choice" matters. Children 0 to 3 are read later as left-up,
 		// left-down, right-up and right-down.
@@ -156,7 +156,7 @@ public class WhatIsTheBasicNatureOfTheRadioManager : SectionManager {
 				m_expression.transform.Find("Choice").GetChild(i).Find("Enter").GetComponent<SpriteRenderer>().sprite = m_bigPrefab.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite;
 			}
 		}
-		m_num = Instantiate(m_numPrefab) as GameObject;
+		m_num = Instantiate(m_numPrefab);
 		m_num.name = "Num";
 		m_num.SetActive(false);
 	}
@@ -199,7 +199,7 @@ public class WhatIsTheBasicNatureOfTheRadioManager : SectionManager {
 				StartCoroutine(Sleep());
 				// The press spawns a floating copy that carries the cell's text. The cell itself
 				// shows "1", so dropping the copy back restores the original text.
-				m_tempObject = Instantiate(m_expressionPrefab.transform.Find("Choice").GetChild(i).gameObject) as GameObject;
+				m_tempObject = Instantiate(m_expressionPrefab.transform.Find("Choice").GetChild(i).gameObject);
 				m_tempObject.transform.Find("Num").GetComponent<TextMesh>().text = m_expression.transform.Find("Choice").GetChild(i).Find("Num").GetComponent<TextMesh>().text;
 				m_expression.transform.Find("Choice").GetChild(i).Find("Num").GetComponent<TextMesh>().text = "1";
 				if (m_currentLevel == 2)
