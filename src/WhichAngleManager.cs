@@ -243,7 +243,7 @@ public class WhichAngleManager : SectionManager {
 		{
 			// Level 2 always starts with a type button, not with dragging.
 			m_clickNum = 0;
-			m_lv3BK = Instantiate(m_lv3Prefab)as GameObject;
+			m_lv3BK = Instantiate(m_lv3Prefab);
 			m_lv3BK.transform.SetParent(m_parent.transform);
 			m_lv3BK.transform.position = new Vector3(2.1f,2.8f);
 
@@ -255,7 +255,7 @@ public class WhichAngleManager : SectionManager {
 			{
 				// Children named by the angle value are cloned into slots "5", "6" and "7". Their
 				// names stay the value so int.Parse works later.
-				iText = Instantiate(m_lv3BK.transform.Find(m_Num[m_currentTest][i].ToString()).gameObject) as GameObject;
+				iText = Instantiate(m_lv3BK.transform.Find(m_Num[m_currentTest][i].ToString()).gameObject);
 				iText.transform.position = m_lv3BK.transform.Find((i+5).ToString()).position;
 				iText.transform.SetParent(m_lv3BK.transform.Find((i+5).ToString()));
 				iText.SetActive(true);
@@ -281,7 +281,7 @@ public class WhichAngleManager : SectionManager {
 
 	void SceneLV1(){
 		//text
-		m_text = Instantiate(m_TextPrefabL1) as GameObject;
+		m_text = Instantiate(m_TextPrefabL1);
 		m_text.transform.SetParent (m_parent.transform);
 		m_text.transform.position = new Vector3(-1f,4.5f,0f);
 		if(m_currentLevel ==0)
@@ -296,7 +296,7 @@ public class WhichAngleManager : SectionManager {
 		else
 		{
 			//ruler
-			m_ruler = Instantiate(m_rulerPrefab)as GameObject;
+			m_ruler = Instantiate(m_rulerPrefab);
 			m_ruler.transform.SetParent(m_parent.transform);
 			m_ruler.transform.position = new Vector3(2.1f,0f,0f);
 			// Level 1 shows the asked type on the ruler. The right ruler part is enabled by the
@@ -327,7 +327,7 @@ public class WhichAngleManager : SectionManager {
 		for(int i=0;i<4;i++)
 		{
 			//button
-			m_button.Add(Instantiate(m_rectPrefabL1.transform.Find(m_Num[m_currentTest][i].ToString()).gameObject)as GameObject);
+			m_button.Add(Instantiate(m_rectPrefabL1.transform.Find(m_Num[m_currentTest][i].ToString()).gameObject));
 			float w = m_button[i].GetComponent<Renderer>().bounds.size.x;
 			if(i == 0)
 			{
@@ -525,7 +525,7 @@ public class WhichAngleManager : SectionManager {
 			}
 		}
 		m_button.Clear();
-		m_moveText = Instantiate(m_text.transform.Find("text").gameObject) as GameObject;
+		m_moveText = Instantiate(m_text.transform.Find("text").gameObject);
 		// The label text decides which reference shape (9 or 18) flies to the chosen button.
 		if(m_moveText.GetComponent<TextMesh>().text == 	"直角?" )
 		{
@@ -546,12 +546,12 @@ public class WhichAngleManager : SectionManager {
 		//create moveRect
 		if(m_moveText.GetComponent<TextMesh>().text == "直角")
 		{
-			m_moveRect = Instantiate(m_rectPrefabL1.transform.Find("9").gameObject) as GameObject;
+			m_moveRect = Instantiate(m_rectPrefabL1.transform.Find("9").gameObject);
 			m_moveRect.name = "9";
 		}
 		else
 		{
-			m_moveRect = Instantiate(m_rectPrefabL1.transform.Find("18").gameObject) as GameObject;
+			m_moveRect = Instantiate(m_rectPrefabL1.transform.Find("18").gameObject);
 			m_moveRect.name = "18";
 		}
 		m_moveRect.transform.SetParent(m_parent.transform);
@@ -753,7 +753,7 @@ public class WhichAngleManager : SectionManager {
 		if(!m_hand)
 		{
 			//L3 move hand
-			m_hand = Instantiate(m_handPrefab)as GameObject;
+			m_hand = Instantiate(m_handPrefab);
 			m_hand.transform.SetParent(m_parent.transform);
 		}
 		
