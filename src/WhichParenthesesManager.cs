@@ -554,14 +554,14 @@ public class WhichParenthesesManager : SectionManager
                 {
                     for (int k = 0; k < m_Num[m_currentTest][0]; k++)
                     {
-                        m_indexQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                        m_indexQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                         m_indexQiu[m_indexQiu.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
                         m_indexQiu[m_indexQiu.Count - 1].transform.position = new Vector3(1.5f + k * 0.6f, 2.5f - j * 0.6f);
                         m_indexQiu[m_indexQiu.Count - 1].transform.SetParent(m_parentQiu.transform);
                     }
                     for (int k = 0; k < m_Num[m_currentTest][1]; k++)
                     {
-                        m_indexQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                        m_indexQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                         m_indexQiu1[m_indexQiu1.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
                         m_indexQiu1[m_indexQiu1.Count - 1].transform.position = new Vector3(1.5f + (k + m_Num[m_currentTest][0]) * 0.6f, 2.5f - j * 0.6f);
                         m_indexQiu1[m_indexQiu1.Count - 1].transform.SetParent(m_parentQiu.transform);
@@ -580,14 +580,14 @@ public class WhichParenthesesManager : SectionManager
                         {
                             for (int k = 0; k < m_Num[m_currentTest][1]; k++)
                             {
-                                m_indexQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                                m_indexQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                                 m_indexQiu[m_indexQiu.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
                                 m_indexQiu[m_indexQiu.Count - 1].transform.position = new Vector3(1.5f + k * 0.6f, 2.5f - (i * m_Num[m_currentTest][3] + j) * 0.6f);
                                 m_indexQiu[m_indexQiu.Count - 1].transform.SetParent(m_parentQiu.transform);
                             }
                             for (int k = 0; k < m_Num[m_currentTest][2]; k++)
                             {
-                                m_indexQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                                m_indexQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                                 m_indexQiu1[m_indexQiu1.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
                                 m_indexQiu1[m_indexQiu1.Count - 1].transform.position = new Vector3(1.5f + (k + m_Num[m_currentTest][1]) * 0.6f, 2.5f - (i * m_Num[m_currentTest][3] + j) * 0.6f);
                                 m_indexQiu1[m_indexQiu1.Count - 1].transform.SetParent(m_parentQiu.transform);
@@ -601,14 +601,14 @@ public class WhichParenthesesManager : SectionManager
                     {
                         for (int j = 0; j < m_Num[m_currentTest][1]; j++)
                         {
-                            m_indexQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                            m_indexQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                             m_indexQiu[m_indexQiu.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
                             m_indexQiu[m_indexQiu.Count - 1].transform.position = new Vector3(1.5f + j * 0.6f, 2.5f - i * 0.6f);
                             m_indexQiu[m_indexQiu.Count - 1].transform.SetParent(m_parentQiu.transform);
                         }
                         for (int k = 0; k < m_Num[m_currentTest][2]; k++)
                         {
-                            m_indexQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                            m_indexQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                             m_indexQiu1[m_indexQiu1.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
                             m_indexQiu1[m_indexQiu1.Count - 1].transform.position = new Vector3(1.5f + (k + m_Num[m_currentTest][1]) * 0.6f, 2.5f - i * 0.6f);
                             m_indexQiu1[m_indexQiu1.Count - 1].transform.SetParent(m_parentQiu.transform);
@@ -624,14 +624,14 @@ public class WhichParenthesesManager : SectionManager
                 {
                     for (int j = 0; j < m_Num[m_currentTest][2] * m_Num[m_currentTest][1]; j++)
                     {
-                        m_indexQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                        m_indexQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                         m_indexQiu[m_indexQiu.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
                         m_indexQiu[m_indexQiu.Count - 1].transform.position = new Vector3(1.5f + (j % m_Num[m_currentTest][1]) * 0.6f, 2.5f - (i * m_Num[m_currentTest][2] + j / m_Num[m_currentTest][1]) * 0.6f);
                         m_indexQiu[m_indexQiu.Count - 1].transform.SetParent(m_parentQiu.transform);
                     }
                     for (int j = 0; j < m_Num[m_currentTest][3]; j++)
                     {
-                        m_indexQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                        m_indexQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                         m_indexQiu1[m_indexQiu1.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
                         m_indexQiu1[m_indexQiu1.Count - 1].transform.position = new Vector3(1.5f + (j + m_Num[m_currentTest][1]) * 0.6f, 2.5f - i * m_Num[m_currentTest][2] * 0.6f);
                         m_indexQiu1[m_indexQiu1.Count - 1].transform.SetParent(m_parentQiu.transform);
@@ -701,14 +701,14 @@ public class WhichParenthesesManager : SectionManager
             case 0:
                 for (int i = 0; i < m_Num[m_currentTest][0] * m_Num[m_currentTest][1]; i++)
                 {
-                    m_indexQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                    m_indexQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                     m_indexQiu[m_indexQiu.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
                     m_indexQiu[m_indexQiu.Count - 1].transform.position = new Vector3(1.5f + (i % m_Num[m_currentTest][0]) * 0.6f, 2.5f - (i / m_Num[m_currentTest][0]) * 0.6f);
                     m_indexQiu[m_indexQiu.Count - 1].transform.SetParent(m_parentQiu.transform);
                 }
                 for (int i = 0; i < m_Num[m_currentTest][2]; i++)
                 {
-                    m_indexQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                    m_indexQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                     m_indexQiu1[m_indexQiu1.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
                     m_indexQiu1[m_indexQiu1.Count - 1].transform.position = new Vector3(1.5f + (i + m_Num[m_currentTest][0]) * 0.6f, 2.5f);
                     m_indexQiu1[m_indexQiu1.Count - 1].transform.SetParent(m_parentQiu.transform);
@@ -725,7 +725,7 @@ public class WhichParenthesesManager : SectionManager
                     {
                         for (int j = 0; j < m_Num[m_currentTest][1] * m_Num[m_currentTest][2]; j++)
                         {
-                            m_indexQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                            m_indexQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                             m_indexQiu[m_indexQiu.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
                             m_indexQiu[m_indexQiu.Count - 1].transform.position = new Vector3(1.5f + (j % m_Num[m_currentTest][1]) * 0.6f, 2.5f - (i * m_Num[m_currentTest][2] + j / m_Num[m_currentTest][1]) * 0.6f);
                             m_indexQiu[m_indexQiu.Count - 1].transform.SetParent(m_parentQiu.transform);
@@ -733,7 +733,7 @@ public class WhichParenthesesManager : SectionManager
                     }
                     for (int i = 0; i < m_Num[m_currentTest][3]; i++)
                     {
-                        m_indexQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                        m_indexQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                         m_indexQiu1[m_indexQiu1.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
                         m_indexQiu1[m_indexQiu1.Count - 1].transform.position = new Vector3(1.5f + (i + m_Num[m_currentTest][1]) * 0.6f, 2.5f);
                         m_indexQiu1[m_indexQiu1.Count - 1].transform.SetParent(m_parentQiu.transform);
@@ -743,14 +743,14 @@ public class WhichParenthesesManager : SectionManager
                 {
                     for (int i = 0; i < m_Num[m_currentTest][0]; i++)
                     {
-                        m_indexQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                        m_indexQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                         m_indexQiu1[m_indexQiu1.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
                         m_indexQiu1[m_indexQiu1.Count - 1].transform.position = new Vector3(1.5f + i * 0.6f, 2.5f);
                         m_indexQiu1[m_indexQiu1.Count - 1].transform.SetParent(m_parentQiu.transform);
                     }
                     for (int i = 0; i < m_Num[m_currentTest][1] * m_Num[m_currentTest][2]; i++)
                     {
-                        m_indexQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                        m_indexQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                         m_indexQiu[m_indexQiu.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
                         m_indexQiu[m_indexQiu.Count - 1].transform.position = new Vector3(1.5f + (i % m_Num[m_currentTest][1] + m_Num[m_currentTest][0]) * 0.6f, 2.5f - (i / m_Num[m_currentTest][1]) * 0.6f);
                         m_indexQiu[m_indexQiu.Count - 1].transform.SetParent(m_parentQiu.transform);
@@ -765,14 +765,14 @@ public class WhichParenthesesManager : SectionManager
                 {
                     for (int j = 0; j < m_Num[m_currentTest][1]; j++)
                     {
-                        m_indexQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                        m_indexQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                         m_indexQiu1[m_indexQiu1.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
                         m_indexQiu1[m_indexQiu1.Count - 1].transform.position = new Vector3(1.5f + j * 0.6f, 2.5f - (i * m_Num[m_currentTest][3]) * 0.6f);
                         m_indexQiu1[m_indexQiu1.Count - 1].transform.SetParent(m_parentQiu.transform);
                     }
                     for (int j = 0; j < m_Num[m_currentTest][2] * m_Num[m_currentTest][3]; j++)
                     {
-                        m_indexQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                        m_indexQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                         m_indexQiu[m_indexQiu.Count - 1].GetComponent<SpriteRenderer>().enabled = false;
                         m_indexQiu[m_indexQiu.Count - 1].transform.position = new Vector3(1.5f + (j % m_Num[m_currentTest][2] + m_Num[m_currentTest][1]) * 0.6f, 2.5f - (i * m_Num[m_currentTest][3] + j / m_Num[m_currentTest][2]) * 0.6f);
                         m_indexQiu[m_indexQiu.Count - 1].transform.SetParent(m_parentQiu.transform);
@@ -893,7 +893,7 @@ public class WhichParenthesesManager : SectionManager
         List<GameObject> Temp = new List<GameObject>();
         for (int i = 0; i < m_Num[m_currentTest][0]; i++)
         {
-            m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+            m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
             m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
             m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + i * (0.6f * ScaleSize), 3f);
             m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -901,7 +901,7 @@ public class WhichParenthesesManager : SectionManager
 
         for (int i = 0; i < m_Num[m_currentTest][1]; i++)
         {
-            m_inputQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+            m_inputQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
             m_inputQiu1[m_inputQiu1.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
             m_inputQiu1[m_inputQiu1.Count - 1].transform.position = new Vector3(-6f + (i + m_Num[m_currentTest][0]) * (0.6f * ScaleSize), 3f);
             m_inputQiu1[m_inputQiu1.Count - 1].transform.SetParent(m_parent.transform);
@@ -913,7 +913,7 @@ public class WhichParenthesesManager : SectionManager
         m_inputRect.transform.Find("n_0").GetComponent<TextMesh>().color = Color.gray;
         m_inputRect.transform.Find("n_1").GetComponent<TextMesh>().color = Color.gray;
         m_inputRect.transform.Find("s_0").GetComponent<TextMesh>().color = Color.gray;
-        GameObject MoveText = (GameObject)UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_2").gameObject);
+        GameObject MoveText = UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_2").gameObject);
         MoveText.transform.position = m_inputRect.transform.Find("n_2").transform.position;
         MoveText.GetComponent<TextMesh>().text = "×" + MoveText.GetComponent<TextMesh>().text;
         m_inputRect.transform.Find("n_2").GetComponent<TextMesh>().color = Color.gray;
@@ -929,7 +929,7 @@ public class WhichParenthesesManager : SectionManager
         {
             for (int i = 0; i < m_Num[m_currentTest][0]; i++)
             {
-                m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                 m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + i * (0.6f * ScaleSize), 3f - j * (0.6f * ScaleSize));
                 m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -940,7 +940,7 @@ public class WhichParenthesesManager : SectionManager
             }
             for (int i = 0; i < m_Num[m_currentTest][1]; i++)
             {
-                m_inputQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                m_inputQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.position = new Vector3(-6f + (i + m_Num[m_currentTest][0]) * (0.6f * ScaleSize), 3f - j * (0.6f * ScaleSize));
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.SetParent(m_parent.transform);
@@ -966,14 +966,14 @@ public class WhichParenthesesManager : SectionManager
         {
             for (int i = 0; i < m_Num[m_currentTest][1]; i++)
             {
-                m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                 m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + i * (0.6f * ScaleSize), 3f);
                 m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
             }
             for (int i = 0; i < m_Num[m_currentTest][2]; i++)
             {
-                m_inputQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                m_inputQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.position = new Vector3(-6f + (i + m_Num[m_currentTest][1]) * (0.6f * ScaleSize), 3f);
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.SetParent(m_parent.transform);
@@ -985,7 +985,7 @@ public class WhichParenthesesManager : SectionManager
             m_inputRect.transform.Find("n_1").GetComponent<TextMesh>().color = Color.gray;
             m_inputRect.transform.Find("n_2").GetComponent<TextMesh>().color = Color.gray;
             m_inputRect.transform.Find("s_1").GetComponent<TextMesh>().color = Color.gray;
-            GameObject MoveText = (GameObject)UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_0").gameObject);
+            GameObject MoveText = UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_0").gameObject);
             MoveText.transform.position = m_inputRect.transform.Find("n_0").transform.position;
             MoveText.GetComponent<TextMesh>().text = "×" + MoveText.GetComponent<TextMesh>().text;
             m_inputRect.transform.Find("n_0").GetComponent<TextMesh>().color = Color.gray;
@@ -998,14 +998,14 @@ public class WhichParenthesesManager : SectionManager
             {
                 for (int i = 0; i < m_Num[m_currentTest][2]; i++)
                 {
-                    m_inputQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                    m_inputQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                     m_inputQiu1[m_inputQiu1.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                     m_inputQiu1[m_inputQiu1.Count - 1].transform.position = new Vector3(-6f + (i + m_Num[m_currentTest][1]) * (0.6f * ScaleSize), 3f - j * (0.6f * ScaleSize));
                     m_inputQiu1[m_inputQiu1.Count - 1].transform.SetParent(m_parent.transform);
                 }
                 for (int i = 0; i < m_Num[m_currentTest][1]; i++)
                 {
-                    m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                    m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                     m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                     m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + (i % m_Num[m_currentTest][1]) * (0.6f * ScaleSize), 3f - j * (0.6f * ScaleSize));
                     m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -1019,7 +1019,7 @@ public class WhichParenthesesManager : SectionManager
             yield return new WaitForSeconds(1f);
             DestroyLine();
             UnityEngine.Object.Destroy(MoveText);
-            MoveText = (GameObject)UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_3").gameObject);
+            MoveText = UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_3").gameObject);
             MoveText.transform.position = m_inputRect.transform.Find("n_3").transform.position;
             MoveText.GetComponent<TextMesh>().text = "×" + MoveText.GetComponent<TextMesh>().text;
             m_inputRect.transform.Find("n_3").GetComponent<TextMesh>().color = Color.gray;
@@ -1037,14 +1037,14 @@ public class WhichParenthesesManager : SectionManager
                 {
                     for (int i = 0; i < m_Num[m_currentTest][2]; i++)
                     {
-                        m_inputQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                        m_inputQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                         m_inputQiu1[m_inputQiu1.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                         m_inputQiu1[m_inputQiu1.Count - 1].transform.position = new Vector3(-6f + (i + m_Num[m_currentTest][1]) * (0.6f * ScaleSize), 3f - (k * m_Num[m_currentTest][0] + j) * (0.6f * ScaleSize));
                         m_inputQiu1[m_inputQiu1.Count - 1].transform.SetParent(m_parent.transform);
                     }
                     for (int i = 0; i < m_Num[m_currentTest][1]; i++)
                     {
-                        m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                        m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                         m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                         m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + (i % m_Num[m_currentTest][1]) * (0.6f * ScaleSize), 3f - (k * m_Num[m_currentTest][0] + j) * (0.6f * ScaleSize));
                         m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -1064,14 +1064,14 @@ public class WhichParenthesesManager : SectionManager
         {
             for (int i = 0; i < m_Num[m_currentTest][1]; i++)
             {
-                m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                 m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + i * (0.6f * ScaleSize), 3f);
                 m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
             }
             for (int i = 0; i < m_Num[m_currentTest][2]; i++)
             {
-                m_inputQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                m_inputQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.position = new Vector3(-6f + (i + m_Num[m_currentTest][1]) * (0.6f * ScaleSize), 3f);
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.SetParent(m_parent.transform);
@@ -1083,7 +1083,7 @@ public class WhichParenthesesManager : SectionManager
             m_inputRect.transform.Find("n_1").GetComponent<TextMesh>().color = Color.gray;
             m_inputRect.transform.Find("n_2").GetComponent<TextMesh>().color = Color.gray;
             m_inputRect.transform.Find("s_1").GetComponent<TextMesh>().color = Color.gray;
-            GameObject MoveText = (GameObject)UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_0").gameObject);
+            GameObject MoveText = UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_0").gameObject);
             MoveText.transform.position = m_inputRect.transform.Find("n_0").transform.position;
             MoveText.GetComponent<TextMesh>().text = "×" + MoveText.GetComponent<TextMesh>().text;
             m_inputRect.transform.Find("n_0").GetComponent<TextMesh>().color = Color.gray;
@@ -1095,7 +1095,7 @@ public class WhichParenthesesManager : SectionManager
             {
                 for (int i = 0; i < m_Num[m_currentTest][1]; i++)
                 {
-                    m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                    m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                     m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                     m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + i * (0.6f * ScaleSize), 3f - j * (0.6f * ScaleSize));
                     m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -1106,7 +1106,7 @@ public class WhichParenthesesManager : SectionManager
                 }
                 for (int i = 0; i < m_Num[m_currentTest][2]; i++)
                 {
-                    m_inputQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                    m_inputQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                     m_inputQiu1[m_inputQiu1.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                     m_inputQiu1[m_inputQiu1.Count - 1].transform.position = new Vector3(-6f + (i + m_Num[m_currentTest][1]) * (0.6f * ScaleSize), 3f - j * (0.6f * ScaleSize));
                     m_inputQiu1[m_inputQiu1.Count - 1].transform.SetParent(m_parent.transform);
@@ -1131,7 +1131,7 @@ public class WhichParenthesesManager : SectionManager
         List<GameObject> Temp = new List<GameObject>();
         for (int i = 0; i < m_Num[m_currentTest][1]; i++)
         {
-            m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+            m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
             m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
             m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + i * (0.6f * ScaleSize), 3f);
             m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -1140,7 +1140,7 @@ public class WhichParenthesesManager : SectionManager
         yield return new WaitForSeconds(1f);
         DestroyLine();
         m_inputRect.transform.Find("n_1").GetComponent<TextMesh>().color = Color.gray;
-        GameObject MoveText = (GameObject)UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_2").gameObject);
+        GameObject MoveText = UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_2").gameObject);
         MoveText.transform.position = m_inputRect.transform.Find("n_2").transform.position;
         MoveText.GetComponent<TextMesh>().text = "×" + MoveText.GetComponent<TextMesh>().text;
         m_inputRect.transform.Find("n_2").GetComponent<TextMesh>().color = Color.gray;
@@ -1152,7 +1152,7 @@ public class WhichParenthesesManager : SectionManager
         {
             for (int i = 0; i < m_Num[m_currentTest][1]; i++)
             {
-                m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                 m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + i * (0.6f * ScaleSize), 3f - j * (0.6f * ScaleSize));
                 m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -1168,7 +1168,7 @@ public class WhichParenthesesManager : SectionManager
         UnityEngine.Object.Destroy(MoveText);
         for (int j = 0; j < m_Num[m_currentTest][3]; j++)
         {
-            m_inputQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+            m_inputQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
             m_inputQiu1[m_inputQiu1.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
             m_inputQiu1[m_inputQiu1.Count - 1].transform.position = new Vector3(-6f + (j + m_Num[m_currentTest][1]) * (0.6f * ScaleSize), 3f);
             m_inputQiu1[m_inputQiu1.Count - 1].transform.SetParent(m_parent.transform);
@@ -1178,7 +1178,7 @@ public class WhichParenthesesManager : SectionManager
         DestroyLine();
         m_inputRect.transform.Find("n_3").GetComponent<TextMesh>().color = Color.gray;
         m_inputRect.transform.Find("s_2").GetComponent<TextMesh>().color = Color.gray;
-        MoveText = (GameObject)UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_0").gameObject);
+        MoveText = UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_0").gameObject);
         MoveText.transform.position = m_inputRect.transform.Find("n_0").transform.position;
         MoveText.GetComponent<TextMesh>().text = "×" + MoveText.GetComponent<TextMesh>().text;
         m_inputRect.transform.Find("n_0").GetComponent<TextMesh>().color = Color.gray;
@@ -1192,14 +1192,14 @@ public class WhichParenthesesManager : SectionManager
         {
             for (int i = 0; i < m_Num[m_currentTest][3]; i++)
             {
-                m_inputQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                m_inputQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.position = new Vector3(-6f + (i + m_Num[m_currentTest][1]) * (0.6f * ScaleSize), 3f - j * m_Num[m_currentTest][2] * (0.6f * ScaleSize));
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.SetParent(m_parent.transform);
             }
             for (int i = 0; i < m_Num[m_currentTest][1] * m_Num[m_currentTest][2]; i++)
             {
-                m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                 m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + (i % m_Num[m_currentTest][1]) * (0.6f * ScaleSize), 3f - (j * m_Num[m_currentTest][2] + i / m_Num[m_currentTest][1]) * (0.6f * ScaleSize));
                 m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -1226,7 +1226,7 @@ public class WhichParenthesesManager : SectionManager
         List<GameObject> Temp = new List<GameObject>();
         for (int i = 0; i < m_Num[m_currentTest][0]; i++)
         {
-            m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+            m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
             m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
             m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + (i % m_Num[m_currentTest][0]) * (0.6f * ScaleSize), 3f);
             m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -1235,7 +1235,7 @@ public class WhichParenthesesManager : SectionManager
         yield return new WaitForSeconds(1f);
         DestroyLine();
         m_inputRect.transform.Find("n_0").GetComponent<TextMesh>().color = Color.gray;
-        GameObject MoveText = (GameObject)UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_1").gameObject);
+        GameObject MoveText = UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_1").gameObject);
         MoveText.transform.position = m_inputRect.transform.Find("n_1").transform.position;
         MoveText.GetComponent<TextMesh>().text = "×" + MoveText.GetComponent<TextMesh>().text;
         m_inputRect.transform.Find("n_1").GetComponent<TextMesh>().color = Color.gray;
@@ -1247,7 +1247,7 @@ public class WhichParenthesesManager : SectionManager
         {
             for (int i = 0; i < m_Num[m_currentTest][0]; i++)
             {
-                m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                 m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + i * (0.6f * ScaleSize), 3f - j * (0.6f * ScaleSize));
                 m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -1263,7 +1263,7 @@ public class WhichParenthesesManager : SectionManager
         UnityEngine.Object.Destroy(MoveText);
         for (int j = 0; j < m_Num[m_currentTest][2]; j++)
         {
-            m_inputQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+            m_inputQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
             m_inputQiu1[m_inputQiu1.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
             m_inputQiu1[m_inputQiu1.Count - 1].transform.position = new Vector3(-6f + (j + m_Num[m_currentTest][0]) * (0.6f * ScaleSize), 3f);
             m_inputQiu1[m_inputQiu1.Count - 1].transform.SetParent(m_parent.transform);
@@ -1289,7 +1289,7 @@ public class WhichParenthesesManager : SectionManager
         {
             for (int i = 0; i < m_Num[m_currentTest][1]; i++)
             {
-                m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                 m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + (i % m_Num[m_currentTest][1]) * (0.6f * ScaleSize), 3f);
                 m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -1298,7 +1298,7 @@ public class WhichParenthesesManager : SectionManager
             yield return new WaitForSeconds(1f);
             DestroyLine();
             m_inputRect.transform.Find("n_1").GetComponent<TextMesh>().color = Color.gray;
-            GameObject MoveText = (GameObject)UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_2").gameObject);
+            GameObject MoveText = UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_2").gameObject);
             MoveText.transform.position = m_inputRect.transform.Find("n_2").transform.position;
             MoveText.GetComponent<TextMesh>().text = "×" + MoveText.GetComponent<TextMesh>().text;
             m_inputRect.transform.Find("n_2").GetComponent<TextMesh>().color = Color.gray;
@@ -1310,7 +1310,7 @@ public class WhichParenthesesManager : SectionManager
             {
                 for (int i = 0; i < m_Num[m_currentTest][1]; i++)
                 {
-                    m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                    m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                     m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                     m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + i * (0.6f * ScaleSize), 3f - j * (0.6f * ScaleSize));
                     m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -1324,7 +1324,7 @@ public class WhichParenthesesManager : SectionManager
             yield return new WaitForSeconds(1f);
             DestroyLine();
             UnityEngine.Object.Destroy(MoveText);
-            MoveText = (GameObject)UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_0").gameObject);
+            MoveText = UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_0").gameObject);
             MoveText.transform.position = m_inputRect.transform.Find("n_0").transform.position;
             MoveText.GetComponent<TextMesh>().text = "×" + MoveText.GetComponent<TextMesh>().text;
             m_inputRect.transform.Find("n_0").GetComponent<TextMesh>().color = Color.gray;
@@ -1337,7 +1337,7 @@ public class WhichParenthesesManager : SectionManager
             {
                 for (int i = 0; i < m_Num[m_currentTest][1] * m_Num[m_currentTest][2]; i++)
                 {
-                    m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                    m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                     m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                     m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + (i % m_Num[m_currentTest][1]) * (0.6f * ScaleSize), 3f - (j * m_Num[m_currentTest][2] + i / m_Num[m_currentTest][1]) * (0.6f * ScaleSize));
                     m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -1353,7 +1353,7 @@ public class WhichParenthesesManager : SectionManager
             UnityEngine.Object.Destroy(MoveText);
             for (int i = 0; i < m_Num[m_currentTest][3]; i++)
             {
-                m_inputQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                m_inputQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.position = new Vector3(-6f + (i + m_Num[m_currentTest][1]) * (0.6f * ScaleSize), 3f);
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.SetParent(m_parent.transform);
@@ -1368,7 +1368,7 @@ public class WhichParenthesesManager : SectionManager
         {
             for (int i = 0; i < m_Num[m_currentTest][1]; i++)
             {
-                m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                 m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + m_Num[m_currentTest][0] * (0.6f * ScaleSize) + i * (0.6f * ScaleSize), 3f);
                 m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -1377,7 +1377,7 @@ public class WhichParenthesesManager : SectionManager
             yield return new WaitForSeconds(1f);
             DestroyLine();
             m_inputRect.transform.Find("n_1").GetComponent<TextMesh>().color = Color.gray;
-            GameObject MoveText = (GameObject)UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_2").gameObject);
+            GameObject MoveText = UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_2").gameObject);
             MoveText.transform.position = m_inputRect.transform.Find("n_2").transform.position;
             MoveText.GetComponent<TextMesh>().text = "×" + MoveText.GetComponent<TextMesh>().text;
             m_inputRect.transform.Find("n_2").GetComponent<TextMesh>().color = Color.gray;
@@ -1389,7 +1389,7 @@ public class WhichParenthesesManager : SectionManager
             {
                 for (int i = 0; i < m_Num[m_currentTest][1]; i++)
                 {
-                    m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                    m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                     m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                     m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + m_Num[m_currentTest][0] * (0.6f * ScaleSize) + i * (0.6f * ScaleSize), 3f - j * (0.6f * ScaleSize));
                     m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -1405,7 +1405,7 @@ public class WhichParenthesesManager : SectionManager
             UnityEngine.Object.Destroy(MoveText);
             for (int j = 0; j < m_Num[m_currentTest][0]; j++)
             {
-                m_inputQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                m_inputQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.position = new Vector3(-6f + j * (0.6f * ScaleSize), 3f);
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.SetParent(m_parent.transform);
@@ -1429,7 +1429,7 @@ public class WhichParenthesesManager : SectionManager
         List<GameObject> Temp = new List<GameObject>();
         for (int i = 0; i < m_Num[m_currentTest][2]; i++)
         {
-            m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+            m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
             m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
             m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + (i % m_Num[m_currentTest][2] + m_Num[m_currentTest][1]) * (0.6f * ScaleSize), 3f);
             m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -1438,7 +1438,7 @@ public class WhichParenthesesManager : SectionManager
         yield return new WaitForSeconds(1f);
         DestroyLine();
         m_inputRect.transform.Find("n_2").GetComponent<TextMesh>().color = Color.gray;
-        GameObject MoveText = (GameObject)UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_3").gameObject);
+        GameObject MoveText = UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_3").gameObject);
         MoveText.transform.position = m_inputRect.transform.Find("n_3").transform.position;
         MoveText.GetComponent<TextMesh>().text = "×" + MoveText.GetComponent<TextMesh>().text;
         m_inputRect.transform.Find("n_3").GetComponent<TextMesh>().color = Color.gray;
@@ -1450,7 +1450,7 @@ public class WhichParenthesesManager : SectionManager
         {
             for (int i = 0; i < m_Num[m_currentTest][2]; i++)
             {
-                m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                 m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + (i + m_Num[m_currentTest][1]) * (0.6f * ScaleSize), 3f - j * (0.6f * ScaleSize));
                 m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
@@ -1466,7 +1466,7 @@ public class WhichParenthesesManager : SectionManager
         UnityEngine.Object.Destroy(MoveText);
         for (int j = 0; j < m_Num[m_currentTest][1]; j++)
         {
-            m_inputQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+            m_inputQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
             m_inputQiu1[m_inputQiu1.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
             m_inputQiu1[m_inputQiu1.Count - 1].transform.position = new Vector3(-6f + j * (0.6f * ScaleSize), 3f);
             m_inputQiu1[m_inputQiu1.Count - 1].transform.SetParent(m_parent.transform);
@@ -1476,7 +1476,7 @@ public class WhichParenthesesManager : SectionManager
         DestroyLine();
         m_inputRect.transform.Find("n_1").GetComponent<TextMesh>().color = Color.gray;
         m_inputRect.transform.Find("s_1").GetComponent<TextMesh>().color = Color.gray;
-        MoveText = (GameObject)UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_0").gameObject);
+        MoveText = UnityEngine.Object.Instantiate(m_inputRect.transform.Find("n_0").gameObject);
         MoveText.transform.position = m_inputRect.transform.Find("n_0").transform.position;
         MoveText.GetComponent<TextMesh>().text = "×" + MoveText.GetComponent<TextMesh>().text;
         m_inputRect.transform.Find("n_0").GetComponent<TextMesh>().color = Color.gray;
@@ -1490,7 +1490,7 @@ public class WhichParenthesesManager : SectionManager
         {
             for (int i = 0; i < m_Num[m_currentTest][1]; i++)
             {
-                m_inputQiu1.Add((GameObject)UnityEngine.Object.Instantiate(m_qiu1Prefab));
+                m_inputQiu1.Add(UnityEngine.Object.Instantiate(m_qiu1Prefab));
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.position = new Vector3(-6f + i * (0.6f * ScaleSize), 3f - j * m_Num[m_currentTest][3] * (0.6f * ScaleSize));
                 m_inputQiu1[m_inputQiu1.Count - 1].transform.SetParent(m_parent.transform);
@@ -1501,7 +1501,7 @@ public class WhichParenthesesManager : SectionManager
             }
             for (int i = 0; i < m_Num[m_currentTest][2] * m_Num[m_currentTest][3]; i++)
             {
-                m_inputQiu.Add((GameObject)UnityEngine.Object.Instantiate(m_qiuPrefab));
+                m_inputQiu.Add(UnityEngine.Object.Instantiate(m_qiuPrefab));
                 m_inputQiu[m_inputQiu.Count - 1].transform.localScale = new Vector3(ScaleSize, ScaleSize);
                 m_inputQiu[m_inputQiu.Count - 1].transform.position = new Vector3(-6f + (i % m_Num[m_currentTest][2] + m_Num[m_currentTest][1]) * (0.6f * ScaleSize), 3f - (j * m_Num[m_currentTest][3] + i / m_Num[m_currentTest][2]) * (0.6f * ScaleSize));
                 m_inputQiu[m_inputQiu.Count - 1].transform.SetParent(m_parent.transform);
