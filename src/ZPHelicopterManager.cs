@@ -103,7 +103,7 @@ public class ZPHelicopterManager : SectionManager {
 		m_rectSizeX=m_rectPrefab.GetComponent<Renderer>().bounds.size.x;
 		m_rectSizeY=m_rectPrefab.GetComponent<Renderer>().bounds.size.y;
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite=m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
-		GameObject bk1=(GameObject)Instantiate(m_BK1Prefab);
+		GameObject bk1=Instantiate(m_BK1Prefab);
 		bk1.transform.position=new Vector3(0.0f,5.6f,0.0f);
 
 	}
@@ -117,7 +117,7 @@ public class ZPHelicopterManager : SectionManager {
 		
 		//创建数字按钮
 		for(int i=0; i<10; i++){
-			m_button.Add((GameObject)Instantiate(m_buttonPrefab));
+			m_button.Add(Instantiate(m_buttonPrefab));
 			m_button[i].name=(i+1).ToString();
 			m_button[i].transform.position=new Vector3(-7+i*(14.0f/9),5.05f,0);
 			m_button[i].transform.SetParent(m_parent.transform);
@@ -130,7 +130,7 @@ public class ZPHelicopterManager : SectionManager {
 			// Builds each column from the top (j = height) down; the top box becomes the column's
 			// root and the rest are parented under it, so moving the root moves the whole column.
 			for(int j=m_Num[m_currentTest][1];j>0;j--){
-				t1=(GameObject)Instantiate(m_rectPrefab);
+				t1=Instantiate(m_rectPrefab);
 				t1.transform.position=new Vector3(4.5f+i*2,-0.2f+(j-1)*m_rectSizeY,0);
 				if(j==m_Num[m_currentTest][1]){
 					m_rectR.Add(t1);
@@ -144,7 +144,7 @@ public class ZPHelicopterManager : SectionManager {
 		}
 		
 		//创建直升机
-		m_hezi=(GameObject)Instantiate(m_heziPrefab);
+		m_hezi=Instantiate(m_heziPrefab);
 		m_hezi.transform.SetParent(m_parent.transform);
 		float tempx=1,tempy=1;
 		t1=m_hezi.transform.Find("down").gameObject;
@@ -170,7 +170,7 @@ public class ZPHelicopterManager : SectionManager {
 		//创建框中框
 		for(int i=0;i<m_Num[m_currentTest][0];i++){
 			for(int j=m_Num[m_currentTest][1];j>0;j--){
-				t1=(GameObject)Instantiate(m_rectPrefab);
+				t1=Instantiate(m_rectPrefab);
 				
 				t1.GetComponent<SpriteRenderer>().color=new Color(1,1,1,0.25f);
 				t1.transform.Find("R").GetComponent<SpriteRenderer>().color=new Color(1,1,1,0.25f);
@@ -194,7 +194,7 @@ public class ZPHelicopterManager : SectionManager {
 			for(int i=0; i<m_rectD.Count;i++) {
 				m_rectD[i].SetActive(false);
 			}
-			m_text=(GameObject)Instantiate(m_textPrefab);
+			m_text=Instantiate(m_textPrefab);
 			m_text.transform.position=new Vector3(-4.5f,-3.6f,0);
 			m_text.transform.SetParent(m_parent.transform);
 			m_text.GetComponent<TextMesh>().text=(m_Num[m_currentTest][0]*m_Num[m_currentTest][1]).ToString();
@@ -202,7 +202,7 @@ public class ZPHelicopterManager : SectionManager {
 		
 		//是否是最后一个场景
 		if(m_currentLevel==2) {
-			m_digitButton=(GameObject)Instantiate(m_digitButtonsPrefab);
+			m_digitButton=Instantiate(m_digitButtonsPrefab);
 			m_digitButton.transform.position=new Vector3(-3.25f,4.5f,0);
 			m_digitButton.transform.SetParent(m_parent.transform);
 			for(int i=0; i<m_button.Count;i++){
@@ -439,7 +439,7 @@ public class ZPHelicopterManager : SectionManager {
 		// The box count is read back from the displayed total, so m_text must still hold the
 		// product here.
 		for(int i=0;i<int.Parse(m_text.GetComponent<TextMesh>().text);i++){
-			tempRect.Add((GameObject)Instantiate(m_rectPrefab));
+			tempRect.Add(Instantiate(m_rectPrefab));
 			// Ten boxes per row, 0.8 apart, rows 0.9 lower; box 13 lands in row 1, column 3.
 			tempRect[i].transform.position=new Vector3(-7.0f+(i%10)*0.8f,1.5f-(i/10)*0.9f,0);
 			tempRect[i].SetActive(false);
