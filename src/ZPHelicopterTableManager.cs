@@ -278,7 +278,7 @@ public class ZPHelicopterTableManager : SectionManager {
 		
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
 		
-		GameObject BK = (GameObject)Instantiate(m_BK1Prefab);
+		GameObject BK = Instantiate(m_BK1Prefab);
 		BK.transform.position = new Vector3(0f, 5.6f, 0f);
 	}
 
@@ -299,7 +299,7 @@ public class ZPHelicopterTableManager : SectionManager {
 			for(int j = m_Num[m_currentTest]; j > 0; j--)
 			{
 				GameObject rect;
-				rect = (GameObject)Instantiate(m_rectPrefab);
+				rect = Instantiate(m_rectPrefab);
 				// Groups are spaced 2 units apart starting at x 4.75. RemoveButton's 2-unit slide
 				// relies on this spacing.
 				rect.transform.position = new Vector3(4.75f + i * 2f, -0.2f + (j - 1)*m_rectSizeY, 0f);
@@ -343,29 +343,29 @@ public class ZPHelicopterTableManager : SectionManager {
 		{
 			if(i == 0)
 			{
-				m_L.Add((GameObject)Instantiate(m_LRectPrefab));
+				m_L.Add(Instantiate(m_LRectPrefab));
 				m_L[i].transform.position = new Vector3(-7f, 2f, 0f);
 				m_L[i].transform.SetParent(m_parent.transform);
 				
-				m_R.Add((GameObject)Instantiate(m_RRectPrefab));
+				m_R.Add(Instantiate(m_RRectPrefab));
 				m_R[i].transform.position = new Vector3(m_L[i].transform.position.x + m_L[i].GetComponent<Renderer>().bounds.size.x - 0.07f, m_L[i].transform.position.y, 0f);
 				m_R[i].transform.SetParent(m_parent.transform);
 			}
 			else
 			{
-				m_L.Add((GameObject)Instantiate(m_rectBoxPrefab));
+				m_L.Add(Instantiate(m_rectBoxPrefab));
 				m_L[i].transform.position = new Vector3(-7f, m_L[i-1].transform.position.y - (m_L[i-1].GetComponent<Renderer>().bounds.size.y + m_L[i].GetComponent<Renderer>().bounds.size.y)/2f + 0.07f, 0f);
 				m_L[i].transform.SetParent(m_parent.transform);
 				
 				m_L[i].transform.Find("text").GetComponent<TextMesh>().text = m_indexNum[m_currentTest][i-1].ToString();
 
 				GameObject text;
-				text = (GameObject)Instantiate(m_numPrefab.transform.Find(m_indexNum[m_currentTest][i-1].ToString()).gameObject);
+				text = Instantiate(m_numPrefab.transform.Find(m_indexNum[m_currentTest][i-1].ToString()).gameObject);
 				text.transform.SetParent(m_L[i].transform.Find("text"));
 				text.transform.localPosition = Vector3.zero;
 				text.name = m_indexNum[m_currentTest][i-1].ToString();
 				
-				m_R.Add((GameObject)Instantiate(m_rectBoxPrefab));
+				m_R.Add(Instantiate(m_rectBoxPrefab));
 				m_R[i].transform.position = new Vector3(m_L[i].transform.position.x + m_L[i].GetComponent<Renderer>().bounds.size.x - 0.07f, m_L[i].transform.position.y, 0f);
 				m_R[i].transform.SetParent(m_parent.transform);
 				
@@ -375,7 +375,7 @@ public class ZPHelicopterTableManager : SectionManager {
 				// The product is drawn with digit sprites. A two-digit value puts the ones digit
 				// at +0.225 and the tens at -0.225, so a product of 12 shows "1" on the left and
 				// "2" on the right.
-				text = (GameObject)Instantiate(m_numPrefab.transform.Find((temp%10).ToString()).gameObject);
+				text = Instantiate(m_numPrefab.transform.Find((temp%10).ToString()).gameObject);
 				text.transform.SetParent(m_R[i].transform.Find("text"));
 				text.transform.localPosition = Vector3.zero;
 				text.name = (temp%10).ToString();
@@ -384,7 +384,7 @@ public class ZPHelicopterTableManager : SectionManager {
 				{
 					text.transform.localPosition = new Vector3(0.225f, 0f, 0f);
 					
-					text = (GameObject)Instantiate(m_numPrefab.transform.Find((temp/10).ToString()).gameObject);
+					text = Instantiate(m_numPrefab.transform.Find((temp/10).ToString()).gameObject);
 					text.transform.SetParent(m_R[i].transform.Find("text"));
 					text.transform.localPosition = new Vector3(-0.225f, 0f, 0f);
 					text.name = (temp/10).ToString();
@@ -403,12 +403,12 @@ public class ZPHelicopterTableManager : SectionManager {
 						// two-digit pad "D". MouseDown tells them apart by these names.
 						if(temp < 10)
 						{
-							m_inputBox.Add((GameObject)Instantiate(m_digitButtonXPrefab.transform.Find("inputBox").gameObject));
+							m_inputBox.Add(Instantiate(m_digitButtonXPrefab.transform.Find("inputBox").gameObject));
 							m_inputBox[m_inputBox.Count - 1].name = "X";
 						}
 						else
 						{
-							m_inputBox.Add((GameObject)Instantiate(m_digitButtonDPrefab.transform.Find("inputBox").gameObject));
+							m_inputBox.Add(Instantiate(m_digitButtonDPrefab.transform.Find("inputBox").gameObject));
 							m_inputBox[m_inputBox.Count - 1].name = "D";
 						}
 						
@@ -454,11 +454,11 @@ public class ZPHelicopterTableManager : SectionManager {
 				m_inputBox[m_loop].transform.Find("line").gameObject.SetActive(true);
 				m_inputBox[m_loop].transform.Find("down").gameObject.SetActive(false);
 				
-				m_digitButton = (GameObject)Instantiate(m_digitButtonXPrefab);
+				m_digitButton = Instantiate(m_digitButtonXPrefab);
 			}
 			else
 			{
-				m_digitButton = (GameObject)Instantiate(m_digitButtonDPrefab);
+				m_digitButton = Instantiate(m_digitButtonDPrefab);
 				
 				m_inputBox[m_loop].transform.Find("line").gameObject.SetActive(true);
 				m_inputBox[m_loop].transform.Find("ten").Find("enter").gameObject.SetActive(true);
@@ -581,7 +581,7 @@ public class ZPHelicopterTableManager : SectionManager {
 			m_hideObj.transform.Find("X").Find("text").GetComponent<TextMesh>().text = sender.name;
 
 			GameObject text; 
-			text = (GameObject)Instantiate(m_numPrefab.transform.Find(sender.name).gameObject);
+			text = Instantiate(m_numPrefab.transform.Find(sender.name).gameObject);
 			text.name = sender.name;
 			text.transform.position = m_hideObj.transform.position;
 			text.transform.SetParent(m_hideObj.transform.Find("text"));
@@ -668,7 +668,7 @@ public class ZPHelicopterTableManager : SectionManager {
 					m_duringAnimation = true;
 
 					GameObject text;
-					text = (GameObject)Instantiate(m_numPrefab.transform.Find(sender.name).gameObject);
+					text = Instantiate(m_numPrefab.transform.Find(sender.name).gameObject);
 					text.name = sender.name;
 					text.transform.SetParent(m_hideObj.transform.Find("text"));
 					text.transform.localPosition = Vector3.zero;
@@ -679,7 +679,7 @@ public class ZPHelicopterTableManager : SectionManager {
 					{
 						text.transform.localPosition = new Vector3(0.225f, 0f, 0f);
 						
-						text = (GameObject)Instantiate(m_numPrefab.transform.Find(m_inputBox[m_loop].transform.Find("ten").Find("text").GetComponent<TextMesh>().text).gameObject);
+						text = Instantiate(m_numPrefab.transform.Find(m_inputBox[m_loop].transform.Find("ten").Find("text").GetComponent<TextMesh>().text).gameObject);
 						text.name = m_inputBox[m_loop].transform.Find("ten").Find("text").GetComponent<TextMesh>().text;
 						text.transform.SetParent(m_hideObj.transform.Find("text"));
 						text.transform.localPosition = new Vector3(-0.225f, 0f, 0f);
@@ -753,7 +753,7 @@ public class ZPHelicopterTableManager : SectionManager {
 		m_L[m_loop].transform.Find("enter").gameObject.SetActive(true);
 		m_R[m_loop].transform.Find("enter").gameObject.SetActive(true);
 
-		m_moveText = (GameObject)Instantiate(m_R[m_loop].transform.Find("text").gameObject);
+		m_moveText = Instantiate(m_R[m_loop].transform.Find("text").gameObject);
 		m_moveText.transform.position = m_R[m_loop].transform.Find("text").position;
 		
 		// The count of blocks comes from the row's text. This is the player's typed answer for
@@ -806,7 +806,7 @@ public class ZPHelicopterTableManager : SectionManager {
 
 		for(int i = 0; i < RectNum; i++)
 		{
-			m_hideRect.Add((GameObject)Instantiate(m_rectPrefab));
+			m_hideRect.Add(Instantiate(m_rectPrefab));
 			m_hideRect[i].transform.SetParent(m_parent.transform);
 			// Each column holds at most maxNum blocks. Block i goes to column i/maxNum, 1.5 units
 			// apart, and row i%maxNum. With a product of 12 and a group size of 3, blocks 9 to 11
@@ -852,7 +852,7 @@ public class ZPHelicopterTableManager : SectionManager {
 
 		Destroy(m_moveText);
 
-		m_moveText = (GameObject)Instantiate(m_L[m_loop].transform.Find("text").gameObject);
+		m_moveText = Instantiate(m_L[m_loop].transform.Find("text").gameObject);
 		m_moveText.transform.position = m_L[m_loop].transform.Find("text").position;
 
 		RectNum = int.Parse(m_L[m_loop].transform.Find("text").GetComponent<TextMesh>().text);
@@ -873,7 +873,7 @@ public class ZPHelicopterTableManager : SectionManager {
 
 		for(int i = 0; i < RectNum; i++)
 		{
-			m_button.Add((GameObject)Instantiate(m_L[0].transform.Find("enter").gameObject));
+			m_button.Add(Instantiate(m_L[0].transform.Find("enter").gameObject));
 			m_button[i].transform.position = new Vector3(0f, 5.05f, 0f);
 		}
 		
@@ -910,7 +910,7 @@ public class ZPHelicopterTableManager : SectionManager {
 		}
 		else
 		{
-			m_moveText = (GameObject)Instantiate(m_R[m_loop].transform.Find("text").gameObject);
+			m_moveText = Instantiate(m_R[m_loop].transform.Find("text").gameObject);
 			m_moveText.transform.position = new Vector3(m_R[m_loop].transform.Find("text").position.x + 1.5f, m_R[m_loop].transform.Find("text").position.y, 0f);
 			
 			// The blocks that were carried are counted and compared as text against the product on
@@ -929,7 +929,7 @@ public class ZPHelicopterTableManager : SectionManager {
 			drawBundleLines(m_RemoveRect, m_moveText);
 			
 			GameObject inset;
-			inset = (GameObject)Instantiate(m_numPrefab.transform.Find((RectNum%10).ToString()).gameObject);
+			inset = Instantiate(m_numPrefab.transform.Find((RectNum%10).ToString()).gameObject);
 			inset.transform.SetParent(m_moveText.transform);
 			inset.GetComponent<SpriteRenderer>().color = Color.blue;
 			inset.transform.position = m_moveText.transform.position;
@@ -938,7 +938,7 @@ public class ZPHelicopterTableManager : SectionManager {
 			{
 				inset.transform.localPosition = new Vector3(0.225f, 0f, 0f);
 				
-				inset = (GameObject)Instantiate(m_numPrefab.transform.Find((RectNum/10).ToString()).gameObject);
+				inset = Instantiate(m_numPrefab.transform.Find((RectNum/10).ToString()).gameObject);
 				inset.transform.SetParent(m_moveText.transform);
 				inset.GetComponent<SpriteRenderer>().color = Color.blue;
 				inset.transform.localPosition = new Vector3(-0.225f, 0f, 0f);
