@@ -302,7 +302,7 @@ public class ZPMakeItLinearManager : SectionManager
         // placing the line.
         m_lanternSizeY = m_lanternPrefab.GetComponent<Renderer>().bounds.size.y;
 
-        m_BK = Instantiate(m_BKPrefab) as GameObject;
+        m_BK = Instantiate(m_BKPrefab);
 
         // BK1 is the lantern backdrop and BK2 the table backdrop. Only the one for this level's
         // mode stays active.
@@ -327,7 +327,7 @@ public class ZPMakeItLinearManager : SectionManager
 
             for (int i = 0; i < m_Num[m_currentTest].Length; i++)
             {
-                m_lanternUp.Add((GameObject)Instantiate(m_lanternUpPrefab));
+                m_lanternUp.Add(Instantiate(m_lanternUpPrefab));
                 // The columns are 2 units apart starting at x = -5, so six columns span -5..5.
                 m_lanternUp[i].transform.position = new Vector3(-5.0f + i * 2, 2.5f, 0.0f);
                 m_lanternUp[i].transform.Find("line").localScale = new Vector3(1, 9f, 1);
@@ -344,7 +344,7 @@ public class ZPMakeItLinearManager : SectionManager
                 // and MouseEnetr parse back with int.Parse.
                 for (int j = 0; j < m_Num[m_currentTest][i]; j++)
                 {
-                    m_lantern[i].Add((GameObject)Instantiate(m_lanternPrefab));
+                    m_lantern[i].Add(Instantiate(m_lanternPrefab));
                     m_lantern[i][j].name = j.ToString();
                     m_lantern[i][j].transform.position = new Vector3(m_lanternUp[i].transform.position.x, 2.5f - j * m_lantern[i][j].GetComponent<Renderer>().bounds.size.y, 0.0f);
                     m_lantern[i][j].transform.SetParent(m_parent.transform);
@@ -371,7 +371,7 @@ public class ZPMakeItLinearManager : SectionManager
                 // used by int.Parse.
                 for (int j = m_lantern[m_hide[m_currentTest][i]].Count; j < 22; j++)
                 {
-                    m_lantern[m_hide[m_currentTest][i]].Add((GameObject)Instantiate(m_lanternPrefab));
+                    m_lantern[m_hide[m_currentTest][i]].Add(Instantiate(m_lanternPrefab));
                     m_lantern[m_hide[m_currentTest][i]][j].name = j.ToString();
                     m_lantern[m_hide[m_currentTest][i]][j].transform.position = new Vector3(m_lantern[m_hide[m_currentTest][i]][0].transform.position.x, 2.5f - j * m_lantern[m_hide[m_currentTest][i]][j].GetComponent<Renderer>().bounds.size.y, 0.0f);
                     m_lantern[m_hide[m_currentTest][i]][j].transform.SetParent(m_parent.transform);
@@ -389,7 +389,7 @@ public class ZPMakeItLinearManager : SectionManager
                 m_lantern[m_hide[m_currentTest][m_clickNum]][i].GetComponent<OnMouseAction>().enabled = true;
             }
 
-            m_inputFloor = (GameObject)Instantiate(m_inputFloorPrefab);
+            m_inputFloor = Instantiate(m_inputFloorPrefab);
             m_inputFloor.transform.SetParent(m_parent.transform);
             m_inputFloor.transform.position = new Vector3(m_lantern[m_hide[m_currentTest][0]][0].transform.position.x, -1.0f, 0.0f);
         }
@@ -401,16 +401,16 @@ public class ZPMakeItLinearManager : SectionManager
             {
                 if (i == 0)
                 {
-                    m_Lrect.Add((GameObject)Instantiate(m_LRectPrefab));
+                    m_Lrect.Add(Instantiate(m_LRectPrefab));
                     m_Lrect[i].transform.SetParent(m_parent.transform);
                     m_Lrect[i].transform.position = new Vector3(-7.0f, 2.5f, 0);
 
-                    m_Rrect.Add((GameObject)Instantiate(m_RRectPrefab));
+                    m_Rrect.Add(Instantiate(m_RRectPrefab));
                     m_Rrect[i].transform.SetParent(m_parent.transform);
                     // The right rect sits directly to the right of the left one, overlapping by
                     // 0.07 so the borders meet.
                     m_Rrect[i].transform.position = new Vector3(m_Lrect[i].transform.position.x + m_Lrect[i].GetComponent<Renderer>().bounds.size.x - 0.07f, m_Lrect[i].transform.position.y, 0);
-                    m_text = (GameObject)Instantiate(m_textPrefab);
+                    m_text = Instantiate(m_textPrefab);
                     if (m_Rindex[m_currentTest] == 1)
                     {
 
@@ -431,14 +431,14 @@ public class ZPMakeItLinearManager : SectionManager
                 }
                 else
                 {
-                    m_Lrect.Add((GameObject)Instantiate(m_rectPrefab));
+                    m_Lrect.Add(Instantiate(m_rectPrefab));
                     m_Lrect[i].transform.SetParent(m_parent.transform);
                     // Each row drops by half the rect's width plus 0.105. The x size is used as
                     // the step, so this spacing depends on the rect sprite's proportions.
                     m_Lrect[i].transform.position = new Vector3(-7.0f, m_Lrect[i - 1].transform.position.y - m_Lrect[i].GetComponent<Renderer>().bounds.size.x / 2.0f - 0.105f, 0);
                     m_Lrect[i].transform.Find("text").GetComponent<TextMesh>().text = m_Num[m_currentTest][i - 1].ToString();
 
-                    m_Rrect.Add((GameObject)Instantiate(m_rectPrefab));
+                    m_Rrect.Add(Instantiate(m_rectPrefab));
                     m_Rrect[i].transform.SetParent(m_parent.transform);
                     m_Rrect[i].transform.position = new Vector3(m_Lrect[i].transform.position.x + m_Lrect[i].GetComponent<Renderer>().bounds.size.x - 0.07f, m_Lrect[i].transform.position.y, 0);
                     // The right cell is dogs times the multiplier, for example 3 dogs with legs
@@ -454,7 +454,7 @@ public class ZPMakeItLinearManager : SectionManager
                             m_Rrect[i].transform.Find("text").gameObject.SetActive(false);
 
 
-                            m_input.Add((GameObject)Instantiate(m_inputBoxPrefab.transform.Find("inputBox").gameObject));
+                            m_input.Add(Instantiate(m_inputBoxPrefab.transform.Find("inputBox").gameObject));
                             m_input[m_input.Count - 1].transform.SetParent(m_Rrect[i].transform);
                             m_input[m_input.Count - 1].transform.localPosition = Vector3.zero;
                             m_input[m_input.Count - 1].name = "D";
@@ -466,7 +466,7 @@ public class ZPMakeItLinearManager : SectionManager
                 // m_loop.
                 if (i < m_Num[m_currentTest].Length)
                 {
-                    m_lanternUp.Add((GameObject)Instantiate(m_lanternUpPrefab));
+                    m_lanternUp.Add(Instantiate(m_lanternUpPrefab));
                     m_lanternUp[i].transform.position = new Vector3(-1.0f + i * 2, 2.5f, 0.0f);
                     if (i == 0)
                         m_lanternUp[i].transform.Find("line").localScale = new Vector3(1, 9f, 1);
@@ -500,7 +500,7 @@ public class ZPMakeItLinearManager : SectionManager
         if (m_loop < m_input.Count)
         {
             m_duringAnimation = false;
-            m_digitButton = (GameObject)Instantiate(m_inputBoxPrefab);
+            m_digitButton = Instantiate(m_inputBoxPrefab);
             m_input[m_loop].transform.Find("line").gameObject.SetActive(true);
             m_input[m_loop].transform.Find("ten").Find("enter").gameObject.SetActive(true);
             m_input[m_loop].transform.Find("ten").Find("down").gameObject.SetActive(false);
@@ -858,7 +858,7 @@ public class ZPMakeItLinearManager : SectionManager
         {
             m_Rrect[m_loop].transform.Find("enter").gameObject.SetActive(true);
             m_Lrect[m_loop].transform.Find("enter").gameObject.SetActive(true);
-            m_moveText = (GameObject)Instantiate(m_Rrect[m_loop].transform.Find("text").gameObject);
+            m_moveText = Instantiate(m_Rrect[m_loop].transform.Find("text").gameObject);
             m_moveText.transform.position = m_Rrect[m_loop].transform.Find("text").position;
             m_moveText.GetComponent<TextMesh>().color = UnityEngine.Color.blue;
             // The three callbacks MoveTextR, SetLantern and MoveLantern chain by name through
@@ -880,7 +880,7 @@ public class ZPMakeItLinearManager : SectionManager
         int num = int.Parse(m_moveText.GetComponent<TextMesh>().text);
         for (int i = 0; i < num; i++)
         {
-            m_lantern[m_lantern.Count - 1].Add((GameObject)Instantiate(m_lanternPrefab));
+            m_lantern[m_lantern.Count - 1].Add(Instantiate(m_lanternPrefab));
             m_lantern[m_lantern.Count - 1][i].transform.SetParent(m_parent.transform);
             m_lantern[m_lantern.Count - 1][i].transform.position = new Vector3(m_moveText.transform.position.x, m_moveText.transform.position.y + m_lanternSizeY * num / 2 - (i * m_lanternSizeY) + m_lanternSizeY, 0);
             if (i == num - 1)
@@ -889,7 +889,7 @@ public class ZPMakeItLinearManager : SectionManager
             }
         }
         Destroy(m_moveText);
-        m_moveText = (GameObject)Instantiate(m_Lrect[m_loop].transform.Find("text").gameObject);
+        m_moveText = Instantiate(m_Lrect[m_loop].transform.Find("text").gameObject);
         m_moveText.transform.position = m_Lrect[m_loop].transform.Find("text").position;
         m_moveText.GetComponent<TextMesh>().color = UnityEngine.Color.blue;
         // The dog-count label is parented to the bottom lantern, so it moves with it and drops
@@ -935,7 +935,7 @@ public class ZPMakeItLinearManager : SectionManager
                 }
             }
         }
-        m_lineW = (GameObject)Instantiate(m_linePrefab);
+        m_lineW = Instantiate(m_linePrefab);
         m_lineW.transform.SetParent(m_parent.transform);
         // The line runs from the bottom of the first column to the bottom of the last column at
         // their expected heights. It starts with a tiny width and scales to ScX over 1 second, so
