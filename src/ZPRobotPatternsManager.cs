@@ -99,10 +99,10 @@ public class ZPRobotPatternsManager : SectionManager
     protected override void BuildSectionUI()
     {
         m_parent = new GameObject("Parent");
-        m_renTou = (GameObject)Instantiate(m_RenTouPrefab);
+        m_renTou = Instantiate(m_RenTouPrefab);
         m_renTou.transform.position = Vector3.zero;
         m_renTou.transform.SetParent(m_parent.transform);
-        m_go = (GameObject)Instantiate(m_goPrefab);
+        m_go = Instantiate(m_goPrefab);
         m_go.transform.position = new Vector3(-7.0f, -5.4f, 0f);
         m_go.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 0.5f);
         m_go.transform.SetParent(m_parent.transform);
@@ -122,22 +122,22 @@ public class ZPRobotPatternsManager : SectionManager
             {
                 if (index % 2 == 0)
                 {
-                    rect = (GameObject)Instantiate(m_rect1Prefab);
+                    rect = Instantiate(m_rect1Prefab);
                 }
                 else
                 {
-                    rect = (GameObject)Instantiate(m_rect2Prefab);
+                    rect = Instantiate(m_rect2Prefab);
                 }
             }
             else
             {
                 if (index % 2 == 0)
                 {
-                    rect = (GameObject)Instantiate(m_rect2Prefab);
+                    rect = Instantiate(m_rect2Prefab);
                 }
                 else
                 {
-                    rect = (GameObject)Instantiate(m_rect1Prefab);
+                    rect = Instantiate(m_rect1Prefab);
                 }
             }
             // Cell index maps to grid position as column = index / 10 and row = index % 10, 0.9
