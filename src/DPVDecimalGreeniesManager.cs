@@ -104,10 +104,10 @@ public class DPVDecimalGreeniesManager : SectionManager
 		td_Num = -2;
 		hd_Num = -2;
 		parentGo = new GameObject("Parent");
-		GameObject whiteBg_1 = (GameObject)Instantiate(Section1_Prefab.transform.Find("WhiteBg").gameObject);
+		GameObject whiteBg_1 = Instantiate(Section1_Prefab.transform.Find("WhiteBg").gameObject);
 		whiteBg_1.transform.parent = parentGo.transform;
 
-		numGo = (GameObject)Instantiate(Section1_Prefab.transform.Find("Num").gameObject);
+		numGo = Instantiate(Section1_Prefab.transform.Find("Num").gameObject);
 		if (m_currentLevel > 0)
 		{
 			// Level 1 and 2 values always have a nonzero fractional part (the random numerator
@@ -156,20 +156,20 @@ public class DPVDecimalGreeniesManager : SectionManager
 				hundreds_decimalGo.transform.Find("0/Enter").GetComponent<SpriteRenderer>().sortingOrder = 60;
 			}
 		}
-		h_BorderGo = (GameObject)Instantiate(Section1_Prefab.transform.Find("NumBorder/Hundreds").gameObject);
+		h_BorderGo = Instantiate(Section1_Prefab.transform.Find("NumBorder/Hundreds").gameObject);
 		h_BorderGo.transform.parent = parentGo.transform;
 		h_BorderGo.SetActive(false);
-		t_BorderGo = (GameObject)Instantiate(Section1_Prefab.transform.Find("NumBorder/Tens").gameObject);
+		t_BorderGo = Instantiate(Section1_Prefab.transform.Find("NumBorder/Tens").gameObject);
 		t_BorderGo.transform.parent = parentGo.transform;
 		t_BorderGo.SetActive(false);
-		o_BorderGo = (GameObject)Instantiate(Section1_Prefab.transform.Find("NumBorder/Ones").gameObject);
+		o_BorderGo = Instantiate(Section1_Prefab.transform.Find("NumBorder/Ones").gameObject);
 		o_BorderGo.transform.parent = parentGo.transform;
 		o_BorderGo.SetActive(false);
 	}
 
 	private void CreateLineGo(GameObject go1, GameObject go2, float y, string name)
 	{
-		GameObject lineGo = (GameObject)Instantiate(Section1_Prefab.transform.Find(name).gameObject);
+		GameObject lineGo = Instantiate(Section1_Prefab.transform.Find(name).gameObject);
 		lineGo.transform.position = new Vector3((go1.transform.Find("0").position.x + go2.transform.Find("0").position.x) / 2, y, 0);
 		lineGo.transform.parent = parentGo.transform;
 	}
@@ -181,12 +181,12 @@ public class DPVDecimalGreeniesManager : SectionManager
 			GameObject _go;
 			if (i == 0)
 			{
-				_go = (GameObject)Instantiate(Section1_Prefab.transform.Find("Money/" + "Zero").gameObject);
+				_go = Instantiate(Section1_Prefab.transform.Find("Money/" + "Zero").gameObject);
 				_go.transform.position = new Vector3(p.x, -5.3f, 0);
 			}
 			else
 			{
-				_go = (GameObject)Instantiate(Section1_Prefab.transform.Find("Money/" + parentGo.transform.name).gameObject);
+				_go = Instantiate(Section1_Prefab.transform.Find("Money/" + parentGo.transform.name).gameObject);
 				// Piece 1 sits at p.y and each higher piece stacks one sprite height above it.
 				// Piece 0 is placed separately on the baseline at y = -5.3.
 				_go.transform.position = new Vector3(p.x, p.y + (i - 1) * _go.transform.GetComponent<SpriteRenderer>().bounds.size.y * a, 0);
@@ -375,7 +375,7 @@ public class DPVDecimalGreeniesManager : SectionManager
 			}
 			// Highlights pieces 0 through the hovered index; GoEnterOrExit then turns off the zero
 			// overlay whenever more than one piece is lit.
-			GoEnterOrExit(sender.transform.parent.gameObject, (int)int.Parse(sender.name) + 1, true);
+			GoEnterOrExit(sender.transform.parent.gameObject, int.Parse(sender.name) + 1, true);
 		}
 
 		if (sender.transform.parent.name == "One")
@@ -434,7 +434,7 @@ public class DPVDecimalGreeniesManager : SectionManager
 		int num_TD = Mathf.RoundToInt(numArr[m_currentTest] * 100) % 100 / 10;
 		int num_HD = Mathf.RoundToInt(numArr[m_currentTest] * 100) % 10;
 
-		GameObject go = (GameObject)Instantiate(numGo.transform.Find("LeftNum").gameObject);
+		GameObject go = Instantiate(numGo.transform.Find("LeftNum").gameObject);
 		go.transform.position = numGo.transform.Find("LeftNum").position;
 		go.transform.parent = parentGo.transform;
 		int k;
@@ -460,7 +460,7 @@ public class DPVDecimalGreeniesManager : SectionManager
 				_Go = onesGo;
 				n_Num = o_Num;
 				num_N = num_O;
-				go = (GameObject)Instantiate(numGo.transform.Find("LeftNum").gameObject);
+				go = Instantiate(numGo.transform.Find("LeftNum").gameObject);
 				go.transform.position = numGo.transform.Find("LeftNum").position;
 			}
 			else if (i == 1)
@@ -468,7 +468,7 @@ public class DPVDecimalGreeniesManager : SectionManager
 				_Go = tens_decimalGo;
 				n_Num = td_Num;
 				num_N = num_TD;
-				go = (GameObject)Instantiate(numGo.transform.Find("RightNum").gameObject);
+				go = Instantiate(numGo.transform.Find("RightNum").gameObject);
 				go.transform.position = numGo.transform.Find("RightNum").position;
 			}
 			else
@@ -476,7 +476,7 @@ public class DPVDecimalGreeniesManager : SectionManager
 				_Go = hundreds_decimalGo;
 				n_Num = hd_Num;
 				num_N = num_HD;
-				go = (GameObject)Instantiate(numGo.transform.Find("RightNum").gameObject);
+				go = Instantiate(numGo.transform.Find("RightNum").gameObject);
 				go.transform.position = numGo.transform.Find("RightNum").position;
 			}
 			// A nonzero digit is shown at its place value, e.g. 7 at i = 2 shows 7 × 10^-2 = 0.07.
@@ -538,7 +538,7 @@ public class DPVDecimalGreeniesManager : SectionManager
 				iTween.MoveTo(go, iTween.Hash("x", 6.3f, "y", 0.7f, "easeType", "Linear", "time", 0.5f));
 				yield return new WaitForSeconds(0.5f);
 				tensList = new List<GameObject>();
-				GameObject gg = (GameObject)Instantiate(_Go);
+				GameObject gg = Instantiate(_Go);
 				gg.transform.parent = parentGo.transform;
 				if (i == 0)
 				{
@@ -660,20 +660,20 @@ public class DPVDecimalGreeniesManager : SectionManager
 		{
 			if (m_currentLevel > 1)
 			{
-				GameObject add1 = (GameObject)Instantiate(Section1_Prefab.transform.Find("Num/LeftNum").gameObject);
+				GameObject add1 = Instantiate(Section1_Prefab.transform.Find("Num/LeftNum").gameObject);
 				add1.transform.GetComponent<TextMesh>().anchor = TextAnchor.MiddleCenter;
 				add1.transform.GetComponent<TextMesh>().text = "+";
 				add1.transform.position = new Vector3(-2.65f, -4f, 0);
 				add1.transform.parent = parentGo.transform;
-				GameObject add2 = (GameObject)Instantiate(add1);
+				GameObject add2 = Instantiate(add1);
 				add2.transform.position = new Vector3(-0.75f, -4f, 0);
 				add2.transform.parent = parentGo.transform;
-				GameObject equal1 = (GameObject)Instantiate(add1);
+				GameObject equal1 = Instantiate(add1);
 				equal1.SetActive(true);
 				equal1.transform.position = new Vector3(1.35f, -4f, 0);
 				equal1.transform.GetComponent<TextMesh>().text = "=";
 				equal1.transform.parent = parentGo.transform;
-				GameObject num1 = (GameObject)Instantiate(equal1);
+				GameObject num1 = Instantiate(equal1);
 				num1.transform.position = new Vector3(2.5f, -4f, 0);
 				num1.transform.GetComponent<TextMesh>().text = numArr[m_currentTest].ToString();
 				num1.transform.parent = parentGo.transform;
@@ -708,17 +708,17 @@ public class DPVDecimalGreeniesManager : SectionManager
 			}
 			else if (m_currentLevel == 1)
 			{
-				GameObject add1 = (GameObject)Instantiate(Section1_Prefab.transform.Find("Num/LeftNum").gameObject);
+				GameObject add1 = Instantiate(Section1_Prefab.transform.Find("Num/LeftNum").gameObject);
 				add1.transform.GetComponent<TextMesh>().anchor = TextAnchor.MiddleCenter;
 				add1.transform.GetComponent<TextMesh>().text = "+";
 				add1.transform.position = new Vector3(-2.5f, -4f, 0);
 				add1.transform.parent = parentGo.transform;
-				GameObject equal1 = (GameObject)Instantiate(add1);
+				GameObject equal1 = Instantiate(add1);
 				equal1.SetActive(true);
 				equal1.transform.position = new Vector3(-0.6f, -4f, 0);
 				equal1.transform.GetComponent<TextMesh>().text = "=";
 				equal1.transform.parent = parentGo.transform;
-				GameObject num1 = (GameObject)Instantiate(equal1);
+				GameObject num1 = Instantiate(equal1);
 				num1.transform.position = new Vector3(0.6f, -4f, 0);
 				num1.transform.GetComponent<TextMesh>().text = numArr[m_currentTest].ToString();
 				num1.transform.parent = parentGo.transform;
