@@ -226,37 +226,37 @@ public class DPVExpandedFormManager : SectionManager {
 			
 
 		for (int i = 0; i < 9; i++) {			
-			GameObject obj = Instantiate (m_listBreads[0].gameObject) as GameObject;
+			GameObject obj = Instantiate (m_listBreads[0].gameObject);
 			obj.name = "A" + i + "";
 			m_listIndividual.Add (obj);
 		}
 			
 		for (int i = 0; i < 9; i++) {			
-			GameObject obj = Instantiate (m_listBreads[1].gameObject) as GameObject;
+			GameObject obj = Instantiate (m_listBreads[1].gameObject);
 			obj.name = "B" + i + "";
 			m_listTen.Add (obj);
 		}
 			
 		for (int i = 0; i < 9; i++) {			
-			GameObject obj = Instantiate (m_listBreads[2].gameObject) as GameObject;
+			GameObject obj = Instantiate (m_listBreads[2].gameObject);
 			obj.name = "C" + i + "";
 			m_listHundred.Add (obj);
 		}
 			
 		for (int i = 0; i < 9; i++) {			
-			GameObject obj = Instantiate (m_listBreads[3].gameObject) as GameObject;
+			GameObject obj = Instantiate (m_listBreads[3].gameObject);
 			obj.name = "D" + i + "";
 			m_listThousand.Add (obj);
 		}
 	
 		for (int i = 0; i < 9; i++) {			
-			GameObject obj = Instantiate (m_listBreads[4].gameObject) as GameObject;
+			GameObject obj = Instantiate (m_listBreads[4].gameObject);
 			obj.name = "E" + i + "";
 			m_listTenThousand.Add (obj);
 		}
 			
 		for (int i = 0; i < 9; i++) {			
-			GameObject obj = Instantiate (m_listBreads[5].gameObject) as GameObject;
+			GameObject obj = Instantiate (m_listBreads[5].gameObject);
 			obj.name = "F" + i + "";
 			m_listLakh.Add (obj);
 		}
@@ -505,7 +505,7 @@ public class DPVExpandedFormManager : SectionManager {
 
 		// The result text is the last child created under m_empty; ShowAnswer1 finds it at
 		// childCount - 1 and writes the answer there.
-		GameObject obj = Instantiate(m_textPrefabs , new Vector2(m_listEqutionSymbol[0].transform.position.x + 1, 5), Quaternion.Euler(0, 0, 0)) as GameObject;
+		GameObject obj = Instantiate(m_textPrefabs , new Vector2(m_listEqutionSymbol[0].transform.position.x + 1, 5), Quaternion.Euler(0, 0, 0));
 		obj.GetComponent<TextMesh>().fontSize = 100;
 		obj.transform.parent = m_empty.transform;
 	}
@@ -628,25 +628,25 @@ public class DPVExpandedFormManager : SectionManager {
 		p_beaconMiddle.transform.position = new Vector2 (-12, 0);
 		p_player.transform.position = new Vector2 (-9, -4.26f);
 
-		m_bj2p = Instantiate (m_bj2pPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_bj2p = Instantiate (m_bj2pPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
 		// The bj2p instance exists only to lend its sprite to the scene background.
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_bj2p.GetComponent<SpriteRenderer> ().sprite;
-		m_bj_green = Instantiate (m_bj_greenPrefabs, new Vector2(0, -3.76f), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_bj_blue = Instantiate (m_bj_bluePrefabs, new Vector3(0, -3.68f, -1), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_bj_pink1 = Instantiate (m_bj_pink1Prefabs, new Vector2(0, -6.05f), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_bj_pink2 = Instantiate (m_bj_pink2Prefabs, new Vector3(0, -6.2f, -1), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_brace = Instantiate (m_bracePrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_bj_tree = Instantiate (m_bj_treePrefabs, new Vector2 (-2, -2.9f), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_breads = Instantiate (m_breadsPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_zero = Instantiate (m_zeroPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_text = Instantiate (m_textPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_empty = Instantiate (m_emptyPrefabs, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_number = Instantiate (m_numberPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_symbol = Instantiate (m_symbolPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_dir = Instantiate (m_dirPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_bowl = Instantiate (m_bowlPrefabs, new Vector2 (4, -2.6f), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_buttonadd = Instantiate (m_buttonaddPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_buttonred = Instantiate (m_buttonredPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_bj_green = Instantiate (m_bj_greenPrefabs, new Vector2(0, -3.76f), Quaternion.Euler(0, 0, 0));
+		m_bj_blue = Instantiate (m_bj_bluePrefabs, new Vector3(0, -3.68f, -1), Quaternion.Euler(0, 0, 0));
+		m_bj_pink1 = Instantiate (m_bj_pink1Prefabs, new Vector2(0, -6.05f), Quaternion.Euler(0, 0, 0));
+		m_bj_pink2 = Instantiate (m_bj_pink2Prefabs, new Vector3(0, -6.2f, -1), Quaternion.Euler(0, 0, 0));
+		m_brace = Instantiate (m_bracePrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_bj_tree = Instantiate (m_bj_treePrefabs, new Vector2 (-2, -2.9f), Quaternion.Euler(0, 0, 0));
+		m_breads = Instantiate (m_breadsPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_zero = Instantiate (m_zeroPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_text = Instantiate (m_textPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_empty = Instantiate (m_emptyPrefabs, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
+		m_number = Instantiate (m_numberPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_symbol = Instantiate (m_symbolPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_dir = Instantiate (m_dirPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_bowl = Instantiate (m_bowlPrefabs, new Vector2 (4, -2.6f), Quaternion.Euler(0, 0, 0));
+		m_buttonadd = Instantiate (m_buttonaddPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_buttonred = Instantiate (m_buttonredPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
 
 		// Must run after m_bowl exists, because changesmall moves counters to the bowl's position.
 		InitBreads();
