@@ -104,10 +104,10 @@ public class DecimalComparisonManager : SectionManager {
 		for(int i=0;i<m_maxTest;i++)
 		{		
 			// Values are in hundredths, so 1..999 shows as 0.01..9.99.
-			m_LNum[i] = (int)Random.Range (1, 1000);
-			m_RNum[i] = (int)Random.Range (1,1000);
+			m_LNum[i] = Random.Range (1, 1000);
+			m_RNum[i] = Random.Range (1,1000);
 
-			m_rand[i] = (int)Random.Range(0, 10);
+			m_rand[i] = Random.Range(0, 10);
 
 			if (m_currentLevel == 0) {
 				// Level 0 drops the hundredths digit, e.g. 347 becomes 340 and shows as 3.4.
@@ -120,12 +120,12 @@ public class DecimalComparisonManager : SectionManager {
 				if (Random.Range (1, 10) < 5) {
 					m_LNum [i] = (m_LNum [i] / 100) * 100;
 					if (m_LNum [i] == 0) {
-						m_LNum [i] = (int)Random.Range (1, 10) * 100;
+						m_LNum [i] = Random.Range (1, 10) * 100;
 					}
 				} else {
 					m_RNum [i] = (m_RNum [i] / 100) * 100;
 					if (m_RNum [i] == 0) {
-						m_RNum [i] = (int)Random.Range (1, 10) * 100;
+						m_RNum [i] = Random.Range (1, 10) * 100;
 					}
 				}
 				m_LNum [i] = (m_LNum [i] / 10) * 10;
@@ -136,12 +136,12 @@ public class DecimalComparisonManager : SectionManager {
 				// keep the general range.
 				if(i < 2)
 				{
-					m_LNum [i] = (int)Random.Range (10000, 100000);
-					m_RNum [i] = (int)Random.Range (1, 100);
+					m_LNum [i] = Random.Range (10000, 100000);
+					m_RNum [i] = Random.Range (1, 100);
 				}else if(i < 4)
 				{
-					m_LNum [i] = (int)Random.Range (1000, 10000);
-					m_RNum [i] = (int)Random.Range (1, 100);
+					m_LNum [i] = Random.Range (1000, 10000);
+					m_RNum [i] = Random.Range (1, 100);
 				}
 			}
 
@@ -153,7 +153,7 @@ public class DecimalComparisonManager : SectionManager {
 				// produces from values under 10.
 				if(m_LNum[i] < 0.1f)
 				{
-					m_LNum[i] = (int)Random.Range(10, 1000);
+					m_LNum[i] = Random.Range(10, 1000);
 				}
 				m_RNum[i] = m_LNum[i];
 				if(m_currentLevel == 0)
@@ -190,7 +190,7 @@ public class DecimalComparisonManager : SectionManager {
 			IntTemp.Clear();
 			while(IntTemp.Count<3)
 			{
-				int num = (int)Random.Range(0, 3);
+				int num = Random.Range(0, 3);
 				bool temp = false;
 				for (int j = 0; j < IntTemp.Count; j++)
 				{
@@ -204,19 +204,19 @@ public class DecimalComparisonManager : SectionManager {
 
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject m_button = Instantiate (m_buttonPrefab) as GameObject;
+			GameObject m_button = Instantiate (m_buttonPrefab);
 			// Buttons sit at x = -4.5, 0 and 4.5.
 			m_button.transform.position = new Vector3 (-4.5f + i * 4.5f, -2, 0);
 			if(IntTemp[i] == 0)
 			{
-				GameObject dayu = Instantiate(m_daYuPrefab) as GameObject;
+				GameObject dayu = Instantiate(m_daYuPrefab);
 				dayu.name = "dayu";
 				dayu.transform.position = m_button.transform.position;
 				dayu.transform.SetParent(m_button.transform);
 				m_button.name = dayu.name;
 			}else if(IntTemp[i] == 1)
 			{
-				GameObject xiaoyu = Instantiate(m_xuYuPrefab) as GameObject;
+				GameObject xiaoyu = Instantiate(m_xuYuPrefab);
 				xiaoyu.name = "xiaoyu";
 				xiaoyu.transform.position = m_button.transform.position;
 				xiaoyu.transform.SetParent(m_button.transform);
@@ -224,7 +224,7 @@ public class DecimalComparisonManager : SectionManager {
 			}
 			else
 			{
-				GameObject dengyu = Instantiate(m_dengYuPrefab) as GameObject;
+				GameObject dengyu = Instantiate(m_dengYuPrefab);
 				dengyu.name = "dengyu";
 				dengyu.transform.position = m_button.transform.position;
 				dengyu.transform.SetParent(m_button.transform);
@@ -236,7 +236,7 @@ public class DecimalComparisonManager : SectionManager {
 		}
 
 		// init number text
-		m_LText = Instantiate(m_textPrefab) as GameObject;
+		m_LText = Instantiate(m_textPrefab);
 		m_LText.transform.position = new Vector3 (-3, 3.5f, 0);
 		m_LText.transform.SetParent (m_parent.transform);
 		// Shows one child per digit. The digit for place p is (n % (10p)) / p. A dot is added
@@ -257,7 +257,7 @@ public class DecimalComparisonManager : SectionManager {
 					(index.ToString().Length%3==0?".":string.Empty);
 		}
 
-		m_RText = Instantiate (m_textPrefab) as GameObject;
+		m_RText = Instantiate (m_textPrefab);
 		m_RText.transform.position = new Vector3 (3.54f, 3.5f, 0);
 		m_RText.transform.SetParent (m_parent.transform);
 		for(int i=0;i<m_RNum[m_currentTest].ToString().Length;i++)
@@ -340,7 +340,7 @@ public class DecimalComparisonManager : SectionManager {
 		}
 
 		// init quan
-		m_quan = Instantiate (m_quanPrefab) as GameObject;
+		m_quan = Instantiate (m_quanPrefab);
 		m_quan.transform.position = new Vector3 (0, 3.5f, 0);
 		m_quan.transform.parent = m_parent.transform;
 
@@ -580,7 +580,7 @@ public class DecimalComparisonManager : SectionManager {
 
 
 		m_moveLtext = Instantiate (
-			m_LText.transform.Find (m_state.ToString()).gameObject) as GameObject;
+			m_LText.transform.Find (m_state.ToString()).gameObject);
 		m_moveLtext.transform.position = m_LText.transform.Find (m_state.ToString()).position;
 		if (m_LText.transform.Find ((m_state * 10).ToString ()))
 		{
@@ -597,7 +597,7 @@ public class DecimalComparisonManager : SectionManager {
 		}
 
 		m_moveRtext = Instantiate(
-			m_RText.transform.Find (m_state.ToString()).gameObject)as GameObject;
+			m_RText.transform.Find (m_state.ToString()).gameObject);
 		m_moveRtext.transform.position = m_RText.transform.Find (m_state.ToString()).position;
 		if (m_RText.transform.Find ((m_state * 10).ToString ()))
 		{
@@ -641,7 +641,7 @@ public class DecimalComparisonManager : SectionManager {
 		for (int i = 0; i < 
 			int.Parse(m_moveLtext.GetComponent<TextMesh> ().text); i++)
 		{
-			m_LRecet.Add(Instantiate (m_rectPrefab) as GameObject);
+			m_LRecet.Add(Instantiate (m_rectPrefab));
 			m_LRecet [i].transform.position = new Vector3 
 				(m_moveLtext.transform.position.x, -1.0f+i*m_rectSizeY-
 					int.Parse(m_moveLtext.GetComponent<TextMesh>().text)*
@@ -651,7 +651,7 @@ public class DecimalComparisonManager : SectionManager {
 
 		for (int i = 0; i < int.Parse(m_moveRtext.GetComponent<TextMesh> ().text); i++)
 		{
-			m_RRecet.Add(Instantiate (m_rectPrefab) as GameObject);
+			m_RRecet.Add(Instantiate (m_rectPrefab));
 
 			m_RRecet [i].transform.position = new Vector3 
 				(m_moveRtext.transform.position.x, -1.0f+i*m_rectSizeY-
@@ -685,17 +685,17 @@ public class DecimalComparisonManager : SectionManager {
 		// The bar counts decide which sign the animation shows for this place.
 		if (m_LRecet.Count > m_RRecet.Count)
 		{
-			m_moveSign = Instantiate (m_daYuPrefab) as GameObject;
+			m_moveSign = Instantiate (m_daYuPrefab);
 			m_moveSign.name = "dayu";
 		}
 		else if (m_LRecet.Count < m_RRecet.Count)
 		{
-			m_moveSign = Instantiate (m_xuYuPrefab) as GameObject;
+			m_moveSign = Instantiate (m_xuYuPrefab);
 			m_moveSign.name = "xiaoyu";
 		}
 		else if (m_LRecet.Count == m_RRecet.Count)
 		{
-			m_moveSign = Instantiate (m_dengYuPrefab) as GameObject;
+			m_moveSign = Instantiate (m_dengYuPrefab);
 			m_moveSign.name = "dengyu";
 		}
 		m_moveSign.transform.position = new Vector3 (0, y, 0);
