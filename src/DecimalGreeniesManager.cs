@@ -108,7 +108,7 @@ public class DecimalGreeniesManager:SectionManager
 		Font defaultChineseFont = ResourceManager.Instance.defaultChineseFont;
 
 		Section1_Prefab.transform.Find("TensKeyboard/Chinese").GetComponent<TextMesh>().font = defaultChineseFont;
-		(Section1_Prefab.transform.Find("TensKeyboard/Chinese").GetComponent<MeshRenderer>() as MeshRenderer).material = defaultChineseFont.material;
+		Section1_Prefab.transform.Find("TensKeyboard/Chinese").GetComponent<MeshRenderer>().material = defaultChineseFont.material;
 	}
 
 	void InitiOSConfirmButton(Vector3 pos,Vector3 scale)
@@ -131,9 +131,9 @@ public class DecimalGreeniesManager:SectionManager
 		td_Num = -1;
 		hd_Num = -1;
 		parentGo = new GameObject("Parent");
-		GameObject whiteBgGo = GameObject.Instantiate(Section1_Prefab.transform.Find("WhiteBg").gameObject) as GameObject;
+		GameObject whiteBgGo = GameObject.Instantiate(Section1_Prefab.transform.Find("WhiteBg").gameObject);
 		whiteBgGo.transform.parent = parentGo.transform;
-		numGo = GameObject.Instantiate(Section1_Prefab.transform.Find("Num").gameObject) as GameObject;
+		numGo = GameObject.Instantiate(Section1_Prefab.transform.Find("Num").gameObject);
 		// The number is split on '.' so the whole part and the fraction can be shown as two
 		// separate texts, for example "47" and "  .35".
 		string[] temp = numArr[m_currentTest].ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
@@ -167,13 +167,13 @@ public class DecimalGreeniesManager:SectionManager
 		tens_decimalGo.transform.Find("0/Enter").GetComponent<SpriteRenderer>().sortingOrder = 60;
 		hundreds_decimalGo.transform.Find("0/Enter").GetComponent<SpriteRenderer>().sortingOrder = 60;
 
-		h_BorderGo = GameObject.Instantiate(Section1_Prefab.transform.Find("NumBorder/Hundreds").gameObject) as GameObject;
+		h_BorderGo = GameObject.Instantiate(Section1_Prefab.transform.Find("NumBorder/Hundreds").gameObject);
 		h_BorderGo.transform.parent = parentGo.transform;
 		h_BorderGo.SetActive(false);
-		t_BorderGo = GameObject.Instantiate(Section1_Prefab.transform.Find("NumBorder/Tens").gameObject) as GameObject;
+		t_BorderGo = GameObject.Instantiate(Section1_Prefab.transform.Find("NumBorder/Tens").gameObject);
 		t_BorderGo.transform.parent = parentGo.transform;
 		t_BorderGo.SetActive(false);
-		o_BorderGo = GameObject.Instantiate(Section1_Prefab.transform.Find("NumBorder/Ones").gameObject) as GameObject;
+		o_BorderGo = GameObject.Instantiate(Section1_Prefab.transform.Find("NumBorder/Ones").gameObject);
 		o_BorderGo.transform.parent = parentGo.transform;
 		o_BorderGo.SetActive(false);
 
@@ -183,11 +183,11 @@ public class DecimalGreeniesManager:SectionManager
 			// it. For example, 47.35 becomes 4735, which gives h=0, t=4, o=7, td=3 and hd=5.
 			// RoundToInt is there so that a float like 4734.999 is not cut down to the wrong
 			// digit.
-			int h = (int)(Mathf.RoundToInt(numArr[m_currentTest]*100)%100000/10000);
-			int t = (int)(Mathf.RoundToInt(numArr[m_currentTest]*100)%10000/1000);
-			int o = (int)(Mathf.RoundToInt(numArr[m_currentTest]*100)%1000/100);
-			int td = (int)(Mathf.RoundToInt(numArr[m_currentTest]*100)%100/10);
-			int hd = (int)(Mathf.RoundToInt(numArr[m_currentTest]*100)%10);
+			int h = Mathf.RoundToInt(numArr[m_currentTest]*100)%100000/10000;
+			int t = Mathf.RoundToInt(numArr[m_currentTest]*100)%10000/1000;
+			int o = Mathf.RoundToInt(numArr[m_currentTest]*100)%1000/100;
+			int td = Mathf.RoundToInt(numArr[m_currentTest]*100)%100/10;
+			int hd = Mathf.RoundToInt(numArr[m_currentTest]*100)%10;
 			// At keypad levels the columns are filled in from the target number by simulated
 			// clicks. The hundreds column is then hidden, because the keypad only takes two whole
 			// digits.
@@ -206,10 +206,10 @@ public class DecimalGreeniesManager:SectionManager
 			clickNum = 0;
 
 
-			keyboardGo = GameObject.Instantiate(Section1_Prefab.transform.Find("TensKeyboard").gameObject) as GameObject;
+			keyboardGo = GameObject.Instantiate(Section1_Prefab.transform.Find("TensKeyboard").gameObject);
 			keyboardGo.transform.parent = whiteBgGo.transform;
 			keyboardGo.transform.position = new Vector3(-0.6f,4.38f,0);
-			k_BorderGo = GameObject.Instantiate(Section1_Prefab.transform.Find("k_Border").gameObject) as GameObject;
+			k_BorderGo = GameObject.Instantiate(Section1_Prefab.transform.Find("k_Border").gameObject);
 			k_BorderGo.transform.parent = whiteBgGo.transform;
 			k_BorderGo.transform.position = new Vector3(-0.54f,2.8f,0);
 			// The arrow starts over the first keypad slot, which is the tens slot.
@@ -224,7 +224,7 @@ public class DecimalGreeniesManager:SectionManager
 	void CreateLineGo(GameObject go1,GameObject go2,float y,string name)
 	{
 		GameObject lineGo;
-		lineGo = GameObject.Instantiate(Section1_Prefab.transform.Find(name).gameObject) as GameObject;
+		lineGo = GameObject.Instantiate(Section1_Prefab.transform.Find(name).gameObject);
 		// The divider is placed halfway between the zero pieces of the two columns.
 		lineGo.transform.position = new Vector3((go1.transform.Find("0").position.x+go2.transform.Find("0").position.x)/2,y,0);
 		lineGo.transform.parent = parentGo.transform;
@@ -243,12 +243,12 @@ public class DecimalGreeniesManager:SectionManager
 		{
 			if(i==0)
 			{
-				go = GameObject.Instantiate(Section1_Prefab.transform.Find("Money/"+"Zero").gameObject) as GameObject;
+				go = GameObject.Instantiate(Section1_Prefab.transform.Find("Money/"+"Zero").gameObject);
 				go.transform.position = new Vector3(p.x,-5.3f,0);
 			}
 			else
 			{
-				go = GameObject.Instantiate(Section1_Prefab.transform.Find("Money/"+parentGo.transform.name).gameObject) as GameObject;
+				go = GameObject.Instantiate(Section1_Prefab.transform.Find("Money/"+parentGo.transform.name).gameObject);
 				go.transform.position = new Vector3(p.x,p.y+(i-1)*go.transform.GetComponent<SpriteRenderer>().bounds.size.y*size,0);
 			}
 			go.name = i.ToString();
@@ -665,11 +665,11 @@ public class DecimalGreeniesManager:SectionManager
 
 		if (m_currentLevel < 3) {
 			
-			num_H = (int)(Mathf.RoundToInt(numArr [m_currentTest] * 100) % 100000 / 10000);
-			num_T = (int)(Mathf.RoundToInt(numArr [m_currentTest] * 100) % 10000 / 1000);
-			num_O = (int)(Mathf.RoundToInt(numArr [m_currentTest] * 100) % 1000 / 100);
-			num_TD = (int)(Mathf.RoundToInt(numArr [m_currentTest] * 100) % 100 / 10);
-			num_HD = (int)(Mathf.RoundToInt(numArr [m_currentTest] * 100) % 10);
+			num_H = Mathf.RoundToInt(numArr [m_currentTest] * 100) % 100000 / 10000;
+			num_T = Mathf.RoundToInt(numArr [m_currentTest] * 100) % 10000 / 1000;
+			num_O = Mathf.RoundToInt(numArr [m_currentTest] * 100) % 1000 / 100;
+			num_TD = Mathf.RoundToInt(numArr [m_currentTest] * 100) % 100 / 10;
+			num_HD = Mathf.RoundToInt(numArr [m_currentTest] * 100) % 10;
 		} 
 		else 
 		{
@@ -692,7 +692,7 @@ public class DecimalGreeniesManager:SectionManager
 		}
 
 
-		GameObject go = GameObject.Instantiate (numGo.transform.Find ("LeftNum").gameObject) as GameObject;
+		GameObject go = GameObject.Instantiate (numGo.transform.Find ("LeftNum").gameObject);
 		go.transform.position = numGo.transform.Find ("LeftNum").position;
 		go.transform.parent = parentGo.transform;
 
@@ -715,7 +715,7 @@ public class DecimalGreeniesManager:SectionManager
 			yield break;
 		}
 
-		go = GameObject.Instantiate (numGo.transform.Find ("LeftNum").gameObject) as GameObject;
+		go = GameObject.Instantiate (numGo.transform.Find ("LeftNum").gameObject);
 		go.transform.position = numGo.transform.Find ("LeftNum").position;
 		go.transform.parent = parentGo.transform;
 
@@ -744,7 +744,7 @@ public class DecimalGreeniesManager:SectionManager
 			// Builds num_T rods of ten in a grid with 4 columns, with rows 2.3 units apart. For
 			// example, rod 5 goes to (5.52, -1.5).
 			for (int i = 0; i < num_T; i++) {
-				GameObject add = GameObject.Instantiate (Section1_Prefab.transform.Find ("Tens").gameObject) as GameObject;
+				GameObject add = GameObject.Instantiate (Section1_Prefab.transform.Find ("Tens").gameObject);
 				add.transform.parent = parentGo.transform;
 				add.transform.position = new Vector3 (4.52f + i % 4, 0.8f - i / 4 * 2.3f, 0);
 				for (int j = 0; j < 10; j++) {
@@ -826,20 +826,20 @@ public class DecimalGreeniesManager:SectionManager
 				_Go = onesGo;
 				n_Num = o_Num;
 				num_N = num_O;
-				go = GameObject.Instantiate (numGo.transform.Find ("LeftNum").gameObject) as GameObject;
+				go = GameObject.Instantiate (numGo.transform.Find ("LeftNum").gameObject);
 				go.transform.position = numGo.transform.Find ("LeftNum").position;
 			} else if (i == 1) {
 				_Go = tens_decimalGo;
 				n_Num = td_Num;
 				num_N = num_TD;
-				go = GameObject.Instantiate (numGo.transform.Find ("RightNum").gameObject) as GameObject;
+				go = GameObject.Instantiate (numGo.transform.Find ("RightNum").gameObject);
 				go.transform.position = numGo.transform.Find ("RightNum").position;
 			} 
 			else {
 				_Go = hundreds_decimalGo;
 				n_Num = hd_Num;
 				num_N = num_HD;
-				go = GameObject.Instantiate (numGo.transform.Find ("RightNum").gameObject) as GameObject;
+				go = GameObject.Instantiate (numGo.transform.Find ("RightNum").gameObject);
 				go.transform.position = numGo.transform.Find ("RightNum").position;
 			}
 			if (num_N != 0) {
@@ -883,7 +883,7 @@ public class DecimalGreeniesManager:SectionManager
 				tensList = new List<GameObject> ();
 				// The target column is cloned, and only its top num_N pieces (9 down to 10-num_N)
 				// are shown. These are the pieces to be matched against the learner's column.
-				GameObject add = GameObject.Instantiate (_Go) as GameObject;
+				GameObject add = GameObject.Instantiate (_Go);
 				add.transform.parent = parentGo.transform;
 				add.transform.position = new Vector3 (6f - i * 1.5f, 0.05f, 0);
 				foreach (Transform child in add.transform) {
@@ -975,15 +975,15 @@ public class DecimalGreeniesManager:SectionManager
 		// Builds the expanded form, for example 40 + 7 + 0.3 + 0.05 = 47.35. The "+" signs next to
 		// zero parts are hidden.
 		if (m_currentTestIsCorrect) {
-			GameObject add1 = GameObject.Instantiate (Section1_Prefab.transform.Find ("Num/LeftNum").gameObject) as GameObject;
+			GameObject add1 = GameObject.Instantiate (Section1_Prefab.transform.Find ("Num/LeftNum").gameObject);
 			add1.transform.GetComponent<TextMesh> ().anchor = TextAnchor.MiddleCenter;
 			add1.transform.GetComponent<TextMesh> ().text = "+";
 			add1.transform.position = new Vector3 (-1.8f, -4, 0);
 			add1.transform.parent = parentGo.transform;
-			GameObject add2 = GameObject.Instantiate (add1) as GameObject;
+			GameObject add2 = GameObject.Instantiate (add1);
 			add2.transform.position = new Vector3 (-0.1f, -4, 0);
 			add2.transform.parent = parentGo.transform;
-			GameObject add3 = GameObject.Instantiate (add1) as GameObject;
+			GameObject add3 = GameObject.Instantiate (add1);
 			add3.transform.position = new Vector3 (1.48f, -4, 0);
 			add3.transform.parent = parentGo.transform;
 			if (num_T == 0 || num_O == 0) {
@@ -1001,12 +1001,12 @@ public class DecimalGreeniesManager:SectionManager
 			if (num_HD == 0) {
 				add3.SetActive (false);
 			}
-			GameObject equal1 = GameObject.Instantiate (add1) as GameObject;
+			GameObject equal1 = GameObject.Instantiate (add1);
 			equal1.SetActive (true);
 			equal1.transform.position = new Vector3 (3.7f, -4, 0);
 			equal1.transform.GetComponent<TextMesh> ().text = "=";
 			equal1.transform.parent = parentGo.transform;
-			GameObject num1 = GameObject.Instantiate (equal1) as GameObject;
+			GameObject num1 = GameObject.Instantiate (equal1);
 			num1.transform.position = new Vector3 (5.22f, -4, 0);
 			num1.transform.GetComponent<TextMesh> ().text = numArr [m_currentTest].ToString ();
 			num1.transform.parent = parentGo.transform;
