@@ -130,19 +130,19 @@ public class DecimalGridManager : SectionManager {
         p_beaconLeft.transform.position = new Vector2(-12f, 0);
         p_player.transform.position = new Vector2(-9f, -4.14f);
         p_beaconMiddle.transform.localScale = new Vector2(0.1f, 12);
-        m_bj = Instantiate(m_bjPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-        m_cube1 = Instantiate(m_cube1Prefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;//长的小方块
-        m_cube2 = Instantiate(m_cube2Prefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;//宽的小方块
-        m_cubeL1 = Instantiate(m_cubeL1Prefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;//竖着下来的10个大方块
-        m_cubeL2 = Instantiate(m_cubeL2Prefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;//横着下来的10个大方块
-        m_L = Instantiate(m_LPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_text = Instantiate(m_textPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;//全局文字
-        m_empty = Instantiate(m_emptyPrefabs,new Vector2(0f,0f),Quaternion.Euler(0,0,0)) as GameObject;
-        m_grade = Instantiate(m_gradePrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;//分的头部
-        m_decimals = Instantiate(m_decimalsPrefabs,new Vector2(100f,100f),Quaternion.Euler(0,0,0)) as GameObject;//小数的头部
-        m_symbol = Instantiate(m_symbolPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;//每个题目分开的符号
-        m_equal = Instantiate(m_equalPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;//每个题目小数的头部
+        m_cube1 = Instantiate(m_cube1Prefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));//长的小方块
+        m_cube2 = Instantiate(m_cube2Prefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));//宽的小方块
+        m_cubeL1 = Instantiate(m_cubeL1Prefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));//竖着下来的10个大方块
+        m_cubeL2 = Instantiate(m_cubeL2Prefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));//横着下来的10个大方块
+        m_L = Instantiate(m_LPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));
+        m_text = Instantiate(m_textPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));//全局文字
+        m_empty = Instantiate(m_emptyPrefabs,new Vector2(0f,0f),Quaternion.Euler(0,0,0));
+        m_grade = Instantiate(m_gradePrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));//分的头部
+        m_decimals = Instantiate(m_decimalsPrefabs,new Vector2(100f,100f),Quaternion.Euler(0,0,0));//小数的头部
+        m_symbol = Instantiate(m_symbolPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));//每个题目分开的符号
+        m_equal = Instantiate(m_equalPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));//每个题目小数的头部
         m_llength = m_L.GetComponent<SpriteRenderer>().bounds.size.x;//长度
         // Each cell's step is its sprite size minus the border line length. This makes
         // neighbouring cells share one border instead of drawing two side by side.
@@ -218,63 +218,63 @@ public class DecimalGridManager : SectionManager {
             switch (i / 5) {
                 case 0:
                 {
-                    GameObject obj1 = Instantiate(m_cube1) as GameObject;//长的小方块
+                    GameObject obj1 = Instantiate(m_cube1);//长的小方块
                     m_listCube.Add(obj1);
-                    GameObject obj2 = Instantiate(m_cube2) as GameObject;//宽的小方块
+                    GameObject obj2 = Instantiate(m_cube2);//宽的小方块
                     m_listCube.Add(obj2);
                     break;
                 }
                 case 2:
                 {
-                    GameObject obj1 = Instantiate(m_cube1) as GameObject;//长的小方块
+                    GameObject obj1 = Instantiate(m_cube1);//长的小方块
                     m_listCube.Add(obj1);
-                    GameObject obj2 = Instantiate(m_cube2) as GameObject;//宽的小方块
+                    GameObject obj2 = Instantiate(m_cube2);//宽的小方块
                     m_listCube.Add(obj2);
                     break;
                 }
                 case 4:
                 {
-                    GameObject obj1 = Instantiate(m_cube1) as GameObject;//长的小方块
+                    GameObject obj1 = Instantiate(m_cube1);//长的小方块
                     m_listCube.Add(obj1);
-                    GameObject obj2 = Instantiate(m_cube2) as GameObject;//宽的小方块
+                    GameObject obj2 = Instantiate(m_cube2);//宽的小方块
                     m_listCube.Add(obj2);
                     break;
                 }
                 case 6:
                 {
-                    GameObject obj1 = Instantiate(m_cube1) as GameObject;//长的小方块
+                    GameObject obj1 = Instantiate(m_cube1);//长的小方块
                     m_listCube.Add(obj1);
-                    GameObject obj2 = Instantiate(m_cube2) as GameObject;//宽的小方块
+                    GameObject obj2 = Instantiate(m_cube2);//宽的小方块
                     m_listCube.Add(obj2);
                     break;
                 }
                 case 8:
                 {
-                    GameObject obj1 = Instantiate(m_cube1) as GameObject;//长的小方块
+                    GameObject obj1 = Instantiate(m_cube1);//长的小方块
                     m_listCube.Add(obj1);
-                    GameObject obj2 = Instantiate(m_cube2) as GameObject;//宽的小方块
+                    GameObject obj2 = Instantiate(m_cube2);//宽的小方块
                     m_listCube.Add(obj2);
                     break;
                 }
                 case 10:
                 {
-                    GameObject obj1 = Instantiate(m_cube1) as GameObject;//长的小方块
+                    GameObject obj1 = Instantiate(m_cube1);//长的小方块
                     m_listCube.Add(obj1);
-                    GameObject obj2 = Instantiate(m_cube2) as GameObject;//宽的小方块
+                    GameObject obj2 = Instantiate(m_cube2);//宽的小方块
                     m_listCube.Add(obj2);
                     break;
                 }
                 default:
                 {        //竖着的长方形小方块
-                    GameObject obj1 = Instantiate(m_cube2) as GameObject;//宽的小方块
+                    GameObject obj1 = Instantiate(m_cube2);//宽的小方块
                     m_listCube.Add(obj1);
-                    GameObject obj2 = Instantiate(m_cube1) as GameObject;//长的小方块
+                    GameObject obj2 = Instantiate(m_cube1);//长的小方块
                     m_listCube.Add(obj2);
                 }
                     break;
             }
         }
-        GameObject emptyobj = Instantiate(m_empty) as GameObject;
+        GameObject emptyobj = Instantiate(m_empty);
         m_listempty.Add(emptyobj);//回归原点的物体
         for (int i = 0; i < m_listCube.Count; i++) {
             m_listCube[i].transform.parent = emptyobj.transform;
@@ -293,12 +293,12 @@ public class DecimalGridManager : SectionManager {
         // Ten bars are made, alternating the two prefabs, one per tenth. They are named C1..C10 so
         // the same name parsing works for both grids.
         for (int i = 0; i < 5; i++) {
-            GameObject obj = Instantiate(m_cubeL1) as GameObject;//长的10个大方块
+            GameObject obj = Instantiate(m_cubeL1);//长的10个大方块
             m_listCubeL.Add(obj);
-            GameObject obj1 = Instantiate(m_cubeL2) as GameObject;//宽的10个大方块
+            GameObject obj1 = Instantiate(m_cubeL2);//宽的10个大方块
             m_listCubeL.Add(obj1);
         }
-        GameObject emptyobj = Instantiate(m_empty) as GameObject;
+        GameObject emptyobj = Instantiate(m_empty);
         m_listempty.Add(emptyobj);//回归原点的物体
         for (int i = 0; i < m_listCubeL.Count; i++) {
             m_listCubeL[i].transform.parent = emptyobj.transform;
@@ -317,7 +317,7 @@ public class DecimalGridManager : SectionManager {
         }
     }
     private void InitTopicGrade(int b,int a, bool bl) {
-        GameObject m_obj = Instantiate(m_grade) as GameObject;//分的头部
+        GameObject m_obj = Instantiate(m_grade);//分的头部
         m_listTopic.Add(m_obj);
         if (bl == true) {
             // The same symbol object is added each time bl is true, so it can appear in the list
@@ -332,7 +332,7 @@ public class DecimalGridManager : SectionManager {
         m_obj.transform.localScale = new Vector2(0f,0f);
     }
     private void InitTopicDecimals(int b,int a,bool bl) {
-        GameObject m_obj = Instantiate(m_decimals) as GameObject;//小数的头部
+        GameObject m_obj = Instantiate(m_decimals);//小数的头部
         m_listdecirmais.Add(m_obj);
         if (bl == true) {
             m_listdecirmais.Add(m_equal);//增加等于符号(=)
@@ -619,7 +619,7 @@ public class DecimalGridManager : SectionManager {
     private IEnumerator Submit() {
         // A copy of the decimal text flies to the answer area, while the original is greyed out so
         // the child can see which value is being checked.
-        GameObject obj = Instantiate(m_text,m_listdecirmais[0].transform.position,Quaternion.identity) as GameObject;//上方第二个文字
+        GameObject obj = Instantiate(m_text,m_listdecirmais[0].transform.position,Quaternion.identity);//上方第二个文字
         m_listText.Add(obj);
         obj.GetComponent<TextMesh>().text = m_listdecirmais[0].GetComponent<TextMesh>().text;
         m_listdecirmais[0].GetComponent<TextMesh>().color = new Color32(153,153,153,255);
@@ -771,7 +771,7 @@ public class DecimalGridManager : SectionManager {
         // cells, so 3/10 makes 30 cells and 25/100 makes 25.
         if (m_listTopic[2].transform.GetChild(2).GetComponent<TextMesh>().text == "10") {
             for (int i = 0; i < int.Parse(m_listTopic[2].transform.GetChild(0).GetComponent<TextMesh>().text)*10;++i ) {
-                GameObject obj2 = Instantiate(m_cube1) as GameObject;//小方块
+                GameObject obj2 = Instantiate(m_cube1);//小方块
                 obj2.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
                 obj2.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                 obj2.transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = false;
@@ -779,7 +779,7 @@ public class DecimalGridManager : SectionManager {
             }
         } else if (m_listTopic[2].transform.GetChild(2).GetComponent<TextMesh>().text == "100") {
             for (int i = 0; i < int.Parse(m_listTopic[2].transform.GetChild(0).GetComponent<TextMesh>().text);++i) {
-                GameObject obj2 = Instantiate(m_cube1) as GameObject;//小方块
+                GameObject obj2 = Instantiate(m_cube1);//小方块
                 obj2.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
                 obj2.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                 obj2.transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = false;
@@ -933,7 +933,7 @@ public class DecimalGridManager : SectionManager {
     private IEnumerator Submit2(int a, float pos, Vector2 vec, List<GameObject> list) {
         // Here a selects both the decimal and the fraction: index 0 is the first pair and index 2
         // is the second. vec is where the copied decimal text flies to.
-        GameObject obj = Instantiate(m_text, m_listdecirmais[a].transform.position, Quaternion.identity) as GameObject;//上方第二个文字
+        GameObject obj = Instantiate(m_text, m_listdecirmais[a].transform.position, Quaternion.identity);//上方第二个文字
         m_listText.Add(obj);
         obj.GetComponent<TextMesh>().text = m_listdecirmais[a].GetComponent<TextMesh>().text;
         m_listdecirmais[a].GetComponent<TextMesh>().color = new Color32(153, 153, 153, 255);
@@ -1008,63 +1008,63 @@ public class DecimalGridManager : SectionManager {
             switch (i / 5) {
                 case 0:
                 {
-                    GameObject obj1 = Instantiate(m_cube1) as GameObject;
+                    GameObject obj1 = Instantiate(m_cube1);
                     list.Add(obj1);//长方体
-                    GameObject obj2 = Instantiate(m_cube2) as GameObject;
+                    GameObject obj2 = Instantiate(m_cube2);
                     list.Add(obj2);//正方体
                     break;
                 }
                 case 2:
                 {
-                    GameObject obj1 = Instantiate(m_cube1) as GameObject;
+                    GameObject obj1 = Instantiate(m_cube1);
                     list.Add(obj1);//长方体
-                    GameObject obj2 = Instantiate(m_cube2) as GameObject;
+                    GameObject obj2 = Instantiate(m_cube2);
                     list.Add(obj2);//正方体
                     break;
                 }
                 case 4:
                 {
-                    GameObject obj1 = Instantiate(m_cube1) as GameObject;
+                    GameObject obj1 = Instantiate(m_cube1);
                     list.Add(obj1);//长方体
-                    GameObject obj2 = Instantiate(m_cube2) as GameObject;
+                    GameObject obj2 = Instantiate(m_cube2);
                     list.Add(obj2);//正方体
                     break;
                 }
                 case 6:
                 {
-                    GameObject obj1 = Instantiate(m_cube1) as GameObject;
+                    GameObject obj1 = Instantiate(m_cube1);
                     list.Add(obj1);//长方体
-                    GameObject obj2 = Instantiate(m_cube2) as GameObject;
+                    GameObject obj2 = Instantiate(m_cube2);
                     list.Add(obj2);//正方体
                     break;
                 }
                 case 8:
                 {
-                    GameObject obj1 = Instantiate(m_cube1) as GameObject;
+                    GameObject obj1 = Instantiate(m_cube1);
                     list.Add(obj1);//长方体
-                    GameObject obj2 = Instantiate(m_cube2) as GameObject;
+                    GameObject obj2 = Instantiate(m_cube2);
                     list.Add(obj2);//正方体
                     break;
                 }
                 case 10:
                 {
-                    GameObject obj1 = Instantiate(m_cube1) as GameObject;
+                    GameObject obj1 = Instantiate(m_cube1);
                     list.Add(obj1);//长方体
-                    GameObject obj2 = Instantiate(m_cube2) as GameObject;
+                    GameObject obj2 = Instantiate(m_cube2);
                     list.Add(obj2);//正方体
                     break;
                 }
                 default:
                 {
-                    GameObject obj1 = Instantiate(m_cube2) as GameObject;
+                    GameObject obj1 = Instantiate(m_cube2);
                     list.Add(obj1);//正方体
-                    GameObject obj2 = Instantiate(m_cube1) as GameObject;
+                    GameObject obj2 = Instantiate(m_cube1);
                     list.Add(obj2);//长方体
                     break;
                 }
             }
         }
-        GameObject emptyobj = Instantiate(m_empty) as GameObject;
+        GameObject emptyobj = Instantiate(m_empty);
         m_listempty.Add(emptyobj);//回归原点的物体
         for (int i = 0; i < list.Count; i++) {
             list[i].transform.parent = emptyobj.transform;
@@ -1078,12 +1078,12 @@ public class DecimalGridManager : SectionManager {
     }
     private void Init10border(float a, List<GameObject> list) {
         for (int i = 0; i < 5; i++) {
-            GameObject obj = Instantiate(m_cubeL1) as GameObject;//长的10个大方块
+            GameObject obj = Instantiate(m_cubeL1);//长的10个大方块
             list.Add(obj);
-            GameObject obj1 = Instantiate(m_cubeL2) as GameObject;//宽的10个大方块
+            GameObject obj1 = Instantiate(m_cubeL2);//宽的10个大方块
             list.Add(obj1);
         }
-        GameObject emptyobj = Instantiate(m_empty) as GameObject;
+        GameObject emptyobj = Instantiate(m_empty);
         m_listempty.Add(emptyobj);//回归原点的物体
         for (int i = 0; i < list.Count; i++) {
             list[i].transform.parent = emptyobj.transform;
