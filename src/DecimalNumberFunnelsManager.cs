@@ -130,9 +130,9 @@ public class DecimalNumberFunnelsManager : SectionManager {
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = p_assetBundle.LoadAsset<Sprite> ("BG_section2");
 
 		m_duringAnimation = false;
-		groundGo = Instantiate (GroundPrefab) as GameObject;
-		numGo = Instantiate (NumPrefab) as GameObject;
-		upTextGo = Instantiate (UpTextPrefab) as GameObject;
+		groundGo = Instantiate (GroundPrefab);
+		numGo = Instantiate (NumPrefab);
+		upTextGo = Instantiate (UpTextPrefab);
 
 		upTextGo.transform.Find ("Num").GetComponent<TextMesh>().text = Mathf.Pow(10, decimalArr[m_currentTest]).ToString();
 		numGo.GetComponent<TextMesh> ().text = numArr [m_currentTest].ToString();
@@ -148,7 +148,7 @@ public class DecimalNumberFunnelsManager : SectionManager {
 		if (m_currentLevel < 2) {
 			groundGo.SetActive (false);
 
-			numButtonGo = Instantiate (NumButtonPrefab) as GameObject;
+			numButtonGo = Instantiate (NumButtonPrefab);
 			numButtonGo.transform.position = new Vector3 (0, -2.7f, 0);
 			float[] tempArr = new float[4];
 			List<float> resultList = new List<float>();
@@ -375,7 +375,7 @@ public class DecimalNumberFunnelsManager : SectionManager {
 		m_duringAnimation = true;
 		GameObject go;
 		if (m_currentLevel < 2) {
-			go = Instantiate (upTextGo.transform.Find ("Num").gameObject) as GameObject;
+			go = Instantiate (upTextGo.transform.Find ("Num").gameObject);
 			go.transform.position = upTextGo.transform.Find ("Num").position;
 
 			iTween.ScaleTo (go, iTween.Hash ("x", 1.3f, "y", 1.3f, "easeType", "Linear", "time", 0.2f));
@@ -392,7 +392,7 @@ public class DecimalNumberFunnelsManager : SectionManager {
 				go.transform.GetComponent<TextMesh> ().text = "  " + go.transform.GetComponent<TextMesh> ().text;
 			}
 
-			GameObject go1 = Instantiate (numGo) as GameObject;
+			GameObject go1 = Instantiate (numGo);
 			numGo.SetActive (false);
 			go1.transform.position = numGo.transform.position;
 			go1.transform.Find ("SelectSprite").gameObject.SetActive (true);
@@ -430,7 +430,7 @@ public class DecimalNumberFunnelsManager : SectionManager {
 		} else {
 			numGo.transform.Find ((decimalArr [m_currentTest] * -1).ToString()).GetComponent<MeshRenderer> ().enabled = false;
 		}
-		go = Instantiate (groundGo.transform.Find ("NumberOfLine").gameObject) as GameObject;
+		go = Instantiate (groundGo.transform.Find ("NumberOfLine").gameObject);
 		go.transform.position = groundGo.transform.Find ("NumberOfLine").position;
 		for (int i = 0; i < 7; i++) {
 			go.transform.Find (i.ToString() + "/BlueSquare").gameObject.SetActive (false);
@@ -440,7 +440,7 @@ public class DecimalNumberFunnelsManager : SectionManager {
 		iTween.MoveTo (go, iTween.Hash ("y", 0 , "easeType", "Linear", "time", 1));
 		yield return new WaitForSeconds (1);
 		go.transform.parent = upTextGo.transform;
-		GameObject go2 = Instantiate (numGo) as GameObject;
+		GameObject go2 = Instantiate (numGo);
 		numGo.transform.GetComponent<TextMesh>().color = Color.gray;
 		go2.transform.parent = upTextGo.transform;
 		go2.transform.position = numGo.transform.position;
@@ -453,7 +453,7 @@ public class DecimalNumberFunnelsManager : SectionManager {
 		// Snaps to the tween target so the red square below is placed from an exact position.
 		go2.transform.position = new Vector3((go.transform.Find ((positionNum + 1).ToString()).position.x - go.transform.Find (positionNum.ToString ()).position.x) * (int.Parse((numArr[m_currentTest] * 1000).ToString()) %  (int)Mathf.Pow(10, (3 - -1 * decimalArr[m_currentTest])) / (int)Mathf.Pow(10, (2 - -1 * decimalArr[m_currentTest])) / 10f) + go.transform.Find (positionNum.ToString ()).position.x, go.transform.Find ((positionNum + 1).ToString()).position.y + 0.6f, 0); 
 
-		redSquareGo = Instantiate (RedSquarePrefab) as GameObject;
+		redSquareGo = Instantiate (RedSquarePrefab);
 		redSquareGo.transform.position = new Vector3 (go2.transform.position.x, go.transform.Find ((positionNum + 1).ToString()).position.y + 0.06f, 0);
 		groundGo.transform.Find ("Dashed").gameObject.SetActive (true);
 		m_duringAnimation = false;
@@ -494,7 +494,7 @@ public class DecimalNumberFunnelsManager : SectionManager {
 		}
 		sender.transform.Find("BlueSquare").GetComponent<SpriteRenderer>().sortingOrder = 6;
 		groundGo.transform.GetComponent<SpriteRenderer> ().sortingOrder = 5;
-		GameObject yellowBowl = Instantiate (YellowBowlPrefab) as GameObject;
+		GameObject yellowBowl = Instantiate (YellowBowlPrefab);
 		yellowBowl.transform.GetComponent<PolygonCollider2D> ().enabled = false;
 		yellowBowl.transform.position = new Vector3(sender.transform.position.x, -2, 0);
 		// On a correct answer physics drops the square into the bowl; the bowl collider is on only
@@ -587,7 +587,7 @@ public class DecimalNumberFunnelsManager : SectionManager {
 			groundGo.transform.Find ("Dashed").gameObject.SetActive (true);
 			m_duringAnimation = false;
 		} else {
-			GameObject go = Instantiate (upTextGo.transform.Find ("Num").gameObject) as GameObject;
+			GameObject go = Instantiate (upTextGo.transform.Find ("Num").gameObject);
 			go.transform.position = upTextGo.transform.Find ("Num").position;
 			go.transform.GetComponent<TextMesh> ().color = new Vector4 (0, 92f / 255f, 143f / 255f, 1);
 
