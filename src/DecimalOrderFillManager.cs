@@ -208,7 +208,7 @@ public class DecimalOrderFillManager : SectionManager {
         }
 
         for (int i = 0; i < 4; i++) {
-            m_Rect.Add((GameObject)Instantiate(m_rectPrefab));
+            m_Rect.Add(Instantiate(m_rectPrefab));
 
             float tempX = (float)m_Num1[m_currentTest][i];
             float tempY = (float)m_Num[m_currentTest][i];
@@ -245,7 +245,7 @@ public class DecimalOrderFillManager : SectionManager {
             m_Rect[i].transform.Find("R").transform.position = new Vector3(m_Rect[i].transform.Find("MP").position.x + m_Rect[i].transform.Find("MP").GetComponent<Renderer>().bounds.size.x + m_Rect[i].transform.Find("R").GetComponent<Renderer>().bounds.size.x, m_Rect[i].transform.Find("R").transform.position.y, 0);
             m_Rect[i].transform.Find("RMUP").transform.position = new Vector3(m_Rect[i].transform.Find("MP").position.x + m_Rect[i].transform.Find("MP").GetComponent<Renderer>().bounds.size.x, m_Rect[i].transform.Find("RMUP").transform.position.y, 0);
 
-            GameObject button = (GameObject)Instantiate(m_RectButtonPrefab);
+            GameObject button = Instantiate(m_RectButtonPrefab);
             button.transform.position = new Vector3(m_Rect[i].transform.Find("M").position.x + m_Rect[i].transform.Find("M").GetComponent<Renderer>().bounds.size.x / 2, m_Rect[i].transform.Find("M").position.y + m_Rect[i].transform.Find("M").GetComponent<Renderer>().bounds.size.y / 2, 0);
             button.name = "button";
             button.transform.Find("text").GetComponent<TextMesh>().text = "=";
@@ -281,7 +281,7 @@ public class DecimalOrderFillManager : SectionManager {
         m_clickNum = 0;
         
         if (m_greedRect == null) {
-            m_greedRect = (GameObject)Instantiate(m_greedRectPrefab);
+            m_greedRect = Instantiate(m_greedRectPrefab);
         }
         List<GameObject> m_Lv1ComparedObject = new List<GameObject>();
         m_Lv1ComparedObject.Add(m_greedRect.transform.Find("0").gameObject);
@@ -486,7 +486,7 @@ public class DecimalOrderFillManager : SectionManager {
             yield return new WaitForSeconds(0.55f);
         }
         for (int i = 0; i < TempInt; i++) {
-            TempList.Add((GameObject)Instantiate(sender));
+            TempList.Add(Instantiate(sender));
             Destroy(TempList[i].transform.Find("button").gameObject);
             TempList[i].transform.Find("MP").Find("RMUP").SetParent(TempList[i].transform);
             
