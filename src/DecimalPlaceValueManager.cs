@@ -170,31 +170,31 @@ public class DecimalPlaceValueManager : SectionManager {
 			m_listBreads.Add(m_breads.transform.GetChild(i).gameObject);
 		}
 		for(int n = 0; n < 9; n++) {
-			GameObject item = (GameObject)GameObject.Instantiate(m_listBreads[0].gameObject);
+			GameObject item = GameObject.Instantiate(m_listBreads[0].gameObject);
 			// The handlers parse the second character of this name as the digit, so indexes must
 			// stay single digits; nine counters per column give 0 to 8.
 			item.name = "A" + n;
 			m_listIndividual.Add(item);
 			
-			GameObject item1 = (GameObject)GameObject.Instantiate(m_listBreads[1].gameObject);
+			GameObject item1 = GameObject.Instantiate(m_listBreads[1].gameObject);
 			item1.name = "B" + n;
 			m_listTen.Add(item1);
 			
-			GameObject item2 = (GameObject)GameObject.Instantiate(m_listBreads[2].gameObject);
+			GameObject item2 = GameObject.Instantiate(m_listBreads[2].gameObject);
 			item2.name = "C" + n;
 			m_listHundred.Add(item2);
 			
-			GameObject item3 = (GameObject)GameObject.Instantiate(m_listBreads[3].gameObject);
+			GameObject item3 = GameObject.Instantiate(m_listBreads[3].gameObject);
 			item3.name = "D" + n;
 			m_listThousand.Add(item3);
 			
 			if(m_currentLevel == 1 || m_currentLevel == 3) {
-				GameObject item4 = (GameObject)GameObject.Instantiate(m_listBreads[4].gameObject);
+				GameObject item4 = GameObject.Instantiate(m_listBreads[4].gameObject);
 				item4.name = "E" + n;
 				m_listTenThousand.Add(item4);
 				// Lakh counters only exist from round 3, so m_listLakh is empty in earlier rounds.
 				if(m_currentTest > 2) {
-					GameObject item5 = (GameObject)GameObject.Instantiate(m_listBreads[5].gameObject);
+					GameObject item5 = GameObject.Instantiate(m_listBreads[5].gameObject);
 					item5.name = "F" + n;
 					m_listLakh.Add(item5);
 				}
@@ -209,26 +209,26 @@ public class DecimalPlaceValueManager : SectionManager {
 	protected override void BuildSectionUI() {
 		p_player.transform.position = new Vector2(-9,9);
 		
-		m_bj2p = GameObject.Instantiate(m_bj2pPrefabs, new Vector2(100,100), Quaternion.Euler(0, 0, 0)) as GameObject;	
+		m_bj2p = GameObject.Instantiate(m_bj2pPrefabs, new Vector2(100,100), Quaternion.Euler(0, 0, 0));	
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj2p.GetComponent<SpriteRenderer>().sprite;
 
-		m_bj_green = GameObject.Instantiate(m_bj_greenPrefabs, new Vector2(0,-3.76f), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_bj_green = GameObject.Instantiate(m_bj_greenPrefabs, new Vector2(0,-3.76f), Quaternion.Euler(0, 0, 0));
 		
-		m_bj_blue = GameObject.Instantiate(m_bj_bluePrefabs, new Vector3(0,-3.68f,-1), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_bj_blue = GameObject.Instantiate(m_bj_bluePrefabs, new Vector3(0,-3.68f,-1), Quaternion.Euler(0, 0, 0));
 		
-		m_bj_pink1 = GameObject.Instantiate(m_bj_pink1Prefabs, new Vector2(0,-6.05f), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_bj_pink1 = GameObject.Instantiate(m_bj_pink1Prefabs, new Vector2(0,-6.05f), Quaternion.Euler(0, 0, 0));
 		
-		m_bj_pink2 = GameObject.Instantiate(m_bj_pink2Prefabs, new Vector3(0,-6.2f,-1), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_bj_pink2 = GameObject.Instantiate(m_bj_pink2Prefabs, new Vector3(0,-6.2f,-1), Quaternion.Euler(0, 0, 0));
 		
-		m_brace = GameObject.Instantiate(m_bracePrefabs, new Vector2(100,100), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_brace = GameObject.Instantiate(m_bracePrefabs, new Vector2(100,100), Quaternion.Euler(0, 0, 0));
 		
-		m_bj_tree = GameObject.Instantiate(m_bj_treePrefabs, new Vector2(0,-2.9f), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_bj_tree = GameObject.Instantiate(m_bj_treePrefabs, new Vector2(0,-2.9f), Quaternion.Euler(0, 0, 0));
 	
-		m_breads = GameObject.Instantiate(m_breadsPrefabs, new Vector2(100,100), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_breads = GameObject.Instantiate(m_breadsPrefabs, new Vector2(100,100), Quaternion.Euler(0, 0, 0));
 		
-		m_zero = GameObject.Instantiate(m_zeroPrefabs, new Vector2(100,100), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_zero = GameObject.Instantiate(m_zeroPrefabs, new Vector2(100,100), Quaternion.Euler(0, 0, 0));
 		
-		m_text = GameObject.Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.Euler(0, 0, 0)) as GameObject;
+		m_text = GameObject.Instantiate(m_textPrefabs, new Vector2(100,100), Quaternion.Euler(0, 0, 0));
 		
 		
 		// Counters must exist before BracePos, which places them over the braces.
@@ -251,19 +251,19 @@ public class DecimalPlaceValueManager : SectionManager {
 		// Index i is the place in every list filled here, ones at 0 up to the highest place at
 		// m_init-1, and the zero buttons are named zero0 to zero5 to match.
 		for(int i = 0; i < m_init; i++) {
-			GameObject item = (GameObject)GameObject.Instantiate(m_brace);
+			GameObject item = GameObject.Instantiate(m_brace);
 			m_listBraces.Add(item);
 			
-			GameObject item1 = (GameObject)GameObject.Instantiate(m_text);
+			GameObject item1 = GameObject.Instantiate(m_text);
 			m_listText1.Add(item1);
 			
-			GameObject item2 = (GameObject)GameObject.Instantiate(m_text);
+			GameObject item2 = GameObject.Instantiate(m_text);
 			m_listText2.Add(item2);
 			
-			GameObject item3 = (GameObject)GameObject.Instantiate(m_text);
+			GameObject item3 = GameObject.Instantiate(m_text);
 			m_listText3.Add(item3);
 			
-			GameObject item4 = (GameObject)GameObject.Instantiate(m_zero);
+			GameObject item4 = GameObject.Instantiate(m_zero);
 			item4.name = "zero" + i;
 			m_listzero.Add(item4);
 		}
@@ -420,7 +420,7 @@ public class DecimalPlaceValueManager : SectionManager {
 		
 		// Point beside the target digits, after place 2 on level 2 and place 3 on level 3, to its
 		// right by 0.45; on other levels it stays at the origin.
-		GameObject point = (GameObject)GameObject.Instantiate(m_text);
+		GameObject point = GameObject.Instantiate(m_text);
 		point.GetComponent<TextMesh>().text = ".";
 		m_listpoint.Add(point);
 		if(m_currentLevel == 2) {
@@ -1290,7 +1290,7 @@ public class DecimalPlaceValueManager : SectionManager {
 			yield return new WaitForSeconds(1);
 			// Second decimal point, shown with the built digits; on levels 0 and 1 it keeps the
 			// text "." but is never moved from the origin.
-			GameObject point = (GameObject)GameObject.Instantiate(m_text);
+			GameObject point = GameObject.Instantiate(m_text);
 			point.GetComponent<TextMesh>().text = ".";
 			m_listpoint.Add(point);
 		if(m_currentLevel == 2) {
