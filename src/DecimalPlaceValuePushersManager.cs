@@ -157,7 +157,7 @@ public class DecimalPlaceValuePushersManager : SectionManager
 
 		for(int i=0;i<5;i++)
 		{
-			GameObject obj = Instantiate(m_text) as GameObject;
+			GameObject obj = Instantiate(m_text);
 			obj.GetComponent<TextMesh>().fontSize = 100;
 			m_listText1.Add(obj);
 		}
@@ -210,7 +210,7 @@ public class DecimalPlaceValuePushersManager : SectionManager
    
 		for(int i=0;i<m_cubecount;i++)
 		{
-			GameObject obj = Instantiate(m_cube) as GameObject;
+			GameObject obj = Instantiate(m_cube);
 			obj.name = "CB"+i+string.Empty;
 			m_listCube.Add(obj);  
 
@@ -233,29 +233,29 @@ public class DecimalPlaceValuePushersManager : SectionManager
 		{
 			for(int i=0;i<10;i++)
 			{
-				GameObject obj = Instantiate(m_wall) as GameObject;
+				GameObject obj = Instantiate(m_wall);
 				obj.transform.position = new Vector2(m_listCube[0].transform.position.x + m_cubeW*2*(i+1),m_listCube[0].transform.position.y);
 				m_listWall.Add(obj);
 			}
 			for(int i=0;i<10;i++)
 			{
-				GameObject obj = Instantiate(m_wall) as GameObject;
+				GameObject obj = Instantiate(m_wall);
 				obj.transform.position = new Vector2(m_listCube[m_listCube.Count-1].transform.position.x - m_cubeW*2*(i+1),m_listCube[0].transform.position.y);
 				m_listWall.Add(obj);
 			}
 		}
 		else
 		{
-			GameObject obj = Instantiate(m_wall) as GameObject;
+			GameObject obj = Instantiate(m_wall);
 			obj.transform.position = new Vector2(m_listCube[0].transform.position.x + m_cubeW*2*1,m_listCube[0].transform.position.y);
 			m_listWall.Add(obj);
-			GameObject obj1 = Instantiate(m_wall) as GameObject;
+			GameObject obj1 = Instantiate(m_wall);
 			obj1.transform.position = new Vector2(m_listCube[m_listCube.Count-1].transform.position.x - m_cubeW*2*1,m_listCube[0].transform.position.y);
 			m_listWall.Add(obj1);
 
 			for(int i=0;i<3;i++)
 			{
-				GameObject obj2  = Instantiate(m_wall) as GameObject;
+				GameObject obj2  = Instantiate(m_wall);
 				obj2.transform.position = new Vector2(-3.15f - m_cubeW*2*(i+1),-1.5f);
 				m_listWall.Add(obj2);
 			}
@@ -331,21 +331,21 @@ public class DecimalPlaceValuePushersManager : SectionManager
 		{
 			p_player.transform.position = new Vector2(-9f,-4.35f);
 		}   
-		m_bj = Instantiate(m_bjPrefabs,new Vector2(100f,100f), Quaternion.identity) as GameObject; 
+		m_bj = Instantiate(m_bjPrefabs,new Vector2(100f,100f), Quaternion.identity); 
 
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-		m_bjbd = Instantiate(m_bjbdPrefabs,new Vector2(0f,5.636f), Quaternion.identity) as GameObject;
-		m_balloon = Instantiate(m_balloonPrefabs,new Vector2(100f,100f), Quaternion.identity) as GameObject;
-		m_mushroom = Instantiate(m_mushroomPrefabs,new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_wall = Instantiate(m_wallPrefabs,new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_cube = Instantiate(m_cubePrefabs,new Vector2(100,100), Quaternion.identity) as GameObject;
+		m_bjbd = Instantiate(m_bjbdPrefabs,new Vector2(0f,5.636f), Quaternion.identity);
+		m_balloon = Instantiate(m_balloonPrefabs,new Vector2(100f,100f), Quaternion.identity);
+		m_mushroom = Instantiate(m_mushroomPrefabs,new Vector2(100,100), Quaternion.identity);
+		m_wall = Instantiate(m_wallPrefabs,new Vector2(100,100), Quaternion.identity);
+		m_cube = Instantiate(m_cubePrefabs,new Vector2(100,100), Quaternion.identity);
   
-		m_text = Instantiate(m_textPrefabs,new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_topic = Instantiate(m_textPrefabs,new Vector2(100,100), Quaternion.identity) as GameObject;
+		m_text = Instantiate(m_textPrefabs,new Vector2(100,100), Quaternion.identity);
+		m_topic = Instantiate(m_textPrefabs,new Vector2(100,100), Quaternion.identity);
 		m_topic.GetComponent<TextMesh>().fontSize = 100;
-		m_word = Instantiate(m_wordPrefabs,new Vector2(0,4.73f), Quaternion.identity) as GameObject;
-		m_point1 = Instantiate(m_textPrefabs,new Vector2(100,100), Quaternion.identity) as GameObject;
-		m_point2 = Instantiate(m_textPrefabs,new Vector2(100,100), Quaternion.identity) as GameObject;
+		m_word = Instantiate(m_wordPrefabs,new Vector2(0,4.73f), Quaternion.identity);
+		m_point1 = Instantiate(m_textPrefabs,new Vector2(100,100), Quaternion.identity);
+		m_point2 = Instantiate(m_textPrefabs,new Vector2(100,100), Quaternion.identity);
 		m_point1.GetComponent<TextMesh>().color = new Color32(41,41,41,255);
 		m_point2.GetComponent<TextMesh>().color = new Color32(41,41,41,255);
 		m_point1.GetComponent<TextMesh>().fontSize = 100;
@@ -516,7 +516,7 @@ public class DecimalPlaceValuePushersManager : SectionManager
 	IEnumerator Submit(GameObject mouseobj)
 	{
 		yield return new WaitForSeconds(0.1f);
-		GameObject obj = Instantiate(m_topic) as GameObject;
+		GameObject obj = Instantiate(m_topic);
 		// The copy of the topic starts at zero scale and grows while it slides down and left,
 		// ending next to the "=" sign.
 		obj.transform.localScale = new Vector2(0f,0f);
@@ -528,12 +528,12 @@ public class DecimalPlaceValuePushersManager : SectionManager
 		iTween.ScaleTo(obj,iTween.Hash("x",(1) , "y" , (1),"time",0.5f,"easetype" , iTween.EaseType.linear));
 
 		yield return new WaitForSeconds(0.55f);
-		GameObject obj1 = Instantiate(m_text) as GameObject;
+		GameObject obj1 = Instantiate(m_text);
 		obj1.GetComponent<TextMesh>().text = "=";
 		obj1.transform.position = new Vector2(obj.transform.position.x + 1.2f ,obj.transform.position.y);
 		m_listText.Add(obj1);
 
-		GameObject obj2 = Instantiate(m_text) as GameObject;
+		GameObject obj2 = Instantiate(m_text);
 		obj2.GetComponent<TextMesh>().text = string.Empty;
 		obj2.transform.position = new Vector2(obj1.transform.position.x + 1f,obj.transform.position.y);
 		m_listText.Add(obj2);
@@ -704,7 +704,7 @@ public class DecimalPlaceValuePushersManager : SectionManager
 
 		for(int i=0;i<len;i++)
 		{
-			GameObject obj = Instantiate(m_text) as GameObject;
+			GameObject obj = Instantiate(m_text);
 			obj.GetComponent<TextMesh>().text = str.Substring(i,1);
 			m_listText2.Add(obj); 
 		}
