@@ -151,13 +151,13 @@ public class DecimalReadingManager : SectionManager {
 
         ChangeBackGround(m_BackGroundPrefab);
 
-        m_Ground = (GameObject)Instantiate(m_GroundPrefab);
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "Ground";
         // The ground sprite is raised by half its height, so its bottom edge sits at y = -6.
         m_Ground.transform.position = new Vector3(0, -border + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
         m_Ground.transform.localScale = Vector3.one;
 
-        m_FunctionGot = (GameObject)Instantiate(m_FunctionGotPrefab);
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
     }
@@ -327,7 +327,7 @@ public class DecimalReadingManager : SectionManager {
 
     void InitBlackboard()
     {
-        m_Blackboard = (GameObject)Instantiate(m_BlackboardPrefab);
+        m_Blackboard = Instantiate(m_BlackboardPrefab);
         m_Blackboard.name = "Blackboard";
         m_Blackboard.transform.position = m_BlackboardGoalDot.transform.position;
     }
@@ -336,7 +336,7 @@ public class DecimalReadingManager : SectionManager {
     {
         for (int index = 0; index < SelectCount - 1; index++)
         {
-            m_SelectText = (GameObject)Instantiate(m_SelectTextPrefab);
+            m_SelectText = Instantiate(m_SelectTextPrefab);
             m_SelectText.name = index.ToString();
             m_SelectText.transform.parent = m_UpSelectGroup.transform;
             // The world position of the goal dot is used as the local position under a group
@@ -367,7 +367,7 @@ public class DecimalReadingManager : SectionManager {
     {
         for (int index = 0; index < SelectCount; index++)
         {
-            m_SelectText = (GameObject)Instantiate(m_SelectTextPrefab);
+            m_SelectText = Instantiate(m_SelectTextPrefab);
             m_SelectText.name = index.ToString();
             m_SelectText.transform.parent = m_DownSelectGroup.transform;
             m_SelectText.transform.localPosition = m_DownSelectGoalDot.transform.position;
