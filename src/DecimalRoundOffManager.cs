@@ -115,7 +115,7 @@ public class DecimalRoundOffManager: SectionManager {
 		ChangeiOSConfirmButton (false);
 
 		if (!m_walkingPath) {
-			m_walkingPath = Instantiate (m_walkingPathPrefab) as GameObject;
+			m_walkingPath = Instantiate (m_walkingPathPrefab);
 			m_walkingPath.transform.Find ("walking").gameObject.SetActive(false);
 			m_walkingPath.transform.localScale = new Vector3( 1f, 1f, 1f);
 			m_walkingPath.transform.position = new Vector3( 0f, -5.4f, 0f);
@@ -124,12 +124,12 @@ public class DecimalRoundOffManager: SectionManager {
 		p_player.transform.position = new Vector3 (-9f, m_walkingPath.transform.position.y + p_player.GetComponent<Renderer>().bounds.size.y / 2, 0f);
 		p_player.SetActive (false);
 	
-		m_labelNum = Instantiate (m_labelPrefab) as GameObject;
+		m_labelNum = Instantiate (m_labelPrefab);
 		m_labelNum.transform.localPosition = new Vector3 (0f, 4f, 0f);
 		m_labelNum.transform.GetComponent<TextMesh> ().text = m_Num [m_currentTest].ToString ();
 		m_labelNum.GetComponent<TextMesh> ().color = Color.black;
 
-		m_roundOffLine = Instantiate (m_roundOffLinePrefab) as GameObject;
+		m_roundOffLine = Instantiate (m_roundOffLinePrefab);
 		m_roundOffLine.transform.position = new Vector3 (0f, -1f, 0f);
         if (m_currentLevel == 0 || m_currentLevel == 2) // 0~10
         {
@@ -155,7 +155,7 @@ public class DecimalRoundOffManager: SectionManager {
                     // with i=3 the clone is named "5" and sits midway between old cells 3 and 2,
                     // and cell 3 is then renamed "6". Cell i-1 still has its old name at this
                     // point.
-                    GameObject insertCell = Instantiate(m_roundOffLine.transform.Find(i.ToString()).gameObject) as GameObject;
+                    GameObject insertCell = Instantiate(m_roundOffLine.transform.Find(i.ToString()).gameObject);
                     insertCell.name = (i * 2 - 1).ToString();
                     insertCell.transform.Find("text").GetComponent<TextMesh>().text = insertCell.name;
                     insertCell.transform.parent = m_roundOffLine.transform.Find(i.ToString()).parent;                    
@@ -180,7 +180,7 @@ public class DecimalRoundOffManager: SectionManager {
             m_state = "20";
         }
 
-        m_roundOffRect = Instantiate(m_roundOffRectPrefab) as GameObject;
+        m_roundOffRect = Instantiate(m_roundOffRectPrefab);
         m_roundOffRect.transform.position = new Vector3(0f, -5.07f, 0f);
 
         float locationX = 0f;
@@ -197,7 +197,7 @@ public class DecimalRoundOffManager: SectionManager {
         }
 		
 
-		m_roundOffIndex = Instantiate (m_roundOffIndexPrefab) as GameObject;
+		m_roundOffIndex = Instantiate (m_roundOffIndexPrefab);
 		m_roundOffIndex.transform.position = new Vector3 (locationX + m_roundOffIndex.GetComponent<Renderer>().bounds.size.x / 2 - 0.045f, 
             m_roundOffLine.transform.position.y + m_roundOffIndex.GetComponent<Renderer>().bounds.size.y / 2 - 0.05f, 0f);
 		m_roundOffIndex.SetActive (false);
