@@ -1720,7 +1720,7 @@ public class DefinitionOfProportionLIManager : SectionManager
     //赋值方程式的物体，原型，物体目标（方程式）
     void CopyEquationTarget(ref GameObject CopyTarget, GameObject Target, Vector3 TempPanetPos)
     {
-        CopyTarget = Instantiate(Target, TempPanetPos, Quaternion.identity) as GameObject;
+        CopyTarget = Instantiate(Target, TempPanetPos, Quaternion.identity);
         CopyTarget.transform.parent = m_TextGroup.transform;
     }
     //复制上去作为第一个方程式
