@@ -223,14 +223,14 @@ public class DefinitionOfProportionManager : SectionManager
 
 		ChangeBackGround(m_BackGroundPrefab);
 
-		m_Ground = GameObject.Instantiate(m_GroundPrefab) as GameObject;
+		m_Ground = GameObject.Instantiate(m_GroundPrefab);
 		m_Ground.name = "Ground";
 		// Puts the ground's bottom edge at y = -6, mirroring the top strip. Example: a ground 2
 		// units tall gets its centre at -5.
 		m_Ground.transform.position = new Vector3(0, - StatusBarYBorders +　m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 		m_Ground.transform.localScale = Vector3.one;
 
-		m_FunctionGot = GameObject.Instantiate(m_FunctionGotPrefab) as GameObject;
+		m_FunctionGot = GameObject.Instantiate(m_FunctionGotPrefab);
 		m_FunctionGot.name = "FunctionGot";
 		m_FunctionGot.transform.position = Vector3.zero;
 	}
@@ -476,7 +476,7 @@ public class DefinitionOfProportionManager : SectionManager
 		IsTrue = true;
 		while(IsTrue)
 		{
-			Zoom2 = (int)Random.Range(1,25);
+			Zoom2 = Random.Range(1,25);
 			// A factor that breaks the bounds is redrawn; for reduced terms near 60 only small
 			// factors pass.
 			if (TempNum.x * Zoom2 < 61 && TempNum.x * Zoom2 != Num.x&& TempNum.y * Zoom2< 61 && TempNum.y * Zoom2 != Num.y) {
@@ -1435,7 +1435,7 @@ public class DefinitionOfProportionManager : SectionManager
 	//复制目标并且移动
 	private void CopyEquationTarget(ref GameObject CopyTarget, GameObject Target, Vector3 TempPanetPos)
 	{	//初始化目标拷贝
-		CopyTarget = Instantiate(Target, TempPanetPos, Quaternion.identity) as GameObject;
+		CopyTarget = Instantiate(Target, TempPanetPos, Quaternion.identity);
 		CopyTarget.transform.parent = m_TextGroup.transform;
 	}
 	//复制目标
