@@ -145,7 +145,7 @@ public class DivisionAlgorithmLIManager : SectionManager {
 		parentGo = new GameObject("Parent");
 
 		//Whitebg prefab
-		whiteBgGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("WhiteBg").gameObject);
+		whiteBgGo = GameObject.Instantiate(Section_Prefab.transform.Find("WhiteBg").gameObject);
 		whiteBgGo.transform.parent = parentGo.transform;
 		whiteBgGo.transform.Find("Middle").GetComponent<TextMesh>().text = middleNumArr[m_currentTest].ToString();
 		// Levels 0 and 1 show a two-digit dividend in slots Down/4 (tens) and Down/3 (ones).
@@ -170,20 +170,20 @@ public class DivisionAlgorithmLIManager : SectionManager {
 			whiteBgGo.transform.Find("Down/3").GetComponent<TextMesh>().text = downNumArr[m_currentTest].ToString();
 		}
 		//Bar bg prefab
-		barBgGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
+		barBgGo = GameObject.Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
 		barBgGo.transform.parent = parentGo.transform;
 
 		//SP prefab
-		spGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("SP").gameObject);
+		spGo = GameObject.Instantiate(Section_Prefab.transform.Find("SP").gameObject);
 		spGo.transform.parent = parentGo.transform;
 
 		//Ground prefab
-		GameObject groundGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
+		GameObject groundGo = GameObject.Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
 		groundGo.transform.parent = parentGo.transform;
 		groundGo.name = "Ground";
 		
 		//Desk prefab
-		GameObject deskGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Desk").gameObject);
+		GameObject deskGo = GameObject.Instantiate(Section_Prefab.transform.Find("Desk").gameObject);
 		deskGo.transform.parent = parentGo.transform;
 		deskGo.name = "Desk";
 		// Which SP columns stay active must match the slot index i that StartAnimation computes,
@@ -214,7 +214,7 @@ public class DivisionAlgorithmLIManager : SectionManager {
 		}
 
 		//Keyboard GO prefab
-		keyboardGo = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Keyboard").gameObject);
+		keyboardGo = GameObject.Instantiate(Section_Prefab.transform.Find("Keyboard").gameObject);
 		keyboardGo.transform.parent = parentGo.transform;
 		if(m_currentLevel < 2)
 		{
@@ -239,11 +239,11 @@ public class DivisionAlgorithmLIManager : SectionManager {
 			GameObject _go;
 			if(i == 0)
 			{
-				_go = (GameObject)Instantiate(Section_Prefab.transform.Find("Zero").gameObject);
+				_go = Instantiate(Section_Prefab.transform.Find("Zero").gameObject);
 			}
 			else
 			{
-				_go = (GameObject)Instantiate(Section_Prefab.transform.Find(button_name).gameObject);
+				_go = Instantiate(Section_Prefab.transform.Find(button_name).gameObject);
 			}
 			_go.name = i.ToString();
 			// Button i is stacked i heights above p, so the child named "0" sits at the bottom.
@@ -392,13 +392,13 @@ public class DivisionAlgorithmLIManager : SectionManager {
 		
 		yield return new WaitForSeconds(0.6f);
 		
-		GameObject go1 = (GameObject)Instantiate(whiteBgGo.transform.Find("Middle").gameObject);
+		GameObject go1 = Instantiate(whiteBgGo.transform.Find("Middle").gameObject);
 		go1.transform.position = whiteBgGo.transform.Find("Middle").position;
 		go1.transform.GetComponent<TextMesh>().color = new Vector4( 70.0f / 255.0f, 123.0f / 255.0f, 212.0f / 255.0f, 1);
 		go1.transform.parent = parentGo.transform;
 		go1.transform.localScale = Vector3.one;
 		
-		GameObject go2 = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("LeftLine").gameObject);
+		GameObject go2 = GameObject.Instantiate(Section_Prefab.transform.Find("LeftLine").gameObject);
 		float scale_y = 0.2f;
 		go2.transform.localScale = new Vector3(0.5f,scale_y,0);
 		go2.transform.position = new Vector3(go1.transform.position.x + 0.5f + go2.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2.0f,
@@ -414,7 +414,7 @@ public class DivisionAlgorithmLIManager : SectionManager {
 		float distance = go2.transform.GetComponent<SpriteRenderer>().bounds.size.y + 0.1f;
 		
 		for (int j = 1; j <= middle_num; j++) {
-			GameObject gg = (GameObject)GameObject.Instantiate(go2);
+			GameObject gg = GameObject.Instantiate(go2);
 			gg.transform.position = go2.transform.position;
 			// The names run from middle_num down to 1, so the lookup go1.Find(k) later maps k to a
 			// vertical slot.
@@ -442,7 +442,7 @@ public class DivisionAlgorithmLIManager : SectionManager {
 		
 		if(clickNum == 1)
 		{
-			go2 = (GameObject)Instantiate(whiteBgGo.transform.Find("Down/" + i.ToString()).gameObject);
+			go2 = Instantiate(whiteBgGo.transform.Find("Down/" + i.ToString()).gameObject);
 			go2.transform.parent = parentGo.transform;
 			go2.transform.GetComponent<TextMesh>().color = new Vector4( 70.0f / 255.0f, 123.0f / 255.0f, 212.0f / 255.0f, 1);
 			go2.transform.position = whiteBgGo.transform.Find("Down/" + i.ToString()).position;
@@ -450,7 +450,7 @@ public class DivisionAlgorithmLIManager : SectionManager {
 		}
 		else
 		{
-			go2 = (GameObject)Instantiate(whiteBgGo.transform.Find("Down/" + i.ToString()).gameObject);
+			go2 = Instantiate(whiteBgGo.transform.Find("Down/" + i.ToString()).gameObject);
 			go2.transform.parent = parentGo.transform;
 			go2.transform.GetComponent<TextMesh>().color = new Vector4( 70.0f / 255.0f, 123.0f / 255.0f, 212.0f / 255.0f, 1);
 			go2.transform.position = whiteBgGo.transform.Find("Down/" + i.ToString()).position;
@@ -465,7 +465,7 @@ public class DivisionAlgorithmLIManager : SectionManager {
 		yield return new WaitForSeconds(0.5f);
 		
 		for (int j = 1; j <= ysNum*10+down_num; j++) {
-			GameObject gg = (GameObject)GameObject.Instantiate(sender.transform.parent.Find("1").gameObject);
+			GameObject gg = GameObject.Instantiate(sender.transform.parent.Find("1").gameObject);
 			gg.SetActive(true);
 			float defalut_height_scale = 4.0f;
 			// Shrinks the counter stack so its total height stays near 4 units. The scale is
@@ -560,7 +560,7 @@ public class DivisionAlgorithmLIManager : SectionManager {
 		// One underline goes under each full group. The first counter of group j sits at index
 		// (j-1)*middle_num.
 		for (int j = 1; j <= (ysNum * 10 + down_num) / middle_num; j++) {
-			GameObject gg = (GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Line").gameObject);
+			GameObject gg = GameObject.Instantiate(Section_Prefab.transform.Find("Line").gameObject);
 			gg.transform.position = new Vector3(leftLineList[(j-1)*middle_num].transform.position.x,
 			                                    leftLineList[(j-1)*middle_num].transform.position.y + 0.3f,0);
 			gg.transform.localScale = new Vector3(leftLineList[(j-1)*middle_num].transform.GetComponent<SpriteRenderer>().bounds.size.x / 
@@ -587,7 +587,7 @@ public class DivisionAlgorithmLIManager : SectionManager {
 		go2.transform.GetComponent<TextMesh>().color = Color.black;
 		yield return new WaitForSeconds(0.6f);
 		go2.transform.parent = whiteBgGo.transform;
-		GameObject go3 = (GameObject)Instantiate(Section_Prefab.transform.Find("Line").gameObject);
+		GameObject go3 = Instantiate(Section_Prefab.transform.Find("Line").gameObject);
 		go3.transform.parent = whiteBgGo.transform;
 		
 		go3.transform.position = new Vector3(go2.transform.position.x, g_y - 0.45f, 0);
@@ -607,7 +607,7 @@ public class DivisionAlgorithmLIManager : SectionManager {
 			Destroy(leftLineList[j]);			
 		}
 		
-		GameObject go4 = (GameObject)Instantiate(go2);
+		GameObject go4 = Instantiate(go2);
 		go4.transform.position = new Vector3(whiteBgGo.transform.Find("Down/" + i.ToString()).position.x, go2.transform.position.y - 0.9f, 0);
 		// Remainder = working value minus the displayed product. This relies on go2's text still
 		// holding the product set earlier.
@@ -615,7 +615,7 @@ public class DivisionAlgorithmLIManager : SectionManager {
 		go4.transform.parent = whiteBgGo.transform;
 		go4.transform.localScale = go2.transform.localScale;
 		
-		GameObject go7 = (GameObject)Instantiate(Section_Prefab.transform.Find("Line").gameObject);
+		GameObject go7 = Instantiate(Section_Prefab.transform.Find("Line").gameObject);
 		go7.transform.parent = whiteBgGo.transform;
 		go7.transform.localScale = new Vector3(0.1f, 0.5f, 0);
 		go7.transform.position = new Vector3(go2.transform.position.x - 0.7f, go2.transform.position.y, 0);
@@ -674,7 +674,7 @@ public class DivisionAlgorithmLIManager : SectionManager {
 			
 			yield return new WaitForSeconds(0.3f);
 			
-			GameObject gg1 = (GameObject)Instantiate(whiteBgGo.transform.Find("Up/" + i.ToString()).gameObject);
+			GameObject gg1 = Instantiate(whiteBgGo.transform.Find("Up/" + i.ToString()).gameObject);
 			gg1.transform.GetComponent<TextMesh>().text = ((ysNum * 10 + down_num) / middle_num).ToString();
 			gg1.transform.position = new Vector3(sender.transform.parent.position.x, 3.1f, 0);
 			gg1.transform.parent = whiteBgGo.transform.Find("Up");
@@ -708,7 +708,7 @@ public class DivisionAlgorithmLIManager : SectionManager {
 			
 			yield return new WaitForSeconds(0.3f);
 			
-			GameObject gg1 = (GameObject)Instantiate(whiteBgGo.transform.Find("Up/" + i.ToString()).gameObject);
+			GameObject gg1 = Instantiate(whiteBgGo.transform.Find("Up/" + i.ToString()).gameObject);
 			gg1.transform.GetComponent<TextMesh>().text = ((ysNum * 10 + down_num) / middle_num).ToString();
 			gg1.transform.position = new Vector3(sender.transform.parent.position.x, 3.1f, 0);
 			gg1.transform.parent = whiteBgGo.transform.Find("Up");
@@ -744,7 +744,7 @@ public class DivisionAlgorithmLIManager : SectionManager {
 			// 431.
 			ysNum = int.Parse(go4.transform.GetComponent<TextMesh>().text);
 			
-			GameObject go6 = (GameObject)Instantiate(go4);
+			GameObject go6 = Instantiate(go4);
 			go6.transform.position = new Vector3(go4.transform.position.x + 0.6f, go4.transform.position.y, 0);
 			go6.transform.parent = whiteBgGo.transform;
 			go6.transform.localScale = go4.transform.localScale;
