@@ -2407,7 +2407,7 @@ public class DivisionConcetsBuildExpressionsManager : SectionManager
         }
         else
         {
-            m_SelectOneText = Instantiate(m_TextMeshPrefab, m_FillGoalDot.transform.position, Quaternion.identity) as GameObject;
+            m_SelectOneText = Instantiate(m_TextMeshPrefab, m_FillGoalDot.transform.position, Quaternion.identity);
             m_SelectOneText.GetComponent<TextMesh>().text = m_buttonOneNumber.ToString();
             m_SelectOneText.transform.parent = m_OperatorGroup.transform;
             m_Fill.SetActive(false);
