@@ -191,12 +191,12 @@ public class DivisionOperationManager : SectionManager
         float halfCameraHeight = 6f;
         ChangeBackGround(m_BackGroundPrefab);
 
-        m_Ground = Object.Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Object.Instantiate(m_GroundPrefab);
         m_Ground.name = "Ground";
         m_Ground.transform.position = new Vector3(0, -halfCameraHeight + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
         m_Ground.transform.localScale = Vector3.one;
 
-        m_FunctionGot = Object.Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Object.Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
     }
@@ -546,7 +546,7 @@ public class DivisionOperationManager : SectionManager
 
     private void InitHeadline()
     {
-        m_Headline = Object.Instantiate(m_HeadlinePrefab) as GameObject;
+        m_Headline = Object.Instantiate(m_HeadlinePrefab);
         m_Headline.name = "Headline";
         m_Headline.transform.position = m_HeadlineGoalDot.transform.position;
         m_Headline.transform.localScale = Vector3.one;
@@ -563,7 +563,7 @@ public class DivisionOperationManager : SectionManager
 
     private void InitShelf()
     {
-        m_Shelf = Object.Instantiate(m_ShelfPrefab) as GameObject;
+        m_Shelf = Object.Instantiate(m_ShelfPrefab);
         m_Shelf.name = "Shelf";
         m_Shelf.transform.position = m_ShelfGoalDot.transform.position;
         m_Shelf.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -574,7 +574,7 @@ public class DivisionOperationManager : SectionManager
     {
         for (int i = 0; i < m_SelectButtonCount; i++)
         {
-            m_SelectButton = Object.Instantiate(m_SelectButtonPrefab) as GameObject;
+            m_SelectButton = Object.Instantiate(m_SelectButtonPrefab);
             m_SelectButton.name = i.ToString();
             m_SelectButton.transform.parent = m_SelectButtonGroup.transform;
             // Setting the local position to the dot's world position gives the same result only
@@ -596,7 +596,7 @@ public class DivisionOperationManager : SectionManager
 
     private void InitPlatform()
     {
-        m_Platform = Object.Instantiate(m_PlatformPrefab) as GameObject;
+        m_Platform = Object.Instantiate(m_PlatformPrefab);
         m_Platform.name = "Platform";
         m_Platform.transform.position = m_PlatformGoalDot.transform.position;
         m_Platform.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -677,25 +677,25 @@ public class DivisionOperationManager : SectionManager
         switch (Type)
         {
             case 0:
-                Obj = Object.Instantiate(m_SingleCoverPrefab) as GameObject;
+                Obj = Object.Instantiate(m_SingleCoverPrefab);
                 Obj.name = "Cover";
                 Obj.transform.position = Pos.transform.position;
 
                 break;
             case 1:
-                Obj = Object.Instantiate(m_SingleCoverPrefab) as GameObject;
+                Obj = Object.Instantiate(m_SingleCoverPrefab);
                 Obj.name = "Cover";
                 Obj.transform.position = Pos.transform.position;
 
                 break;
             case 2:
-                Obj = Object.Instantiate(m_SingleCoverPrefab) as GameObject;
+                Obj = Object.Instantiate(m_SingleCoverPrefab);
                 Obj.name = "Cover";
                 Obj.transform.position = Pos.transform.position;
 
                 break;
             case 3:
-                Obj = Object.Instantiate(m_MoreCoverPrefab) as GameObject;
+                Obj = Object.Instantiate(m_MoreCoverPrefab);
                 Obj.name = "Cover";
                 Obj.transform.position = Pos.transform.position + new Vector3(0, 0.2f, 0);
                 break;
@@ -717,7 +717,7 @@ public class DivisionOperationManager : SectionManager
 
     private void InitTargetText(ref GameObject TextTarget, Vector3 TextPos, string TextNum, Color32 color, int FontSize)
     {//在text画布上放置有文字的Prefab
-        TextTarget = Object.Instantiate(m_TextPrefab) as GameObject;
+        TextTarget = Object.Instantiate(m_TextPrefab);
 
         TextTarget.name = "TextTarget";
         TextTarget.transform.parent = m_TextGroup.transform;
