@@ -188,11 +188,11 @@ public class DotShapesManager : SectionManager {
 		
 		m_currentTestIsCorrect = true;
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-		m_blue = Instantiate(m_bluePrefab) as GameObject;
+		m_blue = Instantiate(m_bluePrefab);
 		m_blue.transform.position = new Vector3(0,-6+m_blue.GetComponent<Renderer>().bounds.size.y,0);
 
 
-		GameObject TenpBK = Instantiate(m_BK1) as GameObject;
+		GameObject TenpBK = Instantiate(m_BK1);
 		TenpBK.transform.position = new Vector3(0,5.60f,0);
 	}
 	
@@ -209,7 +209,7 @@ public class DotShapesManager : SectionManager {
 		for (int i = 0; i < m_rectIndex[m_currentTest].Length; i++) {
             if (m_Num[m_currentTest]==0)
             {
-				m_quadrilateral.Add(Instantiate(m_quadrilateralPrefabs[m_rectIndex[m_currentTest][i]]) as GameObject);
+				m_quadrilateral.Add(Instantiate(m_quadrilateralPrefabs[m_rectIndex[m_currentTest][i]]));
 				m_quadrilateral[i].transform.position = new Vector3(-3+i*4,m_blue.transform.position.y,0);
 				m_quadrilateral[i].transform.SetParent(m_parent.transform);
 				foreach (Transform item in m_quadrilateral[i].transform.Find("line")) {
@@ -218,7 +218,7 @@ public class DotShapesManager : SectionManager {
             }
             else if (m_Num[m_currentTest]==1)
             {
-				m_triangle.Add(Instantiate(m_trianglePrefabs[m_rectIndex[m_currentTest][i]]) as GameObject);
+				m_triangle.Add(Instantiate(m_trianglePrefabs[m_rectIndex[m_currentTest][i]]));
 				m_triangle[i].transform.position = new Vector3(-3+i*3,m_blue.transform.position.y,0);
 				m_triangle[i].transform.SetParent(m_parent.transform);
 				foreach (Transform item in m_triangle[i].transform.Find("line")) {
@@ -280,7 +280,7 @@ public class DotShapesManager : SectionManager {
 		// The go button is created once and reused across rounds, because it is not parented to
 		// m_parent, which NewTest destroys.
 		if(!m_go){
-			m_go = Instantiate(m_goPrefab) as GameObject;
+			m_go = Instantiate(m_goPrefab);
 			m_go.transform.position = new Vector3(7,-3.5f);
 		}
 		m_go.SetActive(false);
@@ -423,7 +423,7 @@ public class DotShapesManager : SectionManager {
 
 			m_dot.Add(sender);
 			
-			m_dotLine.Add(Instantiate(m_linesPrefab) as GameObject);
+			m_dotLine.Add(Instantiate(m_linesPrefab));
 			m_dotLine[m_dotLine.Count-1].transform.SetParent(m_parent.transform);
 			// The segment takes the dot's name so it can be matched with that dot later.
 			m_dotLine[m_dotLine.Count-1].name = sender.name;
@@ -579,10 +579,10 @@ public class DotShapesManager : SectionManager {
 			if ((LineMaxY-LineMinY)==(m_Num[m_currentTest]==0?3:2))
 			{		
 				if ((dot.Count==((m_Num[m_currentTest]==0)?4:3))) {
-					GameObject TenpRectLine = (GameObject)dot[0].transform.parent.gameObject;
+					GameObject TenpRectLine = dot[0].transform.parent.gameObject;
 					for (int i= 1;i<dot.Count;i++)
 					{
-						if ((GameObject)dot[i].transform.parent.gameObject==(GameObject)TenpRectLine) {
+						if (dot[i].transform.parent.gameObject==TenpRectLine) {
 							// The dot name modulo the corner count is compared, so a difference of
 							// 1 or of n-1 (wrapping past the last corner) counts as adjacent. A
 							// diagonal step fails both tests.
@@ -616,7 +616,7 @@ public class DotShapesManager : SectionManager {
 				// targets the upright layout. The angle is restored further down.
 				TenpEulerAngles = dot[0].transform.parent.eulerAngles;
 				dot[0].transform.parent.eulerAngles = Vector3.zero;
-				m_moveRect.Add((GameObject)dot[0].transform.parent.gameObject);
+				m_moveRect.Add(dot[0].transform.parent.gameObject);
 			}
 			else {
 				// A wrong outline is regrouped under a new "error" object so its dots and segments
@@ -628,7 +628,7 @@ public class DotShapesManager : SectionManager {
 					dot[i].transform.SetParent(m_error[m_error.Count-1].transform);
 					dotLine[i].transform.SetParent(m_error[m_error.Count-1].transform);
 				}
-				m_moveRect.Add((GameObject)m_error[m_error.Count-1]);
+				m_moveRect.Add(m_error[m_error.Count-1]);
 				
 			}
 
@@ -640,7 +640,7 @@ public class DotShapesManager : SectionManager {
 				TenpSetPos = SetErrorPos(dot);
 			}
 			
-			m_moveLine.Add(Instantiate(m_LinePrefab) as GameObject);
+			m_moveLine.Add(Instantiate(m_LinePrefab));
 			// This reduces to TenpSetPos.x - LineLocalX, which puts the line's right end over the
 			// target. Example: a target x of 2 and a line width of 1.5 give x = 0.5.
 			float TenpLineTangle =m_moveLine[m_moveLine.Count-1].transform.position.x-((m_moveLine[m_moveLine.Count-1].transform.position.x+LineLocalX)-TenpSetPos.x);
