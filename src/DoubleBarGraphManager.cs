@@ -164,7 +164,7 @@ public class DoubleBarGraphManager :SectionManager{
 		//调整player y坐标
 		p_player.transform.position = new Vector3(p_player.transform.position.x,-4.3f,0f);
 
-		m_coordinateAxis = Instantiate(m_coordinateAxisPrefab) as GameObject;
+		m_coordinateAxis = Instantiate(m_coordinateAxisPrefab);
 		m_coordinateAxis.name = "CoordinateAxis";
 		
 		
@@ -172,7 +172,7 @@ public class DoubleBarGraphManager :SectionManager{
 		m_coordinateAxis.transform.Find("Kind").gameObject.SetActive(true);
 		
 		//生成方块，控制其激活
-		m_choiceSquare = Instantiate(m_choiceSquarePrefab) as GameObject;
+		m_choiceSquare = Instantiate(m_choiceSquarePrefab);
 		m_choiceSquare.name = "ChoiceSquare";
 		for(int i = 0; i < 6; i++){
 			for(int j = 0; j < 10; j++){
@@ -185,7 +185,7 @@ public class DoubleBarGraphManager :SectionManager{
 			// empty to be drawn.
 			if(m_currentLevel == 0){
 				if((i != m_showCol[m_currentTest][0]) && (i != m_showCol[m_currentTest][1])){
-					for(int j = 0; j < (int)m_kindNum[m_currentTest][i]; j++){
+					for(int j = 0; j < m_kindNum[m_currentTest][i]; j++){
 						m_choiceSquare.transform.Find("Kind" + i.ToString()).Find(j.ToString()).Find("Border").gameObject.SetActive(true);
 			    	}
 				}else{
@@ -206,7 +206,7 @@ public class DoubleBarGraphManager :SectionManager{
 					}
 				}	
 			}else if(m_currentLevel == 1){
-				for(int j = 0; j < (int)m_kindNum[m_currentTest][i]; j++){
+				for(int j = 0; j < m_kindNum[m_currentTest][i]; j++){
 					m_choiceSquare.transform.Find("Kind" + i.ToString()).Find(j.ToString()).Find("Border").gameObject.SetActive(true);
 				}
 				for(int j = 0; j < 10; j++){
@@ -217,7 +217,7 @@ public class DoubleBarGraphManager :SectionManager{
     	}
 
     	//动物名称
-    	m_AnimalAndKind = Instantiate(m_AnimalAndKindPrefab) as GameObject;
+    	m_AnimalAndKind = Instantiate(m_AnimalAndKindPrefab);
     	m_AnimalAndKind.name = "AnimalAndKind";
     	// Level 0 shows every value. Level 1 leaves the two chosen values blank for the player to
     	// pick.
@@ -236,7 +236,7 @@ public class DoubleBarGraphManager :SectionManager{
 	    	//生成选择数值
 	    	m_parent = new GameObject("Parent");
 	    	for(int i = 0; i < 2; i++){
-	    		m_choiceNum = Instantiate(m_choiceNumPrefab) as GameObject;
+	    		m_choiceNum = Instantiate(m_choiceNumPrefab);
 	    		m_choiceNum.name = "ChoiceNum" + i.ToString();
 	    		m_choiceNum.transform.position = m_AnimalAndKind.transform.Find("Num" + m_showCol[m_currentTest][i].ToString()).position;
 	    		if(i == 0){
@@ -513,11 +513,11 @@ public class DoubleBarGraphManager :SectionManager{
 
 	//主数值动画
 	IEnumerator NumAnimatiom(){
-		m_num = Instantiate(m_numPrefab) as GameObject;
+		m_num = Instantiate(m_numPrefab);
 		m_num.name = "Num";
 		// Starts the correct value at the top of its true bar: row 0 y plus value times square
 		// height. For example, a value of 4 with a height of 0.5 starts 2 units above row 0.
-		m_num.transform.position = new Vector3(m_choiceSquare.transform.Find("Kind" + m_showCol[m_currentTest][0].ToString()).position.x, m_choiceSquare.transform.Find("Kind" + m_showCol[m_currentTest][0].ToString()).Find("0").position.y + (int)m_kindNum[m_currentTest][m_showCol[m_currentTest][0]] * m_choiceSquare.transform.Find("Kind" + m_showCol[m_currentTest][0].ToString()).Find("0").Find("Border").GetComponent<Renderer>().bounds.size.y, 0f);
+		m_num.transform.position = new Vector3(m_choiceSquare.transform.Find("Kind" + m_showCol[m_currentTest][0].ToString()).position.x, m_choiceSquare.transform.Find("Kind" + m_showCol[m_currentTest][0].ToString()).Find("0").position.y + m_kindNum[m_currentTest][m_showCol[m_currentTest][0]] * m_choiceSquare.transform.Find("Kind" + m_showCol[m_currentTest][0].ToString()).Find("0").Find("Border").GetComponent<Renderer>().bounds.size.y, 0f);
 	    m_num.GetComponent<TextMesh>().text = m_kindNum[m_currentTest][m_showCol[m_currentTest][0]].ToString();
 	    yield return new WaitForSeconds(0.3f);
 	    iTween.MoveTo(m_num, iTween.Hash("x", m_AnimalAndKind.transform.Find("Num" + m_showCol[m_currentTest][0].ToString()).position.x + 0.5f, "y",  m_AnimalAndKind.transform.Find("Num" + m_showCol[m_currentTest][0].ToString()).position.y, "time", 0.8f, "EaseType", "linear"));
@@ -553,9 +553,9 @@ public class DoubleBarGraphManager :SectionManager{
 			yield return new WaitForSeconds(0.3f);
 
 			//另一组数值动画
-			m_num = Instantiate(m_numPrefab) as GameObject;
+			m_num = Instantiate(m_numPrefab);
 			m_num.name = "Num";
-			m_num.transform.position = new Vector3(m_choiceSquare.transform.Find("Kind" + m_showCol[m_currentTest][1].ToString()).position.x, m_choiceSquare.transform.Find("Kind" + m_showCol[m_currentTest][1].ToString()).Find("0").position.y + (int)m_kindNum[m_currentTest][m_showCol[m_currentTest][1]] * m_choiceSquare.transform.Find("Kind" + m_showCol[m_currentTest][1].ToString()).Find("0").Find("Border").GetComponent<Renderer>().bounds.size.y, 0f);
+			m_num.transform.position = new Vector3(m_choiceSquare.transform.Find("Kind" + m_showCol[m_currentTest][1].ToString()).position.x, m_choiceSquare.transform.Find("Kind" + m_showCol[m_currentTest][1].ToString()).Find("0").position.y + m_kindNum[m_currentTest][m_showCol[m_currentTest][1]] * m_choiceSquare.transform.Find("Kind" + m_showCol[m_currentTest][1].ToString()).Find("0").Find("Border").GetComponent<Renderer>().bounds.size.y, 0f);
 		    m_num.GetComponent<TextMesh>().text = m_kindNum[m_currentTest][m_showCol[m_currentTest][1]].ToString();
 		    yield return new WaitForSeconds(0.3f);
 		    iTween.MoveTo(m_num, iTween.Hash("x", m_AnimalAndKind.transform.Find("Num" + m_showCol[m_currentTest][1].ToString()).position.x + 0.5f, "y",  m_AnimalAndKind.transform.Find("Num" + m_showCol[m_currentTest][1].ToString()).position.y, "time", 0.8f, "EaseType", "linear"));
@@ -617,7 +617,7 @@ public class DoubleBarGraphManager :SectionManager{
 		else 
 			m_squarePrefab.transform.Find("Bg").GetComponent<SpriteRenderer>().color = Color.yellow;
 		for(int i = 0; i < temp; i++){
-			m_square = Instantiate(m_squarePrefab) as GameObject;
+			m_square = Instantiate(m_squarePrefab);
 			m_square.name = i.ToString();
 			// Squares are stacked downward from y = 3. Index 0 is the top one.
 			m_square.transform.position = new Vector3(-2.25f, 3f - i * m_square.GetComponent<Renderer>().bounds.size.y, 0f);
@@ -707,7 +707,7 @@ public class DoubleBarGraphManager :SectionManager{
 		else 
 			m_squarePrefab.transform.Find("Bg").GetComponent<SpriteRenderer>().color = Color.yellow;
 		for(int i = 0; i < temp; i++){
-			m_square = Instantiate(m_squarePrefab) as GameObject;
+			m_square = Instantiate(m_squarePrefab);
 			m_square.name = i.ToString();
 			m_square.transform.position = new Vector3(-2.25f, 3f - i * m_square.GetComponent<Renderer>().bounds.size.y, 0f);
 			m_colorSquareList1.Add(m_square);
