@@ -228,14 +228,14 @@ public class DoubleDigitTimesDoubleDigitManager : SectionManager
         p_statusBar.transform.position = new Vector3(0, groundTopPos - (p_statusBar.GetComponent<Renderer>().bounds.extents.y), 0);
 
         // 背景&ground
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "Gound";
         m_Ground.transform.localScale = Vector3.one;
         // Lifts the ground by half its height so that its bottom edge rests at y = -6. ResultError
         // and InitPlayer measure from the ground's centre.
         m_Ground.transform.position = new Vector3(0, -groundTopPos + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
     }
@@ -493,7 +493,7 @@ public class DoubleDigitTimesDoubleDigitManager : SectionManager
 
     private void InitPanel()
     {
-        m_Panel = Instantiate(m_PanelPrefab) as GameObject;
+        m_Panel = Instantiate(m_PanelPrefab);
         m_Panel.name = "Panel";
         m_Panel.transform.position = m_PanelGoalDot.transform.position;
     }
@@ -612,7 +612,7 @@ public class DoubleDigitTimesDoubleDigitManager : SectionManager
         BubblingArrange(m_UnknowIndex[m_currentTest]);
         for (int i = 0; i < m_UnknowIndex[m_currentTest].Count; i++)
         {
-            m_UnknownTarget = Instantiate(m_UnknownTargetPrefab) as GameObject;
+            m_UnknownTarget = Instantiate(m_UnknownTargetPrefab);
             m_UnknownTarget.AddComponent<OnMouseAction>();
             m_UnknownTargetIst[m_UnknowIndex[m_currentTest][i]] = m_UnknownTarget;
         }
@@ -628,7 +628,7 @@ public class DoubleDigitTimesDoubleDigitManager : SectionManager
 
     private void InitConfirmButton()
     {
-        m_ConfirmButton = Instantiate(m_ConfirmButtonPrefab) as GameObject;
+        m_ConfirmButton = Instantiate(m_ConfirmButtonPrefab);
         m_ConfirmButton.name = "ConfirmButton";
         m_ConfirmButton.transform.parent = m_ConfirmButtonGroup.transform;
         m_ConfirmButton.transform.position = m_ConfirmButtonGoalDot.transform.position;
@@ -643,7 +643,7 @@ public class DoubleDigitTimesDoubleDigitManager : SectionManager
         InitSelectButtonText();
         for (int i = 0; i < 4; i++)
         {
-            m_SelectButton = Instantiate(m_SelectButtonPrefab) as GameObject;
+            m_SelectButton = Instantiate(m_SelectButtonPrefab);
             m_SelectButton.name = i.ToString();
             m_SelectButton.transform.parent = m_SelectButtonGroup.transform;
             m_SelectButton.transform.localPosition = m_SelectButtonGoalDot.transform.position;
@@ -689,7 +689,7 @@ public class DoubleDigitTimesDoubleDigitManager : SectionManager
     /// </summary>
     private void InitTargetText(ref GameObject TextTarget, Vector3 TextPos, string TextNum, Color32 color, int FontSize)
     {
-        TextTarget = Instantiate(m_TextMeshPrefab) as GameObject;
+        TextTarget = Instantiate(m_TextMeshPrefab);
         TextTarget.name = "TextTarget";
         TextTarget.transform.parent = m_TextGroup.transform;
         TextTarget.transform.position = TextPos;
@@ -892,7 +892,7 @@ public class DoubleDigitTimesDoubleDigitManager : SectionManager
                             }
 
                             float OffsetX2 = Objdistance / 2;
-                            for (int i = Ist.Count / 2; i < (int)(Ist.Count); i++)
+                            for (int i = Ist.Count / 2; i < Ist.Count; i++)
                             {
                                 if (i == Ist.Count / 2)
                                 {
@@ -938,7 +938,7 @@ public class DoubleDigitTimesDoubleDigitManager : SectionManager
                             }
 
                             float OffsetX2 = Objdistance;
-                            for (int i = Ist.Count / 2 + 1; i < (int)(Ist.Count); i++)
+                            for (int i = Ist.Count / 2 + 1; i < Ist.Count; i++)
                             {
                                 if (IsTween)
                                 {
@@ -993,7 +993,7 @@ public class DoubleDigitTimesDoubleDigitManager : SectionManager
                             }
 
                             float OffsetY2 = Objdistance / 2;
-                            for (int i = Ist.Count / 2; i < (int)(Ist.Count); i++)
+                            for (int i = Ist.Count / 2; i < Ist.Count; i++)
                             {
                                 if (i == Ist.Count / 2)
                                 {
@@ -1170,7 +1170,7 @@ public class DoubleDigitTimesDoubleDigitManager : SectionManager
                                     Set_Start_MoveTarget(m_CurrentSelectButton, 20);
                                     // The home position is looked up by the button's name, which
                                     // equals its index in m_SelectButtonIst.
-                                    m_InitialTargetPos = m_SelectButtonIst[(int)int.Parse(m_buttonName.name)].transform.position;
+                                    m_InitialTargetPos = m_SelectButtonIst[int.Parse(m_buttonName.name)].transform.position;
 
                                     m_CurrentDragState = true;
                                     m_IsDrag = true;
@@ -1358,7 +1358,7 @@ public class DoubleDigitTimesDoubleDigitManager : SectionManager
                                 m_buttonName.GetComponent<BoxCollider2D>().enabled = false;
                                 m_CurrentSelectButton = m_buttonName;
                                 Set_Start_MoveTarget(m_CurrentSelectButton, 20);
-                                m_InitialTargetPos = m_SelectButtonIst[(int)int.Parse(m_buttonName.name)].transform.position;
+                                m_InitialTargetPos = m_SelectButtonIst[int.Parse(m_buttonName.name)].transform.position;
 
                                 m_CurrentDragState = true;
                                 m_IsDrag = true;
