@@ -186,13 +186,13 @@ public class DoubleDigitTimesOneDigitManager : SectionManager
 
         p_statusBar.transform.position = new Vector3(0f, ScreenHeight - p_statusBar.GetComponent<Renderer>().bounds.extents.y, 0f);
 
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "Gound";
         m_Ground.transform.localScale = Vector3.one;
         // Puts the ground's bottom edge at y = -6.
         m_Ground.transform.position = new Vector3(0f, -ScreenHeight + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0f);
 
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
     }
@@ -442,7 +442,7 @@ public class DoubleDigitTimesOneDigitManager : SectionManager
 
     void InitPanel()
     {
-        m_Panel = Instantiate(m_PanelPrefab) as GameObject;
+        m_Panel = Instantiate(m_PanelPrefab);
         m_Panel.name = "Panel";
         m_Panel.transform.position = m_PanelGoalDot.transform.position;
     }
@@ -566,7 +566,7 @@ public class DoubleDigitTimesOneDigitManager : SectionManager
 
         for (int i = 0; i < m_UnknowIndex[m_currentTest].Count; i++)
         {
-            m_UnknownTarget = Instantiate(m_UnknownTargetPrefab) as GameObject;
+            m_UnknownTarget = Instantiate(m_UnknownTargetPrefab);
             m_UnknownTarget.AddComponent<OnMouseAction>();
             m_UnknownTargetIst[m_UnknowIndex[m_currentTest][i]] = m_UnknownTarget;
         }
@@ -582,7 +582,7 @@ public class DoubleDigitTimesOneDigitManager : SectionManager
     //构造ConfirmButton
     void InitConfirmButton()
     {
-        m_ConfirmButton = Instantiate(m_ConfirmButtonPrefab) as GameObject;
+        m_ConfirmButton = Instantiate(m_ConfirmButtonPrefab);
         m_ConfirmButton.name = "ConfirmButton";
         m_ConfirmButton.transform.parent = m_ConfirmButtonGroup.transform;
         m_ConfirmButton.transform.position = m_ConfirmButtonGoalDot.transform.position;
@@ -597,7 +597,7 @@ public class DoubleDigitTimesOneDigitManager : SectionManager
 
         for (int i = 0; i < 4; i++)
         {
-            m_SelectButton = Instantiate(m_SelectButtonPrefab) as GameObject;
+            m_SelectButton = Instantiate(m_SelectButtonPrefab);
             m_SelectButton.name = i.ToString();
             m_SelectButton.transform.parent = m_SelectButtonGroup.transform;
             m_SelectButton.transform.localPosition = m_SelectButtonGoalDot.transform.position;
@@ -638,7 +638,7 @@ public class DoubleDigitTimesOneDigitManager : SectionManager
     }
     void InitTargetText(ref GameObject TextTarget, Vector3 TextPos, string TextNum, Color32 color, int FontSize)
     {
-        TextTarget = Instantiate(m_TextMeshPrefab) as GameObject;
+        TextTarget = Instantiate(m_TextMeshPrefab);
         TextTarget.name = "TextTarget";
         TextTarget.transform.parent = m_TextGroup.transform;
         TextTarget.transform.position = TextPos;
