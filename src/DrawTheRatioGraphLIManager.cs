@@ -236,7 +236,7 @@ public class DrawTheRatioGraphLIManager : SectionManager
 		// Swaps the sprite on the existing scene background rather than creating a new one. The
 		// second background is a separate, added object.
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-		GameObject background2 = Object.Instantiate(m_BK_1) as GameObject;
+		GameObject background2 = Object.Instantiate(m_BK_1);
 		background2.transform.position = new Vector3(0,5.6f, 0);
 	}
 	
@@ -244,11 +244,11 @@ public class DrawTheRatioGraphLIManager : SectionManager
 	{
 		m_parent = new GameObject("Parent");
 		m_isDown = false;
-		m_path = Instantiate(m_pathPrefab) as GameObject;
+		m_path = Instantiate(m_pathPrefab);
 		m_path.transform.position = new Vector3(-8, -7.6f);
 		m_path.transform.SetParent(m_parent.transform);
 		
-		m_inputBK = Instantiate(m_inputBKPrefab) as GameObject;
+		m_inputBK = Instantiate(m_inputBKPrefab);
 		m_inputBK.transform.SetParent(m_parent.transform);
 		
 		if(m_currentLevel == 0)
@@ -275,7 +275,7 @@ public class DrawTheRatioGraphLIManager : SectionManager
 				// "D", which is entered tens first, then ones.
 				extra = int.Parse(Obj.GetComponent<TextMesh>().text);
 				if(extra < 10){
-					m_inputBox.Add(Instantiate(m_inputBoxXPrefab) as GameObject);
+					m_inputBox.Add(Instantiate(m_inputBoxXPrefab));
 					m_inputBox[m_inputBox.Count - 1].transform.localScale = new Vector3(1,1);
 					m_inputBox[m_inputBox.Count - 1].name = "X";
 					m_inputBox[m_inputBox.Count - 1].transform.position = Obj.transform.position;
@@ -300,7 +300,7 @@ public class DrawTheRatioGraphLIManager : SectionManager
 					}
 				}
 				else{
-					m_inputBox.Add(Instantiate(m_inputBoxDPrefab) as GameObject);
+					m_inputBox.Add(Instantiate(m_inputBoxDPrefab));
 					m_inputBox[m_inputBox.Count - 1].transform.localScale = new Vector3(1,1);
 					m_inputBox[m_inputBox.Count - 1].name = "D";
 					m_inputBox[m_inputBox.Count - 1].transform.position = Obj.transform.position;
@@ -348,7 +348,7 @@ public class DrawTheRatioGraphLIManager : SectionManager
 				m_clickNum = 1;
 		}
 		
-		m_rects = Instantiate(m_rectsPrefab) as GameObject;
+		m_rects = Instantiate(m_rectsPrefab);
 		if(m_currentLevel == 0)
 			m_rects.transform.position = new Vector3(0, -2.5f);
 		else
@@ -374,20 +374,20 @@ public class DrawTheRatioGraphLIManager : SectionManager
 				}
 				
 				// Only the x labels along row 0 and the y labels down column 0 get text.
-				m_rectsArray.Add(Instantiate (m_rectsArray[0]) as GameObject);
+				m_rectsArray.Add(Instantiate (m_rectsArray[0]));
 				m_rectsArray[m_rectsArray.Count - 1].transform.SetParent(m_rects.transform);
 				m_rectsArray[m_rectsArray.Count - 1].name = i + "_" + (j * 10);
 				m_rectsArray[m_rectsArray.Count - 1].transform.position = new Vector3(m_rects.transform.position.x + 0.44f * i, m_rects.transform.position.y + j * 0.44f);
 				
 				if(j == 0 && i > 0){
-					Obj = Instantiate(m_rects.transform.Find("0").gameObject) as GameObject;
+					Obj = Instantiate(m_rects.transform.Find("0").gameObject);
 					Obj.name = "Rtext";
 					Obj.GetComponent<TextMesh>().text = i.ToString();
 					Obj.transform.SetParent(m_rects.transform);
 					Obj.transform.position = new Vector3(m_rects.transform.position.x + 0.44f * i,m_rects.transform.position.y - 0.22f);
 				}
 				if(j > 0 && i == 0){
-					Obj = Instantiate(m_rects.transform.Find("0").gameObject) as GameObject;
+					Obj = Instantiate(m_rects.transform.Find("0").gameObject);
 					Obj.name = "Ltext";
 					Obj.GetComponent<TextMesh>().text = (j * 10).ToString();
 					Obj.transform.SetParent(m_rects.transform);
@@ -504,7 +504,7 @@ public class DrawTheRatioGraphLIManager : SectionManager
 			}
 			else{
 				
-				m_inputDot = Instantiate(m_dotPrefab) as GameObject;
+				m_inputDot = Instantiate(m_dotPrefab);
 				m_inputDot.transform.SetParent(m_parent.transform);
 				m_inputDot.transform.Find("text").gameObject.SetActive(false);
 				m_isDown = true;
@@ -680,7 +680,7 @@ public class DrawTheRatioGraphLIManager : SectionManager
 		if(m_currentLevel == 0){
 			for(int i = 0; i < 4; i++){
 				// 一開始 Instantiate  m_dotPrefab 的黃點，X、Y不是原始整數。
-				m_dots.Add(Instantiate(m_dotPrefab) as GameObject);
+				m_dots.Add(Instantiate(m_dotPrefab));
 				m_dots[i].name = m_Num[m_currentTest][i] + "," + m_Num1[m_currentTest][i];
 				m_dots[i].transform.Find("text").GetComponent<TextMesh>().text = "(" + m_dots[i].name + ")";
 			
@@ -708,7 +708,7 @@ public class DrawTheRatioGraphLIManager : SectionManager
 		else{
 			for(int i = 0; i < 4; i++){
 				// 一開始 Instantiate  m_dotPrefab 的黃點，X、Y不是原始整數。
-				m_dots.Add(Instantiate(m_dotPrefab) as GameObject);
+				m_dots.Add(Instantiate(m_dotPrefab));
 				m_dots[i].name = m_Num[m_currentTest][i] + "," + m_Num1[m_currentTest][i];
 				m_dots[i].transform.Find("text").GetComponent<TextMesh>().text = "(" + m_dots[i].name + ")";
 			
@@ -827,12 +827,12 @@ public class DrawTheRatioGraphLIManager : SectionManager
 			// 中間顯示的數字2, 3/5, 
 
 			for(int i = 2; i < 6; i++){
-				GameObject MoveText1 =	Instantiate(m_inputBK.transform.Find("1_" + i).gameObject) as GameObject;
+				GameObject MoveText1 =	Instantiate(m_inputBK.transform.Find("1_" + i).gameObject);
 				MoveText1.transform.position = m_inputBK.transform.Find("1_" + i).position;
 				MoveText1.transform.SetParent(m_parent.transform);
 				MoveText1.GetComponent<TextMesh>().color = m_dots[i - 2].transform.Find("text").GetComponent<TextMesh>().color;
 
-				GameObject MoveText2 =	Instantiate(m_inputBK.transform.Find("2_" + i).gameObject) as GameObject;
+				GameObject MoveText2 =	Instantiate(m_inputBK.transform.Find("2_" + i).gameObject);
 				MoveText2.transform.position = m_inputBK.transform.Find("2_" + i).position;
 				MoveText2.transform.SetParent(m_parent.transform);
 				MoveText2.GetComponent<TextMesh>().color = m_dots[i - 2].transform.Find("text").GetComponent<TextMesh>().color;
@@ -902,7 +902,7 @@ public class DrawTheRatioGraphLIManager : SectionManager
 		
 		GameObject inputText = m_inputBox[0];
 
-		GameObject moveText = Instantiate(inputText.transform.Find("text").gameObject) as GameObject;
+		GameObject moveText = Instantiate(inputText.transform.Find("text").gameObject);
 		moveText.AddComponent<SetSortingOrder>().sortingOrder = 7;
 		moveText.transform.SetParent(m_parent.transform);
 		
