@@ -178,17 +178,17 @@ public class DrawTheRatioGraphManager : SectionManager {
 
 		}
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_BK.GetComponent<SpriteRenderer> ().sprite;
-		GameObject Back_1 = (GameObject)Instantiate (m_BK_1);
+		GameObject Back_1 = Instantiate (m_BK_1);
 		Back_1.transform.position = new Vector3 (0,5.6f, 0);
 	}
 		
 	protected override void BuildSectionUI() {
 		// 畫出題目板子
 		m_parent = new GameObject("Parent");
-		m_path = (GameObject)Instantiate (m_pathPrefab);
+		m_path = Instantiate (m_pathPrefab);
 		m_path.transform.position = new Vector3 (-8, -7.6f);
 		m_path.transform.SetParent (m_parent.transform);
-		m_inputBK = (GameObject)Instantiate (m_inputBKPrefab);
+		m_inputBK = Instantiate (m_inputBKPrefab);
 		m_inputBK.transform.SetParent (m_parent.transform);
 		if (m_currentLevel == 0)
 			m_inputBK.transform.position = new Vector3 (-4, 0, 0);
@@ -274,7 +274,7 @@ public class DrawTheRatioGraphManager : SectionManager {
 			else m_clickNum = 1;
 		}
 		//畫想要找的格子 使用已經畫好圖的預置物
-		m_rects = (GameObject)Instantiate (m_rectsPrefab);
+		m_rects = Instantiate (m_rectsPrefab);
 		if (m_currentLevel == 0)
 			m_rects.transform.position = new Vector3 (0,-2.5f);
 		else
@@ -289,7 +289,7 @@ public class DrawTheRatioGraphManager : SectionManager {
 				} else {
 					// Every cell except "0_0" is a clone of it, so any collider or OnMouseAction
 					// added to "0_0" above, before cloning, is carried by the whole grid.
-					m_rectsArray.Add ((GameObject)Instantiate (m_rectsArray [0]));
+					m_rectsArray.Add (Instantiate (m_rectsArray [0]));
 					m_rectsArray [m_rectsArray.Count - 1].transform.SetParent (m_rects.transform);
 					// Cells are named "right_up" with the horizontal value scaled by the ratio
 					// factor, so SetDot can find a point by its "right_left" name. Example: factor
@@ -297,7 +297,7 @@ public class DrawTheRatioGraphManager : SectionManager {
 					m_rectsArray[m_rectsArray.Count-1].name = (m_Num1[m_currentTest][0]/m_Num[m_currentTest][0]*i).ToString()+"_"+j.ToString();
 					m_rectsArray [m_rectsArray.Count - 1].transform.position = new Vector3 (m_rects.transform.position.x + 0.44f * i, m_rects.transform.position.y + j * 0.44f);
 					if (j > 0 && i == 0) {
-						Temp = (GameObject)Instantiate (m_rects.transform.Find ("0").gameObject);
+						Temp = Instantiate (m_rects.transform.Find ("0").gameObject);
 						Temp.name = "Rtext";
 						Temp.GetComponent<TextMesh> ().text = (m_Num1 [m_currentTest] [0] / m_Num [m_currentTest] [0] * j).ToString ();
 						Temp.transform.SetParent (m_rects.transform);
@@ -306,7 +306,7 @@ public class DrawTheRatioGraphManager : SectionManager {
 						Temp.transform.position = new Vector3 (m_rects.transform.position.x + 0.44f * j, m_rects.transform.position.y - 0.22f);
 					}
 					if (j == 0 && i > 0) {
-						Temp = (GameObject)Instantiate (m_rects.transform.Find ("0").gameObject);
+						Temp = Instantiate (m_rects.transform.Find ("0").gameObject);
 						Temp.name = "Ltext";
 						Temp.GetComponent<TextMesh> ().text = (i).ToString ();
 						Temp.transform.SetParent (m_rects.transform);
@@ -401,7 +401,7 @@ public class DrawTheRatioGraphManager : SectionManager {
 				m_inputDot.transform.position = sender.transform.position;
 			}
 			else {
-				m_inputDot = (GameObject)Instantiate(m_dotPrefab);
+				m_inputDot = Instantiate(m_dotPrefab);
 				m_inputDot.transform.SetParent(m_parent.transform);
 				m_inputDot.transform.position = sender.transform.position;
 				m_inputDot.transform.Find("text").gameObject.SetActive(false);
@@ -529,7 +529,7 @@ public class DrawTheRatioGraphManager : SectionManager {
 	void SetDot(){
 		if(m_currentLevel == 0) {
 			for(int i = 0;i<4;i++) {
-				m_dots.Add((GameObject)Instantiate(m_dotPrefab));
+				m_dots.Add(Instantiate(m_dotPrefab));
 				m_dots[i].name = m_Num1[m_currentTest][i].ToString()+","+m_Num[m_currentTest][i].ToString();
 				m_dots[i].transform.Find("text").GetComponent<TextMesh>().text = "("+m_dots[i].name+")";
 				m_dots[i].transform.position = m_rects.transform.Find(m_Num1[m_currentTest][i].ToString() +"_"+ m_Num[m_currentTest][i].ToString()).position;
@@ -552,7 +552,7 @@ public class DrawTheRatioGraphManager : SectionManager {
 		else {
 
 			for(int i = 0;i<4;i++) {
-				m_dots.Add((GameObject)Instantiate(m_dotPrefab));
+				m_dots.Add(Instantiate(m_dotPrefab));
 				m_dots[i].name = m_Num1[m_currentTest][i].ToString()+","+m_Num[m_currentTest][i].ToString();
 				m_dots[i].transform.Find("text").GetComponent<TextMesh>().text = "("+m_dots[i].name+")";
 				m_dots[i].transform.position = m_rects.transform.Find(m_Num1[m_currentTest][i].ToString() +"_"+ m_Num[m_currentTest][i].ToString()).position;
@@ -588,11 +588,11 @@ public class DrawTheRatioGraphManager : SectionManager {
 			// Pairs are in text columns 2 to 5, and each one flies onto its dot in turn before the
 			// dot and the segment to it appear.
 			for (int i = 2; i < 6; i++) {
-				MoveText1 = (GameObject)Instantiate (m_inputBK.transform.Find ("1_" + i).gameObject);
+				MoveText1 = Instantiate (m_inputBK.transform.Find ("1_" + i).gameObject);
 				MoveText1.transform.position = m_inputBK.transform.Find ("1_" + i).position;
 				MoveText1.transform.SetParent (m_parent.transform);
 				MoveText1.GetComponent<TextMesh> ().color = m_dots[i-2].transform.Find ("text").GetComponent<TextMesh> ().color;
-				MoveText2 = (GameObject)Instantiate (m_inputBK.transform.Find ("2_" + i).gameObject);
+				MoveText2 = Instantiate (m_inputBK.transform.Find ("2_" + i).gameObject);
 				MoveText2.transform.position = m_inputBK.transform.Find ("2_" + i).position;
 				MoveText2.transform.SetParent (m_parent.transform);
 				MoveText2.GetComponent<TextMesh> ().color = m_dots[i-2].transform.Find ("text").GetComponent<TextMesh> ().color;
@@ -654,7 +654,7 @@ public class DrawTheRatioGraphManager : SectionManager {
 		GameObject dot = m_dots[m_hide[m_currentTest][dotIndex]%10-2];
 		dot.transform.Find("text").gameObject.SetActive(true);
 		GameObject inputText = m_inputBox[0];
-		GameObject moveText = (GameObject)Instantiate(inputText.transform.Find("text").gameObject);
+		GameObject moveText = Instantiate(inputText.transform.Find("text").gameObject);
 		moveText.AddComponent<SetSortingOrder>().sortingOrder = 7;
 		moveText.transform.SetParent(m_parent.transform);
 		// Row 1 hides a left value, which is the second part of a dot name "right,left"; row 2
