@@ -253,7 +253,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 		m_currentTestIsCorrect = true;
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_BK.GetComponent<SpriteRenderer> ().sprite;
 
-		GameObject bgtable = (GameObject)Instantiate (m_BK1);  
+		GameObject bgtable = Instantiate (m_BK1);  
 		bgtable.transform.position = new Vector3 (0, 5.6f, 0);
 	}	
 	
@@ -264,7 +264,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 	protected override void BuildSectionUI() {	// For new test
 		m_parent = new GameObject ("Parent"); 		
 		
-		m_path = (GameObject)Instantiate(m_pathPrefab);  
+		m_path = Instantiate(m_pathPrefab);  
 		m_path.transform.position = new Vector3(0,-9.4f);
 		m_path.transform.SetParent(m_parent.transform);
 		
@@ -285,7 +285,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 		}
 		// Three rows (level 0) or a blanked row (level 1) use the three-row table prefab.
 		if (m_string [m_currentTest].Length == 3 || l) {
-			m_kuangUpL = (GameObject)Instantiate(m_kuangUp1Prefab);
+			m_kuangUpL = Instantiate(m_kuangUp1Prefab);
 			// In levels 1 and 2 the header cell text2 is moved under text1's x, and its child text
 			// is dropped.
 			if(m_currentLevel != 0) {
@@ -296,10 +296,10 @@ public class DuplexStaticsSortLIManager : SectionManager {
 		}
 		else {
 			spriteLength = 4;
-			m_kuangUpL = (GameObject)Instantiate(m_kuangUp2Prefab);
+			m_kuangUpL = Instantiate(m_kuangUp2Prefab);
 		}
 		if (m_string1 [m_currentTest].Length == 3 || r) {
-			m_kuangUpR = (GameObject)Instantiate(m_kuangUp1Prefab);
+			m_kuangUpR = Instantiate(m_kuangUp1Prefab);
 			if(m_currentLevel != 0) {
 				m_kuangUpR.transform.Find("text2").transform.position = 
 					new Vector3(m_kuangUpR.transform.Find("text1").transform.position.x, m_kuangUpR.transform.Find("text2").transform.position.y);
@@ -308,15 +308,15 @@ public class DuplexStaticsSortLIManager : SectionManager {
 		} 
 		else {
 			spriteLength = 4;
-			m_kuangUpR = (GameObject)Instantiate(m_kuangUp2Prefab);
+			m_kuangUpR = Instantiate(m_kuangUp2Prefab);
 		}
 		// Level 2 always uses the three-column lower table, because it has three grades whatever
 		// the upper tables hold.
 		if(spriteLength == 3 || m_currentLevel >1) {
-			m_kuangDown = (GameObject)Instantiate(m_kuangDown1Prefab);
+			m_kuangDown = Instantiate(m_kuangDown1Prefab);
 		}
 		else {
-			m_kuangDown = (GameObject)Instantiate(m_kuangDown2Prefab);
+			m_kuangDown = Instantiate(m_kuangDown2Prefab);
 		}
 		// Tables start off to the sides and bottom, then slide in below. Input is blocked until
 		// the slide ends.
@@ -428,7 +428,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 			// Transform.Find returns null for a row removed in level index 1, and Unity's implicit
 			// bool then takes the else branch.
 			if(m_kuangUpL.transform.Find ("text1_" + j.ToString ())) {
-				Temp = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text1_" + j.ToString ()).gameObject);
+				Temp = Instantiate (m_kuangUpL.transform.Find ("text1_" + j.ToString ()).gameObject);
 				Temp.AddComponent<SetSortingOrder> ().sortingOrder = 10;
 				Temp.transform.SetParent (m_parent.transform);
 				Temp.transform.position = m_kuangUpL.transform.Find ("text1_" + j.ToString ()).position;
@@ -440,7 +440,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 				}
 				iTween.MoveTo (Temp, iTween.Hash ("position", m_kuangDown.transform.Find ("text1_" + j.ToString ()).position, "easeType", "linear", "time", 1.0f));
 			} else {
-				Temp = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
+				Temp = Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
 				Temp.AddComponent<SetSortingOrder> ().sortingOrder = 10;
 				Temp.transform.SetParent (m_parent.transform);
 				Temp.transform.position = m_kuangDown.transform.Find ("text1_" + j.ToString ()).position;
@@ -450,7 +450,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 				}
 			}
 			if(m_kuangUpR.transform.Find ("text1_" + j.ToString ())) {
-				Temp = (GameObject)Instantiate (m_kuangUpR.transform.Find ("text1_" + j.ToString ()).gameObject);
+				Temp = Instantiate (m_kuangUpR.transform.Find ("text1_" + j.ToString ()).gameObject);
 				Temp.AddComponent<SetSortingOrder> ().sortingOrder = 10;
 				Temp.transform.SetParent (m_parent.transform);
 				Temp.transform.position = m_kuangUpR.transform.Find ("text1_" + j.ToString ()).position;
@@ -459,7 +459,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 				}
 				iTween.MoveTo (Temp, iTween.Hash ("position", m_kuangDown.transform.Find ("text2_" + j.ToString ()).position, "easeType", "linear", "time", 1.0f));
 			} else {
-				Temp = (GameObject)Instantiate (m_kuangUpR.transform.Find ("text1_0").gameObject);
+				Temp = Instantiate (m_kuangUpR.transform.Find ("text1_0").gameObject);
 				Temp.AddComponent<SetSortingOrder> ().sortingOrder = 10;
 				Temp.transform.SetParent (m_parent.transform);
 				Temp.transform.position = m_kuangDown.transform.Find ("text2_" + j.ToString ()).position;
@@ -495,7 +495,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 	/// lines from each list to its count, then flies the counts into the lower cells and compares.
 	/// </summary>
 	System.Collections.IEnumerator LoopMoveText(int T) {
-		m_tipsText = (GameObject)Instantiate (m_textPrefab);  
+		m_tipsText = Instantiate (m_textPrefab);  
 		m_tipsText.transform.SetParent(m_parent.transform);
 		m_tipsText.transform.position = new Vector3(3.0f,-0.5f);
 		// T 0 keeps the prefab's own text; T 1 and 2 replace it with their grade names.
@@ -524,7 +524,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 			}
 		}
 
-		GameObject MoveText1 = (GameObject)Instantiate (m_kuangDown.transform.Find ("text1_0").gameObject);  
+		GameObject MoveText1 = Instantiate (m_kuangDown.transform.Find ("text1_0").gameObject);  
 		MoveText1.GetComponent<TextMesh> ().color = m_tipsText.GetComponent<TextMesh> ().color;
 		MoveText1.GetComponent<TextMesh> ().text = strNane.Count.ToString();
 		MoveText1.AddComponent<SetSortingOrder>().sortingOrder = 10;
@@ -532,7 +532,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 		// Centres the count next to its name list: 0.25 below the first name for each extra name.
 		// For 3 names it sits 0.5 below; for 0 or 1 it sits level with the first.
 		MoveText1.transform.position = new Vector3(6,m_tipsText.transform.Find("text1").position.y-(strNane.Count<1?0:strNane.Count-1)*0.5f/2.0f);
-		GameObject MoveText2 = (GameObject)Instantiate (m_kuangDown.transform.Find ("text1_0").gameObject);
+		GameObject MoveText2 = Instantiate (m_kuangDown.transform.Find ("text1_0").gameObject);
 		MoveText2.GetComponent<TextMesh> ().color = m_tipsText.GetComponent<TextMesh> ().color;
 		MoveText2.GetComponent<TextMesh> ().text = strNane1.Count.ToString();
 		MoveText2.AddComponent<SetSortingOrder>().sortingOrder = 10;
@@ -828,26 +828,26 @@ public class DuplexStaticsSortLIManager : SectionManager {
 			}
 			else {
 				lineLength = m_kuangUpL.transform.Find("line0_2").position.x - m_kuangUpL.transform.Find("line0_1").position.x;
-				Back = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text0_0").gameObject);  
+				Back = Instantiate (m_kuangUpL.transform.Find ("text0_0").gameObject);  
 				Back.GetComponent<TextMesh> ().text = m_string [m_currentTest] [j];
 				Back.name = "text0_"+j.ToString();
 				Back.transform.SetParent (m_kuangUpL.transform);
 				Back.transform.position = new Vector3 (m_kuangUpL.transform.Find ("line0_" + j.ToString ()).position.x+lineLength/2.0f, m_kuangUpL.transform.Find ("line0_" + j.ToString ()).position.y);
 
-				Back = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
+				Back = Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
 				Back.GetComponent<TextMesh> ().text = m_Num [m_currentTest] [j].ToString();
 				Back.name = "text1_"+j.ToString();
 				Back.transform.SetParent (m_kuangUpL.transform);
 				Back.transform.position = new Vector3 (m_kuangUpL.transform.Find ("line1_" + j.ToString ()).position.x+lineLength/2.0f, m_kuangUpL.transform.Find ("line1_" + j.ToString ()).position.y);
 
 				lineLength = m_kuangUpR.transform.Find("line0_2").position.x - m_kuangUpR.transform.Find("line0_1").position.x;
-				Back = (GameObject)Instantiate (m_kuangUpR.transform.Find ("text0_0").gameObject);  
+				Back = Instantiate (m_kuangUpR.transform.Find ("text0_0").gameObject);  
 				Back.GetComponent<TextMesh> ().text = m_string1 [m_currentTest] [j];
 				Back.name = "text0_"+j.ToString();
 				Back.transform.SetParent (m_kuangUpR.transform);
 				Back.transform.position = new Vector3 (m_kuangUpR.transform.Find ("line0_" + j.ToString ()).position.x+lineLength/2.0f, m_kuangUpR.transform.Find ("line0_" + j.ToString ()).position.y);
 				
-				Back = (GameObject)Instantiate (m_kuangUpR.transform.Find ("text1_0").gameObject);
+				Back = Instantiate (m_kuangUpR.transform.Find ("text1_0").gameObject);
 				Back.GetComponent<TextMesh> ().text = m_Num1 [m_currentTest] [j].ToString();
 				Back.name = "text1_"+j.ToString();
 				Back.transform.SetParent (m_kuangUpR.transform);
@@ -856,7 +856,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 
 			// The lower table lists the kinds once, taken from the left data; both tables share
 			// the same kinds in this level.
-			Back = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text0_0").gameObject);
+			Back = Instantiate (m_kuangUpL.transform.Find ("text0_0").gameObject);
 			Back.GetComponent<TextMesh> ().text = m_string [m_currentTest] [j];
 			Back.name = "text0_"+j.ToString();
 			Back.transform.SetParent (m_kuangDown.transform);
@@ -867,7 +867,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 		// Column width is measured once and reused for the second lower row below.
 		lineLength = m_kuangDown.transform.Find ("line1_2").position.x - m_kuangDown.transform.Find ("line1_1").position.x;
 		for (int j = 0; j < 3; j++) {
-			Back = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
+			Back = Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
 			Back.name = "text1_"+j.ToString();
 			Back.GetComponent<TextMesh> ().text = string.Empty;
 			Back.GetComponent<TextMesh> ().color = Color.black;
@@ -877,13 +877,13 @@ public class DuplexStaticsSortLIManager : SectionManager {
 
 			// Cells and boxes are added in matching order, so m_inputNum[i] gets the value typed
 			// in m_inputBox[i].
-			m_inputBox.Add((GameObject)Instantiate (m_InputBox2Prefab));
+			m_inputBox.Add(Instantiate (m_InputBox2Prefab));
 			m_inputBox[m_inputBox.Count-1].transform.SetParent(m_kuangDown.transform);
 			m_inputBox[m_inputBox.Count-1].transform.position = Back.transform.position;
 		}
 		
 		for (int j = 0; j < 3; j++) {
-			Back = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
+			Back = Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
 			Back.name = "text2_"+j.ToString();
 			Back.GetComponent<TextMesh> ().text = string.Empty;
 			Back.GetComponent<TextMesh> ().color = Color.black;
@@ -891,7 +891,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 			Back.transform.SetParent (m_kuangDown.transform);
 			m_inputNum.Add(Back);
 
-			m_inputBox.Add((GameObject)Instantiate (m_InputBox2Prefab));
+			m_inputBox.Add(Instantiate (m_InputBox2Prefab));
 			m_inputBox[m_inputBox.Count-1].transform.SetParent(m_kuangDown.transform);
 			m_inputBox[m_inputBox.Count-1].transform.position = Back.transform.position;
 			// Second-row keypads are mirrored vertically (y negated, pointer turned 180°), so they
@@ -934,14 +934,14 @@ public class DuplexStaticsSortLIManager : SectionManager {
 			else {
 				if(m_string [m_currentTest] [j] != string.Empty){
 					lineLength = m_kuangUpL.transform.Find("line0_2").position.x - m_kuangUpL.transform.Find("line0_1").position.x;
-					Back = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text0_0").gameObject);  
+					Back = Instantiate (m_kuangUpL.transform.Find ("text0_0").gameObject);  
 					Back.GetComponent<TextMesh> ().text = m_string [m_currentTest] [j];
 					Back.name = "text0_"+j.ToString();
 					Back.transform.SetParent (m_kuangUpL.transform);
 					// j - strNumL is the grid slot: with row 2 blank, row 3 goes into slot 2.
 					Back.transform.position = new Vector3 (m_kuangUpL.transform.Find ("line0_" + (j-strNumL).ToString ()).position.x+lineLength/2.0f, m_kuangUpL.transform.Find ("line0_" + (j-strNumL).ToString ()).position.y);
 					
-					Back = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
+					Back = Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
 					Back.GetComponent<TextMesh> ().text = m_Num [m_currentTest] [j].ToString();
 					Back.name = "text1_"+j.ToString();
 					Back.transform.SetParent (m_kuangUpL.transform);
@@ -954,13 +954,13 @@ public class DuplexStaticsSortLIManager : SectionManager {
 				
 				if(m_string1 [m_currentTest] [j] != string.Empty){
 					lineLength = m_kuangUpR.transform.Find("line0_2").position.x - m_kuangUpR.transform.Find("line0_1").position.x;
-					Back = (GameObject)Instantiate (m_kuangUpR.transform.Find ("text0_0").gameObject);  
+					Back = Instantiate (m_kuangUpR.transform.Find ("text0_0").gameObject);  
 					Back.GetComponent<TextMesh> ().text = m_string1 [m_currentTest] [j];
 					Back.name = "text0_"+j.ToString();
 					Back.transform.SetParent (m_kuangUpR.transform);
 					Back.transform.position = new Vector3 (m_kuangUpR.transform.Find ("line0_" + (j-strNumR).ToString ()).position.x+lineLength/2.0f, m_kuangUpR.transform.Find ("line0_" + (j-strNumR).ToString ()).position.y);
 					
-					Back = (GameObject)Instantiate (m_kuangUpR.transform.Find ("text1_0").gameObject);
+					Back = Instantiate (m_kuangUpR.transform.Find ("text1_0").gameObject);
 					Back.GetComponent<TextMesh> ().text = m_Num1 [m_currentTest] [j].ToString();
 					Back.name = "text1_"+j.ToString();
 					Back.transform.SetParent (m_kuangUpR.transform);
@@ -972,7 +972,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 				}
 			}
 			
-			Back = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text0_0").gameObject);
+			Back = Instantiate (m_kuangUpL.transform.Find ("text0_0").gameObject);
 			Back.GetComponent<TextMesh> ().text = m_string [m_currentTest] [j];
 			// The lower table takes the kind from whichever table still has that row, so all four
 			// kinds appear.
@@ -1048,7 +1048,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 					
 		lineLength = m_kuangDown.transform.Find ("line1_2").position.x - m_kuangDown.transform.Find ("line1_1").position.x;
 		for (int j = 0; j < 4; j++) {
-			Back = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
+			Back = Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
 			Back.name = "text1_"+j.ToString();
 			Back.GetComponent<TextMesh> ().text = string.Empty;
 			Back.GetComponent<TextMesh> ().color = Color.black;
@@ -1056,13 +1056,13 @@ public class DuplexStaticsSortLIManager : SectionManager {
 			Back.transform.SetParent (m_kuangDown.transform);
 			m_inputNum.Add (Back);
 
-			m_inputBox.Add((GameObject)Instantiate (m_InputBox2Prefab));
+			m_inputBox.Add(Instantiate (m_InputBox2Prefab));
 			m_inputBox[m_inputBox.Count-1].transform.SetParent(m_kuangDown.transform);
 			m_inputBox[m_inputBox.Count-1].transform.position = Back.transform.position;
 		}
 		
 		for (int j = 0; j < 4; j++) {
-			Back = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
+			Back = Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
 			Back.name = "text2_"+j.ToString();
 			Back.GetComponent<TextMesh> ().text = string.Empty;
 			Back.GetComponent<TextMesh> ().color = Color.black;
@@ -1070,7 +1070,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 			Back.transform.SetParent (m_kuangDown.transform);
 			m_inputNum.Add (Back);
 
-			m_inputBox.Add((GameObject)Instantiate (m_InputBox2Prefab));
+			m_inputBox.Add(Instantiate (m_InputBox2Prefab));
 			m_inputBox[m_inputBox.Count-1].transform.SetParent(m_kuangDown.transform);
 			m_inputBox[m_inputBox.Count-1].transform.position = Back.transform.position;
 			m_inputBox[m_inputBox.Count-1].transform.Find("input").localPosition = 
@@ -1112,26 +1112,26 @@ public class DuplexStaticsSortLIManager : SectionManager {
 			}
 			else {
 				lineLength = m_kuangUpL.transform.Find("line0_2").position.x - m_kuangUpL.transform.Find("line0_1").position.x;
-				Back = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text0_0").gameObject);  
+				Back = Instantiate (m_kuangUpL.transform.Find ("text0_0").gameObject);  
 				Back.GetComponent<TextMesh> ().text = GetChengJi(m_Num [m_currentTest] [j]);
 				Back.name = "text0_"+j.ToString();
 				Back.transform.SetParent (m_kuangUpL.transform);
 				Back.transform.position = new Vector3 (m_kuangUpL.transform.Find ("line0_" + j.ToString ()).position.x+lineLength/2.0f, m_kuangUpL.transform.Find ("line0_" + j.ToString ()).position.y);
 				
-				Back = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
+				Back = Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
 				Back.GetComponent<TextMesh> ().text = m_string [m_currentTest] [j];
 				Back.name = "text1_"+j.ToString();
 				Back.transform.SetParent (m_kuangUpL.transform);
 				Back.transform.position = new Vector3 (m_kuangUpL.transform.Find ("line1_" + j.ToString ()).position.x+lineLength/2.0f, m_kuangUpL.transform.Find ("line1_" + j.ToString ()).position.y);
 				
 				lineLength = m_kuangUpR.transform.Find("line0_2").position.x - m_kuangUpR.transform.Find("line0_1").position.x;
-				Back = (GameObject)Instantiate (m_kuangUpR.transform.Find ("text0_0").gameObject);  
+				Back = Instantiate (m_kuangUpR.transform.Find ("text0_0").gameObject);  
 				Back.GetComponent<TextMesh> ().text = GetChengJi(m_Num1 [m_currentTest] [j]);
 				Back.name = "text0_"+j.ToString();
 				Back.transform.SetParent (m_kuangUpR.transform);
 				Back.transform.position = new Vector3 (m_kuangUpR.transform.Find ("line0_" + j.ToString ()).position.x+lineLength/2.0f, m_kuangUpR.transform.Find ("line0_" + j.ToString ()).position.y);
 				
-				Back = (GameObject)Instantiate (m_kuangUpR.transform.Find ("text1_0").gameObject);
+				Back = Instantiate (m_kuangUpR.transform.Find ("text1_0").gameObject);
 				Back.GetComponent<TextMesh> ().text = m_string1 [m_currentTest] [j];
 				Back.name = "text1_"+j.ToString();
 				Back.transform.SetParent (m_kuangUpR.transform);
@@ -1140,7 +1140,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 			
 			// The lower table has three grade columns against four people per table.
 			if(j<3) {
-				Back = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text0_0").gameObject);
+				Back = Instantiate (m_kuangUpL.transform.Find ("text0_0").gameObject);
 				Back.GetComponent<TextMesh> ().text = GetChengJi(j);
 				Back.name = "text0_"+j.ToString();
 				Back.transform.SetParent (m_kuangDown.transform);
@@ -1151,7 +1151,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 		
 		lineLength = m_kuangDown.transform.Find ("line1_2").position.x - m_kuangDown.transform.Find ("line1_1").position.x;
 		for (int j = 0; j < 3; j++) {
-			Back = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
+			Back = Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
 			Back.name = "text1_"+j.ToString();
 			Back.GetComponent<TextMesh> ().text = string.Empty;
 			Back.GetComponent<TextMesh> ().color = Color.black;
@@ -1160,13 +1160,13 @@ public class DuplexStaticsSortLIManager : SectionManager {
 			m_inputNum.Add (Back);
 
 			// One-digit keypads, since a count is at most 4.
-			m_inputBox.Add((GameObject)Instantiate (m_InputBox1Prefab));
+			m_inputBox.Add(Instantiate (m_InputBox1Prefab));
 			m_inputBox[m_inputBox.Count-1].transform.SetParent(m_kuangDown.transform);
 			m_inputBox[m_inputBox.Count-1].transform.position = Back.transform.position;
 		}
 		
 		for (int j = 0; j < 3; j++) {
-			Back = (GameObject)Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
+			Back = Instantiate (m_kuangUpL.transform.Find ("text1_0").gameObject);
 			Back.name = "text2_"+j.ToString();
 			Back.GetComponent<TextMesh> ().text = string.Empty;
 			Back.GetComponent<TextMesh> ().color = Color.black;
@@ -1174,7 +1174,7 @@ public class DuplexStaticsSortLIManager : SectionManager {
 			Back.transform.SetParent (m_kuangDown.transform);
 			m_inputNum.Add (Back);
 
-			m_inputBox.Add((GameObject)Instantiate (m_InputBox1Prefab));
+			m_inputBox.Add(Instantiate (m_InputBox1Prefab));
 			m_inputBox[m_inputBox.Count-1].transform.SetParent(m_kuangDown.transform);
 			m_inputBox[m_inputBox.Count-1].transform.position = Back.transform.position;
 			m_inputBox[m_inputBox.Count-1].transform.Find("input").localPosition = 
