@@ -297,14 +297,14 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 		m_duringAnimation = false;
 		parentGo = new GameObject ("Parent");
 		parentGo.transform.position = new Vector3 (0f, 0f, 0f);
-		barBgGo = Instantiate (BarBgPrefab) as GameObject;
-		chineseGo = Instantiate (ChinesePrefab) as GameObject;
-		whiteBgGo = Instantiate (WhiteBgPrefab) as GameObject;
+		barBgGo = Instantiate (BarBgPrefab);
+		chineseGo = Instantiate (ChinesePrefab);
+		whiteBgGo = Instantiate (WhiteBgPrefab);
 		x_min = whiteBgGo.transform.position.x - whiteBgGo.transform.GetComponent<Renderer>().bounds.size.x / 2f;
 		x_max = whiteBgGo.transform.position.x + whiteBgGo.transform.GetComponent<Renderer>().bounds.size.x / 2f;
 		y_min = whiteBgGo.transform.position.y - whiteBgGo.transform.GetComponent<Renderer>().bounds.size.y / 2f;
 		y_max = whiteBgGo.transform.position.y + whiteBgGo.transform.GetComponent<Renderer>().bounds.size.y / 2f;
-		fullLineGo1 = Instantiate (FullLinePrefab) as GameObject;
+		fullLineGo1 = Instantiate (FullLinePrefab);
 		fullLineGo1.transform.position = new Vector3 (x_min, randomNum[m_currentTest][0], 0f);
 		float rotate_z = randomNum [m_currentTest] [1];
 		fullLineGo1.transform.eulerAngles = new Vector3 (0f, 0f, rotate_z);
@@ -337,7 +337,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 				break;
 			}
 		}
-		fullLineGo2 = Instantiate (FullLinePrefab) as GameObject;
+		fullLineGo2 = Instantiate (FullLinePrefab);
 		fullLineGo2.transform.position = new Vector3 (x_min, randomNum[m_currentTest][2], 0f);
 		float rotate_z2 = randomNum [m_currentTest] [3];
 		fullLineGo2.transform.eulerAngles = new Vector3 (0f, 0f, rotate_z2);
@@ -364,7 +364,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 		//Full Line 3
 		point = new Vector3 ((z2 - z1) / (k1 - k2), 0f, 0f);
 		point = new Vector3 (point.x, point.x * k1 + z1, 0f);
-		fullLineGo3 = Instantiate (FullLinePrefab) as GameObject;
+		fullLineGo3 = Instantiate (FullLinePrefab);
 		float rotate_z3 = randomNum [m_currentTest] [4];
 		fullLineGo3.transform.eulerAngles = new Vector3 (0f, 0f, rotate_z3);
 		k3 = Mathf.Tan (rotate_z3 * Mathf.PI / 180f);
@@ -495,19 +495,19 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 			}
 		}
 		//Plane1
-		planeGo1 = Instantiate (PlanePrefab.transform.Find("1").gameObject) as GameObject;
+		planeGo1 = Instantiate (PlanePrefab.transform.Find("1").gameObject);
 		// Each plane sits just left of its line's start, offset by half its width and turned to
 		// 180 degrees, so it flies onto the line.
 		planeGo1.transform.position = new Vector3 (fullLineGo1.transform.position.x - planeGo1.transform.GetComponent<Renderer>().bounds.size.x / 2f, fullLineGo1.transform.position.y, 0f);
 		planeGo1.transform.eulerAngles = new Vector3 (0f, 0f, 180f);
 		planeGo1.name = "1";
 		//Plane2
-		planeGo2 = Instantiate (PlanePrefab.transform.Find("2").gameObject) as GameObject;
+		planeGo2 = Instantiate (PlanePrefab.transform.Find("2").gameObject);
 		planeGo2.transform.position = new Vector3 (fullLineGo2.transform.position.x - planeGo2.transform.GetComponent<Renderer>().bounds.size.x / 2f, fullLineGo2.transform.position.y, 0f);
 		planeGo2.transform.eulerAngles = new Vector3 (0f, 0f, 180f);
 		planeGo2.name = "2";
 		//Plane3
-		planeGo3 = Instantiate (PlanePrefab.transform.Find("3").gameObject) as GameObject;
+		planeGo3 = Instantiate (PlanePrefab.transform.Find("3").gameObject);
 		// Plane 3 faces in from whichever edge line 3 starts on: left, top, or otherwise bottom.
 		// The integer cast lets a start slightly inside the top edge still count as the top.
 		if (fullLineGo3.transform.position.x == x_min) {
@@ -522,7 +522,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 		}
 		planeGo3.name = "3";
 		if (m_currentLevel == 3) {
-			fullLineGo4 = Instantiate (FullLinePrefab) as GameObject;
+			fullLineGo4 = Instantiate (FullLinePrefab);
 			float rotate_z4 = randomNum [m_currentTest] [6];
 			fullLineGo4.transform.eulerAngles = new Vector3 (0f, 0f, rotate_z4);
 			k4 = Mathf.Tan (rotate_z4 * Mathf.PI / 180f);
@@ -563,7 +563,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 			}
 			fullLineGo4.transform.parent = parentGo.transform;
 			//Plane4
-			planeGo4 = Instantiate (PlanePrefab.transform.Find("4").gameObject) as GameObject;
+			planeGo4 = Instantiate (PlanePrefab.transform.Find("4").gameObject);
 			if (k4 < 0f) {
 				planeGo4.transform.position = new Vector3 (fullLineGo4.transform.position.x, fullLineGo4.transform.position.y + planeGo4.transform.GetComponent<Renderer>().bounds.size.x / 2f, 0f);
 				planeGo4.transform.eulerAngles = new Vector3 (0f, 0f, 90f);
@@ -575,7 +575,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 			planeGo4.transform.parent = parentGo.transform;
 		}else if (m_currentLevel == 4) {
 			if (typeNum[m_currentTest] == 3 || typeNum[m_currentTest] == 4) {
-				fullLineGo4 = Instantiate (FullLinePrefab) as GameObject;
+				fullLineGo4 = Instantiate (FullLinePrefab);
 				float rotate_z4 = randomNum [m_currentTest] [6];
 				fullLineGo4.transform.eulerAngles = new Vector3 (0f, 0f, rotate_z4);
 				k4 = Mathf.Tan (rotate_z4 * Mathf.PI / 180f);
@@ -608,7 +608,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 				}
 				fullLineGo4.transform.parent = parentGo.transform;
 				//Plane4
-				planeGo4 = Instantiate (PlanePrefab.transform.Find("4").gameObject) as GameObject;
+				planeGo4 = Instantiate (PlanePrefab.transform.Find("4").gameObject);
 				if (k4 < 0f) {
 					planeGo4.transform.position = new Vector3 (fullLineGo4.transform.position.x, fullLineGo4.transform.position.y + planeGo4.transform.GetComponent<Renderer>().bounds.size.x / 2f, 0f);
 					planeGo4.transform.eulerAngles = new Vector3 (0f, 0f, 90f);
@@ -669,7 +669,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 		}
 		chineseGo.transform.parent = parentGo.transform;
 		if (m_currentLevel == 2) {
-			rightOptionsGo = Instantiate(RightOptionsPrefab) as GameObject;
+			rightOptionsGo = Instantiate(RightOptionsPrefab);
 			// Only three answer options exist with three planes; options 3 to 5 are hidden.
 			for (int i = 3; i < 6; i++) {
 				rightOptionsGo.transform.Find (i.ToString ()).gameObject.SetActive (false);
@@ -692,7 +692,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 			planeGo2.transform.GetComponent<BoxCollider2D>().enabled = false;
 			planeGo3.transform.GetComponent<BoxCollider2D>().enabled = false;
 		} else if (m_currentLevel == 3) {
-			rightOptionsGo = Instantiate(RightOptionsPrefab) as GameObject;
+			rightOptionsGo = Instantiate(RightOptionsPrefab);
 			string[] name = new string[4]{"甲","乙","丙","丁"};
 			for (int i = 0; i < 3; i++) {
 				int j = UnityEngine.Random.Range (i, 4);
@@ -811,7 +811,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 		float rotate_z = 0f;
 		float k = 0f;
 		float z = 0f;
-		colorLineGo = Instantiate(PlanePrefab.transform.Find("Line"+sender.name).gameObject) as GameObject;
+		colorLineGo = Instantiate(PlanePrefab.transform.Find("Line"+sender.name).gameObject);
 		// The trail is named by click order, not plane number, so the first and second picks are
 		// always found as "Line1" and "Line2".
 		colorLineGo.name = "Line" + clickNum.ToString();
@@ -987,7 +987,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 				point = new Vector3 (point.x, k1 * point.x + z1, 0f);
 			}
 			
-			GameObject go = Instantiate(PlanePrefab.transform.Find("Point").gameObject) as GameObject;
+			GameObject go = Instantiate(PlanePrefab.transform.Find("Point").gameObject);
 			go.transform.position = point;
 			go.transform.parent = barBgGo.transform;
 			
@@ -1070,7 +1070,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 					point = new Vector3 ((z_1 - z_2) / (k_2 - k_1), 0f, 0f);
 					point = new Vector3 (point.x, k_2 * point.x + z_2, 0f);
 				}
-				GameObject go = Instantiate(PlanePrefab.transform.Find("Point").gameObject) as GameObject;
+				GameObject go = Instantiate(PlanePrefab.transform.Find("Point").gameObject);
 				go.transform.parent = parentGo.transform;
 
 				//假如越界
@@ -1100,7 +1100,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 			// Only lines 1 and 3 are orthogonal in a type 1 question.
 			if (clickName1 == "1" && clickName2 == "3" || clickName1 == "3" && clickName2 == "1") {
 				m_currentTestIsCorrect = true;
-				GameObject ZJ = Instantiate(PlanePrefab.transform.Find("ZJ").gameObject) as GameObject;
+				GameObject ZJ = Instantiate(PlanePrefab.transform.Find("ZJ").gameObject);
 				point = new Vector3 ((z1 - z3) / (k3 - k1), 0f, 0f);
 				point = new Vector3 (point.x, k1 * point.x + z1, 0f);
 				ZJ.transform.position = Vector3.zero;
@@ -1110,7 +1110,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 				iTween.RotateTo(ZJ,iTween.Hash("z",randomNum[m_currentTest][1],"easeType","Linear","time",0.5f));
 				yield return new WaitForSeconds(0.5f);
 				ZJ.transform.parent = parentGo.transform;
-				GameObject text = Instantiate(ChinesePrefab) as GameObject;
+				GameObject text = Instantiate(ChinesePrefab);
 				text.transform.GetComponent<TextMesh>().text = "正交";
 				text.transform.position = new Vector3(point.x,point.y - 1.5f,0f);
 				text.transform.parent = parentGo.transform;
@@ -1143,7 +1143,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 				// 判断是否正确
 				if (clickName1 == "1" && clickName2 == "2" || clickName1 == "2" && clickName2 == "1") {
 					m_currentTestIsCorrect = true;
-					GameObject PX = Instantiate(PlanePrefab.transform.Find("PX").gameObject) as GameObject;
+					GameObject PX = Instantiate(PlanePrefab.transform.Find("PX").gameObject);
 					PX.transform.parent = parentGo.transform;
 					float length = PX.transform.Find("PX").GetComponent<Renderer>().bounds.size.x;
 					float rotate_z1 = randomNum [m_currentTest] [1];
@@ -1173,7 +1173,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 					PX.transform.Find ("PX").localPosition = new Vector3 (0.845f * PX.transform.Find("PX").localScale.x, 0f, 0f);
 					iTween.MoveTo(PX,iTween.Hash("x",point.x,"y",point.y,"easeType","Linear","time",1f));
 					yield return new WaitForSeconds(1f);
-					GameObject text = Instantiate(chineseGo) as GameObject;
+					GameObject text = Instantiate(chineseGo);
 					text.transform.parent = parentGo.transform;
 					text.transform.GetComponent<TextMesh>().text = "平行";
 					text.transform.GetComponent<SetSortingOrder>().sortingOrder = (10);
@@ -1188,7 +1188,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 					
 				} else if (clickName1 == "3" && clickName2 == "4" || clickName1 == "4" && clickName2 == "3") {
 					m_currentTestIsCorrect = true;
-					GameObject PX = Instantiate(PlanePrefab.transform.Find("PX").gameObject) as GameObject;
+					GameObject PX = Instantiate(PlanePrefab.transform.Find("PX").gameObject);
 					PX.transform.parent = parentGo.transform;
 					
 					float length = PX.transform.Find("PX").GetComponent<Renderer>().bounds.size.x;
@@ -1214,7 +1214,7 @@ public class ELASDoTheLinesIntersectManager : SectionManager {
 					PX.transform.Find ("PX").localPosition = new Vector3 (0.845f * PX.transform.Find("PX").localScale.x, 0f, 0f);
 					iTween.MoveTo(PX,iTween.Hash("x",point.x,"y",point.y,"easeType","Linear","time",1f));
 					yield return new WaitForSeconds(1f);
-					GameObject text = Instantiate(chineseGo) as GameObject;
+					GameObject text = Instantiate(chineseGo);
 					text.transform.parent = parentGo.transform;
 					text.transform.GetComponent<TextMesh>().text = "平行";
 					text.transform.GetComponent<SetSortingOrder>().sortingOrder = (10);
