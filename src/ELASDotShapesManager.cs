@@ -183,10 +183,10 @@ private List<GameObject> m_trianglePrefabs = new List<GameObject>();
 		m_currentTestIsCorrect = true;
 
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-		m_blue = GameObject.Instantiate(m_bluePrefab) as GameObject;
+		m_blue = GameObject.Instantiate(m_bluePrefab);
 		m_blue.transform.position = new Vector3(0, -6 + m_blue.GetComponent<Renderer>().bounds.size.y);
 
-		GameObject BK1 = GameObject.Instantiate(m_BK1) as GameObject;
+		GameObject BK1 = GameObject.Instantiate(m_BK1);
 		BK1.transform.position = new Vector3(0,5.6f,0);
 	}
 
@@ -202,7 +202,7 @@ private List<GameObject> m_trianglePrefabs = new List<GameObject>();
 		{
             if (m_Num[m_currentTest] == 0)
             {
-                m_quadrilateral.Add(GameObject.Instantiate(m_quadrilateralPrefabs[m_rectIndex[m_currentTest][i]]) as GameObject);
+                m_quadrilateral.Add(GameObject.Instantiate(m_quadrilateralPrefabs[m_rectIndex[m_currentTest][i]]));
                 m_quadrilateral[i].transform.position = new Vector3(-3f + (i * 4f), m_blue.transform.position.y,0);
                 m_quadrilateral[i].transform.SetParent(m_parent.transform);
                 foreach (Transform child in m_quadrilateral[i].transform.Find("line"))
@@ -212,7 +212,7 @@ private List<GameObject> m_trianglePrefabs = new List<GameObject>();
             }
             else if (m_Num[m_currentTest] == 1)
             {
-                m_triangle.Add(GameObject.Instantiate(m_trianglePrefabs[m_rectIndex[m_currentTest][i]]) as GameObject);
+                m_triangle.Add(GameObject.Instantiate(m_trianglePrefabs[m_rectIndex[m_currentTest][i]]));
                 m_triangle[i].transform.position = new Vector3(-3f + (i * 3f), m_blue.transform.position.y, 0);
                 m_triangle[i].transform.SetParent(m_parent.transform);
                 foreach (Transform child in m_triangle[i].transform.Find("line"))
@@ -263,7 +263,7 @@ private List<GameObject> m_trianglePrefabs = new List<GameObject>();
 		// closed.
 		if (!(bool)m_go)
 		{
-			m_go = GameObject.Instantiate(m_goPrefab) as GameObject;
+			m_go = GameObject.Instantiate(m_goPrefab);
 			m_go.transform.position = new Vector3(7f, -3.5f);
 		}
 		m_go.SetActive(false);
@@ -403,7 +403,7 @@ private List<GameObject> m_trianglePrefabs = new List<GameObject>();
 
 			m_dot.Add(sender);
 
-			m_dotLine.Add(GameObject.Instantiate(m_linesPrefab) as GameObject);
+			m_dotLine.Add(GameObject.Instantiate(m_linesPrefab));
 			m_dotLine[m_dotLine.Count - 1].transform.SetParent(m_parent.transform);
 			m_dotLine[m_dotLine.Count - 1].name = sender.name;
 			m_dotLine[m_dotLine.Count - 1].transform.position = sender.transform.position;
@@ -642,7 +642,7 @@ private List<GameObject> m_trianglePrefabs = new List<GameObject>();
 				wh = SetErrorPos(dot);
 			}
 
-			m_moveLine.Add(GameObject.Instantiate(m_LinePrefab) as GameObject);
+			m_moveLine.Add(GameObject.Instantiate(m_LinePrefab));
 			// This reduces to wh.x - scale, which places the line so that its far end, one prefab
 			// width along, sits above the target x.
 			float x = m_moveLine[m_moveLine.Count - 1].transform.position.x - ((m_moveLine[m_moveLine.Count - 1].transform.position.x + scale - wh.x));
