@@ -243,7 +243,7 @@ public class ELASLineBalloonsManager : SectionManager {
         m_isGo = false;
 
         //creat buttonM
-        m_buttonM = Object.Instantiate(m_buttonMPrefab) as GameObject;
+        m_buttonM = Object.Instantiate(m_buttonMPrefab);
         // The centre worm starts at the round's line height so the stars can be placed exactly on
         // the line.
         m_buttonM.transform.position = new Vector3(0 , m_lineY[m_currentTest] , 0);
@@ -251,26 +251,26 @@ public class ELASLineBalloonsManager : SectionManager {
         m_buttonM.AddComponent<OnMouseAction>();
         m_buttonM.name = "M";
         //creat Line
-        m_line = Object.Instantiate(m_linePrefab) as GameObject;
+        m_line = Object.Instantiate(m_linePrefab);
         // The line is a child of the centre worm, so dragging the worm moves the whole line.
         m_line.transform.SetParent(m_buttonM.transform);
         m_line.transform.localPosition = Vector3.zero;
         //creat buttonL
-        m_buttonL = Object.Instantiate(m_buttonLPrefab) as GameObject;
+        m_buttonL = Object.Instantiate(m_buttonLPrefab);
         // The end worms are children of the line and turn with it when an end is dragged.
         m_buttonL.transform.position = new Vector3(-7.5f, m_buttonM.transform.position.y, 0);
         m_buttonL.transform.SetParent(m_line.transform);
         m_buttonL.AddComponent<OnMouseAction>();
         m_buttonL.name = "L";
         //creat buttonR
-        m_buttonR = Object.Instantiate(m_buttonRPrefab) as GameObject;
+        m_buttonR = Object.Instantiate(m_buttonRPrefab);
         m_buttonR.transform.position = new Vector3(7.5f, m_buttonM.transform.position.y, 0);
         m_buttonR.transform.SetParent(m_line.transform);
         m_buttonR.AddComponent<OnMouseAction>();
         m_buttonR.name = "R";
         for(int i = 0;i<m_Num[m_currentTest];i++)
         {
-            m_star.Add(Object.Instantiate(m_starPrefab) as GameObject);
+            m_star.Add(Object.Instantiate(m_starPrefab));
             // Stars are laid on the still-flat line at its height, then parented to it so the
             // rotation below carries them onto the tilted line.
             m_star[i].transform.position = new Vector3(m_setPosX[m_currentTest][i],m_lineY[m_currentTest],0); 
@@ -469,11 +469,11 @@ public class ELASLineBalloonsManager : SectionManager {
         m_line= m_parent.transform.Find("buttonMLine").gameObject;  //finding reset
         
         //creat ball
-        m_qiuL = Object.Instantiate(m_spherePrefab) as GameObject;
+        m_qiuL = Object.Instantiate(m_spherePrefab);
         m_qiuL.transform.SetParent(m_parent.transform);
         m_qiuL.transform.position = m_line.transform.Find("L").position;
 
-        m_qiuR = Object.Instantiate(m_spherePrefab) as GameObject;
+        m_qiuR = Object.Instantiate(m_spherePrefab);
         m_qiuR.transform.SetParent(m_parent.transform);
         m_qiuR.transform.position = m_line.transform.Find("R").position;
 
