@@ -501,7 +501,7 @@ public class ELASPickGeometricShapes2DManager : SectionManager
 
         #region 地面 - 功能点
 
-        m_ELASGround = Instantiate(m_ELASGroundPrefab) as GameObject;
+        m_ELASGround = Instantiate(m_ELASGroundPrefab);
 
         m_ELASGround.name = "Ground";
 
@@ -514,7 +514,7 @@ public class ELASPickGeometricShapes2DManager : SectionManager
         #region 功能点实现
 
         // This object only carries the named reference dots that InitPritAndAllDot looks up.
-        m_ELASFunctionGot = Instantiate(m_ELASFunctionGotPrefab) as GameObject;
+        m_ELASFunctionGot = Instantiate(m_ELASFunctionGotPrefab);
 
         m_ELASFunctionGot.name = "ELASFunctionGot";
 
@@ -750,7 +750,7 @@ public class ELASPickGeometricShapes2DManager : SectionManager
     {
         // Level 1 calls this three times, so m_ELASTargetObject ends up pointing at the last shape
         // built until HideSelectTargetPanelAndMoveTarget picks the chosen one.
-        m_ELASTargetObject = Instantiate(m_ELASTargetObjectIst[Index]) as GameObject;
+        m_ELASTargetObject = Instantiate(m_ELASTargetObjectIst[Index]);
 
         m_ELASTargetObject.name = "CurrentTarget";
 
@@ -803,7 +803,7 @@ public class ELASPickGeometricShapes2DManager : SectionManager
     /// </summary>
     private void InitSelectTargetPanel()
     {
-        m_ELASelectTargetPanel = Instantiate(m_ELASelectTargetPanelPrefab) as GameObject;
+        m_ELASelectTargetPanel = Instantiate(m_ELASelectTargetPanelPrefab);
 
         m_ELASelectTargetPanel.name = "ELASelectTargetPanel";
 
@@ -819,7 +819,7 @@ public class ELASPickGeometricShapes2DManager : SectionManager
     /// </summary>
     private void InitSelectTarget(int TargetNum, GameObject Pos ,bool IsSelect)
     {
-        m_ELASCancelButton = Instantiate(m_ELASCancelButtonPrefab) as GameObject;
+        m_ELASCancelButton = Instantiate(m_ELASCancelButtonPrefab);
 
         // Named "0" so int.Parse of the clicked name gives a count of zero.
         m_ELASCancelButton.name = "0";
@@ -837,11 +837,11 @@ public class ELASPickGeometricShapes2DManager : SectionManager
         {
             if (m_CurrentType[m_currentTest] == 0)
             {
-                m_SelectTarget = Instantiate(m_ELASSideButtonPrefab) as GameObject;
+                m_SelectTarget = Instantiate(m_ELASSideButtonPrefab);
             }
             else if (m_CurrentType[m_currentTest] == 1)
             {
-                m_SelectTarget = Instantiate(m_ELASAngleButtonPrefab) as GameObject;
+                m_SelectTarget = Instantiate(m_ELASAngleButtonPrefab);
             }
 
             m_SelectTarget.name = (i + 1).ToString();
@@ -897,7 +897,7 @@ public class ELASPickGeometricShapes2DManager : SectionManager
         // the angle shape.
         for (int i = 0; i < Num; i++)
         {
-            m_AngleTarget = Instantiate(m_ELASAngleIst[Index]) as GameObject;
+            m_AngleTarget = Instantiate(m_ELASAngleIst[Index]);
 
             m_AngleTarget.name = "AngleTarget";
 
@@ -916,7 +916,7 @@ public class ELASPickGeometricShapes2DManager : SectionManager
         // Always three buttons, matching the three distinct shapes drawn for level 1.
         for (int i = 0; i < 3; i++)
         {
-            m_ELASTargetButton = Instantiate(m_ELASTargetButtonPrefab) as GameObject;
+            m_ELASTargetButton = Instantiate(m_ELASTargetButtonPrefab);
 
             InitTarget(m_TargetIndex[m_currentTest][i]);
 
@@ -946,7 +946,7 @@ public class ELASPickGeometricShapes2DManager : SectionManager
     /// </summary>
     private void InitNumberPanel()
     {
-        m_ELASNumberPanel = Instantiate(m_ELASNumberPanelPrefab) as GameObject;
+        m_ELASNumberPanel = Instantiate(m_ELASNumberPanelPrefab);
 
         m_ELASNumberPanel.transform.position = m_NumberPanelGoalDot.transform.position;
 
