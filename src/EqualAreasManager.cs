@@ -135,9 +135,9 @@ public class EqualAreasManager : SectionManager
 		// Bridge has four parts and Bridge1 has two, one per piece. StartAnimation finds them by
 		// the child names "0", "1" and so on.
 		if (typeArr [m_currentTest] == "4") {
-			bridgeGo = GameObject.Instantiate (Section1_Prefab.transform.Find ("Bridge").gameObject) as GameObject;
+			bridgeGo = GameObject.Instantiate (Section1_Prefab.transform.Find ("Bridge").gameObject);
 		} else {
-			bridgeGo = GameObject.Instantiate (Section1_Prefab.transform.Find ("Bridge1").gameObject) as GameObject;
+			bridgeGo = GameObject.Instantiate (Section1_Prefab.transform.Find ("Bridge1").gameObject);
 		}
 		bridgeGo.transform.parent = parentGo.transform;
 		CreateSquare ();
@@ -161,7 +161,7 @@ public class EqualAreasManager : SectionManager
 		GameObject go;
 		float[] tempArr = pointList [m_currentTest];
 		for (int i = 0; i < squareNum; i++) {
-			go = GameObject.Instantiate (Section1_Prefab.transform.Find ("Square").gameObject) as GameObject;
+			go = GameObject.Instantiate (Section1_Prefab.transform.Find ("Square").gameObject);
 			// The name is the square's index. StartAnimation parses it to find its values in
 			// pointList and compares it with rightArr.
 			go.name = i.ToString ();
@@ -194,7 +194,7 @@ public class EqualAreasManager : SectionManager
 				float line2 = (tempPoint [2].y - tempPoint [3].y) / (tempPoint [2].x - tempPoint [3].x);
 				float rotation1 = 180 * Mathf.Atan (line1) / Mathf.PI;
 				float rotation2 = 180 * Mathf.Atan (line2) / Mathf.PI;
-				GameObject cut = GameObject.Instantiate (Section1_Prefab.transform.Find ("Line").gameObject) as GameObject;
+				GameObject cut = GameObject.Instantiate (Section1_Prefab.transform.Find ("Line").gameObject);
 				cut.transform.parent = go.transform;
 				cut.transform.localPosition = tempPoint [0];
 				cut.transform.localScale = new Vector3 (Vector3.Distance (tempPoint [0], tempPoint [1]) / cut.transform.Find ("Line").GetComponent<SpriteRenderer> ().bounds.size.x, 1, 1);
@@ -204,7 +204,7 @@ public class EqualAreasManager : SectionManager
 					rotation1 += 180;
 				cut.transform.eulerAngles = new Vector3 (0, 0, rotation1);
 				cut.name = "Line1";
-				cut = GameObject.Instantiate (Section1_Prefab.transform.Find ("Line").gameObject) as GameObject;
+				cut = GameObject.Instantiate (Section1_Prefab.transform.Find ("Line").gameObject);
 				cut.transform.parent = go.transform;
 				cut.transform.localPosition = tempPoint [2];
 				cut.transform.localScale = new Vector3 (Vector3.Distance (tempPoint [2], tempPoint [3]) / cut.transform.Find ("Line").GetComponent<SpriteRenderer> ().bounds.size.x, 1, 1);
@@ -213,7 +213,7 @@ public class EqualAreasManager : SectionManager
 			} else {
 				float line1 = (tempPoint [0].y - tempPoint [1].y) / (tempPoint [0].x - tempPoint [1].x);
 				float rotation1 = 180 * Mathf.Atan (line1) / Mathf.PI;
-				GameObject cut = GameObject.Instantiate (Section1_Prefab.transform.Find ("Line").gameObject) as GameObject;
+				GameObject cut = GameObject.Instantiate (Section1_Prefab.transform.Find ("Line").gameObject);
 				cut.transform.parent = go.transform;
 				cut.transform.localPosition = tempPoint [0];
 				cut.transform.localScale = new Vector3 (Vector3.Distance (tempPoint [0], tempPoint [1]) / cut.transform.Find ("Line").GetComponent<SpriteRenderer> ().bounds.size.x, 1, 1);
@@ -365,7 +365,7 @@ public class EqualAreasManager : SectionManager
 			pointArr [8] = new Vector3 (p_x, p_y, 0f);
 
 			for (int i = 0; i < 4; ++i) {
-				GameObject go = GameObject.Instantiate (Section1_Prefab.transform.Find ("CutSquare").gameObject) as GameObject;
+				GameObject go = GameObject.Instantiate (Section1_Prefab.transform.Find ("CutSquare").gameObject);
 				Vector3[] _vertices = new Vector3[4];
 				for (int j = 0; j < 4; j++) {
 					if (j == 3) {
@@ -456,7 +456,7 @@ public class EqualAreasManager : SectionManager
 			}
 
 			for (int i = 0; i < 2; ++i) {
-				GameObject go = GameObject.Instantiate (Section1_Prefab.transform.Find ("CutSquare").gameObject) as GameObject;
+				GameObject go = GameObject.Instantiate (Section1_Prefab.transform.Find ("CutSquare").gameObject);
 				Vector3[] _vertices = new Vector3[4];
 				for (int j = 0; j < 4; j++) {
 					if (j == 0) {
