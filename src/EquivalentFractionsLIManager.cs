@@ -219,14 +219,14 @@ public class EquivalentFractionsLIManager : SectionManager
 
         float ScareY = 6.0f;
 
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "Ground";
         // Lifts the ground so its lower edge sits at y -6, which is taken as the bottom of the
         // view.
         m_Ground.transform.position = new Vector3(0, (-ScareY+ m_Ground.transform.Find("Target").GetComponent<SpriteRenderer>().bounds.extents.y), 0);
         m_Ground.transform.Find("Lawn").localPosition = new Vector3(0,m_Ground.transform.Find("Target").GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
-        m_FunctionDot = Instantiate(m_FunctionDotPrefab) as GameObject;
+        m_FunctionDot = Instantiate(m_FunctionDotPrefab);
         m_FunctionDot.name = "FunctionDot";
         m_FunctionDot.transform.position = Vector3.zero;
 
@@ -646,13 +646,13 @@ public class EquivalentFractionsLIManager : SectionManager
 
 	private void InitSelectButton()
 	{
-		m_Pole = Instantiate(m_PolePrefab) as GameObject;
+		m_Pole = Instantiate(m_PolePrefab);
 		m_Pole.name = "Pole";
 		m_Pole.transform.position = m_SelectButtonGoalDot.transform.position;
 		
 		for (int i = 0; i < m_Denominator_IncludeTargetIst[m_currentTest].Count; i++)
 		{
-			m_SelectButton = Instantiate(m_SelectButtonPrefab) as GameObject;
+			m_SelectButton = Instantiate(m_SelectButtonPrefab);
 			// The button name is the denominator as text; the handlers read it back with
 			// int.Parse.
 			m_SelectButton.name = m_Denominator_IncludeTargetIst[m_currentTest][i].ToString();
@@ -670,7 +670,7 @@ public class EquivalentFractionsLIManager : SectionManager
 
 	private void InitSelectTarget(ref GameObject Obj , Vector3 Pos)
 	{
-		Obj = Instantiate(m_SelectTargetPrefab) as GameObject;
+		Obj = Instantiate(m_SelectTargetPrefab);
 		Obj.name = "SelectTarget";
 		Obj.transform.parent = m_SelectTargetGroup.transform;
 		Obj.transform.localPosition = Pos;
@@ -684,7 +684,7 @@ public class EquivalentFractionsLIManager : SectionManager
 		
 		for (int i = 0; i < Num; i++)
 		{
-			m_SelectTargetSide = Instantiate(m_SelectTargetSidePrefab) as GameObject;
+			m_SelectTargetSide = Instantiate(m_SelectTargetSidePrefab);
 			m_SelectTargetSide.name = "SelectTargetSide";
 			m_SelectTargetSide.transform.parent = Parent.transform;
 			m_SelectTargetSide.transform.localPosition = new Vector3(0 , - m_targetBorderY/2 , 0);
@@ -725,7 +725,7 @@ public class EquivalentFractionsLIManager : SectionManager
 	
 	private void InitTraget(ref GameObject Obj , int Denominator , Color32 Targetcolor , bool IsCollider)
 	{
-		Obj = Instantiate(m_TargetPrefab) as GameObject;
+		Obj = Instantiate(m_TargetPrefab);
 		Obj.name = "TargetChild";
 		Obj.transform.Find("Target").localScale = new Vector3( 1, m_TargetSizeIst[Denominator] , 1);
 		Obj.transform.Find("Rim").localScale = new Vector3( 1, m_TargetSizeIst[Denominator] , 1);
@@ -759,7 +759,7 @@ public class EquivalentFractionsLIManager : SectionManager
 	
 	private void InitFloor()
 	{
-		m_Floor = Instantiate(m_FloorPrefab) as GameObject;
+		m_Floor = Instantiate(m_FloorPrefab);
 		m_Floor.name = "Floor";
 		// The world Floor sits at the ground top plus the filled height of the target, so it lines
 		// up with the target bar's fill level.
@@ -780,7 +780,7 @@ public class EquivalentFractionsLIManager : SectionManager
 
 	private void InitNumberPanel(GameObject Parent)
 	{
-		m_NumberPanel = Instantiate(m_NumberPanelPrefab) as GameObject;
+		m_NumberPanel = Instantiate(m_NumberPanelPrefab);
 		m_NumberPanel.name = "NumberPanel";
 		m_NumberPanel.transform.parent = Parent.transform;
 		m_NumberPanel.transform.localPosition = new Vector3(0 ,m_targetBorderY/2 + 0.1f, 0);
@@ -791,7 +791,7 @@ public class EquivalentFractionsLIManager : SectionManager
 	
 	private void InitText(Vector3 Pos , int Numerator , int Denominator , bool IsInt)
 	{
-		m_FractionText = Instantiate(m_FractionTextPrefab) as GameObject;
+		m_FractionText = Instantiate(m_FractionTextPrefab);
 		m_FractionText.name = "FractionText";
 		m_FractionText.transform.parent = m_TextGroup.transform;
 		m_FractionText.transform.localPosition = Pos;
@@ -818,7 +818,7 @@ public class EquivalentFractionsLIManager : SectionManager
 	
 	private void InitSignText(ref GameObject TextTarget , Vector3 TextPos , string TextNum)
 	{
-		TextTarget = Instantiate(m_TextMeshPrefab) as GameObject;
+		TextTarget = Instantiate(m_TextMeshPrefab);
 		TextTarget.name = "TextTarget";
 		TextTarget.transform.parent = m_TextGroup.transform;
 		TextTarget.transform.position = TextPos;
@@ -1103,7 +1103,7 @@ public class EquivalentFractionsLIManager : SectionManager
 					{
 						TargetIsShow (m_CurrentTargetTargetIst [i] , true);
 					}
-					RefreshNumberPanel_Numerator (m_burronTarget , (int)(m_buttonNumerator));
+					RefreshNumberPanel_Numerator (m_burronTarget , m_buttonNumerator);
 					ChangeiOSConfirmButton(true);
 				}
 				
