@@ -225,13 +225,13 @@ public class EquivalentFractionsManager : SectionManager
 		
 		ChangeBackGround(m_BackGroundPrefab);
 		
-		m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+		m_Ground = Instantiate(m_GroundPrefab);
 		m_Ground.name = "Ground";
 		// Positions the ground so the bottom of its Target sprite sits at y = -6.
 		m_Ground.transform.position=new Vector3(0,-Ground_YValue+m_Ground.transform.Find("Target").GetComponent<SpriteRenderer>().bounds.extents.y,0f);
 		m_Ground.transform.Find("Lawn").localPosition=new Vector3(0,m_Ground.transform.Find("Target").GetComponent<SpriteRenderer>().bounds.extents.y,0f);
 		
-		m_FunctionDot=Instantiate(m_FunctionDotPrefab) as GameObject;
+		m_FunctionDot=Instantiate(m_FunctionDotPrefab);
 		m_FunctionDot.name="FunctionDot";
 		m_FunctionDot.transform.position=Vector3.zero;
 		
@@ -702,13 +702,13 @@ public class EquivalentFractionsManager : SectionManager
 	
 	void InitSelectButton()
 	{
-		m_Pole=Instantiate(m_PolePrefab) as GameObject;
+		m_Pole=Instantiate(m_PolePrefab);
 		m_Pole.name="Pole";
 		m_Pole.transform.position=m_SelectButtonGoalDot.transform.position;
 		
 		for(int i=0;i<m_Denominator_IncludeTargetIst[m_currentTest].Count;i++)
 		{
-			m_SelectButton=Instantiate(m_SelectButtonPrefab) as GameObject;
+			m_SelectButton=Instantiate(m_SelectButtonPrefab);
 			
 			// The button's name is its denominator. Mouse handling reads the choice back with
 			// int.Parse, so the name must stay a plain number.
@@ -731,7 +731,7 @@ public class EquivalentFractionsManager : SectionManager
 	
 	void InitSelectTarget(ref GameObject Obj,Vector3 Pos)
 	{	
-		Obj=Instantiate(m_SelectTargetPrefab) as GameObject;
+		Obj=Instantiate(m_SelectTargetPrefab);
 		Obj.name="SelectTarget";
 		Obj.transform.parent=m_SelectTargetGroup.transform;
 		Obj.transform.localPosition=Pos;
@@ -744,7 +744,7 @@ public class EquivalentFractionsManager : SectionManager
 		
 		for(int i=0;i<Num;i++)
 		{
-			m_SelectTargetSide=Instantiate(m_SelectTargetSidePrefab) as GameObject;
+			m_SelectTargetSide=Instantiate(m_SelectTargetSidePrefab);
 			
 			m_SelectTargetSide.name="SelectTargetSide";
 			
@@ -802,7 +802,7 @@ public class EquivalentFractionsManager : SectionManager
 	
 	void InitTraget(ref GameObject Obj,int Denominator,Color32 Targetcolor,bool IsCollider)
 	{
-		Obj=Instantiate(m_TargetPrefab) as GameObject;
+		Obj=Instantiate(m_TargetPrefab);
 		
 		Obj.name="TargetChild";
 		
@@ -853,7 +853,7 @@ public class EquivalentFractionsManager : SectionManager
 	
 	void InitFloor()
 	{
-		m_Floor=Instantiate(m_FloorPrefab) as GameObject;
+		m_Floor=Instantiate(m_FloorPrefab);
 		
 		m_Floor.name="Floor";
 		
@@ -880,7 +880,7 @@ public class EquivalentFractionsManager : SectionManager
 	
 	void InitNumberPanel(GameObject Parent)
 	{
-		m_NumberPanel=Instantiate(m_NumberPanelPrefab) as GameObject;
+		m_NumberPanel=Instantiate(m_NumberPanelPrefab);
 		
 		m_NumberPanel.name="NumberPanel";
 		
@@ -898,7 +898,7 @@ public class EquivalentFractionsManager : SectionManager
 	
 	void InitText(Vector3 Pos,int Numerator,int Denominator,bool IsInt)
 	{
-		m_FractionText=Instantiate(m_FractionTextPrefab) as GameObject;
+		m_FractionText=Instantiate(m_FractionTextPrefab);
 		
 		m_FractionText.name="FractionText";
 		
@@ -928,7 +928,7 @@ public class EquivalentFractionsManager : SectionManager
 	
 	void InitSignText(ref GameObject TextTarget,Vector3 TextPos,string TextNum)
 	{
-		TextTarget=Instantiate(m_TextMeshPrefab) as GameObject;
+		TextTarget=Instantiate(m_TextMeshPrefab);
 		
 		TextTarget.name="TextTarget";
 		
