@@ -220,28 +220,28 @@ public class EstimateAdditionAndSubtractionNumberLineManager : SectionManager
         p_player.transform.position = new Vector2(-9, -20);
         p_beaconMiddle.transform.localScale = new Vector2(0.1f, 12f);
 
-        m_bj = Instantiate(m_bjPrefabs, new Vector2(0f, 0f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(0f, 0f), Quaternion.Euler(0, 0, 0));
         // Only the sprite of the background prefab is used; the instance's own renderer is hidden.
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
         m_bj.GetComponent<SpriteRenderer>().enabled = false;
 
-        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_arrows = Instantiate(m_arrowsPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_arrows = Instantiate(m_arrowsPrefabs, new Vector2(100, 100), Quaternion.identity);
 
         // The bomb starts at this question's random x, in [-6, 6), on the same y that the drag in
         // Update holds it to.
-        m_bomb = Instantiate(m_bombPrefabs, new Vector2(m_listbombpos[m_currentTest], -1.216f), Quaternion.identity) as GameObject;
+        m_bomb = Instantiate(m_bombPrefabs, new Vector2(m_listbombpos[m_currentTest], -1.216f), Quaternion.identity);
         // This is the hit tolerance used in Examine: half the width of bomb child 1 plus 0.1,
         // measured either side of the bomb's centre.
         m_bomblength = m_bomb.transform.GetChild(1).GetComponent<SpriteRenderer>().bounds.size.x / 2 + 0.1f;
         m_bomb.name = "bomb";
 
-        m_pole = Instantiate(m_polePrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_ellipse = Instantiate(m_ellipsePrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_symbol = Instantiate(m_symbolPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_pole = Instantiate(m_polePrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_ellipse = Instantiate(m_ellipsePrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_symbol = Instantiate(m_symbolPrefabs, new Vector2(100, 100), Quaternion.identity);
 
-        m_empty = Instantiate(m_emptyPrefabs, new Vector2(0, 0), Quaternion.identity) as GameObject;
-        m_click = Instantiate(m_clickPrefabs, new Vector2(0, 0), Quaternion.identity) as GameObject;
+        m_empty = Instantiate(m_emptyPrefabs, new Vector2(0, 0), Quaternion.identity);
+        m_click = Instantiate(m_clickPrefabs, new Vector2(0, 0), Quaternion.identity);
         m_click.name = "click";
 
         // Half the pole sprite's height.
