@@ -172,21 +172,21 @@ public class EstimateFractionsOnANumberLineManager : SectionManager {
         p_beaconRight.transform.position = new UnityEngine.Vector2(50f, 0f);
         p_beaconLeft.transform.position = new UnityEngine.Vector2(-50f, 0f);
         p_beaconMiddle.transform.localScale = new UnityEngine.Vector2(0f, 0f);
-        m_bj = UnityEngine.Object.Instantiate(m_bjPrefabs, UnityEngine.Vector2.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+        m_bj = UnityEngine.Object.Instantiate(m_bjPrefabs, UnityEngine.Vector2.zero, UnityEngine.Quaternion.identity);
         UnityEngine.GameObject.Find("Background").GetComponent<UnityEngine.SpriteRenderer>().sprite = m_bj.GetComponent<UnityEngine.SpriteRenderer>().sprite;
-        m_down = UnityEngine.Object.Instantiate(m_downPrefabs, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity)as UnityEngine.GameObject;
-        m_down2 = UnityEngine.Object.Instantiate(m_down2Prefabs, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity)as UnityEngine.GameObject;
-        m_symmetry = UnityEngine.Object.Instantiate(m_symmetryPrefabs, new UnityEngine.Vector2(0f, -3f), UnityEngine.Quaternion.identity)as UnityEngine.GameObject;
-        m_topic = UnityEngine.Object.Instantiate(m_topicPrefabs, new UnityEngine.Vector2(0f, 3.79f), UnityEngine.Quaternion.identity)as UnityEngine.GameObject;
-        m_text = UnityEngine.Object.Instantiate(m_textPrefabs, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity)as UnityEngine.GameObject;
-        m_up = UnityEngine.Object.Instantiate(m_upPrefabs, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity)as UnityEngine.GameObject;
-        m_click = UnityEngine.Object.Instantiate(m_clickPrefabs, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity)as UnityEngine.GameObject;
-        m_parabola = UnityEngine.Object.Instantiate(m_parabolaPrefabs, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity)as UnityEngine.GameObject;
-        m_head = UnityEngine.Object.Instantiate(m_headPrefabs, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity)as UnityEngine.GameObject;
-        m_tree = UnityEngine.Object.Instantiate(m_treePrefabs, new UnityEngine.Vector2(0f, -5.09f), UnityEngine.Quaternion.identity)as UnityEngine.GameObject;
+        m_down = UnityEngine.Object.Instantiate(m_downPrefabs, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity);
+        m_down2 = UnityEngine.Object.Instantiate(m_down2Prefabs, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity);
+        m_symmetry = UnityEngine.Object.Instantiate(m_symmetryPrefabs, new UnityEngine.Vector2(0f, -3f), UnityEngine.Quaternion.identity);
+        m_topic = UnityEngine.Object.Instantiate(m_topicPrefabs, new UnityEngine.Vector2(0f, 3.79f), UnityEngine.Quaternion.identity);
+        m_text = UnityEngine.Object.Instantiate(m_textPrefabs, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity);
+        m_up = UnityEngine.Object.Instantiate(m_upPrefabs, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity);
+        m_click = UnityEngine.Object.Instantiate(m_clickPrefabs, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity);
+        m_parabola = UnityEngine.Object.Instantiate(m_parabolaPrefabs, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity);
+        m_head = UnityEngine.Object.Instantiate(m_headPrefabs, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity);
+        m_tree = UnityEngine.Object.Instantiate(m_treePrefabs, new UnityEngine.Vector2(0f, -5.09f), UnityEngine.Quaternion.identity);
         m_tree.name = "tree";
-        m_water = UnityEngine.Object.Instantiate(m_waterPrefabs, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity)as UnityEngine.GameObject;
-        m_sea = UnityEngine.Object.Instantiate(m_seaPrefabs, new UnityEngine.Vector2(0f, -5.78f), UnityEngine.Quaternion.identity)as UnityEngine.GameObject;
+        m_water = UnityEngine.Object.Instantiate(m_waterPrefabs, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity);
+        m_sea = UnityEngine.Object.Instantiate(m_seaPrefabs, new UnityEngine.Vector2(0f, -5.78f), UnityEngine.Quaternion.identity);
         m_click.transform.position = new UnityEngine.Vector2(m_tree.transform.position.x, m_symmetry.transform.position.y);
         InitInterface();
 
@@ -244,7 +244,7 @@ public class EstimateFractionsOnANumberLineManager : SectionManager {
     /// </summary>
     private void InItGraph(UnityEngine.GameObject obj, int count, List<UnityEngine.GameObject> list, UnityEngine.GameObject objPrefab) {
         for (int i = 0; i < count; i++) {
-            obj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(objPrefab);
+            obj = UnityEngine.Object.Instantiate(objPrefab);
             obj.name = obj.name + i;
             list.Add(obj);
         }
@@ -346,7 +346,7 @@ public class EstimateFractionsOnANumberLineManager : SectionManager {
         }
         // A copy of the denominator rises from the question to above the bracket. The question
         // digit is greyed to show it has been used.
-        UnityEngine.GameObject fenmu = UnityEngine.Object.Instantiate(m_text, m_topic.transform.GetChild(2).transform.position, UnityEngine.Quaternion.identity)as UnityEngine.GameObject;
+        UnityEngine.GameObject fenmu = UnityEngine.Object.Instantiate(m_text, m_topic.transform.GetChild(2).transform.position, UnityEngine.Quaternion.identity);
         fenmu.GetComponent<UnityEngine.TextMesh>().text = m_topic.transform.GetChild(2).GetComponent<UnityEngine.TextMesh>().text;
         fenmu.transform.localScale = new UnityEngine.Vector2(0f, 0f);
         fenmu.name = "fenmu";
@@ -482,7 +482,7 @@ public class EstimateFractionsOnANumberLineManager : SectionManager {
         }
         // The numerator copy starts at the denominator child's position, moves to the bracket's
         // centre in x, then rises after a 0.5 s delay. The 1.1 s wait covers both tweens.
-        UnityEngine.GameObject fenzi = UnityEngine.Object.Instantiate(m_text, m_topic.transform.GetChild(2).transform.position, UnityEngine.Quaternion.identity)as UnityEngine.GameObject;
+        UnityEngine.GameObject fenzi = UnityEngine.Object.Instantiate(m_text, m_topic.transform.GetChild(2).transform.position, UnityEngine.Quaternion.identity);
         fenzi.GetComponent<UnityEngine.TextMesh>().text = m_topic.transform.GetChild(0).GetComponent<UnityEngine.TextMesh>().text;
         fenzi.transform.localScale = new UnityEngine.Vector2(0f, 0f);
         fenzi.name = "fenzi";
@@ -604,7 +604,7 @@ public class EstimateFractionsOnANumberLineManager : SectionManager {
             // Each jump gets its own small "1/denominator" label made from a copy of the question.
             // The copy is taken here, before PaintAllPatara greys the question text, so it keeps
             // the original text colour until the recolouring below.
-            UnityEngine.GameObject topic = UnityEngine.Object.Instantiate(m_topic, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+            UnityEngine.GameObject topic = UnityEngine.Object.Instantiate(m_topic, new UnityEngine.Vector2(100f, 100f), UnityEngine.Quaternion.identity);
             topic.transform.localScale = new UnityEngine.Vector2(0.6f, 0.6f);
             // The numerator of each jump label is always 1, so each jump stands for one unit
             // fraction; only the denominator child is carried over from the question.
@@ -624,7 +624,7 @@ public class EstimateFractionsOnANumberLineManager : SectionManager {
             float tangent = UnityEngine.Mathf.Atan2(1.5f, step / 2);
             // Arrowheads also start at zero scale. PaintAllPatara shows them by setting the scale
             // to (0.6, -0.6); the negative y flips the sprite.
-            UnityEngine.GameObject head = UnityEngine.Object.Instantiate(m_head, new UnityEngine.Vector2(m_listvecthird[i].x - 0.044f, m_listvecthird[i].y + 0.1f - 0.023f), UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+            UnityEngine.GameObject head = UnityEngine.Object.Instantiate(m_head, new UnityEngine.Vector2(m_listvecthird[i].x - 0.044f, m_listvecthird[i].y + 0.1f - 0.023f), UnityEngine.Quaternion.identity);
             head.transform.localScale = new UnityEngine.Vector2(0f, 0f);
             // The radian angle times 57.29578 (180/pi) gives degrees; the +70 offset and the sign
             // set how the arrowhead sprite lines up with the end of the arc.
