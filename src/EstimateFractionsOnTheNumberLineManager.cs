@@ -230,23 +230,23 @@ public class EstimateFractionsOnTheNumberLineManager : SectionManager
         p_beaconRight.transform.position = new Vector2(50f, 0f);
         p_beaconLeft.transform.position = new Vector2(-50f, 0f);
         p_beaconMiddle.transform.localScale = new Vector2(0f, 0f);
-        m_bj = UnityEngine.Object.Instantiate(m_bjPrefabs, Vector2.zero, Quaternion.identity) as GameObject;
+        m_bj = UnityEngine.Object.Instantiate(m_bjPrefabs, Vector2.zero, Quaternion.identity);
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite =
             m_bj.GetComponent<SpriteRenderer>().sprite;
         // Objects that are placed later are created at (100, 100), out of view.
-        m_down = UnityEngine.Object.Instantiate(m_downPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-        m_down2 = UnityEngine.Object.Instantiate(m_down2Prefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-        m_symmetry = UnityEngine.Object.Instantiate(m_symmetryPrefabs, new Vector2(0f, -3f), Quaternion.identity) as GameObject;
-        m_topic = UnityEngine.Object.Instantiate(m_topicPrefabs, new Vector2(0f, 3.79f), Quaternion.identity) as GameObject;
-        m_text = UnityEngine.Object.Instantiate(m_textPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-        m_up = UnityEngine.Object.Instantiate(m_upPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-        m_click = UnityEngine.Object.Instantiate(m_clickPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-        m_parabola = UnityEngine.Object.Instantiate(m_parabolaPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-        m_head = UnityEngine.Object.Instantiate(m_headPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-        m_tree = UnityEngine.Object.Instantiate(m_treePrefabs, new Vector2(0f, -5.09f), Quaternion.identity) as GameObject;
+        m_down = UnityEngine.Object.Instantiate(m_downPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+        m_down2 = UnityEngine.Object.Instantiate(m_down2Prefabs, new Vector2(100f, 100f), Quaternion.identity);
+        m_symmetry = UnityEngine.Object.Instantiate(m_symmetryPrefabs, new Vector2(0f, -3f), Quaternion.identity);
+        m_topic = UnityEngine.Object.Instantiate(m_topicPrefabs, new Vector2(0f, 3.79f), Quaternion.identity);
+        m_text = UnityEngine.Object.Instantiate(m_textPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+        m_up = UnityEngine.Object.Instantiate(m_upPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+        m_click = UnityEngine.Object.Instantiate(m_clickPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+        m_parabola = UnityEngine.Object.Instantiate(m_parabolaPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+        m_head = UnityEngine.Object.Instantiate(m_headPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+        m_tree = UnityEngine.Object.Instantiate(m_treePrefabs, new Vector2(0f, -5.09f), Quaternion.identity);
         m_tree.name = "tree";
-        m_water = UnityEngine.Object.Instantiate(m_waterPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-        m_sea = UnityEngine.Object.Instantiate(m_seaPrefabs, new Vector2(0f, -5.78f), Quaternion.identity) as GameObject;
+        m_water = UnityEngine.Object.Instantiate(m_waterPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+        m_sea = UnityEngine.Object.Instantiate(m_seaPrefabs, new Vector2(0f, -5.78f), Quaternion.identity);
         // The drag marker starts under the tree, at the height of the axis.
         m_click.transform.position = new Vector2(m_tree.transform.position.x, m_symmetry.transform.position.y);
         InitInterface();
@@ -459,7 +459,7 @@ public class EstimateFractionsOnTheNumberLineManager : SectionManager
         }
         
         // Move a copy of the denominator above the line
-        GameObject finaltemp = GameObject.Instantiate(m_text, m_topic.transform.GetChild(2).transform.position, Quaternion.identity) as GameObject;
+        GameObject finaltemp = GameObject.Instantiate(m_text, m_topic.transform.GetChild(2).transform.position, Quaternion.identity);
         finaltemp.GetComponent<TextMesh>().text = m_topic.transform.GetChild(2).GetComponent<TextMesh>().text;
         // The copy starts at zero scale and grows while it flies up to the bracket.
         finaltemp.transform.localScale=new Vector2(0f,0f);
@@ -630,7 +630,7 @@ public class EstimateFractionsOnTheNumberLineManager : SectionManager
         }
         
         // Move a copy of the numerator above the line
-        GameObject temp = GameObject.Instantiate(m_text, m_topic.transform.GetChild(2).transform.position, Quaternion.identity) as GameObject;
+        GameObject temp = GameObject.Instantiate(m_text, m_topic.transform.GetChild(2).transform.position, Quaternion.identity);
         temp.GetComponent<TextMesh>().text = m_topic.transform.GetChild(0).GetComponent<TextMesh>().text;
         temp.transform.localScale=new Vector2(0f,0f);
         temp.name = "fenzi";
@@ -770,7 +770,7 @@ public class EstimateFractionsOnTheNumberLineManager : SectionManager
             // end, pulled in by 0.1 and raised by 0.1 so the arrow head sits on the line.
             m_listvecsecond.Add(new Vector2(m_listvecfirst[i].x + x / 2, m_listvecfirst[i].y + 1.5f));
             m_listvecthird.Add(new Vector2(m_listvecsecond[i].x + x / 2 - 0.1f, m_listvecfirst[i].y + 0.1f));
-            GameObject temp = UnityEngine.Object.Instantiate(m_topic, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
+            GameObject temp = UnityEngine.Object.Instantiate(m_topic, new Vector2(100f, 100f), Quaternion.identity);
             temp.transform.localScale = new Vector2(0.6f, 0.6f);
             temp.transform.GetChild(0).GetComponent<TextMesh>().text = 1 + "";
             temp.transform.GetChild(0).GetComponent<TextMesh>().color = new Color32(41,162,255,255);
@@ -786,7 +786,7 @@ public class EstimateFractionsOnTheNumberLineManager : SectionManager
 
             // The head starts at scale zero and only becomes visible when PaintAllPatara flips it
             // to (0.6, -0.6).
-            GameObject temp2 = UnityEngine.Object.Instantiate(m_head, new Vector2(m_listvecthird[i].x - 0.044f, m_listvecthird[i].y + 0.1f - 0.023f), Quaternion.identity) as GameObject;
+            GameObject temp2 = UnityEngine.Object.Instantiate(m_head, new Vector2(m_listvecthird[i].x - 0.044f, m_listvecthird[i].y + 0.1f - 0.023f), Quaternion.identity);
             temp2.transform.localScale = new Vector2(0f, 0f);
             // 57.29578 converts radians to degrees. The head is turned to follow the arc's slope,
             // offset by 70 degrees. With a step of 3.75, atan2(1.5, 1.875) is about 38.66 degrees,
