@@ -359,7 +359,7 @@ public class EstimateOnNumberLineManager : SectionManager {
         else
             myNum = m_objects[m_currentTest];
         
-        m_targetText = Instantiate(m_targetTextPrefab, m_TextDot.transform.position, Quaternion.identity) as GameObject;
+        m_targetText = Instantiate(m_targetTextPrefab, m_TextDot.transform.position, Quaternion.identity);
         m_targetText.GetComponent<TextMesh>().text = myNum.ToString();
 
         for (int i = 0; i < myNum; i++)
