@@ -190,7 +190,7 @@ public class EvenOrOddManager : SectionManager
 
 		GameObject m_BK = GameObject.Find ("Background");
 		m_BK.GetComponent<SpriteRenderer>().sprite = m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
-		GameObject m_BKUp =  Instantiate (m_BKUpPrefab) as GameObject;
+		GameObject m_BKUp =  Instantiate (m_BKUpPrefab);
 		m_BKUp.transform.position = new Vector3 (0,5.6f);
 	}
 	
@@ -200,13 +200,13 @@ public class EvenOrOddManager : SectionManager
 
 		//if gameObject don't exit,create it
 		if(!m_tipUp){
-			m_tipUp = Instantiate (m_tipUpPrefab) as GameObject;
+			m_tipUp = Instantiate (m_tipUpPrefab);
 			m_tipUp.transform.position = new Vector3 (0,4.8f);
 			
-			m_downL = Instantiate (m_downLPrefab) as GameObject;
+			m_downL = Instantiate (m_downLPrefab);
 			m_downL.transform.position = new Vector3 (-8f+m_downL.GetComponent<Renderer>().bounds.size.x,-6f);
 			
-			m_downR = Instantiate (m_downRPrefab) as GameObject;
+			m_downR = Instantiate (m_downRPrefab);
 			m_downR.transform.position = new Vector3 (m_downL.transform.position.x+m_rectSize*2f,-6);
 		}
 		//控制左侧白色柱子的形状
@@ -224,7 +224,7 @@ public class EvenOrOddManager : SectionManager
 		//控制钩子的形状
 		
 		for(int i=0;i<3;i++){
-			m_gouzi[i] = Instantiate (m_gouziPrefab) as GameObject;
+			m_gouzi[i] = Instantiate (m_gouziPrefab);
 			m_gouzi[i].transform.SetParent (m_parent.transform);
 		}
 		m_gouzi[0].transform.position = new Vector3(-2.7f,4.15f);
@@ -267,7 +267,7 @@ public class EvenOrOddManager : SectionManager
 		// Row i/2 uses integer division, so pairs share a row. They stay hidden until an answer is
 		// chosen.
 		for (int i = 0; i < m_Num[m_currentTest]; i++) {
-			m_rect.Add (Instantiate (m_rectPrefab) as GameObject);
+			m_rect.Add (Instantiate (m_rectPrefab));
 			m_rect[i].transform.SetParent (m_parent.transform);
 			if(m_currentLevel==0){
 				m_rect[i].transform.position =m_posList[m_posIndex[i]];
@@ -281,7 +281,7 @@ public class EvenOrOddManager : SectionManager
 			}
 		}
 		if(m_currentLevel>0){
-			m_paopao = Instantiate (m_paopaoPrefab) as GameObject;
+			m_paopao = Instantiate (m_paopaoPrefab);
 			m_paopao.transform.position = new Vector3(m_downL.transform.position.x+m_rectSize,0.5f);
 			m_paopao.transform.SetParent (m_parent.transform);
 			m_paopao.transform.Find ("text").GetComponent<TextMesh>().text = m_Num[m_currentTest]+"";
