@@ -358,7 +358,7 @@ public class ExploreEqualDivisionManager : SectionManager
         // whole test with a single Destroy.
         parentGo=new GameObject("Parent");
         
-		tableGo = (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("Table").gameObject);
+		tableGo = GameObject.Instantiate (Section_Prefab.transform.Find ("Table").gameObject);
 		tableGo.transform.position = new Vector3 (-0.6f, 2.5f, 0);
         
         GameObject newObj;
@@ -370,7 +370,7 @@ public class ExploreEqualDivisionManager : SectionManager
         {
                 for(int i=0;i<4;i++)
                 {
-                    newObj= (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("Dish").gameObject);
+                    newObj= GameObject.Instantiate (Section_Prefab.transform.Find ("Dish").gameObject);
                     newObj.transform.parent = parentGo.transform;
                     newObj.transform.position = new Vector3 (-4.8f + (3.2f * i), 2.8f, 0);
                     // The dish name is the cake's index. StartAnimation parses it to find that
@@ -378,12 +378,12 @@ public class ExploreEqualDivisionManager : SectionManager
                     newObj.name=i.ToString();
                     cakeList.Add(newObj);
                     
-                    GameObject go = (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("Cake1").gameObject);
+                    GameObject go = GameObject.Instantiate (Section_Prefab.transform.Find ("Cake1").gameObject);
                     go.transform.parent=cakeList[i].transform;
                     go.transform.localPosition=Vector3.zero;
                     for(int j=0;j<rotateNumList[m_currentTest*4+i].Length;j++)
                     {
-                        GameObject fillGo = (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("FillLine").gameObject);
+                        GameObject fillGo = GameObject.Instantiate (Section_Prefab.transform.Find ("FillLine").gameObject);
                         // Each cut value is a notch out of 12 around the cake, so one notch is 30
                         // degrees. For example, value 4 gives a line at 120 degrees.
                         fillGo.transform.eulerAngles=new Vector3(0,0,30*rotateNumList[m_currentTest*4+i][j]);
@@ -396,11 +396,11 @@ public class ExploreEqualDivisionManager : SectionManager
                 }
         }else if(m_currentLevel==1)
         {
-            newObj= (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("Dish").gameObject);
+            newObj= GameObject.Instantiate (Section_Prefab.transform.Find ("Dish").gameObject);
             newObj.transform.parent = parentGo.transform;
             newObj.transform.position = new Vector3 (0, 2.8f, 0);
             
-            GameObject go=(GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("Cake1").gameObject);
+            GameObject go=GameObject.Instantiate (Section_Prefab.transform.Find ("Cake1").gameObject);
             // The whole cake is turned off as a click target so that only the knife handles react
             // to the mouse.
             go.transform.GetComponent<BoxCollider2D>().enabled=false;
@@ -411,8 +411,8 @@ public class ExploreEqualDivisionManager : SectionManager
             // which cut they are turning.
             for(int i=0;i<rotateNumList[m_currentTest].Length;i++)
             {
-                go = (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("FillLine").gameObject);
-                GameObject knifeGo=(GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("Knife").gameObject);
+                go = GameObject.Instantiate (Section_Prefab.transform.Find ("FillLine").gameObject);
+                GameObject knifeGo=GameObject.Instantiate (Section_Prefab.transform.Find ("Knife").gameObject);
                 knifeGo.transform.parent=go.transform;
                 // Rotation is set before parenting, so the knife child turns together with its
                 // line.
@@ -427,7 +427,7 @@ public class ExploreEqualDivisionManager : SectionManager
         // the count is between 2 and 4.
         for(int j=0;j<numArr[m_currentTest];j++)
         {
-            newObj= (GameObject)GameObject.Instantiate (Section_Prefab.transform.Find ("Dish").gameObject);
+            newObj= GameObject.Instantiate (Section_Prefab.transform.Find ("Dish").gameObject);
             newObj.transform.parent = parentGo.transform;
             if(numArr[m_currentTest] == 2)
             {
@@ -616,7 +616,7 @@ public class ExploreEqualDivisionManager : SectionManager
             //创建切割后分好的蛋糕
             for(int i=0;i<newRotateNum.Length;i++)
             {
-                GameObject go=(GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Cake").gameObject);
+                GameObject go=GameObject.Instantiate(Section_Prefab.transform.Find("Cake").gameObject);
                 go.transform.position=sender.transform.parent.parent.parent.Find("Cake1(Clone)").position;
                 go.transform.parent=parentGo.transform;
                 cakeList.Add(go);
@@ -704,7 +704,7 @@ public class ExploreEqualDivisionManager : SectionManager
             //创建切割后分好的蛋糕
             for(int i=0;i<newRotateNum.Length;i++)
             {
-                GameObject go=(GameObject)GameObject.Instantiate(Section_Prefab.transform.Find("Cake").gameObject);
+                GameObject go=GameObject.Instantiate(Section_Prefab.transform.Find("Cake").gameObject);
                 go.transform.position=sender.transform.position;
                 go.transform.parent=parentGo.transform;
                 cakeList.Add(go);
