@@ -248,20 +248,20 @@ public class ExtendingPatternsPatternDirectionsManager : SectionManager
 		// The step is slightly less than the sprite width, so neighbouring cells are spaced a
 		// little closer than their own size.
 		m_rectSize = m_rectPrefab.GetComponent<Renderer> ().bounds.size.x - 0.02f;
-		GameObject K = (GameObject)Instantiate (m_BK);
+		GameObject K = Instantiate (m_BK);
 	}
 
 	protected override void BuildSectionUI ()
 	{
 		m_parent = new GameObject ("Parent");
 
-		m_BKL = (GameObject)Instantiate (m_BKLPrefab);
+		m_BKL = Instantiate (m_BKLPrefab);
 		m_BKL.transform.position = new Vector3 (-6.4f, 0f, 0f);
 		m_BKL.transform.SetParent (m_parent.transform);
 
 		for (int i = 0; i < 10; ++i) {
 			for (int j = 0; j < 10; ++j) {
-				m_rect.Add (Instantiate (m_rectPrefab) as GameObject);
+				m_rect.Add (Instantiate (m_rectPrefab));
 				// Cell names are column*10 + row + 1, with the column along x and the row along y.
 				// So +1 is one cell up, -1 is one down, +10 is one right and -10 is one left. The
 				// path builder and MoveRect1 both depend on this naming.
@@ -275,7 +275,7 @@ public class ExtendingPatternsPatternDirectionsManager : SectionManager
 			}
 		}
 		for (int i = 0; i < 4; ++i) {
-			m_Button.Add ((GameObject)Instantiate (m_directionPrefab));
+			m_Button.Add (Instantiate (m_directionPrefab));
 			m_Button [i].transform.position = new Vector3 (-7.095f + (i % 2) * 1.41f, 0.41f - (i / 2) * 1.41f);
 			m_Button [i].transform.SetParent (m_parent.transform);
 			m_Button [i].AddComponent <BoxCollider2D> ();
@@ -291,7 +291,7 @@ public class ExtendingPatternsPatternDirectionsManager : SectionManager
 		m_Button [2].transform.Find ("1").gameObject.SetActive (true);
 		m_Button [3].name = "D";
 		m_Button [3].transform.Find ("4").gameObject.SetActive (true);
-		m_play = (GameObject)Instantiate (m_playPrefab);
+		m_play = Instantiate (m_playPrefab);
 		m_play.transform.SetParent (m_parent.transform);
 		m_play.transform.position = m_parent.transform.Find (m_Num1 [m_currentTest].ToString ()).position;
 
@@ -311,7 +311,7 @@ public class ExtendingPatternsPatternDirectionsManager : SectionManager
 			}
 		}
 
-		m_MuBiao = (GameObject)Instantiate (m_HongQiPrefab);
+		m_MuBiao = Instantiate (m_HongQiPrefab);
 		m_MuBiao.transform.position = m_path [m_path.Count - 1].transform.position;
 		// The flag is parented to the final cell, and MoveRect1 detects arrival by comparing
 		// against that parent's name.
@@ -324,7 +324,7 @@ public class ExtendingPatternsPatternDirectionsManager : SectionManager
 		if (m_currentLevel > 1) {
 			m_clickNum = 3;
 			for (int i = 1; i <= 3; ++i) {
-				E = (GameObject)Instantiate (m_directionPrefab);
+				E = Instantiate (m_directionPrefab);
 				E.transform.position = new Vector3 (-4.2f, 2.5f - (i - 1) * 1);
 				E.transform.SetParent (m_parent.transform);
 				E.transform.Find (m_Num [m_currentTest] [i - 1].ToString ()).gameObject.SetActive (true);
@@ -340,18 +340,18 @@ public class ExtendingPatternsPatternDirectionsManager : SectionManager
 				m_clickButton.Add (E);
 				E.transform.localScale = new Vector3 (0.6f, 0.6f);
 			}
-			m_WenHao = (GameObject)Instantiate (m_WenHaoPrefab);
+			m_WenHao = Instantiate (m_WenHaoPrefab);
 			m_WenHao.transform.SetParent (m_parent.transform);
 			m_WenHao.transform.position = new Vector3 (E.transform.position.x, E.transform.position.y - 1);
 		} else if (m_currentLevel == 0) {
 			m_clickNum = 3;
-			m_WenHao = (GameObject)Instantiate (m_WenHaoPrefab);
+			m_WenHao = Instantiate (m_WenHaoPrefab);
 			m_WenHao.transform.SetParent (m_parent.transform);
 			m_WenHao.transform.position = m_path [4].transform.position;
 
 			GameObject T = null;
 			for (int i = 1; i <= 3; ++i) {
-				T = (GameObject)Instantiate (m_directionPrefab);
+				T = Instantiate (m_directionPrefab);
 				T.transform.position = m_path [i].transform.position;
 				T.transform.SetParent (m_parent.transform);
 				T.transform.Find (m_Num [m_currentTest] [i - 1].ToString ()).gameObject.SetActive (true);
@@ -359,14 +359,14 @@ public class ExtendingPatternsPatternDirectionsManager : SectionManager
 			}
 		} else {
 			m_clickNum = 0;
-			m_WenHao = (GameObject)Instantiate (m_WenHaoPrefab);
+			m_WenHao = Instantiate (m_WenHaoPrefab);
 			m_WenHao.transform.SetParent (m_parent.transform);
 			m_WenHao.transform.position = m_path [1].transform.position;
 		}
 		// This is called after m_path is complete, because SetLine walks the whole path.
 		SetLine (m_Num [m_currentTest]);
 
-		GameObject V = (GameObject)Instantiate (m_LuPrefab);
+		GameObject V = Instantiate (m_LuPrefab);
 		V.transform.position = new Vector3 (0, -7.55f);
 		V.transform.SetParent (m_parent.transform);
 
@@ -473,7 +473,7 @@ public class ExtendingPatternsPatternDirectionsManager : SectionManager
 		m_Button [3].transform.Find ("4").GetComponent <SpriteRenderer> ().color = Color.white;
 		// The clicked button is cloned to act as the moving arrow. The collider and handler are
 		// removed so the clone cannot be clicked again.
-		m_moveRect = (GameObject)Instantiate (sender);
+		m_moveRect = Instantiate (sender);
 		m_moveRect.name = sender.name;
 		m_moveRect.transform.SetParent (m_parent.transform);
 		Destroy (m_moveRect.GetComponent <BoxCollider2D> ());
