@@ -124,15 +124,15 @@ public class FADENumberLineTrapManager : SectionManager
         // Root for the per-test objects, so NewTest can remove them in one call.
         parentGo = new GameObject("Parent");
         //cannon
-        cannonGo = (GameObject)GameObject.Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject);
+        cannonGo = GameObject.Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject);
         cannonGo.transform.position = new Vector3(0,-5.46f,0);
         cannonGo.transform.parent = parentGo.transform;
         //numberline
-        numberLineGo = (GameObject)GameObject.Instantiate(Section4_Prefab.transform.Find("NumberLine").gameObject);
+        numberLineGo = GameObject.Instantiate(Section4_Prefab.transform.Find("NumberLine").gameObject);
         numberLineGo.transform.position = new Vector3(0,0,0);
         numberLineGo.transform.parent = parentGo.transform;
         //num
-        numGo = (GameObject)GameObject.Instantiate(Section4_Prefab.transform.Find("Num").gameObject);
+        numGo = GameObject.Instantiate(Section4_Prefab.transform.Find("Num").gameObject);
         numGo.transform.Find("Up").GetComponent<TextMesh>().text = upNum[m_currentTest].ToString();
         numGo.transform.Find("Down").GetComponent<TextMesh>().text = downNum[m_currentTest].ToString();
         numGo.transform.position = new Vector3(0, 3.25f, 0);
@@ -140,7 +140,7 @@ public class FADENumberLineTrapManager : SectionManager
         //decimal
         if (numType[m_currentTest] == ".")
         {
-            decimalGo = (GameObject)GameObject.Instantiate(Section4_Prefab.transform.Find("Decimal").gameObject);
+            decimalGo = GameObject.Instantiate(Section4_Prefab.transform.Find("Decimal").gameObject);
             // "{0:F}" rounds to two decimals, then the parse and ToString drop trailing zeros. For
             // 30/100 this gives "0.30" and then "0.3".
             string s = string.Format("{0:F}", (float)upNum[m_currentTest] / (float)downNum[m_currentTest]);
@@ -154,7 +154,7 @@ public class FADENumberLineTrapManager : SectionManager
             numGo.SetActive(false);
         }
         //bomb
-        bombGo = (GameObject)GameObject.Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
+        bombGo = GameObject.Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
         bombGo.transform.GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, 0.5f);
         bombGo.transform.position = new Vector3(0,0,0);
         bombGo.transform.parent = parentGo.transform;
@@ -408,7 +408,7 @@ public class FADENumberLineTrapManager : SectionManager
 
             // A copy of the denominator is flown to (0, 2) and becomes the anchor the bundle lines
             // fan out from.
-            GameObject Text = (GameObject)GameObject.Instantiate(numGo.transform.Find("Down").gameObject);
+            GameObject Text = GameObject.Instantiate(numGo.transform.Find("Down").gameObject);
             Text.transform.position = numGo.transform.Find("Down").position;
             Text.transform.GetComponent<TextMesh>().color = new Vector4(121, 165, 159, 255) / 255f;
             iTween.MoveTo(Text, iTween.Hash("x", 0, "y", 2, "easeType", "Linear", "time", 0.5f));
@@ -420,7 +420,7 @@ public class FADENumberLineTrapManager : SectionManager
             float distance = 15f / downNum[m_currentTest];
             for (int i = 0; i < downNum[m_currentTest]; i++)
             {
-                GameObject go = (GameObject)GameObject.Instantiate(Section4_Prefab.transform.Find("Square").gameObject);
+                GameObject go = GameObject.Instantiate(Section4_Prefab.transform.Find("Square").gameObject);
                 if (downNum[m_currentTest] == 10)
                 {
                     // Ten-part squares get 0.02 extra scale.
@@ -471,13 +471,13 @@ public class FADENumberLineTrapManager : SectionManager
             yield return new WaitForSeconds(0.7f);
         }
         float distance1 = 15f / downNum[m_currentTest];
-        numBorderGo = (GameObject)GameObject.Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject);
+        numBorderGo = GameObject.Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject);
         // The target sits at -7.5 + up * 15 / down. For 3/10 that is -7.5 + 3 * 1.5 = -3, three
         // tenths along the line.
         numBorderGo.transform.position = new Vector3(-7.5f + upNum[m_currentTest] * distance1, numberLineGo.transform.position.y, 0);
         numBorderGo.transform.parent = parentGo.transform;
         if (numType[m_currentTest] == "-"){
-            GameObject gg = (GameObject)GameObject.Instantiate(numGo);
+            GameObject gg = GameObject.Instantiate(numGo);
             gg.transform.parent = numBorderGo.transform.Find("Box");
             gg.transform.Find("Up").GetComponent<TextMesh>().color = new Vector4(61, 46, 49, 255)/255;
             gg.transform.Find("Down").GetComponent<TextMesh>().color = new Vector4(61, 46, 49, 255)/255;
@@ -519,7 +519,7 @@ public class FADENumberLineTrapManager : SectionManager
         }
         else
         {
-            groundGo = (GameObject)GameObject.Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
+            groundGo = GameObject.Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
             groundGo.transform.parent = parentGo.transform;
             iTween.MoveTo(bombGo, iTween.Hash("y", groundGo.transform.position.y, "easeType", "Linear", "time", 0.5f));
             yield return new WaitForSeconds(0.5f);
