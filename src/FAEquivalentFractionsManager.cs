@@ -115,12 +115,12 @@ public class FAEquivalentFractionsManager : SectionManager
         float backgroundY = 6; //边界y值
         ChangeBackGround(m_BackGroundPrefab);
 
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "Ground";
         m_Ground.transform.position = new Vector3(0, -backgroundY + m_Ground.transform.Find("Target").GetComponent<SpriteRenderer>().bounds.extents.y, 0);
         m_Ground.transform.Find("Lawn").localPosition = new Vector3(0, m_Ground.transform.Find("Target").GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
-        m_FunctionDot = Instantiate(m_FunctionDotPrefab) as GameObject;
+        m_FunctionDot = Instantiate(m_FunctionDotPrefab);
         m_FunctionDot.name = "FunctionDot";
         m_FunctionDot.transform.position = Vector3.zero;
 
@@ -456,7 +456,7 @@ public class FAEquivalentFractionsManager : SectionManager
     }
     void InitSelectButton()
     {
-        m_Pole = Instantiate(m_PolePrefab) as GameObject;
+        m_Pole = Instantiate(m_PolePrefab);
         m_Pole.name = "Pole";
         m_Pole.transform.position = m_SelectButtonGoalDot.transform.position;
 
@@ -464,7 +464,7 @@ public class FAEquivalentFractionsManager : SectionManager
         // code reads the denominator back with int.Parse on the name.
         for (int i = 0; i < m_Denominator_IncludeTargetIst[m_currentTest].Count; i++)
         {
-            m_SelectButton = Instantiate(m_SelectButtonPrefab) as GameObject;
+            m_SelectButton = Instantiate(m_SelectButtonPrefab);
             m_SelectButton.name = m_Denominator_IncludeTargetIst[m_currentTest][i].ToString();
             m_SelectButton.transform.Find("Text/Number").GetComponent<TextMesh>().text = m_Denominator_IncludeTargetIst[m_currentTest][i].ToString();
             m_SelectButton.transform.parent = m_SelectButtonGroup.transform;
@@ -478,7 +478,7 @@ public class FAEquivalentFractionsManager : SectionManager
     }
     void InitSelectTarget(ref GameObject Obj, Vector3 Pos)
     {
-        Obj = Instantiate(m_SelectTargetPrefab) as GameObject;
+        Obj = Instantiate(m_SelectTargetPrefab);
         Obj.name = "SelectTarget";
         Obj.transform.parent = m_SelectTargetGroup.transform;
         Obj.transform.localPosition = Pos;
@@ -493,7 +493,7 @@ public class FAEquivalentFractionsManager : SectionManager
         m_CurrentTargetSideIst.Clear();
         for (int i = 0; i < Num; i++)
         {
-            m_SelectTargetSide = Instantiate(m_SelectTargetSidePrefab) as GameObject;
+            m_SelectTargetSide = Instantiate(m_SelectTargetSidePrefab);
             m_SelectTargetSide.name = "SelectTargetSide";
             m_SelectTargetSide.transform.parent = Parent.transform;
             m_SelectTargetSide.transform.localPosition = new Vector3(0, -m_targetBorderY / 2);
@@ -538,7 +538,7 @@ public class FAEquivalentFractionsManager : SectionManager
     /// </summary>
     void InitTraget(ref GameObject Obj, int Denominator, Color32 Targetcolor, bool IsCollider)
     {
-        Obj = Instantiate(m_TargetPrefab) as GameObject;
+        Obj = Instantiate(m_TargetPrefab);
         Obj.name = "TargetChild";
         Obj.transform.Find("Target").localScale = new Vector3(1, m_TargetSizeIst[Denominator], 1);
         Obj.transform.Find("Rim").localScale = new Vector3(1, m_TargetSizeIst[Denominator], 1);
@@ -568,7 +568,7 @@ public class FAEquivalentFractionsManager : SectionManager
     }
     void InitFloor()
     {
-        m_Floor = Instantiate(m_FloorPrefab) as GameObject;
+        m_Floor = Instantiate(m_FloorPrefab);
         m_Floor.name = "Floor";
         // The floor sits at the target fraction's height above the ground. Reaching that height is
         // what makes a filled bar equal to the target.
@@ -585,7 +585,7 @@ public class FAEquivalentFractionsManager : SectionManager
     }
     void InitNumberPanel(GameObject Parent)
     {
-        m_NumberPanel = Instantiate(m_NumberPanelPrefab) as GameObject;
+        m_NumberPanel = Instantiate(m_NumberPanelPrefab);
         m_NumberPanel.name = "NumberPanel";
         m_NumberPanel.transform.parent = Parent.transform;
         // Places the panel 0.1 above the top of the bar. Both parts of the fraction start hidden
@@ -602,7 +602,7 @@ public class FAEquivalentFractionsManager : SectionManager
     /// </summary>
     void InitText(ref GameObject obj, Vector3 Pos, int Numerator, int Denominator, bool IsInt)
     {
-        obj = Instantiate(m_FractionTextPrefab) as GameObject;
+        obj = Instantiate(m_FractionTextPrefab);
         obj.name = "FractionText";
         obj.transform.parent = m_TextGroup.transform;
         obj.transform.localPosition = Pos;
@@ -633,7 +633,7 @@ public class FAEquivalentFractionsManager : SectionManager
     }
     void InitSignText(ref GameObject TextTarget, Vector3 TextPos, string TextNum)
     {
-        TextTarget = Instantiate(m_TextMeshPrefab) as GameObject;
+        TextTarget = Instantiate(m_TextMeshPrefab);
         TextTarget.name = "TextTarget";
         TextTarget.transform.parent = m_TextGroup.transform;
         TextTarget.transform.position = TextPos;
