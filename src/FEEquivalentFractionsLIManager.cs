@@ -190,14 +190,14 @@ public class FEEquivalentFractionsLIManager : SectionManager
     {
         float TempScale = 3.0f * 2;
         ChangeBackGround(m_BackGroundPrefab);
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "Ground";
         // The ground bar's centre is raised by half its height, so its bottom rests at y = -6.
         m_Ground.transform.position = new Vector3(0,
                                                     -TempScale + m_Ground.transform.Find("Target").GetComponent<SpriteRenderer>().bounds.extents.y,//此处是判断测这个靶子的中心点到最底部高度，这个常量意思是离底部多少距离，此处是当前目标值得长度的一半
                                                     0);
         m_Ground.transform.Find("Lawn").localPosition = new Vector3(0, m_Ground.transform.Find("Target").GetComponent<SpriteRenderer>().bounds.extents.y, 0);//此处覆盖上面函数的设定
-        m_FunctionDot = Instantiate(m_FunctionDotPrefab) as GameObject;
+        m_FunctionDot = Instantiate(m_FunctionDotPrefab);
         m_FunctionDot.name = "FunctionDot";
         m_FunctionDot.transform.position = Vector3.zero;
 
@@ -606,12 +606,12 @@ public class FEEquivalentFractionsLIManager : SectionManager
 
     private void InitSelectButton()
     {
-        m_Pole = Instantiate(m_PolePrefab) as GameObject;
+        m_Pole = Instantiate(m_PolePrefab);
         m_Pole.name = "Pole";
         m_Pole.transform.position = m_SelectButtonGoalDot.transform.position;
         for (int i = 0; i < m_Denominator_IncludeTargetIst[m_currentTest].Count; i++)
         {
-            m_SelectButton = Instantiate(m_SelectButtonPrefab) as GameObject;
+            m_SelectButton = Instantiate(m_SelectButtonPrefab);
             // The button name is the denominator as text; clicks parse it back with int.Parse.
             m_SelectButton.name = m_Denominator_IncludeTargetIst[m_currentTest][i].ToString();
             m_SelectButton.transform.Find("Text/Number").GetComponent<TextMesh>().text = m_Denominator_IncludeTargetIst[m_currentTest][i].ToString();
@@ -627,7 +627,7 @@ public class FEEquivalentFractionsLIManager : SectionManager
 
     private void InitSelectTarget(ref GameObject Obj, Vector3 Pos)
     {
-        Obj = Instantiate(m_SelectTargetPrefab) as GameObject;
+        Obj = Instantiate(m_SelectTargetPrefab);
         Obj.name = "SelectTarget";
         Obj.transform.parent = m_SelectTargetGroup.transform;
         Obj.transform.localPosition = Pos;
@@ -639,7 +639,7 @@ public class FEEquivalentFractionsLIManager : SectionManager
         m_CurrentTargetSideIst.Clear();
         for (int i = 0; i < Num; i++)
         {
-            m_SelectTargetSide = Instantiate(m_SelectTargetSidePrefab) as GameObject;
+            m_SelectTargetSide = Instantiate(m_SelectTargetSidePrefab);
             m_SelectTargetSide.name = "SelectTargetSide";
             m_SelectTargetSide.transform.parent = Parent.transform;
             m_SelectTargetSide.transform.localPosition = new Vector3(0, -m_targetBorderY/2, 0);
@@ -678,7 +678,7 @@ public class FEEquivalentFractionsLIManager : SectionManager
     }
     private void InitTraget(ref GameObject Obj, int Denominator, Color32 Targetcolor, bool IsCollider)
     {
-        Obj = Instantiate(m_TargetPrefab) as GameObject;
+        Obj = Instantiate(m_TargetPrefab);
         Obj.name = "TargetChild";
         Obj.transform.Find("Target").localScale = new Vector3(1, m_TargetSizeIst[Denominator], 1);
         Obj.transform.Find("Rim").localScale = new Vector3(1, m_TargetSizeIst[Denominator], 1);
@@ -712,7 +712,7 @@ public class FEEquivalentFractionsLIManager : SectionManager
 
     private void InitFloor()
     {
-        m_Floor = Instantiate(m_FloorPrefab) as GameObject;
+        m_Floor = Instantiate(m_FloorPrefab);
         m_Floor.name = "Floor";
         // The floor top sits at the target fraction's height above the ground bar top, so a
         // correct fill lines up with it. Example: 3/4 with part height 0.75 gives 2.25.
@@ -730,7 +730,7 @@ public class FEEquivalentFractionsLIManager : SectionManager
 
     private void InitNumberPanel(GameObject Parent)
     {
-        m_NumberPanel = Instantiate(m_NumberPanelPrefab) as GameObject;
+        m_NumberPanel = Instantiate(m_NumberPanelPrefab);
         m_NumberPanel.name = "NumberPanel";
         m_NumberPanel.transform.parent = Parent.transform;
         m_NumberPanel.transform.localPosition = new Vector3(0, m_targetBorderY/2 + 0.1f, 0);
@@ -741,7 +741,7 @@ public class FEEquivalentFractionsLIManager : SectionManager
 
     private void InitText(Vector3 Pos, int Numerator, int Denominator, bool IsInt)
     {
-        m_FractionText = Instantiate(m_FractionTextPrefab) as GameObject;
+        m_FractionText = Instantiate(m_FractionTextPrefab);
         m_FractionText.name = "FractionText";
         m_FractionText.transform.parent = m_TextGroup.transform;
         m_FractionText.transform.localPosition = Pos;
@@ -772,7 +772,7 @@ public class FEEquivalentFractionsLIManager : SectionManager
 
     private void InitSignText(ref GameObject TextTarget, Vector3 TextPos, string TextNum)
     {
-        TextTarget = Instantiate(m_TextMeshPrefab) as GameObject;
+        TextTarget = Instantiate(m_TextMeshPrefab);
         TextTarget.name = "TextTarget";
         TextTarget.transform.parent = m_TextGroup.transform;
         TextTarget.transform.position = TextPos;
