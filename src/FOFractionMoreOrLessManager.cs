@@ -253,7 +253,7 @@ public class FOFractionMoreOrLessManager : SectionManager
 		//---------------------Background---------------------------------------
 		GameObject.Find ("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
 
-		GameObject BK_UP = Instantiate (m_BK_Up) as GameObject;
+		GameObject BK_UP = Instantiate (m_BK_Up);
 		BK_UP.transform.position = new Vector3 (0, 5.6f, 0);
 	}
 	
@@ -266,7 +266,7 @@ public class FOFractionMoreOrLessManager : SectionManager
 		// choice made until the pointer moves.
 		m_MousePos = "Middel";
 		m_rectSc = 5;
-		m_LNum = Instantiate (m_TextPrefab) as GameObject;
+		m_LNum = Instantiate (m_TextPrefab);
 		m_LNum.transform.Find ("1").GetComponent<TextMesh> ().text = m_Num [m_currentTest] [0].ToString ();
 		// Text "2" holds the numerator reduced modulo the denominator, and "3" holds the
 		// whole-number part. For example 7/3 shows 2 above 3 with a 2 in front.
@@ -290,7 +290,7 @@ public class FOFractionMoreOrLessManager : SectionManager
 		m_LNum.transform.SetParent (m_parent.transform);
 		
 		
-		m_RNum = Instantiate (m_TextPrefab) as GameObject;
+		m_RNum = Instantiate (m_TextPrefab);
 		m_RNum.transform.Find ("1").GetComponent<TextMesh> ().text = m_Num1 [m_currentTest] [0].ToString ();
 		m_RNum.transform.Find ("2").GetComponent<TextMesh> ().text = (m_Num1 [m_currentTest] [1] % m_Num1 [m_currentTest] [0]).ToString ();
 		zhengshu = m_Num1 [m_currentTest] [1] / m_Num1 [m_currentTest] [0];
@@ -308,14 +308,14 @@ public class FOFractionMoreOrLessManager : SectionManager
 		m_RNum.transform.SetParent (m_parent.transform);
 		
 		
-		m_tanHuang = Instantiate (m_GrayPrefab) as GameObject;
+		m_tanHuang = Instantiate (m_GrayPrefab);
 		m_tanHuang.transform.position = Vector3.zero;
 		m_tanHuang.transform.SetParent (m_parent.transform);
 		// Five spring links are built per side. Each blue prefab is reparented under its own "L"
 		// or "R" child so that the child becomes the pivot.
 		for( int k=0;k<5;k++)
 		{
-			GameObject onMove = Instantiate (m_BluePrefab) as GameObject;
+			GameObject onMove = Instantiate (m_BluePrefab);
 			onMove.name = "L";
 			onMove.transform.position = m_tanHuang.transform.position;
 			GameObject go = onMove.transform.Find ("L").gameObject;
@@ -325,7 +325,7 @@ public class FOFractionMoreOrLessManager : SectionManager
 			onMove.transform.SetParent(go.transform);
 			m_tanHuangL.Add(go);
 			
-			onMove = Instantiate (m_BluePrefab) as GameObject;
+			onMove = Instantiate (m_BluePrefab);
 			onMove.name = "R";
 			onMove.transform.position = m_tanHuang.transform.position;
 			go = onMove.transform.Find ("R").gameObject;
@@ -498,7 +498,7 @@ public class FOFractionMoreOrLessManager : SectionManager
 
 		for (int i = 0; i < t; i++) 
 		{
-			tempList.Add(Instantiate(m_RectPrefab) as GameObject);
+			tempList.Add(Instantiate(m_RectPrefab));
 			// The blocks share the height m_rectSc, so a larger denominator gives shorter blocks.
 			tempList[i].transform.Find("Rect").localScale = new Vector3(1,m_rectSc/t,0);
 			tempList[i].transform.Find("up").transform.position = new Vector3(tempList[i].transform.Find("Rect").position.x,tempList[i].transform.Find("Rect").position.y + tempList[i].transform.Find("Rect").GetComponent<Renderer>().bounds.size.y / 2,0);
@@ -530,7 +530,7 @@ public class FOFractionMoreOrLessManager : SectionManager
 		{
 			if(i >= tempList.Count)
 			{
-				tempList.Add(Instantiate(m_RectPrefab) as GameObject);
+				tempList.Add(Instantiate(m_RectPrefab));
 				tempList[i].transform.Find("Rect").localScale = new Vector3(1,m_rectSc/int.Parse(Text.transform.Find("1").GetComponent<TextMesh>().text),0);
 				tempList[i].transform.Find("up").transform.position = new Vector3(tempList[i].transform.Find("Rect").position.x,tempList[i].transform.Find("Rect").position.y + tempList[i].transform.Find("Rect").GetComponent<Renderer>().bounds.size.y / 2,0);
 				tempList[i].transform.Find("down").transform.position = new Vector3(tempList[i].transform.Find("Rect").position.x,tempList[i].transform.Find("Rect").position.y - tempList[i].transform.Find("Rect").GetComponent<Renderer>().bounds.size.y / 2,0);
@@ -593,7 +593,7 @@ public class FOFractionMoreOrLessManager : SectionManager
 		
 		if(Text == m_RNum)
 		{
-			m_rLine = Instantiate (m_RLinePrefab) as GameObject;
+			m_rLine = Instantiate (m_RLinePrefab);
 			// The right-hand height line sits on the top filled block and is parented to it. If no
 			// block is filled, m_rRect is empty and this index is out of range.
 			m_rLine.transform.position = new Vector3(8,m_rRect[m_rRect.Count - 1].transform.Find("up").position.y + m_rLine.GetComponent<Renderer>().bounds.size.y / 2 - 0.045f,0);
@@ -659,7 +659,7 @@ public class FOFractionMoreOrLessManager : SectionManager
 		}
 		else
 		{
-			m_lLine = Instantiate (m_LLinePrefab) as GameObject;
+			m_lLine = Instantiate (m_LLinePrefab);
 			m_lLine.transform.position = new Vector3(-8,m_lRect[m_lRect.Count - 1].transform.Find("up").position.y + m_lLine.GetComponent<Renderer>().bounds.size.y / 2 - 0.045f,0);
 			m_lLine.transform.SetParent (m_lRect[m_lRect.Count - 1].transform);
 			
