@@ -216,11 +216,11 @@ public class FOFractionTrapManager : SectionManager {
 		p_bomb = Vector3.zero;
 		parentGo = new GameObject ( "Parent" );
 
-		cannonGo = Instantiate ( Section4_Prefab.transform.Find ("Cannon").gameObject ) as GameObject;
+		cannonGo = Instantiate ( Section4_Prefab.transform.Find ("Cannon").gameObject );
 		cannonGo.transform.position = new Vector3 ( 0.0f, -5.46f, 0 );
 		cannonGo.transform.parent = parentGo.transform;
 
-		numberLineGo = Instantiate ( Section4_Prefab.transform.Find ("NumberLine").gameObject ) as GameObject;
+		numberLineGo = Instantiate ( Section4_Prefab.transform.Find ("NumberLine").gameObject );
 		numberLineGo.transform.position = Vector3.zero;
 		numberLineGo.transform.parent = parentGo.transform;
 
@@ -228,7 +228,7 @@ public class FOFractionTrapManager : SectionManager {
 			// The line spans x from -7.5 to 7.5, which is 15 units from 0 to 1. A denominator of 5
 			// puts unlabeled ticks at -4.5, -1.5, 1.5 and 4.5.
 			for (int i = 1; i < downNum [ m_currentTest*go_Num]; i++ ) {
-				GameObject line0Go = Instantiate ( numberLineGo.transform.Find ("0").gameObject ) as GameObject;
+				GameObject line0Go = Instantiate ( numberLineGo.transform.Find ("0").gameObject );
 				line0Go.transform.Find ( "Num" ).GetComponent<TextMesh>().text = null;
 				line0Go.transform.position = new Vector3 ( -7.5f + 15f / downNum [ m_currentTest*go_Num] * i, numberLineGo.transform.Find("0").position.y, 0 );
 				line0Go.transform.parent = numberLineGo.transform;
@@ -239,7 +239,7 @@ public class FOFractionTrapManager : SectionManager {
 			// denominator-th tick is made taller and labeled with its whole number.
 			numberLineGo.transform.Find ( "10/Num" ).GetComponent<TextMesh>().text = "3";	
 			for (int i = 1; i < downNum [ m_currentTest*go_Num]*3; i++ ) {
-				GameObject line0Go = Instantiate ( numberLineGo.transform.Find ("0").gameObject ) as GameObject;
+				GameObject line0Go = Instantiate ( numberLineGo.transform.Find ("0").gameObject );
 				line0Go.transform.position = new Vector3 ( -7.5f + 15f / (downNum [ m_currentTest*go_Num]*3) * i, numberLineGo.transform.Find("0").position.y, 0 );
 				line0Go.transform.parent = numberLineGo.transform;
 				if ( i % downNum [ m_currentTest*go_Num] == 0 ) {
@@ -253,7 +253,7 @@ public class FOFractionTrapManager : SectionManager {
 			}
 		}
 
-		numGo = Instantiate ( Section4_Prefab.transform.Find ("Num").gameObject ) as GameObject;
+		numGo = Instantiate ( Section4_Prefab.transform.Find ("Num").gameObject );
 		numGo.transform.Find ( "Up" ).GetComponent<TextMesh>().text = upNum [ m_currentTest*go_Num].ToString();
 		numGo.transform.Find ( "Down" ).GetComponent<TextMesh>().text = downNum [ m_currentTest*go_Num].ToString();
 		numGo.transform.position = new Vector3 ( 0.0f, 3.25f, 0 );
@@ -261,7 +261,7 @@ public class FOFractionTrapManager : SectionManager {
 		if ( m_currentLevel > 1 ) {
 			// The whole part sits 0.5 left of centre, and the fraction shifts 0.5 right to make
 			// room.
-			frontNumGo = Instantiate ( Section4_Prefab.transform.Find ("Decimal").gameObject ) as GameObject;
+			frontNumGo = Instantiate ( Section4_Prefab.transform.Find ("Decimal").gameObject );
 			frontNumGo.GetComponent<TextMesh>().text = frontNum [ m_currentTest*go_Num].ToString();
 			frontNumGo.transform.parent = parentGo.transform;
 			frontNumGo.transform.position = new Vector3 ( numGo.transform.position.x-0.5f, numGo.transform.position.y, 0.0f );
@@ -270,7 +270,7 @@ public class FOFractionTrapManager : SectionManager {
 			
 			numGo.transform.Find ( "Line" ).localScale = new Vector3 ( 1f, 1f, 1f );
 		}		
-		bombGo = Instantiate ( Section4_Prefab.transform.Find ("Bomb").gameObject ) as GameObject;
+		bombGo = Instantiate ( Section4_Prefab.transform.Find ("Bomb").gameObject );
 		bombGo.transform.GetComponent<SpriteRenderer>().color = new Vector4 ( 1f, 1f, 1f, 0.5f );
 		bombGo.transform.position = Vector3.zero;
 		bombGo.transform.parent = parentGo.transform;
@@ -486,7 +486,7 @@ public class FOFractionTrapManager : SectionManager {
 		if ( m_currentLevel > 1 ) {
 
 			squareList1 = new List<GameObject> ();
-			GameObject frontGo = Instantiate ( frontNumGo ) as GameObject;
+			GameObject frontGo = Instantiate ( frontNumGo );
 			frontNumGo.GetComponent<TextMesh>().color = new Vector4 ( 0.23921569f, 0.18039216f, 0.19215687f, 0.3f );
 			frontGo.transform.position = frontNumGo.transform.position;
 			iTween.MoveTo ( frontGo, iTween.Hash ( "x", 0, "y", 2, "easeType", "Linear", "time", 0.5f ) );
@@ -495,7 +495,7 @@ public class FOFractionTrapManager : SectionManager {
 			// One square per whole unit, each one denominator parts wide, shown to illustrate the
 			// whole part before the fraction.
 			for ( int i = 0; i < frontNum [m_currentTest*go_Num+clickNum-1]; i++ ) {
-				GameObject go = Instantiate ( Section4_Prefab.transform.Find ( "Square" ).gameObject ) as GameObject;
+				GameObject go = Instantiate ( Section4_Prefab.transform.Find ( "Square" ).gameObject );
 				go.transform.Find ( "GameObject" ).localScale = new Vector3 ( distance * downNum [m_currentTest*go_Num+clickNum-1] / go.transform.Find("GameObject").GetComponent<Renderer>().bounds.size.x, 1, 1 );
 				go.transform.position = new Vector3 ( -7.5f + (i+0.5f) * distance * downNum [m_currentTest*go_Num+clickNum-1], numberLineGo.transform.position.y + go.transform.Find("GameObject").GetComponent<Renderer>().bounds.size.y / 2f, 0f );
 				go.transform.Find ( "Left" ).position = new Vector3 ( go.transform.position.x - go.transform.Find("GameObject").GetComponent<Renderer>().bounds.size.x / 2f, go.transform.Find("Left").position.y, 0.0f );
@@ -512,7 +512,7 @@ public class FOFractionTrapManager : SectionManager {
 		numGo.transform.Find ( "Down" ).GetComponent<TextMesh>().color = new Vector4 ( 0.23921569f, 0.18039216f, 0.19215687f, 0.3f );
 		numGo.transform.Find ( "Line" ).GetComponent<SpriteRenderer>().color = new Vector4 ( 1.0f, 1.0f, 1.0f, 0.3f );
 
-		GameObject Text = Instantiate ( numGo.transform.Find ( "Down" ).gameObject ) as GameObject;
+		GameObject Text = Instantiate ( numGo.transform.Find ( "Down" ).gameObject );
 		Text.transform.position = numGo.transform.Find ( "Down" ).position;
 		Text.transform.GetComponent<TextMesh>().color = new Vector4 ( 0.4745098f, 0.64705884f, 0.62352943f, 1.0f );
 		iTween.MoveTo ( Text, iTween.Hash ( "x", 0, "y", 2, "easeType", "Linear", "time", 0.5f ) );
@@ -521,7 +521,7 @@ public class FOFractionTrapManager : SectionManager {
 		
 
 		for ( int i = 0; i < num; i++ ) {
-			GameObject go = Instantiate ( Section4_Prefab.transform.Find ( "Square" ).gameObject ) as GameObject;
+			GameObject go = Instantiate ( Section4_Prefab.transform.Find ( "Square" ).gameObject );
 			go.transform.Find ( "GameObject" ).localScale = new Vector3 ( distance / go.transform.Find("GameObject").GetComponent<Renderer>().bounds.size.x, 1, 1 );
 			// The fraction's squares start after the whole units. For 2 1/4 the first square
 			// centre is -7.5 + 4*2*1.25 + 0.5*1.25 = 3.125.
@@ -560,7 +560,7 @@ public class FOFractionTrapManager : SectionManager {
 				Destroy ( go );
 		}		
 		
-		numBorderGo = Instantiate ( Section4_Prefab.transform.Find ("NumBorder").gameObject ) as GameObject;
+		numBorderGo = Instantiate ( Section4_Prefab.transform.Find ("NumBorder").gameObject );
 		// The target point on the line. For 2 1/4 with distance 1.25 it is -7.5 + 10 + 1.25 =
 		// 3.75.
 		if ( m_currentLevel > 1 )
@@ -576,7 +576,7 @@ public class FOFractionTrapManager : SectionManager {
 		// copied digits below sort one above their box.
 		temp.sortingOrder = temp.sortingOrder + clickNum * 2;
 
-		GameObject gg = Instantiate ( numGo ) as GameObject;
+		GameObject gg = Instantiate ( numGo );
 		gg.transform.parent = numBorderGo.transform.Find ( "Box" );
 		gg.transform.Find ( "Up" ).GetComponent<TextMesh>().color = new Vector4 ( 0.23921569f, 0.18039216f, 0.19215687f, 1.0f );
 		gg.transform.Find ( "Down" ).GetComponent<TextMesh>().color = new Vector4 ( 0.23921569f, 0.18039216f, 0.19215687f, 1.0f );
@@ -591,7 +591,7 @@ public class FOFractionTrapManager : SectionManager {
 		
 		if ( m_currentLevel > 1 ) {
 			gg.transform.localPosition = new Vector3 ( 0.08f, 0.0f, 0 );
-			gg = Instantiate ( frontNumGo ) as GameObject;
+			gg = Instantiate ( frontNumGo );
 			gg.transform.parent = numBorderGo.transform.Find ( "Box" );
 			gg.transform.GetComponent<TextMesh>().color = new Vector4 ( 0.23921569f, 0.18039216f, 0.19215687f, 1.0f );
 			gg.transform.localScale = new Vector3 ( 0.3f, 0.3f, 0 );
@@ -650,7 +650,7 @@ public class FOFractionTrapManager : SectionManager {
 			// More targets remain in this test. The scene resets to the next slot, which is
 			// clickNum because clickNum is now 1-based, and input is unlocked.
 			if ( clickNum < go_Num ) {
-				bombGo = Instantiate ( Section4_Prefab.transform.Find ("Bomb").gameObject ) as GameObject;
+				bombGo = Instantiate ( Section4_Prefab.transform.Find ("Bomb").gameObject );
 				bombGo.transform.GetComponent<SpriteRenderer>().color = new Vector4 ( 1f, 1f, 1f, 0.5f );
 				bombGo.transform.position = Vector3.zero;
 				bombGo.transform.parent = parentGo.transform;
@@ -693,7 +693,7 @@ public class FOFractionTrapManager : SectionManager {
 		} else {
 			// On a miss the bomb drops to the ground and the test ends at once, even if shots
 			// remain.
-			groundGo = Instantiate ( Section4_Prefab.transform.Find ("Ground").gameObject ) as GameObject;
+			groundGo = Instantiate ( Section4_Prefab.transform.Find ("Ground").gameObject );
 			groundGo.transform.parent = parentGo.transform;
 			iTween.MoveTo ( bombGo, iTween.Hash ( "y", groundGo.transform.position.y, "easeType", "Linear", "time", 0.5f ) );
 			yield return new WaitForSeconds ( 0.5f );
