@@ -240,26 +240,26 @@ public class FOTNLEstimateFractionsOnANumberLineManager : SectionManager
         p_beaconLeft.transform.position = new Vector2(-50f, 0f);
         p_beaconMiddle.transform.localScale = new Vector2(0, 0);
 
-        m_bj = Instantiate(m_bjPrefabs, Vector2.zero, Quaternion.identity) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, Vector2.zero, Quaternion.identity);
         // Only the sprite is copied onto the scene's "Background" object; m_bj itself stays at the
         // origin.
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
         // Objects created at (100, 100) stay off-screen until a step of the check moves them in.
-        m_down = Instantiate(m_downPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_down2 = Instantiate(m_down2Prefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_symmetry = Instantiate(m_symmetryPrefabs, new Vector2(0, -3), Quaternion.identity) as GameObject;
-        m_topic = Instantiate(m_topicPrefabs, new Vector2(0, 3.79f), Quaternion.identity) as GameObject;
-        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_up = Instantiate(m_upPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_click = Instantiate(m_clickPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_parabola = Instantiate(m_parabolaPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_head = Instantiate(m_headPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_tree = Instantiate(m_treePrefabs, new Vector2(0,-5.09f), Quaternion.identity) as GameObject;
+        m_down = Instantiate(m_downPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_down2 = Instantiate(m_down2Prefabs, new Vector2(100, 100), Quaternion.identity);
+        m_symmetry = Instantiate(m_symmetryPrefabs, new Vector2(0, -3), Quaternion.identity);
+        m_topic = Instantiate(m_topicPrefabs, new Vector2(0, 3.79f), Quaternion.identity);
+        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_up = Instantiate(m_upPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_click = Instantiate(m_clickPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_parabola = Instantiate(m_parabolaPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_head = Instantiate(m_headPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_tree = Instantiate(m_treePrefabs, new Vector2(0,-5.09f), Quaternion.identity);
         // The mouse handlers match the first four characters of the sender's name, so the clone's
         // name is replaced with exactly "tree".
         m_tree.name = "tree";
-        m_water = Instantiate(m_waterPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_sea = Instantiate(m_seaPrefabs, new Vector2(0, -5.78f), Quaternion.identity) as GameObject;
+        m_water = Instantiate(m_waterPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_sea = Instantiate(m_seaPrefabs, new Vector2(0, -5.78f), Quaternion.identity);
 
         // The cursor hint starts at the platform's x and at the number line's height.
         m_click.transform.position = new Vector2(m_tree.transform.position.x,m_symmetry.transform.position.y) ;
@@ -329,7 +329,7 @@ public class FOTNLEstimateFractionsOnANumberLineManager : SectionManager
     {
         for (int i = 0; i < a; i++)
         {
-            obj = Instantiate(objPrefab) as GameObject;
+            obj = Instantiate(objPrefab);
             obj.name =obj.name + i;            
             list.Add(obj);
         }
@@ -443,7 +443,7 @@ public class FOTNLEstimateFractionsOnANumberLineManager : SectionManager
 
         // A copy of the denominator grows from nothing at the question and flies to just above the
         // bracket in 0.5 s. The 0.6 s wait lets both tweens finish before the copy is destroyed.
-        GameObject m_fenmu = Instantiate(m_text, m_topic.transform.GetChild(2).transform.position, Quaternion.identity) as GameObject;
+        GameObject m_fenmu = Instantiate(m_text, m_topic.transform.GetChild(2).transform.position, Quaternion.identity);
         m_fenmu.GetComponent<TextMesh>().text = m_topic.transform.GetChild(2).GetComponent<TextMesh>().text;
         m_fenmu.transform.localScale = new Vector2(0f, 0f);
         m_fenmu.name = "fenmu";
@@ -629,7 +629,7 @@ public class FOTNLEstimateFractionsOnANumberLineManager : SectionManager
         else if (m_currentLevel == 4)
             m_listvecStop.Add(new Vector2(m_listvecsecond[m_listmolecule4[m_currentTest] - 1].x, m_listvecsecond[m_listmolecule4[m_currentTest] - 1].y + 2));
         
-        GameObject m_fenzi = Instantiate(m_text, m_topic.transform.GetChild(2).transform.position, Quaternion.identity) as GameObject;
+        GameObject m_fenzi = Instantiate(m_text, m_topic.transform.GetChild(2).transform.position, Quaternion.identity);
         m_fenzi.GetComponent<TextMesh>().text = m_topic.transform.GetChild(0).GetComponent<TextMesh>().text;
         m_fenzi.transform.localScale = new Vector2(0f, 0f);
         m_fenzi.name = "fenzi";
@@ -794,7 +794,7 @@ public class FOTNLEstimateFractionsOnANumberLineManager : SectionManager
 
             // Each label is a copy of the question with its numerator set to 1, so it reads as the
             // unit fraction 1/denominator in the arc colour.
-            GameObject obj = Instantiate(m_topic, new Vector2(100, 100), Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(m_topic, new Vector2(100, 100), Quaternion.identity);
             obj.transform.localScale = new Vector2(0.6f,0.6f);
             obj.transform.GetChild(0).GetComponent<TextMesh>().text = 1 + "";
             obj.transform.GetChild(0).GetComponent<TextMesh>().color = new Color32(41, 162, 255, 255);
@@ -803,12 +803,12 @@ public class FOTNLEstimateFractionsOnANumberLineManager : SectionManager
        
             m_listtopic.Add(obj);
             // Dots are copies of m_down2 and stay at scale 0 until the check grows them.
-            GameObject o = Instantiate(m_down2) as GameObject;
+            GameObject o = Instantiate(m_down2);
             o.transform.localScale = new Vector2(0f, 0f);
             m_listdown2.Add(o);
 
             float tan = Mathf.Atan2(1.5f, length / 2);
-            GameObject obj2 = Instantiate(m_head,new Vector2(m_listvecthird[i].x - 0.044f,m_listvecthird[i].y+0.1f - 0.023f),Quaternion.identity) as GameObject;
+            GameObject obj2 = Instantiate(m_head,new Vector2(m_listvecthird[i].x - 0.044f,m_listvecthird[i].y+0.1f - 0.023f),Quaternion.identity);
             obj2.transform.localScale = new Vector2(0f,0f);
             // The arrowhead angle follows the arc's slope. Atan2(1.5, length / 2) in radians times
             // 57.29578 gives degrees. For length 2.5, atan(1.5 / 1.25) ≈ 50.2°, so rotation z ≈
