@@ -98,11 +98,11 @@ public class FOTNLFractionTrapManager : SectionManager
 		
 		parentGo = new GameObject("Parent");
 	
-		cannonGo = (GameObject) Instantiate (Section4_Prefab.transform.Find("Cannon").gameObject);	
+		cannonGo = Instantiate (Section4_Prefab.transform.Find("Cannon").gameObject);	
 		cannonGo.transform.position = new Vector3(0f,-5.46f,0f); 
 		cannonGo.transform.parent = parentGo.transform;
 		
-		numberLineGo = (GameObject) Instantiate (Section4_Prefab.transform.Find("NumberLine").gameObject);	
+		numberLineGo = Instantiate (Section4_Prefab.transform.Find("NumberLine").gameObject);	
 		numberLineGo.transform.position = new Vector3(0f,0f,0f); 
 		numberLineGo.transform.parent = parentGo.transform;
 
@@ -127,13 +127,13 @@ public class FOTNLFractionTrapManager : SectionManager
 			}
 		}
 
-		numGo = (GameObject) Instantiate (Section4_Prefab.transform.Find("Num").gameObject);	
+		numGo = Instantiate (Section4_Prefab.transform.Find("Num").gameObject);	
 		numGo.transform.Find("Up").GetComponent<TextMesh>().text= upNum[m_currentTest].ToString();
 		numGo.transform.Find("Down").GetComponent<TextMesh>().text= downNum[m_currentTest].ToString();
 		numGo.transform.position = new Vector3(0f,3.25f,0f); 
 		numGo.transform.parent = parentGo.transform;
 		
-		bombGo = (GameObject) Instantiate (Section4_Prefab.transform.Find("Bomb").gameObject);	
+		bombGo = Instantiate (Section4_Prefab.transform.Find("Bomb").gameObject);	
 		bombGo.transform.GetComponent<SpriteRenderer>().color = new Vector4(1f,1f,1f,0.5f);
 		bombGo.transform.position = new Vector3(0f,0f,0f); 
 		bombGo.transform.parent = parentGo.transform;
@@ -347,7 +347,7 @@ public class FOTNLFractionTrapManager : SectionManager
 		numGo.transform.Find("Down").GetComponent<TextMesh>().color = new Vector4(61/255f,46/255f,49/255f,0.3f); 
 		numGo.transform.Find("Line").GetComponent<SpriteRenderer>().color = new Vector4(1f,1f,1f,0.3f); 
 		
-		GameObject Text = (GameObject)Instantiate(numGo.transform.Find("Down").gameObject);
+		GameObject Text = Instantiate(numGo.transform.Find("Down").gameObject);
 		Text.transform.position = numGo.transform.Find("Down").position;
 		Text.transform.GetComponent<TextMesh>().color = new Vector4(121,165,159,255)/255f;
 		iTween.MoveTo (Text, iTween.Hash(	"x", 0,
@@ -372,7 +372,7 @@ public class FOTNLFractionTrapManager : SectionManager
 		// with a denominator of 4 gives num = 12 and distance = 1.25.
 		distance = 15f / num;
 		for (int i = 0; i<num; i++){
-			GameObject go = (GameObject) Instantiate (Section4_Prefab.transform.Find("Square").gameObject);	
+			GameObject go = Instantiate (Section4_Prefab.transform.Find("Square").gameObject);	
 			go.transform.Find("GameObject").localScale = new Vector3(distance/go.transform.Find("GameObject").GetComponent<Renderer>().bounds.size.x,1,1);
 			go.transform.position = new Vector3(-7.5f+(i+0.5f)*distance,numberLineGo.transform.position.y + go.transform.Find("GameObject").GetComponent<Renderer>().bounds.size.y/2,0f);
 			go.transform.Find("Left").position = new Vector3(go.transform.position.x- go.transform.Find("GameObject").GetComponent<Renderer>().bounds.size.x/2 ,go.transform.Find("Left").position.y,0f);
@@ -414,14 +414,14 @@ public class FOTNLFractionTrapManager : SectionManager
 			Destroy(go);
 		}
 				
-		numBorderGo = (GameObject) Instantiate (Section4_Prefab.transform.Find("NumBorder").gameObject);	
+		numBorderGo = Instantiate (Section4_Prefab.transform.Find("NumBorder").gameObject);	
 		// The border sits at the fraction's true place on the line, using the same step as the
 		// squares, so it matches the hit test below.
 		numBorderGo.transform.position = new Vector3(-7.5f+upNum[m_currentTest]*distance,numberLineGo.transform.position.y,0f); 
 		numBorderGo.transform.parent = parentGo.transform;
 		// A copy of the fraction is placed in the border box at a third of its size, and the
 		// original is hidden.
-		GameObject gg = (GameObject)Instantiate (numGo);
+		GameObject gg = Instantiate (numGo);
 		gg.transform.parent = numBorderGo.transform.Find ("Box");
 		gg.transform.Find("Up").GetComponent<TextMesh>().color = new Vector4(61/255f,46/255f,49/255f,255/255f); 
 		gg.transform.Find("Down").GetComponent<TextMesh>().color = new Vector4(61/255f,46/255f,49/255f,255/255f); 
@@ -464,7 +464,7 @@ public class FOTNLFractionTrapManager : SectionManager
 		}else{
 
 			// On a miss the bomb drops to the ground object's height instead of exploding.
-			groundGo = (GameObject) Instantiate (Section4_Prefab.transform.Find("Ground").gameObject);	
+			groundGo = Instantiate (Section4_Prefab.transform.Find("Ground").gameObject);	
 			groundGo.transform.parent = parentGo.transform;
 			iTween.MoveTo (bombGo, iTween.Hash(	"y", groundGo.transform.position.y,
 		                                   		"easeType", "Linear",
