@@ -237,7 +237,7 @@ public class FOTNLJiJiCycleBasketManager : SectionManager
 		ChangeiOSConfirmButton(false);
 		GameObject.Find("Background").transform.GetComponent<SpriteRenderer>().sprite = m_BGPrefab;
 		
-		m_line = Instantiate(m_linePrefab) as GameObject;
+		m_line = Instantiate(m_linePrefab);
 		m_line.name = "Line";
 		m_line.transform.position = new Vector3(0, -1, 0);
 
@@ -257,7 +257,7 @@ public class FOTNLJiJiCycleBasketManager : SectionManager
 		}
 
 		
-		m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+		m_yellowSquare = Instantiate(m_yellowSquarePrefab);
 		m_yellowSquare.name = "YellowSquare";
 		// The first square's bottom edge sits on the line. Its scale is set afterwards from its
 		// own bounds, so the prefab's default size sets the ratio.
@@ -288,7 +288,7 @@ public class FOTNLJiJiCycleBasketManager : SectionManager
 			// in the other order.
 			for (int i = 0; i < m_numerNum[m_currentTest] % m_denoNum[m_currentTest]; i++)
 			{
-				m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+				m_choiceBorder = Instantiate(m_choiceBorderPrefab);
 				m_choiceBorder.name = i.ToString();
 				m_choiceBorder.transform.localScale = new Vector3(3.2f / m_choiceBorder.GetComponent<Renderer>().bounds.size.x, 1, 1);
 				m_choiceBorder.transform.position = new Vector3(m_line.transform.Find("Point" + (i % 3).ToString()).position.x - 0.5f + i % 3 * 0.5f, 4 - (i / 3 * 1), 0);
@@ -299,7 +299,7 @@ public class FOTNLJiJiCycleBasketManager : SectionManager
 			
 			for (int i = 0; i < m_numerNum[m_currentTest] / m_denoNum[m_currentTest]; i++)
 			{
-				m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+				m_choiceBorder = Instantiate(m_choiceBorderPrefab);
 				m_choiceBorder.name = i.ToString();
 				m_choiceBorder.transform.localScale = new Vector3(3.2f / m_choiceBorder.GetComponent<Renderer>().bounds.size.x, 1, 1);
 				// Whole borders carry on the grid slot count after the remainder ones: 3 per row,
@@ -314,7 +314,7 @@ public class FOTNLJiJiCycleBasketManager : SectionManager
 		{
 			for (int i = 0; i < m_numerNum[m_currentTest]; i++)
 			{
-				m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+				m_choiceBorder = Instantiate(m_choiceBorderPrefab);
 				m_choiceBorder.name = i.ToString();
 				if (m_currentLevel == 0)
 				{
@@ -346,7 +346,7 @@ public class FOTNLJiJiCycleBasketManager : SectionManager
 		{
 			for (int i = 0; i < m_numerNum[m_currentTest] / m_denoNum[m_currentTest]; i++)
 			{
-				m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+				m_yellowSquare = Instantiate(m_yellowSquarePrefab);
 				m_yellowSquare.name = i.ToString();
 				m_yellowSquare.transform.position = m_choiceborderList[i].transform.position;
 
@@ -361,7 +361,7 @@ public class FOTNLJiJiCycleBasketManager : SectionManager
 
 			for (int i = 0; i < m_numerNum[m_currentTest] % m_denoNum[m_currentTest]; i++)
 			{
-				m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+				m_yellowSquare = Instantiate(m_yellowSquarePrefab);
 				m_yellowSquare.name = i.ToString();
 				m_yellowSquare.transform.position = m_choiceborderList[i + m_numerNum[m_currentTest] / m_denoNum[m_currentTest]].transform.position;
 
@@ -378,7 +378,7 @@ public class FOTNLJiJiCycleBasketManager : SectionManager
 		{
 			for (int i = 0; i < m_choiceborderList.Count; i++)
 			{
-				m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+				m_yellowSquare = Instantiate(m_yellowSquarePrefab);
 				m_yellowSquare.name = i.ToString();
 				m_yellowSquare.transform.position = m_choiceborderList[i].transform.position;
 
@@ -399,7 +399,7 @@ public class FOTNLJiJiCycleBasketManager : SectionManager
 		}
 		
 
-		m_ladder = Instantiate(m_ladderPrefab) as GameObject;
+		m_ladder = Instantiate(m_ladderPrefab);
 		m_ladder.name = "Ladder";
 		m_ladder.transform.position = new Vector3(m_line.transform.Find("Point0").position.x, -0.35f, 0);
 
