@@ -132,7 +132,7 @@ public class FOTNLJiJiCycleManager : SectionManager
 		//Background
 		GameObject.Find ("Background").transform.GetComponent<SpriteRenderer> ().sprite = m_BGPrefab;
 		
-		m_line = Instantiate (m_linePrefab) as GameObject;
+		m_line = Instantiate (m_linePrefab);
 		m_line.name = "Line";
 		// The line sits at y = -1, and the blocks and player are placed relative to it.
 		m_line.transform.position = new Vector3 (0f, -1f, 0f);
@@ -148,7 +148,7 @@ public class FOTNLJiJiCycleManager : SectionManager
 			}
 		}
 		
-		m_yellowSquare = Instantiate (m_yellowSquarePrefab) as GameObject;
+		m_yellowSquare = Instantiate (m_yellowSquarePrefab);
 		m_yellowSquare.name = "YellowSquare";
 		m_yellowSquare.GetComponent<SpriteRenderer> ().enabled = false;
 		m_yellowSquare.transform.Find ("Bg").gameObject.SetActive (true);
@@ -169,7 +169,7 @@ public class FOTNLJiJiCycleManager : SectionManager
 		m_parent = new GameObject ("Parent");
 		
 		for (int i = 0; i < 6; i++) {
-			m_choiceBorder = Instantiate (m_choiceBorderPrefab) as GameObject;
+			m_choiceBorder = Instantiate (m_choiceBorderPrefab);
 			m_choiceBorder.name = i+"";
 			if (m_currentLevel == 0) {
 				m_choiceBorder.transform.localScale = new Vector3 (3 / m_choiceBorder.GetComponent<Renderer> ().bounds.size.x, 1f, 1f);
@@ -212,7 +212,7 @@ public class FOTNLJiJiCycleManager : SectionManager
 		
 		m_squareParent = new GameObject ("SquareParent");
 		for (int i = 0; i < m_choiceborderList.Count; i++) {
-			m_yellowSquare = Instantiate (m_yellowSquarePrefab) as GameObject;
+			m_yellowSquare = Instantiate (m_yellowSquarePrefab);
 			m_yellowSquare.name =i+"";
 			m_yellowSquare.transform.position = m_choiceborderList [i].transform.position;
 			if(m_currentLevel==0){
@@ -229,7 +229,7 @@ public class FOTNLJiJiCycleManager : SectionManager
 			m_squareList.Add (m_yellowSquare);		
 		}
 		
-		m_ladder = Instantiate (m_ladderPrefab) as GameObject;
+		m_ladder = Instantiate (m_ladderPrefab);
 		m_ladder.name = "Ladder";
 		// The ladder stands at Point0 plus one block width per numerator step, so the numerator
 		// counts how many unit blocks reach it; at level 1 with a numerator of 3 that is 3 blocks
