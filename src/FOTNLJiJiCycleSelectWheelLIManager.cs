@@ -129,7 +129,7 @@ public class FOTNLJiJiCycleSelectWheelLIManager : SectionManager {
 		ChangeiOSConfirmButton (false);
 		GameObject.Find ("Background").transform.GetComponent<SpriteRenderer> ().sprite = m_BGPrefab;
 
-		m_line = Instantiate (m_linePrefab) as GameObject;
+		m_line = Instantiate (m_linePrefab);
 		m_line.name = "Line";
 		m_line.transform.position = new Vector3 (0f, -1f, 0f);
 		Destroy (m_line.GetComponent<BoxCollider2D> ());
@@ -143,7 +143,7 @@ public class FOTNLJiJiCycleSelectWheelLIManager : SectionManager {
 			}
 		}
 
-		m_yellowSquare = Instantiate (m_yellowSquarePrefab) as GameObject;
+		m_yellowSquare = Instantiate (m_yellowSquarePrefab);
 		m_yellowSquare.name = "YellowSquare";
 		m_yellowSquare.transform.Find ("Bg").gameObject.SetActive (true);
 		m_yellowSquare.GetComponent<SpriteRenderer> ().enabled = false;
@@ -160,7 +160,7 @@ public class FOTNLJiJiCycleSelectWheelLIManager : SectionManager {
 
 		m_parent = new GameObject ("Parent");
 		for (int i = 0; i < 6; i++) {
-			m_choiceBorder = Instantiate (m_choiceBorderPrefab) as GameObject;
+			m_choiceBorder = Instantiate (m_choiceBorderPrefab);
 			m_choiceBorder.name = "" + i;
 			if (m_currentLevel == 0) {
 				m_choiceBorder.transform.localScale = new Vector3 (3f / m_choiceBorder.GetComponent<Renderer> ().bounds.size.x, 1f, 1f);
@@ -205,7 +205,7 @@ public class FOTNLJiJiCycleSelectWheelLIManager : SectionManager {
 		m_squareParent = new GameObject ("SquareParent");
 		for (int i = 0; i < m_choiceborderList.Count; i++) {
 			for (int j = 0; j < m_denoNum [m_currentTest]; j++) {
-				m_yellowSquare = Instantiate (m_yellowSquarePrefab) as GameObject;
+				m_yellowSquare = Instantiate (m_yellowSquarePrefab);
 				m_yellowSquare.name = "" + i;
 				if (m_currentLevel == 0) {
 					// Each piece is 1/deno of a choice's width (3 on level 0, 3.2 otherwise). The
@@ -222,7 +222,7 @@ public class FOTNLJiJiCycleSelectWheelLIManager : SectionManager {
 			}
 		}
 
-		m_ladder = Instantiate (m_ladderPrefab) as GameObject;
+		m_ladder = Instantiate (m_ladderPrefab);
 		m_ladder.name = "Ladder";
 		// The ladder sits numer piece-widths right of Point0. The blocks only reach it when the
 		// chosen count times the piece width matches numer times that width.
