@@ -312,12 +312,12 @@ public class FOTNLScaleFractionManager : SectionManager
 
         ChangeBackGround(m_BackGroundPrefab);
 
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "GreenGround";
         m_Ground.transform.localScale = new Vector3(1f, 1f, 1f);
         m_Ground.transform.position = new Vector3(0f, -BGScale + m_Ground.GetComponent<Renderer>().bounds.extents.y, 0f);
 
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
 
@@ -535,7 +535,7 @@ public class FOTNLScaleFractionManager : SectionManager
 
     private void InitNumberAxis(bool IsSmallMark)
     {
-        m_NumberAxis = Instantiate(m_NumberAxisPrefab) as GameObject;
+        m_NumberAxis = Instantiate(m_NumberAxisPrefab);
         m_NumberAxis.name = "NumberAxis";
         m_NumberAxis.transform.position = m_NumberAxisGoalDot.transform.position;
 
@@ -555,7 +555,7 @@ public class FOTNLScaleFractionManager : SectionManager
     {
         for (int Int = 0; Int < m_IntegerTextNumbers[m_currentTest]; Int++)
         {
-            m_Target = Instantiate(m_TargetPrefab) as GameObject;
+            m_Target = Instantiate(m_TargetPrefab);
             m_Target.name = "UnitTarget";
 
             m_Target.transform.parent = m_TargetGroup.transform;
@@ -584,7 +584,7 @@ public class FOTNLScaleFractionManager : SectionManager
     {
         if (m_DenominatorNumbers[m_currentTest] > 1)
         {
-            m_Target = Instantiate(m_TargetPrefab) as GameObject;
+            m_Target = Instantiate(m_TargetPrefab);
             m_Target.name = "UnitTarget";
 
             m_Target.transform.parent = m_TargetGroup.transform;
@@ -613,7 +613,7 @@ public class FOTNLScaleFractionManager : SectionManager
 
     private void InitIndicatorDot(bool IsShow)
     {
-        m_IndicatorDot = Instantiate(m_IndicatorDotPrefab) as GameObject;
+        m_IndicatorDot = Instantiate(m_IndicatorDotPrefab);
         m_IndicatorDot.name = "IndicatorDot";
         m_IndicatorDot.transform.position = m_StartGoalDot.transform.position;
         m_IndicatorDot.SetActive(IsShow);
@@ -621,7 +621,7 @@ public class FOTNLScaleFractionManager : SectionManager
 
     private void InitNumberPanel()
     {
-        m_NumberPanel = Instantiate(m_NumberPanelPrefab) as GameObject;
+        m_NumberPanel = Instantiate(m_NumberPanelPrefab);
         m_NumberPanel.name = "NumberPanel";
         m_NumberPanel.transform.position = m_NumberPanelGoalDot.transform.position;
 
@@ -656,7 +656,7 @@ public class FOTNLScaleFractionManager : SectionManager
 
     private void InitSelectScaleTarget()
     {
-        m_SelectScale = Instantiate(m_SelectScalePrefab) as GameObject;
+        m_SelectScale = Instantiate(m_SelectScalePrefab);
         m_SelectScale.name = "SelectScale";
         m_SelectScale.transform.position = new Vector3(m_FristTargetGoalDot.transform.position.x, m_FristTargetGoalDot.transform.position.y - m_targetBorderY / 2f * m_TargetChangeScale, m_FristTargetGoalDot.transform.position.z);
 
@@ -684,7 +684,7 @@ public class FOTNLScaleFractionManager : SectionManager
     {
         for (int Int = 0; Int < 10; Int++)
         {
-            m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab) as GameObject;
+            m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab);
             m_SmallMarkTarget.name = "SmallMark";
 
             m_SmallMarkTarget.transform.parent = m_SelectSmallMarkGroup.transform;
@@ -715,7 +715,7 @@ public class FOTNLScaleFractionManager : SectionManager
     {
         for (int Int = 0; Int < Num; Int++)
         {
-            m_BigMarkTarget = Instantiate(m_BigMarkTargetPrefab) as GameObject;
+            m_BigMarkTarget = Instantiate(m_BigMarkTargetPrefab);
             m_BigMarkTarget.name = "BigMark";
 
             m_BigMarkTarget.transform.parent = Parent.transform;
@@ -731,7 +731,7 @@ public class FOTNLScaleFractionManager : SectionManager
     {
         for (int Int = 0; Int < Num; Int++)
         {
-            m_MarkText = Instantiate(m_MarkTextPrefab) as GameObject;
+            m_MarkText = Instantiate(m_MarkTextPrefab);
             m_MarkText.name = "MarkText";
             m_MarkText.GetComponent<TextMesh>().text = Int.ToString();
 
@@ -748,7 +748,7 @@ public class FOTNLScaleFractionManager : SectionManager
     {
         for (int Int = 0; Int < Num; Int++)
         {
-            m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab) as GameObject;
+            m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab);
             m_SmallMarkTarget.name = Int.ToString();
 
             m_SmallMarkTarget.transform.parent = Parent.transform;
@@ -818,7 +818,7 @@ public class FOTNLScaleFractionManager : SectionManager
     {
         for (int Int = 0; Int < Num; Int++)
         {
-            m_InitTarget = Instantiate(m_InitTargetPrefab) as GameObject;
+            m_InitTarget = Instantiate(m_InitTargetPrefab);
             m_InitTarget.name = "TargetUV";
 
             m_InitTarget.transform.parent = StartParent.transform;
@@ -842,7 +842,7 @@ public class FOTNLScaleFractionManager : SectionManager
 
         for (int Int = 0; Int < Num; Int++)
         {
-            m_TargetSide = Instantiate(m_TargetSidePrefab) as GameObject;
+            m_TargetSide = Instantiate(m_TargetSidePrefab);
             m_TargetSide.name = "TargetSide";
 
             m_TargetSide.transform.parent = Parent.transform;
@@ -1622,7 +1622,7 @@ public class FOTNLScaleFractionManager : SectionManager
         // "0" to "12". The names are parsed back into m_CurrentNumber when a tick is clicked.
         for (int Int = 0; Int < (m_CurrentDenominator * 3 + 1); Int++)
         {
-            m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab) as GameObject;
+            m_SmallMarkTarget = Instantiate(m_SmallMarkTargetPrefab);
             m_SmallMarkTarget.name = Int.ToString();
 
             m_SmallMarkTarget.transform.parent = m_SmallMarkGroup.transform;
