@@ -135,7 +135,7 @@ public class FactionOnTheNumberLineJiJiCycleManager : SectionManager {
 
         GameObject.Find("Background").transform.GetComponent<SpriteRenderer>().sprite = m_BGPrefab;
 
-        m_line = (GameObject)Instantiate(m_linePrefab);
+        m_line = Instantiate(m_linePrefab);
         m_line.name = "Line";
         m_line.transform.position = new Vector3(0f, -1f, 0f);
         Destroy(m_line.GetComponent<BoxCollider2D>());
@@ -149,7 +149,7 @@ public class FactionOnTheNumberLineJiJiCycleManager : SectionManager {
             }
         }
 
-        m_yellowSquare = (GameObject)Instantiate(m_yellowSquarePrefab);
+        m_yellowSquare = Instantiate(m_yellowSquarePrefab);
         m_yellowSquare.name = "YellowSquare";
         m_yellowSquare.GetComponent<SpriteRenderer>().enabled = false;
         m_yellowSquare.transform.Find("Bg").gameObject.SetActive(true);
@@ -174,7 +174,7 @@ public class FactionOnTheNumberLineJiJiCycleManager : SectionManager {
         // Six choices are laid out in two rows of three; choice i means i+1 blocks. The row is
         // m_pos/3 and the column, taken from Point(m_pos%3), is m_pos%3.
         for (int m_pos = 0; m_pos < 6; m_pos++) {
-            m_choiceBorder = (GameObject)Instantiate(m_choiceBorderPrefab);
+            m_choiceBorder = Instantiate(m_choiceBorderPrefab);
             m_choiceBorder.name = "" + m_pos;
             if (m_currentLevel == 0) {
                 m_choiceBorder.transform.localScale = new Vector3(3f / m_choiceBorder.GetComponent<Renderer>().bounds.size.x, 1f, 1f);
@@ -220,7 +220,7 @@ public class FactionOnTheNumberLineJiJiCycleManager : SectionManager {
 
         m_squareParent = new GameObject("SquareParent");
         for (int m_pos = 0; m_pos < m_choiceborderList.Count; m_pos++) {
-            m_yellowSquare = (GameObject)Instantiate(m_yellowSquarePrefab);
+            m_yellowSquare = Instantiate(m_yellowSquarePrefab);
             m_yellowSquare.name = "" + m_pos;
 
             m_yellowSquare.transform.position = m_choiceborderList[m_pos].transform.position;
@@ -237,7 +237,7 @@ public class FactionOnTheNumberLineJiJiCycleManager : SectionManager {
             m_squareList.Add(m_yellowSquare);
         }
 
-        m_ladder = (GameObject)Instantiate(m_ladderPrefab);
+        m_ladder = Instantiate(m_ladderPrefab);
         m_ladder.name = "Ladder";
         // The ladder stands at the correct answer, numerator block-widths right of Point0. At
         // level 1, each block is 1.6 wide, so numerator 3 puts it 4.8 right of Point0.
