@@ -581,13 +581,13 @@ public class FactorsManager : SectionManager {
         // The status bar is aligned the same way, against the line at y = 6.
         p_statusBar.transform.position = new Vector3(0, topBG_X - p_statusBar.GetComponent<Renderer>().bounds.extents.y, 0);  //顶端
 
-        m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+        m_Ground = Instantiate(m_GroundPrefab);
         m_Ground.name = "Gound";
         m_Ground.transform.localScale = new Vector3(16, 2, 1);
         // The ground is stretched and its top edge raised from y = −6. Bases, the player and texts
         // are placed on it.
         m_Ground.transform.position = new Vector3(0, -6 + m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
-        m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+        m_FunctionGot = Instantiate(m_FunctionGotPrefab);
         m_FunctionGot.name = "FunctionGot";
         m_FunctionGot.transform.position = Vector3.zero;
         // The unscaled tile size is read once. All row, base and rim spacing is this size times
@@ -705,7 +705,7 @@ public class FactorsManager : SectionManager {
     /// </summary>
     private void InitIndicatePanel() {
         InitBlackCanvas();
-        m_IndicatePanel = Instantiate(m_IndicatePanelPrefab) as GameObject;
+        m_IndicatePanel = Instantiate(m_IndicatePanelPrefab);
         m_IndicatePanel.name = "IndicatePanel";
         m_IndicatePanel.transform.position = m_IndicatePanelGoalDot.transform.position;
         m_IndicatePanelText = m_IndicatePanel.transform.Find("Text").gameObject;
@@ -760,7 +760,7 @@ public class FactorsManager : SectionManager {
     }
 
     private void InitBlackCanvas() {
-         m_BlackCanvas = Instantiate(m_BlackCanvasPrefab) as GameObject;
+         m_BlackCanvas = Instantiate(m_BlackCanvasPrefab);
         m_BlackCanvas.name = "BlackCanvas";
         m_BlackCanvas.transform.position = Vector3.zero;
     }
@@ -771,7 +771,7 @@ public class FactorsManager : SectionManager {
         m_GiftBoxGroup = new GameObject("GiftBoxGroup");
         m_GiftBoxGroup.transform.position = Vector3.zero;
         for (int i = 0; i < m_TargetRandomPos[m_currentTest].Count; i++) {
-            m_GiftBox = Instantiate(m_GiftBoxPrefab) as GameObject;
+            m_GiftBox = Instantiate(m_GiftBoxPrefab);
             m_GiftBox.name = "GiftBox";
             m_GiftBox.transform.parent = m_GiftBoxGroup.transform;
             m_GiftBox.transform.position = m_TargetRandomPos[m_currentTest][i];
@@ -789,7 +789,7 @@ public class FactorsManager : SectionManager {
     /// <param name="Numbers">需要砖块的数量</param>
     private void InitTarget(int Numbers,float Scale, int RankNumber,GameObject Pos) {
         for (int i = 0; i < Numbers; i++) {
-            m_Target = Instantiate(m_TargetPrefab) as GameObject;
+            m_Target = Instantiate(m_TargetPrefab);
             m_Target.name = "Target";
             m_Target.transform.parent = m_TargetGroup.transform;
             m_Target.transform.localScale = new Vector3(Scale, Scale, Scale);
@@ -807,7 +807,7 @@ public class FactorsManager : SectionManager {
    /// </summary>
     private void InitTargetPos(int Numbers, float Scale, int RankNumber, Vector3 Pos) {
         for (int i = 0; i < Numbers; i++) {
-            m_TargetPos = Instantiate(m_TargetPosPrefab) as GameObject;
+            m_TargetPos = Instantiate(m_TargetPosPrefab);
             m_TargetPos.name = "TargetPos";
             m_TargetPos.transform.parent = m_TargetPosGroup.transform;
             m_TargetPos.transform.position = Pos;
@@ -822,7 +822,7 @@ public class FactorsManager : SectionManager {
     /// </summary>
     private void InitTargetRim(int Numbers, float Scale,int RankNumber,GameObject Pos) {
         for (int i = 0; i < Numbers; i++) {
-            m_TargetRim = Instantiate(m_TargetRimPrefab) as GameObject;
+            m_TargetRim = Instantiate(m_TargetRimPrefab);
             m_TargetRim.name = "TargetRim";
             m_TargetRim.transform.parent = m_TargetRimGroup.transform;
             m_TargetRim.transform.localScale = new Vector3(Scale, Scale, Scale);
@@ -837,7 +837,7 @@ public class FactorsManager : SectionManager {
     /// <param name="Numbers">需要砖块的数量</param>
     private void InitBase(int Numbers,float Scale, GameObject Pos) {
         for (int i = 0; i < Numbers; i++) {
-            m_Base = Instantiate(m_BasePrefab) as GameObject;
+            m_Base = Instantiate(m_BasePrefab);
             m_Base.name = "Base";
             m_Base.transform.parent = m_BaseGroup.transform;
             m_Base.transform.localScale = new Vector3(Scale, Scale, Scale);
@@ -856,7 +856,7 @@ public class FactorsManager : SectionManager {
     /// </summary>
     /// <param name="Pos">初始化出来的位置坐标</param>
     private void InitLengthOfSide(float SizeX,float SizeY,Vector3 Pos) {
-        m_LengthOfSide = Instantiate(m_LengthOfSidePrefab) as GameObject;
+        m_LengthOfSide = Instantiate(m_LengthOfSidePrefab);
         m_LengthOfSide.name = "LengthOfSize";
         m_LengthOfSide.transform.position = Pos;
         m_LengthOfSide_X = m_LengthOfSide.transform.Find("X").gameObject;
@@ -872,7 +872,7 @@ public class FactorsManager : SectionManager {
     /// <param name="Text">初始化的文本</param>
     /// <param name="Pos">初始后的位置</param>
     private void InitText(ref GameObject Obj, string Text ,Vector3 Pos) {
-        Obj = Instantiate(m_TextPerfab) as GameObject;
+        Obj = Instantiate(m_TextPerfab);
         Obj.name = Text;
         Obj.transform.parent = m_TextGroup.transform;
         Obj.transform.localPosition = Pos;
@@ -888,7 +888,7 @@ public class FactorsManager : SectionManager {
 
     private void InitMoveDot (List<GameObject> Ist,int Number, Vector3 Pos) {
         for (int i = 0; i < Number; i++) {
-            m_TargetPos = Instantiate(m_TargetPosPrefab) as GameObject;
+            m_TargetPos = Instantiate(m_TargetPosPrefab);
             m_TargetPos.name = "MoveDot";
             m_TargetPos.transform.parent = m_TargetPosGroup.transform;
             m_TargetPos.transform.position = Pos;
