@@ -218,18 +218,18 @@ public class FicksManager : SectionManager {
 		p_player.transform.position=new Vector2(-8,-8);
 		p_player.GetComponent<SpriteRenderer>().sortingOrder=11;
 		/*******************预制物体生成********************************/
-		m_bj = Instantiate(m_bjPrefabs,new Vector2(100f,100f),Quaternion.identity) as GameObject;//游戏背景
+		m_bj = Instantiate(m_bjPrefabs,new Vector2(100f,100f),Quaternion.identity);//游戏背景
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite=m_bj.GetComponent<SpriteRenderer>().sprite;
-		m_bj = Instantiate(m_bjPrefabs,new Vector2(100f,100f),Quaternion.identity) as GameObject;//游戏背景
-		m_bd = Instantiate(m_bdPrefabs,new Vector2(-5.78f,-0.41f),Quaternion.identity) as GameObject;//鱼缸
-		m_topic = Instantiate(m_topicPrefabs,new Vector2(100f,100f),Quaternion.identity) as GameObject;
-		m_text = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.identity) as GameObject;
-		m_cube = Instantiate(m_cubePrefabs,new Vector2(100f,100f),Quaternion.identity) as GameObject;
-		m_border = Instantiate(m_borderPrefabs,new Vector2(100f,100f),Quaternion.identity) as GameObject;
-		m_divede_cap = Instantiate(m_divede_capPrefabs,new Vector2(100f,100f),Quaternion.identity) as GameObject;
-		m_divedes = Instantiate(m_divedesPrefabs,new Vector2(0,0),Quaternion.identity) as GameObject;
-		m_cup = Instantiate(m_cupPrefabs,new Vector2(0,0),Quaternion.identity) as GameObject;
-		m_giftbd = Instantiate(m_giftbdPrefabs,new Vector2(100f,0f),Quaternion.identity) as GameObject;
+		m_bj = Instantiate(m_bjPrefabs,new Vector2(100f,100f),Quaternion.identity);//游戏背景
+		m_bd = Instantiate(m_bdPrefabs,new Vector2(-5.78f,-0.41f),Quaternion.identity);//鱼缸
+		m_topic = Instantiate(m_topicPrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_text = Instantiate(m_textPrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_cube = Instantiate(m_cubePrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_border = Instantiate(m_borderPrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_divede_cap = Instantiate(m_divede_capPrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_divedes = Instantiate(m_divedesPrefabs,new Vector2(0,0),Quaternion.identity);
+		m_cup = Instantiate(m_cupPrefabs,new Vector2(0,0),Quaternion.identity);
+		m_giftbd = Instantiate(m_giftbdPrefabs,new Vector2(100f,0f),Quaternion.identity);
 		m_cubelength=m_cube.transform.GetChild(0).GetComponent<SpriteRenderer>().bounds.size.y;
 		/*******************文字数值生成********************************/
 		FindCurrcount();
