@@ -245,7 +245,7 @@ public class FigureOutThePercentageManager : SectionManager
 
         // Needs m_BK and m_BK_1, so LoadAssetBundle must run before this; Start keeps that order.
         GameObject.Find( "Background" ).GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-        GameObject BK_1 = Instantiate( m_BK_1 ) as GameObject;
+        GameObject BK_1 = Instantiate( m_BK_1 );
         BK_1.transform.position = new Vector3( 0f, 5.6f );
 	}
 
@@ -257,11 +257,11 @@ public class FigureOutThePercentageManager : SectionManager
 
         m_isDown = false;
 
-        m_inputBK = Instantiate( m_inputBKPrefab ) as GameObject;
+        m_inputBK = Instantiate( m_inputBKPrefab );
         m_inputBK.transform.position = new Vector3( 0, 2.3f );
         m_inputBK.transform.SetParent( m_parent.transform );
 
-        m_buttonBK = Instantiate( m_buttonBKPrefab ) as GameObject;
+        m_buttonBK = Instantiate( m_buttonBKPrefab );
         m_buttonBK.transform.position = new Vector3( 0f, -2.65f );
         m_buttonBK.transform.SetParent( m_parent.transform );
 
@@ -273,7 +273,7 @@ public class FigureOutThePercentageManager : SectionManager
         {
             for ( int k = 1; k <= 4; k++ )
             {
-                text = Instantiate( m_textPrefab ) as GameObject;
+                text = Instantiate( m_textPrefab );
 
                 text.name = "text";
                 text.transform.SetParent( m_inputBK.transform.Find( j.ToString() + "_" + k.ToString() ) );
@@ -326,7 +326,7 @@ public class FigureOutThePercentageManager : SectionManager
             m_buttonBK.transform.Find( ( k + 1 ).ToString() ).gameObject.AddComponent<BoxCollider2D>();
             m_buttonBK.transform.Find( ( k + 1 ).ToString() ).gameObject.AddComponent<OnMouseAction>();
 
-            text = Instantiate( m_textPrefab ) as GameObject;
+            text = Instantiate( m_textPrefab );
             text.name = "text";
             text.transform.SetParent( m_buttonBK.transform.Find( ( k + 1 ).ToString() ) );
             text.transform.position = m_buttonBK.transform.Find( ( k + 1 ).ToString() ).position;
@@ -509,13 +509,13 @@ public class FigureOutThePercentageManager : SectionManager
         // result flies into the blank cell.
         if ( T1 == 3 )
         {
-            moveText = Instantiate( m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).gameObject ) as GameObject;
+            moveText = Instantiate( m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).gameObject );
             moveText.transform.position = m_inputBK.transform.Find( T.ToString() + "_2" ).position;
             moveText.transform.SetParent( SiZi.transform );
             moveText.GetComponent<TextMesh>().color = Color.blue;
             m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).GetComponent<TextMesh>().color = Color.gray;
 
-            moveText1 = Instantiate( m_inputBK.transform.Find( T.ToString() + "_4" ).Find( "text" ).gameObject ) as GameObject;
+            moveText1 = Instantiate( m_inputBK.transform.Find( T.ToString() + "_4" ).Find( "text" ).gameObject );
             moveText1.transform.position = m_inputBK.transform.Find( T.ToString() + "_4" ).position;
             moveText1.transform.SetParent( SiZi.transform );
             moveText1.GetComponent<TextMesh>().color = Color.blue;
@@ -530,13 +530,13 @@ public class FigureOutThePercentageManager : SectionManager
             moveText1.GetComponent<TextMesh>().text = str;
 
 
-            moveText = Instantiate( m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).gameObject ) as GameObject;
+            moveText = Instantiate( m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).gameObject );
             moveText.GetComponent<TextMesh>().text = "×";
             moveText.transform.SetParent( SiZi.transform );
             moveText.transform.position = new Vector3( -5f, -1f );
             moveText.GetComponent<TextMesh>().color = Color.black;
 
-            moveText = Instantiate( m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).gameObject ) as GameObject;
+            moveText = Instantiate( m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).gameObject );
             // Uses "≈" when the unrounded rate prints with more than six characters (for example
             // 0.8333333), meaning the shown value is rounded. Exact short rates get "=".
             if ( m_Num2[ m_currentTest ][ T - 2 ] < 1 && m_Num2[ m_currentTest ][ T - 2 ].ToString().Length > 6 )
@@ -551,7 +551,7 @@ public class FigureOutThePercentageManager : SectionManager
             moveText.transform.position = new Vector3( moveText1.transform.position.x + 1f + ( str.Length * 0.1f ), -1f );
             moveText.GetComponent<TextMesh>().color = Color.black;
 
-            moveText1 = Instantiate( m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).gameObject ) as GameObject;
+            moveText1 = Instantiate( m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).gameObject );
             moveText1.GetComponent<TextMesh>().text = m_inputBK.transform.Find( T.ToString() + "_3" ).Find( "text" ).GetComponent<TextMesh>().text;
             moveText1.transform.SetParent( SiZi.transform );
             moveText1.transform.position = new Vector3( moveText.transform.position.x + 1f + 0.2f, -1f );
@@ -565,13 +565,13 @@ public class FigureOutThePercentageManager : SectionManager
         }
         else
         {
-            moveText = Instantiate( m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).gameObject ) as GameObject;
+            moveText = Instantiate( m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).gameObject );
             moveText.transform.position = m_inputBK.transform.Find( T.ToString() + "_2" ).position;
             moveText.transform.SetParent( SiZi.transform );
             moveText.GetComponent<TextMesh>().color = Color.blue;
             m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).GetComponent<TextMesh>().color = Color.gray;
 
-            moveText1 = Instantiate( m_inputBK.transform.Find( T.ToString() + "_3" ).Find( "text" ).gameObject ) as GameObject;
+            moveText1 = Instantiate( m_inputBK.transform.Find( T.ToString() + "_3" ).Find( "text" ).gameObject );
             moveText1.transform.position = m_inputBK.transform.Find( T.ToString() + "_3" ).position;
             moveText1.transform.SetParent( SiZi.transform );
             moveText1.GetComponent<TextMesh>().color = Color.blue;
@@ -581,13 +581,13 @@ public class FigureOutThePercentageManager : SectionManager
             iTween.MoveTo( moveText1, iTween.Hash( "x", -6f, "y", -1f, "easeType", "linear", "time", 0.5 ) );
             yield return new WaitForSeconds( 0.5f );
 
-            moveText = Instantiate(  m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).gameObject ) as GameObject;
+            moveText = Instantiate(  m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).gameObject );
             moveText.GetComponent<TextMesh>().text = "÷";
             moveText.transform.SetParent( SiZi.transform );
             moveText.transform.position = new Vector3( -5f, -1f );
             moveText.GetComponent<TextMesh>().color = Color.black;
 
-            moveText = Instantiate( m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).gameObject ) as GameObject;
+            moveText = Instantiate( m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).gameObject );
             if ( m_Num2[ m_currentTest ][ T - 2 ] < 1 && m_Num2[ m_currentTest ][T-2].ToString().Length > 6 )
             {
                 moveText.GetComponent<TextMesh>().text = "≈";
@@ -600,19 +600,19 @@ public class FigureOutThePercentageManager : SectionManager
             moveText.transform.position = new Vector3( -2.6f, -1f );
             moveText.GetComponent<TextMesh>().color = Color.black;
 
-            moveText1 = Instantiate( m_inputBK.transform.Find( T.ToString() + "_4" ).Find( "text" ).gameObject ) as GameObject;
+            moveText1 = Instantiate( m_inputBK.transform.Find( T.ToString() + "_4" ).Find( "text" ).gameObject );
             moveText1.SetActive( true );
             moveText1.GetComponent<TextMesh>().text = ( Mathf.Round( m_Num2[ m_currentTest ][ T - 2 ] * 10000 ) / 10000 ).ToString();
             moveText1.transform.SetParent( SiZi.transform );
             moveText1.transform.position = new Vector3( moveText.transform.position.x + 1f + 0.1f * moveText1.GetComponent<TextMesh>().text.Length, -1f );
 
-            moveText = Instantiate( m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).gameObject ) as GameObject;
+            moveText = Instantiate( m_inputBK.transform.Find( T.ToString() + "_2" ).Find( "text" ).gameObject );
             moveText.GetComponent<TextMesh>().text = "=";
             moveText.transform.SetParent( SiZi.transform );
             moveText.transform.position = new Vector3( moveText1.transform.position.x + 1f + moveText1.GetComponent<TextMesh>().text.Length * 0.1f, -1f );
             moveText.GetComponent<TextMesh>().color = Color.black;
 
-            moveText1 = Instantiate( m_inputBK.transform.Find( T.ToString() + "_4" ).Find( "text" ).gameObject ) as GameObject;
+            moveText1 = Instantiate( m_inputBK.transform.Find( T.ToString() + "_4" ).Find( "text" ).gameObject );
             moveText1.SetActive( true );
             moveText1.GetComponent<TextMesh>().text = ( Mathf.Round( m_Num2[ m_currentTest ][ T - 2 ] * 10000 ) / 100 ).ToString() + "%";
             moveText1.transform.SetParent( SiZi.transform );
