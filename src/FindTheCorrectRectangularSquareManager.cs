@@ -163,7 +163,7 @@ public class FindTheCorrectRectangularSquareManager : SectionManager
 		rabbitIsWalk = true;
 		shapeList = new List<GameObject>();
 
-		questionGo = GameObject.Instantiate(Section_Prefab.transform.Find("Question").gameObject) as GameObject;
+		questionGo = GameObject.Instantiate(Section_Prefab.transform.Find("Question").gameObject);
 		questionGo.transform.parent = parentGo.transform;
 		questionGo.transform.position = new Vector3(-1f, 4.31f);
 		if (m_currentLevel == 2)
@@ -171,12 +171,12 @@ public class FindTheCorrectRectangularSquareManager : SectionManager
 			questionGo.transform.Find("Text").GetComponent<TextMesh>().text = "请将不是正方形的图形删掉";
 		}
 
-		judgeGo = GameObject.Instantiate(Section_Prefab.transform.Find("Judge").gameObject) as GameObject;
+		judgeGo = GameObject.Instantiate(Section_Prefab.transform.Find("Judge").gameObject);
 		judgeGo.transform.parent = parentGo.transform;
 		judgeGo.transform.position = new Vector3(4.34f, 4.31f);
 		judgeGo.name = "Judge";
 
-		whiteBgGo = GameObject.Instantiate(Section_Prefab.transform.Find("WhiteBg").gameObject) as GameObject;
+		whiteBgGo = GameObject.Instantiate(Section_Prefab.transform.Find("WhiteBg").gameObject);
 		whiteBgGo.transform.parent = parentGo.transform;
 		whiteBgGo.transform.position = new Vector3(0, -0.17f);
 
@@ -186,7 +186,7 @@ public class FindTheCorrectRectangularSquareManager : SectionManager
 		{
 			// Shape prefabs are named by id; the clone is renamed to the bare id because later
 			// code int.Parses the name.
-			GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/" + item).gameObject) as GameObject;
+			GameObject go = GameObject.Instantiate(Section_Prefab.transform.Find("Shape/" + item).gameObject);
 			go.transform.parent = whiteBgGo.transform;
 			go.GetComponent<SpriteRenderer>().color = new Vector4(255 / 255f, 163 / 255f, 163 / 255f, 255 / 255f);
 			go.AddComponent<PolygonCollider2D>();
@@ -406,7 +406,7 @@ public class FindTheCorrectRectangularSquareManager : SectionManager
 			// original itself is not destroyed here.
 			shapeList.Remove(shape);
 			List<GameObject> destroyList = new List<GameObject>();
-			GameObject initGo = GameObject.Instantiate(shape) as GameObject;
+			GameObject initGo = GameObject.Instantiate(shape);
 			initGo.transform.position = shape.transform.position;
 			initGo.transform.parent = parentGo.transform;
 			destroyList.Add(initGo);
@@ -416,7 +416,7 @@ public class FindTheCorrectRectangularSquareManager : SectionManager
 			// drops by a sixth of the current scale.
 			for (int i = stage; i > 0; i--)
 			{
-				GameObject go = GameObject.Instantiate(initGo) as GameObject;
+				GameObject go = GameObject.Instantiate(initGo);
 				go.SetActive(true);
 				go.transform.position = initGo.transform.position;
 				go.transform.parent = parentGo.transform;
@@ -503,7 +503,7 @@ public class FindTheCorrectRectangularSquareManager : SectionManager
 		}
 		if (squareList.Count != 0)
 		{
-			GameObject textGo = GameObject.Instantiate(questionGo.transform.Find("Text").gameObject) as GameObject;
+			GameObject textGo = GameObject.Instantiate(questionGo.transform.Find("Text").gameObject);
 			textGo.transform.position = po_Arr[typeNum];
 			textGo.transform.parent = parentGo.transform;
 			textGo.GetComponent<TextMesh>().text = "正方形";
@@ -513,7 +513,7 @@ public class FindTheCorrectRectangularSquareManager : SectionManager
 
 		if (rectangleList.Count != 0)
 		{
-			GameObject textGo = GameObject.Instantiate(questionGo.transform.Find("Text").gameObject) as GameObject;
+			GameObject textGo = GameObject.Instantiate(questionGo.transform.Find("Text").gameObject);
 			textGo.transform.position = po_Arr[typeNum];
 			textGo.transform.parent = parentGo.transform;
 			textGo.GetComponent<TextMesh>().text = "长方形";
@@ -522,7 +522,7 @@ public class FindTheCorrectRectangularSquareManager : SectionManager
 		}
 		if (otherList.Count != 0)
 		{
-			GameObject textGo = GameObject.Instantiate(questionGo.transform.Find("Text").gameObject) as GameObject;
+			GameObject textGo = GameObject.Instantiate(questionGo.transform.Find("Text").gameObject);
 			textGo.transform.position = po_Arr[typeNum];
 			textGo.transform.parent = parentGo.transform;
 			textGo.GetComponent<TextMesh>().text = "其他形状";
