@@ -134,7 +134,7 @@ public class FindThePositionOnTheNumberLineManager : SectionManager
 
         parentGo = new GameObject("Parent");
 
-        cannonGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject);
+        cannonGo = Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject);
         cannonGo.transform.position = new Vector3(0.0f, -5.9f, 0.0f);
         cannonGo.transform.parent = parentGo.transform;
         cannonGo.transform.Find("Up/FullLine").gameObject.SetActive(true);
@@ -143,11 +143,11 @@ public class FindThePositionOnTheNumberLineManager : SectionManager
             child.gameObject.SetActive(false);
         }
 
-        numberLineGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("NumberLine").gameObject);
+        numberLineGo = Instantiate(Section4_Prefab.transform.Find("NumberLine").gameObject);
         numberLineGo.transform.position = Vector3.zero;
         numberLineGo.transform.parent = parentGo.transform;
 
-        GameObject collider = (GameObject)Instantiate(Section4_Prefab.transform.Find("Collider").gameObject);
+        GameObject collider = Instantiate(Section4_Prefab.transform.Find("Collider").gameObject);
         collider.name = "Collider";
         collider.transform.position = numberLineGo.transform.position;
         collider.transform.parent = parentGo.transform;
@@ -167,7 +167,7 @@ public class FindThePositionOnTheNumberLineManager : SectionManager
 
             for (int i = 1; i <= 20; i++)
             {
-                GameObject go = (GameObject)Instantiate(numberLineGo.transform.Find("0").gameObject);
+                GameObject go = Instantiate(numberLineGo.transform.Find("0").gameObject);
                 go.name = (-10 + i).ToString();
                 go.transform.Find("Num").GetComponent<TextMesh>().text = go.name;
                 go.transform.parent = numberLineGo.transform;
@@ -230,7 +230,7 @@ public class FindThePositionOnTheNumberLineManager : SectionManager
 
         if (m_currentLevel < 2)
         {
-            numGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject);
+            numGo = Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject);
             // typeArr is always 1 here and clickNum is reset to 0 in BuildSectionUI, so the index
             // reduces to m_currentTest.
             numGo.transform.Find("Num").GetComponent<TextMesh>().text = numArr[m_currentTest * typeArr[m_currentTest] + clickNum].ToString();
@@ -247,7 +247,7 @@ public class FindThePositionOnTheNumberLineManager : SectionManager
             }
             for (int i = 0; i < 3; i++)
             {
-                GameObject go = (GameObject)Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject);
+                GameObject go = Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject);
                 go.transform.parent = selectButtonGo.transform;
                 go.AddComponent<BoxCollider2D>();
                 go.AddComponent<OnMouseAction>();
@@ -267,7 +267,7 @@ public class FindThePositionOnTheNumberLineManager : SectionManager
             collider.SetActive(false);
         }
 
-        bombGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
+        bombGo = Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
         bombGo.transform.GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, 0.5f);
         bombGo.transform.position = Vector3.zero;
         bombGo.transform.parent = parentGo.transform;
@@ -279,7 +279,7 @@ public class FindThePositionOnTheNumberLineManager : SectionManager
 
         if (m_currentLevel == 0)
         {
-            pageGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("Page").gameObject);
+            pageGo = Instantiate(Section4_Prefab.transform.Find("Page").gameObject);
             pageGo.transform.parent = parentGo.transform;
             pageGo.transform.position = new Vector3(0, 2, 0);
         }
@@ -653,7 +653,7 @@ public class FindThePositionOnTheNumberLineManager : SectionManager
     {
         m_duringAnimation = true;
         sender.transform.Find("Enter").gameObject.SetActive(false);
-        GameObject go = (GameObject)Instantiate(numberLineGo);
+        GameObject go = Instantiate(numberLineGo);
         int p_n = 0, n_n = 0;
         if (sender.name == "Left")
         {
@@ -782,7 +782,7 @@ public class FindThePositionOnTheNumberLineManager : SectionManager
             {
 	            yield return new WaitForSeconds(0.5f);
 				GameObject Chinese = null;
-				Chinese = (GameObject)Instantiate(numGo.transform.Find("Num").gameObject);
+				Chinese = Instantiate(numGo.transform.Find("Num").gameObject);
 				Chinese.transform.parent = parentGo.transform;
 				Chinese.GetComponent<TextMesh>().text = "0既不是正数也不是负数";
 				Chinese.GetComponent<TextMesh>().color = Color.white;
