@@ -174,8 +174,8 @@ public class FindThePrimesManager : SectionManager {
 		//对象初始化
 		m_parent = new GameObject("Parent");
 		m_rectParent = new GameObject("Rect");
-		m_BK = Instantiate(m_BKPrefab) as GameObject;
-		m_downRects = Instantiate(m_downPrefab) as GameObject;
+		m_BK = Instantiate(m_BKPrefab);
+		m_downRects = Instantiate(m_downPrefab);
 		//挂父对象
 		m_downRects.transform.SetParent(m_BK.transform);
 		//移动位置
@@ -194,7 +194,7 @@ public class FindThePrimesManager : SectionManager {
 		//根据数组摆放
 		for (int i = 0; i < m_Num[m_currentTest].Length; i++) {
 			//数组摆放位置
-			GameObject rect = Instantiate(m_buttonPrefab) as GameObject;
+			GameObject rect = Instantiate(m_buttonPrefab);
 			rect.name = m_Num[m_currentTest][i].ToString();
 			rect.transform.Find("text").GetComponent<TextMesh>().text = rect.name;
 			rect.transform.SetParent(m_parent.transform);
@@ -405,7 +405,7 @@ public class FindThePrimesManager : SectionManager {
 		rects.Add(new List<GameObject>());
 		//方格产出
 		for (int i = 0; i < int.Parse(m_button.name); i++) {
-			rects[rects.Count-1].Add( Instantiate(m_rectPrefab)as GameObject);
+			rects[rects.Count-1].Add( Instantiate(m_rectPrefab));
 			rects[rects.Count-1][rects[rects.Count-1].Count-1].transform.SetParent(m_rectParent.transform);
 			float x = m_downRects.transform.Find("L").position.x + 
 				m_downRects.transform.Find("L").GetComponent<Renderer>().bounds.size.x +
@@ -416,7 +416,7 @@ public class FindThePrimesManager : SectionManager {
 			rects[rects.Count-1][rects[rects.Count-1].Count-1].SetActive(false);
 		}
 		//复制该数字，对该数字进行处理
-		GameObject MoveText = Instantiate(m_button.transform.Find("text").gameObject) as GameObject;
+		GameObject MoveText = Instantiate(m_button.transform.Find("text").gameObject);
 		MoveText.transform.position = m_button.transform.Find("text").position;
 		MoveText.GetComponent<TextMesh>().color = Color.blue;
 		//移动该数字到指定位置
@@ -439,7 +439,7 @@ public class FindThePrimesManager : SectionManager {
 			Rects[0][i].SetActive(true);
 		}
 		//复制手指响应
-		m_hand = Instantiate(m_handPrefab) as GameObject;
+		m_hand = Instantiate(m_handPrefab);
 		// The hand starts on the top square, the one moved first.
 		m_hand.transform.position = Rects[0][Rects[0].Count-1].transform.position;
 		m_hand.transform.SetParent(m_parent.transform);
@@ -591,7 +591,7 @@ public class FindThePrimesManager : SectionManager {
 		if(Rects[0].Count > 1){
 			m_currentTestIsCorrect = false;
 			p_beaconMiddle.transform.position = new Vector3(Rects[0][0].transform.position.x + 0.5f,0 , 0);
-			GameObject UpLine = Instantiate(m_UpLinePrefab) as GameObject;
+			GameObject UpLine = Instantiate(m_UpLinePrefab);
 			UpLine.transform.SetParent(m_parent.transform);
 			float PosX = Rects[0][0].transform.position.x + 
 				(Rects[Rects.Count-1][0].transform.position.x - Rects[0][0].transform.position.x + m_rectSize) / 2;
@@ -610,7 +610,7 @@ public class FindThePrimesManager : SectionManager {
 				UpLine.transform.Find("line").GetComponent<Renderer>().bounds.size.x;
 			UpLine.transform.Find("line").localScale = new Vector3(scX,1,1);
 
-			GameObject LLine = Instantiate(m_lLinePrefab) as GameObject;
+			GameObject LLine = Instantiate(m_lLinePrefab);
 			LLine.transform.SetParent(m_parent.transform);
 			PosX = Rects[Rects.Count-1][0].transform.position.x + 
 				LLine.transform.Find("up").GetComponent<Renderer>().bounds.size.x + m_rectSize;
@@ -627,7 +627,7 @@ public class FindThePrimesManager : SectionManager {
 				LLine.transform.Find("line").GetComponent<Renderer>().bounds.size.y;
 			LLine.transform.Find("line").localScale = new Vector3(1,scX,1);
 
-			GameObject CS = Instantiate(m_button.transform.Find("text").gameObject) as GameObject;
+			GameObject CS = Instantiate(m_button.transform.Find("text").gameObject);
 			CS.transform.SetParent(m_parent.transform);
 			// CS is the column count and BCS is the column height. Later, Z shows their product,
 			// for example 3 × 3 = 9.
@@ -635,7 +635,7 @@ public class FindThePrimesManager : SectionManager {
 			CS.GetComponent<TextMesh>().color = Color.black;
 			CS.transform.position = new Vector3(UpLine.transform.position.x,UpLine.transform.position.y+0.5f);
 			
-			GameObject BCS = Instantiate(m_button.transform.Find("text").gameObject) as GameObject;
+			GameObject BCS = Instantiate(m_button.transform.Find("text").gameObject);
 			BCS.transform.SetParent(m_parent.transform);
 			BCS.GetComponent<TextMesh>().text = Rects[Rects.Count-1].Count.ToString();
 			BCS.GetComponent<TextMesh>().color = Color.black;
@@ -647,26 +647,26 @@ public class FindThePrimesManager : SectionManager {
 			                              "time",0.5f));
 			yield return new WaitForSeconds(0.55f);
 
-			GameObject CH = Instantiate(m_button.transform.Find("text").gameObject) as GameObject;
+			GameObject CH = Instantiate(m_button.transform.Find("text").gameObject);
 			CH.transform.SetParent(m_parent.transform);
 			CH.GetComponent<TextMesh>().text = "×";
 			CH.GetComponent<TextMesh>().color = Color.black;
 			CH.transform.position = new Vector3(CS.transform.position.x + 0.75f,CS.transform.position.y);
 
-			GameObject DH = Instantiate(m_button.transform.Find("text").gameObject) as GameObject;
+			GameObject DH = Instantiate(m_button.transform.Find("text").gameObject);
 			DH.transform.SetParent(m_parent.transform);
 			DH.GetComponent<TextMesh>().text = "=";
 			DH.GetComponent<TextMesh>().color = Color.black;
 			DH.transform.position = new Vector3(CS.transform.position.x + 2.25f,CS.transform.position.y);
 
-			GameObject Z = Instantiate(m_button.transform.Find("text").gameObject) as GameObject;
+			GameObject Z = Instantiate(m_button.transform.Find("text").gameObject);
 			Z.transform.SetParent(m_parent.transform);
 			// Every column has the same height here, so this product equals the tapped number.
 			Z.GetComponent<TextMesh>().text = (Rects.Count * Rects[0].Count).ToString();
 			Z.GetComponent<TextMesh>().color = Color.black;
 			Z.transform.position = new Vector3(CS.transform.position.x + 3,CS.transform.position.y);
 
-			GameObject HS = Instantiate(m_button.transform.Find("text").gameObject) as GameObject;
+			GameObject HS = Instantiate(m_button.transform.Find("text").gameObject);
 			HS.transform.SetParent(m_parent.transform);
 			HS.GetComponent<TextMesh>().text = "合数";
 			HS.GetComponent<TextMesh>().color = Color.red;
@@ -694,7 +694,7 @@ public class FindThePrimesManager : SectionManager {
 				m_rect.Add(Rects[i][0]);
 			}
 			//放置表示数
-			MoveText = Instantiate(m_button.transform.Find("text").gameObject) as GameObject;
+			MoveText = Instantiate(m_button.transform.Find("text").gameObject);
 			MoveText.GetComponent<TextMesh>().text = "质数";
 			MoveText.GetComponent<TextMesh>().color = new Color(0,0.5f,0,1);
 			MoveText.transform.SetParent(m_button.transform);
