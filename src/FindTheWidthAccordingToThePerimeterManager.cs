@@ -180,10 +180,10 @@ public class FindTheWidthAccordingToThePerimeterManager : SectionManager
 	{
 		GameObject.Find("Background").transform.GetComponent<SpriteRenderer>().sprite = m_BGPrefab;
 		p_player.transform.position = new Vector3(p_player.transform.position.x, -3.68f, 0f);
-		m_square = Instantiate(m_squarePrefab) as GameObject;
+		m_square = Instantiate(m_squarePrefab);
 		m_square.name = "Square";
 		m_square.transform.Find(m_randomSquareNum[m_currentTest].ToString()).gameObject.SetActive(true);
-		m_choice = Instantiate(m_choicePrefab) as GameObject;
+		m_choice = Instantiate(m_choicePrefab);
 		m_choice.name = "Choice";
 		for (int i = 0; i < m_choiceNum[m_currentTest].Count; i++)
 		{
@@ -200,7 +200,7 @@ public class FindTheWidthAccordingToThePerimeterManager : SectionManager
 		}
 		string top = m_square.transform.Find(m_randomSquareNum[m_currentTest].ToString() + "/Top/Num").GetComponent<TextMesh>().text;
 		string left = m_square.transform.Find(m_randomSquareNum[m_currentTest].ToString() + "/Left/Num").GetComponent<TextMesh>().text;
-		m_description = Instantiate(m_descriptionPrefab) as GameObject;
+		m_description = Instantiate(m_descriptionPrefab);
 		m_description.name = "Description";
 		if (m_currentLevel == 0)
 		{
@@ -249,7 +249,7 @@ public class FindTheWidthAccordingToThePerimeterManager : SectionManager
 		}
 		if (m_currentLevel < 2)
 		{
-			m_expression = Instantiate(m_expressionPrefab) as GameObject;
+			m_expression = Instantiate(m_expressionPrefab);
 			// Square 11 gets its unit nudged 0.1 to the right here, in the flight targets in
 			// CalcCicumference and in the shift below. These offsets must stay in step.
 			if (m_randomSquareNum[m_currentTest] == 11)
@@ -259,7 +259,7 @@ public class FindTheWidthAccordingToThePerimeterManager : SectionManager
 		}
 		else
 		{
-			m_expression = Instantiate(m_expression0Prefab) as GameObject;
+			m_expression = Instantiate(m_expression0Prefab);
 		}
 		m_expression.name = "Expression";
 		// Every formula row starts with its first child transparent and the rest inactive.
