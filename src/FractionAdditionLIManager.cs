@@ -485,11 +485,11 @@ public class FractionAdditionLIManager : SectionManager
 		// 移动主角到舞台中央
 		p_player.transform.position = new Vector3(p_player.transform.position.x, -3.3f, 0f);
 		
-		m_addSign = Instantiate(m_addSignPrefab) as GameObject;
+		m_addSign = Instantiate(m_addSignPrefab);
 		m_addSign.name = "AddSign";
 		m_addSign.transform.position = new Vector3(0, 1.4f, 0);
 		
-		m_equalSign = Instantiate(m_equalSignPrefab) as GameObject;
+		m_equalSign = Instantiate(m_equalSignPrefab);
 		m_equalSign.name = "EqualSign";
 		m_equalSign.transform.position = new Vector3(-3f, -3f, 0);
 
@@ -500,7 +500,7 @@ public class FractionAdditionLIManager : SectionManager
 		// remainder beyond m_SepNum.
 		for(int i = 0; i < m_circleNum[m_currentTest]; i++)
 		{
-			m_redCircle = (GameObject)Instantiate(m_circlePrefab);
+			m_redCircle = Instantiate(m_circlePrefab);
 			m_redCircle.name = "RedCircle";
 			m_redCircle.GetComponent<SpriteRenderer>().enabled = false;
 			
@@ -630,7 +630,7 @@ public class FractionAdditionLIManager : SectionManager
 			for(int j = 0; j < m_SepNum; j++)
 			{
 				m_circleMesh = new CircleMesh();
-				m_drawCircle = (GameObject)Instantiate(m_drawCirclePrefab);
+				m_drawCircle = Instantiate(m_drawCirclePrefab);
 				// Each slice is named after its rotation in degrees (0, -120, -240 for thirds).
 				// MoveWaterMelon parses these names with int.Parse to compute the turn to a target
 				// slot, so a slice name must stay a plain integer.
@@ -655,7 +655,7 @@ public class FractionAdditionLIManager : SectionManager
 				for(int j = 0; j < m_tempRed; j++)
 				{
 					m_circleMesh = new CircleMesh();
-					m_drawCircle = (GameObject)Instantiate(m_drawCirclePrefab);
+					m_drawCircle = Instantiate(m_drawCirclePrefab);
 					m_drawCircle.name = (-(360 / m_SepNum) * j).ToString();
 					m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_redCirclePrefab.GetComponent<SpriteRenderer>().sprite.texture;
 					m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -675,7 +675,7 @@ public class FractionAdditionLIManager : SectionManager
                 for(int j = 0; j < m_randomRedNum[m_currentTest] - m_tempRed; j++)
 				{
 					m_circleMesh = new CircleMesh();
-					m_drawCircle = (GameObject)Instantiate(m_drawCirclePrefab);
+					m_drawCircle = Instantiate(m_drawCirclePrefab);
 					m_drawCircle.name = (-(360 / m_SepNum) * (j-m_SepNum)).ToString();
 					m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_redCirclePrefab.GetComponent<SpriteRenderer>().sprite.texture;
 					m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -692,7 +692,7 @@ public class FractionAdditionLIManager : SectionManager
 			{
 				for(int k = 0; k < 2; k++)
 				{
-					m_line = (GameObject)Instantiate(m_linePrefab);
+					m_line = Instantiate(m_linePrefab);
 					m_line.name = "Line" + k.ToString();
 					// Each step draws two spokes, at j and at j+1, one per k, so every slice edge
 					// is drawn and neighbours overlap.
@@ -713,7 +713,7 @@ public class FractionAdditionLIManager : SectionManager
 		
 		for(int i = 0; i < m_yellowCircleNum[m_currentTest]; i++)
 		{
-			m_yellowCircle = (GameObject)Instantiate(m_circlePrefab);
+			m_yellowCircle = Instantiate(m_circlePrefab);
 			m_yellowCircle.name = "YellowCircle";
 			m_yellowCircle.GetComponent<SpriteRenderer>().enabled = false;
 			
@@ -842,7 +842,7 @@ public class FractionAdditionLIManager : SectionManager
 			for(int j = 0; j < m_SepNum; j++)
 			{
 				m_circleMesh = new CircleMesh();
-				m_drawCircle = (GameObject)Instantiate(m_drawCirclePrefab);
+				m_drawCircle = Instantiate(m_drawCirclePrefab);
 				m_drawCircle.name = (-(360 / m_SepNum) * j).ToString();
 				m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_redCircle.GetComponent<SpriteRenderer>().sprite.texture;
 				m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -860,7 +860,7 @@ public class FractionAdditionLIManager : SectionManager
 				for(int j = 0; j < m_tempYellow; j++)
 				{
 					m_circleMesh = new CircleMesh();
-					m_drawCircle = (GameObject)Instantiate(m_drawCirclePrefab);
+					m_drawCircle = Instantiate(m_drawCirclePrefab);
 					m_drawCircle.name = (-(360 / m_SepNum) * j).ToString();
 					m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_yellowCirclePrefab.GetComponent<SpriteRenderer>().sprite.texture;
 					m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -877,7 +877,7 @@ public class FractionAdditionLIManager : SectionManager
                 for(int j = 0; j < m_randomYellowNum[m_currentTest] - m_tempYellow; j++)
 				{
 					m_circleMesh = new CircleMesh();
-					m_drawCircle = (GameObject)Instantiate(m_drawCirclePrefab);
+					m_drawCircle = Instantiate(m_drawCirclePrefab);
 					m_drawCircle.name = (-(360 / m_SepNum) * (j-m_SepNum)).ToString();
 					m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_yellowCirclePrefab.GetComponent<SpriteRenderer>().sprite.texture;
 					m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -894,7 +894,7 @@ public class FractionAdditionLIManager : SectionManager
 			{
 				for(int k = 0; k < 2; k++)
 				{
-					m_line = (GameObject)Instantiate(m_linePrefab);
+					m_line = Instantiate(m_linePrefab);
 					m_line.name = "Line" + k.ToString();
 					m_line.transform.localEulerAngles = new Vector3(0, 0, -90-(j+k) * (360 / m_tempYellowLine));
 					m_line.transform.SetParent(m_yellowCircle.transform);
@@ -910,7 +910,7 @@ public class FractionAdditionLIManager : SectionManager
 		// over all three circles means "i+1 slices chosen".
 		for(int i = 0; i < 3; i++)
 		{
-			m_circle = (GameObject)Instantiate(m_circlePrefab);
+			m_circle = Instantiate(m_circlePrefab);
 			m_circle.GetComponent<SpriteRenderer>().enabled = false;
 			m_circle.name = i.ToString();
 			
@@ -949,7 +949,7 @@ public class FractionAdditionLIManager : SectionManager
 			for(int j = 0; j < m_SepNum; j++)
 			{
 				m_circleMesh = new CircleMesh();
-				m_drawCircle = (GameObject)Instantiate(m_drawCirclePrefab);
+				m_drawCircle = Instantiate(m_drawCirclePrefab);
 				
 				// Slice order differs from the red and yellow circles. The first half runs
 				// clockwise from the top, and the second half counts back from the last slice.
@@ -988,7 +988,7 @@ public class FractionAdditionLIManager : SectionManager
 			{
 				for(int k = 0; k < 2; k++)
 				{
-					m_line = (GameObject)Instantiate(m_linePrefab);
+					m_line = Instantiate(m_linePrefab);
 					m_line.name = "Line" + k.ToString();
 					if(j < temp / 2)
 					{
@@ -1018,7 +1018,7 @@ public class FractionAdditionLIManager : SectionManager
 		// index and parsed back in MouseActions to decide how many circles to reveal.
 		for(int i = 1; i < m_circleList.Count; i++)
 		{
-			m_circle = (GameObject)Instantiate(m_circlePrefab);
+			m_circle = Instantiate(m_circlePrefab);
 			m_circle.name = i.ToString();
 			m_circle.GetComponent<SpriteRenderer>().enabled = false;
 			m_circle.transform.position = m_circleList[i].transform.position;
@@ -1040,7 +1040,7 @@ public class FractionAdditionLIManager : SectionManager
 		m_redParent.SetActive(false);
 		m_yellowParent.SetActive(false);
 		
-		m_numLeft = (GameObject)Instantiate(m_NumPrefab);
+		m_numLeft = Instantiate(m_NumPrefab);
 		m_numLeft.name = "NumLeft";
 		m_numLeft.transform.position = new Vector3(-4f, 1.4f, 0);
 		// The labels take values left by the last iteration of the red and yellow loops. Both
@@ -1052,7 +1052,7 @@ public class FractionAdditionLIManager : SectionManager
 		m_numLeft.transform.Find("Up").localPosition = new Vector3(0, 0.35f, 0);
 		m_numLeft.transform.Find("Down").localPosition = new Vector3(0, -0.35f, 0);
 		
-		m_numRight = (GameObject)Instantiate(m_NumPrefab);
+		m_numRight = Instantiate(m_NumPrefab);
 		m_numRight.name = "NumRight";
 		m_numRight.transform.position = new Vector3(4f, 1.4f, 0);
 		m_numRight.transform.Find("Up").GetComponent<TextMesh>().text = m_upYellowNum.ToString();
@@ -1062,7 +1062,7 @@ public class FractionAdditionLIManager : SectionManager
 		m_numRight.transform.Find("Up").localPosition = new Vector3(0, 0.35f, 0);
 		m_numRight.transform.Find("Down").localPosition = new Vector3(0, -0.35f, 0);
 		
-		m_Num = (GameObject)Instantiate(m_NumPrefab);
+		m_Num = Instantiate(m_NumPrefab);
 		m_Num.name = "Num";
 		m_Num.transform.position = new Vector3(-1f, -1f, 0f);
 		// Answer label denominator is the answer slice count; MouseActions sets the numerator on
@@ -1070,7 +1070,7 @@ public class FractionAdditionLIManager : SectionManager
 		m_Num.transform.Find("Down").GetComponent<TextMesh>().text = m_SepNum.ToString();
 		m_Num.SetActive(false);
 		
-		m_button = (GameObject)Instantiate(m_buttonPrefab);
+		m_button = Instantiate(m_buttonPrefab);
 		m_button.name = "Button";
 		m_button.transform.position = new Vector3(-1f, -4.89f, 0f);
 		m_button.AddComponent<BoxCollider2D>();
@@ -1896,7 +1896,7 @@ public class FractionAdditionLIManager : SectionManager
 			// circles get legs.
 			for(int i = 0; i < temp / m_SepNum + 1; i++)
 			{
-				m_leg = (GameObject) Instantiate(m_legPrefab);
+				m_leg = Instantiate(m_legPrefab);
 				m_leg.name = "Leg" + i.ToString();
 				m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3f, 0);
 				m_leg.transform.SetParent(m_parent.transform);
@@ -1920,7 +1920,7 @@ public class FractionAdditionLIManager : SectionManager
 			// each time it drops to y 0.
 			m_parent.AddComponent<BoxCollider2D>();
 			m_parent.AddComponent<Rigidbody2D>();
-			((BoxCollider2D)m_parent.GetComponent<BoxCollider2D>()).isTrigger = true;
+			m_parent.GetComponent<BoxCollider2D>().isTrigger = true;
 
 			m_controlUpdate = true; 
 			
@@ -1957,7 +1957,7 @@ public class FractionAdditionLIManager : SectionManager
 			
 			for(int i = 0; i < temp / m_SepNum + 1; i++)
 			{
-				m_leg = (GameObject) Instantiate(m_legPrefab);
+				m_leg = Instantiate(m_legPrefab);
 				m_leg.name = "Leg" + i.ToString();
 				m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3f, 0);
 				m_leg.transform.SetParent(m_parent.transform);
@@ -2018,7 +2018,7 @@ public class FractionAdditionLIManager : SectionManager
 			
 			for(int i = 0; i < temp / m_SepNum + 1; i++)
 			{
-				m_leg = (GameObject) Instantiate(m_legPrefab);
+				m_leg = Instantiate(m_legPrefab);
 				m_leg.name = "Leg" + i.ToString();
 				m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3f, 0);
 				m_leg.transform.SetParent(m_parent.transform);
