@@ -139,20 +139,20 @@ public class FractionDecimalTrapManager : SectionManager
 		m_duringAnimation = false;
 		p_bomb = Vector3.zero;
 		parentGo = new GameObject("Parent");
-		cannonGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject);
+		cannonGo = Instantiate(Section4_Prefab.transform.Find("Cannon").gameObject);
 		cannonGo.transform.position = new Vector3(0, -5.46f, 0);
 		cannonGo.transform.parent = parentGo.transform;
-		numberLineGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("NumberLine").gameObject);
+		numberLineGo = Instantiate(Section4_Prefab.transform.Find("NumberLine").gameObject);
 		numberLineGo.transform.position = Vector3.zero;
 		numberLineGo.transform.parent = parentGo.transform;
-		numGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("Num").gameObject);
+		numGo = Instantiate(Section4_Prefab.transform.Find("Num").gameObject);
 		numGo.transform.Find("Up").GetComponent<TextMesh>().text = upNum[m_currentTest] + "";
 		numGo.transform.Find("Down").GetComponent<TextMesh>().text = downNum[m_currentTest] + "";
 		numGo.transform.position = new Vector3(0, 3.25f, 0);
 		numGo.transform.parent = parentGo.transform;
 		if (numType[m_currentTest] == ".")
 		{
-			decimalGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("Decimal").gameObject);
+			decimalGo = Instantiate(Section4_Prefab.transform.Find("Decimal").gameObject);
 			// The quotient goes through float before decimal, so the shown text depends on float
 			// rounding. Example: 7/100 as float converts to 0.07.
 			decimalGo.transform.GetComponent<TextMesh>().text = ((decimal)((float)upNum[m_currentTest] / (float)downNum[m_currentTest])).ToString();
@@ -161,7 +161,7 @@ public class FractionDecimalTrapManager : SectionManager
 			numGo.transform.position = new Vector3(4, decimalGo.transform.position.y, 0);
 			numGo.SetActive(false);
 		}
-		bombGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
+		bombGo = Instantiate(Section4_Prefab.transform.Find("Bomb").gameObject);
 		bombGo.transform.GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, 0.5f);
 		bombGo.transform.position = Vector3.zero;
 		bombGo.transform.parent = parentGo.transform;
@@ -389,7 +389,7 @@ public class FractionDecimalTrapManager : SectionManager
 		yield return new WaitForSeconds(0.2f);
 		numGo.transform.Find("Down").GetComponent<TextMesh>().color = new Vector4(61f / 255, 46f / 255, 49f / 255, 0.3f);
 		numGo.transform.Find("Line").GetComponent<SpriteRenderer>().color = new Vector4(255f / 255, 255f / 255, 255f / 255, 0.3f);
-		GameObject Text = (GameObject)Instantiate(numGo.transform.Find("Down").gameObject);
+		GameObject Text = Instantiate(numGo.transform.Find("Down").gameObject);
 		Text.transform.position = numGo.transform.Find("Down").position;
 		Text.transform.GetComponent<TextMesh>().color = new Vector4(121f / 255, 165f / 255, 159f / 255, 1);
 		iTween.MoveTo(Text, iTween.Hash("x",0,"y",2,"easeType","Linear","time",0.5f));
@@ -400,7 +400,7 @@ public class FractionDecimalTrapManager : SectionManager
 		float distance = 15.0f / downNum[m_currentTest];
 		for (int i = 0; i < downNum[m_currentTest]; i++)
 		{
-			GameObject go = (GameObject)Instantiate(Section4_Prefab.transform.Find("Square").gameObject);
+			GameObject go = Instantiate(Section4_Prefab.transform.Find("Square").gameObject);
 			// Tenths get a 0.02 extra width, presumably so adjacent squares overlap instead of
 			// leaving gaps. No other denominator gets this.
 			if (downNum[m_currentTest] == 10)
@@ -438,12 +438,12 @@ public class FractionDecimalTrapManager : SectionManager
 			UnityEngine.GameObject.Destroy(go);
 		}
 		float distance1 = 15.0f / downNum[m_currentTest];
-		numBorderGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject);
+		numBorderGo = Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject);
 		numBorderGo.transform.position = new Vector3(-7.5f + upNum[m_currentTest] * distance1, numberLineGo.transform.position.y, 0);
 		numBorderGo.transform.parent = parentGo.transform;
 		if (numType[m_currentTest] == "-")
 		{
-			GameObject gg = (GameObject)Instantiate(numGo);
+			GameObject gg = Instantiate(numGo);
 			gg.transform.parent = numBorderGo.transform.Find("Box");
 			gg.transform.Find("Up").GetComponent<TextMesh>().color = new Vector4(61f / 255, 46f / 255, 49f / 255, 1);
 			gg.transform.Find("Down").GetComponent<TextMesh>().color = new Vector4(61f / 255, 46f / 255, 49f / 255, 1);
@@ -488,7 +488,7 @@ public class FractionDecimalTrapManager : SectionManager
 		}
 		else
 		{
-			groundGo = (GameObject)Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
+			groundGo = Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
 			groundGo.transform.parent = parentGo.transform;
 			iTween.MoveTo(bombGo, iTween.Hash("y", groundGo.transform.position.y, "easeType", "Linear", "time", 0.5f));
 			yield return new WaitForSeconds(0.5f);
