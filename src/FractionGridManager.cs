@@ -160,18 +160,18 @@ public class FractionGridManager : SectionManager {
 
 		// Templates are placed at (100,100) so they sit off screen. The grid and topic builders
 		// clone them and move the clones into view.
-		m_bj = Instantiate(m_bjPrefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0))as GameObject;
+		m_bj = Instantiate(m_bjPrefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0));
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-		m_cube1 = Instantiate(m_cube1Prefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0))as GameObject;
-		m_cube2 = Instantiate(m_cube2Prefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0))as GameObject;
-		m_cubeL1 = Instantiate(m_cubeL1Prefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0))as GameObject;
-		m_cubeL2 = Instantiate(m_cubeL2Prefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0))as GameObject;
-		m_L = Instantiate(m_LPrefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0))as GameObject;
-		m_text =  Instantiate(m_textPrefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0))as GameObject;
-		m_empty = Instantiate(m_emptyPrefabs,new Vector2 (0,0),Quaternion.Euler(0,0,0))as GameObject;
-		m_grade = Instantiate(m_gradePrefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0))as GameObject;
-		m_decimals = Instantiate(m_decimalsPrefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0))as GameObject;
-		m_symbol = Instantiate(m_symbolPrefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0))as GameObject;
+		m_cube1 = Instantiate(m_cube1Prefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0));
+		m_cube2 = Instantiate(m_cube2Prefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0));
+		m_cubeL1 = Instantiate(m_cubeL1Prefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0));
+		m_cubeL2 = Instantiate(m_cubeL2Prefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0));
+		m_L = Instantiate(m_LPrefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0));
+		m_text =  Instantiate(m_textPrefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0));
+		m_empty = Instantiate(m_emptyPrefabs,new Vector2 (0,0),Quaternion.Euler(0,0,0));
+		m_grade = Instantiate(m_gradePrefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0));
+		m_decimals = Instantiate(m_decimalsPrefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0));
+		m_symbol = Instantiate(m_symbolPrefabs,new Vector2 (100,100),Quaternion.Euler(0,0,0));
 		// The border thickness is subtracted from each cell's size so adjacent cells overlap by
 		// one line width instead of drawing double borders.
 		m_llength = m_L.GetComponent<SpriteRenderer>().bounds.size.x;
@@ -777,7 +777,7 @@ public class FractionGridManager : SectionManager {
 	/// </summary>
 	IEnumerator Submit()
 	{
-		GameObject obj = Instantiate(m_text,m_listTopic[0].transform.GetChild(2).transform.position , Quaternion.identity)as GameObject;
+		GameObject obj = Instantiate(m_text,m_listTopic[0].transform.GetChild(2).transform.position , Quaternion.identity);
 		m_listText.Add(obj);
 		obj.GetComponent <TextMesh>().text = m_listTopic[0].transform.GetChild(2).GetComponent<TextMesh>().text;
 		m_listTopic[0].transform.GetChild(2).GetComponent<TextMesh>().color = new Color32(201,201,201, 255);
@@ -815,7 +815,7 @@ public class FractionGridManager : SectionManager {
 			VectorLine.Destroy(ListLines);
 		}
 		ListLines.Clear ();
-		GameObject obj1 = Instantiate(m_text,m_listTopic[0].transform.GetChild(0).transform.position , Quaternion.identity)as GameObject;
+		GameObject obj1 = Instantiate(m_text,m_listTopic[0].transform.GetChild(0).transform.position , Quaternion.identity);
 		m_listText.Add(obj1);
 		obj1.GetComponent <TextMesh>().text = m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text;
 		m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().color = new Color32(201,201,201, 255);
@@ -1170,7 +1170,7 @@ public class FractionGridManager : SectionManager {
 	/// </summary>
 	IEnumerator Submit2(int a,float pos,Vector2 vec,List<GameObject> list)
 	{
-		GameObject obj = Instantiate(m_text,m_listTopic[a].transform.GetChild(2).transform.position , Quaternion.identity)as GameObject;
+		GameObject obj = Instantiate(m_text,m_listTopic[a].transform.GetChild(2).transform.position , Quaternion.identity);
 		m_listText.Add(obj);
 		obj.GetComponent <TextMesh>().text = m_listTopic[a].transform.GetChild(2).GetComponent<TextMesh>().text;
 		m_listTopic[a].transform.GetChild(2).GetComponent<TextMesh>().color = new Color32(201,201,201, 255);
@@ -1207,7 +1207,7 @@ public class FractionGridManager : SectionManager {
 			VectorLine.Destroy(ListLines);
 		}
 		ListLines.Clear ();
-		GameObject obj1 = Instantiate(m_text,m_listTopic[a].transform.GetChild(0).transform.position , Quaternion.identity)as GameObject;
+		GameObject obj1 = Instantiate(m_text,m_listTopic[a].transform.GetChild(0).transform.position , Quaternion.identity);
 		m_listText.Add(obj1);
 		obj1.GetComponent <TextMesh>().text = m_listTopic[a].transform.GetChild(0).GetComponent<TextMesh>().text;
 		m_listTopic[a].transform.GetChild(0).GetComponent<TextMesh>().color = new Color32(201,201,201, 255);
