@@ -279,15 +279,15 @@ public class FractionOfSetManager : SectionManager
 
 		// Templates are spawned at (100,100), off screen, and are only cloned from. Only the
 		// background sprite is taken from m_bj.
-		m_bj = Instantiate(m_bjPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
+		m_bj = Instantiate(m_bjPrefabs, new Vector2(100f, 100f), Quaternion.identity);
 		GameObject background = GameObject.Find("Background");
 		background.GetComponent<SpriteRenderer>().sprite =  m_bj.GetComponent<SpriteRenderer>().sprite;
-		m_text = Instantiate(m_textPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_zero = Instantiate(m_zeroPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_ice = Instantiate(m_icePrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_tree = Instantiate(m_treePrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_grade = Instantiate(m_gradePrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
-		m_bd = Instantiate(m_bdPrefabs, new Vector2(100f, 100f), Quaternion.identity) as GameObject;
+		m_text = Instantiate(m_textPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_zero = Instantiate(m_zeroPrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_ice = Instantiate(m_icePrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_tree = Instantiate(m_treePrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_grade = Instantiate(m_gradePrefabs, new Vector2(100f, 100f), Quaternion.identity);
+		m_bd = Instantiate(m_bdPrefabs, new Vector2(100f, 100f), Quaternion.identity);
 		m_tree.transform.position = new Vector2(0f, 0.8f);
 		m_zero.transform.position = new Vector2(-7.35f, -1.43f);
 		m_zero.name = "ze0";
