@@ -248,7 +248,7 @@ public class FractionOrderFliiManager : SectionManager
         }
         for (int i = 0; i < 3; i++)
         {
-            m_Rect.Add(Instantiate(m_rectPrefab) as GameObject);
+            m_Rect.Add(Instantiate(m_rectPrefab));
             float Size = (float)m_Num1[m_currentTest][i] / (float)m_Num[m_currentTest][i];
             // Bars are scaled relative to the largest fraction. For example, 2/5 beside a largest
             // value of 4/5 gives 0.5.
@@ -346,7 +346,7 @@ public class FractionOrderFliiManager : SectionManager
         // markers' positions are reset here.
         if (!m_greedRect)
         {
-            m_greedRect = Instantiate(m_greedRectPrefab) as GameObject;
+            m_greedRect = Instantiate(m_greedRectPrefab);
         }
         List<GameObject> m_tempObj = new List<GameObject>();
         m_tempObj.Add(m_greedRect.transform.Find("3").gameObject);
@@ -633,7 +633,7 @@ public class FractionOrderFliiManager : SectionManager
 
             for (int i = 0; i < TempInt; i++)
             {
-                TempList.Add(Instantiate(sender) as GameObject);
+                TempList.Add(Instantiate(sender));
                 TempList[i].transform.Find("M").GetComponent<SpriteRenderer>().sortingOrder += 50;
                 TempList[i].transform.Find("MP").GetComponent<SpriteRenderer>().sortingOrder += 50;
                 TempList[i].transform.Find("R").GetComponent<SpriteRenderer>().sortingOrder += 50;
