@@ -344,17 +344,17 @@ public class FractionRobotAdditionManager : SectionManager
         // Puts the player on the same baseline as the answer row.
         p_player.transform.position = new Vector3(p_player.transform.position.x, -3.3f, 0);
 
-        m_addSign = Object.Instantiate(m_addSignPrefab) as GameObject;
+        m_addSign = Object.Instantiate(m_addSignPrefab);
         m_addSign.name = "AddSign";
         m_addSign.transform.position = new Vector3(0, 1.4f, 0);
-        m_equalSign = Object.Instantiate(m_equalSignPrefab) as GameObject;
+        m_equalSign = Object.Instantiate(m_equalSignPrefab);
         m_equalSign.name = "EqualSign";
         m_equalSign.transform.position = new Vector3(-3, -3, 0);
 
         m_redParent = new GameObject("RedParent");
         for (int i = 0; i < m_circleNum[m_currentTest]; i++)
         {
-            m_redCircle = Object.Instantiate(m_circlePrefab) as GameObject;
+            m_redCircle = Object.Instantiate(m_circlePrefab);
             m_redCircle.name = "RedCircle";
             // The base circle sprite is shown at half alpha as the empty outline. The coloured
             // slices are separate mesh children.
@@ -451,7 +451,7 @@ public class FractionRobotAdditionManager : SectionManager
                 for (int j = 0; j < temp; j++)
                 {
                     m_circleMesh = new CircleMesh();
-                    m_drawCircle = Object.Instantiate(m_drawCirclePrefab) as GameObject;
+                    m_drawCircle = Object.Instantiate(m_drawCirclePrefab);
                     // The name holds the slice's rotation in degrees: step = 360/m_SepNum, slice j
                     // gets -step*j. For thirds, slice 1 is named "-120". MoveWaterMelon parses
                     // this to find how far the slice must turn to reach its target. 360 divides
@@ -475,7 +475,7 @@ public class FractionRobotAdditionManager : SectionManager
                 for (int j = 0; j < m_randomRedNum[m_currentTest] - temp; j++)
                 {
                     m_circleMesh = new CircleMesh();
-                    m_drawCircle = Object.Instantiate(m_drawCirclePrefab) as GameObject;
+                    m_drawCircle = Object.Instantiate(m_drawCirclePrefab);
                     // Slices on the second circle use j - m_SepNum, so their names and angles go
                     // on from the first circle's numbering. For thirds, j=0 is named "360".
                     m_drawCircle.name = (-(360 / m_SepNum) * (j - m_SepNum)).ToString();
@@ -495,7 +495,7 @@ public class FractionRobotAdditionManager : SectionManager
             {
                 for (int k = 0; k < 2; k++)
                 {
-                    m_line = Object.Instantiate(m_linePrefab) as GameObject;
+                    m_line = Object.Instantiate(m_linePrefab);
                     m_line.name = "Line" + k.ToString();
                     m_line.transform.localEulerAngles = new Vector3(0, 0, -90 - (j + k) * (360 / temp2));
                     m_line.transform.SetParent(m_redCircle.transform);
@@ -511,7 +511,7 @@ public class FractionRobotAdditionManager : SectionManager
         m_yellowParent = new GameObject("YellowParent");
         for (int i = 0; i < m_yellowCircleNum[m_currentTest]; i++)
         {
-            m_yellowCircle = Object.Instantiate(m_circlePrefab) as GameObject;
+            m_yellowCircle = Object.Instantiate(m_circlePrefab);
             m_yellowCircle.name = "YellowCircle";
             m_yellowCircle.GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, 0.5f);
             int temp = 0;
@@ -600,7 +600,7 @@ public class FractionRobotAdditionManager : SectionManager
                 for (int j = 0; j < temp; j++)
                 {
                     m_circleMesh = new CircleMesh();
-                    m_drawCircle = Object.Instantiate(m_drawCirclePrefab) as GameObject;
+                    m_drawCircle = Object.Instantiate(m_drawCirclePrefab);
                     m_drawCircle.name = (-(360 / m_SepNum) * j).ToString();
                     m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_yellowCirclePrefab.GetComponent<SpriteRenderer>().sprite.texture;
                     m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -616,7 +616,7 @@ public class FractionRobotAdditionManager : SectionManager
                 for (int j = 0; j < m_randomYellowNum[m_currentTest] - temp; j++)
                 {
                     m_circleMesh = new CircleMesh();
-                    m_drawCircle = Object.Instantiate(m_drawCirclePrefab) as GameObject;
+                    m_drawCircle = Object.Instantiate(m_drawCirclePrefab);
                     m_drawCircle.name = (-(360 / m_SepNum) * (j - m_SepNum)).ToString();
                     m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_yellowCirclePrefab.GetComponent<SpriteRenderer>().sprite.texture;
                     m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -632,7 +632,7 @@ public class FractionRobotAdditionManager : SectionManager
             {
                 for (int k = 0; k < 2; k++)
                 {
-                    m_line = Object.Instantiate(m_linePrefab) as GameObject;
+                    m_line = Object.Instantiate(m_linePrefab);
                     m_line.name = "Line" + k.ToString();
                     m_line.transform.localEulerAngles = new Vector3(0, 0, -90 - (j + k) * (360 / temp2));
                     m_line.transform.SetParent(m_yellowCircle.transform);
@@ -648,7 +648,7 @@ public class FractionRobotAdditionManager : SectionManager
         // answer logic treat the index + 1 as the number of slices chosen.
         for (int i = 0; i < 3; i++)
         {
-            m_circle = Object.Instantiate(m_circlePrefab) as GameObject;
+            m_circle = Object.Instantiate(m_circlePrefab);
             // The sprite is hidden. It is kept only for its bounds and its texture, which are used
             // to place and colour the slices.
             m_circle.GetComponent<SpriteRenderer>().enabled = false;
@@ -681,7 +681,7 @@ public class FractionRobotAdditionManager : SectionManager
             for (int j = 0; j < m_SepNum; j++)
             {
                 m_circleMesh = new CircleMesh();
-                m_drawCircle = Object.Instantiate(m_drawCirclePrefab) as GameObject;
+                m_drawCircle = Object.Instantiate(m_drawCirclePrefab);
                 // The first half of the slices run clockwise from the top. The second half is
                 // numbered from the other end, so a hover sweep fills each circle in a fixed
                 // order. The names follow the same rule so that the rotation sums in
@@ -723,7 +723,7 @@ public class FractionRobotAdditionManager : SectionManager
             {
                 for (int k = 0; k < 2; k++)
                 {
-                    m_line = Object.Instantiate(m_linePrefab) as GameObject;
+                    m_line = Object.Instantiate(m_linePrefab);
                     m_line.name = "Line" + k.ToString();
                     if (j < temp2 / 2)
                     {
@@ -753,7 +753,7 @@ public class FractionRobotAdditionManager : SectionManager
         // Its name is the circle index that MouseActions parses.
         for (int i = 1; i < m_circleList.Count; i++)
         {
-            m_circle = Object.Instantiate(m_circlePrefab) as GameObject;
+            m_circle = Object.Instantiate(m_circlePrefab);
             m_circle.name = i.ToString();
             m_circle.GetComponent<SpriteRenderer>().enabled = false;
             m_circle.transform.position = m_circleList[i].transform.position;
@@ -762,7 +762,7 @@ public class FractionRobotAdditionManager : SectionManager
             m_colliderList.Add(m_circle);
         }
 
-        m_Num = Object.Instantiate(m_NumPrefab) as GameObject;
+        m_Num = Object.Instantiate(m_NumPrefab);
         m_Num.name = "Num";
         m_Num.transform.position = new Vector3(-1, -1, 0);
         // The denominator shown is whatever m_SepNum was left at by the white circle loop, which
@@ -770,7 +770,7 @@ public class FractionRobotAdditionManager : SectionManager
         m_Num.transform.Find("Down").GetComponent<TextMesh>().text = m_SepNum.ToString();
         m_Num.SetActive(false);
 
-        m_button = Object.Instantiate(m_buttonPrefab) as GameObject;
+        m_button = Object.Instantiate(m_buttonPrefab);
         m_button.name = "Button";
         m_button.transform.position = new Vector3(-1, -4.89f, 0);
         m_button.AddComponent<BoxCollider2D>();
@@ -1207,7 +1207,7 @@ public class FractionRobotAdditionManager : SectionManager
             // 4, so there is 1 pair.
             for (int i = 0; i < (temp / m_SepNum) + 1; i++)
             {
-                m_leg = Object.Instantiate(m_legPrefab) as GameObject;
+                m_leg = Object.Instantiate(m_legPrefab);
                 m_leg.name = "Leg" + i.ToString();
                 m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3, 0);
                 m_leg.transform.SetParent(m_parent.transform);
@@ -1266,7 +1266,7 @@ public class FractionRobotAdditionManager : SectionManager
 
             for (int i = 0; i < (temp / m_SepNum) + 1; i++)
             {
-                m_leg = Object.Instantiate(m_legPrefab) as GameObject;
+                m_leg = Object.Instantiate(m_legPrefab);
                 m_leg.name = "Leg" + i.ToString();
                 m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3, 0);
                 m_leg.transform.SetParent(m_parent.transform);
@@ -1359,7 +1359,7 @@ public class FractionRobotAdditionManager : SectionManager
 
             for (int i = 0; i < (temp / m_SepNum) + 1; i++)
             {
-                m_leg = Object.Instantiate(m_legPrefab) as GameObject;
+                m_leg = Object.Instantiate(m_legPrefab);
                 m_leg.name = "Leg" + i.ToString();
                 m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3, 0);
                 m_leg.transform.SetParent(m_parent.transform);
