@@ -480,20 +480,20 @@ public class FractionRobotManager : SectionManager
 		// Addition signal
 		if (m_currentLevel == 0 || (m_currentLevel > 0 && m_addOrSubNum[m_currentTest] % 2 == 0))
 		{
-			m_addSign = Instantiate(m_addSignPrefab) as GameObject;
+			m_addSign = Instantiate(m_addSignPrefab);
 			m_addSign.name = "AddSign";
 			m_addSign.transform.position = new Vector3 (0f, 1.4f, 0f);
 		}
 		// Subtractol signal
 		else if (m_currentLevel > 0 && m_addOrSubNum[m_currentTest] % 2 != 0)
 		{
-			m_subSign = Instantiate(m_subSignPrefab) as GameObject;
+			m_subSign = Instantiate(m_subSignPrefab);
 			m_subSign.name = "SubSign";
 			m_subSign.transform.position = new Vector3 (0f, 1.4f, 0f);
 		}
 
 		// Equalment signal
-		m_equalSign = Instantiate(m_equalSignPrefab) as GameObject;
+		m_equalSign = Instantiate(m_equalSignPrefab);
 		m_equalSign.name = "EqualSign";
 		m_equalSign.transform.position = new Vector3 (-3f, -3f, 0f);
 		
@@ -501,7 +501,7 @@ public class FractionRobotManager : SectionManager
 		m_redParent = new GameObject("RedParent");
 		for (int i = 0; i < m_circleNum[m_currentTest]; i++)
 		{
-			m_redCircle = Instantiate(m_circlePrefab) as GameObject;
+			m_redCircle = Instantiate(m_circlePrefab);
 			m_redCircle.name = "RedCircle";
 			m_redCircle.GetComponent<SpriteRenderer>().color = new Vector4(1f,  1f, 1f, 0.5f);
 			int b = 0;
@@ -524,7 +524,7 @@ public class FractionRobotManager : SectionManager
 				{
 					m_circleMesh = new CircleMesh();
 				
-					m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+					m_drawCircle = Instantiate(m_drawCirclePrefab);
 					// The name holds the slice's rotation in whole degrees. The animations
 					// int.Parse it and subtract it from the target slice's name to get the
 					// RotateTo angle, so it must stay an integer string. With 3 slices, slice j =
@@ -548,7 +548,7 @@ public class FractionRobotManager : SectionManager
 				{		
 					m_circleMesh = new CircleMesh();
 				
-					m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+					m_drawCircle = Instantiate(m_drawCirclePrefab);
 					// In the second circle j restarts at 0, so the offset of -m_SepNum shifts the
 					// name and angle by a full turn. This keeps each angle equal to the one used
 					// for the same position in the first circle.
@@ -569,7 +569,7 @@ public class FractionRobotManager : SectionManager
 			{
 				for (int l = 0; l < 2; l++)
 				{
-					m_line = Instantiate(m_linePrefab) as GameObject;
+					m_line = Instantiate(m_linePrefab);
 					m_line.name = "Line" + l;
 					m_line.transform.localEulerAngles = new Vector3(0f, 0f, -90-(k+l)*(360 /c));
 					m_line.transform.SetParent(m_redCircle.transform);
@@ -586,7 +586,7 @@ public class FractionRobotManager : SectionManager
 		m_yellowParent = new GameObject("YellowParent");
 		for (int i = 0; i < m_yellowCircleNum[m_currentTest]; i++)
 		{
-			m_yellowCircle = Instantiate(m_circlePrefab) as GameObject; 
+			m_yellowCircle = Instantiate(m_circlePrefab); 
 			m_yellowCircle.name = "YellowCircle";
 			m_yellowCircle.GetComponent<SpriteRenderer>().color = new Vector4(1f,  1f, 1f, 0.5f);
 			int b = 0;
@@ -607,7 +607,7 @@ public class FractionRobotManager : SectionManager
 				{
 					m_circleMesh = new CircleMesh();
 				
-					m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+					m_drawCircle = Instantiate(m_drawCirclePrefab);
 					m_drawCircle.name = (-(360/m_SepNum)*j).ToString();
 					m_drawCircle.GetComponent<Renderer>().material.mainTexture = m_yellowCirclePrefab.GetComponent<SpriteRenderer>().sprite.texture;
 					m_drawCircle.GetComponent<Renderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -625,7 +625,7 @@ public class FractionRobotManager : SectionManager
 				{		
 					m_circleMesh = new CircleMesh();
 				
-					m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+					m_drawCircle = Instantiate(m_drawCirclePrefab);
 					m_drawCircle.name = (-(360/m_SepNum)*(j-m_SepNum)).ToString();
 					m_drawCircle.GetComponent<Renderer>().material.mainTexture = m_yellowCirclePrefab.GetComponent<SpriteRenderer>().sprite.texture;
 					m_drawCircle.GetComponent<Renderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -641,7 +641,7 @@ public class FractionRobotManager : SectionManager
 			{
 				for (int l = 0; l < 2; l++)
 				{
-					m_line = Instantiate(m_linePrefab) as GameObject;
+					m_line = Instantiate(m_linePrefab);
 					m_line.name = "Line" + l;
 					m_line.transform.localEulerAngles = new Vector3(0f, 0f, -90-(k+l)*(360 /c));
 					m_line.transform.SetParent(m_yellowCircle.transform);
@@ -656,7 +656,7 @@ public class FractionRobotManager : SectionManager
 		// White one
 		for (int i = 0; i < 3; i++)
 		{
-			m_circle = Instantiate(m_circlePrefab) as GameObject;
+			m_circle = Instantiate(m_circlePrefab);
 			m_circle.GetComponent<SpriteRenderer>().enabled = false;
 			m_circle.name = i.ToString();
 			int l = 1;
@@ -666,7 +666,7 @@ public class FractionRobotManager : SectionManager
 			{
 				m_circleMesh = new CircleMesh();
 				
-				m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+				m_drawCircle = Instantiate(m_drawCirclePrefab);
 				// White slices are ordered so that the first half goes clockwise and the second
 				// half counts back from the far side, to match the fill order used when hovering.
 				// The name is the angle for that order and feeds RotateTo in the same way as the
@@ -708,7 +708,7 @@ public class FractionRobotManager : SectionManager
 			{
 				for (int p = 0; p < 2; p++)
 				{
-					m_line = Instantiate(m_linePrefab) as GameObject;
+					m_line = Instantiate(m_linePrefab);
 					m_line.name = "Line" + p;
 					
 					if (k < l/2)
@@ -738,7 +738,7 @@ public class FractionRobotManager : SectionManager
 		// Build collider
 		for (int i = 1; i < m_circleList.Count; i++)
 		{
-			m_circle = Instantiate(m_circlePrefab) as GameObject;
+			m_circle = Instantiate(m_circlePrefab);
 			m_circle.name = i.ToString();
 			m_circle.GetComponent<SpriteRenderer>().enabled = false;
 			m_circle.transform.position = m_circleList[i].transform.position;
@@ -748,7 +748,7 @@ public class FractionRobotManager : SectionManager
 		}
 		
 		// Num
-		m_Num = Instantiate(m_NumPrefab) as GameObject;
+		m_Num = Instantiate(m_NumPrefab);
 		m_Num.name = "Num";
 		m_Num.transform.position = new Vector3 (-1f, -1f, 0f);
 		// The denominator is the slice count of this round. The numerator is filled in on hover.
@@ -756,7 +756,7 @@ public class FractionRobotManager : SectionManager
 		m_Num.SetActive(false);
 		
 		// Confirm
-		m_button = Instantiate(m_buttonPrefab) as GameObject;
+		m_button = Instantiate(m_buttonPrefab);
 		m_button.name = "Button";
 		m_button.transform.position = new Vector3 (-1f, -4.89f, 0f);
 		m_button.AddComponent<BoxCollider2D>();
@@ -1211,7 +1211,7 @@ public class FractionRobotManager : SectionManager
 			// answer of 8, temp = 7 and two legs are made.
 			for (int i = 0; i < temp/m_SepNum+1; i++)
 			{
-				m_leg = Instantiate(m_legPrefab) as GameObject;
+				m_leg = Instantiate(m_legPrefab);
 				m_leg.name = "Leg" + i;
 				m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3f, 0f);
 				m_leg.transform.SetParent(m_parent.transform);		
@@ -1266,7 +1266,7 @@ public class FractionRobotManager : SectionManager
 			yield return new WaitForSeconds(0.8f);
 			for (int i = 0; i < temp/m_SepNum+1; i++)
 			{
-				m_leg = Instantiate(m_legPrefab) as GameObject;
+				m_leg = Instantiate(m_legPrefab);
 				m_leg.name = "Leg" + i;
 				m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3f, 0f);
 				m_leg.transform.SetParent(m_parent.transform);	
@@ -1347,7 +1347,7 @@ public class FractionRobotManager : SectionManager
 			
 			for (int i = 0; i < temp/m_SepNum+1; i++)
 			{
-				m_leg = Instantiate(m_legPrefab) as GameObject;
+				m_leg = Instantiate(m_legPrefab);
 				m_leg.name = "Leg" + i;
 				m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3f, 0f);
 				m_leg.transform.SetParent(m_parent.transform);	
@@ -1402,7 +1402,7 @@ public class FractionRobotManager : SectionManager
 		{
 			m_circleMesh = new CircleMesh();
 			
-			m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+			m_drawCircle = Instantiate(m_drawCirclePrefab);
 			m_drawCircle.name = (-(360/m_SepNum)*i).ToString();
 			m_drawCircle.GetComponent<Renderer>().material.mainTexture = m_subBorderPrefab.GetComponent<SpriteRenderer>().sprite.texture;
 			m_drawCircle.GetComponent<Renderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -1424,7 +1424,7 @@ public class FractionRobotManager : SectionManager
 			{
 				for (int j = 0; j < 2; j++)
 				{
-					m_subLine = Instantiate(m_subLinePrefab) as GameObject;
+					m_subLine = Instantiate(m_subLinePrefab);
 					m_subLine.name = "SubLine" + j;
 					m_subLine.transform.localEulerAngles = new Vector3(0f, 0f, -90-(i+j)*(360 /m_SepNum));
 					m_subLine.transform.SetParent(m_subList[i].transform);
@@ -1439,7 +1439,7 @@ public class FractionRobotManager : SectionManager
 			{
 				for (int j = 0; j < 2; j++)
 				{
-					m_subLine = Instantiate(m_subLinePrefab) as GameObject;
+					m_subLine = Instantiate(m_subLinePrefab);
 					m_subLine.name = "SubLine" + j;
 					m_subLine.transform.localEulerAngles = new Vector3(0f, 0f, -90-(i+j)*(360 /(m_SepNum*2)));
 					m_subLine.transform.SetParent(m_subList[i/2].transform);
@@ -1454,7 +1454,7 @@ public class FractionRobotManager : SectionManager
 			{
 				for (int j = 0; j < 2; j++)
 				{
-					m_subLine = Instantiate(m_subLinePrefab) as GameObject;
+					m_subLine = Instantiate(m_subLinePrefab);
 					m_subLine.name = "SubLine" + j;
 					m_subLine.transform.localEulerAngles = new Vector3(0f, 0f, -90-(i+j)*(360 /(m_SepNum*3)));
 					m_subLine.transform.SetParent(m_subList[i/3].transform);
@@ -1526,7 +1526,7 @@ public class FractionRobotManager : SectionManager
 			if (i < m_SepNum)
 			{
 				m_circleMesh = new CircleMesh();
-				m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+				m_drawCircle = Instantiate(m_drawCirclePrefab);
 				m_drawCircle.name = (-(360/m_SepNum)*i).ToString();
 				
 				m_drawCircle.GetComponent<Renderer>().material.mainTexture = m_subBorderPrefab.GetComponent<SpriteRenderer>().sprite.texture;
@@ -1541,7 +1541,7 @@ public class FractionRobotManager : SectionManager
 			else
 			{
 				m_circleMesh = new CircleMesh();
-				m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+				m_drawCircle = Instantiate(m_drawCirclePrefab);
 				m_drawCircle.name = (-(360/m_SepNum)*(i-m_SepNum)).ToString();
 				
 				m_drawCircle.GetComponent<Renderer>().material.mainTexture = m_subBorderPrefab.GetComponent<SpriteRenderer>().sprite.texture;
@@ -1563,7 +1563,7 @@ public class FractionRobotManager : SectionManager
 			{
 				for (int j = 0; j < 2; j++)
 				{
-					m_subLine = Instantiate(m_subLinePrefab) as GameObject;
+					m_subLine = Instantiate(m_subLinePrefab);
 					m_subLine.name = "SubLine" + j;
 					m_subLine.transform.localEulerAngles = new Vector3(0f, 0f, -90-(i+j)*(360 /m_SepNum));
 					m_subLine.transform.SetParent(m_subList[i].transform);
@@ -1578,7 +1578,7 @@ public class FractionRobotManager : SectionManager
 			{
 				for (int j = 0; j < 2; j++)
 				{
-					m_subLine = Instantiate(m_subLinePrefab) as GameObject;
+					m_subLine = Instantiate(m_subLinePrefab);
 					m_subLine.name = "SubLine" + j;
 					m_subLine.transform.localEulerAngles = new Vector3(0f, 0f, -90-(i+j)*(360 /(m_SepNum*2)));
 					m_subLine.transform.SetParent(m_subList[i/2].transform);
@@ -1593,7 +1593,7 @@ public class FractionRobotManager : SectionManager
 			{
 				for (int j = 0; j < 2; j++)
 				{
-					m_subLine = Instantiate(m_subLinePrefab) as GameObject;
+					m_subLine = Instantiate(m_subLinePrefab);
 					m_subLine.name = "SubLine" + j;
 					m_subLine.transform.localEulerAngles = new Vector3(0f, 0f, -90-(i+j)*(360 /(m_SepNum*3)));
 					m_subLine.transform.SetParent(m_subList[i/3].transform);
@@ -1655,7 +1655,7 @@ public class FractionRobotManager : SectionManager
 			m_redParent.SetActive(false);
 			for (int i = 0; i < temp/m_SepNum+1; i++)
 			{
-				m_leg = Instantiate(m_legPrefab) as GameObject;
+				m_leg = Instantiate(m_legPrefab);
 				m_leg.name = "Leg" + i;
 				m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3f, 0f);
 				m_leg.transform.SetParent(m_parent.transform);			
@@ -1694,7 +1694,7 @@ public class FractionRobotManager : SectionManager
 			
 			for (int i = 0; i < temp/m_SepNum+1; i++)
 			{
-				m_leg = Instantiate(m_legPrefab) as GameObject;
+				m_leg = Instantiate(m_legPrefab);
 				m_leg.name = "Leg" + i;
 				m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3f, 0f);
 				m_leg.transform.SetParent(m_parent.transform);	
@@ -1749,7 +1749,7 @@ public class FractionRobotManager : SectionManager
 			
 			for (int i = 0; i < temp/m_SepNum+1; i++)
 			{
-				m_leg = Instantiate(m_legPrefab) as GameObject;
+				m_leg = Instantiate(m_legPrefab);
 				m_leg.name = "Leg" + i;
 				m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3f, 0f);
 				m_leg.transform.SetParent(m_parent.transform);	
