@@ -432,15 +432,15 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 		ChangeiOSConfirmButton (false);
 		GameObject.Find ("Background").transform.GetComponent<SpriteRenderer>().sprite= m_BGPrefab;
 		p_player.transform.position = new Vector3 (p_player.transform.position.x, -3.3f, 0);
-		m_subSign = Instantiate (m_subSignPrefab) as GameObject;
+		m_subSign = Instantiate (m_subSignPrefab);
 		m_subSign.name = "AddSign";
 		m_subSign.transform.position = new Vector3(0f,1.4f,0);
-		m_equalSign = Instantiate (m_equalSignPrefab) as GameObject;
+		m_equalSign = Instantiate (m_equalSignPrefab);
 		m_equalSign.name = "EqualSign";
 		m_equalSign.transform.position = new Vector3(-3f,-3,0);
 		m_redParent = new GameObject ("RedParent");
 		for (int i = 0; i < m_circleNum[m_currentTest]; i++) {
-			m_redCircle = Instantiate (m_circlePrefab) as GameObject;
+			m_redCircle = Instantiate (m_circlePrefab);
 			m_redCircle.name = "RedCircle";
 			m_redCircle.GetComponent<SpriteRenderer> ().enabled = false;
 			// Below level 3, the label shows the plain counts. m_tempRed limits the red slices
@@ -520,7 +520,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 			}
 			for (int j = 0; j < m_SepNum; j++) {
 				m_circleMesh = new CircleMesh ();
-				m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+				m_drawCircle = Instantiate (m_drawCirclePrefab);
 				m_drawCircle.name = (-(360 / m_SepNum) * j).ToString ();
 				m_drawCircle.GetComponent<MeshRenderer> ().material.mainTexture = m_redCircle.GetComponent<SpriteRenderer> ().sprite.texture;
 				m_drawCircle.GetComponent<MeshRenderer> ().material.shader = Shader.Find ("Unlit/UnlitTransparent");
@@ -538,7 +538,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 			if (i == 0) {
 				for (int k = 0; k < m_tempRed; k++) {
 					m_circleMesh = new CircleMesh ();
-					m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+					m_drawCircle = Instantiate (m_drawCirclePrefab);
 					m_drawCircle.name = (-(360 / m_SepNum) * k).ToString ();
 					m_drawCircle.GetComponent<MeshRenderer> ().material.mainTexture = m_redCirclePrefab.GetComponent<SpriteRenderer> ().sprite.texture;
 					m_drawCircle.GetComponent<MeshRenderer> ().material.shader = Shader.Find ("Unlit/UnlitTransparent");
@@ -559,7 +559,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 				}
 				for (int k = 0; k < m_tempNum; k++) {
 					m_circleMesh = new CircleMesh ();
-					m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+					m_drawCircle = Instantiate (m_drawCirclePrefab);
 					// The k - m_SepNum shift moves the angle by a full turn. That gives later
 					// circles distinct names, and parsing them back yields the same direction.
 					m_drawCircle.name = (-(360 / m_SepNum) * (k - m_SepNum)).ToString ();
@@ -574,7 +574,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 			} else if (i == 2) {
 				for (int k = 0; k < m_randomRedNum [m_currentTest] - 2 * m_tempRed; k++) {
 					m_circleMesh = new CircleMesh ();
-					m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+					m_drawCircle = Instantiate (m_drawCirclePrefab);
 					m_drawCircle.name = (-(360 / m_SepNum) * (k - m_SepNum)).ToString ();
 					m_drawCircle.GetComponent<MeshRenderer> ().material.mainTexture = m_redCirclePrefab.GetComponent<SpriteRenderer> ().sprite.texture;
 					m_drawCircle.GetComponent<MeshRenderer> ().material.shader = Shader.Find ("Unlit/UnlitTransparent");
@@ -587,7 +587,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 			}
 			for (int j = 0; j < m_tempRedLine; j++) {
 				for (int k = 0; k < 2; k++) {
-					m_line = Instantiate (m_linePrefab) as GameObject;
+					m_line = Instantiate (m_linePrefab);
 					m_line.name = "Line" + k.ToString ();
 					// Each division gets two border lines rotated by the label's denominator, so
 					// the drawn lines match the shown fraction and not the slice count.
@@ -607,7 +607,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 		m_redParent.transform.position = new Vector3 (-5.25f, 1.4f, 0);
 		m_yellowParent = new GameObject ("YellowParent");
 		for (int i = 0; i < m_yellowCircleNum[m_currentTest]; i++) {
-			m_yellowCircle = Instantiate (m_circlePrefab) as GameObject;
+			m_yellowCircle = Instantiate (m_circlePrefab);
 			m_yellowCircle.name = "YellowCircle";
 			m_yellowCircle.GetComponent<SpriteRenderer> ().enabled = false;
 			if (m_currentLevel < 3) {
@@ -690,7 +690,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 			}
 			for (int j = 0; j < m_SepNum; j++) {
 				m_circleMesh = new CircleMesh ();
-				m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+				m_drawCircle = Instantiate (m_drawCirclePrefab);
 				m_drawCircle.name = (-(360 / m_SepNum) * j).ToString ();
 				m_drawCircle.GetComponent<MeshRenderer> ().material.mainTexture = m_redCircle.GetComponent<SpriteRenderer> ().sprite.texture;
 				m_drawCircle.GetComponent<MeshRenderer> ().material.shader = Shader.Find ("Unlit/UnlitTransparent");
@@ -704,7 +704,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 			if (i == 0) {
 				for (int k = 0; k < m_tempYellow; k++) {
 					m_circleMesh = new CircleMesh ();
-					m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+					m_drawCircle = Instantiate (m_drawCirclePrefab);
 					m_drawCircle.name = (-(360 / m_SepNum) * k).ToString ();
 					m_drawCircle.GetComponent<MeshRenderer> ().material.mainTexture = m_yellowCirclePrefab.GetComponent<SpriteRenderer> ().sprite.texture;
 					m_drawCircle.GetComponent<MeshRenderer> ().material.shader = Shader.Find ("Unlit/UnlitTransparent");
@@ -717,7 +717,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 			} else {
 				for (int k = 0; k < m_randomYellowNum [m_currentTest] - m_tempYellow; k++) {
 					m_circleMesh = new CircleMesh ();
-					m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+					m_drawCircle = Instantiate (m_drawCirclePrefab);
 					m_drawCircle.name = (-(360 / m_SepNum) * (k - m_SepNum)).ToString ();
 					m_drawCircle.GetComponent<MeshRenderer> ().material.mainTexture = m_yellowCirclePrefab.GetComponent<SpriteRenderer> ().sprite.texture;
 					m_drawCircle.GetComponent<MeshRenderer> ().material.shader = Shader.Find ("Unlit/UnlitTransparent");
@@ -730,7 +730,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 			}
 			for (int j = 0; j < m_tempYellowLine; j++) {
 				for (int k = 0; k < 2; k++) {
-					m_line = Instantiate (m_linePrefab) as GameObject;
+					m_line = Instantiate (m_linePrefab);
 					m_line.name = "Line" + k.ToString ();
 					m_line.transform.localEulerAngles = new Vector3 (0, 0, -90 - (j + k) * (360 / m_tempYellowLine));
 					m_line.transform.SetParent (m_yellowCircle.transform);
@@ -747,7 +747,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 		// circle symmetrically from the top.
 		for (int i = 0; i < 3; i++) {
 			
-			m_circle = Instantiate (m_circlePrefab) as GameObject;
+			m_circle = Instantiate (m_circlePrefab);
 			m_circle.GetComponent<SpriteRenderer> ().enabled = false;
 			m_circle.name = i.ToString();
 			int m_tempLineNum = 1;
@@ -763,7 +763,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 			}
 			for (int j = 0; j < m_SepNum; j++) {
 				m_circleMesh = new CircleMesh ();
-				m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+				m_drawCircle = Instantiate (m_drawCirclePrefab);
 				if (j < m_SepNum / 2) {
 					m_drawCircle.name = (-(360 / m_SepNum) * j).ToString ();
 				} else {
@@ -786,7 +786,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 			}
 			for (int j = 0; j < m_tempLineNum; j++) {
 				for (int k = 0; k < 2; k++) {
-					m_line = Instantiate (m_linePrefab) as GameObject;
+					m_line = Instantiate (m_linePrefab);
 					m_line.name = "Line" + k.ToString ();
 					if (j < m_tempLineNum / 2) {
 						m_line.transform.localEulerAngles = new Vector3 (0, 0, -90 - (j + k) * (360 / m_tempLineNum));
@@ -807,7 +807,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 		// Invisible box colliders over circles 1 and 2 let hovering reopen those circles, which
 		// start out hidden.
 		for (int i = 1; i < m_circleList.Count; i++) {
-			m_circle = Instantiate (m_circlePrefab) as GameObject;
+			m_circle = Instantiate (m_circlePrefab);
 			m_circle.name = i.ToString ();
 			m_circle.GetComponent<SpriteRenderer> ().enabled = false;
 			m_circle.transform.position = m_circleList [i].transform.position;
@@ -824,7 +824,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 		m_redParent.SetActive (false);
 		m_yellowParent.SetActive (false);
 
-		m_numLeft = Instantiate (m_NumPrefab) as GameObject;
+		m_numLeft = Instantiate (m_NumPrefab);
 		m_numLeft.name = "NumLeft";
 		m_numLeft.transform.position = new Vector3(-4,1.4f,0);
 		m_numLeft.transform.Find ("Up").GetComponent<TextMesh>().text = m_upRedNum.ToString ();
@@ -834,7 +834,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 		m_numLeft.transform.Find ("Down").GetComponent<TextMesh> ().fontSize = 150;
 		m_numLeft.transform.Find("Up").localPosition = new Vector3 (0,0.35f, 0);
 		m_numLeft.transform.Find("Down").localPosition = new Vector3 (0,  -0.35f, 0);
-		m_numRight = Instantiate (m_NumPrefab) as GameObject;
+		m_numRight = Instantiate (m_NumPrefab);
 		m_numRight.name = "NumRight";
 		m_numRight.transform.position = new Vector3(4,1.4f,0);
 		m_numRight.transform.Find ("Up").GetComponent<TextMesh>().text = m_upYellowNum.ToString();
@@ -844,14 +844,14 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 		m_numRight.transform.Find ("Down").GetComponent<TextMesh> ().fontSize = 150;
 		m_numRight.transform.Find("Up").localPosition = new Vector3(0, 0.35f,0);
 		m_numRight.transform.Find("Down").localPosition = new Vector3 (0, -0.35f,  0);
-		m_Num = Instantiate (m_NumPrefab) as GameObject;
+		m_Num = Instantiate (m_NumPrefab);
 		m_Num.name = "Num";
 		m_Num.transform.position = new Vector3(-1,-1,0);
 		// The answer label's denominator is the slice count of the answer circles, so the player
 		// only picks the numerator.
 		m_Num.transform.Find ("Down").GetComponent<TextMesh>().text = m_SepNum.ToString();
 		m_Num.SetActive (false);
-		m_button = Instantiate (m_buttonPrefab) as GameObject;
+		m_button = Instantiate (m_buttonPrefab);
 		m_button.name = "Button";
 		m_button.transform.position = new Vector3(-1,-4.89f,0);
 		m_button.AddComponent<BoxCollider2D> ();
@@ -1335,7 +1335,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 		iTween.ColorTo (m_subSign, iTween.Hash ("a",0, "time", 0.5f, "EaseType", "linear"));
 		for (int i=0;i<m_yellowList.Count;i++) {
 			m_circleMesh = new CircleMesh ();
-			m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+			m_drawCircle = Instantiate (m_drawCirclePrefab);
 			m_drawCircle.name = (-(360 / m_SepNum) * i).ToString ();
 			m_drawCircle.GetComponent<MeshRenderer> ().material.mainTexture = m_subBorderPrefab.GetComponent<SpriteRenderer> ().sprite.texture;
 			m_drawCircle.GetComponent<MeshRenderer> ().material.shader = Shader.Find ("Unlit/UnlitTransparent");
@@ -1351,7 +1351,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 		if (m_currentLevel < 4) {
 			for (int i = 0; i < m_subList.Count; i++) {
 				for (int j = 0; j < 2; j++) {
-					m_subLine = Instantiate (m_subLinePrefab) as GameObject;
+					m_subLine = Instantiate (m_subLinePrefab);
 					m_subLine.name = "SubLine" + j.ToString ();
 					m_subLine.transform.localEulerAngles = new Vector3 (0, 0, -90 - (i + j) * (360 / m_SepNum));
 					m_subLine.transform.SetParent (m_subList [i].transform);
@@ -1363,7 +1363,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 
 				for (int i = 0; i < m_subList.Count * 2; i++) {
 					for (int j = 0; j < 2; j++) {
-						m_subLine = Instantiate (m_subLinePrefab) as GameObject;
+						m_subLine = Instantiate (m_subLinePrefab);
 						m_subLine.name = "SubLine" + j.ToString ();
 						m_subLine.transform.localEulerAngles = new Vector3 (0, 0, -90 - (i + j) * (360 / (m_SepNum * 2)));
 						m_subLine.transform.SetParent (m_subList [i / 2].transform);
@@ -1373,7 +1373,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 			} else if (m_randomNum [m_currentTest] % 3 == 1) {
 				for (int i = 0; i < m_subList.Count * 3; i++) {
 					for (int j = 0; j < 2; j++) {
-						m_subLine = Instantiate (m_subLinePrefab) as GameObject;
+						m_subLine = Instantiate (m_subLinePrefab);
 						m_subLine.name = "SubLine" + j.ToString ();
 						m_subLine.transform.localEulerAngles = new Vector3 (0, 0, -90 - (i + j) * (360 / (m_SepNum * 3)));
 						m_subLine.transform.SetParent (m_subList [i / 3].transform);
@@ -1436,7 +1436,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 		for (int i=0;i<m_yellowList.Count;i++) {
 			if (i < m_SepNum) {
 				m_circleMesh = new CircleMesh ();
-				m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+				m_drawCircle = Instantiate (m_drawCirclePrefab);
 				m_drawCircle.name = (-(360 / m_SepNum) * i).ToString ();
 				m_drawCircle.GetComponent<MeshRenderer> ().material.mainTexture = m_subBorderPrefab.GetComponent<SpriteRenderer> ().sprite.texture;
 				m_drawCircle.GetComponent<MeshRenderer> ().material.shader = Shader.Find ("Unlit/UnlitTransparent");
@@ -1447,7 +1447,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 				m_drawCircle.transform.localPosition = Vector3.zero;
 			} else {
 				m_circleMesh = new CircleMesh ();
-				m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+				m_drawCircle = Instantiate (m_drawCirclePrefab);
 				m_drawCircle.name = (-(360 / m_SepNum) * (i - m_SepNum)).ToString ();
 				m_drawCircle.GetComponent<MeshRenderer> ().material.mainTexture = m_subBorderPrefab.GetComponent<SpriteRenderer> ().sprite.texture;
 				m_drawCircle.GetComponent<MeshRenderer> ().material.shader = Shader.Find ("Unlit/UnlitTransparent");
@@ -1462,7 +1462,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 		if (m_currentLevel < 4) {
 			for (int i = 0; i < m_subList.Count; i++) {
 				for (int j = 0; j < 2; j++) {
-					m_subLine = Instantiate (m_subLinePrefab) as GameObject;
+					m_subLine = Instantiate (m_subLinePrefab);
 					m_subLine.name = "SubLine" + j.ToString ();
 					m_subLine.transform.localEulerAngles = new Vector3 (0, 0, -90 - (i + j) * (360 / m_SepNum));
 					m_subLine.transform.SetParent (m_subList [i].transform);
@@ -1474,7 +1474,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 
 				for (int i = 0; i < m_subList.Count * 2; i++) {
 					for (int j = 0; j < 2; j++) {
-						m_subLine = Instantiate (m_subLinePrefab) as GameObject;
+						m_subLine = Instantiate (m_subLinePrefab);
 						m_subLine.name = "SubLine" + j.ToString ();
 						m_subLine.transform.localEulerAngles = new Vector3 (0, 0, -90 - (i + j) * (360 / (m_SepNum * 2)));
 						m_subLine.transform.SetParent (m_subList [i / 2].transform);
@@ -1484,7 +1484,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 			} else if (m_randomNum [m_currentTest] % 3 == 1) {
 				for (int i = 0; i < m_subList.Count * 3; i++) {
 					for (int j = 0; j < 2; j++) {
-						m_subLine = Instantiate (m_subLinePrefab) as GameObject;
+						m_subLine = Instantiate (m_subLinePrefab);
 						m_subLine.name = "SubLine" + j.ToString ();
 						m_subLine.transform.localEulerAngles = new Vector3 (0, 0, -90 - (i + j) * (360 / (m_SepNum * 3)));
 						m_subLine.transform.SetParent (m_subList [i / 3].transform);
@@ -1538,7 +1538,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 			}
 			m_redParent.SetActive (false);
 			for (int i = 0; i < (temp / m_SepNum + 1); i++) {
-				m_leg = Instantiate (m_legPrefab) as GameObject;
+				m_leg = Instantiate (m_legPrefab);
 				m_leg.name = "Leg" + i.ToString ();
 				m_leg.transform.position = new Vector3 (m_circleList [i].transform.position.x, -3, 0);
 				m_leg.transform.SetParent (m_parent.transform);
@@ -1571,7 +1571,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 			yield return new WaitForSeconds (0.85f);
 			m_redParent.SetActive (false);
 			for (int i = 0; i < (temp / m_SepNum + 1); i++) {
-				m_leg = Instantiate (m_legPrefab) as GameObject;
+				m_leg = Instantiate (m_legPrefab);
 				m_leg.name = "Leg" + i.ToString ();
 				m_leg.transform.position = new Vector3 (m_circleList [i].transform.position.x, -3, 0);
 				m_leg.transform.SetParent (m_parent.transform);
@@ -1616,7 +1616,7 @@ public class FractionRobotSubtractionLIManager : SectionManager {
 			}
 			yield return new WaitForSeconds (0.85f);
 			for (int i = 0; i < (temp / m_SepNum + 1); i++) {
-				m_leg = Instantiate (m_legPrefab) as GameObject;
+				m_leg = Instantiate (m_legPrefab);
 				m_leg.name = "Leg" + i.ToString ();
 				m_leg.transform.position = new Vector3 (m_circleList [i].transform.position.x, -3, 0);
 				m_leg.transform.SetParent (m_parent.transform);
