@@ -598,11 +598,11 @@ public class FractionRobotSubtractionManager : SectionManager
 		p_player.transform.position = new Vector3 (p_player.transform.position.x, -3.3f, 0f);
 		
 		//Sign
-		m_subSign = Instantiate (m_subSignPrefab) as GameObject;
+		m_subSign = Instantiate (m_subSignPrefab);
 		m_subSign.name = "AddSign";
 		m_subSign.transform.position = new Vector3 (0f, 1.4f, 0f);
 
-		m_equalSign = Instantiate (m_equalSignPrefab) as GameObject;
+		m_equalSign = Instantiate (m_equalSignPrefab);
 		m_equalSign.name = "EqualSign";
 		m_equalSign.transform.position = new Vector3 (-3f, -3f, 0f);
 		
@@ -612,7 +612,7 @@ public class FractionRobotSubtractionManager : SectionManager
 
 		for (int i = 0; i < m_circleNum[m_currentTest]; i++)
 		{
-				m_redCircle = Instantiate (m_circlePrefab) as GameObject;
+				m_redCircle = Instantiate (m_circlePrefab);
 				m_redCircle.name = "RedCircle";
 				m_redCircle.GetComponent<SpriteRenderer> ().color = new Vector4 (1f, 1f, 1f, 0.5f);
 				
@@ -735,7 +735,7 @@ public class FractionRobotSubtractionManager : SectionManager
 					for (int j = 0; j < temp; j++)
 					{
 						m_circleMesh = new CircleMesh ();
-						m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+						m_drawCircle = Instantiate (m_drawCirclePrefab);
 						// The slice's own angle in degrees is stored in its name. The animations
 						// later parse it back with int.Parse to work out how far each piece must
 						// rotate, so the name must stay an integer string.
@@ -774,7 +774,7 @@ public class FractionRobotSubtractionManager : SectionManager
 					for (int j = 0; j < temp2; j++)
 					{
 						m_circleMesh = new CircleMesh ();
-						m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+						m_drawCircle = Instantiate (m_drawCirclePrefab);
 						m_drawCircle.name = (-(360/m_SepNum) * (j - m_SepNum)).ToString ();
 						m_drawCircle.GetComponent<MeshRenderer> ().material.mainTexture = m_redCirclePrefab.GetComponent<SpriteRenderer> ().sprite.texture;
 						m_drawCircle.GetComponent<MeshRenderer> ().material.shader = Shader.Find ("Unlit/UnlitTransparent");
@@ -792,7 +792,7 @@ public class FractionRobotSubtractionManager : SectionManager
 					for (int j = 0; j < m_randomRedNum[m_currentTest] - 2 * temp; j++)
 					{
 						m_circleMesh = new CircleMesh ();
-						m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+						m_drawCircle = Instantiate (m_drawCirclePrefab);
 						m_drawCircle.name = (-(360/m_SepNum) * (j - m_SepNum)).ToString ();
 						m_drawCircle.GetComponent<MeshRenderer> ().material.mainTexture = m_redCirclePrefab.GetComponent<SpriteRenderer> ().sprite.texture;
 						m_drawCircle.GetComponent<MeshRenderer> ().material.shader = Shader.Find ("Unlit/UnlitTransparent");
@@ -809,7 +809,7 @@ public class FractionRobotSubtractionManager : SectionManager
 				{
 					for (int m = 0; m < 2; m++)
 					{
-						m_line = Instantiate (m_linePrefab) as GameObject;
+						m_line = Instantiate (m_linePrefab);
 						m_line.name = "Line" + m.ToString ();
 						m_line.transform.localEulerAngles = new Vector3 (0f, 0f, (float)(-90 - (j + m) * (360 / lineTemp)));
 						m_line.transform.SetParent (m_redCircle.transform);
@@ -837,7 +837,7 @@ public class FractionRobotSubtractionManager : SectionManager
 
 		for (int i = 0; i < m_yellowCircleNum[m_currentTest]; i++)
 		{
-				m_yellowCircle = Instantiate (m_circlePrefab) as GameObject;
+				m_yellowCircle = Instantiate (m_circlePrefab);
 				m_yellowCircle.name = "YellowCircle";
 				m_yellowCircle.GetComponent<SpriteRenderer> ().color = new Vector4 (1f, 1f, 1f, 0.5f);
 				
@@ -972,7 +972,7 @@ public class FractionRobotSubtractionManager : SectionManager
 					for (int j = 0; j < temp; j++)
 					{
 						m_circleMesh = new CircleMesh ();
-						m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+						m_drawCircle = Instantiate (m_drawCirclePrefab);
 						m_drawCircle.name = (-(360/m_SepNum) * j).ToString ();
 						m_drawCircle.GetComponent<MeshRenderer> ().material.mainTexture = m_yellowCirclePrefab.GetComponent<SpriteRenderer> ().sprite.texture;
 						m_drawCircle.GetComponent<MeshRenderer> ().material.shader = Shader.Find ("Unlit/UnlitTransparent");
@@ -990,7 +990,7 @@ public class FractionRobotSubtractionManager : SectionManager
 					for (int j = 0; j < (m_randomYellowNum[m_currentTest] - temp); j++)
 					{
 						m_circleMesh = new CircleMesh ();
-						m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+						m_drawCircle = Instantiate (m_drawCirclePrefab);
 						m_drawCircle.name = (-(360/m_SepNum) * (j - m_SepNum)).ToString ();
 						m_drawCircle.GetComponent<MeshRenderer> ().material.mainTexture = m_yellowCirclePrefab.GetComponent<SpriteRenderer> ().sprite.texture;
 						m_drawCircle.GetComponent<MeshRenderer> ().material.shader = Shader.Find ("Unlit/UnlitTransparent");
@@ -1007,7 +1007,7 @@ public class FractionRobotSubtractionManager : SectionManager
 				{
 					for (int m = 0; m < 2; m++)
 					{
-						m_line = Instantiate (m_linePrefab) as GameObject;
+						m_line = Instantiate (m_linePrefab);
 						m_line.name = "Line" + m.ToString ();
 						m_line.transform.localEulerAngles = new Vector3 (0f, 0f, (float)(-90 - (j + m) * (360 / lineTemp)));
 						m_line.transform.SetParent (m_yellowCircle.transform);
@@ -1026,7 +1026,7 @@ public class FractionRobotSubtractionManager : SectionManager
 		//WhiteCircle
 		for (int i = 0; i < 3; i++)
 		{
-			m_circle = Instantiate (m_circlePrefab) as GameObject;
+			m_circle = Instantiate (m_circlePrefab);
 			m_circle.GetComponent<SpriteRenderer> ().enabled = false;
 			m_circle.name = i.ToString ();
 			
@@ -1055,7 +1055,7 @@ public class FractionRobotSubtractionManager : SectionManager
 			{
 				m_circleMesh = new CircleMesh ();
 				
-				m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+				m_drawCircle = Instantiate (m_drawCirclePrefab);
 				
 				// White slices in the second half of a circle are named and angled from the other
 				// end. Hover order fills the circle in that order, which keeps m_whiteList index
@@ -1097,7 +1097,7 @@ public class FractionRobotSubtractionManager : SectionManager
 			{
 				for (int m = 0; m < 2; m++)
 				{
-					m_line = Instantiate (m_linePrefab) as GameObject;
+					m_line = Instantiate (m_linePrefab);
 					m_line.name = "Line" + m.ToString ();
 					
 					if (j < temp / 2)
@@ -1132,7 +1132,7 @@ public class FractionRobotSubtractionManager : SectionManager
 		// the hover handler reads it back with int.Parse.
 		for (int i = 1; i < m_circleList.Count; i++)
 		{
-			m_circle = Instantiate (m_circlePrefab) as GameObject;
+			m_circle = Instantiate (m_circlePrefab);
 			m_circle.name = i.ToString ();
 			m_circle.GetComponent<SpriteRenderer> ().enabled = false;
 			m_circle.transform.position = m_circleList [i].transform.position;
@@ -1144,7 +1144,7 @@ public class FractionRobotSubtractionManager : SectionManager
 		}
 
 		//Num
-		m_Num = Instantiate (m_NumPrefab) as GameObject;
+		m_Num = Instantiate (m_NumPrefab);
 		m_Num.name = "Num";
 		
 		m_Num.transform.position = new Vector3 (-1f, -1f, 0f);
@@ -1156,7 +1156,7 @@ public class FractionRobotSubtractionManager : SectionManager
 		m_Num.SetActive (false);
 		
 		//Button
-		m_button = Instantiate (m_buttonPrefab) as GameObject;
+		m_button = Instantiate (m_buttonPrefab);
 		m_button.name = "Button";
 		
 		m_button.transform.position = new Vector3 (-1f, -4.89f, 0f);
@@ -1585,7 +1585,7 @@ public class FractionRobotSubtractionManager : SectionManager
 		for (int i = 0; i < m_yellowList.Count; i++)
 		{
 			m_circleMesh = new CircleMesh ();
-			m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+			m_drawCircle = Instantiate (m_drawCirclePrefab);
 			m_drawCircle.name = (-(360/m_SepNum) * i).ToString ();
 			m_drawCircle.GetComponent<MeshRenderer> ().material.mainTexture = m_subBorderPrefab.GetComponent<SpriteRenderer> ().sprite.texture;
 			m_drawCircle.GetComponent<MeshRenderer> ().material.shader = Shader.Find ("Unlit/UnlitTransparent");
@@ -1604,7 +1604,7 @@ public class FractionRobotSubtractionManager : SectionManager
 			{
 				for (int j = 0; j < 2; j++)
 				{
-					m_subLine = Instantiate (m_subLinePrefab) as GameObject;
+					m_subLine = Instantiate (m_subLinePrefab);
 					m_subLine.name = ("SubLine" + j.ToString ());
 					m_subLine.transform.localEulerAngles = new Vector3 (0f, 0f, (float)(-90 - (i + j) * (360 / m_SepNum)));
 					m_subLine.transform.SetParent (m_subList[i].transform);
@@ -1619,7 +1619,7 @@ public class FractionRobotSubtractionManager : SectionManager
 			{
 				for (int j = 0; j < 2; j++)
 				{
-					m_subLine = Instantiate (m_subLinePrefab) as GameObject;
+					m_subLine = Instantiate (m_subLinePrefab);
 					m_subLine.name = ("SubLine" + j.ToString ());
 					m_subLine.transform.localEulerAngles = new Vector3 (0f, 0f, (float)(-90 - (i + j) * (360 / (m_SepNum * 2))));
 					m_subLine.transform.SetParent (m_subList[i/2].transform);
@@ -1634,7 +1634,7 @@ public class FractionRobotSubtractionManager : SectionManager
 			{
 				for (int j = 0; j < 2; j++)
 				{
-					m_subLine = Instantiate (m_subLinePrefab) as GameObject;
+					m_subLine = Instantiate (m_subLinePrefab);
 					m_subLine.name = ("SubLine" + j.ToString ());
 					m_subLine.transform.localEulerAngles = new Vector3 (0f, 0f, (float)(-90 - (i + j) * (360 / (m_SepNum * 3))));
 					m_subLine.transform.SetParent (m_subList[i/3].transform);
@@ -1726,7 +1726,7 @@ public class FractionRobotSubtractionManager : SectionManager
 			if (i < m_SepNum)
 			{
 				m_circleMesh = new CircleMesh ();
-				m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+				m_drawCircle = Instantiate (m_drawCirclePrefab);
 				m_drawCircle.name = (-(360/m_SepNum) * i).ToString ();
 				m_drawCircle.GetComponent<MeshRenderer> ().material.mainTexture = m_subBorderPrefab.GetComponent<SpriteRenderer> ().sprite.texture;
 				m_drawCircle.GetComponent<MeshRenderer> ().material.shader = Shader.Find ("Unlit/UnlitTransparent");
@@ -1740,7 +1740,7 @@ public class FractionRobotSubtractionManager : SectionManager
 			else
 			{
 				m_circleMesh = new CircleMesh ();
-				m_drawCircle = Instantiate (m_drawCirclePrefab) as GameObject;
+				m_drawCircle = Instantiate (m_drawCirclePrefab);
 				m_drawCircle.name = (-(360/m_SepNum) * (i - m_SepNum)).ToString ();
 				m_drawCircle.GetComponent<MeshRenderer> ().material.mainTexture = m_subBorderPrefab.GetComponent<SpriteRenderer> ().sprite.texture;
 				m_drawCircle.GetComponent<MeshRenderer> ().material.shader = Shader.Find ("Unlit/UnlitTransparent");
@@ -1760,7 +1760,7 @@ public class FractionRobotSubtractionManager : SectionManager
 			{
 				for (int j = 0; j < 2; j++)
 				{
-					m_subLine = Instantiate (m_subLinePrefab) as GameObject;
+					m_subLine = Instantiate (m_subLinePrefab);
 					m_subLine.name = ("SubLine" + j.ToString ());
 					m_subLine.transform.localEulerAngles = new Vector3 (0f, 0f, (float)(-90 - (i + j) * (360 / m_SepNum)));
 					m_subLine.transform.SetParent (m_subList[i].transform);
@@ -1775,7 +1775,7 @@ public class FractionRobotSubtractionManager : SectionManager
 			{
 				for (int j = 0; j < 2; j++)
 				{
-					m_subLine = Instantiate (m_subLinePrefab) as GameObject;
+					m_subLine = Instantiate (m_subLinePrefab);
 					m_subLine.name = ("SubLine" + j.ToString ());
 					m_subLine.transform.localEulerAngles = new Vector3 (0f, 0f, (float)(-90 - (i + j) * (360 / (m_SepNum * 2))));
 					m_subLine.transform.SetParent (m_subList[i/2].transform);
@@ -1790,7 +1790,7 @@ public class FractionRobotSubtractionManager : SectionManager
 			{
 				for (int j = 0; j < 2; j++)
 				{
-					m_subLine = Instantiate (m_subLinePrefab) as GameObject;
+					m_subLine = Instantiate (m_subLinePrefab);
 					m_subLine.name = ("SubLine" + j.ToString ());
 					m_subLine.transform.localEulerAngles = new Vector3 (0f, 0f, (float)(-90 - (i + j) * (360 / (m_SepNum * 3))));
 					m_subLine.transform.SetParent (m_subList[i/3].transform);
@@ -1874,7 +1874,7 @@ public class FractionRobotSubtractionManager : SectionManager
 			// answer 8, temp 7, gives 7 / 6 + 1 = 2 legs.
 			for (int i = 0; i < temp / m_SepNum + 1; i++)
 			{
-				m_leg = Instantiate (m_legPrefab) as GameObject;
+				m_leg = Instantiate (m_legPrefab);
 				m_leg.name = "Leg" + i.ToString ();
 				m_leg.transform.position = new Vector3 (m_circleList[i].transform.position.x, -3f);
 				m_leg.transform.SetParent (m_parent.transform);
@@ -1929,7 +1929,7 @@ public class FractionRobotSubtractionManager : SectionManager
 			
 			for (int i = 0; i < temp / m_SepNum + 1; i++)
 			{
-				m_leg = Instantiate (m_legPrefab) as GameObject;
+				m_leg = Instantiate (m_legPrefab);
 				m_leg.name = "Leg" + i.ToString ();
 				m_leg.transform.position = new Vector3 (m_circleList[i].transform.position.x, -3f);
 				m_leg.transform.SetParent (m_parent.transform);
@@ -2003,7 +2003,7 @@ public class FractionRobotSubtractionManager : SectionManager
 			
 			for (int i = 0; i < temp / m_SepNum + 1; i++)
 			{
-				m_leg = Instantiate (m_legPrefab) as GameObject;
+				m_leg = Instantiate (m_legPrefab);
 				m_leg.name = "Leg" + i.ToString ();
 				m_leg.transform.position = new Vector3 (m_circleList[i].transform.position.x, -3f);
 				m_leg.transform.SetParent (m_parent.transform);
