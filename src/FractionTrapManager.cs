@@ -93,11 +93,11 @@ public class FractionTrapManager : SectionManager {
 		m_duringAnimation = false;
 		p_bomb = Vector3.zero;
 		parentGo = new GameObject ("Parent");
-		cannonGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Cannon").gameObject) as GameObject;
+		cannonGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Cannon").gameObject);
 		cannonGo.transform.position = new Vector3 (0f, -5.46f, 0f);
 		cannonGo.transform.parent = parentGo.transform;
 
-		numberLineGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("NumberLine").gameObject) as GameObject;
+		numberLineGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("NumberLine").gameObject);
 		numberLineGo.transform.position = Vector3.zero;
 		numberLineGo.transform.parent = parentGo.transform;
 		// Labels the whole-number ticks to match the line length: 0 to 2 at level 0, 0 to 3 at
@@ -119,12 +119,12 @@ public class FractionTrapManager : SectionManager {
 				numberLineGo.transform.Find ((i).ToString()).gameObject.SetActive (true);
 			}
 		}
-		numGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Num").gameObject) as GameObject;
+		numGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Num").gameObject);
 		numGo.transform.Find ("Up").GetComponent<TextMesh> ().text = upNum[m_currentTest].ToString();
 		numGo.transform.Find ("Down").GetComponent<TextMesh> ().text = downNum[m_currentTest].ToString();
 		numGo.transform.position = new Vector3 (0f, 3.25f, 0f);
 		numGo.transform.parent = parentGo.transform;
-		bombGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Bomb").gameObject) as GameObject;
+		bombGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("Bomb").gameObject);
 		bombGo.transform.GetComponent<SpriteRenderer> ().color = new Vector4 (1f, 1f, 1f, 0.5f);
 		bombGo.transform.position = Vector3.zero;
 		bombGo.transform.parent = parentGo.transform;
@@ -341,7 +341,7 @@ public class FractionTrapManager : SectionManager {
 		yield return new WaitForSeconds (0.2f);
 		numGo.transform.Find ("Down").GetComponent<TextMesh> ().color = new Vector4 (61f/255, 46f/255, 49f/255, 0.3f);
 		numGo.transform.Find ("Line").GetComponent<SpriteRenderer> ().color = new Vector4 (1f, 1f, 1f, 0.3f);
-		GameObject Text = GameObject.Instantiate (numGo.transform.Find ("Down").gameObject) as GameObject;
+		GameObject Text = GameObject.Instantiate (numGo.transform.Find ("Down").gameObject);
 		Text.transform.position = numGo.transform.Find ("Down").position;
 		Text.transform.GetComponent<TextMesh> ().color = new Vector4 (121f/255, 165f/255, 159f/255, 1f);
 		iTween.MoveTo (Text, iTween.Hash ("x", 0, "y", 2, "easeType", "Linear", "time", 0.5f));
@@ -361,7 +361,7 @@ public class FractionTrapManager : SectionManager {
 		}
 		distance = 15f / num;
 		for(int i = 0; i < num; i++){
-			GameObject go = GameObject.Instantiate(Section4_Prefab.transform.Find ("Square").gameObject) as GameObject;
+			GameObject go = GameObject.Instantiate(Section4_Prefab.transform.Find ("Square").gameObject);
 			// Scales each square sprite to exactly one slot's width and centres it in its slot
 			// from -7.5.
 			go.transform.Find("GameObject").localScale = new Vector3(distance / go.transform.Find("GameObject").GetComponent<Renderer>().bounds.size.x, 1f, 1f);
@@ -395,11 +395,11 @@ public class FractionTrapManager : SectionManager {
 		foreach (GameObject go in squareList) {
 			Destroy(go);
 		}
-		numBorderGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("NumBorder").gameObject) as GameObject;
+		numBorderGo = GameObject.Instantiate (Section4_Prefab.transform.Find ("NumBorder").gameObject);
 		// The true position of up/down on the line, which is -7.5 plus up slots.
 		numBorderGo.transform.position = new Vector3 (-7.5f + upNum[m_currentTest] * distance, numberLineGo.transform.position.y, 0f);
 		numBorderGo.transform.parent = parentGo.transform;
-		GameObject gg = GameObject.Instantiate (numGo) as GameObject;
+		GameObject gg = GameObject.Instantiate (numGo);
 		gg.transform.parent = numBorderGo.transform.Find ("Box");
 		gg.transform.Find ("Up").GetComponent<TextMesh> ().color = new Vector4 (61f / 255f, 46f / 255f, 49f / 255f, 1f);
 		gg.transform.Find ("Down").GetComponent<TextMesh> ().color = new Vector4 (61f / 255f, 46f / 255f, 49f / 255f, 1f);
@@ -426,7 +426,7 @@ public class FractionTrapManager : SectionManager {
 			yield return new WaitForSeconds(0.5f);
 			bombGo.SetActive(false);
 		} else {
-			groundGo = GameObject.Instantiate(Section4_Prefab.transform.Find("Ground").gameObject) as GameObject;
+			groundGo = GameObject.Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
 			groundGo.transform.parent = parentGo.transform;
 			iTween.MoveTo(bombGo, iTween.Hash("y", groundGo.transform.position.y, "easeType", "Linear", "time", 0.5f));
 			yield return new WaitForSeconds(0.5f);
