@@ -208,22 +208,22 @@ public class FractionsAndDecimalsGridManager : SectionManager {
         p_player.transform.position = new UnityEngine.Vector2(-9f, -4.14f);
         p_beaconMiddle.transform.localScale = new UnityEngine.Vector2(0.1f, 12f);
 
-        m_bj = UnityEngine.Object.Instantiate(m_bjPrefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0)) as UnityEngine.GameObject;
+        m_bj = UnityEngine.Object.Instantiate(m_bjPrefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0));
         // The scene's Background takes its sprite from the loaded prefab. The clone itself stays
         // off screen.
         UnityEngine.GameObject.Find("Background").GetComponent<UnityEngine.SpriteRenderer>().sprite = m_bj.GetComponent<UnityEngine.SpriteRenderer>().sprite;
-        m_cube1 = UnityEngine.Object.Instantiate(m_cube1Prefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0)) as UnityEngine.GameObject;
-        m_cube2 = UnityEngine.Object.Instantiate(m_cube2Prefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0)) as UnityEngine.GameObject;
-        m_cubeL1 = UnityEngine.Object.Instantiate(m_cubeL1Prefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0)) as UnityEngine.GameObject;
-        m_cubeL2 = UnityEngine.Object.Instantiate(m_cubeL2Prefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0)) as UnityEngine.GameObject;
-        m_L = UnityEngine.Object.Instantiate(m_LPrefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0)) as UnityEngine.GameObject;
-        m_text = UnityEngine.Object.Instantiate(m_textPrefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0)) as UnityEngine.GameObject;
-        m_empty = UnityEngine.Object.Instantiate(m_emptyPrefabs, new UnityEngine.Vector2(0, 0), UnityEngine.Quaternion.Euler(0, 0, 0)) as UnityEngine.GameObject;
-        m_grade = UnityEngine.Object.Instantiate(m_gradePrefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0)) as UnityEngine.GameObject;
+        m_cube1 = UnityEngine.Object.Instantiate(m_cube1Prefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0));
+        m_cube2 = UnityEngine.Object.Instantiate(m_cube2Prefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0));
+        m_cubeL1 = UnityEngine.Object.Instantiate(m_cubeL1Prefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0));
+        m_cubeL2 = UnityEngine.Object.Instantiate(m_cubeL2Prefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0));
+        m_L = UnityEngine.Object.Instantiate(m_LPrefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0));
+        m_text = UnityEngine.Object.Instantiate(m_textPrefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0));
+        m_empty = UnityEngine.Object.Instantiate(m_emptyPrefabs, new UnityEngine.Vector2(0, 0), UnityEngine.Quaternion.Euler(0, 0, 0));
+        m_grade = UnityEngine.Object.Instantiate(m_gradePrefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0));
 
-        m_decimals = UnityEngine.Object.Instantiate(m_decimalsPrefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0)) as UnityEngine.GameObject;
-        m_symbol = UnityEngine.Object.Instantiate(m_symbolPrefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0)) as UnityEngine.GameObject;
-        m_equal = UnityEngine.Object.Instantiate(m_equalPrefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0)) as UnityEngine.GameObject;
+        m_decimals = UnityEngine.Object.Instantiate(m_decimalsPrefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0));
+        m_symbol = UnityEngine.Object.Instantiate(m_symbolPrefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0));
+        m_equal = UnityEngine.Object.Instantiate(m_equalPrefabs, new UnityEngine.Vector2(100, 100), UnityEngine.Quaternion.Euler(0, 0, 0));
 
         // The cell size is the cell sprite size minus one border line's width. Neighbouring cells
         // then share a border instead of doubling it.
@@ -301,16 +301,16 @@ public class FractionsAndDecimalsGridManager : SectionManager {
 
             switch (bol ? 1 : 0) {
                 case 1:
-                    UnityEngine.GameObject m_cube_1 = UnityEngine.Object.Instantiate(m_cube1) as UnityEngine.GameObject;
+                    UnityEngine.GameObject m_cube_1 = UnityEngine.Object.Instantiate(m_cube1);
                     m_listCube.Add(m_cube_1);
-                    UnityEngine.GameObject m_cube_2 = UnityEngine.Object.Instantiate(m_cube2) as UnityEngine.GameObject;
+                    UnityEngine.GameObject m_cube_2 = UnityEngine.Object.Instantiate(m_cube2);
                     m_listCube.Add(m_cube_2);
                     break;
 
                 case 0:
-                    UnityEngine.GameObject m_cube_2_1 = UnityEngine.Object.Instantiate(m_cube2) as UnityEngine.GameObject;
+                    UnityEngine.GameObject m_cube_2_1 = UnityEngine.Object.Instantiate(m_cube2);
                     m_listCube.Add(m_cube_2_1);
-                    UnityEngine.GameObject m_cube_1_1 = UnityEngine.Object.Instantiate(m_cube1) as UnityEngine.GameObject;
+                    UnityEngine.GameObject m_cube_1_1 = UnityEngine.Object.Instantiate(m_cube1);
                     m_listCube.Add(m_cube_1_1);
                     break;
 
@@ -318,7 +318,7 @@ public class FractionsAndDecimalsGridManager : SectionManager {
                     break;
             }
         }
-        UnityEngine.GameObject m_empty_1 = UnityEngine.Object.Instantiate(m_empty) as UnityEngine.GameObject;
+        UnityEngine.GameObject m_empty_1 = UnityEngine.Object.Instantiate(m_empty);
         m_listempty.Add(m_empty_1);
         for (int i = 0; i < m_listCube.Count; i++) {
             m_listCube[i].transform.parent = m_empty_1.transform;
@@ -340,12 +340,12 @@ public class FractionsAndDecimalsGridManager : SectionManager {
     /// </summary>
     private void Initcube10() {
         for (int i = 0; i < 5; i++) {
-            UnityEngine.GameObject m_cube_1 = UnityEngine.Object.Instantiate(m_cubeL1) as UnityEngine.GameObject;
+            UnityEngine.GameObject m_cube_1 = UnityEngine.Object.Instantiate(m_cubeL1);
             m_listCubeL.Add(m_cube_1);
-            UnityEngine.GameObject m_cube_2 = UnityEngine.Object.Instantiate(m_cubeL2) as UnityEngine.GameObject;
+            UnityEngine.GameObject m_cube_2 = UnityEngine.Object.Instantiate(m_cubeL2);
             m_listCubeL.Add(m_cube_2);
         }
-        UnityEngine.GameObject m_empty_1 = UnityEngine.Object.Instantiate(m_empty) as UnityEngine.GameObject;
+        UnityEngine.GameObject m_empty_1 = UnityEngine.Object.Instantiate(m_empty);
         m_listempty.Add(m_empty_1);
         for (int i = 0; i < m_listCubeL.Count; i++) {
             m_listCubeL[i].transform.parent = m_empty_1.transform;
@@ -366,7 +366,7 @@ public class FractionsAndDecimalsGridManager : SectionManager {
     /// stays hidden until it is scaled up.
     /// </summary>
     private void InitTopicGrade(int b, int a, bool bl) {
-        UnityEngine.GameObject m_grade_1 = UnityEngine.Object.Instantiate(m_grade) as UnityEngine.GameObject;
+        UnityEngine.GameObject m_grade_1 = UnityEngine.Object.Instantiate(m_grade);
         m_listTopic.Add(m_grade_1);
         if (bl)
             m_listTopic.Add(m_symbol);
@@ -383,7 +383,7 @@ public class FractionsAndDecimalsGridManager : SectionManager {
     /// text is numerator / denominator as a float, for example 7 over 10 gives "0.7".
     /// </summary>
     private void InitTopicDecimals(int b, int a, bool bl) {
-        UnityEngine.GameObject m_decimas_1 = UnityEngine.Object.Instantiate(m_decimals) as UnityEngine.GameObject;
+        UnityEngine.GameObject m_decimas_1 = UnityEngine.Object.Instantiate(m_decimals);
         m_listdecirmais.Add(m_decimas_1);
         if (bl)
             m_listdecirmais.Add(m_equal);
@@ -614,7 +614,7 @@ public class FractionsAndDecimalsGridManager : SectionManager {
         // hundredth-sized cells, so 3/10 makes 30 flowers.
         if (m_listTopic[2].transform.GetChild(2).GetComponent<UnityEngine.TextMesh>().text == "10") {
             for (int i = 0; i < int.Parse(m_listTopic[2].transform.GetChild(0).GetComponent<UnityEngine.TextMesh>().text) * 10; i++) {
-                UnityEngine.GameObject m_flower_1 = UnityEngine.Object.Instantiate(m_cube1) as UnityEngine.GameObject;
+                UnityEngine.GameObject m_flower_1 = UnityEngine.Object.Instantiate(m_cube1);
                 m_flower_1.transform.GetChild(0).GetComponent<UnityEngine.SpriteRenderer>().enabled = false;
                 m_flower_1.transform.GetChild(1).GetComponent<UnityEngine.SpriteRenderer>().enabled = true;
                 m_flower_1.transform.GetChild(2).GetComponent<UnityEngine.SpriteRenderer>().enabled = false;
@@ -622,7 +622,7 @@ public class FractionsAndDecimalsGridManager : SectionManager {
             }
         } else if (m_listTopic[2].transform.GetChild(2).GetComponent<UnityEngine.TextMesh>().text == "100") {
             for (int i = 0; i < int.Parse(m_listTopic[2].transform.GetChild(0).GetComponent<UnityEngine.TextMesh>().text); i++) {
-                UnityEngine.GameObject m_flower_1 = UnityEngine.Object.Instantiate(m_cube1) as UnityEngine.GameObject;
+                UnityEngine.GameObject m_flower_1 = UnityEngine.Object.Instantiate(m_cube1);
                 m_flower_1.transform.GetChild(0).GetComponent<UnityEngine.SpriteRenderer>().enabled = false;
                 m_flower_1.transform.GetChild(1).GetComponent<UnityEngine.SpriteRenderer>().enabled = true;
                 m_flower_1.transform.GetChild(2).GetComponent<UnityEngine.SpriteRenderer>().enabled = false;
@@ -873,7 +873,7 @@ public class FractionsAndDecimalsGridManager : SectionManager {
     /// receives that grid, which the caller later reads.
     /// </summary>
     private System.Collections.IEnumerator Submit2(int a, float pos, UnityEngine.Vector2 vec, System.Collections.Generic.List<UnityEngine.GameObject> list) {
-        UnityEngine.GameObject m_text_2 = UnityEngine.Object.Instantiate(m_text, m_listdecirmais[a].transform.position, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+        UnityEngine.GameObject m_text_2 = UnityEngine.Object.Instantiate(m_text, m_listdecirmais[a].transform.position, UnityEngine.Quaternion.identity);
         m_listText.Add(m_text_2);
         m_text_2.GetComponent<UnityEngine.TextMesh>().text = m_listdecirmais[a].GetComponent<UnityEngine.TextMesh>().text;
         m_listdecirmais[a].GetComponent<UnityEngine.TextMesh>().color = new UnityEngine.Color32(153, 153, 153, 255);
@@ -968,7 +968,7 @@ public class FractionsAndDecimalsGridManager : SectionManager {
     /// cells.
     /// </summary>
     private System.Collections.IEnumerator Submit(int a, float pos, UnityEngine.Vector2 vec, System.Collections.Generic.List<UnityEngine.GameObject> list) {
-        UnityEngine.GameObject m_text_1 = UnityEngine.Object.Instantiate(m_grade, m_listTopic[a].transform.position, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+        UnityEngine.GameObject m_text_1 = UnityEngine.Object.Instantiate(m_grade, m_listTopic[a].transform.position, UnityEngine.Quaternion.identity);
         m_listText.Add(m_text_1);
         m_text_1.transform.GetChild(0).GetComponent<UnityEngine.TextMesh>().text = m_listTopic[a].transform.GetChild(0).GetComponent<UnityEngine.TextMesh>().text;
         m_text_1.transform.GetChild(2).GetComponent<UnityEngine.TextMesh>().text = m_listTopic[a].transform.GetChild(2).GetComponent<UnityEngine.TextMesh>().text;
@@ -1064,16 +1064,16 @@ public class FractionsAndDecimalsGridManager : SectionManager {
 
             switch (bol ? 1 : 0) {
                 case 1:
-                    UnityEngine.GameObject m_cube_1 = UnityEngine.Object.Instantiate(m_cube1) as UnityEngine.GameObject;
+                    UnityEngine.GameObject m_cube_1 = UnityEngine.Object.Instantiate(m_cube1);
                     list.Add(m_cube_1);
-                    UnityEngine.GameObject m_cube_2 = UnityEngine.Object.Instantiate(m_cube2) as UnityEngine.GameObject;
+                    UnityEngine.GameObject m_cube_2 = UnityEngine.Object.Instantiate(m_cube2);
                     list.Add(m_cube_2);
                     break;
 
                 case 0:
-                    UnityEngine.GameObject m_cube_2_1 = UnityEngine.Object.Instantiate(m_cube2) as UnityEngine.GameObject;
+                    UnityEngine.GameObject m_cube_2_1 = UnityEngine.Object.Instantiate(m_cube2);
                     list.Add(m_cube_2_1);
-                    UnityEngine.GameObject m_cube_1_1 = UnityEngine.Object.Instantiate(m_cube1) as UnityEngine.GameObject;
+                    UnityEngine.GameObject m_cube_1_1 = UnityEngine.Object.Instantiate(m_cube1);
                     list.Add(m_cube_1_1);
                     break;
 
@@ -1081,7 +1081,7 @@ public class FractionsAndDecimalsGridManager : SectionManager {
                     break;
             }
         }
-        UnityEngine.GameObject m_empty_1 = UnityEngine.Object.Instantiate(m_empty) as UnityEngine.GameObject;
+        UnityEngine.GameObject m_empty_1 = UnityEngine.Object.Instantiate(m_empty);
         m_listempty.Add(m_empty_1);
         for (int i = 0; i < list.Count; i++) {
             list[i].transform.parent = m_empty_1.transform;
@@ -1098,13 +1098,13 @@ public class FractionsAndDecimalsGridManager : SectionManager {
     /// </summary>
     private void Init10border(float a, System.Collections.Generic.List<UnityEngine.GameObject> list) {
         for (int i = 0; i < 5; i++) {
-            UnityEngine.GameObject m_cube_1 = UnityEngine.Object.Instantiate(m_cubeL1) as UnityEngine.GameObject;
+            UnityEngine.GameObject m_cube_1 = UnityEngine.Object.Instantiate(m_cubeL1);
             list.Add(m_cube_1);
-            UnityEngine.GameObject m_cube_2 = UnityEngine.Object.Instantiate(m_cubeL2) as UnityEngine.GameObject;
+            UnityEngine.GameObject m_cube_2 = UnityEngine.Object.Instantiate(m_cubeL2);
             list.Add(m_cube_2);
         }
 
-        UnityEngine.GameObject m_empty_1 = UnityEngine.Object.Instantiate(m_empty) as UnityEngine.GameObject;
+        UnityEngine.GameObject m_empty_1 = UnityEngine.Object.Instantiate(m_empty);
         m_listempty.Add(m_empty_1);
         for (int i = 0; i < list.Count; i++) {
             list[i].transform.parent = m_empty_1.transform;
