@@ -239,23 +239,23 @@ public class FractionsOnNumberLineManager : SectionManager
 		p_beaconLeft.transform.position = new Vector2 (-50f, 0f);
 		p_beaconMiddle.transform.localScale = new Vector2 (0f, 0f);
         //实例化场景背景
-		m_bj = Instantiate (m_bjPrefabs, Vector2.zero, Quaternion.identity) as GameObject; 
+		m_bj = Instantiate (m_bjPrefabs, Vector2.zero, Quaternion.identity); 
 		GameObject.Find ("Background").GetComponent <SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
         //实例化坐标轴
-		m_down = Instantiate(m_downPrefabs,new Vector2(100f,100f),Quaternion.identity)as GameObject;            
-		m_down2 = Instantiate(m_down2Prefabs,new Vector2(100f,100f),Quaternion.identity)as GameObject;
-		m_down3 = Instantiate(m_down3Prefabs,new Vector2(100f,100f),Quaternion.identity)as GameObject;
-		m_symmetry = Instantiate(m_symmetryPrefabs,new Vector2(0,-3f),Quaternion.identity)as GameObject;
-		m_topic = Instantiate(m_topicPrefabs,new Vector2(0,3.79f),Quaternion.identity)as GameObject;
-		m_text = Instantiate(m_textPrefabs,new Vector2(100,100f),Quaternion.identity)as GameObject;
-		m_up = Instantiate(m_upPrefabs,new Vector2(100f,100f),Quaternion.identity)as GameObject;
-		m_click = Instantiate(m_clickPrefabs,new Vector2(100f,100f),Quaternion.identity)as GameObject;
-		m_parabola = Instantiate(m_parabolaPrefabs,new Vector2(100f,100f),Quaternion.identity)as GameObject;
-		m_head = Instantiate(m_headPrefabs,new Vector2(100f,100f),Quaternion.identity)as GameObject;
-		m_tree = (GameObject)Instantiate (m_treePrefabs, new Vector2 (0f, -5.09f), Quaternion.identity);
+		m_down = Instantiate(m_downPrefabs,new Vector2(100f,100f),Quaternion.identity);            
+		m_down2 = Instantiate(m_down2Prefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_down3 = Instantiate(m_down3Prefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_symmetry = Instantiate(m_symmetryPrefabs,new Vector2(0,-3f),Quaternion.identity);
+		m_topic = Instantiate(m_topicPrefabs,new Vector2(0,3.79f),Quaternion.identity);
+		m_text = Instantiate(m_textPrefabs,new Vector2(100,100f),Quaternion.identity);
+		m_up = Instantiate(m_upPrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_click = Instantiate(m_clickPrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_parabola = Instantiate(m_parabolaPrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_head = Instantiate(m_headPrefabs,new Vector2(100f,100f),Quaternion.identity);
+		m_tree = Instantiate (m_treePrefabs, new Vector2 (0f, -5.09f), Quaternion.identity);
 		m_tree.name = "tree";
-		m_water = Instantiate (m_waterPrefabs, new Vector2 (100, 100), Quaternion.identity)as GameObject;
-		m_sea = Instantiate(m_seaPrefabs,new Vector2(0f,-5.78f),Quaternion.identity)as GameObject;
+		m_water = Instantiate (m_waterPrefabs, new Vector2 (100, 100), Quaternion.identity);
+		m_sea = Instantiate(m_seaPrefabs,new Vector2(0f,-5.78f),Quaternion.identity);
 
 		m_click.transform.position = new Vector2 (m_tree.transform.position.x, m_symmetry.transform.position.y);//点击气泡被碎片初始化位置
 
@@ -521,7 +521,7 @@ public class FractionsOnNumberLineManager : SectionManager
 
 
 		//题目为需求附着到碎片的分母上天上去分母文字初始化样式
-		GameObject fenmu=Instantiate(m_text,m_topic.transform.GetChild (2).transform.position,Quaternion.identity)as GameObject;
+		GameObject fenmu=Instantiate(m_text,m_topic.transform.GetChild (2).transform.position,Quaternion.identity);
 			fenmu.GetComponent<TextMesh> ().text = m_topic.transform.GetChild(2).GetComponent<TextMesh>().text;               
 			fenmu.transform.localScale = new Vector2 (0f, 0f);
 			fenmu.name = "fenmu";
@@ -718,7 +718,7 @@ public class FractionsOnNumberLineManager : SectionManager
 		}
 
 		//对气泡题目中的分子文字进行放大且附着到下一段滚动线的起始位置
-		GameObject fenzi=Instantiate(m_text,m_topic.transform.GetChild(2).transform.position,Quaternion.identity)as GameObject;                 
+		GameObject fenzi=Instantiate(m_text,m_topic.transform.GetChild(2).transform.position,Quaternion.identity);                 
 			fenzi.GetComponent<TextMesh> ().text = m_topic.transform.GetChild(0).GetComponent<TextMesh>().text;                 
 			fenzi.transform.localScale = new Vector2 (0f, 0f);
 			fenzi.name = "fenzi";
@@ -879,7 +879,7 @@ public class FractionsOnNumberLineManager : SectionManager
 			mListvecsecond.Add (new Vector2( mListvecfirst [i].x + m_spacing / 2f, mListvecfirst [i].y + 1.5f));
 			mListvecthird.Add (new Vector2(mListvecsecond [i].x + m_spacing / 2f - 0.1f, mListvecfirst [i].y + 0.1f)); //終点段終點位置
 
-			GameObject ParaTopic = (GameObject)Instantiate (m_topic, new Vector2(100f, 100f), Quaternion.identity);
+			GameObject ParaTopic = Instantiate (m_topic, new Vector2(100f, 100f), Quaternion.identity);
 			ParaTopic.transform.localScale = new Vector2 (0.6f, 0.6f);
 			ParaTopic.transform.GetChild (0).GetComponent<TextMesh> ().text = "" + 1;
 			ParaTopic.transform.GetChild (0).GetComponent<TextMesh> ().color = new Color32(41,162,255,255);
@@ -887,7 +887,7 @@ public class FractionsOnNumberLineManager : SectionManager
 			ParaTopic.transform.GetChild(1).GetComponent<SpriteRenderer>().color = new Color32(41,162,255,255);
 			m_listtopic.Add (ParaTopic);
 
-			GameObject ParaDown2 = Instantiate (m_down2) as GameObject;
+			GameObject ParaDown2 = Instantiate (m_down2);
 			ParaDown2.transform.localScale = new Vector2 (0f, 0f);
 			m_listdown2.Add (ParaDown2);
 
@@ -899,7 +899,7 @@ public class FractionsOnNumberLineManager : SectionManager
 			// Each head marker, topic copy and down2 marker is created at scale zero or parked off
 			// screen. The animation later scales or moves in only the first denominator or
 			// numerator of them.
-			GameObject ParaHead = (GameObject)Instantiate (m_head, new Vector2 ((mListvecthird [i].x - 0.044f ), (mListvecthird [i].y + 0.1f - 0.023f)), Quaternion.identity);
+			GameObject ParaHead = Instantiate (m_head, new Vector2 ((mListvecthird [i].x - 0.044f ), (mListvecthird [i].y + 0.1f - 0.023f)), Quaternion.identity);
 			ParaHead.transform.localScale = new Vector2 (0f, 0f);
 			ParaHead.transform.rotation = Quaternion.Euler (0, 0, -Mathf.Atan2 (1.5f,m_spacing / 2) * Mathf.Rad2Deg + 70);
 			ParaHead.GetComponent<SpriteRenderer> ().color = new Color32(41,162,255,255);
