@@ -497,19 +497,19 @@ public class FractionsRobotManager :  SectionManager
         //addsign
         if(m_currentLevel == 0 || (m_currentLevel > 0 && m_addOrSubNum[m_currentTest] % 2 == 0))
         {
-            m_addSign = Instantiate(m_addSignPrefab) as GameObject;
+            m_addSign = Instantiate(m_addSignPrefab);
             m_addSign.name = "AddSign";
             m_addSign.transform.position = new Vector3(0, 1.4f, 0);
         }
         else if(m_currentLevel > 0 && m_addOrSubNum[m_currentTest] % 2 != 0)
         {
-            m_subSign = Instantiate(m_subSignPrefab) as GameObject;
+            m_subSign = Instantiate(m_subSignPrefab);
             m_subSign.name = "SubSign";
             m_subSign.transform.position = new Vector3(0, 1.4f, 0);
         }
 
         //equalsign
-        m_equalSign = Instantiate(m_equalSignPrefab) as GameObject;
+        m_equalSign = Instantiate(m_equalSignPrefab);
         m_equalSign.name = "EqualSign";
         m_equalSign.transform.position = new Vector3(-3, -3, 0);
 
@@ -521,7 +521,7 @@ public class FractionsRobotManager :  SectionManager
         for (int j = 0; j < m_circleNum[m_currentTest]; j++)
         {
 
-            m_redCircle = Instantiate(m_circlePrefab) as GameObject;
+            m_redCircle = Instantiate(m_circlePrefab);
             m_redCircle.name = "RedCircle";
             m_redCircle.GetComponent<SpriteRenderer>().color = new Vector4(1f, 1f, 1f, 0.5f);
             int drawPosition = 0;
@@ -541,7 +541,7 @@ public class FractionsRobotManager :  SectionManager
                 for (int k = 0; k < drawPosition; k++)
                 {
                     m_circleMesh = new CircleMesh();
-                    m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+                    m_drawCircle = Instantiate(m_drawCirclePrefab);
                     // The name is the slice's own angle offset. Example: sep 3 gives 120-degree
                     // slices, so k = 1 is named "-120". The mesh starts one slice further round,
                     // at -90-(k+1)*120 = -330.
@@ -566,7 +566,7 @@ public class FractionsRobotManager :  SectionManager
                 for (int k = 0; k < m_randomRedNum[m_currentTest] - drawPosition; k++)
                 {
                     m_circleMesh = new CircleMesh();
-                    m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+                    m_drawCircle = Instantiate(m_drawCirclePrefab);
                     m_drawCircle.name = (-(360 / m_SepNum) * (k - m_SepNum)).ToString();
                     m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_redCirclePrefab.GetComponent<SpriteRenderer>().sprite.texture;
                     m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -585,7 +585,7 @@ public class FractionsRobotManager :  SectionManager
             {
                 for(int t = 0; t < 2; t++)
                 {
-                    m_line = Instantiate(m_linePrefab) as GameObject;
+                    m_line = Instantiate(m_linePrefab);
                     m_line.name = "Line" + t.ToString();
                     m_line.transform.localEulerAngles = new Vector3(0f, 0f, (-90 - ((k + t) * (360 / tempDrawPosition))));
                     m_line.transform.SetParent(m_redCircle.transform);
@@ -605,7 +605,7 @@ public class FractionsRobotManager :  SectionManager
         for (int j = 0; j < m_yellowCircleNum[m_currentTest]; j++)
         {
 
-            m_yellowCircle = Instantiate(m_circlePrefab) as GameObject;
+            m_yellowCircle = Instantiate(m_circlePrefab);
             m_yellowCircle.name = "YellowCircle";
             m_yellowCircle.GetComponent<SpriteRenderer>().color = new Vector4(1f, 1f, 1f, 0.5f);
             int drawPosition = 0;
@@ -625,7 +625,7 @@ public class FractionsRobotManager :  SectionManager
                 for (int k = 0; k < drawPosition; k++)
                 {
                     m_circleMesh = new CircleMesh();
-                    m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+                    m_drawCircle = Instantiate(m_drawCirclePrefab);
                     m_drawCircle.name = (-(360 / m_SepNum) * k).ToString();
                     m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_yellowCirclePrefab.GetComponent<SpriteRenderer>().sprite.texture;
                     m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -641,7 +641,7 @@ public class FractionsRobotManager :  SectionManager
                 for (int k = 0; k < m_randomYellowNum[m_currentTest] - drawPosition; k++)
                 {
                     m_circleMesh = new CircleMesh();
-                    m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+                    m_drawCircle = Instantiate(m_drawCirclePrefab);
                     m_drawCircle.name = (-(360 / m_SepNum) * (k - m_SepNum)).ToString();
                     m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_yellowCirclePrefab.GetComponent<SpriteRenderer>().sprite.texture;
                     m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -657,7 +657,7 @@ public class FractionsRobotManager :  SectionManager
             {
                 for (int t = 0; t < 2; t++)
                 {
-                    m_line = Instantiate(m_linePrefab) as GameObject;
+                    m_line = Instantiate(m_linePrefab);
                     m_line.name = "Line" + t.ToString();
                     m_line.transform.localEulerAngles = new Vector3(0f, 0f, (-90 - ((k + t) * (360 / tempDrawPosition))));
                     m_line.transform.SetParent(m_yellowCircle.transform);
@@ -675,7 +675,7 @@ public class FractionsRobotManager :  SectionManager
         //whitecircle
         for (int j = 0; j < 3; j++)
         {
-            m_circle = Instantiate(m_circlePrefab) as GameObject;
+            m_circle = Instantiate(m_circlePrefab);
             m_circle.GetComponent<SpriteRenderer>().enabled = false;
             m_circle.name = j.ToString();
             int tempDrawPosition = 1;
@@ -684,7 +684,7 @@ public class FractionsRobotManager :  SectionManager
             for (int k = 0; k < m_SepNum; k++)
             {
                 m_circleMesh = new CircleMesh();
-                m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+                m_drawCircle = Instantiate(m_drawCirclePrefab);
                 // The first half of the slices runs clockwise from the top. The rest start from
                 // the far end and come back, so a selection of i+1 slices grows from both sides of
                 // the top. Example: sep 6, k = 3 uses start -90-6*60 = -450, which is the last
@@ -724,7 +724,7 @@ public class FractionsRobotManager :  SectionManager
             {
                 for (int n = 0; n < 2; n++)
                 {
-                    m_line = Instantiate(m_linePrefab) as GameObject;
+                    m_line = Instantiate(m_linePrefab);
                     m_line.name = "Line" + n.ToString();
                     if (k < tempDrawPosition / 2)
                     {
@@ -753,7 +753,7 @@ public class FractionsRobotManager :  SectionManager
         //WhiteCircle_Collider
         for(int j = 1; j < m_circleList.Count; j++)
         {
-            m_circle = Instantiate(m_circlePrefab) as GameObject;
+            m_circle = Instantiate(m_circlePrefab);
             m_circle.name = j.ToString();
             m_circle.GetComponent<SpriteRenderer>().enabled = false;
             m_circle.transform.position = m_circleList[j].transform.position;
@@ -763,7 +763,7 @@ public class FractionsRobotManager :  SectionManager
         }
         
         //Num
-        m_Num = Instantiate(m_NumPrefab) as GameObject;
+        m_Num = Instantiate(m_NumPrefab);
         m_Num.name = "Num";
         m_Num.transform.position = new Vector3(-1, -1, 0);
         // m_SepNum still holds this question's denominator from the loops above.
@@ -771,7 +771,7 @@ public class FractionsRobotManager :  SectionManager
         m_Num.SetActive(false);
         
         //button
-        m_button = Instantiate(m_buttonPrefab) as GameObject;
+        m_button = Instantiate(m_buttonPrefab);
         m_button.name = "Button";
         m_button.transform.position = new Vector3(-1, -4.89f, 0);
         m_button.AddComponent<BoxCollider2D>();
@@ -1220,7 +1220,7 @@ public class FractionsRobotManager :  SectionManager
             // (temp 7) gives 7/6+1 = 2 pairs.
             for (int i = 0; i < (temp / m_SepNum) + 1; i++)
             {
-                m_leg = Instantiate(m_legPrefab) as GameObject;
+                m_leg = Instantiate(m_legPrefab);
                 m_leg.name = "Leg" + i.ToString();
                 m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3, 0);
                 m_leg.transform.SetParent(m_parent.transform);
@@ -1273,7 +1273,7 @@ public class FractionsRobotManager :  SectionManager
             yield return new WaitForSeconds(0.8f);
             for (int i = 0; i < (temp / m_SepNum) + 1; i++)
             {
-                m_leg = Instantiate(m_legPrefab) as GameObject;
+                m_leg = Instantiate(m_legPrefab);
                 m_leg.name = "Leg" + i.ToString();
                 m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3, 0);
                 m_leg.transform.SetParent(m_parent.transform);
@@ -1355,7 +1355,7 @@ public class FractionsRobotManager :  SectionManager
             }
             for (int i = 0; i < (temp / m_SepNum) + 1; i++)
             {
-                m_leg = Instantiate(m_legPrefab) as GameObject;
+                m_leg = Instantiate(m_legPrefab);
                 m_leg.name = "Leg" + i.ToString();
                 m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3, 0);
                 m_leg.transform.SetParent(m_parent.transform);
@@ -1415,7 +1415,7 @@ public class FractionsRobotManager :  SectionManager
         for (int i = 0; i < m_yellowList.Count; i++)
         {
             m_circleMesh = new CircleMesh();
-            m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+            m_drawCircle = Instantiate(m_drawCirclePrefab);
             // Each copy takes the yellow slice's name and angle, so it can rotate onto a red slot.
             // Radius 1.4 against 1.35 makes the border show around the red slice.
             m_drawCircle.name = (-(360 / m_SepNum) * i).ToString();
@@ -1436,7 +1436,7 @@ public class FractionsRobotManager :  SectionManager
             {
                 for (int j = 0; j < 2; j++)
                 {
-                    m_subLine = Instantiate(m_subLinePrefab) as GameObject;
+                    m_subLine = Instantiate(m_subLinePrefab);
                     m_subLine.name = "SubLine" + j.ToString();
                     m_subLine.transform.localEulerAngles = new Vector3(0f, 0f, (-90 - (i + j) * (360 / m_SepNum)));
                     m_subLine.transform.SetParent(m_subList[i].transform);
@@ -1452,7 +1452,7 @@ public class FractionsRobotManager :  SectionManager
                 {
                     for (int j = 0; j < 2; j++)
                     {
-                        m_subLine = Instantiate(m_subLinePrefab) as GameObject;
+                        m_subLine = Instantiate(m_subLinePrefab);
                         m_subLine.name = "SubLine" + j.ToString();
                         m_subLine.transform.localEulerAngles = new Vector3(0f, 0f, (-90 - (i + j) * (360 / (m_SepNum * 2))));
                         m_subLine.transform.SetParent(m_subList[i/2].transform);
@@ -1466,7 +1466,7 @@ public class FractionsRobotManager :  SectionManager
                 {
                     for (int j = 0; j < 2; j++)
                     {
-                        m_subLine = Instantiate(m_subLinePrefab) as GameObject;
+                        m_subLine = Instantiate(m_subLinePrefab);
                         m_subLine.name = "SubLine" + j.ToString();
                         m_subLine.transform.localEulerAngles = new Vector3(0f, 0f, (-90 - (i + j) * (360 / (m_SepNum * 3))));
                         m_subLine.transform.SetParent(m_subList[i / 3].transform);
@@ -1541,7 +1541,7 @@ public class FractionsRobotManager :  SectionManager
             if(i < m_SepNum)
             {
                 m_circleMesh = new CircleMesh();
-                m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+                m_drawCircle = Instantiate(m_drawCirclePrefab);
                 m_drawCircle.name = (-(360 / m_SepNum) * i).ToString();
                 m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_subBorderPrefab.GetComponent<SpriteRenderer>().sprite.texture;
                 m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -1554,7 +1554,7 @@ public class FractionsRobotManager :  SectionManager
             else
             {
                 m_circleMesh = new CircleMesh();
-                m_drawCircle = Instantiate(m_drawCirclePrefab) as GameObject;
+                m_drawCircle = Instantiate(m_drawCirclePrefab);
                 m_drawCircle.name = (-(360 / m_SepNum) * (i - m_SepNum)).ToString();
                 m_drawCircle.GetComponent<MeshRenderer>().material.mainTexture = m_subBorderPrefab.GetComponent<SpriteRenderer>().sprite.texture;
                 m_drawCircle.GetComponent<MeshRenderer>().material.shader = Shader.Find("Unlit/UnlitTransparent");
@@ -1574,7 +1574,7 @@ public class FractionsRobotManager :  SectionManager
             {
                 for (int j = 0; j < 2; j++)
                 {
-                    m_subLine = Instantiate(m_subLinePrefab) as GameObject;
+                    m_subLine = Instantiate(m_subLinePrefab);
                     m_subLine.name = "SubLine" + j.ToString();
                     m_subLine.transform.localEulerAngles = new Vector3(0f, 0f, (-90 - (i + j) * (360 / m_SepNum)));
                     m_subLine.transform.SetParent(m_subList[i].transform);
@@ -1590,7 +1590,7 @@ public class FractionsRobotManager :  SectionManager
                 {
                     for (int j = 0; j < 2; j++)
                     {
-                        m_subLine = Instantiate(m_subLinePrefab) as GameObject;
+                        m_subLine = Instantiate(m_subLinePrefab);
                         m_subLine.name = "SubLine" + j.ToString();
                         m_subLine.transform.localEulerAngles = new Vector3(0f, 0f, (-90 - (i + j) * (360 / (m_SepNum * 2))));
                         m_subLine.transform.SetParent(m_subList[i / 2].transform);
@@ -1604,7 +1604,7 @@ public class FractionsRobotManager :  SectionManager
                 {
                     for (int j = 0; j < 2; j++)
                     {
-                        m_subLine = Instantiate(m_subLinePrefab) as GameObject;
+                        m_subLine = Instantiate(m_subLinePrefab);
                         m_subLine.name = "SubLine" + j.ToString();
                         m_subLine.transform.localEulerAngles = new Vector3(0f, 0f, (-90 - (i + j) * (360 / (m_SepNum * 3))));
                         m_subLine.transform.SetParent(m_subList[i / 3].transform);
@@ -1668,7 +1668,7 @@ public class FractionsRobotManager :  SectionManager
             m_redParent.SetActive(false);
             for (int i = 0; i < (temp / m_SepNum) + 1; i++)
             {
-                m_leg = Instantiate(m_legPrefab) as GameObject;
+                m_leg = Instantiate(m_legPrefab);
                 m_leg.name = "Leg" + i.ToString();
                 m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3, 0);
                 m_leg.transform.SetParent(m_parent.transform);
@@ -1707,7 +1707,7 @@ public class FractionsRobotManager :  SectionManager
             m_redParent.SetActive(false);
             for (int i = 0; i < (temp / m_SepNum) + 1; i++)
             {
-                m_leg = Instantiate(m_legPrefab) as GameObject;
+                m_leg = Instantiate(m_legPrefab);
                 m_leg.name = "Leg" + i.ToString();
                 m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3, 0);
                 m_leg.transform.SetParent(m_parent.transform);
@@ -1764,7 +1764,7 @@ public class FractionsRobotManager :  SectionManager
             yield return new WaitForSeconds(0.85f);
             for (int i = 0; i < (temp / m_SepNum) + 1; i++)
             {
-                m_leg = Instantiate(m_legPrefab) as GameObject;
+                m_leg = Instantiate(m_legPrefab);
                 m_leg.name = "Leg" + i.ToString();
                 m_leg.transform.position = new Vector3(m_circleList[i].transform.position.x, -3, 0);
                 m_leg.transform.SetParent(m_parent.transform);
