@@ -157,19 +157,19 @@ public class FruitCountingManager : SectionManager
 			m_TargetTweenIst.Add(child.gameObject);
 		}
 		//@#地反
-		m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+		m_Ground = Instantiate(m_GroundPrefab);
 		m_Ground.name = "Ground";
 		// The ground's top edge is placed against y = -6, half its height above that line; the
 		// wall then stands on the ground's top edge.
 		m_Ground.transform.position = new Vector3(0, -6f+m_Ground.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 		//@#墙
-		m_Wall = Instantiate(m_WallPrefab) as GameObject;
+		m_Wall = Instantiate(m_WallPrefab);
 		m_Wall.name = "Wall";
 		m_Wall.transform.position = new Vector3(0, 
 			m_Ground.GetComponent<SpriteRenderer>().bounds.max.y
 			+ m_Wall.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 		//@#提示点
-		m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+		m_FunctionGot = Instantiate(m_FunctionGotPrefab);
 		m_FunctionGot.name = "FunctionGot";
 		m_FunctionGot.transform.position = Vector3.zero;
 	}
@@ -192,7 +192,7 @@ public class FruitCountingManager : SectionManager
 	private void ChangeBackGround(GameObject BG)
 	{
 		//@#更换背景
-		m_BackGround = GameObject.Find ("Background") as GameObject;
+		m_BackGround = GameObject.Find ("Background");
 		m_BackGround.GetComponent<SpriteRenderer> ().sprite = BG.GetComponent<SpriteRenderer> ().sprite;
 		m_BackGround.GetComponent<SpriteRenderer> ().sortingOrder = 0;
 
@@ -307,7 +307,7 @@ public class FruitCountingManager : SectionManager
 		for(int i=0; i<m_objectNumbers[m_currentTest]; i++)
 		{
 			//@#初始化目标
-			m_Target = Instantiate(m_TargetPrefab) as GameObject;
+			m_Target = Instantiate(m_TargetPrefab);
 			m_Target.transform.parent = m_TargetGroup.transform;
 			m_Target.transform.localScale = new Vector3(1*m_TargetSize, 1*m_TargetSize, 1*m_TargetSize);
 			m_Target.transform.localPosition = Vector3.zero;
