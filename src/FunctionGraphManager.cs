@@ -163,12 +163,12 @@ public class FunctionGraphManager : SectionManager
 		{
 			// There are 13 ticks up the y axis: index k stands for value k - 6, so index 6 is the
 			// origin.
-			GameObject gan3 = (GameObject)Object.Instantiate(m_Gan.transform.GetChild(1).gameObject);
+			GameObject gan3 = Object.Instantiate(m_Gan.transform.GetChild(1).gameObject);
 			gan3.transform.position = new Vector2(0,-5.7f + m_GanW * i + 0.04f);
 			gan3.transform.parent = PuHao3.transform;
 			PuHao3.name = "Y";
 			
-			GameObject gan = (GameObject)Object.Instantiate(m_Gan.transform.GetChild(0).gameObject);
+			GameObject gan = Object.Instantiate(m_Gan.transform.GetChild(0).gameObject);
 			gan.transform.position = gan3.transform.position;
 			gan.transform.parent = PuHao1.transform;
 		}
@@ -177,7 +177,7 @@ public class FunctionGraphManager : SectionManager
 		// Labels for indices 0 to 5 read -6 to -1. Index 6 is left out here and numX draws "0".
 		for(int i=0;i<=5;i++)
 		{
-			GameObject num = (GameObject)Object.Instantiate(m_text);
+			GameObject num = Object.Instantiate(m_text);
 			num.GetComponent<TextMesh>().fontSize = 30;
 			num.GetComponent<TextMesh>().text = -6+i+string.Empty;
 			num.transform.position = new Vector2(PuHao1.transform.GetChild(i).transform.position.x+0.4f, PuHao1.transform.GetChild(i).transform.position.y+0.2f);
@@ -188,7 +188,7 @@ public class FunctionGraphManager : SectionManager
 
 		for(int i = 7;i<PuHao1.transform.childCount;i++)
 		{
-			GameObject num = (GameObject)Object.Instantiate(m_text);
+			GameObject num = Object.Instantiate(m_text);
 			num.GetComponent<TextMesh>().fontSize = 40;
 			num.GetComponent<TextMesh>().text = i-6+string.Empty;
 			num.transform.position = new Vector2(PuHao1.transform.GetChild(i).transform.position.x+0.4f, PuHao1.transform.GetChild(i).transform.position.y+0.2f);
@@ -201,13 +201,13 @@ public class FunctionGraphManager : SectionManager
 		// origin.
 		for(int i=0;i<25;i++)
 		{
-			GameObject gan2 = (GameObject)Object.Instantiate(m_Gan.transform.GetChild(1).gameObject);
+			GameObject gan2 = Object.Instantiate(m_Gan.transform.GetChild(1).gameObject);
 			gan2.transform.rotation = Quaternion.Euler(0,0,-90);
 			gan2.transform.position = new Vector2(-7.93f+m_GanW*i,-2);
 			gan2.transform.parent = PuHao6.transform;
 			PuHao6.name = "X";
 
-			GameObject gan1 = (GameObject)Object.Instantiate(m_Gan.transform.GetChild(0).gameObject);
+			GameObject gan1 = Object.Instantiate(m_Gan.transform.GetChild(0).gameObject);
 			gan1.transform.rotation = Quaternion.Euler(0,0,90);
 			gan1.transform.position = gan2.transform.position;
 			gan1.transform.parent = PuHao2.transform;
@@ -218,7 +218,7 @@ public class FunctionGraphManager : SectionManager
 		// 1 to 11.
 		for(int i =1;i<=12;i++)
 		{
-			GameObject num = (GameObject)Object.Instantiate(m_text);
+			GameObject num = Object.Instantiate(m_text);
 			num.GetComponent<TextMesh>().fontSize = 30;
 			num.GetComponent<TextMesh>().text = -13+i+string.Empty;
 			num.transform.position = new Vector2(PuHao2.transform.GetChild(i).transform.position.x, PuHao2.transform.GetChild(i).transform.position.y-0.3f);
@@ -229,7 +229,7 @@ public class FunctionGraphManager : SectionManager
 
 		for(int i = 14;i<PuHao2.transform.childCount;i++)
 		{
-			GameObject num = (GameObject)Object.Instantiate(m_text);
+			GameObject num = Object.Instantiate(m_text);
 			num.GetComponent<TextMesh>().fontSize = 30;
 			num.GetComponent<TextMesh>().text = i-13+string.Empty;
 			num.transform.position = new Vector2(PuHao2.transform.GetChild(i).transform.position.x, PuHao2.transform.GetChild(i).transform.position.y-0.3f);
@@ -238,7 +238,7 @@ public class FunctionGraphManager : SectionManager
 		}
 		m_listsymbol.Add(PuHao8);
 
-		GameObject numX = (GameObject)Object.Instantiate(m_text);
+		GameObject numX = Object.Instantiate(m_text);
 		numX.GetComponent<TextMesh>().fontSize = 20;
 		numX.GetComponent<TextMesh>().text = 0+string.Empty;
 		numX.transform.position = new Vector2(0.089f, -2.038f);
@@ -258,7 +258,7 @@ public class FunctionGraphManager : SectionManager
 		{
 			for(int j=-6;j<=6;j++)
 			{
-				GameObject bead = (GameObject)Object.Instantiate(m_bead);
+				GameObject bead = Object.Instantiate(m_bead);
 				bead.GetComponent<BoxCollider2D>().enabled = false;
 				if(i<0&&j<0)
 				{
@@ -306,13 +306,13 @@ public class FunctionGraphManager : SectionManager
 
 	void InitTopicText()
 	{
-		GameObject yTopicText1 = (GameObject)Object.Instantiate(m_textSystem);
+		GameObject yTopicText1 = Object.Instantiate(m_textSystem);
 		yTopicText1.transform.GetChild(0).GetComponent<TextMesh>().text = (int)m_listBeadTopicPosition[m_currentTest].x+string.Empty;
 		yTopicText1.transform.GetChild(1).GetComponent<TextMesh>().text = (int)m_listBeadTopicPosition[m_currentTest].y+string.Empty;
 		yTopicText1.transform.position = new Vector2(-3,4);
 		m_listtextSystem.Add(yTopicText1);
 
-		GameObject yTopicText2 = (GameObject)Object.Instantiate(m_textSystem);
+		GameObject yTopicText2 = Object.Instantiate(m_textSystem);
 		// The second label shows the same pair swapped, (y, x).
 		yTopicText2.transform.GetChild(0).GetComponent<TextMesh>().text = (int)m_listBeadTopicPosition[m_currentTest].y+string.Empty;
 		yTopicText2.transform.GetChild(1).GetComponent<TextMesh>().text = (int)m_listBeadTopicPosition[m_currentTest].x+string.Empty;
@@ -325,28 +325,28 @@ public class FunctionGraphManager : SectionManager
 		p_player.transform.position = new Vector2(-9f, -4.05f);
 		p_player.GetComponent<SpriteRenderer>().sortingOrder = 12;
 
-		m_bj1 = Instantiate(m_bj1Prefabs, new Vector2(0,0), Quaternion.identity) as GameObject;
+		m_bj1 = Instantiate(m_bj1Prefabs, new Vector2(0,0), Quaternion.identity);
 		m_bj1.GetComponent<SpriteRenderer>().sortingOrder = 1;
 
-		m_bj2 = Instantiate(m_bj2Prefabs, new Vector2(-0.2f,-1.15f), Quaternion.identity) as GameObject;
+		m_bj2 = Instantiate(m_bj2Prefabs, new Vector2(-0.2f,-1.15f), Quaternion.identity);
 		
-		m_ground = Instantiate(m_groundPrefabs, new Vector2(0,-6.64f),Quaternion.identity) as GameObject;
+		m_ground = Instantiate(m_groundPrefabs, new Vector2(0,-6.64f),Quaternion.identity);
 		
 		// Templates are spawned off-screen at (100, 100) and only cloned. NewTest destroys them
 		// and BuildSectionUI makes them again.
-		m_wire = Instantiate(m_wirePrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
+		m_wire = Instantiate(m_wirePrefabs, new Vector2(100,100),Quaternion.identity);
 		
-		m_bead = Instantiate(m_beadPrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
+		m_bead = Instantiate(m_beadPrefabs, new Vector2(100,100),Quaternion.identity);
 		
-		m_chess = Instantiate(m_chessPrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
+		m_chess = Instantiate(m_chessPrefabs, new Vector2(100,100),Quaternion.identity);
 
-		m_Gan = Instantiate(m_GanPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
+		m_Gan = Instantiate(m_GanPrefabs,new Vector2(100,100),Quaternion.identity);
 
-		m_textSystem = Instantiate(m_textSystemPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
+		m_textSystem = Instantiate(m_textSystemPrefabs,new Vector2(100,100),Quaternion.identity);
 
-		m_text = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
+		m_text = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.identity);
 
-		m_head = Instantiate(m_headPrefabs,new Vector2(100,100),Quaternion.identity) as GameObject;
+		m_head = Instantiate(m_headPrefabs,new Vector2(100,100),Quaternion.identity);
 
 		// The tick sprite's height sets the grid step W used by every position formula. It must be
 		// set before InitSymbol and InitChess.
