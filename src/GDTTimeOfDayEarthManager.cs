@@ -340,7 +340,7 @@ public class GDTTimeOfDayEarthManager : SectionManager
         //Generate new background
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
 
-        GameObject bk1 = (GameObject)Instantiate(m_BK_1);
+        GameObject bk1 = Instantiate(m_BK_1);
         bk1.transform.position = new Vector3(0.0f, 5.6f, 0.0f);
 
 
@@ -364,12 +364,12 @@ public class GDTTimeOfDayEarthManager : SectionManager
         //大板子上面文本,只需要实例化一次
         if (!m_BKText)
         {
-            m_BKText = (GameObject)Instantiate(m_BKTextPrefab);
+            m_BKText = Instantiate(m_BKTextPrefab);
             m_BKText.transform.position = new Vector3(6.0f, 1.5f);
         }
 
         //时间文本
-        m_tips = (GameObject)Instantiate(m_tipsPrefab);
+        m_tips = Instantiate(m_tipsPrefab);
         m_tips.transform.position = new Vector3(m_BKText.transform.position.x, m_BKText.transform.position.y + 0.4f);
         m_tips.transform.SetParent(m_parent.transform);
 
@@ -384,13 +384,13 @@ public class GDTTimeOfDayEarthManager : SectionManager
             m_tips.transform.Find("text").GetComponent<TextMesh>().text = m_hour[m_currentTest] + ":" + m_minute[m_currentTest] + (m_minute[m_currentTest] == 0 ? "0" : string.Empty) + " pm";
         }
 
-        m_line = (GameObject)Instantiate(m_linePrefab);
+        m_line = Instantiate(m_linePrefab);
         m_line.transform.position = new Vector3(0f, -4f);
         m_line.transform.SetParent(m_parent.transform);
         m_line.transform.Find("enter/T").gameObject.SetActive(true);
 
         //index为指针
-        m_index = (GameObject)Instantiate(m_indexPrefan);
+        m_index = Instantiate(m_indexPrefan);
         m_index.transform.position = new Vector3(0f, -4f);
         m_index.transform.SetParent(m_parent.transform);
 
@@ -410,11 +410,11 @@ public class GDTTimeOfDayEarthManager : SectionManager
             // = 2.333.
             x = h * (8.0f / 12.0f) + min * (8.0f / 12.0f / 60.0f);
         }
-        m_shu = (GameObject)Instantiate(m_shuPrefab);
+        m_shu = Instantiate(m_shuPrefab);
         m_shu.transform.position = new Vector3(x, -6.3f);
         m_shu.transform.SetParent(m_parent.transform);
 
-        m_lang = (GameObject)Instantiate(m_langPrefab);
+        m_lang = Instantiate(m_langPrefab);
         m_lang.transform.position = new Vector3(0, -6.95f);
         m_lang.transform.SetParent(m_parent.transform);
 
