@@ -172,21 +172,21 @@ public class GFC2DecimalGridManager : SectionManager
 
         // Templates are created far off-screen at (100, 100) and only cloned. NewTest destroys and
         // recreates them every round.
-        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite =
             m_bj.GetComponent<SpriteRenderer>().sprite;
 
-        m_cube1 = Instantiate(m_cube1Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-        m_cube2 = Instantiate(m_cube2Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-        m_cubeL1 = Instantiate(m_cubeL1Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-        m_cubeL2 = Instantiate(m_cubeL2Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-        m_L = Instantiate(m_LPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-        m_empty = Instantiate(m_emptyPrefabs, new Vector2(0, 0), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-        m_grade = Instantiate(m_gradePrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-        m_decimals = Instantiate(m_decimalsPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-        m_symbol = Instantiate(m_symbolPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-        m_equal = Instantiate(m_equalPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_cube1 = Instantiate(m_cube1Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
+        m_cube2 = Instantiate(m_cube2Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
+        m_cubeL1 = Instantiate(m_cubeL1Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
+        m_cubeL2 = Instantiate(m_cubeL2Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
+        m_L = Instantiate(m_LPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
+        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
+        m_empty = Instantiate(m_emptyPrefabs, new Vector2(0, 0), Quaternion.Euler(0f, 0f, 0f));
+        m_grade = Instantiate(m_gradePrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
+        m_decimals = Instantiate(m_decimalsPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
+        m_symbol = Instantiate(m_symbolPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
+        m_equal = Instantiate(m_equalPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_llength = m_L.GetComponent<SpriteRenderer>().bounds.size.x;
         // A cell's step is its outline size minus one border width, so neighbouring cells share a
         // border line. Both Initcube100 and Init100border lay out cells with these values, so they
@@ -790,7 +790,7 @@ public class GFC2DecimalGridManager : SectionManager
     /// </summary>
     private IEnumerator Submit()
     {
-        var obj = Instantiate(m_text, m_listdecirmais[0].transform.position, Quaternion.identity) as GameObject;
+        var obj = Instantiate(m_text, m_listdecirmais[0].transform.position, Quaternion.identity);
         m_listText.Add(obj);
         obj.GetComponent<TextMesh>().text = m_listdecirmais[0].GetComponent<TextMesh>().text;
         // Greys out each shown term once it has been used in the animation.
@@ -1337,7 +1337,7 @@ public class GFC2DecimalGridManager : SectionManager
     /// </summary>
     private IEnumerator Submit2(int a, float pos, Vector2 vec, List<GameObject> list)
     {
-        var obj = Instantiate(m_text, m_listdecirmais[a].transform.position, Quaternion.identity) as GameObject;
+        var obj = Instantiate(m_text, m_listdecirmais[a].transform.position, Quaternion.identity);
         m_listText.Add(obj);
         obj.GetComponent<TextMesh>().text = m_listdecirmais[a].GetComponent<TextMesh>().text;
         m_listdecirmais[a].GetComponent<TextMesh>().color = new Color32(153, 153, 153, 255);
