@@ -198,20 +198,20 @@ public class GFC2FractionGridManager : SectionManager
         p_player.transform.position = new Vector2(-9, -4.14f);
         p_beaconMiddle.transform.localScale = new Vector2(0.1f, 12);
         // Templates are placed at (100,100) to keep them off screen. Only their clones are shown.
-        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-        m_cube1 = Instantiate(m_cube1Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_cube2 = Instantiate(m_cube2Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_cubeL1 = Instantiate(m_cubeL1Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_cubeL2 = Instantiate(m_cubeL2Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_L = Instantiate(m_LPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_cube1 = Instantiate(m_cube1Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_cube2 = Instantiate(m_cube2Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_cubeL1 = Instantiate(m_cubeL1Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_cubeL2 = Instantiate(m_cubeL2Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_L = Instantiate(m_LPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
         // The empty holder sits at the origin because grid cells are parented to clones of it and
         // then placed by world position.
-        m_empty = Instantiate(m_emptyPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_grade = Instantiate(m_gradePrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_decimals = Instantiate(m_decimalsPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_symbol = Instantiate(m_symbolPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_empty = Instantiate(m_emptyPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
+        m_grade = Instantiate(m_gradePrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_decimals = Instantiate(m_decimalsPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_symbol = Instantiate(m_symbolPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
 
         // Cell pitch is the sprite size minus one border line width, so neighbouring cells share a
         // border line instead of doubling it.
@@ -815,7 +815,7 @@ public class GFC2FractionGridManager : SectionManager
     /// </summary>
     IEnumerator Submit()
     {
-        GameObject obj = Instantiate(m_text, m_listTopic[0].transform.GetChild(2).transform.position, Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(m_text, m_listTopic[0].transform.GetChild(2).transform.position, Quaternion.identity);
         m_listText.Add(obj);
         obj.GetComponent<TextMesh>().text = m_listTopic[0].transform.GetChild(2).GetComponent<TextMesh>().text;
         m_listTopic[0].transform.GetChild(2).GetComponent<TextMesh>().color = new Color32(201, 201, 201, 255);
@@ -857,7 +857,7 @@ public class GFC2FractionGridManager : SectionManager
             VectorLine.Destroy(ListLines);
         }
         ListLines.Clear();
-        GameObject obj1 = Instantiate(m_text, m_listTopic[0].transform.GetChild(0).transform.position, Quaternion.identity) as GameObject;
+        GameObject obj1 = Instantiate(m_text, m_listTopic[0].transform.GetChild(0).transform.position, Quaternion.identity);
         m_listText.Add(obj1);
         obj1.GetComponent<TextMesh>().text = m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text;
         m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().color = new Color32(201, 201, 201, 255);
@@ -1225,7 +1225,7 @@ public class GFC2FractionGridManager : SectionManager
     /// </summary>
     IEnumerator Submit2(int topicIndex, float pos, Vector2 vec, List<GameObject> list) 
     {
-        GameObject obj = Instantiate(m_text, m_listTopic[topicIndex].transform.GetChild(2).transform.position, Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(m_text, m_listTopic[topicIndex].transform.GetChild(2).transform.position, Quaternion.identity);
         m_listText.Add(obj);
         obj.GetComponent<TextMesh>().text = m_listTopic[topicIndex].transform.GetChild(2).GetComponent<TextMesh>().text;
         m_listTopic[topicIndex].transform.GetChild(2).GetComponent<TextMesh>().color = new Color32(201, 201, 201, 255);
@@ -1262,7 +1262,7 @@ public class GFC2FractionGridManager : SectionManager
             VectorLine.Destroy(ListLines);
         }
         ListLines.Clear();
-        GameObject obj1 = Instantiate(m_text, m_listTopic[topicIndex].transform.GetChild(0).transform.position, Quaternion.identity) as GameObject;
+        GameObject obj1 = Instantiate(m_text, m_listTopic[topicIndex].transform.GetChild(0).transform.position, Quaternion.identity);
         m_listText.Add(obj1);
         obj1.GetComponent<TextMesh>().text = m_listTopic[topicIndex].transform.GetChild(0).GetComponent<TextMesh>().text;
         m_listTopic[topicIndex].transform.GetChild(0).GetComponent<TextMesh>().color = new Color32(201, 201, 201, 255);
