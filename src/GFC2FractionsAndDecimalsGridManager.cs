@@ -183,22 +183,22 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
         p_beaconMiddle.transform.localScale = new Vector2(0.1f, 12);
         // Templates are created off screen at (100, 100) and only cloned afterwards. NewTest
         // destroys them and this method recreates them every round.
-        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
 
-        m_cube1 = Instantiate(m_cube1Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_cube2 = Instantiate(m_cube2Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_cubeL1 = Instantiate(m_cubeL1Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_cubeL2 = Instantiate(m_cubeL2Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_L = Instantiate(m_LPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_cube1 = Instantiate(m_cube1Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_cube2 = Instantiate(m_cube2Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_cubeL1 = Instantiate(m_cubeL1Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_cubeL2 = Instantiate(m_cubeL2Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_L = Instantiate(m_LPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
         // The holder prefab is cloned as a parent for each grid, so that a whole grid can be
         // destroyed through m_listempty.
-        m_empty = Instantiate(m_emptyPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_grade = Instantiate(m_gradePrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_decimals = Instantiate(m_decimalsPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_symbol = Instantiate(m_symbolPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_equal = Instantiate(m_equalPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_empty = Instantiate(m_emptyPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
+        m_grade = Instantiate(m_gradePrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_decimals = Instantiate(m_decimalsPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_symbol = Instantiate(m_symbolPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_equal = Instantiate(m_equalPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
 
 
         //Initializedistances
@@ -1046,7 +1046,7 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
     /// </summary>
     IEnumerator Submit2(int a, float pos, Vector2 vec, List<GameObject> list)
     {
-        GameObject quxingwei = Instantiate(m_text, m_listdecirmais[a].transform.position, Quaternion.identity) as GameObject;
+        GameObject quxingwei = Instantiate(m_text, m_listdecirmais[a].transform.position, Quaternion.identity);
         m_listText.Add(quxingwei);
 
         quxingwei.GetComponent<TextMesh>().text = m_listdecirmais[a].GetComponent<TextMesh>().text;
@@ -1152,7 +1152,7 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
     /// </summary>
     IEnumerator Submit(int a, float pos, Vector2 vec, List<GameObject> list)
     {
-        GameObject quxingwei = Instantiate(m_grade, m_listTopic[a].transform.position, Quaternion.identity) as GameObject;
+        GameObject quxingwei = Instantiate(m_grade, m_listTopic[a].transform.position, Quaternion.identity);
         m_listText.Add(quxingwei);
         quxingwei.transform.GetChild(0).GetComponent<TextMesh>().text = m_listTopic[a].transform.GetChild(0).GetComponent<TextMesh>().text;
         quxingwei.transform.GetChild(2).GetComponent<TextMesh>().text = m_listTopic[a].transform.GetChild(2).GetComponent<TextMesh>().text;
