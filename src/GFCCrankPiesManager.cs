@@ -269,14 +269,14 @@ public class GFCCrankPiesManager : SectionManager {
 			m_TargetTypeIst.Add(child.gameObject);
 		}
 		
-		m_Ground = Instantiate(m_GroundPrefab) as GameObject;
+		m_Ground = Instantiate(m_GroundPrefab);
 		m_Ground.name = "GreenGround";
 		m_Ground.transform.localScale = new Vector3(1f,1f,1f);
 		// Moves the ground up by its half-height so its bottom edge sits at y = -6, the bottom of
 		// the view.
 		m_Ground.transform.position = new Vector3(0,-halfScreenHeight + m_Ground.GetComponent<Renderer>().bounds.extents.y,0);
 
-		m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+		m_FunctionGot = Instantiate(m_FunctionGotPrefab);
 		m_FunctionGot.name = "FunctionGot";
 		m_FunctionGot.transform.position = Vector3.zero;
 		
@@ -430,7 +430,7 @@ public class GFCCrankPiesManager : SectionManager {
 		// This list is reused by every call and holds only the marks of the button being built. It
 		// is cleared before it is filled again.
 		m_SelectButtonSideIst.Clear();		//清空当前目标列表
-		Obj = Instantiate(m_SelectButtonPrefab) as GameObject;
+		Obj = Instantiate(m_SelectButtonPrefab);
 		Obj.transform.position = Pos;
 		
 		m_SelectButtonSide = Obj.transform.Find("MarkSide").gameObject;
@@ -476,7 +476,7 @@ public class GFCCrankPiesManager : SectionManager {
 	private void InitTarget(ref GameObject Obj,GameObject Panent,int Denominator){
 		// Denominator is used as the index into the package's children. The package must have a
 		// child at every denominator used, including 1 for whole pies.
-		Obj = Instantiate(m_TargetTypeIst[Denominator]) as GameObject;
+		Obj = Instantiate(m_TargetTypeIst[Denominator]);
 		InitTargetSide(Obj);
 		Obj.transform.parent = Panent.transform;	//加入父级
 	}
@@ -493,7 +493,7 @@ public class GFCCrankPiesManager : SectionManager {
 	
 	//生成分数
 	private void InitFraction(ref GameObject Obj,GameObject Panent,Vector3 Pos,int Denominator,int Numerator,int Integer){
-		Obj = Instantiate(m_FractionNumberPrefab) as GameObject;
+		Obj = Instantiate(m_FractionNumberPrefab);
 		Obj.name = "FractionText";
 		Obj.transform.parent = Panent.transform;
 		Obj.transform.localPosition = Pos;
@@ -562,21 +562,21 @@ public class GFCCrankPiesManager : SectionManager {
 	
 	//创建目标框
 	private void InitTargetFrame(){
-		m_TargetFrame = Instantiate(m_TargetFramePrefab) as GameObject;
+		m_TargetFrame = Instantiate(m_TargetFramePrefab);
 		m_TargetFrame.name = "TargetFrame";
 		m_TargetFrame.transform.position = m_SelectTargetMoveGoalDot.transform.position;
 	}
 	
 	//创建分数面板
 	private void InitNumberPanel(){
-		m_NumberPanel = Instantiate(m_NumberPanelPrefab) as GameObject;
+		m_NumberPanel = Instantiate(m_NumberPanelPrefab);
 		m_NumberPanel.name = "NumberPanel";
 		m_NumberPanel.transform.position = new Vector3(m_SelectTargetMoveGoalDot.transform.position.x,m_SelectTargetMoveGoalDot.transform.position.y+1,0);
 	}
 		
 	//地板
 	private void InitFloor(){
-		m_Floor  = Instantiate(m_FloorPrefab) as GameObject;
+		m_Floor  = Instantiate(m_FloorPrefab);
 		m_Floor.name = "Floor";
 		m_Floor.transform.position = Vector3.zero;
 		m_FloorLeft = m_Floor.transform.Find("Left").gameObject;
@@ -587,7 +587,7 @@ public class GFCCrankPiesManager : SectionManager {
 	
 	//创建符号文字
 	private void InitSignText( ref GameObject TextTarget ,Vector3 TextPos,string TextNum){
-		TextTarget = Instantiate(m_TextMeshPrefab) as GameObject;
+		TextTarget = Instantiate(m_TextMeshPrefab);
 		TextTarget.name = "TextTarget";
 		TextTarget.transform.parent = m_NumberGroup.transform;
 		TextTarget.transform.position = TextPos;
@@ -600,7 +600,7 @@ public class GFCCrankPiesManager : SectionManager {
 		// Creates Numbers slots at Pos and stacks them SizeY apart. These are the landing points
 		// for the chosen pieces.
 		for(int i = 0 ; i<Numbers;i++){
-			m_TargetPos = Instantiate(m_MovePosPrefab) as GameObject;
+			m_TargetPos = Instantiate(m_MovePosPrefab);
 			m_TargetPos.name = "TargetPos";
 			m_TargetPos.transform.parent = m_MovePosGroup.transform;
 			m_TargetPos.transform.position = Pos;
@@ -613,7 +613,7 @@ public class GFCCrankPiesManager : SectionManager {
 	private void InitMoveDot(List<GameObject> Ist,int Number,Vector3 Pos){
 		// All dots start at one point. MoveLineDotList then spreads them out to their targets.
 		for(int i=0;i<Number;i++){
-			m_MovePos = Instantiate(m_MovePosPrefab) as GameObject;
+			m_MovePos = Instantiate(m_MovePosPrefab);
 			m_MovePos.name = "MoveDot";
 			m_MovePos.transform.parent = m_MovePosGroup.transform;
 			m_MovePos.transform.position = Pos;
