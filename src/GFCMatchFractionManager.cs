@@ -162,12 +162,12 @@ public class GFCMatchFractionManager : SectionManager
         m_currentTestIsCorrect = true;
 
         ParentGo = new GameObject("Parent");
-        GameObject goo = Instantiate(Section4_Prefab.transform.Find("Cake_Desk").gameObject) as GameObject;
+        GameObject goo = Instantiate(Section4_Prefab.transform.Find("Cake_Desk").gameObject);
         goo.name = "Cake_Desk";
         goo.transform.position = new Vector3(-2.4f, -0.5f, 0);
         goo.transform.parent = ParentGo.transform;
 
-        goo = Instantiate(Section4_Prefab.transform.Find("Num_Desk").gameObject) as GameObject;
+        goo = Instantiate(Section4_Prefab.transform.Find("Num_Desk").gameObject);
         goo.name = "Num_Desk";
         goo.transform.position = new Vector3(5.54f, -0.2f, 0);
         goo.transform.parent = ParentGo.transform;
@@ -190,18 +190,18 @@ public class GFCMatchFractionManager : SectionManager
             {
                 goo.transform.Find("Chinese").GetComponent<TextMesh>().text = "零";
             }
-            goo = Instantiate(Section4_Prefab.transform.Find("Pallet").gameObject) as GameObject;
+            goo = Instantiate(Section4_Prefab.transform.Find("Pallet").gameObject);
             goo.name = "Pallet";
             goo.transform.position = new Vector3(-1.57f, -0.2f, 0);
             goo.transform.parent = ParentGo.transform;
 
-            goo = Instantiate(Section4_Prefab.transform.Find("Cake/0").gameObject) as GameObject;
+            goo = Instantiate(Section4_Prefab.transform.Find("Cake/0").gameObject);
             goo.name = "Cake";
             goo.transform.parent = ParentGo.transform.Find("Pallet");
             goo.transform.localPosition = new Vector3(0, 0.5f, 0);
             goo.transform.GetComponent<SpriteRenderer>().color = new Vector4(1f, 1f, 1f, 0.5f);
 
-            numBorderGo = Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject) as GameObject;
+            numBorderGo = Instantiate(Section4_Prefab.transform.Find("NumBorder").gameObject);
             numBorderGo.transform.parent = ParentGo.transform;
             numBorderGo.SetActive(false);
 
@@ -213,7 +213,7 @@ public class GFCMatchFractionManager : SectionManager
         {
             up_Int = 0;
             down_Int = 0;
-            SelectGo = Instantiate(Section4_Prefab.transform.Find("SelectType").gameObject) as GameObject;
+            SelectGo = Instantiate(Section4_Prefab.transform.Find("SelectType").gameObject);
             SelectGo.transform.parent = ParentGo.transform;
             SelectGo.SetActive(false);
 
@@ -238,11 +238,11 @@ public class GFCMatchFractionManager : SectionManager
             {
                 if (j > 0)
                 {
-                    goo = Instantiate(Section4_Prefab.transform.Find("Pallet").gameObject) as GameObject;
+                    goo = Instantiate(Section4_Prefab.transform.Find("Pallet").gameObject);
                     goo.name = j.ToString();
                     goo.transform.parent = ParentGo.transform;
                     palletList.Add(goo);
-                    goo = Instantiate(Section4_Prefab.transform.Find("Cake/1").gameObject) as GameObject;
+                    goo = Instantiate(Section4_Prefab.transform.Find("Cake/1").gameObject);
                     goo.name = "Cake";
                     goo.transform.Find("1").GetComponent<SpriteRenderer>().color = new Vector4(1f, 1f, 1f, 0.5f);
                     goo.transform.parent = palletList[j].transform;
@@ -264,7 +264,7 @@ public class GFCMatchFractionManager : SectionManager
                 else
                 {
 
-                    goo = Instantiate(Section4_Prefab.transform.Find("Cake/1/0").gameObject) as GameObject;
+                    goo = Instantiate(Section4_Prefab.transform.Find("Cake/1/0").gameObject);
                     goo.SetActive(true);
                     goo.name = j.ToString();
                     goo.transform.parent = ParentGo.transform;
@@ -415,7 +415,7 @@ public class GFCMatchFractionManager : SectionManager
                 // Type 1: the player picked a denominator plate. That plate is replaced by a
                 // freshly instantiated cake with that many slices, and the plate's hover children
                 // are moved under the new cake's Enter node so they stay visible.
-                cakeGo = Instantiate(Section4_Prefab.transform.Find("Cake/" + sender.name).gameObject) as GameObject;
+                cakeGo = Instantiate(Section4_Prefab.transform.Find("Cake/" + sender.name).gameObject);
                 cakeGo.name = sender.name;
                 cakeGo.transform.Find("Enter").gameObject.SetActive(true);
                 cakeGo.transform.parent = ParentGo.transform;
@@ -524,7 +524,7 @@ public class GFCMatchFractionManager : SectionManager
                 {
                     down_Int = int.Parse(sender.name);
                     SelectGo.transform.Find("Knife").gameObject.SetActive(false);
-                    cakeGo = Instantiate(Section4_Prefab.transform.Find("Cake/" + sender.name).gameObject) as GameObject;
+                    cakeGo = Instantiate(Section4_Prefab.transform.Find("Cake/" + sender.name).gameObject);
                     cakeGo.transform.position = palletList[num_Int + 1].transform.Find("Cake").position;
                     cakeGo.transform.parent = palletList[num_Int + 1].transform.Find("Cake").parent;
                     Destroy(palletList[num_Int + 1].transform.Find("Cake").gameObject);
@@ -537,7 +537,7 @@ public class GFCMatchFractionManager : SectionManager
                     // relies on child sprites named 1 through n existing on the prefab.
                     for (int i = 1; i < down_Int; i++)
                     {
-                        GameObject go = Instantiate(cakeGo.transform.Find("Enter/sprite").gameObject) as GameObject;
+                        GameObject go = Instantiate(cakeGo.transform.Find("Enter/sprite").gameObject);
                         go.transform.parent = cakeGo.transform.Find("Enter").transform;
                         go.transform.position = new Vector3((cakeGo.transform.Find(i.ToString()).position.x +
                             cakeGo.transform.Find((i + 1).ToString()).position.x) / 2,
@@ -792,7 +792,7 @@ public class GFCMatchFractionManager : SectionManager
 
             yield return new WaitForSeconds(0.5f);
 
-            ChangeCakeGo = Instantiate(Section4_Prefab.transform.Find("ChangeCake_1").gameObject) as GameObject;
+            ChangeCakeGo = Instantiate(Section4_Prefab.transform.Find("ChangeCake_1").gameObject);
             // The divider choices appear 3 units below the enlarged cake.
             ChangeCakeGo.transform.position = new Vector3(palletList[num_Int + 1].transform.position.x, palletList[num_Int + 1].transform.position.y - 3, 0);
             ChangeCakeGo.transform.parent = ParentGo.transform;
@@ -831,7 +831,7 @@ public class GFCMatchFractionManager : SectionManager
             numBorderGo.SetActive(false);
 
 
-            GameObject numGo = Instantiate(Section4_Prefab.transform.Find("Num").gameObject) as GameObject;
+            GameObject numGo = Instantiate(Section4_Prefab.transform.Find("Num").gameObject);
             numGo.transform.parent = ParentGo.transform;
 
 
@@ -843,7 +843,7 @@ public class GFCMatchFractionManager : SectionManager
             numGo.transform.position = new Vector3(3.1f, 0, 0);
             yield return new WaitForSeconds(.5f);
 
-            GameObject go1 = Instantiate(Section4_Prefab.transform.Find("Cake/" + downNumArr[m_currentTest].ToString()).gameObject) as GameObject; ;
+            GameObject go1 = Instantiate(Section4_Prefab.transform.Find("Cake/" + downNumArr[m_currentTest].ToString()).gameObject); ;
             go1.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
             go1.transform.parent = ParentGo.transform;
             go1.transform.position = new Vector3(6.7f, 0, 0f);
@@ -852,7 +852,7 @@ public class GFCMatchFractionManager : SectionManager
             {
                 goList.Add(go1.transform.Find(i.ToString()).gameObject);
             }
-            GameObject goo = Instantiate(numGo.transform.Find("DownNum").gameObject) as GameObject;
+            GameObject goo = Instantiate(numGo.transform.Find("DownNum").gameObject);
             goo.transform.position = numGo.transform.Find("DownNum").position;
             goo.transform.parent = ParentGo.transform;
             numGo.transform.Find("DownNum").GetComponent<TextMesh>().color = new Vector4(0, 0, 0, 0.3f);
@@ -865,7 +865,7 @@ public class GFCMatchFractionManager : SectionManager
             drawBundleLines(goList, goo, goList.Count, 0.4f, "1");
             yield return new WaitForSeconds(0.5f);
             Destroy(goo);
-            goo = Instantiate(numGo.transform.Find("UpNum").gameObject) as GameObject;
+            goo = Instantiate(numGo.transform.Find("UpNum").gameObject);
             goo.transform.position = numGo.transform.Find("UpNum").position;
             goo.transform.parent = ParentGo.transform;
             numGo.transform.Find("UpNum").GetComponent<TextMesh>().color = new Vector4(0, 0, 0, 0.3f);
@@ -891,7 +891,7 @@ public class GFCMatchFractionManager : SectionManager
             // The move then lines up the right edge of the target's last counted slice with the
             // right edge of the player's picked slice.
             go1.transform.localScale = Vector3.one;
-            float x_distance = (float)go1.transform.Find(upNumArr[m_currentTest].ToString()).position.x + go1.transform.Find(upNumArr[m_currentTest].ToString()).GetComponent<SpriteRenderer>().bounds.size.x / 2
+            float x_distance = go1.transform.Find(upNumArr[m_currentTest].ToString()).position.x + go1.transform.Find(upNumArr[m_currentTest].ToString()).GetComponent<SpriteRenderer>().bounds.size.x / 2
                 - (sender.transform.position.x + sender.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2);
             go1.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
 
@@ -906,7 +906,7 @@ public class GFCMatchFractionManager : SectionManager
             if (num_left == num_right)
             {
                 m_currentTestIsCorrect = true;
-                goo = Instantiate(Section4_Prefab.transform.Find("Ground").gameObject) as GameObject;
+                goo = Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
                 goo.transform.parent = ParentGo.transform;
                 iTween.ColorFrom(goo, iTween.Hash("a", 0, "easeType", "Linear", "time", 1f));
                 yield return new WaitForSeconds(1f);
@@ -931,7 +931,7 @@ public class GFCMatchFractionManager : SectionManager
             int up = upNumArr[m_currentTest];
             int down = downNumArr[m_currentTest];
             int n_num = numArr[m_currentTest];
-            GameObject numGo = Instantiate(Section4_Prefab.transform.Find("Num").gameObject) as GameObject;
+            GameObject numGo = Instantiate(Section4_Prefab.transform.Find("Num").gameObject);
             numGo.transform.parent = ParentGo.transform;
             // A down of 0 means a type 2 whole number. The fraction line is hidden and the number
             // is moved to where the line was.
@@ -953,7 +953,7 @@ public class GFCMatchFractionManager : SectionManager
             numGo.transform.Find("Num").GetComponent<TextMesh>().text = n_num.ToString();
             yield return new WaitForSeconds(.5f);
             numGo.transform.Find("Num").GetComponent<TextMesh>().color = new Vector4(0, 0, 0, 0.3f);
-            GameObject goo = Instantiate(numGo.transform.Find("Num").gameObject) as GameObject;
+            GameObject goo = Instantiate(numGo.transform.Find("Num").gameObject);
             goo.transform.parent = ParentGo.transform;
             goo.transform.position = numGo.transform.Find("Num").position;
             goo.transform.GetComponent<TextMesh>().color = new Vector4(0.003921569f, 0.29803923f, 0.7372549f, 1f);
@@ -964,7 +964,7 @@ public class GFCMatchFractionManager : SectionManager
             List<GameObject> goList = new List<GameObject>();
             for (int i = 1; i <= n_num; i++)
             {
-                GameObject go = Instantiate(Section4_Prefab.transform.Find("Cake/1").gameObject) as GameObject;
+                GameObject go = Instantiate(Section4_Prefab.transform.Find("Cake/1").gameObject);
                 go.transform.parent = ParentGo.transform;
                 go.transform.Find("1").GetComponent<SpriteRenderer>().color = new Vector4(1f, 1f, 1f, 0.3f);
                 // Small cakes are stacked top to bottom, 0.8 units apart, and are then flown to
@@ -1082,14 +1082,14 @@ public class GFCMatchFractionManager : SectionManager
             }
             if (typeNumArr[m_currentTest] == 2 && m_currentTestIsCorrect)
             {
-                goo = Instantiate(Section4_Prefab.transform.Find("Ground").gameObject) as GameObject;
+                goo = Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
                 goo.transform.parent = ParentGo.transform;
                 iTween.ColorFrom(goo, iTween.Hash("a", 0, "easeType", "Linear", "time", 1f));
                 yield return new WaitForSeconds(1f);
             }
             if (down != 0 && typeNumArr[m_currentTest] != 2 && m_currentTestIsCorrect)
             {
-                GameObject go = Instantiate(Section4_Prefab.transform.Find("Cake/" + downNumArr[m_currentTest].ToString()).gameObject) as GameObject; ;
+                GameObject go = Instantiate(Section4_Prefab.transform.Find("Cake/" + downNumArr[m_currentTest].ToString()).gameObject); ;
                 go.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
                 go.transform.parent = ParentGo.transform;
                 go.transform.position = new Vector3(6.7f, 0, 0f);
@@ -1098,7 +1098,7 @@ public class GFCMatchFractionManager : SectionManager
                 {
                     goList1.Add(go.transform.Find(i.ToString()).gameObject);
                 }
-                goo = Instantiate(numGo.transform.Find("DownNum").gameObject) as GameObject;
+                goo = Instantiate(numGo.transform.Find("DownNum").gameObject);
                 goo.transform.position = numGo.transform.Find("DownNum").position;
                 goo.transform.parent = ParentGo.transform;
                 numGo.transform.Find("DownNum").GetComponent<TextMesh>().color = new Vector4(0, 0, 0, 0.3f);
@@ -1109,7 +1109,7 @@ public class GFCMatchFractionManager : SectionManager
                 drawBundleLines(goList1, goo, goList1.Count, 0.4f, "1");
                 yield return new WaitForSeconds(0.5f);
                 Destroy(goo);
-                goo = Instantiate(numGo.transform.Find("UpNum").gameObject) as GameObject;
+                goo = Instantiate(numGo.transform.Find("UpNum").gameObject);
                 goo.transform.position = numGo.transform.Find("UpNum").position;
                 goo.transform.parent = ParentGo.transform;
                 numGo.transform.Find("UpNum").GetComponent<TextMesh>().color = new Vector4(0, 0, 0, 0.3f);
@@ -1133,7 +1133,7 @@ public class GFCMatchFractionManager : SectionManager
                 if (cakeGo)
                 {
                     go.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
-                    float x_distance = (float)go.transform.Find(upNumArr[m_currentTest].ToString()).position.x + go.transform.Find(upNumArr[m_currentTest].ToString()).GetComponent<SpriteRenderer>().bounds.size.x / 2
+                    float x_distance = go.transform.Find(upNumArr[m_currentTest].ToString()).position.x + go.transform.Find(upNumArr[m_currentTest].ToString()).GetComponent<SpriteRenderer>().bounds.size.x / 2
                             - (cakeGo.transform.Find(up_Int.ToString()).position.x + cakeGo.transform.Find(up_Int.ToString()).GetComponent<SpriteRenderer>().bounds.size.x / 2);
                     go.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
                     iTween.MoveTo(go, iTween.Hash("y", cakeGo.transform.position.y, "x", go.transform.position.x - x_distance, "easeType", "Linear", "time", .5f));
@@ -1146,7 +1146,7 @@ public class GFCMatchFractionManager : SectionManager
                     if (num_Int + (float)up_Int / (float)down_Int == n_num + (float)up / (float)down)
                     {
                         m_currentTestIsCorrect = true;
-                        goo = Instantiate(Section4_Prefab.transform.Find("Ground").gameObject) as GameObject;
+                        goo = Instantiate(Section4_Prefab.transform.Find("Ground").gameObject);
                         goo.transform.parent = ParentGo.transform;
                         iTween.ColorFrom(goo, iTween.Hash("a", 0, "easeType", "Linear", "time", 1f));
  
