@@ -158,38 +158,38 @@ public class GMADRAnswerCheckManager : SectionManager
 	void InitTopicMul()
 	{
 		//乘数1的初始化
-		GameObject objnumber1 = (GameObject)GameObject.Instantiate (m_listnumber[m_listmultiplier1[m_currentTest]].gameObject);
+		GameObject objnumber1 = GameObject.Instantiate (m_listnumber[m_listmultiplier1[m_currentTest]].gameObject);
 
 		// m_empty2 holds outline digits in the shape of the blanked number. It marks where the
 		// chosen answer must land.
-		m_empty2 = (GameObject)GameObject.Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
-		GameObject objnumber12 = (GameObject)GameObject.Instantiate (m_listemptynumber [m_listmultiplier1 [m_currentTest]].gameObject);
+		m_empty2 = GameObject.Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
+		GameObject objnumber12 = GameObject.Instantiate (m_listemptynumber [m_listmultiplier1 [m_currentTest]].gameObject);
 		objnumber12.transform.parent = m_empty2.transform;
 		m_empty2.name = "empty2";
 		//乘数2的初始
-		GameObject objnumber2 = (GameObject)GameObject.Instantiate (m_listnumber[m_listmultiplier2[m_currentTest]].gameObject);
+		GameObject objnumber2 = GameObject.Instantiate (m_listnumber[m_listmultiplier2[m_currentTest]].gameObject);
 		//乘积的初始化
-		GameObject objempty = (GameObject)GameObject.Instantiate (m_empty);
+		GameObject objempty = GameObject.Instantiate (m_empty);
 		objempty.transform.position = new Vector2 (0, 0);
 		// Splits the product into tens and units. A product below 10 gets a single digit with no
 		// leading zero.
 		int numberone1 = m_listmultresult [m_currentTest] / 10;
 		int numberone2 = m_listmultresult [m_currentTest] % 10;
 		if (numberone1 > 0) {
-			GameObject objnumber3 = (GameObject)GameObject.Instantiate (m_listnumber [numberone1].gameObject);
-			GameObject objnumber5 = (GameObject)GameObject.Instantiate (m_listnumber [numberone2].gameObject);
+			GameObject objnumber3 = GameObject.Instantiate (m_listnumber [numberone1].gameObject);
+			GameObject objnumber5 = GameObject.Instantiate (m_listnumber [numberone2].gameObject);
 			objnumber5.transform.position = new Vector2 (objnumber3.transform.position.x + m_numberlength + 0.2f, objnumber3.transform.position.y);
 			objnumber3.transform.parent = objempty.transform;
 			objnumber5.transform.parent = objempty.transform;
 		} else {
-			GameObject objnumber5 = (GameObject)GameObject.Instantiate (m_listnumber [numberone2].gameObject);
+			GameObject objnumber5 = GameObject.Instantiate (m_listnumber [numberone2].gameObject);
 			objnumber5.transform.parent = objempty.transform;
 		}
 
-		GameObject objsymbol1 = (GameObject)GameObject.Instantiate (m_listsymbol [2].gameObject);
-		GameObject objsymbol2 = (GameObject)GameObject.Instantiate (m_listsymbol [4].gameObject);
+		GameObject objsymbol1 = GameObject.Instantiate (m_listsymbol [2].gameObject);
+		GameObject objsymbol2 = GameObject.Instantiate (m_listsymbol [4].gameObject);
 
-		m_top = (GameObject)GameObject.Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
+		m_top = GameObject.Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
 		m_top.name = "top";
 		objnumber1.transform.parent = m_top.transform;
 		objsymbol1.transform.parent = m_top.transform;
@@ -217,41 +217,41 @@ public class GMADRAnswerCheckManager : SectionManager
 	{
 		// For division the blanked term is the dividend, which may have two digits. Its outline
 		// copy must mirror the same digit split.
-		GameObject objempty = (GameObject)GameObject.Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
+		GameObject objempty = GameObject.Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
 		//被除数的初始化
 		int numberone1 = m_listdividend [m_currentTest] / 10;
 		int numberone2 = m_listdividend [m_currentTest] % 10;
 		if (numberone1 > 0) {
-			GameObject objnumber3 = (GameObject)GameObject.Instantiate (m_listnumber [numberone1].gameObject);
-			GameObject objnumber5 = (GameObject)GameObject.Instantiate (m_listnumber [numberone2].gameObject);
+			GameObject objnumber3 = GameObject.Instantiate (m_listnumber [numberone1].gameObject);
+			GameObject objnumber5 = GameObject.Instantiate (m_listnumber [numberone2].gameObject);
 			objnumber5.transform.position = new Vector2 (objnumber3.transform.position.x + m_numberlength + 0.2f, objnumber3.transform.position.y);
 			objnumber3.transform.parent = objempty.transform;
 			objnumber5.transform.parent = objempty.transform;
 		} else {
-			GameObject objnumber5 = (GameObject)GameObject.Instantiate (m_listnumber [numberone2].gameObject);
+			GameObject objnumber5 = GameObject.Instantiate (m_listnumber [numberone2].gameObject);
 			objnumber5.transform.parent = objempty.transform;
 		}
 
-		m_empty2 = (GameObject)GameObject.Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
+		m_empty2 = GameObject.Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
 		m_empty2.name = "empty2";
 		//被除数的空位数字初始化
 		if (numberone1 > 0) {
-			GameObject objnumber3 = (GameObject)GameObject.Instantiate (m_listemptynumber [numberone1].gameObject);
-			GameObject objnumber5 = (GameObject)GameObject.Instantiate (m_listemptynumber [numberone2].gameObject);
+			GameObject objnumber3 = GameObject.Instantiate (m_listemptynumber [numberone1].gameObject);
+			GameObject objnumber5 = GameObject.Instantiate (m_listemptynumber [numberone2].gameObject);
 			objnumber5.transform.position = new Vector2 (objnumber3.transform.position.x + m_numberlength + 0.2f, objnumber3.transform.position.y);
 			objnumber3.transform.parent = m_empty2.transform;
 			objnumber5.transform.parent = m_empty2.transform;
 		} else {
-			GameObject objnumber5 = (GameObject)GameObject.Instantiate (m_listemptynumber [numberone2].gameObject);
+			GameObject objnumber5 = GameObject.Instantiate (m_listemptynumber [numberone2].gameObject);
 			objnumber5.transform.parent = m_empty2.transform;
 		}
 
-		GameObject objsymbol1 = (GameObject)GameObject.Instantiate (m_listsymbol [3].gameObject);
-		GameObject objnumber2 = (GameObject)GameObject.Instantiate (m_listnumber[m_listdivisior[m_currentTest]].gameObject);
-		GameObject objsymbol2 = (GameObject)GameObject.Instantiate (m_listsymbol [4].gameObject);
-		GameObject objnumber4 = (GameObject)GameObject.Instantiate (m_listnumber[m_listdivireult[m_currentTest]].gameObject);
+		GameObject objsymbol1 = GameObject.Instantiate (m_listsymbol [3].gameObject);
+		GameObject objnumber2 = GameObject.Instantiate (m_listnumber[m_listdivisior[m_currentTest]].gameObject);
+		GameObject objsymbol2 = GameObject.Instantiate (m_listsymbol [4].gameObject);
+		GameObject objnumber4 = GameObject.Instantiate (m_listnumber[m_listdivireult[m_currentTest]].gameObject);
 
-		m_top = (GameObject)GameObject.Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
+		m_top = GameObject.Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
 		m_top.name = "top";
 		objempty.transform.parent = m_top.transform;
 		objsymbol1.transform.parent = m_top.transform;
@@ -291,7 +291,7 @@ public class GMADRAnswerCheckManager : SectionManager
 		// Holes come from a template clone, so they get fresh names. Each one's first child is the
 		// expression built by AnswerAlternative, and its second child is the hammer.
 		for (int i = 0; i < 4; i++) {
-			GameObject obj = (GameObject)GameObject.Instantiate (m_hole);
+			GameObject obj = GameObject.Instantiate (m_hole);
 			m_listhole.Add (obj);
 		}
 		for (int i = 0; i < m_listhole.Count; i++) {
@@ -321,22 +321,22 @@ public class GMADRAnswerCheckManager : SectionManager
 	/// </summary>
 	void AnswerAlternative(int a,GameObject obj1,int b,Vector2 vec,int c)
 	{
-		GameObject objempty = (GameObject)GameObject.Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
+		GameObject objempty = GameObject.Instantiate (m_empty, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
 		int numberone1 = a / 10;
 		int numberone2 = a % 10;
 		if (numberone1 > 0) {
-			GameObject objnumber3 = (GameObject)GameObject.Instantiate (m_listnumber [numberone1].gameObject);
-			GameObject objnumber5 = (GameObject)GameObject.Instantiate (m_listnumber [numberone2].gameObject);
+			GameObject objnumber3 = GameObject.Instantiate (m_listnumber [numberone1].gameObject);
+			GameObject objnumber5 = GameObject.Instantiate (m_listnumber [numberone2].gameObject);
 			objnumber5.transform.position = new Vector2 (objnumber3.transform.position.x + m_numberlength + 0.2f, objnumber3.transform.position.y);
 			objnumber3.transform.parent = objempty.transform;
 			objnumber5.transform.parent = objempty.transform;
 		} else {
-			GameObject objnumber5 = (GameObject)GameObject.Instantiate (m_listnumber [numberone2].gameObject, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
+			GameObject objnumber5 = GameObject.Instantiate (m_listnumber [numberone2].gameObject, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
 			objnumber5.transform.parent = objempty.transform;
 		}
-		GameObject objsymbol = (GameObject)GameObject.Instantiate (obj1, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
-		GameObject objnumber2 = (GameObject)GameObject.Instantiate (m_listnumber [b].gameObject , new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
-		GameObject objtext = (GameObject)GameObject.Instantiate (m_text, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
+		GameObject objsymbol = GameObject.Instantiate (obj1, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
+		GameObject objnumber2 = GameObject.Instantiate (m_listnumber [b].gameObject , new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
+		GameObject objtext = GameObject.Instantiate (m_text, new Vector2 (0, 0), Quaternion.Euler(0, 0, 0));
 		objtext.GetComponent<MeshRenderer> ().enabled = false;
 		// Symbol index 3 is treated as division. Every division caller passes a product and one of
 		// its own factors, so the quotient is a whole number. It prints without a decimal point,
@@ -346,7 +346,7 @@ public class GMADRAnswerCheckManager : SectionManager
 		} else {
 			objtext.GetComponent<TextMesh> ().text = (float)a * (float)b + "";
 		}
-		GameObject objhole = (GameObject)GameObject.Instantiate (m_empty, new Vector2 (vec.x - 1.4f, vec.y + 0.85f), Quaternion.Euler(0, 0, 0));
+		GameObject objhole = GameObject.Instantiate (m_empty, new Vector2 (vec.x - 1.4f, vec.y + 0.85f), Quaternion.Euler(0, 0, 0));
 		objhole.name = "obj2";
 		objempty.transform.parent = objhole.transform;
 		objsymbol.transform.parent = objhole.transform;
@@ -432,18 +432,18 @@ public class GMADRAnswerCheckManager : SectionManager
 		// m_empty2 at the same spot.
 		p_beaconLeft.transform.position = new Vector2 (-12, 0);
 		p_player.transform.position = new Vector2 (-9, -3.8f);
-		m_bj = (GameObject)GameObject.Instantiate (m_bjPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_bj = GameObject.Instantiate (m_bjPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-		m_bj_border =(GameObject)GameObject.Instantiate (m_bj_borderPrefabs, new Vector2 (0f, 5.63f), Quaternion.Euler(0, 0, 0));
-		m_text = (GameObject)GameObject.Instantiate (m_textPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
-		m_hole = (GameObject)GameObject.Instantiate (m_holePrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
-		m_bigborder = (GameObject)GameObject.Instantiate (m_bigborderPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
-		m_smallborder = (GameObject)GameObject.Instantiate (m_smallborderPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
-		m_symbol = (GameObject)GameObject.Instantiate (m_symbolPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
-		m_emptynumber = (GameObject)GameObject.Instantiate (m_emptynumberPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
-		m_entitynumber = (GameObject)GameObject.Instantiate (m_entitynumberPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
-		m_empty = (GameObject)GameObject.Instantiate (m_emptyPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
-		m_hammer = (GameObject)GameObject.Instantiate (m_hammerPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_bj_border =GameObject.Instantiate (m_bj_borderPrefabs, new Vector2 (0f, 5.63f), Quaternion.Euler(0, 0, 0));
+		m_text = GameObject.Instantiate (m_textPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_hole = GameObject.Instantiate (m_holePrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_bigborder = GameObject.Instantiate (m_bigborderPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_smallborder = GameObject.Instantiate (m_smallborderPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_symbol = GameObject.Instantiate (m_symbolPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_emptynumber = GameObject.Instantiate (m_emptynumberPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_entitynumber = GameObject.Instantiate (m_entitynumberPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_empty = GameObject.Instantiate (m_emptyPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
+		m_hammer = GameObject.Instantiate (m_hammerPrefabs, new Vector2 (100, 100), Quaternion.Euler(0, 0, 0));
 		InitHole ();
 
 		Extract (m_emptynumber, m_listemptynumber);
@@ -478,7 +478,7 @@ public class GMADRAnswerCheckManager : SectionManager
 		MoveOneNumber ();
 		Concealhile ();
 		for (int i = 0; i < 4; i++) {
-			GameObject objhammer = (GameObject)GameObject.Instantiate (m_hammer);
+			GameObject objhammer = GameObject.Instantiate (m_hammer);
 			objhammer.transform.parent = m_listhole[i].transform;
 			objhammer.transform.position = new Vector2 (m_listhole [i].transform.position.x + 1.07f, m_listhole [i].transform.position.y + 1.6f);
 			objhammer.transform.rotation = Quaternion.Euler (0, 0, -30);
@@ -608,26 +608,26 @@ public class GMADRAnswerCheckManager : SectionManager
 		obj.transform.GetChild (0).gameObject.SetActive (true);
 		// Candidate values reach 81*9=729, so the value is split into hundreds, tens and units.
 		// For example, 36 gives 0, 3 and 6.
-		int objint = (int)int.Parse (obj.transform.GetChild (0).GetChild (3).GetComponent<TextMesh> ().text);
+		int objint = int.Parse (obj.transform.GetChild (0).GetChild (3).GetComponent<TextMesh> ().text);
 		int numberone1 = objint / 100;
 		int numberone2 = (objint - 100*numberone1) / 10;
 		int numberone3 = objint - 100*numberone1 - 10*numberone2;
-		m_answer = (GameObject)GameObject.Instantiate (m_empty, obj.transform.position, Quaternion.Euler(0, 0, 0));
+		m_answer = GameObject.Instantiate (m_empty, obj.transform.position, Quaternion.Euler(0, 0, 0));
 		m_answer.name = "answer";
-		GameObject objnumber7 = (GameObject)GameObject.Instantiate (m_listnumber [numberone3].gameObject);
+		GameObject objnumber7 = GameObject.Instantiate (m_listnumber [numberone3].gameObject);
 		//答案显示的位置
 		if (numberone1 == 0 && numberone2 == 0 && numberone3 != 0) {
 			objnumber7.transform.position = new Vector2 (obj.transform.GetChild (0).GetChild (1).transform.position.x,obj.transform.GetChild (0).GetChild (1).transform.position.y-0.425f);
 			objnumber7.transform.parent = m_answer.transform;
 		} else if (numberone1 == 0 && numberone2!=0) {
-			GameObject objnumber6 = (GameObject)GameObject.Instantiate (m_listnumber [numberone2].gameObject);
+			GameObject objnumber6 = GameObject.Instantiate (m_listnumber [numberone2].gameObject);
 			objnumber6.transform.position = new Vector2 (obj.transform.GetChild (0).GetChild (1).transform.position.x,obj.transform.GetChild (0).GetChild (1).transform.position.y-0.425f);
 			objnumber7.transform.position = new Vector2 (obj.transform.GetChild (0).GetChild (1).transform.position.x+m_numberlength+0.2f,obj.transform.GetChild (0).GetChild (1).transform.position.y-0.425f);
 			objnumber6.transform.parent = m_answer.transform;
 			objnumber7.transform.parent = m_answer.transform;
 		} else if (numberone1 != 0) {
-			GameObject objnumber5 = (GameObject)GameObject.Instantiate (m_listnumber [numberone1].gameObject);
-			GameObject objnumber6 = (GameObject)GameObject.Instantiate (m_listnumber [numberone2].gameObject);
+			GameObject objnumber5 = GameObject.Instantiate (m_listnumber [numberone1].gameObject);
+			GameObject objnumber6 = GameObject.Instantiate (m_listnumber [numberone2].gameObject);
 			objnumber5.transform.position = new Vector2 (obj.transform.GetChild (0).GetChild (1).transform.position.x,obj.transform.GetChild (0).GetChild (1).transform.position.y-0.425f);
 			objnumber6.transform.position = new Vector2 (obj.transform.GetChild (0).GetChild (1).transform.position.x+m_numberlength+0.2f,obj.transform.GetChild (0).GetChild (1).transform.position.y-0.425f);
 			objnumber7.transform.position = new Vector2 (obj.transform.GetChild (0).GetChild (1).transform.position.x + m_numberlength*2f+0.4f ,obj.transform.GetChild (0).GetChild (1).transform.position.y-0.425f);
@@ -652,7 +652,7 @@ public class GMADRAnswerCheckManager : SectionManager
 	/// </summary>
 	void SubmitAnswer1(GameObject obj)
 	{
-		int objint = (int)int.Parse (obj.transform.GetChild (0).GetChild (3).GetComponent<TextMesh> ().text);
+		int objint = int.Parse (obj.transform.GetChild (0).GetChild (3).GetComponent<TextMesh> ().text);
 
 
 		// The question type is rebuilt from the level and question parity, the same way as in
