@@ -197,7 +197,7 @@ public class GMADRMultiplicationDivisionFactFamilyManager : SectionManager
         // which builds only the cards under m_parent again.
         if (!m_ground)
         {
-            m_ground = Instantiate(m_diPrefab) as GameObject;
+            m_ground = Instantiate(m_diPrefab);
             m_ground.transform.position = new Vector3(0, -6, 0);
         }
 
@@ -209,7 +209,7 @@ public class GMADRMultiplicationDivisionFactFamilyManager : SectionManager
         {
             if (i < 3)
             {
-                num = Instantiate(m_quanPrefab) as GameObject;
+                num = Instantiate(m_quanPrefab);
                 if (i == 0)
                 {
                     // A card's name holds its numeric value; Chu, Cheng, MoveRect and
@@ -234,7 +234,7 @@ public class GMADRMultiplicationDivisionFactFamilyManager : SectionManager
             }
             else
             {
-                num = Instantiate(m_rectPrefab) as GameObject;
+                num = Instantiate(m_rectPrefab);
                 if (i == 3)
                 { num.transform.Find("text").GetComponent<TextMesh>().text = "×"; num.name = "×"; }
                 else
@@ -254,7 +254,7 @@ public class GMADRMultiplicationDivisionFactFamilyManager : SectionManager
         LX += m_ground.transform.Find("R").GetComponent<Renderer>().bounds.size.x;
         m_ground.transform.Find("R").position = new Vector3(LX, m_ground.transform.Find("R").position.y, 0);
 
-        m_equation = Instantiate(m_equationPrefab) as GameObject;
+        m_equation = Instantiate(m_equationPrefab);
         m_equation.transform.position = new Vector3(0, 1, 0);
         // Slot "0" of the equation starts highlighted as the first place to fill.
         m_equation.transform.Find("0").Find("enter").gameObject.SetActive(true);
@@ -646,11 +646,11 @@ public class GMADRMultiplicationDivisionFactFamilyManager : SectionManager
         // the duan prefab otherwise.
         if (int.Parse(m_clickRect3.name) < int.Parse(m_clickRect4.name))
         {
-            m_clickRect.Add(Instantiate(m_zhongPrefab) as GameObject);
+            m_clickRect.Add(Instantiate(m_zhongPrefab));
         }
         else
         {
-            m_clickRect.Add(Instantiate(m_duanPrefab) as GameObject);
+            m_clickRect.Add(Instantiate(m_duanPrefab));
         }
         m_clickRect[0].transform.SetParent(m_parent.transform);
         m_clickRect[0].transform.Find("M").localScale = new Vector3(float.Parse(m_clickRect4.name) * (1 / Max), 1, 1);
@@ -662,7 +662,7 @@ public class GMADRMultiplicationDivisionFactFamilyManager : SectionManager
         m_clickRect[0].transform.Find("text").GetComponent<TextMesh>().text = m_clickRect4.name;
         m_clickRect[0].name = m_clickRect4.name;
 
-        GameObject Temp = Instantiate(m_changPrefab) as GameObject;
+        GameObject Temp = Instantiate(m_changPrefab);
         Temp.transform.SetParent(m_parent.transform);
         Temp.transform.Find("M").localScale = new Vector3(float.Parse(m_clickRect1.name) * (1 / Max), 1, 1);
         Temp.transform.position = new Vector3(m_clickRect1.transform.position.x - Temp.transform.Find("M").GetComponent<Renderer>().bounds.size.x / 2, m_clickRect1.transform.position.y - 1.5f, 0);
@@ -686,11 +686,11 @@ public class GMADRMultiplicationDivisionFactFamilyManager : SectionManager
         m_clickRect1.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
         // Copies of the sign and the divisor carry the operation down onto the dividend bar. The
         // originals turn grey to show they have been used.
-        GameObject MoveText = Instantiate(m_clickRect2.transform.Find("text").gameObject) as GameObject;
+        GameObject MoveText = Instantiate(m_clickRect2.transform.Find("text").gameObject);
         MoveText.transform.position = m_clickRect2.transform.position;
         MoveText.GetComponent<TextMesh>().color = Color.blue;
         m_clickRect2.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
-        GameObject T = Instantiate(m_clickRect3.transform.Find("text").gameObject) as GameObject;
+        GameObject T = Instantiate(m_clickRect3.transform.Find("text").gameObject);
         T.transform.position = m_clickRect3.transform.position;
         T.GetComponent<TextMesh>().color = Color.blue;
         m_clickRect3.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
@@ -706,7 +706,7 @@ public class GMADRMultiplicationDivisionFactFamilyManager : SectionManager
         List<GameObject> TempList = new List<GameObject>();
         for (int i = 0; i < int.Parse(m_clickRect3.name); i++)
         {
-            TempList.Add(Instantiate(Temp) as GameObject);
+            TempList.Add(Instantiate(Temp));
             // In this scale factor the two bounds widths cancel, so it reduces to localScale.x /
             // divisor. For 12 ÷ 3, each of the 3 pieces has scale 1/3.
             TempList[i].transform.Find("M").localScale = new Vector3(TempList[i].transform.Find("M").localScale.x * (TempList[i].transform.Find("M").GetComponent<Renderer>().bounds.size.x / float.Parse(m_clickRect3.name) / TempList[i].transform.Find("M").GetComponent<Renderer>().bounds.size.x), 1, 1);
@@ -761,7 +761,7 @@ public class GMADRMultiplicationDivisionFactFamilyManager : SectionManager
             Max = float.Parse(m_clickRect4.name);
         }
 
-        m_clickRect.Add(Instantiate(m_changPrefab) as GameObject);
+        m_clickRect.Add(Instantiate(m_changPrefab));
         m_clickRect[0].transform.SetParent(m_parent.transform);
         m_clickRect[0].transform.Find("M").localScale = new Vector3(float.Parse(m_clickRect4.name) * (1 / Max), 1, 1);
         // The product bar is shifted 0.5 right of centre, and the factor bar is placed fully to
@@ -778,11 +778,11 @@ public class GMADRMultiplicationDivisionFactFamilyManager : SectionManager
         // and the duan prefab otherwise.
         if (int.Parse(m_clickRect1.name) < int.Parse(m_clickRect3.name))
         {
-            Temp = Instantiate(m_zhongPrefab) as GameObject;
+            Temp = Instantiate(m_zhongPrefab);
         }
         else
         {
-            Temp = Instantiate(m_duanPrefab) as GameObject;
+            Temp = Instantiate(m_duanPrefab);
         }
         Temp.transform.SetParent(m_parent.transform);
         Temp.transform.Find("M").localScale = new Vector3(float.Parse(m_clickRect3.name) * (1 / Max), 1, 1);
@@ -801,11 +801,11 @@ public class GMADRMultiplicationDivisionFactFamilyManager : SectionManager
 
         m_clickRect4.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
         m_clickRect3.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
-        GameObject MoveText = Instantiate(m_clickRect1.transform.Find("text").gameObject) as GameObject;
+        GameObject MoveText = Instantiate(m_clickRect1.transform.Find("text").gameObject);
         MoveText.transform.position = m_clickRect1.transform.position;
         MoveText.GetComponent<TextMesh>().color = Color.blue;
         m_clickRect1.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
-        GameObject T = Instantiate(m_clickRect2.transform.Find("text").gameObject) as GameObject;
+        GameObject T = Instantiate(m_clickRect2.transform.Find("text").gameObject);
         T.transform.position = m_clickRect2.transform.position;
         T.GetComponent<TextMesh>().color = Color.blue;
         m_clickRect2.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
@@ -823,7 +823,7 @@ public class GMADRMultiplicationDivisionFactFamilyManager : SectionManager
         // on top of Temp and fan out in the tweens below.
         for (int i = 0; i < int.Parse(m_clickRect1.name) - 1; i++)
         {
-            TempList.Add(Instantiate(Temp) as GameObject);
+            TempList.Add(Instantiate(Temp));
             TempList[TempList.Count - 1].transform.position = Temp.transform.position;
             TempList[TempList.Count - 1].name = Temp.name;
             TempList[TempList.Count - 1].transform.SetParent(Temp.transform.parent);
@@ -858,7 +858,7 @@ public class GMADRMultiplicationDivisionFactFamilyManager : SectionManager
     /// </summary>
     private IEnumerator MoveRect()
     {
-        m_moveSign = Instantiate(m_parent.transform.Find("sign").gameObject) as GameObject;
+        m_moveSign = Instantiate(m_parent.transform.Find("sign").gameObject);
         m_moveSign.transform.position = m_parent.transform.Find("sign").position;
         m_moveSign.transform.Find("sign").gameObject.SetActive(false);
         m_moveSign.transform.Find("BSign").gameObject.SetActive(true);
