@@ -135,24 +135,24 @@ public class GMADRNumberLineDivisonManager : SectionManager
 				
 				// Instantiated off-screen at (100, 100) only to copy its sprite into the scene's
 				// Background renderer.
-				m_bj = Instantiate (m_bjPrefabs, new Vector2 (100, 100), Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+				m_bj = Instantiate (m_bjPrefabs, new Vector2 (100, 100), Quaternion.Euler (0f, 0f, 0f));
 				GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_bj.GetComponent<SpriteRenderer> ().sprite;
 				
-				m_corrdinate = Instantiate (m_corrdinatePrefabs, new Vector2 (0, -2.08f), Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+				m_corrdinate = Instantiate (m_corrdinatePrefabs, new Vector2 (0, -2.08f), Quaternion.Euler (0f, 0f, 0f));
 				
 				// Off-screen templates at (100, 100); InitInterface clones them and places the
 				// clones.
-				m_number = Instantiate (m_numberPrefabs, new Vector2 (100, 100), Quaternion.Euler (0f, 0f, 0f)) as GameObject;
-				m_light = Instantiate (m_lightPrefabs, new Vector2 (100, -0.33f), Quaternion.Euler (0f, 0f, 0f)) as GameObject;
-				m_flashlight = Instantiate (m_flashlightPrefabs, new Vector2 (100, 100), Quaternion.Euler (0f, 0f, 0f)) as GameObject;
-				m_text = Instantiate (m_textPrefabs, new Vector2 (100, 100), Quaternion.Euler (0f, 0f, 0f)) as GameObject;
-				m_car = Instantiate (m_carPrefabs, new Vector2 (-10, -3.23f), Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+				m_number = Instantiate (m_numberPrefabs, new Vector2 (100, 100), Quaternion.Euler (0f, 0f, 0f));
+				m_light = Instantiate (m_lightPrefabs, new Vector2 (100, -0.33f), Quaternion.Euler (0f, 0f, 0f));
+				m_flashlight = Instantiate (m_flashlightPrefabs, new Vector2 (100, 100), Quaternion.Euler (0f, 0f, 0f));
+				m_text = Instantiate (m_textPrefabs, new Vector2 (100, 100), Quaternion.Euler (0f, 0f, 0f));
+				m_car = Instantiate (m_carPrefabs, new Vector2 (-10, -3.23f), Quaternion.Euler (0f, 0f, 0f));
 				
-				m_empty = Instantiate (m_emptyPrefabs, new Vector2 (0, 0), Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+				m_empty = Instantiate (m_emptyPrefabs, new Vector2 (0, 0), Quaternion.Euler (0f, 0f, 0f));
 				m_obstracle = Instantiate (m_obstraclePrefabs);
-				m_window = Instantiate (m_windowPrefabs, new Vector2 (m_car.transform.position.x + 0.19f, m_car.transform.position.y + 0.315f), Quaternion.Euler (0f, 0f, 0f)) as GameObject;
-				m_treecar = Instantiate (m_treecarPrefabs, new Vector2 (100, 100), Quaternion.Euler (0f, 0f, 0f)) as GameObject;
-				m_box = Instantiate (m_boxPrefabs, new Vector2 (100, 100), Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+				m_window = Instantiate (m_windowPrefabs, new Vector2 (m_car.transform.position.x + 0.19f, m_car.transform.position.y + 0.315f), Quaternion.Euler (0f, 0f, 0f));
+				m_treecar = Instantiate (m_treecarPrefabs, new Vector2 (100, 100), Quaternion.Euler (0f, 0f, 0f));
+				m_box = Instantiate (m_boxPrefabs, new Vector2 (100, 100), Quaternion.Euler (0f, 0f, 0f));
 		
 				m_window.transform.parent = m_car.transform;
 				// Exactly one of the two window sprites is visible, chosen by the player flag read
@@ -198,16 +198,16 @@ public class GMADRNumberLineDivisonManager : SectionManager
 				// Eleven marks, indices 0..10, so the line ends at ten steps. Lights exist only in
 				// multiplication rounds, and there is one per mark.
 				for (int i = 0; i < 11; i++) {
-						GameObject item = Instantiate (m_number) as GameObject;
+						GameObject item = Instantiate (m_number);
 						item.name = "number" + i + string.Empty;
 						m_listNumber.Add (item);
 			
-						GameObject flashlight = Instantiate (m_flashlight) as GameObject;
+						GameObject flashlight = Instantiate (m_flashlight);
 						flashlight.name = "fligh" + i + string.Empty;
 						m_listFlashlight.Add (flashlight);
 			
 						if (m_currentLevel == 0 || m_currentLevel == 2 && m_currentTest % 2 == 0 || m_currentLevel == 3 && m_currentTest % 2 == 1) {
-								GameObject light = Instantiate (m_light) as GameObject;
+								GameObject light = Instantiate (m_light);
 								light.name = "light" + i + string.Empty;
 								m_listlight.Add (light);
 						}
@@ -263,27 +263,27 @@ public class GMADRNumberLineDivisonManager : SectionManager
 
 		private void InitTopicMul ()
 		{
-				m_topic = Instantiate (m_empty) as GameObject;
+				m_topic = Instantiate (m_empty);
 				m_topic.name = "topic";
 		
-				GameObject item0 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+				GameObject item0 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f));
 				item0.GetComponent<TextMesh> ().text = m_listmultiplier1 [m_currentTest] + string.Empty;
 				item0.transform.parent = m_topic.transform;
 		
-				GameObject item1 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+				GameObject item1 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f));
 				item1.GetComponent<TextMesh> ().text = m_str + string.Empty;
 				item1.transform.parent = m_topic.transform;
 		
-				GameObject item2 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+				GameObject item2 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f));
 				item2.GetComponent<TextMesh> ().text = m_listmultiplier2 [m_currentTest] + string.Empty;
 				item2.transform.parent = m_topic.transform;
 		
-				GameObject item3 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+				GameObject item3 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f));
 				item3.GetComponent<TextMesh> ().text = m_str2;
 				item3.transform.parent = m_topic.transform;
 				item3.GetComponent<MeshRenderer> ().enabled = false;
 		
-				GameObject item4 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+				GameObject item4 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f));
 				item4.GetComponent<TextMesh> ().text = m_listmultresult [m_currentTest] + string.Empty;
 				item4.transform.parent = m_topic.transform;
 				item4.GetComponent<MeshRenderer> ().enabled = false;
@@ -299,27 +299,27 @@ public class GMADRNumberLineDivisonManager : SectionManager
 		
 		private void initTopicDiv ()
 		{
-				m_topic = Instantiate (m_empty) as GameObject;
+				m_topic = Instantiate (m_empty);
 				m_topic.name = "topic";
 				
-				GameObject item0 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+				GameObject item0 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f));
 				item0.GetComponent<TextMesh> ().text = m_listdividend [m_currentTest] + string.Empty;
 				item0.transform.parent = m_topic.transform;
 				
-				GameObject item1 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+				GameObject item1 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f));
 				item1.GetComponent<TextMesh> ().text = m_str1 + string.Empty;
 				item1.transform.parent = m_topic.transform;
 				
-				GameObject item2 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+				GameObject item2 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f));
 				item2.GetComponent<TextMesh> ().text = m_listdivisior [m_currentTest] + string.Empty;
 				item2.transform.parent = m_topic.transform;
 				
-				GameObject item3 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+				GameObject item3 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f));
 				item3.GetComponent<TextMesh> ().text = m_str2;
 				item3.transform.parent = m_topic.transform;
 				item3.GetComponent<MeshRenderer> ().enabled = false;
 				
-				GameObject item4 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+				GameObject item4 = Instantiate (m_text, m_topic.transform.position, Quaternion.Euler (0f, 0f, 0f));
 				item4.GetComponent<TextMesh> ().text = m_listdivireult [m_currentTest] + string.Empty;
 				item4.transform.parent = m_topic.transform;
 				item4.GetComponent<MeshRenderer> ().enabled = false;
@@ -336,7 +336,7 @@ public class GMADRNumberLineDivisonManager : SectionManager
 				// Nine answer boxes labelled 1..9 cover every possible quotient, since the
 				// quotient is 2..9. The "boxxx" name prefix is what the input code matches on.
 				for (int i = 0; i < 9; i++) {
-						GameObject item = Instantiate (m_box) as GameObject;
+						GameObject item = Instantiate (m_box);
 						int m_num = i + 1;
 						item.name = "boxxx" + m_num + string.Empty;
 						item.transform.GetChild (2).GetComponent<TextMesh> ().text = m_num + string.Empty;
@@ -589,7 +589,7 @@ public class GMADRNumberLineDivisonManager : SectionManager
 			
 						// The first recorded end point is where the answer label appears, under
 						// the drawn lines.
-						m_answer = Instantiate (m_answerPrefabs, new Vector2 (m_listvecStop [0].x - 0.2f, m_listvecStop [0].y - 0.1f), Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+						m_answer = Instantiate (m_answerPrefabs, new Vector2 (m_listvecStop [0].x - 0.2f, m_listvecStop [0].y - 0.1f), Quaternion.Euler (0f, 0f, 0f));
 						m_answer.name = "answer";
 			
 						m_answer.GetComponent<TextMesh> ().text = m_name + string.Empty;
@@ -677,9 +677,9 @@ public class GMADRNumberLineDivisonManager : SectionManager
 				// The box labelled 1 sits lowest on the tree car, and its answer is raised 2 units
 				// to start above the car.
 				if (m_name == 1) {
-						m_answer = Instantiate (m_answerPrefabs, new Vector2 (obj.transform.position.x, obj.transform.position.y + 2), Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+						m_answer = Instantiate (m_answerPrefabs, new Vector2 (obj.transform.position.x, obj.transform.position.y + 2), Quaternion.Euler (0f, 0f, 0f));
 				} else {
-						m_answer = Instantiate (m_answerPrefabs, new Vector2 (obj.transform.position.x, obj.transform.position.y), Quaternion.Euler (0f, 0f, 0f)) as GameObject;
+						m_answer = Instantiate (m_answerPrefabs, new Vector2 (obj.transform.position.x, obj.transform.position.y), Quaternion.Euler (0f, 0f, 0f));
 				}
 				m_answer.name = "answer";
 		
