@@ -127,35 +127,35 @@ public class GMADRSelectBoxManager : SectionManager
     protected void LoadFont()
     {
         Font newFont = ResourceManager.Instance.defaultChineseFont;
-        ((TextMesh)m_choiceBorderPrefab.transform.Find("Expression/MultD").GetComponent<TextMesh>()).font = newFont;
-        ((MeshRenderer)m_choiceBorderPrefab.transform.Find("Expression/MultD").GetComponent<MeshRenderer>()).material = newFont.material;
+        m_choiceBorderPrefab.transform.Find("Expression/MultD").GetComponent<TextMesh>().font = newFont;
+        m_choiceBorderPrefab.transform.Find("Expression/MultD").GetComponent<MeshRenderer>().material = newFont.material;
 
-        ((TextMesh)m_choiceBorderPrefab.transform.Find("Expression/Multer").GetComponent<TextMesh>()).font = newFont;
-        ((MeshRenderer)m_choiceBorderPrefab.transform.Find("Expression/Multer").GetComponent<MeshRenderer>()).material = newFont.material;
+        m_choiceBorderPrefab.transform.Find("Expression/Multer").GetComponent<TextMesh>().font = newFont;
+        m_choiceBorderPrefab.transform.Find("Expression/Multer").GetComponent<MeshRenderer>().material = newFont.material;
 
-        ((TextMesh)m_choiceBorderPrefab.transform.Find("Expression/Answer").GetComponent<TextMesh>()).font = newFont;
-        ((MeshRenderer)m_choiceBorderPrefab.transform.Find("Expression/Answer").GetComponent<MeshRenderer>()).material = newFont.material;
+        m_choiceBorderPrefab.transform.Find("Expression/Answer").GetComponent<TextMesh>().font = newFont;
+        m_choiceBorderPrefab.transform.Find("Expression/Answer").GetComponent<MeshRenderer>().material = newFont.material;
 
         for (int i = 0; i < 20; i++)
         {
-            ((TextMesh)m_choiceBorderPrefab.transform.Find("Right/Pos" + i.ToString() + "/ShowNum/Num").GetComponent<TextMesh>()).font = newFont;
-            ((MeshRenderer)m_choiceBorderPrefab.transform.Find("Right/Pos" + i.ToString() + "/ShowNum/Num").GetComponent<MeshRenderer>()).material = newFont.material;
+            m_choiceBorderPrefab.transform.Find("Right/Pos" + i.ToString() + "/ShowNum/Num").GetComponent<TextMesh>().font = newFont;
+            m_choiceBorderPrefab.transform.Find("Right/Pos" + i.ToString() + "/ShowNum/Num").GetComponent<MeshRenderer>().material = newFont.material;
         }
 
         for (int i = 0; i < 10; i++)
         {
-            ((TextMesh)m_choiceBorderPrefab.transform.Find("ChoiceBorder/Num/" + i.ToString() + "/Num").GetComponent<TextMesh>()).font = newFont;
-            ((MeshRenderer)m_choiceBorderPrefab.transform.Find("ChoiceBorder/Num/" + i.ToString() + "/Num").GetComponent<MeshRenderer>()).material = newFont.material;
+            m_choiceBorderPrefab.transform.Find("ChoiceBorder/Num/" + i.ToString() + "/Num").GetComponent<TextMesh>().font = newFont;
+            m_choiceBorderPrefab.transform.Find("ChoiceBorder/Num/" + i.ToString() + "/Num").GetComponent<MeshRenderer>().material = newFont.material;
         }
 
-        ((TextMesh)m_choiceBorderPrefab.transform.Find("DivExpression/Divisor").GetComponent<TextMesh>()).font = newFont;
-        ((MeshRenderer)m_choiceBorderPrefab.transform.Find("DivExpression/Divisor").GetComponent<MeshRenderer>()).material = newFont.material;
+        m_choiceBorderPrefab.transform.Find("DivExpression/Divisor").GetComponent<TextMesh>().font = newFont;
+        m_choiceBorderPrefab.transform.Find("DivExpression/Divisor").GetComponent<MeshRenderer>().material = newFont.material;
 
-        ((TextMesh)m_choiceBorderPrefab.transform.Find("DivExpression/Dividend").GetComponent<TextMesh>()).font = newFont;
-        ((MeshRenderer)m_choiceBorderPrefab.transform.Find("DivExpression/Dividend").GetComponent<MeshRenderer>()).material = newFont.material;
+        m_choiceBorderPrefab.transform.Find("DivExpression/Dividend").GetComponent<TextMesh>().font = newFont;
+        m_choiceBorderPrefab.transform.Find("DivExpression/Dividend").GetComponent<MeshRenderer>().material = newFont.material;
 
-        ((TextMesh)m_choiceBorderPrefab.transform.Find("Button/ShowNum/Num").GetComponent<TextMesh>()).font = newFont;
-        ((MeshRenderer)m_choiceBorderPrefab.transform.Find("Button/ShowNum/Num").GetComponent<MeshRenderer>()).material = newFont.material;
+        m_choiceBorderPrefab.transform.Find("Button/ShowNum/Num").GetComponent<TextMesh>().font = newFont;
+        m_choiceBorderPrefab.transform.Find("Button/ShowNum/Num").GetComponent<MeshRenderer>().material = newFont.material;
     }
 
 	/*
@@ -167,7 +167,7 @@ public class GMADRSelectBoxManager : SectionManager
 		// arguments excludes its upper bound.
 		m_currentLevel = GameController.Instance.currentLevel;
 
-		m_bgForMenu = (GameObject) Instantiate (m_bgForMenuPrefab);
+		m_bgForMenu = Instantiate (m_bgForMenuPrefab);
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BGPrefab;
 
         m_multDNum = new int[m_maxTest];
@@ -248,11 +248,11 @@ public class GMADRSelectBoxManager : SectionManager
 		ChangeiOSConfirmButton (false);
 		GameObject.Find ("Background").transform.GetComponent<SpriteRenderer> ().sprite = m_BGPrefab;
         p_player.transform.position = new Vector3(p_player.transform.position.x, -4.3f, 0);
-        m_bg = (GameObject)Instantiate(m_bgPrefab);
+        m_bg = Instantiate(m_bgPrefab);
         m_bg.name = "Bg";
         
 
-		m_choiceBorder = (GameObject)Instantiate(m_choiceBorderPrefab);
+		m_choiceBorder = Instantiate(m_choiceBorderPrefab);
 		m_choiceBorder.name = "ChoiceBorder";
 
         // The round type test here must stay identical to the ones in MouseActions and
@@ -371,14 +371,14 @@ public class GMADRSelectBoxManager : SectionManager
              
             // Answer slots are named by index, so slot i means the answer i + 1. The Button and
             // the iOS confirm button are excluded because their names are not numbers.
-            if (sender != (GameObject)p_iOSConfirmButton && sender != m_choiceBorder.transform.Find("Button").gameObject && sender.transform.parent.parent.parent == m_choiceBorder.transform)
+            if (sender != p_iOSConfirmButton && sender != m_choiceBorder.transform.Find("Button").gameObject && sender.transform.parent.parent.parent == m_choiceBorder.transform)
             {
                 int m_tempNum = int.Parse(sender.name);
                 if (eventString == "enter")
                 {
                     // Before the new choice is lit, the previous choice's filled run (slots 0..its
                     // index) is turned off. Only one bar length is then visible at a time.
-                    if (!ResourceManager.Instance.isTablet || (sender != (GameObject)p_iOSConfirmButton))
+                    if (!ResourceManager.Instance.isTablet || (sender != p_iOSConfirmButton))
                     {
                         if (m_clickObj != null)
                         {
@@ -497,11 +497,11 @@ public class GMADRSelectBoxManager : SectionManager
                 }
             }
 
-            else if (sender == (GameObject)p_iOSConfirmButton && m_clickObj != m_choiceBorder.transform.Find("Button").gameObject)
+            else if (sender == p_iOSConfirmButton && m_clickObj != m_choiceBorder.transform.Find("Button").gameObject)
             {
                 if (eventString == "down" && ResourceManager.Instance.isTablet)
                 {
-                    if (sender == (GameObject)p_iOSConfirmButton && m_clickObj != null)
+                    if (sender == p_iOSConfirmButton && m_clickObj != null)
                     {
                         m_controlRodo = true;
 
@@ -537,11 +537,11 @@ public class GMADRSelectBoxManager : SectionManager
 
             // The separate Button is an answer choice in its own right. It is submitted as choice
             // 0, so it compares as the answer 1.
-            if (sender == m_choiceBorder.transform.Find("Button").gameObject || (sender == (GameObject)p_iOSConfirmButton && m_clickObj == m_choiceBorder.transform.Find("Button").gameObject))
+            if (sender == m_choiceBorder.transform.Find("Button").gameObject || (sender == p_iOSConfirmButton && m_clickObj == m_choiceBorder.transform.Find("Button").gameObject))
             {
                 if (eventString == "enter")
                 {
-                    if (!ResourceManager.Instance.isTablet || (sender != (GameObject)p_iOSConfirmButton))
+                    if (!ResourceManager.Instance.isTablet || (sender != p_iOSConfirmButton))
                     {
                         sender.transform.Find("Bg").gameObject.SetActive(true);
                         sender.transform.Find("ShowNum").gameObject.SetActive(true);
@@ -579,7 +579,7 @@ public class GMADRSelectBoxManager : SectionManager
 
                 // On a tablet only a press on the confirm button commits, and only while a choice
                 // is pending.
-                if ((eventString == "down" && !ResourceManager.Instance.isTablet) || (eventString == "down" && ResourceManager.Instance.isTablet && sender == (GameObject)p_iOSConfirmButton && m_clickObj != null))
+                if ((eventString == "down" && !ResourceManager.Instance.isTablet) || (eventString == "down" && ResourceManager.Instance.isTablet && sender == p_iOSConfirmButton && m_clickObj != null))
                 {
                     if (ResourceManager.Instance.isTablet)
                     {
@@ -713,7 +713,7 @@ public class GMADRSelectBoxManager : SectionManager
         {
             for (int i = 0; i < m_tempNum; i++)
             {
-                m_square = (GameObject)Instantiate(m_squarePrefab);
+                m_square = Instantiate(m_squarePrefab);
                 m_square.name = i.ToString();
                 if (m_tempNum % 2 == 0)
                 {
@@ -995,7 +995,7 @@ public class GMADRSelectBoxManager : SectionManager
         // MultAnimation.
         for (int i = 0; i < m_divisorNum[m_currentTest]; i++)
         {
-            m_square = (GameObject)Instantiate(m_squarePrefab);
+            m_square = Instantiate(m_squarePrefab);
             m_square.name = i.ToString();
             if (m_divisorNum[m_currentTest] % 2 == 0)
             {
@@ -1145,7 +1145,7 @@ public class GMADRSelectBoxManager : SectionManager
         // target j % quotient, so all groups stack into a single group.
         for (int i = 0; i < m_divisorNum[m_currentTest] / m_diviendNum[m_currentTest]; i++)
         {
-            m_square = (GameObject)Instantiate(m_squarePrefab);
+            m_square = Instantiate(m_squarePrefab);
             m_square.name = i.ToString();
             if ((m_divisorNum[m_currentTest] / m_diviendNum[m_currentTest]) % 2 == 0)
             {
