@@ -138,43 +138,43 @@ public class GMIdentifyCoinManager : SectionManager
     {
 
         //3.1.0背景
-        m_backPrefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("back");
+        m_backPrefabs = p_assetBundle.LoadAsset<GameObject>("back");
         //3.1.0底盘
-        m_coinBorderPrefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("coinBorder");
+        m_coinBorderPrefabs = p_assetBundle.LoadAsset<GameObject>("coinBorder");
 
         // 3.1.0边框
-        m_border13Prefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("border13");
+        m_border13Prefabs = p_assetBundle.LoadAsset<GameObject>("border13");
 
 
 
         //3.1.0硬币素材
-        m_5JiaoCoinPrefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("5jiaoCoin1");
-        m_5JiaoCoin5Prefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("5jiaoCoin0");
-        m_1JiaoCoinPrefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("1jiaoCoin1");
-        m_1JiaoCoin1Prefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("1jiaoCoin0");
+        m_5JiaoCoinPrefabs = p_assetBundle.LoadAsset<GameObject>("5jiaoCoin1");
+        m_5JiaoCoin5Prefabs = p_assetBundle.LoadAsset<GameObject>("5jiaoCoin0");
+        m_1JiaoCoinPrefabs = p_assetBundle.LoadAsset<GameObject>("1jiaoCoin1");
+        m_1JiaoCoin1Prefabs = p_assetBundle.LoadAsset<GameObject>("1jiaoCoin0");
 
-        m_1YuanCoinPrefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("1yuanCoin1");
-        m_1YuanCoin1Prefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("1yuanCoin0");
+        m_1YuanCoinPrefabs = p_assetBundle.LoadAsset<GameObject>("1yuanCoin1");
+        m_1YuanCoin1Prefabs = p_assetBundle.LoadAsset<GameObject>("1yuanCoin0");
 
-        m_5FenCoinPrefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("5fenCoin1");
-        m_5FenCoin5Prefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("5fenCoin0");
+        m_5FenCoinPrefabs = p_assetBundle.LoadAsset<GameObject>("5fenCoin1");
+        m_5FenCoin5Prefabs = p_assetBundle.LoadAsset<GameObject>("5fenCoin0");
 
-        m_1FenCoinPrefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("1fenCoin1");
-        m_1FenCoin1Prefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("1fenCoin0");
-        m_2FenCoinPrefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("2fenCoin1");
-        m_2FenCoin2Prefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("2fenCoin0");
+        m_1FenCoinPrefabs = p_assetBundle.LoadAsset<GameObject>("1fenCoin1");
+        m_1FenCoin1Prefabs = p_assetBundle.LoadAsset<GameObject>("1fenCoin0");
+        m_2FenCoinPrefabs = p_assetBundle.LoadAsset<GameObject>("2fenCoin1");
+        m_2FenCoin2Prefabs = p_assetBundle.LoadAsset<GameObject>("2fenCoin0");
 
         //3.1.0素材0
-        m_0Prefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("0");
+        m_0Prefabs = p_assetBundle.LoadAsset<GameObject>("0");
 
         //3.1.0机器人素材0
-        m_robot0Prefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("robot0");
+        m_robot0Prefabs = p_assetBundle.LoadAsset<GameObject>("robot0");
         //3.1.0机器人素材1
-        m_robot1Prefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("robot1");
+        m_robot1Prefabs = p_assetBundle.LoadAsset<GameObject>("robot1");
         //3.1.0机器人素材2
-        m_robot2Prefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("robot2");
+        m_robot2Prefabs = p_assetBundle.LoadAsset<GameObject>("robot2");
         //3.1.0硬币文本
-        m_textPrefabs = (GameObject)p_assetBundle.LoadAsset<GameObject>("text");
+        m_textPrefabs = p_assetBundle.LoadAsset<GameObject>("text");
 
     }
 
@@ -224,21 +224,21 @@ public class GMIdentifyCoinManager : SectionManager
         p_beaconLeft.transform.position = new Vector2(-12, 0);
 
         //3.1.0创建背景
-        m_back = Instantiate(m_backPrefabs, new Vector2(0, 0), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_back = Instantiate(m_backPrefabs, new Vector2(0, 0), Quaternion.Euler(0f, 0f, 0f));
         //3.1.0创建底盘
-        m_coinBorder = Instantiate(m_coinBorderPrefabs, new Vector2(0, 2.5f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_coinBorder = Instantiate(m_coinBorderPrefabs, new Vector2(0, 2.5f), Quaternion.Euler(0f, 0f, 0f));
        
-          m_0 = Instantiate(m_0Prefabs, new Vector2(0, 0), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+          m_0 = Instantiate(m_0Prefabs, new Vector2(0, 0), Quaternion.Euler(0f, 0f, 0f));
 
         // Coins and texts are created at (100, 100), off screen, and only the set for the current
         // round is moved into view later.
-        m_5JiaoCoin = Instantiate(m_5JiaoCoinPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_5JiaoCoin = Instantiate(m_5JiaoCoinPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         // The first two characters are the label shown on the robot and checked on click, and the
         // last three are the value in fen. The two art variants of a denomination share one name,
         // so either set matches the robot label.
         m_5JiaoCoin.name = "5角050";
         
-        m_text5jiao = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_text5jiao = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_text5jiao.GetComponent<TextMesh>().text = "5角";
         m_listCoinCount.Add(m_text5jiao);
         m_listCoinName.Add(m_5JiaoCoin.name);
@@ -247,84 +247,84 @@ public class GMIdentifyCoinManager : SectionManager
         // m_listCoinCount must stay in this same order.
         m_listCoin.Add(m_5JiaoCoin);
 
-        m_5JiaoCoin5 = Instantiate(m_5JiaoCoin5Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_5JiaoCoin5 = Instantiate(m_5JiaoCoin5Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_5JiaoCoin5.name = "5角050";
         m_listCoinName1.Add(m_5JiaoCoin5.name);
         m_listCoin1.Add(m_5JiaoCoin5);
 
 
-        m_1JiaoCoin = Instantiate(m_1JiaoCoinPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_1JiaoCoin = Instantiate(m_1JiaoCoinPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_1JiaoCoin.name = "1角010";
         
-        m_text1jiao = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_text1jiao = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_text1jiao.GetComponent<TextMesh>().text = "1角";
         m_listCoinCount.Add(m_text1jiao);
 
         m_listCoinName.Add(m_1JiaoCoin.name);
         m_listCoin.Add(m_1JiaoCoin);
 
-        m_1JiaoCoin1 = Instantiate(m_1JiaoCoin1Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_1JiaoCoin1 = Instantiate(m_1JiaoCoin1Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_1JiaoCoin1.name = "1角010";
 
         m_listCoinName1.Add(m_1JiaoCoin1.name);
         m_listCoin1.Add(m_1JiaoCoin1);
 
 
-        m_1YuanCoin = Instantiate(m_1YuanCoinPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_1YuanCoin = Instantiate(m_1YuanCoinPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_1YuanCoin.name = "1元100";
        
-        m_text1yuan = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_text1yuan = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_text1yuan.GetComponent<TextMesh>().text = "1元";
         m_listCoinCount.Add(m_text1yuan);
 
         m_listCoinName.Add(m_1YuanCoin.name);
         m_listCoin.Add(m_1YuanCoin);
 
-        m_1YuanCoin1 = Instantiate(m_1YuanCoin1Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_1YuanCoin1 = Instantiate(m_1YuanCoin1Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_1YuanCoin1.name = "1元100";
       
         m_listCoinName1.Add(m_1YuanCoin1.name);
         m_listCoin1.Add(m_1YuanCoin1);
 
-        m_5FenCoin = Instantiate(m_5FenCoinPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_5FenCoin = Instantiate(m_5FenCoinPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_5FenCoin.name = "5分005";
       
-        m_text5fen = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_text5fen = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_text5fen.GetComponent<TextMesh>().text = "5分";
         m_listCoinCount.Add(m_text5fen);
         m_listCoinName.Add(m_5FenCoin.name);
         m_listCoin.Add(m_5FenCoin);
 
-        m_5FenCoin5 = Instantiate(m_5FenCoin5Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_5FenCoin5 = Instantiate(m_5FenCoin5Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_5FenCoin5.name = "5分005";
         m_listCoinName1.Add(m_5FenCoin5.name);
         m_listCoin1.Add(m_5FenCoin5);
 
-        m_1FenCoin = Instantiate(m_1FenCoinPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_1FenCoin = Instantiate(m_1FenCoinPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_1FenCoin.name = "1分001";
         
-        m_text1fen = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_text1fen = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_text1fen.GetComponent<TextMesh>().text = "1分";
         m_listCoinCount.Add(m_text1fen);
         m_listCoinName.Add(m_1FenCoin.name);
         m_listCoin.Add(m_1FenCoin);
 
-        m_1FenCoin1 = Instantiate(m_1FenCoin1Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_1FenCoin1 = Instantiate(m_1FenCoin1Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_1FenCoin1.name = "1分001";
        
         m_listCoinName1.Add(m_1FenCoin1.name);
         m_listCoin1.Add(m_1FenCoin1);
 
-        m_2FenCoin = Instantiate(m_2FenCoinPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_2FenCoin = Instantiate(m_2FenCoinPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_2FenCoin.name = "2分002";
        
-        m_text2fen = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_text2fen = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_text2fen.GetComponent<TextMesh>().text = "2分";
         m_listCoinCount.Add(m_text2fen);
         m_listCoinName.Add(m_2FenCoin.name);
         m_listCoin.Add(m_2FenCoin);
 
-        m_2FenCoin2 = Instantiate(m_2FenCoin2Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_2FenCoin2 = Instantiate(m_2FenCoin2Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_2FenCoin2.name = "2分002";
       
         m_listCoinName1.Add(m_2FenCoin2.name);
@@ -332,13 +332,13 @@ public class GMIdentifyCoinManager : SectionManager
 
 
       //3.1.0机器人底部文字
-        m_text1 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-        m_text2 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-        m_text3 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-       m_text4 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-m_text5 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-        m_text6 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-      m_text7 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_text1 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
+        m_text2 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
+        m_text3 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
+       m_text4 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
+m_text5 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
+        m_text6 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
+      m_text7 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
         m_text1.GetComponent<TextMesh>().text = "0元0角0分";
         m_text3.GetComponent<TextMesh>().text = "0元0角0分";
         m_text5.GetComponent<TextMesh>().text = "0元0角0分";
@@ -348,11 +348,11 @@ m_text5 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f,
        
 
         //3.1.0机器人初始化
-        m_robot0 = Instantiate(m_robot0Prefabs, new Vector2(0, -2.5f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_robot0 = Instantiate(m_robot0Prefabs, new Vector2(0, -2.5f), Quaternion.Euler(0f, 0f, 0f));
         // The second and third robots stay off screen until CCoinMove2 moves one of them onto the
         // first robot's place.
-        m_robot1 = Instantiate(m_robot1Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-        m_robot2 = Instantiate(m_robot2Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_robot1 = Instantiate(m_robot1Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
+        m_robot2 = Instantiate(m_robot2Prefabs, new Vector2(100, 100), Quaternion.Euler(0f, 0f, 0f));
 
         if (m_currentLevel == 0)
         {
