@@ -281,32 +281,32 @@ public class GMMoneyPlaceValueManager : SectionManager
 		
 		p_beaconLeft.transform.position = new Vector2 (-12, 0);
 		//背景
-		m_back = Instantiate(m_backPrefabs,new Vector2(0,0),Quaternion.Euler(0,0,0)) as GameObject;
+		m_back = Instantiate(m_backPrefabs,new Vector2(0,0),Quaternion.Euler(0,0,0));
 		//题目
 
-		m_bj = Instantiate(m_bjPrefabs,new Vector2(0,6),Quaternion.Euler(0,0,0)) as GameObject;
+		m_bj = Instantiate(m_bjPrefabs,new Vector2(0,6),Quaternion.Euler(0,0,0));
 		m_bj.GetComponent<SpriteRenderer>().sortingOrder = 50;		
 
 		//设置隐藏面板
-		m_number = Instantiate(m_numberPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0)) as GameObject;
-		m_10 = Instantiate(m_10Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0)) as GameObject;
-		m_010 = Instantiate(m_010Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0)) as GameObject;
-		m_100 = Instantiate(m_100Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0)) as GameObject;
-		m_0100 = Instantiate(m_0100Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0)) as GameObject;
-		m_1 = Instantiate(m_1Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0)) as GameObject;
-		m_01 = Instantiate(m_01Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0)) as GameObject;
+		m_number = Instantiate(m_numberPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_10 = Instantiate(m_10Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_010 = Instantiate(m_010Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_100 = Instantiate(m_100Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_0100 = Instantiate(m_0100Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_1 = Instantiate(m_1Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_01 = Instantiate(m_01Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
 		
-		m_bd = Instantiate(m_bdPrefabs,new Vector2(5.36f,0),Quaternion.Euler(0,0,0)) as GameObject;
+		m_bd = Instantiate(m_bdPrefabs,new Vector2(5.36f,0),Quaternion.Euler(0,0,0));
 		m_bd.transform.localScale = new Vector2(0.65f, 1);
 		
-		m_0 = Instantiate(m_0Prefabs,new Vector2(0,0),Quaternion.Euler(0,0,0)) as GameObject;
+		m_0 = Instantiate(m_0Prefabs,new Vector2(0,0),Quaternion.Euler(0,0,0));
 		
 		// These two objects are the "none" choices for each column. Their names must start with
 		// "T11", which the input code matches, and end in 1 or 2 to pick the column.
-		m_0001 = Instantiate(m_0000Prefabs,new Vector2(m_bd.transform.position.x + 0.3f- 1.36f ,-3.85f),Quaternion.Euler(0,0,0)) as GameObject;
+		m_0001 = Instantiate(m_0000Prefabs,new Vector2(m_bd.transform.position.x + 0.3f- 1.36f ,-3.85f),Quaternion.Euler(0,0,0));
 		m_0001.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 		m_0001.name = "T111";
-		m_0002 = Instantiate(m_0000Prefabs,new Vector2(m_bd.transform.position.x + 2.7f- 1.36f ,-3.85f),Quaternion.Euler(0,0,0)) as GameObject;
+		m_0002 = Instantiate(m_0000Prefabs,new Vector2(m_bd.transform.position.x + 2.7f- 1.36f ,-3.85f),Quaternion.Euler(0,0,0));
 		m_0002.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 		m_0002.name = "T112";
 		
@@ -316,18 +316,18 @@ public class GMMoneyPlaceValueManager : SectionManager
 		
 		
 		//创建机器人
-		m_robot0 = Instantiate(m_robot0Prefabs,new Vector2(-6f,-2.6f),Quaternion.Euler(0,0,0)) as GameObject;
-		m_robot1 = Instantiate(m_robot1Prefabs,new Vector2(-6f,-2.6f),Quaternion.Euler(0,0,0)) as GameObject;
-		m_robot2 = Instantiate(m_robot2Prefabs,new Vector2(-6f,-2.6f),Quaternion.Euler(0,0,0)) as GameObject;
+		m_robot0 = Instantiate(m_robot0Prefabs,new Vector2(-6f,-2.6f),Quaternion.Euler(0,0,0));
+		m_robot1 = Instantiate(m_robot1Prefabs,new Vector2(-6f,-2.6f),Quaternion.Euler(0,0,0));
+		m_robot2 = Instantiate(m_robot2Prefabs,new Vector2(-6f,-2.6f),Quaternion.Euler(0,0,0));
 		
 		//创建文本框
-		m_text1 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0)) as GameObject;
-		m_text2 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0)) as GameObject;
-		m_text3 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0)) as GameObject;
-		m_text4 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0)) as GameObject;
-		m_text5 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0)) as GameObject;
-		m_text6 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0)) as GameObject;
-		m_text7 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0)) as GameObject;
+		m_text1 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_text2 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_text3 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_text4 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_text5 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_text6 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_text7 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
 		
 		m_text1.transform.parent = m_robot0.transform;
 		
