@@ -116,7 +116,7 @@ public class GMMoneySwapperManager : SectionManager
     {
         for (int i = 0; i < totalfragment; i++)
         {
-            GameObject obj = Instantiate(m_fragment) as GameObject;
+            GameObject obj = Instantiate(m_fragment);
             m_listfragemnt.Add(obj);
         }
     }
@@ -124,7 +124,7 @@ public class GMMoneySwapperManager : SectionManager
     {
         for (int i = 0; i < totalchange; i++)
         {
-            GameObject obj = Instantiate(m_change) as GameObject;
+            GameObject obj = Instantiate(m_change);
             // Names are "CC1", "CC2" and so on. MouseActions routes on the first two characters
             // and ChangeMoney on the third, so the prefix must stay "CC".
             obj.name = "CC" + (i + 1) + "";
@@ -142,7 +142,7 @@ public class GMMoneySwapperManager : SectionManager
         {
             // The value picks a child of the m_money template by index, so that template needs at
             // least 21 children.
-            GameObject gameobj = Instantiate(m_money.transform.GetChild(m_listmoneynumber[m_currentTest * 3 + i]).gameObject) as GameObject;
+            GameObject gameobj = Instantiate(m_money.transform.GetChild(m_listmoneynumber[m_currentTest * 3 + i]).gameObject);
             // Sits the note on its platform: x is shifted by two platform widths, and y is the
             // platform y plus the platform height plus half the note height, so the bottom edge
             // rests on top.
@@ -160,18 +160,18 @@ public class GMMoneySwapperManager : SectionManager
 
         // Templates are spawned at (100,100), off screen. Only their sprites, sizes or children
         // are copied.
-        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_bj = Instantiate(m_bjPrefabs, new Vector2(100, 100), Quaternion.identity);
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-        m_spike = Instantiate(m_spikePrefabs, new Vector2(-7.37f, -4.68f), Quaternion.identity) as GameObject;
-        m_fragment = Instantiate(m_fragmentPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_ground = Instantiate(m_groundPrefabs, new Vector2(0, -5.15f), Quaternion.identity) as GameObject;
+        m_spike = Instantiate(m_spikePrefabs, new Vector2(-7.37f, -4.68f), Quaternion.identity);
+        m_fragment = Instantiate(m_fragmentPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_ground = Instantiate(m_groundPrefabs, new Vector2(0, -5.15f), Quaternion.identity);
         m_ground.transform.GetChild(0).transform.position = new Vector2(-1.629f, -5.15f);
         m_ground.transform.GetChild(1).transform.position = new Vector2(1.61f, -5.15f);
 
-        m_change = Instantiate(m_changePrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_ok = Instantiate(m_okPrefabs, new Vector2(7.34f, -4.37f), Quaternion.identity) as GameObject;
+        m_change = Instantiate(m_changePrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_ok = Instantiate(m_okPrefabs, new Vector2(7.34f, -4.37f), Quaternion.identity);
         m_ok.name = "OK";
-        m_money = Instantiate(m_moneyPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_money = Instantiate(m_moneyPrefabs, new Vector2(100, 100), Quaternion.identity);
 
         // Measured from the template's first child. InitMoney and MoveFragment need these sizes
         // before any note is placed.
