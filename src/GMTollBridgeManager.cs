@@ -238,17 +238,17 @@ public class GMTollBridgeManager : SectionManager
     protected override void BuildSectionUI()
     {
         p_beaconLeft.transform.position = new Vector2(-12.0f, 0.0f);
-        m_back = (GameObject)Instantiate(m_backPrefabs, new Vector2(0.0f,0.0f), Quaternion.Euler(0,0,0));
-        m_coinBorder = (GameObject)Instantiate(m_coinBorderPrefabs, new Vector2(0.0f,2.5f), Quaternion.Euler(0,0,0));
-        m_0 = (GameObject)Instantiate(m_0Prefabs, new Vector2(0.0f,0.0f), Quaternion.Euler(0,0,0));
+        m_back = Instantiate(m_backPrefabs, new Vector2(0.0f,0.0f), Quaternion.Euler(0,0,0));
+        m_coinBorder = Instantiate(m_coinBorderPrefabs, new Vector2(0.0f,2.5f), Quaternion.Euler(0,0,0));
+        m_0 = Instantiate(m_0Prefabs, new Vector2(0.0f,0.0f), Quaternion.Euler(0,0,0));
         
 
-        m_5JiaoCoin = (GameObject)Instantiate(m_5JiaoCoinPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_5JiaoCoin = Instantiate(m_5JiaoCoinPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         // Coin names follow the format "two-character label + three-digit fen value". Code reads
         // Substring(0,2) to recognise a coin and Substring(2,3) for its value, so "5角050" is worth
         // 50 fen. Renaming a coin breaks both lookups.
         m_5JiaoCoin.name = "5角050";
-        m_text5jiao = (GameObject)Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_text5jiao = Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_text5jiao.GetComponent<TextMesh>().text ="5角";
         // m_listCoinCount, m_listCoinName and m_listCoin are appended in the same order, so one
         // index refers to the same denomination in each list.
@@ -258,90 +258,90 @@ public class GMTollBridgeManager : SectionManager
         m_listCoin.Add(m_5JiaoCoin);
         // This is the alternate sprite for the same denomination. It carries the same name so the
         // value parsing is identical.
-        m_5JiaoCoin5 = (GameObject)Instantiate(m_5JiaoCoin5Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_5JiaoCoin5 = Instantiate(m_5JiaoCoin5Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_5JiaoCoin5.name = "5角050";
 
         m_listCoinName1.Add(m_5JiaoCoin5.name);
         m_listCoin1.Add(m_5JiaoCoin5);
 
-        m_1JiaoCoin = (GameObject)Instantiate(m_1JiaoCoinPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_1JiaoCoin = Instantiate(m_1JiaoCoinPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_1JiaoCoin.name = "1角010";
-        m_text1jiao = (GameObject)Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_text1jiao = Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_text1jiao.GetComponent<TextMesh>().text ="1角";
         m_listCoinCount.Add(m_text1jiao);
         m_listCoinName.Add(m_1JiaoCoin.name);
         m_listCoin.Add(m_1JiaoCoin);
-        m_1JiaoCoin1 = (GameObject)Instantiate(m_1JiaoCoin1Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_1JiaoCoin1 = Instantiate(m_1JiaoCoin1Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_1JiaoCoin1.name = "1角010";
         m_listCoinName1.Add(m_1JiaoCoin1.name);
         m_listCoin1.Add(m_1JiaoCoin1);
 
-        m_1YuanCoin = (GameObject)Instantiate(m_1YuanCoinPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_1YuanCoin = Instantiate(m_1YuanCoinPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_1YuanCoin.name = "1元100";
-        m_text1yuan = (GameObject)Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_text1yuan = Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_text1yuan.GetComponent<TextMesh>().text ="1元";
         m_listCoinCount.Add(m_text1yuan);
         m_listCoinName.Add(m_1YuanCoin.name);
         m_listCoin.Add(m_1YuanCoin);
-        m_1YuanCoin1 = (GameObject)Instantiate(m_1YuanCoin1Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_1YuanCoin1 = Instantiate(m_1YuanCoin1Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_1YuanCoin1.name = "1元100";
 
         m_listCoinName1.Add(m_1YuanCoin1.name);
         m_listCoin1.Add(m_1YuanCoin1);
 
-        m_5FenCoin = (GameObject)Instantiate(m_5FenCoinPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_5FenCoin = Instantiate(m_5FenCoinPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_5FenCoin.name = "5分005";
 
-        m_text5fen = (GameObject)Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_text5fen = Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_text5fen.GetComponent<TextMesh>().text ="5分";
         m_listCoinCount.Add(m_text5fen);
         m_listCoinName.Add(m_5FenCoin.name);
         m_listCoin.Add(m_5FenCoin);
-        m_5FenCoin5 = (GameObject)Instantiate(m_5FenCoin5Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_5FenCoin5 = Instantiate(m_5FenCoin5Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_5FenCoin5.name = "5分005";
 
         m_listCoinName1.Add(m_5FenCoin5.name);
         m_listCoin1.Add(m_5FenCoin5);
 
-        m_1FenCoin = (GameObject)Instantiate(m_1FenCoinPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_1FenCoin = Instantiate(m_1FenCoinPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_1FenCoin.name = "1分001";
 
-        m_text1fen = (GameObject)Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_text1fen = Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_text1fen.GetComponent<TextMesh>().text ="1分";
         m_listCoinCount.Add(m_text1fen);
 
         m_listCoinName.Add(m_1FenCoin.name);
         m_listCoin.Add(m_1FenCoin);
-        m_1FenCoin1 = (GameObject)Instantiate(m_1FenCoin1Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_1FenCoin1 = Instantiate(m_1FenCoin1Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_1FenCoin1.name = "1分001";
 
         m_listCoinName1.Add(m_1FenCoin1.name);
         m_listCoin1.Add(m_1FenCoin1);
 
 
-        m_2FenCoin = (GameObject)Instantiate(m_2FenCoinPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_2FenCoin = Instantiate(m_2FenCoinPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_2FenCoin.name = "2分002";
 
-        m_text2fen = (GameObject)Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_text2fen = Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_text2fen.GetComponent<TextMesh>().text ="2分";
         m_listCoinCount.Add(m_text2fen);
 
         m_listCoinName.Add(m_2FenCoin.name);
         m_listCoin.Add(m_2FenCoin);
-        m_2FenCoin2 = (GameObject)Instantiate(m_2FenCoin2Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_2FenCoin2 = Instantiate(m_2FenCoin2Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         m_2FenCoin2.name = "2分002";
 
         m_listCoinName1.Add(m_2FenCoin2.name);
         m_listCoin1.Add(m_2FenCoin2);
 
 
-        m_text1 = (GameObject)Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
-        m_text2 = (GameObject)Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
-        m_text3 = (GameObject)Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
-        m_text4 = (GameObject)Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
-        m_text5 = (GameObject)Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
-        m_text6 = (GameObject)Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
-        m_text7 = (GameObject)Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_text1 = Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_text2 = Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_text3 = Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_text4 = Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_text5 = Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_text6 = Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_text7 = Instantiate(m_textPrefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         // Every running-total label starts at zero in the exact format ChangeCoin1 parses. A
         // single-digit yuan gives six characters with digits at 0, 2 and 4.
         m_text1.GetComponent<TextMesh>().text ="0元0角0分";
@@ -356,16 +356,16 @@ public class GMTollBridgeManager : SectionManager
         // screen and acts only as the template cloned into three robots below.
         if(m_currentLevel == 0 ||m_currentLevel == 1)
         {
-            m_robot0 = (GameObject)Instantiate(m_robot0Prefabs, new Vector2(0.0f,-2.5f), Quaternion.Euler(0,0,0));
+            m_robot0 = Instantiate(m_robot0Prefabs, new Vector2(0.0f,-2.5f), Quaternion.Euler(0,0,0));
         }
         else if(m_currentLevel == 2 ||m_currentLevel == 3)
         {
-            m_robot0 = (GameObject)Instantiate(m_robot0Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+            m_robot0 = Instantiate(m_robot0Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         }
 
-        m_robot1 = (GameObject)Instantiate(m_robot1Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_robot1 = Instantiate(m_robot1Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
         
-        m_robot2 = (GameObject)Instantiate(m_robot2Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+        m_robot2 = Instantiate(m_robot2Prefabs, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
 
         //加标签
         for(int i = 0; i < m_listCoinCount.Count;i++)
@@ -384,11 +384,11 @@ public class GMTollBridgeManager : SectionManager
             // clone is a separate clickable coin.
             for(int i = 0; i < 6 ;i++)
             {
-                GameObject cc = (GameObject)Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+                GameObject cc = Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
                 m_listCoinComment.Add(cc);
-                GameObject cc1 = (GameObject)Instantiate(m_listCoin[m_listCoinNumber1[m_currentTest]].gameObject, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+                GameObject cc1 = Instantiate(m_listCoin[m_listCoinNumber1[m_currentTest]].gameObject, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
                 m_listCoinComment1.Add(cc1);
-                GameObject cc2 = (GameObject)Instantiate(m_listCoin[m_listCoinNumber2[m_currentTest]].gameObject, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+                GameObject cc2 = Instantiate(m_listCoin[m_listCoinNumber2[m_currentTest]].gameObject, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
                 m_listCoinComment2.Add(cc2);
 
             }
@@ -406,11 +406,11 @@ public class GMTollBridgeManager : SectionManager
         {        
             for(int i = 0; i < 6 ;i++)
             {
-                GameObject cc = (GameObject)Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+                GameObject cc = Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
                 m_listCoinComment.Add(cc);
-                GameObject cc1 = (GameObject)Instantiate(m_listCoin1[m_listCoinNumber1[m_currentTest]].gameObject, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+                GameObject cc1 = Instantiate(m_listCoin1[m_listCoinNumber1[m_currentTest]].gameObject, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
                 m_listCoinComment1.Add(cc1);
-                GameObject cc2 = (GameObject)Instantiate(m_listCoin1[m_listCoinNumber2[m_currentTest]].gameObject, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
+                GameObject cc2 = Instantiate(m_listCoin1[m_listCoinNumber2[m_currentTest]].gameObject, new Vector2(100.0f,100.0f), Quaternion.Euler(0,0,0));
                 m_listCoinComment2.Add(cc2);
 
             }
@@ -467,17 +467,17 @@ public class GMTollBridgeManager : SectionManager
             {
                 // Clones are named "RR0i", "RR1i" and "RR2i". The "RR" prefix is what the mouse
                 // handlers match as a robot.
-                GameObject a = (GameObject)Instantiate(m_robot0);
+                GameObject a = Instantiate(m_robot0);
                 a.name = "RR0" + i;
                 m_listRobot0.Add(a);
                 // The three robots stand 3 units apart at x = -3, 0 and 3. The accept and reject
                 // variants share the same spots and stay hidden until a tap reveals one of them.
                 m_listRobot0[i].transform.position = new Vector2(-3f + i * 3, -2.5f);
-                GameObject b = (GameObject)Instantiate(m_robot1);
+                GameObject b = Instantiate(m_robot1);
                 b.name = "RR1" + i;
                 m_listRobot1.Add(b);
                 m_listRobot1[i].transform.position = new Vector2(-3f + i * 3, -2.5f);
-                GameObject c = (GameObject)Instantiate(m_robot2);
+                GameObject c = Instantiate(m_robot2);
                 c.name = "RR2" + i;
                 m_listRobot2.Add(c);
                 m_listRobot2[i].transform.position = new Vector2(-3f + i * 3, -2.5f);
