@@ -222,21 +222,21 @@ public class GMTollBridgeMultipleChoiceManager : SectionManager {
 		p_player.transform.position = new Vector2(-9,-2.88f);
 		p_beaconLeft.transform.position = new Vector2(-12,0) ;
 			
-		m_back = (GameObject)Instantiate(m_backPrefabs,new Vector2(0,0),Quaternion.Euler(0,0,0));
-		m_0 = (GameObject)Instantiate(m_0Prefabs,new Vector2(0,0),Quaternion.Euler(0,0,0));
+		m_back = Instantiate(m_backPrefabs,new Vector2(0,0),Quaternion.Euler(0,0,0));
+		m_0 = Instantiate(m_0Prefabs,new Vector2(0,0),Quaternion.Euler(0,0,0));
 		// The coin groups are created far off-screen at (100,100). Their position in m_listMoney
 		// is the index stored in m_listCoinNumber.
-		m_0036 = (GameObject)Instantiate(m_0036Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_0036 = Instantiate(m_0036Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
 		m_listMoney.Add(m_0036);
-		m_0044 = (GameObject)Instantiate(m_0044Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_0044 = Instantiate(m_0044Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
 		m_listMoney.Add(m_0044);
-		m_0047 = (GameObject)Instantiate(m_0047Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_0047 = Instantiate(m_0047Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
 		m_listMoney.Add(m_0047);
-		m_0780 = (GameObject)Instantiate(m_0780Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_0780 = Instantiate(m_0780Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
 		m_listMoney.Add(m_0780);
-		m_0440 = (GameObject)Instantiate(m_0440Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_0440 = Instantiate(m_0440Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
 		m_listMoney.Add(m_0440);
-		m_0500 = (GameObject)Instantiate(m_0500Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_0500 = Instantiate(m_0500Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
 		m_listMoney.Add(m_0500);
 		// m_listMoney4 holds only the pieces of this test's group. GraphListMove watches these.
 		for (int z = 0; z < m_listMoney[m_listCoinNumber[m_currentTest]].transform.childCount; z++) {
@@ -245,15 +245,15 @@ public class GMTollBridgeMultipleChoiceManager : SectionManager {
 		Extract();
 		// Builds the price label that is shown on all three robot variants.
 		ChangeMoney(m_listMoney[m_listCoinNumber[m_currentTest]]);
-		m_text1 = (GameObject)Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
-		m_text2 = (GameObject)Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
-		m_text3 = (GameObject)Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
-		m_text4 = (GameObject)Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));		
-		m_text5 = (GameObject)Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));		
-		m_text6 = (GameObject)Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));		
-		m_robot0 = (GameObject)Instantiate(m_robot0Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
-		m_robot1 = (GameObject)Instantiate(m_robot1Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
-		m_robot2 = (GameObject)Instantiate(m_robot2Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_text1 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_text2 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_text3 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_text4 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));		
+		m_text5 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));		
+		m_text6 = Instantiate(m_textPrefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));		
+		m_robot0 = Instantiate(m_robot0Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_robot1 = Instantiate(m_robot1Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
+		m_robot2 = Instantiate(m_robot2Prefabs,new Vector2(100,100),Quaternion.Euler(0,0,0));
 		m_robot0.transform.localScale = new Vector3(1,1,1);
 		m_robot1.transform.localScale = new Vector3(1,1,1);
 		m_robot2.transform.localScale = new Vector3(1,1,1);
