@@ -224,10 +224,10 @@ public class GOACWNLargeNumberComparisonLIManager : SectionManager {
 		}
 		GameObject sign;
 		for (int i = 0; i < 3; i++) {
-			sign = Instantiate (m_buttonPrefab) as GameObject;
+			sign = Instantiate (m_buttonPrefab);
 			sign.transform.position = new Vector3 ((-4.5f + i * 4.5f), -2, 0);
 			if (IntTemp[i] == 0) {
-				GameObject dayu = Instantiate (m_daYuPrefab) as GameObject;
+				GameObject dayu = Instantiate (m_daYuPrefab);
 				dayu.name = "dayu";
 				dayu.transform.position = sign.transform.position;
 				dayu.transform.SetParent (sign.transform);
@@ -235,7 +235,7 @@ public class GOACWNLargeNumberComparisonLIManager : SectionManager {
 				sign.transform.Find ("text").GetComponent<TextMesh>().text = "大 于";
 				dayu.SetActive(false);
 			} else if (IntTemp[i] == 1) {
-				GameObject xiaoyu = Instantiate (m_xuYuPrefab) as GameObject;
+				GameObject xiaoyu = Instantiate (m_xuYuPrefab);
 				xiaoyu.name = "xiaoyu";
 				xiaoyu.transform.position = sign.transform.position;
 				xiaoyu.transform.SetParent (sign.transform);
@@ -243,7 +243,7 @@ public class GOACWNLargeNumberComparisonLIManager : SectionManager {
 				sign.transform.Find ("text").GetComponent<TextMesh>().text = "小 于";
 				xiaoyu.SetActive(false);
 			} else {
-				GameObject dengyu = Instantiate (m_dengYuPrefab) as GameObject;
+				GameObject dengyu = Instantiate (m_dengYuPrefab);
 				dengyu.name = "dengyu";
 				dengyu.transform.position = sign.transform.position;
 				dengyu.transform.SetParent (sign.transform);
@@ -256,7 +256,7 @@ public class GOACWNLargeNumberComparisonLIManager : SectionManager {
 			sign.AddComponent<OnMouseAction> ();
 		}
 
-		m_LText = Instantiate (m_textPrefab) as GameObject;
+		m_LText = Instantiate (m_textPrefab);
 		m_LText.transform.position = new Vector3 (-3, 3.5f, 0);
 		m_LText.transform.SetParent (m_parent.transform);
 		int count = 1;
@@ -272,7 +272,7 @@ public class GOACWNLargeNumberComparisonLIManager : SectionManager {
 			m_LText.transform.Find (count.ToString ()).GetComponent<TextMesh> ().text = (m_LNum [m_currentTest] % (count * 10) / count).ToString () + (count.ToString ().Length % 4 == 0 ? "," : string.Empty);
 		}
 
-		m_RText = Instantiate (m_textPrefab) as GameObject;
+		m_RText = Instantiate (m_textPrefab);
 		string temp = (m_RNum [m_currentTest] > m_LNum [m_currentTest]) ? m_RNum [m_currentTest].ToString () : m_LNum [m_currentTest].ToString ();
 		// The right number is placed by the digit count of the larger number, so both numbers line
 		// up by place value.
@@ -288,7 +288,7 @@ public class GOACWNLargeNumberComparisonLIManager : SectionManager {
 			m_RText.transform.Find (count.ToString ()).GetComponent<TextMesh> ().text = (m_RNum [m_currentTest] % (count * 10) / count).ToString () + (count.ToString ().Length % 4 == 0 ? "," : string.Empty);
 		}
 
-		m_quan = Instantiate (m_quanPrefab) as GameObject;
+		m_quan = Instantiate (m_quanPrefab);
 		m_quan.transform.position = new Vector3 (0, 3.5f, 0);
 		m_quan.transform.parent = m_parent.transform;
 
@@ -467,7 +467,7 @@ public class GOACWNLargeNumberComparisonLIManager : SectionManager {
 		posY = m_RText.transform.Find ("index").transform.position.y;
 		m_RText.transform.Find ("index").transform.position = new Vector3 (posX, posY, 0);
 
-		m_moveLtext = Instantiate (m_LText.transform.Find (m_state.ToString ()).gameObject) as GameObject;
+		m_moveLtext = Instantiate (m_LText.transform.Find (m_state.ToString ()).gameObject);
 		m_moveLtext.transform.position = m_LText.transform.Find (m_state.ToString ()).position;
 		// The previous, higher place is set back to black before the current place turns blue. The
 		// lookup fails harmlessly for the highest place, which has no higher place.
@@ -484,7 +484,7 @@ public class GOACWNLargeNumberComparisonLIManager : SectionManager {
 			// comma is removed before the text is parsed as a number in SetRect.
 			m_moveLtext.GetComponent<TextMesh> ().text = m_moveLtext.GetComponent<TextMesh> ().text.Split (',') [0];
 		}
-		m_moveRtext = Instantiate (m_RText.transform.Find (m_state.ToString ()).gameObject) as GameObject;
+		m_moveRtext = Instantiate (m_RText.transform.Find (m_state.ToString ()).gameObject);
 		m_moveRtext.transform.position = m_RText.transform.Find (m_state.ToString ()).position;
 		if (m_RText.transform.Find ((m_state*10).ToString ())) {
 			m_RText.transform.Find ((m_state*10).ToString ()).GetComponent<TextMesh> ().color = Color.black;
@@ -508,14 +508,14 @@ public class GOACWNLargeNumberComparisonLIManager : SectionManager {
 		// The cloned digit text was cut down to the bare digit in MoveNum, so int.Parse sees a
 		// single digit from 0 to 9. A zero digit draws no blocks.
 		for (int i = 0; i < int.Parse(m_moveLtext.GetComponent<TextMesh> ().text); i++) {
-			m_LRecet.Add(Instantiate (m_rectPrefab) as GameObject);
+			m_LRecet.Add(Instantiate (m_rectPrefab));
 			// The stack is centred on y = -1. Example: with 4 blocks of height h, block i sits at
 			// -1 + i*h - 2h + h/2, which gives -1.5h, -0.5h, 0.5h and 1.5h around -1.
 			m_LRecet [i].transform.position = new Vector3(m_moveLtext.transform.position.x, -1 + i * m_rectSizeY - int.Parse(m_moveLtext.GetComponent<TextMesh> ().text)*m_rectSizeY/2 + m_rectSizeY / 2, 0);
 			m_LRecet [i].transform.SetParent (m_parent.transform);
 		}
 		for (int i = 0; i < int.Parse(m_moveRtext.GetComponent<TextMesh> ().text); i++) {
-			m_RRecet.Add (Instantiate (m_rectPrefab) as GameObject);
+			m_RRecet.Add (Instantiate (m_rectPrefab));
 			m_RRecet[i].transform.position = new Vector3(m_moveRtext.transform.position.x, -1 + i * m_rectSizeY - int.Parse(m_moveRtext.GetComponent<TextMesh> ().text)*m_rectSizeY/2 + m_rectSizeY / 2, 0);
 			m_RRecet[i].transform.SetParent (m_parent.transform);
 		}
@@ -532,13 +532,13 @@ public class GOACWNLargeNumberComparisonLIManager : SectionManager {
 		// Each stack holds one block per digit, so the block counts compare the two digits at the
 		// current place.
 		if (m_LRecet.Count > m_RRecet.Count) {
-			m_moveSign = Instantiate (m_daYuPrefab) as GameObject;
+			m_moveSign = Instantiate (m_daYuPrefab);
 			m_moveSign.name = "dayu";
 		} else if (m_LRecet.Count < m_RRecet.Count) {
-			m_moveSign = Instantiate (m_xuYuPrefab) as GameObject;
+			m_moveSign = Instantiate (m_xuYuPrefab);
 			m_moveSign.name = "xiaoyu";
 		} else if (m_LRecet.Count == m_RRecet.Count) {
-			m_moveSign = Instantiate (m_dengYuPrefab) as GameObject;
+			m_moveSign = Instantiate (m_dengYuPrefab);
 			m_moveSign.name = "dengyu";
 		}
 		m_moveSign.transform.position = new Vector3 (0, _y, 0);
