@@ -311,7 +311,7 @@ public class GOACWNLargeNumberComparisonManager : SectionManager {
       // Digit at place num is (n % (num*10)) / num, e.g. 4735 at num 100 gives 735/100 = 7. A
       // comma follows the digit whose place value has four characters (1000), giving the thousands
       // separator.
-      m_LText.transform.Find(num.ToString()).GetComponent<TextMesh>().text = ((m_LNum[m_currentTest]%(num*10))/num).ToString()+(((int)num.ToString().Length%4==0)? (","):(string.Empty));
+      m_LText.transform.Find(num.ToString()).GetComponent<TextMesh>().text = ((m_LNum[m_currentTest]%(num*10))/num).ToString()+((num.ToString().Length%4==0)? (","):(string.Empty));
     }
 
     m_RText = Instantiate(m_textPrefab);
@@ -329,7 +329,7 @@ public class GOACWNLargeNumberComparisonManager : SectionManager {
         num *=10;
 
       m_RText.transform.Find(num.ToString()).gameObject.SetActive(true);
-      m_RText.transform.Find(num.ToString()).GetComponent<TextMesh>().text = ((m_RNum[m_currentTest]%(num*10))/num).ToString()+(((int)num.ToString().Length%4==0)? (","):(string.Empty));
+      m_RText.transform.Find(num.ToString()).GetComponent<TextMesh>().text = ((m_RNum[m_currentTest]%(num*10))/num).ToString()+((num.ToString().Length%4==0)? (","):(string.Empty));
     }
 
     m_quan = Instantiate(m_quanPrefab);
@@ -482,10 +482,10 @@ public class GOACWNLargeNumberComparisonManager : SectionManager {
       // Both rows are filled out to the longer length so every compared place exists on each side;
       // a shorter number gets a leading 0 here (812 shows as 0812 against 4735).
       m_RText.transform.Find(num.ToString()).gameObject.SetActive(true);
-      m_RText.transform.Find(num.ToString()).GetComponent<TextMesh>().text = ((m_RNum[m_currentTest]%(num*10))/num).ToString()+(((int)num.ToString().Length%4==0)? (","):(string.Empty));
+      m_RText.transform.Find(num.ToString()).GetComponent<TextMesh>().text = ((m_RNum[m_currentTest]%(num*10))/num).ToString()+((num.ToString().Length%4==0)? (","):(string.Empty));
 
       m_LText.transform.Find(num.ToString()).gameObject.SetActive(true);
-      m_LText.transform.Find(num.ToString()).GetComponent<TextMesh>().text = ((m_LNum[m_currentTest]%(num*10))/num).ToString()+(((int)num.ToString().Length%4==0)? (","):(string.Empty));
+      m_LText.transform.Find(num.ToString()).GetComponent<TextMesh>().text = ((m_LNum[m_currentTest]%(num*10))/num).ToString()+((num.ToString().Length%4==0)? (","):(string.Empty));
     }
 
     // After the loop num is the place value of the leading digit of the longer number (e.g. 1000
