@@ -184,7 +184,7 @@ public class GOACWNOrderFillManager : SectionManager
 		
 		for(int i=0;i<((m_currentLevel==2)?3:4);i++)
 		{
-			m_Rect.Add((GameObject)GameObject.Instantiate(m_rectPrefab));
+			m_Rect.Add(GameObject.Instantiate(m_rectPrefab));
 		   	// The width of each bar is its value divided by the largest value. m_recordNum is
 		   	// sorted ascending, so the last entry is the maximum, for example 4/8 gives a scale of
 		   	// 0.5. Values are non-zero because every range starts at 1 or more.
@@ -244,9 +244,9 @@ public class GOACWNOrderFillManager : SectionManager
                     // which it was clicked.
                     GameObject buttonRect;
                     if(m_currentLevel==4)
-                        buttonRect = (GameObject)GameObject.Instantiate(m_RectButtonPrefab);
+                        buttonRect = GameObject.Instantiate(m_RectButtonPrefab);
                     else
-                        buttonRect = (GameObject)GameObject.Instantiate(m_numButtonPrefab);
+                        buttonRect = GameObject.Instantiate(m_numButtonPrefab);
 
 
 					buttonRect.transform.position=new Vector3(m_Rect[i].transform.Find("M").position.x+m_Rect[i].transform.Find("M").GetComponent<Renderer>().bounds.size.x/2,m_Rect[i].transform.Find("M").position.y+m_Rect[i].transform.Find("M").GetComponent<Renderer>().bounds.size.y/2,0);
@@ -270,7 +270,7 @@ public class GOACWNOrderFillManager : SectionManager
 		// The guide object is built only once and then reused across rounds. NewTest destroys only
 		// m_parent.
 		if(!m_greedRect)
-		   	m_greedRect=(GameObject)GameObject.Instantiate(m_greedRectPrefab);
+		   	m_greedRect=GameObject.Instantiate(m_greedRectPrefab);
 		List<GameObject> greedRectChild=new List<GameObject>();
 		greedRectChild.Add(m_greedRect.transform.Find("3").gameObject);
 		greedRectChild.Add(m_greedRect.transform.Find("2").gameObject);
