@@ -191,7 +191,7 @@ public class GPPVBeePetalsManager : SectionManager
 		m_petalParent = new GameObject("Parent");
 		//bee
 		if(!m_bee){
-			m_bee = Instantiate(m_beePrefab) as GameObject;
+			m_bee = Instantiate(m_beePrefab);
 		}else{
 			m_bee.SetActive(true);
 		}
@@ -203,7 +203,7 @@ public class GPPVBeePetalsManager : SectionManager
 		m_bee.transform.Find("Text").GetComponent<TextMesh>().text = m_randomTipsNum[m_currentTest].ToString();
 		
 		////hundred button
-		m_hundredButton = Instantiate(m_hundredButtonPrefab) as GameObject;
+		m_hundredButton = Instantiate(m_hundredButtonPrefab);
 		m_hundredButton.name = m_hundredButtonPrefab.name;
 		m_hundredButton.transform.position = new Vector3(-1.5f, 0.5f, 0f);
 		m_hundredButton.transform.Find("Line").transform.localScale = new Vector3(1f, 0.65f, 0f);
@@ -213,7 +213,7 @@ public class GPPVBeePetalsManager : SectionManager
 		m_hundredButton.transform.Find("text").localPosition = new Vector3(0f, -3f, 0f);
 		m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 
-		GameObject temp = Instantiate(m_beePrefab) as GameObject;
+		GameObject temp = Instantiate(m_beePrefab);
 		temp.transform.Find("Enter").gameObject.SetActive(false);
 		temp.transform.Find("Exit").gameObject.SetActive(false);
 		temp.transform.Find("Up").gameObject.SetActive(false);
@@ -223,7 +223,7 @@ public class GPPVBeePetalsManager : SectionManager
 		temp.transform.position = new Vector3(m_hundredButton.transform.position.x, 2.5f, 0f);
 		temp.transform.SetParent(m_hundredButton.transform);
 
-		temp = Instantiate(m_flowerBindPrefab) as GameObject;
+		temp = Instantiate(m_flowerBindPrefab);
 		temp.name = "flower";
 		temp.transform.SetParent(m_hundredButton.transform);
 		temp.transform.localPosition = new Vector3(0f, -1.5f, 0f);
@@ -235,7 +235,7 @@ public class GPPVBeePetalsManager : SectionManager
 		m_hundredButton.transform.Find("Branch").gameObject.SetActive(false);
 
 		////thousand button
-		m_thousandButton = Instantiate(m_thousandPrefab) as GameObject;
+		m_thousandButton = Instantiate(m_thousandPrefab);
 		m_thousandButton.name = m_thousandPrefab.name;
 		float buttonPos = m_hundredButton.transform.position.x - (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_thousandButton.GetComponent<Renderer>().bounds.size.x) / 2f - 0.3f;
 		m_thousandButton.transform.position = new Vector3(buttonPos, 0.5f, 0f);
@@ -247,7 +247,7 @@ public class GPPVBeePetalsManager : SectionManager
 		m_thousandButton.transform.Find("text").localPosition = new Vector3(0f, -3f, 0f);
 		m_thousandButton.GetComponent<SpriteRenderer>().enabled = false;
 
-		temp = Instantiate(m_beePrefab) as GameObject;
+		temp = Instantiate(m_beePrefab);
 		temp.transform.Find("Enter").gameObject.SetActive(false);
 		temp.transform.Find("Exit").gameObject.SetActive(false);
 		temp.transform.Find("Up").gameObject.SetActive(false);
@@ -257,7 +257,7 @@ public class GPPVBeePetalsManager : SectionManager
 		temp.transform.position = new Vector3(m_thousandButton.transform.position.x, 2.5f, 0f);
 		temp.transform.SetParent(m_thousandButton.transform);
 
-		temp = Instantiate(m_flowerNurseryPrefab) as GameObject;
+		temp = Instantiate(m_flowerNurseryPrefab);
 		temp.name = "flower";
 		Destroy(temp.GetComponent<BoxCollider2D>());
 		temp.transform.SetParent(m_thousandButton.transform);
@@ -269,7 +269,7 @@ public class GPPVBeePetalsManager : SectionManager
 		m_thousandButton.transform.Find("FlowerNursery").gameObject.SetActive(false);
 		
 		////ten button
-		m_tenButton = Instantiate(m_tenButtonPrefab) as GameObject;
+		m_tenButton = Instantiate(m_tenButtonPrefab);
 		m_tenButton.name = m_tenButtonPrefab.name;
 		buttonPos = m_hundredButton.transform.position.x + (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2f + 0.3f;
 		m_tenButton.transform.position = new Vector3(buttonPos, 0.5f, 0f);
@@ -280,7 +280,7 @@ public class GPPVBeePetalsManager : SectionManager
 		m_tenButton.transform.Find("text").localPosition = new Vector3(0f, -3f, 0f);
 		m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 
-		temp = Instantiate(m_beePrefab) as GameObject;
+		temp = Instantiate(m_beePrefab);
 		temp.transform.Find("Enter").gameObject.SetActive(false);
 		temp.transform.Find("Exit").gameObject.SetActive(false);
 		temp.transform.Find("Up").gameObject.SetActive(false);
@@ -290,7 +290,7 @@ public class GPPVBeePetalsManager : SectionManager
 		temp.transform.position = new Vector3(m_tenButton.transform.position.x, 2.5f, 0f);
 		temp.transform.SetParent(m_tenButton.transform);
 
-		temp = Instantiate(m_flowerPrefab) as GameObject;
+		temp = Instantiate(m_flowerPrefab);
 		temp.name = "flower";
 		temp.transform.SetParent(m_tenButton.transform);
 		temp.transform.localPosition = new Vector3(0f, -1.5f, 0f);
@@ -302,7 +302,7 @@ public class GPPVBeePetalsManager : SectionManager
 		m_tenButton.transform.Find("Flower").gameObject.SetActive(false);
 
 		////one button
-		m_oneButton = Instantiate(m_oneButtonPrefab) as GameObject;
+		m_oneButton = Instantiate(m_oneButtonPrefab);
 		m_oneButton.name = m_oneButtonPrefab.name;
 		buttonPos = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2f + 0.3f;
 		m_oneButton.transform.position = new Vector3(buttonPos, 0.5f, 0f);
@@ -313,7 +313,7 @@ public class GPPVBeePetalsManager : SectionManager
 		m_oneButton.transform.Find("text").localPosition = new Vector3(0f, -3f, 0f);
 		m_oneButton.GetComponent<SpriteRenderer>().enabled = false;
 
-		temp = Instantiate(m_beePrefab) as GameObject;
+		temp = Instantiate(m_beePrefab);
 		temp.transform.Find("Enter").gameObject.SetActive(false);
 		temp.transform.Find("Exit").gameObject.SetActive(false);
 		temp.transform.Find("Up").gameObject.SetActive(false);
@@ -323,7 +323,7 @@ public class GPPVBeePetalsManager : SectionManager
 		temp.transform.position = new Vector3(m_oneButton.transform.position.x, 2.5f, 0f);
 		temp.transform.SetParent(m_oneButton.transform);
 
-		temp = Instantiate(m_petalLPrefab) as GameObject;
+		temp = Instantiate(m_petalLPrefab);
 		temp.name = "flower";
 		temp.transform.SetParent(m_oneButton.transform);
 		temp.transform.localPosition = new Vector3(0f, -1.5f - temp.GetComponent<Renderer>().bounds.size.y, 0f);
@@ -433,7 +433,7 @@ public class GPPVBeePetalsManager : SectionManager
 		// makes 4 Branches, which is 400 slots.
 		for(int i = 0; i < m_randomTipsNum[m_currentTest]; ++i){
 			if(sender.name == "Thousand"){
-				m_composeThousandArray.Add(Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject) as GameObject);
+				m_composeThousandArray.Add(Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject));
 				m_composeThousandArray[i].transform.SetParent(m_petalParent.transform);
 				m_composeThousandArray[i].transform.position = sender.transform.Find("flower").position;
 				m_composeThousandArray[i].SetActive(true);
@@ -441,7 +441,7 @@ public class GPPVBeePetalsManager : SectionManager
 				SetFlowerColorToAshen(m_composeThousandArray[i]);
 			}
 			else if(sender.name == "Hundred"){
-				m_composeHundredArray.Add(Instantiate(m_hundredButton.transform.Find("Branch").gameObject) as GameObject);
+				m_composeHundredArray.Add(Instantiate(m_hundredButton.transform.Find("Branch").gameObject));
 				m_composeHundredArray[i].transform.SetParent(m_petalParent.transform);
 				m_composeHundredArray[i].transform.position = sender.transform.Find("flower").position;
 				m_composeHundredArray[i].SetActive(true);
@@ -449,7 +449,7 @@ public class GPPVBeePetalsManager : SectionManager
 				SetFlowerColorToAshen(m_composeHundredArray[i]);
 			}
 			else if(sender.name == "Ten"){
-				m_composeTenArray.Add(Instantiate(m_tenButton.transform.Find("Flower").gameObject) as GameObject);
+				m_composeTenArray.Add(Instantiate(m_tenButton.transform.Find("Flower").gameObject));
 				m_composeTenArray[i].transform.SetParent(m_petalParent.transform);
 				m_composeTenArray[i].transform.position = sender.transform.Find("flower").position;
 				m_composeTenArray[i].transform.localScale = new Vector3(0.6f, 0.6f, 0f);
@@ -458,7 +458,7 @@ public class GPPVBeePetalsManager : SectionManager
 				SetFlowerColorToAshen(m_composeTenArray[i]);
 			}
 			else{
-				m_composeOneArray.Add(Instantiate(m_oneButton.transform.Find("Petal").gameObject) as GameObject);
+				m_composeOneArray.Add(Instantiate(m_oneButton.transform.Find("Petal").gameObject));
 				m_composeOneArray[i].transform.SetParent(m_petalParent.transform);
 				m_composeOneArray[i].transform.position = sender.transform.Find("flower").position;
 				m_composeOneArray[i].SetActive(true);
@@ -554,7 +554,7 @@ public class GPPVBeePetalsManager : SectionManager
 		int maxPetalNum = petalNum;
 		int colorIndex = 0;
 		for(int i = 0; i < petalNum; ++i){
-			GameObject temp = Instantiate(m_petalPrefab) as GameObject;
+			GameObject temp = Instantiate(m_petalPrefab);
 			temp.transform.Find("Yellow").GetComponent<SpriteRenderer>().sortingOrder = 8;
 			temp.transform.Find("Blue").GetComponent<SpriteRenderer>().sortingOrder = 8;
 			temp.transform.Find("Orange").GetComponent<SpriteRenderer>().sortingOrder = 8;
