@@ -206,10 +206,10 @@ public class GPPVHowManyPetalsManager : SectionManager
 		m_petalParent = new GameObject("Parent");
 		
 		//數字框
-		m_figureButton = Instantiate(m_figureButtonPrefab) as GameObject;
+		m_figureButton = Instantiate(m_figureButtonPrefab);
 		
 		//花棚
-		m_hundredButton = Instantiate(m_hundredButtonPrefab) as GameObject;
+		m_hundredButton = Instantiate(m_hundredButtonPrefab);
 		m_hundredButton.name = "Hundred";
 		m_hundredButton.transform.position = new Vector3(-1.5f, -0.39999998f, 0);
 		m_hundredButton.transform.Find("Line").transform.position = new Vector3(m_hundredButton.transform.position.x - m_hundredButton.GetComponent<Renderer>().bounds.size.x / 2 - 0.15f ,-0.32f, 0);
@@ -221,7 +221,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 		m_hundredButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
 		m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 		
-		m_tenButton = Instantiate(m_tenButtonPrefab) as GameObject;
+		m_tenButton = Instantiate(m_tenButtonPrefab);
 		m_tenButton.name = "Ten";
 		float x = (m_hundredButton.transform.position.x + (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2f) + 0.3f;
 		m_tenButton.transform.position = new Vector3(x, -0.39999998f, 0);
@@ -232,7 +232,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 		m_tenButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
 		m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 		
-		m_oneButton = Instantiate(m_oneButtonPrefab) as GameObject;
+		m_oneButton = Instantiate(m_oneButtonPrefab);
 		m_oneButton.name = "One";
 		 x = (m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2f) + 0.3f;
 		m_oneButton.transform.position = new Vector3(x, -0.39999998f, 0);
@@ -244,7 +244,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 		m_oneButton.GetComponent<SpriteRenderer>().enabled = false;
 		
 		
-		m_thousandButton = Instantiate(m_thousandButtonPrefab) as GameObject;
+		m_thousandButton = Instantiate(m_thousandButtonPrefab);
 		m_thousandButton.name = "Thousand";
 		x = (m_hundredButton.transform.position.x - (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_thousandButton.GetComponent<Renderer>().bounds.size.x) / 2f) - 0.3f;
 		m_thousandButton.transform.position = new Vector3(x, -0.4f, 0);
@@ -750,7 +750,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 			
 			for(i = 0; i < loop; i++)
 			{
-				GameObject tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject) as GameObject;
+				GameObject tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject);
 				m_composeThousandArray.Add(tempIset);
 				tempIset.transform.SetParent(m_thousandButton.transform);
 				tempIset.transform.position = m_thousandButton.transform.Find("Pos" + m_composeThousandArray.Count).position;
@@ -804,7 +804,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 			int loop_2 = m_petalObject.Count % 1000 / 100;
 			for (i = 0; i < loop_2; i++)
 			{
-				GameObject tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject) as GameObject;
+				GameObject tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject);
 				m_composeHundredArray.Add(tempIset);
 				tempIset.transform.SetParent(m_hundredButton.transform);
 				tempIset.transform.localScale = m_hundredButton.transform.Find("Branch").localScale;
@@ -848,7 +848,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 			int loop_3 = m_petalObject.Count % 100 / 10;
 			for (i = 0; i < loop_3; i++)
 			{
-				GameObject tempIset = Instantiate(m_tenButton.transform.Find("Flower").gameObject) as GameObject;
+				GameObject tempIset = Instantiate(m_tenButton.transform.Find("Flower").gameObject);
 				m_composeTenArray.Add(tempIset);
 				tempIset.transform.SetParent(m_tenButton.transform);
 				tempIset.transform.localScale = m_tenButton.transform.Find("Flower").localScale;
@@ -889,7 +889,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 			int loop_4 = m_petalObject.Count % 10;
 			for (i = 0; i < loop_4; i++)
 			{
-				GameObject tempIset = Instantiate(m_oneButton.transform.Find("Petal").gameObject) as GameObject;
+				GameObject tempIset = Instantiate(m_oneButton.transform.Find("Petal").gameObject);
 				tempIset.SetActive(false);
 				m_composeOneArray.Add(tempIset);
 				tempIset.transform.SetParent(m_oneButton.transform);
@@ -1083,7 +1083,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 		switch (m_status) 
 		{
 		case "Thousand": 
-			m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+			m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
 			m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x , 2f, 0);
 			m_tipsText.transform.Find("TextThousand").GetComponent<TextMesh>().text = m_composeThousandArray.Count.ToString() + ", ";
 			m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = "0";
@@ -1110,7 +1110,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 			}
 			break; 
 		case "Hundred": 
-			m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+			m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
 			m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x , 2f, 0);
 			m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = m_composeHundredArray.Count.ToString();
 			m_tipsText.transform.Find("TextThousand").GetComponent<TextMesh>().text = string.Empty;
@@ -1130,7 +1130,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 
 			break; 
 		case "Ten": 
-			m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+			m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
 			m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x , 2f, 0);
 			m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = string.Empty;
 			m_tipsText.transform.Find("TextThousand").GetComponent<TextMesh>().text = string.Empty;
@@ -1148,7 +1148,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 			}
 			break; 
 		case "One":
-			m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+			m_tipsText = Instantiate(m_figureButton.transform.Find("Text").gameObject);
 			m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x , 2f, 0);
 			m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = string.Empty;
 			m_tipsText.transform.Find("TextTen").GetComponent<TextMesh>().text = string.Empty;
@@ -1638,7 +1638,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 		switch (temp.name)
 		{
 		case "Thousand":
-			tempIset = Instantiate(temp.transform.Find("FlowerNursery").gameObject) as GameObject;
+			tempIset = Instantiate(temp.transform.Find("FlowerNursery").gameObject);
 			m_composeThousandArray.Add(tempIset);
 			tempIset.transform.SetParent(temp.transform);
 			tempIset.transform.position = temp.transform.Find("Pos" + m_composeThousandArray.Count.ToString()).position;
@@ -1647,7 +1647,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 			StartCoroutine(MoveThousandPetal(tempIset, temp));
 			break;
 		case "Hundred":
-			tempIset = Instantiate(temp.transform.Find("Branch").gameObject) as GameObject;
+			tempIset = Instantiate(temp.transform.Find("Branch").gameObject);
 			m_composeHundredArray.Add(tempIset);
 			tempIset.transform.SetParent(temp.transform);
 			tempIset.transform.localScale = temp.transform.Find("Branch").localScale;
@@ -1682,7 +1682,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 			}
 			break;
 		case "Ten":
-			tempIset = Instantiate(temp.transform.Find("Flower").gameObject) as GameObject;
+			tempIset = Instantiate(temp.transform.Find("Flower").gameObject);
 			m_composeTenArray.Add(tempIset);
 			tempIset.transform.SetParent(temp.transform);
 			tempIset.transform.position = temp.transform.Find("Pos" + m_composeTenArray.Count.ToString()).position;
@@ -1711,7 +1711,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 			}
 			break;
 		case "One":
-			tempIset = Instantiate(temp.transform.Find("Petal").gameObject) as GameObject;
+			tempIset = Instantiate(temp.transform.Find("Petal").gameObject);
 			tempIset.SetActive(false);
 			m_composeOneArray.Add(tempIset);
 			tempIset.transform.SetParent(temp.transform);
@@ -1915,7 +1915,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 		switch (temp.name)
 		{
 		case "Hundred":
-			tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject) as GameObject;
+			tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject);
 			m_composeThousandArray.Add(tempIset);
 			tempIset.transform.SetParent(m_thousandButton.transform);
 			tempIset.transform.position = m_thousandButton.transform.Find("Pos" + m_composeThousandArray.Count.ToString()).position;
@@ -1961,7 +1961,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 			m_composeHundredArray.Clear();
 			break;
 		case "Ten":
-			tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject) as GameObject;
+			tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject);
 			m_composeHundredArray.Add(tempIset);
 			tempIset.transform.SetParent(m_hundredButton.transform);
 			tempIset.transform.position = m_hundredButton.transform.Find("Pos" + m_composeHundredArray.Count.ToString()).position;
@@ -1996,7 +1996,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 			yield return new WaitForSeconds(0.25f);
 			if (m_composeHundredArray.Count >= 10)
 			{
-				tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject) as GameObject;
+				tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject);
 				m_composeThousandArray.Add(tempIset);
 				tempIset.transform.SetParent(m_thousandButton.transform);
 				tempIset.transform.position = m_thousandButton.transform.Find("Pos" + m_composeThousandArray.Count.ToString()).position;
@@ -2039,7 +2039,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 			}
 			break;
 		case "One":
-			tempIset = Instantiate(m_tenButton.transform.Find("Flower").gameObject) as GameObject;
+			tempIset = Instantiate(m_tenButton.transform.Find("Flower").gameObject);
 			m_composeTenArray.Add(tempIset);
 			tempIset.transform.SetParent(m_tenButton.transform);
 			tempIset.transform.position = m_tenButton.transform.Find("Pos" + m_composeTenArray.Count.ToString()).position;
@@ -2067,7 +2067,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 			m_composeTenArray[m_composeTenArray.Count - 1].transform.Find("Yellow").gameObject.SetActive(true);
 			if (m_composeTenArray.Count >= 10)
 			{
-				tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject) as GameObject;
+				tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject);
 				m_composeHundredArray.Add(tempIset);
 				tempIset.transform.SetParent(m_hundredButton.transform);
 				tempIset.transform.position = m_hundredButton.transform.Find("Pos" + m_composeHundredArray.Count.ToString()).position;
@@ -2100,7 +2100,7 @@ public class GPPVHowManyPetalsManager : SectionManager
 			yield return new WaitForSeconds(0.25f);
 			if (m_composeHundredArray.Count >= 10)
 			{
-				tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject) as GameObject;
+				tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject);
 				m_composeThousandArray.Add(tempIset);
 				tempIset.transform.SetParent(m_thousandButton.transform);
 				tempIset.transform.position = m_thousandButton.transform.Find("Pos" + m_composeThousandArray.Count.ToString()).position;
