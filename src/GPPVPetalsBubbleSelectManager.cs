@@ -211,17 +211,17 @@ public class GPPVPetalsBubbleSelectManager : SectionManager
 				if (k == 0)
 				{
 					// With k=0 the ones digit is cleared: 4567 becomes 4560.
-					tp = (int)(tp/10)*10;
+					tp = (tp/10)*10;
 				}
 				else if (k == 1)
 				{
 					// With k=1 the tens digit is cleared: 4567 becomes 4507.
-					tp = (int)(tp/100)*100 + tp%10;
+					tp = (tp/100)*100 + tp%10;
 				}
 				else if (k == 2)
 				{
 					// With k=2 the hundreds digit is cleared: 4567 becomes 4067.
-					tp = (int)(tp/1000)*1000 + tp%100;
+					tp = (tp/1000)*1000 + tp%100;
 				}
 				else
 				{
@@ -278,7 +278,7 @@ public class GPPVPetalsBubbleSelectManager : SectionManager
 	{
 		m_petalParent = new GameObject("Parent");
 		
-		m_figureButton = Instantiate(m_figureButtonPrefab) as GameObject;
+		m_figureButton = Instantiate(m_figureButtonPrefab);
 		
 		GameObject tp;
 		
@@ -294,7 +294,7 @@ public class GPPVPetalsBubbleSelectManager : SectionManager
 		// flower bundles, 0 flowers and 5 petals.
 		for (int i = 0; i < m_randomPetal[m_currentTest] / 1000; i++) 
 		{
-			tp = Instantiate(m_flowerNurseryPrefab) as GameObject;
+			tp = Instantiate(m_flowerNurseryPrefab);
 			tp.transform.Find("Colour").gameObject.SetActive(true);
 			tp.transform.localScale = new Vector3(0.5f,0.5f,1);
 			if (m_currentTestIsCorrect) 
@@ -316,7 +316,7 @@ public class GPPVPetalsBubbleSelectManager : SectionManager
 		
 		for (int i = 0; i < (m_randomPetal[m_currentTest] % 1000)/100; i++) 
 		{
-			tp = Instantiate(m_flowerBindPrefab) as GameObject;
+			tp = Instantiate(m_flowerBindPrefab);
 			// The collider and mouse handler are removed so the displayed objects never receive
 			// clicks; only keypad buttons do.
 			Destroy(tp.GetComponent<BoxCollider2D>());
@@ -348,7 +348,7 @@ public class GPPVPetalsBubbleSelectManager : SectionManager
 		
 		for (int i = 0; i < (m_randomPetal[m_currentTest] % 100)/10; i++) 
 		{
-			tp = Instantiate(m_flowerPrefab) as GameObject;
+			tp = Instantiate(m_flowerPrefab);
 			Destroy(tp.GetComponent<BoxCollider2D>());
 			Destroy(tp.GetComponent<OnMouseAction>());
 			tp.transform.Find("Colour").gameObject.SetActive(true);
@@ -378,7 +378,7 @@ public class GPPVPetalsBubbleSelectManager : SectionManager
 		
 		for (int i = 0; i < m_randomPetal[m_currentTest] % 10; i++) 
 		{
-			tp = Instantiate(m_petalLPrefab) as GameObject;
+			tp = Instantiate(m_petalLPrefab);
 			Destroy(tp.GetComponent<BoxCollider2D>());
 			Destroy(tp.GetComponent<OnMouseAction>());
 			tp.transform.Find("Colour").gameObject.SetActive(true);
@@ -843,7 +843,7 @@ public class GPPVPetalsBubbleSelectManager : SectionManager
 		{
 			// The tip is a copy of the typed-number text. It shows the correct count for this
 			// place, with lower places as "0" and higher places blank.
-			m_tipsText = GameObject.Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+			m_tipsText = GameObject.Instantiate(m_figureButton.transform.Find("Text").gameObject);
 			m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2f, 0);
 			m_tipsText.transform.Find("TextThousand").GetComponent<TextMesh>().text = m_composeThousandArray.Count + ", ";
 			m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = "0";
@@ -872,7 +872,7 @@ public class GPPVPetalsBubbleSelectManager : SectionManager
 		}
 		if (m_status == "Hundred")
 		{
-			m_tipsText = GameObject.Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+			m_tipsText = GameObject.Instantiate(m_figureButton.transform.Find("Text").gameObject);
 			m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2f, 0);
 			m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = m_composeHundredArray.Count.ToString();
 			m_tipsText.transform.Find("TextThousand").GetComponent<TextMesh>().text = String.Empty;
@@ -897,7 +897,7 @@ public class GPPVPetalsBubbleSelectManager : SectionManager
 		}
 		if (m_status == "Ten")
 		{
-			m_tipsText = GameObject.Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+			m_tipsText = GameObject.Instantiate(m_figureButton.transform.Find("Text").gameObject);
 			m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2f, 0);
 			m_tipsText.transform.Find("TextThousand").GetComponent<TextMesh>().text = String.Empty;
 			m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = String.Empty;
@@ -918,7 +918,7 @@ public class GPPVPetalsBubbleSelectManager : SectionManager
 		}
 		if (m_status == "One") 
 		{
-			m_tipsText = GameObject.Instantiate(m_figureButton.transform.Find("Text").gameObject) as GameObject;
+			m_tipsText = GameObject.Instantiate(m_figureButton.transform.Find("Text").gameObject);
 			m_tipsText.transform.position = new Vector3(m_tipsText.transform.position.x, 2f, 0);
 			m_tipsText.transform.Find("TextThousand").GetComponent<TextMesh>().text = String.Empty;
 			m_tipsText.transform.Find("TextHundred").GetComponent<TextMesh>().text = String.Empty;
