@@ -127,7 +127,7 @@ public class GPPVPetalsMultipleChoiceManager : SectionManager
 		m_petalParent = new GameObject("Parent");
 		if(!m_walkingPath)
 		{
-			m_walkingPath = (GameObject)Instantiate(m_walkingPathPrefab);
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 			m_walkingPath.transform.position = new Vector3(0, m_walkingPath.transform.position.y-1, 0);
 			m_walkingPath.SetActive(false);
 			// The stored y is the top edge of the path, half its height above its centre.
@@ -153,15 +153,15 @@ public class GPPVPetalsMultipleChoiceManager : SectionManager
 		}
 		if(m_currentLevel == 0)
 		{
-			m_buttonLevelOneOne = (GameObject)Instantiate(m_buttonLevelOneOnePrefab);
+			m_buttonLevelOneOne = Instantiate(m_buttonLevelOneOnePrefab);
 			m_buttonLevelOneOne.name = "one";
 			GetPetalColor(m_buttonLevelOneOne);
-			m_buttonLevelOneTen = (GameObject)Instantiate(m_buttonLevelOneTenPrefab);
+			m_buttonLevelOneTen = Instantiate(m_buttonLevelOneTenPrefab);
 			m_buttonLevelOneTen.name = "ten";
 			GetPetalColor(m_buttonLevelOneTen);
-			m_buttonLevelOneHundred = (GameObject)Instantiate(m_buttonLevelOneHundredPrefab);
+			m_buttonLevelOneHundred = Instantiate(m_buttonLevelOneHundredPrefab);
 			m_buttonLevelOneHundred.name = "hundred";
-			m_buttonLevelOneThousand = (GameObject)Instantiate(m_buttonLevelOneThousandPrefab);
+			m_buttonLevelOneThousand = Instantiate(m_buttonLevelOneThousandPrefab);
 			m_buttonLevelOneThousand.name = "thousand";
 
 			float t1x = m_buttonLevelOneOne.GetComponent<Renderer>().bounds.size.x;
@@ -247,9 +247,9 @@ public class GPPVPetalsMultipleChoiceManager : SectionManager
 
 			if(ResourceManager.Instance.p_promptLevel)
 			{
-				m_jinshouzhi = (GameObject)Instantiate(m_jinshouzhiPrefab);
+				m_jinshouzhi = Instantiate(m_jinshouzhiPrefab);
 			}
-			m_tipsText = (GameObject)Instantiate(m_tipsTextPrefab);
+			m_tipsText = Instantiate(m_tipsTextPrefab);
 			m_tipsText.transform.position = new Vector3(0, -5, 0);
 			switch(m_randomPetal[m_currentTest])
 			{
@@ -310,22 +310,22 @@ public class GPPVPetalsMultipleChoiceManager : SectionManager
 			switch(m_randomPetal[m_currentTest])
 			{
 			case 1:
-				m_tipsPetal = (GameObject)Instantiate(m_buttonLevelOneOnePrefab.transform.Find("Petal").gameObject);
+				m_tipsPetal = Instantiate(m_buttonLevelOneOnePrefab.transform.Find("Petal").gameObject);
 				m_tipsPetal.name = "Petal";
 				GetPetalColor(m_tipsPetal);
 				break;
 			case 10:
-				m_tipsPetal = (GameObject)Instantiate(m_buttonLevelOneTenPrefab.transform.Find("Flower").gameObject);
+				m_tipsPetal = Instantiate(m_buttonLevelOneTenPrefab.transform.Find("Flower").gameObject);
 				m_tipsPetal.name = "Flower";
 				GetPetalColor(m_tipsPetal);
 				break;
 			case 100:
-				m_tipsPetal = (GameObject)Instantiate(m_buttonLevelOneHundredPrefab.transform.Find("Branch").gameObject);
+				m_tipsPetal = Instantiate(m_buttonLevelOneHundredPrefab.transform.Find("Branch").gameObject);
 				m_tipsPetal.name = "Branch";
 				GetPetalColor(m_tipsPetal);
 				break;
 			case 1000:
-				m_tipsPetal = (GameObject)Instantiate(m_buttonLevelOneThousandPrefab.transform.Find("FlowerNursery").gameObject);
+				m_tipsPetal = Instantiate(m_buttonLevelOneThousandPrefab.transform.Find("FlowerNursery").gameObject);
 				m_tipsPetal.name = "FlowerNursery";
 				GetPetalColor(m_tipsPetal);
 				break;
@@ -339,7 +339,7 @@ public class GPPVPetalsMultipleChoiceManager : SectionManager
 
 			for(int i = 0; i < 4; i++)
 			{
-				GameObject temp = (GameObject)Instantiate(m_buttonLevelTwoPrefab);
+				GameObject temp = Instantiate(m_buttonLevelTwoPrefab);
 				if(m_currentTest <= m_maxTest/2)
 				{
 					temp.transform.Find("Petal").localPosition = new Vector3(0.9f,-0.3f,0);
@@ -907,7 +907,7 @@ public class GPPVPetalsMultipleChoiceManager : SectionManager
 		int t = 0;
 		for(int i = 0; i < count1; i++)
 		{
-			GameObject temp3 = (GameObject)Instantiate(m_petalPrefab);
+			GameObject temp3 = Instantiate(m_petalPrefab);
 
 			// Raising the sorting order draws the new petals above the white target petals.
 			temp3.transform.Find("Yellow").GetComponent<SpriteRenderer>().sortingOrder += 1;
