@@ -168,7 +168,7 @@ public class GPPVPullingPetalsManager : SectionManager
 		// petal in one call.
 		m_petalParent = new GameObject("Parent");
 
-		m_hundredButton = Instantiate(m_hundredButtonPrefab) as GameObject;
+		m_hundredButton = Instantiate(m_hundredButtonPrefab);
 		m_hundredButton.name = m_hundredButtonPrefab.name;
 		// The hundred button is the fixed anchor. Thousand is laid out to its left, and ten and
 		// one to its right, each with a 0.3 gap measured from the renderer bounds. Hundred must be
@@ -183,7 +183,7 @@ public class GPPVPullingPetalsManager : SectionManager
 		// Buttons start greyed and hidden. MouseEnter shows them and MouseExit hides them again.
 		m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 		
-		m_thousandButton = Instantiate(m_thousandPrefab) as GameObject;
+		m_thousandButton = Instantiate(m_thousandPrefab);
 		m_thousandButton.name = m_thousandPrefab.name;
 		float temp = (m_hundredButton.transform.position.x - ((m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_thousandButton.GetComponent<Renderer>().bounds.size.x)/2)) - 0.3f;
 		m_thousandButton.transform.position = new Vector3(temp ,0.5f,0);
@@ -194,7 +194,7 @@ public class GPPVPullingPetalsManager : SectionManager
 		m_thousandButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
 		m_thousandButton.GetComponent<SpriteRenderer>().enabled = false;
 		
-		m_tenButton = Instantiate(m_tenButtonPrefab) as GameObject;
+		m_tenButton = Instantiate(m_tenButtonPrefab);
 		m_tenButton.name = m_tenButtonPrefab.name;
 		temp = (m_hundredButton.transform.position.x + ((m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x)/2)) + 0.3f;
 		m_tenButton.transform.position = new Vector3(temp ,0.5f,0);
@@ -205,7 +205,7 @@ public class GPPVPullingPetalsManager : SectionManager
 		m_tenButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
 		m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 		
-		m_oneButton = Instantiate(m_oneButtonPrefab) as GameObject;
+		m_oneButton = Instantiate(m_oneButtonPrefab);
 		m_oneButton.name = m_oneButtonPrefab.name;
 		temp = (m_tenButton.transform.position.x + ((m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x)/2)) + 0.3f;
 		m_oneButton.transform.position = new Vector3(temp ,0.5f,0);
@@ -228,7 +228,7 @@ public class GPPVPullingPetalsManager : SectionManager
 				GameObject temp1;
 				for(int i = 0; i < 30; i++)
 				{
-					temp1 = Instantiate(m_arrowsPrefab) as GameObject;
+					temp1 = Instantiate(m_arrowsPrefab);
 					// The arrows form a grid five wide, with rows 0.5 apart going downward.
 					temp1.transform.position = new Vector3(-3 -0.5f*(i%5),-0.5f*(i/5),0);
 					m_arrows.Add(temp1);
@@ -535,7 +535,7 @@ public class GPPVPullingPetalsManager : SectionManager
 		int count = 0;
 		for(int i = 0; i < petalNum; i++)
 		{
-			gameObject = Instantiate(m_petalPrefab)as GameObject;
+			gameObject = Instantiate(m_petalPrefab);
 			SpriteRenderer tempIns = gameObject.transform.Find("Yellow").GetComponent<SpriteRenderer>();
 			// Each colour layer is raised one sorting step so loose petals draw above the button
 			// art.
@@ -746,7 +746,7 @@ public class GPPVPullingPetalsManager : SectionManager
 		switch(temp.name)
 		{
 		case "Thousand":
-			tempIset = Instantiate(temp.transform.Find("FlowerNursery").gameObject)as GameObject;
+			tempIset = Instantiate(temp.transform.Find("FlowerNursery").gameObject);
 			m_composeThousandArray.Add(tempIset);
 			tempIset.transform.SetParent(temp.transform);
 			// Each new group goes to the next numbered "PosN" child of the button. The button's
@@ -758,7 +758,7 @@ public class GPPVPullingPetalsManager : SectionManager
 			StartCoroutine(MoveThousandPetal(tempIset,temp));
 			break;
 		case "Hundred":
-			tempIset = Instantiate(temp.transform.Find("Branch").gameObject)as GameObject;
+			tempIset = Instantiate(temp.transform.Find("Branch").gameObject);
 			m_composeHundredArray.Add(tempIset);
 			tempIset.transform.SetParent(temp.transform);
 			tempIset.transform.position = temp.transform.Find("Pos" + m_composeHundredArray.Count).position;
@@ -790,7 +790,7 @@ public class GPPVPullingPetalsManager : SectionManager
 			}
 			break;
 		case "Ten":
-			tempIset = Instantiate(temp.transform.Find("Flower").gameObject)as GameObject;
+			tempIset = Instantiate(temp.transform.Find("Flower").gameObject);
 			m_composeTenArray.Add(tempIset);
 			tempIset.transform.SetParent(temp.transform);
 			tempIset.transform.position = temp.transform.Find("Pos" + m_composeTenArray.Count).position;
@@ -816,7 +816,7 @@ public class GPPVPullingPetalsManager : SectionManager
 			}
 			break;
 		case "One":
-			tempIset = Instantiate(temp.transform.Find("Petal").gameObject)as GameObject;
+			tempIset = Instantiate(temp.transform.Find("Petal").gameObject);
 			tempIset.SetActive(false);
 			m_composeOneArray.Add(tempIset);
 			tempIset.transform.SetParent(temp.transform);
@@ -1141,7 +1141,7 @@ public class GPPVPullingPetalsManager : SectionManager
 		switch(temp.name)
 		{
 		case "Hundred":
-			tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject) as GameObject;
+			tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject);
 			m_composeThousandArray.Add(tempIset);
 			tempIset.transform.SetParent(m_thousandButton.transform);
 			tempIset.transform.position = m_thousandButton.transform.Find("Pos" + m_composeThousandArray.Count).position;
@@ -1198,7 +1198,7 @@ public class GPPVPullingPetalsManager : SectionManager
 			m_composeHundredArray.Clear();
 			break;
 		case "Ten":
-			tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject) as GameObject;
+			tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject);
 			m_composeHundredArray.Add(tempIset);
 			tempIset.transform.SetParent(m_hundredButton.transform);
 			tempIset.transform.position = m_hundredButton.transform.Find("Pos" + m_composeHundredArray.Count).position;
@@ -1236,7 +1236,7 @@ public class GPPVPullingPetalsManager : SectionManager
 			yield return new WaitForSeconds(0.25f);
 			if(m_composeHundredArray.Count >= 10)
 			{
-				tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject) as GameObject;
+				tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject);
 				m_composeThousandArray.Add(tempIset);
 				tempIset.transform.SetParent(m_thousandButton.transform);
 				tempIset.transform.position = m_thousandButton.transform.Find("Pos" + m_composeThousandArray.Count).position;
@@ -1292,7 +1292,7 @@ public class GPPVPullingPetalsManager : SectionManager
 			}
 			break;
 		case "One":
-			tempIset = Instantiate(m_tenButton.transform.Find("Flower").gameObject) as GameObject;
+			tempIset = Instantiate(m_tenButton.transform.Find("Flower").gameObject);
 			m_composeTenArray.Add(tempIset);
 			tempIset.transform.SetParent(m_tenButton.transform);
 			tempIset.transform.position = m_tenButton.transform.Find("Pos" + m_composeTenArray.Count).position;
@@ -1323,7 +1323,7 @@ public class GPPVPullingPetalsManager : SectionManager
 			m_composeTenArray[m_composeTenArray.Count-1].transform.Find("Yellow").gameObject.SetActive(true);
 			if(m_composeTenArray.Count >= 10)
 			{
-				tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject) as GameObject;
+				tempIset = Instantiate(m_hundredButton.transform.Find("Branch").gameObject);
 				m_composeHundredArray.Add(tempIset);
 				tempIset.transform.SetParent(m_hundredButton.transform);
 				tempIset.transform.position = m_hundredButton.transform.Find("Pos" + m_composeHundredArray.Count).position;
@@ -1358,7 +1358,7 @@ public class GPPVPullingPetalsManager : SectionManager
 			yield return new WaitForSeconds(0.25f);
 			if(m_composeHundredArray.Count >= 10)
 			{
-				tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject) as GameObject;
+				tempIset = Instantiate(m_thousandButton.transform.Find("FlowerNursery").gameObject);
 				m_composeThousandArray.Add(tempIset);
 				tempIset.transform.SetParent(m_thousandButton.transform);
 				tempIset.transform.position = m_thousandButton.transform.Find("Pos" + m_composeThousandArray.Count).position;
