@@ -304,15 +304,15 @@ public class GTTHoursAndMinutesManager : SectionManager {
                             GameObject obj = null;
                             if (m_iosClickObj == m_hourButton)
                             {
-                                obj = Instantiate(Hours) as GameObject;
+                                obj = Instantiate(Hours);
                             }
                             if (m_iosClickObj == m_minuteButton)
                             {
-                                obj = Instantiate(Minutes) as GameObject;
+                                obj = Instantiate(Minutes);
                             }
                             if (m_iosClickObj == m_secondButton)
                             {
-                                obj = Instantiate(Seconds) as GameObject;
+                                obj = Instantiate(Seconds);
                             }
                             obj.transform.position = sender.transform.position;
                             // The copied hand starts pointing at -90 degrees. setText later
@@ -345,7 +345,7 @@ public class GTTHoursAndMinutesManager : SectionManager {
                         }
                         else
                         {
-                            TextLable = Instantiate(TextLable1Prefab) as GameObject;
+                            TextLable = Instantiate(TextLable1Prefab);
                             if (m_iosClickObj.name == "hours")
                             {
                                 TextLable.transform.Find("text").Find("hours").gameObject.SetActive(true);
@@ -471,17 +471,17 @@ public class GTTHoursAndMinutesManager : SectionManager {
                     GameObject obj = null;
                     if (sender == m_hourButton)
                     {
-                        obj = Instantiate(Hours) as GameObject;
+                        obj = Instantiate(Hours);
                         Destroy(m_minuteButton);
                     }
                     if (sender == m_minuteButton)
                     {
-                        obj = Instantiate(Minutes) as GameObject;
+                        obj = Instantiate(Minutes);
 
                     }
                     if (sender == m_secondButton)
                     {
-                        obj = Instantiate(Seconds) as GameObject;
+                        obj = Instantiate(Seconds);
                     }
 
                     obj.transform.position = sender.transform.position;
@@ -510,7 +510,7 @@ public class GTTHoursAndMinutesManager : SectionManager {
 				{
 					// On the digital display, a label for "hours" or "minutes" is created under
 					// the chosen part. It is then animated by setText.
-					TextLable = Instantiate(TextLable1Prefab) as GameObject;
+					TextLable = Instantiate(TextLable1Prefab);
                     if (sender.name == "hours")
                     {
                         TextLable.transform.Find("text").Find("hours").gameObject.SetActive(true);
@@ -699,7 +699,7 @@ public class GTTHoursAndMinutesManager : SectionManager {
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK2.GetComponent<SpriteRenderer>().sprite;
         rect = new GameObject("Rect");
 
-        m_tip = Instantiate(m_tipPrefab) as GameObject;
+        m_tip = Instantiate(m_tipPrefab);
         m_tip.transform.transform.SetParent(rect.transform);
 
         RLable = m_tip;
@@ -711,7 +711,7 @@ public class GTTHoursAndMinutesManager : SectionManager {
         {
             RLable.transform.Find("minutes").gameObject.SetActive(true);
         }
-        Times = Instantiate(TimeXPrefab) as GameObject;
+        Times = Instantiate(TimeXPrefab);
         Times.transform.position = new Vector3(-5, -1.65f, 0);
         Times.transform.SetParent(rect.transform);
         // The first three tests of level 1 play a guided demonstration that points at hours and
@@ -725,7 +725,7 @@ public class GTTHoursAndMinutesManager : SectionManager {
             ReplaceTheDigital(Times.transform.Find("hours").gameObject, hour);
             ReplaceTheDigital(Times.transform.Find("minutes").gameObject, minute);
 
-            TextLable = Instantiate(TextLable1Prefab) as GameObject;
+            TextLable = Instantiate(TextLable1Prefab);
             TextLable.transform.Find("text").Find("hours").gameObject.SetActive(true);
             TextLable.transform.position = new Vector3(Times.transform.Find("hours").position.x, Times.transform.Find("hours").position.y - 1, 0);
             TextLable.transform.SetParent(rect.transform);
@@ -762,20 +762,20 @@ public class GTTHoursAndMinutesManager : SectionManager {
         rect = new GameObject("Rect");
         p_player.transform.position = new Vector3(-7, -4,0);
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK1.GetComponent<SpriteRenderer>().sprite;
-        m_walkingPath = Instantiate (m_walkingPathPrefab) as GameObject;
+        m_walkingPath = Instantiate (m_walkingPathPrefab);
         m_walkingPath.transform.position = new Vector3(0,-5.5f,0);
         m_walkingPath.transform.SetParent(rect.transform);
-        Timecalibration = Instantiate(TimecalibrationPrefab) as GameObject;
+        Timecalibration = Instantiate(TimecalibrationPrefab);
         Timecalibration.transform.position = new Vector3(-3,1.65f,0);
         Timecalibration.transform.SetParent(rect.transform);
 
-        m_hourButton = Instantiate(m_buttonPrefab) as GameObject;
+        m_hourButton = Instantiate(m_buttonPrefab);
         m_hourButton.name="hours";
         m_hourButton.transform.SetParent(rect.transform);
         m_hourButton.transform.position = new Vector3(4, 2.5f);
         m_hourButton.transform.Find("text").GetComponent<TextMesh>().text = "\u65f6\u9488";
 
-        m_minuteButton = Instantiate(m_buttonPrefab) as GameObject;
+        m_minuteButton = Instantiate(m_buttonPrefab);
         m_minuteButton.name = "minutes";
         m_minuteButton.transform.SetParent(rect.transform);
         m_minuteButton.transform.position = new Vector3(4, 0.5f);
@@ -785,7 +785,7 @@ public class GTTHoursAndMinutesManager : SectionManager {
         // the seconds hand.
         if (m_currentLevel > 1)
         {
-            m_secondButton = Instantiate(m_buttonPrefab) as GameObject;
+            m_secondButton = Instantiate(m_buttonPrefab);
             m_secondButton.name = "seconds";
             m_secondButton.transform.SetParent(rect.transform);
             m_secondButton.transform.position = new Vector3(4, -1.5f);
@@ -1209,7 +1209,7 @@ public class GTTHoursAndMinutesManager : SectionManager {
         // keeps only the one digit on the right (7 shows as "7").
         if (num < 10)
         {
-            a = Instantiate(NumsArray[num]) as GameObject;
+            a = Instantiate(NumsArray[num]);
             a.transform.SetParent(obj.transform);
             a.transform.localPosition = new Vector3(0.3f, 0, 0);
             if (obj.name == "hours")
@@ -1219,7 +1219,7 @@ public class GTTHoursAndMinutesManager : SectionManager {
             if (obj.name == "minutes")
             {
                 minuteArray.Add(a);
-                a = Instantiate(NumsArray[0]) as GameObject;
+                a = Instantiate(NumsArray[0]);
                 a.transform.SetParent(obj.transform);
                 a.transform.localPosition = new Vector3(-0.3f, 0, 0);
                 minuteArray.Add(a);
@@ -1227,7 +1227,7 @@ public class GTTHoursAndMinutesManager : SectionManager {
             if (obj.name == "seconds")
             {
                 secondArray.Add(a);
-                a = Instantiate(NumsArray[0]) as GameObject;
+                a = Instantiate(NumsArray[0]);
                 a.transform.SetParent(obj.transform);
                 a.transform.localPosition = new Vector3(-0.3f, 0, 0);
                 minuteArray.Add(a);
@@ -1236,7 +1236,7 @@ public class GTTHoursAndMinutesManager : SectionManager {
         else
         {
             // For two digits, 42 places NumsArray[4] at -0.3 and NumsArray[2] at +0.3.
-            a = Instantiate(NumsArray[num / 10]) as GameObject;
+            a = Instantiate(NumsArray[num / 10]);
             a.transform.SetParent(obj.transform);
             a.transform.localPosition = new Vector3(-0.3f, 0, 0);
             if (obj.name == "hours")
@@ -1251,7 +1251,7 @@ public class GTTHoursAndMinutesManager : SectionManager {
             {
                 secondArray.Add(a);
             }
-            a = Instantiate(NumsArray[num % 10]) as GameObject;
+            a = Instantiate(NumsArray[num % 10]);
             a.transform.SetParent(obj.transform);
             a.transform.localPosition = new Vector3(0.3f, 0, 0);
             if (obj.name == "hours")
