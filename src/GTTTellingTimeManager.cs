@@ -108,7 +108,7 @@ public class GTTTellingTimeManager : SectionManager {
         ChangeiOSConfirmButton(false);
         if (!m_walkingPath)
         {
-            m_walkingPath = (GameObject)Instantiate(m_walkingPathPrefab);
+            m_walkingPath = Instantiate(m_walkingPathPrefab);
             m_walkingPath.transform.position = new Vector3(0f, -5.5f, 0f);
         }
 
@@ -116,7 +116,7 @@ public class GTTTellingTimeManager : SectionManager {
         m_paret = new GameObject("parent");
         if (!m_time)
         {
-            m_time = (GameObject)Instantiate(m_TimePerfab);
+            m_time = Instantiate(m_TimePerfab);
             m_time.transform.position = new Vector3(-4f, 1f);
             m_time.transform.Find("hours").localScale = new Vector3(1f, 1f, 1f);
             m_time.transform.Find("hours").Find("tip").gameObject.SetActive(false);
@@ -134,19 +134,19 @@ public class GTTTellingTimeManager : SectionManager {
         {
             if (i == 0)
             {
-                m_leftButton.Add((GameObject)Instantiate(m_buttonPrefab.transform.Find("text").gameObject));
+                m_leftButton.Add(Instantiate(m_buttonPrefab.transform.Find("text").gameObject));
                 m_leftButton[i].transform.position = new Vector3(1f, 4.5f);
                 m_leftButton[i].GetComponent<TextMesh>().text = "小时";
                 m_leftButton[i].transform.SetParent(m_paret.transform);
 
-                m_rButton.Add((GameObject)Instantiate(m_buttonPrefab.transform.Find("text").gameObject));
+                m_rButton.Add(Instantiate(m_buttonPrefab.transform.Find("text").gameObject));
                 m_rButton[i].transform.position = new Vector3(5f, 4.5f);
                 m_rButton[i].GetComponent<TextMesh>().text = "分钟";
                 m_rButton[i].transform.SetParent(m_paret.transform);
             }
             else
             {
-                m_leftButton.Add((GameObject)Instantiate(m_buttonPrefab));
+                m_leftButton.Add(Instantiate(m_buttonPrefab));
                 m_leftButton[i].transform.position = new Vector3(1f, m_leftButton[i - 1].transform.position.y - 1.25f);
                 m_leftButton[i].transform.SetParent(m_paret.transform);
                 // Six hour buttons can show only half the dial, so the half holding the answer is
@@ -166,7 +166,7 @@ public class GTTTellingTimeManager : SectionManager {
                 m_leftButton[i].AddComponent<BoxCollider2D>();
                 m_leftButton[i].AddComponent<OnMouseAction>();
 
-                m_rButton.Add((GameObject)Instantiate(m_buttonPrefab));
+                m_rButton.Add(Instantiate(m_buttonPrefab));
                 m_rButton[i].transform.position = new Vector3(5f, m_rButton[i - 1].transform.position.y - 1.25f);
                 m_rButton[i].transform.SetParent(m_paret.transform);
                 if (m_currentLevel < 2)
@@ -329,7 +329,7 @@ public class GTTTellingTimeManager : SectionManager {
                     i--;
                 }
             }
-            m_line = (GameObject)Instantiate(m_linePrefab);
+            m_line = Instantiate(m_linePrefab);
             m_line.transform.position = sender.transform.position;
             m_line.transform.SetParent(m_paret.transform);
 
@@ -407,20 +407,20 @@ public class GTTTellingTimeManager : SectionManager {
     }
     void SetTime()
     {
-        GameObject newButton = (GameObject)Instantiate(m_leftButton[0]);
+        GameObject newButton = Instantiate(m_leftButton[0]);
         // Minute names shorter than two characters get a leading zero, so 5 shows as "05".
         newButton.GetComponent<TextMesh>().text = m_leftButton[1].name + " : " + (m_rButton[1].name.Length < 2 ? "0" : string.Empty) + m_rButton[1].name;
         newButton.transform.SetParent(m_paret.transform);
         newButton.transform.position = new Vector3(3f, 3.25f);
         int H = int.Parse(m_leftButton[1].name);
         int M = int.Parse(m_rButton[1].name);
-        m_hours = (GameObject)Instantiate(m_time.transform.Find("hours").gameObject);
+        m_hours = Instantiate(m_time.transform.Find("hours").gameObject);
         m_hours.transform.SetParent(m_paret.transform);
         m_hours.transform.position = new Vector3(3f, 1.25f);
         // The chosen hands use the same angle formula as the clock, so right answers line up
         // exactly with the shown hands.
         m_hours.transform.eulerAngles = new Vector3(0f, 0f, 360f - H * 30 - M * 0.5f);
-        m_minutes = (GameObject)Instantiate(m_time.transform.Find("minutes").gameObject);
+        m_minutes = Instantiate(m_time.transform.Find("minutes").gameObject);
         m_minutes.transform.SetParent(m_paret.transform);
         m_minutes.transform.position = new Vector3(3f, 1.25f);
         m_minutes.transform.eulerAngles = new Vector3(0f, 0f, 360f - M * 6);
