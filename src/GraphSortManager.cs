@@ -197,11 +197,11 @@ public class GraphSortManager : SectionManager {
 
 		//Init Parent Node
 		parentGo = new GameObject ("Parent");
-		GameObject vectorGo = GameObject.Instantiate (Section_Prefab.transform.Find ("BarBg").gameObject) as GameObject;
+		GameObject vectorGo = GameObject.Instantiate (Section_Prefab.transform.Find ("BarBg").gameObject);
 		vectorGo.transform.parent = parentGo.transform;
 
 		//Init Hole
-		holeGo = GameObject.Instantiate (Section_Prefab.transform.Find ("Hole").gameObject) as GameObject;
+		holeGo = GameObject.Instantiate (Section_Prefab.transform.Find ("Hole").gameObject);
 		holeGo.transform.parent = parentGo.transform;
 
 		//Init Walls
@@ -211,7 +211,7 @@ public class GraphSortManager : SectionManager {
 		// walls after the picks are made.
 		if (m_currentLevel < 3) {
 			for (int i = 0; i < numArr.Length; i++) {
-				GameObject go = GameObject.Instantiate (Section_Prefab.transform.Find ("Wall").gameObject) as GameObject;
+				GameObject go = GameObject.Instantiate (Section_Prefab.transform.Find ("Wall").gameObject);
 				go.name = numArr [i].ToString();
 				// Turns on stars 1..n. This assumes the Wall prefab has children Star/1 to
 				// Star/10.
@@ -234,7 +234,7 @@ public class GraphSortManager : SectionManager {
 			
 		// The name "Screw" is what MouseDown, MouseEnter and MouseExit test for, and what
 		// StartAnimation looks up on chart levels.
-		GameObject screwGo = GameObject.Instantiate (Section_Prefab.transform.Find ("Screw").gameObject) as GameObject;
+		GameObject screwGo = GameObject.Instantiate (Section_Prefab.transform.Find ("Screw").gameObject);
 		screwGo.name = "Screw";
 			
 		screwGo.transform.parent = parentGo.transform;
@@ -263,7 +263,7 @@ public class GraphSortManager : SectionManager {
 
 		if (m_currentLevel < 3) {
 			//Init Two Direction Arrows between walls
-			GameObject arrow_0_1 = GameObject.Instantiate (Section_Prefab.transform.Find ("Arrow").gameObject) as GameObject;
+			GameObject arrow_0_1 = GameObject.Instantiate (Section_Prefab.transform.Find ("Arrow").gameObject);
 			// The arrow sits halfway between the two walls it swaps. Its name "0_1" is parsed into
 			// the wallList indexes by MoveAnimation.
 			arrow_0_1.transform.position = new Vector3 (4.7f, (wallList [0].transform.position.y + wallList [1].transform.position.y) / 2, 0);
@@ -271,13 +271,13 @@ public class GraphSortManager : SectionManager {
 			arrow_0_1.name = "0_1";
 
 			if (m_currentLevel > 0) {
-				GameObject arrow_1_2 = GameObject.Instantiate (Section_Prefab.transform.Find ("Arrow").gameObject) as GameObject;
+				GameObject arrow_1_2 = GameObject.Instantiate (Section_Prefab.transform.Find ("Arrow").gameObject);
 				arrow_1_2.transform.position = new Vector3 (4.7f, (wallList [1].transform.position.y + wallList [2].transform.position.y) / 2, 0);
 				arrow_1_2.transform.parent = parentGo.transform;
 				arrow_1_2.name = "1_2";
 			}
 		} else {
-			GameObject rect = GameObject.Instantiate (Section_Prefab.transform.Find ("Rect").gameObject) as GameObject;
+			GameObject rect = GameObject.Instantiate (Section_Prefab.transform.Find ("Rect").gameObject);
 			rect.name = "Rect";
 			rect.transform.position = new Vector3 (0.27f, 2f, 0f);
 			rect.transform.parent = parentGo.transform;
@@ -299,7 +299,7 @@ public class GraphSortManager : SectionManager {
 			for (int i = 0; i < 4; i++) {
 				if (m_currentLevel == 3) {
 					if (i < 2) {
-						GameObject circleGo = GameObject.Instantiate (Section_Prefab.transform.Find ("Circle").gameObject) as GameObject;
+						GameObject circleGo = GameObject.Instantiate (Section_Prefab.transform.Find ("Circle").gameObject);
 						circleGo.transform.position = new Vector3 (o.x+(i+1) * x_step, o.y+numArr[i]*y_step, 0);
 						circleGo.transform.parent = rect.transform;
 						circleGo.AddComponent<BoxCollider2D> ();
@@ -313,7 +313,7 @@ public class GraphSortManager : SectionManager {
 					}
 				} else {
 					if (i < 3) {
-						GameObject circleGo = GameObject.Instantiate (Section_Prefab.transform.Find ("Circle").gameObject) as GameObject;
+						GameObject circleGo = GameObject.Instantiate (Section_Prefab.transform.Find ("Circle").gameObject);
 						circleGo.transform.position = new Vector3 (o.x+(i+1) * x_step, o.y+numArr[i]*y_step, 0);
 						circleGo.transform.parent = rect.transform;
 						circleGo.AddComponent<BoxCollider2D> ();
@@ -524,7 +524,7 @@ public class GraphSortManager : SectionManager {
 			parentGo.transform.Find ("Rect").gameObject.SetActive (false);
 			// Walls take the pick order: the first pick is the bottom slot (y = -1).
 			for (int i = 0; i < wallNumArr.Length; i++) {
-				GameObject go = GameObject.Instantiate (Section_Prefab.transform.Find ("Wall").gameObject) as GameObject;
+				GameObject go = GameObject.Instantiate (Section_Prefab.transform.Find ("Wall").gameObject);
 				go.name = wallNumArr [i].ToString();
 				for (int j = 1; j <= wallNumArr [i]; j++) {
 					go.transform.Find ("Star/" + j.ToString ()).gameObject.SetActive (true);
