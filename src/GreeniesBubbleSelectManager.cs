@@ -167,15 +167,15 @@ public class GreeniesBubbleSelectManager : SectionManager {
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite= p_assetBundle.LoadAsset<Sprite>("BG_1");
 		m_duringAnimation = false;
 		_clickNum=0;
-		hundredsGo=Instantiate(HundredsPrefab) as GameObject;
+		hundredsGo=Instantiate(HundredsPrefab);
 		hundredsGo.name="Hundreds";
-		tensGo=Instantiate(TensPrefab) as GameObject;
+		tensGo=Instantiate(TensPrefab);
 		tensGo.name="Tens";
-		onesGo=Instantiate(OnesPrefab) as GameObject;
+		onesGo=Instantiate(OnesPrefab);
 		onesGo.name="Ones";
-		numBorderGo=Instantiate(NumBorderPrefab) as GameObject;
+		numBorderGo=Instantiate(NumBorderPrefab);
 		numBorderGo.SetActive(false);
-		numberGo=Instantiate(NumberPrefab) as GameObject;
+		numberGo=Instantiate(NumberPrefab);
 		// The display that matches the digit count is turned on, so 7 uses NumO, 42 uses NumT and
 		// 305 uses NumH. StartAnimation later picks the same child.
 		if(m_currentLevel==0)
@@ -214,7 +214,7 @@ public class GreeniesBubbleSelectManager : SectionManager {
 		numberGo.transform.parent=parentGo.transform;
 		// The first keyboardGo is inactive. MouseDown compares sender parents against it, so it
 		// has to exist even on level 0, where no keypad is shown.
-		keyboardGo=Instantiate(KeyboardNumPrefab) as GameObject;
+		keyboardGo=Instantiate(KeyboardNumPrefab);
 		keyboardGo.transform.parent=parentGo.transform;
 		keyboardGo.SetActive(false);
 		if(m_currentLevel!=0){
@@ -264,9 +264,9 @@ public class GreeniesBubbleSelectManager : SectionManager {
 		}
 		// Replaces keyboardGo with the visible keypad. This has to happen after the preset picks,
 		// or those picks would be taken as keypad presses.
-		keyboardGo=Instantiate(KeyboardPrefab) as GameObject;
+		keyboardGo=Instantiate(KeyboardPrefab);
 		keyboardGo.transform.parent=parentGo.transform;
-		keyboardNumGo=Instantiate(KeyboardNumPrefab) as GameObject;
+		keyboardNumGo=Instantiate(KeyboardNumPrefab);
 		keyboardNumGo.transform.parent=parentGo.transform;
 		}
 
@@ -697,7 +697,7 @@ public class GreeniesBubbleSelectManager : SectionManager {
 		if(h_num!=0)//not 0
 		{
 			go_Num.transform.Find("H").gameObject.SetActive(true);
-			go_H=Instantiate(go_Num.transform.Find("Num").gameObject) as GameObject;
+			go_H=Instantiate(go_Num.transform.Find("Num").gameObject);
 			go_H.transform.GetComponent<TextMesh>().text=(h_num*100).ToString();
 			go_H.transform.GetComponent<TextMesh>().color=new Vector4(40f/255f,150f/255f,215f/255f,255f/255f);
 			go_H.transform.position=go_Num.transform.Find("Num").position;
@@ -705,7 +705,7 @@ public class GreeniesBubbleSelectManager : SectionManager {
 			iTween.MoveTo(go_H,iTween.Hash("y",go_H.transform.position.y-2,"easeType","Linear","time",1));
 			yield return new WaitForSeconds(1f);
 			go_H.transform.GetComponent<TextMesh>().color=new Vector4(1f,1f,1f,0.4f);
-			GameObject h_Mushroom=Instantiate(H_MushroomPrefab) as GameObject;
+			GameObject h_Mushroom=Instantiate(H_MushroomPrefab);
 			h_Mushroom.transform.parent=parentGo.transform;
 			// The prefab holds 9 items. Items from h_num upward are hidden, so exactly h_num are
 			// left.
@@ -795,7 +795,7 @@ public class GreeniesBubbleSelectManager : SectionManager {
 		}
 		else//0
 		{
-			go_H=Instantiate(go_Num.transform.Find("Num").gameObject) as GameObject;
+			go_H=Instantiate(go_Num.transform.Find("Num").gameObject);
 			go_H.transform.GetComponent<TextMesh>().text="000";
 			go_H.transform.GetComponent<TextMesh>().color=new Vector4(40f/255f,150f/255f,215f/255f,255f/255f);
 			go_H.transform.position=go_Num.transform.Find("Num").position;
@@ -820,7 +820,7 @@ public class GreeniesBubbleSelectManager : SectionManager {
 		if(t_num!=0)//not 0
 		{
 			go_Num.transform.Find("T").gameObject.SetActive(true);
-			go_T=Instantiate(go_Num.transform.Find("Num").gameObject) as GameObject;
+			go_T=Instantiate(go_Num.transform.Find("Num").gameObject);
 
 			// The leading spaces shift the text right, so it lines up under the tens digit of the
 			// shown number. The ones label uses four spaces for the same reason.
@@ -831,7 +831,7 @@ public class GreeniesBubbleSelectManager : SectionManager {
 			iTween.MoveTo(go_T,iTween.Hash("y",go_T.transform.position.y-2,"easeType","Linear","time",1));
 			yield return new WaitForSeconds(1f);
 			go_T.transform.GetComponent<TextMesh>().color=new Vector4(1f,1f,1f,0.4f);
-			GameObject t_Mushroom=Instantiate(T_MushroomPrefab) as GameObject;
+			GameObject t_Mushroom=Instantiate(T_MushroomPrefab);
 			t_Mushroom.transform.parent=parentGo.transform;
 			for(int i=t_num;i<9;i++)
 			{
@@ -923,7 +923,7 @@ public class GreeniesBubbleSelectManager : SectionManager {
 				go_Num.transform.Find("T").gameObject.SetActive(true);
 			}
 			
-			go_T=Instantiate(go_Num.transform.Find("Num").gameObject) as GameObject;
+			go_T=Instantiate(go_Num.transform.Find("Num").gameObject);
 			go_T.transform.GetComponent<TextMesh>().text="00";
 			go_T.transform.GetComponent<TextMesh>().color=new Vector4(40f/255f,150f/255f,215f/255f,255f/255f);
 			go_T.transform.position=go_Num.transform.Find("Num").position;
@@ -946,7 +946,7 @@ public class GreeniesBubbleSelectManager : SectionManager {
 		if(o_num!=0)//not 0
 		{
 			go_Num.transform.Find("O").gameObject.SetActive(true);
-			go_O=Instantiate(go_Num.transform.Find("Num").gameObject) as GameObject;
+			go_O=Instantiate(go_Num.transform.Find("Num").gameObject);
 
 			go_O.transform.GetComponent<TextMesh>().text="    "+o_num.ToString();
 			go_O.transform.GetComponent<TextMesh>().color=new Vector4(40f/255f,150f/255f,215f/255f,255f/255f);
@@ -960,7 +960,7 @@ public class GreeniesBubbleSelectManager : SectionManager {
 			GameObject go=null;
 			for(int i=0;i<o_num;i++)
 			{
-				go=Instantiate(OnesPrefab.transform.Find("0/Enter/GameObject").gameObject) as GameObject;
+				go=Instantiate(OnesPrefab.transform.Find("0/Enter/GameObject").gameObject);
 				go.name=i.ToString();
 				// Spreads the ones items around the label's height. o_num/2 is integer division,
 				// so for 5 the offsets are -2..2 steps. The 0.03 term adds a small gap.
@@ -1027,19 +1027,19 @@ public class GreeniesBubbleSelectManager : SectionManager {
 				iTween.MoveTo(onesGo,iTween.Hash("y",onesGo.transform.position.y+4*onesGo.transform.Find("0").GetComponent<Renderer>().bounds.size.y+0.15f,"easeType","Linear","time",0.5f));
 				yield return new WaitForSeconds(0.5f);
 
-				GameObject equalGo=Instantiate(NumberPrefab.transform.Find("NumH/Num").gameObject) as GameObject;
+				GameObject equalGo=Instantiate(NumberPrefab.transform.Find("NumH/Num").gameObject);
 				equalGo.transform.GetComponent<TextMesh>().text="=";
 				equalGo.transform.parent=parentGo.transform;
 				// Copies the sum line's font from the round's number object. The "+" signs and "="
 				// are placed between the labels that were parented to the moved columns.
-				GameObject resultGo=Instantiate(numberGo.transform.Find("NumH/Num").gameObject) as GameObject;
+				GameObject resultGo=Instantiate(numberGo.transform.Find("NumH/Num").gameObject);
 				resultGo.transform.GetComponent<TextMesh>().text=numberArr[m_currentTest].ToString();
 				resultGo.transform.parent=parentGo.transform;
 				if(h_num!=0)
 				{
 					if(t_num!=0)
 					{
-					GameObject go1=Instantiate(numberGo.transform.Find("NumH/Num").gameObject) as GameObject;
+					GameObject go1=Instantiate(numberGo.transform.Find("NumH/Num").gameObject);
 					go1.transform.parent=parentGo.transform;
 					go1.transform.GetComponent<TextMesh>().text="+";
 					// Each "+" sits at the midpoint of the two labels, with a small right shift to
@@ -1047,7 +1047,7 @@ public class GreeniesBubbleSelectManager : SectionManager {
 					go1.transform.position=new Vector3((go_H.transform.position.x+go_T.transform.position.x+0.25f)/2f,go_H.transform.position.y,0f);
 					if(o_num!=0)
 					{
-						GameObject go2=Instantiate(numberGo.transform.Find("NumH/Num").gameObject) as GameObject;
+						GameObject go2=Instantiate(numberGo.transform.Find("NumH/Num").gameObject);
 						go2.transform.parent=parentGo.transform;
 						go2.transform.GetComponent<TextMesh>().text="+";
 						go2.transform.position=new Vector3((go_T.transform.position.x+go_O.transform.position.x+0.75f)/2f,go_H.transform.position.y,0f);
@@ -1065,7 +1065,7 @@ public class GreeniesBubbleSelectManager : SectionManager {
 					{
 						if(o_num!=0)
 						{
-						GameObject go1=Instantiate(numberGo.transform.Find("NumH/Num").gameObject) as GameObject;
+						GameObject go1=Instantiate(numberGo.transform.Find("NumH/Num").gameObject);
 						go1.transform.parent=parentGo.transform;
 						go1.transform.GetComponent<TextMesh>().text="+";
 						go1.transform.position=new Vector3((go_H.transform.position.x+go_O.transform.position.x+0.25f)/2f,go_H.transform.position.y,0f);
@@ -1088,7 +1088,7 @@ public class GreeniesBubbleSelectManager : SectionManager {
 						{
 							if(o_num!=0)
 							{
-							GameObject go2=Instantiate(numberGo.transform.Find("NumH/Num").gameObject) as GameObject;
+							GameObject go2=Instantiate(numberGo.transform.Find("NumH/Num").gameObject);
 							go2.transform.parent=parentGo.transform;
 							go2.transform.GetComponent<TextMesh>().text="+";
 							go2.transform.position=new Vector3((go_T.transform.position.x+go_O.transform.position.x+0.75f)/2f,go_T.transform.position.y,0f);
@@ -1120,7 +1120,7 @@ public class GreeniesBubbleSelectManager : SectionManager {
 		else//0
 		{
 			go_Num.transform.Find("O").gameObject.SetActive(true);
-			go_O=Instantiate(go_Num.transform.Find("Num").gameObject) as GameObject;
+			go_O=Instantiate(go_Num.transform.Find("Num").gameObject);
 			go_O.transform.GetComponent<TextMesh>().text="    0";
 			go_O.transform.GetComponent<TextMesh>().color=new Vector4(40f/255f,150f/255f,215f/255f,255f/255f);
 			go_O.transform.position=go_Num.transform.Find("Num").position;
@@ -1139,17 +1139,17 @@ public class GreeniesBubbleSelectManager : SectionManager {
 			}
 			else//when equals
 			{
-				GameObject equalGo=Instantiate(NumberPrefab.transform.Find("NumH/Num").gameObject) as GameObject;
+				GameObject equalGo=Instantiate(NumberPrefab.transform.Find("NumH/Num").gameObject);
 				equalGo.transform.GetComponent<TextMesh>().text="=";
 				equalGo.transform.parent=parentGo.transform;
-				GameObject resultGo=Instantiate(numberGo.transform.Find("NumH/Num").gameObject) as GameObject;
+				GameObject resultGo=Instantiate(numberGo.transform.Find("NumH/Num").gameObject);
 				resultGo.transform.GetComponent<TextMesh>().text=numberArr[m_currentTest].ToString();
 				resultGo.transform.parent=parentGo.transform;
 				if(h_num!=0)
 				{
 					if(t_num!=0)
 					{
-					GameObject go1=Instantiate(numberGo.transform.Find("NumH/Num").gameObject) as GameObject;
+					GameObject go1=Instantiate(numberGo.transform.Find("NumH/Num").gameObject);
 					go1.transform.parent=parentGo.transform;
 					go1.transform.GetComponent<TextMesh>().text="+";
 					go1.transform.position=new Vector3((go_H.transform.position.x+go_T.transform.position.x+0.25f)/2f,go_H.transform.position.y,0f);
