@@ -130,29 +130,29 @@ public class GreeniesRegroupingManager : SectionManager
 			.sprite = p_assetBundle.LoadAsset<Sprite>("BG");
 
 		m_duringAnimation = false;
-		whiteBgGo = UnityEngine.Object.Instantiate (WhiteBgPrefab) as GameObject;
+		whiteBgGo = UnityEngine.Object.Instantiate (WhiteBgPrefab);
 		if (m_currentLevel == 1) {
 			whiteBgGo.transform.Find ("BlackLine").gameObject.SetActive (false);
 		} else {
 			whiteBgGo.transform.Find ("BlackLine").gameObject.SetActive (true);
 		}
 		_clickNum = 0;
-		hundredsGo = UnityEngine.Object.Instantiate (HundredsPrefab) as GameObject;
+		hundredsGo = UnityEngine.Object.Instantiate (HundredsPrefab);
 		hundredsGo.name = "Hundreds";
 		if (m_currentLevel < 2) {
 			hundredsGo.SetActive (false);
 		}
 
-		tensGo = UnityEngine.Object.Instantiate (TensPrefab) as GameObject;
+		tensGo = UnityEngine.Object.Instantiate (TensPrefab);
 		tensGo.name = "Tens";
 
-		onesGo = UnityEngine.Object.Instantiate (OnesPrefab) as GameObject;
+		onesGo = UnityEngine.Object.Instantiate (OnesPrefab);
 		onesGo.name = "Ones";
 		if (m_currentLevel < 2) {
 			onesGo.transform.position = new Vector3 (-3.3f, onesGo.transform.position.y, 0f);
 		}
 
-		numBorderGo = UnityEngine.Object.Instantiate (NumBorderPrefab) as GameObject;
+		numBorderGo = UnityEngine.Object.Instantiate (NumBorderPrefab);
 		numBorderGo.SetActive (false);
 	
 		CreateMushroom ();
@@ -171,7 +171,7 @@ public class GreeniesRegroupingManager : SectionManager
 		if (m_currentLevel < 2) {
 			upNumber = mushroomNumber / 10;
 			if (upNumber == 0) {
-				mushroom = UnityEngine.Object.Instantiate (TenMushroomPrefab) as GameObject;
+				mushroom = UnityEngine.Object.Instantiate (TenMushroomPrefab);
 				upGoList.Add (mushroom);
 			} else {
 				for (int i = 0; i < upNumber; i++) {
@@ -179,10 +179,10 @@ public class GreeniesRegroupingManager : SectionManager
 					// last frame in upGoList is then always the partial one, which the ones logic
 					// in StartAnimation relies on.
 					if (i == 0 && mushroomNumber % 10 != 0) {
-						mushroom = UnityEngine.Object.Instantiate (TenMushroomPrefab) as GameObject;
+						mushroom = UnityEngine.Object.Instantiate (TenMushroomPrefab);
 						upGoList.Add (mushroom);
 					}
-					mushroom = UnityEngine.Object.Instantiate (TenMushroomPrefab) as GameObject;
+					mushroom = UnityEngine.Object.Instantiate (TenMushroomPrefab);
 					upGoList.Add (mushroom);
 				}
 			}
@@ -215,7 +215,7 @@ public class GreeniesRegroupingManager : SectionManager
 		} else {
 			// Level 2 and above use hundred-frames whose ten children each stand for a ten. The
 			// first frame holds up to 100.
-			mushroom = UnityEngine.Object.Instantiate (HundredMushroomPrefab) as GameObject;
+			mushroom = UnityEngine.Object.Instantiate (HundredMushroomPrefab);
 			upGoList.Add (mushroom);
 			// Below 100, only mushroomNumber/10 tens stay visible in the first frame. For 70,
 			// children 7..9 are hidden.
@@ -228,7 +228,7 @@ public class GreeniesRegroupingManager : SectionManager
 			// From 110 up, a second hundred-frame sits 1.45 units lower and holds the tens beyond
 			// 100. For 150, 5 tens are shown. Values from 100 to 109 get no second frame.
 			if (mushroomNumber >= 110) {
-				mushroom = UnityEngine.Object.Instantiate (HundredMushroomPrefab) as GameObject;
+				mushroom = UnityEngine.Object.Instantiate (HundredMushroomPrefab);
 				mushroom.transform.position = new Vector3 (mushroom.transform.position.x, mushroom.transform.position.y - 1.45f , 0f);
 				int number = (mushroomNumber / 10) - 10;
 				for (int i = number; i < 10; i++) {
@@ -239,7 +239,7 @@ public class GreeniesRegroupingManager : SectionManager
 			// A ten-frame for the ones is added last, only when there is a remainder. For 153 it
 			// shows 3 counters.
 			if (mushroomNumber % 10 != 0) {
-				mushroom = UnityEngine.Object.Instantiate (TenMushroomPrefab) as GameObject;
+				mushroom = UnityEngine.Object.Instantiate (TenMushroomPrefab);
 				mushroom.transform.position = new Vector3 (5.1f, mushroom.transform.position.y, 0f);
 				int number = mushroomNumber % 10;
 				for (int i = number; i < 10; i++) {
@@ -491,7 +491,7 @@ public class GreeniesRegroupingManager : SectionManager
 			for (int i = 0; i < upGoList.Count; i++) {
 				// Grey copies are left on the white background to show where the counters were
 				// before they move.
-				gg = UnityEngine.Object.Instantiate (upGoList [i]) as GameObject;
+				gg = UnityEngine.Object.Instantiate (upGoList [i]);
 				gg.transform.position = upGoList [i].transform.position;
 				gg.transform.parent = whiteBgGo.transform;
 				foreach (Transform child in gg.transform) {
@@ -509,7 +509,7 @@ public class GreeniesRegroupingManager : SectionManager
 				}
 			}
 			yield return new WaitForSeconds (1.0f);
-			t_Mushroom = UnityEngine.Object.Instantiate (T_MushroomPrefab) as GameObject;
+			t_Mushroom = UnityEngine.Object.Instantiate (T_MushroomPrefab);
 			for (int i = 0; i < 9; i++) {
 				t_Mushroom.transform.Find (i.ToString ()).gameObject.SetActive (false);
 			}
@@ -522,7 +522,7 @@ public class GreeniesRegroupingManager : SectionManager
 				kk = upGoList.Count - 1;
 			}
 			for (int i = 0; i < kk; i++) {
-				changeBorderGo = UnityEngine.Object.Instantiate (ChangeBorderPrefab) as GameObject;
+				changeBorderGo = UnityEngine.Object.Instantiate (ChangeBorderPrefab);
 				changeBorderGo.transform.position = new Vector3 (upGoList [i].transform.Find ("1").position.x, onesGo.transform.Find ("4").transform.position.y + 0.2f, 0 );
 				yield return new WaitForSeconds (0.2f);
 				iTween.ScaleTo (changeBorderGo, iTween.Hash ("x", 1, "y", 0.7f, "easeType", "Linear", "time", 0.2f));
@@ -657,28 +657,28 @@ public class GreeniesRegroupingManager : SectionManager
 					iTween.MoveTo (onesGo, iTween.Hash ("y", onesGo.transform.position.y + 4.0f * ( onesGo.transform.Find ("0").GetComponent<Renderer> ().bounds.size.y) + 0.15f, "easeType", "Linear", "time", 0.5f));
 					yield return new WaitForSeconds (0.5f);
 					if (_onesNum != 0) {
-						GameObject oneGo = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+						GameObject oneGo = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 						oneGo.transform.GetComponent<TextMesh> ().text = _onesNum.ToString ();
 						oneGo.transform.position = new Vector3 (onesGo.transform.Find ("0").position.x, onesGo.transform.Find ("Zero").position.y, 0);
 						oneGo.transform.parent = onesGo.transform;
 					}
 					if (_tensNum != 0) {
-						GameObject tenGo = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+						GameObject tenGo = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 						tenGo.transform.GetComponent<TextMesh> ().text = (_tensNum * 10).ToString ();
 						tenGo.transform.position = new Vector3 (tensGo.transform.Find ("0").position.x, onesGo.transform.Find ("Zero").position.y, 0);
 						tenGo.transform.parent = onesGo.transform;
 					}
 					// Shows "tens + ones = total" only when both parts are non-zero.
 					if (_onesNum != 0 && _tensNum != 0) {
-						GameObject addGo = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+						GameObject addGo = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 						addGo.transform.GetComponent<TextMesh> ().text = "+";
 						addGo.transform.position = new Vector3 ((onesGo.transform.Find ("0").position.x + tensGo.transform.Find ("0").position.x) / 2, onesGo.transform.Find ("Zero").position.y, 0);
 						addGo.transform.parent = onesGo.transform;
-						GameObject equalGo = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+						GameObject equalGo = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 						equalGo.transform.GetComponent<TextMesh> ().text = "=";
 						equalGo.transform.position = new Vector3 (onesGo.transform.Find ("0").position.x + 1, onesGo.transform.Find ("Zero").position.y, 0);
 						equalGo.transform.parent = onesGo.transform;
-						GameObject resultGo = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+						GameObject resultGo = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 						resultGo.transform.GetComponent<TextMesh> ().text = numberArr [m_currentTest].ToString();
 						resultGo.transform.position = new Vector3 (onesGo.transform.Find ("0").position.x + 2, onesGo.transform.Find ("Zero").position.y, 0);
 						resultGo.transform.parent = onesGo.transform;
@@ -692,7 +692,7 @@ public class GreeniesRegroupingManager : SectionManager
 			GameObject upParentGo = new GameObject ("UpParent");
 			upParentGo.transform.position = whiteBgGo.transform.position;
 			for (int i = 0; i < upGoList.Count; i++) {
-				gg = UnityEngine.Object.Instantiate (upGoList [i]) as GameObject;
+				gg = UnityEngine.Object.Instantiate (upGoList [i]);
 				gg.transform.position = upGoList [i].transform.position;
 				gg.transform.parent = upParentGo.transform;
 				foreach (Transform child in gg.transform) {
@@ -757,15 +757,15 @@ public class GreeniesRegroupingManager : SectionManager
 			// since targets stay below 200.
 			if (h_num > 0) {
 
-				changeBorderGo = UnityEngine.Object.Instantiate (ChangeBorderPrefab) as GameObject;
+				changeBorderGo = UnityEngine.Object.Instantiate (ChangeBorderPrefab);
 				changeBorderGo.transform.localScale = new Vector3 (2.5f, 1f, 0);
 				changeBorderGo.transform.position = new Vector3 ((upGoList [0].transform.Find ("2").position.x + upGoList [0].transform.Find ("7").position.x) / 2, upGoList [0].transform.Find ("2").position.y, 0);
-				t_Mushroom = UnityEngine.Object.Instantiate (T_MushroomPrefab) as GameObject;
+				t_Mushroom = UnityEngine.Object.Instantiate (T_MushroomPrefab);
 				for (int i = 0; i < 10; i++) {
 					if (i == 9) {
 						// The T_Mushroom prefab is used with nine children, so a tenth child is
 						// cloned from child "0" and named "9".
-						gg = UnityEngine.Object.Instantiate (t_Mushroom.transform.Find ("0").gameObject) as GameObject;
+						gg = UnityEngine.Object.Instantiate (t_Mushroom.transform.Find ("0").gameObject);
 						gg.transform.parent = t_Mushroom.transform;
 						gg.name = i.ToString ();
 						gg.transform.position = upGoList [0].transform.Find (i.ToString ()).position;
@@ -785,7 +785,7 @@ public class GreeniesRegroupingManager : SectionManager
 				changeBorderGo.transform.GetComponent<SpriteRenderer> ().enabled = false;
 				yield return new WaitForSeconds (0.8f);
 				//creat h_mushroom
-				h_Mushroom = UnityEngine.Object.Instantiate (H_MushroomPrefab) as GameObject;
+				h_Mushroom = UnityEngine.Object.Instantiate (H_MushroomPrefab);
 
 				foreach (Transform child in h_Mushroom.transform) {
 					child.gameObject.SetActive (false);
@@ -801,13 +801,13 @@ public class GreeniesRegroupingManager : SectionManager
 
 				if (h_num > 1) {
 					
-					changeBorderGo = UnityEngine.Object.Instantiate (ChangeBorderPrefab) as GameObject;
+					changeBorderGo = UnityEngine.Object.Instantiate (ChangeBorderPrefab);
 					changeBorderGo.transform.localScale = new Vector3 (2.5f, 1f, 0);
 					changeBorderGo.transform.position = new Vector3 ((upGoList [1].transform.Find ("2").position.x + upGoList [1].transform.Find ("7").position.x) / 2, upGoList [1].transform.Find ("2").position.y, 0);
-					t_Mushroom = UnityEngine.Object.Instantiate (T_MushroomPrefab) as GameObject;
+					t_Mushroom = UnityEngine.Object.Instantiate (T_MushroomPrefab);
 					for (int i = 0; i < 10; i++) {
 						if (i == 9) {
-							gg = UnityEngine.Object.Instantiate (t_Mushroom.transform.Find ("0").gameObject) as GameObject;
+							gg = UnityEngine.Object.Instantiate (t_Mushroom.transform.Find ("0").gameObject);
 							gg.transform.parent = t_Mushroom.transform;
 							gg.name = i.ToString ();
 							gg.transform.position = upGoList [1].transform.Find (i.ToString ()).position;
@@ -827,7 +827,7 @@ public class GreeniesRegroupingManager : SectionManager
 					changeBorderGo.transform.GetComponent<SpriteRenderer> ().enabled = false;
 					yield return new WaitForSeconds (0.8f);
 					//creat h_mushroom
-					h_Mushroom = UnityEngine.Object.Instantiate (H_MushroomPrefab) as GameObject;
+					h_Mushroom = UnityEngine.Object.Instantiate (H_MushroomPrefab);
 
 					foreach (Transform child in h_Mushroom.transform) {
 						child.gameObject.SetActive (false);
@@ -846,7 +846,7 @@ public class GreeniesRegroupingManager : SectionManager
 			}
 //creat t_mushroom
 			if (t_num > 0) {
-				t_Mushroom = UnityEngine.Object.Instantiate (T_MushroomPrefab) as GameObject;
+				t_Mushroom = UnityEngine.Object.Instantiate (T_MushroomPrefab);
 				for (int i = 0; i < 9; i++) {
 					t_Mushroom.transform.Find (i.ToString ()).localScale = new Vector3 (0.7f, 0.7f, 0);
 					// upGoList[h_num] is the frame holding the loose tens, because whole hundreds
@@ -955,33 +955,33 @@ public class GreeniesRegroupingManager : SectionManager
 			// equation then lists only the non-zero parts.
 			if (_hundredsNum == h_num && _tensNum == t_num && _onesNum == o_num) {
 				m_currentTestIsCorrect = true;
-				GameObject equalGo = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+				GameObject equalGo = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 				equalGo.transform.GetComponent<TextMesh> ().text = "=";
 				equalGo.transform.parent = parentGo.transform;
-				GameObject resultGo = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+				GameObject resultGo = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 				resultGo.transform.GetComponent<TextMesh> ().text = numberArr [m_currentTest].ToString();
 				resultGo.transform.parent = parentGo.transform;
 				if (h_num != 0) {
-					GameObject goH = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+					GameObject goH = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 					goH.transform.parent = parentGo.transform;
 					goH.transform.GetComponent<TextMesh> ().text = (h_num * 100).ToString();
 					goH.transform.position = hundredsGo.transform.Find ("Zero").position;
 					if (t_num != 0) {
-						GameObject goT = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+						GameObject goT = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 						goT.transform.parent = parentGo.transform;
 						goT.transform.GetComponent<TextMesh> ().text = (t_num * 10).ToString ();
 						goT.transform.position = tensGo.transform.Find ("Zero").position;
-						GameObject go1 = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+						GameObject go1 = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 						go1.transform.parent = parentGo.transform;
 						go1.transform.GetComponent<TextMesh> ().text = "+";
 						go1.transform.position = new Vector3 ((goH.transform.position.x + goT.transform.position.x) / 2, goH.transform.position.y, 0);
 
 						if (o_num != 0) {
-							GameObject goO = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+							GameObject goO = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 							goO.transform.parent = parentGo.transform;
 							goO.transform.GetComponent<TextMesh> ().text = (o_num).ToString ();
 							goO.transform.position = onesGo.transform.Find ("Zero").position;
-							GameObject go2 = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+							GameObject go2 = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 							go2.transform.parent = parentGo.transform;
 							go2.transform.GetComponent<TextMesh> ().text = "+";
 							go2.transform.position = new Vector3 ((goT.transform.position.x + goO.transform.position.x) / 2, goH.transform.position.y, 0);
@@ -996,11 +996,11 @@ public class GreeniesRegroupingManager : SectionManager
 					} else if (t_num == 0) {
 						if (o_num != 0) {
 
-							GameObject goO = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+							GameObject goO = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 							goO.transform.parent = parentGo.transform;
 							goO.transform.GetComponent<TextMesh> ().text = (o_num).ToString ();
 							goO.transform.position = onesGo.transform.Find ("Zero").position;
-							GameObject go1 = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+							GameObject go1 = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 							go1.transform.parent = parentGo.transform;
 							go1.transform.GetComponent<TextMesh> ().text = "+";
 							go1.transform.position = new Vector3 ((goH.transform.position.x + goO.transform.position.x) / 2, goH.transform.position.y, 0);
@@ -1016,16 +1016,16 @@ public class GreeniesRegroupingManager : SectionManager
 					}
 				} else if (h_num == 0) {
 					if (t_num != 0) {
-						GameObject goT = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+						GameObject goT = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 						goT.transform.parent = parentGo.transform;
 						goT.transform.GetComponent<TextMesh> ().text = (t_num * 10).ToString ();
 						goT.transform.position = tensGo.transform.Find ("Zero").position;
 						if (o_num != 0) {
-							GameObject goO = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+							GameObject goO = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 							goO.transform.parent = parentGo.transform;
 							goO.transform.GetComponent<TextMesh> ().text = (o_num).ToString ();
 							goO.transform.position = onesGo.transform.Find ("Zero").position;
-							GameObject go2 = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject) as GameObject;
+							GameObject go2 = UnityEngine.Object.Instantiate (NumberPrefab.transform.Find ("NumH/Num").gameObject);
 							go2.transform.parent = parentGo.transform;
 							go2.transform.GetComponent<TextMesh> ().text = "+";
 							go2.transform.position = new Vector3 ((goT.transform.position.x + goO.transform.position.x + 0.75f) / 2, goT.transform.position.y, 0);
@@ -1066,8 +1066,8 @@ public class GreeniesRegroupingManager : SectionManager
 		}
 		ListLines.Clear ();
 		for(int i=0; i<goList.Count; i++){
-			linePoints[0] = new Vector2((float)(gg.transform.position.x+0.5), (float)(gg.transform.position.y));
-			linePoints[1] = new Vector2((float)(goList[i].transform.position.x), (float)(goList[i].transform.position.y));
+			linePoints[0] = new Vector2((float)(gg.transform.position.x+0.5), gg.transform.position.y);
+			linePoints[1] = new Vector2(goList[i].transform.position.x, goList[i].transform.position.y);
 			line = new VectorLine ("Line", linePoints, null ,0.05f);
 			line.SetColor (new Vector4 (222.0f/255.0f,237.0f/255.0f,169.0f/255.0f,255.0f/255.0f));
 			line.Draw();
