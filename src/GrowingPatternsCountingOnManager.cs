@@ -144,7 +144,7 @@ public class GrowingPatternsCountingOnManager : SectionManager
         
         parentGo = new GameObject("Parent");
 
-        groundGo = Instantiate(Section_Prefab.transform.Find("Ground").gameObject) as GameObject;
+        groundGo = Instantiate(Section_Prefab.transform.Find("Ground").gameObject);
         groundGo.transform.parent = parentGo.transform;
 
 
@@ -164,13 +164,13 @@ public class GrowingPatternsCountingOnManager : SectionManager
 			{
 				if(m_currentLevel > 1)
 				{
-		            go = Instantiate(Section_Prefab.transform.Find("Bottle/" + "1").gameObject) as GameObject;
+		            go = Instantiate(Section_Prefab.transform.Find("Bottle/" + "1").gameObject);
 		            go.transform.Find("Star").gameObject.SetActive(false);
 					go.transform.Find("Num").GetComponent<TextMesh>().text = (numArr [m_currentTest] + i - 1).ToString();
 				}
 				else
 				{
-					go = Instantiate(Section_Prefab.transform.Find("Bottle/" + (numArr [m_currentTest] + i - 1).ToString()).gameObject) as GameObject;
+					go = Instantiate(Section_Prefab.transform.Find("Bottle/" + (numArr [m_currentTest] + i - 1).ToString()).gameObject);
 					go.transform.Find("Num").gameObject.SetActive(false);
 				}
 				go.name = (numArr [m_currentTest] + i - 1).ToString();
@@ -201,13 +201,13 @@ public class GrowingPatternsCountingOnManager : SectionManager
 			{
 				if(m_currentLevel > 1)
 				{
-		            go = Instantiate(Section_Prefab.transform.Find("Bottle/" + "1").gameObject) as GameObject;
+		            go = Instantiate(Section_Prefab.transform.Find("Bottle/" + "1").gameObject);
 		            go.transform.Find("Star").gameObject.SetActive(false);
 					go.transform.Find("Num").GetComponent<TextMesh>().text = (numArr [m_currentTest] - i + 1).ToString();
 				}
 				else
 				{
-					go = Instantiate(Section_Prefab.transform.Find("Bottle/" + (numArr [m_currentTest] - i + 1).ToString()).gameObject) as GameObject;
+					go = Instantiate(Section_Prefab.transform.Find("Bottle/" + (numArr [m_currentTest] - i + 1).ToString()).gameObject);
 					go.transform.Find("Num").gameObject.SetActive(false);
 				}
 				go.name = (numArr[m_currentTest] - i + 1).ToString();
@@ -298,13 +298,13 @@ public class GrowingPatternsCountingOnManager : SectionManager
 			GameObject go; 
 			if(m_currentLevel > 1)
 			{
-	            go = Instantiate(Section_Prefab.transform.Find("Bottle/" + "1").gameObject) as GameObject;
+	            go = Instantiate(Section_Prefab.transform.Find("Bottle/" + "1").gameObject);
 	            go.transform.Find("Star").gameObject.SetActive(false);
 				go.transform.Find("Num").GetComponent<TextMesh>().text = numbers[i - 1].ToString();
 			}
 			else
 			{
-				go = Instantiate(Section_Prefab.transform.Find("Bottle/" + numbers[i - 1].ToString()).gameObject) as GameObject;
+				go = Instantiate(Section_Prefab.transform.Find("Bottle/" + numbers[i - 1].ToString()).gameObject);
 				go.transform.Find("Num").gameObject.SetActive(false);
 			}
             go.transform.parent = downGo.transform;
