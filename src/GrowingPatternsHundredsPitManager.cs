@@ -266,7 +266,7 @@ public class GrowingPatternsHundredsPitManager : SectionManager
             // m_hideRect.Count.
             if (m_hide[m_currentTest] > i)
             {
-                m_hideRect.Add((GameObject)Instantiate(m_rectPrefab));
+                m_hideRect.Add(Instantiate(m_rectPrefab));
                 m_hideRect[i].name = (i + 1).ToString ();
                 m_hideRect[i].transform.Find("text").GetComponent<TextMesh>().text = m_hideRect[i].name;
                 m_hideRect[i].transform.position = new Vector3(-7.5f + i % 10 * m_rectSizeX, 2.75f - i / 10 * m_rectSizeX, 0);
@@ -277,7 +277,7 @@ public class GrowingPatternsHundredsPitManager : SectionManager
             }
             else
             {
-                m_rect.Add((GameObject)Instantiate(m_rectPrefab));
+                m_rect.Add(Instantiate(m_rectPrefab));
                 m_rect[m_rect.Count - 1].name = (i + 1).ToString();
                 m_rect[m_rect.Count - 1].transform.Find("text").GetComponent<TextMesh>().text = m_rect[m_rect.Count - 1].name;
                 m_rect[m_rect.Count - 1].transform.position = new Vector3(-7.5f + i % 10 * m_rectSizeX, 2.75f - i / 10 * m_rectSizeX, 0);
@@ -285,7 +285,7 @@ public class GrowingPatternsHundredsPitManager : SectionManager
             }
         }
 
-        m_kuang = (GameObject)Instantiate(m_kuangPrefab);
+        m_kuang = Instantiate(m_kuangPrefab);
         m_kuang.transform.position = new Vector3(m_Num[m_currentTest][0] > 10 ? -0.6f : 0.2f, -3.5f, 0);
         m_kuang.transform.SetParent(m_parent.transform);
 
@@ -306,7 +306,7 @@ public class GrowingPatternsHundredsPitManager : SectionManager
         m_kuang.transform.Find("RD").position = new Vector3(m_kuang.transform.Find("down").position.x + m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x, m_kuang.transform.Find("down").position.y, 0);
         m_kuang.transform.Find("RU").position = new Vector3(m_kuang.transform.Find("R").position.x, m_kuang.transform.Find("R").position.y + m_kuang.transform.Find("R").GetComponent<Renderer>().bounds.size.y, 0);
 
-        m_line = (GameObject)Instantiate(m_linePrefab);
+        m_line = Instantiate(m_linePrefab);
         // The label line spans the floor width and sits at the top of the walls, showing the step
         // number.
         float num = m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x / m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x;
@@ -431,7 +431,7 @@ public class GrowingPatternsHundredsPitManager : SectionManager
                 m_rect[i].transform.Find("enter").gameObject.SetActive(true);
                 // The grid square stays in place with its "enter" mark showing it as used. A
                 // collider-free copy is what travels to the box.
-                m_clickRect.Add((GameObject)Instantiate(m_rect[i]));
+                m_clickRect.Add(Instantiate(m_rect[i]));
                 m_clickRect[m_clickRect.Count - 1].transform.Find("enter").gameObject.SetActive(false);
                 m_clickRect[m_clickRect.Count - 1].transform.position = m_rect[i].transform.position;
                 m_clickRect[m_clickRect.Count - 1].transform.SetParent(m_parent.transform);
@@ -670,7 +670,7 @@ public class GrowingPatternsHundredsPitManager : SectionManager
             {
                 if (i > m_clickRect.Count - 1)
                 {
-                    m_clickRect.Add((GameObject)Instantiate(m_rectPrefab));
+                    m_clickRect.Add(Instantiate(m_rectPrefab));
                     m_clickRect[m_clickRect.Count - 1].transform.SetParent(m_parent.transform);
                     m_clickRect[m_clickRect.Count - 1].transform.position = new Vector3(m_clickRect[m_clickRect.Count - 2].transform.position.x + m_rectSizeX, m_clickRect[m_clickRect.Count - 2].transform.position.y, 0);
                     m_clickRect[m_clickRect.Count - 1].transform.Find("red1").gameObject.SetActive(true);
@@ -717,7 +717,7 @@ public class GrowingPatternsHundredsPitManager : SectionManager
         m_setKuangNum = 1;
         GameObject temp1 = m_kuang;
 
-        m_kuang = (GameObject)Instantiate(m_kuangPrefab);
+        m_kuang = Instantiate(m_kuangPrefab);
         m_kuang.transform.position = new Vector3(1, -3.5f, 0);
         m_kuang.transform.SetParent(m_parent.transform);
 
@@ -733,7 +733,7 @@ public class GrowingPatternsHundredsPitManager : SectionManager
         m_kuang.transform.Find("RD").position = new Vector3(m_kuang.transform.Find("down").position.x + m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x, m_kuang.transform.Find("down").position.y, 0);
         m_kuang.transform.Find("RU").position = new Vector3(m_kuang.transform.Find("R").position.x, m_kuang.transform.Find("R").position.y + m_kuang.transform.Find("R").GetComponent<Renderer>().bounds.size.y, 0);
 
-        m_line = (GameObject)Instantiate(m_linePrefab);
+        m_line = Instantiate(m_linePrefab);
         float num = m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x / m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x;
         m_line.transform.Find("line").localScale = new Vector3(num, 1, 1);
         float lineX = m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x / 2 + m_kuang.transform.Find("down").position.x;
