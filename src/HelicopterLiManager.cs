@@ -143,7 +143,7 @@ public class HelicopterLiManager : SectionManager {
 		m_rectSizeY = m_rectPrefab.GetComponent<Renderer>().bounds.size.y;
 
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
-		GameObject BG1 = Instantiate(m_BK1Prefab) as GameObject;
+		GameObject BG1 = Instantiate(m_BK1Prefab);
 		BG1.transform.position = new Vector3(0.0f, 5.6f, 0);
 	}
 
@@ -167,7 +167,7 @@ public class HelicopterLiManager : SectionManager {
 		for (int i = 0; i < 10; i++)
 		{
 			//初始化管子
-			m_button.Add(Instantiate(m_buttonPrefab) as GameObject);
+			m_button.Add(Instantiate(m_buttonPrefab));
 			m_button[i].name = (i + 1).ToString();
 			m_button[i].transform.position = new Vector3(-7 + i * 14.0f / 9.0f, 5.05f, 0);
 			m_button[i].transform.SetParent(m_parent.transform);
@@ -179,7 +179,7 @@ public class HelicopterLiManager : SectionManager {
 		{
 			for (int j = 0; j < m_Num[m_currentTest][1] * m_Num[m_currentTest][2] * m_Num[m_currentTest][3]; j++)
 			{
-				buttonTemp = Instantiate(m_rectPrefab) as GameObject;
+				buttonTemp = Instantiate(m_rectPrefab);
 				// Cell j of a stack of a*b*c cells: column j % a, row j / a % b, layer j / (a*b).
 				// Each layer shifts right 0.25 and up 0.15 to fake depth; e.g. a=1, b=2, j=3 is
 				// row 1 of layer 1.
@@ -222,7 +222,7 @@ public class HelicopterLiManager : SectionManager {
 
 
 		//创建数字键
-		m_digitButton = Instantiate(m_digitButtonsPrefab) as GameObject;
+		m_digitButton = Instantiate(m_digitButtonsPrefab);
 		m_digitButton.transform.position = new Vector3(-3.25f, 4.5f, 0);
 		m_digitButton.transform.SetParent(m_parent.transform);
 		// Each button is swapped for its "enter" child, reparented and moved, and the original
@@ -452,7 +452,7 @@ public class HelicopterLiManager : SectionManager {
 		}
 
 		m_inputText.transform.Find("1").Find("text").GetComponent<TextMesh>().color = Color.blue;
-		MoveText = Instantiate(m_inputText.transform.Find("1").Find("text").gameObject) as GameObject;
+		MoveText = Instantiate(m_inputText.transform.Find("1").Find("text").gameObject);
 		float X = W[0].transform.position.x + (W[W.Count - 1].transform.position.x - W[0].transform.position.x) / 2;
 		MoveText.transform.position = new Vector3(X, W[0].transform.position.y - 1.2f);
 		drawBundleLines(W, MoveText, 1);
@@ -470,7 +470,7 @@ public class HelicopterLiManager : SectionManager {
 		m_inputText.transform.Find("1").Find("text").GetComponent<TextMesh>().color = Color.gray;
 		m_inputText.transform.Find("2").Find("text").GetComponent<TextMesh>().color = Color.blue;
 		m_inputText.transform.Find("sign1").GetComponent<TextMesh>().color = Color.blue;
-		MoveText = Instantiate(m_inputText.transform.Find("2").Find("text").gameObject) as GameObject;
+		MoveText = Instantiate(m_inputText.transform.Find("2").Find("text").gameObject);
 		// X is reused here as the vertical midpoint of the H column, not a horizontal position.
 		X = H[0].transform.position.y + (H[H.Count - 1].transform.position.y - H[0].transform.position.y) / 2;
 		MoveText.transform.position = new Vector3(H[0].transform.position.x + 2, X);
@@ -489,7 +489,7 @@ public class HelicopterLiManager : SectionManager {
 		m_inputText.transform.Find("sign1").GetComponent<TextMesh>().color = Color.gray;
 		m_inputText.transform.Find("3").Find("text").GetComponent<TextMesh>().color = Color.blue;
 		m_inputText.transform.Find("sign2").GetComponent<TextMesh>().color = Color.blue;
-		MoveText = Instantiate(m_inputText.transform.Find("3").Find("text").gameObject) as GameObject;
+		MoveText = Instantiate(m_inputText.transform.Find("3").Find("text").gameObject);
 		X = S[0].transform.position.y + (S[S.Count - 1].transform.position.y - S[0].transform.position.y) / 2;
 		MoveText.transform.position = new Vector3(S[0].transform.position.x + 2, X);
 		drawBundleLines(S, MoveText, 3);
@@ -545,7 +545,7 @@ public class HelicopterLiManager : SectionManager {
 
 		for (int i = 0; i < int.Parse(m_text.GetComponent<TextMesh>().text); i++)
 		{
-			tempRect.Add(Instantiate(m_rectPrefab) as GameObject);
+			tempRect.Add(Instantiate(m_rectPrefab));
 			// Temporary cells are laid out ten per row, 0.8 apart, rows 0.9 lower.
 			tempRect[i].transform.position = new Vector3(-7.0f + i % 10 * 0.8f, 1.5f - i / 10 * 0.9f, 0);
 			tempRect[i].SetActive(false);
@@ -774,7 +774,7 @@ public class HelicopterLiManager : SectionManager {
 	 */
 	void SetHezi(int T, int T1, int T2, int T3) {
 
-		m_hezi = Instantiate(m_heziPrefab) as GameObject;
+		m_hezi = Instantiate(m_heziPrefab);
 		m_hezi.transform.SetParent(m_parent.transform);
 		m_hezi.transform.position = new Vector3(-5.4f, -4.1f);
 
@@ -808,8 +808,8 @@ public class HelicopterLiManager : SectionManager {
 		// cells.
 		for (int i = 1; i < T3; i++)
 		{
-			if (templeHezi == false) templeHezi = Instantiate(m_hezi) as GameObject;
-			else templeHezi = Instantiate(templeHezi) as GameObject;
+			if (templeHezi == false) templeHezi = Instantiate(m_hezi);
+			else templeHezi = Instantiate(templeHezi);
 			templeHezi.transform.SetParent(m_hezi.transform);
 			templeHezi.transform.position = new Vector3(m_hezi.transform.position.x + i * 0.24f, m_hezi.transform.position.y + i * 0.14f);
 			SpriteRenderer vec;
@@ -826,7 +826,7 @@ public class HelicopterLiManager : SectionManager {
 		{
 			for (int j = 0; j < T1 * T2 * T3; j++)
 			{
-				templeHezi = Instantiate(m_rectPrefab) as GameObject;
+				templeHezi = Instantiate(m_rectPrefab);
 				// Box cells are drawn greyed and translucent so they read as empty slots.
 				templeHezi.GetComponent<SpriteRenderer>().color = new Color(0.75f, 0.75f, 0.75f, 0.75f);
 				templeHezi.transform.Find("R").GetComponent<SpriteRenderer>().color = new Color(0.75f, 0.75f, 0.75f, 0.75f);
