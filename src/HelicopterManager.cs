@@ -124,7 +124,7 @@ public class HelicopterManager : SectionManager
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite =
         m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
 
-        GameObject BK1 = (GameObject)Instantiate(m_BK1Prefab);
+        GameObject BK1 = Instantiate(m_BK1Prefab);
         BK1.transform.position = new Vector3(0f, 5.6f, 0f);
 	}
 
@@ -139,7 +139,7 @@ public class HelicopterManager : SectionManager
         // int.Parse.
         for (int i = 0; i < 10; i++ )
         {
-            m_button.Add((GameObject)Instantiate(m_buttonPrefab));
+            m_button.Add(Instantiate(m_buttonPrefab));
             m_button[i].name = (i + 1).ToString();
             m_button[i].transform.position = new Vector3(-7f + i * 14f / 9f, 5.05f, 0f);
             m_button[i].transform.SetParent(m_parent.transform);
@@ -153,7 +153,7 @@ public class HelicopterManager : SectionManager
         {
             for (int j = m_Num[m_currentTest][1]; j > 0; j--)
             {
-                rect = (GameObject)Instantiate(m_rectPrefab);
+                rect = Instantiate(m_rectPrefab);
                 if (m_hAv[m_currentTest] == "H")
                     rect.transform.position = new Vector3(4.0f + i * 3, -0.2f + (j - 1) * m_rectSizeY, 0.0f);
                 else
@@ -175,7 +175,7 @@ public class HelicopterManager : SectionManager
             }
         }
 
-        m_hezi = (GameObject)Instantiate(m_heziPrefab);
+        m_hezi = Instantiate(m_heziPrefab);
         m_hezi.transform.SetParent(m_parent.transform);
         {
             float scaleX = 1;
@@ -224,7 +224,7 @@ public class HelicopterManager : SectionManager
             {
                 for (int j = m_Num[m_currentTest][1]; j > 0; j--)
                 {
-                    rect = (GameObject)Instantiate(m_rectPrefab);
+                    rect = Instantiate(m_rectPrefab);
                     rect.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.25f);
                     rect.transform.Find("R").GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.25f);
                     rect.transform.Find("U").GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.25f);
