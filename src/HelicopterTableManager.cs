@@ -166,7 +166,7 @@ public class HelicopterTableManager : SectionManager
 		m_rectSizeY = m_rectPrefab.GetComponent<Renderer> ().bounds.size.y;
 		
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_BKPrefab.GetComponent<SpriteRenderer> ().sprite;
-		GameObject temp = Instantiate (m_BK1Prefab) as GameObject;
+		GameObject temp = Instantiate (m_BK1Prefab);
 		temp.transform.position = new Vector3 (0f, 5.6f, 0f);
 	}
 	
@@ -183,7 +183,7 @@ public class HelicopterTableManager : SectionManager
 		// divided by the factor.
 		for (int i = 0; i < 50; i++) {
 			for (int j = m_Num[m_currentTest]; j > 0; j--) {
-				temp = Instantiate (m_rectPrefab) as GameObject;
+				temp = Instantiate (m_rectPrefab);
 				temp.transform.position = new Vector3 (4.75f + i * 2, -0.2f + (j - 1) * m_rectSizeY, 0f);
 				if (j == m_Num[m_currentTest]) {
 					m_rectR.Add(temp);
@@ -206,23 +206,23 @@ public class HelicopterTableManager : SectionManager
 		
 		for (int m = 0; m < count; m++) {
 			if (m == 0) {
-				m_L.Add(Instantiate (m_LRectPrefab) as GameObject);
+				m_L.Add(Instantiate (m_LRectPrefab));
 				m_L[m].transform.position = new Vector3 (-7f, 2f, 0f);
 				m_L[m].transform.SetParent (m_parent.transform);
 				
-				m_R.Add (Instantiate (m_RRectPrefab) as GameObject);
+				m_R.Add (Instantiate (m_RRectPrefab));
 				m_R[m].transform.position = new Vector3 (m_L[m].transform.position.x + m_L[m].transform.GetComponent<Renderer> ().bounds.size.x - 0.07f, m_L[m].transform.position.y, 0f);
 				m_R[m].transform.SetParent (m_parent.transform);	
 				
 			} else {
-				m_L.Add(Instantiate (m_rectBoxPrefab) as GameObject);
+				m_L.Add(Instantiate (m_rectBoxPrefab));
 				m_L[m].name = "L";
 				// Stacks each row under the previous, overlapping by 0.07 to hide the seams.
 				m_L[m].transform.position = new Vector3 (-7f, m_L[m-1].transform.position.y - (m_L[m-1].GetComponent<Renderer>().bounds.size.y + m_L[m].GetComponent<Renderer>().bounds.size.y)/2 + 0.07f, 0f);
 				m_L[m].transform.SetParent (m_parent.transform);
 				m_L[m].transform.Find("text").GetComponent<TextMesh>().text = m_indexNum[m_currentTest][m-1].ToString();
 				
-				temp = Instantiate(m_numPrefab.transform.Find(m_indexNum[m_currentTest][m-1].ToString()).gameObject) as GameObject;
+				temp = Instantiate(m_numPrefab.transform.Find(m_indexNum[m_currentTest][m-1].ToString()).gameObject);
 				temp.transform.SetParent(m_L[m].transform.Find("text"));
 				temp.transform.localPosition = Vector3.zero;
 				temp.name = m_indexNum[m_currentTest][m-1].ToString();
@@ -233,14 +233,14 @@ public class HelicopterTableManager : SectionManager
 					if(m == m_hideNumL[m_currentTest][i] + 1){
 						m_L[m].transform.Find("text").gameObject.SetActive(false);
 						m_hideObjList.Add(m_L[m]);
-						m_inputBox.Add((Instantiate (m_digitButtonXPrefab.transform.Find("inputBox").gameObject)) as GameObject);
+						m_inputBox.Add(Instantiate (m_digitButtonXPrefab.transform.Find("inputBox").gameObject));
 						m_inputBox[m_inputBox.Count - 1].name = "X";
 						m_inputBox[m_inputBox.Count - 1].transform.position = m_L[m].transform.Find("text").position;
 						m_inputBox[m_inputBox.Count - 1].transform.SetParent(m_L[m].transform);
 					}
 				}
 				
-				m_R.Add(Instantiate (m_rectBoxPrefab) as GameObject);
+				m_R.Add(Instantiate (m_rectBoxPrefab));
 				m_R[m].name = "R";
 				m_R[m].transform.position = new Vector3 (m_L[m].transform.position.x + m_L[m].transform.GetComponent<Renderer> ().bounds.size.x - 0.07f, m_L[m].transform.position.y, 0f);
 				m_R[m].transform.SetParent (m_parent.transform);
@@ -251,13 +251,13 @@ public class HelicopterTableManager : SectionManager
 				m_R[m].transform.Find("text").GetComponent<TextMesh>().text = num.ToString();
 				// Units digit goes right and tens digit left, each 0.225 from centre; products are
 				// assumed to be at most two digits.
-				temp = Instantiate(m_numPrefab.transform.Find((num % 10).ToString()).gameObject) as GameObject;
+				temp = Instantiate(m_numPrefab.transform.Find((num % 10).ToString()).gameObject);
 				temp.transform.SetParent(m_R[m].transform.Find("text"));
 				temp.transform.localPosition = Vector3.zero;
 				temp.name = (num % 10).ToString();
 				if(num >= 10){
 					temp.transform.localPosition = new Vector3((0.45f)/2, 0f, 0f);
-					temp = Instantiate(m_numPrefab.transform.Find((num / 10).ToString()).gameObject) as GameObject;
+					temp = Instantiate(m_numPrefab.transform.Find((num / 10).ToString()).gameObject);
 					temp.transform.SetParent(m_R[m].transform.Find("text"));
 					temp.transform.localPosition = new Vector3((-0.45f)/2, 0f, 0f);
 					temp.name = (num / 10).ToString();
@@ -270,11 +270,11 @@ public class HelicopterTableManager : SectionManager
 						// One-digit products get the single-digit pad ("X"); two-digit ones get
 						// the tens/ones pad ("D").
 						if(num < 10){
-							m_inputBox.Add((Instantiate (m_digitButtonXPrefab.transform.Find("inputBox").gameObject)) as GameObject);
+							m_inputBox.Add(Instantiate (m_digitButtonXPrefab.transform.Find("inputBox").gameObject));
 							m_inputBox[m_inputBox.Count - 1].name = "X";
 						}
 						else{
-							m_inputBox.Add((Instantiate (m_digitButtonDPrefab.transform.Find("inputBox").gameObject)) as GameObject);
+							m_inputBox.Add(Instantiate (m_digitButtonDPrefab.transform.Find("inputBox").gameObject));
 							m_inputBox[m_inputBox.Count - 1].name = "D";
 						}
 						
@@ -312,9 +312,9 @@ public class HelicopterTableManager : SectionManager
 				m_inputBox [m_loop].transform.Find ("line").gameObject.SetActive (true);
 				m_inputBox [m_loop].transform.Find ("down").gameObject.SetActive (false);
 
-				m_digitButton = Instantiate (m_digitButtonXPrefab) as GameObject;
+				m_digitButton = Instantiate (m_digitButtonXPrefab);
 			} else {
-				m_digitButton = Instantiate (m_digitButtonDPrefab) as GameObject;
+				m_digitButton = Instantiate (m_digitButtonDPrefab);
 				
 				m_inputBox [m_loop].transform.Find ("line").gameObject.SetActive (true);
 				m_inputBox [m_loop].transform.Find ("ten").Find ("enter").gameObject.SetActive (true);
@@ -423,7 +423,7 @@ public class HelicopterTableManager : SectionManager
 			m_duringAnimation = true;
 			m_hideObj.transform.Find ("X").Find ("text").GetComponent<TextMesh> ().text = sender.name;
 			
-			GameObject temp = Instantiate (m_numPrefab.transform.Find (sender.name).gameObject) as GameObject;
+			GameObject temp = Instantiate (m_numPrefab.transform.Find (sender.name).gameObject);
 			temp.name = sender.name;
 			temp.transform.position = m_hideObj.transform.position;
 			temp.transform.SetParent (m_hideObj.transform.Find ("text"));
@@ -493,7 +493,7 @@ public class HelicopterTableManager : SectionManager
 				if(m_clicNum > 1){
 					m_duringAnimation = true;
 
-					GameObject temp = Instantiate (m_numPrefab.transform.Find (sender.name).gameObject) as GameObject;
+					GameObject temp = Instantiate (m_numPrefab.transform.Find (sender.name).gameObject);
 					temp.name = sender.name;
 					temp.transform.SetParent (m_hideObj.transform.Find ("text"));
 					temp.transform.localPosition = Vector3.zero;
@@ -502,7 +502,7 @@ public class HelicopterTableManager : SectionManager
 					// the shown products.
 					if(m_inputBox [m_loop].transform.Find ("ten").Find ("text").GetComponent<TextMesh> ().text != "0"){
 						temp.transform.localPosition = new Vector3((0.45f)/2, 0f, 0f);
-						temp = Instantiate (m_numPrefab.transform.Find (m_inputBox [m_loop].transform.Find ("ten").Find ("text").GetComponent<TextMesh> ().text).gameObject) as GameObject;
+						temp = Instantiate (m_numPrefab.transform.Find (m_inputBox [m_loop].transform.Find ("ten").Find ("text").GetComponent<TextMesh> ().text).gameObject);
 						temp.name = m_inputBox [m_loop].transform.Find ("ten").Find ("text").GetComponent<TextMesh> ().text;
 						temp.transform.SetParent (m_hideObj.transform.Find ("text"));
 						temp.transform.localPosition = new Vector3((-0.45f)/2, 0f, 0f);
@@ -568,7 +568,7 @@ public class HelicopterTableManager : SectionManager
 	IEnumerator SetRect(){
 		m_L[m_loop].transform.Find("enter").gameObject.SetActive(true);
 		m_R[m_loop].transform.Find("enter").gameObject.SetActive(true);
-		m_moveText = Instantiate(m_R [m_loop].transform.Find ("text").gameObject) as GameObject;
+		m_moveText = Instantiate(m_R [m_loop].transform.Find ("text").gameObject);
 		m_moveText.transform.position = m_R[m_loop].transform.Find("text").position;
 		int RectNum = int.Parse(m_R[m_loop].transform.Find("text").GetComponent<TextMesh>().text);
 		foreach(Transform T in m_R[m_loop].transform.Find("text")){
@@ -601,7 +601,7 @@ public class HelicopterTableManager : SectionManager
 			PosY = -4f;
 		}
 		for(int i = 0; i < RectNum; i++){
-			m_hideRect.Add(Instantiate(m_rectPrefab) as GameObject);
+			m_hideRect.Add(Instantiate(m_rectPrefab));
 			m_hideRect[i].transform.SetParent(m_parent.transform);
 			// Block i goes to column i / maxNum and row i % (column height). Example: factor 5,
 			// product 15, maxNum 10 puts blocks 0-9 in the first column and 10-14 in the second.
@@ -632,7 +632,7 @@ public class HelicopterTableManager : SectionManager
 		ListLines.Clear();
 		
 		Destroy(m_moveText);
-		m_moveText = Instantiate(m_L [m_loop].transform.Find ("text").gameObject) as GameObject;
+		m_moveText = Instantiate(m_L [m_loop].transform.Find ("text").gameObject);
 		m_moveText.transform.position = m_L[m_loop].transform.Find("text").position;
 		RectNum = int.Parse(m_L[m_loop].transform.Find("text").GetComponent<TextMesh>().text);
 		foreach(Transform T in m_L[m_loop].transform.Find("text")){
@@ -645,7 +645,7 @@ public class HelicopterTableManager : SectionManager
 		yield return new WaitForSeconds(0.55f);
 		
 		for (int i = 0; i < RectNum; i ++) {
-			m_button.Add(Instantiate(m_L[0].transform.Find("enter").gameObject) as GameObject);
+			m_button.Add(Instantiate(m_L[0].transform.Find("enter").gameObject));
 			m_button[i].transform.position = new Vector3(0, 5.05f, 0);
 		}
 		
@@ -674,7 +674,7 @@ public class HelicopterTableManager : SectionManager
 			
 		} else {
 			
-			m_moveText = Instantiate(m_R [m_loop].transform.Find ("text").gameObject) as GameObject;
+			m_moveText = Instantiate(m_R [m_loop].transform.Find ("text").gameObject);
 			m_moveText.transform.position = new Vector3(m_R[m_loop].transform.Find("text").position.x + 1.5f, m_R[m_loop].transform.Find("text").position.y, 0);
 			
 			// The count is the number of delivered blocks, not the entered value, so a wrong entry
@@ -687,13 +687,13 @@ public class HelicopterTableManager : SectionManager
 			m_moveText.transform.SetParent(m_parent.transform);
 			
 			drawBundleLines(m_RemoveRect, m_moveText);
-			GameObject inset = Instantiate(m_numPrefab.transform.Find((RectNum % 10).ToString()).gameObject) as GameObject;
+			GameObject inset = Instantiate(m_numPrefab.transform.Find((RectNum % 10).ToString()).gameObject);
 			inset.transform.SetParent(m_moveText.transform);
 			inset.GetComponent<SpriteRenderer>().color = Color.blue;
 			inset.transform.position = m_moveText.transform.position;
 			if(RectNum > 9){
 				inset.transform.localPosition = new Vector3(0.45f/2, 0f, 0f);
-				inset = Instantiate(m_numPrefab.transform.Find((RectNum / 10).ToString()).gameObject) as GameObject;
+				inset = Instantiate(m_numPrefab.transform.Find((RectNum / 10).ToString()).gameObject);
 				inset.transform.SetParent(m_moveText.transform);
 				inset.GetComponent<SpriteRenderer>().color = Color.blue;
 				inset.transform.localPosition = new Vector3(-0.45f/2, 0f, 0f);
