@@ -220,7 +220,7 @@ public class HelicopterVolumeLIManager : SectionManager
 
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
 
-        GameObject BK = (GameObject)Instantiate(m_BK1Prefab);
+        GameObject BK = Instantiate(m_BK1Prefab);
         BK.transform.position = new Vector3(0, 5.6f, 0);
     }
 
@@ -241,7 +241,7 @@ public class HelicopterVolumeLIManager : SectionManager
         {
             for (int i = 0; i < 10; i++)
             {
-                m_button.Add((GameObject)Instantiate(m_buttonPrefab));
+                m_button.Add(Instantiate(m_buttonPrefab));
                 // Button names are the numbers 1 to 10, and MouseDown parses the name as the
                 // chosen value.
                 m_button[i].name = (i + 1).ToString();
@@ -255,7 +255,7 @@ public class HelicopterVolumeLIManager : SectionManager
         {
             for (int i = 0; i < m_Num[m_currentTest][0]; i++)
             {
-                m_button.Add((GameObject)Instantiate(m_buttonPrefab.transform.Find("enter").gameObject));
+                m_button.Add(Instantiate(m_buttonPrefab.transform.Find("enter").gameObject));
                 m_button[i].name = (i + 1).ToString();
                 // Centres n buttons on x = 0 with the same 14/9 spacing. Example: n = 3 gives
                 // -14/9, 0 and 14/9.
@@ -270,7 +270,7 @@ public class HelicopterVolumeLIManager : SectionManager
         {
             for (int j = 0; j < m_Num[m_currentTest][1] * m_Num[m_currentTest][2] * m_Num[m_currentTest][3]; j++)
             {
-                GameObject obj = (GameObject)Instantiate(m_rectPrefab);
+                GameObject obj = Instantiate(m_rectPrefab);
                 // Unit j of group i sits in column j % w, row (j / w) % h and depth layer j /
                 // (w*h). Each deeper layer shifts right 0.25 and up 0.15. Groups are staged 3
                 // units apart from x = 3.5. Example: w=3, h=1, d=2 puts j=0..2 side by side and
@@ -299,7 +299,7 @@ public class HelicopterVolumeLIManager : SectionManager
 
                     if (m_currentLevel > 2)
                     {
-                        m_rectRText.Add((GameObject)Instantiate(m_textPrefab));
+                        m_rectRText.Add(Instantiate(m_textPrefab));
                         m_rectRText[i].transform.position = new Vector3(m_rectR[i].transform.position.x, 0, 0);
                         m_rectRText[i].GetComponent<TextMesh>().text = m_Num[m_currentTest][1].ToString() + '×' + m_Num[m_currentTest][2].ToString() + '×' + m_Num[m_currentTest][3].ToString();
                         m_rectRText[i].transform.SetParent(m_parent.transform);
@@ -334,7 +334,7 @@ public class HelicopterVolumeLIManager : SectionManager
                 m_rectD[i].SetActive(false);
             }
 
-            m_text = (GameObject)Instantiate(m_textPrefab);
+            m_text = Instantiate(m_textPrefab);
 
             m_text.transform.position = new Vector3(-4.5f, -3.6f, 0);
 
@@ -347,7 +347,7 @@ public class HelicopterVolumeLIManager : SectionManager
         //生成输入框，点击可供选择的方块底数按钮输入数字
         if (m_currentLevel > 1)
         {
-            m_digitButton = (GameObject)Instantiate(m_digitButtonsPrefab);
+            m_digitButton = Instantiate(m_digitButtonsPrefab);
             m_digitButton.transform.position = new Vector3(-3.25f, 4.5f, 0);
             m_digitButton.transform.SetParent(m_parent.transform);
 
@@ -371,13 +371,13 @@ public class HelicopterVolumeLIManager : SectionManager
                 m_rectD[i].SetActive(false);
             }
 
-            m_inputText = (GameObject)Instantiate(m_inputTextPrefab);
+            m_inputText = Instantiate(m_inputTextPrefab);
 
             m_inputText.transform.position = new Vector3(-3.7f, -3.75f);
 
             m_inputText.transform.SetParent(m_parent.transform);
 
-            m_digitButton = (GameObject)Instantiate(m_digitButtonsPrefab);
+            m_digitButton = Instantiate(m_digitButtonsPrefab);
             m_digitButton.transform.position = new Vector3(-3, -2.5f);
             // Moves the "aa1_2" marker under input slot 1, the first slot to be filled.
             m_digitButton.transform.Find("aa1_2").transform.position = new Vector3(m_inputText.transform.Find("1").position.x, m_digitButton.transform.Find("aa1_2").transform.position.y);
@@ -744,7 +744,7 @@ public class HelicopterVolumeLIManager : SectionManager
                 m_rectD[i].SetActive(false);
             }
             m_inputText.transform.Find("1").Find("text").GetComponent<TextMesh>().color = Color.blue;
-            GameObject MoveText = (GameObject)Instantiate(m_inputText.transform.Find("1").Find("text").gameObject);
+            GameObject MoveText = Instantiate(m_inputText.transform.Find("1").Find("text").gameObject);
             // Places the width digit centred below the first row of units.
             float X = W[0].transform.position.x + (W[W.Count - 1].transform.position.x - W[0].transform.position.x) / 2;
             MoveText.transform.position = new Vector3(X, W[0].transform.position.y - 1.2f);
@@ -762,7 +762,7 @@ public class HelicopterVolumeLIManager : SectionManager
             m_inputText.transform.Find("1").Find("text").GetComponent<TextMesh>().color = Color.gray;
             m_inputText.transform.Find("2").Find("text").GetComponent<TextMesh>().color = Color.blue;
             m_inputText.transform.Find("sign1").GetComponent<TextMesh>().color = Color.blue;
-            MoveText = (GameObject)Instantiate(m_inputText.transform.Find("2").Find("text").gameObject);
+            MoveText = Instantiate(m_inputText.transform.Find("2").Find("text").gameObject);
             X = H[0].transform.position.y + (H[H.Count - 1].transform.position.y - H[0].transform.position.y) / 2;
             MoveText.transform.position = new Vector3(H[0].transform.position.x + 2f, X);
             drawBundleLines(H, MoveText, 2);
@@ -782,7 +782,7 @@ public class HelicopterVolumeLIManager : SectionManager
             m_inputText.transform.Find("sign1").GetComponent<TextMesh>().color = Color.gray;
             m_inputText.transform.Find("3").Find("text").GetComponent<TextMesh>().color = Color.blue;
             m_inputText.transform.Find("sign2").GetComponent<TextMesh>().color = Color.blue;
-            MoveText = (GameObject)Instantiate(m_inputText.transform.Find("3").Find("text").gameObject);
+            MoveText = Instantiate(m_inputText.transform.Find("3").Find("text").gameObject);
             X = S[0].transform.position.y + (S[S.Count - 1].transform.position.y - S[0].transform.position.y) / 2;
             MoveText.transform.position = new Vector3(S[0].transform.position.x + 2f, X);
             drawBundleLines(S, MoveText, 3);
@@ -849,7 +849,7 @@ public class HelicopterVolumeLIManager : SectionManager
         m_text.GetComponent<TextMesh>().color = Color.blue;
         for (int k = 0; k < int.Parse(m_text.GetComponent<TextMesh>().text); k++)
         {
-            tempRect.Add((GameObject)Instantiate(m_rectPrefab));
+            tempRect.Add(Instantiate(m_rectPrefab));
             tempRect[k].transform.position = new Vector3(-7 + k % 10 * 0.8f, 1.5f - k / 10 * 0.9f, 0);
             tempRect[k].SetActive(false);
             m_moveRect.Add(new GameObject("temp"));
@@ -1203,7 +1203,7 @@ public class HelicopterVolumeLIManager : SectionManager
     /// </summary>
     void SetHezi(int T, int T1, int T2, int T3)
     {
-        m_hezi = (GameObject)Instantiate(m_heziPrefab);
+        m_hezi = Instantiate(m_heziPrefab);
         m_hezi.transform.SetParent(m_parent.transform);
         m_hezi.transform.position = new Vector3(-5.4f, -4.1f);
 
@@ -1241,11 +1241,11 @@ public class HelicopterVolumeLIManager : SectionManager
         {
             if (tempHezi == null)
             {
-                tempHezi = (GameObject)Instantiate(m_hezi);
+                tempHezi = Instantiate(m_hezi);
             }
             else
             {
-                tempHezi = (GameObject)Instantiate(tempHezi);
+                tempHezi = Instantiate(tempHezi);
             }
             tempHezi.transform.SetParent(m_hezi.transform);
             tempHezi.transform.position = new Vector3(m_hezi.transform.position.x + i * 0.24f, m_hezi.transform.position.y + i * 0.14f);
@@ -1261,7 +1261,7 @@ public class HelicopterVolumeLIManager : SectionManager
         {
             for (int j = 0; j < T1 * T2 * T3; j++)
             {
-                hezi = (GameObject)Instantiate(m_rectPrefab);
+                hezi = Instantiate(m_rectPrefab);
                 hezi.GetComponent<SpriteRenderer>().color = new Color(0.75f, 0.75f, 0.75f, 0.75f);
                 hezi.transform.Find("R").GetComponent<SpriteRenderer>().color = new Color(0.75f, 0.75f, 0.75f, 0.75f);
                 hezi.transform.Find("U").GetComponent<SpriteRenderer>().color = new Color(0.75f, 0.75f, 0.75f, 0.75f);
