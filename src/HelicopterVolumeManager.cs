@@ -217,7 +217,7 @@ public class HelicopterVolumeManager : SectionManager
 		m_rectSizeY = m_rectPrefab.GetComponent<Renderer>().bounds.size.y;
 		
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
-		GameObject now = (GameObject)Instantiate(m_BK1Prefab);
+		GameObject now = Instantiate(m_BK1Prefab);
 		now.transform.position = new Vector3(0, 5.6f, 0);
 	}
 
@@ -235,7 +235,7 @@ public class HelicopterVolumeManager : SectionManager
 		
 		for (int i = 0; i<10; i++)
 		{
-			m_button.Add((GameObject)Instantiate((GameObject)m_buttonPrefab));
+			m_button.Add(Instantiate(m_buttonPrefab));
 			m_button[i].name = (i+1).ToString();
 			m_button[i].transform.position = new Vector3(-7 + i*14f/9f,5.05f,0);
 			m_button[i].transform.SetParent(m_parent.transform);
@@ -251,7 +251,7 @@ public class HelicopterVolumeManager : SectionManager
 			for (int i = 0; i<m_Num[m_currentTest][1]*m_Num[m_currentTest][2]*m_Num[m_currentTest][3]; i++)
 			{
 			
-				now = (GameObject)Instantiate(m_rectPrefab);
+				now = Instantiate(m_rectPrefab);
 				// A cube index splits as column i%[1], row (i/[1])%[2] and layer i/([1]*[2]). Each
 				// deeper layer shifts by 0.25 in x and 0.15 in y. With [1]=2 and [2]=3, i=7 gives
 				// column 1, row 0, layer 1.
@@ -264,11 +264,11 @@ public class HelicopterVolumeManager : SectionManager
 				if (i/m_Num[m_currentTest][1]/m_Num[m_currentTest][2] > 0)
 				{
 					temp=now.GetComponent<SpriteRenderer>().gameObject;
-					((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder = ((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder - i/m_Num[m_currentTest][1]/m_Num[m_currentTest][2]*3;
+					temp.GetComponent<SpriteRenderer>().sortingOrder = temp.GetComponent<SpriteRenderer>().sortingOrder - i/m_Num[m_currentTest][1]/m_Num[m_currentTest][2]*3;
 					temp=now.transform.Find("U").gameObject;
-					((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder = ((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder - i/m_Num[m_currentTest][1]/m_Num[m_currentTest][2]*3;
+					temp.GetComponent<SpriteRenderer>().sortingOrder = temp.GetComponent<SpriteRenderer>().sortingOrder - i/m_Num[m_currentTest][1]/m_Num[m_currentTest][2]*3;
 					temp=now.transform.Find("R").gameObject;
-					((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder = ((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder - i/m_Num[m_currentTest][1]/m_Num[m_currentTest][2]*3;
+					temp.GetComponent<SpriteRenderer>().sortingOrder = temp.GetComponent<SpriteRenderer>().sortingOrder - i/m_Num[m_currentTest][1]/m_Num[m_currentTest][2]*3;
 				}
 				Vector3 vt = new Vector3(posX,posY,0);
 				now.transform.position = vt;
@@ -289,7 +289,7 @@ public class HelicopterVolumeManager : SectionManager
 			}
 		}
 		
-		m_hezi = (GameObject)Instantiate(m_heziPrefab);
+		m_hezi = Instantiate(m_heziPrefab);
 		m_hezi.transform.SetParent(m_parent.transform);
 		m_hezi.transform.position = new Vector3(-5.4f, -4.1f);
 		
@@ -327,31 +327,31 @@ public class HelicopterVolumeManager : SectionManager
 		{
 			if (!clone)
 			{
-				clone = (GameObject)Instantiate((GameObject)m_hezi);
+				clone = Instantiate(m_hezi);
 			}
 			else
 			{
-				clone = (GameObject)Instantiate((GameObject)clone);
+				clone = Instantiate(clone);
 			}
 			
 			clone.transform.SetParent(m_hezi.transform);
 			clone.transform.position = new Vector3(m_hezi.transform.position.x+i*0.25f,m_hezi.transform.position.y+i*0.15f);
 			
 			temp = clone.transform.Find("R").Find("U").Find("R").gameObject;
-			((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder = ((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder - 1;
+			temp.GetComponent<SpriteRenderer>().sortingOrder = temp.GetComponent<SpriteRenderer>().sortingOrder - 1;
 			temp = clone.transform.Find("R").Find("U").gameObject;
-			((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder = ((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder - 1;
+			temp.GetComponent<SpriteRenderer>().sortingOrder = temp.GetComponent<SpriteRenderer>().sortingOrder - 1;
 			temp = clone.transform.Find("R").Find("M").gameObject;
-			((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder = ((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder - 1;
+			temp.GetComponent<SpriteRenderer>().sortingOrder = temp.GetComponent<SpriteRenderer>().sortingOrder - 1;
 			temp = clone.transform.Find("R").Find("D").gameObject;
-			((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder = ((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder - 1;
+			temp.GetComponent<SpriteRenderer>().sortingOrder = temp.GetComponent<SpriteRenderer>().sortingOrder - 1;
 		}
 		
 		for (int j = 0; j < m_Num[m_currentTest][0]; j++)
 		{
 			for (int i = 0; i<m_Num[m_currentTest][1]*m_Num[m_currentTest][2]*m_Num[m_currentTest][3]; i++)
 			{
-				now = (GameObject)Instantiate(m_rectPrefab);
+				now = Instantiate(m_rectPrefab);
 				// These translucent grey stacks mark the target slots inside the box. Their count,
 				// [0], is the number the child must pick.
 				now.GetComponent<SpriteRenderer>().color = new Color(0.75f,0.75f,0.75f,0.75f);
@@ -363,11 +363,11 @@ public class HelicopterVolumeManager : SectionManager
 				if (i/m_Num[m_currentTest][1]/m_Num[m_currentTest][2] > 0)
 				{
 					temp=now.GetComponent<SpriteRenderer>().gameObject;
-					((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder = ((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder - i/m_Num[m_currentTest][1]/m_Num[m_currentTest][2]*3;
+					temp.GetComponent<SpriteRenderer>().sortingOrder = temp.GetComponent<SpriteRenderer>().sortingOrder - i/m_Num[m_currentTest][1]/m_Num[m_currentTest][2]*3;
 					temp=now.transform.Find("U").gameObject;
-					((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder = ((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder - i/m_Num[m_currentTest][1]/m_Num[m_currentTest][2]*3;
+					temp.GetComponent<SpriteRenderer>().sortingOrder = temp.GetComponent<SpriteRenderer>().sortingOrder - i/m_Num[m_currentTest][1]/m_Num[m_currentTest][2]*3;
 					temp=now.transform.Find("R").gameObject;
-					((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder = ((SpriteRenderer)temp.GetComponent<SpriteRenderer>()).sortingOrder - i/m_Num[m_currentTest][1]/m_Num[m_currentTest][2]*3;
+					temp.GetComponent<SpriteRenderer>().sortingOrder = temp.GetComponent<SpriteRenderer>().sortingOrder - i/m_Num[m_currentTest][1]/m_Num[m_currentTest][2]*3;
 				}
 				
 				Vector3 vt = new Vector3(posX,posY,0);
@@ -589,7 +589,7 @@ public class HelicopterVolumeManager : SectionManager
 		// The count is read back from m_text's shown text, so that text must hold a plain integer.
 		for (int j = 0; j<int.Parse(m_text.GetComponent<TextMesh>().text); j++)
 		{
-			tempRect.Add((GameObject)Instantiate((GameObject)m_rectPrefab));
+			tempRect.Add(Instantiate(m_rectPrefab));
 			// Temporary cubes are laid out ten per row, 0.8 apart, with rows 0.9 apart going down
 			// from y=1.5.
 			tempRect[j].transform.position = new Vector3(-7 + j%10*0.8f,1.5f - j/10*0.9f,0);
