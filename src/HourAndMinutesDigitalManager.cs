@@ -198,7 +198,7 @@ public class HourAndMinutesDigitalManager : SectionManager
 		// This stays true until NewTest, so only one answer counts per test.
 		m_duringAnimation = true;
 
-		TextLable = (GameObject)Instantiate (TextLablePrefab);
+		TextLable = Instantiate (TextLablePrefab);
 		TextLable.transform.Find ("text").Find (sender.name).gameObject.SetActive (true);
 		TextLable.transform.position = new Vector3 (sender.transform.position.x, sender.transform.position.y - 1.0f, 0f);
 		// The label is parented under rect so that Destroy(rect) in NewTest removes it along with
@@ -350,7 +350,7 @@ public class HourAndMinutesDigitalManager : SectionManager
 	{
 		rect = new GameObject ("Rect");
 
-		m_tip = (GameObject)Instantiate (m_tipPrefab);
+		m_tip = Instantiate (m_tipPrefab);
 
 		m_tip.transform.SetParent (rect.transform);
 		RLable = m_tip;
@@ -368,7 +368,7 @@ public class HourAndMinutesDigitalManager : SectionManager
 
 		if (m_currentLevel == 0)
 		{
-			Times = (GameObject)Instantiate (TimeXPrefab);
+			Times = Instantiate (TimeXPrefab);
 			Times.transform.position = new Vector3 (-5.0f, -1.65f, 0f);
 			Times.transform.SetParent (rect.transform);
 			// CreateScene also runs on retries, so the digit lists are emptied first. Otherwise
@@ -379,7 +379,7 @@ public class HourAndMinutesDigitalManager : SectionManager
 			ReplaceTheDigital (Times.transform.Find ("hours").gameObject, hour);
 			ReplaceTheDigital (Times.transform.Find ("minutes").gameObject, minute);
 
-			TextLable = (GameObject)Instantiate (TextLablePrefab);
+			TextLable = Instantiate (TextLablePrefab);
 			TextLable.transform.Find ("text").Find ("hours").gameObject.SetActive (true);
 			TextLable.transform.position = new Vector3 (Times.transform.Find ("hours").position.x, Times.transform.Find ("hours").position.y - 1.0f, 0f);
 			TextLable.transform.SetParent (rect.transform);
@@ -389,7 +389,7 @@ public class HourAndMinutesDigitalManager : SectionManager
 		}
 		else if (m_currentLevel == 1)
 		{
-			Times = (GameObject)Instantiate (TimeDPrefab);
+			Times = Instantiate (TimeDPrefab);
 			Times.transform.position = new Vector3 (-5.23f, -1.65f, 0f);
 			Times.transform.SetParent (rect.transform);
 			hourArray.Clear ();
@@ -399,7 +399,7 @@ public class HourAndMinutesDigitalManager : SectionManager
 			ReplaceTheDigital (Times.transform.Find ("minutes").gameObject, minute);
 			ReplaceTheDigital (Times.transform.Find ("seconds").gameObject, second);
 
-			TextLable = (GameObject)Instantiate (TextLablePrefab);
+			TextLable = Instantiate (TextLablePrefab);
 			TextLable.transform.Find ("text").Find ("hours").gameObject.SetActive (true);
 			TextLable.transform.position = new Vector3 (Times.transform.Find ("hours").position.x, Times.transform.Find ("hours").position.y - 1.0f, 0f);
 			TextLable.transform.SetParent (rect.transform);
@@ -407,7 +407,7 @@ public class HourAndMinutesDigitalManager : SectionManager
 		}
 		else if (m_currentLevel == 2)
 		{
-			Times = (GameObject)Instantiate (TimeDPrefab);
+			Times = Instantiate (TimeDPrefab);
 			Times.transform.position = new Vector3 (-5.23f, -1.65f, 0f);
 			Times.transform.SetParent (rect.transform);
 			hourArray.Clear ();
@@ -528,7 +528,7 @@ public class HourAndMinutesDigitalManager : SectionManager
 		if (num < 10) 
 		{
 			
-			temp = (GameObject)Instantiate (NumsArray [num]);
+			temp = Instantiate (NumsArray [num]);
 			temp.transform.SetParent (obj.transform);
 			temp.transform.localPosition = new Vector3 (0.3f, 0f, 0f);
 			if(obj.name == "hours")
@@ -538,7 +538,7 @@ public class HourAndMinutesDigitalManager : SectionManager
 
 			if (obj.name == "minutes") 
 			{
-				temp = (GameObject)Instantiate (NumsArray [0]);
+				temp = Instantiate (NumsArray [0]);
 				temp.transform.SetParent (obj.transform);
 				temp.transform.localPosition = new Vector3 (-0.3f, 0f, 0f);
 				minuteArray.Add (temp);
@@ -549,7 +549,7 @@ public class HourAndMinutesDigitalManager : SectionManager
 				// temp here is still the units digit. It is added before temp is reused for the
 				// zero.
 				secondArray.Add (temp);
-				temp = (GameObject)Instantiate (NumsArray [0]);
+				temp = Instantiate (NumsArray [0]);
 				temp.transform.SetParent (obj.transform);
 				temp.transform.localPosition = new Vector3 (-0.3f, 0f, 0f);
 				secondArray.Add (temp);
@@ -557,7 +557,7 @@ public class HourAndMinutesDigitalManager : SectionManager
 		} 
 		else 
 		{
-			temp = (GameObject)Instantiate (NumsArray [num / 10]);
+			temp = Instantiate (NumsArray [num / 10]);
 			temp.transform.SetParent (obj.transform);
 			temp.transform.localPosition = new Vector3 (-0.3f, 0f, 0f);
 			if(obj.name == "hours")
@@ -567,7 +567,7 @@ public class HourAndMinutesDigitalManager : SectionManager
 			if(obj.name == "seconds")
 				secondArray.Add (temp);
 			
-			temp = (GameObject)Instantiate (NumsArray [num % 10]);
+			temp = Instantiate (NumsArray [num % 10]);
 			temp.transform.SetParent (obj.transform);
 			temp.transform.localPosition = new Vector3 (0.3f, 0f, 0f);
 
