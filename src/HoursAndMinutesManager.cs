@@ -301,29 +301,29 @@ public class HoursAndMinutesManager : SectionManager
 		rect=new GameObject("Rect");
 
 		p_player.transform.position=new Vector3(-7f,-4f,0);
-		m_walkingPath=(GameObject)Instantiate(m_walkingPathPrefab);
+		m_walkingPath=Instantiate(m_walkingPathPrefab);
 		m_walkingPath.transform.position=new Vector3(0,-5.5f,0);	
 		m_walkingPath.transform.SetParent(rect.transform);
 		
-		Timecalibration=(GameObject)Instantiate(TimecalibrationPrefab);
+		Timecalibration=Instantiate(TimecalibrationPrefab);
 		Timecalibration.transform.position=new Vector3(-3f,1.65f,0);
 		Timecalibration.transform.SetParent(rect.transform);
 		
-		m_hourButton=(GameObject)Instantiate(m_buttonPrefab);
+		m_hourButton=Instantiate(m_buttonPrefab);
 		m_hourButton.name="hours";
 		m_hourButton.transform.SetParent(rect.transform);
 		m_hourButton.transform.position=new Vector3(4,2.5f);
 
 		m_hourButton.transform.Find("text").GetComponent<TextMesh>().text="时针";
 
-		m_minuteButton=(GameObject)Instantiate(m_buttonPrefab);
+		m_minuteButton=Instantiate(m_buttonPrefab);
 		m_minuteButton.name="minutes";
 		m_minuteButton.transform.SetParent(rect.transform);
 		m_minuteButton.transform.position=new Vector3(4,0.5f);
 
 		m_minuteButton.transform.Find("text").GetComponent<TextMesh>().text="分针";
 		if(m_currentLevel>1){
-			m_secondButton=(GameObject)Instantiate(m_buttonPrefab);
+			m_secondButton=Instantiate(m_buttonPrefab);
 			m_secondButton.name="seconds";
 			m_secondButton.transform.SetParent(rect.transform);
 			m_secondButton.transform.position=new Vector3(4,-1.5f);
