@@ -190,18 +190,18 @@ public class HowManyCornesManager : SectionManager
 			m_ELASTargetObjectIst.Add(m_ELASTargetObjectPackagePrefab.transform.GetChild(i).gameObject);
 		}
 
-		m_ELASGround=GameObject.Instantiate(m_ELASGroundPrefab) as GameObject;
+		m_ELASGround=GameObject.Instantiate(m_ELASGroundPrefab);
 		m_ELASGround.name="Ground";
 		m_ELASGround.transform.position = new Vector3(0,-HalfCameraH+m_ELASGround.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 
-		m_ELASFunctionGot = GameObject.Instantiate(m_ELASFunctionGotPrefab) as GameObject;
+		m_ELASFunctionGot = GameObject.Instantiate(m_ELASFunctionGotPrefab);
 		m_ELASFunctionGot.name = "ELASFunctionGot";
 		m_ELASFunctionGot.transform.position = Vector3.zero;
 	}
 
 	protected override void InitGameVariables()
 	{
-		m_currentLevel = (int)(GameController.Instance.currentLevel);
+		m_currentLevel = GameController.Instance.currentLevel;
 		m_TargetIndex = new List<int>[m_maxTest];//List<int>相当于二维数组
 		m_CurrentIndex = new int[m_maxTest]; 
 		m_CurrentType = new int[m_maxTest];
@@ -344,7 +344,7 @@ public class HowManyCornesManager : SectionManager
 
 	void InitTarget(int Index)
 	{
-		m_ELASTargetObject = GameObject.Instantiate(m_ELASTargetObjectIst[Index]) as GameObject;
+		m_ELASTargetObject = GameObject.Instantiate(m_ELASTargetObjectIst[Index]);
 		m_ELASTargetObject.name = "CurrentTarget";
 		m_ELASTargetObject.transform.position = m_TargetGoalDot.transform.position;
 	}
@@ -379,14 +379,14 @@ public class HowManyCornesManager : SectionManager
 
 	void InitSelectTargetPanel()
 	{
-		m_ELASelectTargetPanel = GameObject.Instantiate(m_ELASelectTargetPanelPrefab) as GameObject;
+		m_ELASelectTargetPanel = GameObject.Instantiate(m_ELASelectTargetPanelPrefab);
 		m_ELASelectTargetPanel.name = "ELASelectTargetPanel";
 		m_ELASelectTargetPanel.transform.position = m_PanelGoalDot.transform.position;
 	}
 
 	void InitSelectTarget(int TargetNum, GameObject Pos, bool IsSelect)
 	{
-		m_ELASCancelButton = GameObject.Instantiate (m_ELASCancelButtonPrefab) as GameObject;
+		m_ELASCancelButton = GameObject.Instantiate (m_ELASCancelButtonPrefab);
 		// The cancel button is named "0" because int.Parse of the name gives the chosen count.
 		m_ELASCancelButton.name = "0";
 		m_ELASCancelButton.transform.parent = m_SelectTargetGroup.transform;
@@ -397,11 +397,11 @@ public class HowManyCornesManager : SectionManager
 		{
 			if (m_CurrentType[m_currentTest] == 0)
 			{
-				m_SelectTarget = GameObject.Instantiate (m_ELASSideButtonPrefab) as GameObject;
+				m_SelectTarget = GameObject.Instantiate (m_ELASSideButtonPrefab);
 			}
 			else if (m_CurrentType[m_currentTest] == 1)
 			{
-				m_SelectTarget = GameObject.Instantiate (m_ELASAngleButtonPrefab) as GameObject;
+				m_SelectTarget = GameObject.Instantiate (m_ELASAngleButtonPrefab);
 			}
 			// Buttons are named 1 to N so that parsing the name gives the count, and so that
 			// button N lights buttons 1 to N.
@@ -446,7 +446,7 @@ public class HowManyCornesManager : SectionManager
 	{
 		for (int i = 0; i < Num; i++)
 		{
-			m_AngleTarget = GameObject.Instantiate (m_ELASAngleIst[Index]) as GameObject;
+			m_AngleTarget = GameObject.Instantiate (m_ELASAngleIst[Index]);
 			m_AngleTarget.name = "AngleTarget"; 
 			m_AngleTarget.transform.parent = Parent[i].transform.Find ("Target").transform;
 			m_AngleTarget.transform.localPosition = Vector3.zero;
@@ -457,7 +457,7 @@ public class HowManyCornesManager : SectionManager
 	{
 		for (int i = 0; i < 3; i++)
 		{
-			m_ELASTargetButton = GameObject.Instantiate(m_ELASTargetButtonPrefab) as GameObject;
+			m_ELASTargetButton = GameObject.Instantiate(m_ELASTargetButtonPrefab);
 
 			//build target
 			InitTarget(m_TargetIndex[m_currentTest][i]);
@@ -479,7 +479,7 @@ public class HowManyCornesManager : SectionManager
 
 	void InitNumberPanel()
 	{
-		m_ELASNumberPanel = GameObject.Instantiate (m_ELASNumberPanelPrefab) as GameObject;
+		m_ELASNumberPanel = GameObject.Instantiate (m_ELASNumberPanelPrefab);
 		m_ELASNumberPanel.transform.position = m_NumberPanelGoalDot.transform.position;
 		m_ELASNumberPanelText = m_ELASNumberPanel.transform.Find("Text").gameObject;
 	}
