@@ -167,13 +167,13 @@ public class HowManyMoreManager : SectionManager {
 		float position_y = p_statusBarTop;
 		m_BackGround = GameObject.Find ("Background");
 		m_BackGround.GetComponent<SpriteRenderer> ().sprite = BG.GetComponent<SpriteRenderer> ().sprite;
-		((SpriteRenderer)m_BackGround.GetComponent<SpriteRenderer> ()).sortingOrder = 0;
+		m_BackGround.GetComponent<SpriteRenderer> ().sortingOrder = 0;
 		
 		if (BG.transform.Find ("Top") != null) {
 			m_BackGroundTop = new GameObject ("BackgroundTop");
 			m_BackGroundTop.AddComponent<SpriteRenderer> ();
 			m_BackGroundTop.GetComponent<SpriteRenderer> ().sprite = BG.transform.Find ("Top").GetComponent<SpriteRenderer> ().sprite;
-			((SpriteRenderer)m_BackGroundTop.GetComponent<SpriteRenderer> ()).sortingOrder = 90;
+			m_BackGroundTop.GetComponent<SpriteRenderer> ().sortingOrder = 90;
 			m_BackGroundTop.transform.parent = m_BackGround.transform;
 			m_BackGroundTop.transform.localPosition = new Vector3 (0, position_y - m_BackGroundTop.GetComponent<Renderer> ().bounds.extents.y, 0);
 		} else {
@@ -188,7 +188,7 @@ public class HowManyMoreManager : SectionManager {
 		//底图设置
 		ChangeBackGround (m_BackGroundPrefab);
 		//功能背景对象
-		m_FunctionGot = Instantiate(m_FunctionGotPrefab) as GameObject;
+		m_FunctionGot = Instantiate(m_FunctionGotPrefab);
 		m_FunctionGot.name = "FunctionGot";
 		m_FunctionGot.transform.position = Vector3.zero;
 		//获取目标长宽方便计算
@@ -368,7 +368,7 @@ public class HowManyMoreManager : SectionManager {
 		p_player.GetComponent<BoxCollider2D> ().size = new Vector2 (1, 2);
 		p_player.SetActive(false);
 		p_player.transform.localScale = new Vector3 (0.8f,0.8f,0.8f);
-		((SpriteRenderer)p_player.GetComponent<SpriteRenderer> ()).sortingOrder = 15;
+		p_player.GetComponent<SpriteRenderer> ().sortingOrder = 15;
 	}
 	//初始化父对象
 	private void InitGroup(){
@@ -381,7 +381,7 @@ public class HowManyMoreManager : SectionManager {
 	}
 	//初始化桥
 	private void InitBridge() {
-		m_Bridge = Instantiate(m_BridgePrefab) as GameObject;
+		m_Bridge = Instantiate(m_BridgePrefab);
 		m_Bridge.name = "Bridge";
 		m_Bridge.transform.position = m_BridgeGoalDot.transform.position;
 		m_Bridge_Middle = m_Bridge.transform.Find ("Middle").gameObject;
@@ -394,7 +394,7 @@ public class HowManyMoreManager : SectionManager {
 		if(Parent)
 		{
 			//m_Basket实例化
-			m_Basket = Instantiate(m_BasketPrefab) as GameObject;
+			m_Basket = Instantiate(m_BasketPrefab);
 			m_Basket.name = "Basket";
 			//父对象为Middle的右小圆点
 			m_Basket.transform.parent = Parent.transform;
@@ -428,7 +428,7 @@ public class HowManyMoreManager : SectionManager {
 		
 		for(int i = 0;i < Num;i ++){
 			//实例化source
-			m_Stone = Instantiate(m_StonePrefab) as GameObject;
+			m_Stone = Instantiate(m_StonePrefab);
 			//设置数字
 			m_Stone.name = (i+1).ToString();
 			//父对象为托盘的Parent
@@ -452,7 +452,7 @@ public class HowManyMoreManager : SectionManager {
 	private void InitSelectStone(GameObject Parent,List<GameObject> Ist,GameObject Pos,int Arrange) {
 		for(int i = 0;i < 10;i ++){
 			//实例化source
-			m_Stone = Instantiate(m_StonePrefab) as GameObject;
+			m_Stone = Instantiate(m_StonePrefab);
 			m_Stone.name = (i+1) .ToString();
 			//父对象为台秤的Parent
 			m_Stone.transform.parent = Parent.transform;
@@ -488,7 +488,7 @@ public class HowManyMoreManager : SectionManager {
 	}
 	//初始化撤退按钮
 	private void InitCancelButton(ref GameObject Obj,GameObject Parent,GameObject Pos) {
-		Obj = Instantiate(m_CancelButtonPrefab) as GameObject;
+		Obj = Instantiate(m_CancelButtonPrefab);
 		Obj.name = "0";
 		Obj.transform.parent = Parent.transform;
 		// The cancel button sits 1 unit left of stone 1, just before the row.
@@ -497,14 +497,14 @@ public class HowManyMoreManager : SectionManager {
 	}
 	//初始化间隔条
 	private void InitInterval() {
-		m_Interval = Instantiate(m_IntervalPrefab) as GameObject;
+		m_Interval = Instantiate(m_IntervalPrefab);
 		m_Interval.name = "Interval";
 		m_Interval.transform.position = new Vector3(0,-4.9f,0);
 		m_Interval.transform.localScale = Vector3.one;
 	}
 	//初始化铲子
 	private void InitShovel() {
-		m_Shovel = Instantiate(m_ShovelPrefab) as GameObject;
+		m_Shovel = Instantiate(m_ShovelPrefab);
 		m_Shovel.name = "Shovel";
 	}
 	//整体换父对象
@@ -1165,13 +1165,13 @@ public class HowManyMoreManager : SectionManager {
 	}
 	//物体开始移动锚点改变
 	private void Set_Start_MoveTarget(GameObject Obj,int AscendNum) {
-		((SpriteRenderer)Obj.transform.Find("Idle").GetComponent<SpriteRenderer>()).sortingOrder += AscendNum;
-		((SpriteRenderer)Obj.transform.Find("Enter").GetComponent<SpriteRenderer>()).sortingOrder += AscendNum;
+		Obj.transform.Find("Idle").GetComponent<SpriteRenderer>().sortingOrder += AscendNum;
+		Obj.transform.Find("Enter").GetComponent<SpriteRenderer>().sortingOrder += AscendNum;
 	}
 	//物体移动结束，还原锚点
 	private void Set_End_MoveTarget(GameObject Obj,int AscendNum) {
-		((SpriteRenderer)Obj.transform.Find("Idle").GetComponent<SpriteRenderer>()).sortingOrder -= AscendNum;
-		((SpriteRenderer)Obj.transform.Find("Enter").GetComponent<SpriteRenderer>()).sortingOrder -= AscendNum;
+		Obj.transform.Find("Idle").GetComponent<SpriteRenderer>().sortingOrder -= AscendNum;
+		Obj.transform.Find("Enter").GetComponent<SpriteRenderer>().sortingOrder -= AscendNum;
 	}
 	//目标物体开始改变锚点
 	private void Set_Start_Target(GameObject Obj) {
