@@ -1090,7 +1090,7 @@ public class HowManyPetalsManager : SectionManager
 	void MovePetal(GameObject temp){
 		switch (temp.name) {
 			case "Hundred":
-				GameObject tempInst = GameObject.Instantiate (temp.transform.Find ("Branch").gameObject) as GameObject;
+				GameObject tempInst = GameObject.Instantiate (temp.transform.Find ("Branch").gameObject);
 				for (int i = 1; i <= 10; i++) {
 					tempInst.transform.Find ("Flower" + i.ToString ()).Find ("Yellow").gameObject.SetActive (true);
 				}
@@ -1121,7 +1121,7 @@ public class HowManyPetalsManager : SectionManager
 				}
 				break;
 			case "Ten":
-				tempInst = GameObject.Instantiate (temp.transform.Find ("Flower").gameObject) as GameObject;
+				tempInst = GameObject.Instantiate (temp.transform.Find ("Flower").gameObject);
 				m_composeTenArray.Add (tempInst);
 				tempInst.transform.SetParent (temp.transform);
 				tempInst.transform.localScale = temp.transform.Find ("Flower").localScale;
@@ -1143,7 +1143,7 @@ public class HowManyPetalsManager : SectionManager
 				}
 				break;
 			case "One":
-				tempInst = GameObject.Instantiate (temp.transform.Find ("Petal").gameObject) as GameObject;
+				tempInst = GameObject.Instantiate (temp.transform.Find ("Petal").gameObject);
 				tempInst.SetActive (false);
 				m_composeOneArray.Add (tempInst);
 				tempInst.transform.SetParent (temp.transform);
@@ -1261,7 +1261,7 @@ public class HowManyPetalsManager : SectionManager
 		switch (temp.name) {
 			case "Ten":
 				#region Ten
-			GameObject tempInst = GameObject.Instantiate (m_hundredButton.transform.Find ("Branch").gameObject) as GameObject;
+			GameObject tempInst = GameObject.Instantiate (m_hundredButton.transform.Find ("Branch").gameObject);
 			for (int i = 1; i <= 10; i++) {
 				tempInst.transform.Find ("Flower" + i.ToString ()).Find ("Yellow").gameObject.SetActive (true);
 			}
@@ -1300,7 +1300,7 @@ public class HowManyPetalsManager : SectionManager
 				break;
 			case "One":
 				#region One
-			tempInst = GameObject.Instantiate (m_tenButton.transform.Find ("Flower").gameObject) as GameObject;
+			tempInst = GameObject.Instantiate (m_tenButton.transform.Find ("Flower").gameObject);
 			m_composeTenArray.Add (tempInst);
 			tempInst.transform.SetParent (m_tenButton.transform);
 			tempInst.transform.localScale = m_tenButton.transform.Find ("Flower").localScale;
@@ -1327,7 +1327,7 @@ public class HowManyPetalsManager : SectionManager
 			tempInst.SetActive (true);
 				m_composeTenArray [m_composeTenArray.Count - 1].transform.Find ("Yellow").gameObject.SetActive (true);
 			if (m_composeTenArray.Count >= 10) {
-				tempInst = GameObject.Instantiate (m_hundredButton.transform.Find ("Branch").gameObject) as GameObject;
+				tempInst = GameObject.Instantiate (m_hundredButton.transform.Find ("Branch").gameObject);
 				m_composeHundredArray.Add (tempInst);
 				tempInst.transform.SetParent (m_hundredButton.transform);
 				tempInst.transform.localScale = m_hundredButton.transform.Find ("Branch").localScale;
