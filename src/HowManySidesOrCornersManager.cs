@@ -232,10 +232,10 @@ public class HowManySidesOrCornersManager : SectionManager
             m_ELASTargetObjectIst.Add(m_ELASTargetObjectPackagePrefab.transform.GetChild(i).gameObject);
         }
         //初始化地面
-        m_ELASGround = GameObject.Instantiate(m_ELASGroundPrefab) as GameObject;
+        m_ELASGround = GameObject.Instantiate(m_ELASGroundPrefab);
         m_ELASGround.name = "Ground";
         m_ELASGround.transform.position = new Vector3(0, -extentsY + m_ELASGround.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
-        m_ELASFunctionGot = GameObject.Instantiate(m_ELASFunctionGotPrefab) as GameObject;
+        m_ELASFunctionGot = GameObject.Instantiate(m_ELASFunctionGotPrefab);
         m_ELASFunctionGot.name = "ELASFunctionGot";
         m_ELASFunctionGot.transform.position = Vector3.zero;
     }
@@ -407,7 +407,7 @@ public class HowManySidesOrCornersManager : SectionManager
     }
     void InitTarget(int Index)
     {
-        m_ELASTargetObject = GameObject.Instantiate(m_ELASTargetObjectIst[Index]) as GameObject;
+        m_ELASTargetObject = GameObject.Instantiate(m_ELASTargetObjectIst[Index]);
         m_ELASTargetObject.name = "CurrentTarget";
         m_ELASTargetObject.transform.position = m_TargetGoalDot.transform.position;
     }
@@ -444,7 +444,7 @@ public class HowManySidesOrCornersManager : SectionManager
     }
     void InitSelectTargetPanel()
     {
-        m_ELASelectTargetPanel = GameObject.Instantiate(m_ELASelectTargetPanelPrefab) as GameObject;
+        m_ELASelectTargetPanel = GameObject.Instantiate(m_ELASelectTargetPanelPrefab);
         m_ELASelectTargetPanel.name = "ELASelectTargetPanel";
         m_ELASelectTargetPanel.transform.position = m_PanelGoalDot.transform.position;
     }
@@ -456,7 +456,7 @@ public class HowManySidesOrCornersManager : SectionManager
     /// </summary>
     void InitSelectTarget(int TargetNum, GameObject Pos, bool IsSelect)
     {
-        m_ELASCancelButton = GameObject.Instantiate(m_ELASCancelButtonPrefab) as GameObject;
+        m_ELASCancelButton = GameObject.Instantiate(m_ELASCancelButtonPrefab);
         m_ELASCancelButton.name = "0";
         m_ELASCancelButton.transform.parent = m_SelectTargetGroup.transform;
         m_ELASCancelButton.transform.localPosition = Pos.transform.position;
@@ -466,11 +466,11 @@ public class HowManySidesOrCornersManager : SectionManager
             //按钮的初始化
             if (m_CurrentType[m_currentTest] == 0)
             {
-                m_SelectTarget = GameObject.Instantiate(m_ELASSideButtonPrefab) as GameObject;
+                m_SelectTarget = GameObject.Instantiate(m_ELASSideButtonPrefab);
             }
             else if (m_CurrentType[m_currentTest] == 1)
             {
-                m_SelectTarget = GameObject.Instantiate(m_ELASAngleButtonPrefab) as GameObject;
+                m_SelectTarget = GameObject.Instantiate(m_ELASAngleButtonPrefab);
             }
             m_SelectTarget.name = (i + 1).ToString();
             m_SelectTarget.transform.parent = m_SelectTargetGroup.transform;
@@ -509,7 +509,7 @@ public class HowManySidesOrCornersManager : SectionManager
     {
         for (int i = 0; i < Num; i++)
         {
-            m_AngleTarget = GameObject.Instantiate(m_ELASAngleIst[Index]) as GameObject;
+            m_AngleTarget = GameObject.Instantiate(m_ELASAngleIst[Index]);
             m_AngleTarget.name = "AngleTarget";
             m_AngleTarget.transform.parent = Parent[i].transform.Find("Target").transform;
 
@@ -526,7 +526,7 @@ public class HowManySidesOrCornersManager : SectionManager
         //初始化所有目标按钮
         for (int i = 0; i < 3; i++)
         {
-            m_ELASTargetButton = GameObject.Instantiate(m_ELASTargetButtonPrefab) as GameObject;
+            m_ELASTargetButton = GameObject.Instantiate(m_ELASTargetButtonPrefab);
             InitTarget(m_TargetIndex[m_currentTest][i]);
 
             m_ELASTargetObject.transform.parent = m_ELASTargetButton.transform.Find("Target");
@@ -542,7 +542,7 @@ public class HowManySidesOrCornersManager : SectionManager
     }
     void InitNumberPanel()
     {
-        m_ELASNumberPanel = GameObject.Instantiate(m_ELASNumberPanelPrefab) as GameObject;
+        m_ELASNumberPanel = GameObject.Instantiate(m_ELASNumberPanelPrefab);
         m_ELASNumberPanel.transform.position = m_NumberPanelGoalDot.transform.position;
         m_ELASNumberPanelText = m_ELASNumberPanel.transform.Find("Text").gameObject;
     }
