@@ -139,13 +139,13 @@ public class HowToPlayEstimateOnNumberLineManager : SectionManager
         p_beaconRight.transform.position = new Vector2(20, 0);
 
 
-        m_back = Instantiate(m_backPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_sea = Instantiate(m_seaPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_border = Instantiate(m_borderPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_water1 = Instantiate(m_water1Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_back = Instantiate(m_backPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
+        m_sea = Instantiate(m_seaPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
+        m_border = Instantiate(m_borderPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
+        m_water1 = Instantiate(m_water1Prefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
         // The log starts at a random x along the river but always at y -4.15, the same height the
         // drag code keeps it at.
-        m_tree = Instantiate(m_treePrefabs, new Vector2(UnityEngine.Random.Range(-6.85f, 6.84f), -4.15f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_tree = Instantiate(m_treePrefabs, new Vector2(UnityEngine.Random.Range(-6.85f, 6.84f), -4.15f), Quaternion.Euler(0, 0, 0));
 
         InItGraph(m_green, m_listGreenCount[m_currentTest], m_listGreen, m_greenPrefabs);
 
@@ -161,7 +161,7 @@ public class HowToPlayEstimateOnNumberLineManager : SectionManager
     {
         for (int i = 0; i < a; i++)
         {
-            obj = (GameObject)Instantiate(objPrefab);
+            obj = Instantiate(objPrefab);
             obj.name += i;
             list.Add(obj);
         }
