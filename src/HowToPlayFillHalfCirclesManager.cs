@@ -100,11 +100,11 @@ public class HowToPlayFillHalfCirclesManager : SectionManager
 		p_player.transform.position = new Vector2(-3.72f,7.99f);
 		p_beaconRight.transform.position = new Vector2(10, 0);
 			
-		m_back = Instantiate(m_backPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_border = Instantiate(m_borderPrefabs, new Vector2(m_back.transform.position.x, m_back.transform.position.y - 2) , Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_black0 = Instantiate(m_black0Prefabs, new Vector2(100, 100) , Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_black = Instantiate(m_blackPrefabs, new Vector2(100, 100) , Quaternion.Euler(0, 0, 0)) as GameObject;
-		m_text = Instantiate(m_textPrefabs, new Vector2(100, 100) , Quaternion.Euler(0, 0, 0)) as GameObject;		
+		m_back = Instantiate(m_backPrefabs, new Vector2(0, 0), Quaternion.Euler(0, 0, 0));
+		m_border = Instantiate(m_borderPrefabs, new Vector2(m_back.transform.position.x, m_back.transform.position.y - 2) , Quaternion.Euler(0, 0, 0));
+		m_black0 = Instantiate(m_black0Prefabs, new Vector2(100, 100) , Quaternion.Euler(0, 0, 0));
+		m_black = Instantiate(m_blackPrefabs, new Vector2(100, 100) , Quaternion.Euler(0, 0, 0));
+		m_text = Instantiate(m_textPrefabs, new Vector2(100, 100) , Quaternion.Euler(0, 0, 0));		
 
 		// Names become the prefab name plus "(Clone)" plus the index. For example, "1(Clone)3" has
 		// its index digit at position 8, which is where the Substring(8, 1) calls read it.
@@ -150,7 +150,7 @@ public class HowToPlayFillHalfCirclesManager : SectionManager
 	{
 		for(int i = 0; i < a; i++)
 		{
-			obj = (GameObject)Instantiate(objPrefab);
+			obj = Instantiate(objPrefab);
 			// Appending i gives each object a unique name ending in one digit. The Substring(8, 1)
 			// parsing relies on that single digit.
 			obj.name = obj.name + i;
