@@ -214,7 +214,7 @@ public class HundredsPitManager : SectionManager {
 			// Numbers 1..m_hide are built first, so an index in m_hideRect equals i. m_rect starts
 			// at the first free number, which makes m_rect index = number - 1 - m_hideRect.Count.
 			if (m_hide [m_currentTest] > i) {
-				m_hideRect.Add (Instantiate (m_rectPrefab) as GameObject);
+				m_hideRect.Add (Instantiate (m_rectPrefab));
 				m_hideRect [i].name = (i + 1).ToString ();
 				m_hideRect [i].transform.Find ("text").GetComponent<TextMesh> ().text = m_hideRect [i].name;
 				// Ten tiles per row, with rows going downward. Example: i = 23 gives column 3, row
@@ -227,7 +227,7 @@ public class HundredsPitManager : SectionManager {
 				Destroy (m_hideRect [i].GetComponent<BoxCollider2D> ());
 				Destroy (m_hideRect [i].GetComponent<OnMouseAction> ());
 			} else {
-				m_rect.Add (Instantiate (m_rectPrefab) as GameObject);
+				m_rect.Add (Instantiate (m_rectPrefab));
 				m_rect [m_rect.Count - 1].name = (i + 1).ToString ();
 				m_rect [m_rect.Count - 1].transform.Find ("text").GetComponent<TextMesh> ().text = m_rect [m_rect.Count - 1].name;
 				m_rect [m_rect.Count - 1].transform.position = new Vector3 (-7.5f + i % 10 * m_rectSizeX, 2.75f - i / 10 * m_rectSizeX);
@@ -235,7 +235,7 @@ public class HundredsPitManager : SectionManager {
 			}
 		}
 
-		m_kuang = Instantiate (m_kuangPrefab) as GameObject;
+		m_kuang = Instantiate (m_kuangPrefab);
 		// The box starts further left only for a group wider than ten cells.
 		m_kuang.transform.position = new Vector3(m_Num[m_currentTest][0]>10? -0.6f:0.2f,-3.5f);
 		m_kuang.transform.SetParent(m_parent.transform);
@@ -253,7 +253,7 @@ public class HundredsPitManager : SectionManager {
 		m_kuang.transform.Find("RD").position = new Vector3(m_kuang.transform.Find("down").position.x+m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x,m_kuang.transform.Find("down").position.y);
 		m_kuang.transform.Find("RU").position = new Vector3(m_kuang.transform.Find("R").position.x,m_kuang.transform.Find("R").position.y+m_kuang.transform.Find("R").GetComponent<Renderer>().bounds.size.y);
 
-		m_line = Instantiate (m_linePrefab) as GameObject;
+		m_line = Instantiate (m_linePrefab);
 		// The label line is scaled to the box width and centred over the box top, and the group
 		// size is shown as its text.
 		float scaleNum = m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x/m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x;
@@ -358,7 +358,7 @@ public class HundredsPitManager : SectionManager {
 				m_rect[i].transform.Find("enter").gameObject.SetActive (true);
 				// Copies of the picked tiles are the ones that animate, while the originals stay
 				// in the grid marked as entered.
-				m_clickRect.Add(Instantiate(m_rect[i]) as GameObject);
+				m_clickRect.Add(Instantiate(m_rect[i]));
 				m_clickRect[m_clickRect.Count-1].transform.Find("enter").gameObject.SetActive (false);
 				m_clickRect[m_clickRect.Count-1].transform.position = m_rect[i].transform.position;
 				m_clickRect[m_clickRect.Count-1].transform.SetParent(m_parent.transform);
@@ -529,7 +529,7 @@ public class HundredsPitManager : SectionManager {
 			// lookup is valid because MouseDown always adds at least one copy.
 			for (int i = 0; i < m_Num[m_currentTest][m_setKuangNum]; i++) {
 				if(i > m_clickRect.Count - 1){
-					m_clickRect.Add(Instantiate(m_rectPrefab) as GameObject);
+					m_clickRect.Add(Instantiate(m_rectPrefab));
 					m_clickRect[m_clickRect.Count-1].transform.SetParent(m_parent.transform);
 					m_clickRect[m_clickRect.Count-1].transform.position = new Vector3(m_clickRect[m_clickRect.Count-2].transform.position.x+m_rectSizeX,m_clickRect[m_clickRect.Count-2].transform.position.y);
 					m_clickRect[m_clickRect.Count-1].transform.Find("red1").gameObject.SetActive(true);
@@ -565,7 +565,7 @@ public class HundredsPitManager : SectionManager {
 		m_loop = 0;
 		m_setKuangNum = 1;
 		GameObject tempKuang = m_kuang;
-		m_kuang = Instantiate (m_kuangPrefab) as GameObject;
+		m_kuang = Instantiate (m_kuangPrefab);
 		// The box is laid out at x = 1 so that its parts line up, then moved off to the right.
 		// From there it slides in to where the first box was, while the first box fades out.
 		m_kuang.transform.position = new Vector3(1,-3.5f);
@@ -584,7 +584,7 @@ public class HundredsPitManager : SectionManager {
 		m_kuang.transform.Find("RD").position = new Vector3(m_kuang.transform.Find("down").position.x+m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x,m_kuang.transform.Find("down").position.y);
 		m_kuang.transform.Find("RU").position = new Vector3(m_kuang.transform.Find("R").position.x,m_kuang.transform.Find("R").position.y+m_kuang.transform.Find("R").GetComponent<Renderer>().bounds.size.y);
 		// Set Refurbish line
-		m_line = Instantiate (m_linePrefab) as GameObject;
+		m_line = Instantiate (m_linePrefab);
 		float scaleNum = m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x/m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x;
 		m_line.transform.Find("line").localScale = new Vector3(scaleNum,1,1);
 		float X = m_kuang.transform.Find ("down").GetComponent<Renderer>().bounds.size.x/2+m_kuang.transform.Find ("down").position.x;
