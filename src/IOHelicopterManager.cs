@@ -102,7 +102,7 @@ public class IOHelicopterManager : SectionManager
         m_rectSizeY = m_rectPrefab.GetComponent<Renderer>().bounds.size.y;
 
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
-        GameObject background1 = Instantiate(m_BK1Prefab) as GameObject;
+        GameObject background1 = Instantiate(m_BK1Prefab);
         background1.transform.position = new Vector3(0, 5.6f, 0);
     }
 
@@ -118,7 +118,7 @@ public class IOHelicopterManager : SectionManager
         //生成按鈕 以0~9對應按鈕面上之數字 位置與數字呈相互關係，同時也作為在父類別做研判的依據
         for (int i = 0; i < 10; i++)
         {
-            m_button.Add(Instantiate(m_buttonPrefab) as GameObject);
+            m_button.Add(Instantiate(m_buttonPrefab));
             // The buttons are named "1" to "10". MouseDown and MouseEnetr int.Parse these names as
             // the number of groups chosen, so the names must stay numeric.
             m_button[i].name = (i + 1).ToString();
@@ -136,7 +136,7 @@ public class IOHelicopterManager : SectionManager
         {
             for (int j = m_Num[m_currentTest][1]; j > 0; j--)
             {
-                temp = Instantiate(m_rectPrefab) as GameObject;
+                temp = Instantiate(m_rectPrefab);
                 temp.transform.position = new Vector3(4.5f + i * 2.0f, (-0.2f) + (j - 1) * m_rectSizeY, 0);
                 // The top block (j equals the row count) is created first and becomes the column
                 // root. The lower blocks are parented to it, so moving the root moves the whole
@@ -157,7 +157,7 @@ public class IOHelicopterManager : SectionManager
                     // same order.
                     if (j == 1 && m_currentLevel > 2)
                     {
-                        m_rectRText.Add(Instantiate(m_textPrefab) as GameObject);
+                        m_rectRText.Add(Instantiate(m_textPrefab));
                         m_rectRText[m_rectRText.Count - 1].transform.position = new Vector3(temp.transform.position.x, temp.transform.position.y + (temp.GetComponent<Renderer>().bounds.size.y / 2));
                         m_rectRText[m_rectRText.Count - 1].GetComponent<TextMesh>().text = m_Num[m_currentTest][1].ToString();
                         m_rectRText[m_rectRText.Count - 1].transform.SetParent(m_parent.transform);
@@ -168,7 +168,7 @@ public class IOHelicopterManager : SectionManager
         }
 
         //生成方塊 (依題目所需數量去變動大小)
-        m_hezi = Instantiate(m_heziPrefab) as GameObject;
+        m_hezi = Instantiate(m_heziPrefab);
         m_hezi.transform.SetParent(m_parent.transform);
         float scaleX = 1f;
         float scaleY = 1f;
@@ -200,7 +200,7 @@ public class IOHelicopterManager : SectionManager
         {
             for (int j = m_Num[m_currentTest][1]; j > 0; j--)
             {
-                temp = Instantiate(m_rectPrefab) as GameObject;
+                temp = Instantiate(m_rectPrefab);
                 temp.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.25f);
                 temp.transform.Find("R").GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.25f);
                 temp.transform.Find("U").GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.25f);
@@ -234,7 +234,7 @@ public class IOHelicopterManager : SectionManager
             {
                 m_rectD[i].SetActive(false);
             }
-            m_text = Instantiate(m_textPrefab) as GameObject;
+            m_text = Instantiate(m_textPrefab);
             m_text.transform.position = new Vector3(-4.5f, -3.6f, 0);
             m_text.transform.SetParent(m_parent.transform);
             m_text.GetComponent<TextMesh>().text = (m_Num[m_currentTest][0] * m_Num[m_currentTest][1]).ToString();
@@ -243,7 +243,7 @@ public class IOHelicopterManager : SectionManager
         //位置旁的數字按鈕
         if (m_currentLevel > 0)
         {
-            m_digitButton = Instantiate(m_digitButtonsPrefab) as GameObject;
+            m_digitButton = Instantiate(m_digitButtonsPrefab);
             m_digitButton.transform.position = new Vector3(-3.25f, 4.5f, 0);
             m_digitButton.transform.SetParent(m_parent.transform);
 
@@ -532,7 +532,7 @@ public class IOHelicopterManager : SectionManager
         m_text.GetComponent<TextMesh>().color = Color.blue;
         for (int i = 0; i < int.Parse(m_text.GetComponent<TextMesh>().text); i++)
         {
-            tempRect.Add(Instantiate(m_rectPrefab) as GameObject);
+            tempRect.Add(Instantiate(m_rectPrefab));
             // The product is first laid out in rows of 10, 0.8 apart. For example, block 13 goes
             // to column 3 of the second row.
             tempRect[i].transform.position = new Vector3(-7 + (i % 10) * 0.8f, 1.5f - (i / 10) * 0.9f, 0);
