@@ -263,7 +263,7 @@ public class IOHelicopterTableManager : SectionManager{
         m_rectSizeX = m_rectPrefab.GetComponent<Renderer>().bounds.size.x;
         m_rectSizeY = m_rectPrefab.GetComponent<Renderer>().bounds.size.y;
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
-        GameObject BK1 = Instantiate(m_BK1Prefab) as GameObject;
+        GameObject BK1 = Instantiate(m_BK1Prefab);
         BK1.transform.position = new Vector3(0, 5.6f, 0);
     }
 
@@ -278,7 +278,7 @@ public class IOHelicopterTableManager : SectionManager{
         // That is enough columns for the largest factor any level can generate.
         for (int j = 0; j < 50; ++j) {
             for (int i = m_Num[m_currentTest]; i > 0; --i) {
-                rect = Instantiate(m_rectPrefab) as GameObject;
+                rect = Instantiate(m_rectPrefab);
                 rect.transform.position = new Vector3(4.75f + j * 2, -0.2f + (i - 1) * m_rectSizeY, 0);
                 // Because i counts down, the first block made in each column is the one at i ==
                 // m_Num. It becomes the column root that RemoveButton and the helicopters move as
@@ -324,19 +324,19 @@ public class IOHelicopterTableManager : SectionManager{
         }
         for (int i = 0; i < TableNum; ++i) {
             if (i == 0) {
-                m_L.Add(Instantiate(m_LRectPrefab) as GameObject);
+                m_L.Add(Instantiate(m_LRectPrefab));
                 m_L[i].transform.position = new Vector3(-7, 2, 0);
                 m_L[i].transform.SetParent(m_parent.transform);
-                m_R.Add(Instantiate(m_RRectPrefab) as GameObject);
+                m_R.Add(Instantiate(m_RRectPrefab));
                 m_R[i].transform.position = new Vector3(m_L[i].transform.position.x + m_L[i].transform.GetComponent<Renderer>().bounds.size.x - 0.07f, m_L[i].transform.position.y, 0);
                 m_R[i].transform.SetParent(m_parent.transform);
             } else {
-                m_L.Add(Instantiate(m_rectBoxPrefab) as GameObject);
+                m_L.Add(Instantiate(m_rectBoxPrefab));
                 m_L[i].name = "L";
                 m_L[i].transform.position = new Vector3(-7, m_L[i - 1].transform.position.y - (m_L[i - 1].GetComponent<Renderer>().bounds.size.y + m_L[i].GetComponent<Renderer>().bounds.size.y) / 2 + 0.07f, 0);
                 m_L[i].transform.SetParent(m_parent.transform);
                 m_L [i].transform.Find("text").GetComponent<TextMesh>().text = m_indexNum[m_currentTest][i - 1].ToString();
-                rect = Instantiate(m_numPrefab.transform.Find(m_indexNum [m_currentTest][i - 1].ToString()).gameObject) as GameObject;
+                rect = Instantiate(m_numPrefab.transform.Find(m_indexNum [m_currentTest][i - 1].ToString()).gameObject);
                 rect.transform.SetParent(m_L[i].transform.Find("text"));
                 rect.transform.localPosition = Vector3.zero;
                 rect.name = m_indexNum[m_currentTest][i - 1].ToString();
@@ -349,19 +349,19 @@ public class IOHelicopterTableManager : SectionManager{
                     if (i == m_hideNumL[m_currentTest][k]+1) {
                         m_L[i].transform.Find("text").gameObject.SetActive(false);
                         m_hideObjList.Add(m_L[i]);
-                        m_inputBox.Add(Instantiate(m_digitButtonXPrefab.transform.Find("inputBox").gameObject) as GameObject);
+                        m_inputBox.Add(Instantiate(m_digitButtonXPrefab.transform.Find("inputBox").gameObject));
                         m_inputBox[m_inputBox.Count-1].name = "X";
                         m_inputBox[m_inputBox.Count-1].transform.position = m_L[i].transform.Find("text").position;
                         m_inputBox[m_inputBox.Count-1].transform.SetParent(m_L[i].transform);
                     } 
                 }
-                m_R.Add(Instantiate(m_rectBoxPrefab) as GameObject);
+                m_R.Add(Instantiate(m_rectBoxPrefab));
                 m_R[i].name = "R";
                 m_R[i].transform.position = new Vector3(m_L[i].transform.position.x + m_L[i].transform.GetComponent<Renderer>().bounds.size.x - 0.07f, m_L[i].transform.position.y, 0);
                 m_R[i].transform.SetParent(m_parent.transform);
                 int j = m_indexNum[m_currentTest][i - 1] * m_Num[m_currentTest];
                 m_R [i].transform.Find("text").GetComponent<TextMesh>().text = j.ToString();
-                rect = Instantiate(m_numPrefab.transform.Find((j%10).ToString()).gameObject) as GameObject;
+                rect = Instantiate(m_numPrefab.transform.Find((j%10).ToString()).gameObject);
                 rect.transform.SetParent(m_R[i].transform.Find("text"));
                 rect.transform.localPosition = Vector3.zero;
                 rect.name = (j % 10).ToString();
@@ -369,7 +369,7 @@ public class IOHelicopterTableManager : SectionManager{
                 // sprite shifted left. A one-digit product keeps a single centered sprite.
                 if (j >= 10) {
                     rect.transform.localPosition = new Vector3(0.225f,0,0);
-                    rect = Instantiate(m_numPrefab.transform.Find((j / 10).ToString()).gameObject) as GameObject;
+                    rect = Instantiate(m_numPrefab.transform.Find((j / 10).ToString()).gameObject);
                     rect.transform.SetParent(m_R[i].transform.Find("text"));
                     rect.transform.localPosition = new Vector3(-0.225f,0,0);
                     rect.name = (j / 10).ToString();
@@ -382,10 +382,10 @@ public class IOHelicopterTableManager : SectionManager{
                         // two-digit product uses the tens-and-ones pad "D". The choice depends on
                         // the true answer, which tells the learner how many digits to enter.
                         if (j < 10) {
-                            m_inputBox.Add(Instantiate(m_digitButtonXPrefab.transform.Find("inputBox").gameObject) as GameObject);
+                            m_inputBox.Add(Instantiate(m_digitButtonXPrefab.transform.Find("inputBox").gameObject));
                             m_inputBox[m_inputBox.Count - 1].name = "X";
                         } else {
-                            m_inputBox.Add(Instantiate(m_digitButtonDPrefab.transform.Find("inputBox").gameObject) as GameObject);
+                            m_inputBox.Add(Instantiate(m_digitButtonDPrefab.transform.Find("inputBox").gameObject));
                             m_inputBox[m_inputBox.Count-1].name = "D"; 
                         }
                         m_inputBox[m_inputBox.Count-1].transform.position = m_R[i].transform.Find("text").position;
@@ -417,9 +417,9 @@ public class IOHelicopterTableManager : SectionManager{
             if (m_inputBox[m_loop].name == "X") {
                 m_inputBox[m_loop].transform.Find("line").gameObject.SetActive(true);
                 m_inputBox[m_loop].transform.Find("down").gameObject.SetActive(false);
-                m_digitButton = Instantiate(m_digitButtonXPrefab) as GameObject;
+                m_digitButton = Instantiate(m_digitButtonXPrefab);
             } else {
-                m_digitButton = Instantiate(m_digitButtonDPrefab) as GameObject;
+                m_digitButton = Instantiate(m_digitButtonDPrefab);
                 m_inputBox[m_loop].transform.Find("line").gameObject.SetActive(true);
                 m_inputBox[m_loop].transform.Find("ten").Find("enter").gameObject.SetActive(true);
                 m_inputBox[m_loop].transform.Find("ten").Find("down").gameObject.SetActive(false);
@@ -509,7 +509,7 @@ public class IOHelicopterTableManager : SectionManager{
         if (m_hideObj.transform.Find ("X")) {
             m_duringAnimation = true;
             m_hideObj.transform.Find ("X").Find ("text").GetComponent<TextMesh> ().text = sender.name;
-            GameObject zzz = Instantiate (m_numPrefab.transform.Find (sender.name).gameObject) as GameObject;
+            GameObject zzz = Instantiate (m_numPrefab.transform.Find (sender.name).gameObject);
             zzz.name = sender.name;
             zzz.transform.position = m_hideObj.transform.position;
             zzz.transform.SetParent (m_hideObj.transform.Find ("text"));
@@ -564,7 +564,7 @@ public class IOHelicopterTableManager : SectionManager{
             }
             if (m_clicNum > 1) {
                 m_duringAnimation = true;
-                GameObject zzz = Instantiate (m_numPrefab.transform.Find (sender.name).gameObject) as GameObject;
+                GameObject zzz = Instantiate (m_numPrefab.transform.Find (sender.name).gameObject);
                 zzz.name = sender.name; 
                 zzz.transform.SetParent (m_hideObj.transform.Find ("text"));
                 zzz.transform.localPosition = Vector3.zero;
@@ -572,7 +572,7 @@ public class IOHelicopterTableManager : SectionManager{
                 // result looks like a product of one digit.
                 if (m_inputBox [m_loop].transform.Find ("ten").Find ("text").GetComponent<TextMesh> ().text != "0") {
                     zzz.transform.localPosition = new Vector3 (0.225f, 0, 0);
-                    zzz = Instantiate (m_numPrefab.transform.Find (m_inputBox [m_loop].transform.Find ("ten").Find ("text").GetComponent<TextMesh> ().text).gameObject) as GameObject;
+                    zzz = Instantiate (m_numPrefab.transform.Find (m_inputBox [m_loop].transform.Find ("ten").Find ("text").GetComponent<TextMesh> ().text).gameObject);
                     zzz.name = m_inputBox [m_loop].transform.Find ("ten").Find ("text").GetComponent<TextMesh> ().text;
                     zzz.transform.SetParent (m_hideObj.transform.Find ("text"));
                     zzz.transform.localPosition = new Vector3 (-0.225f, 0, 0);
@@ -628,7 +628,7 @@ public class IOHelicopterTableManager : SectionManager{
     private IEnumerator SetRect() {
         m_L[m_loop].transform.Find("enter").gameObject.SetActive(true);
         m_R[m_loop].transform.Find("enter").gameObject.SetActive(true);
-        m_moveText = Instantiate(m_R[m_loop].transform.Find("text").gameObject) as GameObject;
+        m_moveText = Instantiate(m_R[m_loop].transform.Find("text").gameObject);
         m_moveText.transform.position = m_R[m_loop].transform.Find("text").position;
         int RectNum = int.Parse(m_R[m_loop].transform.Find("text").GetComponent<TextMesh>().text);
         // The product's digit sprites are hidden and their same-named child is shown in their
@@ -662,7 +662,7 @@ public class IOHelicopterTableManager : SectionManager{
             PosY = -4;
         }
         for (int i = 0; i < RectNum; ++i) {
-            m_hideRect.Add(Instantiate(m_rectPrefab) as GameObject);
+            m_hideRect.Add(Instantiate(m_rectPrefab));
             m_hideRect[i].transform.SetParent(m_parent.transform);
             // Block i goes to column i / maxNum, each column 1.5 units to the right, and to row i
             // % height, where height is RectNum when it fits in one column and maxNum otherwise.
@@ -694,7 +694,7 @@ public class IOHelicopterTableManager : SectionManager{
         VectorLine.Destroy(ListLines);
         ListLines.Clear();
         Destroy(m_moveText);
-        m_moveText = Instantiate(m_L[m_loop].transform.Find("text").gameObject) as GameObject;
+        m_moveText = Instantiate(m_L[m_loop].transform.Find("text").gameObject);
         m_moveText.transform.position = m_L[m_loop].transform.Find("text").position;
         RectNum = int.Parse(m_L[m_loop].transform.Find("text").GetComponent<TextMesh>().text);
         foreach (Transform child in m_L[m_loop].transform.Find("text")) {
@@ -708,7 +708,7 @@ public class IOHelicopterTableManager : SectionManager{
         for (int i = 0; i < RectNum; ++i) { 
             // One helicopter is made for each unit of the factor, copied from the header's "enter"
             // object, and spread 1.5555556 apart centered on x = 0.
-            m_button.Add(Instantiate(m_L[0].transform.Find("enter").gameObject) as GameObject);
+            m_button.Add(Instantiate(m_L[0].transform.Find("enter").gameObject));
             m_button[i].transform.position = new Vector3(0, 5.05f, 0);
         }
         m_isDrawLine1 = true;
@@ -734,7 +734,7 @@ public class IOHelicopterTableManager : SectionManager{
         if (m_button.Count > 0 && m_currentTestIsCorrect == true) {
             iTween.MoveTo(m_button[m_button.Count - 1], iTween.Hash("x", m_rectR[0].transform.position.x, "easeType", "linear", "time", 0.5f, "oncomplete", "MoveButtonToRectY", "onCompleteTarget", gameObject));
         } else {
-            m_moveText = Instantiate(m_R[m_loop].transform.Find("text").gameObject) as GameObject;
+            m_moveText = Instantiate(m_R[m_loop].transform.Find("text").gameObject);
             m_moveText.transform.position = new Vector3(m_R[m_loop].transform.Find("text").position.x + 1.5f, m_R[m_loop].transform.Find("text").position.y, 0);
             int RectNum = m_RemoveRect.Count;
             m_moveText.GetComponent<TextMesh>().text = RectNum.ToString();
@@ -743,13 +743,13 @@ public class IOHelicopterTableManager : SectionManager{
             }
             m_moveText.transform.SetParent(m_parent.transform);
             drawBundleLines(m_RemoveRect, m_moveText);
-            GameObject inset = Instantiate(m_numPrefab.transform.Find((RectNum%10).ToString()).gameObject) as GameObject;
+            GameObject inset = Instantiate(m_numPrefab.transform.Find((RectNum%10).ToString()).gameObject);
             inset.transform.SetParent(m_moveText.transform);
             inset.GetComponent<SpriteRenderer>().color = Color.blue;
             inset.transform.position = m_moveText.transform.position;
             if (RectNum > 9) {
                 inset.transform.localPosition = new Vector3(0.225f,0,0);
-                inset = Instantiate(m_numPrefab.transform.Find((RectNum/10).ToString()).gameObject) as GameObject;
+                inset = Instantiate(m_numPrefab.transform.Find((RectNum/10).ToString()).gameObject);
                 inset.transform.SetParent(m_moveText.transform);
                 inset.GetComponent<SpriteRenderer>().color = Color.blue;
                 inset.transform.localPosition = new Vector3(-0.225f,0,0);
