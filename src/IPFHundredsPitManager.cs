@@ -240,7 +240,7 @@ public class IPFHundredsPitManager : SectionManager
             // is square number m_hide + i + 1. MouseDown and MouseEnter depend on this offset.
             if (m_hide[m_currentTest] > a)
             {
-                m_hideRect.Add(Instantiate(m_rectPrefab) as GameObject);
+                m_hideRect.Add(Instantiate(m_rectPrefab));
                 m_hideRect[a].name = (a + 1).ToString();
                 m_hideRect[a].transform.Find("text").GetComponent<TextMesh>().text = m_hideRect[a].name;
                 // Squares sit 10 per row, left to right and then downward. Square 23 (a = 22) is
@@ -255,7 +255,7 @@ public class IPFHundredsPitManager : SectionManager
             }
             else
             {
-                m_rect.Add(Instantiate(m_rectPrefab) as GameObject);
+                m_rect.Add(Instantiate(m_rectPrefab));
                 m_rect[m_rect.Count - 1].name = (a + 1).ToString();
                 m_rect[m_rect.Count - 1].transform.Find("text").GetComponent<TextMesh>().text = m_rect[m_rect.Count - 1].name;
                 m_rect[m_rect.Count - 1].transform.position = new Vector3(-7.5f + (a % 10) * m_rectSizeX, 2.75f - (a / 10) * m_rectSizeX, 0);
@@ -263,7 +263,7 @@ public class IPFHundredsPitManager : SectionManager
             }
         }
         //创建框
-        m_kuang = Instantiate(m_kuangPrefab) as GameObject;
+        m_kuang = Instantiate(m_kuangPrefab);
         // Frames for groups wider than 10 start further left so they stay on screen.
         m_kuang.transform.position = m_Num[m_currentTest][0] > 10 ? new Vector3(-0.6f, -3.5f, 0) : new Vector3(0.2f, -3.5f, 0);
         m_kuang.transform.SetParent(m_parent.transform);
@@ -280,7 +280,7 @@ public class IPFHundredsPitManager : SectionManager
         m_kuang.transform.Find("RU").position = new Vector3(m_kuang.transform.Find("R").position.x, m_kuang.transform.Find("R").position.y + m_kuang.transform.Find("R").GetComponent<Renderer>().bounds.size.y, 0);
         //创建线
 
-        m_line = Instantiate(m_linePrefab) as GameObject;
+        m_line = Instantiate(m_linePrefab);
         // The labelled line spans the frame base, and its text shows the required group size.
         float temp = m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x / m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x;
         m_line.transform.Find("line").localScale = new Vector3(temp, 1, 1);
@@ -387,7 +387,7 @@ public class IPFHundredsPitManager : SectionManager
                 m_rect[i].transform.Find("enter").gameObject.SetActive(true);
                 // The grid square stays in place with its "enter" mark, and a copy without input
                 // is what moves into the frame.
-                m_clickRect.Add(Instantiate(m_rect[i]) as GameObject);
+                m_clickRect.Add(Instantiate(m_rect[i]));
                 m_clickRect[m_clickRect.Count - 1].transform.Find("enter").gameObject.SetActive(false);
                 m_clickRect[m_clickRect.Count - 1].transform.position = m_rect[i].transform.position;
                 m_clickRect[m_clickRect.Count - 1].transform.SetParent(m_parent.transform);
@@ -596,7 +596,7 @@ public class IPFHundredsPitManager : SectionManager
             {
                 if (i > m_clickRect.Count - 1)
                 {
-                    m_clickRect.Add(Instantiate(m_rectPrefab) as GameObject);
+                    m_clickRect.Add(Instantiate(m_rectPrefab));
                     m_clickRect[m_clickRect.Count - 1].transform.SetParent(m_parent.transform);
                     m_clickRect[m_clickRect.Count - 1].transform.position = new Vector3(m_clickRect[m_clickRect.Count - 2].transform.position.x + m_rectSizeX, m_clickRect[m_clickRect.Count - 2].transform.position.y, 0);
                     m_clickRect[m_clickRect.Count - 1].transform.Find("red1").gameObject.SetActive(true);
@@ -637,7 +637,7 @@ public class IPFHundredsPitManager : SectionManager
         m_setKuangNum = 1;
         GameObject tempKuang = m_kuang;
         //创建框
-        m_kuang = Instantiate(m_kuangPrefab) as GameObject;
+        m_kuang = Instantiate(m_kuangPrefab);
         m_kuang.transform.position = new Vector3(1, -3.5f, 0);
         m_kuang.transform.SetParent(m_parent.transform);
         m_kuang.transform.Find("down").localScale = new Vector3(m_rectSizeX * m_Num[m_currentTest][1] / m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x, 1, 1);
@@ -651,7 +651,7 @@ public class IPFHundredsPitManager : SectionManager
         m_kuang.transform.Find("RU").position = new Vector3(m_kuang.transform.Find("R").position.x, m_kuang.transform.Find("R").position.y + m_kuang.transform.Find("R").GetComponent<Renderer>().bounds.size.y, 0);
         //创建线
 
-        m_line = Instantiate(m_linePrefab) as GameObject;
+        m_line = Instantiate(m_linePrefab);
         float temp = m_kuang.transform.Find("down").GetComponent<Renderer>().bounds.size.x / m_line.transform.Find("line").GetComponent<Renderer>().bounds.size.x;
         m_line.transform.Find("line").localScale = new Vector3(temp, 1, 1);
 
