@@ -114,7 +114,7 @@ public class IPFMultiplicationPatternStringsManager : SectionManager
     protected override void InitGameVariables()
     {
         m_currentLevel = GameController.Instance.currentLevel;
-        m_menuBg = Instantiate(m_menuBgPrefab) as GameObject;
+        m_menuBg = Instantiate(m_menuBgPrefab);
 
         for (int i = 0; i < 10; i++)
         {
@@ -151,7 +151,7 @@ public class IPFMultiplicationPatternStringsManager : SectionManager
         p_player.transform.position = new Vector3(p_player.transform.position.x, -3.55f, 0);
 
 
-        m_expressionBg = Instantiate(m_expressionBgPrefab) as GameObject;
+        m_expressionBg = Instantiate(m_expressionBgPrefab);
         m_expressionBg.name = "ExpressionBg";
         m_expressionBg.transform.position = new Vector3(-6.5f, 1f, 0);
 
@@ -159,7 +159,7 @@ public class IPFMultiplicationPatternStringsManager : SectionManager
         int right = 0;
         for (int i = 0; i < 10; i++)
         {
-            m_expression = Instantiate(m_expressionPrefab) as GameObject;
+            m_expression = Instantiate(m_expressionPrefab);
             m_expression.name = "Expression";
 
             m_expression.transform.Find("Left").GetComponent<TextMesh>().text = m_randomNum.ToString();
@@ -172,7 +172,7 @@ public class IPFMultiplicationPatternStringsManager : SectionManager
 
             left = int.Parse(m_expression.transform.Find("Left").GetComponent<TextMesh>().text);
             right = int.Parse(m_expression.transform.Find("Right").GetComponent<TextMesh>().text);
-            m_hollow = Instantiate(m_hollowPrefab) as GameObject;
+            m_hollow = Instantiate(m_hollowPrefab);
             m_hollow.name = "HollowNum";
             m_hollow.transform.position = m_expression.transform.Find("Answer").position;
             // Splits each product into its tens and ones digits to show the hollow answer. For
@@ -191,14 +191,14 @@ public class IPFMultiplicationPatternStringsManager : SectionManager
             }
         }
 
-        m_ground = Instantiate(m_groundPrefab) as GameObject;
+        m_ground = Instantiate(m_groundPrefab);
         m_ground.name = "Ground";
 
         m_parent = new GameObject("Parent");
 
         for (int i = 0; i < 10; i++)
         {
-            m_battery = Instantiate(m_batteryPrefab) as GameObject;
+            m_battery = Instantiate(m_batteryPrefab);
             m_battery.name = "T" + i.ToString();
             // Lays batteries out left to right by index with a 0.2 gap, so a battery's x order
             // matches its digit.
@@ -211,7 +211,7 @@ public class IPFMultiplicationPatternStringsManager : SectionManager
             m_battery.transform.SetParent(m_parent.transform);
             m_topBatteryList.Add(m_battery);
 
-            m_battery = Instantiate(m_batteryPrefab) as GameObject;
+            m_battery = Instantiate(m_batteryPrefab);
             m_battery.name = "B" + i.ToString();
             // Bottom batteries start faded and unclickable until a top battery is chosen.
             m_battery.transform.position = new Vector3(-3.5f + i * (m_battery.GetComponent<Renderer>().bounds.size.x + 0.2f), 0, 0);
@@ -446,7 +446,7 @@ public class IPFMultiplicationPatternStringsManager : SectionManager
 
     IEnumerator MyAnimaion()
     {
-        m_num = Instantiate(m_numPrefab) as GameObject;
+        m_num = Instantiate(m_numPrefab);
         m_num.name = "TB";
         m_num.GetComponent<TextMesh>().text = m_tempList[0].transform.Find("TopNum").GetComponent<TextMesh>().text;
         m_num.GetComponent<TextMesh>().color = Color.blue;
@@ -456,7 +456,7 @@ public class IPFMultiplicationPatternStringsManager : SectionManager
         m_num.transform.position = m_tempList[0].transform.Find("TopNum").Find("BlueNum").position;
         m_num.transform.SetParent(m_expressionBg.transform);
 
-        m_numBtm = Instantiate(m_numPrefab) as GameObject;
+        m_numBtm = Instantiate(m_numPrefab);
         m_numBtm.name = "BB";
         m_numBtm.GetComponent<TextMesh>().text = m_tempList[1].transform.Find("BottomNum").GetComponent<TextMesh>().text;
         m_numBtm.GetComponent<TextMesh>().color = Color.blue;
