@@ -270,7 +270,7 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 		{
 			for(int k = 0; k < 11; k++)
 			{
-				GameObject obj = Instantiate(m_cube) as GameObject;
+				GameObject obj = Instantiate(m_cube);
 				obj.transform.position = new Vector2(m_cube_border.transform.position.x+0.25f+(k+0.5f)*m_cubelengthX, m_cube_border.transform.position.y-(i+0.5f)*m_cubelengthY-0.25f);
 
 				// Only the 100 product cells are named, clickable and listed. Header cubes stay
@@ -350,7 +350,7 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 	{
 		if(m_currentLevel == 0)
 		{
-			GameObject obj = Instantiate(m_cube) as GameObject;
+			GameObject obj = Instantiate(m_cube);
 			obj.transform.position = new Vector2(4.03f, 2.77f);
 			obj.name = "topic";
 			m_listtCubeTopic.Add(obj);
@@ -369,11 +369,11 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 		{
 			if(m_currentTest % 2 == 0)
 			{
-				GameObject obj = Instantiate(m_cube) as GameObject;
+				GameObject obj = Instantiate(m_cube);
 				obj.transform.position = new Vector2(3.71f, 2.77f);
 				obj.name = "topic";
 
-				GameObject obj1 = Instantiate(m_cube) as GameObject;
+				GameObject obj1 = Instantiate(m_cube);
 				obj1.transform.position = new Vector2(4.369f, 2.77f);
 				obj1.name = "topic1";
 
@@ -389,11 +389,11 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 			}
 			else
 			{
-				GameObject obj = Instantiate(m_cube) as GameObject;
+				GameObject obj = Instantiate(m_cube);
 				obj.transform.position = new Vector2(4.03f, 2.77f);
 				obj.name = "topic";
 				
-				GameObject obj1 = Instantiate(m_cube) as GameObject;
+				GameObject obj1 = Instantiate(m_cube);
 				obj1.transform.position = new Vector2(4.03f, 2.115f);
 				obj1.name = "topic1";
 				
@@ -417,7 +417,7 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 		{
 			for(int i = 0; i <  m_listcubetopiccount[m_currentTest];i++)
 			{
-				GameObject obj = Instantiate(m_cube) as GameObject;
+				GameObject obj = Instantiate(m_cube);
 				m_listtCubeTopic.Add(obj);
 			}
 
@@ -475,15 +475,15 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 		p_player.GetComponent<SpriteRenderer>().sortingOrder = 20;
 		
 		// 实例化gameObject
-		m_bj = Instantiate(m_bjPrefabs, new Vector2(100f,100f), Quaternion.identity) as GameObject;
+		m_bj = Instantiate(m_bjPrefabs, new Vector2(100f,100f), Quaternion.identity);
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
 
-		m_cube_border = Instantiate(m_cube_borderPrefabs, new Vector2(-7.67f, 4.55f), Quaternion.identity) as GameObject;
-		m_table = Instantiate(m_tablePrefabs, new Vector2(4.92f, -2.62f), Quaternion.identity) as GameObject;
-		m_closebuilt = Instantiate(m_closebuiltPrefabs, new Vector2(3.731f, 3.6f), Quaternion.identity) as GameObject;
+		m_cube_border = Instantiate(m_cube_borderPrefabs, new Vector2(-7.67f, 4.55f), Quaternion.identity);
+		m_table = Instantiate(m_tablePrefabs, new Vector2(4.92f, -2.62f), Quaternion.identity);
+		m_closebuilt = Instantiate(m_closebuiltPrefabs, new Vector2(3.731f, 3.6f), Quaternion.identity);
 		// This template cube sits off-screen at (100, 100). Grid and topic cubes are cloned from
 		// it, so its sprite size defines the cell size.
-		m_cube = Instantiate(m_cubePrefabs, new Vector2(100, 100),Quaternion.identity) as GameObject;
+		m_cube = Instantiate(m_cubePrefabs, new Vector2(100, 100),Quaternion.identity);
 		// The cell size must be measured before InitInterface and InitTopic place anything with
 		// it.
 		m_cubelengthX = m_cube.transform.GetChild(0).GetComponent<SpriteRenderer>().bounds.size.x;
@@ -491,13 +491,13 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 
 		// The bomb, text and flag instances act as templates for later clones. m_flag also serves
 		// as the visible progress flag at the top.
-		m_bomb = Instantiate(m_bombPrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
-		m_empty = Instantiate(m_emptyPrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
-		m_text = Instantiate(m_textPrefabs, new Vector2(100,100),Quaternion.identity) as GameObject;
+		m_bomb = Instantiate(m_bombPrefabs, new Vector2(100,100),Quaternion.identity);
+		m_empty = Instantiate(m_emptyPrefabs, new Vector2(100,100),Quaternion.identity);
+		m_text = Instantiate(m_textPrefabs, new Vector2(100,100),Quaternion.identity);
 
 		m_text.GetComponent<TextMesh>().fontSize = 40;
 
-		m_flag = Instantiate(m_flagPrefabs, new Vector2(5.692f, 2.961f),Quaternion.identity) as GameObject;
+		m_flag = Instantiate(m_flagPrefabs, new Vector2(5.692f, 2.961f),Quaternion.identity);
 
 		InitInterface();
 		InitTopic();
@@ -515,7 +515,7 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 		
 		for(int i = 0; i < m_listtCubeTopic.Count;i++)
 		{
-			m_listCubeTopic2.Add(Instantiate(m_listtCubeTopic[i].gameObject) as GameObject);
+			m_listCubeTopic2.Add(Instantiate(m_listtCubeTopic[i].gameObject));
 		}
 
 		for(int i =0; i < m_listCubeTopic2.Count;i++)
@@ -996,7 +996,7 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 		// picks per question.
 		DesstroyList (m_listCubeText);
 		
-		GameObject obj = Instantiate(m_text) as GameObject;
+		GameObject obj = Instantiate(m_text);
 		obj.GetComponent<TextMesh>().text = m_listtCubeTopic[0].transform.GetChild(6).GetComponent<TextMesh>().text;
 		obj.transform.position = m_listtCubeTopic[0].transform.GetChild(6).transform.position;
 		obj.transform.localScale = new Vector2(0,0);
@@ -1005,7 +1005,7 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 		//-----------------文字演示----------
 		for(int i = 0; i < 4; i++)
 		{
-			GameObject obj1 =Instantiate(m_text) as GameObject;
+			GameObject obj1 =Instantiate(m_text);
 			obj1.transform.localScale = new Vector2(0, 0);
 
 			m_listCubeText.Add(obj1);
@@ -1129,7 +1129,7 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 			Destroy(obj);
 			DesstroyList(m_listCubeText);
 			m_obj.transform.GetChild(6).GetComponent<MeshRenderer>().enabled = false;
-			GameObject obj2 = Instantiate(m_flag,m_obj.transform.position,Quaternion.identity)as GameObject;
+			GameObject obj2 = Instantiate(m_flag,m_obj.transform.position,Quaternion.identity);
 			m_listFlag.Add(obj2);
 			
 			// This must run after the chosen cell lost its collider. Otherwise that cell would
@@ -1147,7 +1147,7 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 				m_flag.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 				m_flag.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
 				
-				GameObject obj3 = Instantiate(m_flag,new Vector2(4.2f,3.5f),Quaternion.identity)as GameObject;
+				GameObject obj3 = Instantiate(m_flag,new Vector2(4.2f,3.5f),Quaternion.identity);
 				obj3.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 				obj3.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
 				obj3.transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
@@ -1275,12 +1275,12 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 	{
 		m_duringAnimation = true;
 
-		GameObject obj = Instantiate(m_text) as GameObject;
+		GameObject obj = Instantiate(m_text);
 		obj.GetComponent<TextMesh>().text = m_listtCubeTopic[0].transform.GetChild(6).GetComponent<TextMesh>().text;
 		obj.transform.localScale = new Vector2(0,0);
 		obj.transform.position = m_listtCubeTopic[0].transform.GetChild(6).transform.position;
 
-		GameObject obj1 = Instantiate(m_text) as GameObject;
+		GameObject obj1 = Instantiate(m_text);
 		obj1.GetComponent<TextMesh>().text = m_listtCubeTopic[1].transform.GetChild(6).GetComponent<TextMesh>().text;
 		obj1.transform.localScale = new Vector2(0,0);
 		obj1.transform.position = m_listtCubeTopic[1].transform.GetChild(6).transform.position;
@@ -1390,12 +1390,12 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 				Destroy(obj);
 				Destroy(obj1);
 				
-				GameObject obj2 = Instantiate(m_flag,m_obj.transform.position,Quaternion.identity)as GameObject;
+				GameObject obj2 = Instantiate(m_flag,m_obj.transform.position,Quaternion.identity);
 				m_listFlag.Add(obj2);
 
 				// The second flag goes one cell right for horizontal pairs and one cell down for
 				// vertical ones, on top of the partner cell.
-				GameObject obj4 = Instantiate(m_flag,new Vector2(m_obj.transform.position.x+m_cubelengthX,m_obj.transform.position.y),Quaternion.identity)as GameObject;
+				GameObject obj4 = Instantiate(m_flag,new Vector2(m_obj.transform.position.x+m_cubelengthX,m_obj.transform.position.y),Quaternion.identity);
 				m_listFlag.Add(obj4);
 				if(m_currentTest % 2 == 1)
 				{
@@ -1405,7 +1405,7 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 				m_flag.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 				m_flag.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
 
-				GameObject obj3 = Instantiate(m_flag,new Vector2(4.2f,3.5f),Quaternion.identity)as GameObject;
+				GameObject obj3 = Instantiate(m_flag,new Vector2(4.2f,3.5f),Quaternion.identity);
 				obj3.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 				obj3.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
 				obj3.transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
@@ -1435,27 +1435,27 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 		}
 
 		// Wrong answers clone a bomb onto both cells of the pair.
-		GameObject obj6 = Instantiate(m_bomb,m_obj.transform.position,Quaternion.identity)as GameObject;
+		GameObject obj6 = Instantiate(m_bomb,m_obj.transform.position,Quaternion.identity);
 		m_listbomb.Add(obj6);
 		if(m_currentTest % 2 == 0)
 		{
 			if(m_obj.name.Length == 3)
 			{
-				GameObject obj7 = Instantiate(m_bomb,m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1) *10 + int.Parse(m_obj.name.Substring(2,1))].transform.position,Quaternion.identity)as GameObject;
+				GameObject obj7 = Instantiate(m_bomb,m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1) *10 + int.Parse(m_obj.name.Substring(2,1))].transform.position,Quaternion.identity);
 				m_listbomb.Add(obj7);
 			}
 			else if(m_obj.name.Length == 4)
 			{
 				if(m_obj.name.Substring(1,2) == "10")
 				{
-					GameObject obj7 = Instantiate(m_bomb,m_listCube[(int.Parse(m_obj.name.Substring(1,2))-1) *10 + int.Parse(m_obj.name.Substring(3,1))].transform.position,Quaternion.identity)as GameObject;
+					GameObject obj7 = Instantiate(m_bomb,m_listCube[(int.Parse(m_obj.name.Substring(1,2))-1) *10 + int.Parse(m_obj.name.Substring(3,1))].transform.position,Quaternion.identity);
 					m_listbomb.Add(obj7);
 				}
 				else if(m_obj.name.Substring(1,2) != "10")
 				{
 					m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1) *10 + int.Parse(m_obj.name.Substring(2,2))].transform.GetChild(6).GetComponent<MeshRenderer>().enabled = true;
 
-					GameObject obj7 = Instantiate(m_bomb,m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1) *10 + int.Parse(m_obj.name.Substring(2,2))].transform.position,Quaternion.identity)as GameObject;
+					GameObject obj7 = Instantiate(m_bomb,m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1) *10 + int.Parse(m_obj.name.Substring(2,2))].transform.position,Quaternion.identity);
 					m_listbomb.Add(obj7);
 				}
 			}
@@ -1464,19 +1464,19 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 		{
 			if(m_obj.name.Length == 3)
 			{
-				GameObject obj7 = Instantiate(m_bomb,m_listCube[int.Parse(m_obj.name.Substring(1,1))*10 +(int.Parse(m_obj.name.Substring(2,1))-1)].transform.position,Quaternion.identity)as GameObject;
+				GameObject obj7 = Instantiate(m_bomb,m_listCube[int.Parse(m_obj.name.Substring(1,1))*10 +(int.Parse(m_obj.name.Substring(2,1))-1)].transform.position,Quaternion.identity);
 				m_listbomb.Add(obj7);
 			}
 			else if(m_obj.name.Length == 4)
 			{
 				if(m_obj.name.Substring(1,2) == "10")
 				{
-					GameObject obj7 = Instantiate(m_bomb,m_listCube[int.Parse(m_obj.name.Substring(1,2))*10 +(int.Parse(m_obj.name.Substring(3,1))-1)].transform.position,Quaternion.identity)as GameObject;
+					GameObject obj7 = Instantiate(m_bomb,m_listCube[int.Parse(m_obj.name.Substring(1,2))*10 +(int.Parse(m_obj.name.Substring(3,1))-1)].transform.position,Quaternion.identity);
 					m_listbomb.Add(obj7);
 				}
 				else if(m_obj.name.Substring(1,2) != "10" )
 				{
-					GameObject obj7 = Instantiate(m_bomb,m_listCube[int.Parse(m_obj.name.Substring(1,1))*10 +(int.Parse(m_obj.name.Substring(2,2))-1)].transform.position,Quaternion.identity)as GameObject;
+					GameObject obj7 = Instantiate(m_bomb,m_listCube[int.Parse(m_obj.name.Substring(1,1))*10 +(int.Parse(m_obj.name.Substring(2,2))-1)].transform.position,Quaternion.identity);
 					m_listbomb.Add(obj7);
 				}
 			}
@@ -1522,7 +1522,7 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 		for(int i = 0; i < m_listCubeTopic2.Count;i++)
 		{
 			// ---总的文字类---
-			GameObject obj = Instantiate(m_text, m_listCubeTopic2[i].transform.GetChild(6).transform.position, Quaternion.identity) as GameObject;
+			GameObject obj = Instantiate(m_text, m_listCubeTopic2[i].transform.GetChild(6).transform.position, Quaternion.identity);
 			
 			obj.transform.localScale = new Vector2(0,0);
 			obj.GetComponent<TextMesh>().text = m_listCubeTopic2[i].transform.GetChild(6).GetComponent<TextMesh>().text;
@@ -1677,19 +1677,19 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 					{
 						if(m_obj.name.Length == 3)
 						{
-							GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i) *10 + (int.Parse(m_obj.name.Substring(2,1))-1)].transform.position,Quaternion.identity)as GameObject;
+							GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i) *10 + (int.Parse(m_obj.name.Substring(2,1))-1)].transform.position,Quaternion.identity);
 							m_listFlag.Add(obj);
 						}
 						else if(m_obj.name.Length == 4)
 						{
 							if(m_obj.name.Substring(1,2) == "10")
 							{
-								GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,2))-1+i) *10 + (int.Parse(m_obj.name.Substring(3,1))-1)].transform.position,Quaternion.identity)as GameObject;
+								GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,2))-1+i) *10 + (int.Parse(m_obj.name.Substring(3,1))-1)].transform.position,Quaternion.identity);
 								m_listFlag.Add(obj);
 							}
 							else if(m_obj.name.Substring(1,2) != "10")
 							{
-								GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i) *10 + (int.Parse(m_obj.name.Substring(2,2))-1)].transform.position,Quaternion.identity)as GameObject;
+								GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i) *10 + (int.Parse(m_obj.name.Substring(2,2))-1)].transform.position,Quaternion.identity);
 								m_listFlag.Add(obj);
 							}
 						}
@@ -1698,19 +1698,19 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 					{
 						if(m_obj.name.Length == 3)
 						{
-							GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i*2) *10 + (int.Parse(m_obj.name.Substring(2,1))-1)].transform.position,Quaternion.identity)as GameObject;
+							GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i*2) *10 + (int.Parse(m_obj.name.Substring(2,1))-1)].transform.position,Quaternion.identity);
 							m_listFlag.Add(obj);
 						}
 						else if(m_obj.name.Length == 4)
 						{
 							if(m_obj.name.Substring(1,2) == "10")
 							{
-								GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,2))-1+i*2) *10 + (int.Parse(m_obj.name.Substring(3,1))-1)].transform.position,Quaternion.identity)as GameObject;
+								GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,2))-1+i*2) *10 + (int.Parse(m_obj.name.Substring(3,1))-1)].transform.position,Quaternion.identity);
 								m_listFlag.Add(obj);
 							}
 							else if(m_obj.name.Substring(1,2) != "10")
 							{
-								GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i*2) *10 + (int.Parse(m_obj.name.Substring(2,2))-1)].transform.position,Quaternion.identity)as GameObject;
+								GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i*2) *10 + (int.Parse(m_obj.name.Substring(2,2))-1)].transform.position,Quaternion.identity);
 								m_listFlag.Add(obj);
 							}
 						}
@@ -1719,25 +1719,25 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 					{
 						if(m_obj.name.Length == 3)
 						{
-							GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i*3) *10 + (int.Parse(m_obj.name.Substring(2,1))-1)].transform.position,Quaternion.identity)as GameObject;
+							GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i*3) *10 + (int.Parse(m_obj.name.Substring(2,1))-1)].transform.position,Quaternion.identity);
 							m_listFlag.Add(obj);
 						}
 						else if(m_obj.name.Length == 4)
 						{
 							if(m_obj.name.Substring(1,2) == "10")
 							{
-								GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,2))-1+i*3) *10 + (int.Parse(m_obj.name.Substring(3,1))-1)].transform.position,Quaternion.identity)as GameObject;
+								GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,2))-1+i*3) *10 + (int.Parse(m_obj.name.Substring(3,1))-1)].transform.position,Quaternion.identity);
 								m_listFlag.Add(obj);
 							}
 							else if(m_obj.name.Substring(1,2) != "10")
 							{
-								GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i*3) *10 + (int.Parse(m_obj.name.Substring(2,2))-1)].transform.position,Quaternion.identity)as GameObject;
+								GameObject obj = Instantiate(m_flag,m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i*3) *10 + (int.Parse(m_obj.name.Substring(2,2))-1)].transform.position,Quaternion.identity);
 								m_listFlag.Add(obj);
 							}
 						}
 					}
 				}
-				GameObject obj3 = Instantiate(m_flag,new Vector2(4.2f,3.5f),Quaternion.identity)as GameObject;
+				GameObject obj3 = Instantiate(m_flag,new Vector2(4.2f,3.5f),Quaternion.identity);
 				obj3.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 				obj3.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
 				obj3.transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = true;
@@ -1787,19 +1787,19 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 			{
 				if(m_obj.name.Length == 3)
 				{
-					GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i) *10 + (int.Parse(m_obj.name.Substring(2,1))-1)].transform.position, Quaternion.identity) as GameObject;
+					GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i) *10 + (int.Parse(m_obj.name.Substring(2,1))-1)].transform.position, Quaternion.identity);
 					m_listbomb.Add(obj);
 				}
 				else if(m_obj.name.Length == 4)
 				{
 					if(m_obj.name.Substring(1,2) == "10")
 					{
-						GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,2))-1+i) *10 + (int.Parse(m_obj.name.Substring(3,1))-1)].transform.position, Quaternion.identity) as GameObject;
+						GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,2))-1+i) *10 + (int.Parse(m_obj.name.Substring(3,1))-1)].transform.position, Quaternion.identity);
 						m_listbomb.Add(obj);
 					}
 					else if(m_obj.name.Substring(1,2) != "10")
 					{
-						GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i) *10 + (int.Parse(m_obj.name.Substring(2,2))-1)].transform.position, Quaternion.identity) as GameObject;
+						GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i) *10 + (int.Parse(m_obj.name.Substring(2,2))-1)].transform.position, Quaternion.identity);
 						m_listbomb.Add(obj);
 					}
 				}
@@ -1808,19 +1808,19 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 			{
 				if(m_obj.name.Length == 3)
 				{
-					GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i*2) *10 + (int.Parse(m_obj.name.Substring(2,1))-1)].transform.position, Quaternion.identity) as GameObject;
+					GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i*2) *10 + (int.Parse(m_obj.name.Substring(2,1))-1)].transform.position, Quaternion.identity);
 					m_listbomb.Add(obj);
 				}
 				else if(m_obj.name.Length == 4)
 				{
 					if(m_obj.name.Substring(1,2) == "10")
 					{
-						GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,2))-1+i*2) *10 + (int.Parse(m_obj.name.Substring(3,1))-1)].transform.position, Quaternion.identity) as GameObject;
+						GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,2))-1+i*2) *10 + (int.Parse(m_obj.name.Substring(3,1))-1)].transform.position, Quaternion.identity);
 						m_listbomb.Add(obj);
 					}
 					else if(m_obj.name.Substring(1,2) != "10")
 					{
-						GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i*2) *10 + (int.Parse(m_obj.name.Substring(2,2))-1)].transform.position, Quaternion.identity) as GameObject;
+						GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i*2) *10 + (int.Parse(m_obj.name.Substring(2,2))-1)].transform.position, Quaternion.identity);
 						m_listbomb.Add(obj);
 					}
 				}
@@ -1829,19 +1829,19 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 			{
 				if(m_obj.name.Length == 3)
 				{
-					GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i*3) *10 + (int.Parse(m_obj.name.Substring(2,1))-1)].transform.position, Quaternion.identity) as GameObject;
+					GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i*3) *10 + (int.Parse(m_obj.name.Substring(2,1))-1)].transform.position, Quaternion.identity);
 					m_listbomb.Add(obj);
 				}
 				else if(m_obj.name.Length == 4)
 				{
 					if(m_obj.name.Substring(1,2) == "10")
 					{
-						GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,2))-1+i*3) *10 + (int.Parse(m_obj.name.Substring(3,1))-1)].transform.position, Quaternion.identity) as GameObject;
+						GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,2))-1+i*3) *10 + (int.Parse(m_obj.name.Substring(3,1))-1)].transform.position, Quaternion.identity);
 						m_listbomb.Add(obj);
 					}
 					else if(m_obj.name.Substring(1,2) != "10")
 					{
-						GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i*3) *10 + (int.Parse(m_obj.name.Substring(2,2))-1)].transform.position, Quaternion.identity) as GameObject;
+						GameObject obj = Instantiate(m_bomb, m_listCube[(int.Parse(m_obj.name.Substring(1,1))-1+i*3) *10 + (int.Parse(m_obj.name.Substring(2,2))-1)].transform.position, Quaternion.identity);
 						m_listbomb.Add(obj);
 					}
 				}
