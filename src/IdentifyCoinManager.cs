@@ -204,101 +204,101 @@ public class IdentifyCoinManager : SectionManager {
 		
 		// Objects placed at (100,100) are parked off screen until a later step moves them into
 		// view.
-		m_rbb = Instantiate(m_rbbPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-		m_back = Instantiate(m_backPrefabs,new Vector2(0f,0f),Quaternion.Euler(0f,0f,0f))as GameObject;
-		m_coinBorder = Instantiate(m_coinBorderPrefabs,new Vector2(0f,2.5f),Quaternion.Euler(0f,0f,0f))as GameObject;
-		m_0 = Instantiate(m_0Prefabs,new Vector2(0f,0f),Quaternion.Euler(0f,0f,0f))as GameObject;
+		m_rbb = Instantiate(m_rbbPrefabs,new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
+		m_back = Instantiate(m_backPrefabs,new Vector2(0f,0f),Quaternion.Euler(0f,0f,0f));
+		m_coinBorder = Instantiate(m_coinBorderPrefabs,new Vector2(0f,2.5f),Quaternion.Euler(0f,0f,0f));
+		m_0 = Instantiate(m_0Prefabs,new Vector2(0f,0f),Quaternion.Euler(0f,0f,0f));
 		
 		// Each coin, its label and its name are added to the lists in the same order. List index i
 		// must name the same coin in m_listCoin, m_listCoin1, m_listCoinCount and m_listCoinName.
-		m_5JiaoCoin = Instantiate(m_5JiaoCoinPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		m_5JiaoCoin = Instantiate(m_5JiaoCoinPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
 		// The name holds the two-character label and then the value in fen. Input handling matches
 		// on the first two characters and ChangeCoin reads the last three.
 		m_5JiaoCoin.name = "5角050";
-		m_text5jiao = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		m_text5jiao = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
 		m_text5jiao.GetComponent<TextMesh>().text = "5角";
 		m_listCoinCount.Add(m_text5jiao);
 		m_listCoinName.Add(m_5JiaoCoin.name);
 		m_listCoin.Add(m_5JiaoCoin);
 		
-		m_5JiaoCoin5 = Instantiate(m_5JiaoCoin5Prefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		m_5JiaoCoin5 = Instantiate(m_5JiaoCoin5Prefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
 		// The other face of a coin keeps the same name, so its label and value read the same way.
 		m_5JiaoCoin5.name = "5角050";
 		m_listCoinName1.Add(m_5JiaoCoin5.name);
 		m_listCoin1.Add(m_5JiaoCoin5);
 
-		m_1JiaoCoin = Instantiate(m_1JiaoCoinPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		m_1JiaoCoin = Instantiate(m_1JiaoCoinPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
 		m_1JiaoCoin.name = "1角010";
-		m_text1jiao = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		m_text1jiao = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
 		m_text1jiao.GetComponent<TextMesh>().text = "1角";
 		m_listCoinCount.Add(m_text1jiao);
 		m_listCoinName.Add(m_1JiaoCoin.name);
 		m_listCoin.Add(m_1JiaoCoin);
 
-		m_1JiaoCoin1 = Instantiate(m_1JiaoCoin1Prefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		m_1JiaoCoin1 = Instantiate(m_1JiaoCoin1Prefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
 		m_1JiaoCoin1.name = "1角010";
 		m_listCoinName1.Add(m_1JiaoCoin1.name);
 		m_listCoin1.Add(m_1JiaoCoin1);
 		
-		m_1YuanCoin = Instantiate(m_1YuanCoinPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		m_1YuanCoin = Instantiate(m_1YuanCoinPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
 		m_1YuanCoin.name = "1元100";
-		m_text1yuan = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		m_text1yuan = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
 		m_text1yuan.GetComponent<TextMesh>().text = "1元";
 		m_listCoinCount.Add(m_text1yuan);
 		m_listCoinName.Add(m_1YuanCoin.name);
 		m_listCoin.Add(m_1YuanCoin);
 
-		m_1YuanCoin1 = Instantiate(m_1YuanCoin1Prefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		m_1YuanCoin1 = Instantiate(m_1YuanCoin1Prefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
 		m_1YuanCoin1.name = "1元100";
         m_listCoinName1.Add(m_1YuanCoin1.name);
 		m_listCoin1.Add(m_1YuanCoin1);
 		
-		m_5FenCoin = Instantiate(m_5FenCoinPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		m_5FenCoin = Instantiate(m_5FenCoinPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
 		m_5FenCoin.name = "5分005";
-        m_text5fen = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_text5fen = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
         m_text5fen.GetComponent<TextMesh>().text = "5分";
         m_listCoinCount.Add(m_text5fen);
         m_listCoinName.Add(m_5FenCoin.name);
 		m_listCoin.Add(m_5FenCoin);
 
-		m_5FenCoin5 = Instantiate(m_5FenCoin5Prefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		m_5FenCoin5 = Instantiate(m_5FenCoin5Prefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
 		m_5FenCoin5.name = "5分005";
 		m_listCoinName1.Add(m_5FenCoin5.name);
 		m_listCoin1.Add(m_5FenCoin5);
 
-		m_1FenCoin = Instantiate(m_1FenCoinPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		m_1FenCoin = Instantiate(m_1FenCoinPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
 		m_1FenCoin.name = "1分001";
-        m_text1fen = Instantiate(m_textPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_text1fen = Instantiate(m_textPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0f, 0f, 0f));
         m_text1fen.GetComponent<TextMesh>().text = "1分";
         m_listCoinCount.Add(m_text1fen);
         m_listCoinName.Add(m_1FenCoin.name);
 		m_listCoin.Add(m_1FenCoin);
 
-		m_1FenCoin1 = Instantiate(m_1FenCoin1Prefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		m_1FenCoin1 = Instantiate(m_1FenCoin1Prefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
 		m_1FenCoin1.name = "1分001";
 		m_listCoinName1.Add(m_1FenCoin1.name);
 		m_listCoin1.Add(m_1FenCoin1);
 
-		m_2FenCoin = Instantiate(m_2FenCoinPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		m_2FenCoin = Instantiate(m_2FenCoinPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
 		m_2FenCoin.name = "2分002";
-        m_text2fen = Instantiate(m_textPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        m_text2fen = Instantiate(m_textPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0f, 0f, 0f));
         m_text2fen.GetComponent<TextMesh>().text = "2分";
         m_listCoinCount.Add(m_text2fen);
         m_listCoinName.Add(m_2FenCoin.name);
 		m_listCoin.Add(m_2FenCoin);
 
-		m_2FenCoin2 = Instantiate(m_2FenCoin2Prefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		m_2FenCoin2 = Instantiate(m_2FenCoin2Prefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
 		m_2FenCoin2.name = "2分002";
 		m_listCoinName1.Add(m_2FenCoin2.name);
 		m_listCoin1.Add(m_2FenCoin2);
 
-		m_text1 = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-		m_text2 = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-		m_text3 = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-		m_text4 = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-		m_text5 = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-		m_text6 = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-		m_text7 = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		m_text1 = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
+		m_text2 = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
+		m_text3 = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
+		m_text4 = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
+		m_text5 = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
+		m_text6 = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
+		m_text7 = Instantiate(m_textPrefabs, new Vector2(100f,100f),Quaternion.Euler(0f, 0f, 0f));
 		
 		// Every text starts at zero yuan, zero jiao and zero fen, so ChangeCoin1 can parse the
 		// robot text before any coin has been added.
@@ -309,9 +309,9 @@ public class IdentifyCoinManager : SectionManager {
 		m_text4.GetComponent<TextMesh>().text = "0元0角0分";
 		m_text5.GetComponent<TextMesh>().text = "0元0角0分";
 		
-		m_robot0 = Instantiate(m_robot0Prefabs,new Vector2(0f,-2.5f),Quaternion.Euler(0f,0f,0f))as GameObject;
-		m_robot1 = Instantiate(m_robot1Prefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f))as GameObject;
-		m_robot2 = Instantiate(m_robot2Prefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f))as GameObject;
+		m_robot0 = Instantiate(m_robot0Prefabs,new Vector2(0f,-2.5f),Quaternion.Euler(0f,0f,0f));
+		m_robot1 = Instantiate(m_robot1Prefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
+		m_robot2 = Instantiate(m_robot2Prefabs,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 		
 		for(int i =0;i<m_listCoinCount.Count;i++)
 		{
@@ -373,7 +373,7 @@ public class IdentifyCoinManager : SectionManager {
 				// further back in z, so later copies sort behind earlier ones.
 				for(int i =0;i<10;i++)
 				{
-					GameObject gameobj = Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f))as GameObject;
+					GameObject gameobj = Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 					m_listCoinComment.Add(gameobj);
 				}
 				
@@ -386,7 +386,7 @@ public class IdentifyCoinManager : SectionManager {
 			{
 				for(int i =0;i<10;i++)
 				{
-					GameObject gameobj = Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f))as GameObject;
+					GameObject gameobj = Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 					m_listCoinComment.Add(gameobj);
 				}
 				
@@ -410,10 +410,10 @@ public class IdentifyCoinManager : SectionManager {
 			{
 				for(int i =0;i<10;i++)
 				{
-					GameObject gameobj = Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f))as GameObject;
+					GameObject gameobj = Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 					m_listCoinComment.Add(gameobj);
 
-					GameObject gameobj1 = Instantiate(m_listCoin[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f))as GameObject;
+					GameObject gameobj1 = Instantiate(m_listCoin[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 					m_listCoinComment1.Add(gameobj1);
 				}
 				
@@ -427,10 +427,10 @@ public class IdentifyCoinManager : SectionManager {
 			{
 				for(int i =0;i<10;i++)
 				{
-					GameObject gameobj = Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f))as GameObject;
+					GameObject gameobj = Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 					m_listCoinComment.Add(gameobj);
 
-					GameObject gameobj1 = Instantiate(m_listCoin1[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f))as GameObject;
+					GameObject gameobj1 = Instantiate(m_listCoin1[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 					m_listCoinComment1.Add(gameobj1);
 				}
 				
@@ -456,13 +456,13 @@ public class IdentifyCoinManager : SectionManager {
 			{
 				for(int i =0;i<10;i++)
 				{
-					GameObject gameobj = Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f))as GameObject;
+					GameObject gameobj = Instantiate(m_listCoin[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 					m_listCoinComment.Add(gameobj);
 					
-					GameObject gameobj1 = Instantiate(m_listCoin[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f))as GameObject;
+					GameObject gameobj1 = Instantiate(m_listCoin[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 					m_listCoinComment1.Add(gameobj1);
 					
-					GameObject gameobj2 = Instantiate(m_listCoin[m_listCoinNumber2[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f))as GameObject;
+					GameObject gameobj2 = Instantiate(m_listCoin[m_listCoinNumber2[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 					m_listCoinComment2.Add(gameobj2);
 				}
 				
@@ -477,13 +477,13 @@ public class IdentifyCoinManager : SectionManager {
 			{
 				for(int i =0;i<10;i++)
 				{
-					GameObject gameobj = Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f))as GameObject;
+					GameObject gameobj = Instantiate(m_listCoin1[m_listCoinNumber[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 					m_listCoinComment.Add(gameobj);
 					
-					GameObject gameobj1 = Instantiate(m_listCoin1[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f))as GameObject;
+					GameObject gameobj1 = Instantiate(m_listCoin1[m_listCoinNumber1[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 					m_listCoinComment1.Add(gameobj1);
 					
-					GameObject gameobj2 = Instantiate(m_listCoin1[m_listCoinNumber2[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f))as GameObject;
+					GameObject gameobj2 = Instantiate(m_listCoin1[m_listCoinNumber2[m_currentTest]].gameObject,new Vector2(100f,100f),Quaternion.Euler(0f,0f,0f));
 					m_listCoinComment2.Add(gameobj2);
 				}
 				
