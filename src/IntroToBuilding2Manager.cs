@@ -267,12 +267,12 @@ public class IntroToBuilding2Manager : SectionManager
         // above it.
         p_player.transform.position = new Vector3(p_player.transform.position.x, -3.4f, 0.0f);
 
-        m_plus = Instantiate(m_plusPrefab) as GameObject;
+        m_plus = Instantiate(m_plusPrefab);
         m_plus.name = "Plus";
         m_plus.transform.position = new Vector3(-4.0f, 0.0f, 0.0f);
 
         // The original choice num
-        m_choiceNum = Instantiate(m_choiceNumPrefab) as GameObject;
+        m_choiceNum = Instantiate(m_choiceNumPrefab);
         m_choiceNum.name = "ChoiceNum";
         // On levels below 3 the choice widget sits near the pieces; in plate rounds it is lowered
         // by 0.5 so it clears the larger plates.
@@ -302,7 +302,7 @@ public class IntroToBuilding2Manager : SectionManager
         {
             m_choiceNum.transform.Find("Num").GetComponent<TextMesh>().fontSize = 150;
             
-            m_addNum = Instantiate(m_addNumPrefab) as GameObject;
+            m_addNum = Instantiate(m_addNumPrefab);
             m_addNum.name = "AddNum";
             m_addNum.transform.Find("Num").position = new Vector3(-3.0f, 0.0f, 0.0f);
             m_addNum.transform.Find("Equal").position = new Vector3(-2.0f, 0.0f, 0.0f);
@@ -333,7 +333,7 @@ public class IntroToBuilding2Manager : SectionManager
         {
             for (int i = 0; i < 10; i++)
             {
-                m_choiceSquare = Instantiate(m_choiceSquarePrefab) as GameObject;
+                m_choiceSquare = Instantiate(m_choiceSquarePrefab);
                 m_choiceSquare.name = i.ToString();
                 m_choiceSquare.transform.position = new Vector3 (i * m_squareWidth - 5.5f, -2.0f, 0.0f);
                 // Choice slots get odd sorting orders and yellow pieces the next even one (slot 0
@@ -344,7 +344,7 @@ public class IntroToBuilding2Manager : SectionManager
                 m_choiceSquare.transform.SetParent (m_parent.transform);
                 m_choiceSquare.SetActive (false);
 
-                m_yellowSquare = Instantiate (m_yellowSquarePrefab) as GameObject;
+                m_yellowSquare = Instantiate (m_yellowSquarePrefab);
                 m_yellowSquare.name = "YellowSquare" + i.ToString();
                 m_yellowSquare.transform.position = new Vector3 (i * m_squareWidth - 5.5f, -2.0f, 0.0f);
                 m_yellowSquare.GetComponent<SpriteRenderer> ().sortingOrder = i * 2 + 1 + 1;
@@ -356,7 +356,7 @@ public class IntroToBuilding2Manager : SectionManager
             // slot1
             for (int i = 0; i < m_brownNum[m_currentTest]; i++)
             {
-                m_brownSquare = Instantiate (m_brownSquarePrefab) as GameObject;
+                m_brownSquare = Instantiate (m_brownSquarePrefab);
                 m_brownSquare.name = "BrowSquare" + i.ToString();
                 m_brownSquare.transform.position = new Vector3 (i * m_squareWidth - 5.5f, 2.0f, 0.0f);
                 // Brown pieces are sorted by index, so each one draws over the one before it.
@@ -393,7 +393,7 @@ public class IntroToBuilding2Manager : SectionManager
 
             for (int i = 0; i < 10; i++)
             {
-                m_chocieBar = Instantiate (m_choiceBarPrefab) as GameObject;
+                m_chocieBar = Instantiate (m_choiceBarPrefab);
                 m_chocieBar.name = i.ToString ();
                 // Bars stack upward from y = -4 along the same column, one bar step apart. Brown
                 // bars stack from y = 1 in a column further left.
@@ -403,7 +403,7 @@ public class IntroToBuilding2Manager : SectionManager
                 m_chocieBar.transform.SetParent (m_parent.transform);
                 m_chocieBar.SetActive (false);
 
-                m_yellowBar = Instantiate (m_yellowBarPrefab) as GameObject;
+                m_yellowBar = Instantiate (m_yellowBarPrefab);
                 m_yellowBar.name = "YellowSquare" + i.ToString();
                 m_yellowBar.transform.position = new Vector3 (-2.0f, i * m_barHeight - 4, 0.0f);
                 m_yellowBar.GetComponent<SpriteRenderer> ().sortingOrder = i * 2 + 1 + 1;
@@ -415,7 +415,7 @@ public class IntroToBuilding2Manager : SectionManager
             // slot1
             for (int i = 0; i < m_brownNum[m_currentTest]; i++)
             {
-                m_brownBar = Instantiate (m_brownBarPrefab) as GameObject;
+                m_brownBar = Instantiate (m_brownBarPrefab);
                 m_brownBar.name = "BrowSquare" + i.ToString();
                 m_brownBar.transform.position = new Vector3 (-6.0f, i * m_barHeight + 1, 0.0f);
                 m_brownBar.GetComponent<SpriteRenderer> ().sortingOrder = i + 1;
@@ -447,7 +447,7 @@ public class IntroToBuilding2Manager : SectionManager
 
             for (int i = 0; i < 10; i++)
             {
-                m_choiceThousandSquare = Instantiate (m_choiceThousandSquarePrefab) as GameObject;
+                m_choiceThousandSquare = Instantiate (m_choiceThousandSquarePrefab);
                 m_choiceThousandSquare.name = i.ToString ();
                 // Plates use the square step for horizontal spacing even though the plate sprite
                 // is wider, so plates overlap like a fanned stack.
@@ -461,7 +461,7 @@ public class IntroToBuilding2Manager : SectionManager
                     Destroy (m_choiceThousandSquare.GetComponent<PolygonCollider2D> ());
                 m_choiceThousandSquare.SetActive (false);
 
-                m_thousandYellowSquare = Instantiate (m_thousandYellowSquarePrefab) as GameObject;
+                m_thousandYellowSquare = Instantiate (m_thousandYellowSquarePrefab);
                 m_thousandYellowSquare.name = "ThousandYellowSquare" + i.ToString();
                 m_thousandYellowSquare.transform.position = new Vector3 (i * m_squareWidth - 4.5f, -2.75f, 0.0f);
                 m_thousandYellowSquare.GetComponent<SpriteRenderer> ().sortingOrder = i * 2 + 1 + 1;
@@ -473,7 +473,7 @@ public class IntroToBuilding2Manager : SectionManager
             // slot2
             for (int i = 0; i < m_brownNum[m_currentTest]; i++)
             {
-                m_thousandBrownSquare = Instantiate(m_thousandBrownSquarePrefab) as GameObject;
+                m_thousandBrownSquare = Instantiate(m_thousandBrownSquarePrefab);
                 m_thousandBrownSquare.name = "ThousandBrownSquare" + i.ToString();
                 m_thousandBrownSquare.transform.position = new Vector3 (-6.0f + i * m_squareWidth, 2.75f, 0.0f);
                 // Brown plates are sorted in reverse (with 4 plates the orders are 5, 4, 3, 2), so
@@ -503,10 +503,10 @@ public class IntroToBuilding2Manager : SectionManager
             }            
         }
 
-        m_sepLine = Instantiate(m_sepLinePrefab) as GameObject;
+        m_sepLine = Instantiate(m_sepLinePrefab);
         m_sepLine.name = "SepLine";
 
-        m_rightBalloon = Instantiate(m_rightBalloonPrefab) as GameObject;
+        m_rightBalloon = Instantiate(m_rightBalloonPrefab);
         m_rightBalloon.name = "RightBalloon";
 
         // The balloon prefab shows the unit layout by default; bar and plate rounds switch to
@@ -530,7 +530,7 @@ public class IntroToBuilding2Manager : SectionManager
             m_rightBalloon.transform.position = new Vector3(m_rightBalloon.transform.position.x, m_rightBalloon.transform.position.y + 0.5f, 0.0f);
         }
 
-        m_bgForMenu = Instantiate(m_bgForMenuPrefab) as GameObject;
+        m_bgForMenu = Instantiate(m_bgForMenuPrefab);
         m_bgForMenu.name = "BgForMenu";
     }
 
@@ -685,7 +685,7 @@ public class IntroToBuilding2Manager : SectionManager
             float progress = m_currentTest * 1.0f / m_maxTest;
             
             UpdatePlayerOnSuccess();
-            UpdateStatusBarOnSuccess((float)progress);
+            UpdateStatusBarOnSuccess(progress);
         }
         else
         {
@@ -1121,7 +1121,7 @@ public class IntroToBuilding2Manager : SectionManager
                 {
                     // The gap pieces reuse the choice prefabs, so their colliders and
                     // OnMouseAction are turned off so they do not act as answer buttons.
-                    m_errorSquare = Instantiate (m_choiceSquarePrefab) as GameObject;
+                    m_errorSquare = Instantiate (m_choiceSquarePrefab);
                     m_errorSquare.name = i.ToString ();
                     m_errorSquare.transform.position = new Vector3 (m_sumList [m_sumList.Count - 1].transform.position.x + (i + 1) * m_squareWidth, m_sumList [m_sumList.Count - 1].transform.position.y, 0);
                     m_errorSquare.GetComponent<BoxCollider2D>().enabled = false;
@@ -1129,7 +1129,7 @@ public class IntroToBuilding2Manager : SectionManager
                 }
                 else if(m_randomNum[m_currentTest] % 3 == 1)
                 {
-                    m_errorSquare = Instantiate(m_choiceBarPrefab) as GameObject;
+                    m_errorSquare = Instantiate(m_choiceBarPrefab);
                     m_errorSquare.name = i.ToString ();
                     m_errorSquare.transform.position = new Vector3 (m_sumList [m_sumList.Count - 1].transform.position.x, m_sumList [m_sumList.Count - 1].transform.position.y + (i + 1) * m_barHeight, 0);
                     m_errorSquare.GetComponent<PolygonCollider2D>().enabled = false;
@@ -1137,7 +1137,7 @@ public class IntroToBuilding2Manager : SectionManager
                 }
                 else if(m_randomNum[m_currentTest] % 3 == 2)
                 {
-                    m_errorSquare = Instantiate(m_choiceThousandSquarePrefab) as GameObject;
+                    m_errorSquare = Instantiate(m_choiceThousandSquarePrefab);
                     m_errorSquare.name = i.ToString ();
                     m_errorSquare.transform.position = new Vector3 (m_sumList [m_sumList.Count - 1].transform.position.x + (i + 1) * (m_squareWidth - 0.015f), m_sumList [m_sumList.Count - 1].transform.position.y, 0);
 
