@@ -168,13 +168,13 @@ public class IntroToBuildingManager : SectionManager
 
 		p_player.transform.position = new Vector3 (p_player.transform.position.x, -3.4f, 0f);
 
-		m_plus = Instantiate (m_plusPrefab) as GameObject;
+		m_plus = Instantiate (m_plusPrefab);
 		m_plus.name = "Plus";
 		m_plus.transform.position = new Vector3 (-4f, 0f, 0f);
 
 		if (m_currentLevel > 2)
 		{
-			m_choiceNum = Instantiate (m_choiceNumPrefab) as GameObject;
+			m_choiceNum = Instantiate (m_choiceNumPrefab);
 			m_choiceNum.name = "ChoiceNum";
 			if (m_currentLevel < 6)
 				m_choiceNum.transform.position = new Vector3 (-3f, 0f, 0f);
@@ -189,7 +189,7 @@ public class IntroToBuildingManager : SectionManager
 			if (m_currentLevel > 5)
 			{
 				m_choiceNum.transform.Find ("Num").GetComponent<TextMesh> ().fontSize = 150;
-				m_addNum = Instantiate (m_addNumPrefab) as GameObject;
+				m_addNum = Instantiate (m_addNumPrefab);
 				m_addNum.name = "AddNum";
 				m_addNum.transform.Find ("Num").position = new Vector3 (-3f, 0f, 0f);
 				m_addNum.transform.Find ("Equal").position = new Vector3 (-2f, 0f, 0f);
@@ -205,7 +205,7 @@ public class IntroToBuildingManager : SectionManager
 					m_addNum.transform.Find ("Last").GetComponent<TextMesh> ().text = "100";
 					m_choiceNum.transform.position = new Vector3 (-5.3f, 0f, 0f);
 
-					m_tempNum = Instantiate (m_choiceNum.transform.Find ("Num").gameObject) as GameObject;
+					m_tempNum = Instantiate (m_choiceNum.transform.Find ("Num").gameObject);
 					m_tempNum.transform.position = m_choiceNum.transform.Find ("Num").position + new Vector3 (0.6f, 0f, 0f);
 					m_tempNum.GetComponent<TextMesh> ().text = "0";
 				}
@@ -222,7 +222,7 @@ public class IntroToBuildingManager : SectionManager
 			// above its slot (2i+2 against 2i+1), so a lit piece covers its slot.
 			for (int i = 0; i < 10; i++)
 			{
-				m_choiceSquare = Instantiate (m_choiceSquarePrefab) as GameObject;
+				m_choiceSquare = Instantiate (m_choiceSquarePrefab);
 				m_choiceSquare.name = i.ToString ();
 				m_choiceSquare.transform.position = new Vector3 (i * m_squareWidth - 5.5f, -2f, 0f);
 				m_choiceSquare.GetComponent<SpriteRenderer>().sortingOrder = i * 2 + 1;
@@ -235,7 +235,7 @@ public class IntroToBuildingManager : SectionManager
 					m_choiceSquare.SetActive (false);
 				}
 
-				m_yellowSquare = Instantiate (m_yellowSquarePrefab) as GameObject;
+				m_yellowSquare = Instantiate (m_yellowSquarePrefab);
 				m_yellowSquare.name = "YellowSquare" + i.ToString ();
 				m_yellowSquare.transform.position = new Vector3 (i * m_squareWidth - 5.5f, -2f, 0f);
 				m_yellowSquare.GetComponent<SpriteRenderer>().sortingOrder = i * 2 + 1 + 1;
@@ -246,7 +246,7 @@ public class IntroToBuildingManager : SectionManager
 
 			for (int i = 0; i < m_brownNum [m_currentTest]; i++)
 			{
-				m_brownSquare = Instantiate (m_brownSquarePrefab) as GameObject;
+				m_brownSquare = Instantiate (m_brownSquarePrefab);
 				m_brownSquare.name = "BrowSquare" + i.ToString ();
 				m_brownSquare.transform.position = new Vector3 (i * m_squareWidth - 5.5f, 2f, 0f);
 				// Brown pieces use orders 1..n. MoveBrownSquare moves them above the last yellow
@@ -274,7 +274,7 @@ public class IntroToBuildingManager : SectionManager
 		{
 			for (int i = 0; i < 10; i++)
 			{
-				m_chocieBar = Instantiate (m_choiceBarPrefab) as GameObject;
+				m_chocieBar = Instantiate (m_choiceBarPrefab);
 				m_chocieBar.name = i.ToString ();
 				m_chocieBar.transform.position = new Vector3 (-2f, i * m_barHeight - 2.5f, 0f);
 				m_chocieBar.GetComponent<SpriteRenderer>().sortingOrder = i * 2 + 1;
@@ -285,7 +285,7 @@ public class IntroToBuildingManager : SectionManager
 					m_chocieBar.SetActive (false);
 				}
 
-				m_yellowBar = Instantiate (m_yellowBarPrefab) as GameObject;
+				m_yellowBar = Instantiate (m_yellowBarPrefab);
 				m_yellowBar.name = "YellowSquare" + i.ToString ();
 				m_yellowBar.transform.position = new Vector3 (-2f, i * m_barHeight - 2.5f, 0f);
 				m_yellowBar.GetComponent<SpriteRenderer>().sortingOrder = i * 2 + 1 + 1;
@@ -296,7 +296,7 @@ public class IntroToBuildingManager : SectionManager
 
 			for (int i = 0; i < m_brownNum [m_currentTest]; i++)
 			{
-				m_brownBar = Instantiate (m_brownBarPrefab) as GameObject;
+				m_brownBar = Instantiate (m_brownBarPrefab);
 				m_brownBar.name = "BrowSquare" + i.ToString ();
 				m_brownBar.transform.position = new Vector3 (-6f, i * m_barHeight, 0f);
 				m_brownBar.GetComponent<SpriteRenderer>().sortingOrder = i + 1;
@@ -316,10 +316,10 @@ public class IntroToBuildingManager : SectionManager
 			}
 		}
 
-		m_sepLine = Instantiate (m_sepLinePrefab) as GameObject;
+		m_sepLine = Instantiate (m_sepLinePrefab);
 		m_sepLine.name = "SepLine";
 
-		m_rightBalloon = Instantiate (m_rightBalloonPrefab) as GameObject;
+		m_rightBalloon = Instantiate (m_rightBalloonPrefab);
 		m_rightBalloon.name = "RightBalloon";
 		// Bar tests switch the balloon from the ten-square layout to the hundred layout.
 		// MouseActions reads the active state of "Num" to decide whether labels show ones or tens.
@@ -333,7 +333,7 @@ public class IntroToBuildingManager : SectionManager
 			m_rightBalloon.transform.Find ("TenNum").gameObject.SetActive (true);
 		}
 
-		m_bgForMenu = Instantiate (m_bgForMenuPrefab) as GameObject;
+		m_bgForMenu = Instantiate (m_bgForMenuPrefab);
 		m_bgForMenu.name = "BgForMenu";
 
 		// The zero button exists only below level 3. MouseActions dereferences m_zeroButton
@@ -341,7 +341,7 @@ public class IntroToBuildingManager : SectionManager
 		// interactive only on those levels.
 		if (m_currentLevel < 3)
 		{
-			m_zeroButton = Instantiate (m_zeroButtonPrefab) as GameObject;
+			m_zeroButton = Instantiate (m_zeroButtonPrefab);
 			m_zeroButton.name = "ZeroButton";
 			// The button sits 0.6 left of the first slot; for bars it also sits 1.2 lower.
 			if (m_currentLevel == 0 || (m_currentLevel == 2 && m_randomNum [m_currentTest] % 2 == 0))
@@ -1024,7 +1024,7 @@ public class IntroToBuildingManager : SectionManager
 			{
 				if (m_currentLevel == 0 || ((m_currentLevel == 2 || (m_currentLevel > 2 && m_currentLevel < 6) || m_currentLevel > 5)) && m_randomNum [m_currentTest] % 2 == 0)
 				{
-					m_errorSquare = Instantiate (m_choiceSquarePrefab) as GameObject;
+					m_errorSquare = Instantiate (m_choiceSquarePrefab);
 					m_errorSquare.name = i.ToString ();
 					m_errorSquare.transform.position = new Vector3 (m_sumList[m_sumList.Count-1].transform.position.x + 
 						(i + 1) * m_squareWidth, m_sumList[m_sumList.Count-1].transform.position.y, 0f);
@@ -1033,7 +1033,7 @@ public class IntroToBuildingManager : SectionManager
 				}
 				else if (m_currentLevel == 1 || ((m_currentLevel == 2 || (m_currentLevel > 2 && m_currentLevel < 6) || m_currentLevel > 5) && m_randomNum [m_currentTest] % 2 != 0))
 				{
-					m_errorSquare = Instantiate (m_choiceBarPrefab) as GameObject;
+					m_errorSquare = Instantiate (m_choiceBarPrefab);
 					m_errorSquare.name = i.ToString ();
 					m_errorSquare.transform.position = new Vector3 (m_sumList[m_sumList.Count-1].transform.position.x, 
 						m_sumList[m_sumList.Count-1].transform.position.y + (i + 1) * m_barHeight, 0f);
