@@ -303,7 +303,7 @@ public class IntroToRegroupingAdditionManager : SectionManager
         // Only the sprite is copied from the BG prefab. The prefab itself is never instantiated.
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
 
-        GameObject kClone = (GameObject)Instantiate(m_BK1);
+        GameObject kClone = Instantiate(m_BK1);
         kClone.transform.position = new Vector3(0, 5.6f, 0);
     }
 
@@ -313,7 +313,7 @@ public class IntroToRegroupingAdditionManager : SectionManager
         // rounds only reset its height, which MoveErrorObject and ShowFlowerButton raise to -5.6.
         if (!m_walkingPath)
         {
-            m_walkingPath = (GameObject)Instantiate(m_walkingPathPrefab);
+            m_walkingPath = Instantiate(m_walkingPathPrefab);
         }
         else
         {
@@ -325,15 +325,15 @@ public class IntroToRegroupingAdditionManager : SectionManager
         // buttons.
         m_fixedParent = new GameObject("Parent");
 
-        m_hundred = (GameObject)Instantiate(m_hundredPrefab);
+        m_hundred = Instantiate(m_hundredPrefab);
         // The hundreds nursery sprites start hidden. MouseEnter shows them at selection items 10
         // and 20.
         m_hundred.transform.Find("Flower").Find("Nursery1").gameObject.SetActive(false);
         m_hundred.transform.Find("Flower").Find("Nursery2").gameObject.SetActive(false);
         
-        m_ten = (GameObject)Instantiate(m_tenPrefab);
+        m_ten = Instantiate(m_tenPrefab);
 
-        m_one = (GameObject)Instantiate(m_onePrefab);
+        m_one = Instantiate(m_onePrefab);
         m_one.transform.Find("Up").gameObject.SetActive(true);
         m_one.transform.Find("Down").gameObject.SetActive(true);
         m_one.transform.Find("Zero").gameObject.SetActive(true);
@@ -360,8 +360,8 @@ public class IntroToRegroupingAdditionManager : SectionManager
         m_ten.transform.SetParent(m_fixedParent.transform);
         m_one.transform.SetParent(m_fixedParent.transform);
 
-        m_line = (GameObject)Instantiate(m_linePrefab);
-        m_addSign = (GameObject)Instantiate(m_addPrefab);
+        m_line = Instantiate(m_linePrefab);
+        m_addSign = Instantiate(m_addPrefab);
 
         // This places the answer line halfway across the gap between the bottom of the ones Up
         // region and the top of the Down region.
@@ -391,11 +391,11 @@ public class IntroToRegroupingAdditionManager : SectionManager
         m_line.transform.SetParent(m_fixedParent.transform);
         m_addSign.transform.SetParent(m_fixedParent.transform);
 
-        m_tips = (GameObject)Instantiate(m_tipsPrefab);
+        m_tips = Instantiate(m_tipsPrefab);
         m_tips.transform.SetParent(m_fixedParent.transform);
         m_tips.SetActive(false);
         
-        m_composeTen = (GameObject)Instantiate(m_composeTenPrefab);
+        m_composeTen = Instantiate(m_composeTenPrefab);
         m_composeTen.name = "ComposeTen";
         m_composeTen.AddComponent<BoxCollider2D>();
         m_composeTen.AddComponent<OnMouseAction>();
@@ -404,7 +404,7 @@ public class IntroToRegroupingAdditionManager : SectionManager
         m_composeTen.transform.position = new Vector3(m_one.transform.position.x - (m_oX / 2), m_one.transform.Find("TransparentUp").position.y + (m_oY / 2) + m_composeTen.GetComponent<Renderer>().bounds.size.y / 2 + 0.1f, 0);
         m_composeTen.transform.SetParent(m_fixedParent.transform);
 
-        m_composeHundred = (GameObject)Instantiate(m_composeHundredPrefab);
+        m_composeHundred = Instantiate(m_composeHundredPrefab);
         m_composeHundred.name = "ComposeHundred";
         // ComposeHundred is only clickable from level 2. Below that it has no collider, so it
         // never sends mouse events.
@@ -417,7 +417,7 @@ public class IntroToRegroupingAdditionManager : SectionManager
         m_composeHundred.transform.SetParent(m_fixedParent.transform);
         m_composeHundred.SetActive(false);
         
-        m_composeThousand = (GameObject)Instantiate(m_composeThousandPrefab);
+        m_composeThousand = Instantiate(m_composeThousandPrefab);
         m_composeThousand.name = "ComposeThousand";
         m_composeThousand.transform.position = new Vector3(m_hundred.transform.position.x - (m_hX / 2), m_hundred.transform.Find("TransparentUp").position.y + (m_hY / 2) + m_composeThousand.GetComponent<Renderer>().bounds.size.y / 2 + 0.1f, 0);
         m_composeThousand.transform.SetParent(m_fixedParent.transform);
@@ -433,7 +433,7 @@ public class IntroToRegroupingAdditionManager : SectionManager
 
         for(int i=0; i<m_addendOne[m_currentTest]; i++)
         {
-            kClone = (GameObject)Instantiate(m_petalPrefab);
+            kClone = Instantiate(m_petalPrefab);
             
             // Petals are laid out five to a row. Row i/5 steps down by a quarter of the
             // half-height, and column i%5 steps right by oX/6. Example: petal 7 is in row 1,
@@ -450,7 +450,7 @@ public class IntroToRegroupingAdditionManager : SectionManager
 
         for(int i=0; i<m_augendOne[m_currentTest]; i++)
         {
-            kClone = (GameObject)Instantiate(m_petalPrefab);
+            kClone = Instantiate(m_petalPrefab);
 
             // The augend petals use the same grid as the addend, but start from the middle of the
             // Up region rather than its top.
@@ -466,7 +466,7 @@ public class IntroToRegroupingAdditionManager : SectionManager
 
         for (int i = 0; i < m_addendTen[m_currentTest]; i++)
         {
-            kClone = (GameObject)Instantiate(m_flowerPrefab);
+            kClone = Instantiate(m_flowerPrefab);
             
             // Flowers are laid out three to a row, in thirds of the column, pulled inward by 0.15.
             // The hundreds bundles below use the same grid.
@@ -482,7 +482,7 @@ public class IntroToRegroupingAdditionManager : SectionManager
 
         for (int i = 0; i < m_augendTen[m_currentTest]; i++)
         {
-            kClone = (GameObject)Instantiate(m_flowerPrefab);
+            kClone = Instantiate(m_flowerPrefab);
 
             float k_posY = m_ten.transform.Find("TransparentUp").position.y - ((m_tY / 2 / 3 / 2) + 0.15f) - (((m_tY / 2 / 3) - 0.15f) * (i / 3));
             float k_posX = m_ten.transform.Find("TransparentUp").position.x - (m_tX / 2) + ((m_tX / 3 / 2) + 0.15f) + (((m_tX / 3) - 0.15f) * (i % 3));
@@ -498,7 +498,7 @@ public class IntroToRegroupingAdditionManager : SectionManager
         {
             for (int i = 0; i < m_addendHundred[m_currentTest]; i++)
             {
-                kClone = (GameObject)Instantiate(m_flowerBindPrefab);
+                kClone = Instantiate(m_flowerBindPrefab);
 
                 float k_posY = m_hundred.transform.Find("TransparentUp").position.y + (m_hY / 2) - ((m_hY / 2 / 3 / 2) + 0.15f) - (((m_hY / 2 / 3) - 0.15f) * (i / 3));
                 float k_posX = m_hundred.transform.Find("TransparentUp").position.x - (m_hX / 2) + ((m_hX / 3 / 2) + 0.15f) + (((m_hX / 3) - 0.15f) * (i % 3));
@@ -512,7 +512,7 @@ public class IntroToRegroupingAdditionManager : SectionManager
 
             for (int i = 0; i < m_augendHundred[m_currentTest]; i++)
             {
-                kClone = (GameObject)Instantiate(m_flowerBindPrefab);
+                kClone = Instantiate(m_flowerBindPrefab);
 
                 float k_posY = m_hundred.transform.Find("TransparentUp").position.y - ((m_hY / 2 / 3 / 2) + 0.15f) - (((m_hY / 2 / 3) - 0.15f) * (i / 3));
                 float k_posX = m_hundred.transform.Find("TransparentUp").position.x - (m_hX / 2) + ((m_hX / 3 / 2) + 0.15f) + (((m_hX / 3) - 0.15f) * (i % 3));
@@ -808,7 +808,7 @@ public class IntroToRegroupingAdditionManager : SectionManager
                     m_one.transform.Find("Flower").Find(i.ToString()).gameObject.SetActive(false);
                 }
                 
-                m_addendTenArray.Add((GameObject)Instantiate(m_flowerPrefab));
+                m_addendTenArray.Add(Instantiate(m_flowerPrefab));
                 m_addendTenArray[m_addendTenArray.Count - 1].transform.position = m_one.transform.Find("pos").position;
                 m_addendTenArray[m_addendTenArray.Count - 1].transform.localScale = new Vector3(0.4f, 0.4f, 0);
                 m_addendTenArray[m_addendTenArray.Count - 1].transform.SetParent(m_removeParent.transform);
@@ -843,7 +843,7 @@ public class IntroToRegroupingAdditionManager : SectionManager
                     m_ten.transform.Find("Flower").Find(i.ToString()).gameObject.SetActive(false);
                 }
 
-                m_addendHundredArray.Add((GameObject)Instantiate(m_flowerBindPrefab));
+                m_addendHundredArray.Add(Instantiate(m_flowerBindPrefab));
                 // The composed hundreds bundle starts at the tens column's Down anchor at 0.6
                 // scale. MoveComposeFloaer later shrinks it to 0.3.
                 m_addendHundredArray[m_addendHundredArray.Count - 1].transform.position = m_ten.transform.Find("Down").position;
@@ -1119,14 +1119,14 @@ public class IntroToRegroupingAdditionManager : SectionManager
             m_addendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
             // Each original petal is hidden and faded to 40% alpha, and a full clone is made to
             // fly onto the answer. Clone order is addend first, then augend.
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_addendOneArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_addendOneArray[i]));
             m_addendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
         }
         for (int i = 0; i < m_augendOneArray.Count; i++)
         {
             m_augendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_augendOneArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_augendOneArray[i]));
             m_augendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.SetParent(m_removeParent.transform);
         }
@@ -1302,7 +1302,7 @@ public class IntroToRegroupingAdditionManager : SectionManager
         for (int i = 0; i < m_addendTenArray.Count; i++)
         {
             m_addendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_addendTenArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_addendTenArray[i]));
             m_addendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
         }
@@ -1310,7 +1310,7 @@ public class IntroToRegroupingAdditionManager : SectionManager
         for (int i = 0; i < m_augendTenArray.Count; i++)
         {
             m_augendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_augendTenArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_augendTenArray[i]));
             m_augendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.SetParent(m_removeParent.transform);
         }
@@ -1474,7 +1474,7 @@ public class IntroToRegroupingAdditionManager : SectionManager
         for (int i = 0; i < m_addendHundredArray.Count; i++)
         {
             m_addendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_addendHundredArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_addendHundredArray[i]));
             m_addendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
         }
@@ -1482,7 +1482,7 @@ public class IntroToRegroupingAdditionManager : SectionManager
         for (int i = 0; i < m_augendHundredArray.Count; i++)
         {
             m_augendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add((GameObject)Instantiate(m_augendHundredArray[i]));
+            m_moveFlowerArray.Add(Instantiate(m_augendHundredArray[i]));
             m_augendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.SetParent(m_removeParent.transform);
         }
