@@ -278,7 +278,7 @@ public class IntroToRegroupingSubtractionManager : SectionManager
 		// MoveErrorObject and ShowFlowerButton move it to y -5.6.
 		if(!m_walkingPath)
 		{
-			m_walkingPath = (GameObject)GameObject.Instantiate(m_walkingPathPrefab);
+			m_walkingPath = GameObject.Instantiate(m_walkingPathPrefab);
 		}
 		else
 		{
@@ -287,15 +287,15 @@ public class IntroToRegroupingSubtractionManager : SectionManager
 		
 		ChangeiOSConfirmButton(false);
 		
-		m_backGround = (GameObject)GameObject.Instantiate(m_backGroundPrefab);
+		m_backGround = GameObject.Instantiate(m_backGroundPrefab);
 		m_backGround.name = "BackGround";
 		
 		
 		m_fixedParent = new GameObject("Parent");
 
-		m_hundred = (GameObject)GameObject.Instantiate(m_hundredPrefab);
-		m_ten = (GameObject)GameObject.Instantiate(m_tenPrefab);
-		m_one = (GameObject)GameObject.Instantiate(m_onePrefab);
+		m_hundred = GameObject.Instantiate(m_hundredPrefab);
+		m_ten = GameObject.Instantiate(m_tenPrefab);
+		m_one = GameObject.Instantiate(m_onePrefab);
 
 		// Only the ones column starts with its digit row and its Zero choice visible.
 		// ShowFlowerButton opens the tens and hundreds one at a time.
@@ -323,8 +323,8 @@ public class IntroToRegroupingSubtractionManager : SectionManager
 		m_ten.transform.SetParent(m_fixedParent.transform);
 		m_one.transform.SetParent(m_fixedParent.transform);
 		
-		m_line = (GameObject)GameObject.Instantiate(m_linePrefab);
-		m_subSign = (GameObject)GameObject.Instantiate(m_subPrefab);
+		m_line = GameObject.Instantiate(m_linePrefab);
+		m_subSign = GameObject.Instantiate(m_subPrefab);
 		
 		// This y is halfway down the gap between the bottom of the top box and the top of the
 		// bottom box, where the line and minus sign go.
@@ -349,11 +349,11 @@ public class IntroToRegroupingSubtractionManager : SectionManager
 		m_line.transform.SetParent(m_fixedParent.transform);
 		m_subSign.transform.SetParent(m_fixedParent.transform);
 		
-		m_tips = (GameObject)GameObject.Instantiate(m_tipsPrefab);
+		m_tips = GameObject.Instantiate(m_tipsPrefab);
 		m_tips.transform.SetParent(m_fixedParent.transform);
 		m_tips.SetActive(false);
 		
-		m_composeTen = (GameObject)GameObject.Instantiate(m_composeTenPrefab);		
+		m_composeTen = GameObject.Instantiate(m_composeTenPrefab);		
 		m_composeTen.name = "ComposeTen";
 		m_composeTen.AddComponent<BoxCollider2D>();
 		m_composeTen.AddComponent<OnMouseAction>();
@@ -361,7 +361,7 @@ public class IntroToRegroupingSubtractionManager : SectionManager
 		m_composeTen.transform.position = new Vector3(m_one.transform.position.x - m_oX / 2,m_one.transform.Find("TransparentUp").transform.position.y + m_oY / 2 + m_composeTen.GetComponent<Renderer>().bounds.size.y / 2 + 0.1f,0);
 		m_composeTen.transform.SetParent(m_fixedParent.transform);
 		
-		m_composeHundred = (GameObject)GameObject.Instantiate(m_composeHundredPrefab);
+		m_composeHundred = GameObject.Instantiate(m_composeHundredPrefab);
 		m_composeHundred.name = "ComposeHundred";
 		// The hundred button gets a collider and click handler only from level 2 up. At lower
 		// levels it can never be clicked.
@@ -374,7 +374,7 @@ public class IntroToRegroupingSubtractionManager : SectionManager
 		m_composeHundred.transform.SetParent(m_fixedParent.transform);
 		m_composeHundred.SetActive(false);
 		
-		m_composeThousand = (GameObject)GameObject.Instantiate(m_composeThousandPrefab);
+		m_composeThousand = GameObject.Instantiate(m_composeThousandPrefab);
 		m_composeThousand.name = "ComposeThousand";
 		m_composeThousand.transform.position = new Vector3(m_hundred.transform.position.x - m_hX / 2 , m_hundred.transform.Find("TransparentUp").transform.position.y + m_hY / 2 + m_composeThousand.GetComponent<Renderer>().bounds.size.y / 2 + 0.1f,0);
 		m_composeThousand.transform.SetParent(m_fixedParent.transform);
@@ -385,7 +385,7 @@ public class IntroToRegroupingSubtractionManager : SectionManager
 		GameObject flowerTemp;
 		for (int i = 0; i < m_addendOne[m_currentTest]; i++)
 		{
-			flowerTemp = (GameObject)GameObject.Instantiate(m_petalPrefab);
+			flowerTemp = GameObject.Instantiate(m_petalPrefab);
 			
 			// Top-row petals go 5 per row. i / 5 picks the row and i % 5 the slot, so petal 7
 			// lands in row 1, slot 2.
@@ -399,7 +399,7 @@ public class IntroToRegroupingSubtractionManager : SectionManager
 		}
 		for (int i = 0; i < m_augendOne[m_currentTest]; i++)
 		{
-			flowerTemp = (GameObject)GameObject.Instantiate(m_petalPrefab);
+			flowerTemp = GameObject.Instantiate(m_petalPrefab);
 			
 			float posY = m_one.transform.Find("TransparentUp").transform.position.y + 0.3f - m_oY / 2/ 2 / 2 - m_oY / 2/ 2 / 2 * (i / 5) - flowerTemp.GetComponent<Renderer>().bounds.size.y / 2;
 			float posX = m_one.transform.Find("TransparentUp").transform.position.x - m_oX / 2 + m_oX / 2 / 2 / 1.5f * (i % 5) + flowerTemp.GetComponent<Renderer>().bounds.size.x * 1.7f -0.68f;
@@ -414,7 +414,7 @@ public class IntroToRegroupingSubtractionManager : SectionManager
 		// 1.
 		for (int i = 0; i < m_addendTen[m_currentTest]; i++)
 		{
-			flowerTemp = (GameObject)GameObject.Instantiate(m_flowerPrefab);
+			flowerTemp = GameObject.Instantiate(m_flowerPrefab);
 			
 			float posY = m_ten.transform.Find("TransparentUp").transform.position.y + m_tY / 2 - (m_tY / 2 / 3 / 2 + 0.15f) - (m_tY / 2 / 3 - 0.15f) * (i / 3);
 			float posX = m_ten.transform.Find("TransparentUp").transform.position.x - m_tX / 2 + (m_tX / 3 / 2 + 0.15f) + (m_tX / 3- 0.15f) * (i % 3);
@@ -426,7 +426,7 @@ public class IntroToRegroupingSubtractionManager : SectionManager
 		}
 		for (int i = 0; i < m_augendTen[m_currentTest]; i++)
 		{
-			flowerTemp = (GameObject)GameObject.Instantiate(m_flowerPrefab);
+			flowerTemp = GameObject.Instantiate(m_flowerPrefab);
 			
 			float posY = m_ten.transform.Find("TransparentUp").transform.position.y  - (m_tY / 2 / 3 / 2 + 0.15f) - (m_tY / 2 / 3 - 0.15f) * (i / 3);
 			float posX = m_ten.transform.Find("TransparentUp").transform.position.x - m_tX / 2 + (m_tX / 3 / 2 + 0.15f) + (m_tX / 3- 0.15f) * (i % 3);
@@ -442,7 +442,7 @@ public class IntroToRegroupingSubtractionManager : SectionManager
 		{
 			for (int i = 0; i < m_addendHundred[m_currentTest]; i++)
 			{
-				flowerTemp = (GameObject)GameObject.Instantiate(m_flowerBindPrefab);
+				flowerTemp = GameObject.Instantiate(m_flowerBindPrefab);
 
 				float posY = m_hundred.transform.Find("TransparentUp").transform.position.y + m_hY / 2 - (m_hY / 2 / 3 / 2 + 0.15f) - (m_hY / 2 / 3 - 0.15f) * (i / 3) -0.05f;
 				float posX = m_hundred.transform.Find("TransparentUp").transform.position.x - m_hX / 2 + (m_hX / 3 / 2 + 0.15f) + (m_hX / 3- 0.15f) * (i % 3);
@@ -454,7 +454,7 @@ public class IntroToRegroupingSubtractionManager : SectionManager
 			}
 			for (int i = 0; i < m_augendHundred[m_currentTest]; i++)
 			{
-				flowerTemp = (GameObject)GameObject.Instantiate(m_flowerBindPrefab);
+				flowerTemp = GameObject.Instantiate(m_flowerBindPrefab);
 				
 				float posY = m_hundred.transform.Find("TransparentUp").transform.position.y - (m_hY / 2 / 3 / 2 + 0.15f) - (m_hY / 2 / 3 - 0.15f) * (i / 3) -0.05f;
 				float posX = m_hundred.transform.Find("TransparentUp").transform.position.x - m_hX / 2 + (m_hX / 3 / 2 + 0.15f) + (m_hX / 3- 0.15f) * (i % 3);
@@ -606,7 +606,7 @@ public class IntroToRegroupingSubtractionManager : SectionManager
 						m_composeHundred.SetActive(true);
 						m_composeTen.GetComponent<BoxCollider2D>().enabled = false;
 						m_composeHundred.GetComponent<BoxCollider2D>().enabled = false;
-						m_flowerIsZero = (GameObject)GameObject.Instantiate(m_flowerIsZeroPrefab);
+						m_flowerIsZero = GameObject.Instantiate(m_flowerIsZeroPrefab);
 						m_flowerIsZero.transform.position = new Vector3(m_ten.transform.Find("TransparentUp").transform.position.x,m_ten.transform.Find("TransparentUp").transform.position.y * 2 - 0.5f,0);
 						m_flowerIsZero.transform.Find("FlowerIsZero").transform.position = new Vector3(m_ten.transform.Find("TransparentUp").transform.position.x + 0.5f,m_ten.transform.Find("TransparentUp").transform.position.y * 2,0);
 						iTween.MoveTo(m_flowerIsZero.transform.Find("FlowerIsZero").gameObject,iTween.Hash("x",m_ten.transform.Find("TransparentUp").transform.position.x,"y",m_ten.transform.Find("TransparentUp").transform.position.y * 2 - 0.5f,"easeType","linear","time",0.5f,"oncomplete","TenFlowerIsZero","onCompleteTarget", this.gameObject));
@@ -622,7 +622,7 @@ public class IntroToRegroupingSubtractionManager : SectionManager
 					{
 						m_composeHundred.SetActive(true);
 						m_composeHundred.GetComponent<BoxCollider2D>().enabled = false;
-						m_hundredFlowerIsZero = (GameObject)GameObject.Instantiate(m_hundredFlowerIsZeroPrefab);
+						m_hundredFlowerIsZero = GameObject.Instantiate(m_hundredFlowerIsZeroPrefab);
 						m_hundredFlowerIsZero.transform.position = new Vector3(m_hundred.transform.Find("TransparentUp").transform.position.x,m_hundred.transform.Find("TransparentUp").transform.position.y * 2,0);
 						m_hundredFlowerIsZero.transform.Find("HundredFlowerIsZero").transform.position = new Vector3(m_hundred.transform.Find("TransparentUp").transform.position.x + 0.5f,m_hundred.transform.Find("TransparentUp").transform.position.y * 2 + 0.5f,0);
 						iTween.MoveTo(m_hundredFlowerIsZero.transform.Find("HundredFlowerIsZero").gameObject,iTween.Hash("x",m_hundred.transform.Find("TransparentUp").transform.position.x,"y",m_hundred.transform.Find("TransparentUp").transform.position.y * 2,"easeType","linear","time",0.5f,"oncomplete","HundredFlowerIsZero","onCompleteTarget", this.gameObject));
@@ -1133,7 +1133,7 @@ public class IntroToRegroupingSubtractionManager : SectionManager
 			// where the flower drew them.
 			for (int i = 0; i < 10; i++)
 			{
-				GameObject petal = (GameObject)GameObject.Instantiate(m_petalPrefab);
+				GameObject petal = GameObject.Instantiate(m_petalPrefab);
 				// The petals are named "0".."9". MoveErrorObject compares error object names
 				// against digit strings.
 				petal.name = (i).ToString();
@@ -1185,7 +1185,7 @@ public class IntroToRegroupingSubtractionManager : SectionManager
 			// judgement counts them.
 			for (int i = 0; i < 10; i++)
 			{
-				GameObject petal = (GameObject)GameObject.Instantiate(m_flowerPrefab);
+				GameObject petal = GameObject.Instantiate(m_flowerPrefab);
 				petal.transform.position = m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("Pos" + (i + 1).ToString()).position;
 				petal.transform.localScale = m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("Pos" + (i + 1).ToString()).localScale;
 				petal.transform.Find(m_color[m_currentTest]).gameObject.SetActive(true);
