@@ -350,7 +350,7 @@ public class IntyroToBorrwingManager : SectionManager
 		//跑步背景
 		if(!m_walkingPath)
 		{
-			m_walkingPath = Instantiate(m_walkingPathPrefab) as GameObject;
+			m_walkingPath = Instantiate(m_walkingPathPrefab);
 		}
 		else
 		{
@@ -363,11 +363,11 @@ public class IntyroToBorrwingManager : SectionManager
 		m_fixedParent = new GameObject("Parent");
 		
 		//產生百位數
-		m_hundred = Instantiate(m_hundredPrefab) as GameObject;
+		m_hundred = Instantiate(m_hundredPrefab);
 		//產生十位數
-		m_ten = Instantiate(m_tenPrefab) as GameObject;
+		m_ten = Instantiate(m_tenPrefab);
 		//產生個位數
-		m_one = Instantiate(m_onePrefab) as GameObject;
+		m_one = Instantiate(m_onePrefab);
 		// Only the ones column starts with its answer row visible. ShowFlowerButton opens the tens
 		// and then the hundreds column as each column before it is answered.
 		m_one.transform.Find("Up").gameObject.SetActive(true);
@@ -397,9 +397,9 @@ public class IntyroToBorrwingManager : SectionManager
 		m_removeParent = new GameObject("RemoveObj");
 
 		//產生切線
-		m_line = Instantiate(m_linePrefab) as GameObject;
+		m_line = Instantiate(m_linePrefab);
 		//產生減號
-		m_subSign = Instantiate(m_subPrefab) as GameObject;
+		m_subSign = Instantiate(m_subPrefab);
 
 		//計算Line在Parent父子環境中的實際位置(上上個物件的底部-框內高/2 - (框和框中間縫上的可視寬度 - 下個白框框內的高)/2)
 		//x和y在預置物中皆為0,0
@@ -418,7 +418,7 @@ public class IntyroToBorrwingManager : SectionManager
 		m_subSign.transform.SetParent(m_fixedParent.transform);
 
 		//產生提示小隻嚕
-		m_tips = Instantiate(m_tipsPrefab) as GameObject;
+		m_tips = Instantiate(m_tipsPrefab);
 		m_tips.transform.SetParent(m_fixedParent.transform);
 		// The tips label is hidden until a number or Zero is hovered or selected.
 		m_tips.SetActive(false);
@@ -426,7 +426,7 @@ public class IntyroToBorrwingManager : SectionManager
 		//百/十/個位數的八方位小框框(default：0~9)
 
 		//產生十位數小框框
-		m_composeTen = Instantiate(m_composeTenPrefab) as GameObject;
+		m_composeTen = Instantiate(m_composeTenPrefab);
 		m_composeTen.name = "ComposeTen";
 		m_composeTen.AddComponent<BoxCollider2D>();
 		m_composeTen.AddComponent<OnMouseAction>();
@@ -440,7 +440,7 @@ public class IntyroToBorrwingManager : SectionManager
 		}
 
 		//產生百位數小框框
-		m_composeHundred = Instantiate(m_composeHundredPrefab) as GameObject;
+		m_composeHundred = Instantiate(m_composeHundredPrefab);
 		m_composeHundred.name = "ComposeHundred";
 		m_composeHundred.AddComponent<BoxCollider2D>();
 		m_composeHundred.AddComponent<OnMouseAction>();
@@ -451,7 +451,7 @@ public class IntyroToBorrwingManager : SectionManager
 		m_composeHundred.SetActive(false);
 
 		//產生千位數小框框
-		m_composeThousand = Instantiate(m_composeThousandPrefab) as GameObject;
+		m_composeThousand = Instantiate(m_composeThousandPrefab);
 		m_composeThousand.name = "ComposeThousand";
 		//x是百位數的最左邊扣掉框寬度往左繪製的定點，y是百位數的滴音扣掉切線往上繪製的定點
 		m_composeThousand.transform.position = new Vector3(m_hundred.transform.position.x - m_hX / 2, m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2 + m_composeThousand.GetComponent<Renderer>().bounds.size.y / 2 + 0.1f, 0);
@@ -466,7 +466,7 @@ public class IntyroToBorrwingManager : SectionManager
 		for(int i = 0; i < m_addendOne[m_currentTest]; i++)
 		{
 			//產生花瓣
-			GameObject m_petalContinue = Instantiate(m_petalPrefab) as GameObject;
+			GameObject m_petalContinue = Instantiate(m_petalPrefab);
 
 			//y是個位數的最頂點扣掉框框高除二會往下繪製的定點
 			float m_v1 = m_one.transform.Find("TransparentUp").position.y + 0.3f + m_oY / 2 - m_oY / 8 - (m_oY / 8) * (i/5) - m_petalContinue.GetComponent<Renderer>().bounds.size.y/2;
@@ -487,7 +487,7 @@ public class IntyroToBorrwingManager : SectionManager
 		for(int i = 0; i < m_augendOne[m_currentTest]; i++)
 		{
 			//產生花瓣
-			GameObject m_petalRemove = Instantiate(m_petalPrefab)as GameObject;
+			GameObject m_petalRemove = Instantiate(m_petalPrefab);
 
 			//y是個位數的最頂點扣掉切線往下繪製的定點(注意：為了預防位置重複，會移動位置)
 			float m_v1 = m_one.transform.Find("TransparentUp").position.y + 0.3f - m_oY/8 - (m_oY / 8) * (i/5) - m_petalRemove.GetComponent<Renderer>().bounds.size.y/2;
@@ -506,7 +506,7 @@ public class IntyroToBorrwingManager : SectionManager
 		for(int i = 0; i < m_addendTen[m_currentTest]; i++)
 		{
 			//產生花朵
-			GameObject m_flowerContinue = Instantiate(m_flowerPrefab) as GameObject;
+			GameObject m_flowerContinue = Instantiate(m_flowerPrefab);
 
 			//y是個位數的最頂點扣掉框框高除二會往下繪製的定點
 			float m_v1 = m_ten.transform.Find("TransparentUp").position.y + m_tY / 2 - (m_tY / 2 / 3 / 2 +0.15f) - (m_tY / 2 / 3 - 0.15f) * (i/3);
@@ -525,7 +525,7 @@ public class IntyroToBorrwingManager : SectionManager
 		for(int i = 0; i < m_augendTen[m_currentTest]; i++)
 		{
 			//產生花朵
-			GameObject m_flowerRemove = Instantiate(m_flowerPrefab)as GameObject;
+			GameObject m_flowerRemove = Instantiate(m_flowerPrefab);
 
 			//y是個位數的最頂點扣掉切線往下繪製的定點(注意：為了預防位置重複，會移動位置)
 			float m_v1 = m_ten.transform.Find("TransparentUp").position.y - (m_tY / 2 / 3 / 2 +0.15f) - (m_tY / 2 / 3 - 0.15f) * (i/3);
@@ -544,7 +544,7 @@ public class IntyroToBorrwingManager : SectionManager
 		for(int i = 0; i < m_addendHundred[m_currentTest]; i++)
 		{
 			//產生花朵
-			GameObject m_flowerContinue = Instantiate(m_flowerBindPrefab) as GameObject;
+			GameObject m_flowerContinue = Instantiate(m_flowerBindPrefab);
 
 			//y是個位數的最頂點扣掉切線往下繪製的定點(注意：為了預防位置重複，會移動位置)
 			float m_v1 = m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2 - (m_hY / 2 / 3 / 2 +0.15f) - (m_hY / 2 / 3 - 0.15f) * (i/3);
@@ -562,7 +562,7 @@ public class IntyroToBorrwingManager : SectionManager
 		for(int i = 0; i < m_augendHundred[m_currentTest]; i++)
 		{
 			//產生花朵
-			GameObject m_flowerRemove = Instantiate(m_flowerBindPrefab)as GameObject;
+			GameObject m_flowerRemove = Instantiate(m_flowerBindPrefab);
 
 			//y是個位數的最頂點扣掉切線往下繪製的定點(注意：為了預防位置重複，會移動位置)
 			float m_v1 = m_hundred.transform.Find("TransparentUp").position.y - (m_hY / 2 / 3 / 2 +0.15f) - (m_hY / 2 / 3 - 0.15f) * (i/3);
@@ -751,7 +751,7 @@ public class IntyroToBorrwingManager : SectionManager
 						m_composeTen.GetComponent<BoxCollider2D>().enabled = false;
 						m_composeHundred.GetComponent<BoxCollider2D>().enabled = false;
 						//顯示十位數花瓣不足的提示圖案
-						m_flowerIsZero = Instantiate(m_flowerIsZeroPrefab) as GameObject;
+						m_flowerIsZero = Instantiate(m_flowerIsZeroPrefab);
 						m_flowerIsZero.transform.position = new Vector3(m_ten.transform.Find("TransparentUp").position.x, m_ten.transform.Find("TransparentUp").position.y * 2 - 0.5f, 0);
 						m_flowerIsZero.transform.Find("FlowerIsZero").position = 
 							new Vector3(m_ten.transform.Find("TransparentUp").position.x + 0.5f, m_ten.transform.Find("TransparentUp").position.y * 2, 0);
@@ -793,7 +793,7 @@ public class IntyroToBorrwingManager : SectionManager
 						//顯示百位數花瓣不足的提示圖案
 						m_composeHundred.SetActive(true);
 						m_composeHundred.GetComponent<BoxCollider2D>().enabled = false;
-						m_hundredFlowerIsZero = Instantiate(m_hundredFlowerIsZeroPrefab) as GameObject;
+						m_hundredFlowerIsZero = Instantiate(m_hundredFlowerIsZeroPrefab);
 						m_hundredFlowerIsZero.transform.position = new Vector3(m_hundred.transform.Find("TransparentUp").position.x, m_hundred.transform.Find("TransparentUp").position.y * 2, 0);
 						m_hundredFlowerIsZero.transform.Find("HundredFlowerIsZero").position = 
 							new Vector3(m_hundred.transform.Find("TransparentUp").position.x + 0.5f, m_hundred.transform.Find("TransparentUp").position.y * 2 + 0.5f, 0);
@@ -1345,7 +1345,7 @@ public class IntyroToBorrwingManager : SectionManager
 			// rotation and scale, so the flower seems to come apart into its petals.
 			for(int i = 0; i < 10; i++)
 			{
-				GameObject m_petalContinue = Instantiate(m_petalPrefab) as GameObject;
+				GameObject m_petalContinue = Instantiate(m_petalPrefab);
 				m_petalContinue.transform.position = m_addendTenArray[m_addendTenArray.Count - 1].transform.Find("Pos" + (i + 1)).position;
 				m_petalContinue.transform.eulerAngles = m_addendTenArray[m_addendTenArray.Count - 1].transform.Find("Pos" + (i + 1)).eulerAngles;
 				m_petalContinue.transform.localScale = m_addendTenArray[m_addendTenArray.Count - 1].transform.Find("Pos" + (i + 1)).localScale;
@@ -1399,7 +1399,7 @@ public class IntyroToBorrwingManager : SectionManager
 			// Pos1..Pos10 and added to the tens list.
 			for(int i = 0; i < 10; i++)
 			{
-				GameObject m_flowerContinue = Instantiate(m_flowerPrefab) as GameObject;
+				GameObject m_flowerContinue = Instantiate(m_flowerPrefab);
 				m_flowerContinue.transform.position = m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("Pos" + (i + 1)).position;
 				m_flowerContinue.transform.eulerAngles = m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("Pos" + (i + 1)).eulerAngles;
 				m_flowerContinue.transform.localScale = m_addendHundredArray[m_addendHundredArray.Count - 1].transform.Find("Pos" + (i + 1)).localScale;
