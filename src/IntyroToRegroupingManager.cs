@@ -144,7 +144,7 @@ public class IntyroToRegroupingManager : SectionManager
     protected override void InitGameVariables()
     {
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_bgPrefab;
-        m_bgForMenu = Instantiate(m_bgForMenuPrefab) as GameObject;
+        m_bgForMenu = Instantiate(m_bgForMenuPrefab);
 
         m_currentLevel = GameController.Instance.currentLevel;
         m_addendOne = new int[m_maxTest];
@@ -286,7 +286,7 @@ public class IntyroToRegroupingManager : SectionManager
 
         if (!m_walkingPath)
         {
-            m_walkingPath = Instantiate(m_walkingPathPrefab) as GameObject;
+            m_walkingPath = Instantiate(m_walkingPathPrefab);
         }
         else
         {
@@ -297,9 +297,9 @@ public class IntyroToRegroupingManager : SectionManager
         // it in one Destroy and MoveErrorObject can slide it as one piece.
         m_fixedParent = new GameObject("Parent");
 
-        m_hundred = Instantiate(m_hundredPrefab) as GameObject;
-        m_ten = Instantiate(m_tenPrefab) as GameObject;
-        m_one = Instantiate(m_onePrefab) as GameObject;
+        m_hundred = Instantiate(m_hundredPrefab);
+        m_ten = Instantiate(m_tenPrefab);
+        m_one = Instantiate(m_onePrefab);
         m_one.transform.Find("Up").gameObject.SetActive(true);
         m_one.transform.Find("Down").gameObject.SetActive(true);
         m_one.transform.Find("Zero").gameObject.SetActive(true);
@@ -323,8 +323,8 @@ public class IntyroToRegroupingManager : SectionManager
         m_ten.transform.SetParent(m_fixedParent.transform);
         m_one.transform.SetParent(m_fixedParent.transform);
 
-        m_line = Instantiate(m_linePrefab) as GameObject;
-        m_addSign = Instantiate(m_addPrefab) as GameObject;
+        m_line = Instantiate(m_linePrefab);
+        m_addSign = Instantiate(m_addPrefab);
 
         // Y halfway down the gap between the bottom of TransparentUp and the top of
         // TransparentDown; the answer line goes there and the plus sign 1 unit above.
@@ -341,13 +341,13 @@ public class IntyroToRegroupingManager : SectionManager
         m_line.transform.SetParent(m_fixedParent.transform);
         m_addSign.transform.SetParent(m_fixedParent.transform);
 
-        m_tips = Instantiate(m_tipsPrefab) as GameObject;
+        m_tips = Instantiate(m_tipsPrefab);
         m_tips.transform.SetParent(m_fixedParent.transform);
         m_tips.SetActive(false);
         
         // Compose buttons sit 0.1 above the top-left corner of their column. They are found later
         // by the names set here, which MouseActions and MoveComposeFloaer compare against.
-        m_composeTen = Instantiate(m_composeTenPrefab) as GameObject;
+        m_composeTen = Instantiate(m_composeTenPrefab);
         m_composeTen.name = "ComposeTen";
         m_composeTen.AddComponent<BoxCollider2D>();
         m_composeTen.AddComponent<OnMouseAction>();
@@ -355,7 +355,7 @@ public class IntyroToRegroupingManager : SectionManager
             m_one.transform.Find("TransparentUp").position.y + m_oY / 2 + m_composeTen.GetComponent<Renderer>().bounds.size.y / 2 + 0.1f, 0);
         m_composeTen.transform.SetParent(m_fixedParent.transform);
 
-        m_composeHundred = Instantiate(m_composeHundredPrefab) as GameObject;
+        m_composeHundred = Instantiate(m_composeHundredPrefab);
         m_composeHundred.name = "ComposeHundred";
         m_composeHundred.AddComponent<BoxCollider2D>();
         m_composeHundred.AddComponent<OnMouseAction>();
@@ -366,7 +366,7 @@ public class IntyroToRegroupingManager : SectionManager
         // hundreds and thousands buttons as each column is committed.
         m_composeHundred.SetActive(false);
 
-        m_composeThousand = Instantiate(m_composeThousandPrefab) as GameObject;
+        m_composeThousand = Instantiate(m_composeThousandPrefab);
         m_composeThousand.name = "ComposeThousand";
         m_composeThousand.transform.position = new Vector3(m_hundred.transform.position.x - m_hX / 2,
              m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2 + m_composeThousand.GetComponent<Renderer>().bounds.size.y / 2 + 0.1f, 0);
@@ -383,7 +383,7 @@ public class IntyroToRegroupingManager : SectionManager
         // % 5.
         for (int i = 0; i < m_addendOne[m_currentTest]; i++)
         {
-            newArrayObj = Instantiate(m_petalPrefab) as GameObject;
+            newArrayObj = Instantiate(m_petalPrefab);
             float newPY = m_one.transform.Find("TransparentUp").position.y + m_oY / 2 - (m_oY / 2) / 2 / 2 - (m_oY / 2) / 2 / 2 * (i / 5) - newArrayObj.GetComponent<Renderer>().bounds.size.y / 2+0.3f;
             float newPX = m_one.transform.Find("TransparentUp").position.x - m_oX / 2 + (m_oX / 2) / 2 / 1.5f * (i % 5) + newArrayObj.GetComponent<Renderer>().bounds.size.x / 2;
             newArrayObj.transform.position = new Vector3(newPX, newPY, 0);
@@ -396,7 +396,7 @@ public class IntyroToRegroupingManager : SectionManager
         // top, so the two operands are stacked.
         for (int i = 0; i < m_augendOne[m_currentTest]; i++)
         {
-            newArrayObj = Instantiate(m_petalPrefab) as GameObject;
+            newArrayObj = Instantiate(m_petalPrefab);
 			float newPY = m_one.transform.Find("TransparentUp").position.y  - (m_oY / 2) / 2 / 2 - (m_oY / 2) / 2 / 2 * (i / 5) - newArrayObj.GetComponent<Renderer>().bounds.size.y / 2+0.3f;
 			float newPX = m_one.transform.Find("TransparentUp").position.x - m_oX / 2 + (m_oX / 2) / 2 / 1.5f * (i % 5) + newArrayObj.GetComponent<Renderer>().bounds.size.x / 2;
             newArrayObj.transform.position = new Vector3(newPX, newPY, 0);
@@ -411,7 +411,7 @@ public class IntyroToRegroupingManager : SectionManager
         // Tens flowers use a 3-per-row grid. Row = i / 3, column = i % 3.
         for (int i = 0; i < m_addendTen[m_currentTest]; i++)
         {
-            newArrayObj = Instantiate(m_flowerPrefab) as GameObject;
+            newArrayObj = Instantiate(m_flowerPrefab);
             
 			float newPY = m_ten.transform.Find("TransparentUp").position.y + m_tY / 2 - (m_tY / 2 / 3 / 2 + 0.15f) - (m_tY / 2 / 3 - 0.15f) * (i / 3);
 			float newPX = m_ten.transform.Find("TransparentUp").position.x - m_tX / 2 + (m_tX / 3 / 2 + 0.15f) + (m_tX / 3 - 0.15f) * (i % 3);
@@ -423,7 +423,7 @@ public class IntyroToRegroupingManager : SectionManager
 
         for (int i = 0; i < m_augendTen[m_currentTest]; i++)
         {   
-            newArrayObj = Instantiate(m_flowerPrefab) as GameObject;
+            newArrayObj = Instantiate(m_flowerPrefab);
           
 			float newPY = m_ten.transform.Find("TransparentUp").position.y  - (m_tY / 2 / 3 / 2 + 0.15f) - (m_tY / 2 / 3 - 0.15f) * (i / 3);
 			float newPX = m_ten.transform.Find("TransparentUp").position.x - m_tX / 2 + (m_tX / 3 / 2 + 0.15f) + (m_tX / 3 - 0.15f) * (i % 3);
@@ -436,7 +436,7 @@ public class IntyroToRegroupingManager : SectionManager
         // Hundreds bundles use the same 3-per-row grid, raised by an extra 0.1.
         for (int i = 0; i < m_addendHundred[m_currentTest]; i++)
         {
-            newArrayObj = Instantiate(m_flowerBindPrefab) as GameObject;
+            newArrayObj = Instantiate(m_flowerBindPrefab);
 
             float newPY = m_hundred.transform.Find("TransparentUp").position.y + m_hY / 2 - (m_hY / 2 / 3 / 2 + 0.15f) - (m_hY / 2 / 3 - 0.15f) * (i / 3);
             float newPX = m_hundred.transform.Find("TransparentUp").position.x - m_hX / 2 + (m_hX / 3 / 2 + 0.15f) + (m_hX / 3 - 0.15f) * (i % 3);
@@ -448,7 +448,7 @@ public class IntyroToRegroupingManager : SectionManager
         
         for (int i = 0; i < m_augendHundred[m_currentTest]; i++)
         {
-            newArrayObj = Instantiate(m_flowerBindPrefab) as GameObject;
+            newArrayObj = Instantiate(m_flowerBindPrefab);
             
 			float newPY = m_hundred.transform.Find("TransparentUp").position.y  - (m_hY / 2 / 3 / 2 + 0.15f) - (m_hY / 2 / 3 - 0.15f) * (i / 3);
 			float newPX = m_hundred.transform.Find("TransparentUp").position.x - m_hX / 2 + (m_hX / 3 / 2 + 0.15f) + (m_hX / 3 - 0.15f) * (i % 3);
@@ -649,7 +649,7 @@ public class IntyroToRegroupingManager : SectionManager
                     }
                     // Appended to the tens addend list, so Count - m_addendTen becomes 1. The
                     // judges use that difference to tell whether a ten was carried.
-                    m_addendTenArray.Add(Instantiate(m_flowerPrefab) as GameObject);
+                    m_addendTenArray.Add(Instantiate(m_flowerPrefab));
                     m_addendTenArray[m_addendTenArray.Count-1].transform.position = m_one.transform.Find("pos").position;
                     m_addendTenArray[m_addendTenArray.Count-1].transform.localScale = new Vector3 (0.45f, 0.45f, 0);
                     m_addendTenArray[m_addendTenArray.Count-1].transform.SetParent(m_removeParent.transform);
@@ -672,7 +672,7 @@ public class IntyroToRegroupingManager : SectionManager
                     {
                         m_ten.transform.Find("Flower").Find(i.ToString()).gameObject.SetActive(false);
                     }
-                    m_addendHundredArray.Add(Instantiate(m_flowerBindPrefab) as GameObject);
+                    m_addendHundredArray.Add(Instantiate(m_flowerBindPrefab));
                     m_addendHundredArray[m_addendHundredArray.Count - 1].transform.position = m_ten.transform.Find("Down").position;
                     m_addendHundredArray[m_addendHundredArray.Count - 1].transform.localScale = new Vector3(0.6f, 0.6f, 0);
                     m_addendHundredArray[m_addendHundredArray.Count - 1].transform.SetParent(m_removeParent.transform);
@@ -1323,7 +1323,7 @@ public class IntyroToRegroupingManager : SectionManager
         {
             m_addendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
             // The originals stay behind at 0.4 alpha as a trace while the clones move.
-            m_moveFlowerArray.Add(Instantiate(m_addendOneArray[i]) as GameObject);
+            m_moveFlowerArray.Add(Instantiate(m_addendOneArray[i]));
             m_addendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
         }
@@ -1331,7 +1331,7 @@ public class IntyroToRegroupingManager : SectionManager
         for (int i = 0; i < m_augendOneArray.Count; i++)
         {
             m_augendOneArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add(Instantiate(m_augendOneArray[i]) as GameObject);
+            m_moveFlowerArray.Add(Instantiate(m_augendOneArray[i]));
             m_augendOneArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.SetParent(m_removeParent.transform);
         }
@@ -1511,7 +1511,7 @@ public class IntyroToRegroupingManager : SectionManager
         for (int i = 0; i < m_addendTenArray.Count; i++)
         {
             m_addendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add(Instantiate(m_addendTenArray[i]) as GameObject);
+            m_moveFlowerArray.Add(Instantiate(m_addendTenArray[i]));
             m_addendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
         }
@@ -1519,7 +1519,7 @@ public class IntyroToRegroupingManager : SectionManager
         for (int i = 0; i < m_augendTenArray.Count; i++)
         {
             m_augendTenArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add(Instantiate(m_augendTenArray[i]) as GameObject);
+            m_moveFlowerArray.Add(Instantiate(m_augendTenArray[i]));
             m_augendTenArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.SetParent(m_removeParent.transform);
         }
@@ -1690,7 +1690,7 @@ public class IntyroToRegroupingManager : SectionManager
         for (int i = 0; i < m_addendHundredArray.Count; i++)
         {
             m_addendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add(Instantiate(m_addendHundredArray[i]) as GameObject);
+            m_moveFlowerArray.Add(Instantiate(m_addendHundredArray[i]));
             m_addendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[i].transform.SetParent(m_removeParent.transform);
         }
@@ -1698,7 +1698,7 @@ public class IntyroToRegroupingManager : SectionManager
         for (int i = 0; i < m_augendHundredArray.Count; i++)
         {
             m_augendHundredArray[i].GetComponent<SpriteRenderer>().enabled = false;
-            m_moveFlowerArray.Add(Instantiate(m_augendHundredArray[i]) as GameObject);
+            m_moveFlowerArray.Add(Instantiate(m_augendHundredArray[i]));
             m_augendHundredArray[i].transform.Find(m_color[m_currentTest]).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.4f);
             m_moveFlowerArray[m_moveFlowerArray.Count - 1].transform.SetParent(m_removeParent.transform);
         }
