@@ -88,10 +88,10 @@ public class JiJiCycleSelectBasketManager : SectionManager{
 
     protected override void LoadAssetBundle(){
         m_BGPrefab = p_assetBundle.LoadAsset<Sprite>("BG_section1_5");
-        m_linePrefab = p_assetBundle.LoadAsset<GameObject>("Section1_5_Line") as GameObject;
-        m_yellowSquarePrefab = p_assetBundle.LoadAsset<GameObject>("Section1_5_YellowSquare") as GameObject;
-        m_choiceBorderPrefab = p_assetBundle.LoadAsset<GameObject>("Section1_5_ChoiceBorder") as GameObject;
-        m_ladderPrefab = p_assetBundle.LoadAsset<GameObject>("Section1_5_Ladder") as GameObject;
+        m_linePrefab = p_assetBundle.LoadAsset<GameObject>("Section1_5_Line");
+        m_yellowSquarePrefab = p_assetBundle.LoadAsset<GameObject>("Section1_5_YellowSquare");
+        m_choiceBorderPrefab = p_assetBundle.LoadAsset<GameObject>("Section1_5_ChoiceBorder");
+        m_ladderPrefab = p_assetBundle.LoadAsset<GameObject>("Section1_5_Ladder");
     }
 
     protected void LoadFont(){
@@ -223,7 +223,7 @@ public class JiJiCycleSelectBasketManager : SectionManager{
     {   
        base.ChangeiOSConfirmButton(false);
        GameObject.Find("Background").transform.GetComponent<SpriteRenderer>().sprite = m_BGPrefab;
-       m_line = Instantiate(m_linePrefab) as GameObject;
+       m_line = Instantiate(m_linePrefab);
        m_line.name = "Line";
        m_line.transform.position = new Vector3(0, -1, 0);
        // The trigger covers the line's full 16-unit width and reaches below it. It is the area
@@ -239,7 +239,7 @@ public class JiJiCycleSelectBasketManager : SectionManager{
            m_line.transform.Find("Point" + i).position = new Vector3(-4.8f+ i * 3.2f, m_line.transform.Find("Point" + i).position.y, 0);//16 / 5 = 3.2
        }
        
-       m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+       m_yellowSquare = Instantiate(m_yellowSquarePrefab);
        m_yellowSquare.name = "YellowSquare";
        // The start platform is centred at x = -8, left of Point0, and rests on top of the line.
        m_yellowSquare.transform.position = new Vector3(-8, m_line.transform.position.y + m_yellowSquare.GetComponent<Renderer>().bounds.size.y * 0.5f, 0 );
@@ -259,7 +259,7 @@ public class JiJiCycleSelectBasketManager : SectionManager{
        // starting at y = 4. For example, i = 4 goes to column 1 at x = -1.6, row 1 at y = 3.
        if(m_currentLevel != 4){
            for(int i = 0; i < m_numerNum[m_currentTest]; i++){
-            m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+            m_choiceBorder = Instantiate(m_choiceBorderPrefab);
             m_choiceBorder.name = i.ToString();
             m_choiceBorder.transform.localScale = new Vector3(3.2f / m_choiceBorder.GetComponent<Renderer>().bounds.size.x, 1 , 1);
             m_choiceBorder.transform.position = new Vector3(m_line.transform.Find("Point" + i % 3).position.x - 0.5f  + i % 3 * 0.5f , 4 - i / 3 * 1 , 0);
@@ -271,7 +271,7 @@ public class JiJiCycleSelectBasketManager : SectionManager{
            // then one slot for the red bar. Since the amount is below 2 and never exactly 1, this
            // gives 2 slots for amounts under 1 and 3 slots for amounts over 1.
            for(int i = 0; i < m_numerNum[m_currentTest] / m_denoNum[m_currentTest]; i++){
-            m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+            m_choiceBorder = Instantiate(m_choiceBorderPrefab);
             m_choiceBorder.name = i.ToString();
             m_choiceBorder.transform.localScale = new Vector3(3.2f / m_choiceBorder.GetComponent<Renderer>().bounds.size.x, 1 , 1);
             m_choiceBorder.transform.position = new Vector3(m_line.transform.Find("Point" + i % 3).position.x - 0.5f  + i % 3 * 0.5f , 4 - i / 3 * 1 , 0);
@@ -279,7 +279,7 @@ public class JiJiCycleSelectBasketManager : SectionManager{
             m_choiceborderList.Add(m_choiceBorder);
            }
            for(int i = 0; i < 1; i++){
-            m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+            m_choiceBorder = Instantiate(m_choiceBorderPrefab);
             m_choiceBorder.name = i.ToString();
             m_choiceBorder.transform.localScale = new Vector3(3.2f / m_choiceBorder.GetComponent<Renderer>().bounds.size.x, 1 , 1);
             // Same grid formula as above, with the slot index offset past the whole bars.
@@ -288,7 +288,7 @@ public class JiJiCycleSelectBasketManager : SectionManager{
             m_choiceborderList.Add(m_choiceBorder);
            }
            for(int i = 0; i < 1; i++){
-            m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+            m_choiceBorder = Instantiate(m_choiceBorderPrefab);
             m_choiceBorder.name = i.ToString();
             m_choiceBorder.transform.localScale = new Vector3(3.2f / m_choiceBorder.GetComponent<Renderer>().bounds.size.x, 1 , 1);
             // Red bar slot, one past the remainder slot.
@@ -305,7 +305,7 @@ public class JiJiCycleSelectBasketManager : SectionManager{
        m_squareParent = new GameObject("SquareParent");
        if(m_currentLevel != 4){
            for(int i = 0; i < m_choiceborderList.Count ; i++){
-                m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+                m_yellowSquare = Instantiate(m_yellowSquarePrefab);
                 m_yellowSquare.name = i.ToString();
                 m_yellowSquare.transform.position = m_choiceborderList[i].transform.position;
 
@@ -328,7 +328,7 @@ public class JiJiCycleSelectBasketManager : SectionManager{
            }
        }else{
            for(int i = 0; i < m_numerNum[m_currentTest] / m_denoNum[m_currentTest]; i++){
-                m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+                m_yellowSquare = Instantiate(m_yellowSquarePrefab);
                 m_yellowSquare.name = i.ToString();
                 m_yellowSquare.transform.position = m_choiceborderList[i].transform.position;
                 // Whole bars are exactly one space (3.2) wide.
@@ -337,7 +337,7 @@ public class JiJiCycleSelectBasketManager : SectionManager{
                 m_squareList.Add(m_yellowSquare);
            }
            for(int i = 0; i < 1; i++){
-                m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+                m_yellowSquare = Instantiate(m_yellowSquarePrefab);
                 m_yellowSquare.name = i.ToString();
                 m_yellowSquare.transform.position = m_choiceborderList[i + m_numerNum[m_currentTest] / m_denoNum[m_currentTest]].transform.position;
                 // The remainder bar width is (numer % deno) / deno of a space. For example, 7/4
@@ -359,7 +359,7 @@ public class JiJiCycleSelectBasketManager : SectionManager{
            } 
        }else{
            for(int i = 0; i < 1; i++){
-                    m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+                    m_yellowSquare = Instantiate(m_yellowSquarePrefab);
                     m_yellowSquare.name = i.ToString();
                     // The level 4 red bar is added last, so it is always the final entry of
                     // m_squareList. MyAnimation relies on this order.
@@ -373,7 +373,7 @@ public class JiJiCycleSelectBasketManager : SectionManager{
            }
        }
        
-       m_ladder = Instantiate(m_ladderPrefab) as GameObject;
+       m_ladder = Instantiate(m_ladderPrefab);
        m_ladder.name = "Ladder";
        // The ladder starts over Point0, at a fixed height.
        m_ladder.transform.position = new Vector3(m_line.transform.Find("Point0").position.x, - 0.35f, 0);
