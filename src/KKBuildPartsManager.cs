@@ -295,21 +295,21 @@ public class KKBuildPartsManager : SectionManager
         // or PassN.
         p_player.transform.position = new Vector2(-20f, -20f);
         p_beaconLeft.transform.position = new Vector2(-15f, 0f);
-        m_back = Instantiate(m_backPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_back = Instantiate(m_backPrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
         (GameObject.Find("Background")).GetComponent<SpriteRenderer>().sprite = m_back.GetComponent<SpriteRenderer>().sprite;
-        m_back1 = Instantiate(m_back1Prefabs, new Vector2(4.06f, 5.615f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_back1 = Instantiate(m_back1Prefabs, new Vector2(4.06f, 5.615f), Quaternion.Euler(0, 0, 0));
         // m_plane acts as a template cloned by UploadRabbit; it is kept off-screen at (100, 100).
-        m_plane = Instantiate(m_planePrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_drawing = Instantiate(m_drawingPrefabs, new Vector2(-4.75f, -1.5f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_plane = Instantiate(m_planePrefabs, new Vector2(100, 100), Quaternion.Euler(0, 0, 0));
+        m_drawing = Instantiate(m_drawingPrefabs, new Vector2(-4.75f, -1.5f), Quaternion.Euler(0, 0, 0));
         if (m_rbcolor)
         {
-            m_rabbit1 = Instantiate(m_rabbit1Prefabs, new Vector2(m_drawing.transform.position.x - 0.25f, m_drawing.transform.position.y + (0.66f)), Quaternion.Euler(0, 0, 0)) as GameObject;
-            m_whiterabbit1 = Instantiate(m_whiterabbit1Prefabs, new Vector2(m_drawing.transform.position.x + 0.08f, m_drawing.transform.position.y + (0.15f) + 0.16f), Quaternion.Euler(0, 0, 0)) as GameObject;
+            m_rabbit1 = Instantiate(m_rabbit1Prefabs, new Vector2(m_drawing.transform.position.x - 0.25f, m_drawing.transform.position.y + (0.66f)), Quaternion.Euler(0, 0, 0));
+            m_whiterabbit1 = Instantiate(m_whiterabbit1Prefabs, new Vector2(m_drawing.transform.position.x + 0.08f, m_drawing.transform.position.y + (0.15f) + 0.16f), Quaternion.Euler(0, 0, 0));
         }
         else
         {
-            m_rabbit = Instantiate(m_rabbitPrefabs, new Vector2(m_drawing.transform.position.x - 0.25f, m_drawing.transform.position.y + (0.66f)), Quaternion.Euler(0, 0, 0)) as GameObject;
-            m_whiterabbit = Instantiate(m_whiterabbitPrefabs, new Vector2(m_drawing.transform.position.x + 0.08f, m_drawing.transform.position.y + (0.15f)), Quaternion.Euler(0, 0, 0)) as GameObject;
+            m_rabbit = Instantiate(m_rabbitPrefabs, new Vector2(m_drawing.transform.position.x - 0.25f, m_drawing.transform.position.y + (0.66f)), Quaternion.Euler(0, 0, 0));
+            m_whiterabbit = Instantiate(m_whiterabbitPrefabs, new Vector2(m_drawing.transform.position.x + 0.08f, m_drawing.transform.position.y + (0.15f)), Quaternion.Euler(0, 0, 0));
         }
         // Order matters: ConcealRabbit needs the rabbit instances, and UploadRabbit must fill
         // m_listplane before the first plane is moved.
