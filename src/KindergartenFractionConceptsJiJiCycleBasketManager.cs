@@ -167,7 +167,7 @@ public class KindergartenFractionConceptsJiJiCycleBasketManager : SectionManager
     protected override void BuildSectionUI() {
         ChangeiOSConfirmButton(false);
         GameObject.Find("Background").transform.GetComponent<SpriteRenderer>().sprite = m_BGPrefab;
-        m_line = Instantiate(m_linePrefab) as GameObject;
+        m_line = Instantiate(m_linePrefab);
         m_line.name = "Line";
         m_line.transform.position = new Vector3(0, -1f, 0);
         m_line.GetComponent<BoxCollider2D>().size = new Vector2(16f, 3.5f);
@@ -184,7 +184,7 @@ public class KindergartenFractionConceptsJiJiCycleBasketManager : SectionManager
             }
         }
 
-        m_yellowSquare0 = Instantiate(m_yellowSquarePrefab) as GameObject;
+        m_yellowSquare0 = Instantiate(m_yellowSquarePrefab);
         m_yellowSquare0.name = "YellowSquare";
         m_yellowSquare0.transform.position = new Vector3(-8
             , m_line.transform.position.y + m_yellowSquare0.GetComponent<Renderer>().bounds.size.y * 0.5f, 0);
@@ -209,7 +209,7 @@ public class KindergartenFractionConceptsJiJiCycleBasketManager : SectionManager
             // per whole. BuildSectionUI later indexes this list assuming the whole bars' borders
             // come first, so changing this order moves bars onto different borders.
             for (int i = 0; i < m_numerNum[m_currentTest] % m_denoNum[m_currentTest]; i++) {
-                m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+                m_choiceBorder = Instantiate(m_choiceBorderPrefab);
                 m_choiceBorder.name = i + "";
                 m_choiceBorder.transform.localScale = new Vector3(3.2f / m_choiceBorder.GetComponent<Renderer>().bounds.size.x, 1, 1);
                 // Borders are placed three to a row, and each row sits 1 unit lower. Each column
@@ -220,7 +220,7 @@ public class KindergartenFractionConceptsJiJiCycleBasketManager : SectionManager
                 m_choiceborderList.Add(m_choiceBorder);
             }
             for (int i = 0; i < m_numerNum[m_currentTest] / m_denoNum[m_currentTest]; i++) {
-                m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+                m_choiceBorder = Instantiate(m_choiceBorderPrefab);
                 m_choiceBorder.name = i + "";
                 m_choiceBorder.transform.localScale = new Vector3(3.2f / m_choiceBorder.GetComponent<Renderer>().bounds.size.x, 1, 1);
                 m_choiceBorder.transform.position = new Vector3(m_line.transform.Find("Point" + ((i + m_numerNum[m_currentTest] % m_denoNum[m_currentTest]) % 3)).position.x - 0.5f + (i + m_numerNum[m_currentTest] % m_denoNum[m_currentTest]) % 3 * 0.5f
@@ -231,7 +231,7 @@ public class KindergartenFractionConceptsJiJiCycleBasketManager : SectionManager
         }
         else {
             for (int i = 0; i < m_numerNum[m_currentTest]; i++) {
-                m_choiceBorder = Instantiate(m_choiceBorderPrefab) as GameObject;
+                m_choiceBorder = Instantiate(m_choiceBorderPrefab);
                 m_choiceBorder.name = i + "";
                 if (m_currentLevel == 0) {
                     m_choiceBorder.transform.localScale = new Vector3(3f / m_choiceBorder.GetComponent<Renderer>().bounds.size.x, 1, 1);
@@ -260,7 +260,7 @@ public class KindergartenFractionConceptsJiJiCycleBasketManager : SectionManager
         // index 2.
         if (m_currentLevel != 0 && m_numerNum[m_currentTest] > m_denoNum[m_currentTest] && m_randomNum[m_currentTest] % 2 == 0) {
             for (int i = 0; i < m_numerNum[m_currentTest] / m_denoNum[m_currentTest]; i++) {
-                m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+                m_yellowSquare = Instantiate(m_yellowSquarePrefab);
                 m_yellowSquare.name = i + "";
                 m_yellowSquare.transform.position = m_choiceborderList[i].transform.position;
                 // The 0.01 taken from the measured width makes each bar slightly wider than 3.2.
@@ -270,7 +270,7 @@ public class KindergartenFractionConceptsJiJiCycleBasketManager : SectionManager
                 m_squareList.Add(m_yellowSquare);
             }
             for (int i = 0; i < m_numerNum[m_currentTest] % m_denoNum[m_currentTest]; i++) {
-                m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+                m_yellowSquare = Instantiate(m_yellowSquarePrefab);
                 m_yellowSquare.name = i + "";
                 m_yellowSquare.transform.position = m_choiceborderList[i + m_numerNum[m_currentTest] / m_denoNum[m_currentTest]].transform.position;
                 m_yellowSquare.transform.localScale = new Vector3(3.2f / (m_yellowSquare.GetComponent<Renderer>().bounds.size.x - 0.01f)
@@ -281,7 +281,7 @@ public class KindergartenFractionConceptsJiJiCycleBasketManager : SectionManager
         }
         else {
             for (int i = 0; i < m_choiceborderList.Count; i++) {
-                m_yellowSquare = Instantiate(m_yellowSquarePrefab) as GameObject;
+                m_yellowSquare = Instantiate(m_yellowSquarePrefab);
                 m_yellowSquare.name = i + "";
                 m_yellowSquare.transform.position = m_choiceborderList[i].transform.position;
                 if (m_currentLevel == 0) {
@@ -297,7 +297,7 @@ public class KindergartenFractionConceptsJiJiCycleBasketManager : SectionManager
                 m_squareList.Add(m_yellowSquare);
             }
         }
-        m_ladder = Instantiate(m_ladderPrefab) as GameObject;
+        m_ladder = Instantiate(m_ladderPrefab);
         m_ladder.name = "Ladder";
         m_ladder.transform.position = new Vector3(m_line.transform.Find("Point0").position.x, -0.35f, 0);
         // Without a tablet the ladder follows the pointer right away. On a tablet it follows only
