@@ -117,7 +117,7 @@ public class KindergartenFractionConceptsJiJiCycleManager : SectionManager {
 		//背景
 		GameObject.Find ("Background").transform.GetComponent<SpriteRenderer> ().sprite = m_BGPrefab;
 		//直线
-		m_line = Instantiate (m_linePrefab) as GameObject;
+		m_line = Instantiate (m_linePrefab);
 		m_line.name = "Line";
 		m_line.transform.position = new Vector3(0, -1, 0);
 		Destroy (m_line.GetComponent<BoxCollider2D> ());
@@ -132,7 +132,7 @@ public class KindergartenFractionConceptsJiJiCycleManager : SectionManager {
 			}
 		}
 		//黄色方块
-		m_yellowSquare0 = Instantiate (m_yellowSquarePrefab) as GameObject;
+		m_yellowSquare0 = Instantiate (m_yellowSquarePrefab);
 		m_yellowSquare0.name = "YellowSquare";
 		m_yellowSquare0.GetComponent<SpriteRenderer> ().enabled = false;
 		m_yellowSquare0.transform.Find ("Bg").gameObject.SetActive (true);
@@ -155,7 +155,7 @@ public class KindergartenFractionConceptsJiJiCycleManager : SectionManager {
 		//简单、中等、困难难度下的选项数量一样
 		for(int i = 0; i < 6; i++) {
 			//prefabs
-			m_choiceBorder = Instantiate (m_choiceBorderPrefab) as GameObject;
+			m_choiceBorder = Instantiate (m_choiceBorderPrefab);
 			m_choiceBorder.name = i.ToString ();
 			//缩放
 			if(m_currentLevel == 0) {
@@ -208,7 +208,7 @@ public class KindergartenFractionConceptsJiJiCycleManager : SectionManager {
 		//添加黄色方块
 		for(int i = 0; i < m_choiceborderList.Count; i++) {
 			//prefabs
-			m_yellowSquare = Instantiate (m_yellowSquarePrefab) as GameObject;
+			m_yellowSquare = Instantiate (m_yellowSquarePrefab);
 			m_yellowSquare.name = i.ToString ();
 			//位置
 			m_yellowSquare.transform.position = m_choiceborderList [i].transform.position;
@@ -228,7 +228,7 @@ public class KindergartenFractionConceptsJiJiCycleManager : SectionManager {
 			m_squareList.Add (m_yellowSquare);
 		}
 		//梯子
-		m_ladder = Instantiate (m_ladderPrefab) as GameObject;
+		m_ladder = Instantiate (m_ladderPrefab);
 		m_ladder.name = "Ladder";
 		// The ladder stands where numerNum blocks end, measured from Point0; this uses the first
 		// block's world width, so the blocks must be scaled before this line.
