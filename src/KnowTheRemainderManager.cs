@@ -164,7 +164,7 @@ public class KnowTheRemainderManager : SectionManager{
 		m_currentTestIsCorrect = true;
 
 		GameObject.Find( "Background").GetComponent<SpriteRenderer>().sprite = m_BK.GetComponent<SpriteRenderer>().sprite;
-		GameObject window = (GameObject)Instantiate( m_BK1);
+		GameObject window = Instantiate( m_BK1);
 		window.name = "BK_1";
 		window.transform.position = new Vector3( 0, 5.6f, 0);
 		if( m_currentLevel > 1){
@@ -189,7 +189,7 @@ public class KnowTheRemainderManager : SectionManager{
 		}
 
 		if(m_currentLevel == 0){
-			m_textS = (GameObject)Instantiate( m_lv1TextPrefab);
+			m_textS = Instantiate( m_lv1TextPrefab);
 			m_textS.transform.position = new Vector3( -5f, 4.75f);
 			m_textS.transform.localScale = new Vector3( 0.5f, 0.5f);
 			m_textS.transform.SetParent( m_parent.transform);
@@ -208,7 +208,7 @@ public class KnowTheRemainderManager : SectionManager{
 					m_SetObj.Add( new List<GameObject>());
 				}
 
-				m_HeZi.Add( (GameObject)Instantiate( m_HeziPrefab));
+				m_HeZi.Add( Instantiate( m_HeziPrefab));
 				// The box name is its index. MouseEnter, MouseDown and MoveObj parse it back with
 				// int.Parse.
 				m_HeZi[i].name = i.ToString();
@@ -237,7 +237,7 @@ public class KnowTheRemainderManager : SectionManager{
 					m_HeZi[i].AddComponent<OnMouseAction>();
 				}
 				
-				temp1 = (GameObject)Instantiate( m_SCPrefab.transform.Find( m_Num1[m_currentTest].ToString()).gameObject);
+				temp1 = Instantiate( m_SCPrefab.transform.Find( m_Num1[m_currentTest].ToString()).gameObject);
 				temp1.transform.localScale = new Vector3( 0.75f, 0.75f);
 				temp1.transform.SetParent( m_HeZi[i].transform);
 				temp1.transform.localPosition = new Vector3( 0.4f, -0.1f);
@@ -245,7 +245,7 @@ public class KnowTheRemainderManager : SectionManager{
 			}
 			
 			for(int i = 0; i < m_Num[m_currentTest][0]; i ++){
-				temp1 = (GameObject)Instantiate( m_SCPrefab.transform.Find( m_Num1[m_currentTest].ToString()).gameObject);
+				temp1 = Instantiate( m_SCPrefab.transform.Find( m_Num1[m_currentTest].ToString()).gameObject);
 				temp1.name = i.ToString();
 				if(m_currentLevel == 0){
 					temp1.AddComponent<BoxCollider2D>();
@@ -271,7 +271,7 @@ public class KnowTheRemainderManager : SectionManager{
 			}
 		}
 		else{
-			m_textS2 = (GameObject)Instantiate( m_lv3TextPrefab);
+			m_textS2 = Instantiate( m_lv3TextPrefab);
 			m_textS2.transform.SetParent( m_parent.transform);
 			m_textS2.transform.Find( "1").GetComponent<TextMesh>().text = m_Num[m_currentTest][0].ToString();
 			m_textS2.transform.Find( "2").GetComponent<TextMesh>().text = "";
@@ -279,7 +279,7 @@ public class KnowTheRemainderManager : SectionManager{
 			m_textS2.transform.Find( "3").GetComponent<TextMesh>().text = m_Num[m_currentTest][2].ToString();
 
 			for(int i = 0; i < 2; i ++){
-				m_inputBox.Add( (GameObject)Instantiate( m_inputBoxPrefab));
+				m_inputBox.Add( Instantiate( m_inputBoxPrefab));
 				m_inputBox[i].transform.SetParent( m_parent.transform);
 				for(int j = 0; j < 10; j ++){
 					// The first box is for the quotient, so its key for 0 is greyed out and gets
@@ -617,7 +617,7 @@ public class KnowTheRemainderManager : SectionManager{
 	}
 
 	IEnumerator MoveTextLv0(){
-		GameObject obj = (GameObject)Instantiate( m_textS);
+		GameObject obj = Instantiate( m_textS);
 		obj.transform.position = m_textS.transform.position;
 		obj.transform.SetParent( m_parent.transform);
 		foreach(Transform T in obj.transform){
@@ -642,7 +642,7 @@ public class KnowTheRemainderManager : SectionManager{
 
 	IEnumerator MoveTextLv1(){
 
-		m_textS1 = (GameObject)Instantiate( m_lv2TextPrefab);
+		m_textS1 = Instantiate( m_lv2TextPrefab);
 		m_textS1.transform.SetParent( m_parent.transform);
 		m_textS1.transform.position = new Vector3( 3.35f, 1f);
 		m_textS1.transform.Find( "1").GetComponent<TextMesh>().text = m_moveObj.Count.ToString();
@@ -665,7 +665,7 @@ public class KnowTheRemainderManager : SectionManager{
 
 		m_textS1.transform.Find( "c").gameObject.SetActive(true);
 
-		GameObject MoveObj = (GameObject)Instantiate( m_HeZi[0]);
+		GameObject MoveObj = Instantiate( m_HeZi[0]);
 		MoveObj.transform.SetParent( m_textS1.transform);
 
 		float tempX = m_textS1.transform.Find( "2").position.x;
@@ -682,7 +682,7 @@ public class KnowTheRemainderManager : SectionManager{
 
 		List<GameObject> tempList = new List<GameObject>();
 		for(int i = 0; i < m_Num[m_currentTest][2]; i ++){
-			tempList.Add( (GameObject)Instantiate( m_textS1.transform.Find( "3").Find( "enter").gameObject));
+			tempList.Add( Instantiate( m_textS1.transform.Find( "3").Find( "enter").gameObject));
 			tempList[i].transform.SetParent( m_parent.transform);
 			tempList[i].transform.position = m_textS1.transform.Find( "3").Find( "enter").position;
 		}
@@ -797,7 +797,7 @@ public class KnowTheRemainderManager : SectionManager{
 			yield return new WaitForSeconds( 0.5f);
 			
 			m_textS1.transform.Find( "=").Find( "enter").gameObject.SetActive(true);
-			m_textS = (GameObject)Instantiate( m_lv1TextPrefab);
+			m_textS = Instantiate( m_lv1TextPrefab);
 			m_textS.transform.SetParent( m_textS1.transform.Find( "="));
 			m_textS.transform.localPosition = new Vector3( 0, -2f);
 			for(int i = 0; i < 4; i ++){
@@ -838,7 +838,7 @@ public class KnowTheRemainderManager : SectionManager{
 		// -5.4 and are spaced 1.2 apart.
 		float X = m_Num[m_currentTest][0] < 10 ? (m_Num[m_currentTest][0] - 1) * 1.2f/2f : 5.4f;
 		for(int i = 0; i < m_Num[m_currentTest][0]; i ++){
-			m_moveObj.Add( (GameObject)Instantiate( m_SCPrefab.transform.Find( m_Num1[m_currentTest].ToString()).gameObject));
+			m_moveObj.Add( Instantiate( m_SCPrefab.transform.Find( m_Num1[m_currentTest].ToString()).gameObject));
 			m_moveObj[i].transform.position = new Vector3( -X + i % 10 * 1.2f, 1.5f - (i/10) * 1.2f);
 			m_moveObj[i].transform.SetParent( m_parent.transform);
 		}
@@ -855,7 +855,7 @@ public class KnowTheRemainderManager : SectionManager{
 		
 		X = m_textS2.transform.Find( "3").position.x - (m_Num[m_currentTest][2] - 1) * 1.5f/2f;
 		for(int i = 0; i < m_Num[m_currentTest][2]; i ++){
-			m_HeZi.Add( (GameObject)Instantiate( m_HeziPrefab));
+			m_HeZi.Add( Instantiate( m_HeziPrefab));
 			m_HeZi[i].transform.SetParent( m_parent.transform);
 			m_HeZi[i].transform.position = new Vector3( X + i * 1.5f, 3.25f);
 			m_HeZi[i].transform.localScale = new Vector3( 0.5f, 0.5f);
@@ -892,7 +892,7 @@ public class KnowTheRemainderManager : SectionManager{
 		for(int k = 0; k < m_HeZi.Count; k ++){
 			m_SetObj.Add( new List<GameObject>());
 			
-			TempMoveText.Add( (GameObject)Instantiate( m_textS2.transform.Find( ("3")).gameObject));
+			TempMoveText.Add( Instantiate( m_textS2.transform.Find( ("3")).gameObject));
 			TempMoveText[k].transform.position = new Vector3( m_HeZi[k].transform.position.x, m_HeZi[k].transform.position.y + 2f);
 			TempMoveText[k].transform.SetParent( m_parent.transform);
 			TempMoveText[k].GetComponent<TextMesh>().text = m_Num[m_currentTest][1].ToString();
