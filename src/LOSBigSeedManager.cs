@@ -323,10 +323,10 @@ public class LOSBigSeedManager : SectionManager {
 		p_player.transform.GetComponent<SpriteRenderer> ().sortingOrder = 5;
 		m_duringAnimation = false;
 		isScale = false;
-		groundGo = GameObject.Instantiate (GroundPrefab) as GameObject;
-		LeftGo = GameObject.Instantiate (LeftPrefab) as GameObject;
-		barGo = GameObject.Instantiate (BarBgPrefab) as GameObject;
-		rightGo = GameObject.Instantiate (RightPrefab.transform.Find ("Right").gameObject) as GameObject;
+		groundGo = GameObject.Instantiate (GroundPrefab);
+		LeftGo = GameObject.Instantiate (LeftPrefab);
+		barGo = GameObject.Instantiate (BarBgPrefab);
+		rightGo = GameObject.Instantiate (RightPrefab.transform.Find ("Right").gameObject);
 		rightGo.transform.position = new Vector3 (0.3f, -0.35f, 0);
 		if (m_currentLevel == 0 || m_currentLevel == 1) {
 			// Example: on level 1, with numArr[m_currentTest] = 3, entry 3 + 7 = 10 is used.
@@ -344,7 +344,7 @@ public class LOSBigSeedManager : SectionManager {
 			// circle later switched on by a successful flip then shows the same colour.
 			if (m_currentLevel == 0 || m_currentLevel == 1) {
 				int randomNum = UnityEngine.Random.Range (0, 3);
-				buttonGo = GameObject.Instantiate (ButtonPrefab.transform.Find (colorArr [randomNum]).gameObject) as GameObject;
+				buttonGo = GameObject.Instantiate (ButtonPrefab.transform.Find (colorArr [randomNum]).gameObject);
 				buttonGo.transform.position = new Vector3 (buttonGo.transform.position.x, 0, 0);
 				buttonGo.name = colorArr [randomNum];
 				for (int i = 1; i < 10; i++) {
@@ -360,7 +360,7 @@ public class LOSBigSeedManager : SectionManager {
 				}
 			}
 		} else {
-			buttonGo = GameObject.Instantiate (ButtonPrefab) as GameObject;
+			buttonGo = GameObject.Instantiate (ButtonPrefab);
 			// The multi-colour prefab holds every colour group. State is a template store and
 			// Purple is only shown on the test that has purple shapes.
 			buttonGo.transform.Find ("State").gameObject.SetActive (false);
@@ -467,7 +467,7 @@ public class LOSBigSeedManager : SectionManager {
 			// straight away with no queue and no Start button.
 			if (m_currentLevel == 0 && numArr [m_currentTest] != 6) {
 				GameObject employeeGo;
-				employeeGo = GameObject.Instantiate (ButtonPrefab.transform.Find ("State/" + (sender.transform.parent).name).gameObject) as GameObject;
+				employeeGo = GameObject.Instantiate (ButtonPrefab.transform.Find ("State/" + (sender.transform.parent).name).gameObject);
 				employeeGo.transform.position = new Vector3 (-4.4f, 4.4f, 0);
 				employeeGo.transform.Find (sender.name).gameObject.SetActive (true);
 				employeeGo.name = sender.name;
@@ -475,7 +475,7 @@ public class LOSBigSeedManager : SectionManager {
 				StartCoroutine (StartAnimation (sender));
 			} else if (buttonStateGoList.Count < 9) {
 				GameObject employeeGo;
-				employeeGo = GameObject.Instantiate (ButtonPrefab.transform.Find ("State/" + (sender.transform.parent).name).gameObject) as GameObject;
+				employeeGo = GameObject.Instantiate (ButtonPrefab.transform.Find ("State/" + (sender.transform.parent).name).gameObject);
 				employeeGo.transform.position = new Vector3 (-4.4f, 4.4f-buttonStateGoList.Count*1.4f, 0);
 				employeeGo.transform.Find (sender.name).gameObject.SetActive (true);
 				employeeGo.name = sender.name;
@@ -492,7 +492,7 @@ public class LOSBigSeedManager : SectionManager {
 			Transform tranTemp = buttonGo.transform;
 			sender.transform.parent.parent = tranTemp;
 			if (tranTemp && buttonStateGoList.Count < 9) {
-				employeeGo = GameObject.Instantiate (ButtonPrefab.transform.Find ("State/" + (sender.transform.parent).name).gameObject) as GameObject;
+				employeeGo = GameObject.Instantiate (ButtonPrefab.transform.Find ("State/" + (sender.transform.parent).name).gameObject);
 				employeeGo.transform.position = new Vector3 (-4.4f, 4.4f-buttonStateGoList.Count*1.4f, 0);
 				employeeGo.transform.Find (sender.name).gameObject.SetActive (true);
 				// Multi-colour steps are named "Direction&Colour". JudgeAbleToRun and both move
@@ -727,7 +727,7 @@ public class LOSBigSeedManager : SectionManager {
 		}
 		List<GameObject> tempGoList = new List<GameObject>();
 		for (int i = 0; i < colorGoList1.Count; i++) {
-			GameObject tempGo = GameObject.Instantiate (colorGoList1 [i]) as GameObject;
+			GameObject tempGo = GameObject.Instantiate (colorGoList1 [i]);
 			tempGo.transform.position = colorGoList1 [i].transform.position;
 			tempGoList.Add (tempGo);
 			// Relies on whitwGoList1 having one entry per coloured cell, which only holds when the
@@ -794,7 +794,7 @@ public class LOSBigSeedManager : SectionManager {
 			yield return new WaitForSeconds (1f);
 		}
 		for (int i = 0; i < colorGoList1.Count; i++) {
-			GameObject tempGo = GameObject.Instantiate (colorGoList1 [i]) as GameObject;
+			GameObject tempGo = GameObject.Instantiate (colorGoList1 [i]);
 			tempGo.transform.position = colorGoList1 [i].transform.position;
 			tempGo.transform.parent = rightGo.transform;
 			tempGo.transform.localScale = new Vector3 (1, 1, 1);
