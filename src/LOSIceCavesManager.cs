@@ -318,7 +318,7 @@ public class LOSIceCavesManager : SectionManager
     private void InitSymmetryGraph(List<GameObject> list, List<int> list1, int a, string str, GameObject obj)
     {
         //Instantiate the graph with exact index and add a name to the game object
-        GameObject graph = Instantiate(list[list1[a]].gameObject, obj.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject graph = Instantiate(list[list1[a]].gameObject, obj.transform.position, Quaternion.Euler(0, 0, 0));
         // The first letter of the name, Y or N, is the only thing the game uses to judge
         // correctness (ClickCloud and the coroutines read Substring(0, 1)).
         graph.name = str + string.Empty;
@@ -331,10 +331,10 @@ public class LOSIceCavesManager : SectionManager
     private void InitPosition(int a, int b)
     {
         //Instantiate 4 clouds
-        m_position1 = Instantiate(m_cloud, new Vector2(-3f, a), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_position2 = Instantiate(m_cloud, new Vector2(3f, a), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_position3 = Instantiate(m_cloud, new Vector2(-3f, b), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_position4 = Instantiate(m_cloud, new Vector2(3f, b), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_position1 = Instantiate(m_cloud, new Vector2(-3f, a), Quaternion.Euler(0, 0, 0));
+        m_position2 = Instantiate(m_cloud, new Vector2(3f, a), Quaternion.Euler(0, 0, 0));
+        m_position3 = Instantiate(m_cloud, new Vector2(-3f, b), Quaternion.Euler(0, 0, 0));
+        m_position4 = Instantiate(m_cloud, new Vector2(3f, b), Quaternion.Euler(0, 0, 0));
 
         //Add clouds in a list
         m_listCloud.Add(m_position1);
@@ -622,18 +622,18 @@ public class LOSIceCavesManager : SectionManager
         p_beaconMiddle.transform.localScale = new Vector2(0.1f, 12f);
 
         //Init backgound
-        m_bj = Instantiate (m_bjPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_bj = Instantiate (m_bjPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));
         GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = m_bj.GetComponent<SpriteRenderer>().sprite;
-        m_bj_border = Instantiate(m_bj_borderPrefabs, new Vector2(0, 5.73f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_bj_border = Instantiate(m_bj_borderPrefabs, new Vector2(0, 5.73f), Quaternion.Euler(0, 0, 0));
 
         //Init clouds, graphs, knifes
-        m_cloud = Instantiate(m_cloudPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_graphnotsymmetry = Instantiate(m_graphnotsymmetryPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_graphsymmetry = Instantiate(m_graphsymmetryPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_knifeH1 = Instantiate(m_knifeHPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_knifeH2 = Instantiate(m_knifeHPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_knifeV1 = Instantiate(m_KnifeVPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;
-        m_knifeV2 = Instantiate(m_KnifeVPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0)) as GameObject;
+        m_cloud = Instantiate(m_cloudPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));
+        m_graphnotsymmetry = Instantiate(m_graphnotsymmetryPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));
+        m_graphsymmetry = Instantiate(m_graphsymmetryPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));
+        m_knifeH1 = Instantiate(m_knifeHPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));
+        m_knifeH2 = Instantiate(m_knifeHPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));
+        m_knifeV1 = Instantiate(m_KnifeVPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));
+        m_knifeV2 = Instantiate(m_KnifeVPrefabs, new Vector2(100f, 100f), Quaternion.Euler(0, 0, 0));
 
         //Extract all graphs in 2 game object to a list which is easier to work with
         Extract(m_graphnotsymmetry, m_listNotGraphSymmetry);
