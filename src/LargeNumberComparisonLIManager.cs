@@ -182,12 +182,12 @@ public class LargeNumberComparisonLIManager : SectionManager
         for (int i = 0; i < 3; i++)
         {
             // Button Initialize
-            button = (GameObject)Instantiate(m_buttonPrefab);
+            button = Instantiate(m_buttonPrefab);
             // Buttons sit at x = -4.5, 0 and 4.5.
             button.transform.position = new Vector3(-4.5f + i * 4.5f, -2f, 0);
             if (IntTemp[i] == 0)
             {
-                GameObject sign = (GameObject)Instantiate(m_daYuPrefab);
+                GameObject sign = Instantiate(m_daYuPrefab);
                 sign.name = "dayu";
                 sign.transform.position = button.transform.position;
                 sign.transform.SetParent(button.transform);
@@ -199,7 +199,7 @@ public class LargeNumberComparisonLIManager : SectionManager
             }
             else if (IntTemp[i] == 1)
             {
-                GameObject sign = (GameObject)Instantiate(m_xuYuPrefab);
+                GameObject sign = Instantiate(m_xuYuPrefab);
                 sign.name = "xiaoyu";
                 sign.transform.position = button.transform.position;
                 sign.transform.SetParent(button.transform);
@@ -209,7 +209,7 @@ public class LargeNumberComparisonLIManager : SectionManager
             }
             else
             {
-                GameObject sign = (GameObject)Instantiate(m_dengYuPrefab);
+                GameObject sign = Instantiate(m_dengYuPrefab);
                 sign.name = "dengyu";
                 sign.transform.position = button.transform.position;
                 sign.transform.SetParent(button.transform);
@@ -224,7 +224,7 @@ public class LargeNumberComparisonLIManager : SectionManager
             button.AddComponent<OnMouseAction>();
         }
 
-        m_LText = (GameObject)Instantiate(m_textPrefab);
+        m_LText = Instantiate(m_textPrefab);
         m_LText.transform.position = new Vector3(-3f, 3.5f, 0);
         m_LText.transform.SetParent(m_parent.transform);
         int DivPow = 1;
@@ -243,7 +243,7 @@ public class LargeNumberComparisonLIManager : SectionManager
             m_LText.transform.Find(DivPow.ToString()).GetComponent<TextMesh>().text = (m_LNum[m_currentTest] % (DivPow * 10) / DivPow).ToString() + ((DivPow.ToString().Length % 4 == 0) ? "," : string.Empty);
         }
 
-        m_RText = (GameObject)Instantiate(m_textPrefab);
+        m_RText = Instantiate(m_textPrefab);
         // The right number is positioned by the longer of the two numbers, so both line up on the
         // same place grid. Four digits gives x = 4*0.5-0.5 = 1.5.
         string s_maxlength = ((m_RNum[m_currentTest] > m_LNum[m_currentTest]) ?  m_RNum[m_currentTest].ToString() : m_LNum[m_currentTest].ToString());
@@ -261,7 +261,7 @@ public class LargeNumberComparisonLIManager : SectionManager
             m_RText.transform.Find(DivPow.ToString()).GetComponent<TextMesh>().text = (m_RNum[m_currentTest] % (DivPow * 10) / DivPow).ToString() + ((DivPow.ToString().Length % 4 == 0) ? "," : string.Empty);
         }
 
-        m_quan = (GameObject)Instantiate(m_quanPrefab);
+        m_quan = Instantiate(m_quanPrefab);
         m_quan.transform.position = new Vector3(0, 3.5f, 0);
         m_quan.transform.parent = m_parent.transform;
 
@@ -344,7 +344,7 @@ public class LargeNumberComparisonLIManager : SectionManager
         m_duringAnimation = true;
         // This is the hidden sign child named like its button. It is detached before its siblings
         // are destroyed so it survives, then scaled from 2 down to 1.
-        m_sign = (GameObject)sender.transform.Find(sender.name).gameObject;
+        m_sign = sender.transform.Find(sender.name).gameObject;
         m_sign.transform.parent = null;
         m_sign.transform.localScale = new Vector3(2f, 2f, 1f);
         m_sign.SetActive(true);
@@ -470,7 +470,7 @@ public class LargeNumberComparisonLIManager : SectionManager
 
         // This copies the current place's digit to fly down to the block area. Its "text" child is
         // dropped and any comma is stripped, so the text parses as a plain digit.
-        m_moveLtext = (GameObject)Instantiate(m_LText.transform.Find(m_state.ToString()).gameObject);
+        m_moveLtext = Instantiate(m_LText.transform.Find(m_state.ToString()).gameObject);
         m_moveLtext.transform.position = m_LText.transform.Find(m_state.ToString()).position;
         // The place above, highlighted on the previous pass, is returned to black before the
         // current place turns blue.
@@ -484,7 +484,7 @@ public class LargeNumberComparisonLIManager : SectionManager
         Destroy(m_moveLtext.transform.Find("text").gameObject);
         if (m_moveLtext.GetComponent<TextMesh>().text.Length > 1) m_moveLtext.GetComponent<TextMesh>().text = m_moveLtext.GetComponent<TextMesh>().text.Split(',')[0];
 
-        m_moveRtext = (GameObject)Instantiate(m_RText.transform.Find(m_state.ToString()).gameObject);
+        m_moveRtext = Instantiate(m_RText.transform.Find(m_state.ToString()).gameObject);
         m_moveRtext.transform.position = m_RText.transform.Find(m_state.ToString()).position;
         if (m_RText.transform.Find(m_state * 10 + ""))
         {
@@ -509,13 +509,13 @@ public class LargeNumberComparisonLIManager : SectionManager
         // with block height h gives y = -1-h, -1, -1+h. A 0 builds no blocks.
         for (int i = 0; i < int.Parse(m_moveLtext.GetComponent<TextMesh>().text); i++)
         {
-            m_LRecet.Add((GameObject)Instantiate(m_rectPrefab));
+            m_LRecet.Add(Instantiate(m_rectPrefab));
             m_LRecet[i].transform.position = new Vector3(m_moveLtext.transform.position.x, (-1f + i * m_rectSizeY - int.Parse(m_moveLtext.GetComponent<TextMesh>().text) * m_rectSizeY / 2f + m_rectSizeY / 2f), 0);
             m_LRecet[i].transform.SetParent(m_parent.transform);
         }
         for (int i = 0; i < int.Parse(m_moveRtext.GetComponent<TextMesh>().text); i++)
         {
-            m_RRecet.Add((GameObject)Instantiate(m_rectPrefab));
+            m_RRecet.Add(Instantiate(m_rectPrefab));
             m_RRecet[i].transform.position = new Vector3(m_moveRtext.transform.position.x, (-1f + i * m_rectSizeY - int.Parse(m_moveRtext.GetComponent<TextMesh>().text) * m_rectSizeY / 2f + m_rectSizeY / 2f), 0);
             m_RRecet[i].transform.SetParent(m_parent.transform);
         }
@@ -537,17 +537,17 @@ public class LargeNumberComparisonLIManager : SectionManager
         // this place only.
         if (m_LRecet.Count > m_RRecet.Count)
         {
-            m_moveSign = (GameObject)Instantiate(m_daYuPrefab);
+            m_moveSign = Instantiate(m_daYuPrefab);
             m_moveSign.name = "dayu";
         }
         else if (m_LRecet.Count < m_RRecet.Count)
         {
-            m_moveSign = (GameObject)Instantiate(m_xuYuPrefab);
+            m_moveSign = Instantiate(m_xuYuPrefab);
             m_moveSign.name = "xiaoyu";
         }
         else if (m_LRecet.Count == m_RRecet.Count)
         {
-            m_moveSign = (GameObject)Instantiate(m_dengYuPrefab);
+            m_moveSign = Instantiate(m_dengYuPrefab);
             m_moveSign.name = "dengyu";
         }
         m_moveSign.transform.position = new Vector3(0, signy, 0);
