@@ -119,22 +119,22 @@ public class LargeNumberComparisonManager : SectionManager {
         	}
 		}
 		for(int i=0;i<3;i++){
-			GameObject mark = (GameObject)Instantiate(m_buttonPrefab);
+			GameObject mark = Instantiate(m_buttonPrefab);
 			mark.transform.position = new Vector3(-4.5f+i*4.5f, -2.0f, 0.0f);
 			if(IntTemp[i]==0){
-				GameObject sign = (GameObject)Instantiate(m_daYuPrefab);
+				GameObject sign = Instantiate(m_daYuPrefab);
 				sign.name="dayu";
 				sign.transform.position = mark.transform.position;
 				sign.transform.SetParent(mark.transform);
 				mark.name = sign.name;
 			}else if(IntTemp[i]==1){
-				GameObject sign = (GameObject)Instantiate(m_xuYuPrefab);
+				GameObject sign = Instantiate(m_xuYuPrefab);
 				sign.name="xiaoyu";
 				sign.transform.position = mark.transform.position;
 				sign.transform.SetParent(mark.transform);
 				mark.name = sign.name;
 			}else{
-				GameObject sign = (GameObject)Instantiate(m_dengYuPrefab);
+				GameObject sign = Instantiate(m_dengYuPrefab);
 				sign.name="dengyu";
 				sign.transform.position = mark.transform.position;
 				sign.transform.SetParent(mark.transform);
@@ -145,7 +145,7 @@ public class LargeNumberComparisonManager : SectionManager {
 			mark.AddComponent<OnMouseAction>();
 		}
 
-		m_LText = (GameObject)Instantiate(m_textPrefab);
+		m_LText = Instantiate(m_textPrefab);
 		m_LText.transform.position = new Vector3(-3.0f, 3.5f, 0.0f);
 		m_LText.transform.SetParent(m_parent.transform);
 		int index=1;
@@ -162,7 +162,7 @@ public class LargeNumberComparisonManager : SectionManager {
 			m_LText.transform.Find(index.ToString()).GetComponent<TextMesh>().text = (m_LNum[m_currentTest]%(index*10)/index).ToString()+(index.ToString().Length%4==0?",":string.Empty);
 		}
 
-		m_RText = (GameObject)Instantiate(m_textPrefab);
+		m_RText = Instantiate(m_textPrefab);
 		string len = (float)m_RNum[m_currentTest]>(float)m_LNum[m_currentTest]?m_RNum[m_currentTest].ToString():m_LNum[m_currentTest].ToString();
 		// The right number's x position grows with the digit count of the larger number, so longer
 		// numbers don't overlap the circle at x = 0.
@@ -178,7 +178,7 @@ public class LargeNumberComparisonManager : SectionManager {
 			m_RText.transform.Find(index.ToString()).GetComponent<TextMesh>().text = (m_RNum[m_currentTest]%(index*10)/index).ToString()+(index.ToString().Length%4==0?",":string.Empty);
 		}
 
-		m_quan = (GameObject)Instantiate(m_quanPrefab);
+		m_quan = Instantiate(m_quanPrefab);
 		m_quan.transform.position = new Vector3(0.0f,3.5f,0.0f);
 		m_quan.transform.parent = m_parent.transform;
 
@@ -327,7 +327,7 @@ public class LargeNumberComparisonManager : SectionManager {
 		index2 = m_RText.transform.Find("index").transform.position.y;
 		m_RText.transform.Find("index").transform.position = new Vector3(index1,index2,0.0f);
 		
-		m_moveLtext = (GameObject)Instantiate(m_LText.transform.Find(m_state.ToString()).gameObject);
+		m_moveLtext = Instantiate(m_LText.transform.Find(m_state.ToString()).gameObject);
 		m_moveLtext.transform.position = m_LText.transform.Find(m_state.ToString()).position;
 		// The place one higher was highlighted in the last step. It goes back to black before this
 		// place turns blue. At the top place there is no such child, so the check skips it.
@@ -344,7 +344,7 @@ public class LargeNumberComparisonManager : SectionManager {
 			m_moveLtext.GetComponent<TextMesh>().text = m_moveLtext.GetComponent<TextMesh>().text.Split(',')[0];
 		}
 
-		m_moveRtext = (GameObject)Instantiate(m_RText.transform.Find(m_state.ToString()).gameObject);
+		m_moveRtext = Instantiate(m_RText.transform.Find(m_state.ToString()).gameObject);
 		m_moveRtext.transform.position = m_RText.transform.Find(m_state.ToString()).position;
 		if(m_RText.transform.Find((m_state*10).ToString())){
 			m_RText.transform.Find((m_state*10).ToString()).GetComponent<TextMesh>().color = Color.black;
@@ -367,14 +367,14 @@ public class LargeNumberComparisonManager : SectionManager {
 		// A digit of 0 draws no blocks. The comparison then rests on list counts, so an empty
 		// stack counts as zero.
 		for(int i=0;i<int.Parse(m_moveLtext.GetComponent<TextMesh>().text);i++){
-			m_LRecet.Add((GameObject)Instantiate(m_rectPrefab));
+			m_LRecet.Add(Instantiate(m_rectPrefab));
 			// Each stack is centred on y = -1. For 3 blocks of height h the positions are -1 - h,
 			// -1 and -1 + h.
 			m_LRecet[i].transform.position = new Vector3(m_moveLtext.transform.position.x,-1.0f+i*m_rectSizeY-(int.Parse(m_moveLtext.GetComponent<TextMesh>().text)*m_rectSizeY)/2+m_rectSizeY/2,0.0f);
 			m_LRecet[i].transform.SetParent(m_parent.transform);
 		}
 		for(int i=0;i<int.Parse(m_moveRtext.GetComponent<TextMesh>().text);i++){
-			m_RRecet.Add((GameObject)Instantiate(m_rectPrefab));
+			m_RRecet.Add(Instantiate(m_rectPrefab));
 			m_RRecet[i].transform.position = new Vector3(m_moveRtext.transform.position.x,-1.0f+i*m_rectSizeY-(int.Parse(m_moveRtext.GetComponent<TextMesh>().text)*m_rectSizeY)/2+m_rectSizeY/2,0.0f);
 			m_RRecet[i].transform.SetParent(m_parent.transform);
 		}
@@ -388,13 +388,13 @@ public class LargeNumberComparisonManager : SectionManager {
 		Destroy(m_moveRtext);
 		// The block counts equal the two digits, so comparing the counts compares this place.
 		if(m_LRecet.Count>m_RRecet.Count){
-			m_moveSign = (GameObject)Instantiate(m_daYuPrefab);
+			m_moveSign = Instantiate(m_daYuPrefab);
 			m_moveSign.name="dayu";
 		}else if(m_LRecet.Count<m_RRecet.Count){
-			m_moveSign = (GameObject)Instantiate(m_xuYuPrefab);
+			m_moveSign = Instantiate(m_xuYuPrefab);
 			m_moveSign.name="xiaoyu";
 		}else if(m_LRecet.Count==m_RRecet.Count){
-			m_moveSign = (GameObject)Instantiate(m_dengYuPrefab);
+			m_moveSign = Instantiate(m_dengYuPrefab);
 			m_moveSign.name="dengyu";
 		}
 		m_moveSign.transform.position= new Vector3(0.0f,m_moveLtextPos_y,0.0f);
