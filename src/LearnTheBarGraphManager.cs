@@ -118,7 +118,7 @@ public class LearnTheBarGraphManager : SectionManager
 	{
 		// Every TextMesh in each prefab gets this font and its material. Text renders only when
 		// the MeshRenderer uses the font's own material.
-		Font myFont = (Font)ResourceManager.Instance.defaultChineseFont;
+		Font myFont = ResourceManager.Instance.defaultChineseFont;
 		
 		// 0
 		m_leftPrefab.transform.Find("Text").GetComponent<TextMesh>().font = myFont;
@@ -386,7 +386,7 @@ public class LearnTheBarGraphManager : SectionManager
 		GameObject.Find("Background").transform.GetComponent<SpriteRenderer>().sprite = m_BGPrefab;
 		
 		// 背景遮罩
-		m_bgForMenu = (GameObject)Instantiate(m_bgForMenuPrefab);
+		m_bgForMenu = Instantiate(m_bgForMenuPrefab);
 		
 		// 人物的位置
 		p_player.transform.position = new Vector3(-5.2f, -3.6f, 0.0f);
@@ -395,15 +395,15 @@ public class LearnTheBarGraphManager : SectionManager
 		// 左物体
 		if(m_currentLevel == 0)
 		{
-			m_left = (GameObject)Instantiate(m_leftPrefab);
+			m_left = Instantiate(m_leftPrefab);
 		}
 		else if(m_currentLevel == 1)
 		{
-			m_left = (GameObject)Instantiate(m_left0Prefab);
+			m_left = Instantiate(m_left0Prefab);
 		}
 		else if(m_currentLevel == 2)
 		{
-			m_left = (GameObject)Instantiate(m_left1Prefab);
+			m_left = Instantiate(m_left1Prefab);
 		}
 		
 		m_left.name = "Left";
@@ -427,11 +427,11 @@ public class LearnTheBarGraphManager : SectionManager
 		// 右物体
 		if(m_currentLevel == 0)
 		{
-			m_right = (GameObject)Instantiate(m_rightPrefab);
+			m_right = Instantiate(m_rightPrefab);
 		}
 		else if(m_currentLevel == 1)
 		{
-			m_right = (GameObject)Instantiate(m_right0Prefab);
+			m_right = Instantiate(m_right0Prefab);
 			
 			if(m_randomNum[m_currentTest] % 3 == 0)
 			{
@@ -484,7 +484,7 @@ public class LearnTheBarGraphManager : SectionManager
 		}
 		else if(m_currentLevel == 2)
 		{
-			m_right = (GameObject)Instantiate(m_right1Prefab);
+			m_right = Instantiate(m_right1Prefab);
 			
 			for(int i = 0; i < m_right.transform.Find("Choice").childCount; i++)
 			{
@@ -498,7 +498,7 @@ public class LearnTheBarGraphManager : SectionManager
 		m_right.name = "Right";
 
 		// 确认
-		m_sure = (GameObject)Instantiate(m_surePrefab);
+		m_sure = Instantiate(m_surePrefab);
 		
 		m_sure.name = "Sure";
 		
