@@ -161,7 +161,7 @@ public class LeastMostLIManager : SectionManager {
 
 		m_parent=new GameObject("Parent");
 		//背景线
-		m_lines=Instantiate(m_linesPrefab) as GameObject;
+		m_lines=Instantiate(m_linesPrefab);
 		m_lines.transform.position=new Vector3(0f,-4.5f,0f);
 		for(int i=0;i<11;i++){
 			if(m_currentLevel==0){
@@ -187,10 +187,10 @@ public class LeastMostLIManager : SectionManager {
 
 		//文字
 
-		m_text=Instantiate(m_textPrefab) as GameObject;
+		m_text=Instantiate(m_textPrefab);
 		m_text.transform.SetParent(m_parent.transform);
 		//梯子
-		m_ladder =Instantiate(m_ladderPrefab) as GameObject;
+		m_ladder =Instantiate(m_ladderPrefab);
 		// Values 0-4 ask for the largest and place the ladder on the right. Values 5-9 ask for the
 		// smallest and mirror the ladder on the left.
 		if(m_directionNum[m_currentTest]<5){
@@ -206,7 +206,7 @@ public class LeastMostLIManager : SectionManager {
 		m_ladder.transform.SetParent(m_parent.transform);
 		//按钮
 		for(int i=0;i<5;i++){
-			m_button=Instantiate(m_ButtonRectPrefab) as GameObject;
+			m_button=Instantiate(m_ButtonRectPrefab);
 			m_button.transform.position=new Vector3(-2.8f*2+i*2.8f,3f,0f);
 			m_button.transform.Find("Num").GetComponent<TextMesh>().text=IntToString(m_Num[m_currentTest][i]);
 			// The button name carries the card value. Sorting, positioning and dot placement all
@@ -397,7 +397,7 @@ public class LeastMostLIManager : SectionManager {
 	private void SetMoveText(){
 
 		
-		m_moveText=Instantiate(m_text.transform.Find("text").gameObject) as GameObject;
+		m_moveText=Instantiate(m_text.transform.Find("text").gameObject);
 		m_moveText.transform.position=m_text.transform.Find("text").position;
 		m_moveText.transform.SetParent(m_parent.transform);
 		iTween.ScaleTo(m_moveText,iTween.Hash("x",2f,"y",2f,"easeType","linear","time",0.5f,"oncomplete","MoveText","onCompleteTarget",gameObject));
