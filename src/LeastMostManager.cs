@@ -139,10 +139,10 @@ public class LeastMostManager : SectionManager
 		m_parent = new GameObject("Parent");
 
 		if (m_currentLevel == 0) {
-			Lines = (GameObject)GameObject.Instantiate(m_line1Prefab);
+			Lines = GameObject.Instantiate(m_line1Prefab);
 		}
 		else {
-			Lines = (GameObject)GameObject.Instantiate(linesPrefab);
+			Lines = GameObject.Instantiate(linesPrefab);
 		}
 		Lines.transform.position = new Vector3(0.0f, -4.5f, 0.0f);
 		for (int i = 25; i >= 0; i--) {
@@ -168,7 +168,7 @@ public class LeastMostManager : SectionManager
 			Lines.SetActive(false);
 		}
 		Lines.transform.SetParent(m_parent.transform);
-		ladder = (GameObject)GameObject.Instantiate(ladderPrefab);
+		ladder = GameObject.Instantiate(ladderPrefab);
 		// Values 0-4 point the ladder right and 5-9 point it left.
 		if(m_directionNum[m_currentTest] < 5){
 			dir = direction.R;
@@ -182,7 +182,7 @@ public class LeastMostManager : SectionManager
 		ladder.transform.SetParent(m_parent.transform);
 
 		for (int i = 0; i < 5; i++) {
-			button = (GameObject)GameObject.Instantiate(ButtonRectPrefab);
+			button = GameObject.Instantiate(ButtonRectPrefab);
 			button.transform.position = new Vector3(-5.6f + i*2.8f, 3.0f, 0.0f);
 			button.transform.Find("Num").GetComponent<TextMesh>().text = IntToString(m_Num[m_currentTest][i]); 
 			button.name = IntToString(m_Num[m_currentTest][i]);
