@@ -276,10 +276,10 @@ public class LigatureCountingManager : SectionManager {
 		{
 			m_BoxTweenIst.Add(move.gameObject);
 		}
-		m_Wall = Instantiate(m_WallPrefab) as GameObject;
+		m_Wall = Instantiate(m_WallPrefab);
 		m_Wall.name = "Wall";
 		m_Wall.transform.position = new Vector3(0, -3, 0);
-		m_dotCountFunctionGot = Instantiate(m_dotCountFunctionGotPrefab) as GameObject;
+		m_dotCountFunctionGot = Instantiate(m_dotCountFunctionGotPrefab);
 		m_dotCountFunctionGot.name = "DotCountFunctionGot";
 		m_dotCountFunctionGot.transform.position = Vector3.zero;
 	}
@@ -402,14 +402,14 @@ public class LigatureCountingManager : SectionManager {
 	}
 	void InitTarget() {
 		for (int m_targetId = 0; m_targetId < m_objectNumbers[m_currentTest]; m_targetId++) {
-			m_target = Instantiate(m_targetTypeIst[m_spirits[m_currentTest]]) as GameObject;
+			m_target = Instantiate(m_targetTypeIst[m_spirits[m_currentTest]]);
 			m_target.transform.parent = m_targetGroup.transform;
 			m_target.transform.localScale = new Vector3(1.0f * m_targetSize, 1.0f * m_targetSize, 1.0f * m_targetSize);
 			m_target.transform.localPosition = Vector3.zero;
 			m_target.name = "target" + m_targetId;
 			m_target.AddComponent<OnMouseAction>();
 			m_targetIst.Add(m_target);
-			m_targetText = Instantiate(m_textMeshPrefab) as GameObject;
+			m_targetText = Instantiate(m_textMeshPrefab);
 			m_targetText.transform.parent = m_target.transform.Find("Panel");
 			m_targetText.GetComponent<TextMesh> ().fontSize = 45;
 			m_targetText.GetComponent<SetSortingOrder>().sortingOrder=26;
@@ -444,14 +444,14 @@ public class LigatureCountingManager : SectionManager {
 		}
 	}
 	void InitMachine() {
-		m_Machine = Instantiate(m_MachinePrefab) as GameObject;
+		m_Machine = Instantiate(m_MachinePrefab);
 		m_Machine.name = "Machine";
 		m_Machine_Wheel = m_Machine.transform.Find("Wheel").gameObject;
 		m_Machine_Conveyor = m_Machine.transform.Find("Conveyor").gameObject;
 		m_Machine.transform.position = new Vector3(0, -6f + m_Machine_Wheel.GetComponent<SpriteRenderer>().bounds.extents.y, 0);
 	}
 	void InitBox() {
-		m_Box = Instantiate(m_BoxPrefab) as GameObject;
+		m_Box = Instantiate(m_BoxPrefab);
 		m_Box.name = "Box";
 		m_Box.transform.position = m_BoxGoalDot.transform.position;
 		m_Box.transform.Find("Target").gameObject.AddComponent<SpriteAnimator>();
