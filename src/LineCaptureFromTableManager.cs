@@ -367,18 +367,18 @@ public class LineCaptureFromTableManager : SectionManager
         p_player.transform.position = new Vector2(-9f, -4.05f);
         p_player.GetComponent<SpriteRenderer>().sortingOrder = 12;
 
-        m_bj1 = Instantiate(m_bj1Prefabs, new Vector2(0, 0), Quaternion.identity) as GameObject;
+        m_bj1 = Instantiate(m_bj1Prefabs, new Vector2(0, 0), Quaternion.identity);
         m_bj1.GetComponent<SpriteRenderer>().sortingOrder = 1;
 
-        m_bj2 = Instantiate(m_bj2Prefabs, new Vector2(-0.2f, -1.15f), Quaternion.identity) as GameObject;
-        m_ground = Instantiate(m_groundPrefabs, new Vector2(0, -6.64f), Quaternion.identity) as GameObject;
-        m_wire = Instantiate(m_wirePrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_bead = Instantiate(m_beadPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_chess = Instantiate(m_chessPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_Gan = Instantiate(m_GanPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_textSystem = Instantiate(m_textSystemPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
-        m_head = Instantiate(m_headPrefabs, new Vector2(100, 100), Quaternion.identity) as GameObject;
+        m_bj2 = Instantiate(m_bj2Prefabs, new Vector2(-0.2f, -1.15f), Quaternion.identity);
+        m_ground = Instantiate(m_groundPrefabs, new Vector2(0, -6.64f), Quaternion.identity);
+        m_wire = Instantiate(m_wirePrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_bead = Instantiate(m_beadPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_chess = Instantiate(m_chessPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_Gan = Instantiate(m_GanPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_textSystem = Instantiate(m_textSystemPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_text = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.identity);
+        m_head = Instantiate(m_headPrefabs, new Vector2(100, 100), Quaternion.identity);
 
         // One tick's height is taken as the cell size of the whole grid, so it must be read before
         // InitSymbol and InitChess lay anything out.
