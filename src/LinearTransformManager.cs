@@ -200,7 +200,7 @@ public class LinearTransformManager : SectionManager {
 		}
 
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
-		m_downBK = Instantiate(m_DownBKPrefab) as GameObject;
+		m_downBK = Instantiate(m_DownBKPrefab);
 		m_downBK.transform.position = new Vector3(0,-5.6f,0);
 		
 	}
@@ -208,15 +208,15 @@ public class LinearTransformManager : SectionManager {
 	protected override void BuildSectionUI () {
 		m_parent = new GameObject("Parent");
 
-		m_UFO = Instantiate(m_UFOPrefab) as GameObject;
+		m_UFO = Instantiate(m_UFOPrefab);
 		m_UFO.transform.position = new Vector3(-6,4.2f,0);
 		m_UFO.transform.SetParent(m_parent.transform);
 
-		m_line = Instantiate(m_linePrefab) as GameObject;
+		m_line = Instantiate(m_linePrefab);
 		m_line.transform.SetParent(m_parent.transform);
 		m_UFOPath.Add(m_line.transform.Find("1").gameObject);
 
-		m_UFOPath.Add(Instantiate(m_showNumPrefab) as GameObject);
+		m_UFOPath.Add(Instantiate(m_showNumPrefab));
 		m_UFOPath[1].transform.position = m_line.transform.Find("2").position;
 		m_UFOPath[1].transform.SetParent(m_parent.transform);
 		m_UFOPath[1].transform.Find("text").gameObject.SetActive(true);
@@ -238,7 +238,7 @@ public class LinearTransformManager : SectionManager {
 		}
 
 		if(m_currentLevel > 1){
-			m_UFOPath.Add(Instantiate(m_showNumPrefab) as GameObject);
+			m_UFOPath.Add(Instantiate(m_showNumPrefab));
 			m_UFOPath[2].transform.position = m_line.transform.Find("3").position;
 			m_UFOPath[2].transform.SetParent(m_parent.transform);
 			m_UFOPath[2].transform.Find("text").gameObject.SetActive(true);
@@ -262,10 +262,10 @@ public class LinearTransformManager : SectionManager {
 		
 		m_UFOPath.Add(m_line.transform.Find("4").gameObject);
 
-		m_digitButton = Instantiate(m_digitButtonPrefab) as GameObject;
+		m_digitButton = Instantiate(m_digitButtonPrefab);
 		m_digitButton.transform.SetParent(m_parent.transform);
 
-		m_inputBox.Add(Instantiate(m_inputPrefab) as GameObject);
+		m_inputBox.Add(Instantiate(m_inputPrefab));
 		m_inputBox[0].transform.SetParent(m_parent.transform);
 		if(m_inputNum[m_currentTest] == 1){
 			m_inputBox[0].transform.position = m_line.transform.Find("1").position;
@@ -445,7 +445,7 @@ public class LinearTransformManager : SectionManager {
 		iTween.MoveBy(m_UFOPath[1].transform.Find("text").gameObject,iTween.Hash("y",1f,"easeType","linear","time",0.5));
 		
 		yield return new WaitForSeconds(0.55f);
-		GameObject MoveText = Instantiate(m_UFO.transform.Find("text").gameObject) as GameObject;
+		GameObject MoveText = Instantiate(m_UFO.transform.Find("text").gameObject);
 		// The copy is renamed to "text" because later Find("text") calls on the saucer must locate
 		// it after it is parented there.
 		MoveText.name = "text";
@@ -511,7 +511,7 @@ public class LinearTransformManager : SectionManager {
 			iTween.MoveBy(m_UFOPath[2].transform.Find("text").gameObject,iTween.Hash("y",1f,"easeType","linear","time",0.5));
 			
 			yield return new WaitForSeconds(0.55f);
-			MoveText = Instantiate(m_UFO.transform.Find("text").gameObject) as GameObject;
+			MoveText = Instantiate(m_UFO.transform.Find("text").gameObject);
 			MoveText.name = "text";
 			MoveText.transform.position = new Vector3(m_UFOPath[2].transform.Find("text").position.x + 0.95f,m_UFOPath[2].transform.Find("text").position.y,0);
 			// The second operation is always ＋ or －, so only those two signs are tested here.
