@@ -234,18 +234,18 @@ public class LinearTransformTableManager : SectionManager {
 		}
 		
 		GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite=m_BKPrefab.GetComponent<SpriteRenderer>().sprite;
-		m_downBK=(GameObject)Instantiate(m_DownBKPrefab);
+		m_downBK=Instantiate(m_DownBKPrefab);
 		m_downBK.transform.position=new Vector3(0.0f,-5.6f,0.0f);
 	}
 
 	protected override void BuildSectionUI(){
 		m_parent=new GameObject("Parent");
 		
-		m_UFO=(GameObject)Instantiate(m_UFOPrefab);
+		m_UFO=Instantiate(m_UFOPrefab);
 		m_UFO.transform.position=new Vector3(-6.0f,4.2f,0.0f);
 		m_UFO.transform.SetParent(m_parent.transform);
 		
-		m_line=(GameObject)Instantiate(m_linePrefab);
+		m_line=Instantiate(m_linePrefab);
 		m_line.transform.SetParent(m_parent.transform);
 		
 		if(m_currentLevel%2==1){
@@ -485,7 +485,7 @@ public class LinearTransformTableManager : SectionManager {
 		iTween.MoveBy(m_UFO.transform.Find("text").gameObject,iTween.Hash("x",-0.65f-m_UFO.transform.Find("text").GetComponent<TextMesh>().text.Length*0.1f,"y",1.8f,"easeType","linear","time",0.5f));
 		iTween.MoveBy(m_UFOPath[1].transform.Find("text").gameObject,iTween.Hash("y",1.0f,"easeType","linear","time",0.5f));
 		yield return new WaitForSeconds(0.55f);
-		GameObject MoveText=(GameObject)Instantiate(m_UFO.transform.Find("text").gameObject);
+		GameObject MoveText=Instantiate(m_UFO.transform.Find("text").gameObject);
 		MoveText.name="text";
 		MoveText.transform.position=new Vector3(m_UFOPath[1].transform.Find("text").position.x+0.95f,m_UFOPath[1].transform.Find("text").position.y,0.0f);
 		// The operator is found by splitting on each full-width sign in turn: when a sign is
@@ -542,7 +542,7 @@ public class LinearTransformTableManager : SectionManager {
 			iTween.MoveBy(m_UFO.transform.Find("text").gameObject,iTween.Hash("x",-0.65f-m_UFO.transform.Find("text").GetComponent<TextMesh>().text.Length*0.1f,"y",1.8f,"easeType","linear","time",0.5f));
 			iTween.MoveBy(m_UFOPath[2].transform.Find("text").gameObject,iTween.Hash("y",1.0f,"easeType","linear","time",0.5f));
 			yield return new WaitForSeconds(0.55f);
-			MoveText=(GameObject)Instantiate(m_UFO.transform.Find("text").gameObject);
+			MoveText=Instantiate(m_UFO.transform.Find("text").gameObject);
 			MoveText.name="text";
 			MoveText.transform.position=new Vector3(m_UFOPath[2].transform.Find("text").position.x+0.95f,m_UFOPath[2].transform.Find("text").position.y,0.0f);
 			Str=m_UFOPath[2].transform.Find("text").GetComponent<TextMesh>().text.Split(new char[]{'＋'});
@@ -595,7 +595,7 @@ public class LinearTransformTableManager : SectionManager {
 	private void SetScene1(){
 		m_UFOPath.Add(m_line.transform.Find("1").gameObject);
 		
-		m_UFOPath.Add((GameObject)Instantiate(m_showNumPrefab));
+		m_UFOPath.Add(Instantiate(m_showNumPrefab));
 		m_UFOPath[1].transform.position=m_line.transform.Find("2").position;
 		m_UFOPath[1].transform.SetParent(m_parent.transform);
 		m_UFOPath[1].transform.Find("text").gameObject.SetActive(true);
@@ -603,7 +603,7 @@ public class LinearTransformTableManager : SectionManager {
 		m_UFOPath[1].transform.Find("text").GetComponent<TextMesh>().text=string.Empty;
 		// Levels above 2 add a second operation stop; level 1 has only one.
 		if(m_currentLevel>2){
-			m_UFOPath.Add((GameObject)Instantiate(m_showNumPrefab));
+			m_UFOPath.Add(Instantiate(m_showNumPrefab));
 			m_UFOPath[2].transform.position=m_line.transform.Find("3").position;
 			m_UFOPath[2].transform.SetParent(m_parent.transform);
 			m_UFOPath[2].transform.Find("text").gameObject.SetActive(true);
@@ -622,7 +622,7 @@ public class LinearTransformTableManager : SectionManager {
 		if(m_currentLevel==3){
 			if(m_sign[m_currentTest][0]=="×"){
 				for(int i=0;i<5;i++){
-					m_buttonDivision.Add((GameObject)Instantiate(m_buttonPrefab));
+					m_buttonDivision.Add(Instantiate(m_buttonPrefab));
 					m_buttonDivision[i].name="×";
 					m_buttonDivision[i].transform.SetParent(m_parent.transform);
 					m_buttonDivision[i].transform.Find("green").gameObject.SetActive(true);
@@ -639,7 +639,7 @@ public class LinearTransformTableManager : SectionManager {
 					}
 				}
 				for(int i=0;i<DivisionsList.Count;i++){
-					m_buttonDivision.Add((GameObject)Instantiate(m_buttonPrefab));
+					m_buttonDivision.Add(Instantiate(m_buttonPrefab));
 					m_buttonDivision[i].name="×";
 					m_buttonDivision[i].transform.SetParent(m_parent.transform);
 					m_buttonDivision[i].transform.Find("green").gameObject.SetActive(true);
@@ -648,7 +648,7 @@ public class LinearTransformTableManager : SectionManager {
 					if(DivisionsList.Count<4){
 						if(i==DivisionsList.Count-1){
 							for(int j=i+1;j<5;j++){
-								m_buttonDivision.Add((GameObject)Instantiate(m_buttonPrefab));
+								m_buttonDivision.Add(Instantiate(m_buttonPrefab));
 								m_buttonDivision[j].name="×";
 								m_buttonDivision[j].transform.SetParent(m_parent.transform);
 								m_buttonDivision[j].transform.Find("green").gameObject.SetActive(true);
@@ -661,7 +661,7 @@ public class LinearTransformTableManager : SectionManager {
 			}
 			if(m_sign[m_currentTest][1]=="＋"){
 				for(int i=0;i<5;i++){
-					m_buttonAdd.Add((GameObject)Instantiate(m_buttonPrefab));
+					m_buttonAdd.Add(Instantiate(m_buttonPrefab));
 					m_buttonAdd[i].name="＋";
 					m_buttonAdd[i].transform.SetParent(m_parent.transform);
 					m_buttonAdd[i].transform.Find("yellow").gameObject.SetActive(true);
@@ -671,7 +671,7 @@ public class LinearTransformTableManager : SectionManager {
 			}
 			if(m_sign[m_currentTest][1]=="－"){
 				for(int i=0;i<5;i++){
-					m_buttonAdd.Add((GameObject)Instantiate(m_buttonPrefab));
+					m_buttonAdd.Add(Instantiate(m_buttonPrefab));
 					m_buttonAdd[i].name="＋";
 					m_buttonAdd[i].transform.SetParent(m_parent.transform);
 					m_buttonAdd[i].transform.Find("yellow").gameObject.SetActive(true);
@@ -681,26 +681,26 @@ public class LinearTransformTableManager : SectionManager {
 			}
 		}else if(m_currentLevel==1){
 			if(m_sign[m_currentTest][0]=="＋"||m_sign[m_currentTest][0]=="－"){
-				m_buttonAdd.Add((GameObject)Instantiate(m_buttonPrefab));
+				m_buttonAdd.Add(Instantiate(m_buttonPrefab));
 				m_buttonAdd[0].name="＋";
 				m_buttonAdd[0].transform.SetParent(m_parent.transform);
 				m_buttonAdd[0].transform.Find("yellow").gameObject.SetActive(true);
 				m_buttonAdd[0].transform.Find("text").GetComponent<TextMesh>().text="＋"+m_Num[m_currentTest][1].ToString();
 				m_buttonAdd[0].transform.position=new Vector3(-5.0f,-4.0f,0.0f);
-				m_buttonAdd.Add((GameObject)Instantiate(m_buttonPrefab));
+				m_buttonAdd.Add(Instantiate(m_buttonPrefab));
 				m_buttonAdd[1].name="＋";
 				m_buttonAdd[1].transform.SetParent(m_parent.transform);
 				m_buttonAdd[1].transform.Find("yellow").gameObject.SetActive(true);
 				m_buttonAdd[1].transform.Find("text").GetComponent<TextMesh>().text="－"+m_Num[m_currentTest][1].ToString();
 				m_buttonAdd[1].transform.position=new Vector3(-3.75f,-4.0f,0.0f);
 			}else{
-				m_buttonDivision.Add((GameObject)Instantiate(m_buttonPrefab));
+				m_buttonDivision.Add(Instantiate(m_buttonPrefab));
 				m_buttonDivision[0].name="×";
 				m_buttonDivision[0].transform.SetParent(m_parent.transform);
 				m_buttonDivision[0].transform.Find("green").gameObject.SetActive(true);
 				m_buttonDivision[0].transform.Find("text").GetComponent<TextMesh>().text="×"+m_Num[m_currentTest][1].ToString();
 				m_buttonDivision[0].transform.position=new Vector3(-5.0f,-2.75f,0.0f);
-				m_buttonDivision.Add((GameObject)Instantiate(m_buttonPrefab));
+				m_buttonDivision.Add(Instantiate(m_buttonPrefab));
 				m_buttonDivision[1].name="×";
 				m_buttonDivision[1].transform.SetParent(m_parent.transform);
 				m_buttonDivision[1].transform.Find("green").gameObject.SetActive(true);
@@ -715,7 +715,7 @@ public class LinearTransformTableManager : SectionManager {
 	private void SetScene0(){
 		m_UFOPath.Add(m_line.transform.Find("1").gameObject);
 		
-		m_UFOPath.Add((GameObject)Instantiate(m_showNumPrefab));
+		m_UFOPath.Add(Instantiate(m_showNumPrefab));
 		m_UFOPath[1].transform.position=m_line.transform.Find("2").position;
 		m_UFOPath[1].transform.SetParent(m_parent.transform);
 		m_UFOPath[1].transform.Find("text").gameObject.SetActive(true);
@@ -734,7 +734,7 @@ public class LinearTransformTableManager : SectionManager {
 		}
 		// Even levels above 1 have a second operation stop.
 		if(m_currentLevel>1){
-			m_UFOPath.Add((GameObject)Instantiate(m_showNumPrefab));
+			m_UFOPath.Add(Instantiate(m_showNumPrefab));
 			m_UFOPath[2].transform.position=m_line.transform.Find("3").position;
 			m_UFOPath[2].transform.SetParent(m_parent.transform);
 			m_UFOPath[2].transform.Find("text").gameObject.SetActive(true);
@@ -755,10 +755,10 @@ public class LinearTransformTableManager : SectionManager {
 		
 		m_UFOPath.Add(m_line.transform.Find("4").gameObject);
 		
-		m_digitButton=(GameObject)Instantiate(m_digitButtonPrefab);
+		m_digitButton=Instantiate(m_digitButtonPrefab);
 		m_digitButton.transform.SetParent(m_parent.transform);
 
-		m_inputBox.Add((GameObject)Instantiate(m_inputPrefab));
+		m_inputBox.Add(Instantiate(m_inputPrefab));
 		m_inputBox[0].transform.SetParent(m_parent.transform);
 		// The input box is placed over whichever end is missing, and only the other end is filled
 		// in.
