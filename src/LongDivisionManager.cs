@@ -119,15 +119,15 @@ public class LongDivisionManager : SectionManager
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = p_assetBundle.LoadAsset<Sprite>("section2_Bg");
         m_duringAnimation = false;
 
-        barBgGo = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject) as GameObject;
+        barBgGo = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
         numOfCube = 0;
         parentGo = new GameObject("Parent");
 
-        var divisionGo = Instantiate(Section_Prefab.transform.Find("Division").gameObject) as GameObject;
+        var divisionGo = Instantiate(Section_Prefab.transform.Find("Division").gameObject);
         divisionGo.transform.position = new Vector3(1.3f, -2.7f, 0);
         divisionGo.transform.parent = parentGo.transform;
 
-        samllMapGo = Instantiate(Section_Prefab.transform.Find("SmallMap").gameObject) as GameObject;
+        samllMapGo = Instantiate(Section_Prefab.transform.Find("SmallMap").gameObject);
         // Shows only the leading digits. Lower columns are drawn half-transparent until their turn
         // comes (the colour is reset to full in StartAnimation).
         samllMapGo.transform.Find("LeftNum").GetComponent<TextMesh>().text = leftNumArr[m_currentTest].ToString();
@@ -146,7 +146,7 @@ public class LongDivisionManager : SectionManager
         samllMapGo.transform.position = new Vector3(-6.5f, 4f, 0);
         samllMapGo.transform.parent = parentGo.transform;
 
-        machineGo = Instantiate(Section_Prefab.transform.Find("Machine").gameObject) as GameObject;
+        machineGo = Instantiate(Section_Prefab.transform.Find("Machine").gameObject);
         machineGo.transform.position = new Vector3(-6.4f, -3.7f, 0);
         machineGo.transform.Find("Head/Num").GetComponent<TextMesh>().text = leftNumArr[m_currentTest].ToString();
         float sprite_high = (machineGo.transform.Find("Point/GameObject").GetComponent<SpriteRenderer>()).bounds.size.y;
@@ -157,15 +157,15 @@ public class LongDivisionManager : SectionManager
         machineGo.transform.Find("Point/GameObject").transform.localScale = new Vector3(1, leftNumArr[m_currentTest] / num_of_y, 0);
         machineGo.transform.parent = parentGo.transform;
 
-        numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject) as GameObject;
+        numBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
         numBorderGo.transform.parent = parentGo.transform;
         numBorderGo.SetActive(false);
 
-        allNumBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject) as GameObject;
+        allNumBorderGo = Instantiate(Section_Prefab.transform.Find("NumBorder").gameObject);
         allNumBorderGo.transform.parent = parentGo.transform;
         allNumBorderGo.SetActive(false);
 
-        bottomSymbolGo = Instantiate(Section_Prefab.transform.Find("BottomSymbol").gameObject) as GameObject;
+        bottomSymbolGo = Instantiate(Section_Prefab.transform.Find("BottomSymbol").gameObject);
         bottomSymbolGo.transform.parent = parentGo.transform;
 
         // Start at the first nonzero column: 0 is hundreds, 1 is tens, 2 is ones. It matches the
@@ -193,21 +193,21 @@ public class LongDivisionManager : SectionManager
     {
         if(num == 0)
         {
-            buttonGo = Instantiate(Section_Prefab.transform.Find("Hundreds").gameObject) as GameObject;
+            buttonGo = Instantiate(Section_Prefab.transform.Find("Hundreds").gameObject);
             buttonGo.name = "Hundreds";
             buttonGo.transform.parent = parentGo.transform;
             buttonGo.transform.position = new Vector3(-0.3f, 0.3f, 0);
         }
         else if(num == 1)
         {
-            buttonGo = Instantiate(Section_Prefab.transform.Find("Tens").gameObject) as GameObject;
+            buttonGo = Instantiate(Section_Prefab.transform.Find("Tens").gameObject);
             buttonGo.name = "Tens";
             buttonGo.transform.parent = parentGo.transform;
             buttonGo.transform.position = new Vector3(3.8f, 0.3f, 0);
         }
         else if(num == 2)
         {
-            buttonGo = Instantiate(Section_Prefab.transform.Find("Ones").gameObject) as GameObject;
+            buttonGo = Instantiate(Section_Prefab.transform.Find("Ones").gameObject);
             buttonGo.name = "Ones";
             buttonGo.transform.parent = parentGo.transform;
             buttonGo.transform.position = new Vector3(6.5f, 0.3f, 0);
@@ -221,7 +221,7 @@ public class LongDivisionManager : SectionManager
             cubeGo = new GameObject("Hundreds_Cube");
             for (int i = 1; i <= rightNumArr[m_currentTest] / 100; i++)
             {
-                GameObject go = Instantiate(Section_Prefab.transform.Find(@"Hundreds/" + i.ToString() + "/Enter").gameObject) as GameObject;
+                GameObject go = Instantiate(Section_Prefab.transform.Find(@"Hundreds/" + i.ToString() + "/Enter").gameObject);
                 go.transform.position = new Vector3(go.transform.position.x + Section_Prefab.transform.Find(@"Hundreds/" + i.ToString()).position.x + Section_Prefab.transform.Find(@"Hundreds").position.x, go.transform.position.y + Section_Prefab.transform.Find(@"Hundreds/" + i.ToString()).position.y + Section_Prefab.transform.Find(@"Hundreds").position.y, 0);
                 go.SetActive(true);
                 go.name = i.ToString();
@@ -254,7 +254,7 @@ public class LongDivisionManager : SectionManager
             cubeGo = new GameObject("Tens_Cube");
             for (int i = 1; i <= rightNumArr[m_currentTest] % 100 / 10; i++)
             {
-                GameObject go = Instantiate(Section_Prefab.transform.Find(@"Tens/" + i.ToString() + "/Enter").gameObject) as GameObject;
+                GameObject go = Instantiate(Section_Prefab.transform.Find(@"Tens/" + i.ToString() + "/Enter").gameObject);
                 go.transform.position = new Vector3(go.transform.position.x + Section_Prefab.transform.Find(@"Tens/" + i.ToString()).position.x + Section_Prefab.transform.Find(@"Tens").position.x, go.transform.position.y + Section_Prefab.transform.Find(@"Tens/" + i.ToString()).position.y + Section_Prefab.transform.Find(@"Tens").position.y, 0);
                 go.SetActive(true);
                 go.name = i.ToString();
@@ -285,7 +285,7 @@ public class LongDivisionManager : SectionManager
             cubeGo = new GameObject("Ones_Cube");
             for (int i = 1; i <= rightNumArr[m_currentTest] % 10; i++)
             {
-                GameObject go = Instantiate(Section_Prefab.transform.Find(@"Ones/" + i.ToString() + "/Enter").gameObject) as GameObject;
+                GameObject go = Instantiate(Section_Prefab.transform.Find(@"Ones/" + i.ToString() + "/Enter").gameObject);
                 go.transform.position = new Vector3(go.transform.position.x + Section_Prefab.transform.Find(@"Ones/" + i.ToString()).position.x + Section_Prefab.transform.Find(@"Ones").position.x, go.transform.position.y + Section_Prefab.transform.Find(@"Ones/" + i.ToString()).position.y + Section_Prefab.transform.Find(@"Ones").position.y, 0);
                 go.SetActive(true);
                 go.name = i.ToString();
@@ -593,11 +593,11 @@ public class LongDivisionManager : SectionManager
                 float bottom_x1 = machineGo.transform.Find(@"Head/Point").position.x;
                 float bottom_y1 = machineGo.transform.Find(@"Head/Point").position.y;
 
-                go = Instantiate(Section_Prefab.transform.Find("Sprite/" + click_Num.ToString() + @"_2").gameObject) as GameObject;
+                go = Instantiate(Section_Prefab.transform.Find("Sprite/" + click_Num.ToString() + @"_2").gameObject);
                 // Draws the result block above the pick slot it will land on.
                 go.GetComponent<SpriteRenderer>().sortingOrder = sender.transform.parent.Find((i + 1).ToString() + @"/Enter").GetComponent<SpriteRenderer>().sortingOrder + 20;
 
-                GameObject go1 = Instantiate(machineGo.transform.Find(@"Head/Point").gameObject) as GameObject;
+                GameObject go1 = Instantiate(machineGo.transform.Find(@"Head/Point").gameObject);
                 go1.transform.position = machineGo.transform.Find(@"Head/Point").position;
                 go.transform.parent = go1.transform;
                 go.transform.position = new Vector3(bottom_x1 - go.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, bottom_y1 + go.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2, 0);
@@ -773,7 +773,7 @@ public class LongDivisionManager : SectionManager
                 float hight = buttonGo.transform.Find(@"1/Enter").GetComponent<SpriteRenderer>().bounds.size.y - buttonGo.transform.Find(@"1").GetComponent<SpriteRenderer>().bounds.size.y;
                 for(int j = 1; j <= 10; j++)
                 {
-                    GameObject go = Instantiate(Section_Prefab.transform.Find("Tens/1/Enter").gameObject) as GameObject;
+                    GameObject go = Instantiate(Section_Prefab.transform.Find("Tens/1/Enter").gameObject);
                     go.SetActive(true);
                     float num1 = rightNumArr[m_currentTest] % (int)Mathf.Pow(10, 3 - click_Num) / (int)Mathf.Pow(10, 2 - click_Num);
                     go.name = (num1 + (i - 1) * 10 + (11 - j)).ToString();
@@ -826,7 +826,7 @@ public class LongDivisionManager : SectionManager
                 float hight = buttonGo.transform.Find("1/Enter").GetComponent<SpriteRenderer>().bounds.size.y - buttonGo.transform.Find("1").GetComponent<SpriteRenderer>().bounds.size.y;
                 for(int j = 1; j <= 10; j++)
                 {
-                    GameObject go = Instantiate(Section_Prefab.transform.Find("Ones/1/Enter").gameObject) as GameObject;
+                    GameObject go = Instantiate(Section_Prefab.transform.Find("Ones/1/Enter").gameObject);
                     go.SetActive(true);
                     float num1 = rightNumArr[m_currentTest] % (int)Mathf.Pow(10, 3 - click_Num) / (int)Mathf.Pow(10, 2 - click_Num);
                     go.name = (num1 + (i - 1) * 10 + (11 - j)).ToString();
