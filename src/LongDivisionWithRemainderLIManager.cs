@@ -148,7 +148,7 @@ public class LongDivisionWithRemainderLIManager : SectionManager
         GameObject.Find("Background").GetComponent<SpriteRenderer>().sprite = p_assetBundle.LoadAsset<Sprite>("section2_Bg");
 
         m_duringAnimation = false;
-        barBgGo = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject) as GameObject;
+        barBgGo = Instantiate(Section_Prefab.transform.Find("BarBg").gameObject);
 
         // The carried remainder and the row count must restart at zero for each problem.
         // ChangeDivision reads both from the first pick onward.
@@ -156,7 +156,7 @@ public class LongDivisionWithRemainderLIManager : SectionManager
         down_Num = 0;
 
         parentGo = new GameObject("Parent");
-        smallMapGo = Instantiate(Section_Prefab.transform.Find("Division_4").gameObject) as GameObject;
+        smallMapGo = Instantiate(Section_Prefab.transform.Find("Division_4").gameObject);
         smallMapGo.transform.position = new Vector3(-3f, 2f, 0);
         // Fills the dividend right-aligned into slots 1 to 3 and sets click_Num to one below the
         // first usable quotient slot. For 347, slot 1 shows 3 and click_Num is 0. For 47, slot 1
@@ -182,13 +182,13 @@ public class LongDivisionWithRemainderLIManager : SectionManager
         smallMapGo.transform.Find("LeftNum").GetComponent<TextMesh>().text = leftNumArr[m_currentTest].ToString();
         smallMapGo.transform.parent = parentGo.transform;
 
-        numOfBorderGo = Instantiate(Section_Prefab.transform.Find("NumOfBorder").gameObject) as GameObject;
+        numOfBorderGo = Instantiate(Section_Prefab.transform.Find("NumOfBorder").gameObject);
         // The selection border starts over the first quotient slot that will receive a pick, which
         // is click_Num + 1.
         numOfBorderGo.transform.position = smallMapGo.transform.Find("UpNum/" + (click_Num + 1).ToString()).position;
         numOfBorderGo.transform.parent = parentGo.transform;
 
-        keyboardGo = Instantiate(Section_Prefab.transform.Find("Keyboard").gameObject) as GameObject;
+        keyboardGo = Instantiate(Section_Prefab.transform.Find("Keyboard").gameObject);
         keyboardGo.transform.parent = parentGo.transform;
         // Places the keypad directly above the border. Its height is half the border, plus the
         // arrow, plus half the keypad, so the arrow touches the border.
@@ -339,7 +339,7 @@ public class LongDivisionWithRemainderLIManager : SectionManager
         }
 
 
-        go_js = Instantiate(smallMapGo.transform.Find("UpNum/" + "1").gameObject) as GameObject;
+        go_js = Instantiate(smallMapGo.transform.Find("UpNum/" + "1").gameObject);
         go_js.transform.GetComponent<TextMesh>().text = j_c.ToString();
         go_js.transform.GetComponent<TextMesh>().color = new Vector4(0f, 0f, 0f, 0.5f);
         // A one-digit product sits under the current column. A two-digit product is centred
@@ -359,13 +359,13 @@ public class LongDivisionWithRemainderLIManager : SectionManager
         // layout.
         go_js.transform.parent = smallMapGo.transform.Find("RightNum/" + click_Num.ToString()).transform;
 
-        go_jh = Instantiate(Section_Prefab.transform.Find("Line").gameObject) as GameObject;
+        go_jh = Instantiate(Section_Prefab.transform.Find("Line").gameObject);
         go_jh.transform.localScale = new Vector3(0.4f, 1, 1);
         go_jh.transform.position = new Vector3(go_js.transform.position.x - go_jh.transform.GetComponent<SpriteRenderer>().bounds.size.x * 2,
                                                 go_js.transform.position.y, 0);
         go_jh.transform.parent = go_js.transform;
 
-        go_c = Instantiate(smallMapGo.transform.Find("UpNum/" + "1").gameObject) as GameObject;
+        go_c = Instantiate(smallMapGo.transform.Find("UpNum/" + "1").gameObject);
         go_c.transform.GetComponent<TextMesh>().text = c_c.ToString();
         if (c_c < 10)
         {
@@ -377,7 +377,7 @@ public class LongDivisionWithRemainderLIManager : SectionManager
         }
         go_c.transform.parent = go_js.transform;
 
-        go_fg = Instantiate(Section_Prefab.transform.Find("Line").gameObject) as GameObject;
+        go_fg = Instantiate(Section_Prefab.transform.Find("Line").gameObject);
         // The rule under the subtraction is short when both numbers are single digits. Otherwise
         // it is widened and centred across two columns.
         if (c_c + j_c < 10)
@@ -397,7 +397,7 @@ public class LongDivisionWithRemainderLIManager : SectionManager
 
         // Brings down the next dividend digit onto the difference row. At click_Num 3 this copies
         // slot 4 of RightNum, which the prefab is expected to provide.
-        go_xyw = Instantiate(smallMapGo.transform.Find("RightNum/" + (click_Num + 1).ToString()).gameObject) as GameObject;
+        go_xyw = Instantiate(smallMapGo.transform.Find("RightNum/" + (click_Num + 1).ToString()).gameObject);
         go_xyw.transform.GetComponent<TextMesh>().color = new Vector4(0f, 0f, 0f, 1f);
         go_xyw.transform.position = new Vector3(smallMapGo.transform.Find("RightNum/" + (click_Num + 1).ToString()).position.x, go_c.transform.position.y, 0);
         go_xyw.transform.parent = smallMapGo.transform.Find("RightNum/" + (click_Num + 1).ToString()).transform;
@@ -444,14 +444,14 @@ public class LongDivisionWithRemainderLIManager : SectionManager
             // colours it green.
             if (click_Num == 4)
             {
-                num_FullSprite = Instantiate(Section_Prefab.transform.Find("NumSprite/" + sender.name+ "/Full").gameObject) as GameObject;
+                num_FullSprite = Instantiate(Section_Prefab.transform.Find("NumSprite/" + sender.name+ "/Full").gameObject);
 
                 num_FullSprite.transform.position = smallMapGo.transform.Find("UpNum" + "/4" ).position;
                 num_FullSprite.transform.localScale = new Vector3(0.6f, 0.6f, 1);
                 num_FullSprite.transform.GetComponent<SpriteRenderer>().color = Color.black;
                 num_FullSprite.transform.parent = parentGo.transform;
                 
-                GameObject num_FillSprite = Instantiate(Section_Prefab.transform.Find("NumSprite/" + sender.name + "/Fill").gameObject) as GameObject;
+                GameObject num_FillSprite = Instantiate(Section_Prefab.transform.Find("NumSprite/" + sender.name + "/Fill").gameObject);
                 num_FillSprite.transform.position = go_c.transform.position;
                 num_FillSprite.transform.localScale = new Vector3(0.6f, 0.65f, 1);
                 num_FillSprite.transform.GetComponent<SpriteRenderer>().color = Color.black;
@@ -528,15 +528,15 @@ public class LongDivisionWithRemainderLIManager : SectionManager
                 // ones blocks.
                 if (click_Num == 1)
                 {
-                    buttonGo = Instantiate(Section_Prefab.transform.Find("Hundreds").gameObject) as GameObject;                    
+                    buttonGo = Instantiate(Section_Prefab.transform.Find("Hundreds").gameObject);                    
                 }
                 else if (click_Num == 2)
                 {
-                    buttonGo = Instantiate(Section_Prefab.transform.Find("Tens").gameObject) as GameObject;                                       
+                    buttonGo = Instantiate(Section_Prefab.transform.Find("Tens").gameObject);                                       
                 }
                 else if (click_Num == 3)
                 {
-                    buttonGo = Instantiate(Section_Prefab.transform.Find("Ones").gameObject) as GameObject;
+                    buttonGo = Instantiate(Section_Prefab.transform.Find("Ones").gameObject);
                 }
                 // Moves the strip so the lower-left corner of place 1's highlight sits at the
                 // picked digit's old position, minus a further 0.5 on y.
@@ -601,7 +601,7 @@ public class LongDivisionWithRemainderLIManager : SectionManager
                 if (numOfCube != 0)
                 {
                     goList = new List<GameObject>();
-                    GameObject go1 = Instantiate(go_c) as GameObject;
+                    GameObject go1 = Instantiate(go_c);
                     go1.transform.position = go_c.transform.position;
                     go1.transform.GetComponent<TextMesh>().color = new Vector4(0, 0.78431374f, 0.8627451f, 1f);
                     iTween.MoveTo(go1, iTween.Hash("x", go1.transform.position.x - 1, "y", -4, "easeType", "Linear", "time", 0.5f));
@@ -626,7 +626,7 @@ public class LongDivisionWithRemainderLIManager : SectionManager
                     // find them by name.
                     for (int i = 1; i <= numOfCube; i++)
                     {
-                        GameObject gg = Instantiate(Section_Prefab.transform.Find(c_name + "/" + i.ToString() + "/Enter").gameObject) as GameObject;
+                        GameObject gg = Instantiate(Section_Prefab.transform.Find(c_name + "/" + i.ToString() + "/Enter").gameObject);
                         gg.name = i.ToString();
                         gg.SetActive(true);
                         float gg_x = gg.transform.position.x - (gg.transform.position.x - gg.GetComponent<SpriteRenderer>().bounds.size.x / 2 - c_point.x);
@@ -650,12 +650,12 @@ public class LongDivisionWithRemainderLIManager : SectionManager
                 // is the dividend digit itself.
                 if(down_Num != 1)
                 {
-                    go2 = Instantiate(go_xyw) as GameObject;
+                    go2 = Instantiate(go_xyw);
                     go2.transform.position = go_xyw.transform.position;
                 }
                 else
                 {
-                    go2 = Instantiate(smallMapGo.transform.Find("RightNum/" + click_Num.ToString()).gameObject) as GameObject;
+                    go2 = Instantiate(smallMapGo.transform.Find("RightNum/" + click_Num.ToString()).gameObject);
                     go2.transform.position = smallMapGo.transform.Find("RightNum/" + click_Num.ToString()).position;
                 }
                 go2.transform.GetComponent<TextMesh>().color = new Vector4(0, 0.78431374f, 0.8627451f, 1f);
@@ -679,7 +679,7 @@ public class LongDivisionWithRemainderLIManager : SectionManager
                 // onesNum.
                 for (int i = 1; i <= onesNum; i++)
                 {
-                    GameObject gg = Instantiate(Section_Prefab.transform.Find(c_name1 + "/" + i.ToString() + "/Enter").gameObject) as GameObject;
+                    GameObject gg = Instantiate(Section_Prefab.transform.Find(c_name1 + "/" + i.ToString() + "/Enter").gameObject);
                     gg.name = i.ToString();
                     gg.SetActive(true);
                     float gg_x = gg.transform.position.x - (gg.transform.position.x - gg.GetComponent<SpriteRenderer>().bounds.size.x / 2 - c_poiot.x);
@@ -693,7 +693,7 @@ public class LongDivisionWithRemainderLIManager : SectionManager
                 yield return new WaitForSeconds(0.5f);
                 Destroy(go2);
 
-                machineGo = Instantiate(Section_Prefab.transform.Find("Machine").gameObject) as GameObject;
+                machineGo = Instantiate(Section_Prefab.transform.Find("Machine").gameObject);
                 machineGo.transform.position = new Vector3(-6.6f, -3.8f, 0);
 
                 machineGo.transform.Find("Head/Num").GetComponent<TextMesh>().text = leftNumArr[m_currentTest].ToString();
@@ -724,7 +724,7 @@ public class LongDivisionWithRemainderLIManager : SectionManager
 
                             for (int j = 1; j <= 10; j++)
                             {
-                                go2 = Instantiate(Section_Prefab.transform.Find("Tens/1/Enter").gameObject) as GameObject;
+                                go2 = Instantiate(Section_Prefab.transform.Find("Tens/1/Enter").gameObject);
                                 go2.SetActive(true);
                                 float num1 = rightNumArr[m_currentTest] % (int)Mathf.Pow(10, 4 - click_Num) / (int)Mathf.Pow(10, 3 - click_Num);
                                 // Names continue after the onesNum blocks, so the whole pile is
@@ -775,7 +775,7 @@ public class LongDivisionWithRemainderLIManager : SectionManager
 
                             for (int j = 1; j <= 10; j++)
                             {
-                                go2 = Instantiate(Section_Prefab.transform.Find("Ones/1/Enter").gameObject) as GameObject;
+                                go2 = Instantiate(Section_Prefab.transform.Find("Ones/1/Enter").gameObject);
                                 go2.SetActive(true);
                                 float num1 = rightNumArr[m_currentTest] % (int)Mathf.Pow(10, 4 - click_Num) / (int)Mathf.Pow(10, 3 - click_Num);
                                 go2.name = (num1 + (i - 1) * 10 + (11 - j)).ToString();
@@ -810,30 +810,30 @@ public class LongDivisionWithRemainderLIManager : SectionManager
                 GameObject c_downFGo = null;
                 GameObject xyw_downGo = null;
                 GameObject xyw_downFGo = null;
-                GameObject j_downGo = Instantiate(Section_Prefab.transform.Find("Line").gameObject) as GameObject;
+                GameObject j_downGo = Instantiate(Section_Prefab.transform.Find("Line").gameObject);
                 j_downGo.transform.parent = parentGo.transform;
                 j_downGo.transform.localScale = new Vector3(0.4f, 1, 1);
                 // The result rows below are placed under the last working rows when any exist.
                 // Otherwise they go under the dividend's first row.
                 if (down_Num > 1)
                 {
-                    c_downGo = Instantiate(go_c) as GameObject;
+                    c_downGo = Instantiate(go_c);
                     c_downGo.transform.position = new Vector3(go_c.transform.position.x, go_c.transform.position.y - 1, 0);
                     c_downGo.transform.GetComponent<TextMesh>().text = null;
                     c_downGo.transform.parent = parentGo.transform;
 
-                    c_downFGo = Instantiate(go_fg) as GameObject;
+                    c_downFGo = Instantiate(go_fg);
                     c_downFGo.transform.position = new Vector3(go_fg.transform.position.x, c_downGo.transform.position.y - 0.5f, 0);
                     c_downFGo.transform.parent = parentGo.transform;
                     c_downFGo.SetActive(false);
 
-                    xyw_downGo = Instantiate(go_xyw) as GameObject;
+                    xyw_downGo = Instantiate(go_xyw);
                     xyw_downGo.transform.position = new Vector3(go_xyw.transform.position.x, go_xyw.transform.position.y - 1, 0);
                     xyw_downGo.transform.GetComponent<TextMesh>().text = null;
                     xyw_downGo.transform.parent = parentGo.transform;
 
 
-                    xyw_downFGo = Instantiate(go_fg) as GameObject;
+                    xyw_downFGo = Instantiate(go_fg);
                     xyw_downFGo.transform.position = new Vector3(go_xyw.transform.position.x, go_xyw.transform.position.y - 1.5f, 0);
                     xyw_downFGo.transform.parent = parentGo.transform;
                     xyw_downFGo.SetActive(false);
@@ -842,12 +842,12 @@ public class LongDivisionWithRemainderLIManager : SectionManager
                 }
                 else if (down_Num == 1)
                 {
-                    xyw_downGo = Instantiate(smallMapGo.transform.Find("RightNum/" + (click_Num).ToString()).gameObject) as GameObject;
+                    xyw_downGo = Instantiate(smallMapGo.transform.Find("RightNum/" + (click_Num).ToString()).gameObject);
                     xyw_downGo.transform.position = new Vector3(smallMapGo.transform.Find("RightNum/" + (click_Num).ToString()).position.x, smallMapGo.transform.Find("RightNum/1").position.y - 1, 0);
                     xyw_downGo.transform.GetComponent<TextMesh>().text = null;
                     xyw_downGo.transform.parent = parentGo.transform;
 
-                    xyw_downFGo = Instantiate(Section_Prefab.transform.Find("Line").gameObject) as GameObject;
+                    xyw_downFGo = Instantiate(Section_Prefab.transform.Find("Line").gameObject);
                     xyw_downFGo.transform.localScale = new Vector3(0.5f, 1, 0);
                     xyw_downFGo.transform.position = new Vector3(xyw_downGo.transform.position.x, xyw_downGo.transform.position.y - 0.5f, 0);
                     xyw_downFGo.transform.parent = parentGo.transform;
@@ -929,11 +929,11 @@ public class LongDivisionWithRemainderLIManager : SectionManager
 
                     float bottom_x1 = machineGo.transform.Find("Head/Point").position.x;
                     float bottom_y1 = machineGo.transform.Find("Head/Point").position.y;
-                    go = Instantiate(Section_Prefab.transform.Find("Sprite/" + click_Num.ToString() + "_2").gameObject) as GameObject;
+                    go = Instantiate(Section_Prefab.transform.Find("Sprite/" + click_Num.ToString() + "_2").gameObject);
                     // The output block draws 20 above the place it lands in, so it covers the
                     // empty outline.
                     go.GetComponent<SpriteRenderer>().sortingOrder = buttonGo.transform.Find((i + 1).ToString() + "/Enter").GetComponent<SpriteRenderer>().sortingOrder + 20;
-                    GameObject go1 = Instantiate(machineGo.transform.Find("Head/Point").gameObject) as GameObject;
+                    GameObject go1 = Instantiate(machineGo.transform.Find("Head/Point").gameObject);
                     go1.transform.position = machineGo.transform.Find("Head/Point").position;
                     go.transform.parent = go1.transform;
                     go.transform.position = new Vector3(bottom_x1 - go.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, bottom_y1 + go.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2, 0);
@@ -1044,7 +1044,7 @@ public class LongDivisionWithRemainderLIManager : SectionManager
             }
             else if (click_Num == 4)
             {
-                num_FullSprite = Instantiate(Section_Prefab.transform.Find("NumSprite/" + sender.name + "/Full").gameObject) as GameObject;
+                num_FullSprite = Instantiate(Section_Prefab.transform.Find("NumSprite/" + sender.name + "/Full").gameObject);
 
                 num_FullSprite.transform.position = smallMapGo.transform.Find("UpNum" + "/4").position;
                 num_FullSprite.transform.localScale = new Vector3(0.6f, 0.6f, 1);
