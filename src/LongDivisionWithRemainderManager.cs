@@ -103,19 +103,19 @@ public class LongDivisionWithRemainderManager : SectionManager
 		GameObject.Find ("Background").GetComponent<SpriteRenderer> ().sprite = p_assetBundle.LoadAsset<Sprite>("section2_Bg");
 		
 		m_duringAnimation = false;
-		barBgGo = Object.Instantiate (Section_Prefab.transform.Find ("BarBg").gameObject) as GameObject;
+		barBgGo = Object.Instantiate (Section_Prefab.transform.Find ("BarBg").gameObject);
 		numOfCube = 0;
 		
 		//创建父物体，把上方所有的东西添加进去，方便后期整体移动。
 		parentGo = new GameObject ("Parent");
 		
 		//创建除法算式
-		GameObject Division = Object.Instantiate (Section_Prefab.transform.Find ("Division").gameObject) as GameObject;
+		GameObject Division = Object.Instantiate (Section_Prefab.transform.Find ("Division").gameObject);
 		Division.transform.position = new Vector3 (1.3f, -2.7f, 0f);
 		Division.transform.parent = parentGo.transform;
 		
 		//创建左上方的小地图
-		samllMapGo = Object.Instantiate (Section_Prefab.transform.Find ("SmallMap").gameObject) as GameObject;
+		samllMapGo = Object.Instantiate (Section_Prefab.transform.Find ("SmallMap").gameObject);
 		samllMapGo.transform.Find ("LeftNum").GetComponent<TextMesh> ().text = leftNumArr [m_currentTest].ToString ();
 		// The places not yet reached are drawn at half alpha. Each one turns opaque once its digit
 		// has been processed.
@@ -135,7 +135,7 @@ public class LongDivisionWithRemainderManager : SectionManager
 		samllMapGo.transform.parent = parentGo.transform;
 		
 		//创建机器
-		machineGo = Object.Instantiate (Section_Prefab.transform.Find ("Machine").gameObject) as GameObject;
+		machineGo = Object.Instantiate (Section_Prefab.transform.Find ("Machine").gameObject);
 		machineGo.transform.position = new Vector3 (-6.4f, -3.7f, 0f);
 		machineGo.transform.Find ("Head/Num").GetComponent<TextMesh> ().text = leftNumArr [m_currentTest].ToString ();
 		float hight_rate = machineGo.transform.Find("Point/GameObject").GetComponent<SpriteRenderer>().bounds.size.y/Section_Prefab.transform.Find("Hundreds/1").GetComponent<SpriteRenderer>().bounds.size.y;
@@ -145,17 +145,17 @@ public class LongDivisionWithRemainderManager : SectionManager
 		machineGo.transform.parent = parentGo.transform;
 		
 		//小数字框
-		numBorderGo = Object.Instantiate (Section_Prefab.transform.Find ("NumBorder").gameObject) as GameObject;
+		numBorderGo = Object.Instantiate (Section_Prefab.transform.Find ("NumBorder").gameObject);
 		numBorderGo.transform.parent = parentGo.transform;
 		numBorderGo.SetActive (false);
 		
 		//总数字框
-		allNumBorderGo = Object.Instantiate (Section_Prefab.transform.Find ("NumBorder").gameObject) as GameObject;
+		allNumBorderGo = Object.Instantiate (Section_Prefab.transform.Find ("NumBorder").gameObject);
 		allNumBorderGo.transform.parent = parentGo.transform;
 		allNumBorderGo.SetActive (false);
 		
 		//最下边的省略号和省略号的前提条件
-		bottomSymbolGo = Object.Instantiate (Section_Prefab.transform.Find ("BottomSymbol").gameObject) as GameObject;
+		bottomSymbolGo = Object.Instantiate (Section_Prefab.transform.Find ("BottomSymbol").gameObject);
 		bottomSymbolGo.transform.parent = parentGo.transform;
 		
 		
@@ -185,14 +185,14 @@ public class LongDivisionWithRemainderManager : SectionManager
 		//创建数字格子和data数量。点击按钮之后 再次调用生成新的格子和增加data数量。
 		//算式的数据是dara数字累加，点击之后再次调用按钮显示的时候，修改标准data数据进去。
 		if (num == 0) {
-			buttonGo = Object.Instantiate (Section_Prefab.transform.Find ("Hundreds").gameObject) as GameObject;
+			buttonGo = Object.Instantiate (Section_Prefab.transform.Find ("Hundreds").gameObject);
 			buttonGo.name = "Hundreds";
 			buttonGo.transform.parent = parentGo.transform;
 			buttonGo.transform.position = new Vector3 (-0.3f, 0.3f, 0f);	
 		} 
 		else if (num == 1) 
 		{
-			buttonGo = Object.Instantiate (Section_Prefab.transform.Find ("Tens").gameObject) as GameObject;
+			buttonGo = Object.Instantiate (Section_Prefab.transform.Find ("Tens").gameObject);
 			buttonGo.name = "Tens";
 			buttonGo.transform.parent = parentGo.transform;
 			buttonGo.transform.position = new Vector3 (3.5f, 0.3f, 0f);
@@ -204,7 +204,7 @@ public class LongDivisionWithRemainderManager : SectionManager
 		} 
 		else if (num == 2) 
 		{
-			buttonGo = Object.Instantiate (Section_Prefab.transform.Find ("Ones").gameObject) as GameObject;
+			buttonGo = Object.Instantiate (Section_Prefab.transform.Find ("Ones").gameObject);
 			buttonGo.name = "Ones";
 			buttonGo.transform.parent = parentGo.transform;
 			buttonGo.transform.position = new Vector3 (5.6f, 0.3f, 0f);
@@ -216,7 +216,7 @@ public class LongDivisionWithRemainderManager : SectionManager
 		} 
 		else if (num == 3) 
 		{
-			buttonGo = Object.Instantiate (Section_Prefab.transform.Find ("Ones").gameObject) as GameObject;
+			buttonGo = Object.Instantiate (Section_Prefab.transform.Find ("Ones").gameObject);
 			buttonGo.name = "Ones_residue";
 			buttonGo.transform.parent = parentGo.transform;
 			buttonGo.transform.position = new Vector3 (6.6f, 0.3f, 0f);
@@ -225,7 +225,7 @@ public class LongDivisionWithRemainderManager : SectionManager
 				buttonGo.transform.position = new Vector3 (4.5f, 0.3f, 0f);		
 			}
 			
-			GameObject Chinese = Object.Instantiate (Section_Prefab.transform.Find ("Chinese").gameObject) as GameObject;
+			GameObject Chinese = Object.Instantiate (Section_Prefab.transform.Find ("Chinese").gameObject);
 			Chinese.transform.parent = parentGo.transform;
 			if(rightNumArr[m_currentTest] < 100)
 			{
@@ -255,7 +255,7 @@ public class LongDivisionWithRemainderManager : SectionManager
 			cubeGo = new GameObject ("Hundreds_Cube");
 			for(int i = 1; i <= rightNumArr [m_currentTest] / 100; i++)
 			{
-				GameObject go = Object.Instantiate (Section_Prefab.transform.Find ("Hundreds/" + i.ToString() + "/Enter").gameObject) as GameObject;
+				GameObject go = Object.Instantiate (Section_Prefab.transform.Find ("Hundreds/" + i.ToString() + "/Enter").gameObject);
 				
 				// Instantiated copies lose the prefab hierarchy, so the slot's and the group's
 				// offsets are added back to place the cube where it sits in the prefab.
@@ -291,7 +291,7 @@ public class LongDivisionWithRemainderManager : SectionManager
 			cubeGo = new GameObject ("Tens_Cube");
 			for(int i = 1; i <= rightNumArr [m_currentTest] % 100 / 10; i++)
 			{
-				GameObject go = Object.Instantiate (Section_Prefab.transform.Find ("Tens/" + i.ToString() + "/Enter").gameObject) as GameObject;
+				GameObject go = Object.Instantiate (Section_Prefab.transform.Find ("Tens/" + i.ToString() + "/Enter").gameObject);
 				
 				go.transform.position = new Vector3(go.transform.position.x + Section_Prefab.transform.Find ("Tens/" + i.ToString()).position.x + Section_Prefab.transform.Find ("Tens").position.x,go.transform.position.y + Section_Prefab.transform.Find ("Tens/" + i.ToString()).position.y + Section_Prefab.transform.Find ("Tens").position.y, 0f);
 				go.SetActive (true);
@@ -325,7 +325,7 @@ public class LongDivisionWithRemainderManager : SectionManager
 			cubeGo = new GameObject ("Ones_Cube");
 			for(int i = 1; i <= rightNumArr [m_currentTest] % 10; i++)
 			{
-				GameObject go = Object.Instantiate (Section_Prefab.transform.Find ("Ones/" + i.ToString() + "/Enter").gameObject) as GameObject;
+				GameObject go = Object.Instantiate (Section_Prefab.transform.Find ("Ones/" + i.ToString() + "/Enter").gameObject);
 				
 				go.transform.position = new Vector3(go.transform.position.x + Section_Prefab.transform.Find ("Ones/" + i.ToString()).position.x + Section_Prefab.transform.Find ("Ones").position.x,go.transform.position.y + Section_Prefab.transform.Find ("Ones/" + i.ToString()).position.y + Section_Prefab.transform.Find ("Ones").position.y, 0f);
 				go.SetActive (true);
@@ -666,11 +666,11 @@ public class LongDivisionWithRemainderManager : SectionManager
 					//生成出口物体
 					float bottom_x1 = machineGo.transform.Find ("Head/Point").position.x;
 					float bottom_y1 = machineGo.transform.Find ("Head/Point").position.y;
-					go = Object.Instantiate (Section_Prefab.transform.Find ("Sprite/" + click_Num.ToString() + "_2").gameObject) as GameObject;
+					go = Object.Instantiate (Section_Prefab.transform.Find ("Sprite/" + click_Num.ToString() + "_2").gameObject);
 					// The output block is drawn 20 above its target slot so it stays visible while
 					// flying in.
 					go.GetComponent<SpriteRenderer>().sortingOrder = sender.transform.parent.Find ((i+1).ToString() + "/Enter").GetComponent<SpriteRenderer>().sortingOrder + 20;
-					GameObject go1 = Object.Instantiate(machineGo.transform.Find("Head/Point").gameObject)as GameObject;
+					GameObject go1 = Object.Instantiate(machineGo.transform.Find("Head/Point").gameObject);
 					go1.transform.position = machineGo.transform.Find ("Head/Point").position;
 					go.transform.parent = go1.transform;
 					go.transform.position = new Vector3(bottom_x1 - go.transform.GetComponent<SpriteRenderer>().bounds.size.y / 2, bottom_y1 + go.transform.GetComponent<SpriteRenderer>().bounds.size.x / 2, 0f);
@@ -890,7 +890,7 @@ public class LongDivisionWithRemainderManager : SectionManager
 				//创建所有的格子，分批放到牌子普通陈列出来
 				for(int j = 1; j <= 10; j++)
 				{
-					pieceGo = Object.Instantiate (Section_Prefab.transform.Find ("Tens/1/Enter").gameObject) as GameObject;
+					pieceGo = Object.Instantiate (Section_Prefab.transform.Find ("Tens/1/Enter").gameObject);
 					pieceGo.SetActive (true);
 					float num1 = rightNumArr [m_currentTest] % ((int)Mathf.Pow (10, (3 - click_Num))) / ((int)Mathf.Pow (10, (2 - click_Num)));
 					// The split pieces are numbered after the next place's own digit cubes. With
@@ -951,7 +951,7 @@ public class LongDivisionWithRemainderManager : SectionManager
 				//创建所有的格子，分批放到牌子普通陈列出来
 				for(int j = 1; j <= 10; j++)
 				{
-					pieceGo = Object.Instantiate (Section_Prefab.transform.Find ("Ones/1/Enter").gameObject) as GameObject;
+					pieceGo = Object.Instantiate (Section_Prefab.transform.Find ("Ones/1/Enter").gameObject);
 					pieceGo.SetActive (true);
 					float num1 = rightNumArr [m_currentTest] % ((int)Mathf.Pow (10, (3 - click_Num))) / ((int)Mathf.Pow (10, (2 - click_Num)));
 					pieceGo.name = (num1 + (i-1) * 10 + (11-j)).ToString ();
