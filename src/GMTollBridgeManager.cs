@@ -513,30 +513,30 @@ public class GMTollBridgeManager : SectionManager
     {
         if (m_currentLevel == 0 || m_currentLevel == 1)
         {
-            int f = int.Parse(obj.name.Substring(2, 3)) + int.Parse(obj1.name.Substring(2, 3)) + int.Parse(obj2.name.Substring(2, 3));
-            int ddd = f * m_listNumber[m_currentTest];
-            // Splits a fen amount into yuan, jiao and fen digits. For example, 183 becomes i = 1,
-            // b1 = 8 and b2 = 3.
-            int i = ddd / 100;
-            int b1 = (ddd - 100 * i) / 10;
-            int b2 = (ddd - 100 * i - 10 * b1);
-            m_strText = i.ToString() + "元" + b1.ToString() + "角" + b2.ToString() + "分";
+            int coinSum = int.Parse(obj.name.Substring(2, 3)) + int.Parse(obj1.name.Substring(2, 3)) + int.Parse(obj2.name.Substring(2, 3));
+            int toll = coinSum * m_listNumber[m_currentTest];
+            // Splits a fen amount into yuan, jiao and fen digits. For example, 183 becomes yuan = 1,
+            // jiao = 8 and fen = 3.
+            int yuan = toll / 100;
+            int jiao = (toll - 100 * yuan) / 10;
+            int fen = (toll - 100 * yuan - 10 * jiao);
+            m_strText = yuan.ToString() + "元" + jiao.ToString() + "角" + fen.ToString() + "分";
         }
         else if (m_currentLevel == 2 || m_currentLevel == 3)
         {
             // Integer division maps the multipliers 1..6 to 0, 0, 1, 1, 1, 2, and a 0 becomes 2.
             // The factor is therefore always 1 or 2, so three robots can each reach the toll. For
             // example, 61 × 2 = 122 gives "1元2角2分".
-            int yy = m_listNumber[m_currentTest] / 3;
-            if (yy == 0)
+            int factor = m_listNumber[m_currentTest] / 3;
+            if (factor == 0)
             {
-                yy = 2;
+                factor = 2;
             }
-            int f = int.Parse(obj.name.Substring(2, 3)) * yy + int.Parse(obj1.name.Substring(2, 3)) * yy + int.Parse(obj2.name.Substring(2, 3)) * yy;
-            int i = f / 100;
-            int b1 = (f - 100 * i) / 10;
-            int b2 = (f - 100 * i - 10 * b1);
-            m_strText = i.ToString() + "元" + b1.ToString() + "角" + b2.ToString() + "分";
+            int toll = int.Parse(obj.name.Substring(2, 3)) * factor + int.Parse(obj1.name.Substring(2, 3)) * factor + int.Parse(obj2.name.Substring(2, 3)) * factor;
+            int yuan = toll / 100;
+            int jiao = (toll - 100 * yuan) / 10;
+            int fen = (toll - 100 * yuan - 10 * jiao);
+            m_strText = yuan.ToString() + "元" + jiao.ToString() + "角" + fen.ToString() + "分";
               
         }
 
