@@ -525,15 +525,15 @@ public class IdentifyCoinManager : SectionManager {
 	{
 		// Coin names end in a three-digit value in fen, e.g. "5角050" gives Substring(2,3) = "050"
 		// = 50; this relies on the two-character label before it.
-		int new_cur = int.Parse(obj.name.Substring(2,3));
+		int coinValue = int.Parse(obj.name.Substring(2,3));
 		// The target is one coin's value times this round's count, e.g. 50 fen × 7 = 350 fen,
 		// which reads 3元5角0分.
-		int new_cur1 = new_cur * m_listNumber[m_currentTest];
-		// Splits fen into yuan, jiao and fen digits: 350 → n = 3, n1 = 5, n2 = 0.
-		int n = new_cur1/100;
-		int n1 = (new_cur1 - 100*n)/10;
-		int n2 = new_cur1 - 100*n -10*n1;
-		m_strText = n + "元" + n1 + "角" + n2 + "分" ;
+		int target = coinValue * m_listNumber[m_currentTest];
+		// Splits fen into yuan, jiao and fen digits: 350 → yuan = 3, jiao = 5, fen = 0.
+		int yuan = target/100;
+		int jiao = (target - 100*yuan)/10;
+		int fen = target - 100*yuan -10*jiao;
+		m_strText = yuan + "元" + jiao + "角" + fen + "分" ;
 
 	}
 	
@@ -541,23 +541,23 @@ public class IdentifyCoinManager : SectionManager {
 	{
 		// The target for two coin kinds is the sum of one of each, times the count, e.g. (10 + 5)
 		// × 4 = 60 → 0元6角0分.
-		int new_cur = int.Parse(obj.name.Substring(2,3)) + int.Parse(obj1.name.Substring(2,3));
-		int new_cur1 = new_cur * m_listNumber[m_currentTest];
-		int n = new_cur1/100;
-		int n1 = (new_cur1 - 100*n)/10;
-		int n2 = new_cur1 - 100*n -10*n1;
-		m_strText = n + "元" + n1 + "角" + n2 + "分" ;
+		int coinSum = int.Parse(obj.name.Substring(2,3)) + int.Parse(obj1.name.Substring(2,3));
+		int target = coinSum * m_listNumber[m_currentTest];
+		int yuan = target/100;
+		int jiao = (target - 100*yuan)/10;
+		int fen = target - 100*yuan -10*jiao;
+		m_strText = yuan + "元" + jiao + "角" + fen + "分" ;
 	}
 	
 	private void ChangeCoin111(GameObject obj,GameObject obj1,GameObject obj2)
 	{
 		// With three coin kinds, e.g. (100 + 50 + 1) × 3 = 453 → 4元5角3分.
-		int new_cur = int.Parse(obj.name.Substring(2,3)) + int.Parse(obj1.name.Substring(2,3)) + int.Parse(obj2.name.Substring(2,3));
-		int new_cur1 = new_cur * m_listNumber[m_currentTest];
-		int n = new_cur1/100;
-		int n1 = (new_cur1 - 100*n)/10;
-		int n2 = new_cur1 - 100*n -10*n1;
-		m_strText = n + "元" + n1 + "角" + n2 + "分" ;
+		int coinSum = int.Parse(obj.name.Substring(2,3)) + int.Parse(obj1.name.Substring(2,3)) + int.Parse(obj2.name.Substring(2,3));
+		int target = coinSum * m_listNumber[m_currentTest];
+		int yuan = target/100;
+		int jiao = (target - 100*yuan)/10;
+		int fen = target - 100*yuan -10*jiao;
+		m_strText = yuan + "元" + jiao + "角" + fen + "分" ;
 	}
 	
 	private void RedoCurrentTest()
@@ -1005,13 +1005,13 @@ public class IdentifyCoinManager : SectionManager {
 			m_ddd = moneyJia3 * 100  + moneyJia2 * 10 + moneyJia1 + moneyComment;
 		}
 		
-		int new_cur = m_ddd;
+		int total = m_ddd;
 		// 360 fen splits into 3元6角0分, the same form the parse above expects on the next coin.
-		int n = new_cur/100;
-		int n1 = (new_cur - 100*n)/10;
-		int n2 = new_cur - 100*n - 10*n1;
+		int yuan = total/100;
+		int jiao = (total - 100*yuan)/10;
+		int fen = total - 100*yuan - 10*jiao;
 		
-		m_strText1 = n + "元" + n1 + "角"+ n2 + "分" ;
+		m_strText1 = yuan + "元" + jiao + "角"+ fen + "分" ;
 	}
 	
 	private void CoinMove3()
