@@ -397,14 +397,14 @@ m_text5 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f,
         // Characters 2 to 4 of a coin name are its value in fen as three digits, so "5角050" parses
         // to 50 and "1元100" to 100. Renaming a coin without keeping this layout makes int.Parse
         // throw.
-        int numberObj = int.Parse(obj.name.Substring(2, 3));
+        int coinValue = int.Parse(obj.name.Substring(2, 3));
         // Scales the coin value by this round's multiplier, e.g. 50 fen times 7 gives 350.
-        int comment = numberObj * m_listNumber[m_currentTest];
+        int target = coinValue * m_listNumber[m_currentTest];
         // Splits the fen total into units, e.g. 350 gives 3元, then (350 - 300) / 10 = 5角, then 350
         // - 300 - 50 = 0分, so the text reads "3元5角0分".
-        int yuan = comment / 100;
-        int jiao = (comment - (100 * yuan)) / 10;
-        int fen = comment - (100 * yuan) - (10 * jiao);
+        int yuan = target / 100;
+        int jiao = (target - (100 * yuan)) / 10;
+        int fen = target - (100 * yuan) - (10 * jiao);
         m_strText = yuan.ToString() + "元" + jiao.ToString() + "角" + fen.ToString() + "分";
 
     }
@@ -413,11 +413,11 @@ m_text5 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f,
     {
 
         // Sums the three-digit fen values of both coins before scaling, e.g. 50 + 10 = 60 fen.
-        int numberObj = int.Parse(obj.name.Substring(2, 3)) + int.Parse(obj1.name.Substring(2, 3));
-        int comment = numberObj * m_listNumber[m_currentTest];
-        int yuan = comment / 100;
-        int jiao = (comment - (100 * yuan)) / 10;
-        int fen = comment - (100 * yuan) - (10 * jiao);
+        int coinSum = int.Parse(obj.name.Substring(2, 3)) + int.Parse(obj1.name.Substring(2, 3));
+        int target = coinSum * m_listNumber[m_currentTest];
+        int yuan = target / 100;
+        int jiao = (target - (100 * yuan)) / 10;
+        int fen = target - (100 * yuan) - (10 * jiao);
         m_strText = yuan.ToString() + "元" + jiao.ToString() + "角" + fen.ToString() + "分";
 
     }
@@ -426,11 +426,11 @@ m_text5 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f,
 
         // Sums three coins the same way, e.g. 50 + 10 + 100 = 160 fen, which times 2 gives
         // "3元2角0分".
-        int numberObj = int.Parse(obj.name.Substring(2, 3)) + int.Parse(obj1.name.Substring(2, 3)) + int.Parse(obj2.name.Substring(2, 3));
-        int comment = numberObj * m_listNumber[m_currentTest];
-        int yuan = comment / 100;
-        int jiao = (comment - (100 * yuan)) / 10;
-        int fen = comment - (100 * yuan) - (10 * jiao);
+        int coinSum = int.Parse(obj.name.Substring(2, 3)) + int.Parse(obj1.name.Substring(2, 3)) + int.Parse(obj2.name.Substring(2, 3));
+        int target = coinSum * m_listNumber[m_currentTest];
+        int yuan = target / 100;
+        int jiao = (target - (100 * yuan)) / 10;
+        int fen = target - (100 * yuan) - (10 * jiao);
         m_strText = yuan.ToString() + "元" + jiao.ToString() + "角" + fen.ToString() + "分";
 
     }
