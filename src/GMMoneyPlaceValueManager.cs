@@ -419,20 +419,20 @@ public class GMMoneyPlaceValueManager : SectionManager
 		// Each piece's name begins with three digits that parse to its value in 角, so the price is
 		// value times count for each kind, summed. For example, values 10 and 1 with counts 3 and
 		// 4 give 34, shown as "3元4角".
-		int a = int.Parse (obj1.name.Substring(0,3)) * m_listNumber1[m_currentTest] + 
+		int priceInJiao = int.Parse (obj1.name.Substring(0,3)) * m_listNumber1[m_currentTest] + 
 			int.Parse (obj2.name.Substring(0,3)) * m_listNumber2[m_currentTest] ;
-		// b is the whole 元 and c the leftover 角. Integer division keeps c within 0 to 9.
-		int b = a/10;
-		int c = a - 10 * b;
-		m_strText = b.ToString() + "元" + c.ToString() + "角";
+		// yuan is the whole 元 and jiao the leftover 角. Integer division keeps jiao within 0 to 9.
+		int yuan = priceInJiao/10;
+		int jiao = priceInJiao - 10 * yuan;
+		m_strText = yuan.ToString() + "元" + jiao.ToString() + "角";
 	}
 	
 	private void ChangeCoin(GameObject obj , string str)
 	{
-		int a = int.Parse (obj.name.Substring(0,3));
-		int b = a/10;
-		int c = a - 10 * b;
-		str = b.ToString() + "元" + c.ToString() + "角";
+		int valueInJiao = int.Parse (obj.name.Substring(0,3));
+		int yuan = valueInJiao/10;
+		int jiao = valueInJiao - 10 * yuan;
+		str = yuan.ToString() + "元" + jiao.ToString() + "角";
 	}
 	
 	private void RedoCurrentTest()
