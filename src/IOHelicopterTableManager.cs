@@ -509,10 +509,10 @@ public class IOHelicopterTableManager : SectionManager{
         if (m_hideObj.transform.Find ("X")) {
             m_duringAnimation = true;
             m_hideObj.transform.Find ("X").Find ("text").GetComponent<TextMesh> ().text = sender.name;
-            GameObject zzz = Instantiate (m_numPrefab.transform.Find (sender.name).gameObject);
-            zzz.name = sender.name;
-            zzz.transform.position = m_hideObj.transform.position;
-            zzz.transform.SetParent (m_hideObj.transform.Find ("text"));
+            GameObject digitSprite = Instantiate (m_numPrefab.transform.Find (sender.name).gameObject);
+            digitSprite.name = sender.name;
+            digitSprite.transform.position = m_hideObj.transform.position;
+            digitSprite.transform.SetParent (m_hideObj.transform.Find ("text"));
             m_hideObj.transform.Find ("text").GetComponent<TextMesh> ().text = sender.name;
             m_hideObj.transform.Find ("text").gameObject.SetActive (true);
             Destroy (m_digitButton);
@@ -564,18 +564,18 @@ public class IOHelicopterTableManager : SectionManager{
             }
             if (m_clicNum > 1) {
                 m_duringAnimation = true;
-                GameObject zzz = Instantiate (m_numPrefab.transform.Find (sender.name).gameObject);
-                zzz.name = sender.name; 
-                zzz.transform.SetParent (m_hideObj.transform.Find ("text"));
-                zzz.transform.localPosition = Vector3.zero;
+                GameObject digitSprite = Instantiate (m_numPrefab.transform.Find (sender.name).gameObject);
+                digitSprite.name = sender.name; 
+                digitSprite.transform.SetParent (m_hideObj.transform.Find ("text"));
+                digitSprite.transform.localPosition = Vector3.zero;
                 // When the ten's digit is "0" only the one's sprite is placed, centered, so the
                 // result looks like a product of one digit.
                 if (m_inputBox [m_loop].transform.Find ("ten").Find ("text").GetComponent<TextMesh> ().text != "0") {
-                    zzz.transform.localPosition = new Vector3 (0.225f, 0, 0);
-                    zzz = Instantiate (m_numPrefab.transform.Find (m_inputBox [m_loop].transform.Find ("ten").Find ("text").GetComponent<TextMesh> ().text).gameObject);
-                    zzz.name = m_inputBox [m_loop].transform.Find ("ten").Find ("text").GetComponent<TextMesh> ().text;
-                    zzz.transform.SetParent (m_hideObj.transform.Find ("text"));
-                    zzz.transform.localPosition = new Vector3 (-0.225f, 0, 0);
+                    digitSprite.transform.localPosition = new Vector3 (0.225f, 0, 0);
+                    digitSprite = Instantiate (m_numPrefab.transform.Find (m_inputBox [m_loop].transform.Find ("ten").Find ("text").GetComponent<TextMesh> ().text).gameObject);
+                    digitSprite.name = m_inputBox [m_loop].transform.Find ("ten").Find ("text").GetComponent<TextMesh> ().text;
+                    digitSprite.transform.SetParent (m_hideObj.transform.Find ("text"));
+                    digitSprite.transform.localPosition = new Vector3 (-0.225f, 0, 0);
                 }
                 m_hideObj.transform.Find ("text").GetComponent<TextMesh> ().text = m_inputBox [m_loop].transform.Find ("ten").Find ("text").GetComponent<TextMesh> ().text + m_inputBox [m_loop].transform.Find ("one").Find ("text").GetComponent<TextMesh> ().text;
                 m_hideObj.transform.Find ("text").gameObject.SetActive (true);
