@@ -51,17 +51,17 @@ public class GMTollBridgeManager : SectionManager
     /// These fields start at 100 and are reset to 100 in NewTest. The 100 lies outside every range
     /// the generator draws from, so the first draw never collides with a leftover value.
     /// </summary>
-    private int m_a = 100;
-    private int m_b = 100;
-    private int m_c = 100;
-    private int m_d = 100;
-    private int m_e = 100;
+    private int m_coinIndex0 = 100;
+    private int m_coinIndex1 = 100;
+    private int m_multiplier = 100;
+    private int m_lastMultiplier = 100;
+    private int m_coinIndex2 = 100;
     private int m_f = 100;
     /// <summary>
     /// Holds the running total in fen, parsed back from a robot's label and increased by the
     /// dropped coin.
     /// </summary>
-    private int m_ddd = 100;
+    private int m_runningTotal = 100;
     /// <summary>
     /// Counts robot taps on levels 2 and 3. It increments before CCoinMove3, so the robot just
     /// tapped is m_listRobot0[m_click - 1], and coins fly to m_listRobot0[m_click], the next robot
@@ -200,25 +200,25 @@ public class GMTollBridgeManager : SectionManager
             // denomination.
             do
             {
-                m_a = UnityEngine.Random.Range(0,6);
-                m_e = UnityEngine.Random.Range(0,6);
-                m_b = UnityEngine.Random.Range(0,6);
+                m_coinIndex0 = UnityEngine.Random.Range(0,6);
+                m_coinIndex2 = UnityEngine.Random.Range(0,6);
+                m_coinIndex1 = UnityEngine.Random.Range(0,6);
          
-            }while(m_a == m_b||m_a == m_e || m_b == m_e);
+            }while(m_coinIndex0 == m_coinIndex1||m_coinIndex0 == m_coinIndex2 || m_coinIndex1 == m_coinIndex2);
 
-            m_listCoinNumber.Add(m_a);
-            m_listCoinNumber1.Add(m_b);
-            m_listCoinNumber2.Add(m_e);
+            m_listCoinNumber.Add(m_coinIndex0);
+            m_listCoinNumber1.Add(m_coinIndex1);
+            m_listCoinNumber2.Add(m_coinIndex2);
 
-            // m_d still holds the previous test's multiplier. Redrawing while the values are equal
-            // keeps neighbouring tests from repeating a toll factor. For the first test m_d is
+            // m_lastMultiplier still holds the previous test's multiplier. Redrawing while the values are equal
+            // keeps neighbouring tests from repeating a toll factor. For the first test m_lastMultiplier is
             // 100, so any value passes.
             do
             {
-                m_c = UnityEngine.Random.Range(1,7);
-            }while(m_c == m_d);
-            m_d = m_c;
-            m_listNumber.Add(m_d);
+                m_multiplier = UnityEngine.Random.Range(1,7);
+            }while(m_multiplier == m_lastMultiplier);
+            m_lastMultiplier = m_multiplier;
+            m_listNumber.Add(m_lastMultiplier);
 
         }
 
@@ -795,13 +795,13 @@ public class GMTollBridgeManager : SectionManager
         m_moving = false;
         m_duringAnimation = false;
         m_click = 0;
-        m_a = 100;
-        m_b = 100;
-        m_c = 100;
-        m_d = 100;
-        m_e = 100;
+        m_coinIndex0 = 100;
+        m_coinIndex1 = 100;
+        m_multiplier = 100;
+        m_lastMultiplier = 100;
+        m_coinIndex2 = 100;
         m_f = 100;
-        m_ddd = 100;
+        m_runningTotal = 100;
         m_enter = false;
         m_enter1 = false;
         
@@ -910,7 +910,7 @@ public class GMTollBridgeManager : SectionManager
             int k1 = int.Parse(m_listRobot0[m_click].transform.GetChild(2).GetComponent<TextMesh>().text.Substring(5,1));
             int k2 = int.Parse(m_listRobot0[m_click].transform.GetChild(2).GetComponent<TextMesh>().text.Substring(3,1));
             int k3 = int.Parse(m_listRobot0[m_click].transform.GetChild(2).GetComponent<TextMesh>().text.Substring(0,2));
-            m_ddd = k3*100 + k2*10 + k1 + k;
+            m_runningTotal = k3*100 + k2*10 + k1 + k;
             
         }
         else
@@ -918,10 +918,10 @@ public class GMTollBridgeManager : SectionManager
             int k4 = int.Parse(m_listRobot0[m_click].transform.GetChild(2).GetComponent<TextMesh>().text.Substring(4,1));
             int k5 = int.Parse(m_listRobot0[m_click].transform.GetChild(2).GetComponent<TextMesh>().text.Substring(2,1));
             int k6= int.Parse(m_listRobot0[m_click].transform.GetChild(2).GetComponent<TextMesh>().text.Substring(0,1));
-            m_ddd = k6*100 + k5*10 + k4 + k;
+            m_runningTotal = k6*100 + k5*10 + k4 + k;
         }
         
-        int f = m_ddd;
+        int f = m_runningTotal;
 
         int i = f/100;
         int b1 = (f - 100*i)/10;
@@ -1056,7 +1056,7 @@ public class GMTollBridgeManager : SectionManager
             int k1 = int.Parse(m_text2.GetComponent<TextMesh>().text.Substring(5,1));
             int k2 = int.Parse(m_text2.GetComponent<TextMesh>().text.Substring(3,1));
             int k3 = int.Parse(m_text2.GetComponent<TextMesh>().text.Substring(0,2));
-            m_ddd = k3*100 + k2*10 + k1 + k;
+            m_runningTotal = k3*100 + k2*10 + k1 + k;
             
         }
         else
@@ -1064,10 +1064,10 @@ public class GMTollBridgeManager : SectionManager
             int k4 = int.Parse(m_text2.GetComponent<TextMesh>().text.Substring(4,1));
             int k5 = int.Parse(m_text2.GetComponent<TextMesh>().text.Substring(2,1));
             int k6= int.Parse(m_text2.GetComponent<TextMesh>().text.Substring(0,1));
-            m_ddd = k6*100 + k5*10 + k4 + k;
+            m_runningTotal = k6*100 + k5*10 + k4 + k;
         }
         
-        int f = m_ddd;
+        int f = m_runningTotal;
 
         int i = f/100;
         int b1 = (f - 100*i)/10;
