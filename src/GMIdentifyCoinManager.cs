@@ -74,13 +74,13 @@ public class GMIdentifyCoinManager : SectionManager
     private List<string> m_listCoinName = new List<string>();
     private List<string> m_listCoinName1 = new List<string>();
     private List<GameObject> m_listMoneyCount = new List<GameObject>();
-    private int m_a = 100;
-    private int m_b = 100;
-    private int m_c = 100;
-    private int m_d = 100;
-    private int m_e = 100;
+    private int m_coinIndex0 = 100;
+    private int m_coinIndex1 = 100;
+    private int m_multiplier = 100;
+    private int m_lastMultiplier = 100;
+    private int m_coinIndex2 = 100;
     private int m_f = 100;
-    private int m_ddd = 100;
+    private int m_runningTotal = 100;
     private int m_maxTest = 6;
     //预制体
     private GameObject m_1FenCoinPrefabs;
@@ -196,25 +196,25 @@ public class GMIdentifyCoinManager : SectionManager
 
                 // Draws three coin indices in 0..5 and redraws until all three differ, so one
                 // round never repeats a coin among them.
-                m_a = UnityEngine.Random.Range(0, 6);//将会包含 0 到 5 ，但不包含 6
-                m_e = UnityEngine.Random.Range(0, 6);
-              m_b = UnityEngine.Random.Range(0, 6);
-            } while (m_a == m_b || m_a == m_e || m_b == m_e);
+                m_coinIndex0 = UnityEngine.Random.Range(0, 6);//将会包含 0 到 5 ，但不包含 6
+                m_coinIndex2 = UnityEngine.Random.Range(0, 6);
+              m_coinIndex1 = UnityEngine.Random.Range(0, 6);
+            } while (m_coinIndex0 == m_coinIndex1 || m_coinIndex0 == m_coinIndex2 || m_coinIndex1 == m_coinIndex2);
 
             //正式开始进行存储随机数
-            m_listCoinNumber.Add(m_a);
-            m_listCoinNumber1.Add(m_b);
-            m_listCoinNumber2.Add(m_e);
+            m_listCoinNumber.Add(m_coinIndex0);
+            m_listCoinNumber1.Add(m_coinIndex1);
+            m_listCoinNumber2.Add(m_coinIndex2);
 
             do
             {
                 // Redraws until the multiplier differs from the previous round's, so two rounds in
-                // a row never share it. m_d starts at 100, outside 1..10, so the first draw is
+                // a row never share it. m_lastMultiplier starts at 100, outside 1..10, so the first draw is
                 // always accepted.
-                m_c = UnityEngine.Random.Range(1, 11);//将会包含 1 到 10 ，但不包含 11
-            } while (m_c == m_d);
-            m_d = m_c;
-            m_listNumber.Add(m_d);
+                m_multiplier = UnityEngine.Random.Range(1, 11);//将会包含 1 到 10 ，但不包含 11
+            } while (m_multiplier == m_lastMultiplier);
+            m_lastMultiplier = m_multiplier;
+            m_listNumber.Add(m_lastMultiplier);
         }
 
     }
@@ -604,13 +604,13 @@ m_text5 = Instantiate(m_textPrefabs, new Vector2(100, 100), Quaternion.Euler(0f,
         m_moving = false;
         m_duringAnimation = false;
         m_click = 0;
-        m_a = 100;
-        m_b = 100;
-        m_c = 100;
-        m_d = 100;
-        m_e = 100;
+        m_coinIndex0 = 100;
+        m_coinIndex1 = 100;
+        m_multiplier = 100;
+        m_lastMultiplier = 100;
+        m_coinIndex2 = 100;
         m_f = 100;
-        m_ddd = 100;
+        m_runningTotal = 100;
         m_enter = false;
         BuildSectionUI();
         base.ChangeiOSConfirmButton(false);
