@@ -74,13 +74,13 @@ public class IdentifyCoinManager : SectionManager {
     /// 100 lies outside every range drawn below. It works as "no previous value", so the first
     /// do-while draws pass.
     /// </summary>
-    private int m_a = 100;
-    private int m_b = 100;
-    private int m_c = 100;
-    private int m_d = 100;
-    private int m_e = 100;
+    private int m_coinIndex0 = 100;
+    private int m_coinIndex1 = 100;
+    private int m_multiplier = 100;
+    private int m_lastMultiplier = 100;
+    private int m_coinIndex2 = 100;
     private int m_f= 100;
-    private int m_ddd = 100;
+    private int m_runningTotal = 100;
 
 	private int m_maxTest = 6;
 
@@ -173,25 +173,25 @@ public class IdentifyCoinManager : SectionManager {
 		}
 		
 		// Each of the six rounds gets three different coin indexes (0–5) and a count of 1–10. The
-		// count never equals the one before it, because m_d carries over from the last round.
+		// count never equals the one before it, because m_lastMultiplier carries over from the last round.
 		for(int i =0;i<m_maxTest;i++)
 		{
 			// Redraws until all three indexes differ, so the two or three coin rows in levels 2
 			// and 3 never show the same coin twice.
 			do
 			{
-				m_a = UnityEngine.Random.Range(0,6); 
-                m_e = UnityEngine.Random.Range(0,6); 
-				m_b = UnityEngine.Random.Range(0,6);
-			}while(m_a == m_b  ||  m_a == m_e ||m_b == m_e   );
-			m_listCoinNumber.Add(m_a);
-			m_listCoinNumber1.Add(m_b); 
-			m_listCoinNumber2.Add (m_e); 
+				m_coinIndex0 = UnityEngine.Random.Range(0,6); 
+                m_coinIndex2 = UnityEngine.Random.Range(0,6); 
+				m_coinIndex1 = UnityEngine.Random.Range(0,6);
+			}while(m_coinIndex0 == m_coinIndex1  ||  m_coinIndex0 == m_coinIndex2 ||m_coinIndex1 == m_coinIndex2   );
+			m_listCoinNumber.Add(m_coinIndex0);
+			m_listCoinNumber1.Add(m_coinIndex1); 
+			m_listCoinNumber2.Add (m_coinIndex2); 
 			do{
-            m_c = UnityEngine.Random.Range(1,11); 
-			}while(m_c == m_d);
-			m_d = m_c;
-			m_listNumber.Add (m_d);
+            m_multiplier = UnityEngine.Random.Range(1,11); 
+			}while(m_multiplier == m_lastMultiplier);
+			m_lastMultiplier = m_multiplier;
+			m_listNumber.Add (m_lastMultiplier);
 		}
 		
 	}
@@ -801,13 +801,13 @@ public class IdentifyCoinManager : SectionManager {
 		m_moving = false;
 		m_duringAnimation = false;
 		m_click = 0;
-		m_a = 100;
-		m_b = 100;
-		m_c = 100;
-		m_d = 100;
-		m_e = 100;
+		m_coinIndex0 = 100;
+		m_coinIndex1 = 100;
+		m_multiplier = 100;
+		m_lastMultiplier = 100;
+		m_coinIndex2 = 100;
 		m_f= 100;
-		m_ddd = 100;
+		m_runningTotal = 100;
 		m_enter = false;
 		m_enter1 = false;
 
@@ -993,7 +993,7 @@ public class IdentifyCoinManager : SectionManager {
 			int moneyJia3 = int.Parse(m_text2.GetComponent<TextMesh>().text.Substring(0,2));
 			// The result is in fen, e.g. "3元5角0分" plus a 10-fen coin gives 300 + 50 + 0 + 10 =
 			// 360.
-			m_ddd = moneyJia3 * 100  + moneyJia2 * 10 + moneyJia1 + moneyComment;
+			m_runningTotal = moneyJia3 * 100  + moneyJia2 * 10 + moneyJia1 + moneyComment;
 		}
 		else
 		{
@@ -1002,10 +1002,10 @@ public class IdentifyCoinManager : SectionManager {
 			int moneyJia1 = int.Parse(m_text2.GetComponent<TextMesh>().text.Substring(4,1));
 			int moneyJia2 = int.Parse(m_text2.GetComponent<TextMesh>().text.Substring(2,1));
 			int moneyJia3 = int.Parse(m_text2.GetComponent<TextMesh>().text.Substring(0,1));
-			m_ddd = moneyJia3 * 100  + moneyJia2 * 10 + moneyJia1 + moneyComment;
+			m_runningTotal = moneyJia3 * 100  + moneyJia2 * 10 + moneyJia1 + moneyComment;
 		}
 		
-		int total = m_ddd;
+		int total = m_runningTotal;
 		// 360 fen splits into 3元6角0分, the same form the parse above expects on the next coin.
 		int yuan = total/100;
 		int jiao = (total - 100*yuan)/10;
