@@ -603,8 +603,7 @@ public class DefinitionOfProportionLIManager : SectionManager
         }
         //最大因子
         float TempNumber = Ist1[Ist1.Count - 1];
-        Vector2 TempFraction = new Vector2(Num.x / TempNumber, Num.y / TempNumber);
-        return TempFraction;
+        return new Vector2(Num.x / TempNumber, Num.y / TempNumber);
     }
     Vector4 MostSimplify(Vector4 Num)//化为最简
     {
@@ -616,8 +615,7 @@ public class DefinitionOfProportionLIManager : SectionManager
         BubblingArrange(Ist2);
         float TempNumber2 = Ist2[Ist2.Count - 1];
 
-        Vector4 TempFraction = new Vector4(Num.x / TempNumber1, Num.y / TempNumber1, Num.z / TempNumber2, Num.w / TempNumber2);
-        return TempFraction;
+        return new Vector4(Num.x / TempNumber1, Num.y / TempNumber1, Num.z / TempNumber2, Num.w / TempNumber2);
     }
     /// <summary>
     /// 随机取正确的两个因数
