@@ -560,8 +560,7 @@ public class DefinitionOfProportionManager : SectionManager
 		// Reads the last element as the greatest. This relies on the list being sorted ascending,
 		// and on it being non-empty, which holds for positive terms because 1 is always common.
 		float MostNum = ResultIst[ResultIst.Count -1];
-		Vector2 TempVector2 = new Vector2(Num.x/MostNum,Num.y/MostNum);
-		return TempVector2;
+		return new Vector2(Num.x/MostNum,Num.y/MostNum);
 	}
 	//公约数计算，最大公约数，4参数
 	private Vector4 MostSimplify(Vector4 Num)
@@ -572,8 +571,7 @@ public class DefinitionOfProportionManager : SectionManager
 		List<float> ResultIst2 = new List<float>(GetPublicNumbers (SetRightFactor(Num.z), SetRightFactor(Num.w)));
 		BubblingArrange (ResultIst2);
 		float MostNum2 = ResultIst2[ResultIst2.Count -1];
-		Vector4 TempVector4 = new Vector4(Num.x/MostNum,Num.y/MostNum,Num.z/MostNum2,Num.w/MostNum2);
-		return TempVector4;
+		return new Vector4(Num.x/MostNum,Num.y/MostNum,Num.z/MostNum2,Num.w/MostNum2);
 	}
 	//设置当前数据的因数集合，小数时先放大zoom倍再计算，结果 = 因数 / zoom
 	private List<float> SetRightFactor(float TargetNum)
