@@ -135,7 +135,7 @@ public class FOFractionOrderFillManager : SectionManager {
 
         // Gives each test distinct colour indices. A clash with any earlier slot decrements j, so
         // the slot is drawn again.
-        for (int i = 0; i < 7; i++) {
+        for (int i = 0; i < m_maxTest; i++) {
 			// The row holds up to four slots, but BuildSectionUI only reads the first three.
 			m_color[i] = new int[m_currentLevel < 4 ? 3 : 4];
 
