@@ -129,7 +129,7 @@ public class FractionOrderFliiManager : SectionManager
         m_color1[6] = new Color32(255, 156, 0, 255);
         m_color2[6] = new Color32(255, 206, 130, 255);
         m_color3[6] = new Color32(218, 133, 0, 255);
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < m_maxTest; i++)
         {
             // Each round gets 3 distinct colour indices below level 4 and 4 from level 4 on, taken
             // from the 7 palette entries.
