@@ -105,7 +105,7 @@ public class GOACWNOrderFillManager : SectionManager
 		m_color1[6]=new Color32  (255,156,0,255);
 		m_color2[6]=new Color32 (255,206,130,255);
 		m_color3[6]=new Color32 (218,133,0,255);
-		for(int i=0;i<7;i++)
+		for(int i=0;i<m_maxTest;i++)
 		{
 			
 		// Level 2 uses three bars and every other level uses four. This count is repeated across
