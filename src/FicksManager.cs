@@ -706,12 +706,12 @@ public class FicksManager : SectionManager {
 		m_bd.GetComponent<SpriteRenderer>().sortingOrder = p_player.GetComponent<SpriteRenderer>().sortingOrder+1;
 		// The flag stays set, so no cube reacts until the next test is built.
 		m_duringAnimation = true;
-		TurnOnbox();
+		TurnOffColliders();
 		m_currentTestIsCorrect = true;
 		Finish();
 	}
 	
-	private void TurnOnbox(){
+	private void TurnOffColliders(){
 		for(int i=0;i<m_listCube1.Count;i++){
 			m_listCube1[i].GetComponent<BoxCollider2D>().enabled=false;
 		}
@@ -734,7 +734,7 @@ public class FicksManager : SectionManager {
 		p_player.transform.position=new Vector2(-4.2f,-3.48f);
 		m_bd.GetComponent<SpriteRenderer>().sortingOrder = p_player.GetComponent<SpriteRenderer>().sortingOrder+1;
 		m_duringAnimation = true;
-		TurnOnbox();
+		TurnOffColliders();
 		m_currentTestIsCorrect = false;
 		Finish();
 	}
