@@ -67,11 +67,11 @@ public class AreaPerimeterWithUnitsManager : SectionManager
 	GameObject m_meterPrefabs;
 
 	//在外面定义的
-	int m_a;
-	int m_a1;
-	int m_b;
-	int m_b1;
-	int m_c;
+	int m_cubeCountX;
+	int m_previousCubeCountX;
+	int m_cubeCountY;
+	int m_previousCubeCountY;
+	int m_cubeCount;
 
 	List<Vector2> m_listvecStop = new List<Vector2>();
 	List<Vector2> m_listvecStart = new List<Vector2>();
@@ -138,33 +138,33 @@ public class AreaPerimeterWithUnitsManager : SectionManager
 			// k acts as a found flag: 50 means at least one second rectangle was found for this
 			// area.
 			int k = 0;//防止数字出来后没有1和负数
-			// m_a1 and m_b1 keep the previous draw, so two questions in a row never reuse the same
+			// m_previousCubeCountX and m_previousCubeCountY keep the previous draw, so two questions in a row never reuse the same
 			// a or the same b.
 			do {
 				do {
-					m_a = UnityEngine.Random.Range (2, 10);
-				} while (m_a == m_a1);
-				m_a1 = m_a;
+					m_cubeCountX = UnityEngine.Random.Range (2, 10);
+				} while (m_cubeCountX == m_previousCubeCountX);
+				m_previousCubeCountX = m_cubeCountX;
 				do {
-					m_b = UnityEngine.Random.Range (2, 10);
-				} while (m_b == m_b1);
-				m_b1 = m_b;
+					m_cubeCountY = UnityEngine.Random.Range (2, 10);
+				} while (m_cubeCountY == m_previousCubeCountY);
+				m_previousCubeCountY = m_cubeCountY;
 				// Example: a=4, b=6 gives c=24, with perimeter (4+6)*2 = 20.
-				m_c = m_a * m_b;//唯一的数
+				m_cubeCount = m_cubeCountX * m_cubeCountY;//唯一的数
 				// An area of 9 or less cannot have two different factor pairs that both have sides
 				// of at least 2.
-				if (m_c > 9) {
+				if (m_cubeCount > 9) {
 					// Continuing the example, d=3 gives 3×8: the area is still 24 but the
 					// perimeter is 22, so P1=20 and P2=22 become the two targets.
-					for (int d = 2; d < m_c / 2; d++) {
+					for (int d = 2; d < m_cubeCount / 2; d++) {
 						// The pair must differ from a×b in its sides and in its perimeter, and
 						// both sides must be below 10. Each d that passes appends another entry to
 						// the three lists.
-						if (m_c % d == 0 && m_c / d != m_b && d != m_a && d < 10 && m_c / d < 10 && m_a + m_b != m_c / d + d) {
+						if (m_cubeCount % d == 0 && m_cubeCount / d != m_cubeCountY && d != m_cubeCountX && d < 10 && m_cubeCount / d < 10 && m_cubeCountX + m_cubeCountY != m_cubeCount / d + d) {
 							k = 50;
-							m_listcubeA.Add (m_c);
-							m_listcubeP1.Add ((m_a + m_b) * 2);
-							m_listcubeP2.Add ((d + m_c / d) * 2);
+							m_listcubeA.Add (m_cubeCount);
+							m_listcubeP1.Add ((m_cubeCountX + m_cubeCountY) * 2);
+							m_listcubeP2.Add ((d + m_cubeCount / d) * 2);
 						}
 					}
 				}
@@ -173,16 +173,16 @@ public class AreaPerimeterWithUnitsManager : SectionManager
 			// Level 0 has one rectangle per question: a from 1 to 6 and b from 2 to 11. Example:
 			// a=3, b=5 gives area 15 and perimeter 16.
 			do {
-				m_a = UnityEngine.Random.Range (1, 7);
-			} while (m_a == m_a1);
-			m_a1 = m_a;
+				m_cubeCountX = UnityEngine.Random.Range (1, 7);
+			} while (m_cubeCountX == m_previousCubeCountX);
+			m_previousCubeCountX = m_cubeCountX;
 			do {
-				m_b = UnityEngine.Random.Range (2, 12);
-			} while (m_b == m_b1);
-			m_b1 = m_b;
-			m_c = m_a * m_b;//唯一的数
-			m_listcubeA.Add (m_c);
-			m_listcubeP1.Add ((m_a + m_b) * 2);
+				m_cubeCountY = UnityEngine.Random.Range (2, 12);
+			} while (m_cubeCountY == m_previousCubeCountY);
+			m_previousCubeCountY = m_cubeCountY;
+			m_cubeCount = m_cubeCountX * m_cubeCountY;//唯一的数
+			m_listcubeA.Add (m_cubeCount);
+			m_listcubeP1.Add ((m_cubeCountX + m_cubeCountY) * 2);
 		}
 	}
 
