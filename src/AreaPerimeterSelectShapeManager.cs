@@ -49,11 +49,11 @@ public class AreaPerimeterSelectShapeManager : SectionManager {
 
 	List<int> m_listcubecountX = new List<int> ();
 	List<int> m_listcubecountY = new List<int> ();
-	int m_a;	//小方块生成个数横向
-	int m_a1;   //记录前一张的小方块横向
-	int m_b;	//小方块生成个数纵向
-	int m_b1;   //记录前一张的小方块的纵向
-	int m_c;	//小方块生成数量总数
+	int m_cubeCountX;	//小方块生成个数横向
+	int m_previousCubeCountX;   //记录前一张的小方块横向
+	int m_cubeCountY;	//小方块生成个数纵向
+	int m_previousCubeCountY;   //记录前一张的小方块的纵向
+	int m_cubeCount;	//小方块生成数量总数
 	
 	void Start() {
 		this.BuildCommonUI();
@@ -93,24 +93,24 @@ public class AreaPerimeterSelectShapeManager : SectionManager {
 	
 	/// <summary>
 	/// Picks one round's size: width in 1..4 and height in 1..7, since Random.Range with ints
-	/// excludes the upper bound. m_a1 and m_b1 keep their values across calls, so each round's
+	/// excludes the upper bound. m_previousCubeCountX and m_previousCubeCountY keep their values across calls, so each round's
 	/// width and height differ from the round before.
 	/// </summary>
 	void InitCubeCount(){
 		do {
 			do {
-				m_a = UnityEngine.Random.Range(1,5);
-			} while (m_a == m_a1);
-			m_a1 = m_a;
+				m_cubeCountX = UnityEngine.Random.Range(1,5);
+			} while (m_cubeCountX == m_previousCubeCountX);
+			m_previousCubeCountX = m_cubeCountX;
 			
 			do  {
-				m_b = UnityEngine.Random.Range(1,8);
-			} while (m_b == m_b1);
-			m_b1 = m_b;
-			m_c = m_a * m_b;
-		} while (m_c > 20 && m_c%4 != 0);
-		m_listcubecountX.Add(m_a);
-		m_listcubecountY.Add(m_b);
+				m_cubeCountY = UnityEngine.Random.Range(1,8);
+			} while (m_cubeCountY == m_previousCubeCountY);
+			m_previousCubeCountY = m_cubeCountY;
+			m_cubeCount = m_cubeCountX * m_cubeCountY;
+		} while (m_cubeCount > 20 && m_cubeCount%4 != 0);
+		m_listcubecountX.Add(m_cubeCountX);
+		m_listcubecountY.Add(m_cubeCountY);
 	}
 
 	//初始化主方块
