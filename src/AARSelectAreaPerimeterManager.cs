@@ -93,11 +93,11 @@ public class AARSelectAreaPerimeterManager : SectionManager
 	}
 
 	//记录a横  b竖
-	private int m_a;
-	private int m_a1;
-	private int m_b;
-	private int m_b1;
-	private int m_c;
+	private int m_cubeCountX;
+	private int m_previousCubeCountX;
+	private int m_cubeCountY;
+	private int m_previousCubeCountY;
+	private int m_cubeCount;
 
 	//资源包加载
 	protected override void LoadAssetBundle()
@@ -134,22 +134,22 @@ public class AARSelectAreaPerimeterManager : SectionManager
 		// 45-square answer tray.
 		do
 		{
-			// Never repeats the previous a, so consecutive questions differ in width. m_a1 starts
+			// Never repeats the previous a, so consecutive questions differ in width. m_previousCubeCountX starts
 			// at 0, which is outside the range, so the first draw is not constrained.
 			do
 			{
-				m_a = UnityEngine.Random.Range(1, 5);
-			} while (m_a == m_a1);
-			m_a1 = m_a;
+				m_cubeCountX = UnityEngine.Random.Range(1, 5);
+			} while (m_cubeCountX == m_previousCubeCountX);
+			m_previousCubeCountX = m_cubeCountX;
 			do
 			{
-				m_b = UnityEngine.Random.Range(1, 12);
-			} while (m_b == m_b1);
-			m_b1 = m_b;
-			m_c = m_a * m_b;
-		} while (m_c > 20 && m_c % 4 != 0);
-		m_listcubecountX.Add(m_a);
-		m_listcubecountY.Add(m_b);
+				m_cubeCountY = UnityEngine.Random.Range(1, 12);
+			} while (m_cubeCountY == m_previousCubeCountY);
+			m_previousCubeCountY = m_cubeCountY;
+			m_cubeCount = m_cubeCountX * m_cubeCountY;
+		} while (m_cubeCount > 20 && m_cubeCount % 4 != 0);
+		m_listcubecountX.Add(m_cubeCountX);
+		m_listcubecountY.Add(m_cubeCountY);
 	}
 
 	//初始化方块和边框
