@@ -29,7 +29,7 @@ public class AAPAreaPerimeterSelectShapeManager : SectionManager {
     private bool m_duringAnimation;
     //pop
     private GameObject m_bjPrefabs, m_cubePrefabs, m_bluebdPrefabs, m_polePrefabs, m_textPrefabs, m_wirePrefabs, m_numberPrefabs, m_bdPrefabs;
-    private int m_a, m_a1, m_b, m_b1, m_c;
+    private int m_cubeCountX, m_previousCubeCountX, m_cubeCountY, m_previousCubeCountY, m_cubeCount;
     //内容
     void Start() {
         BuildCommonUI();
@@ -59,24 +59,24 @@ public class AAPAreaPerimeterSelectShapeManager : SectionManager {
         }
     }
     /// <summary>
-    /// Draws one test's rectangle. m_a is 1 to 4 and m_b is 1 to 11, because Random.Range with ints
-    /// excludes the upper bound. Each value must differ from the previous test's value, and m_a1
-    /// and m_b1 start at 0, so the first draw is free.
+    /// Draws one test's rectangle. m_cubeCountX is 1 to 4 and m_cubeCountY is 1 to 11, because Random.Range with ints
+    /// excludes the upper bound. Each value must differ from the previous test's value, and m_previousCubeCountX
+    /// and m_previousCubeCountY start at 0, so the first draw is free.
     /// </summary>
     void InitCubeCount() {
         do {
             do {
-                m_a = UnityEngine.Random.Range(1, 5);
-            } while (m_a == m_a1);
-            m_a1 = m_a;
+                m_cubeCountX = UnityEngine.Random.Range(1, 5);
+            } while (m_cubeCountX == m_previousCubeCountX);
+            m_previousCubeCountX = m_cubeCountX;
             do {
-                m_b = UnityEngine.Random.Range(1, 12);
-            } while (m_b == m_b1);
-            m_b1 = m_b;
-            m_c = m_a * m_b;
-        } while (m_c > 20 && (m_c) % 4 != 0);  
-        m_listcubecountX.Add(m_a);
-        m_listcubecountY.Add(m_b);
+                m_cubeCountY = UnityEngine.Random.Range(1, 12);
+            } while (m_cubeCountY == m_previousCubeCountY);
+            m_previousCubeCountY = m_cubeCountY;
+            m_cubeCount = m_cubeCountX * m_cubeCountY;
+        } while (m_cubeCount > 20 && (m_cubeCount) % 4 != 0);  
+        m_listcubecountX.Add(m_cubeCountX);
+        m_listcubecountY.Add(m_cubeCountY);
     }
     /// <summary>
     /// Lays out a*b unit squares in rows of 15 at the top of the screen. Only the first child
