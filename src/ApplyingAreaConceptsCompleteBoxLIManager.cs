@@ -59,10 +59,10 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
     private VectorLine line;
     private bool draw;
     /// <summary>
-    /// m_a1 and m_b1 keep the previous round's sides so the next round differs from it on both
+    /// m_previousCubeCountX and m_previousCubeCountY keep the previous round's sides so the next round differs from it on both
     /// sides.
     /// </summary>
-    private int m_a, m_a1, m_b, m_b1, m_c;
+    private int m_cubeCountX, m_previousCubeCountX, m_cubeCountY, m_previousCubeCountY, m_cubeCount;
 
     private void Start () {
         this.BuildCommonUI();
@@ -103,24 +103,24 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
     }
 
     private void InitCubeCount() {
-        // Redraws until the side differs from last round's; m_a is 1..6 and m_b is 2..6 because
+        // Redraws until the side differs from last round's; m_cubeCountX is 1..6 and m_cubeCountY is 2..6 because
         // the upper bound of Random.Range(int, int) is exclusive. Neither exceeds 7, so the target
         // block always fits the 7x7 grid.
         do {
-            m_a = UnityEngine.Random.Range(1, 7);
-        } while (m_a == m_a1);
-        m_a1 = m_a;
+            m_cubeCountX = UnityEngine.Random.Range(1, 7);
+        } while (m_cubeCountX == m_previousCubeCountX);
+        m_previousCubeCountX = m_cubeCountX;
 
         do {
-            m_b = UnityEngine.Random.Range(2, 7);
-        } while (m_b == m_b1);
-        m_b1 = m_b;
+            m_cubeCountY = UnityEngine.Random.Range(2, 7);
+        } while (m_cubeCountY == m_previousCubeCountY);
+        m_previousCubeCountY = m_cubeCountY;
 
-        // Example: m_a = 3, m_b = 4 gives area 12 and perimeter (3 + 4) * 2 = 14.
-        m_c = m_a * m_b;
+        // Example: m_cubeCountX = 3, m_cubeCountY = 4 gives area 12 and perimeter (3 + 4) * 2 = 14.
+        m_cubeCount = m_cubeCountX * m_cubeCountY;
 
-        m_listcubeA.Add(m_c);       //乒乓球的 个数
-        m_listcubeP1.Add((m_a + m_b) * 2);  //铁丝围成的 图形的 周长
+        m_listcubeA.Add(m_cubeCount);       //乒乓球的 个数
+        m_listcubeP1.Add((m_cubeCountX + m_cubeCountY) * 2);  //铁丝围成的 图形的 周长
     }
 
     /// <summary>
