@@ -23,8 +23,8 @@ public class FunctionGraphManager : SectionManager
 	int m_click;
 	int m_maxTest = 6;
 	bool m_enter;
-	int m_a;
-	int m_b;
+	int m_positionIndex;
+	int m_previousPositionIndex;
 
 	List<GameObject> m_listbeadDown = new List<GameObject>();
 	List<GameObject> m_listtextSystem = new List<GameObject>();
@@ -130,10 +130,10 @@ public class FunctionGraphManager : SectionManager
 		{
 			// Random.Range(int, int) leaves out its upper bound. The loop only keeps the same
 			// index from being picked twice in a row.
-			m_a = Random.Range(0,m_listPosition.Count-1);
-		}while(m_a == m_b);
-		m_b = m_a;
-		m_listBeadTopicPosition.Add(m_listPosition[m_a]);
+			m_positionIndex = Random.Range(0,m_listPosition.Count-1);
+		}while(m_positionIndex == m_previousPositionIndex);
+		m_previousPositionIndex = m_positionIndex;
+		m_listBeadTopicPosition.Add(m_listPosition[m_positionIndex]);
 	}
 
 	/// <summary>
