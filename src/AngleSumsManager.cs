@@ -51,8 +51,8 @@ public class AngleSumsManager : SectionManager
     private int m_b;
     private int m_c;
     private int m_d;
-    private int m_a1;
-    private int m_b1;
+    private int m_answerIndex;
+    private int m_previousAnswerIndex;
 
     private int m_maxTest=6;
 
@@ -187,11 +187,11 @@ public class AngleSumsManager : SectionManager
         // this round, again never the same slot twice in a row.
         do
         {
-            m_a1 = Random.Range(0, 4);
-        } while (m_a1 == m_b1);
-        m_b1 = m_a1;
+            m_answerIndex = Random.Range(0, 4);
+        } while (m_answerIndex == m_previousAnswerIndex);
+        m_previousAnswerIndex = m_answerIndex;
 
-        m_listanswer5.Add(m_a1);
+        m_listanswer5.Add(m_answerIndex);
     }
 
 
