@@ -855,76 +855,76 @@ public class DecimalGridManager : SectionManager {
     }
 
     private void Examine2() {
-        // These locals shadow the random-draw fields of the same names. Here m_a is the child's
-        // count, m_b the first numerator and m_c the second numerator.
-        int m_a = int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));
-        int m_b = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);
-        int m_c = int.Parse(m_listTopic[2].transform.GetChild(0).GetComponent<TextMesh>().text);
+        // chosenCount is the child's count, firstNumerator the first numerator and secondNumerator
+        // the second numerator.
+        int chosenCount = int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));
+        int firstNumerator = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);
+        int secondNumerator = int.Parse(m_listTopic[2].transform.GetChild(0).GetComponent<TextMesh>().text);
         // Only one of the two blocks below applies. The block is chosen by which fraction has
         // denominator 10, so the tenths numerator is always the one multiplied by 10. For example,
         // 25/100 + 3/10 gives a target of 3 × 10 + 25 = 55.
         if (m_listTopic[0].transform.GetChild(2).GetComponent<TextMesh>().text == "10") {
             //正确
-            if (m_a == m_b * 10 + m_c) {
+            if (chosenCount == firstNumerator * 10 + secondNumerator) {
                 PassTrouble();
             }
             //偏高
-            if (m_a > m_b * 10 + m_c) {
-                for (int i = m_b * 10 + m_c; i < m_a; i++) {
+            if (chosenCount > firstNumerator * 10 + secondNumerator) {
+                for (int i = firstNumerator * 10 + secondNumerator; i < chosenCount; i++) {
                     // The same drop rule as Examine is used. More than 5 extra cells each drop 2.6
                     // units; otherwise they stack at -5.5 + height × (picked − i).
-                    if (m_a - (m_b * 10 + m_c) > 5) {
+                    if (chosenCount - (firstNumerator * 10 + secondNumerator) > 5) {
                         iTween.MoveTo(m_listCube[i].gameObject,iTween.Hash("y",m_listCube[i].gameObject.transform.position.y - 2.6f,"time",0.5f,"easetype",iTween.EaseType.linear));
                     } else {
-                        iTween.MoveTo(m_listCube[i].gameObject,iTween.Hash("y",-5.5f + (m_a - i) * m_cubehieght,"time",0.5f,"easetype",iTween.EaseType.linear));
+                        iTween.MoveTo(m_listCube[i].gameObject,iTween.Hash("y",-5.5f + (chosenCount - i) * m_cubehieght,"time",0.5f,"easetype",iTween.EaseType.linear));
                     }
                 }
-                p_beaconMiddle.transform.position = new Vector2(m_listCube[m_b * 10 + m_c].transform.position.x - 0.3f, 0f);
+                p_beaconMiddle.transform.position = new Vector2(m_listCube[firstNumerator * 10 + secondNumerator].transform.position.x - 0.3f, 0f);
                 Invoke("Failing", 0.6f);
             }
             //偏低
-            if (m_a < m_b * 10 + m_c) {
+            if (chosenCount < firstNumerator * 10 + secondNumerator) {
                 // Cells the child failed to mark are taken from the total grid m_listCube3, since
                 // the child's own grid has no filled pieces there.
-                for (int i = m_a; i < m_b * 10 + m_c; i++) {
-                    if (m_b * 10 + m_c - m_a > 5) {
+                for (int i = chosenCount; i < firstNumerator * 10 + secondNumerator; i++) {
+                    if (firstNumerator * 10 + secondNumerator - chosenCount > 5) {
                         iTween.MoveTo(m_listCube3[i].gameObject,iTween.Hash("y",m_listCube3[i].gameObject.transform.position.y - 2.6f,"time",0.5f,"easetype",iTween.EaseType.linear));
                     } else {
-                        iTween.MoveTo(m_listCube3[i].gameObject,iTween.Hash("y",-5.5f + (m_b * 10 + m_c - i) * m_cubehieght,"time",0.5f,"easetype",iTween.EaseType.linear));
+                        iTween.MoveTo(m_listCube3[i].gameObject,iTween.Hash("y",-5.5f + (firstNumerator * 10 + secondNumerator - i) * m_cubehieght,"time",0.5f,"easetype",iTween.EaseType.linear));
                     }
                 }
-                p_beaconMiddle.transform.position = new Vector2(m_listCube3[m_a].transform.position.x - 0.3f, 0f);
+                p_beaconMiddle.transform.position = new Vector2(m_listCube3[chosenCount].transform.position.x - 0.3f, 0f);
                 Invoke("Failing", 0.6f);
             } 
         }
        
         if (m_listTopic[2].transform.GetChild(2).GetComponent<TextMesh>().text == "10") {
             //正确
-            if (m_a == m_c * 10 + m_b){
+            if (chosenCount == secondNumerator * 10 + firstNumerator){
                 PassTrouble();
             }
             //偏高
-            if (m_a > m_c * 10 + m_b) {
-                for (int i = m_c * 10 + m_b; i < m_a; i++) {
-                    if (m_a - (m_c * 10 + m_b) > 5) {
+            if (chosenCount > secondNumerator * 10 + firstNumerator) {
+                for (int i = secondNumerator * 10 + firstNumerator; i < chosenCount; i++) {
+                    if (chosenCount - (secondNumerator * 10 + firstNumerator) > 5) {
                         iTween.MoveTo(m_listCube[i].gameObject,iTween.Hash("y",m_listCube[i].gameObject.transform.position.y - 2.6f,"time",0.5f,"easetype",iTween.EaseType.linear));
                     } else {
-                        iTween.MoveTo(m_listCube[i].gameObject,iTween.Hash("y",-5.5f + (m_a - i) * m_cubehieght,"time",0.5f,"easetype",iTween.EaseType.linear));
+                        iTween.MoveTo(m_listCube[i].gameObject,iTween.Hash("y",-5.5f + (chosenCount - i) * m_cubehieght,"time",0.5f,"easetype",iTween.EaseType.linear));
                     }
                 }
-                p_beaconMiddle.transform.position = new Vector2(m_listCube[m_c * 10 + m_b].transform.position.x - 0.3f, 0f);
+                p_beaconMiddle.transform.position = new Vector2(m_listCube[secondNumerator * 10 + firstNumerator].transform.position.x - 0.3f, 0f);
                 Invoke("Failing", 0.6f);
             }
             //偏低
-            if (m_a < m_c * 10 + m_b) {
-                for (int i = m_a; i < m_c * 10 + m_b;i++ ) {
-                    if (m_c * 10 + m_b - m_a > 5) {
+            if (chosenCount < secondNumerator * 10 + firstNumerator) {
+                for (int i = chosenCount; i < secondNumerator * 10 + firstNumerator;i++ ) {
+                    if (secondNumerator * 10 + firstNumerator - chosenCount > 5) {
                         iTween.MoveTo(m_listCube3[i].gameObject, iTween.Hash("y", m_listCube3[i].gameObject.transform.position.y - 2.6f, "time", 0.5f, "easetype", iTween.EaseType.linear));
                     } else {
-                        iTween.MoveTo(m_listCube3[i].gameObject,iTween.Hash("y", -5.5f + (m_c * 10 + m_b -i) * m_cubehieght,"time",0.5f,"easetype",iTween.EaseType.linear));
+                        iTween.MoveTo(m_listCube3[i].gameObject,iTween.Hash("y", -5.5f + (secondNumerator * 10 + firstNumerator -i) * m_cubehieght,"time",0.5f,"easetype",iTween.EaseType.linear));
                     }
                 }
-                p_beaconMiddle.transform.position = new Vector2(m_listCube3[m_a].transform.position.x - 0.3f, 0f);
+                p_beaconMiddle.transform.position = new Vector2(m_listCube3[chosenCount].transform.position.x - 0.3f, 0f);
                 Invoke("Failing", 0.6f);
             }
         }
