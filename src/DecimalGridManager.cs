@@ -23,7 +23,7 @@ public class DecimalGridManager : SectionManager {
     private List<int> m_listmolecule100 = new List<int>();
     private List<int> m_listmixtrue100 = new List<int>();
     private float m_cubewidth, m_cubehieght, m_llength;
-    private int m_a,m_a1,m_b,m_b1,m_c,m_c1;
+    private int m_tenths,m_lastTenths,m_hundredths,m_lastHundredths,m_mixedHundredths,m_lastMixedHundredths;
     private int m_currentTest;
     private int m_maxTest = 6; // 一共六道题
     private bool m_currentTestIsCorrect;
@@ -83,36 +83,36 @@ public class DecimalGridManager : SectionManager {
                 // This gives 1..9 tenths. The loop only rejects a repeat of the value drawn just
                 // before, so equal values can still appear in tests that are not next to each
                 // other.
-                m_a = Random.Range(1,10);
-                // m_a1 starts at 0, which Range never returns, so the first draw is always
+                m_tenths = Random.Range(1,10);
+                // m_lastTenths starts at 0, which Range never returns, so the first draw is always
                 // accepted.
-                if (m_a1 != m_a) {
-                    m_a1 = m_a;
+                if (m_lastTenths != m_tenths) {
+                    m_lastTenths = m_tenths;
                     break;
                 }
             } while (true);
-            m_listmolecule.Add(m_a);
+            m_listmolecule.Add(m_tenths);
             do {
                 // This gives 1..99 hundredths, so at least one cell of the 100 is always marked
                 // and at least one is always left empty.
-                m_b = Random.Range(1,100);
-                if (m_b1 != m_b) {
-                    m_b1 = m_b;
+                m_hundredths = Random.Range(1,100);
+                if (m_lastHundredths != m_hundredths) {
+                    m_lastHundredths = m_hundredths;
                     break;
                 }
             } while (true);
-            m_listmolecule100.Add(m_b);
+            m_listmolecule100.Add(m_hundredths);
             do {
-                // Random.Range with int arguments excludes the upper bound. With m_a = 3 this
+                // Random.Range with int arguments excludes the upper bound. With m_tenths = 3 this
                 // picks 1..69, so 3/10 + c/100 = 30 + c cells stays at or below 99 and fits the
                 // 100-cell grid in the two-fraction levels.
-                m_c = Random.Range(1,100 - m_a*10);
-                if (m_c1 != m_c) {
-                    m_c1 = m_c;
+                m_mixedHundredths = Random.Range(1,100 - m_tenths*10);
+                if (m_lastMixedHundredths != m_mixedHundredths) {
+                    m_lastMixedHundredths = m_mixedHundredths;
                     break;
                 }
             } while (true);
-            m_listmixtrue100.Add(m_c);
+            m_listmixtrue100.Add(m_mixedHundredths);
         }      
     }
     private void Extract(GameObject obj,List<GameObject> list) {
