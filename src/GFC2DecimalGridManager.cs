@@ -47,12 +47,12 @@ public class GFC2DecimalGridManager : SectionManager
     private float m_cubehieght;
     private float m_llength;
 
-    private int m_a;
-    private int m_a1;
-    private int m_b;
-    private int m_b1;
-    private int m_c;
-    private int m_c1;
+    private int m_tenths;
+    private int m_lastTenths;
+    private int m_hundredths;
+    private int m_lastHundredths;
+    private int m_mixedHundredths;
+    private int m_lastMixedHundredths;
 
     private int m_currentTest;
     private bool m_currentTestIsCorrect;
@@ -122,28 +122,28 @@ public class GFC2DecimalGridManager : SectionManager
         {
             // Repeats the draw while it equals the previous round's tenths, so two neighbouring
             // rounds never ask for the same tenths value. Random.Range with ints excludes the
-            // upper bound, so m_a is 1 to 9.
+            // upper bound, so m_tenths is 1 to 9.
             do
             {
-                m_a = Random.Range(1, 10);
-            } while (m_a1 == m_a);
+                m_tenths = Random.Range(1, 10);
+            } while (m_lastTenths == m_tenths);
 
-            m_a1 = m_a;
-            m_listmolecule.Add(m_a);
+            m_lastTenths = m_tenths;
+            m_listmolecule.Add(m_tenths);
             do
             {
-                m_b = Random.Range(1, 100);
-            } while (m_b1 == m_b);
+                m_hundredths = Random.Range(1, 100);
+            } while (m_lastHundredths == m_hundredths);
 
-            m_b1 = m_b;
-            m_listmolecule100.Add(m_b);
+            m_lastHundredths = m_hundredths;
+            m_listmolecule100.Add(m_hundredths);
             do
             {
-                m_c = Random.Range(1, 100 - m_a * 10);
-            } while (m_c1 == m_c);
+                m_mixedHundredths = Random.Range(1, 100 - m_tenths * 10);
+            } while (m_lastMixedHundredths == m_mixedHundredths);
 
-            m_c1 = m_c;
-            m_listmixtrue100.Add(m_c);
+            m_lastMixedHundredths = m_mixedHundredths;
+            m_listmixtrue100.Add(m_mixedHundredths);
         }
     }
 
