@@ -51,12 +51,12 @@ public class FractionGridManager : SectionManager {
 	float m_cubehieght;
 	float m_llength;
 	int m_maxTest = 6;
-	int m_a;
-	int m_a1;
-	int m_b;
-	int m_b1;
-	int m_c;
-	int m_c1;
+	int m_tenths;
+	int m_lastTenths;
+	int m_hundredths;
+	int m_lastHundredths;
+	int m_mixedHundredths;
+	int m_lastMixedHundredths;
 	int m_currentTest;
 	bool m_currentTestIsCorrect;
 	bool m_duringAnimation;
@@ -104,34 +104,34 @@ public class FractionGridManager : SectionManager {
 			do
 			{
 				// Int Range excludes its upper bound, so the tenths numerator is 1..9. The
-				// do/while only stops the same value appearing in two consecutive tests. m_a1
+				// do/while only stops the same value appearing in two consecutive tests. m_lastTenths
 				// starts at 0, so the first roll is always accepted.
-				m_a = Random.Range(1,10);
+				m_tenths = Random.Range(1,10);
 			}
-			while (m_a1 == m_a);
-			m_a1 =m_a;
-			m_listmolecule.Add(m_a);
+			while (m_lastTenths == m_tenths);
+			m_lastTenths =m_tenths;
+			m_listmolecule.Add(m_tenths);
 
 			do
 			{
 				// The hundredths numerator is 1..99, rerolled only when it equals the previous
 				// test's value.
-				m_b = Random.Range(1,100);
+				m_hundredths = Random.Range(1,100);
 			}
-			while (m_b1 == m_b);
-			m_b1 =m_b;
-			m_listmolecule100.Add(m_b);
+			while (m_lastHundredths == m_hundredths);
+			m_lastHundredths =m_hundredths;
+			m_listmolecule100.Add(m_hundredths);
 
 			// Keeps the mixed sum inside the 100 grid. Random.Range with int bounds excludes the
-			// maximum, so m_c is at most 99 - 10*m_a. For example, m_a = 7 gives m_c in 1..29, so
+			// maximum, so m_mixedHundredths is at most 99 - 10*m_tenths. For example, m_tenths = 7 gives m_mixedHundredths in 1..29, so
 			// 70 + 29 = 99 cells at most.
 			do
 			{
-				m_c = Random.Range(1,100 - m_a *10);
+				m_mixedHundredths = Random.Range(1,100 - m_tenths *10);
 			}
-			while (m_c1 == m_c);
-			m_c1 =m_c;
-			m_listmixtrue100.Add(m_c);
+			while (m_lastMixedHundredths == m_mixedHundredths);
+			m_lastMixedHundredths =m_mixedHundredths;
+			m_listmixtrue100.Add(m_mixedHundredths);
 		}
 	}
 
@@ -1034,7 +1034,7 @@ public class FractionGridManager : SectionManager {
 			m_listflowers[a].transform.position = new Vector2(0,0);
 		}
 		// A fresh 100-cell grid shows the total. For example, 3/10 + 25/100 lights 10*3 + 25 = 55
-		// cells, which always fits because of the m_c bound.
+		// cells, which always fits because of the m_mixedHundredths bound.
 		Init100border(-1.35f,m_listCube3);
 		if(m_listTopic[0].transform.GetChild(2).GetComponent<TextMesh>().text == "10")
 		{
