@@ -29,15 +29,15 @@ public class GFC2FractionGridManager : SectionManager
     private float m_cubehieght;
     private float m_llength;
     /// <summary>
-    /// m_a, m_b and m_c hold the latest draws. m_a1, m_b1 and m_c1 hold the previous draw, so the
+    /// m_tenths, m_hundredths and m_mixedHundredths hold the latest draws. m_lastTenths, m_lastHundredths and m_lastMixedHundredths hold the previous draw, so the
     /// same value never comes up twice in a row.
     /// </summary>
-    private int m_a;
-    private int m_a1;
-    private int m_b;
-    private int m_b1;
-    private int m_c;
-    private int m_c1;
+    private int m_tenths;
+    private int m_lastTenths;
+    private int m_hundredths;
+    private int m_lastHundredths;
+    private int m_mixedHundredths;
+    private int m_lastMixedHundredths;
 
     /// <summary>
     /// Start and end points of the guide lines drawn from grid cells to the flying denominator
@@ -145,29 +145,29 @@ public class GFC2FractionGridManager : SectionManager
         for (int i = 0; i < m_maxTest; i++ )
         {
             // Tenths numerator in 1..9. The loop only rejects a repeat of the previous test's
-            // value. m_a1 starts at 0, so the first draw is never rejected.
+            // value. m_lastTenths starts at 0, so the first draw is never rejected.
             do
             {
-                m_a = UnityEngine.Random.Range(1, 10);
-            } while (m_a1 == m_a);
-            m_a1 = m_a;
-            m_listmolecule.Add(m_a);
+                m_tenths = UnityEngine.Random.Range(1, 10);
+            } while (m_lastTenths == m_tenths);
+            m_lastTenths = m_tenths;
+            m_listmolecule.Add(m_tenths);
             do
             {
                 // Hundredths numerator in 1..99.
-                m_b = UnityEngine.Random.Range(1, 100);
-            } while (m_b1 == m_b);
-            m_b1 = m_b;
-            m_listmolecule100.Add(m_b);
+                m_hundredths = UnityEngine.Random.Range(1, 100);
+            } while (m_lastHundredths == m_hundredths);
+            m_lastHundredths = m_hundredths;
+            m_listmolecule100.Add(m_hundredths);
             // The exclusive bound 100 - 10a caps c at 99 - 10a, so 10a + c is at most 99 and
             // always fits the 100-cell grid. For example, a = 7 gives c in 1..29, and the largest
             // sum is 70 + 29 = 99.
             do
             {
-                m_c = UnityEngine.Random.Range(1, 100 - m_a * 10);
-            } while (m_c1 == m_c);
-            m_c1 = m_c;
-            m_listmixtrue100.Add(m_c);
+                m_mixedHundredths = UnityEngine.Random.Range(1, 100 - m_tenths * 10);
+            } while (m_lastMixedHundredths == m_mixedHundredths);
+            m_lastMixedHundredths = m_mixedHundredths;
+            m_listmixtrue100.Add(m_mixedHundredths);
         }
     }
 
