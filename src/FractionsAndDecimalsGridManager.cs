@@ -27,18 +27,18 @@ public class FractionsAndDecimalsGridManager : SectionManager {
     private float m_cubehieght;
     private float m_llength;
     /// <summary>
-    /// m_a1, m_b1 and m_c1 keep the previous round's value, so the generator never gives the same
+    /// m_lastTenths, m_lastHundredths and m_lastMixedHundredths keep the previous round's value, so the generator never gives the same
     /// first addend twice in a row.
     /// </summary>
-    private int m_a;
-    private int m_a1;
-    private int m_a3;
-    private int m_b;
+    private int m_tenths;
+    private int m_lastTenths;
+    private int m_secondTenths;
+    private int m_hundredths;
 
-    private int m_b1;
-    private int m_b3;
-    private int m_c;
-    private int m_c1;
+    private int m_lastHundredths;
+    private int m_secondHundredths;
+    private int m_mixedHundredths;
+    private int m_lastMixedHundredths;
     private int m_currentTest;
     private bool m_currentTestIsCorrect;
     private bool m_duringAnimation;
@@ -149,36 +149,36 @@ public class FractionsAndDecimalsGridManager : SectionManager {
         m_listdenominator.Add(100);
         for (int i = 0; i < m_maxTest; i++) {
             do {
-                // m_a is 1..7. The do/while draws again while m_a equals the previous round's
-                // value. In the first round m_a1 is 0 and can never match.
-                m_a = UnityEngine.Random.Range(1, 8);
-            } while (m_a1 == m_a);
-            m_a1 = m_a;
-            m_listmolecule.Add(m_a);
-            // m_a3 is 1..(9 - m_a), so m_a + m_a3 is at most 9 and always fits the 10-strip grid.
-            // For example, m_a = 7 gives m_a3 in 1..2.
-            m_a3 = UnityEngine.Random.Range(1, 10 - m_a);
-            m_listmolecule1.Add(m_a3);
+                // m_tenths is 1..7. The do/while draws again while m_tenths equals the previous round's
+                // value. In the first round m_lastTenths is 0 and can never match.
+                m_tenths = UnityEngine.Random.Range(1, 8);
+            } while (m_lastTenths == m_tenths);
+            m_lastTenths = m_tenths;
+            m_listmolecule.Add(m_tenths);
+            // m_secondTenths is 1..(9 - m_tenths), so m_tenths + m_secondTenths is at most 9 and always fits the 10-strip grid.
+            // For example, m_tenths = 7 gives m_secondTenths in 1..2.
+            m_secondTenths = UnityEngine.Random.Range(1, 10 - m_tenths);
+            m_listmolecule1.Add(m_secondTenths);
 
             //100
             do {
-                // m_b is 1..89 and m_b3 is 1..(99 - m_b), so the hundredths sum is at most 99 and
+                // m_hundredths is 1..89 and m_secondHundredths is 1..(99 - m_hundredths), so the hundredths sum is at most 99 and
                 // always fits the 100-cell grid.
-                m_b = UnityEngine.Random.Range(1, 90);
-            } while (m_b1 == m_b);
-            m_b1 = m_b;
-            m_listmolecule100.Add(m_b);
-            m_b3 = UnityEngine.Random.Range(1, 100 - m_b);
-            m_listmolecule1100.Add(m_b3);
+                m_hundredths = UnityEngine.Random.Range(1, 90);
+            } while (m_lastHundredths == m_hundredths);
+            m_lastHundredths = m_hundredths;
+            m_listmolecule100.Add(m_hundredths);
+            m_secondHundredths = UnityEngine.Random.Range(1, 100 - m_hundredths);
+            m_listmolecule1100.Add(m_secondHundredths);
 
             //100
             do {
-                // m_c is paired with the tenths m_a from the same round. 10*m_a + m_c stays at
-                // most 99. For example, m_a = 7 gives m_c in 1..29.
-                m_c = UnityEngine.Random.Range(1, 100 - m_a * 10);
-            } while (m_c1 == m_c);
-            m_c1 = m_c;
-            m_listmixtrue100.Add(m_c);
+                // m_mixedHundredths is paired with m_tenths from the same round. 10*m_tenths + m_mixedHundredths stays at
+                // most 99. For example, m_tenths = 7 gives m_mixedHundredths in 1..29.
+                m_mixedHundredths = UnityEngine.Random.Range(1, 100 - m_tenths * 10);
+            } while (m_lastMixedHundredths == m_mixedHundredths);
+            m_lastMixedHundredths = m_mixedHundredths;
+            m_listmixtrue100.Add(m_mixedHundredths);
         }
     }
 
