@@ -43,14 +43,14 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
     private float m_cubehieght;
     private float m_llength;
 
-    private int m_a;
-    private int m_a1;
-    private int m_a3;
-    private int m_b;
-    private int m_b1;
-    private int m_b3;
-    private int m_c;
-    private int m_c1;
+    private int m_tenths;
+    private int m_lastTenths;
+    private int m_secondTenths;
+    private int m_hundredths;
+    private int m_lastHundredths;
+    private int m_secondHundredths;
+    private int m_mixedHundredths;
+    private int m_lastMixedHundredths;
 
     private int m_maxTest = 6;
     private int m_currentTest;
@@ -121,40 +121,40 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
         {
             do
             {
-                m_a = Random.Range(1, 8);
-            } while (m_a1 == m_a);
+                m_tenths = Random.Range(1, 8);
+            } while (m_lastTenths == m_tenths);
 
-            m_a1 = m_a;
-            m_listmolecule.Add(m_a);
+            m_lastTenths = m_tenths;
+            m_listmolecule.Add(m_tenths);
 
-            // The upper bound 10 - m_a is exclusive, so the second tenth is at most 9 - m_a and
-            // the sum stays within the ten strips. For example, m_a = 7 gives a value of 1 or 2.
-            m_a3 = Random.Range(1, (10 - m_a));
-            m_listmolecule1.Add(m_a3);
+            // The upper bound 10 - m_tenths is exclusive, so the second tenth is at most 9 - m_tenths and
+            // the sum stays within the ten strips. For example, m_tenths = 7 gives a value of 1 or 2.
+            m_secondTenths = Random.Range(1, (10 - m_tenths));
+            m_listmolecule1.Add(m_secondTenths);
 
             do
             {
                 // This gives 1 to 89 hundredths, never the same as the previous round's value.
-                m_b = Random.Range(1, 90);
-            } while (m_b1 == m_b);
+                m_hundredths = Random.Range(1, 90);
+            } while (m_lastHundredths == m_hundredths);
 
-            m_b1 = m_b;
-            m_listmolecule100.Add(m_b);
+            m_lastHundredths = m_hundredths;
+            m_listmolecule100.Add(m_hundredths);
 
-            // The second hundredth is at most 99 - m_b, so the sum fits the 100-cell grid. For
-            // example, m_b = 60 gives 1 to 39.
-            m_b3 = Random.Range(1, 100 - m_b);
-            m_listmolecule1100.Add(m_b3);
+            // The second hundredth is at most 99 - m_hundredths, so the sum fits the 100-cell grid. For
+            // example, m_hundredths = 60 gives 1 to 39.
+            m_secondHundredths = Random.Range(1, 100 - m_hundredths);
+            m_listmolecule1100.Add(m_secondHundredths);
 
             do
             {
-                // This is the hundredths addend that is mixed with m_a tenths. It stays below 100
-                // - 10 * m_a, so 10 * m_a + m_c is at most 99. For example, m_a = 3 gives 1 to 69.
-                m_c = Random.Range(1, 100 - m_a * 10);
-            } while (m_c1 == m_c);
-            m_c1 = m_c;
+                // This is the hundredths addend that is mixed with m_tenths tenths. It stays below 100
+                // - 10 * m_tenths, so 10 * m_tenths + m_mixedHundredths is at most 99. For example, m_tenths = 3 gives 1 to 69.
+                m_mixedHundredths = Random.Range(1, 100 - m_tenths * 10);
+            } while (m_lastMixedHundredths == m_mixedHundredths);
+            m_lastMixedHundredths = m_mixedHundredths;
 
-            m_listmixtrue100.Add(m_c);
+            m_listmixtrue100.Add(m_mixedHundredths);
         }
     }
 
