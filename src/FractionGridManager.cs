@@ -244,17 +244,17 @@ public class FractionGridManager : SectionManager {
 	{
 		for (int a = 0;a < 50;a++)
 		{
-			bool flag;
+			bool firstIsCube1;
 			if(a/5 == 0 || a/5 == 2 ||a/5 == 4 ||a/5 == 6 ||a/5 == 8 || a/5 == 10)
 			{
-				flag = true;
+				firstIsCube1 = true;
 			}
 			else
 			{
-				flag = false;
+				firstIsCube1 = false;
 			}
 
-			switch (flag?1:0) {
+			switch (firstIsCube1?1:0) {
 			case 1:
 				GameObject m_cube1true = Instantiate <GameObject> (m_cube1);
 				m_listCube.Add(m_cube1true);
@@ -1259,17 +1259,17 @@ public class FractionGridManager : SectionManager {
 	{
 		for (int b = 0;b < 50;b++)
 		{
-			bool flag;
+			bool firstIsCube1;
 			if(b/5 == 0 || b/5 == 2 ||b/5 == 4 ||b/5 == 6 ||b/5 == 8 || b/5 == 10)
 			{
-				flag = true;
+				firstIsCube1 = true;
 			}
 			else
 			{
-				flag = false;
+				firstIsCube1 = false;
 			}
 			
-			switch (flag?1:0) {
+			switch (firstIsCube1?1:0) {
 			case 1:
 				GameObject m_cube1true = Instantiate <GameObject> (m_cube1);
 				list.Add(m_cube1true);
