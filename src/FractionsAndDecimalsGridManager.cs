@@ -292,14 +292,14 @@ public class FractionsAndDecimalsGridManager : SectionManager {
     /// </summary>
     private void Initcube100() {
         for (int i = 0; i < 50; i++) {
-            bool bol;
+            bool firstIsCube1;
 
             if (i / 5 == 0 || i / 5 == 2 || i / 5 == 4 || i / 5 == 6 || i / 5 == 8 || i / 5 == 10)
-                bol = true;
+                firstIsCube1 = true;
             else
-                bol = false;
+                firstIsCube1 = false;
 
-            switch (bol ? 1 : 0) {
+            switch (firstIsCube1 ? 1 : 0) {
                 case 1:
                     UnityEngine.GameObject m_cube_1 = UnityEngine.Object.Instantiate(m_cube1);
                     m_listCube.Add(m_cube_1);
@@ -1055,14 +1055,14 @@ public class FractionsAndDecimalsGridManager : SectionManager {
     /// </summary>
     private void Init100border(float a, System.Collections.Generic.List<UnityEngine.GameObject> list) {
         for (int i = 0; i < 50; i++) {
-            bool bol;
+            bool firstIsCube1;
 
             if (i / 5 == 0 || i / 5 == 2 || i / 5 == 4 || i / 5 == 6 || i / 5 == 8 || i / 5 == 10)
-                bol = true;
+                firstIsCube1 = true;
             else
-                bol = false;
+                firstIsCube1 = false;
 
-            switch (bol ? 1 : 0) {
+            switch (firstIsCube1 ? 1 : 0) {
                 case 1:
                     UnityEngine.GameObject m_cube_1 = UnityEngine.Object.Instantiate(m_cube1);
                     list.Add(m_cube_1);
