@@ -280,18 +280,18 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
     {
         for (int a = 0; a < 50; a++)
         {
-            bool aa;
+            bool firstIsCube1;
             // a / 5 runs from 0 to 9. Each group of five pairs fills one column of ten, so the
             // order of the two cell sprites flips every column and the grid is checkered.
             if (a / 5 == 0 || a / 5 == 2 || a / 5 == 4 || a / 5 == 6 || a / 5 == 8 || a / 5 == 10)
             {
-                aa = true;
+                firstIsCube1 = true;
             }
             else
             {
-                aa = false;
+                firstIsCube1 = false;
             }
-            switch (aa ? 1 : 0)
+            switch (firstIsCube1 ? 1 : 0)
             {
                 case 1:
                     GameObject _m_cube = Instantiate<GameObject>(m_cube1);
@@ -1250,16 +1250,16 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
     {
         for (int i = 0; i < 50; i++)
         {
-            bool aa;
+            bool firstIsCube1;
             if (i / 5 == 0 || i / 5 == 2 || i / 5 == 4 || i / 5 == 6 || i / 5 == 8 || i / 5 == 10)
             {
-                aa = true;
+                firstIsCube1 = true;
             }
             else
             {
-                aa = false;
+                firstIsCube1 = false;
             }
-            switch (aa ? 1 : 0)
+            switch (firstIsCube1 ? 1 : 0)
             {
                 case 1:
                     GameObject _m_cube = Instantiate<GameObject>(m_cube1);
