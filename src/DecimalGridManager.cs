@@ -5,7 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Vectrosity;
 public class DecimalGridManager : SectionManager {
-    private GameObject m_cube1,m_cube2,m_cubeL1,m_cubeL2,m_L,m_bj,m_text,m_empty,m_grade,m_decimals,m_symbol,m_equal,m_obj,m_obj2;
+    private GameObject m_cube1,m_cube2,m_cubeL1,m_cubeL2,m_L,m_bj,m_text,m_empty,m_grade,m_decimals,m_symbol,m_equal,m_obj,m_pickedCell;
     private List<Vector2> m_listvecStart = new List<Vector2>();
     private List<Vector2> m_listvecStop = new List<Vector2>();
     private List<GameObject> m_listTopic = new List<GameObject>();
@@ -351,7 +351,7 @@ public class DecimalGridManager : SectionManager {
             m_obj = sender;
         }
         // On tablets, "enter" works as choosing a cell rather than as a hover preview. Nothing is
-        // committed until the confirm button sends "down", which then uses m_obj2, the last cell
+        // committed until the confirm button sends "down", which then uses m_pickedCell, the last cell
         // chosen.
         if (sender != p_iOSConfirmButton && sender.name.Substring(0, 1) == "C") {
             if (eventString == "enter") {
@@ -421,44 +421,44 @@ public class DecimalGridManager : SectionManager {
                         m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                     }
                 }
-                m_obj2 = m_obj;
+                m_pickedCell = m_obj;
             }
         }
-        // m_obj2 must already be set by an earlier "enter" on a cell before the confirm button is
+        // m_pickedCell must already be set by an earlier "enter" on a cell before the confirm button is
         // pressed here.
-        if (sender == p_iOSConfirmButton && m_obj2.name.Substring(0, 1) == "C" && eventString == "down") {
+        if (sender == p_iOSConfirmButton && m_pickedCell.name.Substring(0, 1) == "C" && eventString == "down") {
             ChangeiOSConfirmButton(false);
             // m_duringAnimation blocks MouseActions until the next NewTest resets it, so no second
             // pick can start while the checking sequence runs.
             m_duringAnimation = true;
             if (m_currentLevel == 0) {
-                for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                     for (int j = 1; j < m_listCubeL[i].transform.childCount; j++) {
                         m_listCubeL[i].transform.GetChild(j).GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                     }
                     m_listCubeL[i].GetComponent<BoxCollider2D>().enabled = false;
                 }
             } else if (m_currentLevel == 1) {
-                for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                     m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                     m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
                 }
             } else if (m_currentLevel == 2) {
                 if (m_currentTest % 2 == 0) {
-                    for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                    for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                         for (int j = 1; j < m_listCubeL[i].transform.childCount; j++) {
                             m_listCubeL[i].transform.GetChild(j).GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                         }
                         m_listCubeL[i].GetComponent<BoxCollider2D>().enabled = false;
                     }
                 } else {
-                    for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                    for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                         m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                         m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
                     }
                 }
             } else if (m_currentLevel > 2) {
-                for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                     m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                     m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
                 }
@@ -522,41 +522,41 @@ public class DecimalGridManager : SectionManager {
                         m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                     }
                 }
-                m_obj2 = m_obj;
+                m_pickedCell = m_obj;
             }
             // On desktop a single click both chooses and commits. Colliders on the chosen cells
             // are switched off so that a later hover or exit cannot clear them.
             if (eventString == "down") {//点击mousedown
-                m_obj2 = sender;
+                m_pickedCell = sender;
                 m_duringAnimation = true;
                 if (m_currentLevel == 0) {
-                    for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                    for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                         for (int j = 1; j < m_listCubeL[i].transform.childCount; j++) {
                             m_listCubeL[i].transform.GetChild(j).GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                         }
                         m_listCubeL[i].GetComponent<BoxCollider2D>().enabled = false;
                     }
                 } else if (m_currentLevel == 1) {
-                    for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                    for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                         m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                         m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
                     }
                 } else if (m_currentLevel == 2) {
                     if (m_currentTest % 2 == 0) {
-                        for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                        for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                             for (int j = 1; j < m_listCubeL[i].transform.childCount; j++) {
                                 m_listCubeL[i].transform.GetChild(j).GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                             }
                             m_listCubeL[i].GetComponent<BoxCollider2D>().enabled = false;
                         }
                     } else {
-                        for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                        for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                             m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                             m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
                         }
                     }
                 } else if (m_currentLevel > 2) {
-                    for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                    for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                         m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                         m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
                     }
@@ -707,13 +707,13 @@ public class DecimalGridManager : SectionManager {
 
     private void Examine() {//验证是否正确
         //如果点击的方块数量等于文字，直接通过
-        if ((m_obj2.name.Substring(1,m_obj2.name.Length-1) == m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text)) {
+        if ((m_pickedCell.name.Substring(1,m_pickedCell.name.Length-1) == m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text)) {
             PassTrouble();
         }
         //如果高了,把多余的方块消除
-        if (int.Parse(m_obj2.name.Substring(1,m_obj2.name.Length-1)) > int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text)) {
+        if (int.Parse(m_pickedCell.name.Substring(1,m_pickedCell.name.Length-1)) > int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text)) {
             if (m_currentLevel == 0 || (m_currentLevel == 2 && m_currentTest % 2 == 0)) {//对于10个格子的情况
-                for (int i = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text); i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                for (int i = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text); i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                     iTween.MoveTo(m_listCubeL[i].gameObject, iTween.Hash("y", m_listCubeL[i].gameObject.transform.position.y - 2.6f, "time", 0.5f, "easetype", iTween.EaseType.linear));
                 }
                 // The middle beacon is placed 0.3 units left of the first wrong piece, marking
@@ -722,15 +722,15 @@ public class DecimalGridManager : SectionManager {
                 // Failing is delayed 0.6 s so the 0.5 s drop finishes before the result is scored.
                 Invoke("Failing", 0.6f);
             } else if (m_currentLevel == 1 || (m_currentLevel == 2 && m_currentTest % 2 == 1)) {//对于100个格子的情况
-                for (int i = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text); i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                for (int i = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text); i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                     // If more than 5 cells are extra, they drop 2.6 units. With 5 or fewer, each
                     // goes to -5.5 + height × (picked − i), so they stack downward in reverse
                     // order. For example, picked 40 with a target of 37 places cells 37..39 at 3,
                     // 2 and 1 heights above -5.5.
-                    if (int.Parse(m_obj2.name.Substring(1,m_obj2.name.Length-1)) - int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text) > 5) {//下方可以放下
+                    if (int.Parse(m_pickedCell.name.Substring(1,m_pickedCell.name.Length-1)) - int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text) > 5) {//下方可以放下
                         iTween.MoveTo(m_listCube[i].gameObject, iTween.Hash("y", m_listCube[i].gameObject.transform.position.y - 2.6f, "time", 0.5f, "easetype", iTween.EaseType.linear));
                     } else {
-                        iTween.MoveTo(m_listCube[i].gameObject, iTween.Hash("y", -5.5f + m_cubehieght * (int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) - i), "time", 0.5f, "easetype", iTween.EaseType.linear));
+                        iTween.MoveTo(m_listCube[i].gameObject, iTween.Hash("y", -5.5f + m_cubehieght * (int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) - i), "time", 0.5f, "easetype", iTween.EaseType.linear));
                     }
                 }
                 p_beaconMiddle.transform.position = new Vector2(m_listCube[int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text)].transform.position.x - 0.3f, 0f);
@@ -738,22 +738,22 @@ public class DecimalGridManager : SectionManager {
             }
         }
         //如果低了，把用过的方块放下次的时候不可用
-        if (int.Parse(m_obj2.name.Substring(1,m_obj2.name.Length-1)) < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text)) {
+        if (int.Parse(m_pickedCell.name.Substring(1,m_pickedCell.name.Length-1)) < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text)) {
             if (m_currentLevel == 0 || (m_currentLevel == 2 && m_currentTest % 2 == 0)) {//第一关或第三关10个方块
-                for (int i = int.Parse(m_obj2.name.Substring(1,m_obj2.name.Length-1)); i < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text); i++) {
+                for (int i = int.Parse(m_pickedCell.name.Substring(1,m_pickedCell.name.Length-1)); i < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text); i++) {
                     iTween.MoveTo(m_listCube1[i].gameObject, iTween.Hash("y", m_listCube1[i].transform.position.y - 2.6f, "time", 0.5f, "easetype", iTween.EaseType.linear));
                 }
-                p_beaconMiddle.transform.position = new Vector2(m_listCube1[int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1))].transform.position.x - 0.3f, 0f);
+                p_beaconMiddle.transform.position = new Vector2(m_listCube1[int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1))].transform.position.x - 0.3f, 0f);
                 Invoke("Failing", 0.6f);
             } else if (m_currentLevel == 1 || (m_currentLevel == 2 && m_currentTest % 2 == 1)) {//第二关或第三关100个方块
-                for (int i = int.Parse(m_obj2.name.Substring(1,m_obj2.name.Length-1)); i < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text); i++) {
-                    if(int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text) - int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) > 5){//上方不可逼迫到指定物体
+                for (int i = int.Parse(m_pickedCell.name.Substring(1,m_pickedCell.name.Length-1)); i < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text); i++) {
+                    if(int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text) - int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) > 5){//上方不可逼迫到指定物体
                         iTween.MoveTo(m_listCube1[i].gameObject,iTween.Hash("y", m_listCube1[i].transform.position.y - 2.6f, "time", 0.5f, "easetype", iTween.EaseType.linear));
                     }else {
                         iTween.MoveTo(m_listCube1[i].gameObject, iTween.Hash("y", -5.5f + m_cubehieght * (int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text) - i), "time", 0.5f, "easetype", iTween.EaseType.linear));
                     }
                 }
-                p_beaconMiddle.transform.position = new Vector2(m_listCube1[int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1))].transform.position.x - 0.3f, 0f);
+                p_beaconMiddle.transform.position = new Vector2(m_listCube1[int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1))].transform.position.x - 0.3f, 0f);
                 Invoke("Failing", 0.6f);
             }
         }
@@ -857,7 +857,7 @@ public class DecimalGridManager : SectionManager {
     private void Examine2() {
         // chosenCount is the child's count, firstNumerator the first numerator and secondNumerator
         // the second numerator.
-        int chosenCount = int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));
+        int chosenCount = int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1));
         int firstNumerator = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);
         int secondNumerator = int.Parse(m_listTopic[2].transform.GetChild(0).GetComponent<TextMesh>().text);
         // Only one of the two blocks below applies. The block is chosen by which fraction has
