@@ -23,7 +23,7 @@ public class GFC2DecimalGridManager : SectionManager
     private GameObject m_equal;
 
     private GameObject m_obj;
-    private GameObject m_obj2;
+    private GameObject m_pickedCell;
 
     private List<Vector2> m_listvecStart = new List<Vector2>();
     private List<Vector2> m_listvecStop = new List<Vector2>();
@@ -374,7 +374,7 @@ public class GFC2DecimalGridManager : SectionManager
     /// <summary>
     /// On a tablet, pointing at a cell ("enter") previews the selection and arms the confirm
     /// button. Pressing the confirm button ("down") commits the last previewed cell stored in
-    /// m_obj2.
+    /// m_pickedCell.
     /// </summary>
     private void iOSMouseActions(GameObject sender, string eventString)
     {
@@ -494,22 +494,22 @@ public class GFC2DecimalGridManager : SectionManager
                     }
                 }
 
-                m_obj2 = m_obj;
+                m_pickedCell = m_obj;
             }
         }
 
         if (sender == p_iOSConfirmButton)
         {
-            // m_obj2 must already hold a cell from an earlier "enter". Only the "C" name prefix
+            // m_pickedCell must already hold a cell from an earlier "enter". Only the "C" name prefix
             // marks a grid cell.
-            var isClickPrefab = m_obj2.name.Substring(0, 1);
+            var isClickPrefab = m_pickedCell.name.Substring(0, 1);
             if (isClickPrefab == "C" && eventString == "down")
             {
                 ChangeiOSConfirmButton(false);
                 m_duringAnimation = true;
                 if (m_currentLevel == 0)
                 {
-                    for (var i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                    for (var i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                     {
                         for (var j = 1; j < m_listCubeL[i].transform.childCount; j++)
                         {
@@ -523,7 +523,7 @@ public class GFC2DecimalGridManager : SectionManager
                 }
                 else if (m_currentLevel == 1)
                 {
-                    for (var i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                    for (var i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                     {
                         m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                         m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
@@ -533,7 +533,7 @@ public class GFC2DecimalGridManager : SectionManager
                 {
                     if (m_currentTest % 2 == 0)
                     {
-                        for (var i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                        for (var i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                         {
                             for (var j = 1; j < m_listCubeL[i].transform.childCount; j++)
                                 m_listCubeL[i].transform.GetChild(j).GetChild(1).GetComponent<SpriteRenderer>()
@@ -543,7 +543,7 @@ public class GFC2DecimalGridManager : SectionManager
                     }
                     else
                     {
-                        for (var i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                        for (var i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                         {
                             m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                             m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
@@ -552,7 +552,7 @@ public class GFC2DecimalGridManager : SectionManager
                 }
                 else if (m_currentLevel > 2)
                 {
-                    for (var i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                    for (var i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                     {
                         m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                         m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
@@ -646,16 +646,16 @@ public class GFC2DecimalGridManager : SectionManager
                         }
                     }
 
-                    m_obj2 = m_obj;
+                    m_pickedCell = m_obj;
                 }
 
                 if (eventString == "down")
                 {
-                    m_obj2 = sender;
+                    m_pickedCell = sender;
                     m_duringAnimation = true;
                     if (m_currentLevel == 0)
                     {
-                        for (var i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                        for (var i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                         {
                             for (var j = 1; j < m_listCubeL[i].transform.childCount; j++)
                             {
@@ -667,7 +667,7 @@ public class GFC2DecimalGridManager : SectionManager
                     }
                     else if (m_currentLevel == 1)
                     {
-                        for (var i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                        for (var i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                         {
                             m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                             m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
@@ -677,7 +677,7 @@ public class GFC2DecimalGridManager : SectionManager
                     {
                         if (m_currentTest % 2 == 0)
                         {
-                            for (var i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                            for (var i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                             {
                                 for (var j = 1; j < m_listCubeL[i].transform.childCount; j++)
                                 {
@@ -689,7 +689,7 @@ public class GFC2DecimalGridManager : SectionManager
                         }
                         else
                         {
-                            for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                            for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                             {
                                 m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                                 m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
@@ -698,7 +698,7 @@ public class GFC2DecimalGridManager : SectionManager
                     }
                     else if (m_currentLevel > 2)
                     {
-                        for (var i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                        for (var i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                         {
                             m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                             m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
@@ -922,18 +922,18 @@ public class GFC2DecimalGridManager : SectionManager
     {
         // Compares the cell-name digits with the numerator text as strings. This works because
         // both are plain integers without padding.
-        if (m_obj2.name.Substring(1, m_obj2.name.Length - 1) ==
+        if (m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1) ==
             m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text)
         {
             PassTrouble();
         }
-        if (int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) >
+        if (int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) >
             int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text))
         {
             if ((m_currentLevel == 0) || ((m_currentLevel == 2) && (m_currentTest % 2 == 0)))
             {
                 for (var i = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);
-                    i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));
+                    i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1));
                     i++)
                 {
                     iTween.MoveTo(m_listCubeL[i].gameObject, iTween.Hash(
@@ -952,14 +952,14 @@ public class GFC2DecimalGridManager : SectionManager
             else if ((m_currentLevel == 1) || ((m_currentLevel == 2) && (m_currentTest % 2 == 1)))
             {
                 for (var i = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);
-                    i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));
+                    i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1));
                     i++)
                 {
                     // A difference larger than 5 drops each cell a fixed 2.6 units. A smaller one
                     // stacks the cells below the grid at y = -5.5 + height × (count − i). For
                     // example, with 30 expected, 33 marked and i = 30, the cell lands at -5.5 + 3
                     // × height.
-                    if (int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) -
+                    if (int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) -
                         int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text) > 5)
                     {
                         iTween.MoveTo(m_listCube[i].gameObject, iTween.Hash(
@@ -973,7 +973,7 @@ public class GFC2DecimalGridManager : SectionManager
                         iTween.MoveTo(m_listCube[i].gameObject, iTween.Hash(
                             "y", -5.5f +
                                  m_cubehieght *
-                                 (int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) - i),
+                                 (int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) - i),
                             "time", 0.5f,
                             "easetype", iTween.EaseType.easeInCubic
                         ));
@@ -985,12 +985,12 @@ public class GFC2DecimalGridManager : SectionManager
                 Invoke("Failing", 0.6f);
             }
         }
-        if (int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) <
+        if (int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) <
             int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text))
         {
             if ((m_currentLevel == 0) || ((m_currentLevel == 2) && (m_currentTest % 2 == 0)))
             {
-                for (var i = int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));
+                for (var i = int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1));
                     i < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);
                     i++)
                 {
@@ -1001,18 +1001,18 @@ public class GFC2DecimalGridManager : SectionManager
                     ));
                 }
                 p_beaconMiddle.transform.position = new Vector2(
-                    m_listCube1[int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1))].transform.position.x -
+                    m_listCube1[int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1))].transform.position.x -
                     0.3f, 0);
                 Invoke("Failing", 0.6f);
             }
             else if ((m_currentLevel == 1) || ((m_currentLevel == 2) && (m_currentTest % 2 == 1)))
             {
-                for (var i = int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));
+                for (var i = int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1));
                     i < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);
                     i++)
                 {
                     if (int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text) -
-                        int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) > 5)
+                        int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) > 5)
                     {
                         iTween.MoveTo(m_listCube1[i].gameObject, iTween.Hash(
                             "y", m_listCube1[i].transform.position.y - 2.6f,
@@ -1032,7 +1032,7 @@ public class GFC2DecimalGridManager : SectionManager
                     }
                 }
                 p_beaconMiddle.transform.position = new Vector2(
-                    m_listCube1[int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1))].transform.position.x -
+                    m_listCube1[int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1))].transform.position.x -
                     0.3f, 0);
                 Invoke("Failing", 0.6f);
             }
@@ -1209,7 +1209,7 @@ public class GFC2DecimalGridManager : SectionManager
     /// </summary>
     private void Examine2()
     {
-        var i = int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));
+        var i = int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1));
         var j = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);
         var n = int.Parse(m_listTopic[2].transform.GetChild(0).GetComponent<TextMesh>().text);
 
