@@ -17,7 +17,7 @@ public class FractionGridManager : SectionManager {
 	GameObject m_decimals;
 	GameObject m_symbol;
 	GameObject m_obj;
-	GameObject m_obj2;
+	GameObject m_pickedCell;
 
 	GameObject m_textPrefabs;
 	GameObject m_cube1Prefabs;
@@ -349,7 +349,7 @@ public class FractionGridManager : SectionManager {
 	void iOSMouseActions (GameObject sender, string eventString)
 	{
 		// On tablets, a touch on a cell only previews the choice. The confirm button then submits
-		// the last previewed cell held in m_obj2.
+		// the last previewed cell held in m_pickedCell.
 		if (sender != p_iOSConfirmButton)
 		{
 			m_obj = sender;
@@ -464,14 +464,14 @@ public class FractionGridManager : SectionManager {
 						m_listCube[a].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
 					}
 				}
-				m_obj2 = m_obj;
+				m_pickedCell = m_obj;
 			}
 		}
-		// Reads m_obj2, which must have been set by an earlier cell touch; the confirm button is
+		// Reads m_pickedCell, which must have been set by an earlier cell touch; the confirm button is
 		// enabled only after such a touch.
 		if (sender == p_iOSConfirmButton)
 		{
-			string s = m_obj2.name.Substring(0,1);
+			string s = m_pickedCell.name.Substring(0,1);
 
 			if (s == "C" && eventString == "down")
 			{
@@ -480,7 +480,7 @@ public class FractionGridManager : SectionManager {
 
 				if (m_currentLevel == 0) 
 				{
-					for(int a = 0; a < int.Parse(m_obj2.name.Substring(1,m_obj2.name.Length-1)); a++)
+					for(int a = 0; a < int.Parse(m_pickedCell.name.Substring(1,m_pickedCell.name.Length-1)); a++)
 					{
 						for(int b = 1; b < m_listCubeL [a].transform.childCount; b++)
 						{
@@ -493,7 +493,7 @@ public class FractionGridManager : SectionManager {
 				}
 				else if(m_currentLevel == 1)
 				{
-					for(int a = 0; a < int.Parse(m_obj2.name.Substring(1,m_obj2.name.Length-1)); a ++)
+					for(int a = 0; a < int.Parse(m_pickedCell.name.Substring(1,m_pickedCell.name.Length-1)); a ++)
 					{
 						m_listCube[a].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
 						m_listCube[a].GetComponent<BoxCollider2D>().enabled = false;
@@ -503,7 +503,7 @@ public class FractionGridManager : SectionManager {
 				{
 					if(m_currentTest % 2 == 0)
 					{
-						for(int a = 0; a < int.Parse(m_obj2.name.Substring(1,m_obj2.name.Length-1)); a++)
+						for(int a = 0; a < int.Parse(m_pickedCell.name.Substring(1,m_pickedCell.name.Length-1)); a++)
 						{
 							for(int b = 1; b < m_listCubeL [a].transform.childCount; b++)
 							{
@@ -515,7 +515,7 @@ public class FractionGridManager : SectionManager {
 					}
 					else
 					{
-						for(int a = 0; a < int.Parse(m_obj2.name.Substring(1,m_obj2.name.Length-1)); a ++)
+						for(int a = 0; a < int.Parse(m_pickedCell.name.Substring(1,m_pickedCell.name.Length-1)); a ++)
 						{
 							m_listCube[a].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
 							m_listCube[a].GetComponent<BoxCollider2D>().enabled = false;
@@ -524,7 +524,7 @@ public class FractionGridManager : SectionManager {
 				}
 				else if(m_currentLevel > 2)
 				{
-					for(int a = 0; a < int.Parse(m_obj2.name.Substring(1,m_obj2.name.Length-1)); a ++)
+					for(int a = 0; a < int.Parse(m_pickedCell.name.Substring(1,m_pickedCell.name.Length-1)); a ++)
 					{
 						m_listCube[a].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
 						m_listCube[a].GetComponent<BoxCollider2D>().enabled = false;
@@ -627,15 +627,15 @@ public class FractionGridManager : SectionManager {
 							m_listCube[a].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
 						}
 					}
-					m_obj2 = m_obj;
+					m_pickedCell = m_obj;
 				}
 				if(eventString == "down")
 				{
-					m_obj2 = sender;
+					m_pickedCell = sender;
 					m_duringAnimation = true;
 					if (m_currentLevel == 0) 
 					{
-						for(int a = 0; a < int.Parse(m_obj2.name.Substring(1,m_obj2.name.Length-1)); a++)
+						for(int a = 0; a < int.Parse(m_pickedCell.name.Substring(1,m_pickedCell.name.Length-1)); a++)
 						{
 							for(int b = 1; b < m_listCubeL [a].transform.childCount; b++)
 							{
@@ -646,7 +646,7 @@ public class FractionGridManager : SectionManager {
 					}
 					else if(m_currentLevel == 1)
 					{
-						for(int a = 0; a < int.Parse(m_obj2.name.Substring(1,m_obj2.name.Length-1)); a ++)
+						for(int a = 0; a < int.Parse(m_pickedCell.name.Substring(1,m_pickedCell.name.Length-1)); a ++)
 						{
 							m_listCube[a].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
 							m_listCube[a].GetComponent<BoxCollider2D>().enabled = false;
@@ -656,7 +656,7 @@ public class FractionGridManager : SectionManager {
 					{
 						if(m_currentTest % 2 == 0)
 						{
-							for(int a = 0; a < int.Parse(m_obj2.name.Substring(1,m_obj2.name.Length-1)); a++)
+							for(int a = 0; a < int.Parse(m_pickedCell.name.Substring(1,m_pickedCell.name.Length-1)); a++)
 							{
 								for(int b = 1; b < m_listCubeL [a].transform.childCount; b++)
 								{
@@ -668,7 +668,7 @@ public class FractionGridManager : SectionManager {
 						}
 						else
 						{
-							for(int a = 0; a < int.Parse(m_obj2.name.Substring(1,m_obj2.name.Length-1)); a ++)
+							for(int a = 0; a < int.Parse(m_pickedCell.name.Substring(1,m_pickedCell.name.Length-1)); a ++)
 							{
 								m_listCube[a].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
 								m_listCube[a].GetComponent<BoxCollider2D>().enabled = false;
@@ -677,7 +677,7 @@ public class FractionGridManager : SectionManager {
 					}
 					else if(m_currentLevel > 2)
 					{
-						for(int a = 0; a < int.Parse(m_obj2.name.Substring(1,m_obj2.name.Length-1)); a ++)
+						for(int a = 0; a < int.Parse(m_pickedCell.name.Substring(1,m_pickedCell.name.Length-1)); a ++)
 						{
 							m_listCube[a].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
 							m_listCube[a].GetComponent<BoxCollider2D>().enabled = false;
@@ -882,15 +882,15 @@ public class FractionGridManager : SectionManager {
 	/// </summary>
 	void Examine()
 	{
-		if(m_obj2.name.Substring(1, m_obj2.name.Length-1) == m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text)
+		if(m_pickedCell.name.Substring(1, m_pickedCell.name.Length-1) == m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text)
 		{
 			PassTrouble();
 		}
-		if(int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) > int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text))
+		if(int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) > int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text))
 		{
 			if (m_currentLevel == 0 || (m_currentLevel == 2 && m_currentTest % 2 == 0))
 			{
-				for (int b = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);b < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));b++)
+				for (int b = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);b < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1));b++)
 				{
 					iTween.MoveTo(m_listCubeL[b].gameObject,iTween.Hash("y",m_listCubeL[b].gameObject.transform.position.y - 2.6f,"time",0.5f,"easetype",iTween.EaseType.linear));
 				}
@@ -901,18 +901,18 @@ public class FractionGridManager : SectionManager {
 			}
 			else if(m_currentLevel == 1 || (m_currentLevel == 2 && m_currentTest % 2 == 1))
 			{
-				for (int b = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);b < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));b++)
+				for (int b = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);b < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1));b++)
 				{
 					// Differences above 5 drop by a fixed 2.6. Smaller ones stack each cell at
 					// -5.5 + height * (count - b), so a few falling cells form a small column
 					// under the grid.
-					if(int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) - int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text) > 5)
+					if(int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) - int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text) > 5)
 					{
 						iTween.MoveTo(m_listCube[b].gameObject,iTween.Hash("y",m_listCube[b].gameObject.transform.position.y - 2.6f,"time",0.5f,"easetype",iTween.EaseType.linear));
 					}
 					else
 					{
-						iTween.MoveTo(m_listCube[b].gameObject,iTween.Hash("y",-5.5f + m_cubehieght * (int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) - b),"time",0.5f, "easetype", iTween.EaseType.linear));
+						iTween.MoveTo(m_listCube[b].gameObject,iTween.Hash("y",-5.5f + m_cubehieght * (int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) - b),"time",0.5f, "easetype", iTween.EaseType.linear));
 					}
 					
 				}
@@ -920,22 +920,22 @@ public class FractionGridManager : SectionManager {
 				Invoke ("Failing", 0.6f);
 			}
 		}
-		if(int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text))
+		if(int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text))
 		{
 			if (m_currentLevel == 0 || (m_currentLevel == 2 && m_currentTest % 2 == 0))
 			{
-				for (int b = int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));b < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);b++)
+				for (int b = int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1));b < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);b++)
 				{
 					iTween.MoveTo(m_listCube1[b].gameObject,iTween.Hash("y",m_listCube1[b].transform.position.y - 2.6f,"time",0.5f,"easetype",iTween.EaseType.linear));
 				}
-				p_beaconMiddle.transform.position = new Vector2 (m_listCube1[int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1))].transform.position.x - 0.3f,0);
+				p_beaconMiddle.transform.position = new Vector2 (m_listCube1[int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1))].transform.position.x - 0.3f,0);
 				Invoke("Failing", 0.6f);
 			}
 			else if(m_currentLevel == 1 || (m_currentLevel == 2 && m_currentTest % 2 == 1))
 			{
-				for (int b = int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));b < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);b++)
+				for (int b = int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1));b < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);b++)
 				{
-					if(int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text) - int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) > 5)
+					if(int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text) - int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) > 5)
 					{
 						iTween.MoveTo(m_listCube1[b].gameObject,iTween.Hash("y",m_listCube1[b].transform.position.y - 2.6f,"time",0.5f,"easetype",iTween.EaseType.linear));
 					}
@@ -945,7 +945,7 @@ public class FractionGridManager : SectionManager {
 					}
 					
 				}
-				p_beaconMiddle.transform.position = new Vector2 (m_listCube1[int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1))].transform.position.x - 0.3f,0);
+				p_beaconMiddle.transform.position = new Vector2 (m_listCube1[int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1))].transform.position.x - 0.3f,0);
 				Invoke("Failing", 0.6f);
 			}
 		}
@@ -1070,7 +1070,7 @@ public class FractionGridManager : SectionManager {
 	/// </summary>
 	void Examine2()
 	{
-		int topic1 = int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));
+		int topic1 = int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1));
 		int topic2 = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);
 		int topic3 = int.Parse(m_listTopic[2].transform.GetChild(0).GetComponent<TextMesh>().text);
 
