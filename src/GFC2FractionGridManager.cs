@@ -24,7 +24,7 @@ public class GFC2FractionGridManager : SectionManager
     private GameObject m_decimals;
     private GameObject m_symbol;
     private GameObject m_obj;
-    private GameObject m_obj2;
+    private GameObject m_pickedCell;
     private float m_cubewidth;
     private float m_cubehieght;
     private float m_llength;
@@ -382,7 +382,7 @@ public class GFC2FractionGridManager : SectionManager
 
     /// <summary>
     /// Tablet input. With no hover, "enter" on a cell only previews the choice, and pressing the
-    /// confirm button commits the last previewed cell, which is held in m_obj2.
+    /// confirm button commits the last previewed cell, which is held in m_pickedCell.
     /// </summary>
     void iOSMouseActions(GameObject sender, string eventString)
     {
@@ -504,15 +504,15 @@ public class GFC2FractionGridManager : SectionManager
                         m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                     }
                 }
-                m_obj2 = m_obj;
+                m_pickedCell = m_obj;
             }
         }
 
-        // If no cell has been previewed yet, m_obj2 still holds whatever it held before. This
+        // If no cell has been previewed yet, m_pickedCell still holds whatever it held before. This
         // branch relies on a preview having set it.
         if (sender == p_iOSConfirmButton)
         {
-            string prefix = m_obj2.name.Substring(0, 1);
+            string prefix = m_pickedCell.name.Substring(0, 1);
             if (prefix == "C" && eventString == "down")
             {
                 ChangeiOSConfirmButton(false);
@@ -523,7 +523,7 @@ public class GFC2FractionGridManager : SectionManager
                 {
                     // Commits the choice: it keeps the cells shaded and disables their colliders.
                     // The exit handler skips disabled cells, so committed shading stays.
-                    for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                    for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                     {
                         for (int j = 1; j < m_listCubeL[i].transform.childCount; j++)
                         {
@@ -534,7 +534,7 @@ public class GFC2FractionGridManager : SectionManager
                 }
                 else if (m_currentLevel == 1)
                 {
-                    for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                    for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                     {
                         m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                         m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
@@ -544,7 +544,7 @@ public class GFC2FractionGridManager : SectionManager
                 {
                     if (m_currentTest % 2 == 0)
                     {
-                        for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                        for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                         {
                             for (int j = 1; j < m_listCubeL[i].transform.childCount; j++)
                             {
@@ -555,7 +555,7 @@ public class GFC2FractionGridManager : SectionManager
                     }
                     else
                     {
-                        for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                        for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                         {
                             m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                             m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
@@ -565,7 +565,7 @@ public class GFC2FractionGridManager : SectionManager
                 }
                 else if (m_currentLevel > 2) 
                 {
-                    for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                    for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                     {
                         m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                         m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
@@ -665,18 +665,18 @@ public class GFC2FractionGridManager : SectionManager
                             m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                         }
                     }
-                    m_obj2 = m_obj;
+                    m_pickedCell = m_obj;
                 }
 
                 if (eventString == "down")
                 {
                     // On desktop the clicked cell is the answer directly, so no preview is needed.
-                    m_obj2 = sender;
+                    m_pickedCell = sender;
                     m_duringAnimation = true;
 
                     if (m_currentLevel == 0)
                     {
-                        for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                        for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                         {
                             for (int j = 1; j < m_listCubeL[i].transform.childCount; j++)
                             {
@@ -687,7 +687,7 @@ public class GFC2FractionGridManager : SectionManager
                     }
                     else if (m_currentLevel == 1)
                     {
-                        for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                        for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                         {
                             m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                             m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
@@ -697,7 +697,7 @@ public class GFC2FractionGridManager : SectionManager
                     {
                         if (m_currentTest % 2 == 0)
                         {
-                            for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                            for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                             {
                                 for (int j = 1; j < m_listCubeL[i].transform.childCount; j++)
                                 {
@@ -708,7 +708,7 @@ public class GFC2FractionGridManager : SectionManager
                         }
                         else
                         {
-                            for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                            for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                             {
                                 m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                                 m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
@@ -718,7 +718,7 @@ public class GFC2FractionGridManager : SectionManager
                     }
                     else if (m_currentLevel > 2) 
                     {
-                        for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                        for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                         {
                             m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                             m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
@@ -925,15 +925,15 @@ public class GFC2FractionGridManager : SectionManager
     {
         // This is a string comparison. It works because both strings are formatted from plain ints
         // with no padding.
-        if (m_obj2.name.Substring(1, m_obj2.name.Length - 1) == m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text)
+        if (m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1) == m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text)
         {
             PassTrouble();
         }
-        if (int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) > int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text))
+        if (int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) > int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text))
         {
             if (m_currentLevel == 0 || (m_currentLevel == 2 && (m_currentTest % 2 == 0))) 
             { 
-                for (int i = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text); i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                for (int i = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text); i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                 {
                     // Too many cells chosen: the pupil's extra cells, from the target count up to
                     // the choice, drop 2.6 units.
@@ -946,42 +946,42 @@ public class GFC2FractionGridManager : SectionManager
             }
             else if (m_currentLevel == 1 || (m_currentLevel == 2 && (m_currentTest % 2 == 1))) 
             { 
-                for (int i = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text); i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                for (int i = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text); i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                 {
                     // With more than five surplus hundredths cells, each drops a fixed 2.6. With
                     // five or fewer, cells drop to staggered heights from -5.5 in steps of one
                     // cell height, the last extra cell sitting lowest.
-                    if (int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) - int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text) > 5)
+                    if (int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) - int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text) > 5)
                     {
                         iTween.MoveTo(m_listCube[i].gameObject, iTween.Hash("y", m_listCube[i].gameObject.transform.position.y - 2.6f, "time", 0.5f, "easetype", iTween.EaseType.linear));
                     }
                     else
                     {
-                        iTween.MoveTo(m_listCube[i].gameObject, iTween.Hash("y", -5.5f + m_cubehieght * (int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) - i), "time", 0.5f, "easetype", iTween.EaseType.linear));
+                        iTween.MoveTo(m_listCube[i].gameObject, iTween.Hash("y", -5.5f + m_cubehieght * (int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) - i), "time", 0.5f, "easetype", iTween.EaseType.linear));
                     }
                 }
                 p_beaconMiddle.transform.position = new Vector2(m_listCube[int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text)].transform.position.x - 0.3f, 0);
                 Invoke("Failing", 0.6f);
             }
         }
-        if (int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text))
+        if (int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text))
         {
             if (m_currentLevel == 0 || (m_currentLevel == 2 && (m_currentTest % 2 == 0))) 
             { 
-                for (int i = int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text); i++)
+                for (int i = int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text); i++)
                 {
                     // Too few cells chosen: the missing target cells, held in m_listCube1, drop
                     // instead.
                     iTween.MoveTo(m_listCube1[i].gameObject, iTween.Hash("y", m_listCube1[i].transform.position.y - 2.6f, "time", 0.5f, "easetype", iTween.EaseType.linear));
                 }
-                p_beaconMiddle.transform.position = new Vector2(m_listCube1[int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1))].transform.position.x - 0.3f, 0);
+                p_beaconMiddle.transform.position = new Vector2(m_listCube1[int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1))].transform.position.x - 0.3f, 0);
                 Invoke("Failing", 0.6f);
             }
             else if (m_currentLevel == 1 || (m_currentLevel == 2 && (m_currentTest % 2 == 1))) 
             { 
-                for (int i = int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text); i++)
+                for (int i = int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i < int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text); i++)
                 {
-                    if (int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text) - int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)) > 5)
+                    if (int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text) - int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)) > 5)
                     {
                         iTween.MoveTo(m_listCube1[i].gameObject, iTween.Hash("y", m_listCube1[i].transform.position.y - 2.6f, "time", 0.5f, "easetype", iTween.EaseType.linear));
                     }
@@ -990,7 +990,7 @@ public class GFC2FractionGridManager : SectionManager
                         iTween.MoveTo(m_listCube1[i].gameObject, iTween.Hash("y", -5.5f + m_cubehieght * (int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text) - i), "time", 0.5f, "easetype", iTween.EaseType.linear));
                     }
                 }
-                p_beaconMiddle.transform.position = new Vector2(m_listCube1[int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1))].transform.position.x - 0.3f, 0);
+                p_beaconMiddle.transform.position = new Vector2(m_listCube1[int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1))].transform.position.x - 0.3f, 0);
                 Invoke("Failing", 0.6f);
             }
         }
@@ -1127,7 +1127,7 @@ public class GFC2FractionGridManager : SectionManager
     /// </summary>
     void Examine2()
     {
-        int selected = int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));
+        int selected = int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1));
         int firstMolecule = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);
         int secondMolecule = int.Parse(m_listTopic[2].transform.GetChild(0).GetComponent<TextMesh>().text);
         if (m_listTopic[0].transform.GetChild(2).GetComponent<TextMesh>().text == "10")
