@@ -22,7 +22,7 @@ public class FractionsAndDecimalsGridManager : SectionManager {
     private UnityEngine.GameObject m_symbol;
     private UnityEngine.GameObject m_equal;
     private UnityEngine.GameObject m_obj;
-    private UnityEngine.GameObject m_obj2;
+    private UnityEngine.GameObject m_pickedCell;
     private float m_cubewidth;
     private float m_cubehieght;
     private float m_llength;
@@ -398,7 +398,7 @@ public class FractionsAndDecimalsGridManager : SectionManager {
 
     /// <summary>
     /// On a tablet, "enter" only previews a pick and lights the confirm button. The pick is
-    /// committed by a later "down" on p_iOSConfirmButton, which uses m_obj2, the last cell
+    /// committed by a later "down" on p_iOSConfirmButton, which uses m_pickedCell, the last cell
     /// previewed.
     /// </summary>
     private void iOSMouseActions(UnityEngine.GameObject sender, string eventString) {
@@ -447,14 +447,14 @@ public class FractionsAndDecimalsGridManager : SectionManager {
                         m_listCube[i].transform.GetChild(1).GetComponent<UnityEngine.SpriteRenderer>().enabled = true;
                     }
                 }
-                m_obj2 = m_obj;
+                m_pickedCell = m_obj;
             }
         }
 
         if (sender == p_iOSConfirmButton) {
-            // m_obj2 must have been set by an earlier "enter" on a cell before the confirm button
+            // m_pickedCell must have been set by an earlier "enter" on a cell before the confirm button
             // can be pressed.
-            string type = m_obj2.name.Substring(0, 1);
+            string type = m_pickedCell.name.Substring(0, 1);
             if (type == "C" && eventString == "down") {
                 ChangeiOSConfirmButton(false);
                 // Blocks all further input until NewTest or CanClick resets the flag. The
@@ -462,19 +462,19 @@ public class FractionsAndDecimalsGridManager : SectionManager {
                 // lit.
                 m_duringAnimation = true;
                 if (m_currentLevel == 0) {
-                    for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                    for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                         for (int n = 1; n < m_listCubeL[i].transform.childCount; n++) {
                             m_listCubeL[i].transform.GetChild(n).GetChild(1).GetComponent<UnityEngine.SpriteRenderer>().enabled = true;
                         }
                         m_listCubeL[i].GetComponent<UnityEngine.BoxCollider2D>().enabled = false;
                     }
                 } else if (m_currentLevel == 1) {
-                    for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                    for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                         m_listCube[i].transform.GetChild(1).GetComponent<UnityEngine.SpriteRenderer>().enabled = true;
                         m_listCube[i].GetComponent<UnityEngine.BoxCollider2D>().enabled = false;
                     }
                 } else if (m_currentLevel > 1) {
-                    for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                    for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                         m_listCube[i].transform.GetChild(1).GetComponent<UnityEngine.SpriteRenderer>().enabled = true;
                         m_listCube[i].GetComponent<UnityEngine.BoxCollider2D>().enabled = false;
                     }
@@ -531,27 +531,27 @@ public class FractionsAndDecimalsGridManager : SectionManager {
                             m_listCube[i].transform.GetChild(1).GetComponent<UnityEngine.SpriteRenderer>().enabled = true;
                         }
                     }
-                    m_obj2 = m_obj;
+                    m_pickedCell = m_obj;
                 }
 
                 if (eventString == "down") {
                     // The clicked cell, not the last hovered one, decides the answer.
-                    m_obj2 = sender;
+                    m_pickedCell = sender;
                     m_duringAnimation = true;
                     if (m_currentLevel == 0) {
-                        for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                        for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                             for (int n = 1; n < m_listCubeL[i].transform.childCount; n++) {
                                 m_listCubeL[i].transform.GetChild(n).GetChild(1).GetComponent<UnityEngine.SpriteRenderer>().enabled = true;
                             }
                             m_listCubeL[i].GetComponent<UnityEngine.BoxCollider2D>().enabled = false;
                         }
                     } else if (m_currentLevel == 1) {
-                        for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                        for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                             m_listCube[i].transform.GetChild(1).GetComponent<UnityEngine.SpriteRenderer>().enabled = true;
                             m_listCube[i].GetComponent<UnityEngine.BoxCollider2D>().enabled = false;
                         }
                     } else if (m_currentLevel > 1) {
-                        for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++) {
+                        for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++) {
                             m_listCube[i].transform.GetChild(1).GetComponent<UnityEngine.SpriteRenderer>().enabled = true;
                             m_listCube[i].GetComponent<UnityEngine.BoxCollider2D>().enabled = false;
                         }
@@ -741,7 +741,7 @@ public class FractionsAndDecimalsGridManager : SectionManager {
     /// can match, because only one term has denominator 10.
     /// </summary>
     private void Examine2() {
-        int a = int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));
+        int a = int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1));
         int b = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<UnityEngine.TextMesh>().text);
         int c = int.Parse(m_listTopic[2].transform.GetChild(0).GetComponent<UnityEngine.TextMesh>().text);
         if (m_listTopic[0].transform.GetChild(2).GetComponent<UnityEngine.TextMesh>().text == "10") {
@@ -812,7 +812,7 @@ public class FractionsAndDecimalsGridManager : SectionManager {
     /// tenths plus tenths on the strip grid. The second covers the other case on the 100-cell grid.
     /// </summary>
     private void Examine() {
-        int a = int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));
+        int a = int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1));
         int b = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<UnityEngine.TextMesh>().text);
         int c = int.Parse(m_listTopic[2].transform.GetChild(0).GetComponent<UnityEngine.TextMesh>().text);
         if (m_listTopic[0].transform.GetChild(2).GetComponent<UnityEngine.TextMesh>().text == "10" && m_listTopic[2].transform.GetChild(2).GetComponent<UnityEngine.TextMesh>().text == "10") {
