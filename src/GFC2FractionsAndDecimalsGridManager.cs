@@ -18,7 +18,7 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
     private GameObject m_symbol;
     private GameObject m_equal;
     private GameObject m_obj;
-    private GameObject m_obj2;
+    private GameObject m_pickedCell;
 
     private List<Vector2> m_listvecStart = new List<Vector2>();
     private List<Vector2> m_listvecStop = new List<Vector2>();
@@ -408,7 +408,7 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
         //If the current object selected does not belong to the OK button
         if (sender != p_iOSConfirmButton)
         {
-            // m_obj holds the last touched cell. m_obj2 keeps the candidate answer that the
+            // m_obj holds the last touched cell. m_pickedCell keeps the candidate answer that the
             // confirm button submits.
             m_obj = sender;
         }
@@ -480,15 +480,15 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
                         m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                     }
                 }
-                m_obj2 = m_obj;
+                m_pickedCell = m_obj;
             }
         }
 
         if (sender == p_iOSConfirmButton)
         {
-            // m_obj2 must already hold a cell from an earlier "enter", or this access has nothing
+            // m_pickedCell must already hold a cell from an earlier "enter", or this access has nothing
             // to read.
-            if (m_obj2.name.Substring(0, 1) == "C" && eventString == "down")
+            if (m_pickedCell.name.Substring(0, 1) == "C" && eventString == "down")
             {
                 ChangeiOSConfirmButton(false);
 
@@ -497,7 +497,7 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
                 m_duringAnimation = true;
                 if (m_currentLevel == 0)
                 {
-                    for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                    for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                     {
                         for (int j = 1; j < m_listCubeL[i].transform.childCount; j++)
                         {
@@ -509,14 +509,14 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
                     }
                 }else if(m_currentLevel==1)
                 {
-                    for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                    for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                     {
                         m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                         m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
                     }
                 }else if(m_currentLevel>1)
                 {
-                    for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                    for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                     {
                         m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                         m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
@@ -594,19 +594,19 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
                         }
                     }
 
-                    m_obj2 = m_obj;
+                    m_pickedCell = m_obj;
                 }
 
                 if (eventString == "down")
                 {
                     // The clicked cell is taken directly, because a click can arrive without a
                     // matching "enter" on the same cell.
-                    m_obj2 = sender;
+                    m_pickedCell = sender;
                     m_duringAnimation = true;
 
                     if (m_currentLevel == 0)
                     {
-                        for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                        for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                         {
                             for (int j = 1; j < m_listCubeL[i].transform.childCount; j++)
                             {
@@ -617,7 +617,7 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
                     }
                     else if (m_currentLevel == 1)
                     {
-                        for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                        for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                         {
                             m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                             m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
@@ -625,7 +625,7 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
                     }
                     else if (m_currentLevel > 1)
                     {
-                        for (int i = 0; i < int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1)); i++)
+                        for (int i = 0; i < int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1)); i++)
                         {
                             m_listCube[i].transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
                             m_listCube[i].GetComponent<BoxCollider2D>().enabled = false;
@@ -855,7 +855,7 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
     /// </summary>
     void Examine2()
     {
-        int a = int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));
+        int a = int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1));
         int b = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);
         int c = int.Parse(m_listTopic[2].transform.GetChild(0).GetComponent<TextMesh>().text);
 
@@ -957,7 +957,7 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
     /// </summary>
     void Examine()
     {
-        int a = int.Parse(m_obj2.name.Substring(1, m_obj2.name.Length - 1));
+        int a = int.Parse(m_pickedCell.name.Substring(1, m_pickedCell.name.Length - 1));
         int b = int.Parse(m_listTopic[0].transform.GetChild(0).GetComponent<TextMesh>().text);
         int c = int.Parse(m_listTopic[2].transform.GetChild(0).GetComponent<TextMesh>().text);
 
