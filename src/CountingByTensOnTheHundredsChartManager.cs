@@ -20,14 +20,14 @@ public class CountingByTensOnTheHundredsChartManager : SectionManager {
 
 	private GameObject m_enter;	//保存当前方块 
 
-	private int m_a;	//10位数范围 
-	private int m_a1;	//当前随机10位数 
-	private int m_b;	//10位数范围 
-	private int m_b1;	//当前随机10位数 
-	private int m_d;	//10位数范围 
-	private int m_d1;	//当前随机10位数 
-	private int m_c;	//10位数范围 
-	private int m_c1;	//当前随机10位数 
+	private int m_level0Tens;	//10位数范围 
+	private int m_lastLevel0Tens;	//当前随机10位数 
+	private int m_level1Tens;	//10位数范围 
+	private int m_lastLevel1Tens;	//当前随机10位数 
+	private int m_level3Tens;	//10位数范围 
+	private int m_lastLevel3Tens;	//当前随机10位数 
+	private int m_level2Tens;	//10位数范围 
+	private int m_lastLevel2Tens;	//当前随机10位数 
 	
 	private List<GameObject> m_listcube = new List<GameObject>();		//方格list	 
 	private List<GameObject> m_listtext = new List<GameObject>();		//数字list	 
@@ -96,12 +96,12 @@ public class CountingByTensOnTheHundredsChartManager : SectionManager {
 				// Random.Range with int bounds leaves out the upper bound, so the start is 10 to
 				// 90 in tens. The loop rerolls a value equal to the previous round's, so two
 				// rounds in a row never share a start, though a start can come back later.
-				m_a = Random.Range (1, 10);
-			} while(m_a == m_a1);
-			m_a1 = m_a;
+				m_level0Tens = Random.Range (1, 10);
+			} while(m_level0Tens == m_lastLevel0Tens);
+			m_lastLevel0Tens = m_level0Tens;
 			// Two entries go in per round, the start and the added ten, so round n reads index n*2
 			// and n*2+1. All rounds are made up once at start, m_maxTest of them.
-			m_listtopic.Add (m_a1 * 10);
+			m_listtopic.Add (m_lastLevel0Tens * 10);
 			m_listtopic.Add (10);
 		}
 		//数量2 
@@ -109,30 +109,30 @@ public class CountingByTensOnTheHundredsChartManager : SectionManager {
 			do {
 				// Upper bound shrinks by one for each level because each level adds one more ten;
 				// start (at most 80) plus 20 stays within the 100 squares.
-				m_b = Random.Range (1, 9);
-			} while(m_b == m_b1);
-			m_b1 = m_b;
-			m_listtopic.Add (m_b1 * 10);
+				m_level1Tens = Random.Range (1, 9);
+			} while(m_level1Tens == m_lastLevel1Tens);
+			m_lastLevel1Tens = m_level1Tens;
+			m_listtopic.Add (m_lastLevel1Tens * 10);
 			m_listtopic.Add (10);
 		}
 		//数量3 
 		if (m_currentLevel == 2) {
 			do {
 				// Start at most 70 plus 30 keeps the last stepped square within 100.
-				m_c = Random.Range (1, 8);
-			} while(m_c == m_c1);
-			m_c1 = m_c;
-			m_listtopic.Add (m_c1 * 10);
+				m_level2Tens = Random.Range (1, 8);
+			} while(m_level2Tens == m_lastLevel2Tens);
+			m_lastLevel2Tens = m_level2Tens;
+			m_listtopic.Add (m_lastLevel2Tens * 10);
 			m_listtopic.Add (10);
 		}
 		//数量4 
 		if (m_currentLevel == 3) {
 			do {
 				// Start at most 60 plus 40 keeps the last stepped square within 100.
-				m_d = Random.Range (1, 7);
-			} while(m_d == m_d1);
-			m_d1 = m_d;
-			m_listtopic.Add (m_d1 * 10);
+				m_level3Tens = Random.Range (1, 7);
+			} while(m_level3Tens == m_lastLevel3Tens);
+			m_lastLevel3Tens = m_level3Tens;
+			m_listtopic.Add (m_lastLevel3Tens * 10);
 			m_listtopic.Add (10);
 		}
 	}
