@@ -45,18 +45,18 @@ public class AnswerCheckManager : SectionManager
     private List<GameObject> m_listemptynumber = new List<GameObject>();
     private List<GameObject> m_listanswerAtlerRsult = new List<GameObject>();
 
-    private int m_a;//乘数1
-    private int m_b;//乘数2
-    private int m_c;//乘积
+    private int m_multiplier1;//乘数1
+    private int m_multiplier2;//乘数2
+    private int m_product;//乘积
 
     private List<int> m_listmultiplier1 = new List<int>();//乘数列表
     private List<int> m_listmultiplier2 = new List<int>();//乘数列表
     private List<int> m_listmultresult = new List<int>();//乘积列表
 
-    private int m_d0;
-    private int m_d1;
-    private int m_d2;
-    private int m_d3;
+    private int m_holeIndex0;
+    private int m_holeIndex1;
+    private int m_holeIndex2;
+    private int m_holeIndex3;
     private List<int> m_listHole = new List<int>();
 
     private List<int> m_listdividend = new List<int>();//被除数
@@ -106,33 +106,33 @@ public class AnswerCheckManager : SectionManager
             // The first factor is 1..9 and the second is 2..9, so the product is at most 81 and
             // needs at most two digits. Each division reuses the same triple: product ÷ first =
             // second.
-            m_a = Random.Range(1, 10);
-            m_listmultiplier1.Add(m_a);
-            m_b = Random.Range(2, 10);
-            m_listmultiplier2.Add(m_b);
-            m_c = m_a * m_b;
-            m_listmultresult.Add(m_c);
+            m_multiplier1 = Random.Range(1, 10);
+            m_listmultiplier1.Add(m_multiplier1);
+            m_multiplier2 = Random.Range(2, 10);
+            m_listmultiplier2.Add(m_multiplier2);
+            m_product = m_multiplier1 * m_multiplier2;
+            m_listmultresult.Add(m_product);
 
-            m_listdividend.Add(m_c);
-            m_listdivisior.Add(m_a);
-            m_listdivireult.Add(m_b);
+            m_listdividend.Add(m_product);
+            m_listdivisior.Add(m_multiplier1);
+            m_listdivireult.Add(m_multiplier2);
 
             // This rejection loop keeps drawing until the four values are distinct, so each test
             // gets a permutation of 0..3 for the hole order.
             do
             {
-                m_d0 = Random.Range(0, 4);
-                m_d1 = Random.Range(0, 4);
-                m_d2 = Random.Range(0, 4);
-                m_d3 = Random.Range(0, 4);
-            } while (m_d0 == m_d1 || m_d0 == m_d2 || m_d0 == m_d3
-                    || m_d1 == m_d2 || m_d1 == m_d3 || m_d2 == m_d3);
+                m_holeIndex0 = Random.Range(0, 4);
+                m_holeIndex1 = Random.Range(0, 4);
+                m_holeIndex2 = Random.Range(0, 4);
+                m_holeIndex3 = Random.Range(0, 4);
+            } while (m_holeIndex0 == m_holeIndex1 || m_holeIndex0 == m_holeIndex2 || m_holeIndex0 == m_holeIndex3
+                    || m_holeIndex1 == m_holeIndex2 || m_holeIndex1 == m_holeIndex3 || m_holeIndex2 == m_holeIndex3);
             // Four entries are stored per test, so test t uses indices t*4 to t*4+3 (see
             // RangePositon).
-            m_listHole.Add(m_d0);
-            m_listHole.Add(m_d1);
-            m_listHole.Add(m_d2);
-            m_listHole.Add(m_d3);
+            m_listHole.Add(m_holeIndex0);
+            m_listHole.Add(m_holeIndex1);
+            m_listHole.Add(m_holeIndex2);
+            m_listHole.Add(m_holeIndex3);
         }
     }
 
