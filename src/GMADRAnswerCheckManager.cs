@@ -62,13 +62,13 @@ public class GMADRAnswerCheckManager : SectionManager
 	private GameObject m_bj_borderPrefabs;
 	private GameObject m_textPrefabs;
 	private GameObject m_hammerPrefabs;
-	private int m_a;
-	private int m_b;
-	private int m_c;
-	private int m_d0;
-	private int m_d1;
-	private int m_d2;
-	private int m_d3;
+	private int m_multiplier1;
+	private int m_multiplier2;
+	private int m_product;
+	private int m_holeIndex0;
+	private int m_holeIndex1;
+	private int m_holeIndex2;
+	private int m_holeIndex3;
 	private float m_numberlength;
 
 	/// <summary>
@@ -117,31 +117,31 @@ public class GMADRAnswerCheckManager : SectionManager
 			// Random.Range(int, int) excludes its upper bound, so the first factor is 1..9 and the
 			// second is 2..9. Their product is at most 81, which keeps every equation number to
 			// two digits.
-			m_a = UnityEngine.Random.Range (1, 10);
-			m_listmultiplier1.Add (m_a);
-			m_b = UnityEngine.Random.Range (2, 10);
-			m_listmultiplier2.Add (m_b);
-			m_c = m_a * m_b;
-			m_listmultresult.Add (m_c);
+			m_multiplier1 = UnityEngine.Random.Range (1, 10);
+			m_listmultiplier1.Add (m_multiplier1);
+			m_multiplier2 = UnityEngine.Random.Range (2, 10);
+			m_listmultiplier2.Add (m_multiplier2);
+			m_product = m_multiplier1 * m_multiplier2;
+			m_listmultresult.Add (m_product);
 
 			// The division question reuses the same triple. For a=3 and b=4, the dividend is 12,
 			// the divisor is 3 and the quotient is 4, so the division always comes out exact.
-			m_listdividend.Add (m_c);
-			m_listdivisior.Add (m_a);
-			m_listdivireult.Add (m_b);
+			m_listdividend.Add (m_product);
+			m_listdivisior.Add (m_multiplier1);
+			m_listdivireult.Add (m_multiplier2);
 
 			// Redraws until all four values differ, which gives a permutation of 0..3 for the hole
 			// order. It is stored four entries per question and read at index m_currentTest*4+i.
 			do {
-				m_d0 = UnityEngine.Random.Range (0, 4);
-				m_d1 = UnityEngine.Random.Range (0, 4);
-				m_d2 = UnityEngine.Random.Range (0, 4);
-				m_d3 = UnityEngine.Random.Range (0, 4);
-			} while(m_d0 == m_d1 || m_d0 == m_d2 || m_d0 == m_d3 || m_d1 == m_d2 || m_d1 == m_d3 || m_d2 == m_d3);
-			m_listHole.Add (m_d0);
-			m_listHole.Add (m_d1);
-			m_listHole.Add (m_d2);
-			m_listHole.Add (m_d3);
+				m_holeIndex0 = UnityEngine.Random.Range (0, 4);
+				m_holeIndex1 = UnityEngine.Random.Range (0, 4);
+				m_holeIndex2 = UnityEngine.Random.Range (0, 4);
+				m_holeIndex3 = UnityEngine.Random.Range (0, 4);
+			} while(m_holeIndex0 == m_holeIndex1 || m_holeIndex0 == m_holeIndex2 || m_holeIndex0 == m_holeIndex3 || m_holeIndex1 == m_holeIndex2 || m_holeIndex1 == m_holeIndex3 || m_holeIndex2 == m_holeIndex3);
+			m_listHole.Add (m_holeIndex0);
+			m_listHole.Add (m_holeIndex1);
+			m_listHole.Add (m_holeIndex2);
+			m_listHole.Add (m_holeIndex3);
 		}
 	}
 
