@@ -65,15 +65,15 @@ public class AASRAnswerCheckManager : SectionManager
 
 	//variables
 
-	private int m_a;
-	private int m_b;
-	private int m_c;
+	private int m_addend1;
+	private int m_addend2;
+	private int m_sum;
 
 	//相同位置随机数
-	private int m_d0;
-	private int m_d1;
-	private int m_d2;
-	private int m_d3;
+	private int m_holeIndex0;
+	private int m_holeIndex1;
+	private int m_holeIndex2;
+	private int m_holeIndex3;
 	private float m_numberlength;
 	private GameObject m_enter;
 
@@ -119,64 +119,64 @@ public class AASRAnswerCheckManager : SectionManager
 		// Builds every round at once, so later rounds are read by index and never regenerated.
 		// Random.Range with ints excludes its upper bound.
 		for (int i = 0; i < m_maxTest; i++) {
-			// Levels 0 and 1: a is 1..7 and b is 1..(10 - a), so the sum is at most 10. For
-			// example a = 3 gives b in 1..7.
+			// Levels 0 and 1: m_addend1 is 1..7 and m_addend2 is 1..(10 - m_addend1), so the sum is at most 10. For
+			// example m_addend1 = 3 gives m_addend2 in 1..7.
 			if (m_currentLevel < 2) {
-				m_a = Random.Range (1, 8);
-				m_listadd1.Add (m_a);
+				m_addend1 = Random.Range (1, 8);
+				m_listadd1.Add (m_addend1);
 
-				m_b = Random.Range (1, 11 - m_a);
-				m_listadd2.Add (m_b);
+				m_addend2 = Random.Range (1, 11 - m_addend1);
+				m_listadd2.Add (m_addend2);
 
-				m_c = m_a + m_b;
-				m_listsum.Add (m_c);
+				m_sum = m_addend1 + m_addend2;
+				m_listsum.Add (m_sum);
 				// The subtraction reuses the same numbers: sum - add1 = add2, so a subtraction
 				// round never goes negative.
-				m_listminuend.Add (m_c);
-				m_listsubtractor.Add (m_a);
-				m_listdiffer.Add (m_b);
+				m_listminuend.Add (m_sum);
+				m_listsubtractor.Add (m_addend1);
+				m_listdiffer.Add (m_addend2);
 
 			} else {
-				// Levels 2 and up: a is 1..9 and b is 1..(20 - a), so the sum is at most 20, which
+				// Levels 2 and up: m_addend1 is 1..9 and m_addend2 is 1..(20 - m_addend1), so the sum is at most 20, which
 				// keeps every number at two digits or fewer.
-				m_a = Random.Range (1, 10);
-				m_listadd1.Add (m_a);
+				m_addend1 = Random.Range (1, 10);
+				m_listadd1.Add (m_addend1);
 				
-				m_b = Random.Range (1, 21 - m_a);
-				m_listadd2.Add (m_b);
+				m_addend2 = Random.Range (1, 21 - m_addend1);
+				m_listadd2.Add (m_addend2);
 				
-				m_c = m_a + m_b;
-				m_listsum.Add (m_c);
-                m_listminuend.Add(m_c);
+				m_sum = m_addend1 + m_addend2;
+				m_listsum.Add (m_sum);
+                m_listminuend.Add(m_sum);
                 // The larger addend becomes the subtractor, so the difference is the smaller one.
                 // For example 4 + 9 = 13 gives 13 - 9 = 4.
-                if (m_a > m_b)
+                if (m_addend1 > m_addend2)
                 {
-                    m_listsubtractor.Add(m_a);
-                    m_listdiffer.Add(m_b);
+                    m_listsubtractor.Add(m_addend1);
+                    m_listdiffer.Add(m_addend2);
                 }
                 else
                 {
-                    m_listsubtractor.Add(m_b);
-                    m_listdiffer.Add(m_a);
+                    m_listsubtractor.Add(m_addend2);
+                    m_listdiffer.Add(m_addend1);
                 }
 			}
 
 			//产生相同位置随机数
 			do {
-				// Draws again until all four values differ, so d0..d3 is a permutation of 0..3
+				// Draws again until all four values differ, so m_holeIndex0..m_holeIndex3 is a permutation of 0..3
 				// that shuffles the four candidate slots.
-				m_d0 = Random.Range (0, 4);
-				m_d1 = Random.Range (0, 4);
-				m_d2 = Random.Range (0, 4);
-				m_d3 = Random.Range (0, 4);
-			} while(m_d0 == m_d1 || m_d0 == m_d2 || m_d0 == m_d3 || m_d1 == m_d2 || m_d1 == m_d3 || m_d2 == m_d3);
+				m_holeIndex0 = Random.Range (0, 4);
+				m_holeIndex1 = Random.Range (0, 4);
+				m_holeIndex2 = Random.Range (0, 4);
+				m_holeIndex3 = Random.Range (0, 4);
+			} while(m_holeIndex0 == m_holeIndex1 || m_holeIndex0 == m_holeIndex2 || m_holeIndex0 == m_holeIndex3 || m_holeIndex1 == m_holeIndex2 || m_holeIndex1 == m_holeIndex3 || m_holeIndex2 == m_holeIndex3);
 
 			// Four entries per round. RangePositon reads them at m_currentTest * 4 + i.
-			m_listHole.Add (m_d0);
-			m_listHole.Add (m_d1);
-			m_listHole.Add (m_d2);
-			m_listHole.Add (m_d3);
+			m_listHole.Add (m_holeIndex0);
+			m_listHole.Add (m_holeIndex1);
+			m_listHole.Add (m_holeIndex2);
+			m_listHole.Add (m_holeIndex3);
 		}
 
 	}
