@@ -20,10 +20,10 @@ public class AverageDivisionManager : SectionManager
 	private bool m_duringAnimation;
 	private float m_cubeW;
 	private float m_cube1W;
-	private int m_a;
-	private int m_b;
-	private int m_c;
-	private int m_d;
+	private int m_plateCount;
+	private int m_lastPlateCount;
+	private int m_cubesPerPlate;
+	private int m_lastCubesPerPlate;
 	
 	private List<GameObject> m_listCube = new List<GameObject>();
 	private List<GameObject> m_listCube1 = new List<GameObject>();
@@ -103,22 +103,22 @@ public class AverageDivisionManager : SectionManager
 		for(int a = 0;a <m_maxTest;a++)
 		{
 			// Rerolls until the value differs from the previous question's, so consecutive
-			// questions never repeat a plate count. m_b starts at 0, which Random.Range(1,6) never
+			// questions never repeat a plate count. m_lastPlateCount starts at 0, which Random.Range(1,6) never
 			// returns.
 			do
 			{
-				m_a = Random.Range(1,6);
-			}while(m_b == m_a);
-			m_b = m_a;
-			m_listplate.Add(m_a);
-			// Same no-repeat rule for cubes per plate, tracked through m_d.
+				m_plateCount = Random.Range(1,6);
+			}while(m_lastPlateCount == m_plateCount);
+			m_lastPlateCount = m_plateCount;
+			m_listplate.Add(m_plateCount);
+			// Same no-repeat rule for cubes per plate, tracked through m_lastCubesPerPlate.
 			do
 			{
-				m_c = Random.Range(2,7);
-			}while(m_c == m_d); 
-			m_d = m_c;
-			m_listtopiccube.Add(m_c);
-			m_listanswer.Add(m_a * m_c);
+				m_cubesPerPlate = Random.Range(2,7);
+			}while(m_cubesPerPlate == m_lastCubesPerPlate); 
+			m_lastCubesPerPlate = m_cubesPerPlate;
+			m_listtopiccube.Add(m_cubesPerPlate);
+			m_listanswer.Add(m_plateCount * m_cubesPerPlate);
 		}
 
 	}
