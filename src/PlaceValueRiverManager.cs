@@ -22,13 +22,13 @@ public class PlaceValueRiverManager : SectionManager
 	GameObject m_click;
 	GameObject m_obj;
 	/// <summary>
-	/// m_a holds the last generated shown number. m_a1 holds the previous one, so two consecutive
+	/// m_shownNumber holds the last generated shown number. m_lastShownNumber holds the previous one, so two consecutive
 	/// rounds never repeat the same number.
 	/// </summary>
-	int m_a;
-	int m_a1;
-	int m_b;
-	int m_c;
+	int m_shownNumber;
+	int m_lastShownNumber;
+	int m_rankIndex;
+	int m_dotPlace;
 	Vector2 m_vecdot;
 	/// <summary>
 	/// 1-based index of the click column that sits just left of the decimal point. It is set by
@@ -175,20 +175,20 @@ public class PlaceValueRiverManager : SectionManager
 			do {
 				// The upper bound is exclusive, so shown numbers run from 100 to 899999. Adding up
 				// to 1000000 still fits easily in an int.
-				m_a = Random.Range(100, 900000);
-			} while (m_a1 == m_a);
-			m_a1 = m_a;
+				m_shownNumber = Random.Range(100, 900000);
+			} while (m_lastShownNumber == m_shownNumber);
+			m_lastShownNumber = m_shownNumber;
 			
-			m_listmul.Add(m_a);
-			m_b = Random.Range(0, m_listrank.Count);
+			m_listmul.Add(m_shownNumber);
+			m_rankIndex = Random.Range(0, m_listrank.Count);
 			
-			m_listranknumber.Add(m_b);
+			m_listranknumber.Add(m_rankIndex);
 			
-			m_listadd.Add(m_a + m_listrank[m_b]);
+			m_listadd.Add(m_shownNumber + m_listrank[m_rankIndex]);
 			
 			// The integer Random.Range excludes the upper bound, so this yields only 0 or 1.
-			m_c = Random.Range(0, 2);
-			m_listdotnumber.Add(m_c);
+			m_dotPlace = Random.Range(0, 2);
+			m_listdotnumber.Add(m_dotPlace);
 		}
 	}
 
