@@ -60,9 +60,9 @@ public class LOSIceCavesManager : SectionManager
     private GameObject m_obj;
 
     //Variables used for randomization
-    private int m_a;
-    private int m_a1;
-    private int m_b, m_b1, m_b2, m_b3, m_c, m_c1, m_c2, m_c3;
+    private int m_notSymmetryGraph0;
+    private int m_notSymmetryGraph1;
+    private int m_symmetryGraph0, m_symmetryGraph1, m_symmetryGraph2, m_symmetryGraph3, m_cloudIndex0, m_cloudIndex1, m_cloudIndex2, m_cloudIndex3;
     private int m_d;
     /// <summary>
     /// Latches PassTrouble so it runs once per round. Update sees all four clouds off screen on
@@ -258,50 +258,50 @@ public class LOSIceCavesManager : SectionManager
             do
             {
                 //Random L or R clouds
-                m_a = UnityEngine.Random.Range(0, 9);
-                m_a1 = UnityEngine.Random.Range(0, 9);
+                m_notSymmetryGraph0 = UnityEngine.Random.Range(0, 9);
+                m_notSymmetryGraph1 = UnityEngine.Random.Range(0, 9);
             }
-            while (m_a == m_a1);
+            while (m_notSymmetryGraph0 == m_notSymmetryGraph1);
 
             //Add this result in a random list
-            m_listnotgraphsymmetry.Add(m_a);
-            m_listnotgraphsymmetry.Add(m_a1);
+            m_listnotgraphsymmetry.Add(m_notSymmetryGraph0);
+            m_listnotgraphsymmetry.Add(m_notSymmetryGraph1);
 
             // Four distinct values from 0..18, by rejection. The six pairwise tests cover every
             // pair.
             do
             {
                 //Random Graph Symmetry image (4 value)
-                m_b = UnityEngine.Random.Range(0, 19);
-                m_b1 = UnityEngine.Random.Range(0, 19);
-                m_b2 = UnityEngine.Random.Range(0, 19);
-                m_b3 = UnityEngine.Random.Range(0, 19);
+                m_symmetryGraph0 = UnityEngine.Random.Range(0, 19);
+                m_symmetryGraph1 = UnityEngine.Random.Range(0, 19);
+                m_symmetryGraph2 = UnityEngine.Random.Range(0, 19);
+                m_symmetryGraph3 = UnityEngine.Random.Range(0, 19);
             }
-            while (m_b == m_b1 || m_b == m_b2 || m_b1 == m_b2 || m_b == m_b3 || m_b1 == m_b3 || m_b2 == m_b3);
+            while (m_symmetryGraph0 == m_symmetryGraph1 || m_symmetryGraph0 == m_symmetryGraph2 || m_symmetryGraph1 == m_symmetryGraph2 || m_symmetryGraph0 == m_symmetryGraph3 || m_symmetryGraph1 == m_symmetryGraph3 || m_symmetryGraph2 == m_symmetryGraph3);
 
             //Add this result in a random list
-            m_listgraphsymmetry.Add(m_b);
-            m_listgraphsymmetry.Add(m_b1);
-            m_listgraphsymmetry.Add(m_b2);
-            m_listgraphsymmetry.Add(m_b3);
+            m_listgraphsymmetry.Add(m_symmetryGraph0);
+            m_listgraphsymmetry.Add(m_symmetryGraph1);
+            m_listgraphsymmetry.Add(m_symmetryGraph2);
+            m_listgraphsymmetry.Add(m_symmetryGraph3);
 
             // Four distinct values from 0..3, i.e. a random permutation of the four cloud slots.
             // Rejection retries about 10 times on average (256 / 24).
             do
             {
                 //Random clouds (4 value)
-                m_c = UnityEngine.Random.Range(0, 4);
-                m_c1 = UnityEngine.Random.Range(0, 4);
-                m_c2 = UnityEngine.Random.Range(0, 4);
-                m_c3 = UnityEngine.Random.Range(0, 4);
+                m_cloudIndex0 = UnityEngine.Random.Range(0, 4);
+                m_cloudIndex1 = UnityEngine.Random.Range(0, 4);
+                m_cloudIndex2 = UnityEngine.Random.Range(0, 4);
+                m_cloudIndex3 = UnityEngine.Random.Range(0, 4);
             }
-            while (m_c == m_c1 || m_c == m_c2 || m_c == m_c3 || m_c1 == m_c2 || m_c1 == m_c3 || m_c2 == m_c3);
+            while (m_cloudIndex0 == m_cloudIndex1 || m_cloudIndex0 == m_cloudIndex2 || m_cloudIndex0 == m_cloudIndex3 || m_cloudIndex1 == m_cloudIndex2 || m_cloudIndex1 == m_cloudIndex3 || m_cloudIndex2 == m_cloudIndex3);
 
             //Add this result in a random list
-            m_listcloud.Add(m_c);
-            m_listcloud.Add(m_c1);
-            m_listcloud.Add(m_c2);
-            m_listcloud.Add(m_c3);
+            m_listcloud.Add(m_cloudIndex0);
+            m_listcloud.Add(m_cloudIndex1);
+            m_listcloud.Add(m_cloudIndex2);
+            m_listcloud.Add(m_cloudIndex3);
         }
     }
 
