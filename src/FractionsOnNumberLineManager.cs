@@ -50,9 +50,9 @@ public class FractionsOnNumberLineManager : SectionManager
 	bool m_drawline=false;//布尔值画线
 
 	//坐标点数量变量
-	int m_a;int m_a1;int m_a2; int m_b;
-	int m_b1;int m_b2; int m_c;int m_c1;
-	int m_c2;int m_d;int m_d1;int m_d2;
+	int m_numerator0;int m_denominator0;int m_lastDenominator0; int m_denominator1;
+	int m_lastDenominator1;int m_numerator1; int m_denominator2;int m_lastDenominator2;
+	int m_numerator2;int m_denominator4;int m_lastDenominator4;int m_numerator4;
 
 	List<VectorLine> ListLines =new List<VectorLine>();//滚动线列表
 	List<VectorLine> mParatlines = new List<VectorLine>();
@@ -161,21 +161,21 @@ public class FractionsOnNumberLineManager : SectionManager
 			{
 				m_downcount=2;
 
-				m_a = 1;            
+				m_numerator0 = 1;            
 				// Each draw is retried until it differs from the previous test's value, so two
-				// tests in a row never share a denominator. m_a2 starts at 0, which
+				// tests in a row never share a denominator. m_lastDenominator0 starts at 0, which
 				// Random.Range(1, 5) never returns, so the first draw always passes.
 				do {
 					// Random.Range with ints excludes the upper bound, so the denominator here is
 					// 1 to 4 and the numerator is fixed at 1.
-					m_a1 = Random.Range (1, 5);
+					m_denominator0 = Random.Range (1, 5);
 				} 
-				while (m_a2 == m_a1);
-				m_a2 = m_a1;
+				while (m_lastDenominator0 == m_denominator0);
+				m_lastDenominator0 = m_denominator0;
 
 				//赋值
-				m_listmolecule0.Add(m_a);
-				m_listdenominator0.Add(m_a1);
+				m_listmolecule0.Add(m_numerator0);
+				m_listdenominator0.Add(m_denominator0);
 			}
 
 			else if (m_currentLevel==1)
@@ -184,16 +184,16 @@ public class FractionsOnNumberLineManager : SectionManager
 
 				do
 				{
-					// The denominator is 2 to 5. The numerator from Random.Range(1, m_b) is 1 to
+					// The denominator is 2 to 5. The numerator from Random.Range(1, m_denominator1) is 1 to
 					// denominator - 1, a proper fraction.
-					m_b=Random.Range(2,6);
-				}while(m_b1==m_b);
-				m_b1=m_b;
-				m_listdenominator1.Add(m_b);           
+					m_denominator1=Random.Range(2,6);
+				}while(m_lastDenominator1==m_denominator1);
+				m_lastDenominator1=m_denominator1;
+				m_listdenominator1.Add(m_denominator1);           
 
 
-				m_b2=Random.Range(1,m_b);
-				m_listmolecule1.Add(m_b2);
+				m_numerator1=Random.Range(1,m_denominator1);
+				m_listmolecule1.Add(m_numerator1);
 			}
 
 			else if (m_currentLevel == 2||m_currentLevel==3) 
@@ -204,14 +204,14 @@ public class FractionsOnNumberLineManager : SectionManager
 				{
 					// The denominator is 1 to 8. If the draw is 1, Random.Range(1, 1) returns 1,
 					// so the numerator is 1 and the fraction equals the whole unit.
-					m_c = Random.Range(1, 9);
+					m_denominator2 = Random.Range(1, 9);
 				} 
-				while (m_c1 == m_c);
-				m_c1 = m_c;
-				m_listdenominator2.Add(m_c);
+				while (m_lastDenominator2 == m_denominator2);
+				m_lastDenominator2 = m_denominator2;
+				m_listdenominator2.Add(m_denominator2);
 
-				m_c2 = Random.Range(1, m_c1);
-				m_listmolecule2.Add(m_c2);
+				m_numerator2 = Random.Range(1, m_lastDenominator2);
+				m_listmolecule2.Add(m_numerator2);
 			}
 
 			else if (m_currentLevel == 4) 
@@ -220,14 +220,14 @@ public class FractionsOnNumberLineManager : SectionManager
 
 				do 
 				{
-					m_d=Random.Range(1,9);
+					m_denominator4=Random.Range(1,9);
 				} 
-				while (m_d1==m_d);
-				m_d1=m_d;
-				m_listdenominator4.Add(m_d);
+				while (m_lastDenominator4==m_denominator4);
+				m_lastDenominator4=m_denominator4;
+				m_listdenominator4.Add(m_denominator4);
 
-				m_d2 = Random.Range(1,m_d);
-				m_listmolecule4.Add(m_d2);
+				m_numerator4 = Random.Range(1,m_denominator4);
+				m_listmolecule4.Add(m_numerator4);
 			}
 		}
 	}
@@ -331,15 +331,15 @@ public class FractionsOnNumberLineManager : SectionManager
 	///</summary>
 	void Downdicvede()
 	{
-		int m_a=0;
+		int denominator=0;
 		// Only m_listdenominator2 is read here. BuildSectionUI calls this method only for levels 2
 		// and 3.
-		m_a = m_listdenominator2 [m_currentTest];
-		if (m_a <= 5) 
+		denominator = m_listdenominator2 [m_currentTest];
+		if (denominator <= 5) 
 		{
 			// For denominators up to 5, 2 * d - 1 ticks split the unit into 2 * d parts. With d =
 			// 3 that gives 5 ticks labelled 1/6 to 5/6, 2.5 units apart.
-			for (int i = 0; i < 2 * m_a - 1; i++) 
+			for (int i = 0; i < 2 * denominator - 1; i++) 
 			{
 				var temp = Instantiate (m_down3);
 				m_listdowndivede.Add (temp);
@@ -348,8 +348,8 @@ public class FractionsOnNumberLineManager : SectionManager
 			for (int i = 0; i < m_listdowndivede.Count; i++) 
 			{
 				m_listdowndivede [i].transform.GetChild (0).GetComponent<TextMesh> ().text = "" + (i+1);
-				m_listdowndivede [i].transform.GetChild (1).GetComponent<TextMesh> ().text = "" + 2 * m_a;
-				m_listdowndivede [i].transform.position = new Vector2 (-7.5f + 15f / (2 * m_a) * (i+1), -4f);
+				m_listdowndivede [i].transform.GetChild (1).GetComponent<TextMesh> ().text = "" + 2 * denominator;
+				m_listdowndivede [i].transform.position = new Vector2 (-7.5f + 15f / (2 * denominator) * (i+1), -4f);
 			}
 
 		}
