@@ -61,21 +61,21 @@ public class FOTNLEstimateFractionsOnANumberLineManager : SectionManager
     private bool m_drawline;
     private bool m_shield;
 
-    private int m_a;
-    private int m_a1;
-    private int m_a2;
+    private int m_numerator0;
+    private int m_denominator0;
+    private int m_lastDenominator0;
 
-    private int m_b;
-    private int m_b1;
-    private int m_b2;
+    private int m_denominator1;
+    private int m_lastDenominator1;
+    private int m_numerator1;
 
-    private int m_c;
-    private int m_c1;
-    private int m_c2;
+    private int m_denominator2;
+    private int m_lastDenominator2;
+    private int m_numerator2;
 
-    private int m_d;
-    private int m_d1;
-    private int m_d2;
+    private int m_denominator4;
+    private int m_lastDenominator4;
+    private int m_numerator4;
 
     /// <summary>
     /// Count of whole-number ticks on the line: 2 for levels 0 and 1 (0 to 1), 3 for levels 2 and 3
@@ -162,18 +162,18 @@ public class FOTNLEstimateFractionsOnANumberLineManager : SectionManager
             if (m_currentLevel == 0)
             {
                 m_downcount = 2;
-                m_a = 1;
+                m_numerator0 = 1;
                 // Redraws until the denominator differs from the previous test's. On the first
-                // pass m_a2 is 0, which Random.Range(1, 10) never returns, so the loop runs once.
+                // pass m_lastDenominator0 is 0, which Random.Range(1, 10) never returns, so the loop runs once.
                 do
                 {
-                    m_a1 = Random.Range(1, 10);
+                    m_denominator0 = Random.Range(1, 10);
                 }
-                while (m_a2 == m_a1);
-                m_a2 = m_a1;
+                while (m_lastDenominator0 == m_denominator0);
+                m_lastDenominator0 = m_denominator0;
 
-                m_listmolecule0.Add(m_a);
-                m_listdenominator0.Add(m_a1);
+                m_listmolecule0.Add(m_numerator0);
+                m_listdenominator0.Add(m_denominator0);
             }
             else if (m_currentLevel == 1)
             {
@@ -182,16 +182,16 @@ public class FOTNLEstimateFractionsOnANumberLineManager : SectionManager
                 // - 1, e.g. 3/5.
                 do
                 {
-                    m_b = Random.Range(2, 10);
+                    m_denominator1 = Random.Range(2, 10);
                 }
-                while (m_b1 == m_b);
-                m_b1 = m_b;
+                while (m_lastDenominator1 == m_denominator1);
+                m_lastDenominator1 = m_denominator1;
 
-                m_listdenominator1.Add(m_b);
+                m_listdenominator1.Add(m_denominator1);
         
-                m_b2 = Random.Range(1, m_b);
+                m_numerator1 = Random.Range(1, m_denominator1);
 
-                m_listmolecule1.Add(m_b2);
+                m_listmolecule1.Add(m_numerator1);
             }
             else if (m_currentLevel == 2||m_currentLevel ==3)
             {
@@ -201,16 +201,16 @@ public class FOTNLEstimateFractionsOnANumberLineManager : SectionManager
                 // lies in [1, 2), e.g. 7/4. With c = 1 this always gives 1/1.
                 do
                 {
-                    m_c = Random.Range(1, 6);
+                    m_denominator2 = Random.Range(1, 6);
                 }
-                while (m_c1 == m_c);
-                m_c1 = m_c;
+                while (m_lastDenominator2 == m_denominator2);
+                m_lastDenominator2 = m_denominator2;
 
-                m_listdenominator2.Add(m_c);
+                m_listdenominator2.Add(m_denominator2);
           
-                m_c2 = Random.Range(m_c1, m_c1 * 2);
+                m_numerator2 = Random.Range(m_lastDenominator2, m_lastDenominator2 * 2);
 
-                m_listmolecule2.Add(m_c2);
+                m_listmolecule2.Add(m_numerator2);
             }
             else if (m_currentLevel == 4)
             {
@@ -219,16 +219,16 @@ public class FOTNLEstimateFractionsOnANumberLineManager : SectionManager
                 // below 3, e.g. 11/4.
                 do
                 {
-                    m_d = Random.Range(1, 5);
+                    m_denominator4 = Random.Range(1, 5);
                 }
-                while (m_d1 == m_d);
-                m_d1 = m_d;
+                while (m_lastDenominator4 == m_denominator4);
+                m_lastDenominator4 = m_denominator4;
 
-                m_listdenominator4.Add(m_d);
+                m_listdenominator4.Add(m_denominator4);
 
-                m_d2 = Random.Range(1, m_d * 3);
+                m_numerator4 = Random.Range(1, m_denominator4 * 3);
 
-                m_listmolecule4.Add(m_d2);
+                m_listmolecule4.Add(m_numerator4);
             }
         }
     }
