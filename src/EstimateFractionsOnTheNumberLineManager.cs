@@ -37,18 +37,18 @@ public class EstimateFractionsOnTheNumberLineManager : SectionManager
 
     private bool m_drawline;
     private bool m_shield;         //Mouse drag monitoring
-    private int m_a;
-    private int m_a1;
-    private int m_a2;
-    private int m_b;
-    private int m_b1;
-    private int m_b2;
-    private int m_c;
-    private int m_c1;
-    private int m_c2;
-    private int m_d;
-    private int m_d1;
-    private int m_d2;
+    private int m_numerator0;
+    private int m_denominator0;
+    private int m_lastDenominator0;
+    private int m_denominator1;
+    private int m_lastDenominator1;
+    private int m_numerator1;
+    private int m_denominator2;
+    private int m_lastDenominator2;
+    private int m_numerator2;
+    private int m_denominator4;
+    private int m_lastDenominator4;
+    private int m_numerator4;
     private int m_downcount;       //Number of marks on the number line
 
     private VectorLine line;
@@ -163,19 +163,19 @@ public class EstimateFractionsOnTheNumberLineManager : SectionManager
                 // m_downcount sets how many integer marks the line has. It must agree with the
                 // spacing chosen per level in InitInterface.
                 m_downcount=2;
-                m_a=1;
+                m_numerator0=1;
                 do{
                     // Random.Range with ints excludes the upper bound, so the denominator is 1 to
                     // 9. The loop only rejects the value used by the previous question, so two
-                    // questions in a row never share a denominator. m_a2 starts at 0, so the first
+                    // questions in a row never share a denominator. m_lastDenominator0 starts at 0, so the first
                     // draw always passes.
-                    m_a1 = Random.Range(1,10);
-                }while( m_a2== m_a1);
-                m_a2 = m_a1;
+                    m_denominator0 = Random.Range(1,10);
+                }while( m_lastDenominator0== m_denominator0);
+                m_lastDenominator0 = m_denominator0;
                 // At level 0 the numerator is always 1, which gives unit fractions on a 0 to 1
                 // line.
-                m_listmolecule0.Add(m_a);
-                m_listdenominator0.Add(m_a1);
+                m_listmolecule0.Add(m_numerator0);
+                m_listdenominator0.Add(m_denominator0);
                 
                 
             }
@@ -184,14 +184,14 @@ public class EstimateFractionsOnTheNumberLineManager : SectionManager
                 m_downcount=2;
                 do
                 {
-                    m_b = Random.Range(2,10);
-                }while(m_b1 == m_b) ;
-                m_b1 = m_b;
-                m_listdenominator1.Add(m_b);
+                    m_denominator1 = Random.Range(2,10);
+                }while(m_lastDenominator1 == m_denominator1) ;
+                m_lastDenominator1 = m_denominator1;
+                m_listdenominator1.Add(m_denominator1);
                 // The numerator is 1 to b - 1, so the fraction is always below 1 and fits the 0 to
                 // 1 line.
-                m_b2 = Random.Range(1,m_b);
-                m_listmolecule1.Add(m_b2);
+                m_numerator1 = Random.Range(1,m_denominator1);
+                m_listmolecule1.Add(m_numerator1);
                 
             }
             else if (m_currentLevel == 2)
@@ -199,27 +199,27 @@ public class EstimateFractionsOnTheNumberLineManager : SectionManager
                 m_downcount=3;
                 do
                 {
-                    m_c = Random.Range(1,6);
-                }while(m_c1 == m_c);
-                m_c1 = m_c;
-                m_listdenominator2.Add(m_c);
+                    m_denominator2 = Random.Range(1,6);
+                }while(m_lastDenominator2 == m_denominator2);
+                m_lastDenominator2 = m_denominator2;
+                m_listdenominator2.Add(m_denominator2);
                 // The numerator is c to 2c - 1, so the fraction lies in [1, 2) on the 0 to 2 line.
                 // For c = 1, Range(1, 2) always returns 1.
-                m_c2 = Random.Range(m_c1, m_c1*2);
-                m_listmolecule2.Add(m_c2);
+                m_numerator2 = Random.Range(m_lastDenominator2, m_lastDenominator2*2);
+                m_listmolecule2.Add(m_numerator2);
             }
             else if (m_currentLevel == 3)
             {
                 m_downcount=4;
                 do
                 {
-                    m_d = Random.Range(1,5);
-                }while(m_d1 == m_d);
-                m_d1 = m_d;
-                m_listdenominator4.Add(m_d);
+                    m_denominator4 = Random.Range(1,5);
+                }while(m_lastDenominator4 == m_denominator4);
+                m_lastDenominator4 = m_denominator4;
+                m_listdenominator4.Add(m_denominator4);
                 // The numerator is 1 to 3d - 1, so the fraction stays below 3 on the 0 to 3 line.
-                m_d2 = Random.Range(1,m_d*3);
-                m_listmolecule4.Add(m_d2);
+                m_numerator4 = Random.Range(1,m_denominator4*3);
+                m_listmolecule4.Add(m_numerator4);
                 
             }        
         }
