@@ -32,7 +32,7 @@ public class EstimateFractionsOnANumberLineManager : SectionManager {
     private List<Vectrosity.VectorLine> ListLines = new List<Vectrosity.VectorLine>();
     private List<Vectrosity.VectorLine> ListParatline = new List<Vectrosity.VectorLine>();
 
-    private int m_a, m_a1, m_a2, m_b, m_b1, m_b2, m_c, m_c1, m_c2, m_d, m_d1, m_d2, m_downcount;
+    private int m_numerator0, m_denominator0, m_lastDenominator0, m_denominator1, m_lastDenominator1, m_numerator1, m_denominator2, m_lastDenominator2, m_numerator2, m_denominator4, m_lastDenominator4, m_numerator4, m_downcount;
     private Vectrosity.VectorLine line;
     private UnityEngine.Vector2[] linePoints = new UnityEngine.Vector2[] { UnityEngine.Vector2.zero, UnityEngine.Vector2.zero };
     private bool draw;
@@ -110,60 +110,60 @@ public class EstimateFractionsOnANumberLineManager : SectionManager {
         for (int i = 0; i < m_maxTest; i++) {
             if (m_currentLevel == 0) {
                 m_downcount = 2;
-                m_a = 1;
+                m_numerator0 = 1;
                 // Random.Range with int arguments leaves out the upper bound, so this gives 1..7.
                 // Re-rolling while the result equals the previous pick stops two questions in a
-                // row from having the same denominator. m_a2 starts at 0, so the first roll always
+                // row from having the same denominator. m_lastDenominator0 starts at 0, so the first roll always
                 // passes.
                 do {
-                    m_a1 = UnityEngine.Random.Range(1, 8);
+                    m_denominator0 = UnityEngine.Random.Range(1, 8);
                 }
-                while (m_a2 == m_a1);
-                m_a2 = m_a1;
+                while (m_lastDenominator0 == m_denominator0);
+                m_lastDenominator0 = m_denominator0;
                 // Level 0 always asks for a unit fraction 1/n.
-                m_listmolecule0.Add(m_a);
-                m_listdenominator0.Add(m_a1);
+                m_listmolecule0.Add(m_numerator0);
+                m_listdenominator0.Add(m_denominator0);
             }
             else if (m_currentLevel == 1) {
                 m_downcount = 2;
                 do {
                     // Denominator from 2..7, again never the same twice in a row.
-                    m_b = UnityEngine.Random.Range(2, 8);
+                    m_denominator1 = UnityEngine.Random.Range(2, 8);
                 }
-                while (m_b1 == m_b);
-                m_b1 = m_b;
-                m_listdenominator1.Add(m_b);
+                while (m_lastDenominator1 == m_denominator1);
+                m_lastDenominator1 = m_denominator1;
+                m_listdenominator1.Add(m_denominator1);
                 // The numerator comes from 1..b-1, so at level 1 the fraction is always a proper
                 // fraction below 1.
-                m_b2 = UnityEngine.Random.Range(1, m_b);
-                m_listmolecule1.Add(m_b2);
+                m_numerator1 = UnityEngine.Random.Range(1, m_denominator1);
+                m_listmolecule1.Add(m_numerator1);
             }
             else if (m_currentLevel == 2 || m_currentLevel == 3) {
                 m_downcount = 3;
                 do {
                     // Denominator from 1..4, never the same twice in a row.
-                    m_c = UnityEngine.Random.Range(1, 5);
+                    m_denominator2 = UnityEngine.Random.Range(1, 5);
                 }
-                while (m_c1 == m_c);
-                m_c1 = m_c;
-                m_listdenominator2.Add(m_c);
+                while (m_lastDenominator2 == m_denominator2);
+                m_lastDenominator2 = m_denominator2;
+                m_listdenominator2.Add(m_denominator2);
                 // The numerator comes from c..2c-1, so the value lies in [1, 2) on the 0..2 line.
                 // When c is 1 the range is empty and Random.Range returns 1, which gives 1/1.
-                m_c2 = UnityEngine.Random.Range(m_c1, m_c1 * 2);
-                m_listmolecule2.Add(m_c2);
+                m_numerator2 = UnityEngine.Random.Range(m_lastDenominator2, m_lastDenominator2 * 2);
+                m_listmolecule2.Add(m_numerator2);
             }
             else if (m_currentLevel == 4) {
                 m_downcount = 4;
                 do {
-                    m_d = UnityEngine.Random.Range(1, 5);
+                    m_denominator4 = UnityEngine.Random.Range(1, 5);
                 }
-                while (m_d1 == m_d);
-                m_d1 = m_d;
-                m_listdenominator4.Add(m_d);
+                while (m_lastDenominator4 == m_denominator4);
+                m_lastDenominator4 = m_denominator4;
+                m_listdenominator4.Add(m_denominator4);
                 // The numerator comes from 1..3d-1, so the value is below 3 on the 0..3 line. When
                 // d is 1 this gives 1 or 2.
-                m_d2 = UnityEngine.Random.Range(1, m_d * 3);
-                m_listmolecule4.Add(m_d2);
+                m_numerator4 = UnityEngine.Random.Range(1, m_denominator4 * 3);
+                m_listmolecule4.Add(m_numerator4);
             }
         }
     }
