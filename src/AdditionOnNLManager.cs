@@ -20,15 +20,15 @@ public class AdditionOnNLManager : SectionManager {
 		private GameObject m_text;
 		private GameObject m_empty;
 		private GameObject m_click;
-		private float       m_a;
+		private float       m_bombPos;
 		private float       m_polelength;
 		private float       m_bomblength;
-		private int         m_b;
-		private int         m_b1;
-		private int         m_c;
-		private int         m_c1;
-		private int         m_d;
-		private int         m_d1;
+		private int         m_firstDigit;
+		private int         m_lastFirstDigit;
+		private int         m_secondDigit;
+		private int         m_lastSecondDigit;
+		private int         m_thirdDigit;
+		private int         m_lastThirdDigit;
 		private bool        enter;
 		private bool        enter1;
 		private List<Vector2> m_listvecStart = new List<Vector2>();
@@ -153,28 +153,28 @@ public class AdditionOnNLManager : SectionManager {
 			for (int i = 0; i < m_maxTest; i++) {
 				// Bomb start x lies in the range from -6 to 6, so it starts inside the pole row
 				// from -7 to 7.
-				m_a = UnityEngine.Random.Range (-6f, 6f);
-				m_listbombpos.Add (m_a);
+				m_bombPos = UnityEngine.Random.Range (-6f, 6f);
+				m_listbombpos.Add (m_bombPos);
 				// Each do/while rerolls until the digit differs from the previous question's
 				// digit, so two consecutive questions never reuse the same value in one slot.
 				// Integer Random.Range excludes the upper bound, so the first two digits are 0..9.
 				do {
-					m_b = UnityEngine.Random.Range (0, 10);
-				} while (m_b1 == m_b);
-				m_b1 = m_b;
-				m_listfirst.Add (m_b);
+					m_firstDigit = UnityEngine.Random.Range (0, 10);
+				} while (m_lastFirstDigit == m_firstDigit);
+				m_lastFirstDigit = m_firstDigit;
+				m_listfirst.Add (m_firstDigit);
 				do {
-					m_c = UnityEngine.Random.Range (0, 10);
-				} while (m_c1 == m_c);
-				m_c1 = m_c;
-				m_listsecond.Add (m_c);
+					m_secondDigit = UnityEngine.Random.Range (0, 10);
+				} while (m_lastSecondDigit == m_secondDigit);
+				m_lastSecondDigit = m_secondDigit;
+				m_listsecond.Add (m_secondDigit);
 				do {
 					// The hundredths digit starts at 1, so the third addend is never zero
 					// (0.01..0.09).
-					m_d = UnityEngine.Random.Range (1, 10);
-				} while (m_d1 == m_d);
-				m_d1 = m_d;
-				m_listthird.Add (m_d);
+					m_thirdDigit = UnityEngine.Random.Range (1, 10);
+				} while (m_lastThirdDigit == m_thirdDigit);
+				m_lastThirdDigit = m_thirdDigit;
+				m_listthird.Add (m_thirdDigit);
 			}
 		}
 		//Extract the elements(GameObject) which are in the given GameObject one by one and add these elements in the given list
