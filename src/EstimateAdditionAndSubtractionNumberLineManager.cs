@@ -16,13 +16,13 @@ public class EstimateAdditionAndSubtractionNumberLineManager : SectionManager
     GameObject m_empty;
     GameObject m_click;
 
-    float m_a;
+    float m_bombPos;
 
     //柱子的偏移
     float m_polelength;
     float m_bomblength;
 
-    int m_b, m_b1, m_c, m_c1, m_d, m_d1;
+    int m_firstDigit, m_lastFirstDigit, m_secondDigit, m_lastSecondDigit, m_thirdDigit, m_lastThirdDigit;
 
     bool enter;
     bool enter1;
@@ -161,32 +161,32 @@ public class EstimateAdditionAndSubtractionNumberLineManager : SectionManager
         //这个循环控制炸弹出现位置和数据随机生成
         for(int j = 0; j < m_maxTest; j++)
         {
-            m_a = UnityEngine.Random.Range(-6f, 6f);
-            m_listbombpos.Add(m_a);
+            m_bombPos = UnityEngine.Random.Range(-6f, 6f);
+            m_listbombpos.Add(m_bombPos);
 
             // The do-while rejects the digit used by the previous question, so two questions in a
             // row never repeat a digit in the same slot. On the first pass the previous value is
             // 0, which is never drawn.
             do
             {
-                m_b = UnityEngine.Random.Range(1, 10);
-            } while (m_b1 == m_b);
-            m_b1 = m_b;
-            m_listfirst.Add(m_b);
+                m_firstDigit = UnityEngine.Random.Range(1, 10);
+            } while (m_lastFirstDigit == m_firstDigit);
+            m_lastFirstDigit = m_firstDigit;
+            m_listfirst.Add(m_firstDigit);
 
             do
             {
-                m_c = UnityEngine.Random.Range(1, 10);
-            } while (m_c1 == m_c);
-            m_c1 = m_c;
-            m_listsecond.Add(m_c);
+                m_secondDigit = UnityEngine.Random.Range(1, 10);
+            } while (m_lastSecondDigit == m_secondDigit);
+            m_lastSecondDigit = m_secondDigit;
+            m_listsecond.Add(m_secondDigit);
 
             do
             {
-                m_d = UnityEngine.Random.Range(1, 10);
-            } while (m_d1 == m_d);
-            m_d1 = m_d;
-            m_listthird.Add(m_d);
+                m_thirdDigit = UnityEngine.Random.Range(1, 10);
+            } while (m_lastThirdDigit == m_thirdDigit);
+            m_lastThirdDigit = m_thirdDigit;
+            m_listthird.Add(m_thirdDigit);
         }
     }
 
