@@ -25,7 +25,7 @@ public class GMADRNumberLineDivisonManager : SectionManager
 		private List<int>m_listdivisior = new List<int>();
 		private List<int>m_listdivireult = new List<int>();
 		private List<int>m_listlightposX = new List<int>();
-		private int m_maxTest = 6, m_a, m_b, m_c,m_d, m_numberReult;
+		private int m_maxTest = 6, m_firstFactor, m_secondFactor, m_product,m_d, m_numberReult;
 		private string m_str = "×", m_str1 = "÷", m_str2 = "=";
 		private float m_flashlightlength;
 		private bool  m_drawline,m_enter,m_click;
@@ -87,22 +87,22 @@ public class GMADRNumberLineDivisonManager : SectionManager
 						// excludes the upper bound). The division problem reuses them: dividend =
 						// a*b, divisor = a, quotient = b. So every division is exact; for example
 						// 6 and 4 give 24 ÷ 6 = 4.
-						m_a = UnityEngine.Random.Range (1, 10);
-						m_listmultiplier1.Add (m_a);
+						m_firstFactor = UnityEngine.Random.Range (1, 10);
+						m_listmultiplier1.Add (m_firstFactor);
 						
-						m_b = UnityEngine.Random.Range (2, 10);
-						m_listmultiplier2.Add (m_b);
+						m_secondFactor = UnityEngine.Random.Range (2, 10);
+						m_listmultiplier2.Add (m_secondFactor);
 						
-						m_c = m_a * m_b;
-						m_listmultresult.Add (m_c);
+						m_product = m_firstFactor * m_secondFactor;
+						m_listmultresult.Add (m_product);
 						
-						m_listdividend.Add (m_c);
-						m_listdivisior.Add (m_a);
-						m_listdivireult.Add (m_b);
+						m_listdividend.Add (m_product);
+						m_listdivisior.Add (m_firstFactor);
+						m_listdivireult.Add (m_secondFactor);
 						
 						// Index 0..9 of the light lit at the start of a multiplication round.
-						int m_sx = UnityEngine.Random.Range (0, 10);
-						m_listlightposX.Add (m_sx);
+						int lightIndex = UnityEngine.Random.Range (0, 10);
+						m_listlightposX.Add (lightIndex);
 			
 				}
 		}
