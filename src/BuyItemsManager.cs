@@ -65,16 +65,16 @@ public class BuyItemsManager : SectionManager
 	GameObject m_coin3;
 	GameObject m_coin31;
 	
-	int m_a = 100;
-	int m_b = 100;
-	int m_c = 100;
-	int m_d = 100;
-	int m_e = 100;
+	int m_coinIndex0 = 100;
+	int m_coinIndex1 = 100;
+	int m_multiplier = 100;
+	int m_lastMultiplier = 100;
+	int m_coinIndex2 = 100;
 	int m_f = 100;
 	
 	int m_ddd = 100;	
-	int m_aa = 100;
-	int m_bb = 100;
+	int m_shopItemIndex = 100;
+	int m_lastShopItemIndex = 100;
 	int m_ss = 0;
 	int m_ss1 = 0;
 	int m_ss2 = 0;
@@ -190,47 +190,47 @@ public class BuyItemsManager : SectionManager
 		   	// coin kind. Both coin lists hold exactly three entries.
 		   	do
 		 	{
-		   	 m_a = Random.Range(0,3);
-			 m_e = Random.Range(0,3);
-			 m_b = Random.Range(0,3);
-		 	}while(m_a==m_b||m_a==m_e||m_b==m_e);
-		 	 m_listCoinNumber.Add(m_a);
-		 	 m_listCoinNumber1.Add(m_b);
-			 m_listCoinNumber2.Add(m_e);
+		   	 m_coinIndex0 = Random.Range(0,3);
+			 m_coinIndex2 = Random.Range(0,3);
+			 m_coinIndex1 = Random.Range(0,3);
+		 	}while(m_coinIndex0==m_coinIndex1||m_coinIndex0==m_coinIndex2||m_coinIndex1==m_coinIndex2);
+		 	 m_listCoinNumber.Add(m_coinIndex0);
+		 	 m_listCoinNumber1.Add(m_coinIndex1);
+			 m_listCoinNumber2.Add(m_coinIndex2);
 		   }else
 		   {
 		 	// Levels 3-5 keep one coin row (0..2) and draw two different note indices from 0..7.
 		 	// These index m_listPaper, which therefore needs at least 8 children.
-		 	m_a = Random.Range(0,3);
-		 	 m_listCoinNumber.Add(m_a);	
+		 	m_coinIndex0 = Random.Range(0,3);
+		 	 m_listCoinNumber.Add(m_coinIndex0);	
 		 	do{
-			 m_b = Random.Range(0,8);
-			 m_e = Random.Range(0,8);
-			}while(m_b==m_e);
-		 	 m_listCoinNumber1.Add(m_b);
-			 m_listCoinNumber2.Add(m_e);
+			 m_coinIndex1 = Random.Range(0,8);
+			 m_coinIndex2 = Random.Range(0,8);
+			}while(m_coinIndex1==m_coinIndex2);
+		 	 m_listCoinNumber1.Add(m_coinIndex1);
+			 m_listCoinNumber2.Add(m_coinIndex2);
 		   }
 		   
 		   // The multiplier is drawn from 1..10 (the upper bound of Random.Range is exclusive) and
-		   // never repeats the previous test's value. m_d starts at 100, so the first draw is
+		   // never repeats the previous test's value. m_lastMultiplier starts at 100, so the first draw is
 		   // always accepted.
 		   do{
-			   m_c = Random.Range(1,11);		
-		 	} while(m_c==m_d);
+			   m_multiplier = Random.Range(1,11);		
+		 	} while(m_multiplier==m_lastMultiplier);
 		   
-		    m_d = m_c;
-			m_listNumber.Add(m_d);
+		    m_lastMultiplier = m_multiplier;
+			m_listNumber.Add(m_lastMultiplier);
 			
 			
 			// Shop item index 0..30. Like the multiplier, it only differs from the previous test's
 			// item, so two tests can still share an item as long as they are not next to each
 			// other. m_listShop needs at least 31 children.
 			do{
-			   m_aa = Random.Range(0,31);		
-		 	} while(m_bb == m_aa);
+			   m_shopItemIndex = Random.Range(0,31);		
+		 	} while(m_lastShopItemIndex == m_shopItemIndex);
 		   
-		    m_bb = m_aa;
-			m_listShopNumber.Add(m_bb);
+		    m_lastShopItemIndex = m_shopItemIndex;
+			m_listShopNumber.Add(m_lastShopItemIndex);
 			
 			
 		   
@@ -1651,11 +1651,11 @@ public class BuyItemsManager : SectionManager
 		// The click count must be reset, otherwise the row-count checks would never match again in
 		// the next test.
 		m_click = 0;
-		m_a=100;
-		m_b=100;
-		m_c=100;
-		m_d=100;
-		m_e=100;
+		m_coinIndex0=100;
+		m_coinIndex1=100;
+		m_multiplier=100;
+		m_lastMultiplier=100;
+		m_coinIndex2=100;
 		m_f=100;
 		m_ddd=100;
 		BuildSectionUI();
