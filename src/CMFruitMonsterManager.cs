@@ -29,10 +29,10 @@ public class CMFruitMonsterManager : SectionManager {
 	private List<int> m_listanswer = new List<int>();
 	private List<int> m_listTopicplate1 = new List<int>();
 	
-	private int m_a = 0;
-	private int m_b = 0;
-	private int m_c = 0;
-	private int m_d = 0;
+	private int m_plateCount = 0;
+	private int m_lastPlateCount = 0;
+	private int m_cubesPerPlate = 0;
+	private int m_lastCubesPerPlate = 0;
 	private GameObject m_obj;
 	private GameObject m_obj2;
 	private int m_currentTest;
@@ -94,30 +94,30 @@ public class CMFruitMonsterManager : SectionManager {
 			//算法板
 			do {
 				// Plate count for each round is 1 to 5, and never the same as the round before,
-				// because m_b holds the previous value.
-				m_a = Random.Range(1,6);
-			} while (m_b == m_a);
-			m_b = m_a;
-			m_listplate.Add(m_a);
+				// because m_lastPlateCount holds the previous value.
+				m_plateCount = Random.Range(1,6);
+			} while (m_lastPlateCount == m_plateCount);
+			m_lastPlateCount = m_plateCount;
+			m_listplate.Add(m_plateCount);
 
 			//操作板方块数
 			do {
-				// Cubes per plate are 2 to 6, and never the same as the round before (m_d holds
+				// Cubes per plate are 2 to 6, and never the same as the round before (m_lastCubesPerPlate holds
 				// the previous value). Keeping this at 2 or more avoids a zero divisor in the
 				// spacing formulas.
-				m_c = Random.Range(2,7);
-			} while (m_c == m_d);
-			m_d = m_c;
-			m_listtopiccube.Add(m_c);                            		
+				m_cubesPerPlate = Random.Range(2,7);
+			} while (m_cubesPerPlate == m_lastCubesPerPlate);
+			m_lastCubesPerPlate = m_cubesPerPlate;
+			m_listtopiccube.Add(m_cubesPerPlate);                            		
 			// The expected total is plates times cubes per plate: 3 plates of 4 cubes gives 12.
 			// The largest is 5*6 = 30, which stays within the 34 selectable cubes of level 0.
-			m_listanswer.Add(m_a*m_c);
+			m_listanswer.Add(m_plateCount*m_cubesPerPlate);
 			//操作板填充方块
 			if(m_currentLevel != 0)
 			{
-				// Number of filled groups shown on the topic board, 1 to c-1. MoveCube1 recovers
-				// it as m_listCube1.Count / c.
-				int e = Random.Range(1,m_c);
+				// Number of filled groups shown on the topic board, 1 to m_cubesPerPlate-1. MoveCube1 recovers
+				// it as m_listCube1.Count / cubes per plate.
+				int e = Random.Range(1,m_cubesPerPlate);
 				m_listTopicplate1.Add(e);
 			}
 
