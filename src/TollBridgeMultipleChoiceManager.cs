@@ -47,8 +47,8 @@ public class TollBridgeMultipleChoiceManager : SectionManager {
 	private List<GameObject> m_listMoney3 = new List<GameObject>();
 	private List<GameObject> m_listMoney4 = new List<GameObject>();
 
-	private int m_a = 100;
-	private int m_b = 100;
+	private int m_coinGroupIndex = 100;
+	private int m_lastCoinGroupIndex = 100;
 	private int m_c = 100;
 	private int m_d = 100;
 
@@ -145,13 +145,13 @@ public class TollBridgeMultipleChoiceManager : SectionManager {
             m_listCurrent.Add(i);
 
             // The loop needs at least two possible values to end; narrowing the range to a single
-            // value while m_b equals it would loop forever.
+            // value while m_lastCoinGroupIndex equals it would loop forever.
             do
             {
-                m_a = UnityEngine.Random.Range(0, 5);
-            } while (m_a == m_b);
-            m_b = m_a;
-            m_listCoinNumber.Add(m_b);
+                m_coinGroupIndex = UnityEngine.Random.Range(0, 5);
+            } while (m_coinGroupIndex == m_lastCoinGroupIndex);
+            m_lastCoinGroupIndex = m_coinGroupIndex;
+            m_listCoinNumber.Add(m_lastCoinGroupIndex);
             
            
 
