@@ -108,9 +108,9 @@ public class GMTollBridgeMultipleChoiceManager : SectionManager {
 	
 	GameObject m_0500Prefabs;
 	
-	int m_a = 100;
+	int m_coinGroupIndex = 100;
 	
-	int m_b = 100;
+	int m_lastCoinGroupIndex = 100;
 	
 	int m_c = 100;
 	
@@ -157,7 +157,7 @@ public class GMTollBridgeMultipleChoiceManager : SectionManager {
 	}
 
 	/// <summary>
-	/// Picks one coin-group index per test, m_maxTest in all. m_b starts at 100, so the first draw
+	/// Picks one coin-group index per test, m_maxTest in all. m_lastCoinGroupIndex starts at 100, so the first draw
 	/// is always accepted. After that, each draw is retried until it differs from the one before,
 	/// so two tests in a row never use the same group. Random.Range with ints excludes the upper
 	/// bound, so indices are 0 to 4.
@@ -168,10 +168,10 @@ public class GMTollBridgeMultipleChoiceManager : SectionManager {
 		for (int i = 0; i < m_maxTest; i++) {
 			m_listCurrent.Add(i);
 			do {
-				m_a = Random.Range(0,5);
-			} while (m_a == m_b);
-			m_b = m_a;
-			m_listCoinNumber.Add(m_b);
+				m_coinGroupIndex = Random.Range(0,5);
+			} while (m_coinGroupIndex == m_lastCoinGroupIndex);
+			m_lastCoinGroupIndex = m_coinGroupIndex;
+			m_listCoinNumber.Add(m_lastCoinGroupIndex);
 		}
 		
 	}
