@@ -402,20 +402,20 @@ public class MoneyPlaceValueManager : SectionManager
     {
         // Total asked for, in jiao: each column's coin value times its random count. Coin values
         // 10, 5 and 1 with counts 3, 2 and 4 give 30 + 10 + 4 = 44, shown as 4元4角.
-        int X = int.Parse(obj.name.Substring(0, 3))* m_listNumber[m_currentTest] + int.Parse(obj1.name.Substring(0, 3)) * m_listNumber1[m_currentTest] + int.Parse(obj2.name.Substring(0, 3)) * m_listNumber2[m_currentTest];
+        int priceInJiao = int.Parse(obj.name.Substring(0, 3))* m_listNumber[m_currentTest] + int.Parse(obj1.name.Substring(0, 3)) * m_listNumber1[m_currentTest] + int.Parse(obj2.name.Substring(0, 3)) * m_listNumber2[m_currentTest];
         // Integer division splits the total: 44 / 10 = 4 yuan and 44 - 40 = 4 jiao.
-        int Y = X / 10;
-        int Z = X - 10 * Y;
-        m_strText = Y.ToString() + "元" + Z.ToString() + "角";
+        int yuan = priceInJiao / 10;
+        int jiao = priceInJiao - 10 * yuan;
+        m_strText = yuan.ToString() + "元" + jiao.ToString() + "角";
     }
 
     private void ChangeCoin(GameObject obj, string str)
     {
        
-        int X = int.Parse(obj.name.Substring(0,3));
-        int Y = X / 10;
-        int Z = X - 10 * Y;
-        str = Y.ToString() + "元" + Z.ToString() + "角";
+        int valueInJiao = int.Parse(obj.name.Substring(0,3));
+        int yuan = valueInJiao / 10;
+        int jiao = valueInJiao - 10 * yuan;
+        str = yuan.ToString() + "元" + jiao.ToString() + "角";
     }
 
     private void RedoCurrentTest()
