@@ -63,12 +63,12 @@ public class MoneyPlaceValueManager : SectionManager
     private List<int> m_listNumber = new List<int>();
     private List<int> m_listNumber1 = new List<int>();
     private List<int> m_listNumber2 = new List<int>();
-    private int m_a = 100;
-    private int m_b = 100;
-    private int m_c = 100;
-    private int m_d = 100;
-    private int m_e = 100;
-    private int m_f = 100;
+    private int m_coinIndex0 = 100;
+    private int m_coinIndex1 = 100;
+    private int m_coinIndex2 = 100;
+    private int m_coinCount0 = 100;
+    private int m_coinCount1 = 100;
+    private int m_coinCount2 = 100;
     private int m_ddd = 100;
     private int m_aa = 100;
     private int m_bb = 100;
@@ -253,21 +253,21 @@ public class MoneyPlaceValueManager : SectionManager
 
             // Picks which coin template the column uses for this test. It indexes the child lists
             // filled by Estract, so it must stay below their child counts (0–1 or 0–3 here).
-            m_a = UnityEngine.Random.Range(0, 2);
-            m_listCoinNumber.Add(m_a);
-            m_b = UnityEngine.Random.Range(0, 4);
-            m_listCoinNumber1.Add(m_b);
-            m_c = UnityEngine.Random.Range(0, 2);
-            m_listCoinNumber2.Add(m_c);
+            m_coinIndex0 = UnityEngine.Random.Range(0, 2);
+            m_listCoinNumber.Add(m_coinIndex0);
+            m_coinIndex1 = UnityEngine.Random.Range(0, 4);
+            m_listCoinNumber1.Add(m_coinIndex1);
+            m_coinIndex2 = UnityEngine.Random.Range(0, 2);
+            m_listCoinNumber2.Add(m_coinIndex2);
 
             // Random.Range with int arguments excludes the upper bound, so each count is 0 to 8.
             // The nine coins per column built in BuildSectionUI cover the largest count.
-            m_d = UnityEngine.Random.Range(0, 9);
-            m_listNumber.Add(m_d);
-            m_e = UnityEngine.Random.Range(0, 9);
-            m_listNumber1.Add(m_e);
-            m_f = UnityEngine.Random.Range(0, 9);
-            m_listNumber2.Add(m_f);
+            m_coinCount0 = UnityEngine.Random.Range(0, 9);
+            m_listNumber.Add(m_coinCount0);
+            m_coinCount1 = UnityEngine.Random.Range(0, 9);
+            m_listNumber1.Add(m_coinCount1);
+            m_coinCount2 = UnityEngine.Random.Range(0, 9);
+            m_listNumber2.Add(m_coinCount2);
         }
     }
 
@@ -1135,12 +1135,12 @@ public class MoneyPlaceValueManager : SectionManager
         m_moving = false;
         m_duringAnimation = false;
         m_click = 0;
-        m_a = 100;
-        m_b = 100;
-        m_c = 100;
-        m_d = 100;
-        m_e = 100;
-        m_f = 100;
+        m_coinIndex0 = 100;
+        m_coinIndex1 = 100;
+        m_coinIndex2 = 100;
+        m_coinCount0 = 100;
+        m_coinCount1 = 100;
+        m_coinCount2 = 100;
         m_ddd = 100;
         m_aa = 100;
         m_bb = 100;
