@@ -42,12 +42,12 @@ public class GMMoneyPlaceValueManager : SectionManager
 	private GameObject m_obj2;
 	private GameObject m_0;
 
-	private int m_a = 100;
-	private int m_b = 100;
-	private int m_c = 100;
-	private int m_d = 100;
-	private int m_e = 100;
-	private int m_f = 100;
+	private int m_coinIndex0 = 100;
+	private int m_coinIndex1 = 100;
+	private int m_coinIndex2 = 100;
+	private int m_coinCount0 = 100;
+	private int m_coinCount1 = 100;
+	private int m_coinCount2 = 100;
 
 	private int m_ddd = 100;
 	private int m_aa = 100;
@@ -255,23 +255,23 @@ public class GMMoneyPlaceValueManager : SectionManager
 			// Random.Range with int arguments excludes the upper bound. These draw 0–1 and 0–3 as
 			// indices into the child lists filled by Estract, and 0–8 as the required counts. All
 			// six rounds are drawn here, once, so a redo replays the same round.
-			m_a = Random.Range(0,2);
-			m_listCoinNumber.Add(m_a);
+			m_coinIndex0 = Random.Range(0,2);
+			m_listCoinNumber.Add(m_coinIndex0);
 			
-			m_b = Random.Range(0,4);
-			m_listCoinNumber1.Add(m_b);
+			m_coinIndex1 = Random.Range(0,4);
+			m_listCoinNumber1.Add(m_coinIndex1);
 			
-			m_c = Random.Range(0,2);
-			m_listCoinNumber2.Add(m_c);
+			m_coinIndex2 = Random.Range(0,2);
+			m_listCoinNumber2.Add(m_coinIndex2);
 			
-			m_d = Random.Range(0,9);
-			m_listNumber.Add(m_d);
+			m_coinCount0 = Random.Range(0,9);
+			m_listNumber.Add(m_coinCount0);
 			
-			m_e = Random.Range(0,9);
-			m_listNumber1.Add(m_e);
+			m_coinCount1 = Random.Range(0,9);
+			m_listNumber1.Add(m_coinCount1);
 			
-			m_f = Random.Range(0,9);
-			m_listNumber2.Add(m_f);
+			m_coinCount2 = Random.Range(0,9);
+			m_listNumber2.Add(m_coinCount2);
 
 		}
 	}
@@ -1028,12 +1028,12 @@ public class GMMoneyPlaceValueManager : SectionManager
 		m_moving = false;
 		m_duringAnimation = false;
 		m_click = 0;
-		m_a = 100;
-		m_b = 100;
-		m_c = 100;
-		m_d = 100;
-		m_e = 100;
-		m_f = 100;
+		m_coinIndex0 = 100;
+		m_coinIndex1 = 100;
+		m_coinIndex2 = 100;
+		m_coinCount0 = 100;
+		m_coinCount1 = 100;
+		m_coinCount2 = 100;
 
 		m_ddd = 100;
 		m_aa = 100;
