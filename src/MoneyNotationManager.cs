@@ -42,8 +42,8 @@ public class MoneyNotationManager : SectionManager {
 	private List<Vector2>m_listVec = new List<Vector2>();
 	private List<int>m_listVecCount = new List<int>();private List<int>m_listVecCount1 = new List<int>();private List<int>m_listVecCount2 = new List<int>();private List<int>m_listVecCount3 = new List<int>();
 
-	private int m_a = 100;private int m_b = 100;private int m_c = 100;private int m_d = 100;private int m_e = 100;private int m_f = 100;
-	private int m_aa = 100;private int m_bb = 100;private int m_cc = 100;private int m_dd = 100;private int m_ee = 100;private int m_ff = 100;
+	private int m_birdNumber0 = 100;private int m_birdNumber1 = 100;private int m_birdNumber2 = 100;private int m_birdNumber3 = 100;private int m_e = 100;private int m_f = 100;
+	private int m_birdSlot0 = 100;private int m_birdSlot1 = 100;private int m_birdSlot2 = 100;private int m_birdSlot3 = 100;private int m_ee = 100;private int m_ff = 100;
 	private int m_maxTest = 6;
 
 	// Use this for initialization
@@ -93,30 +93,30 @@ public class MoneyNotationManager : SectionManager {
 			do{
 				// The integer overload of Random.Range excludes the upper bound, so each number is
 				// 10 to 998.
-				m_a = UnityEngine.Random.Range(10,999);
-				m_b = UnityEngine.Random.Range(10,999);
-				m_c = UnityEngine.Random.Range(10,999);
-				m_d = UnityEngine.Random.Range(10,999);
+				m_birdNumber0 = UnityEngine.Random.Range(10,999);
+				m_birdNumber1 = UnityEngine.Random.Range(10,999);
+				m_birdNumber2 = UnityEngine.Random.Range(10,999);
+				m_birdNumber3 = UnityEngine.Random.Range(10,999);
 				
-			}while(m_a == m_b || m_c == m_d || m_b == m_d || m_a == m_d || m_a == m_c || m_b == m_c);
+			}while(m_birdNumber0 == m_birdNumber1 || m_birdNumber2 == m_birdNumber3 || m_birdNumber1 == m_birdNumber3 || m_birdNumber0 == m_birdNumber3 || m_birdNumber0 == m_birdNumber2 || m_birdNumber1 == m_birdNumber2);
 
-			m_listCount.Add(m_a);
-			m_listCount1.Add(m_b);
-			m_listCount2.Add(m_c);
-			m_listCount3.Add(m_d);
+			m_listCount.Add(m_birdNumber0);
+			m_listCount1.Add(m_birdNumber1);
+			m_listCount2.Add(m_birdNumber2);
+			m_listCount3.Add(m_birdNumber3);
 
 			do{
 				// Picks slot indices 0 to 7, matching the eight positions built by Pos().
-				m_aa = UnityEngine.Random.Range(0, 8);
-				m_bb = UnityEngine.Random.Range(0, 8);
-				m_cc = UnityEngine.Random.Range(0, 8);
-				m_dd = UnityEngine.Random.Range(0, 8);
+				m_birdSlot0 = UnityEngine.Random.Range(0, 8);
+				m_birdSlot1 = UnityEngine.Random.Range(0, 8);
+				m_birdSlot2 = UnityEngine.Random.Range(0, 8);
+				m_birdSlot3 = UnityEngine.Random.Range(0, 8);
 				
-			}while(m_aa == m_bb || m_aa == m_cc || m_aa == m_dd || m_bb == m_cc || m_bb == m_dd || m_cc == m_dd);
-			m_listVecCount.Add(m_aa);
-			m_listVecCount1.Add(m_bb);
-			m_listVecCount2.Add(m_cc);
-			m_listVecCount3.Add(m_dd);
+			}while(m_birdSlot0 == m_birdSlot1 || m_birdSlot0 == m_birdSlot2 || m_birdSlot0 == m_birdSlot3 || m_birdSlot1 == m_birdSlot2 || m_birdSlot1 == m_birdSlot3 || m_birdSlot2 == m_birdSlot3);
+			m_listVecCount.Add(m_birdSlot0);
+			m_listVecCount1.Add(m_birdSlot1);
+			m_listVecCount2.Add(m_birdSlot2);
+			m_listVecCount3.Add(m_birdSlot3);
 			
 		}
 	}
@@ -677,9 +677,9 @@ public class MoneyNotationManager : SectionManager {
 		Destroy(m_pinkbird);
 		DesstroyList(m_listBird);
 
-		m_a = 100; m_b = 100; m_c = 100; m_d = 100;
+		m_birdNumber0 = 100; m_birdNumber1 = 100; m_birdNumber2 = 100; m_birdNumber3 = 100;
 		m_e = 100; m_f = 100;
-		m_aa = 100; m_bb = 100; m_cc = 100; m_dd = 100;
+		m_birdSlot0 = 100; m_birdSlot1 = 100; m_birdSlot2 = 100; m_birdSlot3 = 100;
 		m_ee = 100; m_ff = 100;
 		// Clears the pick count so the next test again needs two picks.
 		m_click = 0;
