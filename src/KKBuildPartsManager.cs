@@ -20,8 +20,8 @@ public class KKBuildPartsManager : SectionManager
     GameObject m_back1;
 
     List<int> m_listRabbitBodyNumber = new List<int>();
-    int m_a = 100;
-    int m_b = 100;
+    int m_rabbitPartIndex = 100;
+    int m_lastRabbitPartIndex = 100;
 
     List<GameObject> m_listRabbitBody = new List<GameObject>();
     List<GameObject> m_listWRabbitBody = new List<GameObject>();
@@ -160,13 +160,13 @@ public class KKBuildPartsManager : SectionManager
             {
                 do
                 {
-                    // Range(0, 8) yields 0..7, one index per rabbit part. Comparing with m_b (the
+                    // Range(0, 8) yields 0..7, one index per rabbit part. Comparing with m_lastRabbitPartIndex (the
                     // previous pick, starting at 100) keeps two consecutive rounds from asking for
                     // the same part; parts may still repeat across the round list.
-                    m_a = UnityEngine.Random.Range(0, 8);
-                } while (m_a == m_b);
-                m_b = m_a;
-                m_listRabbitBodyNumber.Add(m_a);
+                    m_rabbitPartIndex = UnityEngine.Random.Range(0, 8);
+                } while (m_rabbitPartIndex == m_lastRabbitPartIndex);
+                m_lastRabbitPartIndex = m_rabbitPartIndex;
+                m_listRabbitBodyNumber.Add(m_rabbitPartIndex);
             }
         }
 
