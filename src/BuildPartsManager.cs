@@ -41,8 +41,8 @@ public class BuildPartsManager : SectionManager
 	private List<GameObject> m_listWRabbitBody = new List<GameObject>();
 	private List<GameObject> m_listplane = new List<GameObject>();
 	private List<Vector2> m_listRabbitVec2 = new List<Vector2>();
-	private int m_a = 100;
-	private int m_b = 100;
+	private int m_rabbitPartIndex0 = 100;
+	private int m_rabbitPartIndex1 = 100;
 	/// <summary>
 	/// Spot a dragged part returns to when it is dropped off target or dragged outside the play
 	/// area.
@@ -256,11 +256,11 @@ public class BuildPartsManager : SectionManager
 			{
 				do
 				{
-					m_a = UnityEngine.Random.Range(0,8);
-					m_b = UnityEngine.Random.Range(0,8);
-				}while(m_a == m_b);
-				m_listRabbitBodyNumber.Add(m_a);
-				m_listRabbitBodyNumber.Add(m_b);
+					m_rabbitPartIndex0 = UnityEngine.Random.Range(0,8);
+					m_rabbitPartIndex1 = UnityEngine.Random.Range(0,8);
+				}while(m_rabbitPartIndex0 == m_rabbitPartIndex1);
+				m_listRabbitBodyNumber.Add(m_rabbitPartIndex0);
+				m_listRabbitBodyNumber.Add(m_rabbitPartIndex1);
 			}
 		}
 		if(m_currentLevel == 1)
