@@ -366,24 +366,24 @@ public class MoneyPlaceValueManager : SectionManager
             // The first three characters of the template name are read as a value in jiao, split
             // into yuan and jiao; 25 gives 2元5角. A name shorter than three characters, or not
             // starting with digits, throws here.
-            int k = int.Parse(m_list0100[m_listCoinNumber2[m_currentTest]].name.Substring(0, 3));
-            int m = k / 10;
-            int n = k - 10 * m;
-            Text.transform.GetChild(2).GetComponent<TextMesh>().text = m.ToString() + "元" + n.ToString() + "角";
+            int valueInJiao = int.Parse(m_list0100[m_listCoinNumber2[m_currentTest]].name.Substring(0, 3));
+            int yuan = valueInJiao / 10;
+            int jiao = valueInJiao - 10 * yuan;
+            Text.transform.GetChild(2).GetComponent<TextMesh>().text = yuan.ToString() + "元" + jiao.ToString() + "角";
             m_listCoinComment00.Add(Text);
 
             GameObject Text1 = Object.Instantiate(m_list010[m_listCoinNumber1[m_currentTest]].gameObject);
-            int k1 = int.Parse(m_list010[m_listCoinNumber1[m_currentTest]].name.Substring(0, 3));
-            int m1 = k1 / 10;
-            int n1 = k1 - 10 * m1;
-            Text1.transform.GetChild(2).GetComponent<TextMesh>().text = m1.ToString() + "元" + n1.ToString() + "角";
+            int valueInJiao1 = int.Parse(m_list010[m_listCoinNumber1[m_currentTest]].name.Substring(0, 3));
+            int yuan1 = valueInJiao1 / 10;
+            int jiao1 = valueInJiao1 - 10 * yuan1;
+            Text1.transform.GetChild(2).GetComponent<TextMesh>().text = yuan1.ToString() + "元" + jiao1.ToString() + "角";
             m_listCoinComment01.Add(Text1);
 
             GameObject Text2 = Object.Instantiate(m_list01[m_listCoinNumber[m_currentTest]].gameObject);
-            int k2 = int.Parse(m_list01[m_listCoinNumber[m_currentTest]].name.Substring(0, 3));
-            int m2 = k2 / 10;
-            int n2 = k2 - 10 * m2;
-            Text2.transform.GetChild(2).GetComponent<TextMesh>().text = m2.ToString() + "元" + n2.ToString() + "角";
+            int valueInJiao2 = int.Parse(m_list01[m_listCoinNumber[m_currentTest]].name.Substring(0, 3));
+            int yuan2 = valueInJiao2 / 10;
+            int jiao2 = valueInJiao2 - 10 * yuan2;
+            Text2.transform.GetChild(2).GetComponent<TextMesh>().text = yuan2.ToString() + "元" + jiao2.ToString() + "角";
             m_listCoinComment02.Add(Text2);
         }
 
