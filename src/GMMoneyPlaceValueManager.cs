@@ -388,17 +388,17 @@ public class GMMoneyPlaceValueManager : SectionManager
 			GameObject m_coin32 = Instantiate(m_list010[m_listCoinNumber1[m_currentTest]].gameObject);
 			// The label is read from the same three-digit name prefix that ChangeCoin111 uses, so
 			// the answer column and the price agree on each piece's value.
-			int a = int.Parse(m_list010[m_listCoinNumber1[m_currentTest]].name.Substring(0,3));
-			int b = a/10;
-			int c = a - 10 * b;
-			m_coin32.transform.GetChild(2).GetComponent<TextMesh>().text = b.ToString() + "元" + c.ToString() + "角";
+			int valueInJiao1 = int.Parse(m_list010[m_listCoinNumber1[m_currentTest]].name.Substring(0,3));
+			int yuan1 = valueInJiao1/10;
+			int jiao1 = valueInJiao1 - 10 * yuan1;
+			m_coin32.transform.GetChild(2).GetComponent<TextMesh>().text = yuan1.ToString() + "元" + jiao1.ToString() + "角";
 			m_listCoinComment01.Add(m_coin32);
 			
 			GameObject m_coin33 = Instantiate(m_list01[m_listCoinNumber[m_currentTest]].gameObject);
-			int d = int.Parse(m_list01[m_listCoinNumber[m_currentTest]].name.Substring(0,3));
-			int e = d/10;
-			int f = d - 10 * e;
-			m_coin33.transform.GetChild(2).GetComponent<TextMesh>().text = e.ToString() + "元" + f.ToString() + "角";
+			int valueInJiao2 = int.Parse(m_list01[m_listCoinNumber[m_currentTest]].name.Substring(0,3));
+			int yuan2 = valueInJiao2/10;
+			int jiao2 = valueInJiao2 - 10 * yuan2;
+			m_coin33.transform.GetChild(2).GetComponent<TextMesh>().text = yuan2.ToString() + "元" + jiao2.ToString() + "角";
 			m_listCoinComment02.Add(m_coin33);
 			
 			
