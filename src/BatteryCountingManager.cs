@@ -421,9 +421,10 @@ public class BatteryCountingManager : SectionManager
     private void RedoCurrentTest()
     {
         // A redo marks the round as failed, so the round that follows it reports a failure and
-        // m_currentTest stays the same.
-        m_currentTestIsCorrect = false;
+        // m_currentTest stays the same. The flag is set after rebuilding, because BuildSectionUI
+        // resets it.
         NewTest();
+        m_currentTestIsCorrect = false;
     }
 
     protected override void NewTest()

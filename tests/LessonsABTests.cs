@@ -591,4 +591,21 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2: a redo fails the round, so counting every frog of the redone round costs a life and leaves the progress at 0.
+	[Fact]
+	public void BatteryCountingRedoneRoundCountedRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			BatteryCountingManager lesson = s.OpenLesson<BatteryCountingManager>(level: 2);
+			s.Run("click Redo", "wait 1");
+			foreach (GameObject frog in Field<List<GameObject>>(lesson, "m_addQingwa").ToArray())
+				s.Run("click " + frog.name + "/qingwa_fbx", "wait 0.5");
+			Assert.True(s.Until(() => Active("Life1") == null, 10f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
