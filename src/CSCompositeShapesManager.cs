@@ -232,9 +232,10 @@ public class CSCompositeShapesManager : SectionManager {
 	}
 	
 	private void RedoCurrentTest() {
-		// A redone round no longer counts as correct.
-		m_currentTestIsCorrect = false;
+		// A redone round no longer counts as correct. The flag is cleared after NewTest, because
+		// BuildSectionUI sets it to true.
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 	
 	private void Finish() {

@@ -400,4 +400,21 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// A redo fails the round: the first right piece of the redone round dropped onto the outline ends it with a life lost.
+	[Fact]
+	public void CompositeShapeRightPieceInARedoneRoundCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			CSCompositeShapesManager lesson = s.OpenLesson<CSCompositeShapesManager>();
+			s.Run("click Redo", "wait 1");
+			GameObject tip = Field<GameObject>(lesson, "m_tipRect");
+			s.Run("drag Parent/" + tip.transform.Cast<Transform>().First(t => t.name != "enter").name + " Parent/" + tip.name, "wait 2");
+			Assert.True(s.Until(() => Active("Life1") == null, 10f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
