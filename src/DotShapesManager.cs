@@ -326,7 +326,7 @@ public class DotShapesManager : SectionManager {
 			return;
 		}
 
-		// Redo marks the round as failed before rebuilding it.
+		// Redo rebuilds the round and marks it as failed.
 		if(sender == p_redo && eventString == "down") {
 			RedoCurrentTest();
 		}
@@ -504,8 +504,9 @@ public class DotShapesManager : SectionManager {
 	}
 	
 	private void RedoCurrentTest() {
-		m_currentTestIsCorrect = false;
+		// The flag is cleared after NewTest, because BuildSectionUI sets it to true.
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 	
 	private void UpdatePlayerOnFailure() {

@@ -417,4 +417,27 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1: a redo fails the round, so tracing every shape of the redone round right and pressing go costs a life.
+	[Fact]
+	public void DotShapesRedoneRoundTracedRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			DotShapesManager lesson = s.OpenLesson<DotShapesManager>();
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 10f));
+			s.Run("click Redo", "wait 2");
+			foreach (GameObject shape in Field<List<GameObject>>(lesson, "m_quadrilateral").Concat(Field<List<GameObject>>(lesson, "m_triangle")).ToList())
+			{
+				List<string> dots = shape.transform.Find("line").Cast<Transform>().Select(t => t.name).ToList();
+				foreach (string dot in dots.Concat(new[] { dots[0] }))
+					s.Run("click Parent/" + shape.name + "/line/" + dot, "wait 0.2");
+			}
+			s.Run("click Section4_go(Clone)");
+			Assert.True(s.Until(() => Active("Life1") == null, 15f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
