@@ -502,8 +502,9 @@ public class ComposingShapesDotShapesManager : SectionManager {
 
 	void RedoCurrentTest()
 	{
-		m_currentTestIsCorrect = false;
+		// The flag is cleared after NewTest, because BuildSectionUI sets it to true.
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 
 	void UpdatePlayerOnFailure()
