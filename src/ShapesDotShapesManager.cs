@@ -425,9 +425,10 @@ public class ShapesDotShapesManager : SectionManager {
 
 	private void RedoCurrentTest(){
 
-		// A redo always counts the test as failed before it is rebuilt.
-		m_currentTestIsCorrect = false;
+		// A redo always counts the test as failed. The flag is cleared after the rebuild, because
+		// BuildSectionUI sets it to true.
 		NewTest ();
+		m_currentTestIsCorrect = false;
 	}
 
 	private void UpdatePlayerOnFailure(){
