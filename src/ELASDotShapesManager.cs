@@ -489,10 +489,10 @@ private List<GameObject> m_trianglePrefabs = new List<GameObject>();
 
 	void RedoCurrentTest()
 	{
-		// A redo marks the round as failed before it is rebuilt, so a round restarted this way
-		// cannot count as correct.
-		m_currentTestIsCorrect = false;
+		// A redo marks the round as failed after it is rebuilt (BuildSectionUI sets the flag to
+		// true), so a round restarted this way cannot count as correct.
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 
 	void UpdatePlayerOnFailure()
