@@ -447,9 +447,10 @@ public class AreaDivideManager : SectionManager
 			ChangeiOSConfirmButton (false);
 		}
 
-		// A redo counts the current question as answered wrongly.
-		m_currentTestIsCorrect = false;
+		// A redo counts the current question as answered wrongly. The flag is cleared after
+		// NewTest, because BuildSectionUI sets it to true.
 		NewTest ();
+		m_currentTestIsCorrect = false;
 	}
 
 	void UpdatePlayerOnFailure ()
