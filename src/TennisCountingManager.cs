@@ -636,8 +636,9 @@ public class TennisCountingManager : SectionManager {
         {
             ChangeiOSConfirmButton(false);
         }
-        m_currentTestIsCorrect = false;
+        // The flag is cleared after NewTest, because BuildSectionUI sets it to true.
         NewTest();
+        m_currentTestIsCorrect = false;
     }
     private new void UpdatePlayerOnFailure()
     {
