@@ -350,8 +350,9 @@ public class ObjectToTenTennisCountingManager : SectionManager {
 		if (ResourceManager.Instance.isTablet) {
 			ChangeiOSConfirmButton (false);
 		}
-		m_currentTestIsCorrect = false;
+		// The flag is cleared after NewTest, because BuildSectionUI sets it to true.
 		NewTest ();
+		m_currentTestIsCorrect = false;
 	}
 	private void UpdatePlayerOnFailure()
 	{
