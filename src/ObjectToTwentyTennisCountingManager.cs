@@ -459,8 +459,9 @@ public class ObjectToTwentyTennisCountingManager : SectionManager
             ChangeiOSConfirmButton(false);
         }
         // Marking the test as not correct stops any running MoveButtonLeft loop at its next check.
-        m_currentTestIsCorrect = false;
+        // It is done after NewTest, because BuildSectionUI sets the flag to true.
         NewTest();
+        m_currentTestIsCorrect = false;
     }
     
     private void UpdatePlayerOnFailure()
