@@ -440,4 +440,22 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1: a redone test counts as failed, even when the bars are then picked from the shortest up.
+	[Fact]
+	public void CWNOrderFillRedoneTestOrderedRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			s.OpenLesson<CWNOrderFillManager>(level: 1);
+			s.Run("click Redo", "wait 1");
+			for (int rank = 0; rank < 4; rank++)
+				s.Run("click Parend/" + rank + "/M", "wait 1.5");
+			Assert.True(s.Until(() => Active("Life1") == null, 10f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
