@@ -582,4 +582,25 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1: a redone test counts as failed, even when the bars are then picked from the shortest up.
+	[Fact]
+	public void GOACWNOrderFillRedoneTestOrderedRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			SectionManager lesson = s.OpenLesson<GOACWNOrderFillManager>(level: 1);
+			s.Run("click Redo", "wait 1");
+			for (int rank = 0; rank < 4 && Active("Life1") != null; rank++)
+			{
+				s.Run("click Parend/" + rank + "/M");
+				s.Until(() => !Field<bool>(lesson, "m_duringAnimation") || Active("Life1") == null, 10f);
+			}
+			Assert.True(s.Until(() => Active("Life1") == null, 10f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
