@@ -458,10 +458,10 @@ public class CWDDecimalOrderFillManager : SectionManager {
 				if (ResourceManager.Instance.isTablet) {
 						ChangeiOSConfirmButton(false);
 				}
-				// Redo marks the round as failed before rebuilding it, so the round does not
-				// advance.
-				m_currentTestIsCorrect = false;
+				// Redo marks the round as failed after rebuilding it (BuildSectionUI resets the
+				// flag), so the round does not advance.
 				NewTest ();
+				m_currentTestIsCorrect = false;
 		}
 
 		void UpdatePlayerOnFailure(){
