@@ -411,10 +411,10 @@ public class DecimalOrderFillManager : SectionManager {
         if (ResourceManager.Instance.isTablet) {
             ChangeiOSConfirmButton(false);
         }        
-        // Redo marks the round as failed before rebuilding it. NewTest does not advance
-        // m_currentTest.
-        m_currentTestIsCorrect = false;
+        // Redo marks the round as failed after rebuilding it (BuildSectionUI resets the flag).
+        // NewTest does not advance m_currentTest.
         NewTest();
+        m_currentTestIsCorrect = false;
     }
     
     void UpdatePlayerOnFailure() {
