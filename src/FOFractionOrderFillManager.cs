@@ -507,13 +507,13 @@ public class FOFractionOrderFillManager : SectionManager {
     }
 
 	/// <summary>
-	/// Redo marks the round as failed before rebuilding it, so a retried test is not counted as a
-	/// success.
+	/// Redo marks the round as failed after rebuilding it (BuildSectionUI resets the flag), so a
+	/// retried test is not counted as a success.
 	/// </summary>
 	private void RedoCurrentTest() {
 		if (ResourceManager.Instance.isTablet) { ChangeiOSConfirmButton(false); }
-		m_currentTestIsCorrect = false;
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 
 	private void UpdatePlayerOnFailure() {
