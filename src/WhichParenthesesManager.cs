@@ -495,8 +495,10 @@ public class WhichParenthesesManager : SectionManager
         {
             ChangeiOSConfirmButton(false);
         }
-        m_currentTestIsCorrect = false;
+        // Marks the test as failed after rebuilding it (BuildSectionUI resets the flag), so that
+        // Finish treats a redone test as not correct.
         NewTest();
+        m_currentTestIsCorrect = false;
     }
 
     private void UpdatePlayerOnFailure()
