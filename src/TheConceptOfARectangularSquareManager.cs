@@ -221,8 +221,10 @@ public class TheConceptOfARectangularSquareManager : SectionManager {
         if (ResourceManager.Instance.isTablet) {
             ChangeiOSConfirmButton(false);
         }
-		m_currentTestIsCorrect = false;
+		// Marks the test as failed after rebuilding it (BuildSectionUI resets the flag), so that
+		// Finish treats a redone test as not correct.
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 	
 	private void Finish(){
