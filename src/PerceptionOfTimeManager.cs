@@ -444,9 +444,10 @@ public class PerceptionOfTimeManager : SectionManager
 			ChangeiOSConfirmButton(false);
 		}
 		
-		// A redo counts as not correct, so Finish will not advance this test.
-		m_currentTestIsCorrect = false;
 		NewTest();
+		// A redo counts as not correct, so Finish will not advance this test. It is set after
+		// NewTest, because BuildSectionUI resets the flag.
+		m_currentTestIsCorrect = false;
 	}
 
 	void UpdatePlayerOnFailure()
