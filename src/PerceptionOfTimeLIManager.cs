@@ -536,9 +536,10 @@ public class PerceptionOfTimeLIManager : SectionManager {
             ChangeiOSConfirmButton(false);
         }
 
-        // A redo counts the round as failed, so Finish will not advance the test count.
-        m_currentTestIsCorrect = false;
         NewTest();        
+        // A redo counts the round as failed, so Finish will not advance the test count. It is
+        // set after NewTest, because BuildSectionUI resets the flag.
+        m_currentTestIsCorrect = false;
     }
 
     void Finish()
