@@ -62,9 +62,8 @@ public class AreaPerimeterSelectShapeManager : SectionManager {
 		this.InitGameVariables();
 		
 		this.m_currentTest = 0;
-		this.BuildSectionUI();
-		
 		this.InitAllfont ();
+		this.BuildSectionUI();
 	}
 	
 	void Update() {

@@ -608,4 +608,20 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// The first round's area label is cloned from the text prefab, so it carries the Chinese font only if the prefab has it by then.
+	[Fact]
+	public void AreaPerimeterSelectShapeFirstRoundLabelHasTheChineseFont()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			AreaPerimeterSelectShapeManager lesson = s.OpenLesson<AreaPerimeterSelectShapeManager>();
+			List<GameObject> labels = Field<List<GameObject>>(lesson, "m_listText");
+			Assert.NotEmpty(labels);
+			Assert.NotNull(ResourceManager.Instance.defaultChineseFont);
+			Assert.All(labels, label => Assert.Same(ResourceManager.Instance.defaultChineseFont, label.GetComponent<TextMesh>().font));
+			s.NoExceptions();
+		}
+	}
 }
