@@ -42,8 +42,8 @@ public class CalculateTheExpirationDateManager : SectionManager {
         LoadAssetBundle();
         InitGameVariables();
         m_currentTest = 0;
-        BuildSectionUI();
         InitAllfont();
+        BuildSectionUI();
     }
     
     void Update () 

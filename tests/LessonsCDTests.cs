@@ -458,4 +458,20 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// The first round's calendar labels are cloned from the text prefab, so they carry the Chinese font only if the prefab has it by then.
+	[Fact]
+	public void CalculateTheExpirationDateFirstRoundLabelsHaveTheChineseFont()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			CalculateTheExpirationDateManager lesson = s.OpenLesson<CalculateTheExpirationDateManager>();
+			List<GameObject> labels = Field<List<GameObject>>(lesson, "m_listText").Concat(Field<List<GameObject>>(lesson, "m_listText1")).ToList();
+			Assert.NotEmpty(labels);
+			Assert.NotNull(ResourceManager.Instance.defaultChineseFont);
+			Assert.All(labels, label => Assert.Same(ResourceManager.Instance.defaultChineseFont, label.GetComponent<TextMesh>().font));
+			s.NoExceptions();
+		}
+	}
 }
