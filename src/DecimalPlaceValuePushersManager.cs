@@ -58,8 +58,8 @@ public class DecimalPlaceValuePushersManager : SectionManager
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;
-		BuildSectionUI();
 		InitAllfont();
+		BuildSectionUI();
 	}
 	
 	// Update is called once per frame

@@ -474,4 +474,19 @@ public class LessonsCDTests
 			s.NoExceptions();
 		}
 	}
+
+	// The first round's place name and digits are cloned from the text prefab, so they carry the Chinese font only if the prefab has it by then.
+	[Fact]
+	public void DecimalPlaceValuePushersFirstRoundLabelsHaveTheChineseFont()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			DecimalPlaceValuePushersManager lesson = s.OpenLesson<DecimalPlaceValuePushersManager>();
+			List<GameObject> labels = new List<GameObject>(Field<List<GameObject>>(lesson, "m_listText1")) { Field<GameObject>(lesson, "m_topic") };
+			Assert.NotNull(ResourceManager.Instance.defaultChineseFont);
+			Assert.All(labels, label => Assert.Same(ResourceManager.Instance.defaultChineseFont, label.GetComponent<TextMesh>().font));
+			s.NoExceptions();
+		}
+	}
 }
