@@ -52,8 +52,8 @@ public class FractionOfSetManager : SectionManager
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;
-		BuildSectionUI();
 		InitAllfont();
+		BuildSectionUI();
 
 	}
 	

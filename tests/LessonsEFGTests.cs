@@ -603,4 +603,20 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// The first question's words are cloned from the text prefab, so they carry the Chinese font only if the prefab has it by then.
+	[Fact]
+	public void FractionOfSetFirstQuestionWordsHaveTheChineseFont()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			FractionOfSetManager lesson = s.OpenLesson<FractionOfSetManager>();
+			List<GameObject> words = Field<List<GameObject>>(lesson, "m_listText").FindAll(o => o.name.StartsWith("section3_text"));
+			Assert.NotEmpty(words);
+			Assert.NotNull(ResourceManager.Instance.defaultChineseFont);
+			Assert.All(words, word => Assert.Same(ResourceManager.Instance.defaultChineseFont, word.GetComponent<TextMesh>().font));
+			s.NoExceptions();
+		}
+	}
 }
