@@ -145,8 +145,8 @@ public class GMTollBridgeManager : SectionManager
         LoadAssetBundle();
         InitGameVariables();
         m_currentTest = 0;
-        BuildSectionUI();
         InitAllfont();
+        BuildSectionUI();
     }
 		
     // Update is called once per frame

@@ -619,4 +619,19 @@ public class LessonsEFGTests
 			s.NoExceptions();
 		}
 	}
+
+	// The first toll's amounts are clones of the text prefab, so they carry the Chinese font only if the prefab has it by then.
+	[Fact]
+	public void GMTollBridgeFirstTollLabelsHaveTheChineseFont()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			GMTollBridgeManager lesson = s.OpenLesson<GMTollBridgeManager>();
+			Assert.NotNull(ResourceManager.Instance.defaultChineseFont);
+			Assert.All(new[] { "m_text1", "m_text2", "m_text3", "m_text4", "m_text5", "m_text6", "m_text7" },
+				name => Assert.Same(ResourceManager.Instance.defaultChineseFont, Field<GameObject>(lesson, name).GetComponent<TextMesh>().font));
+			s.NoExceptions();
+		}
+	}
 }
