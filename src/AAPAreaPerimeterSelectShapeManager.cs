@@ -36,8 +36,8 @@ public class AAPAreaPerimeterSelectShapeManager : SectionManager {
         LoadAssetBundle();
         InitGameVariables();
         m_currentTest = 0;
-        BuildSectionUI();
         InitAllfont();
+        BuildSectionUI();
     }
     void Update() {
     }
