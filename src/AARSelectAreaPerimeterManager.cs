@@ -82,10 +82,10 @@ public class AARSelectAreaPerimeterManager : SectionManager
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;
-		BuildSectionUI();
-		// This runs after the first BuildSectionUI, so only text objects created from m_text
-		// afterwards pick up the font assigned to the prefab.
+		// This runs before the first BuildSectionUI, so m_text and the text objects created from it
+		// pick up the font assigned to the prefab.
 		InitAllfont();
+		BuildSectionUI();
     }
 
 	private void Update()
