@@ -87,8 +87,8 @@ public class AASRAnswerCheckManager : SectionManager
         LoadAssetBundle ();
         InitGameVariables ();
 		m_currentTest = 0;
-		BuildSectionUI ();
 		InitAllfont ();
+		BuildSectionUI ();
 	}
 
 	// Update is called once per frame
