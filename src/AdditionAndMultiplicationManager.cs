@@ -63,10 +63,10 @@ public class AdditionAndMultiplicationManager : SectionManager
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;
-		BuildSectionUI();
-		// This changes the text prefab itself, so the font applies to every later instantiation
-		// made when NewTest rebuilds the UI.
+		// This changes the text prefab itself, so the font applies to every later instantiation,
+		// the first BuildSectionUI's as well as those made when NewTest rebuilds the UI.
 		InitAllfont ();
+		BuildSectionUI();
 	}
 
     void Update()
