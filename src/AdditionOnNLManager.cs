@@ -92,8 +92,8 @@ public class AdditionOnNLManager : SectionManager {
 			LoadAssetBundle();
 			InitGameVariables();
 			m_currentTest = 0;
-			BuildSectionUI();
 			InitAllfont();
+			BuildSectionUI();
 		}
 
 		/// <summary>
