@@ -73,8 +73,8 @@ public class AnswerCheckManager : SectionManager
         LoadAssetBundle();
         InitGameVariables();
         m_currentTest = 0;
-        BuildSectionUI();
         InitAllfont();
+        BuildSectionUI();
     }
 
     // Update is called once per frame 
