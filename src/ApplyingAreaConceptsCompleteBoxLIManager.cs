@@ -73,9 +73,9 @@ public class ApplyingAreaConceptsCompleteBoxLIManager : SectionManager {
 
         this.m_currentTest = 0;
 
-        this.BuildSectionUI();
-
         InitAllfont();
+
+        this.BuildSectionUI();
     }
 
     private void Update() {
