@@ -89,8 +89,8 @@ public class AreaPerimeterWithUnitsManager : SectionManager
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest=0;
-		BuildSectionUI();
 		InitAllfont();
+		BuildSectionUI();
 	}
 
 
