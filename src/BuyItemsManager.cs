@@ -123,9 +123,9 @@ public class BuyItemsManager : SectionManager
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;
-		BuildSectionUI();
 		
 		InitAllfont();
+		BuildSectionUI();
 	
 		
 	}
