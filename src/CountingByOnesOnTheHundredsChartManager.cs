@@ -43,8 +43,8 @@ public class CountingByOnesOnTheHundredsChartManager : SectionManager
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest=0;
-		BuildSectionUI();
 		InitAllfont();
+		BuildSectionUI();
 	}
 	
 	void Update () {
