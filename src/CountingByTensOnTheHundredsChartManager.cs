@@ -56,8 +56,8 @@ public class CountingByTensOnTheHundredsChartManager : SectionManager {
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;      //从第0次测试开始
-		BuildSectionUI();
 		InitAllfont ();
+		BuildSectionUI();
 
 
 	}
@@ -477,8 +477,8 @@ public class CountingByTensOnTheHundredsChartManager : SectionManager {
 
 	/// 给文字设置字体 
 	void InitAllfont () {
-		// Changes the prefab asset itself, so copies made after this use the font; this runs after
-		// BuildSectionUI, so the first m_text copy was made before it.
+		// Changes the prefab asset itself, so copies made after this use the font; this runs before
+		// BuildSectionUI, so the first m_text copy has it too.
 		m_textPrefabs.GetComponent<TextMesh> ().font = ResourceManager.Instance.defaultChineseFont;
 		m_textPrefabs.GetComponent<MeshRenderer>().material = ResourceManager.Instance.defaultChineseFont.material;
 	}
