@@ -143,8 +143,8 @@ public class DPVExpandedFormManager : SectionManager {
 		InitGameVariables ();
 
 		m_currentTest = 0;
-		BuildSectionUI ();
 		InitAllfont();
+		BuildSectionUI ();
 	}
 
 	/// <summary>
