@@ -40,8 +40,8 @@ public class DecimalGridManager : SectionManager {
         LoadAssetBundle();
 		InitGameVariables();
         m_currentTest = 0;//第一題
-        BuildSectionUI();
         InitAllfont();
+        BuildSectionUI();
     }
     private void Update() {
     }
