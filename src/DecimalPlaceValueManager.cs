@@ -84,8 +84,8 @@ public class DecimalPlaceValueManager : SectionManager {
 	  	LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;
-		BuildSectionUI();
 		InitAllfont(); 	
+		BuildSectionUI();
 	}
 	
 
