@@ -94,8 +94,8 @@ public class EstimateAdditionAndSubtractionNumberLineManager : SectionManager
         LoadAssetBundle();
         InitGameVariables();
         m_currentTest = 0;
-        BuildSectionUI();
         InitAllfont();
+        BuildSectionUI();
     }
 
     void Update()
