@@ -68,8 +68,8 @@ public class FractionGridManager : SectionManager {
 		LoadAssetBundle ();
 		InitGameVariables ();
 		m_currentTest = 0;
-		BuildSectionUI ();
 		InitAllfont();
+		BuildSectionUI ();
 	}
 
 	void Update () {}
