@@ -112,8 +112,8 @@ public class FractionsAndDecimalsGridManager : SectionManager {
         InitGameVariables();
 
         m_currentTest = 0;       
-        BuildSectionUI();
         InitAllfont();
+        BuildSectionUI();
     }
 
     // Update is called once per frame
