@@ -64,8 +64,8 @@ public class FunctionGraphManager : SectionManager
 		InitGameVariables();
 
 		m_currentTest = 0;
-		BuildSectionUI();
 		InitAllfont();
+		BuildSectionUI();
 	}
 
 	// Update is called once per frame
