@@ -88,8 +88,8 @@ public class GFC2DecimalGridManager : SectionManager
         InitGameVariables();
 
         m_currentTest = 0;
-        BuildSectionUI();
         InitAllfont();
+        BuildSectionUI();
     }
 
     private void Update() { }
