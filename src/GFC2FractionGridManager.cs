@@ -109,8 +109,8 @@ public class GFC2FractionGridManager : SectionManager
 		InitGameVariables();
 
 		m_currentTest = 0;
+		InitAllfont();
 		BuildSectionUI();
-        InitAllfont();
 	}
 	
 	void Update () 
