@@ -85,8 +85,8 @@ public class GFC2FractionsAndDecimalsGridManager : SectionManager
         LoadAssetBundle();
         InitGameVariables();
         m_currentTest = 0;
-        BuildSectionUI();
         InitAllfont();
+        BuildSectionUI();
     }
     void Update() 
     {
