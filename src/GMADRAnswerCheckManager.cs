@@ -82,9 +82,8 @@ public class GMADRAnswerCheckManager : SectionManager
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;
-		BuildSectionUI();
-
 		InitAllfont ();
+		BuildSectionUI();
 	}
 	
 	void Update () 
