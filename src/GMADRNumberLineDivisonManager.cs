@@ -42,8 +42,8 @@ public class GMADRNumberLineDivisonManager : SectionManager
 				LoadAssetBundle ();
 				InitGameVariables ();
 				m_currentTest = 0;
-				BuildSectionUI ();
 				InitAllfont ();
+				BuildSectionUI ();
 		}
 		
 		// Update is called once per frame
@@ -538,8 +538,6 @@ public class GMADRNumberLineDivisonManager : SectionManager
 		private void InitAllfont ()
 		{
 				// The font is set on the prefab, so every later instance of m_text uses it.
-				// Round-one texts are created before this runs, so only rebuilt rounds get the
-				// font.
 				m_textPrefabs.GetComponent<TextMesh> ().font = ResourceManager.Instance.defaultChineseFont;
 				m_textPrefabs.GetComponent<MeshRenderer> ().material = ResourceManager.Instance.defaultChineseFont.material;
 		}
