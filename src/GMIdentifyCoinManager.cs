@@ -119,11 +119,11 @@ public class GMIdentifyCoinManager : SectionManager
 
         m_currentTest = 0;
 
-        BuildSectionUI();
-
         // This changes the text prefab itself, so only text objects instantiated after this call,
-        // such as those rebuilt by NewTest, pick up the Chinese font.
+        // such as those built by BuildSectionUI, pick up the Chinese font.
         InitAllfont();
+
+        BuildSectionUI();
 
     }
 
