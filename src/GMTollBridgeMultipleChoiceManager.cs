@@ -127,8 +127,8 @@ public class GMTollBridgeMultipleChoiceManager : SectionManager {
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;
-		BuildSectionUI();
 		InitAllfont();
+		BuildSectionUI();
 	}
 	
 	/// <summary>
