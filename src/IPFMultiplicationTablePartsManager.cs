@@ -120,11 +120,12 @@ public class IPFMultiplicationTablePartsManager : SectionManager
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;
-		BuildSectionUI();
 
 		// This changes the text prefab asset itself. Only objects instantiated from it afterwards
-		// pick up the font, which means the copies made by later NewTest rebuilds.
+		// pick up the font, which means the copies made by BuildSectionUI and by later NewTest
+		// rebuilds.
 		InitAllfont();
+		BuildSectionUI();
 	}
 	void Update()
 	{
