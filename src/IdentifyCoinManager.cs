@@ -119,8 +119,8 @@ public class IdentifyCoinManager : SectionManager {
         LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;
-		BuildSectionUI();
 		InitAllfont();
+		BuildSectionUI();
 	}
 	
 	// Update is called once per frame
