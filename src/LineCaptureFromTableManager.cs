@@ -57,8 +57,8 @@ public class LineCaptureFromTableManager : SectionManager
         LoadAssetBundle();
         InitGameVariables();
         m_currentTest = 0;
-        BuildSectionUI();
         InitAllfont();
+        BuildSectionUI();
     }
 
     private void Update()
