@@ -126,9 +126,8 @@ public class MACBuyItemsManager : SectionManager
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;
-		BuildSectionUI();
-
 		InitAllfont();
+		BuildSectionUI();
 	}
 	
 	// Update is called once per frame
@@ -875,8 +874,8 @@ public class MACBuyItemsManager : SectionManager
 	//初始化文字
 	void InitAllfont()
 	{
-		// This sets the font on the prefab after BuildSectionUI has already run, so it only
-		// reaches texts instantiated later, in the rebuild done by NewTest.
+		// This sets the font on the prefab before BuildSectionUI runs, so it reaches the texts
+		// instantiated from it, in the first round and in the rebuilds done by NewTest.
 		m_textPrefabs.GetComponent<TextMesh>().font = ResourceManager.Instance.defaultChineseFont;
 		m_textPrefabs.GetComponent<MeshRenderer>().material = ResourceManager.Instance.defaultChineseFont.material;
 	}
