@@ -122,8 +122,8 @@ public class MoneyPlaceValueManager : SectionManager
         InitGameVariables();
         //记录当前题目的数量，这句必须放在NewTest的前面，否则当前数量就不是0了
         m_currentTest = 0;
-        BuildSectionUI();
         InitAllfont();
+        BuildSectionUI();
     }
 
     // Update is called once per frame
