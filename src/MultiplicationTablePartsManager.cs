@@ -125,8 +125,8 @@ public class MultiplicationTablePartsManager : SectionManager {
 		
 		m_currentTest = 0;
 		
-		BuildSectionUI();
 		InitAllfont();
+		BuildSectionUI();
 
 	}
 	
