@@ -90,9 +90,8 @@ public class NumberLineDivisionManager : SectionManager
         LoadAssetBundle();
         InitGameVariables();
         m_currentTest = 0;
-        BuildSectionUI();
-
         InitAllfont();
+        BuildSectionUI();
     }
 
     void Update()
@@ -635,7 +634,7 @@ public class NumberLineDivisionManager : SectionManager
     void InitAllfont()
     {
         // This changes the shared prefab asset, so only text created after this call takes the
-        // font, for example on the next NewTest.
+        // font, for example in BuildSectionUI.
         m_textPrefabs.GetComponent<TextMesh>().font = ResourceManager.Instance.defaultChineseFont;
         m_textPrefabs.GetComponent<MeshRenderer>().material = ResourceManager.Instance.defaultChineseFont.material;
     }
