@@ -75,8 +75,8 @@ public class NumberLineMultiplicationManager : SectionManager
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;
-		BuildSectionUI();
 		InitAllfont();
+		BuildSectionUI();
 	}
 
 	void Update()
