@@ -74,9 +74,8 @@ public class ObjectToTenBatteryCountingManager : SectionManager
         // Tests are counted from 0 and index into the lists filled by InitGameVariables, which
         // holds m_maxTest entries.
         m_currentTest = 0;
-        BuildSectionUI();
-
         InitAllfont();
+        BuildSectionUI();
     }
     private void Update()
     {
