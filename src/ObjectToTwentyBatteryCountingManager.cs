@@ -71,8 +71,8 @@ public class ObjectToTwentyBatteryCountingManager : SectionManager {
 		InitGameVariables();
 		// start with first test
 		m_currentTest = 0;
-		BuildSectionUI();
 		InitAllfont();
+		BuildSectionUI();
 	}
 	
 	// Update is called once per frame
