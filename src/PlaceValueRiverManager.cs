@@ -126,8 +126,8 @@ public class PlaceValueRiverManager : SectionManager
 		
 		m_currentTest = 0;
 		
-		BuildSectionUI();
 		InitAllfont();
+		BuildSectionUI();
 	}
 
 	void Update()
