@@ -55,12 +55,11 @@ public class SCCountingByOnesOnTheHundredsChartManager : SectionManager
 		
 		m_currentTest = 0;
 
-		BuildSectionUI ();
-		
-		// The font is assigned to the text prefab after BuildSectionUI has already cloned it into
-		// m_text. Texts cloned from m_text therefore depend on m_text, not on this late change to
-		// the prefab.
+		// The font is assigned to the text prefab before BuildSectionUI clones it into m_text, so
+		// the texts cloned from m_text get it too.
 		InitAllfont();//加载动态字体
+		
+		BuildSectionUI ();
 	}
 	
 	void Update () 
