@@ -35,8 +35,8 @@ public class SCCountingByTensOnTheHundredsChartManager : SectionManager
 				LoadAssetBundle ();
 				InitGameVariables ();
 				m_currentTest = 0;
-				BuildSectionUI ();
 				InitAllfont ();
+				BuildSectionUI ();
 		}
 	
 		void Update ()
