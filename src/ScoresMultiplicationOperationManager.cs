@@ -67,9 +67,8 @@ public class ScoresMultiplicationOperationManager : SectionManager
 		InitGameVariables();
 		
 		m_currentTest = 0;		
-		BuildSectionUI();
-		
 		InitAllfont();
+		BuildSectionUI();
 	}
 	
 	void Update()
