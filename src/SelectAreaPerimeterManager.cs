@@ -70,8 +70,8 @@ public class SelectAreaPerimeterManager : SectionManager
 		LoadAssetBundle ();
 		InitGameVariables ();
 		m_currentTest = 0;
-		BuildSectionUI ();
 		InitAllfont ();
+		BuildSectionUI ();
 	}
 	
 	// Update is called once per frame
