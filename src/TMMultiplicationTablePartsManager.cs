@@ -65,8 +65,8 @@ public class TMMultiplicationTablePartsManager : SectionManager
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;
-		BuildSectionUI();
 		InitAllfont();
+		BuildSectionUI();
 	}
 	
 	/// <summary>
@@ -1035,8 +1035,8 @@ public class TMMultiplicationTablePartsManager : SectionManager
 	}	
 	
 	/// <summary>
-	/// Changes the font on the prefab asset itself, not on the instance already created, so it
-	/// affects objects instantiated from the prefab afterwards.
+	/// Changes the font on the prefab asset itself, not on any instance, so it affects objects
+	/// instantiated from the prefab afterwards.
 	/// </summary>
 	void InitAllfont()
 	{
