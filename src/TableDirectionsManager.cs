@@ -88,8 +88,8 @@ public class TableDirectionsManager : SectionManager {
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;
-		BuildSectionUI();
 		InitAllfont();
+		BuildSectionUI();
 	}
 
 	void Update () {
