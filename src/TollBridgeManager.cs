@@ -162,8 +162,8 @@ public class TollBridgeManager : SectionManager
 		LoadAssetBundle();
 		InitGameVariables();
 		m_currentTest = 0;
-		BuildSectionUI();
 		InitAllfont();
+		BuildSectionUI();
 	}	
 	
 	void Update() 
