@@ -90,8 +90,8 @@ public class TollBridgeMultipleChoiceManager : SectionManager {
         InitGameVariables();
 
 		m_currentTest = 0;
+		InitAllfont();
 		BuildSectionUI();
-        InitAllfont();
 
 
 
@@ -958,8 +958,7 @@ public class TollBridgeMultipleChoiceManager : SectionManager {
     {
 
         // Changes the shared prefab itself, so this only affects texts created after the call. In
-        // Start it runs after BuildSectionUI, so the first round's texts are made before the font
-        // is set.
+        // Start it runs before BuildSectionUI, so the first round's texts get the font too.
         m_textPrefabs.GetComponent<TextMesh>().font = ResourceManager.Instance.defaultChineseFont;
         m_textPrefabs.GetComponent<MeshRenderer>().material = ResourceManager.Instance.defaultChineseFont.material;
 
