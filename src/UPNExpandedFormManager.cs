@@ -112,8 +112,8 @@ public class UPNExpandedFormManager : SectionManager
 		LoadAssetBundle ();
 		InitGameVariables ();
 		m_currentTest = 0;
-		BuildSectionUI ();
 		InitAllfont();
+		BuildSectionUI ();
 	}
 	
 	// Find events, submit button and buttons
