@@ -82,8 +82,8 @@ public class UPNPlaceValueBuilderManager : SectionManager
             LoadAssetBundle();      
 	        InitGameVariables();
 			m_currentTest = 0;
+	        InitAllfont();
 	        BuildSectionUI();
-		    InitAllfont();
 	    }
 	
 	    private void Update() 
