@@ -874,6 +874,8 @@ public class BuildingBlocksTo100Manager : SectionManager
     void RedoCurrentTest()
     {
         m_currentTestIsCorrect = false;
+        // Stops a step still animating, so it cannot reach into the rebuilt test.
+        StopAllCoroutines();
         NewTest();
     }
 

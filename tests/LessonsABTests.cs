@@ -624,4 +624,21 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// Redo pressed while the choice bars still grow in, just after the picked squares have landed:
+	// the rebuilt test starts again at its squares, so its bars, still in the small menu, take no pick.
+	[Fact]
+	public void BuildingBlocksTo100RedoneWhileTheBarsGrowInStartsAgainAtTheSquares()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			BuildingBlocksTo100Manager lesson = s.OpenLesson<BuildingBlocksTo100Manager>();
+			s.Run("wait 1", "click ChoiceSquare0", "wait 1.7", "click Redo", "wait 1", "click ChoiceBar0", "wait 1");
+			Assert.NotNull(Session.Active("ChoiceBar0"));
+			Assert.Equal(0, Field<int>(lesson, "m_index"));
+			s.NoExceptions();
+		}
+	}
 }
