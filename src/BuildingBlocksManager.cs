@@ -682,6 +682,8 @@ public class BuildingBlocksManager : SectionManager
 	void RedoCurrentTest()
 	{
 		m_currentTestIsCorrect = false;
+		// Stops a step still animating, so it cannot reach into the rebuilt test.
+		StopAllCoroutines ();
 		NewTest ();
 	}
 
