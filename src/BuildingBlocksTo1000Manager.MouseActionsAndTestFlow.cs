@@ -631,6 +631,8 @@ public partial class BuildingBlocksTo1000Manager: SectionManager
 	{
 
 		this.m_currentTestIsCorrect = false;
+		// Stops a step still animating, so it cannot reach into the rebuilt test.
+		StopAllCoroutines();
 		NewTest();
 	}
 	

@@ -657,4 +657,20 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// BuildingBlocksTo1000: redo pressed while the bars still grow in after the squares; the rebuilt test's bars take no pick yet.
+	[Fact]
+	public void BuildingBlocksTo1000RedoneWhileTheBarsGrowInStartsAgainAtTheSquares()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			BuildingBlocksTo1000Manager lesson = s.OpenLesson<BuildingBlocksTo1000Manager>();
+			s.Run("wait 1", "click ChoiceSquare0", "wait 1.7", "click Redo", "wait 1", "click ChoiceBar0", "wait 1");
+			Assert.NotNull(Session.Active("ChoiceBar0"));
+			Assert.Equal(0, Field<int>(lesson, "m_index"));
+			s.NoExceptions();
+		}
+	}
 }
