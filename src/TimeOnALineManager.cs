@@ -432,9 +432,10 @@ public class TimeOnALineManager : SectionManager
     //重玩
     private void RedoCurrentTest()
     {
-        // A redo counts as a failed attempt and rebuilds the same question.
-        m_currentTestIsCorrect = false;
+        // A redo counts as a failed attempt and rebuilds the same question. The flag is cleared
+        // after the rebuild, because BuildSectionUI sets it to true.
         NewTest();
+        m_currentTestIsCorrect = false;
     }
 
     //收尾做判斷

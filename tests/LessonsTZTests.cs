@@ -898,4 +898,19 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void TimeOnALineRedoneTestAnsweredRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			TimeOnALineManager lesson = OpenLevel<TimeOnALineManager>(s, 1);
+			int hour = Field<int[]>(lesson, "m_hour")[0], minute = Field<int[]>(lesson, "m_minute")[0];
+			// The time buttons are named as the times they show, e.g. "4:00".
+			s.Run("click Redo", "wait 1", "click parent/" + hour + ":" + minute.ToString("00"));
+			Assert.True(s.Until(() => Active("Life1") == null, 10f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
