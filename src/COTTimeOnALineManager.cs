@@ -405,10 +405,10 @@ public class COTTimeOnALineManager : SectionManager
 
     // redo curr test
     private void RedoCurrentTest() {
-        // update the flag
-        m_currentTestIsCorrect = false;
         // rebuild current test
         NewTest();
+        // update the flag after the rebuild, because BuildSectionUI sets it to true
+        m_currentTestIsCorrect = false;
     }
 
     // common method after currect answer is made
