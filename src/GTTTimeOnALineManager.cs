@@ -335,8 +335,9 @@ public class GTTTimeOnALineManager : SectionManager {
 
 	// Redo current test
 	private void RedoCurrentTest () {
-		m_currentTestIsCorrect = false;
+		// The flag is cleared after the rebuild, because BuildSectionUI sets it to true.
 		NewTest ();
+		m_currentTestIsCorrect = false;
 	}
 
 	private void Finish () {
