@@ -337,8 +337,9 @@ public class TimeToTheMinuteTimeOnALineManager : SectionManager {
 
 	private void RedoCurrentTest () {
 		// Redoing the round marks it as not correct, so finishing it still counts as a failure.
-		m_currentTestIsCorrect = false;
+		// The flag is cleared after the rebuild, because BuildSectionUI sets it to true.
 		NewTest ();
+		m_currentTestIsCorrect = false;
 	}
 
 	private void Finish() {
