@@ -389,8 +389,10 @@ public class HelicopterManager : SectionManager
 	
 	private void RedoCurrentTest () 
 	{
-        m_currentTestIsCorrect = false;
+        // A redo marks the test as wrong, so MoveButtonToRectX skips the deliveries and fails the
+        // test. The flag is cleared after the rebuild, because BuildSectionUI sets it to true.
         NewTest();
+        m_currentTestIsCorrect = false;
 	}
 	
 	private void Finish ()

@@ -389,4 +389,21 @@ public class LessonsHIJKLTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void HelicopterRedoneTestCountedRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			HelicopterManager lesson = s.OpenLesson<HelicopterManager>();
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 60f));
+			s.Run("click Redo");
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 60f));
+			s.Run("click Parent/" + Field<int[][]>(lesson, "m_Num")[0][0]);
+			Assert.True(s.Until(() => Active("Life1") == null && !Field<bool>(lesson, "m_duringAnimation"), 60f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
