@@ -383,9 +383,10 @@ public class HelicopterLiManager : SectionManager {
 
 	void RedoCurrentTest() {
 		
-		m_currentTestIsCorrect = false;
-		
+		// The flag is cleared after the rebuild, because BuildSectionUI sets it to true.
 		NewTest();
+		
+		m_currentTestIsCorrect = false;
 	}
 	
 	
