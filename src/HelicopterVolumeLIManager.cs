@@ -628,12 +628,13 @@ public class HelicopterVolumeLIManager : SectionManager
 
     /// <summary>
     /// A redo marks the round incorrect, so the rebuilt round runs the failure branch in
-    /// MoveButtonToRectX.
+    /// MoveButtonToRectX. The flag is cleared after the rebuild, because BuildSectionUI sets it
+    /// to true.
     /// </summary>
     void RedoCurrentTest()
     {
-        m_currentTestIsCorrect = false;
         NewTest();
+        m_currentTestIsCorrect = false;
     }
 
     void Finish()
