@@ -550,8 +550,9 @@ public class HelicopterVolumeManager : SectionManager
 	void RedoCurrentTest()
 	{
 		//Reset
-		m_currentTestIsCorrect = false;
+		// The flag is cleared after the rebuild, because BuildSectionUI sets it to true.
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 
 	void Finish()
