@@ -488,9 +488,10 @@ public class IOHelicopterManager : SectionManager
 
     private void RedoCurrentTest()
     {
-        m_currentTestIsCorrect = false;
-        // m_currentTest is not advanced, so the rebuilt round uses the same factors.
+        // m_currentTest is not advanced, so the rebuilt round uses the same factors. The flag is
+        // cleared after the rebuild, because BuildSectionUI sets it to true.
         NewTest();
+        m_currentTestIsCorrect = false;
     }
 
     private void Finish()
