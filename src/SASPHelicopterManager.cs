@@ -385,8 +385,9 @@ public class SASPHelicopterManager : SectionManager {
 	}
 
 	void RedoCurrentTest(){
-		m_currentTestIsCorrect = false;
+		// The flag is cleared after the rebuild, because BuildSectionUI sets it to true.
 		NewTest ();
+		m_currentTestIsCorrect = false;
 	}
 	
 	void Finish(){
