@@ -404,9 +404,10 @@ public class ZPHelicopterManager : SectionManager {
 	
 	private void RedoCurrentTest()	{
 		// A redo counts the test as not passed; the same product is rebuilt, since m_currentTest
-		// has not moved on.
-		m_currentTestIsCorrect=false;
+		// has not moved on. The flag is cleared after the rebuild, because BuildSectionUI sets it
+		// to true.
 		NewTest();
+		m_currentTestIsCorrect=false;
 	}
 
 	private void Finish() {
