@@ -755,8 +755,9 @@ public class SASPPatternWheelManager : SectionManager
 
 	void RedoCurrentTest ()
 	{
-		m_currentTestIsCorrect = false;
+		// The flag is cleared after the rebuild, because BuildSectionUI sets it to true.
 		NewTest ();
+		m_currentTestIsCorrect = false;
 	}
 
 	/// <summary>

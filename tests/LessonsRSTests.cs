@@ -1326,4 +1326,20 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 3: the wheel with as many spokes as the ground row's period rolls along it without a miss.
+	[Fact]
+	public void SASPPatternWheelRedoneTestAnsweredRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			var lesson = s.OpenLesson<SASPPatternWheelManager>(level: 3);
+			s.Run("click Redo", "wait 1", "click Section1_cloud2(Clone)/" + Field<int[]>(lesson, "m_rotationNum")[0]);
+			Assert.True(s.Until(() => Active("Life1") == null, 60f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
