@@ -864,12 +864,14 @@ public class SASPPatternDirectionsManager : SectionManager
 
     /// <summary>
     /// A redo marks the round as not correct. SetScene1 then keeps the previous m_rectIndex, so the
-    /// rebuilt round shows the same number of arrows.
+    /// rebuilt round shows the same number of arrows. The flag is cleared again after the rebuild,
+    /// because BuildSectionUI sets it to true.
     /// </summary>
     private void RedoCurrentTest()
     { 
         m_currentTestIsCorrect = false;
         NewTest();
+        m_currentTestIsCorrect = false;
     }
 
     private void UpdatePlayerOnFailure()

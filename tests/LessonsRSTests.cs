@@ -1342,4 +1342,24 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 2: the arrow whose hidden path repeats the answer row is the one along the pattern.
+	[Fact]
+	public void SASPPatternDirectionsRedoneTestAnsweredRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			SASPPatternDirectionsManager lesson = s.OpenLesson<SASPPatternDirectionsManager>(level: 2);
+			s.Run("click Redo");
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 30f));
+			string[] row = Field<List<GameObject>>(lesson, "m_clickRectArray").Select(g => g.name).ToArray();
+			int along = new[] { 1, 2, 3, 4 }.First(n => Field<List<GameObject>>(lesson, "m_hideRectArray" + n).Select(g => g.name).Take(row.Length).SequenceEqual(row));
+			s.Run("click Parent/" + Field<GameObject>(lesson, "m_whiteRect" + along).name + "/1");
+			Assert.True(s.Until(() => Active("Life1") == null, 30f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
