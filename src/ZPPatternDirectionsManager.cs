@@ -620,12 +620,14 @@ public class ZPPatternDirectionsManager : SectionManager {
 
     /// <summary>
     /// Marking the test as failed also makes SetScene1 keep the previous m_rectIndex, so a redo
-    /// shows the same number of visible tiles.
+    /// shows the same number of visible tiles. The flag is cleared again after the rebuild,
+    /// because BuildSectionUI sets it to true.
     /// </summary>
     void RedoCurrentTest ()
     {
         m_currentTestIsCorrect = false;
         NewTest ();
+        m_currentTestIsCorrect = false;
     }
 
     void UpdatePlayerOnFailure ()
