@@ -528,6 +528,8 @@ public class ThreeDigitsMultipliedByOneDigitManager : SectionManager {
 		}
 		m_currentTestIsCorrect = false;
 		NewTest();
+		// Cleared again after the rebuild, because BuildSectionUI sets it to true.
+		m_currentTestIsCorrect = false;
 	}
 
 	/// <summary>

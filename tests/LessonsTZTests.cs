@@ -913,4 +913,26 @@ public class LessonsTZTests
 			s.NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void ThreeDigitsMultipliedByOneDigitRedoneTestAnsweredRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			ThreeDigitsMultipliedByOneDigitManager lesson = OpenLevel<ThreeDigitsMultipliedByOneDigitManager>(s, 1);
+			// The board slides in for 1.5 s, and no click counts before it is in place.
+			s.Run("wait 2", "click Redo");
+			// The digit buttons are named as their digits, and each cell holds its right digit in its hidden text.
+			while (true)
+			{
+				Assert.True(s.Until(() => Active("Life1") == null || !Field<bool>(lesson, "m_duringAnimation"), 30f));
+				if (Active("Life1") == null || Field<int>(lesson, "m_currentTest") > 0) break;
+				GameObject cell = Field<List<GameObject>>(lesson, "m_inputButton")[Field<int>(lesson, "m_clickNum")];
+				s.Run("click button/" + cell.transform.Find("text").GetComponent<TextMesh>().text);
+			}
+			Assert.Null(Active("Life1"));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
