@@ -581,6 +581,8 @@ public class ThreeDigitsMultipliedByTwoDigitsManager : SectionManager
         // Keeps m_hide, so the rebuild reveals the same cells. m_currentTest does not advance.
         m_currentTestIsCorrect = false;
         NewTest();
+        // Cleared again after the rebuild, because BuildSectionUI sets it to true.
+        m_currentTestIsCorrect = false;
     }
     #endregion
 
