@@ -594,8 +594,9 @@ public class VerticalMultiplicationManager : SectionManager
     private void RedoCurrentTest()
     {
         if (ResourceManager.Instance.isTablet) ChangeiOSConfirmButton(false);
-        m_currentTestIsCorrect = false;
+        // The flag is cleared after the rebuild, because BuildSectionUI sets it to true.
         NewTest();
+        m_currentTestIsCorrect = false;
     }
 
     private void UpdatePlayerOnFailure()
