@@ -555,9 +555,10 @@ public class PatternPathManager : SectionManager
             ChangeiOSConfirmButton(false);
 
         // Redoing a round counts as a failure for it, although the board is rebuilt with the same
-        // m_currentTest pattern.
-        m_currentTestIsCorrect = false;
+        // m_currentTest pattern. The flag is cleared after NewTest, because BuildSectionUI resets
+        // it.
         NewTest();
+        m_currentTestIsCorrect = false;
     }
 
 

@@ -485,4 +485,21 @@ public class LessonsOPTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1: a redo fails the round, so placing the flag on the goal of the redone round costs a life and leaves the progress at 0.
+	[Fact]
+	public void PatternPathRedoneRoundAnsweredRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			PatternPathManager lesson = s.OpenLesson<PatternPathManager>();
+			s.Run("click Redo", "wait 1");
+			System.Collections.Generic.List<GameObject> path = Field<System.Collections.Generic.List<GameObject>>(lesson, "m_path");
+			s.Run("click Parent/" + path[path.Count - 1].name);
+			Assert.True(s.Until(() => Active("Life1") == null, 20f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
