@@ -746,9 +746,9 @@ public class PADOPatternPathManager : SectionManager {
         {
             ChangeiOSConfirmButton(false);
         }
-        m_currentTestIsCorrect = false;
-
         NewTest();
+
+        m_currentTestIsCorrect = false;
     }  
     
     //

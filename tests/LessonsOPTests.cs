@@ -502,4 +502,21 @@ public class LessonsOPTests
 			s.NoExceptions();
 		}
 	}
+
+	// Level 1: a redo fails the test, so placing the flag on the goal of the redone test costs a life and leaves the progress at 0.
+	[Fact]
+	public void PADOPatternPathRedoneRoundAnsweredRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			PADOPatternPathManager lesson = s.OpenLesson<PADOPatternPathManager>();
+			s.Run("click Redo", "wait 1");
+			System.Collections.Generic.List<GameObject> path = Field<System.Collections.Generic.List<GameObject>>(lesson, "m_path");
+			s.Run("click Parent/" + path[path.Count - 1].name);
+			Assert.True(s.Until(() => Active("Life1") == null, 20f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
