@@ -159,6 +159,7 @@ public class PatternWalkwayWithLettersManager : SectionManager {
 	void RedoCurrentTest(){
 		m_currentTestIsCorrect = false;
 		NewTest ();
+		m_currentTestIsCorrect = false;
 	}
 
 	protected override void BuildSectionUI(){
@@ -812,11 +813,14 @@ public class PatternWalkwayWithLettersManager : SectionManager {
         iTween.MoveTo(m_rocket, iTween.Hash("x", 0f, "y", 0f, "easeType", "linear",
             "time", 1f));
 
-		m_currentTest ++;
-		// The progress is completed tests over m_maxTest. After the third test that is 3 / 7,
-		// about 0.43.
-		float percentage = (float)m_currentTest / (float) m_maxTest;
-		UpdateStatusBarOnSuccess (percentage);
+		// A redone test is not counted; Finish reports it as a failure and the same test comes back.
+		if (m_currentTestIsCorrect) {
+			m_currentTest ++;
+			// The progress is completed tests over m_maxTest. After the third test that is 3 / 7,
+			// about 0.43.
+			float percentage = (float)m_currentTest / (float) m_maxTest;
+			UpdateStatusBarOnSuccess (percentage);
+		}
 
 		yield return new WaitForSeconds (1.05f);
 

@@ -519,4 +519,27 @@ public class LessonsOPTests
 			s.NoExceptions();
 		}
 	}
+
+	// A redo before the pattern is filled counts the round as a failure, even when the pattern is then completed right.
+	[Fact]
+	public void PatternWalkwayWithLettersRedoneRoundCompletedRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 200;
+			s.Login();
+			PatternWalkwayWithLettersManager lesson = s.OpenLesson<PatternWalkwayWithLettersManager>();
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 10f));
+			s.Run("click Redo");
+			// Each pick is the panel piece named like the next gap, clicked on its slot.
+			for (int i = 0; i < Field<int>(lesson, "m_clickNum") * 2; i++)
+			{
+				Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 10f));
+				Transform piece = Field<GameObject>(lesson, "m_clickRect").transform.Find(Field<System.Collections.Generic.List<GameObject>>(lesson, "m_hideRectArray")[i].name);
+				s.Run("click 3_click(Clone)/" + piece.name + "/" + piece.Cast<Transform>().First(c => c.GetComponent<BoxCollider2D>() != null).name);
+			}
+			Assert.True(s.Until(() => Active("Life1") == null, 30f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
 }
