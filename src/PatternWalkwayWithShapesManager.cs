@@ -345,6 +345,7 @@ public class PatternWalkwayWithShapesManager : SectionManager {
 	private void RedoCurrentTest () {
 		m_currentTestIsCorrect = false;
 		NewTest ();
+		m_currentTestIsCorrect = false;
 	}
 
 	private void Finish () {
@@ -546,12 +547,15 @@ public class PatternWalkwayWithShapesManager : SectionManager {
 		
 		iTween.MoveTo(m_rocket, iTween.Hash("y", 10f , "easeType", "linear", "time", 1f));
 
-		m_currentTest++;
+		// A redone test is not counted; Finish reports it as a failure and the same test comes back.
+		if (m_currentTestIsCorrect) {
+			m_currentTest++;
 
-		// Progress fraction over seven rounds, for example 3 / 7 ≈ 0.43 after the third success.
-		float percentage = (float)m_currentTest / (float)m_maxTest;
-		
-		UpdateStatusBarOnSuccess (percentage); 
+			// Progress fraction over seven rounds, for example 3 / 7 ≈ 0.43 after the third success.
+			float percentage = (float)m_currentTest / (float)m_maxTest;
+			
+			UpdateStatusBarOnSuccess (percentage); 
+		}
 		
 		yield return new WaitForSeconds(1.05f);
 		
