@@ -354,6 +354,7 @@ public class APPatternWalkwayWithShapesManager : SectionManager {
 		// m_currentTest is unchanged.
 		m_currentTestIsCorrect = false;
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 	
 	/// <summary>
@@ -621,10 +622,13 @@ public class APPatternWalkwayWithShapesManager : SectionManager {
 		iTween.MoveTo(m_rocket, iTween.Hash("x", 0f, "y", 0f, "easeType", "linear", "time", 1f));
 		
 		// Progress is tests done over m_maxTest. For example, after the third correct test it is 3
-		// / 7 ≈ 0.43.
-		m_currentTest++;
-		float percentage = (float)m_currentTest / (float)m_maxTest;
-		UpdateStatusBarOnSuccess(percentage);
+		// / 7 ≈ 0.43. A redone test is not counted; Finish reports it as a failure and the same
+		// test comes back.
+		if (m_currentTestIsCorrect) {
+			m_currentTest++;
+			float percentage = (float)m_currentTest / (float)m_maxTest;
+			UpdateStatusBarOnSuccess(percentage);
+		}
 		yield return new WaitForSeconds(1.05f);
 		iTween.MoveTo(m_rocket, iTween.Hash("y", 10f, "easeType", "linear", "time", 1f));
 		yield return new WaitForSeconds(1.05f);
