@@ -541,9 +541,10 @@ public class SelectTheDestinationManager : SectionManager {
 			ChangeiOSConfirmButton (false);
 		}
 
-        // A redone round is recorded as failed when it finishes.
-        m_currentTestIsCorrect = false;
+        // A redone round is recorded as failed when it finishes. The flag is set after
+        // rebuilding, because BuildSectionUI resets it.
 		NewTest ();
+        m_currentTestIsCorrect = false;
     }
 
 	new void UpdatePlayerOnFailure() {

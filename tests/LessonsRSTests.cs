@@ -1362,4 +1362,22 @@ public class LessonsRSTests
 			s.NoExceptions();
 		}
 	}
+
+	// A redo before the pick counts the round as a failure, even when the right destination is then picked.
+	[Fact]
+	public void SelectTheDestinationRedoneRoundPickedRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 200;
+			s.Login();
+			SelectTheDestinationManager lesson = s.OpenLesson<SelectTheDestinationManager>();
+			s.Run("click Redo", "wait 1");
+			// The route's last cell is where the arrows lead.
+			s.Run("click Parent/" + Field<List<GameObject>>(lesson, "m_path").Last().name);
+			Assert.True(s.Until(() => Active("Life1") == null, 30f), "progress " + Progress());
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
 }
