@@ -188,9 +188,9 @@ public class BirdExpreessionsManager : SectionManager
             {                                  
                 for (int i = 0; i <= x; i++)
                 {
-                    // GameObject.Find searches by name, and the names "0" to "19" are also used by
-                    // digit prefabs, so the birds depend on being the first object found.
-                    Transform trans = GameObject.Find(i.ToString()).GetComponent<Transform>();
+                    // The bird is looked up under BirdRect, since the digit sprites also bear the
+                    // names "0" to "19".
+                    Transform trans = BirdRect.transform.Find(i.ToString());
 
                     // On tablets a "down" counts as a hover preview; the tap is confirmed later
                     // through the iOS confirm button, which replays MouseDown on m_iosClick.

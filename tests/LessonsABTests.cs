@@ -673,4 +673,24 @@ public class LessonsABTests
 			s.NoExceptions();
 		}
 	}
+
+	// BirdExpreessions level 1: the pointer rests on the fourth bird; birds 0 to 3 turn green, not the digit templates of the same names.
+	[Fact]
+	public void BirdExpreessionsHoveredBirdsTurnGreen()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			BirdExpreessionsManager lesson = s.OpenLesson<BirdExpreessionsManager>(112, 6, 1);
+			s.Run("wait 5", "hover BirdRect/3", "wait 1");
+			Transform birds = Field<GameObject>(lesson, "BirdRect").transform;
+			for (int i = 0; i <= 3; i++)
+			{
+				Assert.True(birds.Find(i.ToString()).Find("greenBird").gameObject.activeSelf);
+				Assert.False(birds.Find(i.ToString()).Find("whiteBird").gameObject.activeSelf);
+			}
+			s.NoExceptions();
+		}
+	}
 }
