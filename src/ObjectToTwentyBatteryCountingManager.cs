@@ -1057,7 +1057,7 @@ public class ObjectToTwentyBatteryCountingManager : SectionManager {
 					iTween.MoveTo(m_listcelllight[i].gameObject, iTween.Hash("y",- 4.7f,"time", 0.9f, "easetype", iTween.EaseType.easeInOutQuint));
 				}
 				yield return new WaitForSeconds(0.95f);
-				if(m_listcellcount[m_currentTest] <10){
+				if(m_listcellcount[m_currentTest] <= 10){
 					p_beaconMiddle.transform.position = new Vector2(m_listcelllight[a].transform.position.x,0);
 				}else if(a < 10){
 					p_beaconMiddle.transform.position = new Vector2(m_listcelllight[10].transform.position.x,0);

@@ -542,4 +542,21 @@ public class LessonsOPTests
 			Assert.Equal("0", Progress());
 			s.NoExceptions();
 		}
+
+	// Level 2: a battery of exactly 10 slots (seed 11) and the learner takes 6 cells; the round shows the gap and costs a life.
+	[Fact]
+	public void ObjectToTwentyTenSlotsTooFewCellsCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			UnityEngine.Random.InitState(11);
+			ObjectToTwentyBatteryCountingManager lesson = s.OpenLesson<ObjectToTwentyBatteryCountingManager>(level: 2);
+			Assert.Equal(10, Field<System.Collections.Generic.List<int>>(lesson, "m_listcellcount")[0]);
+			s.Run("wait 2", "click CC26");
+			Assert.True(s.Until(() => Active("Life1") == null, 20f));
+			s.NoExceptions();
+		}
+	}
 }
