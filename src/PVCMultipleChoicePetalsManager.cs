@@ -135,8 +135,8 @@ public class PVCMultipleChoicePetalsManager : SectionManager
 		{
 			m_walkingPath = Instantiate(m_walkingPathPrefab);
 			m_walkingPath.transform.position = new Vector3(0,m_walkingPath.transform.position.y-1,0);
-			m_walkingPath.SetActive(false);
 			m_walkingPathPos = new Vector3(m_walkingPath.transform.position.x,m_walkingPath.transform.position.y+m_walkingPath.GetComponent<Renderer>().bounds.size.y/2,0);
+			m_walkingPath.SetActive(false);
 		}
 
 		// Builds a random permutation of 0,1,2. Entry i gives the slot of answer i (one, ten,
