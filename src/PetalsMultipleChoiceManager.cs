@@ -201,10 +201,10 @@ public class PetalsMultipleChoiceManager : SectionManager
 		{
 			m_walkingPath					= Instantiate (m_walkingPathPrefab);
 			m_walkingPath.transform.position = new Vector3(0f, m_walkingPath.transform.position.y-1f, 0f);
-			m_walkingPath.SetActive(false);
 			// Centre y plus half the renderer height gives the top edge. For example, a centre at
 			// -4 with a height of 2 gives -3.
 			m_walkingPathPos = new Vector3 (m_walkingPath.transform.position.x, m_walkingPath.transform.position.y + (m_walkingPath.GetComponent<Renderer> ().bounds.size.y / 2f), 0);
+			m_walkingPath.SetActive(false);
 		}			
 
 		// Random buttons position
