@@ -144,8 +144,8 @@ public class PlaceValueConcepsPetalsMultipleChoiceManager : SectionManager
         {
             m_walkingPath = Instantiate(m_walkingPathPrefab);
             m_walkingPath.transform.position = new Vector3(0f, m_walkingPath.transform.position.y - 1f, 0f);
-            m_walkingPath.SetActive(false);
             m_walkingPathPos = new Vector3(m_walkingPath.transform.position.x, m_walkingPath.transform.position.y + m_walkingPath.GetComponent<Renderer>().bounds.size.y / 2f, 0f);
+            m_walkingPath.SetActive(false);
         }
 
         // Builds a random permutation of the four slots 0 to 3 by rejecting draws already taken.
