@@ -129,9 +129,9 @@ public class GPPVPetalsMultipleChoiceManager : SectionManager
 		{
 			m_walkingPath = Instantiate(m_walkingPathPrefab);
 			m_walkingPath.transform.position = new Vector3(0, m_walkingPath.transform.position.y-1, 0);
-			m_walkingPath.SetActive(false);
 			// The stored y is the top edge of the path, half its height above its centre.
 			m_walkingPathPos = new Vector3(m_walkingPath.transform.position.x , m_walkingPath.transform.position.y + m_walkingPath.GetComponent<Renderer>().bounds.size.y/2, 0 );
+			m_walkingPath.SetActive(false);
 		}
 
 		//第一关按钮部分
