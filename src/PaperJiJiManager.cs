@@ -507,8 +507,8 @@ public class PaperJiJiManager : SectionManager {
 		m_moveDown.Clear();
 		m_rect.Clear();
 		m_error.Clear ();
-		BuildSectionUI();
 		m_duringAnimation = false;
+		BuildSectionUI();
 	}
 
 	// RedoCurrentTest

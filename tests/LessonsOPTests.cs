@@ -542,6 +542,7 @@ public class LessonsOPTests
 			Assert.Equal("0", Progress());
 			s.NoExceptions();
 		}
+	}
 
 	// Level 2: a battery of exactly 10 slots (seed 11) and the learner takes 6 cells; the round shows the gap and costs a life.
 	[Fact]
@@ -556,6 +557,34 @@ public class LessonsOPTests
 			Assert.Equal(10, Field<System.Collections.Generic.List<int>>(lesson, "m_listcellcount")[0]);
 			s.Run("wait 2", "click CC26");
 			Assert.True(s.Until(() => Active("Life1") == null, 20f));
+			s.NoExceptions();
+		}
+	}
+
+	// Level 1: a cell clicked during the next round's 1.1 s intro is not judged, and the round then plays on.
+	[Fact]
+	public void PaperJiJiClickDuringTheNextRoundsIntroIsNotJudged()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 200;
+			s.Login();
+			PaperJiJiManager lesson = s.OpenLesson<PaperJiJiManager>();
+			Assert.NotNull(lesson);
+			// Level 1 moves the round's shapes onto the cell named (ups-1)(downs-1), then unblocks the grid.
+			Func<int, string> right = test => "Parent/" + (Field<int[]>(lesson, "m_Num")[test] - 1) + (Field<int[]>(lesson, "m_Num1")[test] - 1);
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 5f));
+			GameObject first = Field<GameObject>(lesson, "m_parent");
+			s.Run("click " + right(0));
+			Assert.True(s.Until(() => Field<GameObject>(lesson, "m_parent") != first, 15f));
+			// A cell clicked while the next round's shapes are still moving is not judged.
+			s.Run("click " + (right(1) == "Parent/33" ? "Parent/00" : "Parent/33"), "wait 4");
+			Assert.NotNull(Active("Life1"));
+			Assert.Equal(0, Field<int>(lesson, "m_clickNum"));
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 5f));
+			s.Run("click " + right(1));
+			Assert.True(s.Until(() => Progress() == "29", 15f), "progress " + Progress());
+			Assert.NotNull(Active("Life1"));
 			s.NoExceptions();
 		}
 	}
