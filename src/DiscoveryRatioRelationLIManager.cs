@@ -190,6 +190,7 @@ using System.Collections;
 					// When no divisor is found within the time limit, question i is generated
 					// again.
 					i--;
+					break;
 				}
 			}
 			}
