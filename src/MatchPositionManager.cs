@@ -60,7 +60,7 @@ public class MatchPositionManager : SectionManager
 	private int m_cubeT;
 	private int m_cubeM;
 	private int m_cubeL;
-	private int m_stuckFrames;
+	private float m_stuckFrames;
 	private bool m_shield;
 	private bool m_isLadderLeft = true;
 	private bool m_isPass;
@@ -85,18 +85,18 @@ public class MatchPositionManager : SectionManager
 		if (p_blocked == false) {
 
 			if (m_duringAnimation) {
-				// m_stuckFrames counts frames while a move is animating and the player is still above the
-				// bottom floor. After 180 such frames the round is treated as stuck and failed.
+				// m_stuckFrames counts seconds while a move is animating and the player is still above the
+				// bottom floor. After 3 such seconds the round is treated as stuck and failed.
 				if (p_player.transform.position.y > -4.08f) {
-					m_stuckFrames++;
+					m_stuckFrames += Time.deltaTime;
 				}
 				// The count is clamped so the equality test below fires even if a frame pushed it
-				// past 180.
-				if(m_stuckFrames >= 180)
+				// past 3.
+				if(m_stuckFrames >= 3f)
 				{
-					m_stuckFrames = 180;
+					m_stuckFrames = 3f;
 				}
-				if (m_stuckFrames == 180) {
+				if (m_stuckFrames == 3f) {
 					PassTrouble ();
 				}
 			}
@@ -475,9 +475,9 @@ public class MatchPositionManager : SectionManager
 			return;
 		}
 
-		// Once the stuck counter has reached 180, the failure sequence owns the round and all
+		// Once the stuck counter has reached 3, the failure sequence owns the round and all
 		// input is ignored.
-		if (m_stuckFrames >= 180) {
+		if (m_stuckFrames >= 3f) {
 			return;
 		}
 
@@ -986,9 +986,9 @@ public class MatchPositionManager : SectionManager
 	}
 
 	private void PassTrouble(){
-		if(m_stuckFrames == 180)
+		if(m_stuckFrames == 3f)
 		{
-			// Setting -1 before anything else means PassTrouble's "== 180" test fails on the next
+			// Setting -1 before anything else means PassTrouble's "== 3" test fails on the next
 			// frame, so flashPlay and fail are scheduled once rather than every frame.
 			m_stuckFrames = -1;
 			StartCoroutine (flashPlay ());
