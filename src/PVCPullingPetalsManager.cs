@@ -171,12 +171,12 @@ public class PVCPullingPetalsManager : SectionManager
             m_tenButton.transform.Find("Flower").gameObject.SetActive(false);
 
             m_tenButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
-            m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 
             // one button
             m_oneButton = Instantiate(m_oneButtonPrefab);
             m_oneButton.name = m_oneButtonPrefab.name;
             tempPosX = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2 + 0.3f;
+            m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
             m_oneButton.transform.position = new Vector3(tempPosX, 0.5f, 0f);
             m_oneButton.transform.Find("Line").transform.position = new Vector3(m_oneButton.transform.position.x - m_oneButton.GetComponent<Renderer>().bounds.size.x / 2 - 0.15f, 0.5f, 0f);
 
