@@ -134,7 +134,6 @@ public class PullingPetalsManager : SectionManager {
 		m_hundredButton.transform.Find("Branch").localScale = new Vector3(0.4f , 0.4f , 1f);
 
 		m_hundredButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
-		m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 
 		// tenFrame
 		m_tenButton = Instantiate(m_tenButtonPrefab);
@@ -142,18 +141,19 @@ public class PullingPetalsManager : SectionManager {
 		// Frames are placed edge to edge with a 0.3 gap: centre distance is half of each width
 		// added together plus 0.3.
 		float posX = m_hundredButton.transform.position.x + (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2 + 0.3f;
+		m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 		m_tenButton.transform.position = new Vector3(posX, 0.5f, 0);
 		m_tenButton.transform.Find("Line").transform.position = new Vector3(m_tenButton.transform.position.x - m_tenButton.GetComponent<Renderer>().bounds.size.x / 2 - 0.15f, 0.5f, 0f);
 		SetFlowerColorToAshen(m_tenButton.transform.Find("Flower").gameObject);
 		m_tenButton.transform.Find("Flower").gameObject.SetActive(false);
 
 		m_tenButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
-		m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 
 		// onePetal
 		m_oneButton = Instantiate(m_oneButtonPrefab);
 		m_oneButton.name = m_oneButtonPrefab.name;
 		posX = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2 + 0.3f;
+		m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 		m_oneButton.transform.position = new Vector3(posX, 0.5f, 0f);
 		m_oneButton.transform.Find("Line").transform.position = new Vector3(m_oneButton.transform.position.x - m_oneButton.GetComponent<Renderer>().bounds.size.x / 2 - 0.15f, 0.5f, 0f);
 		SetFlowerColorToAshen(m_oneButton.transform.Find("Petal").gameObject);
