@@ -180,8 +180,6 @@ public class GPPVPullingPetalsManager : SectionManager
 		m_hundredButton.transform.Find("Branch").gameObject.SetActive(false);
 		m_hundredButton.transform.Find("Indicate").gameObject.SetActive(false);
 		m_hundredButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
-		// Buttons start greyed and hidden. MouseEnter shows them and MouseExit hides them again.
-		m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 		
 		m_thousandButton = Instantiate(m_thousandPrefab);
 		m_thousandButton.name = m_thousandPrefab.name;
@@ -197,17 +195,19 @@ public class GPPVPullingPetalsManager : SectionManager
 		m_tenButton = Instantiate(m_tenButtonPrefab);
 		m_tenButton.name = m_tenButtonPrefab.name;
 		temp = (m_hundredButton.transform.position.x + ((m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x)/2)) + 0.3f;
+		// Buttons start greyed and hidden. MouseEnter shows them and MouseExit hides them again.
+		m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 		m_tenButton.transform.position = new Vector3(temp ,0.5f,0);
 		m_tenButton.transform.Find("Line").transform.position = new Vector3(m_tenButton.transform.position.x - (m_tenButton.GetComponent<Renderer>().bounds.size.x)/2 - 0.15f,0.6f,0);
 		SetFlowerColorToAshen(m_tenButton.transform.Find("Flower").gameObject);
 		m_tenButton.transform.Find("Flower").gameObject.SetActive(false);
 		m_tenButton.transform.Find("Indicate").gameObject.SetActive(false);
 		m_tenButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
-		m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 		
 		m_oneButton = Instantiate(m_oneButtonPrefab);
 		m_oneButton.name = m_oneButtonPrefab.name;
 		temp = (m_tenButton.transform.position.x + ((m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x)/2)) + 0.3f;
+		m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 		m_oneButton.transform.position = new Vector3(temp ,0.5f,0);
 		m_oneButton.transform.Find("Line").transform.position = new Vector3(m_oneButton.transform.position.x - (m_oneButton.GetComponent<Renderer>().bounds.size.x)/2 - 0.15f,0.6f,0);
 		SetFlowerColorToAshen(m_oneButton.transform.Find("Petal").gameObject);
