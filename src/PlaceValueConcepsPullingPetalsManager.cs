@@ -235,7 +235,6 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
         m_hundredButton.transform.Find("Branch").gameObject.SetActive(false);
         m_hundredButton.transform.Find("Indicate").gameObject.SetActive(false);
         m_hundredButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
-        m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 
         m_thousandButton = Instantiate(m_thousandPrefab);
         m_thousandButton.name = m_thousandPrefab.name;
@@ -251,17 +250,18 @@ public class PlaceValueConcepsPullingPetalsManager : SectionManager
         m_tenButton = Instantiate(m_tenButtonPrefab);
         m_tenButton.name = m_tenButtonPrefab.name;
         xPos = m_hundredButton.transform.position.x + (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2.0f + 0.3f;
+        m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
         m_tenButton.transform.position = new Vector3(xPos, 0.5f, 0.0f);
         m_tenButton.transform.Find("Line").transform.position = new Vector3(m_tenButton.transform.position.x - m_tenButton.GetComponent<Renderer>().bounds.size.x / 2.0f - 0.15f, 0.6f, 0.0f);
         SetFlowerColorToAshen(m_tenButton.transform.Find("Flower").gameObject);
         m_tenButton.transform.Find("Flower").gameObject.SetActive(false);
         m_tenButton.transform.Find("Indicate").gameObject.SetActive(false);
         m_tenButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
-        m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 
         m_oneButton = Instantiate(m_oneButtonPrefab);
         m_oneButton.name = m_oneButtonPrefab.name;
         xPos = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2.0f + 0.3f;
+        m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
         m_oneButton.transform.position = new Vector3(xPos, 0.5f, 0.0f);
         m_oneButton.transform.Find("Line").transform.position = new Vector3(m_oneButton.transform.position.x - m_oneButton.GetComponent<Renderer>().bounds.size.x / 2.0f - 0.15f, 0.6f, 0.0f);
         SetFlowerColorToAshen(m_oneButton.transform.Find("Petal").gameObject);
