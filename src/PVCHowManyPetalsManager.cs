@@ -235,13 +235,12 @@ public class PVCHowManyPetalsManager : SectionManager
         
         m_hundredButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
         
-        // The button highlight sprite stays off until hover.
-        m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
-        
         m_tenButton     = Instantiate(m_tenButtonPrefab);
         m_tenButton.name = "Ten";
 
         float tenPosX = m_hundredButton.transform.position.x + (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2 + 0.3f;
+        // The button highlight sprite stays off until hover.
+        m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 
         m_tenButton.transform.position = new Vector3(tenPosX, -0.4f, 0);
 
@@ -256,12 +255,11 @@ public class PVCHowManyPetalsManager : SectionManager
         
         m_tenButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
         
-        m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
-        
         m_oneButton     = Instantiate(m_oneButtonPrefab);
         m_oneButton.name = "One";
 
         float onePosX = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2 + 0.3f;
+        m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 
         m_oneButton.transform.position = new Vector3(onePosX, -0.4f, 0);
 
