@@ -212,7 +212,6 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
         m_hundredButton.transform.Find("Branch").gameObject.SetActive(false);
         m_hundredButton.transform.Find("Indicate").gameObject.SetActive(false);
         m_hundredButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
-        m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 
         m_tenButton = Instantiate(m_tenButtonPrefab);
         m_tenButton.name = "Ten";
@@ -225,11 +224,11 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
         m_tenButton.transform.Find("Flower").gameObject.SetActive(false);
         m_tenButton.transform.Find("Indicate").gameObject.SetActive(false);
         m_tenButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
-        m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 
         m_oneButton = Instantiate(m_oneButtonPrefab);
         m_oneButton.name = "One";
         addX = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2 + 0.3f;
+        m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
         m_oneButton.transform.position = new Vector3(addX, -0.4f, 0);
         m_oneButton.transform.Find("Line").transform.position = new Vector3(m_oneButton.transform.position.x - m_oneButton.GetComponent<Renderer>().bounds.size.x / 2 - 0.15f, -0.32f, 0);
         SetFlowerColorToAshen(m_oneButton.transform.Find("Petal").gameObject);
@@ -241,6 +240,7 @@ public class PlaceValueConcepsHowManyPetalsManager : SectionManager
         m_thousandButton = Instantiate(m_thousandButtonPrefab);
         m_thousandButton.name = "Thousand";
         addX = m_hundredButton.transform.position.x - (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_thousandButton.GetComponent<Renderer>().bounds.size.x) / 2 - 0.3f;
+        m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
         m_thousandButton.transform.position = new Vector3(addX, -0.4f, 0);
         m_thousandButton.transform.Find("Line").transform.position = new Vector3(m_thousandButton.transform.position.x - m_thousandButton.GetComponent<Renderer>().bounds.size.x / 2 - 0.15f, -0.32f, 0);
         SetFlowerColorToAshen(m_thousandButton.transform.Find("FlowerNursery").gameObject);
