@@ -191,7 +191,6 @@ public class BeePetalsManager : SectionManager
 		m_hundredButton.transform.Find("Line").transform.position = new Vector3(m_hundredButton.transform.position.x - m_hundredButton.GetComponent<Renderer>().bounds.size.x / 2 - 0.15f, 0.0f, 0.0f);
 		m_hundredButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
 		m_hundredButton.transform.Find("text").localPosition = new Vector3(0f, -3f, 0f);
-		m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 
 		GameObject flower;
 
@@ -225,12 +224,12 @@ public class BeePetalsManager : SectionManager
 		// The Ten button sits to the right of Hundred, separated by half of each width plus a 0.3
 		// gap.
 		float x = m_hundredButton.transform.position.x + (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2 + 0.3f;
+		m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 		m_tenButton.transform.position = new Vector3(x, 0.5f, 0.0f);
 		m_tenButton.transform.Find("Line").transform.localScale = new Vector3(1.0f, 0.65f, 0.0f);
 		m_tenButton.transform.Find("Line").transform.position = new Vector3(m_tenButton.transform.position.x - m_tenButton.GetComponent<Renderer>().bounds.size.x / 2 - 0.15f, 0.0f, 0.0f);
 		m_tenButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
 		m_tenButton.transform.Find("text").localPosition = new Vector3(0f, -3f, 0f);
-		m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 
 		// add the bee in the above of the button
 		flower = Instantiate(m_beePrefab);
@@ -257,6 +256,7 @@ public class BeePetalsManager : SectionManager
 		m_oneButton = Instantiate(m_oneButtonPrefab);
 		m_oneButton.name = m_oneButtonPrefab.name;
 		x = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2 + 0.3f;
+		m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 		m_oneButton.transform.position = new Vector3(x, 0.5f, 0.0f);
 		m_oneButton.transform.Find("Line").transform.localScale = new Vector3(1.0f, 0.65f, 0.0f);
 		m_oneButton.transform.Find("Line").transform.position = new Vector3(m_oneButton.transform.position.x - m_oneButton.GetComponent<Renderer>().bounds.size.x / 2 - 0.15f, 0.0f, 0.0f);
