@@ -211,7 +211,6 @@ public class GPPVBeePetalsManager : SectionManager
 		m_hundredButton.transform.Find("Indicate").gameObject.SetActive(false);
 		m_hundredButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
 		m_hundredButton.transform.Find("text").localPosition = new Vector3(0f, -3f, 0f);
-		m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 
 		GameObject temp = Instantiate(m_beePrefab);
 		temp.transform.Find("Enter").gameObject.SetActive(false);
@@ -272,13 +271,13 @@ public class GPPVBeePetalsManager : SectionManager
 		m_tenButton = Instantiate(m_tenButtonPrefab);
 		m_tenButton.name = m_tenButtonPrefab.name;
 		buttonPos = m_hundredButton.transform.position.x + (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2f + 0.3f;
+		m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 		m_tenButton.transform.position = new Vector3(buttonPos, 0.5f, 0f);
 		m_tenButton.transform.Find("Line").transform.localScale = new Vector3(1f, 0.65f, 0f);
 		m_tenButton.transform.Find("Line").transform.position = new Vector3(m_tenButton.transform.position.x - m_tenButton.GetComponent<Renderer>().bounds.size.x / 2f - 0.15f, 0f, 0f);
 		m_tenButton.transform.Find("Indicate").gameObject.SetActive(false);
 		m_tenButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
 		m_tenButton.transform.Find("text").localPosition = new Vector3(0f, -3f, 0f);
-		m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 
 		temp = Instantiate(m_beePrefab);
 		temp.transform.Find("Enter").gameObject.SetActive(false);
@@ -305,6 +304,7 @@ public class GPPVBeePetalsManager : SectionManager
 		m_oneButton = Instantiate(m_oneButtonPrefab);
 		m_oneButton.name = m_oneButtonPrefab.name;
 		buttonPos = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2f + 0.3f;
+		m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 		m_oneButton.transform.position = new Vector3(buttonPos, 0.5f, 0f);
 		m_oneButton.transform.Find("Line").transform.localScale = new Vector3(1f, 0.65f, 0f);
 		m_oneButton.transform.Find("Line").transform.position = new Vector3(m_oneButton.transform.position.x - m_oneButton.GetComponent<Renderer>().bounds.size.x / 2f - 0.15f, 0f, 0f);
