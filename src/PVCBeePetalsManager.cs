@@ -161,7 +161,6 @@ public class PVCBeePetalsManager : SectionManager {
         m_hundredButton.transform.Find("Line").transform.position = new Vector3(m_hundredButton.transform.position.x - m_hundredButton.GetComponent<Renderer>().bounds.size.x / 2 - 0.15f, 0, 0);
         m_hundredButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
         m_hundredButton.transform.Find("text").localPosition = new Vector3(0, -3f, 0);
-        m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 
         GameObject tempHundredbee = Instantiate(m_beePrefab);
         tempHundredbee.transform.Find("Enter").gameObject.SetActive(false);
@@ -193,12 +192,12 @@ public class PVCBeePetalsManager : SectionManager {
         // Places the ten button so the two button bounds are 0.3 apart. For example, widths of 3
         // and 3 put it 3.3 right of the hundred button.
         float movingDistance = m_hundredButton.transform.position.x + (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2 + 0.3f;
+        m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
         m_tenButton.transform.position = new Vector3(movingDistance, 0.5f, 0);
         m_tenButton.transform.Find("Line").transform.localScale = new Vector3(1f, 0.65f, 0);
         m_tenButton.transform.Find("Line").transform.position = new Vector3(m_tenButton.transform.position.x - m_tenButton.GetComponent<Renderer>().bounds.size.x / 2 - 0.15f, 0, 0);
         m_tenButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
         m_tenButton.transform.Find("text").localPosition = new Vector3(0, -3f, 0);
-        m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 
         GameObject tempTenbee = Instantiate(m_beePrefab);
         tempTenbee.transform.Find("Enter").gameObject.SetActive(false);
@@ -223,6 +222,7 @@ public class PVCBeePetalsManager : SectionManager {
         m_oneButton = Instantiate(m_oneButtonPrefab);
         m_oneButton.name = m_oneButtonPrefab.name;
         movingDistance = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x)/ 2 + 0.3f;
+        m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
         m_oneButton.transform.position = new Vector3(movingDistance, 0.5f, 0);
         m_oneButton.transform.Find("Line").transform.localScale = new Vector3(1f, 0.65f, 0);
         m_oneButton.transform.Find("Line").transform.position = new Vector3(m_oneButton.transform.position.x - m_oneButton.GetComponent<Renderer>().bounds.size.x / 2 - 0.15f, 0, 0);
