@@ -224,9 +224,6 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
 
 		m_hundredButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
 		m_hundredButton.transform.Find("text").localPosition = new Vector3(0.0f, -3.0f, 0.0f);
-		
-		// The button sprite only shows while hovered (see MouseEnter).
-		m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
 
 		GameObject tempBee = Instantiate(m_beePrefab);
 		tempBee.transform.Find("Enter").gameObject.SetActive(false);
@@ -308,6 +305,8 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
         m_tenButton.name = m_tenButtonPrefab.name;
 
         float tenPos = m_hundredButton.transform.position.x + (m_hundredButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2.0f + 0.3f;
+        // The button sprite only shows while hovered (see MouseEnter).
+        m_hundredButton.GetComponent<SpriteRenderer>().enabled = false;
         m_tenButton.transform.position = new Vector3(tenPos, 0.5f, 0.0f);
 
         m_tenButton.transform.Find("Line").transform.localScale = new Vector3(1.0f, 0.65f, 0.0f);
@@ -316,8 +315,6 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
 
 		m_tenButton.transform.Find("text").GetComponent<TextMesh>().color = Color.gray;
 		m_tenButton.transform.Find("text").localPosition = new Vector3(0.0f, -3.0f, 0.0f);
-		
-		m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
 		
 		tempBee = Instantiate(m_beePrefab);
 		tempBee.transform.Find("Enter").gameObject.SetActive(false);
@@ -344,6 +341,7 @@ public class PlaceValueConcepsBeePetalsManager : SectionManager {
         m_oneButton.name = m_oneButtonPrefab.name;
 
         float onePos = m_tenButton.transform.position.x + (m_oneButton.GetComponent<Renderer>().bounds.size.x + m_tenButton.GetComponent<Renderer>().bounds.size.x) / 2.0f + 0.3f;
+        m_tenButton.GetComponent<SpriteRenderer>().enabled = false;
         m_oneButton.transform.position = new Vector3(onePos, 0.5f, 0.0f);
 
         m_oneButton.transform.Find("Line").transform.localScale = new Vector3(1.0f, 0.65f, 0.0f);
