@@ -625,6 +625,22 @@ public class LessonsABTests
 		}
 	}
 
+	// A learner opens the area lesson: the first test's area label is cloned from the text prefab, so it shows the Chinese font only if the prefab has it by then.
+	[Fact]
+	public void AAPAreaPerimeterSelectShapeFirstTestLabelHasTheChineseFont()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			AAPAreaPerimeterSelectShapeManager lesson = s.OpenLesson<AAPAreaPerimeterSelectShapeManager>();
+			List<GameObject> labels = Field<List<GameObject>>(lesson, "m_listText");
+			Assert.NotEmpty(labels);
+			Assert.NotNull(ResourceManager.Instance.defaultChineseFont);
+			Assert.All(labels, label => Assert.Same(ResourceManager.Instance.defaultChineseFont, label.GetComponent<TextMesh>().font));
+			s.NoExceptions();
+		}
+	}
+
 	// Redo pressed while the choice bars still grow in, just after the picked squares have landed:
 	// the rebuilt test starts again at its squares, so its bars, still in the small menu, take no pick.
 	[Fact]
