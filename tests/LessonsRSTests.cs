@@ -131,6 +131,22 @@ public class LessonsRSTests
 		}
 	}
 
+	// A learner opens counting on the hundreds chart: the first round's sum is cloned from the text prefab, so it shows the Chinese font only if the prefab has it by then.
+	[Fact]
+	public void CountingOnTheHundredsChartFirstRoundSumHasTheChineseFont()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			var lesson = s.OpenLesson<SCCountingByOnesOnTheHundredsChartManager>(Unit(s, "UnitS6"), 0);
+			List<GameObject> texts = Field<List<GameObject>>(lesson, "m_listtext");
+			Assert.NotEmpty(texts);
+			Assert.NotNull(ResourceManager.Instance.defaultChineseFont);
+			Assert.All(texts, text => Assert.Same(ResourceManager.Instance.defaultChineseFont, text.GetComponent<TextMesh>().font));
+			s.NoExceptions();
+		}
+	}
+
 	[Fact]
 	public void TwoWrongFishCountsFail()
 	{
