@@ -272,7 +272,7 @@ public class PFFindThePrimesManager : SectionManager
 		if (p_blocked)
 			return;
 			
-		// Redo marks the round as failed before it is rebuilt.
+		// Redo rebuilds the round and marks it as failed.
 		if (sender == p_redo && eventString == "down" && !m_duringAnimation) 
 		{
 			RedoCurrentTest();
@@ -371,8 +371,8 @@ public class PFFindThePrimesManager : SectionManager
 		{
 			ChangeiOSConfirmButton (false);
 		}
-		m_currentTestIsCorrect = false;
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 	
 	private void UpdatePlayerOnFailure()
@@ -661,11 +661,11 @@ public class PFFindThePrimesManager : SectionManager
 			iTween.MoveTo(HS, iTween.Hash("x", m_button.transform.position.x , "y", m_button.transform.position.y-0.75f, "easeType", "Linear", "time",0.5f));
 			yield return  new WaitForSeconds(0.75f);
 			m_button.transform.Find ("text").GetComponent<TextMesh> ().color = Color.red;
-			// Finish runs with m_currentTestIsCorrect false, so the prime branch below is skipped.
+			// Finish runs with m_currentTestIsCorrect false. The prime branch below is skipped.
 			Finish();
 		}
 		
-		if (m_currentTestIsCorrect) {
+		if (Rects [0].Count == 1) {
 			for (int i = 0; i < Rects.Count; i++) {
 				// Only the bottom block of each column is kept. For a prime that is every block,
 				// and the next column starts after them.

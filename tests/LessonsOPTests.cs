@@ -198,6 +198,24 @@ public class LessonsOPTests
 		}
 	}
 
+	// A redo fails the round, so tapping only the primes of the redone round costs a life and leaves the progress at 0.
+	[Fact]
+	public void FindThePrimesRedoneRoundTappedRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			s.OpenLesson<PFFindThePrimesManager>();
+			s.Run("click Redo", "wait 1");
+			foreach (string n in Engine.SceneObjects().Where(go => go.transform.parent != null && go.transform.parent.name == "Parent" && go.GetComponent<OnMouseAction>() != null)
+				.Select(go => go.name).Where(n => Enumerable.Range(2, int.Parse(n) - 2).All(d => int.Parse(n) % d != 0)).ToList())
+				s.Run("click Parent/" + n, "wait 30");
+			Assert.True(s.Until(() => Active("Life1") == null, 20f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
+
 	[Fact]
 	public void PositionMatchShapePassesWhenEachPieceIsDraggedOntoItsOutline()
 	{
