@@ -370,10 +370,11 @@ public class FindThePrimesManager : SectionManager {
 		if(ResourceManager.Instance.isTablet){
 			ChangeiOSConfirmButton(false);
 		}
-		// A redo counts as a failure for the current test before rebuilding it.
-		m_currentTestIsCorrect = false;
+		// A redo counts as a failure for the current test after rebuilding it (BuildSectionUI
+		// resets the flag).
 		//移除上一个并重新开始游戏
 		NewTest();
+		m_currentTestIsCorrect = false;
 	}
 
 	void UpdatePlayerOnFailure(){
@@ -688,7 +689,7 @@ public class FindThePrimesManager : SectionManager {
 			Finish();
 		}
 		//如果为质数
-		if(m_currentTestIsCorrect){
+		if(Rects[0].Count == 1){
 			//添加方格数组
 			for (int i = 0; i < Rects.Count; i++) {
 				m_rect.Add(Rects[i][0]);
