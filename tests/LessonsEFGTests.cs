@@ -562,6 +562,24 @@ public class LessonsEFGTests
 		}
 	}
 
+	// Level 1: a redone test counts as failed, even when the fraction bars are then picked from the smallest up.
+	[Fact]
+	public void FOFractionOrderFillRedoneTestOrderedRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			s.OpenLesson<FOFractionOrderFillManager>(level: 1);
+			s.Run("click Redo", "wait 1");
+			for (int rank = 0; rank < 3; rank++)
+				s.Run("click Parend/" + rank + "/M", "wait 1.5");
+			Assert.True(s.Until(() => Active("Life1") == null, 10f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
+
 	// Level 2, a miss whose road passes the second dot far off to its right (turned r8.6 about the first
 	// dot): the walker meets BeaconMiddle, turned across the road at the missed dot, and turns back; a
 	// life is lost and the same dots come back.
