@@ -441,6 +441,27 @@ public class LessonsCDTests
 		}
 	}
 
+	// Level 1: a redo fails the round, so tracing the redone round's quadrilateral right and pressing go costs a life.
+	[Fact]
+	public void ComposingShapesDotShapesRedoneRoundTracedRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Login();
+			ComposingShapesDotShapesManager lesson = s.OpenLesson<ComposingShapesDotShapesManager>();
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 10f));
+			s.Run("click Redo", "wait 2");
+			GameObject shape = Field<List<GameObject>>(lesson, "m_quadrilateral").Single();
+			List<string> dots = shape.transform.Find("line").Cast<Transform>().Select(t => t.name).ToList();
+			foreach (string dot in dots.Concat(new[] { dots[0] }))
+				s.Run("click Parent/" + shape.name + "/line/" + dot, "wait 0.2");
+			s.Run("click Section1_go(Clone)");
+			Assert.True(s.Until(() => Active("Life1") == null, 15f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
+
 	// Level 1: a redone test counts as failed, even when the bars are then picked from the shortest up.
 	[Fact]
 	public void CWNOrderFillRedoneTestOrderedRightCostsALife()
