@@ -601,6 +601,30 @@ public class LessonsEFGTests
 		}
 	}
 
+	// Level 1: a redo fails the round, so joining the dots of both quadrilaterals of the redone round right and pressing go costs a life.
+	[Fact]
+	public void ELASDotShapesRedoneRoundJoinedRightCostsALife()
+	{
+		using (Session s = new Session())
+		{
+			s.Server.Data.Users[0].ActiveUnit = 99;
+			s.Login();
+			ELASDotShapesManager lesson = s.OpenLesson<ELASDotShapesManager>();
+			Assert.True(s.Until(() => !Field<bool>(lesson, "m_duringAnimation"), 10f));
+			s.Run("click Redo", "wait 2");
+			foreach (GameObject shape in Field<List<GameObject>>(lesson, "m_quadrilateral").ToList())
+			{
+				List<string> dots = shape.transform.Find("line").Cast<Transform>().Select(t => t.name).ToList();
+				foreach (string dot in dots.Concat(new[] { dots[0] }))
+					s.Run("click Parent/" + shape.name + "/line/" + dot, "wait 0.2");
+			}
+			s.Run("click Section4_go(Clone)");
+			Assert.True(s.Until(() => Active("Life1") == null, 15f));
+			Assert.Equal("0", Progress());
+			s.NoExceptions();
+		}
+	}
+
 	// Level 1: a redone test counts as failed, even when the bars are then picked from the shortest up.
 	[Fact]
 	public void GOACWNOrderFillRedoneTestOrderedRightCostsALife()
